@@ -1,0 +1,19 @@
+using Elrevia.Eco.Condition.Temporal;
+using Elrevia.Eco.Internal.BoldCondition;
+using Elrevia.Eco.Internal.BoldXMLStreamers;
+using Elrevia.Eco.SystemModel;
+using Elrevia.Eco.SystemModelAccess;
+
+namespace Elrevia.Eco.Condition.Temporal
+{
+  /// <summary>
+  /// This is a TBoldConditionXMLStreamer for TBoldTimestampCondition. <BR/>
+  /// Handles serialization/deserialization of objects of type TBoldTimestampCondition to/from XML.<BR/>
+  /// <BR/>
+  /// This XMLStreamer is automatically created by the TBoldConditionXMLStreamer-type declared in TBoldTimestampCondition,
+  /// and does not have to be manually created for any reason.
+  /// </summary>
+  internal class TBoldXMLTimestampConditionStreamer : TBoldXMLConditionWithClassStreamer
+  {
+  }
+}

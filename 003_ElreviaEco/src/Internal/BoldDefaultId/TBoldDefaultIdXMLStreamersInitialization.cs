@@ -1,0 +1,17 @@
+using Elrevia.Eco.Internal.BoldId;
+using Elrevia.Eco.Internal.BoldDefaultId;
+
+namespace Elrevia.Eco.Internal.BoldDefaultId
+{
+  // Runtime packages always have to have initialization sections to be loaded.
+  /// <summary>
+  /// Enables this package to be referenced in a deployment project
+  /// </summary>
+  public class TBoldDefaultIdXMLStreamersInitialization
+  {
+    /// <summary>
+    /// Constructor. Empty because .NET needs this value.
+    /// </summary>
+    public TBoldDefaultIdXMLStreamersInitialization(){}     
+  }
+}

@@ -1,0 +1,6 @@
+namespace Elrevia.Eco.Internal.BoldDefs {
+    /// <summary>
+    /// A notification with no arguments.
+    /// </summary>
+    public delegate void TBoldJustNotifyEvent();
+}

@@ -1,0 +1,40 @@
+using System.Collections;
+
+namespace Elrevia.Eco.Internal.BoldOclClasses
+{
+  /// <summary>
+  /// Keeps the registered symbol factories in registration order; Instance returns one shared
+  /// manager created on first use.
+  /// </summary>
+  public class TBoldOclSymbolFactoryManager
+  {
+    public TBoldOclSymbolFactoryManager() => factories = new ArrayList();
+
+    public void RegisterSymbolFactory(TBoldAbstractOclSymbolFactory factory) => factories.Add(factory);
+
+    public void InitializeSymbolTable(TBoldSymbolDictionary SymTab)
+    {
+      // Factories install symbols in the order they were registered; an empty registry leaves the
+      // dictionary unchanged.
+      for (int i = 0, b = factories.Count - 1; i <= b; i++)
+        (factories[i] as TBoldAbstractOclSymbolFactory).InstallSymbols(SymTab);
+    }
+
+    public static TBoldOclSymbolFactoryManager Instance()
+    {
+      if (Unit.cnv == null) Unit.cnv = new TBoldOclSymbolFactoryManager();
+      return Unit.cnv;
+    }
+
+    internal ArrayList factories;
+  }
+
+  public abstract class TBoldAbstractOclSymbolFactory
+  {
+    public TBoldAbstractOclSymbolFactory()
+    {
+    }
+
+    public abstract void InstallSymbols(TBoldSymbolDictionary SymTab);
+  }
+}

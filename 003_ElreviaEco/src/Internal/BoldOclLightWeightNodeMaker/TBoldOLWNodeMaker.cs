@@ -1,0 +1,356 @@
+namespace Elrevia.Eco.Internal.BoldOclLightWeightNodeMaker {
+/// <summary>
+/// Visitor that turns a checked OCL node tree into light-weight nodes. Each Visit method leaves its
+/// result in fRootNode, and the parent reads it back through RootNode right after visiting each
+/// child. The first unsupported construct sets Failed, records its position and reason, and clears
+/// fOclRootNode.
+/// </summary>
+public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVisitor, System.IDisposable {
+    internal bool fFailed;
+    internal int FailurePosition_;
+    internal string FailureReason_;
+    internal Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWNode fRootNode;
+    /// <summary>
+    /// fVarBindings and fOLWVarBindings are parallel lists. Index i of one matches index i of the
+    /// other, and OLWBindingForVarBinding depends on this.
+    /// </summary>
+    internal System.Collections.ArrayList fOLWVarBindings;
+    internal System.Collections.ArrayList fVarBindings;
+    internal System.Collections.ArrayList fExternalVarBindings;
+    internal Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNode fOclRootNode;
+    internal Elrevia.Eco.Internal.BoldOclClasses.TBoldOclEnvironment Env;
+    internal Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp fHelp;
+    protected internal bool Disposed_;
+	protected internal System.Collections.ArrayList OLWVarBindings {
+        get { return fOLWVarBindings; }
+    }
+	protected internal System.Collections.ArrayList VarBindings {
+        get { return fVarBindings; }
+    }
+    /// <summary>
+    /// A later failure overwrites the reason and position of an earlier one, so the last failure
+    /// visited is the one reported.
+    /// </summary>
+    protected internal void SetFailure(int Position, [System.Runtime.InteropServices.In] string Message) {
+        fFailed = true;
+        FailureReason_ = Message;
+        FailurePosition_ = Position;
+        fOclRootNode = null;
+    }
+    public TBoldOLWNodeMaker(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNode OclRootNode, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclEnvironment Env, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) {
+        fOLWVarBindings = new System.Collections.ArrayList();
+        fVarBindings = new System.Collections.ArrayList();
+        this.fOclRootNode = OclRootNode;
+        fExternalVarBindings = new System.Collections.ArrayList();
+        this.Env = Env;
+        this.fHelp = Help;
+        // The root expression has to produce a list of objects. Any other type fails at position 0
+        // before a visit starts.
+        if (!OclRootNode.OCLType.IsObjectListType()) {
+            int tmp1 = 0;
+            string tmp2 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sResultMustBeObjectList");
+            object[] tmp3 = new object[1];
+            tmp3[0] = OclRootNode.OCLType.Name();
+            SetFailure(tmp1, Elrevia.Vcl.SysUtils.Unit.Format(tmp2,tmp3));
+        }
+    }
+    /// <summary>
+    /// Only the external bindings are freed one by one. The OLW bindings are freed as a list,
+    /// without freeing each element. Disposed_ keeps a second call from freeing again.
+    /// </summary>
+    public virtual void Dispose() {
+        if (!Disposed_) {
+            int tmp6, tmp7;
+            object tmp1 = (object)(fVarBindings) as object;
+            Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp1);
+            fVarBindings = tmp1 as System.Collections.ArrayList;
+            object tmp2 = (object)(fOLWVarBindings) as object;
+            Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp2);
+            fOLWVarBindings = tmp2 as System.Collections.ArrayList;
+            int tmp3 = 0;
+            tmp6 = fExternalVarBindings.Count - 1;
+            tmp7 = tmp3;
+            if (tmp6 >= tmp7)
+            {
+                tmp6++;
+                do {
+                    Elrevia.Delphi.System.TObjectHelper.Free(fExternalVarBindings[tmp7]);
+                    tmp7++;
+                } while( tmp7 != tmp6);
+            }
+            object tmp4 = (object)(fExternalVarBindings) as object;
+            Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp4);
+            fExternalVarBindings = tmp4 as System.Collections.ArrayList;
+            Disposed_ = true;
+        }
+    }
+    public  override void VisitTBoldOclNode(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNode N) {
+    }
+    public  override void VisitTBoldOclListCoercion(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclLIstCoercion N) {
+        N.Child.AcceptVisitor(this);
+        fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWListCoercion(N.Position,RootNode);
+    }
+    public  override void VisitTBoldOclCollectionLiteral(Elrevia.Eco.Internal.BoldOclClasses.TBoldOClCollectionLiteral N) {
+        SetFailure(N.Position,Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sCollectionLiteralsNotSupported"));
+    }
+    public  override void VisitTBoldOclOperation(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclOperation N) {
+        // Only the exact operation class is converted. Subclasses fall through and leave fRootNode
+        // as set by whatever was visited last.
+        if (object.Equals(N.ClassType(),Elrevia.Eco.Internal.BoldOclClasses.TBoldOclOperation.zg.cbn)) {
+            int tmp13, tmp14;
+            Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation oWOperation = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation(N.Position,N.OperationName);
+            int tmp15 = 0;
+            tmp13 = N.Args.Count() - 1;
+            tmp14 = tmp15;
+            if (tmp13 >= tmp14)
+            {
+                tmp13++;
+                // Each argument is visited before RootNode is read. Reading it in the other order
+                // would store the previous node.
+                do {
+                    N.Args[tmp14].AcceptVisitor(this);
+                    oWOperation.Args.Add((object)(RootNode));
+                    tmp14++;
+                } while( tmp14 != tmp13);
+            }
+            fRootNode = oWOperation;
+            // In = or <> with exactly one enum literal, the literal's name is resolved to its
+            // integer value, using the type of the other operand.
+            if (object.Equals(N.OperationName,"=") || object.Equals(N.OperationName,"<>")) {
+                string enumName;
+                Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWEnumLiteral oWEnumLiteral = null;
+                enumName = "";
+                Elrevia.Eco.Internal.BoldOclClasses.TOclType type_ = null;
+                if (N.Args[0] is Elrevia.Eco.Internal.BoldOclClasses.TBoldOclEnumLiteral && !(N.Args[1] is Elrevia.Eco.Internal.BoldOclClasses.TBoldOclEnumLiteral)) {
+                    enumName = ((Elrevia.Eco.Internal.BoldOclClasses.TBoldOclEnumLiteral)(N.Args[0])).name;
+                    type_ = N.Args[1].OCLType;
+                    oWEnumLiteral = (Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWEnumLiteral)(oWOperation.Args[0]);
+                }
+                if (N.Args[1] is Elrevia.Eco.Internal.BoldOclClasses.TBoldOclEnumLiteral && !(N.Args[0] is Elrevia.Eco.Internal.BoldOclClasses.TBoldOclEnumLiteral)) {
+                    enumName = ((Elrevia.Eco.Internal.BoldOclClasses.TBoldOclEnumLiteral)(N.Args[1])).name;
+                    type_ = N.Args[0].OCLType;
+                    oWEnumLiteral = (Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWEnumLiteral)(oWOperation.Args[1]);
+                }
+                // Comparing two booleans with = or <> is rejected; a boolean operator is required.
+                if (N.Args[0].OCLType.ConformsTo(fHelp.BooleanType) && N.Args[1].OCLType.ConformsTo(fHelp.BooleanType)) {
+                    SetFailure(N.Position,Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sBooleanOperatorRequired"));
+                }
+                if (oWEnumLiteral != null) {
+                    if (type_.ConformsTo(fHelp.BooleanType)) {
+                        SetFailure(N.Position,Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sCannotCompareBooleanToLiteral"));
+                    }
+                    bool tmp1;
+                    Elrevia.Eco.UmlRt.IEnumerationLiteralCollection tmp2 = ((Elrevia.Eco.UmlRt.IEnumerationType)(type_.UMLType)).Literals;
+                    tmp1 = false;
+                    int tmp16 = 0;
+                    tmp13 = tmp2.Count - 1;
+                    tmp14 = tmp16;
+                    if (tmp13 >= tmp14)
+                    {
+                        tmp13++;
+                        // Names are compared ignoring case. The first literal that matches wins
+                        // and its IntegerValue is stored on the OLW literal.
+                        do {
+                            Elrevia.Delphi.System.AnsiString literalName;
+                            literalName.Data = Elrevia.Delphi.System.Unit.__nb13b4484d67b9c3774c37499(((Elrevia.Eco.UmlRt.IModelElement)tmp2[tmp14]).Name);
+                            Elrevia.Delphi.System.AnsiString searchName;
+                            searchName.Data = Elrevia.Delphi.System.Unit.__nb13b4484d67b9c3774c37499(enumName);
+                            if (Elrevia.Eco.Internal.BoldUtils.Unit.AnsiSameText(literalName,searchName)) {
+                                oWEnumLiteral.Intvalue = tmp2[tmp14].EcoEnumerationLiteral.IntegerValue;
+                                tmp1 = true;
+                                break;
+                            }
+                            tmp14++;
+                        } while( tmp14 != tmp13);
+                    }
+                    if (!tmp1) {
+                        int tmp3 = N.Position;
+                        string tmp4 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sEnumNameNotValid");
+                        object[] tmp5 = new object[2];
+                        tmp5[0] = enumName;
+                        tmp5[1] = type_.Name();
+                        SetFailure(tmp3,Elrevia.Vcl.SysUtils.Unit.Format(tmp4,tmp5));
+                    }
+                }
+            }
+        }
+    }
+    public  override void VisitTBoldOclIteration(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclIteration N) {
+        // The loop variable is visited first so that RootNode holds its binding when the iteration
+        // node is built. The arguments that refer to it then find it through
+        // OLWBindingForVarBinding.
+        N.LoopVar.AcceptVisitor((Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVisitor)(this));
+        int tmp8, tmp9;
+        Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration oWIteration = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration(N.Position,N.OperationName,(Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding)(RootNode));
+        int tmp10 = 0;
+        tmp8 = N.Args.Count() - 1;
+        tmp9 = tmp10;
+        if (tmp8 >= tmp9)
+        {
+            tmp8++;
+            do {
+                N.Args[tmp9].AcceptVisitor(this);
+                oWIteration.Args.Add((object)(RootNode));
+                tmp9++;
+            } while( tmp9 != tmp8);
+        }
+        fRootNode = oWIteration;
+    }
+    public  override void VisitTBoldOclMember(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclMember N) {
+        base.VisitTBoldOclMember(N);
+        N.MemberOf.AcceptVisitor(this);
+        int tmp11, tmp12;
+        Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember oWMember;
+        // The member node is flagged as boolean when its type conforms to Boolean.
+        bool tmp1 = N.OCLType.ConformsTo(fHelp.BooleanType);
+        oWMember = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember(N.Position,N.MemberName,N.MemberMeta,RootNode,tmp1);
+        // A member fails unless the feature itself, or its main role, is persistent. The member
+        // node is still built and returned.
+        if (!N.MemberMeta.EcoStructuralFeature.Persistent && !Elrevia.Eco.Internal.BoldOclPMTricks.Unit.MainRolePersistent(N.MemberMeta)) {
+            int tmp2 = N.Position;
+            string tmp3 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sPersistentMembersRequired");
+            object[] tmp4 = new object[1];
+            tmp4[0] = ((Elrevia.Eco.UmlRt.IModelElement)N.MemberMeta).Name;
+            SetFailure(tmp2,Elrevia.Vcl.SysUtils.Unit.Format(tmp3,tmp4));
+        }
+        if (N.Qualifier != null) {
+            int tmp17 = 0;
+            tmp11 = N.Qualifier.Count() - 1;
+            tmp12 = tmp17;
+            if (tmp11 >= tmp12)
+            {
+                tmp11++;
+                do {
+                    // Each qualifier expression is converted in order and added to the member's
+                    // qualifier list.
+                    N.Qualifier[tmp12].AcceptVisitor(this);
+                    oWMember.Qualifier.Add(RootNode);
+                    tmp12++;
+                } while( tmp12 != tmp11);
+            }
+        }
+        fRootNode = oWMember;
+    }
+    public  override void VisitTBoldOclMethod(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclMethod N) {
+        SetFailure(N.Position,Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sMethodsNotSuported"));
+    }
+    public  override void VisitTBoldOclLiteral(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclLiteral N) {
+    }
+    public  override void VisitTBoldOclStrLiteral(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclStrLiteral N) {
+        base.VisitTBoldOclStrLiteral(N);
+        fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWStrLiteral(N.Position,N.StrValue);
+    }
+    public  override void VisitTBoldOclNumericLiteral(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNumericLiteral N) {
+        // Only the exact float literal class produces a node. Otherwise fRootNode is left
+        // unchanged.
+        if (object.Equals(N.ClassType(),Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNumericLiteral.zm.cbt)) {
+            fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWFloatLiteral(N.Position,N.FloatValue);
+        }
+    }
+    public  override void VisitTBoldOclEnumLiteral(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclEnumLiteral N) {
+        fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWEnumLiteral(N.Position,N.name);
+    }
+    public  override void VisitTBoldOclDateLiteral(Elrevia.Eco.Internal.BoldOclClasses.TBoldOCLDateLiteral N) {
+        fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWDateLiteral(N.Position,N.DateValue);
+    }
+    public  override void VisitTBoldOclTimeLiteral(Elrevia.Eco.Internal.BoldOclClasses.TBoldOCLTimeLiteral N) {
+        fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWTimeLiteral(N.Position,N.TimeValue);
+    }
+    public  override void VisitTBoldOclIntLiteral(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclIntLiteral N) {
+        fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIntLiteral(N.Position,N.IntValue);
+    }
+    public  override void VisitTBoldOclVariableBinding(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVariableBinding N) {
+        // Object-typed bindings are accepted even without an element. A primitive binding needs an
+        // element, or it fails as an illegal loop variable type.
+        if ((N.Element != null || N.OCLType.IsObjectType())) {
+            Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding var;
+            int mClassIndex = -1;
+            if (N.OCLType.IsObjectType()) {
+                mClassIndex = ((Elrevia.Eco.UmlRt.IClass)(N.OCLType.UMLType)).EcoClass.InternalIndex;
+            }
+            else if (N.OCLType.IsObjectListType()) {
+                mClassIndex = ((Elrevia.Eco.UmlRt.IClass)(N.OCLType.ElementType().UMLType)).EcoClass.InternalIndex;
+            }
+            var = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding(N.Position,N.VariableName,mClassIndex);
+            if (N.OCLType.IsObjectType()) {
+                Elrevia.Eco.Internal.BoldId.TBoldObjectId id;
+                if (N.Element != null && N.Element.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.Object) id = Elrevia.Eco.Internal.BoldOclPMTricks.Unit.GetIdForObject((Elrevia.Eco.ObjectRepresentation.IObject)(N.Element)); else id = null;
+                // An object binding's value is its id as a string, but only when the id is
+                // storable. A null element or an unstored object becomes "-1".
+                if (((id != null  &&  id.IsStorable))) var.ExternalVarvalue = Elrevia.Eco.Internal.BoldPortTemp.TBoxedString.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedString.ck.bex,id.AsString);
+                else var.ExternalVarvalue = Elrevia.Eco.Internal.BoldPortTemp.TBoxedString.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedString.ck.bex,"-1");
+            }
+            else {
+                if (N.Element.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.Primitive) var.ExternalVarvalue = N.Element.AsObject;
+            }
+            // Both lists are added to together to keep the parallel indexes aligned.
+            VarBindings.Add((object)(N));
+            OLWVarBindings.Add((object)(var));
+            fRootNode = var;
+        }
+        else {
+            // A placeholder binding with class index -1 is still produced so the caller's cast of
+            // RootNode succeeds.
+            fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding(N.Position,N.VariableName,-1);
+            int tmp1 = N.Position;
+            string tmp2 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sIllegalTypeForLoopVar");
+            object[] tmp3 = new object[1];
+            tmp3[0] = N.OCLType.Name();
+            SetFailure(tmp1,Elrevia.Vcl.SysUtils.Unit.Format(tmp2,tmp3));
+        }
+    }
+    public  override void VisitTBoldOclVariableReference(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVariableReference N) {
+        // A reference to a binding that has not been visited yet is treated as external. Its
+        // binding is converted once, registered in the parallel lists, and also kept in
+        // ExternalVarBindings, which Dispose frees.
+        Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding olwBinding = OLWBindingForVarBinding(N.VariableBinding);
+        if ((olwBinding == null)) {
+            N.VariableBinding.AcceptVisitor((Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVisitor)(this));
+            olwBinding = (Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding)(RootNode);
+            ExternalVarBindings.Add((object)(olwBinding));
+        }
+        fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableReference(N.Position,olwBinding);
+    }
+    public  override void VisitTBoldOclTypeNode(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclTypeNode N) {
+        // Only class types map to a type node, and they carry the class's internal index. Any
+        // other classifier fails.
+        if (N.ClassifierValue.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Class) fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWTypeNode(N.Position,N.typeName,((Elrevia.Eco.UmlRt.IClass)(N.ClassifierValue)).EcoClass.InternalIndex); else {
+            int tmp1 = N.Position;
+            string tmp2 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sTypeNotSupportedOnOLW");
+            object[] tmp3 = new object[1];
+            tmp3[0] = N.typeName;
+            SetFailure(tmp1,Elrevia.Vcl.SysUtils.Unit.Format(tmp2,tmp3));
+        }
+    }
+    public Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding OLWBindingForVarBinding(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVariableBinding VarBinding) {
+        int tmp1;
+        tmp1 = fVarBindings.IndexOf((object)(VarBinding));
+        // Returns null when the binding has not been converted yet.
+        if (tmp1 != (-1)) return fOLWVarBindings[tmp1] as Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding; else return null;
+    }
+    [System.ComponentModel.BrowsableAttribute(false)]
+    public Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWNode RootNode {
+        get { return fRootNode; }
+    }
+    [System.ComponentModel.BrowsableAttribute(false)]
+    public bool Failed {
+        get { return fFailed; }
+    }
+    [System.ComponentModel.BrowsableAttribute(false)]
+    public string FailureReason {
+        get { return FailureReason_; }
+    }
+    [System.ComponentModel.BrowsableAttribute(false)]
+    public int FailurePosition {
+        get { return FailurePosition_; }
+    }
+    [System.ComponentModel.BrowsableAttribute(false)]
+    public System.Collections.ArrayList ExternalVarBindings {
+        get { return fExternalVarBindings; }
+    }
+    static TBoldOLWNodeMaker() {
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
+    }
+}
+
+}

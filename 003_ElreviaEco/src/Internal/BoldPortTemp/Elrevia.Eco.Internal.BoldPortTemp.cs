@@ -1,0 +1,9 @@
+namespace Elrevia.Eco.Internal.BoldPortTemp
+{
+	/// <summary>
+	/// Holds no members.
+	/// </summary>
+	public class Unit
+	{
+	}
+}

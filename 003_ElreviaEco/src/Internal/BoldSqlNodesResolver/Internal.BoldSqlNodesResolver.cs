@@ -1,0 +1,18 @@
+using Elrevia.Delphi;
+
+namespace Elrevia.Eco.Internal.BoldSqlNodesResolver
+{
+  public class Unit
+  {
+    /// <summary>
+    /// Runs the empty Initialization, so first use of the class does nothing else.
+    /// </summary>
+    static Unit()
+    {
+      Initialization();
+    }
+    public static void Initialization()
+    {
+    }
+  }
+}

@@ -1,0 +1,17 @@
+namespace Elrevia.Eco.Internal.BoldSystem
+{
+    internal class OclDerivedMemberDeriver : DerivedMemberDeriver
+    {
+        public override void DoDeriveAndSubscribe(bool subscribe)
+        {
+            // Both subscribers go to the helper, which re-evaluates or resubscribes when
+            // dependencies change.
+            DerivationHelper.DeriveAndSubscribe(ReevaluateSubscriber, ResubscribeSubscriber);
+        }
+
+        public OclDerivedMemberDeriver(TBoldMember member)
+            : base(member)
+        {
+        }
+    }
+}

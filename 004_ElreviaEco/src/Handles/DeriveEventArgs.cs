@@ -1,0 +1,7 @@
+namespace Elrevia.Eco.Handles
+{
+    /// <summary>
+    /// Signature for handlers that receive a DeriveEventArgs.
+    /// </summary>
+    public delegate void DeriveEventHandler(object sender, DeriveEventArgs e);
+}

@@ -1,0 +1,141 @@
+namespace Elrevia.Together.DiagramBasics.Actions
+{
+    using System;
+    using System.Reflection;
+    using Elrevia.Together.OpenAPI3.Actions;
+    using Elrevia.Together.OpenAPI3.Actions.Utils;
+    using Elrevia.Together.OpenAPI3.Diagram;
+    using Elrevia.Together.OpenAPI3.IDECore;
+    using Elrevia.Together.OpenAPI3.Model.Elements;
+    using Elrevia.Together.OpenAPI3.Resources;
+
+    /// <summary>
+    /// Base for actions that create a new diagram under a parent element and open it.
+    /// </summary>
+    public class BaseCreateDiagramAction : BaseDiagramAction, ICreateDiagramAction
+    {
+        public BaseCreateDiagramAction(AbstractAction.ActionInitializer objInitializer, Assembly objAssembly, string sMenuGroupName, string sMetaclassToCreate) : base(objInitializer, objAssembly, sMenuGroupName, null)
+        {
+            m_sDiagramMetaclassToCreate = sMetaclassToCreate;
+        }
+
+        /// <summary>
+        /// Cached after the first lookup; a null resource result triggers a new lookup on the next
+        /// read.
+        /// </summary>
+        public virtual string DefaultName
+        {
+            get
+            {
+                if (m_sDefaultName == null)
+                {
+                    ResourceKey key1 = new ResourceKey();
+                    key1.Metaclass = this.ElementMetaclass;
+                    key1.Type = ResourceType.NAME_AND_RESULT;
+                    m_sDefaultName = ResourcesAccess.ResManager.GetObject(key1) as string;
+                }
+                return m_sDefaultName;
+            }
+        }
+
+        public string ElementMetaclass
+        {
+            get
+            {
+                return m_sDiagramMetaclassToCreate;
+            }
+        }
+
+        /// <summary>
+        /// Not available when the parent is missing or carries a "$libraryImport" property, so
+        /// diagrams are never offered under imported library elements.
+        /// </summary>
+        protected override bool DoCanApply(IActionContext objContext)
+        {
+            bool flag = false;
+            if (base.StandardIsApplicable(objContext))
+            {
+                Entity entity1 = this.GetParent(objContext);
+                if ((entity1 != null) && (entity1.getPropertyValue("$libraryImport") == null))
+                {
+                    ReferenceCollection collection1 = objContext.Template as ReferenceCollection;
+                    flag = entity1.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, collection1);
+                }
+            }
+            return flag;
+        }
+
+        protected override bool DoApply(IActionContext objContext)
+        {
+            bool flag = false;
+            // Rechecks availability at apply time, since the context may have changed since the
+            // menu was built.
+            if (base.CanApply(objContext))
+            {
+                ReferenceCollection collection1 = this.CreateReferenceCollection(objContext);
+                if (collection1 != null)
+                {
+                    // Opens the new diagram by its unique id; returns true only if a collection
+                    // was created.
+                    DiagramManagerAccess.Manager.openDiagram(collection1.getUniqueName().getID());
+                    flag = true;
+                }
+            }
+            return flag;
+        }
+
+        protected virtual ReferenceCollection CreateReferenceCollection(IActionContext objContext)
+        {
+            ReferenceCollection collection1 = null;
+            if (objContext != null)
+            {
+                Entity entity1 = this.GetParent(objContext);
+                // The project must be checked out for the parent before anything is created; a
+                // failed checkout yields null.
+                if ((entity1 != null) && IdeCoreAccess.IdeHelper.CheckOutProjectFor(entity1))
+                {
+                    ReferenceCollection collection2 = objContext.Template as ReferenceCollection;
+                    if (entity1.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, collection2))
+                    {
+                        collection1 = entity1.createChildReferenceCollection(m_sDiagramMetaclassToCreate, collection2);
+                    }
+                }
+            }
+            return collection1;
+        }
+
+        /// <summary>
+        /// Picks the element to hold the new diagram, or null if none is found.
+        /// </summary>
+        protected virtual Entity GetParent(IActionContext objContext)
+        {
+            Entity entity1 = null;
+            int num1 = -1;
+            Entity entity2 = this.GetRealSubject(objContext);
+            if (entity2 != null)
+            {
+                // For elements of type 3 the diagram goes under their parent instead of the
+                // element itself.
+                if (entity2.getElementType() == 3)
+                {
+                    Element element1 = entity2.getParent();
+                    if (element1 != null)
+                    {
+                        num1 = element1.getUniqueName().getID();
+                    }
+                }
+                else
+                {
+                    num1 = entity2.getUniqueName().getID();
+                }
+            }
+            // With no subject or parent the id stays -1 and the lookup result decides the return
+            // value.
+            entity1 = ModelAccess.getInstance().findElement(num1) as Entity;
+            return entity1;
+        }
+
+        protected string m_sDiagramMetaclassToCreate = null;
+        protected string m_sDefaultName = null;
+    }
+}

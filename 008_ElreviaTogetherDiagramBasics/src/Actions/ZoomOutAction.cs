@@ -1,0 +1,34 @@
+using System.Reflection;
+using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
+using Elrevia.Together.OpenAPI3.Diagram;
+
+namespace Elrevia.Together.DiagramBasics.Actions
+{
+    /// <summary>
+    /// Zooms the active diagram view out by one step.
+    /// </summary>
+    class ZoomOutAction : BaseDiagramAction
+    {
+        public ZoomOutAction(ActionInitializer objInitializer, Assembly objAssembly, string sMenuGroup,
+            string sToolbarGroup) : base(objInitializer, objAssembly, sMenuGroup, sToolbarGroup)
+        {
+        }
+
+        protected override bool DoApply(IActionContext objContext)
+        {
+            bool bApplied = false;
+            if (CanApply(objContext))
+            {
+                // The active view is used regardless of the subject; with no view it does nothing.
+                IDiagramView view = DiagramManagerAccess.Manager.ActiveDiagramView;
+
+                if (view != null)
+                {
+                    view.zoomOut();                    
+                }
+            }
+            return bApplied;
+        }
+    }
+}

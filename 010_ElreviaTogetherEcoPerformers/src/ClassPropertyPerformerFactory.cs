@@ -1,0 +1,18 @@
+using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+namespace Elrevia.Together.EcoPerformers
+{
+	/// <summary>
+	/// Summary description for ClassPropertyPerformerFactory.
+	/// </summary>
+	public class ClassPropertyPerformerFactory : PerformerFactory
+	{
+		/// <summary>
+		/// Hands out a new performer on every call.
+		/// </summary>
+		public Performer createPerformer()
+		{
+			return new ClassPropertyPerformer();
+		}
+	}
+}

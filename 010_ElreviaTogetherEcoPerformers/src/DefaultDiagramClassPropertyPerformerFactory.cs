@@ -1,0 +1,18 @@
+using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+namespace Elrevia.Together.EcoPerformers
+{
+	/// <summary>
+	/// Summary description for DefaultDiagramClassPropertyPerformerFactory.
+	/// </summary>
+	public class DefaultDiagramClassPropertyPerformerFactory : PerformerFactory
+	{
+		/// <summary>
+		/// Hands out a new performer on every call.
+		/// </summary>
+		public Performer createPerformer()
+		{
+			return new DefaultDiagramClassPropertyPerformer();
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+
+namespace Elrevia.Together.EcoPerformers
+{
+	/// <summary>
+	/// Summary description for DependencyLinkPropertyPerformerFactory.
+	/// </summary>
+	public class DependencyLinkPropertyPerformerFactory : PerformerFactory
+	{
+		/// <summary>
+		/// Hands out a new performer on every call.
+		/// </summary>
+		public Performer createPerformer()
+		{
+			return new DependencyLinkPropertyPerformer();
+		}
+	}
+}

@@ -1,0 +1,71 @@
+using Elrevia.SCI;
+using Elrevia.Studio.ToolsAPI;
+using System.CodeDom;
+using Elrevia.Studio.Languages;
+using System.CodeDom.Compiler;
+
+namespace Elrevia.Together.EcoSourceModel
+{  
+    public class EcoGeneralization : EcoElement
+    {
+        EcoClass superclass;
+        EcoClass subclass;
+
+        public EcoGeneralization(SciElement el, EcoClass superclass, EcoClass subclass)
+            : base(el)
+        {
+            this.superclass = superclass;
+            this.subclass = subclass;
+            // Registers the subclass with its superclass at construction, so the superclass's
+            // subclass list reflects every generalization built on it.
+            SuperClass.subClasses.Add(SubClass);
+        }
+
+        public override void Delete()
+        {
+            // Clears the subclass's back-reference before unlinking it from the superclass, so
+            // neither side still points at the removed generalization.
+            SubClass.superClass = null;
+            SuperClass.subClasses.Remove(SubClass);
+        }
+
+        public EcoClass SuperClass
+        {
+            get
+            {
+                return superclass;
+            }
+            set
+            {
+                EcoClass subclass = SubClass;
+                if (superclass != null)
+                    superclass.subClasses.Remove(subclass);
+                superclass = value;
+                // Sets the subclass's back-reference even when the new superclass is null, so the
+                // subclass keeps pointing at this generalization.
+                subclass.superClass = this;
+                if (superclass != null)
+                    superclass.subClasses.Add(subclass);
+            }
+        }
+
+        public EcoClass SubClass
+        {
+            get
+            {
+                return subclass;
+            }
+            set
+            {
+                EcoClass superclass = SuperClass;
+                // Uses the superclass captured above, which must be non-null here; the old
+                // subclass is unlinked before the field is replaced.
+                superclass.subClasses.Remove(subclass);
+                subclass.superClass = null;
+                subclass = value;
+                subclass.superClass = this;
+                superclass.subClasses.Add(subclass);
+            }
+        }
+    }
+}

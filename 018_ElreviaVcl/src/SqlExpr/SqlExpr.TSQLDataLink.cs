@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.InteropServices;
+using Elrevia;
+using Elrevia.Vcl;
+namespace Elrevia.Vcl.SqlExpr
+{
+    public partial class TSQLDataLink : Elrevia.Vcl.Db.TDetailDataLink
+    {
+        /// <summary>
+        /// Class descriptor for TSQLDataLink; it records the instance type and parent descriptor
+        /// and creates links on request.
+        /// </summary>
+        [ComVisible(false)][System.CLSCompliant(false)] public class y : Elrevia.Vcl.Db.TDetailDataLink.__n60cab40befaf5ba428c9b3a3
+        {
+            public y() :
+                base()
+            {
+                this.FInstanceTypeHandle = typeof(TSQLDataLink).TypeHandle;
+                this.FClassParent = Elrevia.Vcl.Db.TDetailDataLink.__n60cab40befaf5ba428c9b3a3.__nb235c1e93c71e7796b98d39c;
+            }
+            static y()
+            {
+                eg = new TSQLDataLink.y();
+                // Forces the static constructor of TSQLDataLink to run once the descriptor
+                // instance exists.
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSQLDataLink).TypeHandle);
+            }
+            public override System.Object __n44d8890f883820620ec58307 (TCustomSQLDataSet ADataSet)
+            {
+                return new TSQLDataLink(ADataSet);
+            }
+        }
+    }
+}

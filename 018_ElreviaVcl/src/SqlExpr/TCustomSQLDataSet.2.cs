@@ -1,0 +1,44 @@
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DBXpress;
+using Elrevia.Vcl.SysUtils;
+using Elrevia.Vcl.Variants;
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Elrevia.Vcl.SqlExpr
+{
+    public partial class TCustomSQLDataSet : TDataSet
+    {
+        /// <summary>
+        /// Class reference for TCustomSQLDataSet, parented on TDataSet's. It overrides the
+        /// owner-taking constructor to create this type.
+        /// </summary>
+        [CLSCompliant(false)]
+        [ComVisible(false)]
+        public class MetaTCustomSQLDataSet : TDataSet.__n43478d742292de702d139db6
+        {
+            internal static MetaTCustomSQLDataSet Instance;
+
+            public MetaTCustomSQLDataSet()
+            {
+                this.FInstanceTypeHandle = typeof(TCustomSQLDataSet).TypeHandle;
+                // Links this class reference to TDataSet's, so class-parent queries resolve
+                // through the dataset hierarchy.
+                this.FClassParent = TDataSet.__n43478d742292de702d139db6.__nb235c1e93c71e7796b98d39c;
+            }
+            public override object __n44d8890f883820620ec58307(Component AOwner)
+            {
+                return (object)new TCustomSQLDataSet(AOwner);
+            }
+            static MetaTCustomSQLDataSet()
+            {
+                MetaTCustomSQLDataSet meta = new MetaTCustomSQLDataSet();
+                MetaTCustomSQLDataSet.Instance = meta;
+                RuntimeHelpers.RunClassConstructor(typeof(TCustomSQLDataSet).TypeHandle);
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DBXpress;
+using Elrevia.Vcl.SysUtils;
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+
+namespace Elrevia.Vcl.SqlExpr
+{
+    public partial class TSQLConnection : TCustomConnection
+    {
+        /// <summary>
+        /// Class reference for TSQLConnection, parented on TCustomConnection's. It overrides the
+        /// owner-taking constructor to create this type.
+        /// </summary>
+        [ComVisible(false)]
+        [CLSCompliant(false)]
+        public class MetaTSQLConnection : TCustomConnection.__n74278777c85babf43a4772c2
+        {
+            internal static MetaTSQLConnection Instance;
+
+            public MetaTSQLConnection()
+            {
+                this.FInstanceTypeHandle = typeof(TSQLConnection).TypeHandle;
+                // Links this class reference to TCustomConnection's, so class-parent and
+                // inheritance checks resolve correctly.
+                this.FClassParent = TCustomConnection.__n74278777c85babf43a4772c2.__nb235c1e93c71e7796b98d39c;
+            }
+            public override object __n44d8890f883820620ec58307(Component AOwner)
+            {
+                return (object)new TSQLConnection(AOwner);
+            }
+            static MetaTSQLConnection()
+            {
+                MetaTSQLConnection meta = new MetaTSQLConnection();
+                MetaTSQLConnection.Instance = meta;
+                RuntimeHelpers.RunClassConstructor(typeof(TSQLConnection).TypeHandle);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections;
+
+namespace CaliberRMAddin.Control
+{
+    /// <summary>
+    /// Delegate for GetSearchedDocs
+    /// </summary>
+    public delegate ArrayList GetSearchedDocsDelegate();
+}

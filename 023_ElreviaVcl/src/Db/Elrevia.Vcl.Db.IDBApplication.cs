@@ -1,0 +1,11 @@
+namespace Elrevia.Vcl.Db {
+    
+    
+    /// <summary>
+    /// Lets the data layer pump application messages.
+    /// </summary>
+    public interface IDBApplication {
+        
+        void ProcessMessages();
+    }
+}

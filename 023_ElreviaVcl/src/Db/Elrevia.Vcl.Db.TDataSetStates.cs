@@ -1,0 +1,26 @@
+namespace Elrevia.Vcl.Db {
+    using System;
+    
+    
+    [Serializable()]
+    [Elrevia.Delphi.System.TSetElementTypeAttribute(typeof(TDataSetState))]
+    [Flags()]
+    public enum TDataSetStates : byte {
+        
+        dsInactive = 1,
+        
+        dsBrowse = 2,
+        
+        dsEdit = 4,
+        
+        dsInsert = 8,
+        
+        dsSetKey = 16,
+        
+        dsCalcFields = 32,
+        
+        dsFilter = 64,
+        
+        dsNewValue = 128,
+    }
+}

@@ -1,0 +1,396 @@
+using Elrevia.Delphi;
+using Elrevia.Delphi.System;
+using Elrevia.Vcl;
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.SysConst;
+using Elrevia.Vcl.SysUtils;
+using Elrevia.Vcl.Variants;
+using System;
+using System.ComponentModel;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Elrevia.Vcl.Db
+{
+  public partial class TObjectField : TField
+  {
+    internal void UpdateLookupValue()
+    {
+      // The child field list and every child field are pointed at this field's dataset, so the
+      // whole structured value stays on one dataset.
+      this.b.hp = this.DataSet;
+      int index1 = 0;
+      int index2 = this.b.Count - 1;
+      int index3 = index1;
+      if (index2 >= index3)
+      {
+        do
+        {
+          this.b[index3].DataSet = this.DataSet;
+          ++index3;
+        }
+        while (index3 != index2 + 1);
+      }
+      // A structured field needs the dataset in object view, so object view is switched on here if
+      // it is off.
+      if (this.DataSet == null || this.DataSet.ObjectView)
+        return;
+      this.DataSet.ObjectView = true;
+    }
+
+    internal void ReadAttributeSet(TReader r) => this.SetUnNamed(r.ReadBoolean());
+
+    internal void WriteAttributeSet(TWriter r) => r.WriteBoolean(this.UnNamed);
+
+    protected internal override void DefineProperties(TFiler Filer)
+    {
+      FilerHolder xs = new FilerHolder();
+      xs.Filer = Filer;
+      base.DefineProperties(xs.Filer);
+      // UnNamed is written only when it differs from the ancestor's value or, with no ancestor,
+      // only when it is true.
+      xs.Filer.DefineProperty("UnNamed", new TReaderProc(this.ReadAttributeSet), new TWriterProc(this.WriteAttributeSet), TObjectField.IsUnNamedStored(this, ref xs));
+    }
+
+    protected internal override void FreeBuffers()
+    {
+      int index1 = 0;
+      int index2 = this.b.Count - 1;
+      int index3 = index1;
+      if (index2 < index3)
+        return;
+      do
+      {
+        this.b[index3].FreeBuffers();
+        ++index3;
+      }
+      while (index3 != index2 + 1);
+    }
+
+    /// <summary>
+    /// The child values are formatted as a list only when Fields is this field's own child list and
+    /// that list is non-empty.
+    /// </summary>
+    protected internal override string GetAsString() => object.Equals((object) this.ig, (object) this.b) && this.ig.Count > 0 ? TObjectField.FormatVariant(this.GetAsVariant()) : base.GetAsString();
+
+    [return: Variant]
+    protected internal override object GetAsVariant()
+    {
+      object obj;
+      if (this.IsNull)
+      {
+        obj = Elrevia.Vcl.Variants.Unit.Null();
+      }
+      else
+      {
+        // The result is a zero-based variant array with one element per child. The element type
+        // code is 12.
+        obj = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[2]{ 0, this.FieldCount - 1 }, 12);
+        int index1 = 0;
+        int index2 = this.FieldCount - 1;
+        int index3 = index1;
+        if (index2 >= index3)
+        {
+          do
+          {
+            VariantHelper.set_Items(obj, new int[1]
+            {
+              index3
+            }, this.GetFieldValue(index3));
+            ++index3;
+          }
+          while (index3 != index2 + 1);
+        }
+      }
+      return obj;
+    }
+
+    protected internal override int GetDefaultWidth()
+    {
+      // Example: with children of widths 10 and 20, the width is (10 + 10 + 20) / 2 = 20. With no
+      // children it stays 10.
+      int val1 = 10;
+      if (this.b.Count > 0)
+      {
+        int index1 = 0;
+        int index2 = this.b.Count - 1;
+        int index3 = index1;
+        if (index2 >= index3)
+        {
+          do
+          {
+            val1 += this.b[index3].GetDefaultWidth();
+            ++index3;
+          }
+          while (index3 != index2 + 1);
+        }
+        val1 /= 2;
+      }
+      return val1;
+    }
+
+    protected internal int GetFieldCount() => this.Fields.Count;
+
+    protected internal virtual TFields GetFields() => this.ig;
+
+    [return: Variant]
+    protected internal virtual object GetFieldValue(int Index) => this.ig[Index].Value;
+
+    protected internal override bool GetHasConstraints()
+    {
+      bool hasConstraints = base.GetHasConstraints();
+      if (!hasConstraints)
+      {
+        int index1 = 0;
+        int index2 = this.ig.Count - 1;
+        int index3 = index1;
+        if (index2 >= index3)
+        {
+          do
+          {
+            // The result is true if this field, or any one child, has constraints. The search
+            // stops at the first match.
+            hasConstraints = this.ig[index3].HasConstraints;
+            if (hasConstraints)
+              break;
+            ++index3;
+          }
+          while (index3 != index2 + 1);
+        }
+      }
+      return hasConstraints;
+    }
+
+    protected internal override void SetChildOrder(Component Component, int Order)
+    {
+      object obj = (object) (TField) Component;
+      // Fields that are not children of this field are ignored.
+      if (this.ig.IndexOf(obj as TField) < 0)
+        return;
+      (obj as TField).Index = Order;
+    }
+
+    protected internal override void SetDataSet(TDataSet ADataSet)
+    {
+      // Fields is reset to the own child list before the base call and UpdateLookupValue, which
+      // rely on it.
+      this.ig = this.b;
+      base.SetDataSet(ADataSet);
+      this.UpdateLookupValue();
+    }
+
+    protected internal override void SetFieldKind(TFieldKind Value)
+    {
+      if (this.ee == Value)
+        return;
+      // With a designer attached, the change goes through a design batch. Otherwise the dataset
+      // must be inactive.
+      if (this.DataSet != null && this.DataSet.fy != null)
+      {
+        TDataSetDesigner dataSetDesigner = this.DataSet.Designer;
+        dataSetDesigner.BeginDesign();
+        try
+        {
+          this.ee = Value;
+          int index1 = 0;
+          int index2 = this.ig.Count - 1;
+          int index3 = index1;
+          if (index2 < index3)
+            return;
+          do
+          {
+            // The field kind is pushed down to every child, so the whole structured value shares
+            // one kind.
+            this.ig[index3].ee = Value;
+            ++index3;
+          }
+          while (index3 != index2 + 1);
+        }
+        finally
+        {
+          dataSetDesigner.EndDesign();
+        }
+      }
+      else
+      {
+        this.CheckInactive();
+        this.ee = Value;
+        int index1 = 0;
+        int index2 = this.ig.Count - 1;
+        int index3 = index1;
+        if (index2 < index3)
+          return;
+        do
+        {
+          this.ig[index3].ee = Value;
+          ++index3;
+        }
+        while (index3 != index2 + 1);
+      }
+    }
+
+    protected internal virtual void SetFieldValue(int Index, [In, Variant] object Value) => this.ig[Index].Value = Value;
+
+    protected internal override void SetParentField(TObjectField AField)
+    {
+      this.ig = this.b;
+      base.SetParentField(AField);
+      this.UpdateLookupValue();
+    }
+
+    protected internal void SetUnNamed(bool Value) => this.ij = Value;
+
+    protected internal override void SetVarValue([In, Variant] object Value)
+    {
+      int index1 = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(Value, 1) + 1;
+      // Extra array elements beyond Size are ignored. Missing elements leave the remaining
+      // children as they were.
+      if (index1 > this.Size)
+        index1 = this.Size;
+      int index2 = 0;
+      int index3 = index1 - 1;
+      int index4 = index2;
+      if (index3 < index4)
+        return;
+      do
+      {
+        this.SetFieldValue(index4, (object) VariantHelper.get_Items(Value, new int[1]
+        {
+          index4
+        }));
+        ++index4;
+      }
+      while (index4 != index3 + 1);
+    }
+
+    public TObjectField(Component AOwner)
+      : base(AOwner)
+    {
+      this.b = new TFields((TDataSet) null);
+      this.ig = this.b;
+    }
+
+    public override void Dispose()
+    {
+      if (this.Disposed_)
+        return;
+      base.Dispose();
+      object obj = this.b as object;
+      // FreeAndNil takes an object reference, so the child list goes through a local and the null
+      // is copied back.
+      Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref obj);
+      this.b = obj as TFields;
+      this.Disposed_ = true;
+    }
+
+    public override void GetChildren(TGetChildProc Proc, Component Root)
+    {
+      int index1 = 0;
+      int num = this.b.Count - 1;
+      int index2 = index1;
+      if (num < index2)
+        return;
+      do
+      {
+        TField child = this.b[index2];
+        if (object.Equals((object) TComponentHelper.get_Owner((Component) child), (object) Root))
+          Proc((Component) child);
+        ++index2;
+      }
+      while (index2 != num + 1);
+    }
+
+    [Browsable(false)]
+    public int FieldCount => this.GetFieldCount();
+
+    [Browsable(false)]
+    public TFields Fields => this.GetFields();
+
+    [Browsable(false)]
+    [IndexerName("FieldValues")]
+    public object this[int Index]
+    {
+      [return: Variant] get => this.GetFieldValue(Index);
+      [param: In, Variant] set => this.SetFieldValue(Index, value);
+    }
+
+    [Browsable(false)]
+    public bool UnNamed => this.ij;
+
+    [Browsable(true)]
+    public string ObjectType
+    {
+      get => this.ih;
+      set => this.ih = value;
+    }
+
+    static TObjectField() => RuntimeHelpers.RunClassConstructor(typeof (global::Elrevia.Vcl.Db.Unit).TypeHandle);
+
+    private static bool IsUnNamedStored([In] TObjectField r, [In] ref FilerHolder s) => s.Filer.Ancestor != null ? r.UnNamed != (s.Filer.Ancestor as TObjectField).UnNamed : r.UnNamed;
+
+    private static string FormatVariant([In, Variant] object r)
+    {
+      // Nested arrays format recursively. Example: [1,[2,3]] gives "(1, (2, 3))" where the list
+      // separator is ",".
+      string s1 = "";
+      if (Elrevia.Vcl.Variants.Unit.VarIsArray(r))
+      {
+        int num = 0;
+        int highBound = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(r, 1);
+        int index = num;
+        if (highBound >= index)
+        {
+          string s2;
+          string str = "";
+          do
+          {
+            object index1 = VariantHelper.get_Items(r, new int[1]
+            {
+              index
+            });
+            s2 = !Elrevia.Vcl.Variants.Unit.VarIsArray(index1) ? Elrevia.Vcl.Variants.Unit.VarToStr(index1) : TObjectField.FormatVariant(index1);
+            s1 = s1 + str + s2;
+            // The separator is set after the first element, so it goes before every element except
+            // the first.
+            if (index == 0)
+              str = Elrevia.Vcl.SysUtils.Unit.ListSeparator + " ";
+            ++index;
+          }
+          while (index != highBound + 1);
+        }
+      }
+      else
+        s1 = Elrevia.Vcl.Variants.Unit.VarToStr(r);
+      if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(s1, "") != 0)
+        s1 = "(" + s1 + ")";
+      return s1;
+    }
+
+    [CLSCompliant(false)]
+    [ComVisible(false)]
+    public partial class ObjectFieldFactory : TField.FieldClass
+    {
+      public ObjectFieldFactory()
+      {
+        this.FInstanceTypeHandle = typeof (TObjectField).TypeHandle;
+        this.FClassParent = TField.FieldClass.nc;
+      }
+
+      static ObjectFieldFactory()
+      {
+        TObjectField.ObjectFieldFactory.nj = new TObjectField.ObjectFieldFactory();
+        RuntimeHelpers.RunClassConstructor(typeof (TObjectField).TypeHandle);
+      }
+
+      /// <summary>
+      /// Any size is accepted for this field type.
+      /// </summary>
+      protected internal override void CheckTypeSize(int Value)
+      {
+      }
+
+      public override object CreateField(Component AOwner) => (object) new TObjectField(AOwner);
+    }
+  }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Elrevia.Vcl.Forms;
+
+namespace Elrevia.Vcl.Design.IBDatabaseEdit
+{
+  public partial class TIBDatabaseEditForm : TForm
+  {
+    [CLSCompliant(false)]
+    [ComVisible(false)]
+    public partial class TIBDatabaseEditFormClass : TForm.__n5b1e0a34e8ae09a62a0eb5a3
+    {
+      /// <summary>
+      /// Class-reference object for TIBDatabaseEditForm, linked to the form base class reference.
+      /// </summary>
+      public TIBDatabaseEditFormClass()
+      {
+        FInstanceTypeHandle = typeof(TIBDatabaseEditForm).TypeHandle;
+        FClassParent = TForm.__n5b1e0a34e8ae09a62a0eb5a3.__nb235c1e93c71e7796b98d39c;
+      }
+
+      static TIBDatabaseEditFormClass()
+      {
+        // Stored before the outer form's static constructor is forced on the next line.
+        cn = new TIBDatabaseEditForm.TIBDatabaseEditFormClass();
+        RuntimeHelpers.RunClassConstructor(typeof(TIBDatabaseEditForm).TypeHandle);
+      }
+
+      /// <summary>
+      /// Creates the form with AOwner as its owner.
+      /// </summary>
+      public override object __n44d8890f883820620ec58307(Component AOwner)
+      {
+        return new TIBDatabaseEditForm(AOwner);
+      }
+
+      /// <summary>
+      /// Dummy defaults to 0 and c to its type's default value; neither is checked here.
+      /// </summary>
+      public override object __n031d950c2947446590b0e203(Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [In, DefaultParameterValue(default(__n5282dcb73b7e25acd120ba7d))] __n5282dcb73b7e25acd120ba7d c)
+      {
+        return new TIBDatabaseEditForm(AOwner, Dummy, c);
+      }
+    }
+  }
+}

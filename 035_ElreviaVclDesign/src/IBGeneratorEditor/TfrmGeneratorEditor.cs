@@ -1,0 +1,49 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Elrevia.Vcl.Forms;
+
+namespace Elrevia.Vcl.Design.IBGeneratorEditor
+{
+  public partial class TfrmGeneratorEditor : TForm
+  {
+    [CLSCompliant(false)]
+    [ComVisible(false)]
+    public partial class TfrmGeneratorEditorClass : TForm.__n5b1e0a34e8ae09a62a0eb5a3
+    {
+      /// <summary>
+      /// Class-reference object for TfrmGeneratorEditor, linked to the form base class reference.
+      /// </summary>
+      public TfrmGeneratorEditorClass()
+      {
+        FInstanceTypeHandle = typeof(TfrmGeneratorEditor).TypeHandle;
+        FClassParent = TForm.__n5b1e0a34e8ae09a62a0eb5a3.__nb235c1e93c71e7796b98d39c;
+      }
+
+      static TfrmGeneratorEditorClass()
+      {
+        // Stored before TfrmGeneratorEditor's static constructor is forced below.
+        cp = new TfrmGeneratorEditor.TfrmGeneratorEditorClass();
+        RuntimeHelpers.RunClassConstructor(typeof(TfrmGeneratorEditor).TypeHandle);
+      }
+
+      /// <summary>
+      /// Creates the form with AOwner as its owner.
+      /// </summary>
+      public override object __n44d8890f883820620ec58307(Component AOwner)
+      {
+        return new TfrmGeneratorEditor(AOwner);
+      }
+
+      /// <summary>
+      /// Dummy defaults to 0 and a to its type's default value; both go to the constructor as
+      /// given.
+      /// </summary>
+      public override object __n031d950c2947446590b0e203(Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [In, DefaultParameterValue(default(__n5282dcb73b7e25acd120ba7d))] __n5282dcb73b7e25acd120ba7d a)
+      {
+        return new TfrmGeneratorEditor(AOwner, Dummy, a);
+      }
+    }
+  }
+}

@@ -1,0 +1,34 @@
+namespace com.tormera.modules.impl.nlayout.alg.legacy{
+using com.tormera.modules.impl.nlayout.alg.legacy;
+
+/// <summary>
+	/// Used by LayoutDB.
+	/// </summary>
+public sealed partial class Link
+{
+	public Edge myEdge;
+	public int iDirected;
+	
+	/// <summary>
+	/// iDirected stays at its default of 0.
+	/// </summary>
+	public Link()
+	{
+		myVertex = null;
+		myEdge = null;
+	}
+	
+	/// <summary>
+	/// myVertex is declared in the other part of this partial class.
+	/// </summary>
+	public Link(Vertex v, Edge e, int i_Directed)
+	{
+		myVertex = null;
+		myEdge = null;
+		
+		myVertex = v;
+		myEdge = e;
+		iDirected = i_Directed;
+	}
+}
+} // end of namespace com.tormera.modules.impl.nlayout.alg.legacy

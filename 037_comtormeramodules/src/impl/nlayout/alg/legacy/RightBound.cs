@@ -1,0 +1,384 @@
+using System;
+using System.Collections;
+using com.tormera.modules.impl.nlayout.alg.legacy.geometry;
+
+namespace com.tormera.modules.impl.nlayout.alg.legacy
+{
+    /// <summary>
+    /// Tracks, per horizontal band of height step, the furthest x reached by anything added so far;
+    /// bands start at y = 0 and grow downward on demand, and an unused band reads as left.
+    /// </summary>
+    public sealed class RightBound
+    {
+        private Optioner optioner;
+        private int left;
+        private int step;
+        private System.Collections.ArrayList cells = null;
+        private int maxRight;
+        /// <summary>
+        /// cacheFrom/cacheTo/cacheMax remember the last getMaxX band range and result; cacheFrom =
+        /// -1 means no valid cache.
+        /// </summary>
+        private int cacheFrom;
+        private int cacheTo;
+        private int cacheMax;
+
+        public RightBound(Optioner optioner, int startX)
+        {
+            this.cells = new System.Collections.ArrayList();
+            this.optioner = optioner;
+            this.left = startX;
+            this.step = this.optioner.rightBoundStep;
+            this.maxRight = this.left;
+            // No cached range yet, so the first getMaxX must scan.
+            this.cacheFrom = - 1;
+        }
+
+        public void shift(int shiftx)
+        {
+            for (int i = 0; i < this.cells.Count; i++)
+            {
+                MyInteger myInteger = (MyInteger) this.cells[i];
+                myInteger.value += shiftx;
+            }
+
+            this.left += shiftx;
+            this.maxRight += shiftx;
+
+            // The cached maximum moves with the cells, so a valid cache stays valid after a shift.
+            if (this.cacheFrom >= 0)
+            {
+                this.cacheMax += shiftx;
+            }
+        }
+
+        public void add(Vertex v)
+        {
+            RightBound temp_this = this;
+            // The vertex counts as a vertical segment at its right edge, widened by its top and
+            // bottom extensions.
+            int num = v.getRight() + v.rightExt;
+            int num2 = v.getTop() - v.topExt;
+            int num3 = v.getBottom() + v.bottomExt;
+            temp_this.addSegment(num, num2, num, num3);
+        }
+
+        public void add(Edge e)
+        {
+            RightBound temp_this = this;
+
+            for (int i = 0; i < e.getPointCount() - 1; i++)
+            {
+                Point pointAt = e.getPointAt(i);
+                Point pointAt2 = e.getPointAt(i + 1);
+                temp_this.addSegment(pointAt.x, pointAt.y, pointAt2.x, pointAt2.y);
+            }
+        }
+
+        public void add(Icon i)
+        {
+            RightBound temp_this = this;
+            int right = i.getRight();
+            int top = i.getTop();
+            int bottom = i.getBottom();
+            temp_this.addSegment(right, top, right, bottom);
+        }
+
+        public int getMaxX(int y1, int y2)
+        {
+            // Negative y is clamped to band 0, matching how addSegment stores it.
+            y1 = Math.Max(y1, 0);
+            y2 = Math.Max(y2, 0);
+            int num = Math.Min(y1, y2);
+            int num2 = Math.Max(y1, y2);
+            int num3 = num / this.step;
+            int num4 = num2 / this.step;
+
+            // A range from band 0 down to the last band (or past it) covers every cell, so the
+            // running maximum answers it without a scan.
+            if (num3 == 0 && num4 >= this.cells.Count - 1)
+            {
+                return this.maxRight;
+            }
+
+            // Entirely below any stored band: nothing reaches there, so only the left edge bounds
+            // it.
+            if (num3 >= this.cells.Count)
+            {
+                return this.left;
+            }
+
+            num4 = Math.Min(num4, this.cells.Count - 1);
+
+            if (this.cacheFrom == num3 && this.cacheTo == num4)
+            {
+                return this.cacheMax;
+            }
+
+            // Incremental path for ranges wider than four bands that mostly overlap the cached
+            // range; for example, bands 0..9 cached and 2..11 asked overlap on 2..9, 8 bands
+            // against a width of 9.
+            if (num4 - num3 > 4 && this.cacheFrom >= 0)
+            {
+                // If num5..num6 is empty, 2*(num6-num5) is negative and the incremental path is
+                // skipped.
+                int num5 = Math.Max(num3, this.cacheFrom);
+                int num6 = Math.Min(num4, this.cacheTo);
+
+                if (2*(num6 - num5) > num4 - num3)
+                {
+                    // Scan only the bands outside the cached range first.
+                    int num7 = this.left;
+
+                    for (int j = num3; j < this.cacheFrom; j++)
+                    {
+                        MyInteger myInteger = (MyInteger) this.cells[j];
+                        num7 = Math.Max(num7, myInteger.value);
+                    }
+
+                    for (int k = this.cacheTo + 1; k <= num4; k++)
+                    {
+                        MyInteger myInteger2 = (MyInteger) this.cells[k];
+                        num7 = Math.Max(num7, myInteger2.value);
+                    }
+
+                    // If the outer bands already reach cacheMax, the overlap cannot raise it
+                    // further; otherwise rescan the overlap, stopping as soon as cacheMax is met
+                    // since no band in it exceeds that.
+                    if (num7 < this.cacheMax)
+                    {
+                        for (int l = num5;l <= num6; l++)
+                        {
+                            MyInteger myInteger3 = (MyInteger) this.cells[l];
+                            num7 = Math.Max(myInteger3.value, num7);
+
+                            if (num7 == this.cacheMax)
+                            {
+                                break;
+                            }
+                        }
+                    }
+
+                    this.cacheFrom = num3;
+                    this.cacheTo = num4;
+                    this.cacheMax = num7;
+                    return num7;
+                }
+            }
+
+            int num8 = this.left;
+
+            for (int m = num3; m <= num4; m++)
+            {
+                MyInteger myInteger4 = (MyInteger) this.cells[m];
+                num8 = Math.Max(num8, myInteger4.value);
+            }
+
+            this.cacheFrom = num3;
+            this.cacheTo = num4;
+            this.cacheMax = num8;
+            return num8;
+        }
+
+        /// <summary>
+        /// Positive result means the vertex must move right by that much to clear everything to its
+        /// left; negative means it has room.
+        /// </summary>
+        public int calculateShift(Vertex v)
+        {
+            int top = v.getTop();
+            int bottom = v.getBottom();
+            return this.getMaxX(top, bottom) - v.getLeft();
+        }
+
+        public int calculateShift(Edge e)
+        {
+            RightBound temp_this = this;
+            // An edge with fewer than two points returns int.MinValue, meaning no shift is
+            // required.
+            int num = int.MinValue;
+
+            for (int i = 0; i < e.getPointCount() - 1; i++)
+            {
+                Point pointAt = e.getPointAt(i);
+                Point pointAt2 = e.getPointAt(i + 1);
+                num = Math.Max(num, temp_this.segmentShift(pointAt.x, pointAt.y, pointAt2.x, pointAt2.y));
+            }
+
+            return num;
+        }
+
+        public int calculateShift(Icon i)
+        {
+            int top = i.getTop();
+            int bottom = i.getBottom();
+            return this.getMaxX(top, bottom) - i.getLeft();
+        }
+
+        public int getBottom()
+        {
+            return this.cells.Count * this.step;
+        }
+
+        public int getLeft()
+        {
+            return this.left;
+        }
+
+        /// <summary>
+        /// Returns how far the segment must move right so that in every band it crosses its x stays
+        /// at or right of that band's bound.
+        /// </summary>
+        private int segmentShift(int x1, int y1, int x2, int y2)
+        {
+            RightBound temp_this = this;
+            y1 = Math.Max(y1, 0);
+            y2 = Math.Max(y2, 0);
+            // Horizontal segments test their leftmost end against the band they lie in.
+            int num = Math.Min(x1, x2);
+
+            if (y1 == y2)
+            {
+                int num2 = y1 / temp_this.step;
+                int num3 = temp_this.cellValue(num2);
+                return num3 - num;
+            }
+
+            // Swap ends so y1 <= y2; the x values travel with their y.
+            if (y1 > y2)
+            {
+                int num4;
+                num4 = y1;
+                y1 = y2;
+                y2 = num4;
+                num4 = x1;
+                x1 = x2;
+                x2 = num4;
+            }
+
+            int num5 = y1 / temp_this.step;
+            int num6 = y2 / temp_this.step;
+            int num7 = int.MinValue;
+
+            for (int k = num5; k <= num6; k++)
+            {
+                // Takes the band edge where the sloped segment is furthest left: the top of the
+                // band when x grows downward, the bottom otherwise, so the shift is safe over the
+                // whole band.
+                int num8 = (x2 >= x1) ? (k * temp_this.step) : ((k + 1)* temp_this.step);
+                // Linear interpolation of x at y = num8; y2 > y1 here so the division is never by
+                // zero.
+                int num9 = ((num8 - y1)* x2 + (y2 - num8)*x1)/(y2 - y1);
+                // Interpolation past an end is clamped so x never goes left of the segment's
+                // leftmost end.
+                num9 = Math.Max(num9, num);
+                int num10 = temp_this.cellValue(k);
+                num7 = Math.Max(num7, num10 - num9);
+            }
+
+            return num7;
+        }
+
+        /// <summary>
+        /// Records a segment, padded by nComponentsSpace to the right and vertically, into every
+        /// band it touches.
+        /// </summary>
+        private void addSegment(int x1, int y1, int x2, int y2)
+        {
+            RightBound temp_this = this;
+            y1 = Math.Max(y1, 0);
+            y2 = Math.Max(y2, 0);
+            // Any added segment can raise a band, so the getMaxX cache is dropped.
+            temp_this.cacheFrom = - 1;
+            x1 += temp_this.optioner.nComponentsSpace;
+            x2 += temp_this.optioner.nComponentsSpace;
+            int num = Math.Max(x1, x2);
+
+            if (y1 == y2)
+            {
+                // A horizontal segment becomes a vertical stroke at its right end, spanning the
+                // padded y range.
+                y1 = Math.Max(0, y1 - temp_this.optioner.nComponentsSpace);
+                y2 += temp_this.optioner.nComponentsSpace;
+                x1 = x2 = Math.Max(x1, x2);
+            }
+            else
+            {
+                if (y2 < y1)
+                {
+                    int num2;
+                    num2 = y1;
+                    y1 = y2;
+                    y2 = num2;
+                    num2 = x1;
+                    x1 = x2;
+                    x2 = num2;
+                }
+
+                // Extends the sloped segment by nComponentsSpace at both ends along its own line,
+                // re-deriving x at the new y values; the top is clamped at 0.
+                int num3 = Math.Max(0, y1 - temp_this.optioner.nComponentsSpace);
+                int num4 = y2 + temp_this.optioner.nComponentsSpace;
+                int num5 = ((num3 - y1)*x2 + (y2 - num3)*x1)/(y2 - y1);
+                int num6 = ((num4 - y1)*x2 + (y2 - num4)*x1)/(y2 - y1);
+                x1 = num5;
+                x2 = num6;
+                y1 = num3;
+                y2 = num4;
+            }
+
+            int num7 = y1 / temp_this.step;
+            int num8 = y2 / temp_this.step;
+
+            for (int k = num7; k <= num8; k++)
+            {
+                int num9;
+
+                if (x1 == x2)
+                {
+                    num9 = x1;
+                }
+                else
+                {
+                    // Opposite to segmentShift: picks the band edge where the segment is furthest
+                    // right, so a band's bound covers the whole part inside it.
+                    int num10 = ((x2 <= x1) ? (k * temp_this.step) : ((k + 1)* temp_this.step));
+                    num9 = ((num10 - y1)* x2 + (y2 - num10)*x1)/(y2 - y1);
+                    // Clamped to the segment's rightmost end so extrapolation never overstates its
+                    // reach.
+                    num9 = Math.Min(num9, num);
+                }
+
+                MyInteger myInteger = temp_this.getCell(k);
+
+                // Bands only ever grow; maxRight follows the largest value stored.
+                if (num9 > myInteger.value)
+                {
+                    myInteger.value = num9;
+                    temp_this.maxRight = Math.Max(temp_this.maxRight, num9);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pads the list with cells at left until index exists.
+        /// </summary>
+        private MyInteger getCell(int index)
+        {
+            while (index >= this.cells.Count)
+            {
+                this.cells.Add(new MyInteger(this.left));
+            }
+
+            return (MyInteger) this.cells[index];
+        }
+
+        /// <summary>
+        /// Read-only counterpart of getCell: bands past the end read as left without being created.
+        /// </summary>
+        private int cellValue(int index)
+        {
+            return (index >= this.cells.Count) ? this.left : ((MyInteger) this.cells[index]).value;
+        }
+    }
+}

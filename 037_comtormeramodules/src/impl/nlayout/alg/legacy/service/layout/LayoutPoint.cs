@@ -1,0 +1,13 @@
+namespace com.tormera.modules.impl.nlayout.alg.legacy.service.layout
+{
+	/// <summary>
+	/// A mutable integer point. Changes to its coordinates are visible to any link that holds it.
+	/// </summary>
+	public interface LayoutPoint
+	{
+		void  setX(int x);
+		void  setY(int y);
+		int   getX();
+		int   getY();
+	}
+}

@@ -1,0 +1,12 @@
+using System.Collections;
+using com.tormera.modules.nlayout.identification;
+namespace com.tormera.modules.nlayout.graph
+{
+	/// <summary>
+	/// Groups other edges, its branches, which it refers to only by id.
+	/// </summary>
+	public interface SuperEdge : GraphElement
+	{
+		IEnumerator getBranchesIds();
+	}
+}

@@ -1,0 +1,14 @@
+using System.Collections;
+namespace com.tormera.modules.nlayout.graph.edge
+{
+	/// <summary>
+	/// Applied to each segment of an edge body in turn; doAction runs only on segments that pass
+	/// checkCondition.
+	/// </summary>
+	public interface EdgeSegmentActor
+	{
+		bool checkCondition(EdgeSegment segment);
+		void doAction(IEnumerator trackedSegmentsIterator, EdgeSegment curSegment);
+		System.Object getResult();
+	}
+}

@@ -1,0 +1,18 @@
+using System.Drawing;
+using com.tormera.modules.nlayout.geometry;
+namespace com.tormera.modules.nlayout.graph.edge
+{
+	/// <summary>
+	/// A box segment has separate permissions for where the incoming and the outgoing parts attach.
+	/// </summary>
+	public interface EdgeSegmentBox : EdgeSegment
+	{
+		void setSize(System.Drawing.Size size);
+		System.Drawing.Size getSize();
+		void setInAttachPermission(BoxAttachPermission inAttachPermission);
+		BoxAttachPermission getInAttachPermission();
+		void setOutAttachPermission(BoxAttachPermission outAttachPermission);
+		BoxAttachPermission getOutAttachPermission();
+		System.Drawing.Point getCorner(sbyte cornerName);
+	}
+}
