@@ -65,7 +65,8 @@ namespace Elrevia.Eco.IDEUtils
         {
             UnInitialized,
             Enterprise,
-            Architect
+            Architect,
+            Cap
         }
 
         public static bool AlwaysShowVisualisation

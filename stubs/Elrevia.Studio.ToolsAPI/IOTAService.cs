@@ -1,0 +1,9 @@
+// Stand-in for the IDE's tools API (Elrevia.Studio.ToolsAPI): the IDE's general service, as its callers use it.
+namespace Elrevia.Studio.ToolsAPI
+{
+    public interface IOTAService
+    {
+        /// <summary>The registry key, under HKEY_CURRENT_USER, where the IDE keeps its settings.</summary>
+        string BaseRegistryKey { get; }
+    }
+}
