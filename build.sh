@@ -4,6 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+for mk in stubs/native/*/Makefile; do [ -e "$mk" ] && make -s -C "$(dirname "$mk")"; done
 dotnet build BackEnd.sln -c Debug -nologo -v q -clp:ErrorsOnly
 [ "${1:-}" = test ] || exit 0
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)

@@ -596,6 +596,10 @@ namespace Elrevia.Delphi.Compiler
                             String.Format(ResCvtResources.GetString("EUnknownFileExtension"), ""));
                     }
                 }
+                catch (ConvertException)
+                {
+                    throw;
+                }
                 catch
                 {
                     throw new ConvertException(
