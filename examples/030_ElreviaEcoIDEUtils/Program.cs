@@ -4,7 +4,7 @@ using Elrevia.Studio.ToolsAPI;
 using Microsoft.Win32;
 
 // Plays the installer and the IDE around the IDE utilities:
-//   EcoIDEUtilsExample.exe BASEREGISTRYKEY [AlwaysShowVisualisation value to store | -]
+//   Elrevia.Eco.IDEUtils.Example.exe BASEREGISTRYKEY [AlwaysShowVisualisation value to store | -]
 // "-" (or no second argument) removes the stored preference.
 class Program
 {
