@@ -12,6 +12,7 @@ namespace Elrevia.Data.Schema
 		/// <summary>
 		/// These values start at 1, so 0 is not a valid object type.
 		/// </summary>
+		Unknown = 0,
 		Database = 1,
 		DataType = 2,
 		Table = 3,
@@ -21,7 +22,11 @@ namespace Elrevia.Data.Schema
 		User = 7,
 		Role = 8,
 		UDT = 9,
-		Package = 10
+		Package = 10,
+		Check = 11,
+		Foreign = 12,
+		Logical = 13,
+		AllSynonyms = 14
 	}
 
 	/// <summary>
@@ -35,7 +40,9 @@ namespace Elrevia.Data.Schema
 		SystemTable = 4,
 		Synonym = 8,
 		TempTable = 0x10,
-		Local = 0x20
+		Local = 0x20,
+		Dba = 0x40,
+		Snapshot = 0x80
 	}
 
 	/// <summary>
@@ -62,7 +69,11 @@ namespace Elrevia.Data.Schema
 		RowVersion = 2,
 		AutoIncr = 4,
 		Default = 8,
-		ReadOnly = 0x10
+		ReadOnly = 0x10,
+		CalculatedColumn = 0x20,
+		Base = Unknown,
+		AutoIncrement = AutoIncr,
+		DefaultValue = Default
 	}
 
 	/// <summary>
@@ -88,7 +99,8 @@ namespace Elrevia.Data.Schema
 		Procedure = 1,
 		Function = 2,
 		Package = 4,
-		SysProcedure = 8
+		SysProcedure = 8,
+		Synonym = 0x10
 	}
 
 	/// <summary>
@@ -97,6 +109,7 @@ namespace Elrevia.Data.Schema
 	[Flags]
 	public enum IndexType 
 	{
+		Undefined = 0,
 		NonUnique = 1,
 		Unique = 2,
 		PrimaryKey = 4
@@ -130,7 +143,86 @@ namespace Elrevia.Data.Schema
 		QualifiedName = 18,
 		QuotedObjectName = 19,
 		QuoteObjects = 20,
-		ObjectQuoteSuffix = 21
+		ObjectQuoteSuffix = 21,
+		SetCurrentSchema,
+		CurrentSchema,
+		SchemaSupportEnabled,
+		UpdateTablesInNative,
+		CatalogOrSchemaQueryPredicate,
+		AttachDBTimeout,
+		AutoIncservertype,
+		AutoIncservertype2,
+		AutoIncservertype4,
+		ColQuote,
+		EndColQuote,
+		Quote,
+		CommandText,
+		CommandTimeout,
+		ConnectionString,
+		LongConnectionString,
+		FormedSql,
+		LockTimeout,
+		LongStringsAsDataReader,
+		OpenTimeout,
+		PacketSize,
+		ReadOnly,
+		SelectString,
+		StoredProcName,
+		UserName,
+		Password,
+		AdminUser,
+		AdminPassword,
+		IdentifierQuoteChar,
+		QuotedIdentifierPrefix,
+		MaxIndexes,
+		MaxQueries,
+		MaxRecords,
+		MetaDataOpen,
+		QueryCatalog,
+		QueryQualifiedName,
+		QuerySchema,
+		QueryString,
+		QueryTableName,
+		RowSetSize,
+		SelectLimit,
+		SupportsOwner,
+		SupportsQualifier,
+		SupportsSubQueries,
+		UseCurrentMetaData,
+		ConnectionTimeout,
+		CurrentUserName,
+		EnableSSL,
+		IdQuotePrefix,
+		IdQuoteSuffix,
+		IdentifierQuoteString,
+		IsGlobalTransaction,
+		IsReadOnly,
+		IsTransactionMode,
+		IsUserDefined,
+		MaxPacketSize,
+		MinPacketSize,
+		MaxPoolSize,
+		MinPoolSize,
+		ProcName,
+		TableName,
+		CONN_QUOTE_OBJECT,
+		Locale,
+		META_ACTSTAT,
+		META_CREATEOWNER,
+		META_HAS_OBJECTNAME,
+		META_HAS_OWNER,
+		META_HAS_QUALIFIER,
+		META_IDENTIFIER_QUOTECHAR,
+		META_INCLUDE_DESCRIPTION,
+		META_KEYSETLVEL,
+		META_MAXINDEXCOLS,
+		META_METADATATRACKING,
+		META_OBJNAME,
+		META_OBJOWNER,
+		META_PARAMMRKR,
+		META_QUOTESTR,
+		META_SORTBYINDEX,
+		META_USE_FAST_MODE
 	}
 	
 	/// <summary>
