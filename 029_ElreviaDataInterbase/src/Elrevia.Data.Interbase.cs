@@ -112,12 +112,12 @@ namespace Elrevia.Data.Interbase
             sb.Append(" (");
             // The column list and the parameter list are built from the same columns in the same
             // mode, so each column lines up with its parameter by position.
-            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, null, ColumnListType.SelectList, false, RenverelUpdateMode.UpdBegun));
+            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, null, ColumnListType.NameOnly, false, RenverelUpdateMode.WhereAll));
             // values
             sb.Append(RenverelResolverHelper.Values);
             // Parameters are added to Command while this list is generated, so the command must be
             // the one that will run this text.
-            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.Parameters, false, RenverelUpdateMode.UpdBegun));
+            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.ParamQuestion, false, RenverelUpdateMode.WhereAll));
 
             sb.Append(")");
 
@@ -136,14 +136,14 @@ namespace Elrevia.Data.Interbase
             sb.Append(tableName);
             // set list
             sb.Append(RenverelResolverHelper.Set);
-            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.UpdateList, false, UpdateMode));
+            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, false, UpdateMode));
             // where list
             if (RenverelResolverHelper.IsSearchable(columns, UpdateMode))
             {
                 sb.Append(RenverelResolverHelper.Where);
                 // The same UpdateList type with the last flag set to true builds the WHERE list
                 // instead of the SET list.
-                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.UpdateList, true, UpdateMode));
+                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, true, UpdateMode));
             }
 
             return sb.ToString();
@@ -163,7 +163,7 @@ namespace Elrevia.Data.Interbase
             if (RenverelResolverHelper.IsSearchable(columns, UpdateMode))
             {
                 sb.Append(RenverelResolverHelper.Where);
-                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.UpdateList, true, UpdateMode));
+                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, true, UpdateMode));
             }
 
             return sb.ToString();
@@ -176,7 +176,7 @@ namespace Elrevia.Data.Interbase
             StringBuilder sb = new StringBuilder();
 
             sb.Append(RenverelResolverHelper.Select);
-            sb.Append(RenverelResolverHelper.GenerateSelectList(this, columns, null, ColumnListType.SelectList));
+            sb.Append(RenverelResolverHelper.GenerateSelectList(this, columns, null, ColumnListType.NameOnly));
             sb.Append(RenverelResolverHelper.From);
             string tableName = CheckQuotes(TableName);
             sb.Append(tableName);

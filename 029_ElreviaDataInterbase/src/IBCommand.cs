@@ -220,7 +220,7 @@ public partial class IBCommand : ISQLCommand
 
 	  switch( uType )
 		  {
-		  case RenverelType.AnsiChar:
+		  case RenverelType.String:
 			  //New Interbase SubTypes.
 			  switch( (int)(pParam.uSubType)) {
 			    case Commands.RENVEREL_STYPE_IB_CHAR:
@@ -251,12 +251,12 @@ public partial class IBCommand : ISQLCommand
 				  ret = SetFloatValue( ref pParam, Value, Length);
 			  break;
 		  case RenverelType.Double:
-		  case RenverelType.BDE:
+		  case RenverelType.BCD:
 			  pParam.uPhyType = IBTypes.fldIBDOUBLE;
 			  if( pParam.iInd != -1 || pParam.eParamType == RenverelParamType.Output )
 				  ret = SetDoubleValue( ref pParam, Value, Length);
 			  break;
-		  case RenverelType.TimeStamp:
+		  case RenverelType.DateTime:
 			  pParam.uPhyType = IBTypes.fldIBTIMESTAMP;
 			  if( pParam.iInd != -1 || pParam.eParamType == RenverelParamType.Output )
 				  ret = SetTimeStampValue( ref pParam, Value, Length);
@@ -618,7 +618,7 @@ public partial class IBCommand : ISQLCommand
 			break;
 
 		case IBTypes.fldIBCHAR:
-			pCol.uLogType		= (short)RenverelType.AnsiChar;
+			pCol.uLogType		= (short)RenverelType.String;
 			pCol.uLogSubType	= 51;	
 			pCol.iLogPrecision  = pCol.uLength; 
 			// For CHAR(10), the logical length is 11 and the bound width is 11.
@@ -628,7 +628,7 @@ public partial class IBCommand : ISQLCommand
 			break;
 
 		case IBTypes.fldIBVARCHAR:
-			pCol.uLogType		= (short)RenverelType.AnsiChar;
+			pCol.uLogType		= (short)RenverelType.String;
 			pCol.uLogSubType	= 0;	
 			pCol.iLogPrecision  = pCol.uLength; 
 			pCol.uLogLength		= (uint)(pCol.uLength + 1);
@@ -639,7 +639,7 @@ public partial class IBCommand : ISQLCommand
 			break;
 
 		case IBTypes.fldIBTIMESTAMP:
-			pCol.uLogType		= (short)RenverelType.TimeStamp;
+			pCol.uLogType		= (short)RenverelType.DateTime;
 			pCol.uLogSubType	= 0;
 			pCol.uLogLength		= (uint)sizeof( RenverelTimeStamp ) ;
 			pCol.szColTypeName = "TIMESTAMP";
@@ -662,7 +662,7 @@ public partial class IBCommand : ISQLCommand
 		case IBTypes.fldIBINT64:
 		case IBTypes.fldIBDECIMAL:
 		case IBTypes.fldIBNUMERIC:
-			pCol.uLogType		= (short)RenverelType.BDE;
+			pCol.uLogType		= (short)RenverelType.BCD;
 			pCol.uLogSubType	= 0;
 			pCol.szColTypeName = "NUMERIC";
 			break;
@@ -737,7 +737,7 @@ public partial class IBCommand : ISQLCommand
 }
 
 
-  internal int GetColAttr( short iColumnNumber, out Column pColumn )
+  internal int GetColumn( short iColumnNumber, out Column pColumn )
   {
 	int ret = 0;
 
@@ -755,7 +755,7 @@ public partial class IBCommand : ISQLCommand
   }
 
 
-  internal byte[] GetRecord() 
+  internal byte[] GetData() 
   {
     return m_pBuffer ;      
   }
@@ -766,7 +766,7 @@ public partial class IBCommand : ISQLCommand
     return m_pConn.DBHandle ;
   }
 
-  internal short ColumnCount() {
+  internal short GetColumnCount() {
 	  return (short)m_nResultCols ;
   }
 

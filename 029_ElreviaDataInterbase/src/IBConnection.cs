@@ -131,7 +131,7 @@ public partial class IBConnection : ISQLConnection
 				  else if( string.Compare( s, "DirtyRead" , true ) == 0)
 					  m_IsolationLevel = RenverelIsolation.DirtyRead;
 				  else
-					  m_IsolationLevel = RenverelIsolation.UnSpecified;
+					  m_IsolationLevel = RenverelIsolation.Unspecified;
 				  // DirtyRead and unknown names are rejected here, although BeginTransaction
 				  // accepts ReadUncommitted later.
 				  if(  !(	m_IsolationLevel == RenverelIsolation.ReadCommitted ||
@@ -270,7 +270,7 @@ public partial class IBConnection : ISQLConnection
   {
 	ISQLMetaData metadata ;
 	metadata = new IBMetaData(this);
-	metadata.SetProperty(MetaDataProps.Catalog, m_szCatalog);
+	metadata.SetProperty(MetaDataProps.CatalogName, m_szCatalog);
 	metadata.SetProperty(MetaDataProps.QuoteObjects, m_bQuoteObject);
 	return metadata ;
   }

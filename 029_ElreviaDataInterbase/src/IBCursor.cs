@@ -548,7 +548,7 @@ namespace Elrevia.Data.Interbase
                 pData = _mComm.GetData();
                 // The handle is fetched before the null check, but it is used only when the value
                 // is not NULL.
-                pRecBuff = _mComm.GetRecBuffer(); // to perform SQLGetBlob
+                pRecBuff = _mComm.GetDBHandle(); // to perform SQLGetBlob
                 if (pData != null)
                 {
                     fixed (byte* pBuff = &pData[pCol.uNullOffset])
@@ -577,6 +577,93 @@ namespace Elrevia.Data.Interbase
         public int GetVarBytes(short uColumn, ref byte[] buffer, ref int iInd, int iLength)
         {
             int Ret = 0;
+            return Ret;
+        }
+
+        /// <summary>
+        /// DATE, TIME and TIMESTAMP columns are converted by the native side into a
+        /// RenverelTimeStamp, which is handed back as a DateTime.
+        /// </summary>
+        public unsafe int GetTimeStamp(short uColumn, ref DateTime Data, ref int iInd)
+        {
+            int Ret = 0;
+            byte[] pData = null;
+            Column pCol = null;
+            int Temp = 0;
+            RenverelTimeStamp ts = new RenverelTimeStamp();
+            iInd = 0;
+
+            Ret = this._mComm.GetColumn(uColumn, out pCol);
+            if (Ret == 0 && pCol != null)
+            {
+                pData = _mComm.GetData();
+                if (pData != null)
+                {
+                    fixed (byte* pBuff = &pData[pCol.uNullOffset])
+                    {
+                        Temp = *(int*)pBuff;
+                    }
+                    if (Temp != -1)
+                    {
+                        iInd = 0;
+                        fixed (byte* pBuff = &pData[pCol.uOffset])
+                        {
+                            if (pCol.uPhyType == IBTypes.fldIBDATE)
+                                Ret = RenverelIB.SQLGetDate((void*)pBuff, (void*)&ts);
+                            else if (pCol.uPhyType == IBTypes.fldIBTIME)
+                                Ret = RenverelIB.SQLGetTime((void*)pBuff, (void*)&ts);
+                            else
+                                Ret = RenverelIB.SQLGetTimeStamp((void*)pBuff, (void*)&ts);
+                        }
+                        Data = ts.ToDateTime();
+                    }
+                    else
+                    {
+                        iInd = 1;
+                    }
+                }
+            }
+            return Ret;
+        }
+
+        /// <summary>
+        /// The blob reference in the row is handed to the native side with the connection handle,
+        /// which reads the blob's length.
+        /// </summary>
+        public unsafe int GetBlobSize(short uColumn, ref long lBlobSize, ref int iInd)
+        {
+            int Ret = 0;
+            byte[] pData = null;
+            Column pCol = null;
+            int Temp = 0;
+            int nLen = 0;
+            iInd = 0;
+
+            Ret = this._mComm.GetColumn(uColumn, out pCol);
+            if (Ret == 0 && pCol != null)
+            {
+                pData = _mComm.GetData();
+                if (pData != null)
+                {
+                    fixed (byte* pBuff = &pData[pCol.uNullOffset])
+                    {
+                        Temp = *(int*)pBuff;
+                    }
+                    if (Temp != -1)
+                    {
+                        iInd = 0;
+                        fixed (byte* pBuff = &pData[pCol.uOffset])
+                        {
+                            Ret = RenverelIB.SQLGetBlobLength(_mComm.GetDBHandle(), (void*)pBuff, &nLen);
+                        }
+                        lBlobSize = nLen;
+                    }
+                    else
+                    {
+                        iInd = 1;
+                    }
+                }
+            }
             return Ret;
         }
 

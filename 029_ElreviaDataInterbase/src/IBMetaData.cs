@@ -51,7 +51,7 @@ namespace Elrevia.Data.Interbase
 		{
 			switch (eMetaProp) 
 			{
-				case MetaDataProps.SchemaNameValue:
+				case MetaDataProps.CatalogName:
 					if (Value != null)
 					{
 						// The owner filter is compared against the catalog's stored names, so the
@@ -84,7 +84,7 @@ namespace Elrevia.Data.Interbase
 					// Fixed value handed back to the data-access layer for this property.
 					Value = 67;
 					break;
-				case MetaDataProps.SchemaNameValue:
+				case MetaDataProps.CatalogName:
 					Value = catalog;
 					break;
 				case MetaDataProps.SetCurrentSchema:
@@ -93,7 +93,7 @@ namespace Elrevia.Data.Interbase
 				case MetaDataProps.CurrentSchema:
 					Value = schema;
 					break;
-				case MetaDataProps.IdentifierQuoteOpenChar:
+				case MetaDataProps.ObjectQuoteChar:
 					// Only dialect 3 quotes identifiers with double quotes. Other dialects get an
 					// empty quote string, so identifiers are emitted bare.
 					if (connection.SQLDialect == 3)
@@ -105,7 +105,7 @@ namespace Elrevia.Data.Interbase
 						Value = String.Empty;
 					}
 					break;
-				case MetaDataProps.IdentifierQuoteCloseChar:
+				case MetaDataProps.ObjectQuoteSuffix:
 					if (connection.SQLDialect == 3)
 					{
 						Value = "\"";
@@ -307,7 +307,7 @@ namespace Elrevia.Data.Interbase
 		{
 			// The request is rejected only when it is nonzero and asks for none of the three
 			// supported kinds. Zero falls through and selects user tables only.
-			if ((eTable & TableType.UserTable) == 0 
+			if ((eTable & TableType.Table) == 0 
 				&& (eTable & TableType.View) == 0
 				&& (eTable & TableType.SystemTable) == 0
 				&& eTable != 0)
@@ -336,7 +336,7 @@ namespace Elrevia.Data.Interbase
 			}
 
 			//check if user tables asked for (the default)
-			if ((eTable & TableType.UserTable) != 0)
+			if ((eTable & TableType.Table) != 0)
 			{
 				if ((eTable & TableType.View) != 0)
 				{
@@ -445,7 +445,7 @@ namespace Elrevia.Data.Interbase
 					}
 					else //is a table
 					{
-						row["TableType"] = (int)TableType.UserTable;
+						row["TableType"] = (int)TableType.Table;
 					}
 				}
 				dt.Rows.Add(row);
@@ -673,7 +673,7 @@ namespace Elrevia.Data.Interbase
 					}
 					else
 					{
-						row["ColumnType"] = ColumnType.Computed;
+						row["ColumnType"] = ColumnType.CalculatedColumn;
 					}
 				}
 				else
@@ -750,7 +750,7 @@ namespace Elrevia.Data.Interbase
 			sb.Append("FROM RDB$PROCEDURE_PARAMETERS A, RDB$FIELDS B, RDB$PROCEDURES C ");
 			// The procedure name is matched exactly and is not upper-cased, so its case must match
 			// the catalog.
-			sb.Append("WHERE RDB$PROCEDURE_NAME='");
+			sb.Append("WHERE A.RDB$PROCEDURE_NAME='");
 			sb.Append(EscapeLiteral(szProcName));
 			sb.Append("' AND A.RDB$FIELD_SOURCE=B.RDB$FIELD_NAME ");
 			sb.Append("AND A.RDB$PROCEDURE_NAME = C.RDB$PROCEDURE_NAME ");
@@ -872,7 +872,7 @@ namespace Elrevia.Data.Interbase
 			sb.Append("FROM RDB$INDICES A, RDB$INDEX_SEGMENTS B, RDB$RELATIONS D ");
 			// The outer join attaches the table's primary-key constraint, if any. The PrimaryKey
 			// filter below compares against its index name.
-			sb.Append("FULL OUTER JOIN RDB$RELATION_CONSTRAINTS C ON A.RDB$RELATION_NAME = C.RDB$RELATION_NAME AND C.RDB$CONSTRAINT_TYPE = 'PRIMARY KEY' ");
+			sb.Append("FULL OUTER JOIN RDB$RELATION_CONSTRAINTS C ON D.RDB$RELATION_NAME = C.RDB$RELATION_NAME AND C.RDB$CONSTRAINT_TYPE = 'PRIMARY KEY' ");
 			sb.Append("WHERE (A.RDB$SYSTEM_FLAG <> 1 OR A.RDB$SYSTEM_FLAG IS NULL) AND (A.RDB$INDEX_NAME = B.RDB$INDEX_NAME) AND (A.RDB$RELATION_NAME = D.RDB$RELATION_NAME)");
 
 			if (szTableName.Length > 0)
@@ -1009,9 +1009,9 @@ namespace Elrevia.Data.Interbase
 			// Both primary-key and unique constraints are fetched. Sorting by constraint type puts
 			// PRIMARY KEY rows before UNIQUE rows.
 			sb.Append("select rdb$field_name, rdb$field_position, rdb$constraint_type, C.rdb$owner_name ");
-			sb.Append("from rdb$relation_constraints rr, rdb$relations C ");
+			sb.Append("from rdb$relations C, rdb$relation_constraints rr ");
 			sb.Append("join rdb$index_segments ri on rr.rdb$index_name = ri.rdb$index_name ");
-			sb.Append("where rdb$relation_name = UPPER('");
+			sb.Append("where rr.rdb$relation_name = UPPER('");
 			sb.Append(EscapeLiteral(szTable));
 			sb.Append("') and (rdb$constraint_type='PRIMARY KEY' or rdb$constraint_type='UNIQUE') ");
 			sb.Append("and rr.rdb$relation_name = c.rdb$relation_name ");
@@ -1097,7 +1097,7 @@ namespace Elrevia.Data.Interbase
 					}
 					else
 					{
-						newRow["IsReadOnly"] = ((ColumnType) row["ColumnType"] == ColumnType.Computed); 
+						newRow["IsReadOnly"] = ((ColumnType) row["ColumnType"] == ColumnType.CalculatedColumn); 
 					}
 					newRow["IsRowVersion"] = false; 
 					newRow["IsUnique"] = false; 

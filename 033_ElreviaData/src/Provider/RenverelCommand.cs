@@ -173,8 +173,9 @@ namespace Elrevia.Data.Provider
 				bool isNull = p.Value == null || p.Value == DBNull.Value;
 				RenverelType type = p.RenverelType;
 				RenverelType subType = p.RenverelSubType;
-				if (type == RenverelType.Unknown && !isNull)
-					type = TypeOf(p.Value);
+				// an untyped null goes as a null string, which the server converts to any type
+				if (type == RenverelType.Unknown)
+					type = isNull ? RenverelType.String : TypeOf(p.Value);
 				if (type == RenverelType.Blob && subType == RenverelType.Unknown)
 					subType = p.Value is byte[] ? RenverelType.stBinary : RenverelType.BlobText;
 				int length = 0;

@@ -133,7 +133,6 @@ namespace Elrevia.Data.Provider
 					conn.FreeConnect();
 				}
 			}
-			conn.SetProperty(ConnectionProps.Database, Database);
 			sqlConnection = conn;
 			state = ConnectionState.Open;
 		}
