@@ -334,7 +334,8 @@ public partial class IBConnection : ISQLConnection
 
   public unsafe int Commit( int ilTransID ) 
   {
-    // Native transaction code 2 is commit. The retain options parsed earlier are not used here.
+    // Native transaction code 2 is commit. The retain options go to the native layer in Connect,
+    // which then commits retaining.
     return RenverelIB.SQLTransact( m_SQLConn, 2, ilTransID, 0, 0 ) ;
   }
 

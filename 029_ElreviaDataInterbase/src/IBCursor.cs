@@ -530,8 +530,8 @@ namespace Elrevia.Data.Interbase
         }
 
         /// <summary>
-        /// The blob field holds a reference, not the data. SQLGetBlob needs the command's record
-        /// buffer handle to fetch the contents into buffer.
+        /// The blob field holds a reference, not the data. SQLGetBlob needs the connection handle,
+        /// which the command hands on, to fetch the contents into buffer.
         /// </summary>
         public unsafe int GetBlob(short uColumn, ref byte[] buffer, ref int iInd, int iLength)
         {

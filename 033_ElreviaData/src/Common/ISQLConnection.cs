@@ -67,14 +67,14 @@ namespace Elrevia.Data.Common
 
 	
 		//escape commands specific to a data source is in a string, 
-		//this call is made immediately after Connect by the engine
+		//this call is made immediately before Connect by the engine
 		//and the client does not call this directly.
 		//SetOptions in the engine section records the passed strings
 		//and passes them in Connect.
 		int GetErrorMessage(ref StringBuilder ErrorMessage);
 
         /// <summary>
-        /// The engine passes the recorded option strings in here right after Connect, as the note
+        /// The engine passes the recorded option strings in here right before Connect, as the note
         /// above describes. Clients don't call it themselves.
         /// </summary>
         int SetOptions(string ConnOptions);
