@@ -344,7 +344,7 @@ namespace Elrevia.Data.MSAccess
                         ret = SetBigIntParam(ref pParam, Value, Length);
                     }
                     break;
-                case RenverelType.Float:
+                case RenverelType.Single:
                     pParam.uPhyType = PhyReal;
                     if (pParam.iInd != NullIndicator || 
                         pParam.eParamType != RenverelParamType.Input)
@@ -912,8 +912,8 @@ namespace Elrevia.Data.MSAccess
             {
                 case PhySmallInt:
                 case PhyTinyInt:
-                    c.uLogType = (UInt16)RenverelType.Int16;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Int16;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.szColTypeName	= "SMALLINT";
                     c.iLogPrecision = 2;
                     c.uLength = 2;
@@ -921,8 +921,8 @@ namespace Elrevia.Data.MSAccess
                     c.iLogScale = 0;
                     break;
                 case PhyInteger:
-                    c.uLogType = (UInt16)RenverelType.Int32;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Int32;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.szColTypeName = "INTEGER";
                     c.iLogPrecision = 4;
                     c.uLength = 4;
@@ -930,8 +930,8 @@ namespace Elrevia.Data.MSAccess
                     c.iLogScale = 0;
                     break;
                 case PhyBigInt:
-                    c.uLogType = (UInt16)RenverelType.Int64;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Int64;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.szColTypeName = "BIGINT";
                     c.iLogPrecision = 8;
                     c.uLength = 8;
@@ -939,8 +939,8 @@ namespace Elrevia.Data.MSAccess
                     c.iLogScale = 0;
                     break;
                 case PhyReal:
-                    c.uLogType = (UInt16)RenverelType.Float;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Single;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.iLogPrecision = 4;
                     c.uLength = 4;
                     c.uLogLength= 4;
@@ -949,8 +949,8 @@ namespace Elrevia.Data.MSAccess
                     break;
                 case PhyFloat:
                 case PhyDouble:
-                    c.uLogType = (UInt16)RenverelType.Double;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Double;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.iLogPrecision = 8;
                     c.uLength = 8;
                     c.uLogLength= 8;
@@ -958,8 +958,8 @@ namespace Elrevia.Data.MSAccess
                     c.iLogScale = 0;
                     break;
                 case PhyChar:
-                    c.uLogType = (UInt16)RenverelType.String;
-                    c.uLogSubType = (UInt16)RenverelSubType.FixedChar;
+                    c.uLogType = (Int16)RenverelType.String;
+                    c.uLogSubType = (Int16)RenverelSubType.FixedChar;
                     c.iLogPrecision = c.uLength;
                     c.iLogScale = 0;
                     // One byte is added for the terminating zero, so a 10-character column binds
@@ -968,8 +968,8 @@ namespace Elrevia.Data.MSAccess
                     c.szColTypeName	= "CHAR";
                     break;
                 case PhyVarchar:
-                    c.uLogType = (UInt16)RenverelType.String;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.String;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.iLogPrecision = c.uLength;
                     c.iLogScale = 0;
                     c.uLogLength = (UInt32)(c.uLength = (short)((short)c.uLength + 1));
@@ -977,49 +977,49 @@ namespace Elrevia.Data.MSAccess
                     break;
         
                 case PhyTimestamp:
-                    c.uLogType = (UInt16)RenverelType.DateTime;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.DateTime;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     // All date and time kinds are read into one timestamp structure.
                     c.uLogLength = (UInt32)(sizeof(RenverelTimeStamp));
                     c.szColTypeName	= "DATETIME";
                     break;
                 case PhyDate:
-                    c.uLogType = (UInt16)RenverelType.Date;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Date;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.uLogLength = (UInt32)(sizeof(RenverelTimeStamp));
                     c.szColTypeName	= "DATE";
                     break;
                 case PhyTime:
-                    c.uLogType = (UInt16)RenverelType.Time;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Time;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.uLogLength = (UInt32)(sizeof(RenverelTimeStamp));
                     c.szColTypeName	= "TIME";
                     break;
                 case PhyNumeric:
                 case PhyDecimal:
-                    c.uLogType = (UInt16)RenverelType.Decimal;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Decimal;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.szColTypeName	= "NUMERIC";
                     break;
                 
                 case PhyImage:
-                    c.uLogType = (UInt16)RenverelType.Blob;
-                    c.uLogSubType = (UInt16)RenverelSubType.Binary;
+                    c.uLogType = (Int16)RenverelType.Blob;
+                    c.uLogSubType = (Int16)RenverelSubType.Binary;
                     c.szColTypeName	= "IMAGE";
                     break;
                 case PhyText:
-                    c.uLogType = (UInt16)RenverelType.Blob;
-                    c.uLogSubType = (UInt16)RenverelSubType.Memo;
+                    c.uLogType = (Int16)RenverelType.Blob;
+                    c.uLogSubType = (Int16)RenverelSubType.Memo;
                     c.szColTypeName	= "TEXT";
                     break;
                 case PhyNText:
-                    c.uLogType = (UInt16)RenverelType.Blob;
-                    c.uLogSubType = (UInt16)RenverelSubType.Memo;
+                    c.uLogType = (Int16)RenverelType.Blob;
+                    c.uLogSubType = (Int16)RenverelSubType.Memo;
                     c.szColTypeName	= "NTEXT";
                     break;
                 case PhyBinary:
-                    c.uLogType = (UInt16)RenverelType.VarBytes;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.VarBytes;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.iLogPrecision = c.uLength;
                     c.iLogScale = 0;
                     // Two bytes are added for the length prefix of variable binary data.
@@ -1027,24 +1027,24 @@ namespace Elrevia.Data.MSAccess
                     c.szColTypeName	= "BINARY";
                     break;
                 case PhyVarBinary:
-                    c.uLogType = (UInt16)RenverelType.VarBytes;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.VarBytes;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.iLogPrecision = c.uLength;
                     c.iLogScale = 0;
                     c.uLogLength = (UInt32)(c.uLength + 2);
                     c.szColTypeName	= "VARBINARY";
                     break;
                 case PhyVariant:
-                    c.uLogType = (UInt16)RenverelType.VarBytes;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.VarBytes;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.iLogPrecision = c.uLength;
                     c.iLogScale = 0;
                     c.uLogLength = (UInt32)(c.uLength + 2);
                     c.szColTypeName	= "VARIANT";
                     break;
                 case PhyGuid:
-                    c.uLogType = (UInt16)RenverelType.Guid;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Guid;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.iLogPrecision = 38;
                     // A GUID is 38 characters, plus a terminator, giving 39.
                     c.uLength = 39;
@@ -1053,8 +1053,8 @@ namespace Elrevia.Data.MSAccess
                     c.szColTypeName	= "UNIQUEIDENTIFIER";
                     break;
                 case PhyBit:
-                    c.uLogType = (UInt16)RenverelType.Boolean;
-                    c.uLogSubType = (UInt16)RenverelSubType.NotSet;
+                    c.uLogType = (Int16)RenverelType.Boolean;
+                    c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.iLogPrecision = c.uLength;
                     c.iLogScale = 0;
                     c.uLogLength = (UInt32)c.uLength;
@@ -1186,7 +1186,7 @@ namespace Elrevia.Data.MSAccess
             return hstmt;
         }
 
-        internal Int16 GetNCols()
+        internal Int16 GetColumnCount()
         {
             return (Int16)nResultCols;
         }

@@ -193,7 +193,7 @@ namespace Elrevia.Data.MSAccess
 		public ISQLMetaData GetMetaData()
 		{
 			ISQLMetaData meta = new MSAMetaData(this);
-			meta.SetProperty(MetaDataProps.Database,mdbName);
+			meta.SetProperty(MetaDataProps.DatabaseName,mdbName);
 			meta.SetProperty(MetaDataProps.Quote,quote);
 			return meta;
 		}
@@ -274,7 +274,13 @@ namespace Elrevia.Data.MSAccess
 					break;
 			}
 		}
-		internal unsafe void* MSAConn()
+		public unsafe int GetErrorMessage(ref StringBuilder ErrorMessage)
+		{
+			short len = 0;
+			return RenverelMSA.SQLGetError(m_hConn, null, ErrorMessage, ErrorMessage.Capacity, &len);
+		}
+
+		internal unsafe void* Getdbc()
 		{
 			return m_hConn;
 		}

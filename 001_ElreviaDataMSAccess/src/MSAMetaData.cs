@@ -86,7 +86,7 @@ namespace Elrevia.Data.MSAccess
       (short)RenverelType.Int16,
       (short)RenverelType.Int32,
       (short)RenverelType.Int64,
-      (short)RenverelType.Float,
+      (short)RenverelType.Single,
       (short)RenverelType.Double,
       (short)RenverelType.String,
       (short)RenverelType.String,
@@ -116,15 +116,15 @@ namespace Elrevia.Data.MSAccess
       (short)RenverelType.Unknown,
       (short)RenverelType.Unknown,
       (short)RenverelType.Unknown,
-      (short)RenverelType.stFixed,
+      (short)RenverelType.StringFixed,
       (short)RenverelType.Unknown,
       (short)RenverelType.Unknown,
       (short)RenverelType.Unknown,
       (short)RenverelType.Unknown,
       (short)RenverelType.Unknown,
       (short)RenverelType.stBinary,
-      (short)RenverelType.stMemo,
-      (short)RenverelType.stMemo,
+      (short)RenverelType.BlobText,
+      (short)RenverelType.BlobText,
       (short)RenverelType.Unknown,
       (short)RenverelType.Unknown,
       (short)RenverelType.Unknown,
@@ -146,10 +146,10 @@ namespace Elrevia.Data.MSAccess
     {
       switch (eMetaProp)
       {
-        case MetaDataProps.CatName:
+        case MetaDataProps.CatalogName:
           m_sCatName = ((string)Value);
           break;
-        case MetaDataProps.Schema:
+        case MetaDataProps.SchemaName:
           // A null schema is ignored so the previous schema, empty by default, stays in effect;
           // the other string properties accept null as given.
           if (null != Value)
@@ -160,7 +160,7 @@ namespace Elrevia.Data.MSAccess
         case MetaDataProps.ObjectName:
           m_sName = ((string)Value);
           break;
-        case MetaDataProps.Isolation:
+        case MetaDataProps.TransactionIsoLevel:
           m_iIsolation = ((RenverelIsolation)Value);
           break;
         case MetaDataProps.ConnectionString:
@@ -182,10 +182,10 @@ namespace Elrevia.Data.MSAccess
     {
       switch (eMetaProp)
       {
-        case MetaDataProps.CatName://Returns CatName passed in Meta Data call.
+        case MetaDataProps.CatalogName://Returns CatName passed in Meta Data call.
           Value = m_sCatName;
           break;
-        case MetaDataProps.Schema://Returns Owner Name passed in Meta Data call.
+        case MetaDataProps.SchemaName://Returns Owner Name passed in Meta Data call.
           Value = m_sSchemaName;
           break;
         case MetaDataProps.ObjectName://Returns Object Name passed in Meta Data call.
@@ -194,7 +194,7 @@ namespace Elrevia.Data.MSAccess
         case MetaDataProps.UserName:
           Value = m_sUid;
           break;
-        case MetaDataProps.Isolation://Returns the default isolation level.
+        case MetaDataProps.TransactionIsoLevel://Returns the default isolation level.
           Value = m_iIsolation;
           break;
         case MetaDataProps.ReadOnly:
@@ -361,13 +361,13 @@ namespace Elrevia.Data.MSAccess
               if (String.Compare(szInfo,"SYSTEM VIEW")==0)
                 dr["TableType"] = (int)TableType.View;
               if (String.Compare(szInfo,"SYSTEM TABLE")==0)
-                dr["TableType"] = (int)TableType.SysTable;
+                dr["TableType"] = (int)TableType.SystemTable;
               if (String.Compare(szInfo,"SYNONYM")==0)
                 dr["TableType"] = (int)TableType.Synonym;
               if (String.Compare(szInfo, "GLOBAL TEMPORARY") == 0)
-                dr["TableType"] = (int)TableType.GlobalTableTempSchema;
+                dr["TableType"] = (int)TableType.TempTable;
               if (String.Compare(szInfo, "LOCALL TEMPORARY") == 0)
-                dr["TableType"] = (int)TableType.LocalTableSessionSchema;
+                dr["TableType"] = (int)TableType.Local;
             }
             pTable.Rows.Add(dr);
           }
@@ -418,13 +418,13 @@ namespace Elrevia.Data.MSAccess
               if (String.Compare(szInfo,"SYSTEM VIEW")==0)
                 dr["TableType"] = (int)TableType.View;
               if (String.Compare(szInfo,"SYSTEM TABLE")==0)
-                dr["TableType"] = (int)TableType.SysTable;
+                dr["TableType"] = (int)TableType.SystemTable;
               if (String.Compare(szInfo,"SYNONYM")==0)
                 dr["TableType"] = (int)TableType.Synonym;
               if (String.Compare(szInfo, "GLOBAL TEMPORARY") == 0)
-                dr["TableType"] = (int)TableType.GlobalTableTempSchema;
+                dr["TableType"] = (int)TableType.TempTable;
               if (String.Compare(szInfo, "LOCALL TEMPORARY") == 0)
-                dr["TableType"] = (int)TableType.LocalTableSessionSchema;
+                dr["TableType"] = (int)TableType.Local;
             }
             pTable.Rows.Add(dr);
           }
@@ -435,9 +435,9 @@ namespace Elrevia.Data.MSAccess
         }
       }
 
-      if (( (int)eTable & (int)TableType.SysTable ) != 0)
+      if (( (int)eTable & (int)TableType.SystemTable ) != 0)
       {
-        hr = pSQLCommand.GetSchema(MetaDataType.Tables, m_sCatName, m_sSchemaName, szTableName, constraint,  (int)TableType.SysTable, out pSQLCursor );
+        hr = pSQLCommand.GetSchema(MetaDataType.Tables, m_sCatName, m_sSchemaName, szTableName, constraint,  (int)TableType.SystemTable, out pSQLCursor );
         if (hr == RenverelErrorCode.RENVEREL_SOK)
         {
           MSACursor cursor = (MSACursor)pSQLCursor;
@@ -475,13 +475,13 @@ namespace Elrevia.Data.MSAccess
               if (String.Compare(szInfo,"SYSTEM VIEW")==0)
                 dr["TableType"] = (int)TableType.View;
               if (String.Compare(szInfo,"SYSTEM TABLE")==0)
-                dr["TableType"] = (int)TableType.SysTable;
+                dr["TableType"] = (int)TableType.SystemTable;
               if (String.Compare(szInfo,"SYNONYM")==0)
                 dr["TableType"] = (int)TableType.Synonym;
               if (String.Compare(szInfo, "GLOBAL TEMPORARY") == 0)
-                dr["TableType"] = (int)TableType.GlobalTableTempSchema;
+                dr["TableType"] = (int)TableType.TempTable;
               if (String.Compare(szInfo, "LOCALL TEMPORARY") == 0)
-                dr["TableType"] = (int)TableType.LocalTableSessionSchema;
+                dr["TableType"] = (int)TableType.Local;
             }
             pTable.Rows.Add(dr);
           }
@@ -531,13 +531,13 @@ namespace Elrevia.Data.MSAccess
               if (String.Compare(szInfo,"SYSTEM VIEW")==0)
                 dr["TableType"] = (int)TableType.View;
               if (String.Compare(szInfo,"SYSTEM TABLE")==0)
-                dr["TableType"] = (int)TableType.SysTable;
+                dr["TableType"] = (int)TableType.SystemTable;
               if (String.Compare(szInfo,"SYNONYM")==0)
                 dr["TableType"] = (int)TableType.Synonym;
               if (String.Compare(szInfo, "GLOBAL TEMPORARY") == 0)
-                dr["TableType"] = (int)TableType.GlobalTableTempSchema;
+                dr["TableType"] = (int)TableType.TempTable;
               if (String.Compare(szInfo, "LOCALL TEMPORARY") == 0)
-                dr["TableType"] = (int)TableType.LocalTableSessionSchema;
+                dr["TableType"] = (int)TableType.Local;
             }
             pTable.Rows.Add(dr);
           }
@@ -631,7 +631,7 @@ namespace Elrevia.Data.MSAccess
 
           // Every row starts as a plain Column and is refined only when type and flags are both
           // readable.
-          dr["ColumnType"] = ColumnType.Column;
+          dr["ColumnType"] = ColumnType.Base;
 
           // Column 12 holds the provider type code and column 10 the column flags; the type
           // mapping runs only when both are non-null, otherwise ColumnDataType stays unset.
@@ -794,7 +794,7 @@ namespace Elrevia.Data.MSAccess
       {
         // Unique and non-unique indexes come back in one query whatever mix of the two flags the
         // caller asked for, so asking for only Unique still returns non-unique rows.
-        hr = pSQLCommand.GetSchema(MetaDataType.Indexes, m_sCatName, m_sSchemaName, szTableName, "", (int)(IndexType.Unique | IndexType.NonUnique), out pColCursor );
+        hr = pSQLCommand.GetSchema(MetaDataType.Indices, m_sCatName, m_sSchemaName, szTableName, "", (int)(IndexType.Unique | IndexType.NonUnique), out pColCursor );
         if (hr == RenverelErrorCode.RENVEREL_SOK) 
         {
           MSACursor cursor = (MSACursor)pColCursor;
@@ -947,7 +947,7 @@ namespace Elrevia.Data.MSAccess
               dr["ProcType"] = (int)ProcedureType.Function;
 
             if (nShortInfo == 3)
-              dr["ProcType"] = (int)ProcedureType.StoredProcedure;
+              dr["ProcType"] = (int)ProcedureType.Procedure;
           }
 
           pTable.Rows.Add(dr);
@@ -992,7 +992,7 @@ namespace Elrevia.Data.MSAccess
       MSACommand pSQLCommand = (MSACommand)m_conn.GetSQLCommand();
       // The filter flag is always 0 here, unlike the other lookups that pass the caller's type
       // flags.
-      hr = pSQLCommand.GetSchema(MetaDataType.ProcedureParameters, m_sCatName, m_sSchemaName, szProcName, szParamName, 0, out pSQLCursor );
+      hr = pSQLCommand.GetSchema(MetaDataType.ProcedureColumns, m_sCatName, m_sSchemaName, szProcName, szParamName, 0, out pSQLCursor );
       if (hr == RenverelErrorCode.RENVEREL_SOK)
       {
         MSACursor cursor = (MSACursor)pSQLCursor;
@@ -1056,7 +1056,7 @@ namespace Elrevia.Data.MSAccess
               dr["ParamType"] = (RenverelParamType)RenverelParamType.ReturnValue;
           }
           else
-            dr["ParamType"] = (RenverelParamType)RenverelParamType.BadParamType;
+            dr["ParamType"] = (RenverelParamType)RenverelParamType.Unknown;
 
           hr = cursor.GetShort(9, ref nShortType, ref nInfo);
           RenverelErrorCode.RenverelCheck(cursor, hr);
@@ -1168,11 +1168,11 @@ namespace Elrevia.Data.MSAccess
     //Set additional column type if column is of long type or auto inc..
     private ColumnType RenverelColumnTypeFromProviderType(ColumnType eColumnType, uint uiFlags)
     {
-      ColumnType eNewType = ColumnType.Column;
+      ColumnType eNewType = ColumnType.Base;
       // Row-version is checked before row-id and auto-increment, so a column carrying several of
       // these flags reports only the first match.
       if ((uiFlags & (uint)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISROWVER) != 0)
-        return ColumnType.Version;
+        return ColumnType.RowVersion;
       if ((uiFlags & (uint)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISROWID) != 0)
         return ColumnType.RowId;
 
@@ -1180,7 +1180,7 @@ namespace Elrevia.Data.MSAccess
       // ISFIXEDLENGTH | MAYBENULL | WRITEUNKNOWN | MAYDEFER, so any extra or missing flag bit
       // leaves the column as a plain Column.
       if( uiFlags == (uint)90 )
-        return ColumnType.AutoInc;
+        return ColumnType.AutoIncrement;
 
       return eNewType;
     }
@@ -1212,7 +1212,7 @@ namespace Elrevia.Data.MSAccess
         case DBTYPEENUM.DBTYPE_UI2:        // An unsigned short value
           return RenverelType.Int16;
         case DBTYPEENUM.DBTYPE_R4:         // An float value
-          return RenverelType.Float;
+          return RenverelType.Single;
         case DBTYPEENUM.DBTYPE_R8:         // An double value
           return RenverelType.Double;
         case DBTYPEENUM.DBTYPE_CY:         // Currency
@@ -1252,9 +1252,9 @@ namespace Elrevia.Data.MSAccess
           // The long flag is checked first, so a column that is both long and fixed length is
           // reported as memo.
           if ((uiFlags & (uint)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISLONG) != 0)
-            eSubType = RenverelType.stMemo;
+            eSubType = RenverelType.BlobText;
           else if ((uiFlags & (uint)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISFIXEDLENGTH) != 0)
-            eSubType = RenverelType.stFixed;
+            eSubType = RenverelType.StringFixed;
           break;
         case DBTYPEENUM.DBTYPE_BYTES:      // A binary value
           if ((uiFlags & (uint)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISLONG) != 0)
@@ -1288,7 +1288,7 @@ namespace Elrevia.Data.MSAccess
         case RenverelType.Int64:
           type = Type.GetType("System.Int64");
           break;
-        case RenverelType.Float:
+        case RenverelType.Single:
           type = Type.GetType("System.Single");
           break;
         case RenverelType.Double:
@@ -1324,7 +1324,7 @@ namespace Elrevia.Data.MSAccess
     {
       // The column list comes from the catalog for the named table, not from the reader, so the
       // schema reflects the table definition.
-      DataTable columnTable = GetColumns(szTableName, "", ColumnType.Column);
+      DataTable columnTable = GetColumns(szTableName, "", ColumnType.Base);
       DataRow schemaRow;
       int nDataType;
       ColumnType eColType;
@@ -1354,13 +1354,13 @@ namespace Elrevia.Data.MSAccess
           // Row-id columns are made read-only along with columns flagged ReadOnly.
           if (((int)eColType & (int)ColumnType.ReadOnly) != 0 || ((int)eColType & (int)ColumnType.RowId) != 0)
             schemaRow["IsReadOnly"] = true;
-          if (((int)eColType & (int)ColumnType.Version) != 0)
+          if (((int)eColType & (int)ColumnType.RowVersion) != 0)
             schemaRow["IsRowVersion"] = true;
           schemaRow["IsUnique"] = false;
           schemaRow["IsKeyColumn"] = false;
           // An auto-increment column is also forced read-only so that updates do not try to write
           // it.
-          if (((int)eColType & (int)ColumnType.AutoInc) != 0)
+          if (((int)eColType & (int)ColumnType.AutoIncrement) != 0)
           {
             schemaRow["IsAutoIncrement"] = true;
             schemaRow["IsReadOnly"] = true;

@@ -111,12 +111,12 @@ namespace Elrevia.Data.MSAccess
             // The column names come first and the parameter placeholders second, in the same
             // order, so each value lines up with its column; WhereAll is passed because an insert
             // has no search condition.
-            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, null, ColumnListType.Column, false, RenverelUpdateMode.WhereAll));
+            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, null, ColumnListType.NameOnly, false, RenverelUpdateMode.WhereAll));
 
             sb.Append(RenverelResolverHelper.Values);
             // Only this call receives Command, because this list creates the parameters the
             // statement refers to.
-            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.CreateParam, false, RenverelUpdateMode.WhereAll));
+            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.ParamQuestion, false, RenverelUpdateMode.WhereAll));
 
             sb.Append(")");
 
@@ -141,7 +141,7 @@ namespace Elrevia.Data.MSAccess
             sb.Append(TN);
 
             sb.Append(RenverelResolverHelper.Set);
-            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.Param, false, UpdateMode));
+            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, false, UpdateMode));
 
             // The WHERE clause is added only when IsSearchable reports usable columns for this
             // mode; otherwise the statement has no WHERE and applies to every row of the table.
@@ -152,7 +152,7 @@ namespace Elrevia.Data.MSAccess
                 // The true flag asks for the search-column list, so SET and WHERE are built from
                 // the same columns but the WHERE part follows UpdateMode (all columns or key
                 // only).
-                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.Param, true, UpdateMode));
+                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, true, UpdateMode));
             }
             return sb.ToString();
         }
@@ -181,7 +181,7 @@ namespace Elrevia.Data.MSAccess
             {
                 sb.Append(RenverelResolverHelper.Where);
 
-                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.Param, true, UpdateMode));
+                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, true, UpdateMode));
             }
 
             return sb.ToString();
@@ -201,7 +201,7 @@ namespace Elrevia.Data.MSAccess
 
             sb.Append(RenverelResolverHelper.Select);
             // Command is null because a select binds no parameters.
-            sb.Append(RenverelResolverHelper.GenerateSelectList(this, columns, null, ColumnListType.Column));
+            sb.Append(RenverelResolverHelper.GenerateSelectList(this, columns, null, ColumnListType.NameOnly));
             sb.Append(RenverelResolverHelper.From);
 
             string TN = AdjustQuotes(TableName);

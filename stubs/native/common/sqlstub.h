@@ -1,0 +1,86 @@
+/* Stand-in for the vendor database engines behind the native driver layers (bdpmsa15, bdpmss15,
+   bdpdb215, bdpora15): the tables live in an SQLite database file named as the database.
+   This header is the SQLite-backed core the layers share; each layer maps its own entry points,
+   type codes and catalogue result sets onto it. */
+#ifndef SQLSTUB_H
+#define SQLSTUB_H
+#include <sqlite3.h>
+
+#define SQ_OK 0
+#define SQ_ERR (-1)
+#define SQ_NODATA 100
+#define SQ_MAXCOLS 256
+#define SQ_MAXPARS 128
+
+/* value kinds a layer maps its physical type codes to */
+enum { K_STR = 1, K_I16, K_I32, K_I64, K_F32, K_F64, K_DEC, K_TS, K_DATE, K_TIME, K_BYTES,
+       K_VBIN, K_LBIN, K_GUID, K_LOB, K_ORADATE, K_ODATE, K_OTIME };
+
+/* the driver's timestamp record (year, month, day, hour, minute, second, milliseconds) */
+typedef struct { short year; unsigned short month, day, hour, minute, second; unsigned int fraction; } sq_ts;
+
+typedef struct sq_lob { struct sq_lob *next; void *owner; int id, len; unsigned char *data; } sq_lob;
+
+typedef struct sq_conn {
+  sqlite3 *db;
+  char err[1024];
+  int opts[64];
+  int txn, lobid;
+  sq_lob *lobs;
+} sq_conn;
+
+typedef struct {
+  char name[128], table[128], decl[64];
+  int stype, phy, sub, len, prec, scale, nullable;
+  void *buf; int buflen; int *ind;
+} sq_col;
+
+typedef struct {
+  int set, phy, sub, kind, prec, scale, len, dir;
+  void *data; int isnull;
+  sqlite3_value *out;
+} sq_par;
+
+typedef struct sq_stmt {
+  sq_conn *c;
+  char *sql;
+  sqlite3_stmt *st;
+  int ncols, row, done, changes, isproc, npars;
+  int opts[64];
+  sq_col cols[SQ_MAXCOLS];
+  sq_par pars[SQ_MAXPARS];
+  int (*kind)(int phy, int sub);        /* the layer's type mapping */
+  void (*describe)(struct sq_stmt *s, int i); /* fills phy/sub/len/prec/scale of column i */
+} sq_stmt;
+
+int sq_alloc_conn(void **pp);
+int sq_connect(sq_conn *c, const char *db, const char *user, const char *pwd);
+int sq_disconnect(sq_conn *c);
+int sq_free_conn(sq_conn *c);
+int sq_transact(sq_conn *c, int begin_commit_rollback); /* 1 begin, 2 commit, 3 rollback */
+int sq_alloc_stmt(sq_conn *c, void **pp);
+int sq_free_stmt(sq_stmt *s, int drop);
+int sq_prepare(sq_stmt *s, const char *sql);
+int sq_set_param(sq_stmt *s, int n, int phy, int sub, int prec, int scale, int len, void *data, short *ind, int dir);
+int sq_execute(sq_stmt *s, short *ncols);
+int sq_exec_catalog(sq_stmt *s, const char *sql, const char **args, int nargs, short *ncols);
+int sq_fetch(sq_stmt *s);
+int sq_error(sq_conn *c, sq_stmt *s, char *buf, int size, short *len);
+int sq_describe(sq_stmt *s, int col, char *name, int namesz, short *namelen, short *phy, short *sub,
+                short *len, short *prec, short *scale, short *nullable, char *table);
+int sq_bind_col(sq_stmt *s, int col, int phy, void *buf, int len, void *ind);
+/* copies column col (1-based) of the current row in kind form into dest */
+int sq_copy(sq_stmt *s, int col, int kind, void *dest, int len, int *ind);
+int sq_copy_param(sq_stmt *s, int n, int kind, void *dest, int len, int *ind);
+int sq_blob_length(sq_stmt *s, int col, int *len, int *ind);
+int sq_lob_read(sq_conn *c, const void *rec, void *dest, int len);
+int sq_lob_length(sq_conn *c, const void *rec, int *len);
+void sq_seterr(sq_conn *c, const char *msg);
+char *sq_strdup(const char *s);
+int sq_decl_is(const char *decl, const char *word);
+
+/* type classes of SQLite declared types, shared by the layers' type mappings */
+enum { C_VARCHAR = 1, C_CHAR, C_TEXT, C_BLOB, C_BINARY, C_VARBINARY, C_TINY, C_SMALL, C_INT, C_BIG, C_BIT,
+       C_REAL, C_DOUBLE, C_DEC, C_DATE, C_TIME, C_TS, C_GUID };
+int sq_class(const char *decl, int stype, int *len, int *prec, int *scale);
+#endif
