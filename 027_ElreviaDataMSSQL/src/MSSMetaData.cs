@@ -218,19 +218,19 @@ namespace Elrevia.Data.MSSQL
 			// or Boolean also throws on null.
 			switch (eMetaProp)
 			{
-				case MetaDataProps.Catalog:
+				case MetaDataProps.CatalogName:
 					m_CatalogName = (String) Value;
 					break;
 				// A null schema is ignored and the previous value is kept, so m_SchemaName stays a
 				// string and its Length checks keep working.
-				case MetaDataProps.Schema:
+				case MetaDataProps.SchemaName:
 				    if (Value != null)
 					    m_SchemaName = (String) Value;
 				    break;
 				case MetaDataProps.AdminUser:
 					m_AdminUser = (String) Value;
 					break;
-				case MetaDataProps.TrxIsolation:
+				case MetaDataProps.TransactionIsoLevel:
 					m_TrxIsolation = (RenverelIsolation) Value;
 					break;
 				case MetaDataProps.QueryCatalog:
@@ -255,10 +255,10 @@ namespace Elrevia.Data.MSSQL
 			// Kinds without a case return null through the default branch.
 			switch (eMetaProp)
 			{
-				case MetaDataProps.Catalog:
+				case MetaDataProps.CatalogName:
 					Value = m_CatalogName;
 					break;
-				case MetaDataProps.Schema:
+				case MetaDataProps.SchemaName:
 					Value = m_SchemaName;
 					break;
 				case MetaDataProps.AdminUser:
@@ -267,7 +267,7 @@ namespace Elrevia.Data.MSSQL
 				case MetaDataProps.AdminPassword:
 					Value = m_AdminPassword;
 					break;
-				case MetaDataProps.TrxIsolation:
+				case MetaDataProps.TransactionIsoLevel:
 					Value = m_TrxIsolation;
 					break;
 				case MetaDataProps.MetaDataOpen:
@@ -469,9 +469,9 @@ namespace Elrevia.Data.MSSQL
 							if (String.Compare(sz, "SYNONYM") == 0)
 								row["TableType"] = (int)TableType.Synonym;
 							if (String.Compare(sz, "GLOBAL TEMPORARY") == 0)
-								row["TableType"] = (int)TableType.GlobalTemp;
+								row["TableType"] = (int)TableType.TempTable;
 							if (String.Compare(sz, "LOCALL TEMPORARY") == 0)
-								row["TableType"] = (int)TableType.LocalTemp;
+								row["TableType"] = (int)TableType.Local;
 						}
 						metaDataTable.Rows.Add(row);
 					}
@@ -527,9 +527,9 @@ namespace Elrevia.Data.MSSQL
 							if (String.Compare(sz, "SYNONYM") == 0)
 								row["TableType"] = (int)TableType.Synonym;
 							if (String.Compare(sz, "GLOBAL TEMPORARY") == 0)
-								row["TableType"] = (int)TableType.GlobalTemp;
+								row["TableType"] = (int)TableType.TempTable;
 							if (String.Compare(sz, "LOCALL TEMPORARY") == 0)
-								row["TableType"] = (int)TableType.LocalTemp;
+								row["TableType"] = (int)TableType.Local;
 						}
 						metaDataTable.Rows.Add(row);
 					}
@@ -585,9 +585,9 @@ namespace Elrevia.Data.MSSQL
 							if (String.Compare(sz, "SYNONYM") == 0)
 								row["TableType"] = (int)TableType.Synonym;
 							if (String.Compare(sz, "GLOBAL TEMPORARY") == 0)
-								row["TableType"] = (int)TableType.GlobalTemp;
+								row["TableType"] = (int)TableType.TempTable;
 							if (String.Compare(sz, "LOCALL TEMPORARY") == 0)
-								row["TableType"] = (int)TableType.LocalTemp;
+								row["TableType"] = (int)TableType.Local;
 						}
 						metaDataTable.Rows.Add(row);
 					}
@@ -643,9 +643,9 @@ namespace Elrevia.Data.MSSQL
 							if (String.Compare(sz, "SYNONYM") == 0)
 								row["TableType"] = (int)TableType.Synonym;
 							if (String.Compare(sz, "GLOBAL TEMPORARY") == 0)
-								row["TableType"] = (int)TableType.GlobalTemp;
+								row["TableType"] = (int)TableType.TempTable;
 							if (String.Compare(sz, "LOCALL TEMPORARY") == 0)
-								row["TableType"] = (int)TableType.LocalTemp;
+								row["TableType"] = (int)TableType.Local;
 						}
 						metaDataTable.Rows.Add(row);
 					}
@@ -756,7 +756,7 @@ namespace Elrevia.Data.MSSQL
 					hResult = cursor.GetShort(7, ref AutoInc, ref length);
 					RenverelErrorCode.RenverelCheck(cursor, hResult);
 					if ((length == 0) && (AutoInc == 1))
-						row["ColumnType"] = ColumnType.Identity;
+						row["ColumnType"] = ColumnType.AutoIncrement;
                     
 					hResult = cursor.GetShort(15, ref precision, ref length);
 					RenverelErrorCode.RenverelCheck(cursor, hResult);
@@ -825,7 +825,7 @@ namespace Elrevia.Data.MSSQL
 			if ((uIndexType & IndexType.PrimaryKey) != 0)
 			{
 				//call for retrieval of pkeys alone
-				hResult = cmd.GetSchema(MetaDataType.primaryKeys, 
+				hResult = cmd.GetSchema(MetaDataType.PrimaryKeys, 
 					this.m_CatalogName, 
 					this.m_SchemaName, 
 					szTableName,
@@ -894,12 +894,12 @@ namespace Elrevia.Data.MSSQL
 			//if either of unique or index or both
 			//is specified.
 			if ( ((uIndexType & IndexType.Unique) != 0)
-				|| ((uIndexType & IndexType.Index) != 0) )
+				|| ((uIndexType & IndexType.NonUnique) != 0) )
 			{
 				cmd = (MSSCommand)m_Connection.GetSQLCommand();
 				// Both unique and plain indexes are always requested, even when only one flag was
 				// passed. Each row is then classified from column 7.
-				hResult = cmd.GetSchema(MetaDataType.Indicies, this.m_CatalogName, this.m_SchemaName, szTableName, "", (int)(IndexType.Unique | IndexType.Index), out crsr);
+				hResult = cmd.GetSchema(MetaDataType.Indices, this.m_CatalogName, this.m_SchemaName, szTableName, "", (int)(IndexType.Unique | IndexType.NonUnique), out crsr);
 				if (hResult == ResultCodes.Success)
 				{
 					MSSCursor cursor = (MSSCursor)crsr;
@@ -962,7 +962,7 @@ namespace Elrevia.Data.MSSQL
 							if (iTemp1 == 1)
 								i |= IndexType.Unique;
 							if (iTemp1 == 0)
-								i |= IndexType.Index;
+								i |= IndexType.NonUnique;
 							row["IndexType"] = i;
 						}
 						
@@ -1054,10 +1054,10 @@ namespace Elrevia.Data.MSSQL
 					{
 						// OLE DB procedure
 						if (iTemp == 2)
-							row["ProcType"] = (int)ProcedureType.PROCEDURE;
+							row["ProcType"] = (int)ProcedureType.Procedure;
 						// OLE DB function
 						if (iTemp == 3)
-							row["ProcType"] = (int)ProcedureType.FUNCTION;
+							row["ProcType"] = (int)ProcedureType.Function;
 					}
 						
 					metaDataTable.Rows.Add(row);
@@ -1093,7 +1093,7 @@ namespace Elrevia.Data.MSSQL
 			DataTable  metaDataTable = RenverelMetaDataHelper.CreateProcedureParamsTable();
 			MSSCommand cmd = (MSSCommand)m_Connection.GetSQLCommand();
 
-			hResult = cmd.GetSchema(MetaDataType.ProcedureParams, this.m_CatalogName, this.m_SchemaName,
+			hResult = cmd.GetSchema(MetaDataType.ProcedureColumns, this.m_CatalogName, this.m_SchemaName,
 				szProcName, szParamName, 0, out crsr);
 
 			if (hResult == ResultCodes.Success)
@@ -1294,10 +1294,10 @@ namespace Elrevia.Data.MSSQL
 					RequestedColumnType     = (ColumnType)ColumnMetaRow["ColumnType"];
 					// Row-id and calculated columns are reported as read-only. Auto-increment
 					// columns below are also reported as read-only.
-					if ((RequestedColumnType & ColumnType.ROWID) != 0 ||
+					if ((RequestedColumnType & ColumnType.RowId) != 0 ||
 						(RequestedColumnType & ColumnType.CalculatedColumn) != 0)
 						row["IsReadOnly"]   = true;
-					if ((RequestedColumnType & ColumnType.TimeStamp) != 0)
+					if ((RequestedColumnType & ColumnType.RowVersion) != 0)
 						row["IsRowVersion"] = true;
 					
 					//is field unique or key field
@@ -1526,10 +1526,10 @@ namespace Elrevia.Data.MSSQL
 			ColumnType iRetDataType = 0;
 
 			if (((uiReadWriteFlags) & (uint)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISROWVER) != 0)
-				return ColumnType.TimeStamp;
+				return ColumnType.RowVersion;
 
 			if (((uiReadWriteFlags) & (uint)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISROWID) != 0)
-				return ColumnType.ROWID;
+				return ColumnType.RowId;
 
 			return iRetDataType;
 		}
