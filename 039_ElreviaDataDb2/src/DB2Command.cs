@@ -274,7 +274,7 @@ namespace Elrevia.Data.Db2
                         iRetCode = ConvInt(ref pParam, Value, Length);
                     }
                     break;
-                case RenverelType.Float:
+                case RenverelType.Single:
                     pParam.uPhyType = 7;
                     if ((iRetCode == 0) && (pParam.iInd != -1 || pParam.eParamType == RenverelParamType.Output ||
                         pParam.eParamType == RenverelParamType.InputOutput))
@@ -916,7 +916,7 @@ namespace Elrevia.Data.Db2
 		/// that cursors read. Any other return code, including the end of the data, leaves the
 		/// previous row in place.
 		/// </summary>
-		unsafe internal int GetRecord()
+		unsafe internal int Next()
 		{
 			int	iRetCode=(int)RenverelDB2.returnCode.SQL_SUCCESS;
 			
@@ -934,7 +934,7 @@ namespace Elrevia.Data.Db2
 		/// The index is zero-based. An index outside 0 to the column count minus 1 throws instead
 		/// of returning an error code.
 		/// </summary>
-		internal int GetColumnStruct(short sParam, out Column sCol)
+		internal int GetColumn(short sParam, out Column sCol)
 		{
 			int iRetCode = 0; //BDE_SUCCESS
 
@@ -956,12 +956,12 @@ namespace Elrevia.Data.Db2
 		/// <summary>
 		/// Returns the live managed row array, which is overwritten on every fetch.
 		/// </summary>
-		internal byte[] GetRecordAddr()
+		internal byte[] GetRecord()
 		{
 			return m_pbRecord;
 		}
 
-		unsafe internal void * GetHandle()
+		unsafe internal void * GetConnectionHandle()
 		{
 			return m_DB2Conn.GetHandle();
 		}

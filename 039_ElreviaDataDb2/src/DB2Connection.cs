@@ -204,7 +204,7 @@ namespace Elrevia.Data.Db2
 			oMetaData = new DB2MetaData(this);
 			// Metadata gets both the quote string and the quoting flag so identifiers follow the
 			// connection options.
-			oMetaData.SetProperty(MetaDataProps.OBJECT_QUOTE, this.m_sQuoteObject);
+			oMetaData.SetProperty(MetaDataProps.QuoteObjects, this.m_sQuoteObject);
 			oMetaData.SetProperty(MetaDataProps.CONN_QUOTE_OBJECT, this.m_bQuoteObjects);
 
 			return oMetaData;
@@ -267,7 +267,7 @@ namespace Elrevia.Data.Db2
 		{
 			switch (eConnProp) 
 			{
-				case ConnectionProps.OBJECT_QUOTE:
+				case ConnectionProps.QuoteObjects:
 					this.m_sQuoteObject = (string) Value;
 					break;
 			}
@@ -281,7 +281,7 @@ namespace Elrevia.Data.Db2
 
 			switch (eConnProp) 
 			{
-				case ConnectionProps.OBJECT_QUOTE:
+				case ConnectionProps.QuoteObjects:
 					Value = this.m_sQuoteObject;
 					break;
 				default:
@@ -293,8 +293,14 @@ namespace Elrevia.Data.Db2
 
 		#endregion Interface ISQLConnection
 
+		unsafe public int GetErrorMessage(ref StringBuilder ErrorMessage)
+		{
+			short len = 0;
+			return RenverelDB2.SQLGetError(this.m_pDB2Conn, null, ErrorMessage, ErrorMessage.Capacity, &len);
+		}
+
 		// Access DB2 Connection handle
-		unsafe internal void* GetDB2ConnHandle()
+		unsafe internal void* GetHandle()
 		{
 			return this.m_pDB2Conn;
 		}

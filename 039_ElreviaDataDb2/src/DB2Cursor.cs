@@ -10,7 +10,7 @@ namespace Elrevia.Data.Db2 {
 	/// getter resolves the column through the command first and returns that call's status code, so
 	/// a nonzero result means no output argument was written.
 	/// </summary>
-	public class DB2Cursor : ISQLCursor {
+	public partial class DB2Cursor : ISQLCursor {
 
 		private DB2Command     cmdDB2;
 

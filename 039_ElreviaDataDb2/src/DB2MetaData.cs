@@ -70,28 +70,28 @@ namespace Elrevia.Data.Db2
 		/// The provider type for each entry of m_szNativeType, matched by index. -1 means there is
 		/// no mapping, and callers then leave ColumnDataType or ParamDataType unset.
 		/// </summary>
-		private short[] m_iTLNativeType = {(short)RenverelType.int64,			
-										  (short)RenverelType.lBLOB,				
-										  (short)RenverelType.string_,           
-										  (short)RenverelType.bytes_,  	        
-										  (short)RenverelType.lBLOB,				
-										  (short)RenverelType.dateTime,    		
+		private short[] m_iTLNativeType = {(short)RenverelType.Int64,			
+										  (short)RenverelType.Blob,				
+										  (short)RenverelType.String,           
+										  (short)RenverelType.Bytes,  	        
+										  (short)RenverelType.Blob,				
+										  (short)RenverelType.DateTime,    		
 										   -1,								
-									      (short)RenverelType.bcd, 			
-										  (short)RenverelType.doubleFloat,		
-										  (short)RenverelType.float_,			
+									      (short)RenverelType.BCD, 			
+										  (short)RenverelType.Double,		
+										  (short)RenverelType.Single,			
 										   -1,								
-									      (short)RenverelType.int32,			    
-										  (short)RenverelType.string_,		    
+									      (short)RenverelType.Int32,			    
+										  (short)RenverelType.String,		    
 										   -1,								
 										   -1,							    
-									      (short)RenverelType.bcd,			    
-										  (short)RenverelType.float_,			
-										  (short)RenverelType.int16,			    
-										  (short)RenverelType.time,			    
-										  (short)RenverelType.timeStamp,         
-										  (short)RenverelType.string_,		    
-										  (short)RenverelType.bytes_,			
+									      (short)RenverelType.BCD,			    
+										  (short)RenverelType.Single,			
+										  (short)RenverelType.Int16,			    
+										  (short)RenverelType.Time,			    
+										  (short)RenverelType.DateTime,         
+										  (short)RenverelType.String,		    
+										  (short)RenverelType.Bytes,			
 										   -1,								
 									};
 
@@ -99,28 +99,28 @@ namespace Elrevia.Data.Db2
 		/// The provider subtype for each entry of m_szNativeType, matched by index. -1 means there
 		/// is no mapping, and the subtype column is then left unset.
 		/// </summary>
-		private short[] m_iTLNativeSubType = {(short)RenverelSubType.unknown,		
+		private short[] m_iTLNativeSubType = {(short)RenverelSubType.NotSet,		
 											 52,  	
 											 51,			
 											 -1,				
 											 53,	
-											 (short)RenverelSubType.unknown,			
+											 (short)RenverelSubType.NotSet,			
 											  -1,									
-											 (short)RenverelSubType.unknown,       
-											 (short)RenverelSubType.unknown,		
-											 (short)RenverelSubType.unknown,		
+											 (short)RenverelSubType.NotSet,       
+											 (short)RenverelSubType.NotSet,		
+											 (short)RenverelSubType.NotSet,		
 											  -1,									
-											 (short)RenverelSubType.unknown,		
-											 (short)RenverelSubType.unknown,	   
+											 (short)RenverelSubType.NotSet,		
+											 (short)RenverelSubType.NotSet,	   
 											  -1,									
 											  -1,									
-											 (short)RenverelSubType.unknown,		
-											 (short)RenverelSubType.unknown,		
-											 (short)RenverelSubType.unknown,		
-											 (short)RenverelSubType.unknown,		
-											 (short)RenverelSubType.unknown,		
-											 (short)RenverelSubType.unknown,		
-											 (short)RenverelSubType.unknown,			
+											 (short)RenverelSubType.NotSet,		
+											 (short)RenverelSubType.NotSet,		
+											 (short)RenverelSubType.NotSet,		
+											 (short)RenverelSubType.NotSet,		
+											 (short)RenverelSubType.NotSet,		
+											 (short)RenverelSubType.NotSet,		
+											 (short)RenverelSubType.NotSet,			
 											  -1,									
 										   };
 
@@ -189,7 +189,7 @@ namespace Elrevia.Data.Db2
 					m_szUserName = (string)Value;
 					break;
 
-				case MetaDataProps.IsolationLevel: 
+				case MetaDataProps.TransactionIsoLevel: 
 					m_uIsolationLevel = (RenverelIsolation)Value;
 					break;
 
@@ -234,7 +234,7 @@ namespace Elrevia.Data.Db2
 					Value = m_szPassword;
 					break;
 
-				case MetaDataProps.IsolationLevel: 
+				case MetaDataProps.TransactionIsoLevel: 
 					Value = m_uIsolationLevel;
 					break;
 
@@ -392,7 +392,7 @@ namespace Elrevia.Data.Db2
 			DB2Command dcSource = (DB2Command)m_SourceConnection.GetSQLCommand();
 			// The argument szTableCond is the wildcard "%" here. The table-type filter is passed
 			// as the integer value of eTable.
-			iRet = dcSource.GetSchema(MetaDataType.eTABLES, m_szDB, m_szSchema, 
+			iRet = dcSource.GetSchema(MetaDataType.Tables, m_szDB, m_szSchema, 
 				szTableName, szTableCond, (int)eTable, out spCursor);
 
 			if (iRet == (int)Elrevia.Data.Common.RenverelError.ErrCodes.MD_SUCCESS) 
@@ -476,7 +476,7 @@ namespace Elrevia.Data.Db2
 			System.Data.DataTable dtCols = RenverelMetaDataHelper.CreateColumnTable();
 			DB2Command dcSource = (DB2Command)m_SourceConnection.GetSQLCommand();
 		
-			iRet = dcSource.GetSchema(MetaDataType.eCOLUMNS, m_szDB, m_szSchema, 
+			iRet = dcSource.GetSchema(MetaDataType.Columns, m_szDB, m_szSchema, 
 				szTableName, szColumnName, (int)eCol, out spCursor);
 
 			if (iRet == (int)Elrevia.Data.Common.RenverelError.ErrCodes.MD_SUCCESS) 
@@ -519,7 +519,7 @@ namespace Elrevia.Data.Db2
 					RenverelErrorCode.RenverelCheck(colCursor, iRet);		
 					if(iLen == 0)row["ColumnPosition"]  = sTemp;
 
-					row["ColumnType"]  = (ColumnType.eRegular);
+					row["ColumnType"]  = (ColumnType.Base);
 					iRet = colCursor.GetString(5, ref szNativeType, ref iLen1);    
 					RenverelErrorCode.RenverelCheck(colCursor, iRet);		
 					if(iLen1 == 0)row["ColumnTypeName"]  = szNativeType;
@@ -591,13 +591,13 @@ namespace Elrevia.Data.Db2
 
 			int  iCounter = 0 ;
 
-			if(((int)uIndexType & (int)IndexType.ePRIMARYKEY) != 0)
+			if(((int)uIndexType & (int)IndexType.PrimaryKey) != 0)
 			{
 
 				// The column pattern is always "%", so all primary key columns of the matching
 				// tables are returned.
-				iRet = dcSource.GetSchema(MetaDataType.ePRIMARY_KEYS, m_szDB, m_szSchema, 
-					szTableName, "%", (int)IndexType.ePRIMARYKEY, out spCursor);
+				iRet = dcSource.GetSchema(MetaDataType.PrimaryKeys, m_szDB, m_szSchema, 
+					szTableName, "%", (int)IndexType.PrimaryKey, out spCursor);
 				if (iRet == (int)RenverelError.ErrCodes.MD_SUCCESS) 
 				{				
 					// Create a Table Cursor Object out of the cursor object returned for the primary keys
@@ -639,7 +639,7 @@ namespace Elrevia.Data.Db2
 						if(iLen == 0 && szName.Length != 0)
 							row["PKeyName"]  = szName;	
 					
-						row["IndexType"]  = (IndexType.ePRIMARYKEY);
+						row["IndexType"]  = (IndexType.PrimaryKey);
 
 						dtIndex.Rows.Add(row);			
 					}
@@ -655,14 +655,14 @@ namespace Elrevia.Data.Db2
 			// on the same object.
 			dcSource.Release();
 
-			if(((int)uIndexType & (int)IndexType.eUNIQUE) != 0 || ((int)uIndexType & (int)IndexType.eREGULAR) != 0)			
+			if(((int)uIndexType & (int)IndexType.Unique) != 0 || ((int)uIndexType & (int)IndexType.NonUnique) != 0)			
 			{
 
 				dcSource = (DB2Command)m_SourceConnection.GetSQLCommand();
 				// The index query always asks for both unique and regular indexes, even when the
 				// caller set only one of those bits. Rows are not filtered afterward.
-				iRet = dcSource.GetSchema(MetaDataType.eINDEXES, m_szDB, m_szSchema, 
-					szTableName, "", (int)(IndexType.eUNIQUE | IndexType.eREGULAR), out spCursor1);
+				iRet = dcSource.GetSchema(MetaDataType.Indices, m_szDB, m_szSchema, 
+					szTableName, "", (int)(IndexType.Unique | IndexType.NonUnique), out spCursor1);
 				if (iRet == (int)RenverelError.ErrCodes.MD_SUCCESS) 
 				{				
 					// Create a Table Cursor Object out of the cursor object returned for the indexes
@@ -710,8 +710,8 @@ namespace Elrevia.Data.Db2
 						if(iLen == 0)
 						{
 							eType = 0;
-							if(sOrder == (short)0)eType |= IndexType.eUNIQUE;
-							if(sOrder == (short)1)eType |= IndexType.eREGULAR;
+							if(sOrder == (short)0)eType |= IndexType.Unique;
+							if(sOrder == (short)1)eType |= IndexType.NonUnique;
 							row["IndexType"]  = (eType);
 						}
 
@@ -757,7 +757,7 @@ namespace Elrevia.Data.Db2
 			System.Data.DataTable dtProcs = RenverelMetaDataHelper.CreateProcedureTable();
 			DB2Command dcSource = (DB2Command)m_SourceConnection.GetSQLCommand();
 
-			iRet = dcSource.GetSchema(MetaDataType.ePROCEDURES, m_szDB, m_szSchema, 
+			iRet = dcSource.GetSchema(MetaDataType.Procedures, m_szDB, m_szSchema, 
 				szProcName, "", (int)eProc, out spCursor);
 			if (iRet == (int)RenverelError.ErrCodes.MD_SUCCESS) 
 			{				
@@ -840,7 +840,7 @@ namespace Elrevia.Data.Db2
 			DB2Command dcSource = (DB2Command)m_SourceConnection.GetSQLCommand();
 			System.Data.DataTable dtParams = RenverelMetaDataHelper.CreateProcedureParamsTable();
 			
-			iRet = dcSource.GetSchema(MetaDataType.ePROC_PARAMS, m_szDB, m_szSchema, 
+			iRet = dcSource.GetSchema(MetaDataType.ProcedureColumns, m_szDB, m_szSchema, 
 				szProcName, szParamName, 0, out spCursor);
 			if (iRet == (int)RenverelError.ErrCodes.MD_SUCCESS) 
 			{				
@@ -889,17 +889,17 @@ namespace Elrevia.Data.Db2
 						// Codes 3 and 5 both map to eRESULT. A code outside 0–5 leaves ParamType
 						// at DBNull.
 						if(sParamType == 0)
-							row["ParamType"] = (RenverelParamType.eIN);
+							row["ParamType"] = (RenverelParamType.Input);
 						if(sParamType == 1)
-							row["ParamType"] = (RenverelParamType.eINOUT);
+							row["ParamType"] = (RenverelParamType.InputOutput);
 						if(sParamType == 2)
-							row["ParamType"] = (RenverelParamType.eRETURN);
+							row["ParamType"] = (RenverelParamType.ReturnValue);
 						if(sParamType == 3)
-							row["ParamType"] = (RenverelParamType.eRESULT);
+							row["ParamType"] = (RenverelParamType.Result);
 						if(sParamType == 4)
-							row["ParamType"] = (RenverelParamType.eOUT);
+							row["ParamType"] = (RenverelParamType.Output);
 						if(sParamType == 5)
-							row["ParamType"] = (RenverelParamType.eRESULT);
+							row["ParamType"] = (RenverelParamType.Result);
 					}
 				 
 					iRet = params1.GetString(6, ref szTypeName, ref iLen);    
@@ -927,7 +927,7 @@ namespace Elrevia.Data.Db2
 					// For string types the length comes from ordinal 16, and for other types from
 					// ordinal 8. sTLType keeps the previous row's value whenever the type name is
 					// empty.
-					if(sTLType == (short)RenverelType.string_)
+					if(sTLType == (short)RenverelType.String)
 					{						
 						iRet = params1.GetLong(16, ref iLength, ref iLen);    
 						RenverelErrorCode.RenverelCheck(params1, iRet);		
@@ -995,7 +995,7 @@ namespace Elrevia.Data.Db2
 		private void PopulateSchemaTable(IDataReader reader, string tableName, System.Data.DataTable schemaTable)
 		{
 			// Get all columns
-			System.Data.DataTable allColumns = GetColumns(tableName, "", Elrevia.Data.Schema.ColumnType.eAll);
+			System.Data.DataTable allColumns = GetColumns(tableName, "", Elrevia.Data.Schema.ColumnType.Unknown);
 			// Go thru list of columns
 			foreach(System.Data.DataRow colRow in allColumns.Rows)
 			{
@@ -1015,7 +1015,7 @@ namespace Elrevia.Data.Db2
 					newRow["DataType"] = GetNetTypeForTLType((RenverelType)nTLType);				
 					newRow["ProviderType"] = colRow["ColumnDataType"];
 					// Only lBLOB counts as long. BLOB and CLOB map to lBLOB in the lookup array.
-					newRow["IsLong"] = ( nTLType == (int)RenverelType.lBLOB);
+					newRow["IsLong"] = ( nTLType == (int)RenverelType.Blob);
 					newRow["AllowDBNull"]  = (short)colRow["ColumnNullable"];
 					newRow["IsReadOnly"]  = false;				
 					newRow["IsRowVersion"]  = false;					
@@ -1034,7 +1034,7 @@ namespace Elrevia.Data.Db2
 			{			
 				// Only primary key and unique entries are wanted, but GetIndices also returns
 				// regular indexes. Those rows match neither test below and are skipped.
-				System.Data.DataTable allIndices = GetIndices(tableName, IndexType.ePRIMARYKEY|IndexType.eUNIQUE);
+				System.Data.DataTable allIndices = GetIndices(tableName, IndexType.PrimaryKey|IndexType.Unique);
 				System.Data.DataRow[] colRows;
 				string strIndexType;
 				foreach(System.Data.DataRow indexRow in allIndices.Rows)
@@ -1048,14 +1048,14 @@ namespace Elrevia.Data.Db2
 					strIndexType = indexRow["IndexType"].ToString();
 					// IndexType is compared through its string form. A row whose type combines
 					// several flags matches neither test.
-					if(strIndexType.Equals(((int)IndexType.ePRIMARYKEY).ToString()))
+					if(strIndexType.Equals(((int)IndexType.PrimaryKey).ToString()))
 					{
 						colRows[0].BeginEdit();
 						colRows[0]["IsKeyColumn"] = true;
 						colRows[0].EndEdit();
 					}
 
-					if(strIndexType.Equals(((int)IndexType.eUNIQUE).ToString()))
+					if(strIndexType.Equals(((int)IndexType.Unique).ToString()))
 					{
 						colRows[0].BeginEdit();
 						colRows[0]["IsUnique"] = true;
@@ -1115,45 +1115,43 @@ namespace Elrevia.Data.Db2
 
 			switch(tlType)
 			{
-				case RenverelType.string_:
+				case RenverelType.String:
 					type = System.Type.GetType("System.String");
 					break;
 
-				case RenverelType.bool_:
+				case RenverelType.Boolean:
 					type = System.Type.GetType("System.Boolean");
 					break;
 
-				case RenverelType.int16:
+				case RenverelType.Int16:
 					type = System.Type.GetType("System.Int16");
 					break;
 
-				case RenverelType.int32:
+				case RenverelType.Int32:
 					type = System.Type.GetType("System.Int32");
 					break;
 
-				case RenverelType.int64:
+				case RenverelType.Int64:
 					type = System.Type.GetType("System.Int64");
 					break;
 
-				case RenverelType.float_:
+				case RenverelType.Single:
 					type = System.Type.GetType("System.Single");
 					break;
 
-				case RenverelType.doubleFloat:
+				case RenverelType.Double:
 					type = System.Type.GetType("System.Double");
 					break;
 
-				case RenverelType.bcd:
+				case RenverelType.BCD:
 					type = System.Type.GetType("System.Decimal");
 					break;
-				case RenverelType.time:
-				case RenverelType.timeStamp:
-				case RenverelType.dateTime:
+				case RenverelType.Time:
+				case RenverelType.DateTime:
 					type = System.Type.GetType("System.DateTime");
 					break;
-				case RenverelType.bytes_:
-				case RenverelType.lBLOB:
-				case RenverelType.bytes:
+				case RenverelType.Bytes:
+				case RenverelType.Blob:
 					type = System.Type.GetType("System.Byte[]");
 					break;
 				default:

@@ -8,6 +8,23 @@ namespace Elrevia.Data.Db2 {
 	/// </summary>
 	unsafe public class RenverelDB2 {
 
+		/// <summary>
+		/// Status codes of the native calls; SQL_NO_DATA ends a fetch.
+		/// </summary>
+		public enum returnCode {
+			SQL_SUCCESS = 0,
+			SQL_ERROR = -1,
+			SQL_NO_DATA = 100
+		}
+
+		/// <summary>
+		/// SQLFreeStatement options: close the cursor and keep the statement, or drop it.
+		/// </summary>
+		public enum freeStatementOption {
+			SQL_CLOSE = 0,
+			SQL_DROP = 1
+		}
+
 		#region Database level Methods
 		/// <summary>
 		/// This loads the vendor client library named by szVendorLib. It must be called before any

@@ -112,6 +112,7 @@ int sq_set_param(sq_stmt *s, int n, int phy, int sub, int prec, int scale, int l
 {
   sq_par *p;
   if (n < 1 || n > SQ_MAXPARS) { sq_seterr(s->c, "Parameter number out of range"); return SQ_ERR; }
+  if (n == 1) { int i; for (i = 0; i < SQ_MAXPARS; i++) s->pars[i].set = 0; s->npars = 0; }
   p = &s->pars[n - 1];
   p->set = 1; p->phy = phy; p->sub = sub; p->prec = prec; p->scale = scale; p->len = len;
   p->data = data; p->isnull = ind && *ind == -1; p->dir = dir;
@@ -266,7 +267,7 @@ static int fill_bound(sq_stmt *s)
   free_lobs(s->c, s);
   for (i = 0; i < s->ncols; i++) {
     sq_col *c = &s->cols[i];
-    if (c->buf) conv_out(s, sqlite3_column_value(s->st, i), s->kind(c->phy, c->sub), c->buf, c->buflen, c->ind, c->scale);
+    if (c->buf) conv_out(s, sqlite3_column_value(s->st, i), s->colkind ? s->colkind(c->phy) : s->kind(c->phy, c->sub), c->buf, c->buflen, c->ind, c->scale);
   }
   return SQ_OK;
 }
@@ -284,7 +285,7 @@ static void describe_all(sq_stmt *s)
     memset(c, 0, sizeof *c);
     snprintf(c->name, sizeof c->name, "%s", sqlite3_column_name(s->st, i));
     snprintf(c->table, sizeof c->table, "%s", t ? t : "");
-    snprintf(c->decl, sizeof c->decl, "%s", d ? d : "");
+    snprintf(c->decl, sizeof c->decl, "%s", d && !s->catalog ? d : "");
     if (t && org) sqlite3_table_column_metadata(s->c->db, NULL, t, org, NULL, NULL, &notnull, &pk, NULL);
     c->nullable = !notnull && !pk;
     c->stype = s->row ? sqlite3_column_type(s->st, i) : SQLITE_NULL;
@@ -391,7 +392,9 @@ int sq_exec_catalog(sq_stmt *s, const char *sql, const char **args, int nargs, s
   rc = sqlite3_step(st);
   if (rc != SQLITE_ROW && rc != SQLITE_DONE) { dberr(s->c); sqlite3_finalize(st); return SQ_ERR; }
   s->st = st; s->row = rc == SQLITE_ROW; s->done = !s->row;
+  s->catalog = 1; /* catalogue columns take their types from their values */
   describe_all(s);
+  s->catalog = 0;
   *ncols = (short)s->ncols;
   return SQ_OK;
 }

@@ -45,11 +45,12 @@ typedef struct sq_stmt {
   sq_conn *c;
   char *sql;
   sqlite3_stmt *st;
-  int ncols, row, done, changes, isproc, npars;
+  int ncols, row, done, changes, isproc, npars, catalog;
   int opts[64];
   sq_col cols[SQ_MAXCOLS];
   sq_par pars[SQ_MAXPARS];
-  int (*kind)(int phy, int sub);        /* the layer's type mapping */
+  int (*kind)(int phy, int sub);        /* the layer's type mapping of parameters */
+  int (*colkind)(int phy);              /* and of bound columns, where it differs */
   void (*describe)(struct sq_stmt *s, int i); /* fills phy/sub/len/prec/scale of column i */
 } sq_stmt;
 
