@@ -66,7 +66,7 @@ namespace Elrevia.Data.Oracle
       fixed (void** ptr = &hstmt)
       {
 	// Pinned so the native side can write the handle straight into the field.
-	iRet = RenverelORA.SQLGetStatement(ORAConnObj.getConnRef(), ptr);
+	iRet = RenverelORA.SQLGetStatement(ORAConnObj.GetHandle(), ptr);
       }
 
       /* Success!  Now set the cursor type */
@@ -314,7 +314,7 @@ namespace Elrevia.Data.Oracle
 	  break;
 
 	case ParameterDirection.ReturnValue:
-	  ePType = RenverelParamType.Return;
+	  ePType = RenverelParamType.ReturnValue;
 	  break;
 
 	case ParameterDirection.Output:
@@ -339,7 +339,7 @@ namespace Elrevia.Data.Oracle
 	
       switch (uType)
       {
-	case RenverelType.AnsiChar:
+	case RenverelType.String:
 	  /* A subtype indicates a fixed length character */
 	  if (parm.uSubType == (short)RenverelType.AnsiString)
 	    parm.uPhyType = (short)RenverelParamPhyType.PhyFChar;
@@ -956,7 +956,7 @@ namespace Elrevia.Data.Oracle
 	case (short)RenverelParamPhyType.PhyNumber:
 	case (short)RenverelParamPhyType.PhyOraNumber:
 	  i.uLogType = (short)RenverelType.BCD;
-	  i.uLogSubType = (short)RenverelType.None;
+	  i.uLogSubType = (short)RenverelType.Unknown;
 	  i.szColTypeName = "NUMBER";
 	  /* precision is 0 (not set) default number to 38 */
 	  /* When NUMBER columns contain '*' for parameters to the NUMBER type,
@@ -970,7 +970,7 @@ namespace Elrevia.Data.Oracle
 	  i.uLogLength = 38;
 	  break;
 	case (short)RenverelParamPhyType.PhyFChar:
-	  i.uLogType = (short)RenverelType.AnsiChar;
+	  i.uLogType = (short)RenverelType.String;
 	  i.uLogSubType = (short)RenverelType.AnsiString;
 	  i.iLogPrecision = i.uLength;
 	  // One extra byte for the terminator. A CHAR(10) gets an 11-byte buffer and a precision of
@@ -981,8 +981,8 @@ namespace Elrevia.Data.Oracle
 	  break;
 	case (short)RenverelParamPhyType.PhyChar:
 	case (short)RenverelParamPhyType.PhyLChar:
-	  i.uLogType = (short)RenverelType.AnsiChar;
-	  i.uLogSubType = (short)RenverelType.None;
+	  i.uLogType = (short)RenverelType.String;
+	  i.uLogSubType = (short)RenverelType.Unknown;
 	  i.iLogPrecision = i.uLength;
 	  i.uLength = (short)(i.uLength + 1);
 	  i.uLogLength = (uint)i.uLength;
@@ -990,7 +990,7 @@ namespace Elrevia.Data.Oracle
 	  break;
 	case (short)RenverelParamPhyType.PhyDate:
 	  i.uLogType = (short)RenverelType.DateTime;
-	  i.uLogSubType = (short)RenverelType.None;
+	  i.uLogSubType = (short)RenverelType.Unknown;
 	  /* Length of ora date */
 	  i.uLength = 7;
 	  i.uLogLength = ((uint)sizeof(RenverelTimeStamp));
@@ -1037,7 +1037,7 @@ namespace Elrevia.Data.Oracle
 	  break;
 	case (short)RenverelParamPhyType.PhyBinary:
 	  i.uLogType = (short)RenverelType.Bytes;
-	  i.uLogSubType = (short)RenverelType.None;
+	  i.uLogSubType = (short)RenverelType.Unknown;
 	  i.szColTypeName = "RAW";
 	  i.iLogPrecision = i.uLength;
 	  /* Two bytes for length */
@@ -1079,7 +1079,7 @@ namespace Elrevia.Data.Oracle
       return iRet;
     }
 
-    unsafe internal int GetRecord()
+    unsafe internal int d()
     {
       int iRet = 0;
 	
@@ -1105,7 +1105,7 @@ namespace Elrevia.Data.Oracle
     /// <param name="iCol">short index to Column array of Column members</param>
     /// <param name="column">Column struct reference assigned to a new Column if index is valid</param>
     /// <returns>Error code - RENVEREL_SUCCESS</returns>
-    internal int GetColumn(short iCol, out Column column)
+    internal int a(short iCol, out Column column)
     {
       // An index out of range still returns success, with column set to null, so the caller must
       // check for null.
@@ -1120,20 +1120,20 @@ namespace Elrevia.Data.Oracle
       return renverelResult;
     }
 
-    internal byte[] GetBufferedBlock()
+    internal byte[] e()
     {
       return recordBlock;
     }
 
-    unsafe internal void* getConnection()
+    unsafe internal void* f()
     {
-      return ORAConnObj.getConnRef();
+      return ORAConnObj.GetHandle();
     }
-    unsafe internal void *getStatement()
+    unsafe internal void *g()
     {
       return hstmt;
     }
-    internal short GetResultColCount()
+    internal short h()
     {
       return (short)iResultCols;
     }
@@ -1142,7 +1142,7 @@ namespace Elrevia.Data.Oracle
     /// Works like Execute for the next result set, except that SQLCur is null when that set has no
     /// columns.
     /// </summary>
-    unsafe internal int GetNextCursor(out ISQLCursor SQLCur, ref short nResultCols)
+    unsafe internal int a(out ISQLCursor SQLCur, ref short nResultCols)
     {
       int iRet = 0;
 

@@ -345,6 +345,12 @@ using Elrevia.Data.Schema;
 		    }
 		}
 
+		unsafe public int GetErrorMessage(ref System.Text.StringBuilder ErrorMessage)
+		{
+			short len = 0;
+			return RenverelORA.SQLGetError(m_hConnection, null, ErrorMessage, ErrorMessage.Capacity, &len);
+		}
+
 		unsafe internal void* GetHandle()
 		{
 			return m_hConnection;

@@ -6,7 +6,7 @@ using Elrevia.Data.Common;
 
 namespace Elrevia.Data.Oracle
 {
-    public class ORACursor : ISQLCursor
+    public partial class ORACursor : ISQLCursor
     {
 
         private ORACommand command = null;
@@ -247,12 +247,22 @@ namespace Elrevia.Data.Oracle
 
         public int GetDouble(short uColumn, ref double Data, ref int iInd)
         {
-            return 0;
+            int result = 0;
+            StringBuilder temp = new StringBuilder(100);
+            result = GetDecimalAsString(uColumn, temp, ref iInd);
+            if((result == 0) && (iInd == 0))
+                Data = Convert.ToDouble(temp.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+            return result;
         }
 
         public int GetFloat(short uColumn, ref float Data, ref int iInd)
         {
-            return 0;
+            int result = 0;
+            StringBuilder temp = new StringBuilder(100);
+            result = GetDecimalAsString(uColumn, temp, ref iInd);
+            if((result == 0) && (iInd == 0))
+                Data = Convert.ToSingle(temp.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+            return result;
         }
 
         public int GetString(short uColumn, ref StringBuilder Data, ref int iInd)

@@ -179,7 +179,7 @@ namespace Elrevia.Data.Oracle
 
 					break;
 
-				case MetaDataProps.META_ISOLATIONLEVEL:
+				case MetaDataProps.TransactionIsoLevel:
 					IsolationLevel = (RenverelIsolation)Value;
 					break;
 
@@ -198,8 +198,8 @@ namespace Elrevia.Data.Oracle
 				// These values are derived from the other properties in GetProperty, so any value
 				// set here is ignored.
 				case MetaDataProps.META_HAS_OWNER:
-				case MetaDataProps.META_OBJECTNAME:
-				case MetaDataProps.META_OBJECTNAME_QUOTED:
+				case MetaDataProps.ObjectName:
+				case MetaDataProps.QuotedObjectName:
 					break;
 
 			}
@@ -236,7 +236,7 @@ namespace Elrevia.Data.Oracle
 					Value = dominantTable;
 					break;
 
-				case MetaDataProps.META_ISOLATIONLEVEL:
+				case MetaDataProps.TransactionIsoLevel:
 					Value = IsolationLevel;
 					break;
 
@@ -244,7 +244,7 @@ namespace Elrevia.Data.Oracle
 					Value = bLocatorSupport;
 					break;
 
-				case MetaDataProps.META_MAXNAMELEN:
+				case MetaDataProps.MaxObjectNameLength:
 					Value = nMaxNameLen;
 					break;
  
@@ -252,11 +252,11 @@ namespace Elrevia.Data.Oracle
 					Value = nMaxIndexCols;
 					break;
 					
-				case MetaDataProps.META_MAXROWSIZE:
+				case MetaDataProps.MaxRowSize:
 					Value = nMaxRowSize;
 					break;
 					
-				case MetaDataProps.META_MAXSTATLEN:
+				case MetaDataProps.MaxSQLLength:
 					Value = nMaxStatLen;
 					break;
 					
@@ -304,7 +304,7 @@ namespace Elrevia.Data.Oracle
 				// quotes trimmed from each part. With owner "SCOTT", an empty name and object
 				// "EMP" the result is SCOTT.EMP; if only the owner is set, the result keeps a
 				// trailing dot, as in SCOTT.
-				case MetaDataProps.META_OBJECTNAME:
+				case MetaDataProps.ObjectName:
 					strQuote = "\"";
 					strObjFull = "";
 
@@ -336,7 +336,7 @@ namespace Elrevia.Data.Oracle
 
 				// Same pattern as above, but each part is wrapped in double quotes, so SCOTT and
 				// EMP give "SCOTT"."EMP". Only quotes at the ends of a part are trimmed.
-				case MetaDataProps.META_OBJECTNAME_QUOTED:
+				case MetaDataProps.QuotedObjectName:
 
 					strQuote = "\"";
 					strObjFullQuoted = "";
@@ -395,8 +395,8 @@ namespace Elrevia.Data.Oracle
 
 			switch(eObj)
 			{
-				case ObjectType.OBJ_SYNONYM:
-				case ObjectType.OBJ_ALL_SYNONYMS:
+				case ObjectType.Synonym:
+				case ObjectType.AllSynonyms:
 					
 					strQuery.Append("SELECT 0, '', A.OWNER, A.SYNONYM_NAME ");
 					strQuery.Append("FROM SYS.ALL_SYNONYMS A ");
@@ -404,14 +404,14 @@ namespace Elrevia.Data.Oracle
 					
 					break;
 
-				case ObjectType.OBJ_TYPE:
+				case ObjectType.UDT:
 					strQuery.Append("SELECT 0, '', '', A.TYPE_NAME ");
 					strQuery.Append("FROM SYS.ALL_TYPES A ");
 					strQuery.Append("ORDER BY A.TYPE_NAME");
 
 					break;
 
-				case ObjectType.OBJ_PACKAGE:
+				case ObjectType.Package:
 					strQuery.Append("SELECT 0, '', A.OWNER, A.OBJECT_NAME FROM SYS.ALL_OBJECTS A ");
 					strQuery.Append("WHERE (A.STATUS <> 'INVALID') AND A.OBJECT_TYPE = 'PACKAGE' ");
 					strQuery.Append("ORDER BY A.OBJECT_NAME");
@@ -419,34 +419,34 @@ namespace Elrevia.Data.Oracle
 
 				// Data types come from the typeNames table rather than a query, so no command is
 				// prepared. The row numbers follow the array order.
-				case ObjectType.OBJ_DATATYPES:
+				case ObjectType.DataType:
 					options = true;
 					break;
 
-				case ObjectType.OBJ_TABLE:
+				case ObjectType.Table:
 					strQuery.Append("SELECT 0, '', A.OWNER, A.TABLE_NAME ");
 					strQuery.Append("FROM SYS.ALL_TABLES A ");
 					strQuery.Append("ORDER BY A.TABLE_NAME");
 					break;
 
-				case ObjectType.OBJ_VIEW:
+				case ObjectType.View:
 					strQuery.Append("SELECT 0, '', A.OWNER, A.OBJECT_NAME FROM SYS.ALL_OBJECTS A ");
 					strQuery.Append("WHERE (A.STATUS <> 'INVALID') AND A.OBJECT_TYPE = 'VIEW' ");
 					strQuery.Append("ORDER BY A.OBJECT_NAME");
 					break;
 
-				case ObjectType.OBJ_PROCEDURE:
+				case ObjectType.Procedure:
 					strQuery.Append("SELECT 0, '', A.OWNER, A.OBJECT_NAME FROM SYS.ALL_OBJECTS A ");
 					strQuery.Append("WHERE (A.STATUS <> 'INVALID') AND A.OBJECT_TYPE = 'PROCEDURE' ");
 					strQuery.Append("ORDER BY A.OBJECT_NAME");
 					break;
 
-				case ObjectType.OBJ_USER:
+				case ObjectType.User:
 					strQuery.Append("SELECT 0, '', '', A.USERNAME FROM SYS.ALL_USERS A ");
 					strQuery.Append("ORDER BY A.USERNAME");
 					break;
 				
-				case ObjectType.OBJ_ROLE:
+				case ObjectType.Role:
 					strQuery.Append("SELECT DISTINCT 0, '', '', ROLE from SYS.ROLE_SYS_PRIVS A ");
 					strQuery.Append("ORDER BY A.ROLE");
 					break;
@@ -536,42 +536,42 @@ namespace Elrevia.Data.Oracle
 			strQuery.Append("FROM SYS.ALL_OBJECTS A WHERE (A.STATUS <> 'INVALID') ");
 			StringBuilder whereClause = new StringBuilder();
 
-			if ( ((((eTable & TableType.TT_TABLE) != 0)) || 
-				  (((eTable & TableType.TT_DBA) != 0)))) 
+			if ( ((((eTable & TableType.Table) != 0)) || 
+				  (((eTable & TableType.Dba) != 0)))) 
 			{
 			  // With both TT_TABLE and TT_DBA all tables are listed. TT_DBA alone restricts the
 			  // list to SYS and SYSTEM, and TT_TABLE alone excludes those two owners.
-			  if ( ((eTable & TableType.TT_TABLE) != 0) && ((eTable & TableType.TT_DBA) != 0) )
+			  if ( ((eTable & TableType.Table) != 0) && ((eTable & TableType.Dba) != 0) )
 				whereClause.Append("(A.OBJECT_TYPE = 'TABLE')");
 			  else
-				if ( ((eTable & TableType.TT_DBA) != 0) )
+				if ( ((eTable & TableType.Dba) != 0) )
 				  whereClause.Append("(A.OBJECT_TYPE = 'TABLE') AND (A.OWNER = 'SYS' OR A.OWNER = 'SYSTEM')");
 				else
 				  whereClause.Append("(A.OBJECT_TYPE = 'TABLE') AND (A.OWNER <> 'SYS') AND (A.OWNER <> 'SYSTEM')");
                 // Each branch adds OR only if a later branch will also append, so the OR-joined
                 // group never ends in a dangling OR. TT_SNAPSHOT and TT_TEMP add no condition of
                 // their own.
-                if ( (((eTable & TableType.TT_VIEW) != 0)) || (((eTable & TableType.TT_SYNONYM) != 0)) || 
-				   (((eTable & TableType.TT_SNAPSHOT) != 0)) || ((eTable & TableType.TT_TEMP) != 0) )
+                if ( (((eTable & TableType.View) != 0)) || (((eTable & TableType.Synonym) != 0)) || 
+				   (((eTable & TableType.Snapshot) != 0)) || ((eTable & TableType.TempTable) != 0) )
 					whereClause.Append(" OR ");
 			}
 
 			//Views
-			if ( ((eTable & TableType.TT_VIEW) != 0)) 
+			if ( ((eTable & TableType.View) != 0)) 
 			{
 		  		whereClause.Append("(A.OBJECT_TYPE = 'VIEW')");
 			
-		  		if ( ((eTable & TableType.TT_SYNONYM) != 0) || ((eTable & TableType.TT_SNAPSHOT) != 0) ||
-					((eTable & TableType.TT_TEMP) != 0) )
+		  		if ( ((eTable & TableType.Synonym) != 0) || ((eTable & TableType.Snapshot) != 0) ||
+					((eTable & TableType.TempTable) != 0) )
 					whereClause.Append(" OR ");
 			} // TT_VIEW
 
 			//Synonyms
-			if ( ((eTable & TableType.TT_SYNONYM) != 0)) 
+			if ( ((eTable & TableType.Synonym) != 0)) 
 			{
               whereClause.Append("(A.OBJECT_TYPE = 'SYNONYM')");
 		  
-			  if ( ((eTable & TableType.TT_SNAPSHOT) != 0) || ((eTable & TableType.TT_TEMP) != 0) )
+			  if ( ((eTable & TableType.Snapshot) != 0) || ((eTable & TableType.TempTable) != 0) )
 				whereClause.Append(" OR ");
 			} // TT_SYNONYM
 
@@ -636,7 +636,7 @@ namespace Elrevia.Data.Oracle
 					// A SYS owner sets TT_DBA first, but an object type of TABLE, VIEW or SYNONYM
 					// read next replaces it.
 					if (String.Compare(strValue, "SYS") == 0)
-						newRow["TableType"] = (int)TableType.TT_DBA;
+						newRow["TableType"] = (int)TableType.Dba;
 				}
 
 				nCode = cursor.GetString(1, ref strValue, ref nValueIsNull);
@@ -649,13 +649,13 @@ namespace Elrevia.Data.Oracle
 				if (nValueIsNull == 0)
 				{
 					if (String.Compare(strValue, "TABLE") == 0)
-						newRow["TableType"] = (int)TableType.TT_TABLE;
+						newRow["TableType"] = (int)TableType.Table;
 
 					if (String.Compare(strValue, "VIEW") == 0)
-						newRow["TableType"] = (int)TableType.TT_VIEW;
+						newRow["TableType"] = (int)TableType.View;
 
 					if (String.Compare(strValue, "SYNONYM") == 0)
-						newRow["TableType"] = (int)TableType.TT_SYNONYM;
+						newRow["TableType"] = (int)TableType.Synonym;
 				}
 				retTable.Rows.Add(newRow);
 			}
@@ -774,7 +774,7 @@ namespace Elrevia.Data.Oracle
 						newRow["ColumnPosition"] = ColumnPosition;
 					}
 
-					newRow["ColumnType"] = ColumnType.CT_DEFAULT;
+					newRow["ColumnType"] = ColumnType.DefaultValue;
 
 					nCode = cursor.GetString(3, ref dataType, ref nColumnIsNull);
 					RenverelErrorCode.RenverelCheck(cursor, nCode);
@@ -882,24 +882,24 @@ namespace Elrevia.Data.Oracle
 				strQuery.Append("AND A.TABLE_NAME LIKE '%' ");
 
 			strQuery.Append("AND A.INDEX_NAME LIKE '%' ");
-			if( ((uIndexType & IndexType.IX_UNIQUE) != 0 ) || ((uIndexType & IndexType.IX_NON_UNIQUE) != 0 ) ||
-				((uIndexType & IndexType.IX_PRIMARY_KEY) != 0) )
+			if( ((uIndexType & IndexType.Unique) != 0 ) || ((uIndexType & IndexType.NonUnique) != 0 ) ||
+				((uIndexType & IndexType.PrimaryKey) != 0) )
 			{
-				if( ((uIndexType & IndexType.IX_PRIMARY_KEY) != 0) )
+				if( ((uIndexType & IndexType.PrimaryKey) != 0) )
 				{
 					strBuilder.Append("C.CONSTRAINT_TYPE = 'P' ");
-					if( ((uIndexType & IndexType.IX_UNIQUE) != 0 ) || ((uIndexType & IndexType.IX_NON_UNIQUE) != 0) )
+					if( ((uIndexType & IndexType.Unique) != 0 ) || ((uIndexType & IndexType.NonUnique) != 0) )
 						strBuilder.Append(" OR ");
 				}
 		  
-				if( (uIndexType & IndexType.IX_UNIQUE) != 0)
+				if( (uIndexType & IndexType.Unique) != 0)
 				{
 					strBuilder.Append("I.UNIQUENESS = 'UNIQUE' ");
-					if( (uIndexType & IndexType.IX_NON_UNIQUE) != 0)
+					if( (uIndexType & IndexType.NonUnique) != 0)
 						strBuilder.Append(" OR ");
 				}
 		  
-				if( (uIndexType & IndexType.IX_NON_UNIQUE) != 0)
+				if( (uIndexType & IndexType.NonUnique) != 0)
 				{
 					strBuilder.Append("I.UNIQUENESS = 'NONUNIQUE' ");
 				}
@@ -995,10 +995,10 @@ namespace Elrevia.Data.Oracle
 						indexType = 0;
 
 						if (String.Compare(struName, "UNIQUE") == 0)
-							indexType |= IndexType.IX_UNIQUE;
+							indexType |= IndexType.Unique;
 
 						if (String.Compare(struName, "NONUNIQUE") == 0)
-							indexType |= IndexType.IX_NON_UNIQUE;
+							indexType |= IndexType.NonUnique;
 
 						// The result of this read is not assigned, so the check below tests nCode
 						// from the UNIQUENESS read.
@@ -1006,7 +1006,7 @@ namespace Elrevia.Data.Oracle
 						RenverelErrorCode.RenverelCheck(cursor, nCode);
 						if (nColumnIsNull == 0 && String.Compare(struName, "P") == 0)
 						{
-							indexType |= IndexType.IX_PRIMARY_KEY;
+							indexType |= IndexType.PrimaryKey;
 						}
 
 						newRow["IndexType"] = indexType;
@@ -1063,20 +1063,20 @@ namespace Elrevia.Data.Oracle
 			else
 				strQuery.Append("AND A.TABLE_NAME LIKE '%' ");
 
-			if( ((uIndexType & IndexType.IX_UNIQUE) != 0) || ((uIndexType & IndexType.IX_NON_UNIQUE) != 0 ) ||
-				((uIndexType & IndexType.IX_PRIMARY_KEY) != 0) )
+			if( ((uIndexType & IndexType.Unique) != 0) || ((uIndexType & IndexType.NonUnique) != 0 ) ||
+				((uIndexType & IndexType.PrimaryKey) != 0) )
 			{
 				// ALL_INDEXES has no primary-key marker, so asking for primary keys widens to all
 				// unique indexes; the primary key itself is found per index further down through
 				// ALL_CONSTRAINTS.
-				if ((uIndexType & IndexType.IX_PRIMARY_KEY) != 0 || (uIndexType & IndexType.IX_UNIQUE) != 0)
+				if ((uIndexType & IndexType.PrimaryKey) != 0 || (uIndexType & IndexType.Unique) != 0)
 				{
 					strBuilder.Append("A.UNIQUENESS = 'UNIQUE' ");
-					if( ((uIndexType & IndexType.IX_NON_UNIQUE) != 0) )
+					if( ((uIndexType & IndexType.NonUnique) != 0) )
 						strBuilder.Append(" OR ");
 				}
 		  
-				if( (uIndexType & IndexType.IX_NON_UNIQUE) != 0)
+				if( (uIndexType & IndexType.NonUnique) != 0)
 				{
 					strBuilder.Append("A.UNIQUENESS = 'NONUNIQUE' ");
 				}
@@ -1163,10 +1163,10 @@ namespace Elrevia.Data.Oracle
 						indexType = 0;
 
 						if (String.Compare(struName, "UNIQUE") == 0)
-							indexType |= IndexType.IX_UNIQUE;
+							indexType |= IndexType.Unique;
 
 						if (String.Compare(struName, "NONUNIQUE") == 0)
-							indexType |= IndexType.IX_NON_UNIQUE;
+							indexType |= IndexType.NonUnique;
 
 						newRow["IndexType"] = indexType;
 					}
@@ -1215,7 +1215,7 @@ namespace Elrevia.Data.Oracle
 								}
 								// Overwrites the UNIQUE/NONUNIQUE flags with IX_PRIMARY_KEY alone,
 								// so a primary-key index row no longer carries IX_UNIQUE.
-								newRow["IndexType"] = IndexType.IX_PRIMARY_KEY;
+								newRow["IndexType"] = IndexType.PrimaryKey;
 							}
 							PKOraCursor.Release();
 						}
@@ -1273,33 +1273,33 @@ namespace Elrevia.Data.Oracle
 				strQuery.Append("') ");
 			}
 			else
-				if ((eProc & ProcedureType.PT_PACKAGE) == 0)
+				if ((eProc & ProcedureType.Package) == 0)
 				strQuery.Append(" AND (A.PACKAGE_NAME IS NULL OR A.PACKAGE_NAME = A.OBJECT_NAME) ");
 
  
-			if ((eProc & ProcedureType.PT_SYSTEM) != 0)
+			if ((eProc & ProcedureType.SysProcedure) != 0)
 			{
 				strQuery.Append("AND (A.OWNER = 'SYS' OR A.OWNER = 'SYSTEM') ");
 			}
 
-			if( ((eProc & ProcedureType.PT_PROCEDURE) != 0 ) || ((eProc & ProcedureType.PT_FUNCTION) != 0 ) ||
-				((eProc & ProcedureType.PT_PACKAGE) != 0) )
+			if( ((eProc & ProcedureType.Procedure) != 0 ) || ((eProc & ProcedureType.Function) != 0 ) ||
+				((eProc & ProcedureType.Package) != 0) )
 			{
-				if( ((eProc & ProcedureType.PT_PROCEDURE) != 0) )
+				if( ((eProc & ProcedureType.Procedure) != 0) )
 				{
 					strBuilder.Append("O.OBJECT_TYPE = 'PROCEDURE' ");
-					if( ((eProc & ProcedureType.PT_FUNCTION) != 0 ) || ((eProc & ProcedureType.PT_PACKAGE) != 0) )
+					if( ((eProc & ProcedureType.Function) != 0 ) || ((eProc & ProcedureType.Package) != 0) )
 						strBuilder.Append("OR ");
 				}
 		  
-				if((eProc & ProcedureType.PT_FUNCTION) != 0)
+				if((eProc & ProcedureType.Function) != 0)
 				{
 					strBuilder.Append("O.OBJECT_TYPE = 'FUNCTION' ");
-					if( (eProc & ProcedureType.PT_PACKAGE) != 0)
+					if( (eProc & ProcedureType.Package) != 0)
 						strBuilder.Append("OR ");
 				}
 		  
-				if( (eProc & ProcedureType.PT_PACKAGE) != 0)
+				if( (eProc & ProcedureType.Package) != 0)
 				{
 					strBuilder.Append("O.OBJECT_TYPE = 'PACKAGE' ");
 				}
@@ -1353,7 +1353,7 @@ namespace Elrevia.Data.Oracle
 
 				// Every row is reported as PT_PROCEDURE, even when the filter selected functions
 				// or packages.
-				newRow["ProcType"] = (int)ProcedureType.PT_PROCEDURE;
+				newRow["ProcType"] = (int)ProcedureType.Procedure;
 
 				nCode = cursor.GetDecimalAsString(2, builder, ref nColumnIsNull);
 				RenverelErrorCode.RenverelCheck(cursor, nCode);
@@ -1496,11 +1496,11 @@ namespace Elrevia.Data.Oracle
 				if (nColumnIsNull == 0)
 				{
 					if (String.Compare(value, "IN") == 0)
-					newRow["ParamType"] = RenverelParamType.DBXPARAMIN;
+					newRow["ParamType"] = RenverelParamType.Input;
 					if (String.Compare(value, "IN/OUT") == 0)
-					newRow["ParamType"] = RenverelParamType.DBXPARAMINOUT;
+					newRow["ParamType"] = RenverelParamType.InputOutput;
 					if (String.Compare(value, "OUT") == 0)
-					newRow["ParamType"] = RenverelParamType.DBXPARAMOUT;
+					newRow["ParamType"] = RenverelParamType.Output;
 
 				}
 
@@ -1636,7 +1636,7 @@ namespace Elrevia.Data.Oracle
 
 			// Index rows are used only to set IsKeyColumn and IsUnique on columns already added
 			// above.
-			DataTable dtMetaDataIndex = GetIndices(szTableName, IndexType.IX_PRIMARY_KEY | IndexType.IX_UNIQUE);
+			DataTable dtMetaDataIndex = GetIndices(szTableName, IndexType.PrimaryKey | IndexType.Unique);
 			DataRow[] dtRowArr;
 			foreach (DataRow oneIndex in dtMetaDataIndex.Rows)
 			{
@@ -1650,12 +1650,12 @@ namespace Elrevia.Data.Oracle
 					// enum of another underlying type or is empty.
 					short indexType = (short)oneIndex["IndexType"];
 					dtRowArr[0].BeginEdit();
-					if ((indexType & (int)IndexType.IX_PRIMARY_KEY) != 0)
+					if ((indexType & (int)IndexType.PrimaryKey) != 0)
 					{
 						dtRowArr[0]["IsKeyColumn"] = true;
 					}
 
-					if ((indexType & (int)IndexType.IX_UNIQUE) != 0)
+					if ((indexType & (int)IndexType.Unique) != 0)
 					{
 						dtRowArr[0]["IsUnique"] = true;
 					}

@@ -79,9 +79,9 @@ namespace Elrevia.Data.Oracle
 			string quotedName = this.QuoteName(TableName);
 			sql.Append(quotedName);
 			sql.Append(" (");
-			sql.Append(RenverelResolverHelper.GenerateColList(this, columns, null, ColumnListType.RenverelClColumnList, false, RenverelUpdateMode.RenverelUmWhereAll));
+			sql.Append(RenverelResolverHelper.GenerateColList(this, columns, null, ColumnListType.NameOnly, false, RenverelUpdateMode.WhereAll));
 			sql.Append(RenverelResolverHelper.Values);
-			sql.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.RenverelClVariables, false, RenverelUpdateMode.RenverelUmWhereAll));
+			sql.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.ParamName, false, RenverelUpdateMode.WhereAll));
 			sql.Append(")");
 			sql.Append(RenverelResolverHelper.GenerateReturning(this, columns));
 			return sql.ToString();
@@ -94,7 +94,7 @@ namespace Elrevia.Data.Oracle
 			string posInSubQry = this.QuoteName(TableName);
 			sql.Append(posInSubQry);
 			sql.Append(RenverelResolverHelper.Set);
-			sql.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.RenverelClAssignmentList, false, UpdateMode));
+			sql.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqParam, false, UpdateMode));
 			// The WHERE clause is added only when the helper finds the columns searchable for this
 			// mode; otherwise the statement has no condition and applies to every row.
 			if (RenverelResolverHelper.IsSearchable(columns, UpdateMode))
@@ -102,7 +102,7 @@ namespace Elrevia.Data.Oracle
 				sql.Append(RenverelResolverHelper.Where);
 				// The true argument asks the helper for the key-condition list rather than the SET
 				// assignments.
-				sql.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.RenverelClAssignmentList, true, UpdateMode));
+				sql.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqParam, true, UpdateMode));
 			}
 			sql.Append(RenverelResolverHelper.GenerateReturning(this, columns));
 			return sql.ToString();
@@ -119,7 +119,7 @@ namespace Elrevia.Data.Oracle
 			if (RenverelResolverHelper.IsSearchable(columns, UpdateMode))
 			{
 				sql.Append(RenverelResolverHelper.Where);
-				sql.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.RenverelClAssignmentList, true, UpdateMode));
+				sql.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqParam, true, UpdateMode));
 			}
 			return sql.ToString();
 		}
@@ -128,7 +128,7 @@ namespace Elrevia.Data.Oracle
 		{
 			StringBuilder sql = new StringBuilder();
 			sql.Append(RenverelResolverHelper.Select);
-			sql.Append(RenverelResolverHelper.GenerateSelectList(this, columns, null, ColumnListType.RenverelClColumnList));
+			sql.Append(RenverelResolverHelper.GenerateSelectList(this, columns, null, ColumnListType.NameOnly));
 			sql.Append(RenverelResolverHelper.From);
 			string str = this.QuoteName(TableName);
 			sql.Append(str);

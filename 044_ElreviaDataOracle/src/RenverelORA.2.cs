@@ -7,7 +7,7 @@ namespace Elrevia.Data.Oracle
 {
     [CLSCompliant(false)]
 
-    public class RenverelORA {
+    public partial class RenverelORA {
 
         /// <summary>
         /// Every entry point lives in the same native library, which must be findable by the

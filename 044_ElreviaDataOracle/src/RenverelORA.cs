@@ -4,11 +4,13 @@ using System.Runtime.InteropServices;
 namespace Elrevia.Data.Oracle
 {
   /// <summary>
-  /// Static wrappers over the native client library. Each call returns the native status, which the
+  /// The constants the driver uses, and static wrappers over the other version's client library
+  /// (bdporacli91.dll); the entry points of bdpora15.dll that the driver calls are in
+  /// RenverelORA.2.cs. Each call returns the native status, which the
   /// callers compare with RENVEREL_SUCCESS (0) or RENVEREL_ERROR (-1). String arguments are copied into
   /// unmanaged UTF-16 buffers that exist only for the length of one native call.
   /// </summary>
-  unsafe public sealed class RenverelORA
+  unsafe public sealed partial class RenverelORA
   {
     public const int RENVEREL_SUCCESS = 0;
     public const int RENVEREL_ERROR = -1;
@@ -64,66 +66,6 @@ namespace Elrevia.Data.Oracle
     }
 
     /// <summary>
-    /// The native side writes the new statement handle through hstmt; the caller must pin the
-    /// target while the call runs.
-    /// </summary>
-    static public int SQLGetStatement(void* hdbc, void** hstmt)
-    {
-      return _SQLGetStatement(hdbc, hstmt);
-    }
-
-    static public int SQLSetStatementOption (void *hstmt, int uOption, int uValue)
-    {
-      return _SQLSetStatementOption(hstmt, uOption, uValue);
-    }
-
-    static public int SQLPrepare (void *hstmt, string szSQL) 
-    {
-      // The SQL text is copied for this call only and freed right after it.
-      IntPtr ptr_szSQL = Marshal.StringToHGlobalUni(szSQL);
-      int result = 0;
-
-      result = _SQLPrepare(hstmt, ptr_szSQL.ToPointer());
-      Marshal.FreeHGlobal(ptr_szSQL);
-      return result;
-    }
-
-    /// <summary>
-    /// pData and pInd are handed on as they are; this wrapper neither copies nor pins them, so the
-    /// caller owns their memory and decides how long it lives.
-    /// </summary>
-    static public int SQLSetParameter(void *hstmt, short uParamNumber, string szParamName, short uType, short uSubType, int lPrecision, int lScale, int lMaxLenBytes, void *pData, short  *pInd, int uParamType)
-    {
-      // szParamName is null in every call shown; a null name becomes a null pointer.
-      IntPtr ptr_szParamName = Marshal.StringToHGlobalUni(szParamName);
-      int result = 0;
-
-      result = _SQLSetParameter(hstmt, uParamNumber, ptr_szParamName.ToPointer(), uType, uSubType, lPrecision, lScale, lMaxLenBytes, pData, pInd, uParamType);
-            
-      Marshal.FreeHGlobal(ptr_szParamName);
-      return result;
-    }
-
-    /// <summary>
-    /// The native side writes the number of result columns through pResultCols; zero means the
-    /// statement returned no rows.
-    /// </summary>
-    static public int SQLExecute(void *hstmt, short  *pResultCols)
-    {
-      return _SQLExecute(hstmt, pResultCols);
-    }
-
-    static public int SQLFreeStatement(void *hstmt, short uOption)
-    {
-      return _SQLFreeStatement(hstmt, uOption);
-    }
-
-    static public int SQLRowsAffected (void *hstmt, int *pRowCount)
-    {
-      return _SQLRowsAffected(hstmt, pRowCount);
-    }
-
-    /// <summary>
     /// Catalog calls create their own statement handle and return it through phstmt. The cb
     /// arguments are passed exactly as given and are never worked out from the strings.
     /// </summary>
@@ -152,24 +94,6 @@ namespace Elrevia.Data.Oracle
 	Marshal.FreeHGlobal(ptr_szTableName);
       }
       return result;
-    }
-
-    /// <summary>
-    /// pData and pInd must point into memory that stays valid for every later fetch, because rows
-    /// are written there when SQLGetRecord runs.
-    /// </summary>
-    static public int SQLBindCol(void *hstmt, short uCol, short uType, void *pData, int uBufferLength, void *pInd)
-    {
-      return _SQLBindCol(hstmt, uCol, uType, pData, uBufferLength, pInd);
-    }
-
-    /// <summary>
-    /// Fetches the next row into the buffers bound by SQLBindCol; a status other than success ends
-    /// the fetch loop.
-    /// </summary>
-    static public int SQLGetRecord(void *hstmt)
-    {
-      return _SQLGetRecord(hstmt);
     }
 
     /// <summary>
@@ -438,15 +362,6 @@ namespace Elrevia.Data.Oracle
     static public int SQLCommit(void *hdbc)
     {
       return _SQLCommit(hdbc);
-    }
-
-    /// <summary>
-    /// Moves the statement to its next result set and writes that set's column count through
-    /// pResultCols.
-    /// </summary>
-    static public int SQLGetNextCursor (void *hstmt, short *pResultCols)
-    {
-      return _SQLGetNextCursor(hstmt, pResultCols);
     }
 
     /* ***************** */

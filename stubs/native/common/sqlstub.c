@@ -307,7 +307,7 @@ static int run(sq_stmt *s, const char *sql, int proc, short *ncols)
     if (!st) break;
     for (i = 1; i <= sqlite3_bind_parameter_count(st); i++) {
       const char *nm = sqlite3_bind_parameter_name(st, i);
-      int n = proc && nm && nm[0] == '?' ? atoi(nm + 1) : i;
+      int n = nm && (nm[0] == '?' || nm[0] == ':') && isdigit((unsigned char)nm[1]) ? atoi(nm + 1) : i;
       if (n >= 1 && n <= s->npars && s->pars[n - 1].set) bind_param(st, i, &s->pars[n - 1]);
     }
     rc = sqlite3_step(st);
@@ -321,7 +321,7 @@ static int run(sq_stmt *s, const char *sql, int proc, short *ncols)
           if (!p->set || !p->dir) continue;
           if (p->out) sqlite3_value_free(p->out);
           p->out = sqlite3_value_dup(sqlite3_column_value(st, k++));
-          if (p->data) conv_out(s, p->out, p->kind, p->data, p->kind == K_STR || p->kind == K_DEC ? p->len + 1 : p->len, NULL, p->scale);
+          if (p->data) conv_out(s, p->out, p->kind, p->data, p->kind == K_STR ? p->len + 1 : p->len, NULL, p->scale);
         }
       }
       while (rc == SQLITE_ROW) rc = sqlite3_step(st);
