@@ -691,7 +691,7 @@ namespace CaliberRMAddin.Control
 		private void LoadSchemeInfoIntoFormControls(CommentingScheme scheme)
 		{
 			loadingSchemeFromList = true;
-			if(scheme.CommentingStyle == CommentType.MULTIPLE_LINE)
+			if(scheme.CommentingStyle == CommentType.BlockCommenting)
 			{
 				rdoCommentMultipleLine.Checked = true;
 				rdoCommentSingleLine.Checked = false;
@@ -837,7 +837,7 @@ namespace CaliberRMAddin.Control
 			CommentingScheme scheme = new CommentingScheme();
 
 			scheme.Name = newSchemeName;
-			scheme.CommentingStyle = rdoCommentSingleLine.Checked ? CommentType.SINGLE_LINE : CommentType.MULTIPLE_LINE;
+			scheme.CommentingStyle = rdoCommentSingleLine.Checked ? CommentType.LineCommenting : CommentType.BlockCommenting;
 			scheme.CommentLinePrefix = this.txtCommentLinePrefix.Text;
 			scheme.BeginBlockText = this.txtBeginBlockComment.Text;
 			scheme.EndBlockText = this.txtEndBlockComment.Text;

@@ -1337,7 +1337,7 @@ namespace CaliberRMAddin.Control
 				{
 					ParentSetStatusBarText(string.Format(res["STATUS_CHECKINGFILE"], doc.DocumentName));
 					//Parse the Document for synch keys
-					SynchKey[] keys = CaliberRMAddinUtil.GetSynchKeysFromDocument(doc);
+					ArrayList keys = CaliberRMAddinUtil.GetSynchKeysFromDocument(doc);
 					//Check each synch key to see if it is out of date
 					foreach (SynchKey key in keys)
 					{
@@ -1456,7 +1456,7 @@ namespace CaliberRMAddin.Control
 				CaliberRMAddinUtil.ClearRequirementTreeCache(caliberSession);
 				Starbase.CaliberRM.Interop.Requirement newHandle = null;	
 				RequirementState reqstate = CaliberRMAddinUtil.GetRequirementStateFromServer(caliberSession, RequirementInfo.AssociatedRequirement, new Hashtable(), ref newHandle);
-				if (reqstate == RequirementState.Ok)
+				if (reqstate == RequirementState.Current)
 				{
 					//Replace the dragged requirement handle with the new one (for name/version sync)
 					RequirementInfo.AssociatedRequirement = newHandle;

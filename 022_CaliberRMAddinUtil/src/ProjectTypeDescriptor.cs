@@ -46,7 +46,7 @@ namespace CaliberRMAddin.Util
 		/// <summary>
 		/// Attribute filters are ignored and the full set is always returned.
 		/// </summary>
-		public PropertyDescriptorCollection GetProperties(Attribute[] attrs)   
+		public PropertyDescriptorCollection GetProperties(System.Attribute[] attrs)   
 		{   
 			return GetProperties();   
 		}   
@@ -84,7 +84,7 @@ namespace CaliberRMAddin.Util
 			return TypeDescriptor.GetEvents(this, true);   
 		}   
          
-		public EventDescriptorCollection GetEvents(Attribute[] attrs)   
+		public EventDescriptorCollection GetEvents(System.Attribute[] attrs)   
 		{   
 			return TypeDescriptor.GetEvents(this, attrs, true);   
 		}   
