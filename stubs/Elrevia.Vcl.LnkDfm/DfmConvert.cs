@@ -19,7 +19,7 @@ namespace Elrevia.Vcl.DfmConvert
             vaNil = 13, vaCollection = 14, vaWString = 18, vaInt64 = 19;
         const ushort RT_RCDATA = 10, ResFlags = 0x1030;   // moveable, pure, discardable
 
-        private string text;
+        private string fileName, text;
         private int pos, line = 1;
         private char kind;     // 'i' identifier, 'n' integer, 'f' float, 's' string, else the symbol itself
         private string token;
@@ -41,6 +41,7 @@ namespace Elrevia.Vcl.DfmConvert
                 }
             }
             TConvert convert = new TConvert();
+            convert.fileName = fileName;
             convert.text = File.ReadAllText(fileName, Encoding.Default);
             convert.Next();
             convert.output.Write(Encoding.ASCII.GetBytes("TPF0"));
@@ -89,7 +90,7 @@ namespace Elrevia.Vcl.DfmConvert
 
         private void Error(string message)
         {
-            throw new FormatException(String.Format("Line {0}: {1}", line, message));
+            throw new FormatException(String.Format("{0}({1}): {2}", fileName, line, message));
         }
 
         private bool IsKeyword(string keyword)
@@ -436,6 +437,7 @@ namespace Elrevia.Vcl.DfmConvert
                 mantissa = (1UL << 63) | ((ulong) (bits & 0xFFFFFFFFFFFFFL) << 11);
                 exponent += 16383 - 1023;
             }
+            output.Write(vaExtended);
             output.Write(mantissa);
             output.Write((ushort) (exponent | (int) ((bits >> 48) & 0x8000)));
         }
