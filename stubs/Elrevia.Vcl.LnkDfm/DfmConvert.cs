@@ -8,6 +8,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Elrevia.Vcl.DfmConvert
 {
@@ -23,6 +24,8 @@ namespace Elrevia.Vcl.DfmConvert
         private int pos, line = 1;
         private char kind;     // 'i' identifier, 'n' integer, 'f' float, 's' string, else the symbol itself
         private string token;
+        // Integers (decimal or $hex) and floats, with an optional minus sign
+        private static readonly Regex Number = new Regex(@"\G-?(?:\$[0-9A-Fa-f]+|\d+(\.\d+)?([Ee][+-]?\d+)?)");
         private BinaryWriter output = new BinaryWriter(new MemoryStream());
 
         public static byte[] GetBytes(string fileName)
@@ -133,23 +136,18 @@ namespace Elrevia.Vcl.DfmConvert
             }
             char c = text[pos];
             int start = pos;
+            Match number = Number.Match(text, pos);
             if (Char.IsLetter(c) || c == '_')
             {
                 while (pos < text.Length && (Char.IsLetterOrDigit(text[pos]) || text[pos] == '_' || text[pos] == '.')) pos++;
                 kind = 'i';
                 token = text.Substring(start, pos - start);
             }
-            else if (Char.IsDigit(c) || c == '$' || (c == '-' && pos + 1 < text.Length && (Char.IsDigit(text[pos + 1]) || text[pos + 1] == '$')))
+            else if (number.Success)
             {
-                pos++;
-                kind = 'n';
-                while (pos < text.Length && (Char.IsLetterOrDigit(text[pos]) || text[pos] == '.'
-                    || ((text[pos] == '+' || text[pos] == '-') && Char.ToUpper(text[pos - 1]) == 'E' && kind == 'f')))
-                {
-                    if (text[pos] == '.' || (Char.ToUpper(text[pos]) == 'E' && text.IndexOf('$', start, pos - start) < 0)) kind = 'f';
-                    pos++;
-                }
-                token = text.Substring(start, pos - start);
+                pos += number.Length;
+                kind = number.Groups[1].Success || number.Groups[2].Success ? 'f' : 'n';
+                token = number.Value;
             }
             else if (c == '\'' || c == '#')
             {
