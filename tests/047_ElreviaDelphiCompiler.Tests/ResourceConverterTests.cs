@@ -6,7 +6,7 @@ using System.Text;
 using Elrevia.Delphi.Compiler;
 using Xunit;
 
-public class ResourceConverterTests : IDisposable
+public partial class ResourceConverterTests : IDisposable
 {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "rescvt-" + Guid.NewGuid().ToString("N"));
 
@@ -109,10 +109,6 @@ public class ResourceConverterTests : IDisposable
 
 		(status, output) = Run(FileOf("missing.txt"), FileOf("o3.resx"));
 		Assert.Contains("missing.txt: invalid file format", output);
-
-		(status, output) = Run(FileOf("form.dfm", "object Form1: TForm1\nend\n"), FileOf("o4.resx"));
-		Assert.Equal(1, status);
-		Assert.Contains("Elrevia.Vcl.LnkDfm was not found", output);
 	}
 
 	[Fact]

@@ -6,37 +6,10 @@ using System.Text;
 using Elrevia.Delphi.Compiler;
 using Xunit;
 
-public class FormInputTests : IDisposable
+// rescvt's form input (.dfm/.nfm) through the form converter stand-in copied beside it.
+public partial class ResourceConverterTests
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "lnkdfm-" + Guid.NewGuid().ToString("N"));
-	static readonly string sample = Path.Combine(Path.GetDirectoryName(typeof(FormInputTests).Assembly.Location), "sample.dfm");
-
-	public FormInputTests() { Directory.CreateDirectory(dir); }
-	public void Dispose() { Directory.Delete(dir, true); }
-
-	string FileOf(string name, string text = null)
-	{
-		string path = Path.Combine(dir, name);
-		if (text != null) File.WriteAllText(path, text);
-		return path;
-	}
-
-	static (int status, string output) Run(params string[] args)
-	{
-		var old = Console.Out;
-		var output = new StringWriter();
-		Console.SetOut(output);
-		try { return (Program.Main(args), output.ToString()); }
-		finally { Console.SetOut(old); }
-	}
-
-	static Hashtable Read(IResourceReader reader)
-	{
-		var all = new Hashtable();
-		foreach (DictionaryEntry entry in reader) all[entry.Key] = entry.Value;
-		reader.Close();
-		return all;
-	}
+	static readonly string sample = Path.Combine(Path.GetDirectoryName(typeof(ResourceConverterTests).Assembly.Location), "sample.dfm");
 
 	// The form converted to .resources through rescvt: its one entry, named after the form
 	byte[] Convert(string form, string entry)
