@@ -387,19 +387,19 @@ namespace Elrevia.Data.Web
         {
             // code based on this property being used.
             FCurrentRow = -1;
-            if ((FWebColumnLink.DBDataSource != null) && (FWebColumnLink.DBDataSource.GetDataSource(Page) != null))
+            if ((FWebColumnLinkIntf.DBDataSource != null) && (FWebColumnLinkIntf.DBDataSource.GetDataSource(Page) != null))
             {
                 // The result is null when there are no rows, when the current row is negative, or
                 // when the column holds DBNull. The caller then leaves ImageUrl as it was.
-                if (FWebColumnLink.DBDataSource.GetRowCount(Page, FWebColumnLink.TableName) == 0)
+                if (FWebColumnLinkIntf.DBDataSource.GetRowCount(Page, FWebColumnLinkIntf.TableName) == 0)
                     return null;
 
                 DataRow dr = null;
-                FCurrentRow = FWebColumnLink.DBDataSource.GetCurrentRow(Page, FWebColumnLink.TableName);
+                FCurrentRow = FWebColumnLinkIntf.DBDataSource.GetCurrentRow(Page, FWebColumnLinkIntf.TableName);
                 if (FCurrentRow < 0)
                     return null;
 
-                Object tableOrView = FWebColumnLink.DBDataSource.GetTableOrView(Page, FWebColumnLink.TableName);
+                Object tableOrView = FWebColumnLinkIntf.DBDataSource.GetTableOrView(Page, FWebColumnLinkIntf.TableName);
                 // The data source can return either a DataView or a DataTable. With a view, the
                 // current row index counts within the view's sorted and filtered order, not within
                 // the table.
@@ -411,14 +411,14 @@ namespace Elrevia.Data.Web
                 else
                     dr = ((DataTable)tableOrView).Rows[FCurrentRow];
 
-                if ((dr != null) && (!dr.IsNull(FWebColumnLink.ColumnName)))
+                if ((dr != null) && (!dr.IsNull(FWebColumnLinkIntf.ColumnName)))
                 {
                     Byte[] buff = new Byte[0];
                     try
                     {
                         // A column value that is not a byte array makes the cast throw. The
                         // exception is caught and treated as no image.
-                        buff = (Byte[])dr[FWebColumnLink.ColumnName];
+                        buff = (Byte[])dr[FWebColumnLinkIntf.ColumnName];
                         return buff;
                     }
                     catch
@@ -435,7 +435,7 @@ namespace Elrevia.Data.Web
             bool bhasErr= ClassUtils.OutputErrors(Page, output, FWebColumnLink); // check for any errors related to database.
             // This cast assumes the data source is a DBWebDataSource whenever OutputErrors reports
             // an error.
-            if (bhasErr && ((DBWebDataSource)FWebColumnLink.DBDataSource).ErrorOption == ErrorHtmlOption.logOnErrorPage)
+            if (bhasErr && ((DBWebDataSource)FWebColumnLinkIntf.DBDataSource).ErrorOption == ErrorHtmlOption.logOnErrorPage)
             {   // If there is an error, the page has already been rendered, we have just closed off the rendered page.
                 ClassUtils.OutputOKButton(output);
                 Page.Response.End();  

@@ -296,7 +296,7 @@ namespace Elrevia.Data.Web
         /// box.
         /// </summary>
         [  LocalizableCategory("Caption"),
-           DefaultValue("LabelPosition.LabelOnTop")]
+           DefaultValue("LabelPosition.LabelAbove")]
         public LabelPosition CaptionPosition
         {
             get
@@ -606,10 +606,9 @@ namespace Elrevia.Data.Web
                     TB.Width = Width;
                     TB.Height = Height;
                 }
-                // LabelAbove and LabelOnTop put the caption first; every other position renders it
-                // after the text box.
-                if ((m_LabelPosition == LabelPosition.LabelAbove) ||
-                   (m_LabelPosition == LabelPosition.LabelOnTop))
+                // LabelAbove puts the caption first; every other position renders it after the text
+                // box.
+                if (m_LabelPosition == LabelPosition.LabelAbove)
                 {
                     if (!ClassUtils.IsEmpty(lbl.Text))
                         lbl.RenderControl(panelWriter);
