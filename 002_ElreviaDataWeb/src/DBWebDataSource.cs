@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -210,7 +211,11 @@ namespace Elrevia.Data.Web
 		protected DataTable BuildTable(Page page, string TableName)
 		{
 			PageStateManager psm = StateManager(page);
-			DataTable table = SourceTable(TableName).Copy();
+			// The copy keeps its DataSet, whose constraints the state manager turns back on. Its
+			// rows start unchanged, so deleted rows keep their place and edits show as Modified.
+			DataSet copy = SourceTable(TableName).DataSet.Copy();
+			copy.AcceptChanges();
+			DataTable table = copy.Tables[TableName];
 			ArrayList deleted = new ArrayList();
 			int parentIndex = IndexOfTable(ParentTableNameForChildTable(TableName));
 			foreach (string sKey in DeltaKeys(page, TableName))
@@ -513,7 +518,7 @@ namespace Elrevia.Data.Web
 				psm.RemoveInsertedRows(TableName);
 				psm.SetDatasetUpdated(TableName, false);
 				psm.SetRowCount(TableName, GetPhysicalRowCount(page, TableName));
-				psm.ResetCurrentRow(0, TableName, 1);
+				psm.ResetCurrentRow(psm.getCurrentRow(TableName), TableName, 1);
 			}
 		}
 
@@ -704,9 +709,16 @@ namespace Elrevia.Data.Web
 			StateManager(page).setCurrentRow(TableName, iRow);
 		}
 
+		/// <summary>
+		/// Grid cells posted under ASP.NET 2.0 names (Grid$ctl02$ctl00) are handed on under the
+		/// 1.x names (Grid:_ctl2:_ctl0) that the state manager reads.
+		/// </summary>
 		public bool SetChangedValues(Page page, NameValueCollection postCollection, string TableName, WebControl control)
 		{
-			StateManager(page).SetChangedValues(postCollection, TableName);
+			NameValueCollection post = new NameValueCollection();
+			foreach (string key in postCollection.AllKeys)
+				post.Add(key == null ? null : Regex.Replace(key, @"\$ctl0*(\d+)", GridKey + "$1"), postCollection[key]);
+			StateManager(page).SetChangedValues(post, TableName);
 			return true;
 		}
 

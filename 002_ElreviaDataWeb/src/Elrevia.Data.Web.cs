@@ -551,9 +551,9 @@ namespace Elrevia.Data.Web
 
         public static int CurrentLookupIndex(ListControl control, String CurrentValue)
         {
-            // Lookup is by display text. When nothing matches, FindByText gives null and IndexOf
-            // returns -1.
-            ListItem i = control.Items.FindByText(CurrentValue);
+            // Lookup is by value, the lookup key stored in the column. When nothing matches,
+            // FindByValue gives null and IndexOf returns -1.
+            ListItem i = control.Items.FindByValue(CurrentValue);
             return control.Items.IndexOf(i);
         }
 
