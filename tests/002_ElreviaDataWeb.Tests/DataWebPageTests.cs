@@ -1,0 +1,175 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// The example page (Default.aspx over data.xml) driven through HTTP postbacks, one browser
+/// session per test.
+/// </summary>
+public class DataWebPageTests : IClassFixture<WebSite>
+{
+	readonly WebSite site;
+
+	public DataWebPageTests(WebSite site) { this.site = site; }
+
+	PageClient Open()
+	{
+		var page = new PageClient(site.Url);
+		page.Get();
+		return page;
+	}
+
+	static string CalendarDay(PageClient page)
+	{
+		return Regex.Match(page.Html, "<td align=\"center\" style=\"width:70%;\">(.*?)</td>").Groups[1].Value + " " +
+			Regex.Match(page.Html, "color:White;width:14%;\"><a[^>]*>(\\d+)<").Groups[1].Value;
+	}
+
+	[Fact]
+	public void GridAndEverySingleFieldControlShowTheCurrentRow()
+	{
+		var page = Open();
+		Assert.Equal(new[] { "Select|Delete|1|Ada|[555-0101]", "Select|Delete|2|Bruno|555-0102" }, page.GridRows());
+		Assert.Equal("1", page.Label("IdLabel"));
+		Assert.Equal("Ada", page.Value("NameBox"));
+		Assert.Equal("London", page.Value("CityBox"));
+		Assert.Equal("First", page.Value("NotesMemo"));
+		Assert.Equal("on", page.Value("ActiveBox"));
+		Assert.Equal("1", page.Value("CountryList"));
+		Assert.Equal("2", page.Value("CountryDrop"));
+		Assert.Equal("3", page.Value("CountryRadio"));
+		Assert.Equal("2004 March 15", CalendarDay(page));
+		string src = Regex.Match(page.Html, "<img id=\"PhotoImg\" src=\"([^\"]*)\"").Groups[1].Value;
+		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, page.Fetch(src).AsSpanStart(4));
+
+		page.Post("Customers:Next", "Next");
+		Assert.Equal(new[] { "Select|Delete|1|Ada|555-0101", "Select|Delete|2|Bruno|[555-0102]" }, page.GridRows());
+		Assert.Equal("2", page.Label("IdLabel"));
+		Assert.Equal("Bruno", page.Value("NameBox"));
+		Assert.Equal("Rome", page.Value("CityBox"));
+		Assert.Equal("Second", page.Value("NotesMemo"));
+		Assert.Null(page.Value("ActiveBox"));
+		Assert.Equal("4", page.Value("CountryRadio"));
+		Assert.Equal("2005 June 1", CalendarDay(page));
+	}
+
+	[Fact]
+	public void NavigatorMovesFirstPriorNextAndLast()
+	{
+		var page = Open();
+		page.Post("Customers:Prev", "Prev");
+		Assert.Equal("5", page.Label("IdLabel"));
+		page.Post("Customers:First", "First");
+		Assert.Equal("1", page.Label("IdLabel"));
+		page.Post("Customers:Last", "Last");
+		Assert.Equal("5", page.Label("IdLabel"));
+		page.Post("Customers:Prev", "Prev");
+		Assert.Equal("Dirk", page.Value("NameBox"));
+		page.Post("Customers:Next", "Next");
+		Assert.Equal("Elena", page.Value("NameBox"));
+	}
+
+	[Fact]
+	public void NavigatorInsertsAndDeletesRows()
+	{
+		var page = Open();
+		page.Post("Customers:Insert", "Insert");
+		Assert.Equal("", page.Value("NameBox"));
+		Assert.StartsWith("Select|Delete|&nbsp;|&nbsp;|", page.GridRows()[1]);
+		page.Post("NameBox", "Fay", "CityBox", "Oslo");
+		page.Post("Customers:First", "First");
+		page.Post("Customers:Last", "Last");
+		Assert.Equal("Fay", page.Value("NameBox"));
+		Assert.Equal("Oslo", page.Value("CityBox"));
+
+		page.Post("Customers:First", "First");
+		page.Post("Customers:Delete", "Delete");
+		Assert.Equal("Bruno", page.Value("NameBox"));
+		Assert.Equal(new[] { "Select|Delete|2|Bruno|[555-0102]", "Select|Delete|3|Chloe|555-0103" }, page.GridRows());
+		page.Post("Customers:Prev", "Prev");
+		Assert.Equal("Fay", page.Value("NameBox"));
+	}
+
+	[Fact]
+	public void PostedEditsChangeTheDataAndSurviveTheNextPostback()
+	{
+		var page = Open();
+		page.Post("NameBox", "Ann", "NotesMemo", "Changed", "ActiveBox", null, "CountryDrop", "5");
+		page.Post("__EVENTTARGET", "SinceCal", "__EVENTARGUMENT", "1600");
+		page.Post("Customers:Next", "Next");
+		Assert.Equal("Bruno", page.Value("NameBox"));
+		page.Post("Customers:Prev", "Prev");
+		Assert.Equal("Ann", page.Value("NameBox"));
+		Assert.Equal("Changed", page.Value("NotesMemo"));
+		Assert.Null(page.Value("ActiveBox"));
+		Assert.Equal("5", page.Value("CountryDrop"));
+		Assert.Equal("2004 May 19", CalendarDay(page));
+		Assert.Equal("Select|Delete|1|Ann|[555-0101]", page.GridRows()[0]);
+	}
+
+	[Fact]
+	public void UndoTakesBackEditsAndApplyWritesThemIntoTheDataSet()
+	{
+		var page = Open();
+		page.Post("NameBox", "Ann");
+		page.Post("CityBox", "Leeds");
+		page.Post("Customers:Undo", "Undo");
+		Assert.Equal("Ann", page.Value("NameBox"));
+		Assert.Equal("London", page.Value("CityBox"));
+		page.Post("Customers:Insert", "Insert");
+		page.Post("Customers:UndoAll", "UndoAll");
+		page.Post("Customers:Last", "Last");
+		Assert.Equal("Elena", page.Value("NameBox"));
+		page.Post("Customers:First", "First");
+		Assert.Equal("Ada", page.Value("NameBox"));
+
+		page.Post("NameBox", "Amy");
+		page.Post("Customers:Next", "Next");
+		page.Post("Customers:Delete", "Delete");
+		page.Post("Customers:ApplyToServer", "ApplyToServer");
+		page.Post("Customers:UndoAll", "UndoAll");
+		page.Post("Customers:First", "First");
+		Assert.Equal("Amy", page.Value("NameBox"));
+		page.Post("Customers:Next", "Next");
+		Assert.Equal("Chloe", page.Value("NameBox"));
+		string saved = File.ReadAllText(Path.Combine(site.Root, "saved.xml"));
+		Assert.Contains("<Name>Amy</Name>", saved);
+		Assert.DoesNotContain("<Name>Bruno</Name>", saved);
+	}
+
+	[Fact]
+	public void GridPagesSelectsEditsAndDeletesRows()
+	{
+		var page = Open();
+		page.Post("__EVENTTARGET", page.GridLink(0, "&gt;"));
+		Assert.Equal(new[] { "Select|Delete|3|Chloe|[555-0103]", "Select|Delete|4|Dirk|555-0104" }, page.GridRows());
+		Assert.Equal("Chloe", page.Value("NameBox"));
+		page.Post("__EVENTTARGET", page.GridLink(1, "Select"));
+		Assert.Equal("Dirk", page.Value("NameBox"));
+		page.Post(page.EditCell(), "555-7777");
+		page.Post("Customers:First", "First");
+		page.Post("__EVENTTARGET", page.GridLink(0, "&gt;"));
+		page.Post("Customers:Next", "Next");
+		Assert.Equal("Select|Delete|4|Dirk|[555-7777]", page.GridRows()[1]);
+		page.Post("__EVENTTARGET", page.GridLink(0, "Delete"));
+		Assert.Equal("Bruno", page.Value("NameBox"));
+		page.Post("Customers:Next", "Next");
+		Assert.Equal("Dirk", page.Value("NameBox"));
+	}
+
+	[Fact]
+	public void AStalePostIsRedirectedAndNotApplied()
+	{
+		var page = Open();
+		string before = page.Html;
+		page.Post("Customers:Next", "Next");
+		page.Html = before;
+		page.Post("Customers:Next", "Next");
+		Assert.Equal("Bruno", page.Value("NameBox"));
+	}
+}
+
+static class Bytes
+{
+	public static byte[] AsSpanStart(this byte[] b, int n) { var r = new byte[n]; System.Array.Copy(b, r, n); return r; }
+}
