@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
@@ -173,34 +174,57 @@ namespace Elrevia.Data.Web
 		{
 			ArrayList rows = new ArrayList();
 			DataRelation rel = GetRelation(page, "", TableName);
-			DataRow parent = null;
-			if (rel != null)
-			{
-				DataView pv = GetTableOrView(page, rel.ParentTable.TableName, true) as DataView;
-				int iPhysical = parentRow - StateManager(page).GetDeleteCount(rel.ParentTable.TableName, parentRow);
-				if (pv == null || parentRow < 0 || iPhysical >= pv.Count)
-					return rows;
-				parent = pv[iPhysical].Row;
-			}
+			DataRow parent = rel == null ? null : ParentRow(page, rel, parentRow);
+			if (rel != null && parent == null)
+				return rows;
 			foreach (DataRow dr in table.Rows)
 			{
-				if (parent != null && !IsChildOf(dr, parent, rel))
-					continue;
-				rows.Add(dr);
+				if (parent == null || IsChildOf(dr, parent, rel))
+					rows.Add(dr);
 			}
 			return rows;
 		}
 
+		// The row of the parent table at a row index, or null.
+		private DataRow ParentRow(Page page, DataRelation rel, int parentRow)
+		{
+			DataView pv = GetTableOrView(page, rel.ParentTable.TableName, true) as DataView;
+			int iPhysical = parentRow - StateManager(page).GetDeleteCount(rel.ParentTable.TableName, parentRow);
+			if (pv == null || parentRow < 0 || iPhysical >= pv.Count)
+				return null;
+			return pv[iPhysical].Row;
+		}
+
 		private static bool IsChildOf(DataRow dr, DataRow parent, DataRelation rel)
 		{
-			if (dr.RowState == DataRowState.Deleted)
-				return false;
 			for (int i = 0; i < rel.ChildColumns.Length; i++)
 			{
 				if (!dr[rel.ChildColumns[i].ColumnName].Equals(parent[rel.ParentColumns[i].ColumnName]))
 					return false;
 			}
 			return true;
+		}
+
+		// A row filter that keeps the children of the parent row, or none without one.
+		private static string ChildFilter(DataRelation rel, DataRow parent)
+		{
+			if (parent == null)
+				return "1 = 0";
+			string[] parts = new string[rel.ChildColumns.Length];
+			for (int i = 0; i < parts.Length; i++)
+			{
+				object v = parent[rel.ParentColumns[i].ColumnName];
+				string col = "[" + rel.ChildColumns[i].ColumnName.Replace("]", "\\]") + "]";
+				if (v == DBNull.Value)
+					parts[i] = col + " IS NULL";
+				else if (v is DateTime)
+					parts[i] = col + " = #" + ((DateTime)v).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture) + "#";
+				else if (v is string || v is Guid || v is bool)
+					parts[i] = col + " = '" + v.ToString().Replace("'", "''") + "'";
+				else
+					parts[i] = col + " = " + Convert.ToString(v, CultureInfo.InvariantCulture);
+			}
+			return string.Join(" AND ", parts);
 		}
 
 		/// <summary>
@@ -354,12 +378,7 @@ namespace Elrevia.Data.Web
 			}
 			DataRelation rel = GetRelation(page, "", TableName);
 			if (bLimitChildRows && rel != null)
-			{
-				DataTable child = dv.Table.Clone();
-				foreach (DataRow dr in RowsOf(page, dv.Table, TableName, GetParentRow(page, TableName)))
-					child.ImportRow(dr);
-				dv = new DataView(child);
-			}
+				dv = new DataView(dv.Table, ChildFilter(rel, ParentRow(page, rel, GetParentRow(page, TableName))), dv.Sort, DataViewRowState.CurrentRows);
 			return dv;
 		}
 
@@ -730,12 +749,11 @@ namespace Elrevia.Data.Web
 			DataRelation rel = GetRelation(page, "", TableName);
 			if (rel == null)
 				return;
-			DataView pv = GetTableOrView(page, rel.ParentTable.TableName, true) as DataView;
-			iRow -= StateManager(page).GetDeleteCount(rel.ParentTable.TableName, iRow);
-			if (pv == null || iRow < 0 || iRow >= pv.Count)
+			DataRow parent = ParentRow(page, rel, iRow);
+			if (parent == null)
 				return;
 			for (int i = 0; i < rel.ChildColumns.Length; i++)
-				dr[rel.ChildColumns[i].ColumnName] = pv[iRow][rel.ParentColumns[i].ColumnName];
+				dr[rel.ChildColumns[i].ColumnName] = parent[rel.ParentColumns[i].ColumnName];
 		}
 
 		public bool HasApplyEvent()
