@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
+using System.Text;
 using Elrevia.Data.Common;
 using Elrevia.Data.MSSQL;
 using Elrevia.Data.Provider;
@@ -116,6 +118,8 @@ public class MSSQLTests : IDisposable
 		cmd.ExecuteNonQuery();
 		Assert.Equal(42, twice.Value);
 		Assert.Equal("got 21", text.Value);
+		text.Size = 0;
+		Assert.Throws<RenverelException>(() => cmd.ExecuteNonQuery());
 
 		cmd = new RenverelCommand("NAMESFROM", conn);
 		cmd.CommandType = CommandType.StoredProcedure;
@@ -129,6 +133,27 @@ public class MSSQLTests : IDisposable
 		cmd = new RenverelCommand("MISSING", conn);
 		cmd.CommandType = CommandType.StoredProcedure;
 		Assert.Contains("not found", Assert.Throws<RenverelException>(() => cmd.ExecuteNonQuery()).Message);
+	}
+
+	[Fact]
+	public void ProcedureCall_PutsTheReturnValueFirstAndRefusesASecond()
+	{
+		MSSConnection c = new MSSConnection();
+		c.SetOptions("");
+		Assert.Equal(0, c.Connect(path, "scott", "", ""));
+		ISQLCommand cmd = c.GetSQLCommand();
+		StringBuilder sql = new StringBuilder("P");
+		ArrayList ps = new ArrayList();
+		ps.Add(new RenverelSPParam("r", ParameterDirection.ReturnValue));
+		ps.Add(new RenverelSPParam("a", ParameterDirection.Input));
+		ps.Add(new RenverelSPParam("b", ParameterDirection.Output));
+		Assert.Equal(0, cmd.GetStoredProcedureSQL(sql, ps));
+		Assert.Equal(" { ? = CALL P(?,?)}", sql.ToString());
+		ps.Add(new RenverelSPParam("r2", ParameterDirection.ReturnValue));
+		Assert.Throws<RenverelException>(() => cmd.GetStoredProcedureSQL(new StringBuilder("P"), ps));
+		cmd.Release();
+		c.Disconnect();
+		c.FreeConnect();
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
 using System.Text;
@@ -111,6 +112,8 @@ public class OracleTests : IDisposable
 		cmd.ExecuteNonQuery();
 		Assert.Equal(42, twice.Value);
 		Assert.Equal("got 21", text.Value);
+		text.Size = 0;
+		Assert.Throws<RenverelException>(() => cmd.ExecuteNonQuery());
 
 		cmd = new RenverelCommand("NAMESFROM", conn);
 		cmd.CommandType = CommandType.StoredProcedure;
@@ -121,6 +124,27 @@ public class OracleTests : IDisposable
 			Assert.Equal("b", r.GetString(0));
 			Assert.False(r.Read());
 		}
+	}
+
+	[Fact]
+	public void ProcedureCall_PutsTheReturnValueFirstAndRefusesASecond()
+	{
+		ORAConnection c = new ORAConnection();
+		c.SetOptions("");
+		Assert.Equal(0, c.Connect(path, "scott", "", ""));
+		ISQLCommand cmd = c.GetSQLCommand();
+		StringBuilder sql = new StringBuilder("P");
+		ArrayList ps = new ArrayList();
+		ps.Add(new RenverelSPParam("r", ParameterDirection.ReturnValue));
+		ps.Add(new RenverelSPParam("a", ParameterDirection.Input));
+		ps.Add(new RenverelSPParam("b", ParameterDirection.Output));
+		Assert.Equal(0, cmd.GetStoredProcedureSQL(sql, ps));
+		Assert.Equal("BEGIN :1 := P(:2,:3); END;", sql.ToString());
+		ps.Add(new RenverelSPParam("r2", ParameterDirection.ReturnValue));
+		Assert.Equal(-1, cmd.GetStoredProcedureSQL(new StringBuilder("P"), ps));
+		cmd.Release();
+		c.Disconnect();
+		c.FreeConnect();
 	}
 
 	[Fact]
