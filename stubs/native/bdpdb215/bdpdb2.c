@@ -104,22 +104,9 @@ int SQLObjGetConnection(sq_conn *c, const char *db, const char *user, const char
 int SQLObjDisConnect(sq_conn *c) { return sq_disconnect(c); }
 int SQLObjFreeConnection(sq_conn *c) { return sq_free_conn(c); }
 
-int SQLObjGetConnectionOption(sq_conn *c, int opt, int *len, int *val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  if (val) *val = c->opts[opt];
-  if (len) *len = 4;
-  return SQ_OK;
-}
+int SQLObjGetConnectionOption(sq_conn *c, int opt, int *len, int *val) { return sq_get_opt(c->opts, opt, len, val); }
 
-int SQLObjSetConnectionOption(sq_conn *c, int opt, int val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  c->opts[opt] = val;
-  if (opt == OPT_ISOLATION && c->db)
-    sqlite3_exec(c->db, val == 0 ? "PRAGMA read_uncommitted = 1" : "PRAGMA read_uncommitted = 0", 0, 0, 0);
-  return SQ_OK;
-}
+int SQLObjSetConnectionOption(sq_conn *c, int opt, int val) { return sq_set_conn_opt(c, opt, (int)val, OPT_ISOLATION); }
 
 int SQLObjTransact(sq_conn *c, int cmd) { return sq_transact(c, cmd == TX_BEGIN ? 1 : cmd == TX_COMMIT ? 2 : 3); }
 
@@ -132,20 +119,9 @@ int SQLObjGetStatement(sq_conn *c, void **pp)
 
 int SQLObjFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == FREE_DROP); }
 
-int SQLObjGetStatementOption(sq_stmt *s, int opt, int *len, int *val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  if (val) *val = s->opts[opt];
-  if (len) *len = 4;
-  return SQ_OK;
-}
+int SQLObjGetStatementOption(sq_stmt *s, int opt, int *len, int *val) { return sq_get_opt(s->opts, opt, len, val); }
 
-int SQLObjSetStatementOption(sq_stmt *s, int opt, int val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  s->opts[opt] = val;
-  return SQ_OK;
-}
+int SQLObjSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
 
 int SQLObjPrepare(sq_stmt *s, const char *sql) { return sq_prepare(s, sql); }
 int SQLObjExecute(sq_stmt *s, short *ncols) { return sq_execute(s, ncols); }
@@ -222,29 +198,16 @@ int SQLObjSetParameter(sq_stmt *s, short n, const char *name, short phy, short s
 }
 
 /* ---- catalogue result sets, in the layouts of the call-level interface ---- */
-static int catalog(sq_stmt *s, const char *sql, const char *a, const char *b, short *ncols)
-{
-  const char *args[2] = { a, b };
-  return sq_exec_catalog(s, sql, args, 2, ncols);
-}
-
 int SQLObjGetTables(sq_stmt *s, const char *cat, const char *owner, const char *table, int type, short *ncols)
 {
-  char t[16];
   (void)cat; (void)owner;
-  snprintf(t, sizeof t, "%d", type);
-  return catalog(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, TABLE_NAME, TABLE_TYPE, NULL AS REMARKS FROM "
-    "(SELECT name AS TABLE_NAME, CASE WHEN type = 'view' THEN 'VIEW' WHEN name LIKE 'sqlite%' OR name LIKE 'SYS!_%' ESCAPE '!' "
-    "THEN 'SYSTEM TABLE' ELSE 'TABLE' END AS TABLE_TYPE FROM sqlite_master WHERE type IN ('table', 'view') "
-    "AND (?1 IS NULL OR name LIKE ?1) ORDER BY name) WHERE (CAST(?2 AS INTEGER) & 1 AND TABLE_TYPE = 'TABLE') "
-    "OR (CAST(?2 AS INTEGER) & 2 AND TABLE_TYPE = 'VIEW') OR (CAST(?2 AS INTEGER) & 4 AND TABLE_TYPE = 'SYSTEM TABLE')",
-    table, t, ncols);
+  return sq_tables(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, TABLE_NAME, TABLE_TYPE, NULL AS REMARKS", table, type, ncols);
 }
 
 int SQLObjGetColumns(sq_stmt *s, const char *cat, const char *owner, const char *table, const char *column, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, "
+  return sq_catalog(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, "
     "STUB_TYPE(p.type, 0) AS DATA_TYPE, STUB_TYPE(p.type, 1) AS TYPE_NAME, STUB_SIZE(p.type, 0) AS COLUMN_SIZE, "
     "STUB_SIZE(p.type, 1) AS BUFFER_LENGTH, STUB_SIZE(p.type, 2) AS DECIMAL_DIGITS, 10 AS NUM_PREC_RADIX, "
     "NOT (p.\"notnull\" OR p.pk) AS NULLABLE, NULL AS REMARKS, p.dflt_value AS COLUMN_DEF, STUB_TYPE(p.type, 0) AS SQL_DATA_TYPE, "
@@ -257,7 +220,7 @@ int SQLObjGetColumns(sq_stmt *s, const char *cat, const char *owner, const char 
 int SQLObjGetProc(sq_stmt *s, const char *cat, const char *owner, const char *proc, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT NULL AS PROCEDURE_CAT, NULL AS PROCEDURE_SCHEM, PROC_NAME AS PROCEDURE_NAME, "
+  return sq_catalog(s, "SELECT NULL AS PROCEDURE_CAT, NULL AS PROCEDURE_SCHEM, PROC_NAME AS PROCEDURE_NAME, "
     "(SELECT COUNT(*) FROM SYS_PROCEDURE_PARAMS a WHERE a.PROC_NAME = p.PROC_NAME AND UPPER(a.DIRECTION) IN ('IN', 'INOUT')) AS NUM_INPUT_PARAMS, "
     "(SELECT COUNT(*) FROM SYS_PROCEDURE_PARAMS a WHERE a.PROC_NAME = p.PROC_NAME AND UPPER(a.DIRECTION) IN ('OUT', 'INOUT', 'RETURN')) AS NUM_OUTPUT_PARAMS, "
     "0 AS NUM_RESULT_SETS, NULL AS REMARKS, CASE WHEN EXISTS (SELECT 1 FROM SYS_PROCEDURE_PARAMS a WHERE "
@@ -268,7 +231,7 @@ int SQLObjGetProc(sq_stmt *s, const char *cat, const char *owner, const char *pr
 int SQLObjGetProcColumns(sq_stmt *s, const char *cat, const char *owner, const char *proc, const char *param, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT NULL AS PROCEDURE_CAT, NULL AS PROCEDURE_SCHEM, PROC_NAME AS PROCEDURE_NAME, PARAM_NAME AS COLUMN_NAME, "
+  return sq_catalog(s, "SELECT NULL AS PROCEDURE_CAT, NULL AS PROCEDURE_SCHEM, PROC_NAME AS PROCEDURE_NAME, PARAM_NAME AS COLUMN_NAME, "
     "CASE UPPER(DIRECTION) WHEN 'INOUT' THEN 1 WHEN 'RETURN' THEN 2 WHEN 'OUT' THEN 4 ELSE 0 END AS COLUMN_TYPE, "
     "STUB_TYPE(DATA_TYPE, 0) AS DATA_TYPE, STUB_TYPE(DATA_TYPE, 1) AS TYPE_NAME, STUB_SIZE(DATA_TYPE, 1) AS COLUMN_SIZE, "
     "STUB_SIZE(DATA_TYPE, 0) AS BUFFER_LENGTH, STUB_SIZE(DATA_TYPE, 2) AS DECIMAL_DIGITS, 10 AS NUM_PREC_RADIX, 1 AS NULLABLE, "
@@ -281,7 +244,7 @@ int SQLObjGetProcColumns(sq_stmt *s, const char *cat, const char *owner, const c
 int SQLObjGetIndices(sq_stmt *s, const char *cat, const char *owner, const char *table, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, m.name AS TABLE_NAME, NOT il.\"unique\" AS NON_UNIQUE, "
+  return sq_catalog(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, m.name AS TABLE_NAME, NOT il.\"unique\" AS NON_UNIQUE, "
     "il.name AS INDEX_QUALIFIER, il.name AS INDEX_NAME, 3 AS TYPE, ii.seqno + 1 AS ORDINAL_POSITION, ii.name AS COLUMN_NAME, "
     "CASE WHEN ii.desc THEN 'D' ELSE 'A' END AS ASC_OR_DESC, NULL AS CARDINALITY, NULL AS PAGES, NULL AS FILTER_CONDITION "
     "FROM sqlite_master m, pragma_index_list(m.name) il, pragma_index_xinfo(il.name) ii "
@@ -292,7 +255,7 @@ int SQLObjGetIndices(sq_stmt *s, const char *cat, const char *owner, const char 
 int SQLObjGetPrimaryKeys(sq_stmt *s, const char *cat, const char *owner, const char *table, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, "
+  return sq_catalog(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, "
     "p.pk AS KEY_SEQ, 'PK_' || m.name AS PK_NAME FROM sqlite_master m, pragma_table_info(m.name) p "
     "WHERE m.type = 'table' AND p.pk > 0 AND (?1 IS NULL OR m.name LIKE ?1) ORDER BY m.name, p.pk", table, NULL, ncols);
 }

@@ -121,23 +121,10 @@ int SQLGetConnection(sq_conn *c, const char *db, const char *user, const char *p
 int SQLDisConnect(sq_conn *c) { return sq_disconnect(c); }
 int SQLFreeConnection(sq_conn *c) { return sq_free_conn(c); }
 
-int SQLGetConnectionOption(sq_conn *c, int opt, int *len, int *val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  if (val) *val = c->opts[opt];
-  if (len) *len = 4;
-  return SQ_OK;
-}
+int SQLGetConnectionOption(sq_conn *c, int opt, int *len, int *val) { return sq_get_opt(c->opts, opt, len, val); }
 
 /* the value is an integer or, for string options, a pointer; both come in one register */
-int SQLSetConnectionOption(sq_conn *c, int opt, intptr_t val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  c->opts[opt] = (int)val;
-  if (opt == OPT_TXNISOLATION && c->db)
-    sqlite3_exec(c->db, (int)val == 0 ? "PRAGMA read_uncommitted = 1" : "PRAGMA read_uncommitted = 0", 0, 0, 0);
-  return SQ_OK;
-}
+int SQLSetConnectionOption(sq_conn *c, int opt, intptr_t val) { return sq_set_conn_opt(c, opt, (int)val, OPT_TXNISOLATION); }
 
 int SQLTransact(sq_conn *c, int cmd)
 {
@@ -153,20 +140,9 @@ int SQLGetStatement(sq_conn *c, void **pp)
 
 int SQLFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == 1); }
 
-int SQLGetStatementOption(sq_stmt *s, int opt, int *len, int *val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  if (val) *val = s->opts[opt];
-  if (len) *len = 4;
-  return SQ_OK;
-}
+int SQLGetStatementOption(sq_stmt *s, int opt, int *len, int *val) { return sq_get_opt(s->opts, opt, len, val); }
 
-int SQLSetStatementOption(sq_stmt *s, int opt, int val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  s->opts[opt] = val;
-  return SQ_OK;
-}
+int SQLSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
 
 int SQLPrepare(sq_stmt *s, const char *sql, int nparams) { (void)nparams; return sq_prepare(s, sql); }
 int SQLExecute(sq_stmt *s, short *ncols) { return sq_execute(s, ncols); }
@@ -216,31 +192,17 @@ int SQLSetParameter(sq_stmt *s, short n, const char *name, short phy, short sub,
 }
 
 /* ---- catalogue rowsets, in the OLE DB schema rowset layouts the metadata classes read ---- */
-static int catalog(sq_stmt *s, const char *sql, const char *a, const char *b, short *ncols)
-{
-  const char *args[2] = { a, b };
-  return sq_exec_catalog(s, sql, args, 2, ncols);
-}
-
-#define TABLE_TYPE "CASE WHEN type = 'view' THEN 'VIEW' WHEN name LIKE 'sqlite%' OR name LIKE 'SYS!_%' ESCAPE '!' " \
-                   "THEN 'SYSTEM TABLE' ELSE 'TABLE' END"
-
 int SQLObjGetTables(sq_stmt *s, const char *cat, const char *owner, const char *table, int type, short *ncols)
 {
-  char t[16];
   (void)cat; (void)owner;
-  snprintf(t, sizeof t, "%d", type);
-  return catalog(s, "SELECT " LEAD "NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, TABLE_NAME, TABLE_TYPE, "
-    "NULL AS TABLE_GUID, NULL AS DESCRIPTION FROM (SELECT name AS TABLE_NAME, " TABLE_TYPE " AS TABLE_TYPE "
-    "FROM sqlite_master WHERE type IN ('table', 'view') AND (?1 IS NULL OR name LIKE ?1) ORDER BY name) "
-    "WHERE (CAST(?2 AS INTEGER) & 1 AND TABLE_TYPE = 'TABLE') OR (CAST(?2 AS INTEGER) & 2 AND TABLE_TYPE = 'VIEW') "
-    "OR (CAST(?2 AS INTEGER) & 4 AND TABLE_TYPE = 'SYSTEM TABLE')", table, t, ncols);
+  return sq_tables(s, "SELECT " LEAD "NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, TABLE_NAME, TABLE_TYPE, "
+    "NULL AS TABLE_GUID, NULL AS DESCRIPTION", table, type, ncols);
 }
 
 int SQLObjGetColumns(sq_stmt *s, const char *cat, const char *owner, const char *table, const char *column, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT " LEAD "NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name AS TABLE_NAME, "
+  return sq_catalog(s, "SELECT " LEAD "NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name AS TABLE_NAME, "
     "p.name AS COLUMN_NAME, NULL AS COLUMN_GUID, NULL AS COLUMN_PROPID, p.cid + 1 AS ORDINAL_POSITION, "
 #ifdef MSS
     "(p.pk = 1 AND UPPER(p.type) = 'INTEGER') AS COLUMN_HASDEFAULT, "
@@ -258,7 +220,7 @@ int SQLObjGetColumns(sq_stmt *s, const char *cat, const char *owner, const char 
 int SQLObjGetProc(sq_stmt *s, const char *cat, const char *owner, const char *proc, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT " LEAD "NULL AS PROCEDURE_CATALOG, NULL AS PROCEDURE_SCHEMA, PROC_NAME AS PROCEDURE_NAME, "
+  return sq_catalog(s, "SELECT " LEAD "NULL AS PROCEDURE_CATALOG, NULL AS PROCEDURE_SCHEMA, PROC_NAME AS PROCEDURE_NAME, "
 #ifdef MSS
     "CASE WHEN EXISTS (SELECT 1 FROM SYS_PROCEDURE_PARAMS a WHERE a.PROC_NAME = p.PROC_NAME AND a.DIRECTION = 'RETURN') THEN 3 ELSE 2 END "
 #else
@@ -270,7 +232,7 @@ int SQLObjGetProc(sq_stmt *s, const char *cat, const char *owner, const char *pr
 int SQLObjGetProcColumns(sq_stmt *s, const char *cat, const char *owner, const char *proc, const char *param, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT NULL AS PROCEDURE_CATALOG, NULL AS PROCEDURE_SCHEMA, PROC_NAME AS PROCEDURE_NAME, "
+  return sq_catalog(s, "SELECT NULL AS PROCEDURE_CATALOG, NULL AS PROCEDURE_SCHEMA, PROC_NAME AS PROCEDURE_NAME, "
     "PARAM_NAME AS PARAMETER_NAME, POSITION AS ORDINAL_POSITION, "
     "CASE UPPER(DIRECTION) WHEN 'INOUT' THEN 2 WHEN 'OUT' THEN 3 WHEN 'RETURN' THEN 4 ELSE 1 END AS PARAMETER_TYPE, "
     "0 AS PARAMETER_HASDEFAULT, NULL AS PARAMETER_DEFAULT, 1 AS IS_NULLABLE, STUB_DBTYPE(DATA_TYPE) AS DATA_TYPE, "
@@ -283,7 +245,7 @@ int SQLObjGetProcColumns(sq_stmt *s, const char *cat, const char *owner, const c
 int SQLObjGetIndices(sq_stmt *s, const char *cat, const char *owner, const char *table, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT " LEAD "NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name AS TABLE_NAME, "
+  return sq_catalog(s, "SELECT " LEAD "NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name AS TABLE_NAME, "
     "NULL AS INDEX_CATALOG, NULL AS INDEX_SCHEMA, il.name AS INDEX_NAME, il.origin = 'pk' AS PRIMARY_KEY, "
 #ifdef MSS
     "il.\"unique\" AS \"UNIQUE\", "
@@ -302,7 +264,7 @@ int SQLObjGetIndices(sq_stmt *s, const char *cat, const char *owner, const char 
 int SQLObjGetPrimaryKeys(sq_stmt *s, const char *cat, const char *owner, const char *table, short *ncols)
 {
   (void)cat; (void)owner;
-  return catalog(s, "SELECT " LEAD "NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name AS TABLE_NAME, "
+  return sq_catalog(s, "SELECT " LEAD "NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name AS TABLE_NAME, "
     "p.name AS COLUMN_NAME, NULL AS COLUMN_GUID, NULL AS COLUMN_PROPID, p.pk AS ORDINAL, 'PK_' || m.name AS PK_NAME "
     "FROM sqlite_master m, pragma_table_info(m.name) p WHERE m.type = 'table' AND p.pk > 0 "
     "AND (?1 IS NULL OR m.name LIKE ?1) ORDER BY m.name, p.pk", table, NULL, ncols);

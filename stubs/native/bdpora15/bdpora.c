@@ -71,7 +71,7 @@ static void f_type(sqlite3_context *cx, int n, sqlite3_value **v)
   else { if (cls_phy[cls] == PNUMBER && (prec || cls_prec[cls])) sqlite3_result_int(cx, scale); else sqlite3_result_null(cx); }
 }
 
-#define OWNER_OF(name) "CASE WHEN " name " LIKE 'sqlite%' OR " name " LIKE 'SYS!_%' ESCAPE '!' THEN 'SYS' ELSE USER_NAME END"
+#define OWNER_OF(name) "CASE WHEN " SQ_SYSNAME(name) " THEN 'SYS' ELSE USER_NAME END"
 
 static const char *views[] = {
   "DUAL AS SELECT 'X' AS DUMMY",
@@ -140,22 +140,9 @@ int SQLGetConnection(sq_conn *c, const char *db, const char *user, const char *p
 int SQLDisConnect(sq_conn *c) { return sq_disconnect(c); }
 int SQLFreeConnection(sq_conn *c) { return sq_free_conn(c); }
 
-int SQLGetConnectionOption(sq_conn *c, int opt, int *len, int *val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  if (val) *val = c->opts[opt];
-  if (len) *len = 4;
-  return SQ_OK;
-}
+int SQLGetConnectionOption(sq_conn *c, int opt, int *len, int *val) { return sq_get_opt(c->opts, opt, len, val); }
 
-int SQLSetConnectionOption(sq_conn *c, int opt, int val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  c->opts[opt] = val;
-  if (opt == OPT_ISOLATION && c->db)
-    sqlite3_exec(c->db, val == 0 ? "PRAGMA read_uncommitted = 1" : "PRAGMA read_uncommitted = 0", 0, 0, 0);
-  return SQ_OK;
-}
+int SQLSetConnectionOption(sq_conn *c, int opt, int val) { return sq_set_conn_opt(c, opt, val, OPT_ISOLATION); }
 
 int SQLTransact(sq_conn *c, int cmd, int id, int gid, int iso)
 {
@@ -172,20 +159,9 @@ int SQLGetStatement(sq_conn *c, void **pp)
 
 int SQLFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == FREE_DROP); }
 
-int SQLGetStatementOption(sq_stmt *s, int opt, int *len, int *val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  if (val) *val = s->opts[opt];
-  if (len) *len = 4;
-  return SQ_OK;
-}
+int SQLGetStatementOption(sq_stmt *s, int opt, int *len, int *val) { return sq_get_opt(s->opts, opt, len, val); }
 
-int SQLSetStatementOption(sq_stmt *s, int opt, int val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  s->opts[opt] = val;
-  return SQ_OK;
-}
+int SQLSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
 
 /* drops the SYS schema from the catalogue views' names and the (+) outer-join marker */
 int SQLPrepare(sq_stmt *s, const char *sql)

@@ -532,3 +532,44 @@ int sq_class(const char *decl, int stype, int *len, int *prec, int *scale)
   if (cls == C_DEC) { if (prec) *prec = a > 0 ? a : 18; if (scale) *scale = b; if (len) *len = (a > 0 ? a : 18) + 2; }
   return cls;
 }
+
+int sq_get_opt(const int *opts, int opt, int *len, int *val)
+{
+  if (opt < 0 || opt >= 64) return SQ_ERR;
+  if (val) *val = opts[opt];
+  if (len) *len = 4;
+  return SQ_OK;
+}
+
+int sq_set_opt(int *opts, int opt, int val)
+{
+  if (opt < 0 || opt >= 64) return SQ_ERR;
+  opts[opt] = val;
+  return SQ_OK;
+}
+
+int sq_set_conn_opt(sq_conn *c, int opt, int val, int isolation)
+{
+  if (sq_set_opt(c->opts, opt, val) != SQ_OK) return SQ_ERR;
+  if (opt == isolation && c->db) /* 0 is a dirty read */
+    sqlite3_exec(c->db, val == 0 ? "PRAGMA read_uncommitted = 1" : "PRAGMA read_uncommitted = 0", 0, 0, 0);
+  return SQ_OK;
+}
+
+int sq_catalog(sq_stmt *s, const char *sql, const char *a, const char *b, short *ncols)
+{
+  const char *args[2] = { a, b };
+  return sq_exec_catalog(s, sql, args, 2, ncols);
+}
+
+int sq_tables(sq_stmt *s, const char *head, const char *table, int type, short *ncols)
+{
+  char sql[2048], t[16];
+  snprintf(t, sizeof t, "%d", type);
+  snprintf(sql, sizeof sql, "%s%s", head, " FROM (SELECT name AS TABLE_NAME, CASE WHEN type = 'view' THEN 'VIEW' WHEN "
+    SQ_SYSNAME("name") " THEN 'SYSTEM TABLE' ELSE 'TABLE' END AS TABLE_TYPE FROM sqlite_master "
+    "WHERE type IN ('table', 'view') AND (?1 IS NULL OR name LIKE ?1) ORDER BY name) "
+    "WHERE (CAST(?2 AS INTEGER) & 1 AND TABLE_TYPE = 'TABLE') OR (CAST(?2 AS INTEGER) & 2 AND TABLE_TYPE = 'VIEW') "
+    "OR (CAST(?2 AS INTEGER) & 4 AND TABLE_TYPE = 'SYSTEM TABLE')");
+  return sq_catalog(s, sql, table, t, ncols);
+}

@@ -75,6 +75,17 @@ int sq_copy(sq_stmt *s, int col, int kind, void *dest, int len, int *ind);
 int sq_copy_param(sq_stmt *s, int n, int kind, void *dest, int len, int *ind);
 int sq_blob_length(sq_stmt *s, int col, int *len, int *ind);
 int sq_lob_read(sq_conn *c, const void *rec, void *dest, int len);
+/* the option entry points the layers share; isolation is the layer's isolation option number */
+int sq_get_opt(const int *opts, int opt, int *len, int *val);
+int sq_set_opt(int *opts, int opt, int val);
+int sq_set_conn_opt(sq_conn *c, int opt, int val, int isolation);
+/* runs a catalogue query with parameters ?1 and ?2 (NULL or empty: no filter) */
+int sq_catalog(sq_stmt *s, const char *sql, const char *a, const char *b, short *ncols);
+/* the tables of the database: head selects from TABLE_NAME and TABLE_TYPE ('TABLE', 'VIEW',
+   'SYSTEM TABLE'), type holds the table kinds as flags 1, 2 and 4 */
+int sq_tables(sq_stmt *s, const char *head, const char *table, int type, short *ncols);
+/* SQLite's own tables and the stand-in's catalogue tables count as system tables */
+#define SQ_SYSNAME(n) "(" n " LIKE 'sqlite%' OR " n " LIKE 'SYS!_%' ESCAPE '!')"
 int sq_lob_length(sq_conn *c, const void *rec, int *len);
 void sq_seterr(sq_conn *c, const char *msg);
 char *sq_strdup(const char *s);
