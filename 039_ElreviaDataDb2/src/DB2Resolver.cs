@@ -1,215 +1,104 @@
 using System;
 using System.Data;
 using System.Text;
-
-using Elrevia.Data;
-using Elrevia.Data.Schema;
 using Elrevia.Data.Common;
+using Elrevia.Data.Schema;
 
 namespace Elrevia.Data.Db2
 {
 	/// <summary>
-	/// Builds the insert, update, delete and select text for one table, quoting the table name
-	/// through AdjustQuotes.
+	/// Builds the insert, update, delete and select statements that save a DataSet's rows to one
+	/// table, with ? parameter markers; names are wrapped in QuotePrefix and QuoteSuffix when both
+	/// are set (DB2Connection sets double quotes when QuoteObjects is on).
 	/// </summary>
 	public class DB2Resolver : ISQLResolver
 	{
-        private DB2Connection conn;
+		private DB2Connection m_DB2Conn;
+		private string m_sQuotePrefix = "";
+		private string m_sQuoteSuffix = "";
+		private string[] m_aszReadOnly = null;
+		private string[] m_aszExcludeFilter = null;
+		private DataRow m_Row = null;
 
-		#region Constructors
+		public DB2Resolver(DB2Connection DB2Conn)
+		{
+			m_DB2Conn = DB2Conn;
+		}
+
+		public string QuotePrefix
+		{
+			get { return m_sQuotePrefix; }
+			set { m_sQuotePrefix = value; }
+		}
+
+		public string QuoteSuffix
+		{
+			get { return m_sQuoteSuffix; }
+			set { m_sQuoteSuffix = value; }
+		}
+
+		public string[] ReadOnly
+		{
+			get { return m_aszReadOnly; }
+			set { m_aszReadOnly = value; }
+		}
+
+		public string[] ExcludeFilter
+		{
+			get { return m_aszExcludeFilter; }
+			set { m_aszExcludeFilter = value; }
+		}
+
+		public DataRow Row
+		{
+			get { return m_Row; }
+			set { m_Row = value; }
+		}
+
+		private string QuoteName(string szName)
+		{
+			if (m_sQuotePrefix != "" && m_sQuoteSuffix != "" && !szName.StartsWith(m_sQuotePrefix))
+				return m_sQuotePrefix + szName + m_sQuoteSuffix;
+			return szName;
+		}
+
+		public string GetInsertSQL(IDbConnection Conn, IDbCommand Command, DataRowCollection columns, string TableName)
+		{
+			StringBuilder sb = new StringBuilder(RenverelResolverHelper.Insert);
+			sb.Append(QuoteName(TableName)).Append(" (");
+			sb.Append(RenverelResolverHelper.GenerateColList(this, columns, null, ColumnListType.NameOnly, false, RenverelUpdateMode.WhereAll));
+			sb.Append(RenverelResolverHelper.Values);
+			sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.ParamQuestion, false, RenverelUpdateMode.WhereAll));
+			return sb.Append(")").ToString();
+		}
+
 		/// <summary>
-		/// The connection is stored on the instance; the Conn arguments of the Get methods are not
-		/// used.
+		/// Without a column to search by for UpdateMode, the statement has no WHERE clause.
 		/// </summary>
-		public DB2Resolver(DB2Connection conn)
+		public string GetUpdateSQL(IDbConnection Conn, IDbCommand Command, DataRowCollection columns, string TableName, RenverelUpdateMode UpdateMode)
 		{
-            this.conn = conn;
+			StringBuilder sb = new StringBuilder(RenverelResolverHelper.Update);
+			sb.Append(QuoteName(TableName)).Append(RenverelResolverHelper.Set);
+			sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, false, UpdateMode));
+			if (RenverelResolverHelper.IsSearchable(columns, UpdateMode))
+				sb.Append(RenverelResolverHelper.Where).Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, true, UpdateMode));
+			return sb.ToString();
 		}
 
-		#endregion
-
-		#region Properties
-        private string _QuotePrefix = "";
-		public string QuotePrefix 
+		public string GetDeleteSQL(IDbConnection Conn, IDbCommand Command, DataRowCollection columns, string TableName, RenverelUpdateMode UpdateMode)
 		{
-            get { return _QuotePrefix; }
-            set { _QuotePrefix = value; }
+			StringBuilder sb = new StringBuilder(RenverelResolverHelper.Delete);
+			sb.Append(QuoteName(TableName));
+			if (RenverelResolverHelper.IsSearchable(columns, UpdateMode))
+				sb.Append(RenverelResolverHelper.Where).Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, true, UpdateMode));
+			return sb.ToString();
 		}
 
-        private string _QuoteSuffix = "";
-        public string QuoteSuffix
-        {
-            get { return _QuoteSuffix; }
-            set { _QuoteSuffix = value; }
-        }
-
-        private string[] _ReadOnly = null;
-        public string[] ReadOnly
-        {
-            get { return _ReadOnly; }
-            set { _ReadOnly = value; }
-        }
-
-        private string[] _ExcludeFilter = null;
-        public string[] ExcludeFilter
-        {
-            get { return _ExcludeFilter; }
-            set { _ExcludeFilter = value; }
-        }
-
-        private DataRow _Row = null;
-        public DataRow Row
-        {
-            get { return _Row; }
-            set { _Row = value; }
-        }
-		#endregion
-
-		#region Methods
-        /// <summary>
-        /// Wraps a name in QuotePrefix/QuoteSuffix only when both are non-empty; a name that
-        /// already starts with the prefix and ends with the suffix is returned as is, so calling
-        /// this twice never double-quotes. With a double quote on each side, Orders becomes "Orders" and "Orders"
-        /// stays "Orders".
-        /// </summary>
-        private string AdjustQuotes(string name)
-        {
-            // If either quote string is empty, names pass through unquoted, which is the default
-            // since both start as "".
-            if (QuotePrefix != "" && QuoteSuffix != "")
-            {
-                if (name.StartsWith(QuotePrefix) && 
-                    name.EndsWith(QuoteSuffix))
-                    return name;
-
-                // The prefix goes in first, so the suffix is placed at the end of the
-                // already-prefixed string.
-                name = name.Insert(0, QuotePrefix);
-                name = name.Insert(name.Length, QuoteSuffix);
-            }
-            return name;
-        }
-
-        /// <summary>
-        /// Returns a SQL insert statement for performing updates to the underlying data source.
-        /// </summary>
-        /// <param name="Conn">Database connection component.  Not used.</param>
-        /// <param name="Command">Database command component.</param>
-        /// <param name="columns">A column mapping collection</param>
-        /// <param name="TableName">The name of the table to be updated.</param>
-        /// <returns>A string containing a SQL statement providing a template for all inserts on the underlying data source</returns>
-        public string GetInsertSQL(IDbConnection Conn, IDbCommand Command, DataRowCollection columns, string TableName)
-        {
-            StringBuilder sb = new StringBuilder();
-
-            sb.Append(RenverelResolverHelper.Insert);
-
-            string TN = AdjustQuotes(TableName);
-            sb.Append(TN);
-
-            sb.Append(" (");
-            // The column names come first and the parameter placeholders second, in the same
-            // order, so each value lines up with its column; WhereAll is passed because an insert
-            // has no search condition.
-            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, null, ColumnListType.NameOnly, false, RenverelUpdateMode.WhereAll));
-
-            sb.Append(RenverelResolverHelper.Values);
-            // Only this call receives Command, because this list creates the parameters the
-            // statement refers to.
-            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.ParamQuestion, false, RenverelUpdateMode.WhereAll));
-
-            sb.Append(")");
-
-            return sb.ToString();
-        }
-
-        /// <summary>
-        /// Returns a SQL update statement for performing updates to the underlying data source.
-        /// </summary>
-        /// <param name="Conn">Database connection component.  Not used.</param>
-        /// <param name="Command">Database command component.</param>
-        /// <param name="TableName">The name of the table to be updated</param>
-        /// <param name="columns">A column mapping collection</param>
-        /// <param name="UpdateMode">An enumeration indicating whether search and select should use all columns or just the primary key</param>
-        /// <returns>A string containing a SQL statement providing a template for all updates on the underlying data source</returns>
-        public string GetUpdateSQL(IDbConnection Conn, IDbCommand Command, DataRowCollection columns, string TableName, RenverelUpdateMode UpdateMode)
-        {
-            StringBuilder sb = new StringBuilder();
-            sb.Append(RenverelResolverHelper.Update);
-
-            string TN = AdjustQuotes(TableName); 
-            sb.Append(TN);
-
-            sb.Append(RenverelResolverHelper.Set);
-            sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, false, UpdateMode));
-
-            // The WHERE clause is added only when IsSearchable reports usable columns for this
-            // mode; otherwise the statement has no WHERE and applies to every row of the table.
-            if (RenverelResolverHelper.IsSearchable(columns, UpdateMode))
-            {
-                sb.Append(RenverelResolverHelper.Where);
-
-                // The true flag asks for the search-column list, so SET and WHERE are built from
-                // the same columns but the WHERE part follows UpdateMode (all columns or key
-                // only).
-                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, true, UpdateMode));
-            }
-            return sb.ToString();
-        }
-
-        /// <summary>
-        /// Returns a SQL delete statement for performing updates to the underlying data source.
-        /// </summary>
-        /// <param name="Conn">Database connection component.  Not used.</param>
-        /// <param name="Command">Database command component.</param>
-        /// <param name="columns">A column mapping collection</param>
-        /// <param name="TableName">The name of the table to be updated.</param>
-        /// <param name="UpdateMode">An enumeration indicating whether search and select should use all columns or just the primary key</param>
-        /// <returns>A string containing a SQL statement providing a template for all deletes on the underlying data source</returns>
-        public string GetDeleteSQL(IDbConnection Conn, IDbCommand Command, DataRowCollection columns, string TableName, RenverelUpdateMode UpdateMode)
-        {
-            StringBuilder sb = new StringBuilder();
-
-            sb.Append(RenverelResolverHelper.Delete);
-
-            string TN = AdjustQuotes(TableName);
-            sb.Append(TN);
-
-            // The same IsSearchable check as the update: without searchable columns, the delete
-            // carries no WHERE and removes all rows.
-            if (RenverelResolverHelper.IsSearchable(columns, UpdateMode))
-            {
-                sb.Append(RenverelResolverHelper.Where);
-
-                sb.Append(RenverelResolverHelper.GenerateColList(this, columns, Command, ColumnListType.NameEqQuestion, true, UpdateMode));
-            }
-
-            return sb.ToString();
-        }
-
-
-        /// <summary>
-        ///  Returns a SQL select statement retrieving the mapped columns of the table
-        /// </summary>
-        /// <param name="Conn">Database connection component.  Not used.</param>
-        /// <param name="columns">A column mapping collection</param>
-        /// <param name="TableName">The name of the table to be updated</param>
-        /// <returns>SQL string</returns>
-        public string GetSelectSQL(IDbConnection Conn, DataRowCollection columns, string TableName)
-        {
-            StringBuilder sb = new StringBuilder();
-
-            sb.Append(RenverelResolverHelper.Select);
-            // Command is null because a select binds no parameters.
-            sb.Append(RenverelResolverHelper.GenerateSelectList(this, columns, null, ColumnListType.NameOnly));
-            sb.Append(RenverelResolverHelper.From);
-
-            string TN = AdjustQuotes(TableName);
-            sb.Append(TN);
-
-            return sb.ToString();
-        }
-
-        #endregion
-    }
+		public string GetSelectSQL(IDbConnection Conn, DataRowCollection columns, string TableName)
+		{
+			StringBuilder sb = new StringBuilder(RenverelResolverHelper.Select);
+			sb.Append(RenverelResolverHelper.GenerateSelectList(this, columns, null, ColumnListType.NameOnly));
+			return sb.Append(RenverelResolverHelper.From).Append(QuoteName(TableName)).ToString();
+		}
+	}
 }
