@@ -1,0 +1,182 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Text;
+using Elrevia.Data.Common;
+using Elrevia.Data.Provider;
+using Elrevia.Data.Schema;
+using Xunit;
+
+/// <summary>
+/// The jobs the Access, SQL Server, DB2 and Oracle drivers share, run through the provider on a
+/// database file each test creates with table T (ID, NAME, ...) and a unique index on NAME.
+/// </summary>
+public abstract class DriverJobs : IDisposable
+{
+	protected string path = Path.Combine(Path.GetTempPath(), "drv" + Guid.NewGuid().ToString("N") + ".db");
+	protected RenverelConnection conn;
+
+	protected DriverJobs(string tableColumns)
+	{
+		File.WriteAllBytes(path, new byte[0]);
+		conn = Open(path, "TransactionIsolation=ReadCommitted");
+		Exec("CREATE TABLE T(" + tableColumns + ")");
+		Exec("CREATE UNIQUE INDEX IX_T_NAME ON T(NAME)");
+	}
+
+	public void Dispose()
+	{
+		conn.Close();
+		File.Delete(path);
+	}
+
+	protected abstract RenverelConnectionString NewConnectionString();
+	protected abstract ISQLConnection NewDriverConnection();
+	protected abstract void InsertRow(int id, string name);
+
+	protected RenverelConnection Open(string db, string options)
+	{
+		RenverelConnectionString cs = NewConnectionString();
+		cs.PropertyDictionary["Database"] = db;
+		cs.UserName = "scott";
+		RenverelConnection c = new RenverelConnection(cs.ConnectionString, options);
+		c.Open();
+		return c;
+	}
+
+	protected int Exec(string sql, params RenverelParameter[] ps)
+	{
+		RenverelCommand cmd = new RenverelCommand(sql, conn);
+		foreach (RenverelParameter p in ps) cmd.Parameters.Add(p);
+		return cmd.ExecuteNonQuery();
+	}
+
+	protected static RenverelParameter P(object value, RenverelType type)
+	{
+		return new RenverelParameter("p", type) { Value = value };
+	}
+
+	protected static object[] Column(DataTable t, string name)
+	{
+		object[] values = new object[t.Rows.Count];
+		for (int i = 0; i < values.Length; i++) values[i] = t.Rows[i][name];
+		return values;
+	}
+
+	[Fact]
+	public void Connect_ReportsDriverErrorForMissingDatabase()
+	{
+		RenverelException e = Assert.Throws<RenverelException>(() => Open(Path.Combine(path, "none.db"), ""));
+		Assert.Contains("Cannot open database", e.Message);
+	}
+
+	[Fact]
+	public void StoredProcedures_FillOutputParametersOrReturnRows()
+	{
+		InsertRow(1, "a");
+		InsertRow(2, "b");
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('DOUBLEIT', 'SELECT ?1 * 2, ''got '' || ?1')");
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('NAMESFROM', 'SELECT NAME FROM T WHERE ID >= ?1 ORDER BY ID')");
+		RenverelCommand cmd = new RenverelCommand("DOUBLEIT", conn);
+		cmd.CommandType = CommandType.StoredProcedure;
+		cmd.Parameters.Add(P(21, RenverelType.Int32));
+		RenverelParameter twice = cmd.Parameters.Add(new RenverelParameter("twice", RenverelType.Int32) { Direction = ParameterDirection.Output });
+		RenverelParameter text = cmd.Parameters.Add(new RenverelParameter("text", RenverelType.String) { Direction = ParameterDirection.Output, Size = 20 });
+		cmd.ExecuteNonQuery();
+		Assert.Equal(42, twice.Value);
+		Assert.Equal("got 21", text.Value);
+		text.Size = 0;
+		Assert.Throws<RenverelException>(() => cmd.ExecuteNonQuery());
+
+		cmd = new RenverelCommand("NAMESFROM", conn);
+		cmd.CommandType = CommandType.StoredProcedure;
+		cmd.Parameters.Add(P(2, RenverelType.Int32));
+		using (RenverelDataReader r = cmd.ExecuteReader())
+		{
+			Assert.True(r.Read());
+			Assert.Equal("b", r.GetString(0));
+			Assert.False(r.Read());
+		}
+		cmd = new RenverelCommand("MISSING", conn);
+		cmd.CommandType = CommandType.StoredProcedure;
+		Assert.Contains("not found", Assert.Throws<RenverelException>(() => cmd.ExecuteNonQuery()).Message);
+	}
+
+	/// <summary>
+	/// The call text the driver writes for a return value and two parameters; a second return
+	/// value is refused, by an exception or a failing status.
+	/// </summary>
+	protected void ProcedureCallText(string expected, bool throws)
+	{
+		ISQLConnection c = NewDriverConnection();
+		c.SetOptions("");
+		Assert.Equal(0, c.Connect(path, "scott", "", ""));
+		ISQLCommand cmd = c.GetSQLCommand();
+		StringBuilder sql = new StringBuilder("P");
+		ArrayList ps = new ArrayList();
+		ps.Add(new RenverelSPParam("r", ParameterDirection.ReturnValue));
+		ps.Add(new RenverelSPParam("a", ParameterDirection.Input));
+		ps.Add(new RenverelSPParam("b", ParameterDirection.Output));
+		Assert.Equal(0, cmd.GetStoredProcedureSQL(sql, ps));
+		Assert.Equal(expected, sql.ToString());
+		ps.Add(new RenverelSPParam("r2", ParameterDirection.ReturnValue));
+		if (throws)
+			Assert.Throws<RenverelException>(() => cmd.GetStoredProcedureSQL(new StringBuilder("P"), ps));
+		else
+			Assert.NotEqual(0, cmd.GetStoredProcedureSQL(new StringBuilder("P"), ps));
+		cmd.Release();
+		c.Disconnect();
+		c.FreeConnect();
+	}
+
+	[Fact]
+	public void Transactions_CommitKeepsAndRollbackDrops()
+	{
+		RenverelTransaction t = conn.BeginTransaction();
+		InsertRow(1, "kept");
+		t.Commit();
+		t = conn.BeginTransaction(IsolationLevel.RepeatableRead);
+		InsertRow(2, "dropped");
+		t.Rollback();
+		Assert.Equal(1, Convert.ToInt32(new RenverelCommand("SELECT COUNT(*) FROM T", conn).ExecuteScalar()));
+		Assert.Throws<RenverelException>(() => conn.BeginTransaction(IsolationLevel.Serializable));
+	}
+
+	[Fact]
+	public void MetaData_ListsTablesColumnsIndicesAndProcedures()
+	{
+		Exec("CREATE VIEW V AS SELECT ID FROM T");
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('P1', 'SELECT ?1')");
+		Exec("INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('P1', 'X', 1, 'IN', 'INTEGER')");
+		ISQLMetaData md = conn.GetMetaData();
+		DataTable tables = md.GetTables("", TableType.Table | TableType.View);
+		Assert.Equal(new object[] { "T", "V" }, Column(tables, "TableName"));
+		DataTable cols = md.GetColumns("T", "", ColumnType.Unknown);
+		Assert.Equal("NAME", cols.Rows[1]["ColumnName"]);
+		DataTable idx = md.GetIndices("T", IndexType.PrimaryKey | IndexType.Unique);
+		Assert.Contains("ID", Column(idx, "ColumnName"));
+		Assert.Contains("NAME", Column(idx, "ColumnName"));
+		DataTable procs = md.GetProcedures("", ProcedureType.Procedure | ProcedureType.Function);
+		Assert.Equal(new object[] { "P1" }, Column(procs, "ProcName"));
+		DataTable pars = md.GetProcedureParams("P1", "");
+		Assert.Equal("X", pars.Rows[0]["ParamName"]);
+		CheckMetaData(tables, cols, idx, pars);
+	}
+
+	/// <summary>
+	/// What each driver makes of the catalogue beyond the names.
+	/// </summary>
+	protected abstract void CheckMetaData(DataTable tables, DataTable cols, DataTable idx, DataTable pars);
+
+	/// <summary>
+	/// The schema table of "SELECT ID, NAME FROM T", which the resolver writes its statements from.
+	/// </summary>
+	protected DataRowCollection SchemaOfIdAndName()
+	{
+		InsertRow(1, "a");
+		RenverelCommand cmd = new RenverelCommand("SELECT ID, NAME FROM T", conn);
+		using (RenverelDataReader r = cmd.ExecuteReader())
+			return r.GetSchemaTable().Rows;
+	}
+}
