@@ -83,7 +83,7 @@ public class MSAccessTests : DriverJobs
 		ISQLResolver res = conn.GetResolver();
 		RenverelCommand ins = new RenverelCommand("", conn);
 		Assert.Equal("INSERT INTO T (NAME) VALUES (?)", res.GetInsertSQL(conn, ins, schema, "T"));
-		Assert.Equal(1, ins.Parameters.Count);
+		Assert.Single(ins.Parameters);
 		Assert.Equal("DELETE FROM T WHERE ID = ?", res.GetDeleteSQL(conn, new RenverelCommand("", conn), schema, "T", RenverelUpdateMode.WhereKey));
 		Assert.Equal("SELECT ID, NAME FROM T", res.GetSelectSQL(conn, schema, "T"));
 		RenverelConnection quoted = Open(path, "QuoteObjects=true");
