@@ -67,6 +67,10 @@ namespace Elrevia.Data.Oracle
       if (bIsNull)
 	return iRet;
       byte* pData = (byte*)parm.pData.ToPointer();
+      // A NULL comes back as an empty buffer: no digits, no date.
+      bIsNull = (pData[0] == 0) && ((RenverelType)parm.uLogType != RenverelType.String);
+      if (bIsNull)
+	return iRet;
       switch ((RenverelType)parm.uLogType)
       {
 	case RenverelType.String:

@@ -321,7 +321,8 @@ static int run(sq_stmt *s, const char *sql, int proc, short *ncols)
           if (!p->set || !p->dir) continue;
           if (p->out) sqlite3_value_free(p->out);
           p->out = sqlite3_value_dup(sqlite3_column_value(st, k++));
-          if (p->data) conv_out(s, p->out, p->kind, p->data, p->kind == K_STR ? p->len + 1 : p->len, NULL, p->scale);
+          if (p->data && sqlite3_value_type(p->out) == SQLITE_NULL) memset(p->data, 0, p->len); /* a NULL reads back empty */
+          else if (p->data) conv_out(s, p->out, p->kind, p->data, p->kind == K_STR ? p->len + 1 : p->len, NULL, p->scale);
         }
       }
       while (rc == SQLITE_ROW) rc = sqlite3_step(st);
