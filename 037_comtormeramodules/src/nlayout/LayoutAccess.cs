@@ -40,6 +40,6 @@ namespace com.tormera.modules.nlayout
 
 		private static com.tormera.modules.nlayout.LayoutFactoryManager layoutFactoryManager;
 		private static com.tormera.modules.nlayout.adjustment.PropertyManager propertyManager;
-		private static com.tormera.modules.nlayout.LServiceManager serviceManager;
+		private static com.tormera.modules.nlayout.LServiceManager serviceManager = new Elrevia.Together.JDiagramLayout.LServiceManagerWW();
 	}
 }

@@ -64,6 +64,32 @@ namespace com.tormera.modules.impl.nlayout
 			return qualities.containsKey(diagramType);
 		}
 		
+		/// <summary>
+		/// Loads the qualities from the service: "layouttype" and "layoutquality" hold
+		/// space-separated diagram type names and qualities, matched position by position.
+		/// </summary>
+		private void b()
+		{
+			qualities = new HashMap();
+			if (algorithmService == null)
+			{
+				return;
+			}
+			System.String types = algorithmService.getPropertyValue("layouttype");
+			System.String values = algorithmService.getPropertyValue("layoutquality");
+			if (types == null || values == null)
+			{
+				return;
+			}
+			System.String[] typeNames = types.Split(new char[] {' '}, System.StringSplitOptions.RemoveEmptyEntries);
+			System.String[] qualityValues = values.Split(new char[] {' '}, System.StringSplitOptions.RemoveEmptyEntries);
+			for (int i = 0; i < typeNames.Length && i < qualityValues.Length; i++)
+			{
+				DiagramType type = DiagramType.getDiagramType(DiagramType.getTypeForName(typeNames[i]));
+				qualities.put(type, new java.lang.Byte((sbyte) java.lang.Integer.parseInt(qualityValues[i])));
+			}
+		}
+
 		public virtual System.String getName()
 		{
 			AlgorithmInfoImpl info = this;

@@ -8,9 +8,9 @@ namespace com.tormera.modules.nlayout.adjustment
 		/// These are static readonly fields rather than consts, so their values are fixed at run
 		/// time.
 		/// </summary>
-		public static readonly double DEFAULT_MAX_VALUE;
+		public static readonly double DEFAULT_MAX_VALUE = double.MaxValue;
 		
-		public static readonly double DEFAULT_MIN_VALUE;
+		public static readonly double DEFAULT_MIN_VALUE = -double.MaxValue;
 		
 		double getMaxValue();
 		void setMaxValue(double maxVal);

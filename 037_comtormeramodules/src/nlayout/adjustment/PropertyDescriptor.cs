@@ -12,6 +12,11 @@ namespace com.tormera.modules.nlayout.adjustment
 		const sbyte LAYOUT_PROPERTY_DOUBLE_TYPE = 2;
 		const sbyte LAYOUT_PROPERTY_STRING_TYPE = 4;
 		const sbyte LAYOUT_PROPERTY_SELECT_TYPE = 8;
+		const sbyte BOOLEAN_PROPERTY = LAYOUT_PROPERTY_BOOL_TYPE;
+		const sbyte INT_PROPERTY = LAYOUT_PROPERTY_INT_TYPE;
+		const sbyte DOUBLE_PROPERTY = LAYOUT_PROPERTY_DOUBLE_TYPE;
+		const sbyte STRING_PROPERTY = LAYOUT_PROPERTY_STRING_TYPE;
+		const sbyte SELECT_PROPERTY = LAYOUT_PROPERTY_SELECT_TYPE;
 		
 		string getName();
 		

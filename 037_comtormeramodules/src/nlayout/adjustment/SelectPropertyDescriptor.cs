@@ -1,6 +1,6 @@
 namespace com.tormera.modules.nlayout.adjustment
 {
-	using System.Collections;
+	using java.util;
 	using System.ComponentModel;
 	
 	public interface SelectPropertyDescriptor:PropertyDescriptor

@@ -1,6 +1,6 @@
 namespace com.tormera.modules.nlayout.@event
 {
-	using System.Collections;
+	using java.util;
 	using com.tormera.modules.nlayout.graph;
 	using com.tormera.modules.nlayout.graph.info;
 	using com.tormera.modules.nlayout.identification;

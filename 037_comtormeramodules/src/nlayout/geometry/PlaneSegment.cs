@@ -4,7 +4,6 @@ using System;
 
 
 
-using com.tormera.modules.nlayout.collection;
 
 
 

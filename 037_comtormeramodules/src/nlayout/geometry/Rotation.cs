@@ -1,5 +1,4 @@
 using System;
-using com.tormera.modules.nlayout.collection;
 using java.awt;
 namespace com.tormera.modules.nlayout.geometry
 {

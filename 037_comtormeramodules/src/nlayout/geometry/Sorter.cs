@@ -1,6 +1,5 @@
 using System;
 
-using com.tormera.modules.nlayout.collection;
 
 using ArrayList = java.util.ArrayList;
 

@@ -1,6 +1,6 @@
 namespace com.tormera.modules.nlayout.graph
 {
-	using System.Collections;
+	using java.util;
 	using com.tormera.modules.nlayout.identification;
 	using com.tormera.modules.nlayout.graph.edge;
 	using com.tormera.modules.nlayout.geometry;

@@ -1,4 +1,4 @@
-using System.Collections;
+using java.util;
 
 using com.tormera.modules.nlayout.identification;
 namespace com.tormera.modules.nlayout.graph
@@ -60,18 +60,18 @@ namespace com.tormera.modules.nlayout.graph
 		/// Edge templates are taken and later passed back to completeEdges, so edge bodies can be
 		/// rebuilt after the layout has moved vertices.
 		/// </summary>
-		System.Collections.Hashtable getEdgeTemplates();
-		void completeEdges(System.Collections.Hashtable edgeTemplates);
+		java.util.HashMap getEdgeTemplates();
+		void completeEdges(java.util.HashMap edgeTemplates);
 		bool isEmpty();
 		int getVerticesAmount();
 		int getEdgesAmount();
-		IEnumerator verticesIds();
-		IEnumerator simpleEdgesIds();
-		IEnumerator semiEdgesIds();
-		IEnumerator superEdgesIds();
-		IEnumerator simpleEdges();
-		IEnumerator semiEdges();
-		IEnumerator vertices();
+		Iterator verticesIds();
+		Iterator simpleEdgesIds();
+		Iterator semiEdgesIds();
+		Iterator superEdgesIds();
+		Iterator simpleEdges();
+		Iterator semiEdges();
+		Iterator vertices();
 		bool containsVertex(GraphElementId vertexId);
 		bool containsEdge(GraphElementId edgeId);
 		bool containsSimpleEdge(GraphElementId edgeId);

@@ -1,6 +1,6 @@
 using System;
 using com.tormera.modules.nlayout.identification;
-using System.Drawing;
+using java.awt;
 namespace com.tormera.modules.nlayout.graph
 {
 	/// <summary> 

@@ -1,6 +1,6 @@
-using System.Collections;
+using java.util;
 using com.tormera.modules.nlayout.graph.edge;
-using System.Drawing;
+using java.awt;
 using com.tormera.modules.nlayout.identification;
 using com.tormera.modules.nlayout.graph.info;
 namespace com.tormera.modules.nlayout.graph
@@ -12,7 +12,7 @@ namespace com.tormera.modules.nlayout.graph
 	public interface GraphElementFactory
 	{
 		Vertex createVertex(GraphElementId id);
-		Vertex createVertex(GraphElementId id, Point position, Size size);
+		Vertex createVertex(GraphElementId id, Point position, Dimension size);
 		/// <summary>
 		/// A simple edge joins two vertices, while a semi edge can end on any graph element,
 		/// another edge included.
@@ -34,22 +34,22 @@ namespace com.tormera.modules.nlayout.graph
 		EdgeSegmentLine createEdgeSegmentLine();
 		EdgeSegmentLine createEdgeSegmentLine(Point outPoint, Point inPoint);
 		EdgeSegmentRotatedBox createEdgeSegmentRotatedBox();
-		EdgeSegmentRotatedBox createEdgeSegmentRotatedBox(Point center, Size size);
+		EdgeSegmentRotatedBox createEdgeSegmentRotatedBox(Point center, Dimension size);
 		EdgeSegmentStableBox createEdgeSegmentStableBox();
-		EdgeSegmentStableBox createEdgeSegmentStableBox(Point position, Size size);
+		EdgeSegmentStableBox createEdgeSegmentStableBox(Point position, Dimension size);
 		BoxAttachPermission createBoxAttachPermission();
-		Label createEdgeLabel(Point position, Size size);
+		Label createEdgeLabel(Point position, Dimension size);
 		/// <summary>
 		/// Info objects hold stored layout data under an element id, apart from the live elements.
 		/// </summary>
 		VertexInfo createVertexInfo(GraphElementId vertexId);
-		VertexInfo createVertexInfo(GraphElementId vertexId, Point position, Size size);
+		VertexInfo createVertexInfo(GraphElementId vertexId, Point position, Dimension size);
 		EdgeInfo createEdgeInfo(GraphElementId edgeId);
 		EdgeInfo createEdgeInfo(GraphElementId edgeId, GraphElementId startVertexId, GraphElementId endVertexId, ArrayList body);
 		LabelInfo createLabelInfo();
 		InfoStore createInfoStore();
 		Graph createGraph(GraphElementId id);
-		Graph createGraph(GraphElementId id, Point position, Size size);
+		Graph createGraph(GraphElementId id, Point position, Dimension size);
 		GraphSubset createGraphSubset();
 		Tree createTree(GraphElementId id);
 		Forest createForest();

@@ -1,4 +1,4 @@
-using System.Collections;
+using java.util;
 using com.tormera.modules.nlayout.identification;
 namespace com.tormera.modules.nlayout.graph
 {
@@ -7,6 +7,6 @@ namespace com.tormera.modules.nlayout.graph
 	/// </summary>
 	public interface SuperEdge : GraphElement
 	{
-		IEnumerator getBranchesIds();
+		Iterator getBranchesIds();
 	}
 }

@@ -1,5 +1,5 @@
 using com.tormera.modules.nlayout.identification;
-using System.Collections;
+using java.util;
 namespace com.tormera.modules.nlayout.graph
 {
 	/// <summary>
@@ -29,7 +29,7 @@ namespace com.tormera.modules.nlayout.graph
 		/// Children come in a left to right order, which the brother and leftmost or rightmost
 		/// child queries follow.
 		/// </summary>
-		IEnumerator getChildrenIds(GraphElementId vertexId);
+		Iterator getChildrenIds(GraphElementId vertexId);
 		ArrayList getChildren(GraphElementId vertexId);
 
 		/// <summary> 

@@ -5,7 +5,7 @@ namespace com.tormera.modules.nlayout.graph
 	/// </summary>
 	public interface Vertex : GraphElement
 	{
-		void setPosition(System.Drawing.Point position);
+		void setPosition(java.awt.Point position);
 		void setPosition(int x, int y);
 		void setX(int x);
 		void setY(int y);
@@ -13,14 +13,14 @@ namespace com.tormera.modules.nlayout.graph
 		/// The Point passed in receives the result, so callers choose the storage instead of a new
 		/// value being built.
 		/// </summary>
-		System.Drawing.Point getPositionTo(System.Drawing.Point positionStorage);
+		java.awt.Point getPositionTo(java.awt.Point positionStorage);
 		int getX();
 		int getY();
-		void setSize(System.Drawing.Size size);
+		void setSize(java.awt.Dimension size);
 		void setSize(int width, int height);
 		void setWidth(int width);
 		void setHeight(int height);
-		System.Drawing.Size getSizeTo(System.Drawing.Size sizeStorage);
+		java.awt.Dimension getSizeTo(java.awt.Dimension sizeStorage);
 		int getWidth();
 		int getHeight();
 		com.tormera.modules.nlayout.graph.info.VertexInfo getInfo();

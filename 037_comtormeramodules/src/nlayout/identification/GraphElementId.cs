@@ -5,7 +5,7 @@ namespace com.tormera.modules.nlayout.identification
 	/// Incrementable and decrementable universal primary key. This interface
 	/// should be implemented by every specific key that is used in graph.
 	/// </summary>
-	public interface GraphElementId : System.IComparable
+	public interface GraphElementId : java.lang.Comparable
 	{
 
 		/// <summary> 

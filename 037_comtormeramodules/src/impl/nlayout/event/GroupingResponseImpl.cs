@@ -2,6 +2,7 @@ using com.ms.vjsharp.lang;
 using com.ms.vjsharp.cor;
 
 using com.tormera.modules.impl.nlayout.graph;
+using com.tormera.modules.nlayout.@event;
 using com.tormera.modules.nlayout.graph;
 using com.tormera.modules.nlayout.identification;
 using GraphElementId = com.tormera.modules.nlayout.identification.GraphElementId;

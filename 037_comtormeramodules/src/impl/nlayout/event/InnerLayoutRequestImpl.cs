@@ -8,7 +8,7 @@ using com.ms.vjsharp.cor;
 using com.tormera.modules.impl.nlayout.algorithm;
 using com.tormera.modules.impl.nlayout.identification;
 using com.tormera.modules.nlayout.algorithm;
-using com.tormera.modules.nlayout.algorithm.constraint;
+using com.tormera.modules.nlayout.@event;
 using com.tormera.modules.nlayout.graph;
 using com.tormera.modules.nlayout.identification;
 

@@ -1,12 +1,12 @@
 using com.tormera.modules.impl.nlayout.graph.info;
 using com.tormera.modules.nlayout.graph.info;
 using com.tormera.modules.impl.nlayout.identification;
-using com.tormera.modules.impl.nlayout.util.io;
 using com.tormera.modules.nlayout.identification;
 using java.util;
 using java.lang;
 using com.ms.vjsharp.lang;
 using com.ms.vjsharp.cor;
+using com.tormera.modules.nlayout.@event;
 
 
 namespace com.tormera.modules.impl.nlayout.@event

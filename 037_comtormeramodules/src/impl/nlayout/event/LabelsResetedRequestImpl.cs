@@ -3,14 +3,12 @@ using com.ms.vjsharp.lang;
 using com.ms.vjsharp.cor;
 using java.util;
 using java.awt;
-using java.math;
 
 using com.tormera.modules.impl.nlayout.graph;
 using com.tormera.modules.impl.nlayout.graph.info;
 using com.tormera.modules.impl.nlayout.identification;
-using com.tormera.modules.impl.nlayout.util.io;
 
-using com.tormera.modules.nlayout.algorithm.constraint;
+using com.tormera.modules.nlayout.@event;
 using com.tormera.modules.nlayout.graph;
 using com.tormera.modules.nlayout.graph.info;
 using com.tormera.modules.nlayout.identification;

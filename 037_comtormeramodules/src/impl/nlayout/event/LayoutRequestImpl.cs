@@ -7,8 +7,9 @@ using com.ms.vjsharp.cor;
 using com.tormera.modules.impl.nlayout.graph;
 using com.tormera.modules.impl.nlayout.graph.info;
 using com.tormera.modules.impl.nlayout.identification;
-using com.tormera.modules.nlayout.algorithm.constraint;
+using com.tormera.modules.nlayout.@event;
 using com.tormera.modules.nlayout.graph;
+using com.tormera.modules.nlayout.graph.info;
 using com.tormera.modules.nlayout.identification;
 
 namespace com.tormera.modules.impl.nlayout.@event

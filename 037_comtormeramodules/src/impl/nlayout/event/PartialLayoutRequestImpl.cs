@@ -9,6 +9,7 @@ using com.tormera.modules.impl.nlayout.util.operation;
 using com.tormera.modules.nlayout.graph.info;
 using com.tormera.modules.nlayout.identification;
 using com.ms.vjsharp.cor;
+using com.tormera.modules.nlayout.@event;
 
 namespace com.tormera.modules.impl.nlayout.@event
 {

@@ -6,7 +6,7 @@ using java.awt;
 using com.tormera.modules.impl.nlayout.graph;
 using com.tormera.modules.impl.nlayout.graph.info;
 using com.tormera.modules.impl.nlayout.identification;
-using com.tormera.modules.impl.nlayout.util.io;
+using com.tormera.modules.nlayout.@event;
 using com.tormera.modules.nlayout.graph;
 using com.tormera.modules.nlayout.graph.info;
 using com.tormera.modules.nlayout.identification;

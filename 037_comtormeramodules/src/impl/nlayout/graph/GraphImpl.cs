@@ -327,7 +327,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 			return result;
 		} // deleteElements()
 		
-		public override Rectangle getBounds(ArrayList ids)
+		public virtual Rectangle getBounds(ArrayList ids)
 		{
 			Rectangle result = null;
 			if (ids == null)

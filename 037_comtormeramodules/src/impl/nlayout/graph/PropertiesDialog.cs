@@ -854,6 +854,12 @@ namespace com.tormera.modules.impl.nlayout.graph
             return edgeInfo;
         }
 
+        /// <summary>Takes the body, representation and labels of the given edge.</summary>
+        public override void scan(com.tormera.modules.nlayout.graph.GraphElement elementToScan)
+        {
+            scanInfo(((com.tormera.modules.nlayout.graph.Edge) elementToScan).getInfo());
+        }
+
         public virtual void scanInfo(com.tormera.modules.nlayout.graph.info.EdgeInfo info)
         {
             if (info == null)

@@ -129,7 +129,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 		/// Only ends that have come loose from their boxes are moved; half-lines are refreshed only
 		/// if at least one end moved.
 		/// </summary>
-		public override void  updateEnds(bool sceletonIsSeparated)
+		public virtual void  updateEnds(bool sceletonIsSeparated)
 		{
 			bool somethingChanged = false;
 			if (!startBodySegmentIsAttached(myBody))

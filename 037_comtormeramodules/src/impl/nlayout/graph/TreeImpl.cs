@@ -108,7 +108,7 @@ namespace com.tormera.modules.impl.nlayout.graph
          * instead.
       
          */
-        public override bool addVertex ( GraphElementId vertexId )
+        public virtual bool addVertex ( GraphElementId vertexId )
         {
             // Always refuses, so every vertex in a tree also gets an entry in treeStructure;
             // addNode calls the base method directly.
@@ -130,7 +130,7 @@ namespace com.tormera.modules.impl.nlayout.graph
          * addNode instead.
       
          */
-        public override bool addEdge ( GraphElementId edgeId )
+        public virtual bool addEdge ( GraphElementId edgeId )
         {
             // Always refuses for the same reason; bind edges enter only through addNode.
             return false;
@@ -195,7 +195,7 @@ namespace com.tormera.modules.impl.nlayout.graph
          * Method getParent.Give node that is parent to specified node by id. Return null if node has no parent.
       
          */
-        public override Vertex getParent ( GraphElementId vertexId )
+        public virtual Vertex getParent ( GraphElementId vertexId )
         {
             GraphElementId parentId = treeStructure.getParentId(vertexId);
             if (parentId == null)

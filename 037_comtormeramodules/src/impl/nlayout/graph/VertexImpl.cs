@@ -259,6 +259,14 @@ namespace com.tormera.modules.impl.nlayout.graph
         }
 
         /**
+         * Method scan.Takes the position, size and childNo of the given vertex.
+         */
+        public override void scan ( GraphElement elementToScan )
+        {
+            scanInfo(((Vertex) elementToScan).getInfo());
+        }
+
+        /**
          * Method applyParallelTranslation.Override to move element in directed space by specified translate vector.
       
          */

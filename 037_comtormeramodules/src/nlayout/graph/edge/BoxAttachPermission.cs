@@ -1,6 +1,6 @@
 using com.tormera.modules.nlayout.geometry;
-using System.Collections;
-using System.Drawing;
+using java.util;
+using java.awt;
 namespace com.tormera.modules.nlayout.graph.edge
 {
 	/// <summary>
@@ -25,8 +25,8 @@ namespace com.tormera.modules.nlayout.graph.edge
 		/// Side geometry is worked out from the rectangle given, since the permission stores no box
 		/// of its own.
 		/// </summary>
-		ArrayList getSidePlaneSegments(System.Drawing.Rectangle rect, sbyte sideNo);
-		ArrayList getSideLineSegments(System.Drawing.Rectangle rect, sbyte sideNo);
+		ArrayList getSidePlaneSegments(java.awt.Rectangle rect, sbyte sideNo);
+		ArrayList getSideLineSegments(java.awt.Rectangle rect, sbyte sideNo);
 		ArrayList getSidesAvailableToAttach();
 		BoxAttachPermission getCopy();
 	}

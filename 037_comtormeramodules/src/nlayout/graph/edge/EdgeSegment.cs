@@ -1,4 +1,4 @@
-using System.Drawing;
+using java.awt;
 using com.tormera.modules.nlayout.geometry;
 namespace com.tormera.modules.nlayout.graph.edge
 {
@@ -14,7 +14,7 @@ namespace com.tormera.modules.nlayout.graph.edge
 		const sbyte ARC = 42;
 		sbyte getType();
 		bool isValid();
-		System.Drawing.Rectangle getBounds();
+		java.awt.Rectangle getBounds();
 		EdgeSegment getCopy();
 		/// <summary>
 		/// A template keeps only the structure of a segment, and bodies are rebuilt from such
@@ -24,6 +24,6 @@ namespace com.tormera.modules.nlayout.graph.edge
 		PlaneSegment[] getInSegments();
 		PlaneSegment[] getOutSegments();
 		void applyParallelTranslation(Point moveVector);
-		bool intersectsWithRectangle(System.Drawing.Rectangle rect);
+		bool intersectsWithRectangle(java.awt.Rectangle rect);
 	}
 }

@@ -1,4 +1,4 @@
-using System.Collections;
+using java.util;
 namespace com.tormera.modules.nlayout.graph.edge
 {
 	/// <summary>
@@ -8,7 +8,7 @@ namespace com.tormera.modules.nlayout.graph.edge
 	public interface EdgeSegmentActor
 	{
 		bool checkCondition(EdgeSegment segment);
-		void doAction(IEnumerator trackedSegmentsIterator, EdgeSegment curSegment);
+		void doAction(Iterator trackedSegmentsIterator, EdgeSegment curSegment);
 		System.Object getResult();
 	}
 }

@@ -1,4 +1,4 @@
-using System.Drawing;
+using java.awt;
 using com.tormera.modules.nlayout.geometry;
 namespace com.tormera.modules.nlayout.graph.edge
 {
@@ -7,12 +7,12 @@ namespace com.tormera.modules.nlayout.graph.edge
 	/// </summary>
 	public interface EdgeSegmentBox : EdgeSegment
 	{
-		void setSize(System.Drawing.Size size);
-		System.Drawing.Size getSize();
+		void setSize(java.awt.Dimension size);
+		java.awt.Dimension getSize();
 		void setInAttachPermission(BoxAttachPermission inAttachPermission);
 		BoxAttachPermission getInAttachPermission();
 		void setOutAttachPermission(BoxAttachPermission outAttachPermission);
 		BoxAttachPermission getOutAttachPermission();
-		System.Drawing.Point getCorner(sbyte cornerName);
+		java.awt.Point getCorner(sbyte cornerName);
 	}
 }

@@ -1,4 +1,4 @@
-using System.Drawing;
+using java.awt;
 namespace com.tormera.modules.nlayout.graph.edge
 {
 	/// <summary>
@@ -6,16 +6,16 @@ namespace com.tormera.modules.nlayout.graph.edge
 	/// </summary>
 	public interface EdgeSegmentLine : EdgeSegment
 	{
-		System.Drawing.Point getInPoint();
-		System.Drawing.Point getOutPoint();
-		void setOutPoint(System.Drawing.Point outPoint);
-		void setInPoint(System.Drawing.Point inPoint);
+		java.awt.Point getInPoint();
+		java.awt.Point getOutPoint();
+		void setOutPoint(java.awt.Point outPoint);
+		void setInPoint(java.awt.Point inPoint);
 		double getLength();
 		/// <summary>
 		/// proximity is the allowed distance, so a point close to the line, and not only on it,
 		/// counts as lying on it.
 		/// </summary>
-		bool pointDealsWithSegment(System.Drawing.Point point, int proximity);
+		bool pointDealsWithSegment(java.awt.Point point, int proximity);
 		bool isVertical();
 		bool isHorizontal();
 	}

@@ -1,4 +1,4 @@
-using System.Drawing;
+using java.awt;
 using com.tormera.modules.nlayout.geometry;
 namespace com.tormera.modules.nlayout.graph.edge
 {
@@ -10,8 +10,8 @@ namespace com.tormera.modules.nlayout.graph.edge
 	{
 		const sbyte START_AFFIXMENT = 1;
 		const sbyte END_AFFIXMENT = 2;
-		void setCeneter(System.Drawing.Point center);
-		System.Drawing.Point getCenter();
+		void setCeneter(java.awt.Point center);
+		java.awt.Point getCenter();
 		int getX();
 		int getY();
 		/// <summary>

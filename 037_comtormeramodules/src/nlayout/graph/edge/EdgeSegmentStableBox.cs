@@ -1,4 +1,4 @@
-using System.Drawing;
+using java.awt;
 namespace com.tormera.modules.nlayout.graph.edge
 {
 	/// <summary>
@@ -6,7 +6,7 @@ namespace com.tormera.modules.nlayout.graph.edge
 	/// </summary>
 	public interface EdgeSegmentStableBox : EdgeSegmentBox
 	{
-		void setPosition(System.Drawing.Point position);
-		System.Drawing.Point getPosition();
+		void setPosition(java.awt.Point position);
+		java.awt.Point getPosition();
 	}
 }

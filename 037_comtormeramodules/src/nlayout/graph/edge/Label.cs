@@ -1,4 +1,4 @@
-using System.Drawing;
+using java.awt;
 using com.tormera.modules.nlayout.geometry;
 using com.tormera.modules.nlayout.graph.info;
 namespace com.tormera.modules.nlayout.graph.edge
@@ -19,11 +19,11 @@ namespace com.tormera.modules.nlayout.graph.edge
 		/// A label is not oriented unless set to be.
 		/// </summary>
 		const bool DEFAULT_ORIENTATION = false;
-		void setPosition(System.Drawing.Point position);
+		void setPosition(java.awt.Point position);
 		void setPosition(int x, int y);
 		int getX();
 		int getY();
-		void setSize(System.Drawing.Size size);
+		void setSize(java.awt.Dimension size);
 		void setSize(int width, int height);
 		int getWidth();
 		int getHeight();
@@ -31,8 +31,8 @@ namespace com.tormera.modules.nlayout.graph.edge
 		/// Works out the rotation from the direction of the guide segment, from its start point to
 		/// its end point.
 		/// </summary>
-		void calculateRotation(System.Drawing.Point startPointOfGuideSegment, System.Drawing.Point endPointOfGuideSegment);
-		System.Drawing.Rectangle getBounds();
+		void calculateRotation(java.awt.Point startPointOfGuideSegment, java.awt.Point endPointOfGuideSegment);
+		java.awt.Rectangle getBounds();
 		LabelInfo getInfo();
 		void scanInfo(LabelInfo info);
 		// true if label rotation has to change dependance on guide segment 

@@ -1,5 +1,5 @@
-using System.Drawing;
-using System.Collections;
+using java.awt;
+using java.util;
 using com.tormera.modules.nlayout.geometry;
 namespace com.tormera.modules.nlayout.graph.edge
 {
@@ -8,8 +8,8 @@ namespace com.tormera.modules.nlayout.graph.edge
 	/// </summary>
 	public interface SimpleEdgeBody
 	{
-		IEnumerator segments();
-		IEnumerator coreSegments();
+		Iterator segments();
+		Iterator coreSegments();
 		bool isEmpty();
 		bool isValid();
 		int getCoreSegmentsAmount();

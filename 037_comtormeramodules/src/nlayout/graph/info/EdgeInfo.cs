@@ -1,4 +1,4 @@
-using System.Collections;
+using java.util;
 using com.tormera.modules.nlayout.graph.edge;
 using com.tormera.modules.nlayout.identification;
 namespace com.tormera.modules.nlayout.graph.info

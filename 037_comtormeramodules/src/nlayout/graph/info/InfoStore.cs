@@ -1,4 +1,4 @@
-using System.Collections;
+using java.util;
 using com.tormera.modules.nlayout.identification;
 namespace com.tormera.modules.nlayout.graph.info
 {
@@ -9,8 +9,8 @@ namespace com.tormera.modules.nlayout.graph.info
 	{
 		void addVertexInfo(VertexInfo vertexInfo);
 		void addEdgeInfo(EdgeInfo edgeInfo);
-		IEnumerator getVerticesInfos();
-		IEnumerator getEdgesInfos();
+		Iterator getVerticesInfos();
+		Iterator getEdgesInfos();
 		bool thereIsNoEdgeInfo();
 		bool thereIsNoVertexInfo();
 		bool containsInfoForVertex(GraphElementId vertexId);

@@ -1,4 +1,4 @@
-using System.Drawing;
+using java.awt;
 using com.tormera.modules.nlayout.geometry;
 namespace com.tormera.modules.nlayout.graph.info
 {
@@ -7,11 +7,11 @@ namespace com.tormera.modules.nlayout.graph.info
 	/// </summary>
 	public interface LabelInfo
 	{
-		void setPosition(System.Drawing.Point position);
+		void setPosition(java.awt.Point position);
 		void setPosition(int x, int y);
 		int getX();
 		int getY();
-		void setSize(System.Drawing.Size size);
+		void setSize(java.awt.Dimension size);
 		void setSize(int width, int height);
 		int getWidth();
 		int getHeight();

@@ -1,4 +1,4 @@
-using System.Collections;
+using java.util;
 using com.tormera.modules.nlayout.graph;
 using com.tormera.modules.nlayout.identification;
 namespace com.tormera.modules.nlayout.graph.structure
@@ -29,10 +29,10 @@ namespace com.tormera.modules.nlayout.graph.structure
 		bool isEmpty();
 		int getVerticesAmount();
 		int getEdgesAmount();
-		IEnumerator verticesIds();
-		IEnumerator vertices();
-		IEnumerator edgesIds();
-		IEnumerator edges();
+		Iterator verticesIds();
+		Iterator vertices();
+		Iterator edgesIds();
+		Iterator edges();
 		bool containsVertex(GraphElementId vertexId);
 		bool containsEdge(GraphElementId edgeId);
 	}

@@ -1,4 +1,4 @@
-using System.Collections;
+using java.util;
 namespace com.tormera.modules.nlayout.graph.structure
 {
 	public interface Traverse
@@ -11,13 +11,13 @@ namespace com.tormera.modules.nlayout.graph.structure
 		 void attachVertexToProcess(TraversedVertex tVertex);
 		 void attachEdgeToProcees(TraversedEdge tEdge);
 		void attachGraphElementToProcess(TraversedGraphElement tElement);
-		IEnumerator verticesIterator();
-		IEnumerator edgesIterator();
+		Iterator verticesIterator();
+		Iterator edgesIterator();
 		/// <summary>
 		/// Returns the elements in the order given, so one traversal can be read in either order.
 		/// </summary>
-		IEnumerator verticesIterator(bool traversalOrder);
-		IEnumerator edgesIterator(bool traversalOrder);
-		IEnumerator iterator();
+		Iterator verticesIterator(bool traversalOrder);
+		Iterator edgesIterator(bool traversalOrder);
+		Iterator iterator();
 	}
 }

@@ -1,4 +1,4 @@
-using System.Collections;
+using java.util;
 using com.tormera.modules.nlayout.identification;
 namespace com.tormera.modules.nlayout.graph.structure
 {
@@ -11,7 +11,7 @@ namespace com.tormera.modules.nlayout.graph.structure
 		void setRootId(GraphElementId rootId);
 		GraphElementId getRootId();
 		GraphElementId getParentId(GraphElementId nodeId);
-		IEnumerator getChildrenIds(GraphElementId nodeId);
+		Iterator getChildrenIds(GraphElementId nodeId);
 		GraphElementId getBindEdgeId(GraphElementId childId);
 		/// <summary>
 		/// Returns the ids of the nodes that were removed.

@@ -78,6 +78,27 @@ public partial class DoublePropertyDescriptorImpl : PropertyDescriptorImpl, Doub
     myDefaultValue = defaultValue;
   }
 
+  /// <summary>
+  /// A value is valid when it parses; parseValue brings it into the bounds.
+  /// </summary>
+  public override bool validateValue(string claimantOptionValue)
+  {
+    try
+    {
+      java.lang.Double.parseDouble(claimantOptionValue);
+      return true;
+    }
+    catch(java.lang.NumberFormatException)
+    {
+      return false;
+    }
+  }
+
+  public override object parseValue(string claimantOptionValue)
+  {
+    return new java.lang.Double(getNormalizedValue(java.lang.Double.parseDouble(claimantOptionValue)));
+  }
+
   public override string getDefaultValueString()
   {
     return java.lang.Double.toString(myDefaultValue);

@@ -65,6 +65,27 @@ public partial class IntPropertyDescriptorImpl : PropertyDescriptorImpl, IntProp
     myDefaultValue = defaultValue;
   }
 
+  /// <summary>
+  /// A value is valid when it parses; parseValue brings it into the bounds.
+  /// </summary>
+  public override bool validateValue(string claimantOptionValue)
+  {
+    try
+    {
+      java.lang.Integer.parseInt(claimantOptionValue);
+      return true;
+    }
+    catch(java.lang.NumberFormatException)
+    {
+      return false;
+    }
+  }
+
+  public override object parseValue(string claimantOptionValue)
+  {
+    return new java.lang.Integer(getNormalizedValue(java.lang.Integer.parseInt(claimantOptionValue)));
+  }
+
   public override string getDefaultValueString()
   {
     return java.lang.Integer.toString(myDefaultValue);

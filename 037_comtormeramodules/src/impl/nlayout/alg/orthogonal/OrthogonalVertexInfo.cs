@@ -9,6 +9,15 @@ namespace com.tormera.modules.impl.nlayout.alg.orthogonal
     public class OrthogonalVertexInfo: Lattice.Pair  // ~ VertexInfo
     {
         /// <summary>
+        /// Side codes naming the incidence lists: GO_UP holds the left edges, GO_DOWN the right
+        /// ones, GO_RIGHT the upper ones and GO_LEFT the lower ones.
+        /// </summary>
+        public const sbyte GO_UP = 18;
+        public const sbyte GO_DOWN = 14;
+        public const sbyte GO_RIGHT = 12;
+        public const sbyte GO_LEFT = 16;
+
+        /// <summary>
         /// The side lists stay null until setIncidence is called; getIncidencesSize counts null as
         /// 0.
         /// </summary>

@@ -138,8 +138,8 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				return ;
 			}
-			int min = ms.util.Utilities.floatToInt(removeNos.getMin());
-			int max = ms.util.Utilities.floatToInt(removeNos.getMax());
+			int min = com.ms.vjsharp.util.Utilities.floatToInt(removeNos.getMin());
+			int max = com.ms.vjsharp.util.Utilities.floatToInt(removeNos.getMax());
 			if (!checkIndex(min) || !checkIndex(max))
 			{
 				return ;
@@ -1320,7 +1320,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
                 com.tormera.modules.nlayout.graph.edge.EdgeSegmentLine curLine = (com.tormera.modules.nlayout.graph.edge.EdgeSegmentLine) curSegment;
                 // Lengths are converted to int before they are compared, so two lines whose
                 // lengths truncate to the same value count as equal. The earlier of them is kept.
-                System.Int32 curSegLength = ms.util.Utilities.doubleToInt(curLine.getLength());
+                System.Int32 curSegLength = com.ms.vjsharp.util.Utilities.doubleToInt(curLine.getLength());
                 if (curSegLength > this.curMax)
                 {
                     this.curMax = curSegLength;

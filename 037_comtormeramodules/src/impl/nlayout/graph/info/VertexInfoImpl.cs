@@ -1,7 +1,6 @@
 using System;
 using java.awt;
 using com.ms.vjsharp.cor;
-using com.tormera.modules.impl.nlayout.graph.vertex;
 using com.tormera.modules.nlayout.graph.info;
 using com.tormera.modules.nlayout.identification;
 

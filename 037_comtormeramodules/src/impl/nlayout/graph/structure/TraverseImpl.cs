@@ -2,7 +2,6 @@ using System;
 using com.ms.vjsharp.util;
 using com.ms.vjsharp.lang;
 using com.ms.vjsharp.cor;
-using com.ms.lang;
 using com.ms.vjsharp;
 using com.tormera.modules.nlayout.graph;
 using com.tormera.modules.nlayout.identification;

@@ -4,7 +4,6 @@ using primitives = java.lang;
 using system = java.lang.System;
 using util = java.util;
 using io = java.io;
-using reflect = java.lang.reflect;
 using exceptions = java.lang;
 
 namespace com.tormera.modules.impl.nlayout.alg.legacy.auto

@@ -1,7 +1,6 @@
 using com.ms.vjsharp.cor;
 using java.lang;
 using com.tormera.modules.impl.nlayout.alg.legacy;
-using com.tormera.modules.impl.nlayout.alg.legacy.services;
 namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 {
 	

@@ -1,9 +1,7 @@
 using java.awt;
 using java.util;
-using com.tormera.modules.nlayout.collection;
 using com.tormera.modules.nlayout.identification;
 using com.tormera.modules.nlayout.graph;
-using com.tormera.modules.nlayout.planar;
 using com.tormera.modules.nlayout.geometry;
 using com.tormera.modules.nlayout.uml;
 using com.tormera.modules.impl.nlayout.alg.legacy;

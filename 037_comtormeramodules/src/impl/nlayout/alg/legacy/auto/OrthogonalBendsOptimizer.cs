@@ -1,6 +1,5 @@
 using com.ms.vjsharp.cor;
 using com.ms.vjsharp.lang;
-using com.tormera.modules.impl.nlayout.alg.legacy.common;
 
 namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 {

@@ -1,5 +1,4 @@
 using java.lang;
-using com.tormera.modules.impl.nlayout.alg.legacy.utils;
 using com.tormera.modules.impl.nlayout.alg.legacy.geometry;
 
 namespace com.tormera.modules.impl.nlayout.alg.legacy.auto

@@ -290,7 +290,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure
 			while (it.hasNext())
 			{
 				GraphElementId tmp = (GraphElementId) it.next();
-				if (tmp.CompareTo(id) == 0)
+				if (tmp.compareTo(id) == 0)
 				{
 					return true;
 				}
@@ -307,7 +307,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure
 			ArrayList ii = nInternalGraph.getIncidentSimpleEdges(vertex.getId());
 			
 			NLayout.graph.SimpleEdge first = (NLayout.graph.SimpleEdge) ii.get(0);
-			if (first.getId().CompareTo(edge.getId()) == 0)
+			if (first.getId().compareTo(edge.getId()) == 0)
 			{
 				return (NLayout.graph.SimpleEdge) ii.get(1);
 			}
@@ -1154,7 +1154,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure
 				if (!segment.pointBelongToSegment(this.getVertexX(aVert.getId())))
 					continue;
 				
-				if (aVert.getId().CompareTo(srcVertId) == 0)
+				if (aVert.getId().compareTo(srcVertId) == 0)
 					continue;
 				if (edge.getBody().intersectsWithRectangle(aVert.getBounds()))
 				{
@@ -1169,7 +1169,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure
 				if (!segment.pointBelongToSegment(this.getVertexX(aVert.getId())))
 					continue;
 				
-				if (aVert.getId().CompareTo(dstVertId) == 0)
+				if (aVert.getId().compareTo(dstVertId) == 0)
 					continue;
 				if (edge.getBody().intersectsWithRectangle(aVert.getBounds()))
 				{

@@ -396,8 +396,8 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 			difficultComponents = new java.util.ArrayList();
 			contentVertices = new java.util.HashMap();
 			containerContents = new java.util.HashMap();
-			springEmbedder = new com.tormera.modules.impl.nlayout.alg.sugiyama.uc.SpringEmbedder();
-			sugiyamaAlgorithm = new com.tormera.modules.impl.nlayout.alg.sugiyama.uc.SugiyamaAlgorithm();
+			springEmbedder = new com.tormera.modules.impl.nlayout.alg.sugiyama.SpringEmbedder();
+			sugiyamaAlgorithm = new com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm();
 			dataSaver = new com.tormera.modules.impl.nlayout.alg.sugiyama.uc.DataSaver();
 			addedEdges = null;
 			// 1.0 is the default until doLayout reads the request's proportion.
@@ -408,8 +408,8 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 		private java.util.ArrayList difficultComponents;
 		private java.util.HashMap contentVertices;
 		private java.util.HashMap containerContents;
-		private com.tormera.modules.impl.nlayout.alg.sugiyama.uc.SpringEmbedder springEmbedder;
-		private com.tormera.modules.impl.nlayout.alg.sugiyama.uc.SugiyamaAlgorithm sugiyamaAlgorithm;
+		private com.tormera.modules.impl.nlayout.alg.sugiyama.SpringEmbedder springEmbedder;
+		private com.tormera.modules.impl.nlayout.alg.sugiyama.SugiyamaAlgorithm sugiyamaAlgorithm;
 		private com.tormera.modules.impl.nlayout.alg.sugiyama.uc.DataSaver dataSaver;
 		private java.util.ArrayList addedEdges;
 		private double visibleAreaProportion;

@@ -1,0 +1,7 @@
+namespace com.tormera.modules.nlayout.@event
+{
+	/// <summary>Response on a <code>GroupingRequest</code> that grouped elements.</summary>
+	public interface ElementsGroupingResponse : GroupingResponse
+	{
+	}
+}

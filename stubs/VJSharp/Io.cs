@@ -1,0 +1,93 @@
+// Stand-in for the J# runtime's java.io classes (vjslib): the streams the layouts write with, over
+// .NET streams and writers.
+using System;
+using System.IO;
+
+namespace java.io
+{
+    public interface Serializable
+    {
+    }
+
+    public class IOException : java.lang.Exception
+    {
+        public IOException() { }
+        public IOException(string message) : base(message) { }
+    }
+
+    public abstract class OutputStream
+    {
+        public abstract void write(int b);
+        public virtual void write(sbyte[] b) { write(b, 0, b.Length); }
+        public virtual void write(sbyte[] b, int off, int len) { for (int i = 0; i < len; i++) write(b[off + i]); }
+        public virtual void flush() { }
+        public virtual void close() { flush(); }
+    }
+
+    public class FileOutputStream : OutputStream
+    {
+        private readonly Stream stream;
+
+        public FileOutputStream(string name)
+        {
+            try { stream = File.Create(name); }
+            catch (System.Exception e) { throw new FileNotFoundException(name + " (" + e.Message + ")"); }
+        }
+
+        public override void write(int b) { stream.WriteByte((byte)b); }
+        public override void flush() { stream.Flush(); }
+        public override void close() { stream.Dispose(); }
+    }
+
+    public class FileNotFoundException : IOException
+    {
+        public FileNotFoundException(string message) : base(message) { }
+    }
+
+    public class FilterOutputStream : OutputStream
+    {
+        protected OutputStream @out;
+
+        public FilterOutputStream(OutputStream @out) { this.@out = @out; }
+
+        public override void write(int b) { @out.write(b); }
+        public override void flush() { @out.flush(); }
+        public override void close() { flush(); @out.close(); }
+    }
+
+    public class BufferedOutputStream : FilterOutputStream
+    {
+        public BufferedOutputStream(OutputStream @out) : base(@out) { }
+        public BufferedOutputStream(OutputStream @out, int size) : base(@out) { }
+    }
+
+    /// <summary>Writes Java's big-endian primitives.</summary>
+    public class DataOutputStream : FilterOutputStream
+    {
+        public DataOutputStream(OutputStream @out) : base(@out) { }
+
+        public void writeByte(int v) { write(v); }
+        public void writeBoolean(bool v) { write(v ? 1 : 0); }
+        public void writeShort(int v) { write((v >> 8) & 255); write(v & 255); }
+        public void writeInt(int v) { for (int s = 24; s >= 0; s -= 8) write((v >> s) & 255); }
+        public void writeLong(long v) { for (int s = 56; s >= 0; s -= 8) write((int)(v >> s) & 255); }
+        public void writeDouble(double v) { writeLong(BitConverter.DoubleToInt64Bits(v)); }
+        public void writeBytes(string s) { foreach (char c in s) write((byte)c); }
+        public void writeChars(string s) { foreach (char c in s) writeShort(c); }
+    }
+
+    public class PrintStream : OutputStream
+    {
+        private readonly TextWriter writer;
+
+        public PrintStream(TextWriter writer) { this.writer = writer; }
+
+        public override void write(int b) { writer.Write((char)(b & 255)); }
+        public void print(string s) { writer.Write(s ?? "null"); }
+        public void print(object o) { writer.Write(com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); }
+        public void println() { writer.WriteLine(); }
+        public void println(string s) { writer.WriteLine(s ?? "null"); }
+        public void println(object o) { writer.WriteLine(com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); }
+        public override void flush() { writer.Flush(); }
+    }
+}

@@ -1,0 +1,400 @@
+// Stand-in for the J# runtime's java.lang classes (vjslib): boxes, Math, StringBuffer, Class, System
+// and the exceptions, as Java defines them.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace java.lang
+{
+    public interface Comparable
+    {
+        int compareTo(object o);
+    }
+
+    public interface Cloneable
+    {
+    }
+
+    public interface Runnable
+    {
+        void run();
+    }
+
+    public class Throwable : global::System.Exception
+    {
+        public Throwable() { }
+        public Throwable(string message) : base(message) { }
+        public virtual string getMessage() { return Message; }
+        public virtual void printStackTrace() { System.err.println(ToString()); }
+    }
+
+    public class Exception : Throwable
+    {
+        public Exception() { }
+        public Exception(string message) : base(message) { }
+    }
+
+    public class RuntimeException : Exception
+    {
+        public RuntimeException() { }
+        public RuntimeException(string message) : base(message) { }
+    }
+
+    public class CloneNotSupportedException : Exception
+    {
+        public CloneNotSupportedException() { }
+        public CloneNotSupportedException(string message) : base(message) { }
+    }
+
+    public class InstantiationException : Exception
+    {
+        public InstantiationException() { }
+        public InstantiationException(string message) : base(message) { }
+    }
+
+    public class IllegalAccessException : Exception
+    {
+        public IllegalAccessException() { }
+        public IllegalAccessException(string message) : base(message) { }
+    }
+
+    public class ClassNotFoundException : Exception
+    {
+        public ClassNotFoundException() { }
+        public ClassNotFoundException(string message) : base(message) { }
+    }
+
+    public class NegativeArraySizeException : RuntimeException
+    {
+        public NegativeArraySizeException() { }
+        public NegativeArraySizeException(string message) : base(message) { }
+    }
+
+    public class IllegalArgumentException : RuntimeException
+    {
+        public IllegalArgumentException() { }
+        public IllegalArgumentException(string message) : base(message) { }
+    }
+
+    public class IllegalStateException : RuntimeException
+    {
+        public IllegalStateException() { }
+        public IllegalStateException(string message) : base(message) { }
+    }
+
+    public class IndexOutOfBoundsException : RuntimeException
+    {
+        public IndexOutOfBoundsException() { }
+        public IndexOutOfBoundsException(string message) : base(message) { }
+    }
+
+    public class UnsupportedOperationException : RuntimeException
+    {
+        public UnsupportedOperationException() { }
+        public UnsupportedOperationException(string message) : base(message) { }
+    }
+
+    /// <summary>A class object; one per type, so it can be a map key.</summary>
+    public sealed class Class
+    {
+        private static readonly Dictionary<Type, Class> classes = new Dictionary<Type, Class>();
+        private readonly Type type;
+
+        private Class(Type type) { this.type = type; }
+
+        public static Class FromType(Type type)
+        {
+            if (type == null) return null;
+            lock (classes)
+            {
+                Class c;
+                if (!classes.TryGetValue(type, out c)) classes[type] = c = new Class(type);
+                return c;
+            }
+        }
+
+        public static Type ToType(Class c) { return c == null ? null : c.type; }
+
+        public static Class forName(string name)
+        {
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type t = assembly.GetType(name, false);
+                if (t != null) return FromType(t);
+            }
+            throw new ClassNotFoundException(name);
+        }
+
+        public string getName() { return type.FullName; }
+
+        public bool isInstance(object o) { return type.IsInstanceOfType(o); }
+
+        public bool isAssignableFrom(Class c) { return type.IsAssignableFrom(c.type); }
+
+        public ClassLoader getClassLoader() { return ClassLoader.system; }
+
+        public object newInstance()
+        {
+            if (type.IsAbstract || type.IsInterface) throw new InstantiationException(type.FullName);
+            var ctor = type.GetConstructor(Type.EmptyTypes);
+            if (ctor == null || !ctor.IsPublic) throw new IllegalAccessException(type.FullName);
+            try { return ctor.Invoke(null); }
+            catch (global::System.Reflection.TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        public override string ToString() { return (type.IsInterface ? "interface " : "class ") + type.FullName; }
+    }
+
+    public class ClassLoader
+    {
+        internal static readonly ClassLoader system = new ClassLoader();
+
+        public static ClassLoader getSystemClassLoader() { return system; }
+
+        public virtual Class loadClass(string name) { return Class.forName(name); }
+    }
+
+    public sealed class Math
+    {
+        public const double PI = global::System.Math.PI;
+        public const double E = global::System.Math.E;
+        private static java.util.Random generator;
+
+        public static int abs(int a) { return a < 0 ? -a : a; }
+        public static long abs(long a) { return a < 0 ? -a : a; }
+        public static float abs(float a) { return global::System.Math.Abs(a); }
+        public static double abs(double a) { return global::System.Math.Abs(a); }
+        public static int max(int a, int b) { return a >= b ? a : b; }
+        public static long max(long a, long b) { return a >= b ? a : b; }
+        public static float max(float a, float b) { return global::System.Math.Max(a, b); }
+        public static double max(double a, double b) { return global::System.Math.Max(a, b); }
+        public static int min(int a, int b) { return a <= b ? a : b; }
+        public static long min(long a, long b) { return a <= b ? a : b; }
+        public static float min(float a, float b) { return global::System.Math.Min(a, b); }
+        public static double min(double a, double b) { return global::System.Math.Min(a, b); }
+
+        /// <summary>Java rounds half up: floor(a + 0.5), with Java's saturating cast.</summary>
+        public static long round(double a) { return com.ms.vjsharp.util.Utilities.doubleToLong(global::System.Math.Floor(a + 0.5d)); }
+        public static int round(float a) { return com.ms.vjsharp.util.Utilities.doubleToInt(global::System.Math.Floor(a + 0.5d)); }
+
+        public static double floor(double a) { return global::System.Math.Floor(a); }
+        public static double ceil(double a) { return global::System.Math.Ceiling(a); }
+        public static double rint(double a) { return global::System.Math.Round(a, MidpointRounding.ToEven); }
+        public static double sqrt(double a) { return global::System.Math.Sqrt(a); }
+        public static double pow(double a, double b) { return global::System.Math.Pow(a, b); }
+        public static double sin(double a) { return global::System.Math.Sin(a); }
+        public static double cos(double a) { return global::System.Math.Cos(a); }
+        public static double tan(double a) { return global::System.Math.Tan(a); }
+        public static double asin(double a) { return global::System.Math.Asin(a); }
+        public static double acos(double a) { return global::System.Math.Acos(a); }
+        public static double atan(double a) { return global::System.Math.Atan(a); }
+        public static double atan2(double y, double x) { return global::System.Math.Atan2(y, x); }
+        public static double exp(double a) { return global::System.Math.Exp(a); }
+        public static double log(double a) { return global::System.Math.Log(a); }
+        public static double toDegrees(double a) { return a * 180.0 / PI; }
+        public static double toRadians(double a) { return a / 180.0 * PI; }
+
+        public static double random()
+        {
+            if (generator == null) generator = new java.util.Random();
+            return generator.nextDouble();
+        }
+    }
+
+    public sealed class System
+    {
+        public static readonly java.io.PrintStream @out = new java.io.PrintStream(Console.Out);
+        public static readonly java.io.PrintStream err = new java.io.PrintStream(Console.Error);
+
+        public static long currentTimeMillis() { return (DateTime.UtcNow.Ticks - 621355968000000000L) / 10000L; }
+
+        public static void arraycopy(object src, int srcPos, object dest, int destPos, int length)
+        {
+            Array.Copy((Array)src, srcPos, (Array)dest, destPos, length);
+        }
+
+        public static string getProperty(string key) { return null; }
+    }
+
+    public sealed class StringBuffer
+    {
+        private readonly global::System.Text.StringBuilder sb;
+
+        public StringBuffer() { sb = new global::System.Text.StringBuilder(); }
+        public StringBuffer(int capacity) { sb = new global::System.Text.StringBuilder(capacity); }
+        public StringBuffer(string s) { sb = new global::System.Text.StringBuilder(s); }
+
+        public StringBuffer append(string s) { sb.Append(s ?? "null"); return this; }
+        public StringBuffer append(object o) { sb.Append(com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); return this; }
+        public StringBuffer append(char c) { sb.Append(c); return this; }
+        public StringBuffer append(char[] c) { sb.Append(c); return this; }
+        public StringBuffer append(bool b) { sb.Append(b ? "true" : "false"); return this; }
+        public StringBuffer append(int i) { sb.Append(i); return this; }
+        public StringBuffer append(long l) { sb.Append(l); return this; }
+        public StringBuffer append(float f) { sb.Append(Float.toString(f)); return this; }
+        public StringBuffer append(double d) { sb.Append(Double.toString(d)); return this; }
+        public StringBuffer insert(int offset, string s) { sb.Insert(offset, s ?? "null"); return this; }
+        public int length() { return sb.Length; }
+        public char charAt(int index) { return sb[index]; }
+        public void setLength(int length) { sb.Length = length; }
+        public StringBuffer reverse()
+        {
+            char[] c = sb.ToString().ToCharArray();
+            Array.Reverse(c);
+            sb.Clear().Append(c);
+            return this;
+        }
+        public string toString() { return sb.ToString(); }
+        public override string ToString() { return sb.ToString(); }
+    }
+
+    public abstract class Number
+    {
+        public abstract int intValue();
+        public abstract long longValue();
+        public abstract double doubleValue();
+        public virtual float floatValue() { return (float)doubleValue(); }
+        public virtual sbyte byteValue() { return (sbyte)intValue(); }
+    }
+
+    public sealed class Integer : Number, Comparable
+    {
+        public const int MAX_VALUE = int.MaxValue;
+        public const int MIN_VALUE = int.MinValue;
+        private readonly int value;
+
+        public Integer(int value) { this.value = value; }
+        public Integer(string s) { value = parseInt(s); }
+
+        public static int parseInt(string s)
+        {
+            int i;
+            if (s == null || !int.TryParse(s, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out i))
+                throw new NumberFormatException(s);
+            return i;
+        }
+
+        public static Integer valueOf(int i) { return new Integer(i); }
+        public static Integer valueOf(string s) { return new Integer(parseInt(s)); }
+        public static string toString(int i) { return i.ToString(CultureInfo.InvariantCulture); }
+
+        public override int intValue() { return value; }
+        public override long longValue() { return value; }
+        public override double doubleValue() { return value; }
+        public int compareTo(object o) { int v = ((Integer)o).value; return value < v ? -1 : value == v ? 0 : 1; }
+        public override bool Equals(object o) { return o is Integer && ((Integer)o).value == value; }
+        public override int GetHashCode() { return value; }
+        public override string ToString() { return toString(value); }
+    }
+
+    public sealed class Long : Number, Comparable
+    {
+        private readonly long value;
+
+        public Long(long value) { this.value = value; }
+
+        public static string toString(long l) { return l.ToString(CultureInfo.InvariantCulture); }
+
+        public override int intValue() { return (int)value; }
+        public override long longValue() { return value; }
+        public override double doubleValue() { return value; }
+        public int compareTo(object o) { return value.CompareTo(((Long)o).value); }
+        public override bool Equals(object o) { return o is Long && ((Long)o).value == value; }
+        public override int GetHashCode() { return (int)(value ^ (value >> 32)); }
+        public override string ToString() { return toString(value); }
+    }
+
+    public sealed class Byte : Number, Comparable
+    {
+        private readonly sbyte value;
+
+        public Byte(sbyte value) { this.value = value; }
+
+        public override sbyte byteValue() { return value; }
+        public override int intValue() { return value; }
+        public override long longValue() { return value; }
+        public override double doubleValue() { return value; }
+        public int compareTo(object o) { return value - ((Byte)o).value; }
+        public override bool Equals(object o) { return o is Byte && ((Byte)o).value == value; }
+        public override int GetHashCode() { return value; }
+        public override string ToString() { return value.ToString(CultureInfo.InvariantCulture); }
+    }
+
+    public sealed class Double : Number, Comparable
+    {
+        public const double MAX_VALUE = double.MaxValue;
+        /// <summary>Java's MIN_VALUE is the smallest positive double, not the most negative one.</summary>
+        public const double MIN_VALUE = double.Epsilon;
+        private readonly double value;
+
+        public Double(double value) { this.value = value; }
+
+        public static double parseDouble(string s)
+        {
+            double d;
+            if (s == null || !double.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+                throw new NumberFormatException(s);
+            return d;
+        }
+
+        /// <summary>Java's form: always a decimal point ("1.0"), "NaN", "Infinity".</summary>
+        public static string toString(double d)
+        {
+            if (double.IsNaN(d)) return "NaN";
+            if (double.IsPositiveInfinity(d)) return "Infinity";
+            if (double.IsNegativeInfinity(d)) return "-Infinity";
+            string s = d.ToString("R", CultureInfo.InvariantCulture);
+            if (s.IndexOf('.') < 0 && s.IndexOf('E') < 0) s += ".0";
+            return s;
+        }
+
+        public override int intValue() { return com.ms.vjsharp.util.Utilities.doubleToInt(value); }
+        public override long longValue() { return com.ms.vjsharp.util.Utilities.doubleToLong(value); }
+        public override double doubleValue() { return value; }
+        public int compareTo(object o) { return value.CompareTo(((Double)o).value); }
+        public override bool Equals(object o) { return o is Double && ((Double)o).value.Equals(value); }
+        public override int GetHashCode() { return value.GetHashCode(); }
+        public override string ToString() { return toString(value); }
+    }
+
+    public sealed class Float
+    {
+        public static string toString(float f)
+        {
+            if (float.IsNaN(f) || float.IsInfinity(f)) return Double.toString(f);
+            string s = f.ToString("R", CultureInfo.InvariantCulture);
+            if (s.IndexOf('.') < 0 && s.IndexOf('E') < 0) s += ".0";
+            return s;
+        }
+    }
+
+    public sealed class Boolean : Comparable
+    {
+        public static readonly Boolean TRUE = new Boolean(true);
+        public static readonly Boolean FALSE = new Boolean(false);
+        private readonly bool value;
+
+        public Boolean(bool value) { this.value = value; }
+
+        public static Boolean valueOf(bool b) { return b ? TRUE : FALSE; }
+        public static Boolean valueOf(string s) { return valueOf(s != null && s.Equals("true", StringComparison.OrdinalIgnoreCase)); }
+
+        public bool booleanValue() { return value; }
+        public int compareTo(object o) { return value == ((Boolean)o).value ? 0 : value ? 1 : -1; }
+        public override bool Equals(object o) { return o is Boolean && ((Boolean)o).value == value; }
+        public override int GetHashCode() { return value ? 1231 : 1237; }
+        public override string ToString() { return value ? "true" : "false"; }
+    }
+
+    public class NullPointerException : RuntimeException
+    {
+        public NullPointerException() { }
+        public NullPointerException(string message) : base(message) { }
+    }
+
+    public class NumberFormatException : IllegalArgumentException
+    {
+        public NumberFormatException() { }
+        public NumberFormatException(string message) : base(message) { }
+    }
+}
