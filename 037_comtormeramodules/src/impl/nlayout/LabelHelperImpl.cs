@@ -18,18 +18,18 @@ namespace com.tormera.modules.impl.nlayout
 		public LabelHelperImpl()
 		{
 		}
-		private static java.util.ArrayList sourceUpLabels;
-		private static java.util.ArrayList middleUpLabels;
-		private static java.util.ArrayList targetUpLabels;
-		private static java.util.ArrayList sourceDownLabels;
-		private static java.util.ArrayList middleDownLabels;
-		private static java.util.ArrayList targetDownLabels;
-		private static java.util.ArrayList placedLabels;
+		private static java.util.ArrayList sourceUpLabels = new java.util.ArrayList();
+		private static java.util.ArrayList middleUpLabels = new java.util.ArrayList();
+		private static java.util.ArrayList targetUpLabels = new java.util.ArrayList();
+		private static java.util.ArrayList sourceDownLabels = new java.util.ArrayList();
+		private static java.util.ArrayList middleDownLabels = new java.util.ArrayList();
+		private static java.util.ArrayList targetDownLabels = new java.util.ArrayList();
+		private static java.util.ArrayList placedLabels = new java.util.ArrayList();
 		private static java.awt.Point segmentStart;
 		private static java.awt.Point segmentEnd;
 		private static double lineCotangent;
 		private static bool mostlyVertical;
-		private static java.awt.Rectangle labelBox;
+		private static java.awt.Rectangle labelBox = new java.awt.Rectangle();
 		/// <summary>
 		/// Edges that are null, have no body, no labels, no parent graph or no core segments are
 		/// left unchanged. The static lists are cleared only at the end of a full pass.
