@@ -82,6 +82,14 @@ namespace java.util
         void clear();
         Set keySet();
         Collection values();
+        Set entrySet();
+
+        public interface Entry
+        {
+            object getKey();
+            object getValue();
+            object setValue(object value);
+        }
     }
 
     public interface SortedMap : Map
@@ -489,6 +497,26 @@ namespace java.util
         }
 
         public virtual Set keySet() { return new View(this, true); }
+
+        /// <summary>The entries in iteration order; setValue writes through to the map.</summary>
+        public virtual Set entrySet()
+        {
+            HashSet entries = new HashSet();
+            foreach (object k in Keys()) entries.add(new MapEntry(this, k));
+            return entries;
+        }
+
+        private sealed class MapEntry : Map.Entry
+        {
+            private readonly AbstractMap map;
+            private readonly object key;
+
+            internal MapEntry(AbstractMap map, object key) { this.map = map; this.key = key; }
+
+            public object getKey() { return key; }
+            public object getValue() { return map.get(key); }
+            public object setValue(object value) { return map.put(key, value); }
+        }
         public virtual Collection values() { return new View(this, false); }
 
         public override string ToString()

@@ -101,7 +101,7 @@ namespace Elrevia.Layout.Tests
         {
             java.util.List forClasses = new Diagram(DiagramType.CLASS_DIAGRAM_TYPE).Manager.getAlgorithmsNames();
 
-            Assert.Equal("[sugiyama, spring embedder, simple orth smart, simple orth tree based, simple orth balanced]", forClasses.ToString());
+            Assert.Equal("[sugiyama, spring embedder, simple orth smart, simple orth tree based, simple orth balanced, kipatkoff]", forClasses.ToString());
         }
     }
 

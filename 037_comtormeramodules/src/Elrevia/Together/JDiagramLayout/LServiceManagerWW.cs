@@ -19,9 +19,7 @@ namespace Elrevia.Together.JDiagramLayout
     using SimpleOrthogonalAlgorithmDummy = com.tormera.modules.impl.nlayout.alg.orthogonal.SimpleOrthogonalAlgorithmDummy;
     using SimpleOrthogonalAlgorithmTree = com.tormera.modules.impl.nlayout.alg.orthogonal.SimpleOrthogonalAlgorithmTree;
     using SimpleOrthogonalAlgorithmBalanced = com.tormera.modules.impl.nlayout.alg.orthogonal.SimpleOrthogonalAlgorithmBalanced;
-#if LEGACY_ENGINE
     using LegacyAlgorithm = com.tormera.modules.impl.nlayout.alg.legacy.LegacyAlgorithm;
-#endif
     using Algorithm = com.tormera.modules.nlayout.algorithm.Algorithm;
     using EdgeHelper = com.tormera.modules.nlayout.EdgeHelper;
     using LabelHelper = com.tormera.modules.nlayout.LabelHelper;
@@ -163,8 +161,6 @@ namespace Elrevia.Together.JDiagramLayout
             orthogonalBalanced.putProerty("layouttype", "CLASS COMPONENT");
             orthogonalBalanced.putProerty("algname", "algorithm_orthogonal_name_balanced");
             list.add(((System.Object)orthogonalBalanced));
-#if LEGACY_ENGINE
-            // The legacy engine (alg/legacy) is not in the build yet; see README.md.
             AlgorithmLService legacy = new AlgorithmLService(Class.FromType(typeof(LegacyAlgorithm)), "kipatkoff");
             // With 98 for CLASS, this entry beats the others' 95 when the best algorithm for a
             // class diagram is chosen.
@@ -172,7 +168,6 @@ namespace Elrevia.Together.JDiagramLayout
             legacy.putProerty("layouttype", "CLASS COMPONENT");
             legacy.putProerty("algname", "algorithm_legacy_name");
             list.add(((System.Object)legacy));
-#endif
             // Registered under the Algorithm interface, which is the key
             // AlgorithmsKeeperImpl.loadAlgorithms queries.
             serviceLists.put(((System.Object)Class.FromType(typeof(Algorithm))), ((System.Object)list));

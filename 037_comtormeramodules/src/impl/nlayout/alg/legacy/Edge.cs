@@ -6,6 +6,10 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 	[JavaInterfaces("1;com/tormera/modules/impl/nlayout/alg/legacy/service/layout/LayoutLink;")]
 	public class Edge : EdgeBase, com.tormera.modules.impl.nlayout.alg.legacy.service.layout.LayoutLink
 	{
+		/// <summary>Bends kept by a router at the source and destination ends, and the bend the user selected.</summary>
+		public com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point srcFantom;
+		public com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point dstFantom;
+		private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point selectedPoint;
 		private System.Object userOb;
 
 		/// <summary>

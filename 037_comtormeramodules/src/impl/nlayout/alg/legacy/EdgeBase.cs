@@ -6,6 +6,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 	[JavaInterfaces("1;com/tormera/modules/impl/nlayout/alg/legacy/Processible;")]
 	public partial class EdgeBase : Processible
 	{
+		/// <summary>The source and destination vertices.</summary>
+		public Vertex vertex1;
+		public Vertex vertex2;
 		private bool m_processed;
 
 		public int dstOffset;

@@ -45,7 +45,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		/// <param name="f">
 		/// </param>
 		[JavaFlags(17)]
-		public sealed override void setDirected(bool f)
+		public virtual void setDirected(bool f)
 		{
 			myDirected = f;
 		}
@@ -55,7 +55,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		/// Marks an icon as being in some group of icons.
 		/// </summary>
 		[JavaFlags(17)]
-		public sealed override void setGrouped(bool f)
+		public virtual void setGrouped(bool f)
 		{
 			myGrouped = f;
 		}
@@ -65,7 +65,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		/// <param name="pos">
 		/// </param>
 		[JavaFlags(17)]
-		public sealed override void setHorPos(int pos)
+		public virtual void setHorPos(int pos)
 		{
 			myHorPos = pos;
 		}
@@ -75,7 +75,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		/// <param name="pos">
 		/// </param>
 		[JavaFlags(17)]
-		public sealed override void setVertPos(int pos)
+		public virtual void setVertPos(int pos)
 		{
 			myVertPos = pos;
 		}
@@ -86,67 +86,67 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		/// <param name="correction">
 		/// </param>
 		[JavaFlags(17)]
-		public sealed override void setIconsDistCorrection(int correction)
+		public virtual void setIconsDistCorrection(int correction)
 		{
 			myIconsDistCorrection = correction;
 		}
 
 		[JavaFlags(17)]
-		public sealed override bool isDirected()
+		public virtual bool isDirected()
 		{
 			return myDirected;
 		}
 
 		[JavaFlags(17)]
-		public sealed override bool isGrouped()
+		public virtual bool isGrouped()
 		{
 			return myGrouped;
 		}
 
 		[JavaFlags(17)]
-		public sealed override int getHorPos()
+		public virtual int getHorPos()
 		{
 			return myHorPos;
 		}
 
 		[JavaFlags(17)]
-		public sealed override int getVertPos()
+		public virtual int getVertPos()
 		{
 			return myVertPos;
 		}
 
 		[JavaFlags(17)]
-		public sealed override int getIconsDistCorrection()
+		public virtual int getIconsDistCorrection()
 		{
 			return myIconsDistCorrection;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void setSelected(bool f)
+		public virtual void setSelected(bool f)
 		{
 			mySelected = f;
 		}
 
 		[JavaFlags(17)]
-		public sealed override bool isSelected()
+		public virtual bool isSelected()
 		{
 			return mySelected;
 		}
 
 		[JavaFlags(17)]
-		public sealed override LayoutPoint getBasePoint()
+		public virtual LayoutPoint getBasePoint()
 		{
 			return myBasePoint;
 		}
 
 		[JavaFlags(17)]
-		public sealed override LayoutPoint getInnerVector()
+		public virtual LayoutPoint getInnerVector()
 		{
 			return myInnerVector;
 		}
 
 		[JavaFlags(17)]
-		public sealed override float getDirectedSin()
+		public virtual float getDirectedSin()
 		{
 			// Direction runs from point mySegment+1 back to point mySegment, so the sign is
 			// opposite to walking the edge forward; mySegment+1 must be a valid point index of the
@@ -166,7 +166,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		}
 
 		[JavaFlags(17)]
-		public sealed override float getDirectedCos()
+		public virtual float getDirectedCos()
 		{
 			com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point p = this.myParent.getPointAt(this.mySegment + 1);
 			com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point p2 = this.myParent.getPointAt(this.mySegment);
@@ -179,54 +179,54 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 			return  dx / length;
 		}
 
-		public override void setUserObject(System.Object obj)
+		public virtual void setUserObject(System.Object obj)
 		{
 			myUserObject = obj;
 		}
 
-		public override System.Object getUserObject()
+		public virtual System.Object getUserObject()
 		{
 			return myUserObject;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void process()
+		public virtual void process()
 		{
 			myProcessed = true;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void unprocess()
+		public virtual void unprocess()
 		{
 			myProcessed = false;
 		}
 
 		[JavaFlags(17)]
-		public sealed override bool isProcessed()
+		public virtual bool isProcessed()
 		{
 			return myProcessed;
 		}
 
 		[JavaFlags(17)]
-		public sealed override Edge getParent()
+		public virtual Edge getParent()
 		{
 			return myParent;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void setParent(Edge edge)
+		public virtual void setParent(Edge edge)
 		{
 			myParent = edge;
 		}
 
 		[JavaFlags(17)]
-		public sealed override int getSegment()
+		public virtual int getSegment()
 		{
 			return mySegment;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void setSegment(int segment)
+		public virtual void setSegment(int segment)
 		{
 			mySegment = segment;
 		}
@@ -242,25 +242,25 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
 
 		[JavaFlags(17)]
-		public sealed override void setBasePoint(com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point p)
+		public virtual void setBasePoint(com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point p)
 		{
 			myBasePoint = p;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void setInnerVector(com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point v)
+		public virtual void setInnerVector(com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point v)
 		{
 			myInnerVector = v;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void setInnerVector(int x, int y)
+		public virtual void setInnerVector(int x, int y)
 		{
 			myInnerVector = new com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point(x, y);
 		}
 
 		[JavaFlags(17)]
-		public sealed override void setSinCosForLine(com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point p1, com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point p2)
+		public virtual void setSinCosForLine(com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point p1, com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point p2)
 		{
 			// Undirected icons always get sine 0 and cosine 1, so they stay axis-aligned whatever
 			// the line direction.

@@ -52,6 +52,36 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
         }
 
         /// <summary>
+        /// Lays out the nodes and links made by LayoutFactoryImpl with the layouter of the layout
+        /// type. Links drawn backwards are turned round first and back afterwards; nested nodes are
+        /// taken out, so only the outermost ones are laid out, and then follow their containers.
+        /// Sync bars are turned along the flow in an automatic layout.
+        /// </summary>
+        public void doLayout(java.util.Vector nodesArray, java.util.Vector linksArray)
+        {
+            vertices = new List<Vertex>();
+            edges = new List<Edge>();
+            for (int i = 0; i < nodesArray.size(); i++)
+            {
+                vertices.Add((Vertex)nodesArray.elementAt(i));
+            }
+            for (int i = 0; i < linksArray.size(); i++)
+            {
+                edges.Add((Edge)linksArray.elementAt(i));
+            }
+            reverseEdges();
+            extractContainedVertices();
+            adjustSyncBars(vertices, options.orientation == 1 || options.orientation == 2, options.layoutType == 1);
+            java.util.Vector laidOutNodes = new java.util.Vector();
+            java.util.Vector laidOutLinks = new java.util.Vector();
+            vertices.ForEach(vertex => laidOutNodes.addElement(vertex));
+            edges.ForEach(edge => laidOutLinks.addElement(edge));
+            layouter.doLayout(laidOutNodes, laidOutLinks);
+            restoreContainedVertices();
+            reverseEdges();
+        }
+
+        /// <summary>
         /// Edges with getDirected() == 2 get ends swapped, bend points reversed and icon sides 1
         /// and 2 exchanged so the drawing stays the same.
         /// </summary>

@@ -15,7 +15,7 @@ public class LegacyAlgorithm : Algorithm
 	{
 		// A registered factory takes precedence; the built-in implementation is used only when
 		// none is registered.
-		LayoutFactory layoutFactory = LayoutFactory.getInstance();
+		service.layout.LayoutFactory layoutFactory = service.layout.LayoutFactory.getInstance();
 		if (layoutFactory == null)
 		{
 			layoutFactory = new LayoutFactoryImpl();
@@ -26,7 +26,7 @@ public class LegacyAlgorithm : Algorithm
 		// Quality 3 is passed through unchanged; what it selects depends on the LayoutOptions
 		// constants.
 		layoutOptions.setLayoutQuality(3);
-		Layouter layouter = layoutFactory.createLayouter(layoutOptions);
+		service.layout.Layouter layouter = layoutFactory.createLayouter(layoutOptions);
 		// The vertices and edges of this graph are updated in place, and the same graph object is
 		// returned in the response.
 		com.tormera.modules.nlayout.graph.Graph graph = request.getGraph();

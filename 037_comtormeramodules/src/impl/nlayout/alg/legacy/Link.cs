@@ -6,6 +6,7 @@ using com.tormera.modules.impl.nlayout.alg.legacy;
 	/// </summary>
 public sealed partial class Link
 {
+	public Vertex myVertex;
 	public Edge myEdge;
 	public int iDirected;
 	
@@ -18,9 +19,6 @@ public sealed partial class Link
 		myEdge = null;
 	}
 	
-	/// <summary>
-	/// myVertex is declared in the other part of this partial class.
-	/// </summary>
 	public Link(Vertex v, Edge e, int i_Directed)
 	{
 		myVertex = null;

@@ -27,6 +27,27 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 	[JavaInterfaces("2;com/tormera/modules/impl/nlayout/alg/legacy/service/layout/LayoutNode;com/tormera/modules/impl/nlayout/alg/legacy/Processible;")]
 	public class Vertex : com.tormera.modules.impl.nlayout.alg.legacy.geometry.Rectangle, com.tormera.modules.impl.nlayout.alg.legacy.service.layout.LayoutNode, Processible
 	{
+		/// <summary>Working state of the layout passes: level and position in it, extents reserved
+		/// around the box for link injections, the links and components the vertex belongs to, and
+		/// scratch values of single passes.</summary>
+		public int level;
+		public int index;
+		public int absPos;
+		public Bary myBary;
+		public int leftExt;
+		public int rightExt;
+		public int rightMediumExt;
+		public int topExt;
+		public int bottomExt;
+		public Link[] myLinks;
+		public int myNumberOfLinks;
+		public int myComponent;
+		public int myOneSpanComponent;
+		public int myVerticalComponent;
+		public Edge tempEdge;
+		public Vertex tempVertex;
+		public int tempInt;
+		public bool tempFlag;
 		/// <summary>
 		/// The node registers itself as the rectangle's object, so lookups from the rectangle lead
 		/// back to this vertex.
@@ -44,31 +65,31 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		}
 
 		[JavaFlags(17)]
-		public sealed override void setSelected(bool f)
+		public virtual void setSelected(bool f)
 		{
 			mySelected = f;
 		}
 
 		[JavaFlags(17)]
-		public sealed override bool isSelected()
+		public virtual bool isSelected()
 		{
 			return mySelected;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void setReshaped(bool f)
+		public virtual void setReshaped(bool f)
 		{
 			myReshaped = f;
 		}
 
 		[JavaFlags(17)]
-		public sealed override bool isReshaped()
+		public virtual bool isReshaped()
 		{
 			return myReshaped;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void setContainingNode(com.tormera.modules.impl.nlayout.alg.legacy.service.layout.LayoutNode node)
+		public virtual void setContainingNode(com.tormera.modules.impl.nlayout.alg.legacy.service.layout.LayoutNode node)
 		{
 			// Any node passed here must be a Vertex (or null); another implementation makes the
 			// cast throw.
@@ -76,17 +97,17 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		}
 
 		[JavaFlags(17)]
-		public sealed override com.tormera.modules.impl.nlayout.alg.legacy.service.layout.LayoutNode getContainingNode()
+		public virtual com.tormera.modules.impl.nlayout.alg.legacy.service.layout.LayoutNode getContainingNode()
 		{
 			return myContainingVertex;
 		}
 
-		public override void setUserObject(System.Object obj)
+		public virtual void setUserObject(System.Object obj)
 		{
 			myUserObject = obj;
 		}
 
-		public override System.Object getUserObject()
+		public virtual System.Object getUserObject()
 		{
 			return myUserObject;
 		}
@@ -105,19 +126,19 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		/// pass.
 		/// </summary>
 		[JavaFlags(17)]
-		public sealed override void process()
+		public virtual void process()
 		{
 			myProcessed = true;
 		}
 
 		[JavaFlags(17)]
-		public sealed override void unprocess()
+		public virtual void unprocess()
 		{
 			myProcessed = false;
 		}
 
 		[JavaFlags(17)]
-		public sealed override bool isProcessed()
+		public virtual bool isProcessed()
 		{
 			return myProcessed;
 		}
@@ -125,11 +146,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 		{
 			return "vertex " + myDebugName;
 		}
-		public override bool isShouldBeResized()
+		public virtual bool isShouldBeResized()
 		{
 			return myShouldBeResized;
 		}
-		public override void setShouldBeResized(bool shouldberesized)
+		public virtual void setShouldBeResized(bool shouldberesized)
 		{
 			myShouldBeResized = shouldberesized;
 		}

@@ -6,6 +6,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 {
     public partial class VerticalCyclesManager
     {
+        /// <summary>The vertices being ordered.</summary>
+        private Vertex[] a;
         private Edge[] edgeArray = null;
         private System.Collections.ArrayList reversedEdges = null;
 

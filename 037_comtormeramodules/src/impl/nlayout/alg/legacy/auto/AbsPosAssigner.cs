@@ -11,11 +11,14 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		// whether levels contain links between their own vertices
 		private bool[] levelHasInnerLinks;
 		
+		// the vertices, and the levels built from them
+		private Vertex[] hp;
+		private Vertex[][] hq;
+		
 		/// <summary> Constructor of class </summary>
 		public AbsPosAssigner(Optioner optioner)
 		{
-			// Fields hp and hq are set by other members of this partial class; until then
-			// getLevels returns null.
+			// Fields hp and hq are set by assignAbsPos; until then getLevels returns null.
 			hp = null;
 			hq = null;
 			levelHasInnerLinks = null;
@@ -32,6 +35,16 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 			// caller.
 			return hq;
 		}
+        /// <summary> Sorts the vertices (whose levels are assigned) into levelCount levels and
+        /// orders each level by the barycenter method </summary>
+        public void assignAbsPos(Vertex[] vertices, Edge[] edges, int levelCount)
+        {
+            hp = vertices;
+            hq = new Vertex[levelCount][];
+            a();
+            b();
+        }
+
         /// <summary>
         /// Distributes vertices into hq by their level field and sets absPos to the index within
         /// the level. Vertices keep their relative order from hp, so the first order in each level

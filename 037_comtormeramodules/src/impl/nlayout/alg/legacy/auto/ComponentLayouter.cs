@@ -5,6 +5,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	/// <summary> Automatic layouter of connected component of graph </summary>
 	public sealed partial class ComponentLayouter : AbstractComponentLayouter
 	{
+		/// <summary>The vertices of the component and its levels.</summary>
+		private Vertex[] ig;
+		private Vertex[][] ii;
 		private const int ORIENT_BELOW = 1;
 		private const int ORIENT_ONTOP = 2;
 
@@ -58,8 +61,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		public ComponentLayouter(Optioner optioner)
         {
             incrementLayouter = null;
-            // Fields ig and ii are the vertex array and the level arrays, declared in another part
-            // of this partial class.
+            // Fields ig and ii are the vertex array and the level arrays.
             ig = null;
             layoutEdges = null;
             ii = null;

@@ -15,6 +15,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 
     public sealed partial class DummyVerticesManager
     {
+        /// <summary>The vertices with the dummies, and the original ones without.</summary>
+        private Vertex[] _vertices;
+        private Vertex[] m_vertices;
         private Edge[] _edges;
 
         private Edge[] m_edges;

@@ -11,6 +11,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 {
     public sealed partial class InjectionsAssigner
     {
+        private Vertex[] _vertices;
+        private Vertex[][] _levels;
         public InjectionsAssigner(Optioner optioner)
         {
             _vertices = null;

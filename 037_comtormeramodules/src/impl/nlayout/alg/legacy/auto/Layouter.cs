@@ -5,6 +5,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 {
 public sealed partial class Layouter : AbstractLayouter
 {
+    private Vertex[] myVertexArray;
   /// <summary>
   /// Settings are shared with the component, lonely-vertex and bound helpers built in the
   /// constructor, so changes to them reach every part of one layout.

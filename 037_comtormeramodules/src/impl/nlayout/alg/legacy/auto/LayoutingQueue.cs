@@ -22,6 +22,11 @@ public sealed partial class LayoutingQueue
   /// unprocess throw.
   /// </summary>
   private bool myValid;
+  /// <summary>
+  /// Objects still to be processed, in processing order, and those already processed.
+  /// </summary>
+  private DList myNotProcessedList;
+  private DList myProcessedList;
 
 /**
  * @param obj 

@@ -11,6 +11,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	public partial class LevelsAssigner
 	{
 		[JavaFlags(4)]
+		public Vertex[] myVertices;
+		[JavaFlags(4)]
 		public Optioner myOptioner;
 		
 		[JavaFlags(4)]

@@ -12,6 +12,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	/// </summary>
 	[JavaFlags(48)]public sealed partial class LineTracer
 	{
+		/// <summary>The last point added, and the one before it that starts the current line.</summary>
+		private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point jm;
+		private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point b;
 		private LinesManager manager;
 		private Edge edge;
 		

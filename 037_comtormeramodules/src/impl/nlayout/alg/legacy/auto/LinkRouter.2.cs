@@ -25,6 +25,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		void  setLayoutingQueue(LayoutingQueue layoutingQueue);
 		
 		/// <summary>
+		/// The vertices of each level, dummies included.
+		/// </summary>
+		void  setLevels(Vertex[][] levels);
+		
+		/// <summary>
 		/// Per-level top coordinates used when routing.
 		/// </summary>
 		void  setLevelsTop(int[] levelsTop);

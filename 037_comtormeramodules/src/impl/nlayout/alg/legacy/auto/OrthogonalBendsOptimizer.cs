@@ -7,6 +7,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	[JavaInterfaces("1;com/tormera/modules/impl/nlayout/alg/legacy/auto/BendsOptimizer;")]
 	public sealed partial class OrthogonalBendsOptimizer : BendsOptimizer
 	{
+		/// <summary>A bend and a line reused to test candidate routes.</summary>
+		private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point ki;
+		private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Line kj;
 		/// <summary>
 		/// Type: reduces bends on edges between different levels by replacing an even run of
 		/// segments with a single corner, but only when the corner and both new legs pass the lines

@@ -11,6 +11,15 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	[JavaInterfaces("1;com/tormera/modules/impl/nlayout/alg/legacy/auto/LinkRouter;")]
 	public sealed partial class OrthogonalHorizontalLinkRouter : LinkRouter
 	{
+		/// <summary>The edge's vertices, injection points, end stubs and the two bends on its track.</summary>
+		private Vertex ko;
+		private Vertex kp;
+		private Point ks;
+		private Point kt;
+		private Point e;
+		private Point f;
+		private Point c;
+		private Point d;
 		/// <summary>
 		/// Type: routes a link between two boxes on the same level. It goes out horizontally from
 		/// each box to a stub, then along the edge's track y.

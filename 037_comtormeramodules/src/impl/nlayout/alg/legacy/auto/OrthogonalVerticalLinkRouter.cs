@@ -9,6 +9,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	[JavaInterfaces("1;com/tormera/modules/impl/nlayout/alg/legacy/auto/LinkRouter;")]
 	public sealed partial class OrthogonalVerticalLinkRouter : LinkRouter
 	{
+		/// <summary>The edge's injection points and the two bends between them.</summary>
+		private Point kv;
+		private Point b;
+		private Point c;
+		private Point d;
 		private LineTracer lineTracer;
 
 		private Edge currentEdge;

@@ -31,7 +31,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 
 		[JavaFlags(0x408004)]
 		[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
-		public override object MemberwiseClone()
+		public new object MemberwiseClone()
 		{
 			ObjectImpl.clone(this);
 			return base.MemberwiseClone();

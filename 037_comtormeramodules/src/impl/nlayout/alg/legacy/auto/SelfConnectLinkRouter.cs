@@ -9,6 +9,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	[JavaInterfaces("1;com/tormera/modules/impl/nlayout/alg/legacy/auto/LinkRouter;")]
 	public sealed partial class SelfConnectLinkRouter : LinkRouter
 	{
+		/// <summary>A line reused to test the segments of the loop.</summary>
+		private Line la;
 		private Optioner optioner;
 
 		private LinesManager linesManager;

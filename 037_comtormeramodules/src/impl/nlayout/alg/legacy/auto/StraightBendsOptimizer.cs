@@ -7,6 +7,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	[JavaInterfaces("1;com/tormera/modules/impl/nlayout/alg/legacy/auto/BendsOptimizer;")]
 	public sealed partial class StraightBendsOptimizer : BendsOptimizer
 	{
+		/// <summary>A line reused to test candidate routes.</summary>
+		private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Line le;
 		/// <summary>
 		/// Type: replaces a run of segments of an edge between different levels with one straight
 		/// line, when the line is valid and adds no crossings.

@@ -6,6 +6,19 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
     public sealed partial class StraightHorizontalLinkRouter
         : LinkRouter
     {
+        /// <summary>The levels; the edge's vertices and injection points; its bends (lu, lv) and
+        /// their starting places (lw, lx); the line reused for checks, and the element that failed last.</summary>
+        private Vertex[][] lk;
+        private Vertex lo;
+        private Vertex lp;
+        private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point ls;
+        private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point lt;
+        private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point lu;
+        private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point lv;
+        private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point lw;
+        private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point lx;
+        private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Line mh;
+        private com.tormera.modules.impl.nlayout.alg.legacy.geometry.Element mg;
         public StraightHorizontalLinkRouter(Optioner optioner, com.tormera.modules.impl.nlayout.alg.legacy.geometry.LinesManager linesManager)
         {
             lines = null;

@@ -10,7 +10,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry {
         [com.ms.vjsharp.cor.JavaFlags(4227076)]
         [com.ms.vjsharp.cor.JavaThrownExceptions(
             "1;java/lang/CloneNotSupportedException;")]
-        public override object MemberwiseClone() {
+        public new System.Object MemberwiseClone() {
             // Runs the Java clone hook before returning a shallow copy of the exception.
             com.ms.vjsharp.lang.ObjectImpl.clone(this);
             return base.MemberwiseClone();

@@ -10,6 +10,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 	/// </seealso>
 	public partial class ElementGroup:Element
 	{
+		private java.util.Vector elements;
 		/// <summary>
 		/// A new group starts empty, so its bounds are the sentinels described at getLeft until
 		/// elements are added.
@@ -19,24 +20,24 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			elements = new java.util.Vector();
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  resetElements()
+		public virtual void  resetElements()
 		{
 			elements.removeAllElements();
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  addElement(Element elem)
+		public virtual void  addElement(Element elem)
 		{
 			// Elements are stored as given, so the same element may be added twice; shift and
 			// transponate would then move it twice.
 			elements.addElement(elem);
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int getElementCount()
+		public virtual int getElementCount()
 		{
 			return elements.size();
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override Element getElement(int i)
+		public virtual Element getElement(int i)
 		{
 			return (Element) elements.elementAt(i);
 		}

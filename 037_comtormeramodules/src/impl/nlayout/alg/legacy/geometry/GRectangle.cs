@@ -9,6 +9,13 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 	/// </seealso>
 	public partial class GRectangle:Element
 	{
+		/// <summary>Top left corner, size, and the sine and cosine of the rotation angle.</summary>
+		public int x;
+		public int y;
+		public int w;
+		public int h;
+		public float sin;
+		public float cos;
 		public GRectangle(int x, int y, int w, int h, float sin, float cos):base(null)
 		{
 			this.x = x;
@@ -28,7 +35,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			this.cos = cos;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  @set(int x, int y, int w, int h, float sin, float cos)
+		public virtual void  @set(int x, int y, int w, int h, float sin, float cos)
 		{
 			this.x = x;
 			this.y = y;
@@ -38,7 +45,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			this.cos = cos;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  @set(int x, int y, int w, int h, float sin, float cos, System.Object obj)
+		public virtual void  @set(int x, int y, int w, int h, float sin, float cos, System.Object obj)
 		{
 			this.x = x;
 			this.y = y;
@@ -49,62 +56,62 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			setObject(obj);
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setX(int x)
+		public virtual void  setX(int x)
 		{
 			this.x = x;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setY(int y)
+		public virtual void  setY(int y)
 		{
 			this.y = y;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setWidth(int w)
+		public virtual void  setWidth(int w)
 		{
 			this.w = w;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setHeight(int h)
+		public virtual void  setHeight(int h)
 		{
 			this.h = h;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setSin(float sin)
+		public virtual void  setSin(float sin)
 		{
 			this.sin = sin;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setCos(float cos)
+		public virtual void  setCos(float cos)
 		{
 			this.cos = cos;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int getX()
+		public virtual int getX()
 		{
 			return x;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int getY()
+		public virtual int getY()
 		{
 			return y;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int getWidth()
+		public virtual int getWidth()
 		{
 			return w;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int getHeight()
+		public virtual int getHeight()
 		{
 			return h;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override float getSin()
+		public virtual float getSin()
 		{
 			return sin;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override float getCos()
+		public virtual float getCos()
 		{
 			return cos;
 		}
@@ -144,7 +151,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <seealso cref="setY">
 		/// </seealso>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setLeftTopAt(int x, int y)
+		public virtual void  setLeftTopAt(int x, int y)
 		{
 			this.x = x;
 			this.y = y;
@@ -155,7 +162,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <seealso cref="setY">
 		/// </seealso>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setLeftBottomAt(int x, int y)
+		public virtual void  setLeftBottomAt(int x, int y)
 		{
 			// Each anchor setter solves for corner 1 from the chosen point. For example, the
 			// left-bottom point is corner 4, so x = px + h*sin and y = py - h*cos.
@@ -168,7 +175,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <seealso cref="setY">
 		/// </seealso>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setLeftCenterAt(int x, int y)
+		public virtual void  setLeftCenterAt(int x, int y)
 		{
 			this.x = x + java.lang.Math.round(h * sin / 2f);
 			this.y = y - java.lang.Math.round(h * cos / 2f);
@@ -179,7 +186,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <seealso cref="setY">
 		/// </seealso>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setRightTopAt(int x, int y)
+		public virtual void  setRightTopAt(int x, int y)
 		{
 			this.x = x - java.lang.Math.round(w * cos);
 			this.y = y - java.lang.Math.round(w * sin);
@@ -190,7 +197,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <seealso cref="setY">
 		/// </seealso>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setCenterTopAt(int x, int y)
+		public virtual void  setCenterTopAt(int x, int y)
 		{
 			this.x = x - java.lang.Math.round(w * cos / 2f);
 			this.y = y - java.lang.Math.round(w * sin / 2f);
@@ -201,7 +208,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <seealso cref="setY">
 		/// </seealso>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setRightBottomAt(int x, int y)
+		public virtual void  setRightBottomAt(int x, int y)
 		{
 			// Each offset is rounded once as a whole sum, so the result can differ by one unit
 			// from moving corner by corner.
@@ -214,7 +221,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <seealso cref="setY">
 		/// </seealso>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setCenterAt(int x, int y)
+		public virtual void  setCenterAt(int x, int y)
 		{
 			this.x = x + java.lang.Math.round((h * sin - w * cos) / 2f);
 			this.y = y - java.lang.Math.round((h * cos + w * sin) / 2f);
@@ -225,7 +232,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <seealso cref="setY">
 		/// </seealso>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setRightCenterAt(int x, int y)
+		public virtual void  setRightCenterAt(int x, int y)
 		{
 			this.x = x + java.lang.Math.round(h * sin / 2f - w * cos);
 			this.y = y - java.lang.Math.round(h * cos / 2f + w * sin);
@@ -236,14 +243,14 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <seealso cref="setY">
 		/// </seealso>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setCenterBottomAt(int x, int y)
+		public virtual void  setCenterBottomAt(int x, int y)
 		{
 			this.x = x + java.lang.Math.round(h * sin - w * cos / 2f);
 			this.y = y - java.lang.Math.round(h * cos + w * sin / 2f);
 		}
 		/// <summary> Shifts this rectangle so that it lays on the left side of given line.</summary>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setLeftAt(int x1, int y1, int x2, int y2)
+		public virtual void  setLeftAt(int x1, int y1, int x2, int y2)
 		{
 			// Each value is a corner's x minus the line's x at that corner's y. Subtracting the
 			// smallest brings that corner onto the line and leaves every other corner at or to the
@@ -257,7 +264,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		}
 		/// <summary> Shifts this rectangle so that it lays on the right side of given line.</summary>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setRightAt(int x1, int y1, int x2, int y2)
+		public virtual void  setRightAt(int x1, int y1, int x2, int y2)
 		{
 			// This mirrors setLeftAt: after the shift, every corner's x is at or to the left of
 			// the line's x at that corner's y.
@@ -270,7 +277,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		}
 		/// <summary> Shifts this rectangle so that it lays upon the given line.</summary>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setTopAt(int x1, int y1, int x2, int y2)
+		public virtual void  setTopAt(int x1, int y1, int x2, int y2)
 		{
 			// Each value is a corner's y minus the line's y at that corner's x. After the shift,
 			// every corner is at or below the line, and one corner lies on it. Only y changes.
@@ -283,7 +290,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		}
 		/// <summary> Shifts this rectangle so that it lays under the given line.</summary>
 		[JavaFlags(0x00000011)]
-		public sealed override void  setBottomAt(int x1, int y1, int x2, int y2)
+		public virtual void  setBottomAt(int x1, int y1, int x2, int y2)
 		{
 			int l1 = Geometer.calculateIntersectionWithVertical(x1, y1, x2, y2, calculateX1()) - calculateY1();
 			int l2 = Geometer.calculateIntersectionWithVertical(x1, y1, x2, y2, calculateX2()) - calculateY2();
@@ -341,59 +348,59 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// above it is round(2.4) + round(8) = 2 + 8 = 10.
 		/// </summary>
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateMaxWidth()
+		public virtual int calculateMaxWidth()
 		{
 			return System.Math.Abs(java.lang.Math.round(h * sin)) + System.Math.Abs(java.lang.Math.round(w * cos));
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateMaxHeight()
+		public virtual int calculateMaxHeight()
 		{
 			return System.Math.Abs(java.lang.Math.round(w * sin)) + System.Math.Abs(java.lang.Math.round(h * cos));
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override Rectangle calculateBoundingRectangle()
+		public virtual Rectangle calculateBoundingRectangle()
 		{
 			// Each bound is rounded separately, so this box can differ by one unit from the one
 			// built from getRight and getBottom.
 			return new Rectangle(getLeft(), getTop(), calculateMaxWidth(), calculateMaxHeight());
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateX1()
+		public virtual int calculateX1()
 		{
 			return x;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateY1()
+		public virtual int calculateY1()
 		{
 			return y;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateX2()
+		public virtual int calculateX2()
 		{
 			return x + java.lang.Math.round(w * cos);
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateY2()
+		public virtual int calculateY2()
 		{
 			return y + java.lang.Math.round(w * sin);
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateX3()
+		public virtual int calculateX3()
 		{
 			return x + java.lang.Math.round(w * cos - h * sin);
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateY3()
+		public virtual int calculateY3()
 		{
 			return y + java.lang.Math.round(w * sin + h * cos);
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateX4()
+		public virtual int calculateX4()
 		{
 			return x - java.lang.Math.round(h * sin);
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int calculateY4()
+		public virtual int calculateY4()
 		{
 			return y + java.lang.Math.round(h * cos);
 		}

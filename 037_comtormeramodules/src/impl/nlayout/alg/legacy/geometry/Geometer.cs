@@ -6,6 +6,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 {
 	public sealed partial class Geometer
 	{
+		/// <summary>Shapes reused for the checks, so no new ones are made on every test.</summary>
+		private Point p0;
+		private Line l0;
+		private Rectangle r0;
+		private GRectangle gr0;
 		/// <summary>
 		/// Direction codes accepted by the shift methods. Any other value, including
 		/// UnknownDirection, makes them throw InvalidOperationException.

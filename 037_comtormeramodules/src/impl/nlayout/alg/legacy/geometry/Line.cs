@@ -8,6 +8,10 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 	/// </seealso>
 	public sealed partial class Line:Element
 	{
+		public int x1;
+		public int y1;
+		public int x2;
+		public int y2;
 		public Line(int x1, int y1, int x2, int y2):base(null)
 		{
 			this.x1 = x1;
@@ -22,14 +26,14 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			this.x2 = x2;
 			this.y2 = y2;
 		}
-		public override void  @set(int x1, int y1, int x2, int y2)
+		public void  @set(int x1, int y1, int x2, int y2)
 		{
 			this.x1 = x1;
 			this.y1 = y1;
 			this.x2 = x2;
 			this.y2 = y2;
 		}
-		public override void  @set(int x1, int y1, int x2, int y2, System.Object obj)
+		public void  @set(int x1, int y1, int x2, int y2, System.Object obj)
 		{
 			this.x1 = x1;
 			this.y1 = y1;
@@ -70,19 +74,19 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		}
 		// get methods
 
-        public override int getX1()
+        public int getX1()
 		{
 			return x1;
 		}
-        public override int getY1()
+        public int getY1()
 		{
 			return y1;
 		}
-        public override int getX2()
+        public int getX2()
 		{
 			return x2;
 		}
-        public override int getY2()
+        public int getY2()
 		{
 			return y2;
 		}
@@ -111,7 +115,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
         /// This requires x1 != x2, otherwise the integer division throws DivideByZeroException. The
         /// result is truncated; for example, (0,0)-(10,5) at x=4 gives 4*(-5)/(-10) = 2.
         /// </summary>
-        public override int calculateIntersectionWithVertical(int x)
+        public int calculateIntersectionWithVertical(int x)
 		{
 			return y1 + (x - x1) * (y1 - y2) / (x1 - x2);
 		}
@@ -120,7 +124,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// This requires y1 != y2 for the same reason, and the result is truncated toward zero in
 		/// the same way.
 		/// </summary>
-		public override int calculateIntersectionWithHorizontal(int y)
+		public int calculateIntersectionWithHorizontal(int y)
 		{
 			return x1 + (y - y1) * (x1 - x2) / (y1 - y2);
 		}

@@ -4,6 +4,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 {
 public sealed partial class LinesManager
 {
+    // the element that failed the last check
+    private Element ow;
   private Optioner optioner;
   private Geometer geometer;
   private int linesSpace;

@@ -11,6 +11,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 	[JavaInterfaces("1;com/tormera/modules/impl/nlayout/alg/legacy/service/layout/LayoutPoint;")]
 	public sealed partial class Point:Element, LayoutPoint
 	{
+		public int x;
+		public int y;
 		/// <summary>
 		/// With no arguments the point is left at the fields' initial values, with no attached
 		/// object.
@@ -28,12 +30,12 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			this.x = x;
 			this.y = y;
 		}
-		public override void  @set(int x, int y)
+		public void  @set(int x, int y)
 		{
 			this.x = x;
 			this.y = y;
 		}
-		public override void  @set(int x, int y, System.Object obj)
+		public void  @set(int x, int y, System.Object obj)
 		{
 			this.x = x;
 			this.y = y;
@@ -85,21 +87,21 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		{
 			return new System.Text.StringBuilder().Append(new System.Text.StringBuilder().Append(new System.Text.StringBuilder().Append(new System.Text.StringBuilder().Append("Point(").Append(x).ToString()).Append(",").ToString()).Append(y).ToString()).Append((getObject() == null)?")":new System.Text.StringBuilder().Append(new System.Text.StringBuilder().Append(",").Append(getObject()).ToString()).Append(")").ToString()).ToString();
 		}
-        public override int getX()
+        public int getX()
 		{
 			return x;
 		}
-        public override int getY()
+        public int getY()
 		{
 			return y;
 		}
 
-        public override void  setX(int x)
+        public void  setX(int x)
 		{
 			this.x = x;
 		}
 		
-		public override void  setY(int y)
+		public void  setY(int y)
 		{
 			this.y = y;
 		}

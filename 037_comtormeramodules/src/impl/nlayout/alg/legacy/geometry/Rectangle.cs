@@ -11,6 +11,10 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 	/// </seealso>
 	public partial class Rectangle:Element
 	{
+		public int x;
+		public int y;
+		public int width;
+		public int height;
 		public Rectangle(int left, int top, int w, int h):base(null)
 		{
 			x = left;
@@ -38,7 +42,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			return x == p.x && width == p.width && y == p.y && height == p.height && myObject == p.myObject;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  @set(int left, int top, int w, int h)
+		public virtual void  @set(int left, int top, int w, int h)
 		{
 			x = left;
 			y = top;
@@ -46,7 +50,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			height = h;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  @set(int left, int top, int w, int h, System.Object obj)
+		public virtual void  @set(int left, int top, int w, int h, System.Object obj)
 		{
 			x = left;
 			y = top;
@@ -55,22 +59,22 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			setObject(obj);
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setX(int x)
+		public virtual void  setX(int x)
 		{
 			this.x = x;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setY(int y)
+		public virtual void  setY(int y)
 		{
 			this.y = y;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setWidth(int w)
+		public virtual void  setWidth(int w)
 		{
 			width = w;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override void  setHeight(int h)
+		public virtual void  setHeight(int h)
 		{
 			height = h;
 		}
@@ -95,22 +99,22 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			return y + height;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int getX()
+		public virtual int getX()
 		{
 			return x;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int getY()
+		public virtual int getY()
 		{
 			return y;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int getWidth()
+		public virtual int getWidth()
 		{
 			return width;
 		}
 		[JavaFlags(0x00000011)]
-		public sealed override int getHeight()
+		public virtual int getHeight()
 		{
 			return height;
 		}

@@ -9,6 +9,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
     /// <seealso cref="CheckAction">CheckAction</seealso>
     public sealed partial class RemoveAction : CellAction
     {
+        private Element ox;
 
         private Lattice targetLattice;
         public RemoveAction()

@@ -39,6 +39,25 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment {
         }
       }
     }
+    /// <summary>
+    /// Sorts the vertices into levelCount levels by their level field, keeping their order, and
+    /// sets absPos to the index within the level.
+    /// </summary>
+    private void a() {
+      levels = new Vertex[levelCount][];
+      for (int level = 0; level < levelCount; level++) {
+        int count = 0;
+        for (int i = 0; i < vertices.Length; i++) if (vertices[i].level == level) count++;
+        levels[level] = new Vertex[count];
+        int index = 0;
+        for (int i = 0; i < vertices.Length; i++) {
+          if (vertices[i].level == level) {
+            vertices[i].absPos = index;
+            levels[level][index++] = vertices[i];
+          }
+        }
+      }
+    }
     public Vertex[][] getLevels() {
       return levels;
     }

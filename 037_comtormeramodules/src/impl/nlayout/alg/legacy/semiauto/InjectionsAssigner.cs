@@ -6,6 +6,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 	
 	public sealed partial class InjectionsAssigner
 	{
+		private Vertex[] vertices;
 		private Optioner mypr;
 		private bool mytransponateFlag;
 		private InjectionsSolver myer;

@@ -6,6 +6,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 {
 	public sealed partial class Layouter : com.tormera.modules.impl.nlayout.alg.legacy.AbstractLayouter
 	{
+		/// <summary>The vertices of the affected subgraph, selected ones first.</summary>
+		private Vertex[] wj;
 		private Optioner myOptioner;
 		private java.util.Vector myVertices;
 		private java.util.Vector myEdges;

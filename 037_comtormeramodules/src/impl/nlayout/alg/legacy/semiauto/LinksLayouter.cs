@@ -6,6 +6,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 {
 	public abstract partial class LinksLayouter
 	{
+		public Vertex[] myVertices;
 		public Optioner myOptioner;
 		public com.tormera.modules.impl.nlayout.alg.legacy.geometry.LinesManager myLinesManager;
 		public bool myTransponateFlag;
@@ -55,6 +56,12 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 		}
 
 		public abstract void changeInjections(Edge e);
+
+		/// <summary>Routes the affected edges between the given vertices.</summary>
+		public abstract void doLayout(Vertex[] vertices, Edge[] edges);
+
+		/// <summary>Routes an edge whose selected point the user moved, keeping that point.</summary>
+		public abstract void layoutEdgeWithSelectedPoint(Edge edge, Vertex[] vertices, Edge[] edges);
 
 		[JavaFlags(20)]
 		public void makeInjections()
@@ -117,6 +124,24 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			e.addPoint(corner);
 			e.addPoint(targetBend);
 			e.addPoint(target);
+		}
+
+		/// <summary>
+		/// A self-link that already runs as a five-point loop from the source to the destination
+		/// injection point keeps the size it was given.
+		/// </summary>
+		[JavaFlags(20)]
+		public bool keepSelfLinkCustomSize(Edge e)
+		{
+			if (e.getPointCount() != 5)
+			{
+				return false;
+			}
+			com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point source = e.getSrcInjectionPoint();
+			com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point target = ((EdgeBase) e).getDstInjectionPoint();
+			com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point first = e.getPointAt(0);
+			com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point last = e.getPointAt(4);
+			return first.x == source.x && first.y == source.y && last.x == target.x && last.y == target.y;
 		}
 
 		[JavaFlags(20)]

@@ -34,7 +34,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.test
             
             LayoutOptions layoutOptions = layoutFactory.createOptions(1, 1);
             layoutOptions.setLayoutQuality(2);
-            Layouter layouter = layoutFactory.createLayouter(layoutOptions);
+            com.tormera.modules.impl.nlayout.alg.legacy.service.layout.Layouter layouter = layoutFactory.createLayouter(layoutOptions);
             layouter.doLayout(nodes, links);
             
             // Positions are printed to stderr in node order.

@@ -19,6 +19,17 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.service.layout
 		const int HighQuality = 3;
 		const int SuperHighQuality = 4;
 		
+		/// <summary>
+		/// The same codes under the names the layouter reads them by.
+		/// </summary>
+		const int LAYOUTTYPE_AUTO = AutomaticLayout;
+		const int LAYOUTTYPE_INCREMENTAL = IncrementalLayout;
+		const int LAYOUTTYPE_SEMIAUTO = SemiautomaticLayout;
+		const int LAYOUTQUALITY_DRAFT = DraftQuality;
+		const int LAYOUTQUALITY_NORMAL = MediumQuality;
+		const int LAYOUTQUALITY_GOOD = HighQuality;
+		const int LAYOUTQUALITY_EXCELLENT = SuperHighQuality;
+		
 		const int FromBottomToTop = 1;
 		const int FromTopToBottom = 2;
 		const int FromRightToLeft = 3;
