@@ -1,14 +1,18 @@
 // Runs the layout engine's jobs on a graph given in a small file: the layout service and a layout
-// manager for the diagram type, the incremental edits, and a full layout with each algorithm.
+// manager for the diagram type, incremental editing, a full layout with each algorithm, and the
+// legacy engine's own API. Each result is printed with a check of what the algorithm promises.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using com.tormera.modules.nlayout;
 using com.tormera.modules.nlayout.@event;
+using com.tormera.modules.nlayout.geometry;
 using com.tormera.modules.nlayout.graph;
+using com.tormera.modules.nlayout.graph.edge;
 using com.tormera.modules.nlayout.graph.info;
 using com.tormera.modules.nlayout.identification;
 using com.tormera.modules.nlayout.uml;
+using Legacy = com.tormera.modules.impl.nlayout.alg.legacy.service.layout;
 
 static class Program
 {
@@ -33,50 +37,137 @@ static class Program
         IdGenerator ids = factories.getIdentificationFactory().createIdGenerator();
         manager.setIdGenerator(ids);
         GraphElementFactory elements = factories.getGraphElementFactory();
-        Console.WriteLine("diagram " + DiagramType.getName(type.getType()) + ", algorithms: " + manager.getAlgorithmsNames());
+        Console.WriteLine("diagram " + DiagramType.getName(type.getType()) + ", algorithms " + manager.getAlgorithmsNames());
 
-        // Incremental editing: each box is created at the origin and placed clear of the others.
+        // Incremental editing: each box is given at the origin and placed clear of the others.
+        var names = new Dictionary<GraphElementId, string>();
         var vertexIds = new Dictionary<string, GraphElementId>();
+        var boxes = new Dictionary<GraphElementId, java.awt.Rectangle>();
         foreach (string[] v in vertices)
         {
             VertexInfo info = elements.createVertexInfo(ids.getWhiteId(), new java.awt.Point(0, 0), new java.awt.Dimension(int.Parse(v[2]), int.Parse(v[3])));
-            VertexInfo placed = manager.vertexCreated(info, true);
+            VertexInfo placed = manager.vertexCreated(info, true) ?? info;
             vertexIds[v[1]] = info.getId();
-            Console.WriteLine("created " + v[1] + " at " + Box(placed ?? info));
+            names[info.getId()] = v[1];
+            boxes[info.getId()] = Bounds(placed);
+            Console.WriteLine("created " + v[1] + " " + Bounds(placed));
         }
+        Console.WriteLine("  no overlaps: " + NoOverlaps(boxes.Values));
         foreach (string[] e in edges)
         {
             EdgeInfo info = elements.createEdgeInfo(ids.getWhiteId(), vertexIds[e[2]], vertexIds[e[3]], null);
-            EdgeInfo routed = manager.edgeCreated(info, true);
-            Console.WriteLine("created " + e[1] + " " + e[2] + "->" + e[3] + " " + Bends(routed));
+            info.setHierarchical(e.Length > 4 && e[4] == "inherits");
+            names[info.getId()] = e[1];
+            Console.WriteLine("created " + e[1] + " " + e[2] + "->" + e[3] + " " + Body(manager.edgeCreated(info, true)));
         }
 
         // Full layout with each algorithm the service offers for this diagram type.
-        java.util.List names = manager.getAlgorithmsNames();
-        for (int i = 0; i < names.size(); i++)
+        java.util.List algorithms = manager.getAlgorithmsNames();
+        for (int i = 0; i < algorithms.size(); i++)
         {
-            string name = (string) names.get(i);
+            string name = (string) algorithms.get(i);
             LayoutRequest request = factories.getEventFactory().createLayoutRequest(name);
             request.setVisibleAreaProportion(1.0);
             LayoutResponse response = manager.doLayout(request);
-            Console.WriteLine("layout " + name + ": " + (response != null && response.getResult()));
-            if (response == null) continue;
-            for (java.util.Iterator it = response.getVerticesInfos(); it != null && it.hasNext();)
-                Console.WriteLine("  " + Box((VertexInfo) it.next()));
-            for (java.util.Iterator it = response.getEdgesInfos(); it != null && it.hasNext();)
-                Console.WriteLine("  " + Bends((EdgeInfo) it.next()));
+            Console.WriteLine("layout " + name);
+            boxes.Clear();
+            for (java.util.Iterator it = response.getVerticesInfos(); it.hasNext();)
+            {
+                VertexInfo v = (VertexInfo) it.next();
+                boxes[v.getId()] = Bounds(v);
+                Console.WriteLine("  " + names[v.getId()] + " " + Bounds(v));
+            }
+            bool orthogonal = true;
+            for (java.util.Iterator it = response.getEdgesInfos(); it.hasNext();)
+            {
+                EdgeInfo e = (EdgeInfo) it.next();
+                orthogonal &= Orthogonal(e);
+                Console.WriteLine("  " + names[e.getId()] + " " + Body(e));
+            }
+            Console.WriteLine("  no overlaps: " + NoOverlaps(boxes.Values) + ", all bends right-angled: " + orthogonal);
+        }
+
+        // The legacy engine's own API: factory, nodes, links, options and the layouter.
+        if (Legacy.LayoutFactory.getInstance() == null) new com.tormera.modules.impl.nlayout.alg.legacy.LayoutFactoryImpl();
+        Legacy.LayoutFactory factory = Legacy.LayoutFactory.getInstance();
+        foreach (int linksType in new[] { Legacy.LayoutOptions.StraightLinks, Legacy.LayoutOptions.OrthogonalLinks })
+        {
+            var nodes = new java.util.Vector();
+            var links = new java.util.Vector();
+            var nodeByName = new Dictionary<string, Legacy.LayoutNode>();
+            foreach (string[] v in vertices)
+            {
+                Legacy.LayoutNode node = factory.createNode();
+                node.setWidth(int.Parse(v[2]));
+                node.setHeight(int.Parse(v[3]));
+                nodeByName[v[1]] = node;
+                nodes.addElement(node);
+            }
+            foreach (string[] e in edges)
+            {
+                Legacy.LayoutLink link = factory.createLink();
+                link.setFromNode(nodeByName[e[2]]);
+                link.setToNode(nodeByName[e[3]]);
+                link.setVertical(e.Length > 4 && e[4] == "inherits");
+                links.addElement(link);
+            }
+            Legacy.LayoutOptions options = factory.createOptions(Legacy.LayoutOptions.AutomaticLayout, linksType);
+            options.setLayoutQuality(Legacy.LayoutOptions.MediumQuality);
+            factory.createLayouter(options).doLayout(nodes, links);
+            Console.WriteLine("legacy API, " + (linksType == Legacy.LayoutOptions.StraightLinks ? "straight" : "orthogonal") + " links");
+            var legacyBoxes = new List<java.awt.Rectangle>();
+            foreach (string[] v in vertices)
+            {
+                Legacy.LayoutNode n = nodeByName[v[1]];
+                legacyBoxes.Add(new java.awt.Rectangle(n.getX(), n.getY(), n.getWidth(), n.getHeight()));
+                Console.WriteLine("  " + v[1] + " " + legacyBoxes[legacyBoxes.Count - 1]);
+            }
+            for (int i = 0; i < links.size(); i++)
+            {
+                Legacy.LayoutLink link = (Legacy.LayoutLink) links.elementAt(i);
+                var points = new List<string>();
+                for (int p = 0; p < link.getPointCount(); p++) points.Add("(" + link.getPoint(p).getX() + "," + link.getPoint(p).getY() + ")");
+                Console.WriteLine("  " + edges[i][1] + " " + string.Join(" ", points));
+            }
+            Console.WriteLine("  no overlaps: " + NoOverlaps(legacyBoxes));
         }
         return 0;
     }
 
-    static string Box(VertexInfo v)
+    static java.awt.Rectangle Bounds(VertexInfo v)
     {
-        return v.getId() + " (" + v.getX() + "," + v.getY() + " " + v.getWidth() + "x" + v.getHeight() + ")";
+        return new java.awt.Rectangle(v.getX(), v.getY(), v.getWidth(), v.getHeight());
     }
 
-    static string Bends(EdgeInfo e)
+    static string Body(EdgeInfo e)
     {
-        if (e == null) return "not routed";
-        return e.getId() + " body " + e.getBody();
+        if (e == null || e.getBody() == null) return "not routed";
+        var points = new List<string>();
+        java.util.ArrayList body = e.getBody();
+        for (int i = 0; i < body.size(); i++)
+        {
+            if (!(body.get(i) is EdgeSegmentLine line)) continue;
+            if (points.Count == 0) points.Add("(" + line.getOutPoint().x + "," + line.getOutPoint().y + ")");
+            points.Add("(" + line.getInPoint().x + "," + line.getInPoint().y + ")");
+        }
+        return string.Join(" ", points);
+    }
+
+    static bool Orthogonal(EdgeInfo e)
+    {
+        java.util.ArrayList body = e.getBody();
+        for (int i = 0; body != null && i < body.size(); i++)
+            if (body.get(i) is EdgeSegmentLine line && line.getOutPoint().x != line.getInPoint().x && line.getOutPoint().y != line.getInPoint().y)
+                return false;
+        return true;
+    }
+
+    static bool NoOverlaps(ICollection<java.awt.Rectangle> boxes)
+    {
+        var list = new List<java.awt.Rectangle>(boxes);
+        for (int i = 0; i < list.Count; i++)
+            for (int j = i + 1; j < list.Count; j++)
+                if (BoxInfo.boxesIntersect(list[i], list[j])) return false;
+        return true;
     }
 }

@@ -38,10 +38,11 @@ namespace Elrevia.Layout.Tests
             return info.getId();
         }
 
-        internal EdgeInfo Edge(GraphElementId from, GraphElementId to, sbyte representation = EdgeInfo.EDGE_REPRESENTATION_LINEAR)
+        internal EdgeInfo Edge(GraphElementId from, GraphElementId to, sbyte representation = EdgeInfo.EDGE_REPRESENTATION_LINEAR, bool hierarchical = false)
         {
             EdgeInfo info = Factories.getGraphElementFactory().createEdgeInfo(Ids.getWhiteId(), from, to, null);
             info.setEdgeRepresentation(representation);
+            info.setHierarchical(hierarchical);
             Edges.Add(new[] { from, to });
             return Manager.edgeCreated(info, true);
         }
@@ -52,8 +53,15 @@ namespace Elrevia.Layout.Tests
             var d = new Diagram(type);
             GraphElementId root = d.Box(0, 0, 120, 60, false), a = d.Box(0, 0, 100, 50, false), b = d.Box(0, 0, 100, 50, false);
             GraphElementId c = d.Box(0, 0, 140, 70, false), e = d.Box(0, 0, 110, 60, false);
-            d.Edge(a, root); d.Edge(b, root); d.Edge(c, root); d.Edge(e, c);
+            const sbyte line = EdgeInfo.EDGE_REPRESENTATION_LINEAR;
+            d.Edge(a, root, line, true); d.Edge(b, root, line, true); d.Edge(c, root, line, true); d.Edge(e, c, line, true);
             return d;
+        }
+
+        internal void ChildrenBelowParents(Dictionary<GraphElementId, java.awt.Rectangle> boxes)
+        {
+            foreach (GraphElementId[] e in Edges)
+                Assert.True(boxes[e[0]].y >= boxes[e[1]].y + boxes[e[1]].height, "child " + boxes[e[0]] + " is not below parent " + boxes[e[1]]);
         }
 
         internal Dictionary<GraphElementId, java.awt.Rectangle> Layout(string algorithm, List<EdgeInfo> edges = null)
@@ -114,8 +122,17 @@ namespace Elrevia.Layout.Tests
             var boxes = d.Layout("sugiyama");
 
             Diagram.NoOverlaps(boxes.Values);
-            foreach (GraphElementId[] e in d.Edges)
-                Assert.True(boxes[e[0]].y >= boxes[e[1]].y + boxes[e[1]].height, "child " + boxes[e[0]] + " is not below parent " + boxes[e[1]]);
+            d.ChildrenBelowParents(boxes);
+        }
+
+        [Fact]
+        public void LegacyEngineLaysOutTheClassHierarchyInLevels()
+        {
+            Diagram d = Diagram.Hierarchy(DiagramType.CLASS_DIAGRAM_TYPE);
+            var boxes = d.Layout("kipatkoff");
+
+            Diagram.NoOverlaps(boxes.Values);
+            d.ChildrenBelowParents(boxes);
         }
 
         [Fact]
@@ -250,6 +267,87 @@ namespace Elrevia.Layout.Tests
             for (java.util.Iterator it = aligned.getVerticesInfos(); it.hasNext();) tops.Add(((VertexInfo) it.next()).getY());
             Assert.NotEmpty(tops);
             Assert.All(tops, y => Assert.Equal(tops[0], y));
+        }
+    }
+}
+
+namespace Elrevia.Layout.Tests
+{
+    using com.tormera.modules.impl.nlayout.alg.legacy;
+    using com.tormera.modules.impl.nlayout.alg.legacy.service.layout;
+
+    public class LegacyApiTests
+    {
+        /// <summary>Nodes of 60x30 and a link from each child to its parent, laid out as the legacy API's callers do.</summary>
+        private static LayoutNode[] Layout(int linksType, int[][] childToParent, out java.util.Vector links)
+        {
+            if (LayoutFactory.getInstance() == null) new LayoutFactoryImpl();
+            LayoutFactory factory = LayoutFactory.getInstance();
+            var nodes = new java.util.Vector();
+            links = new java.util.Vector();
+            var result = new LayoutNode[6];
+            for (int i = 0; i < result.Length; i++)
+            {
+                result[i] = factory.createNode();
+                result[i].setWidth(60);
+                result[i].setHeight(30);
+                nodes.addElement(result[i]);
+            }
+            foreach (int[] pair in childToParent)
+            {
+                LayoutLink link = factory.createLink();
+                link.setFromNode(result[pair[0]]);
+                link.setToNode(result[pair[1]]);
+                link.setVertical(true);
+                link.setDirected(LayoutLink.DIRECTED);
+                links.addElement(link);
+            }
+            LayoutOptions options = factory.createOptions(LayoutOptions.AutomaticLayout, linksType);
+            options.setLayoutQuality(LayoutOptions.MediumQuality);
+            factory.createLayouter(options).doLayout(nodes, links);
+            return result;
+        }
+
+        private static readonly int[][] Tree = { new[] { 1, 0 }, new[] { 2, 0 }, new[] { 3, 1 }, new[] { 4, 1 }, new[] { 5, 2 } };
+
+        private static java.awt.Rectangle Box(LayoutNode n)
+        {
+            return new java.awt.Rectangle(n.getX(), n.getY(), n.getWidth(), n.getHeight());
+        }
+
+        [Fact]
+        public void LayouterPutsLinkedNodesOnLevelsWithoutOverlaps()
+        {
+            java.util.Vector links;
+            LayoutNode[] nodes = Layout(LayoutOptions.StraightLinks, Tree, out links);
+
+            var boxes = new List<java.awt.Rectangle>();
+            foreach (LayoutNode n in nodes) boxes.Add(Box(n));
+            Diagram.NoOverlaps(boxes);
+            int direction = System.Math.Sign(nodes[1].getY() - nodes[0].getY());
+            Assert.NotEqual(0, direction);
+            foreach (int[] pair in Tree)
+                Assert.Equal(direction, System.Math.Sign(nodes[pair[0]].getY() - nodes[pair[1]].getY()));
+            for (int i = 0; i < links.size(); i++)
+                Assert.True(((LayoutLink) links.elementAt(i)).getPointCount() >= 2);
+        }
+
+        [Fact]
+        public void OrthogonalLinksBendAtRightAngles()
+        {
+            java.util.Vector links;
+            Layout(LayoutOptions.OrthogonalLinks, Tree, out links);
+
+            for (int i = 0; i < links.size(); i++)
+            {
+                LayoutLink link = (LayoutLink) links.elementAt(i);
+                Assert.True(link.getPointCount() >= 2);
+                for (int p = 1; p < link.getPointCount(); p++)
+                {
+                    LayoutPoint a = link.getPoint(p - 1), b = link.getPoint(p);
+                    Assert.True(a.getX() == b.getX() || a.getY() == b.getY(), "slanted segment in link " + i);
+                }
+            }
         }
     }
 }
