@@ -72,12 +72,7 @@ namespace java.awt
         public double getY() { return y; }
         public double getWidth() { return width; }
         public double getHeight() { return height; }
-        public double getCenterX() { return x + width / 2.0; }
-        public double getCenterY() { return y + height / 2.0; }
-        public double getMinX() { return x; }
-        public double getMinY() { return y; }
         public double getMaxX() { return x + (double)width; }
-        public double getMaxY() { return y + (double)height; }
         public Rectangle getBounds() { return new Rectangle(x, y, width, height); }
         public Point getLocation() { return new Point(x, y); }
         public Dimension getSize() { return new Dimension(width, height); }
@@ -142,37 +137,24 @@ namespace java.awt
 
     public class Color
     {
-        public static readonly Color black = new Color(0, 0, 0);
-        public static readonly Color white = new Color(255, 255, 255);
         public static readonly Color red = new Color(255, 0, 0);
-        public static readonly Color green = new Color(0, 255, 0);
         public static readonly Color blue = new Color(0, 0, 255);
-        public static readonly Color gray = new Color(128, 128, 128);
-        public static readonly Color yellow = new Color(255, 255, 0);
         private readonly int rgb;
 
         public Color(int r, int g, int b) { rgb = (255 << 24) | ((r & 255) << 16) | ((g & 255) << 8) | (b & 255); }
 
-        public int getRGB() { return rgb; }
-        public int getRed() { return (rgb >> 16) & 255; }
-        public int getGreen() { return (rgb >> 8) & 255; }
-        public int getBlue() { return rgb & 255; }
         public override bool Equals(object o) { return o is Color c && c.rgb == rgb; }
         public override int GetHashCode() { return rgb; }
     }
 
     public class Font
     {
-        public const int PLAIN = 0;
-        public const int BOLD = 1;
-        public const int ITALIC = 2;
         private readonly string name;
         private readonly int style, size;
 
         public Font(string name, int style, int size) { this.name = name; this.style = style; this.size = size; }
 
         public string getName() { return name; }
-        public int getStyle() { return style; }
         public int getSize() { return size; }
     }
 
@@ -185,8 +167,6 @@ namespace java.awt
         public abstract void setFont(Font f);
         public abstract void drawLine(int x1, int y1, int x2, int y2);
         public abstract void drawRect(int x, int y, int width, int height);
-        public abstract void fillRect(int x, int y, int width, int height);
-        public abstract void drawOval(int x, int y, int width, int height);
         public abstract void fillOval(int x, int y, int width, int height);
         public abstract void drawString(string s, int x, int y);
     }

@@ -77,17 +77,6 @@ namespace com.ms.vjsharp.lang
             return h;
         }
 
-        public static int length(string s) { return s.Length; }
-
-        public static int compareTo(string s, string t) { return string.CompareOrdinal(s, t); }
-
-        public static int indexOf(string s, string t) { return s.IndexOf(t, StringComparison.Ordinal); }
-
-        public static string substring(string s, int begin) { return s.Substring(begin); }
-
-        public static string substring(string s, int begin, int end) { return s.Substring(begin, end - begin); }
-
-        public static string valueOf(object o) { return com.ms.vjsharp.lang.ObjectImpl.jloToString(o); }
     }
 }
 
@@ -106,8 +95,6 @@ namespace com.ms.vjsharp.util
             if (d <= int.MinValue) return int.MinValue;
             return (int)d;
         }
-
-        public static long floatToLong(float f) { return doubleToLong(f); }
 
         public static long doubleToLong(double d)
         {

@@ -66,14 +66,7 @@ namespace java.io
     {
         public DataOutputStream(OutputStream @out) : base(@out) { }
 
-        public void writeByte(int v) { write(v); }
-        public void writeBoolean(bool v) { write(v ? 1 : 0); }
-        public void writeShort(int v) { write((v >> 8) & 255); write(v & 255); }
-        public void writeInt(int v) { for (int s = 24; s >= 0; s -= 8) write((v >> s) & 255); }
-        public void writeLong(long v) { for (int s = 56; s >= 0; s -= 8) write((int)(v >> s) & 255); }
-        public void writeDouble(double v) { writeLong(BitConverter.DoubleToInt64Bits(v)); }
         public void writeBytes(string s) { foreach (char c in s) write((byte)c); }
-        public void writeChars(string s) { foreach (char c in s) writeShort(c); }
     }
 
     public class PrintStream : OutputStream

@@ -15,17 +15,10 @@ namespace java.lang
     {
     }
 
-    public interface Runnable
-    {
-        void run();
-    }
-
     public class Throwable : global::System.Exception
     {
         public Throwable() { }
         public Throwable(string message) : base(message) { }
-        public virtual string getMessage() { return Message; }
-        public virtual void printStackTrace() { System.err.println(ToString()); }
     }
 
     public class Exception : Throwable
@@ -113,8 +106,6 @@ namespace java.lang
             }
         }
 
-        public static Type ToType(Class c) { return c == null ? null : c.type; }
-
         public static Class forName(string name)
         {
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
@@ -126,10 +117,6 @@ namespace java.lang
         }
 
         public string getName() { return type.FullName; }
-
-        public bool isInstance(object o) { return type.IsInstanceOfType(o); }
-
-        public bool isAssignableFrom(Class c) { return type.IsAssignableFrom(c.type); }
 
         public ClassLoader getClassLoader() { return ClassLoader.system; }
 
@@ -149,15 +136,12 @@ namespace java.lang
     {
         internal static readonly ClassLoader system = new ClassLoader();
 
-        public static ClassLoader getSystemClassLoader() { return system; }
-
         public virtual Class loadClass(string name) { return Class.forName(name); }
     }
 
     public sealed class Math
     {
         public const double PI = global::System.Math.PI;
-        public const double E = global::System.Math.E;
         private static java.util.Random generator;
 
         public static int abs(int a) { return a < 0 ? -a : a; }
@@ -177,22 +161,10 @@ namespace java.lang
         public static long round(double a) { return com.ms.vjsharp.util.Utilities.doubleToLong(global::System.Math.Floor(a + 0.5d)); }
         public static int round(float a) { return com.ms.vjsharp.util.Utilities.doubleToInt(global::System.Math.Floor(a + 0.5d)); }
 
-        public static double floor(double a) { return global::System.Math.Floor(a); }
         public static double ceil(double a) { return global::System.Math.Ceiling(a); }
-        public static double rint(double a) { return global::System.Math.Round(a, MidpointRounding.ToEven); }
         public static double sqrt(double a) { return global::System.Math.Sqrt(a); }
-        public static double pow(double a, double b) { return global::System.Math.Pow(a, b); }
         public static double sin(double a) { return global::System.Math.Sin(a); }
         public static double cos(double a) { return global::System.Math.Cos(a); }
-        public static double tan(double a) { return global::System.Math.Tan(a); }
-        public static double asin(double a) { return global::System.Math.Asin(a); }
-        public static double acos(double a) { return global::System.Math.Acos(a); }
-        public static double atan(double a) { return global::System.Math.Atan(a); }
-        public static double atan2(double y, double x) { return global::System.Math.Atan2(y, x); }
-        public static double exp(double a) { return global::System.Math.Exp(a); }
-        public static double log(double a) { return global::System.Math.Log(a); }
-        public static double toDegrees(double a) { return a * 180.0 / PI; }
-        public static double toRadians(double a) { return a / 180.0 * PI; }
 
         public static double random()
         {
@@ -208,12 +180,6 @@ namespace java.lang
 
         public static long currentTimeMillis() { return (DateTime.UtcNow.Ticks - 621355968000000000L) / 10000L; }
 
-        public static void arraycopy(object src, int srcPos, object dest, int destPos, int length)
-        {
-            Array.Copy((Array)src, srcPos, (Array)dest, destPos, length);
-        }
-
-        public static string getProperty(string key) { return null; }
     }
 
     public sealed class StringBuffer
@@ -233,17 +199,7 @@ namespace java.lang
         public StringBuffer append(long l) { sb.Append(l); return this; }
         public StringBuffer append(float f) { sb.Append(Float.toString(f)); return this; }
         public StringBuffer append(double d) { sb.Append(Double.toString(d)); return this; }
-        public StringBuffer insert(int offset, string s) { sb.Insert(offset, s ?? "null"); return this; }
         public int length() { return sb.Length; }
-        public char charAt(int index) { return sb[index]; }
-        public void setLength(int length) { sb.Length = length; }
-        public StringBuffer reverse()
-        {
-            char[] c = sb.ToString().ToCharArray();
-            Array.Reverse(c);
-            sb.Clear().Append(c);
-            return this;
-        }
         public string toString() { return sb.ToString(); }
         public override string ToString() { return sb.ToString(); }
     }
@@ -251,9 +207,7 @@ namespace java.lang
     public abstract class Number
     {
         public abstract int intValue();
-        public abstract long longValue();
         public abstract double doubleValue();
-        public virtual float floatValue() { return (float)doubleValue(); }
         public virtual sbyte byteValue() { return (sbyte)intValue(); }
     }
 
@@ -264,7 +218,6 @@ namespace java.lang
         private readonly int value;
 
         public Integer(int value) { this.value = value; }
-        public Integer(string s) { value = parseInt(s); }
 
         public static int parseInt(string s)
         {
@@ -274,12 +227,9 @@ namespace java.lang
             return i;
         }
 
-        public static Integer valueOf(int i) { return new Integer(i); }
-        public static Integer valueOf(string s) { return new Integer(parseInt(s)); }
         public static string toString(int i) { return i.ToString(CultureInfo.InvariantCulture); }
 
         public override int intValue() { return value; }
-        public override long longValue() { return value; }
         public override double doubleValue() { return value; }
         public int compareTo(object o) { int v = ((Integer)o).value; return value < v ? -1 : value == v ? 0 : 1; }
         public override bool Equals(object o) { return o is Integer && ((Integer)o).value == value; }
@@ -287,21 +237,9 @@ namespace java.lang
         public override string ToString() { return toString(value); }
     }
 
-    public sealed class Long : Number, Comparable
+    public sealed class Long
     {
-        private readonly long value;
-
-        public Long(long value) { this.value = value; }
-
         public static string toString(long l) { return l.ToString(CultureInfo.InvariantCulture); }
-
-        public override int intValue() { return (int)value; }
-        public override long longValue() { return value; }
-        public override double doubleValue() { return value; }
-        public int compareTo(object o) { return value.CompareTo(((Long)o).value); }
-        public override bool Equals(object o) { return o is Long && ((Long)o).value == value; }
-        public override int GetHashCode() { return (int)(value ^ (value >> 32)); }
-        public override string ToString() { return toString(value); }
     }
 
     public sealed class Byte : Number, Comparable
@@ -312,7 +250,6 @@ namespace java.lang
 
         public override sbyte byteValue() { return value; }
         public override int intValue() { return value; }
-        public override long longValue() { return value; }
         public override double doubleValue() { return value; }
         public int compareTo(object o) { return value - ((Byte)o).value; }
         public override bool Equals(object o) { return o is Byte && ((Byte)o).value == value; }
@@ -349,7 +286,6 @@ namespace java.lang
         }
 
         public override int intValue() { return com.ms.vjsharp.util.Utilities.doubleToInt(value); }
-        public override long longValue() { return com.ms.vjsharp.util.Utilities.doubleToLong(value); }
         public override double doubleValue() { return value; }
         public int compareTo(object o) { return value.CompareTo(((Double)o).value); }
         public override bool Equals(object o) { return o is Double && ((Double)o).value.Equals(value); }

@@ -13,16 +13,6 @@ namespace java.util
         void remove();
     }
 
-    public interface ListIterator : Iterator
-    {
-        bool hasPrevious();
-        object previous();
-        int nextIndex();
-        int previousIndex();
-        void set(object o);
-        void add(object o);
-    }
-
     public interface Enumeration
     {
         bool hasMoreElements();
@@ -42,13 +32,9 @@ namespace java.util
         bool add(object o);
         bool remove(object o);
         bool addAll(Collection c);
-        bool removeAll(Collection c);
-        bool retainAll(Collection c);
-        bool containsAll(Collection c);
         void clear();
         Iterator iterator();
         object[] toArray();
-        object[] toArray(object[] a);
     }
 
     public interface List : Collection
@@ -58,11 +44,7 @@ namespace java.util
         void add(int index, object o);
         object remove(int index);
         int indexOf(object o);
-        int lastIndexOf(object o);
         bool addAll(int index, Collection c);
-        ListIterator listIterator();
-        ListIterator listIterator(int index);
-        List subList(int from, int to);
     }
 
     public interface Set : Collection
@@ -156,28 +138,6 @@ namespace java.util
             return changed;
         }
 
-        public virtual bool removeAll(Collection c)
-        {
-            bool changed = false;
-            for (Iterator i = iterator(); i.hasNext();)
-                if (c.contains(i.next())) { i.remove(); changed = true; }
-            return changed;
-        }
-
-        public virtual bool retainAll(Collection c)
-        {
-            bool changed = false;
-            for (Iterator i = iterator(); i.hasNext();)
-                if (!c.contains(i.next())) { i.remove(); changed = true; }
-            return changed;
-        }
-
-        public virtual bool containsAll(Collection c)
-        {
-            foreach (object o in c.toArray()) if (!contains(o)) return false;
-            return true;
-        }
-
         public virtual void clear()
         {
             for (Iterator i = iterator(); i.hasNext();) { i.next(); i.remove(); }
@@ -188,16 +148,6 @@ namespace java.util
             object[] a = new object[size()];
             int n = 0;
             for (Iterator i = iterator(); i.hasNext();) a[n++] = i.next();
-            return a;
-        }
-
-        /// <summary>Fills the given array when it is large enough, else a new one of its element type.</summary>
-        public virtual object[] toArray(object[] a)
-        {
-            object[] items = toArray();
-            if (a.Length < items.Length) a = (object[])Array.CreateInstance(a.GetType().GetElementType(), items.Length);
-            Array.Copy(items, a, items.Length);
-            if (a.Length > items.Length) a[items.Length] = null;
             return a;
         }
 
@@ -223,20 +173,12 @@ namespace java.util
         public virtual void add(int index, object o) { throw new java.lang.UnsupportedOperationException(); }
         public virtual object remove(int index) { throw new java.lang.UnsupportedOperationException(); }
         public override bool add(object o) { add(size(), o); return true; }
-        public override Iterator iterator() { return listIterator(0); }
-        public virtual ListIterator listIterator() { return listIterator(0); }
-        public virtual ListIterator listIterator(int index) { return new ListItr(this, index); }
+        public override Iterator iterator() { return new Itr(this); }
 
         public virtual int indexOf(object o)
         {
             int n = size();
             for (int i = 0; i < n; i++) if (Equal(o, get(i))) return i;
-            return -1;
-        }
-
-        public virtual int lastIndexOf(object o)
-        {
-            for (int i = size() - 1; i >= 0; i--) if (Equal(o, get(i))) return i;
             return -1;
         }
 
@@ -248,12 +190,6 @@ namespace java.util
         }
 
         public override void clear() { for (int i = size() - 1; i >= 0; i--) remove(i); }
-
-        public virtual List subList(int from, int to)
-        {
-            if (from < 0 || to > size() || from > to) throw new java.lang.IndexOutOfBoundsException();
-            return new SubList(this, from, to);
-        }
 
         public override bool Equals(object o)
         {
@@ -271,13 +207,14 @@ namespace java.util
             return h;
         }
 
-        private sealed class ListItr : ListIterator
+        /// <summary>Walks the list by index; remove takes out the element last returned.</summary>
+        private sealed class Itr : Iterator
         {
             private readonly AbstractList list;
             private int cursor;
             private int last = -1;
 
-            internal ListItr(AbstractList list, int index) { this.list = list; cursor = index; }
+            internal Itr(AbstractList list) { this.list = list; }
 
             public bool hasNext() { return cursor < list.size(); }
 
@@ -288,52 +225,13 @@ namespace java.util
                 return list.get(cursor++);
             }
 
-            public bool hasPrevious() { return cursor > 0; }
-
-            public object previous()
-            {
-                if (cursor <= 0) throw new NoSuchElementException();
-                last = --cursor;
-                return list.get(cursor);
-            }
-
-            public int nextIndex() { return cursor; }
-            public int previousIndex() { return cursor - 1; }
-
             public void remove()
             {
                 if (last < 0) throw new java.lang.IllegalStateException();
                 list.remove(last);
-                if (last < cursor) cursor--;
+                cursor = last;
                 last = -1;
             }
-
-            public void set(object o)
-            {
-                if (last < 0) throw new java.lang.IllegalStateException();
-                list.set(last, o);
-            }
-
-            public void add(object o)
-            {
-                list.add(cursor++, o);
-                last = -1;
-            }
-        }
-
-        private sealed class SubList : AbstractList
-        {
-            private readonly AbstractList parent;
-            private readonly int offset;
-            private int count;
-
-            internal SubList(AbstractList parent, int from, int to) { this.parent = parent; offset = from; count = to - from; }
-
-            public override int size() { return count; }
-            public override object get(int index) { Check(index, count); return parent.get(offset + index); }
-            public override object set(int index, object o) { Check(index, count); return parent.set(offset + index, o); }
-            public override void add(int index, object o) { Check(index, count + 1); parent.add(offset + index, o); count++; }
-            public override object remove(int index) { Check(index, count); count--; return parent.remove(offset + index); }
         }
 
         internal static void Check(int index, int limit)
@@ -395,10 +293,6 @@ namespace java.util
         }
 
         public override object[] toArray() { return items.ToArray(); }
-        public virtual void ensureCapacity(int capacity) { if (items.Capacity < capacity) items.Capacity = capacity; }
-        public virtual void trimToSize() { items.TrimExcess(); }
-
-        public virtual void removeRange(int from, int to) { items.RemoveRange(from, to - from); }
 
         public virtual object clone()
         {
@@ -421,15 +315,8 @@ namespace java.util
         public virtual void removeElementAt(int index) { remove(index); }
         public virtual bool removeElement(object o) { return remove(o); }
         public virtual void removeAllElements() { clear(); }
-        public virtual object firstElement() { if (items.Count == 0) throw new NoSuchElementException(); return items[0]; }
         public virtual object lastElement() { if (items.Count == 0) throw new NoSuchElementException(); return items[items.Count - 1]; }
-        public virtual void copyInto(object[] a) { items.CopyTo(a); }
         public virtual Enumeration elements() { return new SnapshotIterator(items.ToArray(), null); }
-        public virtual void setSize(int size)
-        {
-            while (items.Count > size) items.RemoveAt(items.Count - 1);
-            while (items.Count < size) items.Add(null);
-        }
     }
 
     public class Stack : Vector
@@ -447,14 +334,6 @@ namespace java.util
         {
             if (items.Count == 0) throw new EmptyStackException();
             return items[items.Count - 1];
-        }
-
-        public virtual bool empty() { return items.Count == 0; }
-
-        public virtual int search(object o)
-        {
-            int i = lastIndexOf(o);
-            return i < 0 ? -1 : items.Count - i;
         }
     }
 
@@ -660,18 +539,6 @@ namespace java.util
             if (key == null) throw new java.lang.NullPointerException();
             return base.get(key);
         }
-
-        public virtual Enumeration keys() { return new SnapshotIterator(Keys(), null); }
-
-        public virtual Enumeration elements()
-        {
-            object[] k = Keys();
-            object[] v = new object[k.Length];
-            for (int i = 0; i < k.Length; i++) v[i] = get(k[i]);
-            return new SnapshotIterator(v, null);
-        }
-
-        public virtual bool contains(object value) { return containsValue(value); }
     }
 
     /// <summary>Map sorted by its keys, through the comparator or else the keys' Comparable.</summary>
@@ -816,9 +683,6 @@ namespace java.util
             return val;
         }
 
-        public virtual long nextLong() { return unchecked(((long)next(32) << 32) + next(32)); }
-        public virtual bool nextBoolean() { return next(1) != 0; }
-        public virtual float nextFloat() { return next(24) / (float)(1 << 24); }
         public virtual double nextDouble() { return unchecked(((long)next(26) << 27) + next(27)) * (1.0 / (1L << 53)); }
     }
 
