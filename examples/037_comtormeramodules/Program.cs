@@ -61,6 +61,40 @@ static class Program
             Console.WriteLine("created " + e[1] + " " + e[2] + "->" + e[3] + " " + Body(manager.edgeCreated(info, true)));
         }
 
+        // A label on the first edge, placed beside it.
+        var edgeIds = new List<GraphElementId>(names.Keys).FindAll(id => !vertexIds.ContainsValue(id));
+        LabelInfo label = elements.createLabelInfo();
+        label.setSize(40, 12);
+        LabelsResetedRequest labels = factories.getEventFactory().createLabelsResetedRequest(edgeIds[0]);
+        labels.addLabelInfo(label);
+        LabelInfo placedLabel = (LabelInfo) manager.labelsReseted(labels).getLabelsInfos().get(0);
+        Console.WriteLine("label on " + names[edgeIds[0]] + " at (" + placedLabel.getX() + "," + placedLabel.getY() + ")");
+
+        // The first box grows to twice its width; the boxes in its way are moved.
+        GraphElementId first = vertexIds[vertices[0][1]];
+        java.awt.Rectangle grown = new java.awt.Rectangle(boxes[first].x, boxes[first].y, boxes[first].width * 2, boxes[first].height);
+        InfoStore moved = manager.vertexReshaped(elements.createVertexInfo(first, grown.getLocation(), grown.getSize()), true);
+        boxes[first] = grown;
+        for (java.util.Iterator it = moved.getVerticesInfos(); it.hasNext();)
+        {
+            VertexInfo v = (VertexInfo) it.next();
+            boxes[v.getId()] = Bounds(v);
+            Console.WriteLine("reshaped " + names[first] + ": " + names[v.getId()] + " now " + Bounds(v));
+        }
+        Console.WriteLine("  no overlaps: " + NoOverlaps(boxes.Values));
+
+        // The other boxes aligned on their top sides.
+        var toAlign = new java.util.ArrayList();
+        for (int i = 1; i < vertices.Count; i++) toAlign.add(vertexIds[vertices[i][1]]);
+        InfoStore aligned = manager.alignVertices(toAlign, BoxInfo.TOP);
+        var tops = new List<string>();
+        for (java.util.Iterator it = aligned.getVerticesInfos(); it.hasNext();)
+        {
+            VertexInfo v = (VertexInfo) it.next();
+            tops.Add(names[v.getId()] + " y=" + v.getY());
+        }
+        Console.WriteLine("aligned tops: " + string.Join(", ", tops));
+
         // Full layout with each algorithm the service offers for this diagram type.
         java.util.List algorithms = manager.getAlgorithmsNames();
         for (int i = 0; i < algorithms.size(); i++)
@@ -86,6 +120,15 @@ static class Program
             }
             Console.WriteLine("  no overlaps: " + NoOverlaps(boxes.Values) + ", all bends right-angled: " + orthogonal);
         }
+
+        // The last box deleted: its edges go with it.
+        GraphElementId last = vertexIds[vertices[vertices.Count - 1][1]];
+        manager.vertexDeleted(last);
+        LayoutResponse after = manager.doLayout(factories.getEventFactory().createLayoutRequest((string) algorithms.get(0)));
+        int left = 0, edgesLeft = 0;
+        for (java.util.Iterator it = after.getVerticesInfos(); it.hasNext(); it.next()) left++;
+        for (java.util.Iterator it = after.getEdgesInfos(); it.hasNext(); it.next()) edgesLeft++;
+        Console.WriteLine("deleted " + names[last] + ": " + left + " boxes and " + edgesLeft + " edges left");
 
         // The legacy engine's own API: factory, nodes, links, options and the layouter.
         if (Legacy.LayoutFactory.getInstance() == null) new com.tormera.modules.impl.nlayout.alg.legacy.LayoutFactoryImpl();

@@ -187,11 +187,11 @@ namespace Elrevia.Layout.Tests
         }
 
         [Fact]
-        public void ReshapedBoxPushesItsNeighbourAway()
+        public void ReshapedBoxEndsClearOfTheOthers()
         {
             var d = new Diagram(DiagramType.CLASS_DIAGRAM_TYPE);
             GraphElementId grown = d.Box(0, 0, 100, 50);
-            GraphElementId neighbour = d.Box(150, 0, 100, 50);
+            d.Box(150, 0, 100, 50);
             VertexInfo info = d.Factories.getGraphElementFactory().createVertexInfo(grown, new java.awt.Point(0, 0), new java.awt.Dimension(200, 80));
 
             InfoStore moved = d.Manager.vertexReshaped(info, true);
@@ -202,6 +202,8 @@ namespace Elrevia.Layout.Tests
                 VertexInfo v = (VertexInfo) it.next();
                 d.Boxes[v.getId()] = Diagram.Bounds(v);
             }
+            Assert.False(moved.thereIsNoVertexInfo());
+            Assert.Equal(200, d.Boxes[grown].width);
             Diagram.NoOverlaps(d.Boxes.Values);
         }
 
