@@ -351,5 +351,25 @@ namespace Elrevia.Layout.Tests
                 }
             }
         }
+
+        [Fact]
+        public void RoutingQueueKeepsTheOrdersSetAndRefusesCycles()
+        {
+            var queue = new com.tormera.modules.impl.nlayout.alg.legacy.auto.LayoutingQueue();
+            Edge a = new Edge(), b = new Edge(), c = new Edge();
+            queue.add(a); queue.add(b); queue.add(c);
+
+            Assert.True(queue.setOrder(c, a));
+            Assert.True(queue.setOrder(a, b));
+            Assert.False(queue.setOrder(b, c));
+            Assert.Equal(1, queue.getOrder(c, b));
+            var processed = new List<object>();
+            for (object next = queue.current(); next != null; next = queue.current())
+            {
+                processed.Add(next);
+                queue.process();
+            }
+            Assert.Equal(new object[] { c, a, b }, processed);
+        }
     }
 }
