@@ -14,9 +14,10 @@ namespace Elrevia.Vcl.Db
             public ADTFieldFactory() : base()
             {
                 this.FInstanceTypeHandle = typeof(TADTField).TypeHandle;
-                this.FClassParent = TObjectField.ObjectFieldFactory.Instance;
+                this.FClassParent = TObjectField.ObjectFieldFactory.nj;
             }
             
+            public static ADTFieldFactory Instance;
             static ADTFieldFactory()
             {
                 Instance = new TADTField.ADTFieldFactory();

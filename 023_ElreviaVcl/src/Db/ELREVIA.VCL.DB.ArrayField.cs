@@ -14,9 +14,10 @@ namespace Elrevia.Vcl.Db
             public ArrayFieldFactory() : base()
             {
                 this.FInstanceTypeHandle = typeof(TArrayField).TypeHandle;
-                this.FClassParent = TObjectField.ObjectFieldFactory.Instance;
+                this.FClassParent = TObjectField.ObjectFieldFactory.nj;
             }
             
+            public static ArrayFieldFactory Instance;
             static ArrayFieldFactory()
             {
                 Instance = new TArrayField.ArrayFieldFactory();

@@ -14,9 +14,10 @@ namespace Elrevia.Vcl.Db
             public GuidFieldFactory() : base()
             {
                 this.FInstanceTypeHandle = typeof(TGuidField).TypeHandle;
-                this.FClassParent = TStringField.StringFieldFactory.Instance;
+                this.FClassParent = TStringField.StringFieldFactory.nn;
             }
             
+            public static GuidFieldFactory Instance;
             static GuidFieldFactory()
             {
                 Instance = new TGuidField.GuidFieldFactory();

@@ -17,6 +17,7 @@ namespace Elrevia.Vcl.Db
                 this.FClassParent = TNumericField.NumericFieldFactory.Instance;
             }
             
+            public static LargeintFieldFactory Instance;
             static LargeintFieldFactory()
             {
                 Instance = new TLargeintField.LargeintFieldFactory();
@@ -161,7 +162,7 @@ namespace Elrevia.Vcl.Db
         {
             // Rounds to the nearest long; the checked cast throws OverflowException for values
             // outside the long range or for NaN instead of storing a wrapped number.
-            SetAsLargeint(checked((long)Math.Round(Value)));
+            SetAsLargeint(checked((long)System.Math.Round(Value)));
         }
         
         protected internal override void SetAsInteger(int Value)

@@ -14,9 +14,10 @@ namespace Elrevia.Vcl.Db
             public ReferenceFieldFactory() : base()
             {
                 this.FInstanceTypeHandle = typeof(TReferenceField).TypeHandle;
-                this.FClassParent = TDataSetField.DataSetFieldMetaclass.Instance;
+                this.FClassParent = TDataSetField.DataSetFieldMetaclass.nt;
             }
             
+            public static ReferenceFieldFactory Instance;
             static ReferenceFieldFactory()
             {
                 Instance = new TReferenceField.ReferenceFieldFactory();

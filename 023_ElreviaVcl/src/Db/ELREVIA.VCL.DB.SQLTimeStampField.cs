@@ -17,6 +17,7 @@ namespace Elrevia.Vcl.Db
                 this.FClassParent = TField.FieldClass.Instance;
             }
             
+            public static SQLTimeStampFieldFactory Instance;
             static SQLTimeStampFieldFactory()
             {
                 Instance = new TSQLTimeStampField.SQLTimeStampFieldFactory();

@@ -11,7 +11,7 @@ namespace Elrevia.Vcl.Db {
   /// Update failure that keeps the native message, a context string, the current and previous error
   /// codes and the exception that caused it.
   /// </summary>
-  public class EUpdateError : EDatabaseError, IDisposable {
+  public partial class EUpdateError : EDatabaseError, IDisposable {
     internal int errorCodeValue;
     internal int previousErrorValue;
     internal string errorContext;

@@ -29,8 +29,9 @@ public partial class AutoIncFieldFactory: TIntegerField.IntegerFieldFactory {
 public AutoIncFieldFactory() {
   FInstanceTypeHandle = typeof(TAutoIncField) .TypeHandle;
   // Chained under the integer factory, in step with TAutoIncField deriving from TIntegerField.
-  FClassParent =  TIntegerField.IntegerFieldFactory.FInstance;
+  FClassParent =  TIntegerField.IntegerFieldFactory.ok;
 }
+           public static AutoIncFieldFactory FInstance;
            static AutoIncFieldFactory() {
             FInstance = new AutoIncFieldFactory();
   RuntimeHelpers.RunClassConstructor(typeof(TAutoIncField) .TypeHandle);

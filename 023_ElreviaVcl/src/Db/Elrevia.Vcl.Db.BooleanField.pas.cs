@@ -162,8 +162,9 @@ public BooleanFieldFactory() {
   FInstanceTypeHandle = typeof(TBooleanField) .TypeHandle;
   // The parent link chains this factory to the base field factory, in step with the class
   // hierarchy.
-  FClassParent =  TField.FieldClass.FInstance;
+  FClassParent =  TField.FieldClass.Instance;
 }
+public static BooleanFieldFactory FInstance;
            static BooleanFieldFactory() {
             // FInstance is set before the field type's class constructor runs, so the factory
             // exists once TBooleanField is initialised.

@@ -36,6 +36,7 @@ public CurrencyFieldFactory() {
   // Chained under the float factory, in step with TCurrencyField deriving from TFloatField.
   FClassParent =  TFloatField.FloatFieldFactory.FInstance;
 }
+           public static CurrencyFieldFactory FInstance;
            static CurrencyFieldFactory() {
             FInstance = new CurrencyFieldFactory();
   RuntimeHelpers.RunClassConstructor(typeof(TCurrencyField) .TypeHandle);

@@ -188,6 +188,7 @@ namespace Elrevia.Vcl.Db
             
             
             
+            public static DataSetFieldMetaclass nt;
             static DataSetFieldMetaclass()
             {
                 nt = new Elrevia.Vcl.Db.TDataSetField.DataSetFieldMetaclass();

@@ -1005,6 +1005,7 @@ namespace Elrevia.Vcl.Db
             /// Creates the shared metaclass instance first, then forces the component class's
             /// static setup.
             /// </summary>
+            public static DataSourceMetaclass ns;
             static DataSourceMetaclass()
             {
                 ns = new Elrevia.Vcl.Db.TDataSource.DataSourceMetaclass();

@@ -36,6 +36,7 @@ public DateFieldFactory() {
   FInstanceTypeHandle = typeof(TDateField) .TypeHandle;
   FClassParent =  TDateTimeField.DateTimeFieldFactory.FInstance;
 }
+           public static DateFieldFactory FInstance;
            static DateFieldFactory() {
             FInstance = new DateFieldFactory();
   RuntimeHelpers.RunClassConstructor(typeof(TDateField) .TypeHandle);

@@ -161,8 +161,9 @@ static TDateTimeField() {
 public partial class DateTimeFieldFactory: TField.FieldClass {
 public DateTimeFieldFactory() {
   FInstanceTypeHandle = typeof(TDateTimeField) .TypeHandle;
-  FClassParent =  TField.FieldClass.FInstance;
+  FClassParent =  TField.FieldClass.Instance;
 }
+           public static DateTimeFieldFactory FInstance;
            static DateTimeFieldFactory() {
             FInstance = new DateTimeFieldFactory();
   RuntimeHelpers.RunClassConstructor(typeof(TDateTimeField) .TypeHandle);

@@ -198,8 +198,9 @@ static TFloatField() {
 public partial class FloatFieldFactory: TNumericField.NumericFieldFactory {
 public FloatFieldFactory() {
   FInstanceTypeHandle = typeof(TFloatField) .TypeHandle;
-  FClassParent =  TNumericField.NumericFieldFactory.FInstance;
+  FClassParent =  TNumericField.NumericFieldFactory.Instance;
 }
+           public static FloatFieldFactory FInstance;
            static FloatFieldFactory() {
             FInstance = new FloatFieldFactory();
   RuntimeHelpers.RunClassConstructor(typeof(TFloatField) .TypeHandle);

@@ -28,8 +28,9 @@ public partial class GraphicFieldFactory: TBlobField.BlobFieldFactory {
 public GraphicFieldFactory() {
   FInstanceTypeHandle = typeof(TGraphicField) .TypeHandle;
   // Chained under the blob factory, in step with TGraphicField deriving from TBlobField.
-  FClassParent =  TBlobField.BlobFieldFactory.FInstance;
+  FClassParent =  TBlobField.BlobFieldFactory.oi;
 }
+           public static GraphicFieldFactory FInstance;
            static GraphicFieldFactory() {
             FInstance = new GraphicFieldFactory();
   RuntimeHelpers.RunClassConstructor(typeof(TGraphicField) .TypeHandle);

@@ -26,6 +26,8 @@ namespace Elrevia.Vcl.Db {
         
         TIndexDef PSGetDefaultOrder();
         
+        TIndexDefs PSGetIndexDefs(TIndexOptions IndexTypes);
+        
         string PSGetKeyFields();
         
         TParams PSGetParams();
@@ -53,5 +55,7 @@ namespace Elrevia.Vcl.Db {
         void PSSetCommandText([In()] string CommandText);
         
         void PSStartTransaction();
+        
+        bool PSUpdateRecord(TUpdateKind UpdateKind, TDataSet Delta);
     }
 }

@@ -40,8 +40,9 @@ public partial class MemoFieldFactory: TBlobField.BlobFieldFactory {
 public MemoFieldFactory() {
   FInstanceTypeHandle = typeof(TMemoField) .TypeHandle;
   // Chained under the blob factory, in step with TMemoField deriving from TBlobField.
-  FClassParent =  TBlobField.BlobFieldFactory.FInstance;
+  FClassParent =  TBlobField.BlobFieldFactory.oi;
 }
+           public static MemoFieldFactory FInstance;
            static MemoFieldFactory() {
             FInstance = new MemoFieldFactory();
   RuntimeHelpers.RunClassConstructor(typeof(TMemoField) .TypeHandle);

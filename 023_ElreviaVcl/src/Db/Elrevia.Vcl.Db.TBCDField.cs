@@ -369,6 +369,7 @@ namespace Elrevia.Vcl.Db {
         this.FClassParent = TNumericField.NumericFieldFactory.Instance;
       }
 
+      public static BcdFieldFactory Instance;
       static BcdFieldFactory() {
         Instance = new TBCDField.BcdFieldFactory();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TBCDField).TypeHandle);

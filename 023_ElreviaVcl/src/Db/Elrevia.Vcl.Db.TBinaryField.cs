@@ -19,6 +19,7 @@ namespace Elrevia.Vcl.Db {
         this.FClassParent = TField.FieldClass.Instance;
       }
 
+      public static BinaryFieldFactory Instance;
       static BinaryFieldFactory() {
         Instance = new TBinaryField.BinaryFieldFactory();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TBinaryField).TypeHandle);

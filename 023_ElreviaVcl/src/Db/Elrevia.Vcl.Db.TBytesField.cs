@@ -39,6 +39,7 @@ namespace Elrevia.Vcl.Db {
         this.FClassParent = TBinaryField.BinaryFieldFactory.Instance;
       }
 
+      public static BytesFieldFactory Instance;
       static BytesFieldFactory() {
         Instance = new TBytesField.BytesFieldFactory();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TBytesField).TypeHandle);

@@ -172,15 +172,16 @@ namespace Elrevia.Vcl.Db {
     public partial class IndexDefsFactory : TDefCollection.DefCollectionFactory {
       public IndexDefsFactory() {
         this.FInstanceTypeHandle = typeof(TIndexDefs).TypeHandle;
-        this.FClassParent = TDefCollection.DefCollectionFactory.Instance;
+        this.FClassParent = TDefCollection.DefCollectionFactory.ng;
       }
 
+      public static IndexDefsFactory Instance;
       static IndexDefsFactory() {
         Instance = new TIndexDefs.IndexDefsFactory();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIndexDefs).TypeHandle);
       }
 
-      public override object CreateInstance(TDataSet ADataSet) {
+      public virtual object CreateInstance(TDataSet ADataSet) {
         return new TIndexDefs(ADataSet);
       }
     }

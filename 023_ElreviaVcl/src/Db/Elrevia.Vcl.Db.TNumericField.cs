@@ -94,6 +94,7 @@ namespace Elrevia.Vcl.Db {
         this.FClassParent = TField.FieldClass.Instance;
       }
 
+      public static NumericFieldFactory Instance;
       static NumericFieldFactory() {
         Instance = new TNumericField.NumericFieldFactory();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TNumericField).TypeHandle);

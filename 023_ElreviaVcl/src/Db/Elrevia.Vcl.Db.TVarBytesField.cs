@@ -127,6 +127,7 @@ namespace Elrevia.Vcl.Db {
         this.FClassParent = TBytesField.BytesFieldFactory.Instance;
       }
 
+      public static VarBytesFieldFactory Instance;
       static VarBytesFieldFactory() {
         Instance = new TVarBytesField.VarBytesFieldFactory();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TVarBytesField).TypeHandle);

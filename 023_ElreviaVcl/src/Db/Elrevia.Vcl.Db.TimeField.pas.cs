@@ -36,6 +36,7 @@ public TimeFieldFactory() {
   FInstanceTypeHandle = typeof(TTimeField) .TypeHandle;
   FClassParent =  TDateTimeField.DateTimeFieldFactory.FInstance;
 }
+           public static TimeFieldFactory FInstance;
            static TimeFieldFactory() {
             FInstance = new TimeFieldFactory();
   RuntimeHelpers.RunClassConstructor(typeof(TTimeField) .TypeHandle);

@@ -106,8 +106,9 @@ static TWideStringField() {
 public partial class WideStringFieldFactory: TStringField.StringFieldFactory {
 public WideStringFieldFactory() {
   FInstanceTypeHandle = typeof(TWideStringField) .TypeHandle;
-  FClassParent =  TStringField.StringFieldFactory.FInstance;
+  FClassParent =  TStringField.StringFieldFactory.nn;
 }
+           public static WideStringFieldFactory FInstance;
            static WideStringFieldFactory() {
             FInstance = new WideStringFieldFactory();
   RuntimeHelpers.RunClassConstructor(typeof(TWideStringField) .TypeHandle);

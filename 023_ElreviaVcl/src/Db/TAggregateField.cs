@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.Db
   /// Aggregate field whose value is computed by the owning dataset rather than read from a record;
   /// every value read goes through DataSet.GetAggregateValue.
   /// </summary>
-  public class TAggregateField : TField
+  public partial class TAggregateField : TField
   {
     private bool FActive;
     private bool FCurrency;
@@ -309,7 +309,7 @@ namespace Elrevia.Vcl.Db
       public AggregateFieldFactory()
       {
         this.FInstanceTypeHandle = typeof(Elrevia.Vcl.Db.TAggregateField).TypeHandle;
-        this.FClassParent = TField.FieldClass.nc;
+        this.FClassParent = TField.FieldClass.Instance;
       }
       // Function Init(_: TComponent): TAggregateField;
       static AggregateFieldFactory()

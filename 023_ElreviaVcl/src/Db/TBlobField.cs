@@ -668,9 +668,10 @@ namespace Elrevia.Vcl.Db
 			public BlobFieldFactory()
 			{
 				FInstanceTypeHandle = typeof(TBlobField).TypeHandle;
-				FClassParent = FieldClass.nc;
+				FClassParent = FieldClass.Instance;
 			}
 
+			public static BlobFieldFactory oi;
 			static BlobFieldFactory()
 			{
 				oi = new TBlobField.BlobFieldFactory();

@@ -489,6 +489,7 @@ namespace Elrevia.Vcl.Db
 		{
 			public DataLinkMetaclass()
 			{FInstanceTypeHandle = typeof(TDataLink).TypeHandle;}
+			public static DataLinkMetaclass nr;
 			static DataLinkMetaclass()
 			{
 				nr = new TDataLink.DataLinkMetaclass();

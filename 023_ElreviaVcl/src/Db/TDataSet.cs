@@ -1550,7 +1550,7 @@ namespace Elrevia.Vcl.Db
         protected internal virtual void SetChildOrder(System.ComponentModel.Component Component, int Order)
         {
             TField Field = (TField)Component;
-            if (fields.IndexOf(Field) >= 0) Field.Index = Order;
+            if (fields.IndexOf(Field) >= 0) Field.set_Index(Order);
         }
 
         void IComponentDesignHooks.SetChildOrder(System.ComponentModel.Component Component, int Order)
@@ -3484,7 +3484,7 @@ namespace Elrevia.Vcl.Db
                 TField Field = Fields[I];
                 if (object.Equals(TComponentHelper.get_Owner(Field), TComponentHelper.get_Owner(DataSet)))
                 {
-                    string FieldName = Field.Name;
+                    string FieldName = Field.get_Name();
                     int OldLength = Context.OldName?.Length ?? 0;
                     if ((FieldName?.Length ?? 0) > OldLength)
                     {
@@ -3494,7 +3494,7 @@ namespace Elrevia.Vcl.Db
                             Unit.InsertString(Context.Value, ref FieldName, 1);
                             try
                             {
-                                Field.Name = FieldName;
+                                Field.set_Name(FieldName);
                             }
                             catch (EComponentError)
                             {

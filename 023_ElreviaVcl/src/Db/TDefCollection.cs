@@ -169,13 +169,14 @@ namespace Elrevia.Vcl.Db
         this.FClassParent = TOwnedCollection.__n8a68af197ef94bce945cea73.__nb235c1e93c71e7796b98d39c;
       }
 
+      public static DefCollectionFactory ng;
       static DefCollectionFactory()
       {
         TDefCollection.DefCollectionFactory.ng = new TDefCollection.DefCollectionFactory();
         RuntimeHelpers.RunClassConstructor(typeof (TDefCollection).TypeHandle);
       }
 
-      public override object CreateInstance(
+      public virtual object CreateInstance(
         TDataSet ADataSet,
         MarshalByRefObject AOwner,
         [TAliasType(typeof (TCollectionItemClass))] TCollectionItem.CollectionItemClass AClass)

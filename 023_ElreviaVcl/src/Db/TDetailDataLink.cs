@@ -69,6 +69,7 @@ namespace Elrevia.Vcl.Db
 				FClassParent = DataLinkMetaclass.nr;
 			}
 
+			public static DetailDataLinkFactory oh;
 			static DetailDataLinkFactory()
 			{
 				// The singleton factory is registered before the link's class constructor runs.

@@ -617,9 +617,10 @@ namespace Elrevia.Vcl.Db
 			public FMTBCDFieldFactory()
 			{
 				FInstanceTypeHandle = typeof(TFMTBCDField).TypeHandle;
-				FClassParent = TNumericField.NumericFieldFactory.of;
+				FClassParent = TNumericField.NumericFieldFactory.Instance;
 			}
 
+			public static FMTBCDFieldFactory og;
 			static FMTBCDFieldFactory()
 			{
 				// The singleton factory is created before the field's class constructor is forced

@@ -2603,9 +2603,10 @@ namespace Elrevia.Vcl.Db
             {
                 FInstanceTypeHandle = typeof (TField).TypeHandle;
             }
+            public static FieldClass Instance;
             static FieldClass()
             {
-                DefaultInstance = new FieldClass();
+                Instance = new FieldClass();
                 RuntimeHelpers.RunClassConstructor(typeof (TField).TypeHandle);
             }
             /// <summary>

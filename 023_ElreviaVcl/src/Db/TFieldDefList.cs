@@ -111,9 +111,10 @@ namespace Elrevia.Vcl.Db
       public FieldDefListFactory()
       {
         this.FInstanceTypeHandle = typeof (TFieldDefList).TypeHandle;
-        this.FClassParent = TFlatList.FlatListFactory.np;
+        this.FClassParent = TFlatList.FlatListFactory.Instance;
       }
 
+      public static FieldDefListFactory no;
       static FieldDefListFactory()
       {
         TFieldDefList.FieldDefListFactory.no = new TFieldDefList.FieldDefListFactory();

@@ -154,6 +154,7 @@ namespace Elrevia.Vcl.Db
         this.FClassParent = TDefCollection.DefCollectionFactory.ng;
       }
 
+      public static FieldDefsFactory nf;
       static FieldDefsFactory()
       {
         TFieldDefs.FieldDefsFactory.nf = new TFieldDefs.FieldDefsFactory();

@@ -353,9 +353,10 @@ namespace Elrevia.Vcl.Db
 			public IntegerFieldFactory()
 			{
 				FInstanceTypeHandle = typeof(TIntegerField).TypeHandle;
-				FClassParent = TNumericField.NumericFieldFactory.of;
+				FClassParent = TNumericField.NumericFieldFactory.Instance;
 			}
 
+			public static IntegerFieldFactory ok;
 			static IntegerFieldFactory()
 			{
 				// The base factory singleton must exist before the derived factories reference it

@@ -129,7 +129,7 @@ namespace Elrevia.Vcl.Db
         Instance = new Elrevia.Vcl.Db.TMasterDataLink.MasterDataLinkFactory();
         RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Db.TMasterDataLink).TypeHandle);
       }
-      public override object CreateInstance(Elrevia.Vcl.Db.TDataSet DataSet)
+      public virtual object CreateInstance(Elrevia.Vcl.Db.TDataSet DataSet)
       { return new Elrevia.Vcl.Db.TMasterDataLink(DataSet); }
     }
     #endregion

@@ -168,7 +168,7 @@ namespace Elrevia.Vcl.Db
       // Fields that are not children of this field are ignored.
       if (this.ig.IndexOf(obj as TField) < 0)
         return;
-      (obj as TField).Index = Order;
+      (obj as TField).set_Index(Order);
     }
 
     protected internal override void SetDataSet(TDataSet ADataSet)
@@ -284,7 +284,7 @@ namespace Elrevia.Vcl.Db
       this.Disposed_ = true;
     }
 
-    public override void GetChildren(TGetChildProc Proc, Component Root)
+    protected internal override void GetChildren(TGetChildProc Proc, Component Root)
     {
       int index1 = 0;
       int num = this.b.Count - 1;
@@ -374,9 +374,10 @@ namespace Elrevia.Vcl.Db
       public ObjectFieldFactory()
       {
         this.FInstanceTypeHandle = typeof (TObjectField).TypeHandle;
-        this.FClassParent = TField.FieldClass.nc;
+        this.FClassParent = TField.FieldClass.Instance;
       }
 
+      public static ObjectFieldFactory nj;
       static ObjectFieldFactory()
       {
         TObjectField.ObjectFieldFactory.nj = new TObjectField.ObjectFieldFactory();

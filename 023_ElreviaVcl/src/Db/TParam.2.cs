@@ -34,7 +34,7 @@ namespace Elrevia.Vcl.Db
       /// <summary>
       /// Creates a parameter inside the given collection with the given parameter type.
       /// </summary>
-      public override object CreateInstance(Elrevia.Vcl.Db.TParams AParams, Elrevia.Vcl.Db.TParamType AParamType)
+      public virtual object CreateInstance(Elrevia.Vcl.Db.TParams AParams, Elrevia.Vcl.Db.TParamType AParamType)
       { return new Elrevia.Vcl.Db.TParam(AParams, AParamType); }
     }
     #endregion

@@ -11,7 +11,7 @@ using Elrevia.Vcl.Variants;
 using System;
 using System.ComponentModel;
 
-public class TParam : TCollectionItem
+public partial class TParam : TCollectionItem
 {
     internal TParam ResolvedParam;
     
@@ -137,7 +137,7 @@ public class TParam : TCollectionItem
             Result.CloneDigits();
         }
         else {
-            Result = this.variantValue;
+            Result = TBcd.op_Implicit(this.variantValue);
             Result.CloneDigits();
         }
         return Result;
@@ -152,7 +152,7 @@ public class TParam : TCollectionItem
             Result = (Currency)0;
         }
         else {
-            Result = this.variantValue;
+            Result = VariantHelper.op_Implicit(this.variantValue);
         }
         return Result;
     }
@@ -178,7 +178,7 @@ public class TParam : TCollectionItem
             Result = (TDateTime)0;
         }
         else {
-            Result = this.variantValue;
+            Result = VariantHelper.op_Implicit(this.variantValue);
         }
         return Result;
     }
@@ -191,7 +191,7 @@ public class TParam : TCollectionItem
             Result = TSQLTimeStamp.Empty();
         }
         else {
-            Result = this.variantValue;
+            Result = TSQLTimeStamp.op_Implicit(this.variantValue);
         }
         return Result;
     }
@@ -204,7 +204,7 @@ public class TParam : TCollectionItem
             Result = (Currency)0;
         }
         else {
-            Result = this.variantValue;
+            Result = VariantHelper.op_Implicit(this.variantValue);
         }
         return Result;
     }

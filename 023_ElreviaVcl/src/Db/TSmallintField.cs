@@ -124,6 +124,7 @@ namespace Elrevia.Vcl.Db
 				FClassParent = TIntegerField.IntegerFieldFactory.ok;
 			}
 
+			public static SmallintFieldFactory oj;
 			static SmallintFieldFactory()
 			{
 				// The singleton factory is created before the class constructor runs.

@@ -203,9 +203,10 @@ namespace Elrevia.Vcl.Db
       public StringFieldFactory()
       {
         this.FInstanceTypeHandle = typeof (TStringField).TypeHandle;
-        this.FClassParent = TField.FieldClass.nc;
+        this.FClassParent = TField.FieldClass.Instance;
       }
 
+      public static StringFieldFactory nn;
       static StringFieldFactory()
       {
         TStringField.StringFieldFactory.nn = new TStringField.StringFieldFactory();

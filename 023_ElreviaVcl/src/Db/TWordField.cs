@@ -110,6 +110,7 @@ namespace Elrevia.Vcl.Db
 				FClassParent = TIntegerField.IntegerFieldFactory.ok;
 			}
 
+			public static WordFieldFactory ol;
 			static WordFieldFactory()
 			{
 				ol = new TWordField.WordFieldFactory();

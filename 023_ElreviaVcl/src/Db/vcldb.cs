@@ -104,7 +104,7 @@ namespace Elrevia.Vcl.Db {
 		static TDataSetDesigner() { RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle); }
 	}
 	
-	public class TLookupList : TObjectList {
+	public partial class TLookupList : TObjectList {
 		
 #region Methods
 		public void Add([In, Variant] object AKey, [In, Variant] object AValue) {
@@ -268,7 +268,7 @@ namespace Elrevia.Vcl.Db {
 #endregion
 #region TFieldList
 	
-	public class TFieldList : TFlatList {
+	public partial class TFieldList : TFlatList {
 		internal TField GetFieldAt([In] int Index) {
 			if (!Updated)
 				Update();
@@ -309,7 +309,7 @@ namespace Elrevia.Vcl.Db {
 #endregion
 #region TCheckConstraints
 	
-	public class TCheckConstraints : TCollection {
+	public partial class TCheckConstraints : TCollection {
 		internal MarshalByRefObject OwnerRef;
 		internal TCheckConstraint GetCheckConstraint([In] int Index) { return GetItem(Index) as TCheckConstraint;}
 		internal void SetCheckConstraint([In] int Index, TCheckConstraint Value) { SetItem(Index, Value);}
@@ -334,7 +334,7 @@ namespace Elrevia.Vcl.Db {
 #endregion
 #region TCheckConstraint
 	
-	public class TCheckConstraint : TCollectionItem {
+	public partial class TCheckConstraint : TCollectionItem {
 		internal string ImportedConstraintValue;
 		internal string CustomConstraintValue;
 		internal string ErrorMessageValue;
@@ -431,7 +431,7 @@ namespace Elrevia.Vcl.Db {
 #endregion
 #region TParams
 	
-	public class TParams : TCollection {
+	public partial class TParams : TCollection {
 		private const int VarVariant = 12;
 		internal MarshalByRefObject DataSetOwner;
 		[return: Variant]

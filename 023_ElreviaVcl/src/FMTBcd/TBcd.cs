@@ -19,7 +19,7 @@ namespace Elrevia.Vcl.FMTBcd
     /// index 0. For example, -12.34 is stored as precision 4, ScaleAndSign 130 and bytes 0x12 0x34.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    public struct TBcd : IComparable, IConvertible
+    public partial struct TBcd : IComparable, IConvertible
     {
         internal byte DigitCount;
         internal byte ScaleAndSign;
@@ -717,12 +717,12 @@ namespace Elrevia.Vcl.FMTBcd
         }
 
         /// <summary>
-        /// Sections are split at each v.a character outside quotes. When the requested section is
-        /// missing, the first section is used. A format with no v.a character is returned whole.
+        /// Sections are split at each ';' outside quotes. When the requested section is missing, the
+        /// first section is used. A format with no ';' is returned whole.
         /// </summary>
         private static string GetFormatSection([In] string format, TFormatSection section)
         {
-            if (SystemUnit.Pos(v.a.ToString(), format) == 0)
+            if (SystemUnit.Pos(";", format) == 0)
                 return format;
             else
             {
@@ -737,7 +737,7 @@ namespace Elrevia.Vcl.FMTBcd
                     char character = format[index - 1];
                     if (character == '"' || character == '\'')
                         quoted = !quoted;
-                    else if (format[index - 1] == v.a && !quoted)
+                    else if (format[index - 1] == ';' && !quoted)
                     {
                         if ((int)section == current)
                             break;
@@ -1489,11 +1489,11 @@ namespace Elrevia.Vcl.FMTBcd
         public string Format([In] string Format)
         {
             if (IsNegative())
-                return FormatBcd(GetFormatSection(Format, TFormatSection.fsNegative), this);
+                return FormatBcd(GetFormatSection(Format, TFormatSection.sectionNegative), this);
             else if (this.IsZero())
-                return FormatBcd(GetFormatSection(Format, TFormatSection.fsZero), this);
+                return FormatBcd(GetFormatSection(Format, TFormatSection.sectionZero), this);
             else
-                return FormatBcd(GetFormatSection(Format, TFormatSection.fsPositive), this);
+                return FormatBcd(GetFormatSection(Format, TFormatSection.sectionPositive), this);
         }
 
         /// <summary>

@@ -84,9 +84,8 @@ namespace Elrevia.Vcl.SqlTimSt
 
         public static TSQLTimeStamp VarToSQLTimeStamp([Elrevia.Vcl.Variants.Variant] object aValue)
         {
-            // Relies on an implicit conversion from object to TSQLTimeStamp. Any checking of the
-            // input happens in that conversion.
-            TSQLTimeStamp result = aValue;
+            // Any checking of the input happens in the variant conversion.
+            TSQLTimeStamp result = TSQLTimeStamp.op_Implicit(aValue);
             return result;
         }
 

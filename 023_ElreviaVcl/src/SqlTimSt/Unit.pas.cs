@@ -184,7 +184,7 @@ namespace Elrevia.Vcl.SqlTimSt
           Result = ((TSQLTimeStamp)((System.DateTime)AObject));
         }
         else {
-          Result = ((TSQLTimeStamp)((Elrevia.Vcl.Variants.VariantHelper.op_Implicit(AObject))));
+          Result = TSQLTimeStamp.op_Implicit(AObject);
         }
         return Result;
       }

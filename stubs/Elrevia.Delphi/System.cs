@@ -1,0 +1,127 @@
+// Stand-in for the Delphi runtime's System unit (Elrevia.Delphi.System.Unit): string, short-string, set,
+// resource-string and exception-state routines, some under the hashed names that the parts call.
+// Each does the plain work its callers expect; the resource-string lookup returns the key.
+using System;
+using System.Text;
+
+namespace Elrevia.Delphi.System
+{
+    /// <summary>A value that cannot be converted to the type asked for.</summary>
+    public class EConvertError : Exception
+    {
+        public EConvertError(string message) : base(message) { }
+    }
+
+    public class Unit
+    {
+        /// <summary>The exception being handled; set by handlers around a re-raise.</summary>
+        public static object __n27183e02080b4dd4d85181a9;
+        public static object CurrentException;
+        public static object CurrentExceptObject;
+        public static object OutException;
+
+        /// <summary>The exception being handled, as the last handler recorded it.</summary>
+        public static object ExceptObject() => CurrentExceptObject ?? CurrentException ?? __n27183e02080b4dd4d85181a9;
+
+        public static Encoding AnsiEncoding = Encoding.Default;
+
+        // Resource strings: the runtime's lookup falls back to the key.
+        public static string LoadResString(Type unit, string key) => key;
+        public static string LoadResourceString(Type unit, string key) => key;
+        public static string ResStringConst(Type unit, string key) => key;
+        public static string __n1ed976cf218efd4876055e6d(Type unit, string key) => key;
+
+        // Ordinal string comparison; null is the empty string.
+        public static int CompareStrings(string a, string b) => string.CompareOrdinal(a ?? "", b ?? "");
+        public static int CompareString(string a, string b) => CompareStrings(a, b);
+        public static int CompareStr(string a, string b) => CompareStrings(a, b);
+        public static int __n5c13c701d68c16d38d30a747(string a, string b) => CompareStrings(a, b);
+
+        /// <summary>Copy(S, Index, Count) with a 1-based index, clipped to the string.</summary>
+        public static string Copy(string s, int index, int count)
+        {
+            s = s ?? "";
+            if (index < 1) index = 1;
+            if (index > s.Length || count <= 0) return "";
+            return s.Substring(index - 1, Math.Min(count, s.Length - index + 1));
+        }
+        public static string __n96faef23f3f411bd0cf79c45(string s, int index, int count) => Copy(s, index, count);
+
+        public static void Delete(ref string s, int index, int count)
+        {
+            s = s ?? "";
+            if (index < 1 || index > s.Length || count <= 0) return;
+            s = s.Remove(index - 1, Math.Min(count, s.Length - index + 1));
+        }
+        public static void __n69a0037439630d3c9fbaef53(ref string s, int index, int count) => Delete(ref s, index, count);
+
+        public static void Insert(string source, ref string dest, int index)
+        {
+            dest = dest ?? "";
+            index = Math.Max(1, Math.Min(index, dest.Length + 1));
+            dest = dest.Insert(index - 1, source ?? "");
+        }
+
+        /// <summary>1-based position of Sub in S, 0 when absent.</summary>
+        public static int Pos(string sub, string s)
+        {
+            if (string.IsNullOrEmpty(sub) || s == null) return 0;
+            return s.IndexOf(sub, StringComparison.Ordinal) + 1;
+        }
+
+        public static string StringOfChar(char c, int count) => count > 0 ? new string(c, count) : "";
+        public static string CharToString(char c) => c.ToString();
+        public static string __n52585a4b315c98648166f32b(char c) => c.ToString();
+
+        public static byte[] BytesOf(string s) => AnsiEncoding.GetBytes(s ?? "");
+        public static byte[] WideBytesOf(string s) => Encoding.Unicode.GetBytes(s ?? "");
+        public static string StringOf(byte[] bytes) => bytes == null ? "" : AnsiEncoding.GetString(bytes);
+        public static string __n433a4fb8f6cf7cb9320e9275(byte[] bytes) => StringOf(bytes);
+        public static string __n16eb5097114ff07bbe98cdfa(byte[] bytes) => StringOf(bytes);
+
+        /// <summary>Delphi's Round: halves go to the even neighbour.</summary>
+        public static long Round(double x) => (long)Math.Round(x, MidpointRounding.ToEven);
+        public static long DoubleToComp(double x) => Round(x);
+        public static long __nc995c433d07adee8dfab3c3e(double x) => Round(x);
+
+        // Sets of up to 256 elements are bit arrays of Size bytes.
+        public static bool InSet(byte[] set, int value, int size) =>
+            set != null && value >= 0 && value < size * 8 && (value >> 3) < set.Length && (set[value >> 3] & (1 << (value & 7))) != 0;
+        public static bool __n46ad78fe9814556cf167f535(byte[] set, int value, int size) => InSet(set, value, size);
+        public static void CopySet(ref byte[] dest, byte[] source, int size)
+        {
+            dest = new byte[size];
+            if (source != null) Array.Copy(source, dest, Math.Min(size, source.Length));
+        }
+
+        // Short strings are byte arrays whose first byte holds the length.
+        public static void StringToShortString(ref byte[] dest, int maxLen, string s)
+        {
+            byte[] bytes = BytesOf(s);
+            int n = Math.Min(Math.Min(bytes.Length, maxLen), 255);
+            dest = new byte[maxLen + 1];
+            dest[0] = (byte)n;
+            Array.Copy(bytes, 0, dest, 1, n);
+        }
+        public static void AssignShortString(ref byte[] dest, byte[] source, int maxLen)
+        {
+            int n = Math.Min(source[0], maxLen);
+            dest = new byte[maxLen + 1];
+            dest[0] = (byte)n;
+            Array.Copy(source, 1, dest, 1, n);
+        }
+        public static void CopyShortString(ref byte[] dest, int destSize, byte[] source, int index, int count)
+        {
+            int len = source[0];
+            if (index < 1) index = 1;
+            int n = index > len || count <= 0 ? 0 : Math.Min(Math.Min(count, len - index + 1), destSize - 1);
+            dest = new byte[destSize];
+            dest[0] = (byte)n;
+            Array.Copy(source, index, dest, 1, n);
+        }
+        public static string ShortStringToString(byte[] s) => s == null ? "" : AnsiEncoding.GetString(s, 1, s[0]);
+
+        public static ClassReference GetClassOf(object obj) => TObjectHelper.ClassType(obj);
+        public static ClassReference __nef0726f7190bd53527b35cfc(object obj) => TObjectHelper.ClassType(obj);
+    }
+}

@@ -1,0 +1,41 @@
+// Stand-in for the component library's Contnrs unit: TObjectList, a list that may own (and free) its objects.
+using System;
+using Elrevia.Delphi.System;
+using Elrevia.Vcl.Classes;
+
+namespace Elrevia.Vcl.Contnrs
+{
+    public class TObjectList : TList
+    {
+        public TObjectList() : this(true) { }
+        public TObjectList(bool AOwnsObjects) { OwnsObjects = AOwnsObjects; }
+
+        public bool OwnsObjects;
+
+        /// <summary>An owning list frees what is deleted from it, not what is extracted.</summary>
+        protected internal override void Notify(object Ptr, TListNotification Action)
+        {
+            if (OwnsObjects && Action == TListNotification.lnDeleted) TObjectHelper.Free(Ptr);
+        }
+
+        public new object this[int Index] { get => get_Items(Index); set => set_Items(Index, value); }
+
+        public int IndexOfType(Type AClass, bool AExact = true, int AStartAt = 0)
+        {
+            for (int i = AStartAt; i < Count; i++)
+            {
+                object o = get_Items(i);
+                if (o != null && (AExact ? o.GetType() == AClass : AClass.IsInstanceOfType(o))) return i;
+            }
+            return -1;
+        }
+
+        public class ObjectListFactory : ClassReference
+        {
+            public static ObjectListFactory __nb235c1e93c71e7796b98d39c = new ObjectListFactory();
+            public ObjectListFactory() { FInstanceTypeHandle = typeof(TObjectList).TypeHandle; }
+            public virtual object CreateInstance() => new TObjectList();
+            public virtual object CreateInstance(bool AOwnsObjects) => new TObjectList(AOwnsObjects);
+        }
+    }
+}

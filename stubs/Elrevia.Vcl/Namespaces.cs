@@ -1,0 +1,24 @@
+// Stand-ins for the component library's TypInfo, Types, Windows and Messages units: the parts name them in using
+// directives; their members come with the parts that call them.
+namespace Elrevia.Vcl.TypInfo
+{
+    public class Unit
+    {
+        public const string DotSep = ".";
+    }
+}
+
+namespace Elrevia.Vcl.Types
+{
+    public class Unit { }
+}
+
+namespace Elrevia.Vcl.Windows
+{
+    public class Unit { }
+}
+
+namespace Elrevia.Vcl.Messages
+{
+    public class Unit { }
+}
