@@ -840,7 +840,7 @@ namespace Elrevia.Vcl.Db
             {
                 if (FDataSet.Active)
                 {
-                    FDataSet.DataEvent(Unit.DataEventTypes[LayoutAffected ? 1 : 0], 0);
+                    FDataSet.DataEvent(Unit.DataEventTypes[LayoutAffected ? 4 : 2], 0);
                 }
 
             }
