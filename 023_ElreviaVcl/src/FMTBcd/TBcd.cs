@@ -2381,7 +2381,7 @@ namespace Elrevia.Vcl.FMTBcd
                 {
                     if (index == integerDigits)
                     {
-                        if (index == 0)
+                        if (string.IsNullOrEmpty(result))
                             result = string.Concat("0", separator);
                         else
                             result = result + separator;

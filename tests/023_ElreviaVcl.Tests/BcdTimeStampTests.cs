@@ -1,0 +1,50 @@
+using Elrevia.Delphi.System;
+using Elrevia.Vcl.FMTBcd;
+using Elrevia.Vcl.SqlTimSt;
+using Xunit;
+using BcdUnit = Elrevia.Vcl.FMTBcd.Unit;
+using TimeStampUnit = Elrevia.Vcl.SqlTimSt.Unit;
+
+namespace Elrevia.Vcl.Db.Tests
+{
+    public class BcdTimeStampTests
+    {
+        [Fact]
+        public void BcdArithmeticRoundingAndText()
+        {
+            TBcd a = BcdUnit.StrToBcd("12.345");
+            TBcd b = BcdUnit.StrToBcd("-0.005");
+            TBcd sum = default, product = default, quotient = default;
+            BcdUnit.BcdAdd(a, b, ref sum);
+            BcdUnit.BcdMultiply(a, BcdUnit.StrToBcd("2"), ref product);
+            BcdUnit.BcdDivide(BcdUnit.StrToBcd("1"), BcdUnit.StrToBcd("8"), ref quotient);
+            Assert.Equal("12.34", BcdUnit.BcdToStr(sum));
+            Assert.Equal("24.69", BcdUnit.BcdToStr(product));
+            Assert.Equal("0.125", BcdUnit.BcdToStr(quotient));
+            Assert.True(BcdUnit.IsBcdNegative(b));
+            Assert.Equal(1, BcdUnit.BcdCompare(a, b));
+            Assert.Equal("12.35", BcdUnit.RoundAt("12.345", 2));
+            Assert.Equal(12.345, BcdUnit.BcdToDouble(a));
+            Assert.Throws<EBcdDivByZero>(() => BcdUnit.BcdDivide(a, BcdUnit.StrToBcd("0"), ref quotient));
+            TBcd bad = BcdUnit.NullBcd();
+            Assert.False(BcdUnit.TryStrToBcd("12x", ref bad));
+        }
+
+        [Fact]
+        public void SqlTimeStampsConvertToAndFromDatesAndText()
+        {
+            TSQLTimeStamp ts = TimeStampUnit.StrToSQLTimeStamp("3/5/2024 2:30:15 PM");
+            Assert.Equal(2024, ts.Year);
+            Assert.Equal(3, ts.Month);
+            Assert.Equal(5, ts.Day);
+            Assert.Equal(14, ts.Hour);
+            Assert.Equal(15, ts.Second);
+            TDateTime dt = TimeStampUnit.SQLTimeStampToDateTime(ts);
+            Assert.Equal(ts, TimeStampUnit.DateTimeToSQLTimeStamp(dt));
+            Assert.Equal("2024-03-05 14:30", TimeStampUnit.SQLTimeStampToStr("yyyy-mm-dd hh:nn", ts));
+            TSQLTimeStamp bad = default;
+            Assert.False(TimeStampUnit.TryStrToSQLTimeStamp("13/45/2024", ref bad));
+            Assert.True(TimeStampUnit.VarIsSQLTimeStamp(TimeStampUnit.VarSQLTimeStampCreate(ts)));
+        }
+    }
+}
