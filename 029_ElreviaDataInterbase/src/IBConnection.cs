@@ -131,7 +131,7 @@ public partial class IBConnection : ISQLConnection
 				  else if( string.Compare( s, "DirtyRead" , true ) == 0)
 					  m_IsolationLevel = RenverelIsolation.DirtyRead;
 				  else
-					  m_IsolationLevel = RenverelIsolation.UnSpecified;
+					  m_IsolationLevel = RenverelIsolation.Unspecified;
 				  // DirtyRead and unknown names are rejected here, although BeginTransaction
 				  // accepts ReadUncommitted later.
 				  if(  !(	m_IsolationLevel == RenverelIsolation.ReadCommitted ||
@@ -270,7 +270,7 @@ public partial class IBConnection : ISQLConnection
   {
 	ISQLMetaData metadata ;
 	metadata = new IBMetaData(this);
-	metadata.SetProperty(MetaDataProps.Catalog, m_szCatalog);
+	metadata.SetProperty(MetaDataProps.CatalogName, m_szCatalog);
 	metadata.SetProperty(MetaDataProps.QuoteObjects, m_bQuoteObject);
 	return metadata ;
   }
@@ -334,7 +334,8 @@ public partial class IBConnection : ISQLConnection
 
   public unsafe int Commit( int ilTransID ) 
   {
-    // Native transaction code 2 is commit. The retain options parsed earlier are not used here.
+    // Native transaction code 2 is commit. The retain options go to the native layer in Connect,
+    // which then commits retaining.
     return RenverelIB.SQLTransact( m_SQLConn, 2, ilTransID, 0, 0 ) ;
   }
 
