@@ -47,6 +47,30 @@ namespace Elrevia.Vcl.Db.Tests
         }
 
         [Fact]
+        public void FieldDefinitionsMakeFieldsOfTheirTypeOnOpen()
+        {
+            var ds = new MemDataSet();
+            ds.FieldDefs.Add("ID", TFieldType.ftInteger, 0, true);
+            ds.FieldDefs.Add("Name", TFieldType.ftString, 10);
+            ds.FieldDefs.Add("Amount", TFieldType.ftBCD, 2);
+            Assert.Throws<EDatabaseError>(() => ds.FieldDefs.Add("name", TFieldType.ftString, 5));
+            ds.Open();
+            Assert.True(ds.DefaultFields);
+            Assert.IsType<TIntegerField>(ds.FieldByName("ID"));
+            Assert.True(ds.FieldByName("ID").Required);
+            Assert.Equal(10, ds.FieldByName("Name").Size);
+            Assert.Equal(2, ds.FieldByName("Amount").Size);
+            ds.Append();
+            ds.FieldByName("Amount").AsString = "12.5";
+            Assert.Throws<EDatabaseError>(() => ds.Post());
+            ds.FieldByName("ID").AsInteger = 1;
+            ds.Post();
+            Assert.Equal("12.5", ds.FieldByName("Amount").AsString);
+            ds.Close();
+            Assert.Equal(0, ds.FieldCount);
+        }
+
+        [Fact]
         public void TextIsParsedByTheFieldTypeAndNullReadsEmpty()
         {
             var ds = new MemDataSet();

@@ -27,16 +27,23 @@ namespace Elrevia.Vcl.Db.Tests
 
         protected override void InternalOpen()
         {
-            InternalInitFieldDefs();
+            if (DefaultFields) CreateFields();
+            else InternalInitFieldDefs();
             BindFields(true);
             cursor = -1;
             open = true;
         }
-        protected override void InternalClose() { BindFields(false); open = false; }
+        protected override void InternalClose()
+        {
+            BindFields(false);
+            if (DefaultFields) DestroyFields();
+            open = false;
+        }
         protected override bool IsCursorOpen() => open;
-        /// <summary>A definition for each data field the test made.</summary>
+        /// <summary>A definition for each data field the test made; without fields, the test's own definitions stay.</summary>
         protected override void InternalInitFieldDefs()
         {
+            if (Fields.Count == 0) return;
             FieldDefs.Clear();
             for (int i = 0; i < Fields.Count; i++)
                 if (Fields[i].FieldKind == TFieldKind.fkData)
@@ -81,6 +88,7 @@ namespace Elrevia.Vcl.Db.Tests
 
         protected override void InternalPost()
         {
+            base.InternalPost();
             Record record = records[ActiveBuffer()];
             var values = new Dictionary<TField, byte[]>(record.Values);
             if (State == TDataSetState.dsEdit) rows[record.Row] = values;

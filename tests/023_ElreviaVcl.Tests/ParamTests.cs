@@ -43,5 +43,21 @@ namespace Elrevia.Vcl.Db.Tests
             Assert.False(copy.IsEqual(ps));
             Assert.Throws<EDatabaseError>(() => ps.ParamByName("Missing"));
         }
+
+        [Fact]
+        public void AParameterTakesAFieldsNameTypeAndValue()
+        {
+            var ds = new MemDataSet();
+            var total = FieldTests.Add(ds, new TFloatField(ds), "Total");
+            ds.Open();
+            ds.Append();
+            total.AsFloat = 9.75;
+            var p = new TParams().CreateParam(TFieldType.ftUnknown, "", TParamType.ptInput);
+            p.AssignField(total);
+            Assert.Equal("Total", p.Name);
+            Assert.Equal(TFieldType.ftFloat, p.DataType);
+            Assert.Equal(9.75, p.AsFloat);
+            Assert.Equal("9.75", p.AsString);
+        }
     }
 }
