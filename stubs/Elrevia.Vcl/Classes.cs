@@ -180,8 +180,6 @@ namespace Elrevia.Vcl.Classes
         public static bool stored_Name(Component Self) => true;
         public static object GetTag(Component Self) => GetSiteObject(Self).Tag;
         public static void SetTag(Component Self, object Value) => GetSiteObject(Self).Tag = Value;
-        public static int get_ComponentCount(Component Self) => GetSiteObject(Self).Components?.Count ?? 0;
-        public static Component get_Components(Component Self, int Index) => GetSiteObject(Self).Components[Index];
 
         static bool IsValidIdent(string s)
         {

@@ -15,8 +15,6 @@ namespace Elrevia.Vcl.SysConst
         [TResourceKeyString] public const string SInvalidDateTime = "Elrevia.Vcl.SysConst:SInvalidDateTime";
         [TResourceKeyString] public const string SInvalidTimeStamp = "Elrevia.Vcl.SysConst:SInvalidTimeStamp";
         [TResourceKeyString] public const string SInvalidGUID = "Elrevia.Vcl.SysConst:SInvalidGUID";
-        [TResourceKeyString] public const string SDateEncodeError = "Elrevia.Vcl.SysConst:SDateEncodeError";
-        [TResourceKeyString] public const string STimeEncodeError = "Elrevia.Vcl.SysConst:STimeEncodeError";
         [TResourceKeyString] public const string SOperationAborted = "Elrevia.Vcl.SysConst:SOperationAborted";
         [TResourceKeyString] public const string SInvalidVarCast = "Elrevia.Vcl.SysConst:SInvalidVarCast";
         [TResourceKeyString] public const string SVarArrayBounds = "Elrevia.Vcl.SysConst:SVarArrayBounds";

@@ -20,16 +20,6 @@ namespace Elrevia.Vcl.Contnrs
 
         public new object this[int Index] { get => get_Items(Index); set => set_Items(Index, value); }
 
-        public int IndexOfType(Type AClass, bool AExact = true, int AStartAt = 0)
-        {
-            for (int i = AStartAt; i < Count; i++)
-            {
-                object o = get_Items(i);
-                if (o != null && (AExact ? o.GetType() == AClass : AClass.IsInstanceOfType(o))) return i;
-            }
-            return -1;
-        }
-
         public class ObjectListFactory : ClassReference
         {
             public static ObjectListFactory __nb235c1e93c71e7796b98d39c = new ObjectListFactory();

@@ -1,5 +1,5 @@
 // Stand-in for the list classes of the component library's Classes unit: TList, TStrings/TStringList (sorting,
-// duplicates, name=value pairs, delimited text), TCollection/TCollectionItem/TOwnedCollection and TBits, each
+// duplicates, name=value pairs), TCollection/TCollectionItem/TOwnedCollection and TBits, each
 // with the class reference nested in it.
 using System;
 using System.Collections.Generic;
@@ -76,17 +76,7 @@ namespace Elrevia.Vcl.Classes
         public virtual void Clear() { while (FList.Count > 0) Delete(FList.Count - 1); }
         public object First() => get_Items(0);
         public object Last() => get_Items(FList.Count - 1);
-        public void Exchange(int Index1, int Index2) { CheckIndex(Index1); CheckIndex(Index2); object t = FList[Index1]; FList[Index1] = FList[Index2]; FList[Index2] = t; }
-        public void Move(int CurIndex, int NewIndex)
-        {
-            if (CurIndex == NewIndex) return;
-            CheckIndex(CurIndex); CheckIndex(NewIndex);
-            object item = FList[CurIndex];
-            FList.RemoveAt(CurIndex);
-            FList.Insert(NewIndex, item);
-        }
         public void Pack() => FList.RemoveAll(o => o == null);
-        public void Sort(Comparison<object> Compare) => FList.Sort(Compare);
 
         public virtual void Dispose() { Clear(); }
         public void Free() => Dispose();
@@ -95,7 +85,7 @@ namespace Elrevia.Vcl.Classes
     public abstract class TStrings : MarshalByRefObject, IPersistentHooks
     {
         int updateCount;
-        char delimiter = ',', quoteChar = '"', nameValueSeparator = '=';
+        char nameValueSeparator = '=';
 
         protected internal abstract string Get(int Index);
         protected internal abstract int GetCount();
@@ -111,13 +101,9 @@ namespace Elrevia.Vcl.Classes
         public int Count => GetCount();
         public int UpdateCount => updateCount;
         public string get_Strings(int Index) => Get(Index);
-        public void set_Strings(int Index, string Value) => Put(Index, Value);
         public object get_Objects(int Index) => GetObject(Index);
-        public void set_Objects(int Index, object Value) => PutObject(Index, Value);
         public string this[int Index] { get => Get(Index); set => Put(Index, value); }
 
-        public char Delimiter { get => delimiter; set => delimiter = value; }
-        public char QuoteChar { get => quoteChar; set => quoteChar = value; }
         public char NameValueSeparator { get => nameValueSeparator; set => nameValueSeparator = value; }
 
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
@@ -135,11 +121,6 @@ namespace Elrevia.Vcl.Classes
         public virtual int IndexOf(string S)
         {
             for (int i = 0; i < GetCount(); i++) if (CompareStrings(Get(i), S) == 0) return i;
-            return -1;
-        }
-        public int IndexOfObject(object AObject)
-        {
-            for (int i = 0; i < GetCount(); i++) if (ReferenceEquals(GetObject(i), AObject)) return i;
             return -1;
         }
         public int IndexOfName(string Name)
@@ -206,64 +187,6 @@ namespace Elrevia.Vcl.Classes
                 }
                 finally { EndUpdate(); }
             }
-        }
-
-        /// <summary>Items joined by Delimiter; an item holding a space, delimiter or quote is quoted.</summary>
-        public string DelimitedText
-        {
-            get
-            {
-                var sb = new StringBuilder();
-                for (int i = 0; i < GetCount(); i++)
-                {
-                    string s = Get(i);
-                    if (i > 0) sb.Append(delimiter);
-                    bool quote = s.Length == 0 && GetCount() == 1;
-                    foreach (char ch in s) if (ch <= ' ' || ch == delimiter || ch == quoteChar) { quote = true; break; }
-                    sb.Append(quote ? SysUtils.Unit.AnsiQuotedStr(s, quoteChar) : s);
-                }
-                return sb.ToString();
-            }
-            set
-            {
-                BeginUpdate();
-                try
-                {
-                    Clear();
-                    int p = 0, n = value?.Length ?? 0;
-                    while (p < n && value[p] <= ' ') p++;
-                    while (p < n)
-                    {
-                        var item = new StringBuilder();
-                        if (value[p] == quoteChar)
-                        {
-                            p++;
-                            while (p < n)
-                            {
-                                if (value[p] == quoteChar) { if (p + 1 < n && value[p + 1] == quoteChar) { item.Append(quoteChar); p += 2; continue; } p++; break; }
-                                item.Append(value[p++]);
-                            }
-                        }
-                        else
-                            while (p < n && value[p] > ' ' && value[p] != delimiter) item.Append(value[p++]);
-                        Add(item.ToString());
-                        while (p < n && value[p] <= ' ') p++;
-                        if (p < n && value[p] == delimiter)
-                        {
-                            p++;
-                            if (p >= n) Add("");
-                            while (p < n && value[p] <= ' ') p++;
-                        }
-                    }
-                }
-                finally { EndUpdate(); }
-            }
-        }
-
-        public string CommaText
-        {
-            get { char d = delimiter, q = quoteChar; delimiter = ','; quoteChar = '"'; try { return DelimitedText; } finally { delimiter = d; quoteChar = q; } }
-            set { char d = delimiter, q = quoteChar; delimiter = ','; quoteChar = '"'; try { DelimitedText = value; } finally { delimiter = d; quoteChar = q; } }
         }
 
         /// <summary>Replaces the lines with the text of the stream, from its position to its end.</summary>
@@ -475,7 +398,6 @@ namespace Elrevia.Vcl.Classes
         public TCollectionItem.CollectionItemClass ItemClass => itemClass;
         public int Count => items.Count;
         public int UpdateCount => updateCount;
-        public int NextID => nextID;
 
         protected internal TCollectionItem GetItem(int Index)
         {
@@ -507,7 +429,6 @@ namespace Elrevia.Vcl.Classes
             try { while (items.Count > 0) TObjectHelper.Free(items[items.Count - 1]); }
             finally { EndUpdate(); }
         }
-        public TCollectionItem FindItemID(int ID) => items.Find(i => i.ID == ID);
 
         internal void InsertItem(TCollectionItem Item)
         {
@@ -668,8 +589,6 @@ namespace Elrevia.Vcl.Classes
         }
         public bool get_Bits(int Index) => Index < bits.Count && bits[Index];
         public void set_Bits(int Index, bool Value) { if (Index >= bits.Count) Size = Index + 1; bits[Index] = Value; }
-        public bool this[int Index] { get => get_Bits(Index); set => set_Bits(Index, value); }
-        public int OpenBit() { int i = bits.IndexOf(false); return i < 0 ? bits.Count : i; }
         public void Dispose() { }
         public void Free() { }
     }

@@ -27,7 +27,6 @@ namespace Elrevia.Vcl.Classes
         public int Read(byte[] Buffer, int Offset, int Count) => Inner.Read(Buffer, Offset, Count);
         public int Write(byte[] Buffer, int Count) { Inner.Write(Buffer, 0, Count); return Count; }
         public int Write(byte[] Buffer, int Offset, int Count) { Inner.Write(Buffer, Offset, Count); return Count; }
-        public long Seek(long Offset, SeekOrigin Origin) => Inner.Seek(Offset, Origin);
 
         /// <summary>Reads exactly Count bytes or raises EReadError.</summary>
         public void ReadBuffer(byte[] Buffer, int Count)
@@ -84,8 +83,6 @@ namespace Elrevia.Vcl.Classes
         public void LoadFromStream(TStream Stream) { Clear(); CopyFrom(Stream, 0); Position = 0; }
         public void SaveToStream(TStream Stream) { if (Size > 0) Stream.WriteBuffer(Memory, (int)Size); }
     }
-
-    public class TBytesStream : TMemoryStream { }
 
     public class TFileStream : TStream
     {

@@ -350,13 +350,8 @@ namespace Elrevia.Vcl.SysUtils
 
         public static string Trim(string S) => (S ?? "").Trim(TrimChars());
         static char[] TrimChars() { var c = new char[33]; for (int i = 0; i <= 32; i++) c[i] = (char)i; return c; }
-        public static string TrimLeft(string S) => (S ?? "").TrimStart(TrimChars());
-        public static string TrimRight(string S) => (S ?? "").TrimEnd(TrimChars());
         public static string LowerCase(string S) => (S ?? "").ToLowerInvariant();
-        public static string UpperCase(string S) => (S ?? "").ToUpperInvariant();
-        public static string AnsiUpperCase(string S) => (S ?? "").ToUpper(CultureInfo.CurrentCulture);
         public static string WideUpperCase(string S) => (S ?? "").ToUpper(CultureInfo.CurrentCulture);
-        public static string WideLowerCase(string S) => (S ?? "").ToLower(CultureInfo.CurrentCulture);
         public static int CompareStr(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
         /// <summary>Compares with ASCII letters folded to upper case.</summary>
         public static int CompareText(string S1, string S2) => string.CompareOrdinal((S1 ?? "").ToUpperInvariant(), (S2 ?? "").ToUpperInvariant());
@@ -364,10 +359,6 @@ namespace Elrevia.Vcl.SysUtils
         public static int AnsiCompareStr(string S1, string S2) => string.Compare(S1 ?? "", S2 ?? "", StringComparison.CurrentCulture);
         public static int AnsiCompareText(string S1, string S2) => string.Compare(S1 ?? "", S2 ?? "", StringComparison.CurrentCultureIgnoreCase);
         public static int WideCompareText(string S1, string S2) => AnsiCompareText(S1, S2);
-        public static int WideCompareStr(string S1, string S2) => AnsiCompareStr(S1, S2);
-
-        public static string QuotedStr(string S) => AnsiQuotedStr(S, '\'');
-        public static string AnsiQuotedStr(string S, char Quote) => Quote + (S ?? "").Replace(Quote.ToString(), new string(Quote, 2)) + Quote;
 
         /// <summary>Removes the quotes around S and undoubles the quotes inside; S without a leading quote is returned as is.</summary>
         public static string DequotedStr(string S, char AQuote = '\'')
@@ -451,22 +442,12 @@ namespace Elrevia.Vcl.SysUtils
             return new TTimeStamp { Date = (int)(ms / MSecsPerDay), Time = (int)(ms % MSecsPerDay) };
         }
 
-        public static TDateTime EncodeDate(int Year, int Month, int Day)
-        {
-            if (!TryEncodeDate(Year, Month, Day, out TDateTime d)) throw new EConvertError(Elrevia.Delphi.System.Unit.LoadResString(typeof(SysConst.Unit), SysConst.Unit.SDateEncodeError));
-            return d;
-        }
         public static bool TryEncodeDate(int Year, int Month, int Day, out TDateTime Date)
         {
             Date = default;
             if (Year < 1 || Year > 9999 || Month < 1 || Month > 12 || Day < 1 || Day > DateTime.DaysInMonth(Year, Month)) return false;
             Date = TDateTime.FromDateTime(new DateTime(Year, Month, Day));
             return true;
-        }
-        public static TDateTime EncodeTime(int Hour, int Min, int Sec, int MSec)
-        {
-            if (!TryEncodeTime(Hour, Min, Sec, MSec, out TDateTime t)) throw new EConvertError(Elrevia.Delphi.System.Unit.LoadResString(typeof(SysConst.Unit), SysConst.Unit.STimeEncodeError));
-            return t;
         }
         public static bool TryEncodeTime(int Hour, int Min, int Sec, int MSec, out TDateTime Time)
         {
@@ -482,9 +463,6 @@ namespace Elrevia.Vcl.SysUtils
         public static string DateTimeToStr(TDateTime DateTime) { string s = ""; DateTimeToString(ref s, "", DateTime); return s; }
         /// <summary>The settings of this unit give the format; the provider is not consulted.</summary>
         public static string DateTimeToStr(TDateTime DateTime, IFormatProvider Provider) => DateTimeToStr(DateTime);
-        public static string DateToStr(TDateTime DateTime) { string s = ""; DateTimeToString(ref s, "ddddd", DateTime); return s; }
-        public static string TimeToStr(TDateTime DateTime) { string s = ""; DateTimeToString(ref s, "tt", DateTime); return s; }
-        public static string FormatDateTime(string Format, TDateTime DateTime) { string s = ""; DateTimeToString(ref s, Format, DateTime); return s; }
 
         /// <summary>
         /// Delphi date formats: c, d..dddddd, m..mmmm, yy, yyyy, h, hh, n, nn, s, ss, z, zzz, t, tt, am/pm, a/p, ampm,

@@ -37,7 +37,6 @@ namespace Elrevia.Vcl.Variants
         public static object Null() => DBNull.Value;
         public static object Unassigned() => null;
         public static bool VarIsNull(object V) => V is DBNull;
-        public static bool VarIsEmpty(object V) => V == null;
         public static bool VarIsClear(object V) => V == null;
         public static bool VarIsArray(object V) => V is Array;
 
@@ -90,8 +89,6 @@ namespace Elrevia.Vcl.Variants
             return Array.CreateInstance(element, lengths, lows);
         }
 
-        public static int VarArrayDimCount(object A) => (A as Array)?.Rank ?? 0;
-        public static int VarArrayLowBound(object A, int Dim) => ((Array)A).GetLowerBound(Dim - 1);
         public static int VarArrayHighBound(object A, int Dim) => ((Array)A).GetUpperBound(Dim - 1);
 
         /// <summary>Null and Unassigned give the empty string.</summary>
