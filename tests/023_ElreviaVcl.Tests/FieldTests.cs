@@ -90,6 +90,28 @@ namespace Elrevia.Vcl.Db.Tests
         }
 
         [Fact]
+        public void HandlersReplaceTheTextAndValidateTheValue()
+        {
+            var ds = new MemDataSet();
+            var code = Add(ds, new TStringField(ds), "Code");
+            var qty = Add(ds, new TIntegerField(ds), "Qty");
+            code.OnSetText += (f, text) => f.AsString = text.ToUpperInvariant();
+            code.OnGetText += (TField f, ref string text, bool display) => text = display ? "<" + f.AsString + ">" : f.AsString;
+            qty.OnValidate += f => { if (f.AsInteger % 2 != 0) throw new EDatabaseError("odd"); };
+            ds.Open();
+            ds.Append();
+            code.Text = "ab";
+            Assert.Equal("AB", code.AsString);
+            Assert.Equal("<AB>", code.DisplayText);
+            Assert.Equal("AB", code.Text);
+            qty.AsInteger = 4;
+            Assert.Throws<EDatabaseError>(() => qty.AsInteger = 5);
+            Assert.Equal(4, qty.AsInteger);
+            Assert.True(qty.IsValidChar('7'));
+            Assert.False(qty.IsValidChar('x'));
+        }
+
+        [Fact]
         public void RangesOfIntegerFieldsAreChecked()
         {
             var ds = new MemDataSet();

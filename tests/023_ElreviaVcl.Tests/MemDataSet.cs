@@ -109,6 +109,7 @@ namespace Elrevia.Vcl.Db.Tests
 
         protected override void SetFieldData(TField Field, nint Buffer)
         {
+            if (State != TDataSetState.dsCalcFields) Field.Validate(Buffer);
             byte[] bytes = null;
             if (Buffer != IntPtr.Zero)
             {
