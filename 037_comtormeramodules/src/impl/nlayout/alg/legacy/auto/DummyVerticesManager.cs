@@ -4,7 +4,6 @@ using primitives = java.lang;
 using system = java.lang.System;
 using util = java.util;
 using io = java.io;
-using reflect = java.lang.reflect;
 using exceptions = java.lang;
 using Math = java.lang.Math;
 
@@ -16,6 +15,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 
     public sealed partial class DummyVerticesManager
     {
+        /// <summary>The vertices with the dummies, and the original ones without.</summary>
+        private Vertex[] _vertices;
+        private Vertex[] m_vertices;
         private Edge[] _edges;
 
         private Edge[] m_edges;

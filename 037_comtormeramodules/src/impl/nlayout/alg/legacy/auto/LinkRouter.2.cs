@@ -1,9 +1,7 @@
 using java.awt;
 using java.util;
-using com.tormera.modules.nlayout.collection;
 using com.tormera.modules.nlayout.identification;
 using com.tormera.modules.nlayout.graph;
-using com.tormera.modules.nlayout.planar;
 using com.tormera.modules.nlayout.geometry;
 using com.tormera.modules.nlayout.uml;
 using com.tormera.modules.impl.nlayout.alg.legacy;
@@ -25,6 +23,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 		void  remove(Edge e);
 		
 		void  setLayoutingQueue(LayoutingQueue layoutingQueue);
+		
+		/// <summary>
+		/// The vertices of each level, dummies included.
+		/// </summary>
+		void  setLevels(Vertex[][] levels);
 		
 		/// <summary>
 		/// Per-level top coordinates used when routing.
