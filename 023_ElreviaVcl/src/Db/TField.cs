@@ -840,7 +840,7 @@ namespace Elrevia.Vcl.Db
             {
                 if (FDataSet.Active)
                 {
-                    FDataSet.DataEvent(Unit.DataEventTypes[LayoutAffected ? 1 : 0], 0);
+                    FDataSet.DataEvent(Unit.DataEventTypes[LayoutAffected ? 4 : 2], 0);
                 }
 
             }
@@ -2603,9 +2603,10 @@ namespace Elrevia.Vcl.Db
             {
                 FInstanceTypeHandle = typeof (TField).TypeHandle;
             }
+            public static FieldClass Instance;
             static FieldClass()
             {
-                DefaultInstance = new FieldClass();
+                Instance = new FieldClass();
                 RuntimeHelpers.RunClassConstructor(typeof (TField).TypeHandle);
             }
             /// <summary>

@@ -34,10 +34,9 @@ namespace Elrevia.Together.JDiagramLayout
     public class LServiceManagerWW : LServiceManager
     {
         /// <summary>
-        /// Static and never assigned in the shown code, so registerServices relies on it being set
-        /// before the first instance is constructed; otherwise the first put throws.
+        /// Static, so every instance registers into the one map shared by all instances.
         /// </summary>
-        private static HashMap implementations;
+        private static HashMap implementations = new HashMap();
         /// <summary>
         /// Static, so every new instance rebuilds this map and replaces the one shared by all
         /// instances.

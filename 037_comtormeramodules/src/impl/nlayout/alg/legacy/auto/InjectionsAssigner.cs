@@ -4,7 +4,6 @@ using primitives = java.lang;
 using system = java.lang.System;
 using util = java.util;
 using io = java.io;
-using reflect = java.lang.reflect;
 using exceptions = java.lang;
 using Math = java.lang.Math;
 
@@ -12,6 +11,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 {
     public sealed partial class InjectionsAssigner
     {
+        private Vertex[] _vertices;
+        private Vertex[][] _levels;
         public InjectionsAssigner(Optioner optioner)
         {
             _vertices = null;

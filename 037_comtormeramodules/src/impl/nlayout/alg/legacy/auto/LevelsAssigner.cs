@@ -1,7 +1,6 @@
 using com.ms.vjsharp.cor;
 using java.lang;
 using com.tormera.modules.impl.nlayout.alg.legacy;
-using com.tormera.modules.impl.nlayout.alg.legacy.services;
 namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 {
 	
@@ -11,6 +10,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 	/// </summary>
 	public partial class LevelsAssigner
 	{
+		[JavaFlags(4)]
+		public Vertex[] myVertices;
 		[JavaFlags(4)]
 		public Optioner myOptioner;
 		

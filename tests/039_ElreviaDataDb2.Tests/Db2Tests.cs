@@ -1,0 +1,102 @@
+using System;
+using System.Data;
+using Elrevia.Data.Common;
+using Elrevia.Data.Db2;
+using Elrevia.Data.Provider;
+using Elrevia.Data.Schema;
+using Xunit;
+
+public class Db2Tests : DriverJobs
+{
+	public Db2Tests() : base("ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, SHORTV SMALLINT, BIGV BIGINT, R REAL, " +
+		"D DOUBLE, AMT DECIMAL(10,2), WHEN_ TIMESTAMP, DAY_ DATE, AT_ TIME, BIN VARBINARY(10), PIC BLOB, NOTE CLOB") {}
+
+	protected override RenverelConnectionString NewConnectionString() { return new DB2ConnectionString(); }
+	protected override ISQLConnection NewDriverConnection() { return new DB2Connection(); }
+
+	protected override void InsertRow(int id, string name)
+	{
+		Exec("INSERT INTO T(ID, NAME, SHORTV, BIGV, R, D, AMT, WHEN_, DAY_, AT_, BIN, PIC, NOTE) VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?)",
+			P(id, RenverelType.Int32), P(name, RenverelType.String), P((short)-7, RenverelType.Int16), P(1L << 40, RenverelType.Int64),
+			P(1.5f, RenverelType.Single), P(2.25, RenverelType.Double), P(12.34m, RenverelType.Decimal),
+			P(new DateTime(2024, 5, 6, 7, 8, 9, 250), RenverelType.DateTime), P(new DateTime(2024, 2, 29), RenverelType.Date),
+			P(new DateTime(1, 1, 1, 13, 14, 15), RenverelType.Time), P(new byte[] { 1, 2, 3 }, RenverelType.VarBinary),
+			P(new byte[] { 9, 8, 7, 6 }, RenverelType.Blob), P("long text".ToCharArray(), RenverelType.Blob));
+	}
+
+	[Fact]
+	public void Options_AreCheckedWhenConnecting()
+	{
+		Assert.Throws<RenverelException>(() => Open(path, "TransactionIsolation=Serial"));
+	}
+
+	[Fact]
+	public void TypedParameters_RoundTripThroughEveryGetter()
+	{
+		InsertRow(1, "first");
+		Exec("INSERT INTO T(ID, NAME) VALUES (?, ?)", P(2, RenverelType.Int32), P("nulls", RenverelType.String));
+		using (RenverelDataReader r = new RenverelCommand("SELECT * FROM T ORDER BY ID", conn).ExecuteReader())
+		{
+			Assert.True(r.Read());
+			Assert.Equal(1, r.GetInt32(0));
+			Assert.Equal("first", r.GetString(1));
+			Assert.Equal((short)-7, r.GetInt16(2));
+			Assert.Equal(1L << 40, r.GetInt64(3));
+			Assert.Equal(1.5f, r.GetFloat(4));
+			Assert.Equal(2.25, r.GetDouble(5));
+			Assert.Equal(12.34m, r.GetDecimal(6));
+			Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9, 250), r.GetDateTime(7));
+			Assert.Equal(new DateTime(2024, 2, 29), r.GetDateTime(8));
+			Assert.Equal(new TimeSpan(13, 14, 15), r.GetDateTime(9).TimeOfDay);
+			byte[] bin = (byte[])r.GetValue(10);
+			Assert.Equal(new byte[] { 1, 2, 3 }, new byte[] { bin[0], bin[1], bin[2] });
+			Assert.Equal(new byte[] { 9, 8, 7, 6 }, (byte[])r.GetValue(11));
+			Assert.Equal("long text", r.GetValue(12));
+			Assert.True(r.Read());
+			for (int i = 2; i < r.FieldCount; i++)
+				Assert.True(r.IsDBNull(i));
+			Assert.False(r.Read());
+		}
+	}
+
+	[Fact]
+	public void ProcedureCall_PutsTheReturnValueFirstAndRefusesASecond()
+	{
+		ProcedureCallText("[?=] CALL P(?,?)", true);
+	}
+
+	protected override void CheckMetaData(DataTable tables, DataTable cols, DataTable idx, DataTable pars)
+	{
+		Assert.Equal((int)TableType.View, tables.Rows[1]["TableType"]);
+		Assert.Equal(13, cols.Rows.Count);
+		Assert.Equal("VARCHAR", cols.Rows[1]["ColumnTypeName"]);
+		Assert.Equal((short)(int)RenverelType.String, cols.Rows[1]["ColumnDataType"]);
+		Assert.Equal((short)RenverelParamType.Input, pars.Rows[0]["ParamType"]);
+	}
+
+	[Fact]
+	public void Resolver_WritesTheStatementsThatSaveADataSet()
+	{
+		DataRowCollection schema = SchemaOfIdAndName();
+		ISQLResolver res = conn.GetResolver();
+		Assert.Equal("INSERT INTO T (ID, NAME) VALUES (?, ?)", res.GetInsertSQL(conn, new RenverelCommand("", conn), schema, "T"));
+		Assert.Equal("SELECT ID, NAME FROM T", res.GetSelectSQL(conn, schema, "T"));
+		RenverelConnection quoted = Open(path, "QuoteObjects=true");
+		Assert.Equal("DELETE FROM \"T\" WHERE \"ID\" = ? AND \"NAME\" = ?", quoted.GetResolver().GetDeleteSQL(quoted, new RenverelCommand("", quoted), schema, "T", RenverelUpdateMode.WhereAll));
+		quoted.Close();
+	}
+
+	[Fact]
+	public void ConnectionString_EditsKeysAndOptions()
+	{
+		DB2ConnectionString cs = new DB2ConnectionString();
+		Assert.Equal("db2cli.dll", cs.DefaultVendorClient);
+		cs.ConnectionString = "Database=" + path + ";UserName=db2admin";
+		Assert.Equal("db2admin", cs.UserName);
+		Assert.Contains("Provider=DB2", cs.ConnectionString);
+		RenverelConnection c = new RenverelConnection(cs.ConnectionString, "QuoteObjects=True");
+		c.Open();
+		Assert.Equal(ConnectionState.Open, c.State);
+		c.Close();
+	}
+}
