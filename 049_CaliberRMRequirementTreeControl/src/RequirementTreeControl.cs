@@ -128,7 +128,6 @@ namespace CaliberRM.RequirementTreeControl
 				treeIsFlat = filter.HasFilter;
 				if (treeIsFlat)
 				{
-					OnStatusMessage(res["STATUS_FILTERINGTREE"]);
 					TreeNode filterNode = new TreeNode(res["LABEL_FILTERNODE"]);
 					filterNode.Tag = filter;
 					root.Nodes.Add(filterNode);

@@ -18,11 +18,7 @@ namespace Starbase.CaliberRM.Interop
 		internal string Password;
 	}
 
-	public class Group : CaliberObject
-	{
-		internal Group() { Members = new Collection(); }
-		public Collection Members { get; private set; }
-	}
+	public class Group : CaliberObject { }
 
 	public class Project : CaliberObject
 	{
@@ -33,13 +29,11 @@ namespace Starbase.CaliberRM.Interop
 		public bool AllowsDescriptionMapping { get; internal set; }
 		public bool AllowsDescriptionSharing { get; internal set; }
 		public Collection Baselines { get; private set; }
-		public Collection RequirementTypes { get; private set; }
+		internal Collection RequirementTypes { get; private set; }
 	}
 
 	public class Baseline : CaliberObject
 	{
-		public readonly int TYPE_CURRENT = 0;
-		public readonly int TYPE_USER = 1;
 		public readonly int TYPE_DELETED = 2;
 
 		internal Session Session;
@@ -74,7 +68,6 @@ namespace Starbase.CaliberRM.Interop
 	public class Description
 	{
 		public string Text { get; internal set; }
-		public override string ToString() { return Text; }
 	}
 
 	public interface IRequirement
@@ -213,7 +206,7 @@ namespace Starbase.CaliberRM.Interop
 		public CaliberObjectID AssociatedObjectID { get; private set; }
 		/// <summary>Set on requirement-type nodes only.</summary>
 		public RequirementType RequirementType { get; internal set; }
-		public bool IsRequirement { get { return AssociatedObjectID is RequirementID; } }
+		internal bool IsRequirement { get { return AssociatedObjectID is RequirementID; } }
 		public string HierarchyNumber { get; private set; }
 		public string SerialNumber { get; internal set; }
 		public Collection Children { get; private set; }

@@ -39,8 +39,6 @@ namespace Starbase.CaliberRM.Interop
 			foreach (XElement e in root.Elements("group"))
 			{
 				Group g = new Group { Name = (string)e.Attribute("name") };
-				foreach (string member in Split((string)e.Attribute("members"), ','))
-					g.Members.Add(Users[member]);
 				Groups[g.Name] = g;
 				GroupList.Add(g);
 			}
@@ -59,7 +57,7 @@ namespace Starbase.CaliberRM.Interop
 				foreach (XElement be in pe.Elements("baseline"))
 				{
 					Baseline b = new Baseline { Name = (string)be.Attribute("name"), IDNumber = (int)be.Attribute("id"), Project = p };
-					b.Type = ((bool?)be.Attribute("deleted") ?? false) ? b.TYPE_DELETED : (b.Name == "Current Baseline" ? b.TYPE_CURRENT : b.TYPE_USER);
+					if ((bool?)be.Attribute("deleted") ?? false) b.Type = b.TYPE_DELETED;
 					p.Baselines.Add(b);
 					baselines.Add(b);
 				}

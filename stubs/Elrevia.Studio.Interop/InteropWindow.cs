@@ -12,16 +12,13 @@ namespace Elrevia.Studio.Interop
 	public class InteropWindow : IInteropWindow
 	{
 		private readonly Control control;
-		private readonly bool ownsControl;
 
-		/// <param name="ownsControl">True when the window disposes the control with itself.</param>
+		/// <param name="ownsControl">Whether the host disposes the control with its window; this stand-in keeps no window.</param>
 		public InteropWindow(Control control, bool ownsControl)
 		{
 			this.control = control;
-			this.ownsControl = ownsControl;
 		}
 
 		public Control Control { get { return control; } }
-		public bool OwnsControl { get { return ownsControl; } }
 	}
 }
