@@ -39,7 +39,7 @@ namespace Starbase.CaliberRM.Interop
 		internal Session Session;
 		public int IDNumber { get; internal set; }
 		public int Type { get; internal set; }
-		public Project Project { get; internal set; }
+		internal Project Project { get; set; }
 
 		/// <summary>
 		/// Built from the server's requirements on first use and kept in the session's
@@ -146,7 +146,6 @@ namespace Starbase.CaliberRM.Interop
 		internal HistoryRevision() { Changes = new Collection(); }
 		public Version Version { get; internal set; }
 		public double OLEDate { get; internal set; }
-		public user User { get; internal set; }
 		public Collection Changes { get; private set; }
 	}
 

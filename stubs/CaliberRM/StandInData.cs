@@ -113,7 +113,6 @@ namespace Starbase.CaliberRM.Interop
 				int major, minor;
 				ParseVersion((string)re.Attribute("version"), out major, out minor);
 				HistoryRevision rev = new HistoryRevision { Version = new Version { MajorVersion = major, MinorVersion = minor },
-					User = (user)Users[(string)re.Attribute("user") ?? ""],
 					OLEDate = DateTime.Parse((string)re.Attribute("date"), CultureInfo.InvariantCulture).ToOADate() };
 				bool undo = Compare(major, minor, id.MajorVersionNumber, id.MinorVersionNumber) > 0;
 				foreach (XElement ce in re.Elements("change"))
