@@ -168,20 +168,15 @@ namespace Elrevia.Data.Web
 
 		/// <summary>
 		/// The rows a row index of the table counts over: all of them for a master table, the
-		/// children of the parent row for a detail table.
+		/// children of the parent row for a detail table, through the filter its view shows.
 		/// </summary>
 		protected ArrayList RowsOf(Page page, DataTable table, string TableName, int parentRow)
 		{
 			ArrayList rows = new ArrayList();
 			DataRelation rel = GetRelation(page, "", TableName);
-			DataRow parent = rel == null ? null : ParentRow(page, rel, parentRow);
-			if (rel != null && parent == null)
-				return rows;
-			foreach (DataRow dr in table.Rows)
-			{
-				if (parent == null || IsChildOf(dr, parent, rel))
-					rows.Add(dr);
-			}
+			string filter = rel == null ? "" : ChildFilter(rel, ParentRow(page, rel, parentRow));
+			foreach (DataRowView drv in new DataView(table, filter, "", DataViewRowState.CurrentRows))
+				rows.Add(drv.Row);
 			return rows;
 		}
 
@@ -193,16 +188,6 @@ namespace Elrevia.Data.Web
 			if (pv == null || parentRow < 0 || iPhysical >= pv.Count)
 				return null;
 			return pv[iPhysical].Row;
-		}
-
-		private static bool IsChildOf(DataRow dr, DataRow parent, DataRelation rel)
-		{
-			for (int i = 0; i < rel.ChildColumns.Length; i++)
-			{
-				if (!dr[rel.ChildColumns[i].ColumnName].Equals(parent[rel.ParentColumns[i].ColumnName]))
-					return false;
-			}
-			return true;
 		}
 
 		// A row filter that keeps the children of the parent row, or none without one.

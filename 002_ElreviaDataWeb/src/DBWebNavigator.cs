@@ -22,9 +22,6 @@ namespace Elrevia.Data.Web
 		private IDBWebDataLink iproxy;
 		private NavigatorButtonType buttonType = NavigatorButtonType.ButtonText;
 		private string imagesVirtualPath;
-		private string clickedButton;
-
-		public event DBWebNavigatorEvent OnButtonClicked;
 
 		public DBWebNavigator()
 		{
@@ -82,26 +79,18 @@ namespace Elrevia.Data.Web
 		}
 
 		/// <summary>
-		/// Hands the post to the link and notes which of this table's buttons was clicked.
+		/// Hands the post to the link, which keeps it for the data source to read the clicked
+		/// button from.
 		/// </summary>
 		bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)
 		{
-			if (!Visible)
-				return false;
-			proxy.LoadPostData(postDataKey, postCollection);
-			clickedButton = null;
-			foreach (string name in Buttons)
-			{
-				if (ClassUtils.PostCollectionHasValue(postCollection, TableName, name))
-					clickedButton = name;
-			}
-			return clickedButton != null;
+			if (Visible)
+				proxy.LoadPostData(postDataKey, postCollection);
+			return false;
 		}
 
 		void IPostBackDataHandler.RaisePostDataChangedEvent()
 		{
-			if (OnButtonClicked != null && iproxy.DBDataSource != null)
-				OnButtonClicked(this, new DBWebButtonClickArgs(clickedButton, iproxy.DBDataSource.GetTableOrView(Page, TableName)));
 		}
 
 		protected override void OnPreRender(EventArgs e)
