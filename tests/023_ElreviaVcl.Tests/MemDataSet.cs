@@ -14,7 +14,6 @@ namespace Elrevia.Vcl.Db.Tests
         class Record
         {
             public Dictionary<TField, byte[]> Values = new Dictionary<TField, byte[]>();
-            public int Row = -1;
             public TBookmarkFlag Flag;
         }
 
@@ -72,7 +71,6 @@ namespace Elrevia.Vcl.Db.Tests
             cursor = next;
             Record record = records[Buffer];
             record.Values = new Dictionary<TField, byte[]>(rows[cursor]);
-            record.Row = cursor;
             record.Flag = TBookmarkFlag.bfCurrent;
             GetCalcFields(Buffer);
             return TGetResult.grOK;
@@ -82,21 +80,13 @@ namespace Elrevia.Vcl.Db.Tests
         protected override TBookmarkFlag GetBookmarkFlag(nint Buffer) => records[Buffer].Flag;
         protected override void SetBookmarkFlag(nint Buffer, TBookmarkFlag Value) => records[Buffer].Flag = Value;
         protected override void InternalFirst() => cursor = -1;
-        protected override void InternalLast() => cursor = rows.Count;
-        protected override void InternalSetToRecord(nint Buffer) => cursor = records[Buffer].Row;
-        protected override int GetRecordCount() => rows.Count;
 
         protected override void InternalPost()
         {
             base.InternalPost();
-            Record record = records[ActiveBuffer()];
-            var values = new Dictionary<TField, byte[]>(record.Values);
-            if (State == TDataSetState.dsEdit) rows[record.Row] = values;
-            else { rows.Add(values); cursor = rows.Count - 1; }
+            rows.Add(new Dictionary<TField, byte[]>(records[ActiveBuffer()].Values));
         }
 
-        protected override void InternalAddRecord(nint Buffer, bool Append) { rows.Add(new Dictionary<TField, byte[]>(records[Buffer].Values)); }
-        protected override void InternalDelete() { rows.RemoveAt(records[ActiveBuffer()].Row); }
 
         nint CurrentBuffer() => State == TDataSetState.dsCalcFields ? CalcBuffer : ActiveBuffer();
 
