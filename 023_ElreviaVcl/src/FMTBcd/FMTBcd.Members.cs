@@ -14,6 +14,12 @@ namespace Elrevia.Vcl.FMTBcd
         }
     }
 
+    /// <summary>v.a: the character that parts the sections (positive;negative;zero) of a format.</summary>
+    internal static class v
+    {
+        internal const char a = ';';
+    }
+
     /// <summary>A literal of a format mask and where it stands in the mask.</summary>
     internal partial class TLiteralInfo
     {

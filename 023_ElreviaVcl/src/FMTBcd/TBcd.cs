@@ -717,12 +717,12 @@ namespace Elrevia.Vcl.FMTBcd
         }
 
         /// <summary>
-        /// Sections are split at each ';' outside quotes. When the requested section is missing, the
-        /// first section is used. A format with no ';' is returned whole.
+        /// Sections are split at each v.a character outside quotes. When the requested section is
+        /// missing, the first section is used. A format with no v.a character is returned whole.
         /// </summary>
         private static string GetFormatSection([In] string format, TFormatSection section)
         {
-            if (SystemUnit.Pos(";", format) == 0)
+            if (SystemUnit.Pos(v.a.ToString(), format) == 0)
                 return format;
             else
             {
@@ -737,7 +737,7 @@ namespace Elrevia.Vcl.FMTBcd
                     char character = format[index - 1];
                     if (character == '"' || character == '\'')
                         quoted = !quoted;
-                    else if (format[index - 1] == ';' && !quoted)
+                    else if (format[index - 1] == v.a && !quoted)
                     {
                         if ((int)section == current)
                             break;
