@@ -125,9 +125,14 @@ namespace Elrevia.Vcl.DBCommon
 			this.tokenText = text.Substring(this.tokenStart - 1, this.position - this.tokenStart);
 		}
 
+		/// <summary>The set SkipBlanks passes over: the characters 1 to 32 (controls and the space).</summary>
+		static readonly byte[] blanks = { 0xFE, 0xFF, 0xFF, 0xFF, 0x01 };
+
 		void SkipBlank(string text)
 		{
-			while (this.position <= text.Length && text[this.position - 1] != '\0' && text[this.position - 1] <= ' ') this.position++;
+			var cursor = new ScanCursor { P = this.position, Len = text.Length };
+			SkipBlanks(this, ref cursor, blanks);
+			this.position = cursor.P;
 		}
 
 		/// <summary>Letters, digits, '_' and '.', so a qualified name such as Orders.ID is one word.</summary>
