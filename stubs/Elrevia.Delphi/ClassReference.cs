@@ -14,16 +14,11 @@ namespace Elrevia.Delphi.System
         protected static ClassReference DefaultInstance;
 
         public Type InstanceType => Type.GetTypeFromHandle(FInstanceTypeHandle);
-
-        public override string ToString() => InstanceType.Name;
     }
 
     public class TAliasTypeBase { }
 
-    public class TClass : TAliasTypeBase
-    {
-        public Type GetOriginalType() => typeof(ClassReference);
-    }
+    public class TClass : TAliasTypeBase { }
 
     public class TUniqueTypeModifier { }
 
@@ -78,15 +73,13 @@ namespace Elrevia.Delphi.System
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class TAliasTypeAttribute : Attribute
     {
-        public TAliasTypeAttribute(Type aliasType) { AliasType = aliasType; }
-        public Type AliasType { get; }
+        public TAliasTypeAttribute(Type aliasType) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class TSetElementTypeAttribute : Attribute
     {
-        public TSetElementTypeAttribute(Type elementType) { ElementType = elementType; }
-        public Type ElementType { get; }
+        public TSetElementTypeAttribute(Type elementType) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -103,9 +96,6 @@ namespace Elrevia.Delphi.System
     [AttributeUsage(AttributeTargets.All)]
     public class TUnsignedSubrangeAttribute : Attribute
     {
-        public TUnsignedSubrangeAttribute(long low, long high, Type baseType) { Low = low; High = high; BaseType = baseType; }
-        public long Low { get; }
-        public long High { get; }
-        public Type BaseType { get; }
+        public TUnsignedSubrangeAttribute(long low, long high, Type baseType) { }
     }
 }

@@ -17,7 +17,6 @@ namespace Elrevia.Vcl.Classes
 
     public enum TOperation { opInsert, opRemove }
     public enum TAlignment { taLeftJustify, taRightJustify, taCenter }
-    public enum TDuplicates { dupIgnore, dupAccept, dupError }
     public enum TListNotification { lnAdded, lnExtracted, lnDeleted }
 
     [Flags]

@@ -27,9 +27,6 @@ namespace Elrevia.Vcl.RTLConsts
     {
         [TResourceKeyString] public const string SAssignError = "Elrevia.Vcl.RTLConsts:SAssignError";
         [TResourceKeyString] public const string SListIndexError = "Elrevia.Vcl.RTLConsts:SListIndexError";
-        [TResourceKeyString] public const string SListCountError = "Elrevia.Vcl.RTLConsts:SListCountError";
-        [TResourceKeyString] public const string SDuplicateString = "Elrevia.Vcl.RTLConsts:SDuplicateString";
-        [TResourceKeyString] public const string SSortedListError = "Elrevia.Vcl.RTLConsts:SSortedListError";
         [TResourceKeyString] public const string SDuplicateName = "Elrevia.Vcl.RTLConsts:SDuplicateName";
         [TResourceKeyString] public const string SInvalidName = "Elrevia.Vcl.RTLConsts:SInvalidName";
         [TResourceKeyString] public const string SReadError = "Elrevia.Vcl.RTLConsts:SReadError";

@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.Contnrs
             if (OwnsObjects && Action == TListNotification.lnDeleted) TObjectHelper.Free(Ptr);
         }
 
-        public new object this[int Index] { get => get_Items(Index); set => set_Items(Index, value); }
+        public object this[int Index] => get_Items(Index);
 
         public class ObjectListFactory : ClassReference
         {

@@ -1,6 +1,5 @@
-// Stand-in for the list classes of the component library's Classes unit: TList, TStrings/TStringList (sorting,
-// duplicates, name=value pairs), TCollection/TCollectionItem/TOwnedCollection and TBits, each
-// with the class reference nested in it.
+// Stand-in for the list classes of the component library's Classes unit: TList, TStrings/TStringList,
+// TCollection/TCollectionItem/TOwnedCollection and TBits, each with the class reference nested in it.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -13,17 +12,7 @@ namespace Elrevia.Vcl.Classes
     {
         protected internal readonly List<object> FList = new List<object>();
 
-        public int Count
-        {
-            get => FList.Count;
-            set
-            {
-                if (value < 0) Error(RTLConsts.Unit.SListCountError, value);
-                while (FList.Count > value) Delete(FList.Count - 1);
-                while (FList.Count < value) FList.Add(null);
-            }
-        }
-        public int Capacity { get => FList.Capacity; set => FList.Capacity = System.Math.Max(value, FList.Count); }
+        public int Count => FList.Count;
 
         protected static void Error(string key, int data) =>
             throw new EListError(SysUtils.Unit.Format(Elrevia.Delphi.System.Unit.LoadResString(typeof(RTLConsts.Unit), key), new object[] { data }));
@@ -33,17 +22,6 @@ namespace Elrevia.Vcl.Classes
         protected internal virtual void Notify(object Ptr, TListNotification Action) { }
 
         public object get_Items(int Index) { CheckIndex(Index); return FList[Index]; }
-        public void set_Items(int Index, object Value)
-        {
-            CheckIndex(Index);
-            object old = FList[Index];
-            if (ReferenceEquals(old, Value)) return;
-            FList[Index] = Value;
-            if (old != null) Notify(old, TListNotification.lnDeleted);
-            if (Value != null) Notify(Value, TListNotification.lnAdded);
-        }
-        public object this[int Index] { get => get_Items(Index); set => set_Items(Index, value); }
-
         public int Add(object Item) { FList.Add(Item); if (Item != null) Notify(Item, TListNotification.lnAdded); return FList.Count - 1; }
         public void Insert(int Index, object Item)
         {
@@ -64,19 +42,8 @@ namespace Elrevia.Vcl.Classes
             return -1;
         }
         public int Remove(object Item) { int i = IndexOf(Item); if (i >= 0) Delete(i); return i; }
-        public object Extract(object Item)
-        {
-            int i = IndexOf(Item);
-            if (i < 0) return null;
-            object result = FList[i];
-            FList.RemoveAt(i);
-            Notify(result, TListNotification.lnExtracted);
-            return result;
-        }
         public virtual void Clear() { while (FList.Count > 0) Delete(FList.Count - 1); }
-        public object First() => get_Items(0);
         public object Last() => get_Items(FList.Count - 1);
-        public void Pack() => FList.RemoveAll(o => o == null);
 
         public virtual void Dispose() { Clear(); }
         public void Free() => Dispose();
@@ -85,15 +52,12 @@ namespace Elrevia.Vcl.Classes
     public abstract class TStrings : MarshalByRefObject, IPersistentHooks
     {
         int updateCount;
-        char nameValueSeparator = '=';
 
         protected internal abstract string Get(int Index);
         protected internal abstract int GetCount();
         protected internal virtual object GetObject(int Index) => null;
-        protected internal abstract void Put(int Index, string S);
         protected internal virtual void PutObject(int Index, object AObject) { }
         public abstract void Insert(int Index, string S);
-        public abstract void Delete(int Index);
         public abstract void Clear();
         protected internal virtual void SetUpdateState(bool Updating) { }
         protected internal virtual int CompareStrings(string S1, string S2) => SysUtils.Unit.AnsiCompareText(S1, S2);
@@ -102,9 +66,6 @@ namespace Elrevia.Vcl.Classes
         public int UpdateCount => updateCount;
         public string get_Strings(int Index) => Get(Index);
         public object get_Objects(int Index) => GetObject(Index);
-        public string this[int Index] { get => Get(Index); set => Put(Index, value); }
-
-        public char NameValueSeparator { get => nameValueSeparator; set => nameValueSeparator = value; }
 
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
         public virtual int AddObject(string S, object AObject) { int i = Add(S); PutObject(i, AObject); return i; }
@@ -122,45 +83,6 @@ namespace Elrevia.Vcl.Classes
         {
             for (int i = 0; i < GetCount(); i++) if (CompareStrings(Get(i), S) == 0) return i;
             return -1;
-        }
-        public int IndexOfName(string Name)
-        {
-            for (int i = 0; i < GetCount(); i++)
-            {
-                string s = Get(i);
-                int p = s.IndexOf(nameValueSeparator);
-                if (p >= 0 && CompareStrings(s.Substring(0, p), Name) == 0) return i;
-            }
-            return -1;
-        }
-
-        public string get_Names(int Index)
-        {
-            string s = Get(Index);
-            int p = s.IndexOf(nameValueSeparator);
-            return p >= 0 ? s.Substring(0, p) : "";
-        }
-        public string get_ValueFromIndex(int Index)
-        {
-            string s = Get(Index);
-            int p = s.IndexOf(nameValueSeparator);
-            return p >= 0 ? s.Substring(p + 1) : "";
-        }
-        public string get_Values(string Name)
-        {
-            int i = IndexOfName(Name);
-            return i >= 0 ? get_ValueFromIndex(i) : "";
-        }
-        /// <summary>An empty value removes the pair; a new name is added at the end.</summary>
-        public void set_Values(string Name, string Value)
-        {
-            int i = IndexOfName(Name);
-            if (!string.IsNullOrEmpty(Value))
-            {
-                if (i < 0) Add(Name + nameValueSeparator + Value);
-                else Put(i, Name + nameValueSeparator + Value);
-            }
-            else if (i >= 0) Delete(i);
         }
 
         public string Text
@@ -222,14 +144,11 @@ namespace Elrevia.Vcl.Classes
         MarshalByRefObject IPersistentHooks.GetOwner() => GetOwner();
 
         public virtual void Dispose() { }
-        public void Free() => TObjectHelper.Free(this);
     }
 
     public class TStringList : TStrings, IDisposable
     {
         readonly List<KeyValuePair<string, object>> items = new List<KeyValuePair<string, object>>();
-        bool sorted, caseSensitive;
-        TDuplicates duplicates = TDuplicates.dupIgnore;
 
         public TNotifyEvent OnChange;
         public TNotifyEvent OnChanging;
@@ -237,9 +156,6 @@ namespace Elrevia.Vcl.Classes
         protected internal virtual void Changed() { if (UpdateCount == 0) OnChange?.Invoke(this); }
         protected internal virtual void Changing() { if (UpdateCount == 0) OnChanging?.Invoke(this); }
         protected internal override void SetUpdateState(bool Updating) { if (Updating) Changing(); else Changed(); }
-
-        protected internal override int CompareStrings(string S1, string S2) =>
-            caseSensitive ? SysUtils.Unit.AnsiCompareStr(S1, S2) : SysUtils.Unit.AnsiCompareText(S1, S2);
 
         void CheckIndex(int index, int limit)
         {
@@ -250,14 +166,6 @@ namespace Elrevia.Vcl.Classes
         protected internal override string Get(int Index) { CheckIndex(Index, items.Count - 1); return items[Index].Key; }
         protected internal override int GetCount() => items.Count;
         protected internal override object GetObject(int Index) { CheckIndex(Index, items.Count - 1); return items[Index].Value; }
-        protected internal override void Put(int Index, string S)
-        {
-            if (sorted) throw new EStringListError(Elrevia.Delphi.System.Unit.LoadResString(typeof(RTLConsts.Unit), RTLConsts.Unit.SSortedListError));
-            CheckIndex(Index, items.Count - 1);
-            Changing();
-            items[Index] = new KeyValuePair<string, object>(S, items[Index].Value);
-            Changed();
-        }
         protected internal override void PutObject(int Index, object AObject)
         {
             CheckIndex(Index, items.Count - 1);
@@ -268,17 +176,9 @@ namespace Elrevia.Vcl.Classes
 
         public override int Add(string S) => AddObject(S, null);
 
-        /// <summary>A sorted list puts S in its place; a duplicate is then ignored, accepted or an error.</summary>
         public override int AddObject(string S, object AObject)
         {
-            int index;
-            if (!sorted) index = items.Count;
-            else if (Find(S, out index))
-            {
-                if (duplicates == TDuplicates.dupIgnore) return index;
-                if (duplicates == TDuplicates.dupError)
-                    throw new EStringListError(Elrevia.Delphi.System.Unit.LoadResString(typeof(RTLConsts.Unit), RTLConsts.Unit.SDuplicateString));
-            }
+            int index = items.Count;
             InsertItem(index, S, AObject);
             return index;
         }
@@ -292,17 +192,8 @@ namespace Elrevia.Vcl.Classes
 
         public override void Insert(int Index, string S)
         {
-            if (sorted) throw new EStringListError(Elrevia.Delphi.System.Unit.LoadResString(typeof(RTLConsts.Unit), RTLConsts.Unit.SSortedListError));
             CheckIndex(Index, items.Count);
             InsertItem(Index, S, null);
-        }
-
-        public override void Delete(int Index)
-        {
-            CheckIndex(Index, items.Count - 1);
-            Changing();
-            items.RemoveAt(Index);
-            Changed();
         }
 
         public override void Clear()
@@ -312,65 +203,6 @@ namespace Elrevia.Vcl.Classes
             items.Clear();
             Changed();
         }
-
-        /// <summary>Binary search of a sorted list; Index is where S is or would go.</summary>
-        public virtual bool Find(string S, out int Index)
-        {
-            int lo = 0, hi = items.Count - 1;
-            bool found = false;
-            while (lo <= hi)
-            {
-                int mid = (lo + hi) >> 1;
-                int c = CompareStrings(items[mid].Key, S);
-                if (c < 0) lo = mid + 1;
-                else
-                {
-                    hi = mid - 1;
-                    if (c == 0) { found = true; if (duplicates != TDuplicates.dupAccept) lo = mid; }
-                }
-            }
-            Index = lo;
-            return found;
-        }
-
-        public override int IndexOf(string S)
-        {
-            if (!sorted) return base.IndexOf(S);
-            return Find(S, out int i) ? i : -1;
-        }
-
-        public virtual void Sort() => CustomSort((list, a, b) => list.CompareStrings(list.items[a].Key, list.items[b].Key));
-
-        public delegate int TStringListSortCompare(TStringList List, int Index1, int Index2);
-
-        /// <summary>Sorts by Compare (a stable merge of the current order).</summary>
-        public virtual void CustomSort(TStringListSortCompare Compare)
-        {
-            if (items.Count < 2) return;
-            Changing();
-            var snapshot = new List<KeyValuePair<string, object>>(items);
-            var sortedOrder = new List<int>();
-            for (int i = 0; i < items.Count; i++) sortedOrder.Add(i);
-            MergeSort(sortedOrder, (a, b) => Compare(this, a, b));
-            for (int i = 0; i < sortedOrder.Count; i++) items[i] = snapshot[sortedOrder[i]];
-            Changed();
-        }
-
-        static void MergeSort(List<int> list, Comparison<int> cmp)
-        {
-            if (list.Count < 2) return;
-            int mid = list.Count / 2;
-            var left = list.GetRange(0, mid); var right = list.GetRange(mid, list.Count - mid);
-            MergeSort(left, cmp); MergeSort(right, cmp);
-            int l = 0, r = 0, k = 0;
-            while (l < left.Count && r < right.Count) list[k++] = cmp(left[l], right[r]) <= 0 ? left[l++] : right[r++];
-            while (l < left.Count) list[k++] = left[l++];
-            while (r < right.Count) list[k++] = right[r++];
-        }
-
-        public bool Sorted { get => sorted; set { if (sorted != value) { if (value) Sort(); sorted = value; } } }
-        public TDuplicates Duplicates { get => duplicates; set => duplicates = value; }
-        public bool CaseSensitive { get => caseSensitive; set { if (caseSensitive != value) { caseSensitive = value; if (sorted) Sort(); } } }
 
         public override void Dispose() { OnChange = null; OnChanging = null; items.Clear(); }
 
@@ -382,10 +214,7 @@ namespace Elrevia.Vcl.Classes
         }
     }
 
-    public class TCollectionItemClass : TAliasTypeBase
-    {
-        public Type GetOriginalType() => typeof(TCollectionItem.CollectionItemClass);
-    }
+    public class TCollectionItemClass : TAliasTypeBase { }
 
     public class TCollection : MarshalByRefObject, IPersistentHooks, IDisposable
     {
@@ -395,7 +224,6 @@ namespace Elrevia.Vcl.Classes
 
         public TCollection(TCollectionItem.CollectionItemClass ItemClass) { itemClass = ItemClass; }
 
-        public TCollectionItem.CollectionItemClass ItemClass => itemClass;
         public int Count => items.Count;
         public int UpdateCount => updateCount;
 
@@ -415,13 +243,6 @@ namespace Elrevia.Vcl.Classes
             Added(item);
             return item;
         }
-        public TCollectionItem Insert(int Index)
-        {
-            TCollectionItem item = Add();
-            item.Index = Index;
-            return item;
-        }
-        public void Delete(int Index) => TObjectHelper.Free(GetItem(Index));
         public void Clear()
         {
             if (items.Count == 0) return;
@@ -446,11 +267,6 @@ namespace Elrevia.Vcl.Classes
             Item.collection = null;
             Notify(Item, TCollectionNotification.cnDeleting);
             Changed();
-        }
-        internal void MoveItem(TCollectionItem Item, int NewIndex)
-        {
-            items.Remove(Item);
-            items.Insert(System.Math.Max(0, System.Math.Min(NewIndex, items.Count)), Item);
         }
         internal int IndexOfItem(TCollectionItem Item) => items.IndexOf(Item);
 
@@ -483,8 +299,6 @@ namespace Elrevia.Vcl.Classes
         void IPersistentHooks.DefineProperties(TFiler Filer) => DefineProperties(Filer);
         protected internal virtual MarshalByRefObject GetOwner() => null;
         MarshalByRefObject IPersistentHooks.GetOwner() => GetOwner();
-        public MarshalByRefObject Owner => GetOwner();
-        public virtual string GetNamePath() => TPersistentHelper.GetNamePath(this);
 
         public virtual void Dispose() { updateCount = 1; Clear(); }
         public void Free() => TObjectHelper.Free(this);
@@ -534,20 +348,9 @@ namespace Elrevia.Vcl.Classes
         public TCollection Collection { get => collection; set => SetCollection(value); }
         public int ID => id;
 
-        public int Index
-        {
-            get => collection?.IndexOfItem(this) ?? -1;
-            set
-            {
-                if (collection == null || value == Index) return;
-                collection.MoveItem(this, value);
-                Changed(true);
-            }
-        }
+        public int Index => collection?.IndexOfItem(this) ?? -1;
 
         protected internal virtual string GetDisplayName() => GetType().Name;
-        protected internal virtual void SetDisplayName(string Value) => Changed(false);
-        public string DisplayName { get => GetDisplayName(); set => SetDisplayName(value); }
 
         /// <summary>Tells the collection; all items when AllItems, else this one.</summary>
         protected internal void Changed(bool AllItems)
@@ -562,8 +365,6 @@ namespace Elrevia.Vcl.Classes
         void IPersistentHooks.DefineProperties(TFiler Filer) => DefineProperties(Filer);
         protected internal virtual MarshalByRefObject GetOwner() => collection;
         MarshalByRefObject IPersistentHooks.GetOwner() => GetOwner();
-        public virtual string GetNamePath() =>
-            collection == null ? GetType().Name : SysUtils.Unit.Format("%s[%d]", new object[] { collection.GetNamePath(), Index });
 
         public virtual void Dispose() { SetCollection(null); }
         public void Free() => TObjectHelper.Free(this);
@@ -582,14 +383,7 @@ namespace Elrevia.Vcl.Classes
     {
         readonly List<bool> bits = new List<bool>();
 
-        public int Size
-        {
-            get => bits.Count;
-            set { while (bits.Count > value) bits.RemoveAt(bits.Count - 1); while (bits.Count < value) bits.Add(false); }
-        }
-        public bool get_Bits(int Index) => Index < bits.Count && bits[Index];
-        public void set_Bits(int Index, bool Value) { if (Index >= bits.Count) Size = Index + 1; bits[Index] = Value; }
+        public void set_Bits(int Index, bool Value) { while (bits.Count <= Index) bits.Add(false); bits[Index] = Value; }
         public void Dispose() { }
-        public void Free() { }
     }
 }

@@ -2,10 +2,7 @@
 // directives; their members come with the parts that call them.
 namespace Elrevia.Vcl.TypInfo
 {
-    public class Unit
-    {
-        public const string DotSep = ".";
-    }
+    public class Unit { }
 }
 
 namespace Elrevia.Vcl.Types

@@ -15,7 +15,7 @@ namespace Elrevia.Vcl.Classes
         protected abstract Stream Inner { get; }
 
         public long Position { get => Inner.Position; set => Inner.Position = value; }
-        public long Size { get => Inner.Length; set => Inner.SetLength(value); }
+        public long Size => Inner.Length;
 
         public int Read(byte[] Buffer, int Count) => Inner.Read(Buffer, 0, Count);
         /// <summary>Reads into Buffer, which grows to Count bytes when it is shorter.</summary>
@@ -79,8 +79,6 @@ namespace Elrevia.Vcl.Classes
         readonly MemoryStream stream = new MemoryStream();
         protected override Stream Inner => stream;
         public byte[] Memory => stream.ToArray();
-        public void Clear() => stream.SetLength(0);
-        public void LoadFromStream(TStream Stream) { Clear(); CopyFrom(Stream, 0); Position = 0; }
         public void SaveToStream(TStream Stream) { if (Size > 0) Stream.WriteBuffer(Memory, (int)Size); }
     }
 
@@ -105,12 +103,10 @@ namespace Elrevia.Vcl.Classes
 
         /// <summary>The ancestor component being compared against while writing; null otherwise.</summary>
         public object Ancestor;
-        public Component Root;
 
         public abstract void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData);
         public abstract void DefineBinaryProperty(string Name, TStreamProc ReadData, TStreamProc WriteData, bool HasData);
         public virtual void Dispose() { }
-        public void Free() => Dispose();
     }
 
     public class TReader : TFiler

@@ -21,8 +21,7 @@ namespace Elrevia.Vcl.SysUtils
 
     public struct TSysLocale
     {
-        public int DefaultLCID, PriLangID, SubLangID;
-        public bool FarEast, MiddleEast;
+        public bool FarEast;
     }
 
     public class EAbort : Exception { public EAbort(string msg) : base(msg) { } }

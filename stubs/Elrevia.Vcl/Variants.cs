@@ -17,8 +17,8 @@ namespace Elrevia.Vcl.Variants
     public class Unit
     {
         public const int varEmpty = 0, varNull = 1, varSmallint = 2, varInteger = 3, varSingle = 4, varDouble = 5,
-            varCurrency = 6, varDate = 7, varOleStr = 8, varDispatch = 9, varError = 10, varBoolean = 11, varVariant = 12,
-            varUnknown = 13, varDecimal = 14, varShortInt = 16, varByte = 17, varWord = 18, varLongWord = 19, varInt64 = 20,
+            varCurrency = 6, varDate = 7, varOleStr = 8, varBoolean = 11, varVariant = 12,
+            varDecimal = 14, varShortInt = 16, varByte = 17, varWord = 18, varLongWord = 19, varInt64 = 20,
             varUInt64 = 21, varObject = 0x49, varString = 0x100, varTypeMask = 0xFFF, varArray = 0x2000;
         const int FirstCustomType = 0x10F;
 
