@@ -11,7 +11,6 @@ namespace Elrevia.Delphi.System
     {
         protected internal RuntimeTypeHandle FInstanceTypeHandle;
         protected internal ClassReference FClassParent;
-        protected static ClassReference DefaultInstance;
 
         public Type InstanceType => Type.GetTypeFromHandle(FInstanceTypeHandle);
     }

@@ -76,5 +76,10 @@ namespace Elrevia.Vcl.Db
         protected internal abstract void InternalClose();
         protected internal abstract bool IsCursorOpen();
         protected internal abstract void InternalInitFieldDefs();
+
+        public partial class DataSetClass
+        {
+            public static DataSetClass DefaultInstance;
+        }
     }
 }
