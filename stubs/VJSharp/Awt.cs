@@ -10,23 +10,12 @@ namespace java.awt
         public int x;
         public int y;
 
-        public Point() { }
         public Point(int x, int y) { this.x = x; this.y = y; }
         public Point(Point p) { x = p.x; y = p.y; }
 
-        public double getX() { return x; }
-        public double getY() { return y; }
-        public Point getLocation() { return new Point(x, y); }
         public void setLocation(Point p) { x = p.x; y = p.y; }
         public void setLocation(int x, int y) { this.x = x; this.y = y; }
-        /// <summary>Java rounds the doubles to the nearest int.</summary>
-        public void setLocation(double x, double y) { this.x = (int)java.lang.Math.round(x); this.y = (int)java.lang.Math.round(y); }
-        public void move(int x, int y) { this.x = x; this.y = y; }
         public void translate(int dx, int dy) { x += dx; y += dy; }
-        public double distance(Point p) { return distance(x, y, p.x, p.y); }
-        public double distance(double px, double py) { return distance(x, y, px, py); }
-        public static double distance(double x1, double y1, double x2, double y2) { return java.lang.Math.sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1)); }
-        public virtual object clone() { return new Point(x, y); }
         public override bool Equals(object o) { return o is Point p && p.x == x && p.y == y; }
         public override int GetHashCode() { return unchecked(x * 31 + y); }
         public override string ToString() { return "java.awt.Point[x=" + x + ",y=" + y + "]"; }
@@ -37,22 +26,15 @@ namespace java.awt
         public int width;
         public int height;
 
-        public Dimension() { }
         public Dimension(int width, int height) { this.width = width; this.height = height; }
         public Dimension(Dimension d) { width = d.width; height = d.height; }
 
-        public double getWidth() { return width; }
-        public double getHeight() { return height; }
-        public Dimension getSize() { return new Dimension(width, height); }
-        public void setSize(int width, int height) { this.width = width; this.height = height; }
-        public void setSize(Dimension d) { width = d.width; height = d.height; }
-        public virtual object clone() { return new Dimension(width, height); }
         public override bool Equals(object o) { return o is Dimension d && d.width == width && d.height == height; }
         public override int GetHashCode() { return unchecked(width * 31 + height); }
         public override string ToString() { return "java.awt.Dimension[width=" + width + ",height=" + height + "]"; }
     }
 
-    /// <summary>Java's rectangle: contains and intersects count the right and bottom edges out; empty when width or height is not positive.</summary>
+    /// <summary>Java's rectangle: add stretches it over a point.</summary>
     public class Rectangle : java.lang.Cloneable
     {
         public int x;
@@ -62,64 +44,16 @@ namespace java.awt
 
         public Rectangle() { }
         public Rectangle(int x, int y, int width, int height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public Rectangle(int width, int height) : this(0, 0, width, height) { }
         public Rectangle(Point p, Dimension d) : this(p.x, p.y, d.width, d.height) { }
-        public Rectangle(Point p) : this(p.x, p.y, 0, 0) { }
-        public Rectangle(Dimension d) : this(0, 0, d.width, d.height) { }
         public Rectangle(Rectangle r) : this(r.x, r.y, r.width, r.height) { }
 
-        public double getX() { return x; }
-        public double getY() { return y; }
-        public double getWidth() { return width; }
-        public double getHeight() { return height; }
-        public double getMaxX() { return x + (double)width; }
         public Rectangle getBounds() { return new Rectangle(x, y, width, height); }
         public Point getLocation() { return new Point(x, y); }
         public Dimension getSize() { return new Dimension(width, height); }
         public void setBounds(int x, int y, int width, int height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public void setBounds(Rectangle r) { setBounds(r.x, r.y, r.width, r.height); }
         public void setLocation(int x, int y) { this.x = x; this.y = y; }
-        public void setLocation(Point p) { x = p.x; y = p.y; }
         public void setSize(int width, int height) { this.width = width; this.height = height; }
-        public void setSize(Dimension d) { width = d.width; height = d.height; }
         public void translate(int dx, int dy) { x += dx; y += dy; }
-        public void grow(int h, int v) { x -= h; y -= v; width += 2 * h; height += 2 * v; }
-        public bool isEmpty() { return width <= 0 || height <= 0; }
-
-        public bool contains(int px, int py)
-        {
-            if ((width | height) < 0) return false;
-            return px >= x && py >= y && px < x + width && py < y + height;
-        }
-
-        public bool contains(Point p) { return contains(p.x, p.y); }
-
-        public bool contains(Rectangle r)
-        {
-            if (isEmpty() || r.width < 0 || r.height < 0) return false;
-            return r.x >= x && r.y >= y && r.x + r.width <= x + width && r.y + r.height <= y + height;
-        }
-
-        public bool intersects(Rectangle r)
-        {
-            if (isEmpty() || r.isEmpty()) return false;
-            return r.x < x + width && r.x + r.width > x && r.y < y + height && r.y + r.height > y;
-        }
-
-        public Rectangle intersection(Rectangle r)
-        {
-            int x1 = System.Math.Max(x, r.x), y1 = System.Math.Max(y, r.y);
-            long x2 = System.Math.Min((long)x + width, (long)r.x + r.width), y2 = System.Math.Min((long)y + height, (long)r.y + r.height);
-            return new Rectangle(x1, y1, (int)System.Math.Max(x2 - x1, int.MinValue), (int)System.Math.Max(y2 - y1, int.MinValue));
-        }
-
-        public Rectangle union(Rectangle r)
-        {
-            int x1 = System.Math.Min(x, r.x), y1 = System.Math.Min(y, r.y);
-            int x2 = System.Math.Max(x + width, r.x + r.width), y2 = System.Math.Max(y + height, r.y + r.height);
-            return new Rectangle(x1, y1, x2 - x1, y2 - y1);
-        }
-
         public void add(int px, int py)
         {
             int x1 = System.Math.Min(x, px), y1 = System.Math.Min(y, py);
@@ -128,8 +62,6 @@ namespace java.awt
         }
 
         public void add(Point p) { add(p.x, p.y); }
-        public void add(Rectangle r) { setBounds(union(r)); }
-        public virtual object clone() { return new Rectangle(x, y, width, height); }
         public override bool Equals(object o) { return o is Rectangle r && r.x == x && r.y == y && r.width == width && r.height == height; }
         public override int GetHashCode() { return unchecked(((x * 31 + y) * 31 + width) * 31 + height); }
         public override string ToString() { return "java.awt.Rectangle[x=" + x + ",y=" + y + ",width=" + width + ",height=" + height + "]"; }
@@ -154,8 +86,6 @@ namespace java.awt
 
         public Font(string name, int style, int size) { this.name = name; this.style = style; this.size = size; }
 
-        public string getName() { return name; }
-        public int getSize() { return size; }
     }
 
     /// <summary>A drawing surface; the host that paints is not here, so subclasses decide what drawing does.</summary>

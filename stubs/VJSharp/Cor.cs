@@ -52,9 +52,7 @@ namespace com.ms.vjsharp.lang
 
         public static java.lang.Class getClass(object o) { return java.lang.Class.FromType(o.GetType()); }
 
-        public static int hashCode(object o) { return o.GetHashCode(); }
 
-        public static bool equals(object a, object b) { return a.Equals(b); }
 
         /// <summary>Object.clone: a shallow copy; Java throws CloneNotSupportedException for classes not marked Cloneable.</summary>
         public static object clone(object o)

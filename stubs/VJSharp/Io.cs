@@ -11,15 +11,12 @@ namespace java.io
 
     public class IOException : java.lang.Exception
     {
-        public IOException() { }
         public IOException(string message) : base(message) { }
     }
 
     public abstract class OutputStream
     {
         public abstract void write(int b);
-        public virtual void write(sbyte[] b) { write(b, 0, b.Length); }
-        public virtual void write(sbyte[] b, int off, int len) { for (int i = 0; i < len; i++) write(b[off + i]); }
         public virtual void flush() { }
         public virtual void close() { flush(); }
     }
@@ -57,7 +54,6 @@ namespace java.io
 
     public class BufferedOutputStream : FilterOutputStream
     {
-        public BufferedOutputStream(OutputStream @out) : base(@out) { }
         public BufferedOutputStream(OutputStream @out, int size) : base(@out) { }
     }
 
@@ -77,7 +73,6 @@ namespace java.io
 
         public override void write(int b) { writer.Write((char)(b & 255)); }
         public void print(string s) { writer.Write(s ?? "null"); }
-        public void print(object o) { writer.Write(com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); }
         public void println() { writer.WriteLine(); }
         public void println(string s) { writer.WriteLine(s ?? "null"); }
         public void println(object o) { writer.WriteLine(com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); }

@@ -35,56 +35,47 @@ namespace java.lang
 
     public class CloneNotSupportedException : Exception
     {
-        public CloneNotSupportedException() { }
         public CloneNotSupportedException(string message) : base(message) { }
     }
 
     public class InstantiationException : Exception
     {
-        public InstantiationException() { }
         public InstantiationException(string message) : base(message) { }
     }
 
     public class IllegalAccessException : Exception
     {
-        public IllegalAccessException() { }
         public IllegalAccessException(string message) : base(message) { }
     }
 
     public class ClassNotFoundException : Exception
     {
-        public ClassNotFoundException() { }
         public ClassNotFoundException(string message) : base(message) { }
     }
 
     public class NegativeArraySizeException : RuntimeException
     {
         public NegativeArraySizeException() { }
-        public NegativeArraySizeException(string message) : base(message) { }
     }
 
     public class IllegalArgumentException : RuntimeException
     {
-        public IllegalArgumentException() { }
         public IllegalArgumentException(string message) : base(message) { }
     }
 
     public class IllegalStateException : RuntimeException
     {
         public IllegalStateException() { }
-        public IllegalStateException(string message) : base(message) { }
     }
 
     public class IndexOutOfBoundsException : RuntimeException
     {
-        public IndexOutOfBoundsException() { }
         public IndexOutOfBoundsException(string message) : base(message) { }
     }
 
     public class UnsupportedOperationException : RuntimeException
     {
         public UnsupportedOperationException() { }
-        public UnsupportedOperationException(string message) : base(message) { }
     }
 
     /// <summary>A class object; one per type, so it can be a map key.</summary>
@@ -141,20 +132,11 @@ namespace java.lang
 
     public sealed class Math
     {
-        public const double PI = global::System.Math.PI;
         private static java.util.Random generator;
 
         public static int abs(int a) { return a < 0 ? -a : a; }
-        public static long abs(long a) { return a < 0 ? -a : a; }
-        public static float abs(float a) { return global::System.Math.Abs(a); }
-        public static double abs(double a) { return global::System.Math.Abs(a); }
         public static int max(int a, int b) { return a >= b ? a : b; }
-        public static long max(long a, long b) { return a >= b ? a : b; }
-        public static float max(float a, float b) { return global::System.Math.Max(a, b); }
-        public static double max(double a, double b) { return global::System.Math.Max(a, b); }
         public static int min(int a, int b) { return a <= b ? a : b; }
-        public static long min(long a, long b) { return a <= b ? a : b; }
-        public static float min(float a, float b) { return global::System.Math.Min(a, b); }
         public static double min(double a, double b) { return global::System.Math.Min(a, b); }
 
         /// <summary>Java rounds half up: floor(a + 0.5), with Java's saturating cast.</summary>
@@ -187,20 +169,14 @@ namespace java.lang
         private readonly global::System.Text.StringBuilder sb;
 
         public StringBuffer() { sb = new global::System.Text.StringBuilder(); }
-        public StringBuffer(int capacity) { sb = new global::System.Text.StringBuilder(capacity); }
         public StringBuffer(string s) { sb = new global::System.Text.StringBuilder(s); }
 
         public StringBuffer append(string s) { sb.Append(s ?? "null"); return this; }
         public StringBuffer append(object o) { sb.Append(com.ms.vjsharp.lang.ObjectImpl.jloToString(o)); return this; }
-        public StringBuffer append(char c) { sb.Append(c); return this; }
-        public StringBuffer append(char[] c) { sb.Append(c); return this; }
         public StringBuffer append(bool b) { sb.Append(b ? "true" : "false"); return this; }
         public StringBuffer append(int i) { sb.Append(i); return this; }
-        public StringBuffer append(long l) { sb.Append(l); return this; }
         public StringBuffer append(float f) { sb.Append(Float.toString(f)); return this; }
         public StringBuffer append(double d) { sb.Append(Double.toString(d)); return this; }
-        public int length() { return sb.Length; }
-        public string toString() { return sb.ToString(); }
         public override string ToString() { return sb.ToString(); }
     }
 
@@ -213,8 +189,6 @@ namespace java.lang
 
     public sealed class Integer : Number, Comparable
     {
-        public const int MAX_VALUE = int.MaxValue;
-        public const int MIN_VALUE = int.MinValue;
         private readonly int value;
 
         public Integer(int value) { this.value = value; }
@@ -259,7 +233,6 @@ namespace java.lang
 
     public sealed class Double : Number, Comparable
     {
-        public const double MAX_VALUE = double.MaxValue;
         /// <summary>Java's MIN_VALUE is the smallest positive double, not the most negative one.</summary>
         public const double MIN_VALUE = double.Epsilon;
         private readonly double value;
@@ -325,12 +298,10 @@ namespace java.lang
     public class NullPointerException : RuntimeException
     {
         public NullPointerException() { }
-        public NullPointerException(string message) : base(message) { }
     }
 
     public class NumberFormatException : IllegalArgumentException
     {
-        public NumberFormatException() { }
         public NumberFormatException(string message) : base(message) { }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the J# runtime's java.util collections (vjslib), behaving as Java's do: equals and
 // hashCode through Equals and GetHashCode, null keys and values in HashMap, TreeMap ordered through
-// Comparable or a Comparator, iterators that remove through the collection.
+// Comparable, iterators that remove through the collection.
 using System;
 using System.Collections.Generic;
 
@@ -19,20 +19,13 @@ namespace java.util
         object nextElement();
     }
 
-    public interface Comparator
-    {
-        int compare(object a, object b);
-    }
-
     public interface Collection
     {
         int size();
-        bool isEmpty();
         bool contains(object o);
         bool add(object o);
         bool remove(object o);
         bool addAll(Collection c);
-        void clear();
         Iterator iterator();
         object[] toArray();
     }
@@ -40,8 +33,6 @@ namespace java.util
     public interface List : Collection
     {
         object get(int index);
-        object set(int index, object o);
-        void add(int index, object o);
         object remove(int index);
         int indexOf(object o);
         bool addAll(int index, Collection c);
@@ -54,34 +45,20 @@ namespace java.util
     public interface Map
     {
         int size();
-        bool isEmpty();
         object get(object key);
         object put(object key, object value);
-        object remove(object key);
-        bool containsKey(object key);
-        bool containsValue(object value);
-        void putAll(Map m);
-        void clear();
         Set keySet();
-        Collection values();
         Set entrySet();
 
         public interface Entry
         {
             object getKey();
             object getValue();
-            object setValue(object value);
         }
     }
 
-    public interface SortedMap : Map
-    {
-        object firstKey();
-        object lastKey();
-    }
-
     /// <summary>Iterates a snapshot of elements; remove goes through to the owner.</summary>
-    internal sealed class SnapshotIterator : Iterator, Enumeration
+    internal sealed class SnapshotIterator : Iterator
     {
         private readonly object[] items;
         private readonly Action<object> remover;
@@ -106,9 +83,6 @@ namespace java.util
             canRemove = false;
             remover(items[index - 1]);
         }
-
-        public bool hasMoreElements() { return hasNext(); }
-        public object nextElement() { return next(); }
     }
 
     public abstract class AbstractCollection : Collection
@@ -172,7 +146,6 @@ namespace java.util
         public virtual object set(int index, object o) { throw new java.lang.UnsupportedOperationException(); }
         public virtual void add(int index, object o) { throw new java.lang.UnsupportedOperationException(); }
         public virtual object remove(int index) { throw new java.lang.UnsupportedOperationException(); }
-        public override bool add(object o) { add(size(), o); return true; }
         public override Iterator iterator() { return new Itr(this); }
 
         public virtual int indexOf(object o)
@@ -188,8 +161,6 @@ namespace java.util
             foreach (object o in items) add(index++, o);
             return items.Length > 0;
         }
-
-        public override void clear() { for (int i = size() - 1; i >= 0; i--) remove(i); }
 
         public override bool Equals(object o)
         {
@@ -240,7 +211,7 @@ namespace java.util
         }
     }
 
-    public class ArrayList : AbstractList, java.lang.Cloneable
+    public class ArrayList : AbstractList
     {
         internal List<object> items;
 
@@ -293,20 +264,12 @@ namespace java.util
         }
 
         public override object[] toArray() { return items.ToArray(); }
-
-        public virtual object clone()
-        {
-            ArrayList copy = (ArrayList)MemberwiseClone();
-            copy.items = new List<object>(items);
-            return copy;
-        }
     }
 
     public class Vector : ArrayList
     {
         public Vector() { }
         public Vector(int capacity) : base(capacity) { }
-        public Vector(Collection c) : base(c) { }
 
         public virtual void addElement(object o) { add(o); }
         public virtual object elementAt(int index) { return get(index); }
@@ -315,8 +278,6 @@ namespace java.util
         public virtual void removeElementAt(int index) { remove(index); }
         public virtual bool removeElement(object o) { return remove(o); }
         public virtual void removeAllElements() { clear(); }
-        public virtual object lastElement() { if (items.Count == 0) throw new NoSuchElementException(); return items[items.Count - 1]; }
-        public virtual Enumeration elements() { return new SnapshotIterator(items.ToArray(), null); }
     }
 
     public class Stack : Vector
@@ -358,8 +319,6 @@ namespace java.util
         /// <summary>The keys in iteration order.</summary>
         internal abstract object[] Keys();
 
-        public virtual bool isEmpty() { return size() == 0; }
-
         public virtual bool containsValue(object value)
         {
             foreach (object k in Keys()) if (AbstractCollection.Equal(value, get(k))) return true;
@@ -394,7 +353,6 @@ namespace java.util
 
             public object getKey() { return key; }
             public object getValue() { return map.get(key); }
-            public object setValue(object value) { return map.put(key, value); }
         }
         public virtual Collection values() { return new View(this, false); }
 
@@ -469,15 +427,12 @@ namespace java.util
     }
 
     /// <summary>Hash map with Java's null key; iterates in insertion order.</summary>
-    public class HashMap : AbstractMap, java.lang.Cloneable
+    public class HashMap : AbstractMap
     {
         private Dictionary<Key, object> entries;
         private List<object> order;
-        private int removed;
 
         public HashMap() { entries = new Dictionary<Key, object>(); order = new List<object>(); }
-        public HashMap(int capacity) : this() { }
-        public HashMap(Map m) : this() { putAll(m); }
 
         public override int size() { return entries.Count; }
 
@@ -512,49 +467,18 @@ namespace java.util
 
         public override void clear() { entries.Clear(); order.Clear(); }
         internal override object[] Keys() { return order.ToArray(); }
-
-        public virtual object clone()
-        {
-            HashMap copy = (HashMap)MemberwiseClone();
-            copy.entries = new Dictionary<Key, object>(entries);
-            copy.order = new List<object>(order);
-            return copy;
-        }
     }
 
-    /// <summary>Java's Hashtable: a map that takes no null keys or values, with Enumerations.</summary>
-    public class Hashtable : HashMap
+    /// <summary>Map sorted by its keys, through the keys' Comparable.</summary>
+    public class TreeMap : AbstractMap
     {
-        public Hashtable() { }
-        public Hashtable(int capacity) { }
-
-        public override object put(object key, object value)
-        {
-            if (key == null || value == null) throw new java.lang.NullPointerException();
-            return base.put(key, value);
-        }
-
-        public override object get(object key)
-        {
-            if (key == null) throw new java.lang.NullPointerException();
-            return base.get(key);
-        }
-    }
-
-    /// <summary>Map sorted by its keys, through the comparator or else the keys' Comparable.</summary>
-    public class TreeMap : AbstractMap, SortedMap
-    {
-        private readonly Comparator comparator;
         private readonly List<object> keys = new List<object>();
         private readonly List<object> vals = new List<object>();
 
         public TreeMap() { }
-        public TreeMap(Comparator comparator) { this.comparator = comparator; }
-        public TreeMap(Map m) { putAll(m); }
 
         private int Compare(object a, object b)
         {
-            if (comparator != null) return comparator.compare(a, b);
             if (a == null || b == null) throw new java.lang.NullPointerException();
             return ((java.lang.Comparable)a).compareTo(b);
         }
@@ -629,7 +553,6 @@ namespace java.util
         private readonly HashMap map = new HashMap();
 
         public HashSet() { }
-        public HashSet(Collection c) { addAll(c); }
 
         public override int size() { return map.size(); }
         public override bool contains(object o) { return map.containsKey(o); }
@@ -670,33 +593,15 @@ namespace java.util
 
         public virtual int nextInt() { return next(32); }
 
-        public virtual int nextInt(int n)
-        {
-            if (n <= 0) throw new java.lang.IllegalArgumentException("n must be positive");
-            if ((n & -n) == n) return (int)((n * (long)next(31)) >> 31);
-            int bits, val;
-            do
-            {
-                bits = next(31);
-                val = bits % n;
-            } while (bits - val + (n - 1) < 0);
-            return val;
-        }
-
         public virtual double nextDouble() { return unchecked(((long)next(26) << 27) + next(27)) * (1.0 / (1L << 53)); }
     }
 
     public class NoSuchElementException : java.lang.RuntimeException
     {
         public NoSuchElementException() { }
-        public NoSuchElementException(string message) : base(message) { }
     }
 
     public class EmptyStackException : java.lang.RuntimeException
-    {
-    }
-
-    public class ConcurrentModificationException : java.lang.RuntimeException
     {
     }
 }
