@@ -5,6 +5,5 @@ namespace com.tormera.modules.nlayout.graph
 	{
 		public const sbyte VERTEX = GraphSubset.VERTEX_CASE;
 		public const sbyte SIMPLE_EDGE = GraphSubset.SIMPLE_EDGE_CASE;
-		public const sbyte SEMI_EDGE = GraphSubset.SEMI_EDGE_CASE;
 	}
 }

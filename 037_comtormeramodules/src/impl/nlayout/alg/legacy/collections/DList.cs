@@ -59,11 +59,6 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.collections
 			return null;
 		}
 
-		public virtual bool contains(System.Object obj)
-		{
-			return count(obj) > 0;
-		}
-
 		public virtual int count(System.Object obj)
 		{
 			int result = 0;
@@ -149,11 +144,6 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.collections
 		public virtual System.Object front()
 		{
 			return items.get(0);
-		}
-
-		public virtual System.Object back()
-		{
-			return items.get(items.size() - 1);
 		}
 
 		public virtual System.Object popFront()
@@ -276,17 +266,6 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.collections
 			return container.items.get(index++);
 		}
 
-		public override bool Equals(System.Object obj)
-		{
-			DListIterator other = obj as DListIterator;
-			return other != null && other.container == container && other.index == index;
-		}
-
-		public override int GetHashCode()
-		{
-			return index;
-		}
-
 		public virtual System.Object Clone()
 		{
 			return MemberwiseClone();
@@ -321,11 +300,6 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.collections
 		{
 			int i = keys.indexOf(key);
 			return i >= 0 ? values.get(i) : null;
-		}
-
-		public virtual int size()
-		{
-			return keys.size();
 		}
 
 		public virtual HashMapIterator begin()

@@ -23,7 +23,6 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.service.layout
 		/// The same codes under the names the layouter reads them by.
 		/// </summary>
 		const int LAYOUTTYPE_AUTO = AutomaticLayout;
-		const int LAYOUTTYPE_INCREMENTAL = IncrementalLayout;
 		const int LAYOUTTYPE_SEMIAUTO = SemiautomaticLayout;
 		const int LAYOUTQUALITY_DRAFT = DraftQuality;
 		const int LAYOUTQUALITY_NORMAL = MediumQuality;
