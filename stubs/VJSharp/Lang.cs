@@ -139,9 +139,9 @@ namespace java.lang
         public static int min(int a, int b) { return a <= b ? a : b; }
         public static double min(double a, double b) { return global::System.Math.Min(a, b); }
 
-        /// <summary>Java rounds half up: floor(a + 0.5), with Java's saturating cast.</summary>
+        /// <summary>Java rounds half up: floor(a + 0.5), the sum taken in the argument's precision, with Java's saturating cast.</summary>
         public static long round(double a) { return com.ms.vjsharp.util.Utilities.doubleToLong(global::System.Math.Floor(a + 0.5d)); }
-        public static int round(float a) { return com.ms.vjsharp.util.Utilities.doubleToInt(global::System.Math.Floor(a + 0.5d)); }
+        public static int round(float a) { return com.ms.vjsharp.util.Utilities.doubleToInt(global::System.Math.Floor((float)(a + 0.5f))); }
 
         public static double ceil(double a) { return global::System.Math.Ceiling(a); }
         public static double sqrt(double a) { return global::System.Math.Sqrt(a); }
