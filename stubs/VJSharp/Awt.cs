@@ -79,13 +79,10 @@ namespace java.awt
         public override int GetHashCode() { return rgb; }
     }
 
+    /// <summary>Only handed on to a Graphics; nothing reads it back.</summary>
     public class Font
     {
-        private readonly string name;
-        private readonly int style, size;
-
-        public Font(string name, int style, int size) { this.name = name; this.style = style; this.size = size; }
-
+        public Font(string name, int style, int size) { }
     }
 
     /// <summary>A drawing surface; the host that paints is not here, so subclasses decide what drawing does.</summary>

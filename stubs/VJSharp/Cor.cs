@@ -7,22 +7,19 @@ namespace com.ms.vjsharp.cor
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
     public sealed class JavaFlagsAttribute : Attribute
     {
-        public JavaFlagsAttribute(int flags) { Flags = flags; }
-        public int Flags { get; }
+        public JavaFlagsAttribute(int flags) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
     public sealed class JavaThrownExceptionsAttribute : Attribute
     {
-        public JavaThrownExceptionsAttribute(string exceptions) { Exceptions = exceptions; }
-        public string Exceptions { get; }
+        public JavaThrownExceptionsAttribute(string exceptions) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
     public sealed class JavaInterfacesAttribute : Attribute
     {
-        public JavaInterfacesAttribute(string interfaces) { Interfaces = interfaces; }
-        public string Interfaces { get; }
+        public JavaInterfacesAttribute(string interfaces) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
