@@ -7,22 +7,19 @@ namespace com.ms.vjsharp.cor
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
     public sealed class JavaFlagsAttribute : Attribute
     {
-        public JavaFlagsAttribute(int flags) { Flags = flags; }
-        public int Flags { get; }
+        public JavaFlagsAttribute(int flags) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
     public sealed class JavaThrownExceptionsAttribute : Attribute
     {
-        public JavaThrownExceptionsAttribute(string exceptions) { Exceptions = exceptions; }
-        public string Exceptions { get; }
+        public JavaThrownExceptionsAttribute(string exceptions) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
     public sealed class JavaInterfacesAttribute : Attribute
     {
-        public JavaInterfacesAttribute(string interfaces) { Interfaces = interfaces; }
-        public string Interfaces { get; }
+        public JavaInterfacesAttribute(string interfaces) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = false)]
@@ -52,9 +49,7 @@ namespace com.ms.vjsharp.lang
 
         public static java.lang.Class getClass(object o) { return java.lang.Class.FromType(o.GetType()); }
 
-        public static int hashCode(object o) { return o.GetHashCode(); }
 
-        public static bool equals(object a, object b) { return a.Equals(b); }
 
         /// <summary>Object.clone: a shallow copy; Java throws CloneNotSupportedException for classes not marked Cloneable.</summary>
         public static object clone(object o)
