@@ -104,8 +104,6 @@ int SQLObjGetConnection(sq_conn *c, const char *db, const char *user, const char
 int SQLObjDisConnect(sq_conn *c) { return sq_disconnect(c); }
 int SQLObjFreeConnection(sq_conn *c) { return sq_free_conn(c); }
 
-int SQLObjGetConnectionOption(sq_conn *c, int opt, int *len, int *val) { return sq_get_opt(c->opts, opt, len, val); }
-
 int SQLObjSetConnectionOption(sq_conn *c, int opt, int val) { return sq_set_conn_opt(c, opt, (int)val, OPT_ISOLATION); }
 
 int SQLObjTransact(sq_conn *c, int cmd) { return sq_transact(c, cmd == TX_BEGIN ? 1 : cmd == TX_COMMIT ? 2 : 3); }
@@ -118,8 +116,6 @@ int SQLObjGetStatement(sq_conn *c, void **pp)
 }
 
 int SQLObjFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == FREE_DROP); }
-
-int SQLObjGetStatementOption(sq_stmt *s, int opt, int *len, int *val) { return sq_get_opt(s->opts, opt, len, val); }
 
 int SQLObjSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
 

@@ -121,8 +121,6 @@ int SQLGetConnection(sq_conn *c, const char *db, const char *user, const char *p
 int SQLDisConnect(sq_conn *c) { return sq_disconnect(c); }
 int SQLFreeConnection(sq_conn *c) { return sq_free_conn(c); }
 
-int SQLGetConnectionOption(sq_conn *c, int opt, int *len, int *val) { return sq_get_opt(c->opts, opt, len, val); }
-
 /* the value is an integer or, for string options, a pointer; both come in one register */
 int SQLSetConnectionOption(sq_conn *c, int opt, intptr_t val) { return sq_set_conn_opt(c, opt, (int)val, OPT_TXNISOLATION); }
 
@@ -139,8 +137,6 @@ int SQLGetStatement(sq_conn *c, void **pp)
 }
 
 int SQLFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == 1); }
-
-int SQLGetStatementOption(sq_stmt *s, int opt, int *len, int *val) { return sq_get_opt(s->opts, opt, len, val); }
 
 int SQLSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
 

@@ -140,8 +140,6 @@ int SQLGetConnection(sq_conn *c, const char *db, const char *user, const char *p
 int SQLDisConnect(sq_conn *c) { return sq_disconnect(c); }
 int SQLFreeConnection(sq_conn *c) { return sq_free_conn(c); }
 
-int SQLGetConnectionOption(sq_conn *c, int opt, int *len, int *val) { return sq_get_opt(c->opts, opt, len, val); }
-
 int SQLSetConnectionOption(sq_conn *c, int opt, int val) { return sq_set_conn_opt(c, opt, val, OPT_ISOLATION); }
 
 int SQLTransact(sq_conn *c, int cmd, int id, int gid, int iso)
@@ -158,8 +156,6 @@ int SQLGetStatement(sq_conn *c, void **pp)
 }
 
 int SQLFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == FREE_DROP); }
-
-int SQLGetStatementOption(sq_stmt *s, int opt, int *len, int *val) { return sq_get_opt(s->opts, opt, len, val); }
 
 int SQLSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
 
@@ -192,13 +188,6 @@ int SQLGetTimeStamp(const unsigned char *o, sq_ts *dest)
   memset(dest, 0, sizeof *dest);
   dest->year = (o[0] - 100) * 100 + (o[1] - 100); dest->month = o[2]; dest->day = o[3];
   dest->hour = o[4] - 1; dest->minute = o[5] - 1; dest->second = o[6] - 1;
-  return SQ_OK;
-}
-
-int SQLGetDate(const unsigned char *o, sq_ts *dest)
-{
-  SQLGetTimeStamp(o, dest);
-  dest->hour = dest->minute = dest->second = 0;
   return SQ_OK;
 }
 

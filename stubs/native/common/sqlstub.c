@@ -534,14 +534,6 @@ int sq_class(const char *decl, int stype, int *len, int *prec, int *scale)
   return cls;
 }
 
-int sq_get_opt(const int *opts, int opt, int *len, int *val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  if (val) *val = opts[opt];
-  if (len) *len = 4;
-  return SQ_OK;
-}
-
 int sq_set_opt(int *opts, int opt, int val)
 {
   if (opt < 0 || opt >= 64) return SQ_ERR;

@@ -76,7 +76,6 @@ int sq_copy_param(sq_stmt *s, int n, int kind, void *dest, int len, int *ind);
 int sq_blob_length(sq_stmt *s, int col, int *len, int *ind);
 int sq_lob_read(sq_conn *c, const void *rec, void *dest, int len);
 /* the option entry points the layers share; isolation is the layer's isolation option number */
-int sq_get_opt(const int *opts, int opt, int *len, int *val);
 int sq_set_opt(int *opts, int opt, int val);
 int sq_set_conn_opt(sq_conn *c, int opt, int val, int isolation);
 /* runs a catalogue query with parameters ?1 and ?2 (NULL or empty: no filter) */
