@@ -50,7 +50,6 @@ public class OracleTests : DriverJobs
 				Assert.True(r.IsDBNull(i));
 			Assert.False(r.Read());
 		}
-		Assert.Equal("X", new RenverelCommand("SELECT DUMMY FROM DUAL", conn).ExecuteScalar());
 	}
 
 	[Fact]

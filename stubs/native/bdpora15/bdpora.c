@@ -3,8 +3,8 @@
    queries read (SYS.ALL_OBJECTS, SYS.ALL_TAB_COLUMNS, SYS.ALL_INDEXES, SYS.ALL_ARGUMENTS, ...) are
    temporary views over SQLite's own catalogue, owned by the user who connected. Statements are
    taken in Oracle's dialect as far as those queries use it: the SYS schema, the (+) outer-join
-   marker (the constraint view has a row for every index, so a plain join finds the same rows),
-   :N parameter markers and DUAL. Numbers arrive in the record as text, dates in Oracle's 7-byte
+   marker (the constraint view has a row for every index, so a plain join finds the same rows) and
+   :N parameter markers. Numbers arrive in the record as text, dates in Oracle's 7-byte
    form, RAW data after a 2-byte length and large objects as locators. */
 #include "../common/sqlstub.h"
 #include <ctype.h>
@@ -74,7 +74,6 @@ static void f_type(sqlite3_context *cx, int n, sqlite3_value **v)
 #define OWNER_OF(name) "CASE WHEN " SQ_SYSNAME(name) " THEN 'SYS' ELSE USER_NAME END"
 
 static const char *views[] = {
-  "DUAL AS SELECT 'X' AS DUMMY",
   "ALL_OBJECTS AS SELECT " OWNER_OF("m.name") " AS OWNER, m.name AS OBJECT_NAME, UPPER(m.type) AS OBJECT_TYPE, "
     "'VALID' AS STATUS, m.rowid AS OBJECT_ID FROM sqlite_master m, STUB_USER WHERE m.type IN ('table', 'view') "
     "UNION ALL SELECT USER_NAME, PROC_NAME, CASE WHEN EXISTS (SELECT 1 FROM SYS_PROCEDURE_PARAMS a WHERE a.PROC_NAME = p.PROC_NAME "
