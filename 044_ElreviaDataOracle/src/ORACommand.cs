@@ -1079,7 +1079,7 @@ namespace Elrevia.Data.Oracle
       return iRet;
     }
 
-    unsafe internal int d()
+    unsafe internal int GetRecord()
     {
       int iRet = 0;
 	
@@ -1105,7 +1105,7 @@ namespace Elrevia.Data.Oracle
     /// <param name="iCol">short index to Column array of Column members</param>
     /// <param name="column">Column struct reference assigned to a new Column if index is valid</param>
     /// <returns>Error code - RENVEREL_SUCCESS</returns>
-    internal int a(short iCol, out Column column)
+    internal int GetColumn(short iCol, out Column column)
     {
       // An index out of range still returns success, with column set to null, so the caller must
       // check for null.
@@ -1120,20 +1120,20 @@ namespace Elrevia.Data.Oracle
       return renverelResult;
     }
 
-    internal byte[] e()
+    internal byte[] GetBufferedBlock()
     {
       return recordBlock;
     }
 
-    unsafe internal void* f()
+    unsafe internal void* getConnection()
     {
       return ORAConnObj.GetHandle();
     }
-    unsafe internal void *g()
+    unsafe internal void *getStatement()
     {
       return hstmt;
     }
-    internal short h()
+    internal short GetResultColCount()
     {
       return (short)iResultCols;
     }
@@ -1142,7 +1142,7 @@ namespace Elrevia.Data.Oracle
     /// Works like Execute for the next result set, except that SQLCur is null when that set has no
     /// columns.
     /// </summary>
-    unsafe internal int a(out ISQLCursor SQLCur, ref short nResultCols)
+    unsafe internal int GetNextCursor(out ISQLCursor SQLCur, ref short nResultCols)
     {
       int iRet = 0;
 

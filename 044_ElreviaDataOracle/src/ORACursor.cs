@@ -46,14 +46,14 @@ namespace Elrevia.Data.Oracle
         {
             // Next returns the command's status code, which is 0 on success, just like the other
             // methods here.
-            return this.command.d();
+            return this.command.GetRecord();
 
         }
 
         public int GetNextResult(out ISQLCursor SQLCur, ref short nResultCols)
         {
             int result = 0;
-            result = this.command.a(out SQLCur, ref nResultCols);
+            result = this.command.GetNextCursor(out SQLCur, ref nResultCols);
             return result;
         }
 
@@ -66,7 +66,7 @@ namespace Elrevia.Data.Oracle
 
         public short GetColumnCount()
         {
-            return this.command.h();
+            return this.command.GetResultColCount();
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Elrevia.Data.Oracle
             int result = 0;
             Column col = null;
 
-            result = this.command.a(uCol, out col);
+            result = this.command.GetColumn(uCol, out col);
             if ((result == 0) && (col != null))
                 szColName = col.szColName;
 
@@ -89,7 +89,7 @@ namespace Elrevia.Data.Oracle
         {
             int result = 0;
             Column col = null;
-            result = this.command.a(uCol, out col);
+            result = this.command.GetColumn(uCol, out col);
             if ((result == 0) && (col != null))
                 szTypeName = col.szColTypeName;
 
@@ -102,7 +102,7 @@ namespace Elrevia.Data.Oracle
             Column col = null;
 
 
-            result = this.command.a(uCol, out col);
+            result = this.command.GetColumn(uCol, out col);
             if ((result == 0) && (col != null))
             {
                 uType = col.uLogType;
@@ -119,7 +119,7 @@ namespace Elrevia.Data.Oracle
             Column col = null;
 
 
-            result = this.command.a(uCol, out col);
+            result = this.command.GetColumn(uCol, out col);
 
             if ((result == 0) && (col != null))
                 ulLength = (int)col.uLogLength;
@@ -144,13 +144,13 @@ namespace Elrevia.Data.Oracle
             // leaving the caller's old value.
             iInd = 0;
 
-            result = this.command.a(uColumn, out col);
+            result = this.command.GetColumn(uColumn, out col);
 
             if ((result == 0) && (col != null))
             {
                 // The record buffer holds the current row; when it is null no row is available, so
                 // the result stays 0 and iInd stays 0.
-                pRecBuffer = this.command.e();
+                pRecBuffer = this.command.GetBufferedBlock();
                 if (pRecBuffer != null)
                 {
                     unsafe
@@ -273,11 +273,11 @@ namespace Elrevia.Data.Oracle
             int iInd1 = 0;
 
             iInd = 0;
-            result = this.command.a(uColumn, out col);
+            result = this.command.GetColumn(uColumn, out col);
 
             if ((result == 0) && (col != null))
             {
-                pRecBuffer = this.command.e();
+                pRecBuffer = this.command.GetBufferedBlock();
                 if (pRecBuffer != null)
                 {
                     unsafe
@@ -319,12 +319,12 @@ namespace Elrevia.Data.Oracle
 
             iInd = 0;
 
-            result = this.command.a(uColumn, out col);
+            result = this.command.GetColumn(uColumn, out col);
 
 
             if ((result == 0) && (col != null))
             {
-                pRecBuffer = this.command.e();
+                pRecBuffer = this.command.GetBufferedBlock();
 
 
                 if (pRecBuffer  != null)
@@ -368,11 +368,11 @@ namespace Elrevia.Data.Oracle
 
             iInd = 0;
 
-            result = this.command.a(uColumn, out col);
+            result = this.command.GetColumn(uColumn, out col);
 
             if ((result == 0) && (col != null))
             {
-                pRecBuffer = this.command.e();
+                pRecBuffer = this.command.GetBufferedBlock();
 
                 if (pRecBuffer != null)
                 {
@@ -419,16 +419,16 @@ namespace Elrevia.Data.Oracle
             iInd = 0;
 
 
-            result = this.command.a(uColumn, out col);
+            result = this.command.GetColumn(uColumn, out col);
 
 
             if ((result == 0) && (col != null))
             {
-                pRecBuffer = this.command.e();
+                pRecBuffer = this.command.GetBufferedBlock();
                 // The connection and statement handles go to the native call along with the row
                 // data.
-                hdbc = this.command.f();
-                hstmt = this.command.g();
+                hdbc = this.command.getConnection();
+                hstmt = this.command.getStatement();
 
                 if (pRecBuffer != null)
                 {
@@ -472,12 +472,12 @@ namespace Elrevia.Data.Oracle
 
             iInd = 0;
 
-            result = this.command.a(uColumn, out col);
+            result = this.command.GetColumn(uColumn, out col);
 
 
             if ((result == 0) && (col != null))
             {
-                pRecBuffer = this.command.e();
+                pRecBuffer = this.command.GetBufferedBlock();
                 if (pRecBuffer != null)
                 {
                     unsafe

@@ -16,9 +16,9 @@ namespace Elrevia.Data.Oracle
             RenverelTimeStamp ts = new RenverelTimeStamp();
 
             result = GetIsNull(uColumn, ref iInd);
-            if ((result == 0) && (iInd == 0) && (this.command.a(uColumn, out col) == 0) && (col != null))
+            if ((result == 0) && (iInd == 0) && (this.command.GetColumn(uColumn, out col) == 0) && (col != null))
             {
-                byte[] pRecBuffer = this.command.e();
+                byte[] pRecBuffer = this.command.GetBufferedBlock();
                 fixed (byte* iRecBuffer = &pRecBuffer[col.uOffset])
                     result = RenverelORA.SQLGetTimeStamp((void*)iRecBuffer, &ts);
                 if (result == 0)
@@ -34,11 +34,11 @@ namespace Elrevia.Data.Oracle
             int iLength = 0;
 
             result = GetIsNull(uColumn, ref iInd);
-            if ((result == 0) && (iInd == 0) && (this.command.a(uColumn, out col) == 0) && (col != null))
+            if ((result == 0) && (iInd == 0) && (this.command.GetColumn(uColumn, out col) == 0) && (col != null))
             {
-                byte[] pRecBuffer = this.command.e();
+                byte[] pRecBuffer = this.command.GetBufferedBlock();
                 fixed (byte* iRecBuffer = &pRecBuffer[col.uOffset])
-                    result = RenverelORA.SQLGetBlobLength(this.command.f(), this.command.g(), (short)(uColumn + 1), (void*)iRecBuffer, &iLength);
+                    result = RenverelORA.SQLGetBlobLength(this.command.getConnection(), this.command.getStatement(), (short)(uColumn + 1), (void*)iRecBuffer, &iLength);
                 lBlobSize = iLength;
             }
             return result;
