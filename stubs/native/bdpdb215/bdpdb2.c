@@ -117,7 +117,8 @@ int SQLObjGetStatement(sq_conn *c, void **pp)
 
 int SQLObjFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == FREE_DROP); }
 
-int SQLObjSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
+/* statement options change nothing in SQLite */
+int SQLObjSetStatementOption(sq_stmt *s, int opt, int val) { (void)s; (void)opt; (void)val; return SQ_OK; }
 
 int SQLObjPrepare(sq_stmt *s, const char *sql) { return sq_prepare(s, sql); }
 int SQLObjExecute(sq_stmt *s, short *ncols) { return sq_execute(s, ncols); }

@@ -138,7 +138,8 @@ int SQLGetStatement(sq_conn *c, void **pp)
 
 int SQLFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == 1); }
 
-int SQLSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
+/* statement options change nothing in SQLite */
+int SQLSetStatementOption(sq_stmt *s, int opt, int val) { (void)s; (void)opt; (void)val; return SQ_OK; }
 
 int SQLPrepare(sq_stmt *s, const char *sql, int nparams) { (void)nparams; return sq_prepare(s, sql); }
 int SQLExecute(sq_stmt *s, short *ncols) { return sq_execute(s, ncols); }

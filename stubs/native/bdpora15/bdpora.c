@@ -156,7 +156,8 @@ int SQLGetStatement(sq_conn *c, void **pp)
 
 int SQLFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == FREE_DROP); }
 
-int SQLSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
+/* statement options change nothing in SQLite */
+int SQLSetStatementOption(sq_stmt *s, int opt, int val) { (void)s; (void)opt; (void)val; return SQ_OK; }
 
 /* drops the SYS schema from the catalogue views' names and the (+) outer-join marker */
 int SQLPrepare(sq_stmt *s, const char *sql)

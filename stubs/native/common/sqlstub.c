@@ -534,16 +534,8 @@ int sq_class(const char *decl, int stype, int *len, int *prec, int *scale)
   return cls;
 }
 
-int sq_set_opt(int *opts, int opt, int val)
-{
-  if (opt < 0 || opt >= 64) return SQ_ERR;
-  opts[opt] = val;
-  return SQ_OK;
-}
-
 int sq_set_conn_opt(sq_conn *c, int opt, int val, int isolation)
 {
-  if (sq_set_opt(c->opts, opt, val) != SQ_OK) return SQ_ERR;
   if (opt == isolation && c->db) /* 0 is a dirty read */
     sqlite3_exec(c->db, val == 0 ? "PRAGMA read_uncommitted = 1" : "PRAGMA read_uncommitted = 0", 0, 0, 0);
   return SQ_OK;

@@ -24,7 +24,6 @@ typedef struct sq_lob { struct sq_lob *next; void *owner; int id, len; unsigned 
 typedef struct sq_conn {
   sqlite3 *db;
   char err[1024];
-  int opts[64];
   int txn, lobid;
   sq_lob *lobs;
 } sq_conn;
@@ -46,7 +45,6 @@ typedef struct sq_stmt {
   char *sql;
   sqlite3_stmt *st;
   int ncols, row, done, changes, isproc, npars, catalog;
-  int opts[64];
   sq_col cols[SQ_MAXCOLS];
   sq_par pars[SQ_MAXPARS];
   int (*kind)(int phy, int sub);        /* the layer's type mapping of parameters */
@@ -75,8 +73,8 @@ int sq_copy(sq_stmt *s, int col, int kind, void *dest, int len, int *ind);
 int sq_copy_param(sq_stmt *s, int n, int kind, void *dest, int len, int *ind);
 int sq_blob_length(sq_stmt *s, int col, int *len, int *ind);
 int sq_lob_read(sq_conn *c, const void *rec, void *dest, int len);
-/* the option entry points the layers share; isolation is the layer's isolation option number */
-int sq_set_opt(int *opts, int opt, int val);
+/* the connection option entry point the layers share: of the options, only the isolation (the
+   layer's isolation option number) changes what SQLite does */
 int sq_set_conn_opt(sq_conn *c, int opt, int val, int isolation);
 /* runs a catalogue query with parameters ?1 and ?2 (NULL or empty: no filter) */
 int sq_catalog(sq_stmt *s, const char *sql, const char *a, const char *b, short *ncols);
