@@ -103,7 +103,7 @@ namespace Elrevia.Data.Provider
 			return s;
 		}
 
-		public RenverelType GetRenverelType(int i, out RenverelType subType)
+		private RenverelType GetRenverelType(int i, out RenverelType subType)
 		{
 			short type = 0, sub = 0;
 			Check(cursor, cursor.GetColumnType((short)i, ref type, ref sub));
