@@ -19,7 +19,8 @@ namespace Elrevia.Data.Interbase.Example
 		{
 			IntPtr[] status = new IntPtr[20];
 			uint db = 0, tr = 0;
-			string sql = "CREATE DATABASE '" + path.Replace("'", "''") + "' USER '" + user + "' PASSWORD '" + password + "' DEFAULT CHARACTER SET NONE";
+			// CREATE DATABASE takes no parameters: its values go in as quoted literals.
+			string sql = "CREATE DATABASE '" + path.Replace("'", "''") + "' USER '" + user.Replace("'", "''") + "' PASSWORD '" + password.Replace("'", "''") + "' DEFAULT CHARACTER SET NONE";
 			isc_dsql_execute_immediate(status, ref db, ref tr, 0, sql, 3, IntPtr.Zero);
 			if (status[1] != IntPtr.Zero)
 				throw new InvalidOperationException("CREATE DATABASE failed with status " + status[1]);
