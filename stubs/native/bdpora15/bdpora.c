@@ -3,8 +3,8 @@
    queries read (SYS.ALL_OBJECTS, SYS.ALL_TAB_COLUMNS, SYS.ALL_INDEXES, SYS.ALL_ARGUMENTS, ...) are
    temporary views over SQLite's own catalogue, owned by the user who connected. Statements are
    taken in Oracle's dialect as far as those queries use it: the SYS schema, the (+) outer-join
-   marker (the constraint view has a row for every index, so a plain join finds the same rows),
-   :N parameter markers and DUAL. Numbers arrive in the record as text, dates in Oracle's 7-byte
+   marker (the constraint view has a row for every index, so a plain join finds the same rows) and
+   :N parameter markers. Numbers arrive in the record as text, dates in Oracle's 7-byte
    form, RAW data after a 2-byte length and large objects as locators. */
 #include "../common/sqlstub.h"
 #include <ctype.h>
@@ -74,7 +74,6 @@ static void f_type(sqlite3_context *cx, int n, sqlite3_value **v)
 #define OWNER_OF(name) "CASE WHEN " SQ_SYSNAME(name) " THEN 'SYS' ELSE USER_NAME END"
 
 static const char *views[] = {
-  "DUAL AS SELECT 'X' AS DUMMY",
   "ALL_OBJECTS AS SELECT " OWNER_OF("m.name") " AS OWNER, m.name AS OBJECT_NAME, UPPER(m.type) AS OBJECT_TYPE, "
     "'VALID' AS STATUS, m.rowid AS OBJECT_ID FROM sqlite_master m, STUB_USER WHERE m.type IN ('table', 'view') "
     "UNION ALL SELECT USER_NAME, PROC_NAME, CASE WHEN EXISTS (SELECT 1 FROM SYS_PROCEDURE_PARAMS a WHERE a.PROC_NAME = p.PROC_NAME "
@@ -140,8 +139,6 @@ int SQLGetConnection(sq_conn *c, const char *db, const char *user, const char *p
 int SQLDisConnect(sq_conn *c) { return sq_disconnect(c); }
 int SQLFreeConnection(sq_conn *c) { return sq_free_conn(c); }
 
-int SQLGetConnectionOption(sq_conn *c, int opt, int *len, int *val) { return sq_get_opt(c->opts, opt, len, val); }
-
 int SQLSetConnectionOption(sq_conn *c, int opt, int val) { return sq_set_conn_opt(c, opt, val, OPT_ISOLATION); }
 
 int SQLTransact(sq_conn *c, int cmd, int id, int gid, int iso)
@@ -159,9 +156,8 @@ int SQLGetStatement(sq_conn *c, void **pp)
 
 int SQLFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == FREE_DROP); }
 
-int SQLGetStatementOption(sq_stmt *s, int opt, int *len, int *val) { return sq_get_opt(s->opts, opt, len, val); }
-
-int SQLSetStatementOption(sq_stmt *s, int opt, int val) { return sq_set_opt(s->opts, opt, val); }
+/* statement options change nothing in SQLite */
+int SQLSetStatementOption(sq_stmt *s, int opt, int val) { (void)s; (void)opt; (void)val; return SQ_OK; }
 
 /* drops the SYS schema from the catalogue views' names and the (+) outer-join marker */
 int SQLPrepare(sq_stmt *s, const char *sql)
@@ -192,13 +188,6 @@ int SQLGetTimeStamp(const unsigned char *o, sq_ts *dest)
   memset(dest, 0, sizeof *dest);
   dest->year = (o[0] - 100) * 100 + (o[1] - 100); dest->month = o[2]; dest->day = o[3];
   dest->hour = o[4] - 1; dest->minute = o[5] - 1; dest->second = o[6] - 1;
-  return SQ_OK;
-}
-
-int SQLGetDate(const unsigned char *o, sq_ts *dest)
-{
-  SQLGetTimeStamp(o, dest);
-  dest->hour = dest->minute = dest->second = 0;
   return SQ_OK;
 }
 
