@@ -173,10 +173,10 @@ namespace IdReplySMTP
 			}
 			
 			/// <summary>
-			/// Overrides the base error factory with an SMTP enhanced code; AEnhancedType defaults
-			/// to ectOther when omitted.
+			/// Virtual, as in the POP3 reply error: no base error factory takes an SMTP enhanced
+			/// code. AEnhancedType defaults to ectOther when omitted.
 			/// </summary>
-			public override object CreateError([In] int AErrCode, TIdSMTPEnhancedCode AEnhanced, [In] string AReplyMessage, [DefaultParameterValue(IdReplySMTP.TIdSMTPEnhancedCodeType.ectOther), In] TIdSMTPEnhancedCodeType AEnhancedType)
+			public virtual object CreateError([In] int AErrCode, TIdSMTPEnhancedCode AEnhanced, [In] string AReplyMessage, [DefaultParameterValue(IdReplySMTP.TIdSMTPEnhancedCodeType.ectOther), In] TIdSMTPEnhancedCodeType AEnhancedType)
 			{
 				return new IdReplySMTP.EIdSMTPReplyError(AErrCode, AEnhanced, AReplyMessage, AEnhancedType);
 			}
