@@ -1,0 +1,77 @@
+// The modelling host's part in the example: the plug-in's directories (as 048's PluginConfig gives them),
+// a model with one project and one diagram, and a module manager whose one module registers the Note
+// images by size (as 008's module does) and tells its listeners, as 048's ModuleManagerImpl does, that
+// the modules are loaded.
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using Elrevia.Together.CoreResources;
+using Elrevia.Together.DesignModel.DSModel.TgSupport;
+using Elrevia.Together.OpenAPI3.Config;
+using Elrevia.Together.OpenAPI3.Model;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ModuleManager;
+using Elrevia.Together.OpenAPI3.ModuleManager.ExtensionProvider;
+using Elrevia.Together.OpenAPI3.Notify;
+using Elrevia.Together.OpenAPI3.Resources;
+
+public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
+{
+	public const string ProjectName = "Shop";
+	private readonly string m_pluginDir;
+
+	/// <summary>Installs the default options in the plug-in directory's Config folder when they are
+	/// not there yet, and opens a project whose model files are in the directory's Model folder.</summary>
+	public Host(string sPluginDir)
+	{
+		m_pluginDir = sPluginDir;
+		string configDir = Path.Combine(sPluginDir, "Config"), modelDir = Path.Combine(sPluginDir, "Model");
+		Directory.CreateDirectory(configDir);
+		Directory.CreateDirectory(modelDir);
+		string config = Path.Combine(configDir, "TgNet.config");
+		if (!File.Exists(config))
+			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "Config", "TgNet.config"), config);
+		PluginConfigAccess.setInstance(this);
+
+		Model = new MemoryModel();
+		Project = Model.addElement(null, "Project", ProjectName);
+		Diagram = Model.addElement(Project, "Class Diagram", "Orders");
+		ModelAccess.setInstance(Model);
+		TgSupportData.getInstance().setModelPath(ProjectName, modelDir);
+		ModuleManagerAccess.Manager = this;
+	}
+
+	public MemoryModel Model { get; private set; }
+	public Element Project { get; private set; }
+	public Element Diagram { get; private set; }
+
+	public string getDirectory(PluginConfigDirectory enKind)
+	{
+		return enKind == PluginConfigDirectory.PLUGIN_DIR ? m_pluginDir : m_pluginDir + "\\Config";
+	}
+
+	/// <summary>The modules are loaded: category 12, message 2.</summary>
+	public void LoadModules()
+	{
+		NotificationControllerAccess.GetInstance().SendNotification(new TgEvent(12, 2, new ArrayList { "Module.Example" }, "MODULEMANAGER"));
+	}
+
+	public IEnumerator GetLoadedProviders(string type)
+	{
+		return (type == "Module.ExtType.Resource" ? new object[] { this } : new object[0]).GetEnumerator();
+	}
+
+	public ResourceInfo[] Resources
+	{
+		get { return new ResourceInfo[] { NoteImage(BitmapType.Size32Bit, "note32"), NoteImage(BitmapType.Size16Bit, "tb_note16") }; }
+	}
+
+	private static ResourceInfo NoteImage(BitmapType size, string id)
+	{
+		ResourceKey key = new ResourceKey();
+		key.Type = ResourceType.BITMAP;
+		key.Metaclass = "Note";
+		key.Size = size;
+		return new ResourceInfo(key, new ResourcePath(typeof(AssemblyDetector).Assembly, id));
+	}
+}

@@ -1,0 +1,67 @@
+// Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), notification namespace: the
+// host's notification controller, which hands each event to the listeners subscribed to its category.
+using System.Collections;
+
+namespace Elrevia.Together.OpenAPI3.Notify
+{
+	public interface EventListener
+	{
+		int Notify(TgEvent objEvent);
+		string GetEventListenerID();
+		int GetEventListenerKind();
+	}
+
+	public class TgEvent
+	{
+		public TgEvent(int nCategory, int nMessage, object objParameters, string sToolType)
+		{
+			Category = nCategory;
+			Message = nMessage;
+			Parameters = objParameters;
+		}
+
+		public int Category { get; private set; }
+		public int Message { get; private set; }
+		public object Parameters { get; private set; }
+	}
+
+	public interface INotificationController2
+	{
+		void SubscribeToNotifications(int nCategory, EventListener objListener);
+		void SendNotification(TgEvent objEvent);
+	}
+
+	public class NotificationControllerAccess
+	{
+		private static readonly INotificationController2 s_controller = new NotificationController();
+
+		public static INotificationController2 GetInstance() { return s_controller; }
+
+		private class NotificationController : INotificationController2
+		{
+			private readonly Hashtable m_listeners = new Hashtable();
+
+			public void SubscribeToNotifications(int nCategory, EventListener objListener)
+			{
+				ArrayList listeners = m_listeners[nCategory] as ArrayList;
+				if (listeners == null)
+				{
+					listeners = new ArrayList();
+					m_listeners[nCategory] = listeners;
+				}
+				listeners.Add(objListener);
+			}
+
+			/// <summary>Listeners are called in the order they subscribed; a copy is walked, so a
+			/// listener may subscribe others while it is notified.</summary>
+			public void SendNotification(TgEvent objEvent)
+			{
+				ArrayList listeners = m_listeners[objEvent.Category] as ArrayList;
+				if (listeners == null)
+					return;
+				foreach (EventListener listener in listeners.ToArray())
+					listener.Notify(objEvent);
+			}
+		}
+	}
+}
