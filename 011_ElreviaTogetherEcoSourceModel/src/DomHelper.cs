@@ -114,6 +114,11 @@ namespace Elrevia.Together.EcoSourceModel
 		internal new CodeTypeDeclaration GetType() { return cd; }
 		internal CodeTypeMember GetMember() { return ce; }
 		/// <summary>
+		/// The class when the helper stands for a class, null when it stands for a member, so that
+		/// attributes go to the member.
+		/// </summary>
+		internal CodeTypeDeclaration Class() { return ce == null ? cd : null; }
+		/// <summary>
 		/// One-shot. A second call throws because cc is cleared. Write and sync errors are
 		/// swallowed, but the helper is still spent.
 		/// </summary>

@@ -25,7 +25,7 @@ namespace Elrevia.Together.EcoSourceModel
 			{
 				// The link class is told about this association first, so it knows it is an
 				// association class before anything else is read.
-				linkClass.SetAssociationOnly(this);
+				linkClass.b(this);
 				associationclass = linkClass;
 			}
 
@@ -37,12 +37,12 @@ namespace Elrevia.Together.EcoSourceModel
 			
 			// The name is registered once end storage and owner are set, because
 			// AssociationSciPathName reads Owner.
-			Model.RegisterAssociationName(this, AssociationSciPathName());
+			Model.NoteAssociationRoleSeen(this, AssociationSciPathName());
 
 			if (typedecl != null) 
 			{
-				SciHelper.GetAttribValues(typedecl.CustomAttributes, TaggedValues);
-				InternalSetStereotype(SciHelper.GetStringValueAttribute("stereotype", typedecl.CustomAttributes, ""));
+				SciHelper.GetTaggedValues(typedecl.CustomAttributes, TaggedValues);
+				InternalSetStereotype(SciHelper.GetMetaAttribute("stereotype", typedecl.CustomAttributes, ""));
 			}
 		}
 
@@ -76,7 +76,7 @@ namespace Elrevia.Together.EcoSourceModel
 				SupplierEnd.Delete();
 				ClientEnd.Delete();
 				base.Delete();
-				Owner.RemoveUmlAssociationInternal(this);
+				Owner.RemoveAssociation(this);
 			}
 			finally 
 			{
@@ -111,9 +111,9 @@ namespace Elrevia.Together.EcoSourceModel
 			}
 			set 
 			{
-				package.RemoveUmlAssociationInternal(this);
+				package.RemoveAssociation(this);
 				package = value;
-				package.AddUmlAssociationInternal(this);
+				package.AddAssociation(this);
 				// The association's code is generated in its owning package, so it is regenerated
 				// after a move.
 				MaintainAutoCode();
@@ -144,12 +144,12 @@ namespace Elrevia.Together.EcoSourceModel
 				{
 					// The old link class is told before the field is replaced, so it stops acting
 					// as an association class.
-					associationclass.SetAssociationInternal(null); // tell the old class we're no longer an association class
+					associationclass.c((EcoAssociation)null); // tell the old class we're no longer an association class
 				}
 				associationclass = value; // set the new link class
 				if (associationclass != null) 
 				{
-					associationclass.SetAssociationInternal(this);// tell the new class we're an association class
+					associationclass.c(this);// tell the new class we're an association class
 				}
 
 				// now deal with modifying this EcoAssociation object
@@ -164,20 +164,20 @@ namespace Elrevia.Together.EcoSourceModel
 				if (oldclass != null && LinkClass == null) 
 				{
 					// make a new SCI Element 
-					this.SetSciElement(Owner.MakeUmlAssociation(Name,"Association"));
+					this.SetSciElement(Owner.AddNewClassToSci(Name,"Association"));
 					TaggedValueChanged();
-					oldclass.SetStereotype(null);
+					oldclass.SetMetaTag(null);
 				}
 				if (oldclass == null && LinkClass != null) 
 				{
 					// now deal with changing the sci
 					SciElement oldsci =  GetSciElement();
 					SetSciElement(LinkClass.GetSciElement());
-					SetStereotype("AssociationClass");
+					SetMetaTag("AssociationClass");
 					oldsci.Delete();
 
 					// move the tagged values over
-					LinkClass.TaggedValues.ClearInternal();
+					LinkClass.TaggedValues.Clear();
 					foreach (DictionaryEntry de in this.TaggedValues) 
 					{
 						string key = (string)de.Key;

@@ -26,14 +26,14 @@ namespace Elrevia.Together.EcoSourceModel
 			{
 				// Without an association yet, the member name and end index are kept so
 				// SetAssociation can attach this end once the matching association is loaded.
-				tempAssocName = UnqualifiedName(SciHelper.GetName(member));
+				tempAssocName = UnqualifiedName(SciHelper.GetUmlAssociationName(member));
 				tempIndex = index;
 			}
 
 			// Ends with no multiplicity attribute default to "0..1", so they start single-valued.
-			multiplicity = SciHelper.GetStringValueAttribute("multiplicity", member.CustomAttributes, "0..1");
+			multiplicity = SciHelper.GetMetaAttribute("multiplicity", member.CustomAttributes, "0..1");
 
-			CodeExpression codeaggr = SciHelper.GetExpressionAttribute("aggregation", member.CustomAttributes);
+			CodeExpression codeaggr = SciHelper.GetMetaAttribute2("aggregation", member.CustomAttributes);
 			// Only a field reference such as AggregationKind.Composite is recognised; an
 			// unrecognised field name leaves aggregation at its default, which is None.
 			if (codeaggr != null && codeaggr is CodeFieldReferenceExpression)
@@ -99,14 +99,14 @@ namespace Elrevia.Together.EcoSourceModel
 				}
 				// Tagged values and stereotype are read only for property ends; ends built from an
 				// association class get just their name.
-				SciHelper.GetAttribValues(member.CustomAttributes, TaggedValues);
-				InternalSetStereotype(SciHelper.GetStringValueAttribute("stereotype", member.CustomAttributes, ""));
+				SciHelper.GetTaggedValues(member.CustomAttributes, TaggedValues);
+				InternalSetStereotype(SciHelper.GetMetaAttribute("stereotype", member.CustomAttributes, ""));
 			}
 			else if (el is SciClass) 
 			{
 				// A non-navigable end has no property of its own, so its name comes from the
 				// "name" attribute and falls back to the element name.
-				InternalSetName(SciHelper.GetStringValueAttribute("name", member.CustomAttributes, Name));
+				InternalSetName(SciHelper.GetMetaAttribute("name", member.CustomAttributes, Name));
 				navigable = false;
 			}
 		}
@@ -152,13 +152,13 @@ namespace Elrevia.Together.EcoSourceModel
 					case AggregationKind.None:
 						// None is the default and is written by removing the attribute, which
 						// keeps the generated source free of redundant values.
-						DeleteAttrib("aggregation");
+						RemoveMetaTag("aggregation");
 						break;
 					case AggregationKind.Aggregate:
-						SetAttrib("aggregation", new CodeFieldReferenceExpression(new CodeTypeReferenceExpression("AggregationKind"), "Aggregate"), null);
+						SetMetaTag("aggregation", new CodeFieldReferenceExpression(new CodeTypeReferenceExpression("AggregationKind"), "Aggregate"), null);
 						break;
 					case AggregationKind.Composite:
-						SetAttrib("aggregation", new CodeFieldReferenceExpression(new CodeTypeReferenceExpression("AggregationKind"), "Composite"), null);
+						SetMetaTag("aggregation", new CodeFieldReferenceExpression(new CodeTypeReferenceExpression("AggregationKind"), "Composite"), null);
 						break;
 				}
 
@@ -179,15 +179,15 @@ namespace Elrevia.Together.EcoSourceModel
 			// a string, because a typeof reference to a type in another unit is not used there.
 			if (this.GetSciElement().Project.Language == "delphi" && this.GetSciElement().ContainingFile != this.Association.GetSciElement().ContainingFile)
 			{
-				SetAttrib("association", new CodePrimitiveExpression(Association.AssociationSciPathName()), new CodePrimitiveExpression(assocEnd)); 
+				SetMetaTag("association", new CodePrimitiveExpression(Association.AssociationSciPathName()), new CodePrimitiveExpression(assocEnd)); 
 			}
 			else 
 			{
-				SetAttrib("association", new CodeTypeOfExpression(new CodeTypeReference(Association.AssociationSciPathName())), new CodePrimitiveExpression(assocEnd)); 
+				SetMetaTag("association", new CodeTypeOfExpression(new CodeTypeReference(Association.AssociationSciPathName())), new CodePrimitiveExpression(assocEnd)); 
 			}
 			// Multiplicity is written again each time so the attribute stays in step after the
 			// association attribute is replaced.
-			SetAttrib("multiplicity", multiplicity);
+			SetMetaTag("multiplicity", multiplicity);
 		}
 
 		internal override void NameChanged(string oldname) 
@@ -228,8 +228,8 @@ namespace Elrevia.Together.EcoSourceModel
 							}
 							// The property's type is the other end's class name; the full type is
 							// set later by UpdateFromEco.
-							CodeMemberProperty prop = Class.MakeProperty(Name, OtherEndClass.Name, MemberAttributes.Public|MemberAttributes.Final, "AssociationEnd"); 
-							SciCompoundMember smem = Class.AddProperty(prop);
+							CodeMemberProperty prop = Class.a(Name, OtherEndClass.Name, MemberAttributes.Public|MemberAttributes.Final, "AssociationEnd"); 
+							SciCompoundMember smem = Class.a(prop);
 							this.SetSciElement(smem);
 							UpdateFromEco(true);
 							Class.MaintainAutoCode();
@@ -239,7 +239,7 @@ namespace Elrevia.Together.EcoSourceModel
 							GetSciElement().Delete();
 							// A non-navigable end has no property, so it is kept as an UML
 							// association element in the owning package.
-							this.SetSciElement(Association.Owner.MakeUmlAssociation(Name, "AssociationEnd"));
+							this.SetSciElement(Association.Owner.AddNewClassToSci(Name, "AssociationEnd"));
 						}
 						// update attributes
 						SetAssociationPointer();
@@ -284,7 +284,7 @@ namespace Elrevia.Together.EcoSourceModel
 				if (eclass == null && OtherAssociationEnd != null && OtherAssociationEnd.collectionClass != null) 
 				{
 					eclass = Model.EnsuredEcoClassForSciClass(OtherAssociationEnd.collectionClass, null);
-					eclass.SetAssociationEnd(this);
+					eclass.a(this);
 				}
 
 				return eclass;
@@ -300,7 +300,7 @@ namespace Elrevia.Together.EcoSourceModel
 					DomHelper newdh = new DomHelper(value.GetSciClass(), Model.Project);
 					CodeMemberProperty oldmeth = (CodeMemberProperty) dh.GetMember();
 					CodeMemberProperty newmeth = new CodeMemberProperty();
-					EcoCodeDomUtil.CopyObjectConnectedToCode(oldmeth, newmeth);
+					EcoCodeDomUtil.AssignMethod(oldmeth, newmeth);
 					// remove the line pragmas so a new set will be added.
 					foreach (CodeStatement cs in oldmeth.GetStatements)
 					{
@@ -314,19 +314,19 @@ namespace Elrevia.Together.EcoSourceModel
 					newmeth.SetStatements.AddRange(oldmeth.SetStatements);
 					
 					// add the property to the new class
-					newdh.GetTypeDecl().Members.Add(newmeth);
-					newdh.Commit();
+					newdh.GetType().Members.Add(newmeth);
+					newdh.WriteDom();
 
 					dh = null;
 					newdh = null;
 					// then remove it from the old class
 					dh = new DomHelper(GetSciElement(), Model.Project);
-					dh.GetTypeDecl().Members.Remove(dh.GetMember());
-					dh.Commit();
+					dh.GetType().Members.Remove(dh.GetMember());
+					dh.WriteDom();
 					dh = null;
 
 					// get this from the new EcoClass
-					SciCompoundMember newsmem = value.GetClass(Name);   
+					SciCompoundMember newsmem = value.b(Name);   
 					SetSciElement(newsmem);
 				}
 				this.eclass = value;
@@ -359,18 +359,18 @@ namespace Elrevia.Together.EcoSourceModel
 			CodeMemberProperty oldmeth = (CodeMemberProperty) dh.GetMember();
 			// Unless forced, only a property marked as built is regenerated, so property bodies
 			// the user has changed are left as they are.
-			if (force || SciHelper.IsBuilt(oldmeth))
+			if (force || SciHelper.IsUmlElementAutoMaintained(oldmeth))
 			{
 				CodeMemberProperty newmeth = new CodeMemberProperty();
-				EcoCodeDomUtil.CopyObjectConnectedToCode(oldmeth, newmeth);
+				EcoCodeDomUtil.AssignMethod(oldmeth, newmeth);
 				newmeth.Name = Name;
 				// The new property replaces the old one at the same index, so members keep their
 				// order in the source file.
-				int ind = dh.GetTypeDecl().Members.IndexOf(oldmeth);
-				dh.GetTypeDecl().Members.RemoveAt(ind);
+				int ind = dh.GetType().Members.IndexOf(oldmeth);
+				dh.GetType().Members.RemoveAt(ind);
 				FillMethod(newmeth);
-				dh.GetTypeDecl().Members.Insert(ind, newmeth);
-				dh.Commit();
+				dh.GetType().Members.Insert(ind, newmeth);
+				dh.WriteDom();
 				Class.MaintainAutoCode();
 			}
 		}
@@ -477,7 +477,7 @@ namespace Elrevia.Together.EcoSourceModel
 					// multi; for example "0..1" to "1" keeps the code, "1" to "0..*" rebuilds it.
 					bool wasMulti = IsMulti;
 					multiplicity = value;
-					SetAttrib("multiplicity", multiplicity);
+					SetMetaTag("multiplicity", multiplicity);
 					if (wasMulti != IsMulti) // do not re-model when multiplicity value does not change the size
 					{
 						UpdateFromEco(true);

@@ -178,8 +178,8 @@ namespace Elrevia.Together.EcoSourceModel
 
 			if (prop != null)
 			{
-				SciHelper.GetAttributes(prop.CustomAttributes, TaggedValues);
-				InternalSetStereotype(SciHelper.GetAttribute("stereotype", prop.CustomAttributes, ""));
+				SciHelper.GetTaggedValues(prop.CustomAttributes, TaggedValues);
+				InternalSetStereotype(SciHelper.GetMetaAttribute("stereotype", prop.CustomAttributes, ""));
 			}
 		}
 
@@ -189,7 +189,7 @@ namespace Elrevia.Together.EcoSourceModel
 			// for now.
 			if (Model.InTransaction)
 			{
-				Model.AddTransactionUpdate(this);
+				Model.AddToUpdateModel(this);
 				return false;
 			}
 
@@ -269,10 +269,10 @@ namespace Elrevia.Together.EcoSourceModel
 			CodeMemberProperty property = (CodeMemberProperty)dom.GetMember();
 			// Only properties carrying the Eco begin comment are regenerated; hand-written
 			// properties keep their bodies.
-			if (SciHelper.IsEcoBeginComment(property))
+			if (SciHelper.IsUmlElementAutoMaintained(property))
 			{
 				Rewrite(dom);
-				dom.Save();
+				dom.WriteDom();
 			}
 		}
 
@@ -281,16 +281,16 @@ namespace Elrevia.Together.EcoSourceModel
 			CodeMemberProperty property = (CodeMemberProperty)dom.GetMember();
 			// The new property is inserted at the old index so member order in the source stays
 			// the same.
-			int idx = dom.GetSciClass().Members.IndexOf(property);
-			dom.GetSciClass().Members.RemoveAt(idx);
+			int idx = dom.GetType().Members.IndexOf(property);
+			dom.GetType().Members.RemoveAt(idx);
 
 			// generate a new property...
 			CodeMemberProperty np = new CodeMemberProperty();
 			// preserve existing comments!
-			EcoCodeDomUtil.CopyComments(property, np);
+			EcoCodeDomUtil.AssignMethod(property, np);
 			np.Name = Name;
 			AddPropertyGetSet(np, Name, this.IsDerived, this.IsReverseDerived, this.GetSciElement().SciProject.Language);
-			dom.GetSciClass().Members.Insert(idx, np);
+			dom.GetType().Members.Insert(idx, np);
 		}
 
 		/// <summary>
@@ -337,7 +337,7 @@ namespace Elrevia.Together.EcoSourceModel
 			SciCompoundMember member = (SciCompoundMember)GetSciElement();
 			DomHelper dom = new DomHelper(_owner.GetSciClass(), member, Model.Project);
 			CodeMemberProperty property = (CodeMemberProperty)dom.GetMember();
-			bool isEcoProperty = SciHelper.IsEcoBeginComment(property);
+			bool isEcoProperty = SciHelper.IsUmlElementAutoMaintained(property);
 			// A mismatch between settability and the presence of a setter marks the owner for
 			// refresh even when the property is user code and cannot be rewritten.
 			if (this.IsSettable != property.HasSet)
@@ -351,7 +351,7 @@ namespace Elrevia.Together.EcoSourceModel
 			}
 
 			if (isModified)
-				dom.Save();
+				dom.WriteDom();
 
 			if (invalidateOwner)
 				Owner.MaintainAutoCode();
@@ -390,7 +390,7 @@ namespace Elrevia.Together.EcoSourceModel
 				_initialValue = value;
 				// The initial value is also stored as a tagged value so it persists with the
 				// model.
-				SetStringTag("initialValue", value);
+				TaggedValues.SetTaggedValue("initialValue", value);
 			}
 		}
 	}

@@ -56,7 +56,7 @@ namespace Elrevia.Together.EcoSourceModel
 
 		private bool IsSciObjectPackage(SciObject scObj, EcoModel model)
 		{
-			return scObj is SciClass && SciHelper.IsEcoComment(DomHelper.GetUserClass((SciClass)scObj, model.Project));
+			return scObj is SciClass && SciHelper.IsPackage(DomHelper.GetCodeDomType((SciClass)scObj, model.Project));
 		}
 
 		/// <summary>Collects the modified elements of each changed project and passes them to its model, with a flag whether a full update is necessary (new or deleted elements).</summary>

@@ -18,15 +18,15 @@ namespace Elrevia.Together.EcoSourceModel
             this.subclass = subclass;
             // Registers the subclass with its superclass at construction, so the superclass's
             // subclass list reflects every generalization built on it.
-            SuperClass.subClasses.Add(SubClass);
+            SuperClass.aq.Add(SubClass);
         }
 
         public override void Delete()
         {
             // Clears the subclass's back-reference before unlinking it from the superclass, so
             // neither side still points at the removed generalization.
-            SubClass.superClass = null;
-            SuperClass.subClasses.Remove(SubClass);
+            SubClass.fvGeneralization = null;
+            SuperClass.aq.Remove(SubClass);
         }
 
         public EcoClass SuperClass
@@ -39,13 +39,13 @@ namespace Elrevia.Together.EcoSourceModel
             {
                 EcoClass subclass = SubClass;
                 if (superclass != null)
-                    superclass.subClasses.Remove(subclass);
+                    superclass.aq.Remove(subclass);
                 superclass = value;
                 // Sets the subclass's back-reference even when the new superclass is null, so the
                 // subclass keeps pointing at this generalization.
-                subclass.superClass = this;
+                subclass.fvGeneralization = this;
                 if (superclass != null)
-                    superclass.subClasses.Add(subclass);
+                    superclass.aq.Add(subclass);
             }
         }
 
@@ -60,11 +60,11 @@ namespace Elrevia.Together.EcoSourceModel
                 EcoClass superclass = SuperClass;
                 // Uses the superclass captured above, which must be non-null here; the old
                 // subclass is unlinked before the field is replaced.
-                superclass.subClasses.Remove(subclass);
-                subclass.superClass = null;
+                superclass.aq.Remove(subclass);
+                subclass.fvGeneralization = null;
                 subclass = value;
-                subclass.superClass = this;
-                superclass.subClasses.Add(subclass);
+                subclass.fvGeneralization = this;
+                superclass.aq.Add(subclass);
             }
         }
     }

@@ -429,7 +429,7 @@ namespace Elrevia.Together.EcoSourceModel
             cns.Imports.Add(new CodeNamespaceImport("Elrevia.Eco.UmlRt"));
             cns.Imports.Add(new CodeNamespaceImport("Elrevia.Eco.UmlCodeAttributes"));
 
-            CodeTypeDeclaration ccc = EcoCodeDomUtil.GenerateHeader(name, "Package");
+            CodeTypeDeclaration ccc = EcoCodeDomUtil.CreatePackageCodeDom(name, "Package");
             cns.Types.Add(ccc);
 
             domFile.WriteDom(ccu, null);

@@ -19,8 +19,8 @@ namespace Elrevia.Together.EcoSourceModel
             this.owner = owner;
             // Tagged values and the stereotype are read from the method's CodeDom custom
             // attributes; a missing stereotype becomes an empty string.
-            SciHelper.LoadTaggedValuesFromCodeDom(method.CustomAttributes, TaggedValues);
-            this.InternalSetStereotype(SciHelper.GetCodeDomValue(
+            SciHelper.GetTaggedValues(method.CustomAttributes, TaggedValues);
+            this.InternalSetStereotype(SciHelper.GetMetaAttribute(
                 "stereotype",
                 method.CustomAttributes,
                 ""));

@@ -26,9 +26,9 @@ namespace Elrevia.Together.EcoSourceModel
 			m_Model = Model;
 			m_Model.AddPackageToCache(this);
 
-			CodeTypeDeclaration ctd = DomHelper.GetCodeTypeDeclaration(cls, m_Model.Project);
+			CodeTypeDeclaration ctd = DomHelper.GetCodeDomType(cls, m_Model.Project);
 			SciHelper.GetTaggedValues(ctd.CustomAttributes, TaggedValues);
-			InternalSetStereotype(SciHelper.GetStringFromAttribute("stereotype", ctd.CustomAttributes, ""));
+			InternalSetStereotype(SciHelper.GetMetaAttribute("stereotype", ctd.CustomAttributes, ""));
 
 			// The package's own members are built before recursing into child packages and
 			// classes, because RefreshChildCache walks the lists that RefreshCache fills.
@@ -104,7 +104,7 @@ namespace Elrevia.Together.EcoSourceModel
 		private void RefreshCache(IList changes)
 		{
 			DomHelper helper = new DomHelper(GetSciClass(), Model.Project);
-			StringCollection scoped = SciHelper.GetScopeClasses(helper.GetCodeTypeDeclaration());
+			StringCollection scoped = SciHelper.GetUmlElementProperty(helper.GetType());
 
 			Hashtable old = new Hashtable();
 			foreach (EcoPackage ep in m_Packages)
@@ -151,7 +151,7 @@ namespace Elrevia.Together.EcoSourceModel
 				if (sc != null)
 				{
 					helper = new DomHelper(sc, Model.Project);
-					if (SciHelper.IsPackage(helper.GetCodeTypeDeclaration()))
+					if (SciHelper.IsPackage(helper.GetType()))
 					{
 						EcoPackage p = Model.GetEcoPackageForSciClass(sc);
 						if (p != null)
@@ -187,23 +187,24 @@ namespace Elrevia.Together.EcoSourceModel
 						}
 						m_Classes.Add(c);
 
-						// The association check runs on the same declaration as the class check,
-						// so a class that is also an association appears in both lists.
+						// A link class (marked "AssociationClass" by EcoAssociation.LinkClass) is
+						// also its association, so it appears in both lists.
 						helper = new DomHelper(sc, Model.Project);
-						if (SciHelper.IsAssociation(helper.GetCodeTypeDeclaration()))
+						if (SciHelper.IsAssociationClass(helper.GetType()))
 						{
 							EcoAssociation a = oldAssociations[sc] as EcoAssociation;
 							if (a == null)
-								a = new EcoAssociation(sc, helper.GetCodeTypeDeclaration(), this, c);
+								a = new EcoAssociation(sc, helper.GetType(), this, c);
 							m_Associations.Add(a);
 						}
 					}
 				}
 			}
 
-			CodeTypeDeclaration ctd = DomHelper.GetCodeTypeDeclaration(GetSciClass(), Model.Project);
-			// Nested types declared as association classes become associations. The inner break
-			// stops at the first member whose name matches, whether or not it qualifies.
+			CodeTypeDeclaration ctd = DomHelper.GetCodeDomType(GetSciClass(), Model.Project);
+			// Nested types declared as associations (as AddNewAssociation writes them) become
+			// associations. The inner break stops at the first member whose name matches, whether
+			// or not it qualifies.
 			foreach (SciClass sub in this.GetSciClass().Classes)
 			{
 				foreach (CodeTypeMember ctm in ctd.Members)
@@ -211,7 +212,7 @@ namespace Elrevia.Together.EcoSourceModel
 					if (ctm is CodeTypeDeclaration && ctm.Name == sub.Name)
 					{
 						CodeTypeDeclaration tdecl = ctm as CodeTypeDeclaration;
-						if(!SciHelper.IsAssociationClass( tdecl ))
+						if(!SciHelper.IsAssociation( tdecl ))
 							break;
 						EcoAssociation ea = oldAssociations[sub] as EcoAssociation;
 						if (ea == null)
@@ -234,9 +235,9 @@ namespace Elrevia.Together.EcoSourceModel
 						CodeTypeDeclaration tdecl = ctm as CodeTypeDeclaration;
 						if(!SciHelper.IsAssociationEnd( tdecl ))
 							break;
-						string assocname = SciHelper.GetAssociationEndAssociation( tdecl );
-						int endnum = SciHelper.GetAssociationEndNumber( tdecl );
-						EcoAssociation ea = Model.GetEcoAssociationForSciElement( assocname );
+						string assocname = SciHelper.GetUmlAssociationName( tdecl );
+						int endnum = SciHelper.GetMultiplicity( tdecl );
+						EcoAssociation ea = Model.GetAssociationWithRole( assocname );
 						if(ea == null || ea.GetAssociationEnd(endnum) != null )
 							break;
 						new EcoAssociationEnd(sub, ctm, ea, null, endnum);
@@ -255,7 +256,7 @@ namespace Elrevia.Together.EcoSourceModel
 			}
 			foreach (EcoClass ec in m_Classes)
 			{
-				ec.RefreshCache(changes);
+				ec.a(changes);
 			}
 		}
 
@@ -268,7 +269,7 @@ namespace Elrevia.Together.EcoSourceModel
 		{
 			if (Model.InTransaction)
 			{
-				Model.AddElementToUpdateList(this);
+				Model.AddToUpdateModel(this);
 				return false;
 			}
 
@@ -343,7 +344,7 @@ namespace Elrevia.Together.EcoSourceModel
 		internal SciClass AddNewClassToSci(string name, string id)
 		{
 			DomHelper helper = new DomHelper(this.GetSciClass(), Model.Project);
-			CodeNamespace ctn = helper.GetCodeNamespace();
+			CodeNamespace ctn = helper.GetNamespace();
 
 			CodeTypeDeclaration ctd = new CodeTypeDeclaration(name);
 			ctd.IsClass = true;
@@ -352,8 +353,8 @@ namespace Elrevia.Together.EcoSourceModel
 			if(id != null && id != "")
 				cad.Arguments.Add(new CodeAttributeArgument(new CodePrimitiveExpression(id)));
 			ctd.CustomAttributes.Add(cad);
-			helper.GetCodeTypeDeclaration().Members.Add(ctd);
-			helper.UpdateComplete();
+			helper.GetType().Members.Add(ctd);
+			helper.WriteDom();
 
 			SciClass scls = GetSciClass();
 			SciClass retval = null;
@@ -375,11 +376,11 @@ namespace Elrevia.Together.EcoSourceModel
 		internal SciClass AddNewClassToSciNamespace(string name, string id)
 		{
 			DomHelper helper = new DomHelper(this.GetSciClass(), Model.Project);
-			CodeNamespace ctn = helper.GetCodeNamespace();
+			CodeNamespace ctn = helper.GetNamespace();
 
-			CodeTypeDeclaration ctd = EcoCodeDomUtil.CreateClassDeclaration(name, id);
+			CodeTypeDeclaration ctd = EcoCodeDomUtil.CreatePackageCodeDom(name, id);
 			ctn.Types.Add(ctd);
-			helper.UpdateComplete();
+			helper.WriteDom();
 
 			SciClass scls = GetSciClass();
 			SciClass retval = null;
@@ -404,10 +405,10 @@ namespace Elrevia.Together.EcoSourceModel
 				// The UmlMetaAttribute "ownedElement" added to the package type is what links the
 				// new class to this package. The class is created within a transaction so that the
 				// updates are batched.
-				retval = new EcoClass(AddNewClassToSciNamespace(EnsureUnusedName("Class"), ""), this);
+				retval = new EcoClass(AddNewClassToSciNamespace(UniqueNameDigits("Class"), ""), this);
 				DomHelper helper = new DomHelper(this.GetSciClass(), Model.Project);
-				helper.GetCodeTypeDeclaration().CustomAttributes.Add(GetCreateAttribute(retval.Name));
-				helper.UpdateComplete();
+				helper.GetType().CustomAttributes.Add(GetCreateAttribute(retval.Name));
+				helper.WriteDom();
 				retval.MaintainAutoCode();
 			}
 			finally
@@ -425,10 +426,10 @@ namespace Elrevia.Together.EcoSourceModel
 			Model.StartTransaction();
 			try
 			{
-				retval = Model.CreatePackage(base.EnsureUnusedName(Name + "_Sub", false), this);
+				retval = Model.CreateNewPackageIn(base.UniqueName(Name + "_Sub", false), this);
 				DomHelper helper = new DomHelper(this.GetSciClass(), Model.Project);
-				helper.GetCodeTypeDeclaration().CustomAttributes.Add(GetCreateAttribute(retval.GetSciElement().QualifiedName));
-				helper.UpdateComplete();
+				helper.GetType().CustomAttributes.Add(GetCreateAttribute(retval.GetSciElement().QualifiedName));
+				helper.WriteDom();
 				retval.MaintainAutoCode();
 			}
 			finally
@@ -438,7 +439,7 @@ namespace Elrevia.Together.EcoSourceModel
 
 			// A new package changes the package tree, so the whole model cache is rebuilt after
 			// the transaction closes.
-			Model.RefreshCache(null);
+			Model.SynchronizeModel(null);
 			return retval;
 		}
 
@@ -460,7 +461,7 @@ namespace Elrevia.Together.EcoSourceModel
 			Model.StartTransaction();
 			try
 			{
-				SciClass scls = AddNewClassToSci(EnsureUnusedName("Association"), "Association");
+				SciClass scls = AddNewClassToSci(UniqueNameDigits("Association"), "Association");
 
 				ret = new EcoAssociation(scls, null, this);
 
@@ -489,18 +490,18 @@ namespace Elrevia.Together.EcoSourceModel
 					end1type = "System.Object";
 				}
 
-				CodeMemberProperty cmp1 = end1.GenerateMemberProperty(end1.EnsureUnusedName(end2name, true), end2type, MemberAttributes.Public | MemberAttributes.Final, "AssociationEnd"); 
+				CodeMemberProperty cmp1 = end1.a(end1.UniqueName(end2name, true), end2type, MemberAttributes.Public | MemberAttributes.Final, "AssociationEnd"); 
 
-				SciCompoundMember cm1 = end1.GenerateMemberField(cmp1);				
+				SciCompoundMember cm1 = end1.a(cmp1);				
 				// End numbers are 0 and 1. The end owned by end1 points to end2's type.
 				EcoAssociationEnd ae1 = new EcoAssociationEnd(cm1, cmp1, ret, end1, 0);
-				ae1.ResetGuardDefinition();
+				ae1.SetAssociationPointer();
 
-				CodeMemberProperty cmp2 = end2.GenerateMemberProperty(end2.EnsureUnusedName(end1name, true), end1type, MemberAttributes.Public | MemberAttributes.Final, "AssociationEnd"); 
+				CodeMemberProperty cmp2 = end2.a(end2.UniqueName(end1name, true), end1type, MemberAttributes.Public | MemberAttributes.Final, "AssociationEnd"); 
 
-				SciCompoundMember cm2 = end2.GenerateMemberField(cmp2);
+				SciCompoundMember cm2 = end2.a(cmp2);
 				EcoAssociationEnd ae2 = new EcoAssociationEnd(cm2, cmp2, ret, end2, 1);
-				ae2.ResetGuardDefinition();
+				ae2.SetAssociationPointer();
 
 				MaintainAutoCode();
 			}
@@ -573,17 +574,17 @@ namespace Elrevia.Together.EcoSourceModel
 
 			bool exists = false;
 			string oldname = UnqualifiedName(ee.Name);
-			for (int i = helper.GetCodeTypeDeclaration().
+			for (int i = helper.GetType().
 				CustomAttributes.Count - 1; i >= 0; i--)
 			{
 				CodeAttributeDeclaration cad =
-					helper.GetCodeTypeDeclaration().CustomAttributes[i];
+					helper.GetType().CustomAttributes[i];
 				if (SciHelper.IsUmlMetaAttribute(cad))
 				{
 					string name = UnqualifiedName(SciHelper.GetTypeOfFromAttribute(cad));
 					if (name == newname)
 					{
-						helper.GetCodeTypeDeclaration().CustomAttributes.Remove(cad);
+						helper.GetType().CustomAttributes.Remove(cad);
 						break;
 					}
 					else if (name == oldname)
@@ -596,9 +597,9 @@ namespace Elrevia.Together.EcoSourceModel
 
 			if (!exists)
 			{
-				helper.GetCodeTypeDeclaration().CustomAttributes.Add(GetCreateAttribute(oldname));
+				helper.GetType().CustomAttributes.Add(GetCreateAttribute(oldname));
 			}
-			helper.UpdateComplete();
+			helper.WriteDom();
 		}
 
 		public EcoAssociation GetAssociations(int index)
@@ -651,39 +652,39 @@ namespace Elrevia.Together.EcoSourceModel
 			DomHelper helper = new DomHelper(this.GetSciClass(), Model.Project);
 			// Iterating from the end keeps the indexes valid while attributes are removed. Every
 			// matching attribute is removed, not just the first.
-			for (int i = helper.GetCodeTypeDeclaration().CustomAttributes.Count - 1; i >= 0; i--)
+			for (int i = helper.GetType().CustomAttributes.Count - 1; i >= 0; i--)
 			{
 				CodeAttributeDeclaration cad = 
-					helper.GetCodeTypeDeclaration().CustomAttributes[i];
+					helper.GetType().CustomAttributes[i];
 				if (SciHelper.IsUmlMetaAttribute(cad))
 				{
 					if (UnqualifiedName(SciHelper.GetTypeOfFromAttribute(cad))
 						== eci.Name)
 					{
-						helper.GetCodeTypeDeclaration().CustomAttributes.Remove(cad);
+						helper.GetType().CustomAttributes.Remove(cad);
 					}
 				}
 			}
-			helper.UpdateComplete();
+			helper.WriteDom();
 		}
 
 		internal void RemovePackage(EcoPackage ens)
 		{
 			DomHelper helper = new DomHelper(this.GetSciClass(), Model.Project);
-			for (int i = helper.GetCodeTypeDeclaration().CustomAttributes.Count - 1; i >= 0; i--)
+			for (int i = helper.GetType().CustomAttributes.Count - 1; i >= 0; i--)
 			{
 				CodeAttributeDeclaration cad = 
-					helper.GetCodeTypeDeclaration().CustomAttributes[i];
+					helper.GetType().CustomAttributes[i];
 				if (SciHelper.IsUmlMetaAttribute(cad))
 				{
 					if (UnqualifiedName(SciHelper.GetTypeOfFromAttribute(cad))
 						== ens.Name)
 					{
-						helper.GetCodeTypeDeclaration().CustomAttributes.Remove(cad);
+						helper.GetType().CustomAttributes.Remove(cad);
 					}
 				}
 			}
-			helper.UpdateComplete();
+			helper.WriteDom();
 		}
 
 		/// <summary>

@@ -90,7 +90,7 @@ namespace Elrevia.Together.EcoSourceModel
 			if (this.Model.InTransaction)
 			{
 				// Finish transaction first and then update later
-				Model.Enqueue(this);
+				Model.AddToUpdateModel(this);
 				return false;
 			}
 
@@ -274,8 +274,8 @@ namespace Elrevia.Together.EcoSourceModel
 		{
 			if (helper.Class() != null)
 				return helper.Class().CustomAttributes;
-			else if (helper.Member() != null)
-				return ((CodeTypeMember)helper.Member()).CustomAttributes;
+			else if (helper.GetMember() != null)
+				return ((CodeTypeMember)helper.GetMember()).CustomAttributes;
 			else
 				return null; // shouldn't happen
 		}
@@ -295,7 +295,7 @@ namespace Elrevia.Together.EcoSourceModel
 			foreach (CodeAttributeDeclaration d in attributes)
 			{
 				if (SciHelper.IsUmlMetaAttribute(d)
-					&& SciHelper.GetName(d) == name)
+					&& SciHelper.GetAttributeName(d) == name)
 				{
 					foundpos = attributes.IndexOf(d);
 					attributes.RemoveAt(foundpos);
@@ -322,7 +322,7 @@ namespace Elrevia.Together.EcoSourceModel
 			}
 			// Every path that edits the attribute collection ends with Flush on the same helper
 			// that supplied the collection.
-			helper.Flush();
+			helper.WriteDom();
 		}
 
 		internal void SetMetaTag(string name)
@@ -336,7 +336,7 @@ namespace Elrevia.Together.EcoSourceModel
 			// attribute with no arguments.
 			foreach (CodeAttributeDeclaration d in attributes)
 			{
-				if (SciHelper.IsUmlElementAttribute(d))
+				if (SciHelper.IsUmlElement(d))
 				{
 					foundpos = attributes.IndexOf(d);
 					attributes.RemoveAt(foundpos);
@@ -358,7 +358,7 @@ namespace Elrevia.Together.EcoSourceModel
 					new CodePrimitiveExpression(name)));
 			}
 
-			helper.Flush();
+			helper.WriteDom();
 		}
 
 		internal void RemoveMetaTag(string name)
@@ -371,13 +371,13 @@ namespace Elrevia.Together.EcoSourceModel
 			foreach (CodeAttributeDeclaration d in attributes)
 			{
 				if (SciHelper.IsUmlMetaAttribute(d)
-					&& SciHelper.GetName(d) == name)
+					&& SciHelper.GetAttributeName(d) == name)
 				{
 					attributes.Remove(d);
 					break;
 				}
 			}
-			helper.Flush();
+			helper.WriteDom();
 		}
 
 		protected void InternalSetStereotype(string value)
@@ -695,11 +695,11 @@ namespace Elrevia.Together.EcoSourceModel
 			{
 				foreach (CodeAttributeDeclaration d in attributes)
 				{
-					if (SciHelper.IsUmlTaggedValueAttribute(d))
+					if (SciHelper.IsUmlTaggedValue(d))
 					{
 						// Hashtable.Add throws on a duplicate key, so two tagged-value attributes
 						// with the same tag name in the source raise an ArgumentException here.
-						existing.Add(SciHelper.GetTagName(d), d);
+						existing.Add(SciHelper.GetTaggedValueTag(d), d);
 					}
 				}
 			}
@@ -757,7 +757,7 @@ namespace Elrevia.Together.EcoSourceModel
 					attributes.Insert(foundpos, attribute);
 				}
 			}
-			helper.Flush();
+			helper.WriteDom();
 			MaintainAutoCode(); // Anyone affected by the tagged value should recalc.
 		}
 

@@ -42,6 +42,16 @@ namespace Elrevia.Together.EcoSourceModel
 			return ((CodeTypeOfExpression)attr.Arguments[1].Value).Type.BaseType;
 		}
 
+		/// <summary>
+		/// The type named by a meta attribute's typeof argument, as in UmlMetaAttribute("ownedElement",
+		/// typeof(X)); "" when the argument is no typeof.
+		/// </summary>
+		internal static string GetTypeOfFromAttribute( CodeAttributeDeclaration attr )
+		{
+			CodeTypeOfExpression typeOf = attr.Arguments[1].Value as CodeTypeOfExpression;
+			return typeOf == null ? "" : typeOf.Type.BaseType;
+		}
+
 		internal static bool IsUmlElement( CodeAttributeDeclaration attr )
 		{
 			return attr.Name == "UmlElement";
@@ -282,7 +292,7 @@ namespace Elrevia.Together.EcoSourceModel
 			tv.Clear();
 			foreach( CodeAttributeDeclaration attr in attrs ) {
 				if( IsUmlTaggedValue( attr ) ) {
-					tv.AddPreservingOrder( SciHelper.GetTaggedValueTag( attr ),SciHelper.GetTaggedValue( attr ));
+					tv.InternalAdd( SciHelper.GetTaggedValueTag( attr ),SciHelper.GetTaggedValue( attr ));
 				}
 			}
 		}

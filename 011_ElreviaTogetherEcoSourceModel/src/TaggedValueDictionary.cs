@@ -73,6 +73,14 @@ namespace Elrevia.Together.EcoSourceModel
 				SetTaggedValue(tag, "false");
 		}
 
+		/// <summary>
+		/// Writes the values to the source once, after they were set one by one.
+		/// </summary>
+		internal void Commit()
+		{
+			m_Owner.TaggedValueChanged();
+		}
+
 		internal void InternalAdd(string tag, string val)
 		{
 			Dictionary.Add(tag, val);

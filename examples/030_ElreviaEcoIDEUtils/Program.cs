@@ -11,6 +11,7 @@ class Program
     class Service : IOTAService
     {
         public string BaseRegistryKey { get; set; }
+        public string BinDirectory { get; set; }
     }
 
     static void Main(string[] args)

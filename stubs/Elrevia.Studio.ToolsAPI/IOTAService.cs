@@ -5,5 +5,8 @@ namespace Elrevia.Studio.ToolsAPI
     {
         /// <summary>The registry key, under HKEY_CURRENT_USER, where the IDE keeps its settings.</summary>
         string BaseRegistryKey { get; }
+
+        /// <summary>The directory of the IDE's programs and the files shipped with them.</summary>
+        string BinDirectory { get; }
     }
 }

@@ -65,6 +65,7 @@ namespace Elrevia.Vcl.Classes
         public int Count => GetCount();
         public int UpdateCount => updateCount;
         public string get_Strings(int Index) => Get(Index);
+        public string this[int Index] => Get(Index);
         public object get_Objects(int Index) => GetObject(Index);
 
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
@@ -105,6 +106,55 @@ namespace Elrevia.Vcl.Classes
                         int n = lines.Length;
                         if (lines[n - 1].Length == 0) n--;
                         for (int i = 0; i < n; i++) Add(lines[i]);
+                    }
+                }
+                finally { EndUpdate(); }
+            }
+        }
+
+        /// <summary>The lines joined by commas; a line holding a blank, comma or quote, or an empty one, is quoted.
+        /// Set, the text is split at commas and at blanks outside quotes.</summary>
+        public string CommaText
+        {
+            get
+            {
+                var sb = new StringBuilder();
+                for (int i = 0; i < GetCount(); i++)
+                {
+                    string s = Get(i);
+                    if (i > 0) sb.Append(',');
+                    bool quote = s.Length == 0;
+                    foreach (char c in s) if (c <= ' ' || c == ',' || c == '"') quote = true;
+                    sb.Append(quote ? "\"" + s.Replace("\"", "\"\"") + "\"" : s);
+                }
+                return sb.ToString();
+            }
+            set
+            {
+                BeginUpdate();
+                try
+                {
+                    Clear();
+                    string text = value ?? "";
+                    int p = 0;
+                    while (p < text.Length && text[p] <= ' ') p++;
+                    while (p < text.Length)
+                    {
+                        var item = new StringBuilder();
+                        if (text[p] == '"')
+                        {
+                            for (p++; p < text.Length; p++)
+                            {
+                                if (text[p] == '"') { if (p + 1 < text.Length && text[p + 1] == '"') p++; else { p++; break; } }
+                                item.Append(text[p]);
+                            }
+                        }
+                        else
+                            while (p < text.Length && text[p] > ' ' && text[p] != ',') item.Append(text[p++]);
+                        Add(item.ToString());
+                        while (p < text.Length && text[p] <= ' ') p++;
+                        if (p < text.Length && text[p] == ',')
+                            for (p++; p < text.Length && text[p] <= ' '; p++) { }
                     }
                 }
                 finally { EndUpdate(); }

@@ -11,6 +11,7 @@ namespace Elrevia.Eco.IDEUtils.Tests
         class Service : IOTAService
         {
             public string BaseRegistryKey { get; set; }
+            public string BinDirectory { get; set; }
         }
 
         [Fact]
