@@ -125,13 +125,6 @@ namespace Elrevia.SCI
         internal readonly List<SciClass> classes = new List<SciClass>();
         public IEnumerable Namespaces => namespaces;
         public IEnumerable Classes => classes;
-
-        internal override void RemoveCode()
-        {
-            foreach (SciFile f in Project.files)
-                foreach (CodeNamespace ns in f.Dom.Namespaces.Cast<CodeNamespace>().ToList())
-                    if (ns.Name == QualifiedName || ns.Name.StartsWith(QualifiedName + ".")) f.Dom.Namespaces.Remove(ns);
-        }
     }
 
     public class SciClass : SciElement
@@ -275,8 +268,6 @@ namespace Elrevia.SCI
             Project.Synchronize();
         }
 
-        public override string QualifiedName => ReferencedElement?.QualifiedName ?? GetText();
-
         public SciElement ReferencedElement
         {
             get
@@ -293,10 +284,7 @@ namespace Elrevia.SCI
 
     public class SciInheritance : SciReference
     {
-        internal CodeTypeReference reference;
-        internal SciInheritance(SciClass owner, CodeTypeReference reference) : base(owner, () => reference, null) { this.reference = reference; code = reference; }
-        public override void SetText(string text) { reference.BaseType = text; Project.Synchronize(); }
-        internal override void RemoveCode() => ((SciClass)parent).Decl.BaseTypes.Remove(reference);
+        internal SciInheritance(SciClass owner, CodeTypeReference reference) : base(owner, () => reference, null) { }
     }
 
     /// <summary>An element's flags, read from and written to its CodeDom attributes.</summary>

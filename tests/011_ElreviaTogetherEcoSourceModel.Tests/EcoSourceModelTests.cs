@@ -195,5 +195,58 @@ namespace Elrevia.Together.EcoSourceModel.Tests
             Assert.Equal("Company_1", third.ClientEnd.Name);
             Assert.Equal("Person_1", third.SupplierEnd.Name);
         }
+    
+        [Fact]
+        public void ATaggedValueEqualToItsShippedDefaultLeavesTheCode()
+        {
+            EcoAttribute name = ClassNamed(ShopModel().Packages.Cast<EcoPackage>().Single(), "Person").GetAttribute(0);
+            name.TaggedValues.SetTaggedValue("Ts.Alias", "FullName");
+            Assert.True(Has(CodeOf(project.Sci, "Shop.Person", "Name"), "UmlTaggedValue", "Ts.Alias"));
+            name.TaggedValues.SetTaggedValue("persistence", "persistent"); // the default in EcoTaggedValues.xml
+            Assert.False(Has(CodeOf(project.Sci, "Shop.Person", "Name"), "UmlTaggedValue", "persistence"));
+            Assert.True(Has(CodeOf(project.Sci, "Shop.Person", "Name"), "UmlTaggedValue", "Ts.Alias"));
+        }
+
+        [Fact]
+        public void AnEndMadeMultiValuedTurnsIntoAListWithoutSetter()
+        {
+            EcoAssociationEnd employer = ClassNamed(ShopModel().Packages.Cast<EcoPackage>().Single(), "Person").GetAssociationEnd(0);
+            employer.Multiplicity = "1..*";
+            var property = (CodeMemberProperty)CodeOf(project.Sci, "Shop.Person", "Employer");
+            Assert.Equal("ICompanyList", property.Type.BaseType);
+            Assert.False(property.HasSet);
+            Assert.Equal("IList", ((CodeMemberProperty)CodeOf(project.Sci, "Shop.Person", "_Employer")).Type.BaseType);
+            Assert.Equal(int.MaxValue, EcoAssociationEnd.GetUpperLimitForMultiplicity("1..*"));
+            Assert.Equal(5, EcoAssociationEnd.GetUpperLimitForMultiplicity("1..5"));
+            Assert.Equal(1, EcoAssociationEnd.GetUpperLimitForMultiplicity(""));
+            Assert.Equal(int.MaxValue, EcoAssociationEnd.GetUpperLimitForMultiplicity("0..many"));
+        }
+
+        [Fact]
+        public void AnAttributeDeletedInTheCodeLeavesItsClass()
+        {
+            EcoClass person = ClassNamed(ShopModel().Packages.Cast<EcoPackage>().Single(), "Person");
+            EcoAttribute name = person.GetAttribute(0);
+            TypeOf(project.Sci, "Shop.Person").Members.Remove(CodeOf(project.Sci, "Shop.Person", "Name"));
+            project.Sci.Synchronize();
+            SciModelAccess.Model.NotifyChanges();
+            Assert.Equal(0, person.GetAttributeCount());
+            Assert.Contains(person, changed);
+        }
+
+        [Fact]
+        public void ANewNamespaceInTheCodeUpdatesTheWholeModel()
+        {
+            EcoModel model = ShopModel();
+            var package = new CodeTypeDeclaration("BillingPackage");
+            package.CustomAttributes.Add(Attribute("UmlElement", "Package"));
+            var ns = new CodeNamespace("Shop.Billing");
+            ns.Types.Add(package);
+            project.Sci.FindFile("/nowhere/ShopUnit.cs").Dom.Namespaces.Add(ns);
+            project.Sci.Synchronize();
+            SciModelAccess.Model.NotifyChanges();
+            Assert.Equal(new EcoElement[] { null }, changed);
+            Assert.Equal(new[] { "BillingPackage", "ShopPackage" }, model.Packages.Cast<EcoPackage>().Select(p => p.Name).OrderBy(n => n));
+        }
     }
 }
