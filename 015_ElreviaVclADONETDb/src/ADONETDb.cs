@@ -501,7 +501,7 @@ namespace Elrevia.Vcl.ADONETDb
   public partial class TADONETField : TField
   {
     [CLSCompliant(false), ComVisible(false)]
-    public partial class FieldFactory : TField.__n0a334d9a714ffb93c2afa89e
+    public partial class FieldFactory : TField.FieldClass
     {
       /// <summary>
       /// Each factory records the component type it creates and its parent factory. Together these
@@ -510,7 +510,7 @@ namespace Elrevia.Vcl.ADONETDb
       public FieldFactory()
       {
         FInstanceTypeHandle = typeof(TADONETField).TypeHandle;
-        FClassParent = TField.__n0a334d9a714ffb93c2afa89e.__nb235c1e93c71e7796b98d39c;
+        FClassParent = TField.FieldClass.Instance;
       }
 
       static FieldFactory()
@@ -536,12 +536,12 @@ namespace Elrevia.Vcl.ADONETDb
   public partial class TCustomADONETConnector : TDataSet
   {
     [CLSCompliant(false), ComVisible(false)]
-    public partial class CustomConnectorFactory : TDataSet.__n43478d742292de702d139db6
+    public partial class CustomConnectorFactory : TDataSet.DataSetClass
     {
       public CustomConnectorFactory()
       {
         FInstanceTypeHandle = typeof(TCustomADONETConnector).TypeHandle;
-        FClassParent = TDataSet.__n43478d742292de702d139db6.__nb235c1e93c71e7796b98d39c;
+        FClassParent = TDataSet.DataSetClass.DefaultInstance;
       }
 
       static CustomConnectorFactory()

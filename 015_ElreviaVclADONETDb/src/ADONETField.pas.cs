@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace Elrevia.Vcl.ADONETDb
 {
-  public class TADONETField : Elrevia.Vcl.Db.TField
+  public partial class TADONETField : Elrevia.Vcl.Db.TField
   {
     internal System.Object BufferedValue;
     internal System.Boolean IsValidating;

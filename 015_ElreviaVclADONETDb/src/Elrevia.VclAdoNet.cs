@@ -12,7 +12,7 @@ namespace Elrevia.Vcl.ADONETDb
     using Elrevia.Vcl.DBConsts;
     using Elrevia.Vcl.Db;
     
-    public class TADONETNumericField : Elrevia.Vcl.ADONETDb.TADONETField
+    public partial class TADONETNumericField : Elrevia.Vcl.ADONETDb.TADONETField
     {
         internal System.String displayFormatValue;
         internal System.String editFormatValue;
@@ -102,7 +102,7 @@ namespace Elrevia.Vcl.ADONETDb
     /// typeMinValue and typeMaxValue hold the limits of the data type, minBound and maxBound the
     /// optional user range.
     /// </summary>
-    public class TADONETIntegerField : Elrevia.Vcl.ADONETDb.TADONETNumericField
+    public partial class TADONETIntegerField : Elrevia.Vcl.ADONETDb.TADONETNumericField
     {
         internal System.Int64 typeMinValue;
         internal System.Int64 typeMaxValue;
@@ -428,7 +428,7 @@ namespace Elrevia.Vcl.ADONETDb
     /// <summary>
     /// Field holding raw bytes, with data type ftBytes or ftVarBytes.
     /// </summary>
-    public class TADONETBinaryField : Elrevia.Vcl.ADONETDb.TADONETField
+    public partial class TADONETBinaryField : Elrevia.Vcl.ADONETDb.TADONETField
     {
         protected internal override System.Byte[] GetAsByteArray()
         {
@@ -547,7 +547,7 @@ namespace Elrevia.Vcl.ADONETDb
     /// <summary>
     /// Field holding a unique identifier stored as a Guid.
     /// </summary>
-    public class TADONETGuidField : Elrevia.Vcl.ADONETDb.TADONETField
+    public partial class TADONETGuidField : Elrevia.Vcl.ADONETDb.TADONETField
     {
         protected internal override System.Byte[] GetAsByteArray()
         {
@@ -658,7 +658,7 @@ namespace Elrevia.Vcl.ADONETDb
     /// Field holding a value of any type as ftVariant. Reads go through GetAsVariant and its
     /// variant conversions; writes store the given value as its .NET type.
     /// </summary>
-    public class TADONETObjectField : Elrevia.Vcl.ADONETDb.TADONETField
+    public partial class TADONETObjectField : Elrevia.Vcl.ADONETDb.TADONETField
     {
         protected internal override Elrevia.Vcl.FMTBcd.TBcd GetAsBCD()
         {

@@ -9,7 +9,7 @@ namespace Elrevia.Vcl.ADONETDb
     /// the new declarations exist so attributes such as Browsable and DefaultValue can be attached
     /// without changing base behaviour.
     /// </summary>
-    public class TADONETConnector : TCustomADONETConnector
+    public partial class TADONETConnector : TCustomADONETConnector
     {
         /// <summary>
         /// DefaultValue is given as a short 0 while the property is bool; the designer compares the

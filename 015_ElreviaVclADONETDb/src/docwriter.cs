@@ -54,7 +54,7 @@ namespace Elrevia.Vcl.ADONETDb
 	/// <summary>
 	/// Boolean field. Its text form is the pair of display texts, not the words "True" and "False".
 	/// </summary>
-	public class TADONETBooleanField : Elrevia.Vcl.ADONETDb.TADONETField
+	public partial class TADONETBooleanField : Elrevia.Vcl.ADONETDb.TADONETField
 	{
 		/// <summary>
 		/// Index 0 holds the text for false and index 1 the text for true. Every lookup below
@@ -277,7 +277,7 @@ namespace Elrevia.Vcl.ADONETDb
 	/// Date/time field. DataType is limited to ftDate, ftTime, ftDateTime or ftTimeStamp by
 	/// SetFieldType.
 	/// </summary>
-	public class TADONETDateTimeField : Elrevia.Vcl.ADONETDb.TADONETField
+	public partial class TADONETDateTimeField : Elrevia.Vcl.ADONETDb.TADONETField
 	{
 		internal string displayFormat;
 		
@@ -578,7 +578,7 @@ namespace Elrevia.Vcl.ADONETDb
 	/// String field. All typed access goes through the string form, so numeric and date reads parse
 	/// and writes format with the global settings.
 	/// </summary>
-	public class TADONETStringField : Elrevia.Vcl.ADONETDb.TADONETField
+	public partial class TADONETStringField : Elrevia.Vcl.ADONETDb.TADONETField
 	{
 		protected internal override Elrevia.Vcl.FMTBcd.TBcd GetAsBCD()
 		{
@@ -852,7 +852,7 @@ namespace Elrevia.Vcl.ADONETDb
 	/// Numeric field covering ftFloat..ftBCD and ftFMTBcd. Writes go through SetAsDecimal or
 	/// SetAsBCD, which apply the range check.
 	/// </summary>
-	public class TADONETFloatField : Elrevia.Vcl.ADONETDb.TADONETNumericField
+	public partial class TADONETFloatField : Elrevia.Vcl.ADONETDb.TADONETNumericField
 	{
 		internal bool useCurrency;
 		internal bool hasRange;

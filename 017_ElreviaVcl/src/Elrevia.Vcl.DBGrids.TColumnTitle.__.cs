@@ -6,11 +6,11 @@ using ms_ca = System.Runtime.CompilerServices;
 namespace Elrevia.Vcl
 {
 	namespace DBGrids {
-		public partial class TColumnTitle : ms.MarshalByRefObject, ms.IDisposable, Elrevia.Vcl.Classes.TPersistent {
+		public partial class TColumnTitle : ms.MarshalByRefObject, ms.IDisposable, Elrevia.Vcl.Classes.IPersistentHooks {
 			static TColumnTitle() {
 				ms_ca.RuntimeHelpers.RunClassConstructor(typeof(DBGrids.Unit).TypeHandle);
 			}
-			[System.CLSCompliantAttribute(false), System.Runtime.InteropServices.ComVisibleAttribute(false)] public new partial class ay : Elrevia.Delphi.System.TClass {
+			[System.CLSCompliantAttribute(false), System.Runtime.InteropServices.ComVisibleAttribute(false)] public new partial class ay : Elrevia.Delphi.System.ClassReference {
 				static ay() {
 					kq = new ay();
 					ms_ca.RuntimeHelpers.RunClassConstructor(typeof(TColumnTitle).TypeHandle);
@@ -222,19 +222,19 @@ namespace Elrevia.Vcl
 			protected internal virtual void AssignTo(ms.MarshalByRefObject Dest) {
 				Elrevia.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
 			}
-			void Elrevia.Vcl.Classes.TPersistent.AssignTo(ms.MarshalByRefObject Dest) {
+			void Elrevia.Vcl.Classes.IPersistentHooks.AssignTo(ms.MarshalByRefObject Dest) {
 				this.AssignTo(Dest);
 			}
 			protected internal virtual void DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
 				Elrevia.Vcl.Classes.TPersistentHelper.DefineProperties(this, Filer);
 			}
-			void Elrevia.Vcl.Classes.TPersistent.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
+			void Elrevia.Vcl.Classes.IPersistentHooks.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
 				this.DefineProperties(Filer);
 			}
 			protected internal virtual ms.MarshalByRefObject GetOwner() {
 				return Elrevia.Vcl.Classes.TPersistentHelper.GetOwner(this);
 			}
-			ms.MarshalByRefObject Elrevia.Vcl.Classes.TPersistent.GetOwner() {
+			ms.MarshalByRefObject Elrevia.Vcl.Classes.IPersistentHooks.GetOwner() {
 				return this.GetOwner();
 			}
 			public virtual string GetNamePath() {
@@ -247,7 +247,7 @@ namespace Elrevia.Vcl
 				TObjectHelper.Free(this);
 			}
 			[return: TAliasType(typeof(TClass))] 
-			public Elrevia.Delphi.System.TClass ClassType() {
+			public Elrevia.Delphi.System.ClassReference ClassType() {
 				return TObjectHelper.ClassType(this);
 			}
 			public static string ClassName(TColumnTitle.ay Self) {
@@ -257,7 +257,7 @@ namespace Elrevia.Vcl
 				return TObjectHelper.ClassNameIs(Self, Name);
 			}
 			[return: TAliasType(typeof(TClass))] 
-			public static Elrevia.Delphi.System.TClass ClassParent(TColumnTitle.ay Self) {
+			public static Elrevia.Delphi.System.ClassReference ClassParent(TColumnTitle.ay Self) {
 				return TObjectHelper.ClassParent(Self);
 			}
 			public static ms.Type ClassInfo(TColumnTitle.ay Self) {

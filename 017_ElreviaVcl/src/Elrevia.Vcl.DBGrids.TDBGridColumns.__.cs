@@ -10,14 +10,14 @@ namespace Elrevia.Vcl
 			static TDBGridColumns() {
 				ms_ca.RuntimeHelpers.RunClassConstructor(typeof(DBGrids.Unit).TypeHandle);
 			}
-			[System.CLSCompliantAttribute(false), System.Runtime.InteropServices.ComVisibleAttribute(false)] public new partial class bc : Elrevia.Vcl.Classes.TCollection.JK {
+			[System.CLSCompliantAttribute(false), System.Runtime.InteropServices.ComVisibleAttribute(false)] public new partial class bc : Elrevia.Vcl.Classes.TCollection.CollectionFactory {
 				static bc() {
 					ku = new bc();
 					ms_ca.RuntimeHelpers.RunClassConstructor(typeof(TDBGridColumns).TypeHandle);
 				}
 				public bc() {
 					FInstanceTypeHandle = typeof(TDBGridColumns).TypeHandle;
-					FClassParent = Elrevia.Vcl.Classes.TCollection.JK.fn;
+					FClassParent = Elrevia.Vcl.Classes.TCollection.CollectionFactory.__nb235c1e93c71e7796b98d39c;
 				}
 				public override object JJ(Elrevia.Vcl.DBGrids.TCustomDBGrid Grid, [TAliasType(typeof(Elrevia.Vcl.DBGrids.TColumnClass))] Elrevia.Vcl.DBGrids.TColumn.az ColumnClass) {
 					return new Elrevia.Vcl.DBGrids.TDBGridColumns(Grid, ColumnClass);

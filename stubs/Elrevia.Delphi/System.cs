@@ -12,7 +12,7 @@ namespace Elrevia.Delphi.System
         public EConvertError(string message) : base(message) { }
     }
 
-    public class Unit
+    public partial class Unit
     {
         /// <summary>The exception being handled; set by handlers around a re-raise.</summary>
         public static object __n27183e02080b4dd4d85181a9;

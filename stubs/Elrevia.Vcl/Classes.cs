@@ -132,7 +132,7 @@ namespace Elrevia.Vcl.Classes
     }
 
     /// <summary>TComponent's behaviour for any System.ComponentModel.Component.</summary>
-    public static class TComponentHelper
+    public static partial class TComponentHelper
     {
         static readonly ConditionalWeakTable<Component, TComponentSite> sites = new ConditionalWeakTable<Component, TComponentSite>();
 

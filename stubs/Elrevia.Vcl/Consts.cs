@@ -33,3 +33,8 @@ namespace Elrevia.Vcl.RTLConsts
         [TResourceKeyString] public const string SReadOnlyProperty = "Elrevia.Vcl.RTLConsts:SReadOnlyProperty";
     }
 }
+
+namespace Elrevia.Vcl.Consts
+{
+    public class Unit { }
+}

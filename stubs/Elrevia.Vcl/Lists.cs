@@ -8,7 +8,7 @@ using Elrevia.Delphi.System;
 
 namespace Elrevia.Vcl.Classes
 {
-    public class TList : IDisposable
+    public partial class TList : IDisposable
     {
         protected internal readonly List<object> FList = new List<object>();
 
@@ -379,7 +379,7 @@ namespace Elrevia.Vcl.Classes
     }
 
     /// <summary>A growable array of bits.</summary>
-    public class TBits : IDisposable
+    public partial class TBits : IDisposable
     {
         readonly List<bool> bits = new List<bool>();
 

@@ -2,7 +2,7 @@
 // directives; their members come with the parts that call them.
 namespace Elrevia.Vcl.TypInfo
 {
-    public class Unit { }
+    public partial class Unit { }
 }
 
 namespace Elrevia.Vcl.Types
@@ -12,7 +12,7 @@ namespace Elrevia.Vcl.Types
 
 namespace Elrevia.Vcl.Windows
 {
-    public class Unit { }
+    public partial class Unit { }
 }
 
 namespace Elrevia.Vcl.Messages

@@ -3,3 +3,10 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("Elrevia.Vcl.Db")]
+[assembly: InternalsVisibleTo("Elrevia.VclAdoNet")]
+[assembly: InternalsVisibleTo("Elrevia.Vcl.DBTables")]
+[assembly: InternalsVisibleTo("Elrevia.Vcl.DBCtrls")]
+[assembly: InternalsVisibleTo("Elrevia.Vcl.SqlExpr")]
+[assembly: InternalsVisibleTo("Elrevia.Vcl.DBClient")]
+[assembly: InternalsVisibleTo("Elrevia.Vcl.IB")]
+[assembly: InternalsVisibleTo("Elrevia.Vcl.MConnect")]

@@ -5,28 +5,49 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Text;
+using Elrevia.Delphi.System;
 
 namespace Elrevia.Vcl.Classes
 {
     public class EReadError : Exception { public EReadError(string msg) : base(msg) { } }
 
+    public enum TSeekOrigin { soBeginning, soCurrent, soEnd, soFromBeginning = 0, soFromCurrent = 1, soFromEnd = 2 }
+
+    /// <summary>
+    /// A stream: TMemoryStream and TFileStream keep a .NET stream (Inner); the parts' own streams override Read,
+    /// Write, Seek and SetSize instead, and everything else goes through those four.
+    /// </summary>
     public abstract class TStream : MarshalByRefObject, IDisposable
     {
-        protected abstract Stream Inner { get; }
+        protected virtual Stream Inner => null;
 
-        public long Position { get => Inner.Position; set => Inner.Position = value; }
-        public long Size => Inner.Length;
+        public virtual int Read(ref byte[] Buffer, int Offset, int Count) => Inner.Read(Buffer, Offset, Count);
+        public virtual int Write(byte[] Buffer, int Offset, int Count) { Inner.Write(Buffer, Offset, Count); return Count; }
+        public virtual long Seek(long Offset, TSeekOrigin Origin) => Inner.Seek(Offset, (SeekOrigin)Origin);
+        protected internal virtual void SetSize(long NewSize) => Inner.SetLength(NewSize);
 
-        public int Read(byte[] Buffer, int Count) => Inner.Read(Buffer, 0, Count);
+        public long Position { get => Seek(0, TSeekOrigin.soCurrent); set => Seek(value, TSeekOrigin.soBeginning); }
+        public long Size
+        {
+            get
+            {
+                long pos = Seek(0, TSeekOrigin.soCurrent);
+                long size = Seek(0, TSeekOrigin.soEnd);
+                Seek(pos, TSeekOrigin.soBeginning);
+                return size;
+            }
+            set => SetSize(value);
+        }
+
+        public int Read(byte[] Buffer, int Count) => Read(ref Buffer, 0, Count);
         /// <summary>Reads into Buffer, which grows to Count bytes when it is shorter.</summary>
         public int Read(ref byte[] Buffer, int Count)
         {
             if (Buffer == null || Buffer.Length < Count) Array.Resize(ref Buffer, Count);
-            return Inner.Read(Buffer, 0, Count);
+            return Read(ref Buffer, 0, Count);
         }
-        public int Read(byte[] Buffer, int Offset, int Count) => Inner.Read(Buffer, Offset, Count);
-        public int Write(byte[] Buffer, int Count) { Inner.Write(Buffer, 0, Count); return Count; }
-        public int Write(byte[] Buffer, int Offset, int Count) { Inner.Write(Buffer, Offset, Count); return Count; }
+        public int Read(byte[] Buffer, int Offset, int Count) => Read(ref Buffer, Offset, Count);
+        public int Write(byte[] Buffer, int Count) => Write(Buffer, 0, Count);
 
         /// <summary>Reads exactly Count bytes or raises EReadError.</summary>
         public void ReadBuffer(byte[] Buffer, int Count)
@@ -34,7 +55,7 @@ namespace Elrevia.Vcl.Classes
             int done = 0;
             while (done < Count)
             {
-                int n = Inner.Read(Buffer, done, Count - done);
+                int n = Read(ref Buffer, done, Count - done);
                 if (n <= 0) throw new EReadError(Elrevia.Delphi.System.Unit.LoadResString(typeof(RTLConsts.Unit), RTLConsts.Unit.SReadError));
                 done += n;
             }
@@ -52,7 +73,7 @@ namespace Elrevia.Vcl.Classes
             return v;
         }
 
-        public void WriteBuffer(byte[] Buffer, int Count) => Inner.Write(Buffer, 0, Count);
+        public void WriteBuffer(byte[] Buffer, int Count) => Write(Buffer, 0, Count);
 
         /// <summary>Copies Count bytes from Source; 0 copies the whole of Source from its start.</summary>
         public long CopyFrom(TStream Source, long Count)
@@ -70,7 +91,7 @@ namespace Elrevia.Vcl.Classes
             return Count;
         }
 
-        public virtual void Dispose() => Inner.Dispose();
+        public virtual void Dispose() => Inner?.Dispose();
         public void Free() => Dispose();
     }
 
@@ -80,6 +101,13 @@ namespace Elrevia.Vcl.Classes
         protected override Stream Inner => stream;
         public byte[] Memory => stream.ToArray();
         public void SaveToStream(TStream Stream) { if (Size > 0) Stream.WriteBuffer(Memory, (int)Size); }
+        public void Clear() => stream.SetLength(0);
+
+        public class __nd9c8bd3e9fba7ae587f1e256 : ClassReference
+        {
+            public static __nd9c8bd3e9fba7ae587f1e256 __nb235c1e93c71e7796b98d39c = new __nd9c8bd3e9fba7ae587f1e256();
+            public __nd9c8bd3e9fba7ae587f1e256() { FInstanceTypeHandle = typeof(TMemoryStream).TypeHandle; }
+        }
     }
 
     public class TFileStream : TStream

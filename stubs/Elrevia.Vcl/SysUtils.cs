@@ -41,7 +41,7 @@ namespace Elrevia.Vcl.SysUtils
         public static int HResult(Exception Self) => Self.HResult;
     }
 
-    public class Unit
+    public partial class Unit
     {
         public static string DecimalSeparator = ".";
         public static string ThousandSeparator = ",";

@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.Variants
     public class EVariantError : Exception { public EVariantError(string msg) : base(msg) { } }
     public class EVariantTypeCastError : EVariantError { public EVariantTypeCastError(string msg) : base(msg) { } }
 
-    public class Unit
+    public partial class Unit
     {
         public const int varEmpty = 0, varNull = 1, varSmallint = 2, varInteger = 3, varSingle = 4, varDouble = 5,
             varCurrency = 6, varDate = 7, varOleStr = 8, varBoolean = 11, varVariant = 12,

@@ -20,7 +20,7 @@ namespace Elrevia.Vcl.DBTables
    Used to copy tables and entire datasets 
   */
   [RootDesignerSerializer("", "", false)]
-  public class TBatchMove : Component, IDisposable, IComponentHost, IPersistentObject
+  public class TBatchMove : Component, IDisposable, IComponentDesignHooks, IPersistentHooks
   {
     private bool abortOnKeyViol;
     private bool abortOnProblem;
@@ -360,7 +360,7 @@ namespace Elrevia.Vcl.DBTables
 
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public class TBatchMoveMetaclass : ObjectClass {
+    public class TBatchMoveMetaclass : ClassReference {
       public static TBatchMoveMetaclass Instance;
 
       public TBatchMoveMetaclass() {
@@ -423,7 +423,7 @@ namespace Elrevia.Vcl.DBTables
       }
     }
 
-    void IComponentHost.Notification(Component AComponent, TOperation Operation) 
+    void IComponentDesignHooks.Notification(Component AComponent, TOperation Operation) 
     {
       this.Notification(AComponent, Operation);
     }
@@ -440,7 +440,7 @@ namespace Elrevia.Vcl.DBTables
     protected internal virtual void SetName([In] [TComponentName] string NewName) => 
       TComponentHelper.SetName(this, NewName);
 
-    void IComponentHost.SetName(string NewName)
+    void IComponentDesignHooks.SetName(string NewName)
     {
       this.SetName(NewName);
     }
@@ -470,7 +470,7 @@ namespace Elrevia.Vcl.DBTables
     protected internal virtual void DefineProperties(TFiler Filer) => 
       TComponentHelper.DefineProperties(this, Filer);
 
-    void IPersistentObject.DefineProperties(TFiler Filer)
+    void IPersistentHooks.DefineProperties(TFiler Filer)
     {
       this.DefineProperties(Filer);
     }
@@ -478,28 +478,28 @@ namespace Elrevia.Vcl.DBTables
     protected internal virtual void GetChildren(TGetChildProc Proc, Component Root) => 
       TComponentHelper.GetChildren(this, Proc, Root);
 
-    void IComponentHost.GetChildren(TGetChildProc Proc, Component Root)
+    void IComponentDesignHooks.GetChildren(TGetChildProc Proc, Component Root)
     {
       this.GetChildren(Proc, Root);
     }
 
     protected internal virtual Component GetChildOwner() => TComponentHelper.GetChildOwner(this);
 
-    Component IComponentHost.GetChildOwner()
+    Component IComponentDesignHooks.GetChildOwner()
     {
       return this.GetChildOwner();
     }
 
     protected internal virtual Component GetChildParent() => TComponentHelper.GetChildParent(this);
 
-    Component IComponentHost.GetChildParent()
+    Component IComponentDesignHooks.GetChildParent()
     {
       return this.GetChildParent();
     }
 
     protected internal virtual MarshalByRefObject GetOwner() => TComponentHelper.GetOwner(this);
 
-    MarshalByRefObject IPersistentObject.GetOwner()
+    MarshalByRefObject IPersistentHooks.GetOwner()
     {
       return this.GetOwner();
     }
@@ -511,21 +511,21 @@ namespace Elrevia.Vcl.DBTables
 
     protected internal virtual void Loaded() => TComponentHelper.Loaded(this);
 
-    void IComponentHost.Loaded()
+    void IComponentDesignHooks.Loaded()
     {
       this.Loaded();
     }
 
     protected internal virtual void PaletteCreated() => TComponentHelper.PaletteCreated(this);
 
-    void IComponentHost.PaletteCreated()
+    void IComponentDesignHooks.PaletteCreated()
     {
       this.PaletteCreated();
     }
 
     protected internal virtual void ReadState(TReader Reader) => TComponentHelper.ReadState(this, Reader);
 
-    void IComponentHost.ReadState(TReader Reader)
+    void IComponentDesignHooks.ReadState(TReader Reader)
     {
       this.ReadState(Reader);
     }
@@ -542,21 +542,21 @@ namespace Elrevia.Vcl.DBTables
     protected internal virtual void SetChildOrder(Component Child, int Order) => 
       TComponentHelper.SetChildOrder(this, Child, Order);
 
-    void IComponentHost.SetChildOrder(Component Child, int Order)
+    void IComponentDesignHooks.SetChildOrder(Component Child, int Order)
     {
       this.SetChildOrder(Child, Order);
     }
 
     protected internal virtual void Updating() => TComponentHelper.Updating(this);
 
-    void IComponentHost.Updating()
+    void IComponentDesignHooks.Updating()
     {
       this.Updating();
     }
 
     protected internal virtual void Updated() => TComponentHelper.Updated(this);
 
-    void IComponentHost.Updated()
+    void IComponentDesignHooks.Updated()
     {
       this.Updated();
     }
@@ -564,7 +564,7 @@ namespace Elrevia.Vcl.DBTables
     protected internal virtual void ValidateRename(Component AComponent, [In] string CurName, [In] string NewName) => 
       TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
 
-    void IComponentHost.ValidateRename(Component AComponent, string CurName, string NewName)
+    void IComponentDesignHooks.ValidateRename(Component AComponent, string CurName, string NewName)
     {
       this.ValidateRename(AComponent, CurName, NewName);
     }
@@ -572,7 +572,7 @@ namespace Elrevia.Vcl.DBTables
     protected internal virtual void ValidateContainer(Component AComponent) => 
       TComponentHelper.ValidateContainer(this, AComponent);
 
-    void IComponentHost.ValidateContainer(Component AComponent)
+    void IComponentDesignHooks.ValidateContainer(Component AComponent)
     {
       this.ValidateContainer(AComponent);
     }
@@ -580,14 +580,14 @@ namespace Elrevia.Vcl.DBTables
     protected internal virtual void ValidateInsert(Component AComponent) => 
       TComponentHelper.ValidateInsert(this, AComponent);
 
-    void IComponentHost.ValidateInsert(Component AComponent)
+    void IComponentDesignHooks.ValidateInsert(Component AComponent)
     {
       this.ValidateInsert(AComponent);
     }
 
     protected internal virtual void WriteState(TWriter Writer) => TComponentHelper.WriteState(this, Writer);
 
-    void IComponentHost.WriteState(TWriter Writer)
+    void IComponentDesignHooks.WriteState(TWriter Writer)
     {
       this.WriteState(Writer);
     }
@@ -634,7 +634,7 @@ namespace Elrevia.Vcl.DBTables
 
     protected internal virtual void AssignTo(MarshalByRefObject Dest) => TPersistentHelper.AssignTo(this, Dest);
 
-    void IPersistentObject.AssignTo(MarshalByRefObject Dest)
+    void IPersistentHooks.AssignTo(MarshalByRefObject Dest)
     {
       this.AssignTo(Dest);
     }
@@ -646,7 +646,7 @@ namespace Elrevia.Vcl.DBTables
     public void Free() => TObjectHelper.Free(this);
 
     [return: TAliasType(typeof(TClass))]
-    public ObjectClass ClassType() => TObjectHelper.ClassType(this);
+    public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
     public static string ClassName(TBatchMove.TBatchMoveMetaclass Self) => TObjectHelper.ClassName(Self);
 
@@ -654,11 +654,11 @@ namespace Elrevia.Vcl.DBTables
       TObjectHelper.ClassNameIs(Self, Name);
 
     [return: TAliasType(typeof(TClass))]
-    public static ObjectClass ClassParent(TBatchMove.TBatchMoveMetaclass Self) => TObjectHelper.ClassParent(Self);
+    public static ClassReference ClassParent(TBatchMove.TBatchMoveMetaclass Self) => TObjectHelper.ClassParent(Self);
 
     public static System.Type ClassInfo(TBatchMove.TBatchMoveMetaclass Self) => TObjectHelper.ClassInfo(Self);
 
-    public static bool InheritsFrom(TBatchMove.TBatchMoveMetaclass Self, ObjectClass AClass) => 
+    public static bool InheritsFrom(TBatchMove.TBatchMoveMetaclass Self, ClassReference AClass) => 
       TObjectHelper.InheritsFrom(Self, AClass);
 
     public static MemberInfo MethodAddress(TBatchMove.TBatchMoveMetaclass Self, [In] string AName) => 
@@ -682,7 +682,7 @@ namespace Elrevia.Vcl.DBTables
     /** Holds class reference information and static fields for the TTimerWrapper class type. */
     [CLSCompliant(false)]
     [ComVisible(false)]
-    protected internal class ObjectHandle : ObjectClass
+    protected internal class ObjectHandle : ClassReference
     {
       public static ObjectHandle Instance;
 
@@ -718,7 +718,7 @@ namespace Elrevia.Vcl.DBTables
     /** Holds class reference information and static fields for the TSessionFinalizer class type. */
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class SessionFinalizerRef : ObjectClass
+    public class SessionFinalizerRef : ClassReference
     {
       public static SessionFinalizerRef Instance;
 
@@ -755,7 +755,7 @@ namespace Elrevia.Vcl.DBTables
     /** Holds class reference information and static fields for the TSessionList class type. */
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class SessionListRef : ObjectClass
+    public class SessionListRef : ClassReference
     {
       public static SessionListRef Instance;
 
@@ -792,7 +792,7 @@ namespace Elrevia.Vcl.DBTables
     /** Holds class reference information and static fields for the EDBEngineError class type. */
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class EDBEngineErrorMetaclass : EDatabaseError.EDatabaseErrorMetaclass
+    public class EDBEngineErrorMetaclass : EDatabaseError.DatabaseErrorClassRef
     {
       public static new EDBEngineErrorMetaclass Instance;
 
@@ -803,7 +803,7 @@ namespace Elrevia.Vcl.DBTables
 	    FInstanceTypeHandle = typeof(EDBEngineError).TypeHandle;
 	    // The parent class reference is the EDatabaseError metaclass instance, which is
 	    // initialized when its static field is read.
-	    FClassParent = EDatabaseError.EDatabaseErrorMetaclass.Instance;
+	    FClassParent = EDatabaseError.DatabaseErrorClassRef.Instance;
       }
 
       static EDBEngineErrorMetaclass()
@@ -832,7 +832,7 @@ namespace Elrevia.Vcl.DBTables
     /** Holds class reference information and static fields for the TDBError class type. */
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class DBErrorRef : ObjectClass
+    public class DBErrorRef : ClassReference
     {
       public static DBErrorRef Instance;
 
@@ -870,7 +870,7 @@ namespace Elrevia.Vcl.DBTables
     /** Holds class reference information and static fields for the TDBErrorCodes class type. */
     [ComVisible(false)]
     [CLSCompliant(false)]
-    protected internal class DBErrorCodesRef : ObjectClass
+    protected internal class DBErrorCodesRef : ClassReference
     {
       public static DBErrorCodesRef Instance;
 
@@ -905,7 +905,7 @@ namespace Elrevia.Vcl.DBTables
     /** Holds class reference information and static fields for the TDatabase class type. */
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class TDatabaseMetaclass : TCustomConnection.TCustomConnectionMetaclass
+    public class TDatabaseMetaclass : TCustomConnection.ConnectionClassRef
     {
       public static new TDatabaseMetaclass Instance;
 
@@ -916,7 +916,7 @@ namespace Elrevia.Vcl.DBTables
 	    FInstanceTypeHandle = typeof(TDatabase).TypeHandle;
 	    // The parent class reference is the TCustomConnection metaclass instance, which is
 	    // initialized when its static field is read.
-	    FClassParent = TCustomConnection.TCustomConnectionMetaclass.Instance;
+	    FClassParent = TCustomConnection.ConnectionClassRef.Prototype;
       }
 
       static TDatabaseMetaclass()
@@ -946,7 +946,7 @@ namespace Elrevia.Vcl.DBTables
     /** Holds class reference information and static fields for the TDatabaseFinalizer class type. */
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class ClassRef : ObjectClass
+    public class ClassRef : ClassReference
     {
       public static ClassRef Instance;
 

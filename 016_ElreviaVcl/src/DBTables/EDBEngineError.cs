@@ -11,7 +11,7 @@ using Elrevia.Vcl.BDE;
 
 namespace Elrevia.Vcl.DBTables
 {
-  public class EDBEngineError : EDatabaseError, IDisposable
+  public partial class EDBEngineError : EDatabaseError, IDisposable
   {
     /// <summary>
     /// No bounds check; the index must lie between 0 and ErrorCount - 1.

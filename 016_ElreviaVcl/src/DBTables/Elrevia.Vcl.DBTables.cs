@@ -1,7 +1,7 @@
 namespace Elrevia.Vcl.DBTables
 {
     [System.ComponentModel.Design.Serialization.RootDesignerSerializerAttribute("", "", false)]
-    public abstract partial class TDataSetUpdateObject : System.ComponentModel.Component, Elrevia.Vcl.Classes.IComponentHost, Elrevia.Vcl.Classes.IPersistentObject
+    public abstract partial class TDataSetUpdateObject : System.ComponentModel.Component, Elrevia.Vcl.Classes.IComponentDesignHooks, Elrevia.Vcl.Classes.IPersistentHooks
     {
         /// <summary>
         /// The DataSet property routes through GetDataSet and SetDataSet so that a subclass decides
@@ -46,7 +46,7 @@ namespace Elrevia.Vcl.DBTables
         /// The explicit interface entries forward to the virtual members so that overrides are
         /// honoured whichever way the object is called.
         /// </summary>
-        void Elrevia.Vcl.Classes.IComponentHost.SetName(string NewName)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.SetName(string NewName)
         {
             this.SetName(NewName);
         }
@@ -95,7 +95,7 @@ namespace Elrevia.Vcl.DBTables
         }
 
         /// <summary>
-        /// DefineProperties lets a subclass stream extra data, and the IPersistentObject entry
+        /// DefineProperties lets a subclass stream extra data, and the IPersistentHooks entry
         /// below forwards to it.
         /// </summary>
         protected internal virtual void DefineProperties(Elrevia.Vcl.Classes.TFiler Filer)
@@ -103,7 +103,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.DefineProperties(this, Filer);
         }
 
-        void Elrevia.Vcl.Classes.IPersistentObject.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer)
+        void Elrevia.Vcl.Classes.IPersistentHooks.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer)
         {
             this.DefineProperties(Filer);
         }
@@ -113,7 +113,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.GetChildren(this, Proc, Root);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.GetChildren(Elrevia.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildren(Elrevia.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root)
         {
             this.GetChildren(Proc, Root);
         }
@@ -123,7 +123,7 @@ namespace Elrevia.Vcl.DBTables
             return Elrevia.Vcl.Classes.TComponentHelper.GetChildOwner(this);
         }
 
-        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentHost.GetChildOwner()
+        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildOwner()
         {
             return this.GetChildOwner();
         }
@@ -133,7 +133,7 @@ namespace Elrevia.Vcl.DBTables
             return Elrevia.Vcl.Classes.TComponentHelper.GetChildParent(this);
         }
 
-        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentHost.GetChildParent()
+        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildParent()
         {
             return this.GetChildParent();
         }
@@ -143,7 +143,7 @@ namespace Elrevia.Vcl.DBTables
             return Elrevia.Vcl.Classes.TComponentHelper.GetOwner(this);
         }
 
-        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistentObject.GetOwner()
+        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistentHooks.GetOwner()
         {
             return this.GetOwner();
         }
@@ -167,7 +167,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.Loaded(this);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.Loaded()
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Loaded()
         {
             this.Loaded();
         }
@@ -181,7 +181,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.Notification(this, AComponent, Operation);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.Notification(System.ComponentModel.Component AComponent, Elrevia.Vcl.Classes.TOperation Operation)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Notification(System.ComponentModel.Component AComponent, Elrevia.Vcl.Classes.TOperation Operation)
         {
             this.Notification(AComponent, Operation);
         }
@@ -191,7 +191,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.PaletteCreated(this);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.PaletteCreated()
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.PaletteCreated()
         {
             this.PaletteCreated();
         }
@@ -201,7 +201,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.ReadState(this, Reader);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.ReadState(Elrevia.Vcl.Classes.TReader Reader)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ReadState(Elrevia.Vcl.Classes.TReader Reader)
         {
             this.ReadState(Reader);
         }
@@ -235,7 +235,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.SetChildOrder(this, Child, Order);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.SetChildOrder(System.ComponentModel.Component Child, int Order)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.SetChildOrder(System.ComponentModel.Component Child, int Order)
         {
             this.SetChildOrder(Child, Order);
         }
@@ -245,7 +245,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.Updating(this);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.Updating()
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Updating()
         {
             this.Updating();
         }
@@ -255,7 +255,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.Updated(this);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.Updated()
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Updated()
         {
             this.Updated();
         }
@@ -265,7 +265,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName)
         {
             this.ValidateRename(AComponent, CurName, NewName);
         }
@@ -275,7 +275,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.ValidateContainer(this, AComponent);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.ValidateContainer(System.ComponentModel.Component AComponent)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateContainer(System.ComponentModel.Component AComponent)
         {
             this.ValidateContainer(AComponent);
         }
@@ -285,7 +285,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.ValidateInsert(this, AComponent);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.ValidateInsert(System.ComponentModel.Component AComponent)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateInsert(System.ComponentModel.Component AComponent)
         {
             this.ValidateInsert(AComponent);
         }
@@ -295,7 +295,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TComponentHelper.WriteState(this, Writer);
         }
 
-        void Elrevia.Vcl.Classes.IComponentHost.WriteState(Elrevia.Vcl.Classes.TWriter Writer)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.WriteState(Elrevia.Vcl.Classes.TWriter Writer)
         {
             this.WriteState(Writer);
         }
@@ -407,7 +407,7 @@ namespace Elrevia.Vcl.DBTables
             Elrevia.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
         }
 
-        void Elrevia.Vcl.Classes.IPersistentObject.AssignTo(System.MarshalByRefObject Dest)
+        void Elrevia.Vcl.Classes.IPersistentHooks.AssignTo(System.MarshalByRefObject Dest)
         {
             this.AssignTo(Dest);
         }
@@ -428,7 +428,7 @@ namespace Elrevia.Vcl.DBTables
         }
 
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-        public Elrevia.Delphi.System.ObjectClass ClassType()
+        public Elrevia.Delphi.System.ClassReference ClassType()
         {
             return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
         }
@@ -448,7 +448,7 @@ namespace Elrevia.Vcl.DBTables
         }
 
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-        public static Elrevia.Delphi.System.ObjectClass ClassParent(DataSetUpdateObjectMetaclass Self)
+        public static Elrevia.Delphi.System.ClassReference ClassParent(DataSetUpdateObjectMetaclass Self)
         {
             return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
         }
@@ -458,7 +458,7 @@ namespace Elrevia.Vcl.DBTables
             return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
         }
 
-        public static bool InheritsFrom(DataSetUpdateObjectMetaclass Self, Elrevia.Delphi.System.ObjectClass AClass)
+        public static bool InheritsFrom(DataSetUpdateObjectMetaclass Self, Elrevia.Delphi.System.ClassReference AClass)
         {
             return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -506,7 +506,7 @@ namespace Elrevia.Vcl.DBTables
         /// </summary>
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        public class DataSetUpdateObjectMetaclass : Elrevia.Delphi.System.ObjectClass
+        public class DataSetUpdateObjectMetaclass : Elrevia.Delphi.System.ClassReference
         {
             public static DataSetUpdateObjectMetaclass DefaultInstance;
 

@@ -105,10 +105,10 @@ namespace Elrevia.Vcl.DBTables
     }
 
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-    public Elrevia.Delphi.System.ObjectClass ClassType()
+    public Elrevia.Delphi.System.ClassReference ClassType()
     {
       object Result = Elrevia.Delphi.System.TObjectHelper.ClassType(this);
-      return (Elrevia.Delphi.System.ObjectClass)Result;
+      return (Elrevia.Delphi.System.ClassReference)Result;
     }
 
     public static string ClassName(DBErrorRef Self)
@@ -124,10 +124,10 @@ namespace Elrevia.Vcl.DBTables
     }
 
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-    public static Elrevia.Delphi.System.ObjectClass ClassParent(DBErrorRef Self)
+    public static Elrevia.Delphi.System.ClassReference ClassParent(DBErrorRef Self)
     {
       object Result = Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
-      return (Elrevia.Delphi.System.ObjectClass)Result;
+      return (Elrevia.Delphi.System.ClassReference)Result;
     }
 
     public static System.Type ClassInfo(DBErrorRef Self)
@@ -136,7 +136,7 @@ namespace Elrevia.Vcl.DBTables
       return Result;
     }
 
-    public static bool InheritsFrom(DBErrorRef Self, Elrevia.Delphi.System.ObjectClass AClass)
+    public static bool InheritsFrom(DBErrorRef Self, Elrevia.Delphi.System.ClassReference AClass)
     {
       bool Result = Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
       return Result;

@@ -25,10 +25,10 @@ namespace Elrevia.Vcl.DBTables
         }
 
         [return: TAliasTypeAttribute(typeof(TClass))]
-        public ObjectClass ClassType()
+        public ClassReference ClassType()
         {
             object Result = TObjectHelper.ClassType(this);
-            return (ObjectClass)Result;
+            return (ClassReference)Result;
         }
 
         public static string ClassName(DBErrorCodesRef Self)
@@ -44,10 +44,10 @@ namespace Elrevia.Vcl.DBTables
         }
 
         [return: TAliasTypeAttribute(typeof(TClass))]
-        public static ObjectClass ClassParent(DBErrorCodesRef Self)
+        public static ClassReference ClassParent(DBErrorCodesRef Self)
         {
             object Result = TObjectHelper.ClassParent(Self);
-            return (ObjectClass)Result;
+            return (ClassReference)Result;
         }
 
         public static System.Type ClassInfo(DBErrorCodesRef Self)
@@ -56,7 +56,7 @@ namespace Elrevia.Vcl.DBTables
             return Result;
         }
 
-        public static bool InheritsFrom(DBErrorCodesRef Self, ObjectClass AClass)
+        public static bool InheritsFrom(DBErrorCodesRef Self, ClassReference AClass)
         {
             bool Result = TObjectHelper.InheritsFrom(Self, AClass);
             return Result;

@@ -66,44 +66,44 @@ namespace Elrevia.Vcl.DBTables
             TObjectHelper.Free(this);
         }
 
-        public ObjectClass ClassType ()
+        public ClassReference ClassType ()
         {	//  DBTables.TDatabaseFinalizer.ClassType
             return TObjectHelper.ClassType(this);
         }
 
         public static string ClassName(ClassRef Self)
         {	//  DBTables.TDatabaseFinalizer.ClassName
-            return TObjectHelper.ClassName((ObjectClass)Self);
+            return TObjectHelper.ClassName((ClassReference)Self);
         }
 
         public static System.Boolean ClassNameIs(ClassRef Self, string Name)
         {	//  DBTables.TDatabaseFinalizer.ClassNameIs
-            return TObjectHelper.ClassNameIs((ObjectClass)Self, Name);
+            return TObjectHelper.ClassNameIs((ClassReference)Self, Name);
         }
 
-        public static ObjectClass ClassParent(ClassRef Self)
+        public static ClassReference ClassParent(ClassRef Self)
         {	//  DBTables.TDatabaseFinalizer.ClassParent
-            return TObjectHelper.ClassParent((ObjectClass)Self);
+            return TObjectHelper.ClassParent((ClassReference)Self);
         }
 
         public static System.Type ClassInfo(ClassRef Self)
         {	//  DBTables.TDatabaseFinalizer.ClassInfo
-            return TObjectHelper.ClassInfo((ObjectClass)Self);
+            return TObjectHelper.ClassInfo((ClassReference)Self);
         }
 
-        public static System.Boolean InheritsFrom(ClassRef Self, ObjectClass AClass)
+        public static System.Boolean InheritsFrom(ClassRef Self, ClassReference AClass)
         {	//  DBTables.TDatabaseFinalizer.InheritsFrom
-            return TObjectHelper.InheritsFrom((ObjectClass)Self, AClass);
+            return TObjectHelper.InheritsFrom((ClassReference)Self, AClass);
         }
 
         public static System.Reflection.MemberInfo MethodAddress(ClassRef Self, string AName)
         {	//  DBTables.TDatabaseFinalizer.MethodAddress
-            return TObjectHelper.MethodAddress((ObjectClass)Self, AName);
+            return TObjectHelper.MethodAddress((ClassReference)Self, AName);
         }
 
         public static string MethodName(ClassRef Self, System.Reflection.MemberInfo ACode)
         {	//  DBTables.TDatabaseFinalizer.MethodName
-            return TObjectHelper.MethodName((ObjectClass)Self, ACode);
+            return TObjectHelper.MethodName((ClassReference)Self, ACode);
         }
 
         public object FieldAddress(string AName)

@@ -20,7 +20,7 @@ namespace Elrevia.Vcl.DBTables
 /// <summary>
 /// <para>Database sessions control transactions, security, network controls, and access to databases for the threads of a Delphi application.</para>
 /// </summary>
-	public partial class TSession : Component, IDBSession, IDisposable, IComponentHost, IPersistentObject
+	public partial class TSession : Component, IDBSession, IDisposable, IComponentDesignHooks, IPersistentHooks
 {
 		private const int StateReading = 2;
 		private const int StateWriting = 4;
@@ -878,7 +878,7 @@ namespace Elrevia.Vcl.DBTables
 			}
 		}
 
-		void IComponentHost.Loaded()
+		void IComponentDesignHooks.Loaded()
 		{ this.Loaded(); }
 
 		protected internal void ModifyConfigParams(string Path, string Node, TStrings List)
@@ -921,7 +921,7 @@ namespace Elrevia.Vcl.DBTables
 			}
 		}
 
-		void IComponentHost.Notification(Component AComponent, TOperation Operation)
+		void IComponentDesignHooks.Notification(Component AComponent, TOperation Operation)
 		{ this.Notification(AComponent, Operation); }
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -971,7 +971,7 @@ namespace Elrevia.Vcl.DBTables
 			if (m_autoSessionName) AssignAutoSessionName();
 		}
 
-		void IComponentHost.SetName(string NewName)
+		void IComponentDesignHooks.SetName(string NewName)
 		{ this.SetName(NewName); }
 
 public TSession(Component AOwner) : base()
@@ -2229,7 +2229,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.DefineProperties(this, Filer);
 		}
 
-		void IPersistentObject.DefineProperties(TFiler Filer)
+		void IPersistentHooks.DefineProperties(TFiler Filer)
 		{ this.DefineProperties(Filer); }
 
 		protected internal virtual void GetChildren(TGetChildProc Proc, Component Root)
@@ -2237,7 +2237,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.GetChildren(this, Proc, Root);
 		}
 
-		void IComponentHost.GetChildren(TGetChildProc Proc, Component Root)
+		void IComponentDesignHooks.GetChildren(TGetChildProc Proc, Component Root)
 		{ this.GetChildren(Proc, Root); }
 
 		protected internal virtual Component GetChildOwner()
@@ -2245,7 +2245,7 @@ public TSession(Component AOwner) : base()
 			return TComponentHelper.GetChildOwner(this);
 		}
 
-		Component IComponentHost.GetChildOwner()
+		Component IComponentDesignHooks.GetChildOwner()
 		{ return this.GetChildOwner(); }
 
 		protected internal virtual Component GetChildParent()
@@ -2253,7 +2253,7 @@ public TSession(Component AOwner) : base()
 			return TComponentHelper.GetChildParent(this);
 		}
 
-		Component IComponentHost.GetChildParent()
+		Component IComponentDesignHooks.GetChildParent()
 		{ return this.GetChildParent(); }
 
 		protected internal virtual MarshalByRefObject GetOwner()
@@ -2261,7 +2261,7 @@ public TSession(Component AOwner) : base()
 			return TComponentHelper.GetOwner(this);
 		}
 
-		MarshalByRefObject IPersistentObject.GetOwner()
+		MarshalByRefObject IPersistentHooks.GetOwner()
 		{ return this.GetOwner(); }
 
 		protected internal TComponentSite GetSiteObject()
@@ -2279,7 +2279,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.PaletteCreated(this);
 		}
 
-		void IComponentHost.PaletteCreated()
+		void IComponentDesignHooks.PaletteCreated()
 		{ this.PaletteCreated(); }
 
 		protected internal virtual void ReadState(TReader Reader)
@@ -2287,7 +2287,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.ReadState(this, Reader);
 		}
 
-		void IComponentHost.ReadState(TReader Reader)
+		void IComponentDesignHooks.ReadState(TReader Reader)
 		{ this.ReadState(Reader); }
 
 		protected internal void SetAncestor(bool Value)
@@ -2315,7 +2315,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.SetChildOrder(this, Child, Order);
 		}
 
-		void IComponentHost.SetChildOrder(Component Child, int Order)
+		void IComponentDesignHooks.SetChildOrder(Component Child, int Order)
 		{ this.SetChildOrder(Child, Order); }
 
 		protected internal virtual void Updating()
@@ -2323,7 +2323,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.Updating(this);
 		}
 
-		void IComponentHost.Updating()
+		void IComponentDesignHooks.Updating()
 		{ this.Updating(); }
 
 		protected internal virtual void Updated()
@@ -2331,7 +2331,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.Updated(this);
 		}
 
-		void IComponentHost.Updated()
+		void IComponentDesignHooks.Updated()
 		{ this.Updated(); }
 
 		protected internal virtual void ValidateRename(Component AComponent, string CurName, string NewName)
@@ -2339,7 +2339,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
 		}
 
-		void IComponentHost.ValidateRename(Component AComponent, string CurName, string NewName)
+		void IComponentDesignHooks.ValidateRename(Component AComponent, string CurName, string NewName)
 		{ this.ValidateRename(AComponent, CurName, NewName); }
 
 		protected internal virtual void ValidateContainer(Component AComponent)
@@ -2347,7 +2347,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.ValidateContainer(this, AComponent);
 		}
 
-		void IComponentHost.ValidateContainer(Component AComponent)
+		void IComponentDesignHooks.ValidateContainer(Component AComponent)
 		{ this.ValidateContainer(AComponent); }
 
 		protected internal virtual void ValidateInsert(Component AComponent)
@@ -2355,7 +2355,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.ValidateInsert(this, AComponent);
 		}
 
-		void IComponentHost.ValidateInsert(Component AComponent)
+		void IComponentDesignHooks.ValidateInsert(Component AComponent)
 		{ this.ValidateInsert(AComponent); }
 
 		protected internal virtual void WriteState(TWriter Writer)
@@ -2363,7 +2363,7 @@ public TSession(Component AOwner) : base()
 			TComponentHelper.WriteState(this, Writer);
 		}
 
-		void IComponentHost.WriteState(TWriter Writer)
+		void IComponentDesignHooks.WriteState(TWriter Writer)
 		{ this.WriteState(Writer); }
 
 		public void DestroyComponents()
@@ -2461,7 +2461,7 @@ public TSession(Component AOwner) : base()
 			TPersistentHelper.AssignTo(this, Dest);
 		}
 
-		void IPersistentObject.AssignTo(MarshalByRefObject Dest)
+		void IPersistentHooks.AssignTo(MarshalByRefObject Dest)
 		{ this.AssignTo(Dest); }
 
 		public virtual void Assign(MarshalByRefObject Source)
@@ -2480,45 +2480,45 @@ public TSession(Component AOwner) : base()
 		}
 
 		[return:TAliasTypeAttribute(typeof(TClass))]
-		public ObjectClass ClassType()
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
 
 		public static string ClassName(SessionClass Self)
 		{
-			return TObjectHelper.ClassName((ObjectClass)Self);
+			return TObjectHelper.ClassName((ClassReference)Self);
 		}
 
 		public static bool ClassNameIs(SessionClass Self, string Name)
 		{
-			return TObjectHelper.ClassNameIs((ObjectClass)Self, Name);
+			return TObjectHelper.ClassNameIs((ClassReference)Self, Name);
 		}
 
 		[return:TAliasTypeAttribute(typeof(TClass))]
-		public static ObjectClass ClassParent(SessionClass Self)
+		public static ClassReference ClassParent(SessionClass Self)
 		{
-			return TObjectHelper.ClassParent((ObjectClass)Self);
+			return TObjectHelper.ClassParent((ClassReference)Self);
 		}
 
 		public static Type ClassInfo(SessionClass Self)
 		{
-			return TObjectHelper.ClassInfo((ObjectClass)Self);
+			return TObjectHelper.ClassInfo((ClassReference)Self);
 		}
 
-		public static bool InheritsFrom(SessionClass Self, ObjectClass AClass)
+		public static bool InheritsFrom(SessionClass Self, ClassReference AClass)
 		{
-			return TObjectHelper.InheritsFrom((ObjectClass)Self, AClass);
+			return TObjectHelper.InheritsFrom((ClassReference)Self, AClass);
 		}
 
 		public static MemberInfo MethodAddress(SessionClass Self, string AName)
 		{
-			return TObjectHelper.MethodAddress((ObjectClass)Self, AName);
+			return TObjectHelper.MethodAddress((ClassReference)Self, AName);
 		}
 
 		public static string MethodName(SessionClass Self, MemberInfo ACode)
 		{
-			return TObjectHelper.MethodName((ObjectClass)Self, ACode);
+			return TObjectHelper.MethodName((ClassReference)Self, ACode);
 		}
 
 		public object FieldAddress(string AName)
@@ -2536,7 +2536,7 @@ public TSession(Component AOwner) : base()
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public partial class SessionClass : ObjectClass
+		public partial class SessionClass : ClassReference
 {
 		public SessionClass() : base()
 		{ FInstanceTypeHandle = typeof(TSession).TypeHandle; }
@@ -2551,7 +2551,7 @@ public TSession(Component AOwner) : base()
 
 		protected internal virtual void UpdateRegistry(bool Register, [In()] string ClassID, [In()] string ProgID)
 		{
-			TComponentHelper.UpdateRegistry((ObjectClass)this, Register, ClassID, ProgID);
+			TComponentHelper.UpdateRegistry((ClassReference)this, Register, ClassID, ProgID);
 		}
 }
 	}

@@ -126,10 +126,10 @@ namespace Elrevia.Vcl.DBTables
     }
 
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-    public Elrevia.Delphi.System.ObjectClass ClassType()
+    public Elrevia.Delphi.System.ClassReference ClassType()
     {
       object Result = Elrevia.Delphi.System.TObjectHelper.ClassType(this);
-      return (Elrevia.Delphi.System.ObjectClass)Result;
+      return (Elrevia.Delphi.System.ClassReference)Result;
     }
 
     public static string ClassName(SessionFinalizerRef Self)
@@ -145,10 +145,10 @@ namespace Elrevia.Vcl.DBTables
     }
 
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-    public static Elrevia.Delphi.System.ObjectClass ClassParent(SessionFinalizerRef Self)
+    public static Elrevia.Delphi.System.ClassReference ClassParent(SessionFinalizerRef Self)
     {
       object Result = Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
-      return (Elrevia.Delphi.System.ObjectClass)Result;
+      return (Elrevia.Delphi.System.ClassReference)Result;
     }
 
     public static Type ClassInfo(SessionFinalizerRef Self)
@@ -157,7 +157,7 @@ namespace Elrevia.Vcl.DBTables
       return Result;
     }
 
-    public static bool InheritsFrom(SessionFinalizerRef Self, Elrevia.Delphi.System.ObjectClass AClass)
+    public static bool InheritsFrom(SessionFinalizerRef Self, Elrevia.Delphi.System.ClassReference AClass)
     {
       bool Result = Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
       return Result;

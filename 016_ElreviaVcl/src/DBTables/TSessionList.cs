@@ -374,10 +374,10 @@ namespace Elrevia.Vcl.DBTables
     }
 
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-    public Elrevia.Delphi.System.ObjectClass ClassType()
+    public Elrevia.Delphi.System.ClassReference ClassType()
     {
       object Result = Elrevia.Delphi.System.TObjectHelper.ClassType(this);
-      return (Elrevia.Delphi.System.ObjectClass)Result;
+      return (Elrevia.Delphi.System.ClassReference)Result;
     }
 
     public static string ClassName(SessionListRef Self)
@@ -393,10 +393,10 @@ namespace Elrevia.Vcl.DBTables
     }
 
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-    public static Elrevia.Delphi.System.ObjectClass ClassParent(SessionListRef Self)
+    public static Elrevia.Delphi.System.ClassReference ClassParent(SessionListRef Self)
     {
       object Result = Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
-      return (Elrevia.Delphi.System.ObjectClass)Result;
+      return (Elrevia.Delphi.System.ClassReference)Result;
     }
 
     public static Type ClassInfo(SessionListRef Self)
@@ -405,7 +405,7 @@ namespace Elrevia.Vcl.DBTables
       return Result;
     }
 
-    public static bool InheritsFrom(SessionListRef Self, Elrevia.Delphi.System.ObjectClass AClass)
+    public static bool InheritsFrom(SessionListRef Self, Elrevia.Delphi.System.ClassReference AClass)
     {
       bool Result = Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
       return Result;

@@ -24,13 +24,13 @@ namespace Elrevia.Vcl.DBTables
         /// </summary>
         public void Free() { TObjectHelper.Free(this); }
         [return: TAliasType(typeof(TClass))]
-        public ObjectClass ClassType() { return TObjectHelper.ClassType(this); }
+        public ClassReference ClassType() { return TObjectHelper.ClassType(this); }
         public static string ClassName(ObjectHandle Self) { return TObjectHelper.ClassName(Self); }
         public static bool ClassNameIs(ObjectHandle Self, [In] string Name) { return TObjectHelper.ClassNameIs(Self, Name); }
         [return: TAliasType(typeof(TClass))]
-        public static ObjectClass ClassParent(ObjectHandle Self) { return TObjectHelper.ClassParent(Self); }
+        public static ClassReference ClassParent(ObjectHandle Self) { return TObjectHelper.ClassParent(Self); }
         public static System.Type ClassInfo(ObjectHandle Self) { return TObjectHelper.ClassInfo(Self); }
-        public static bool InheritsFrom(ObjectHandle Self, ObjectClass AClass) { return TObjectHelper.InheritsFrom(Self, AClass); }
+        public static bool InheritsFrom(ObjectHandle Self, ClassReference AClass) { return TObjectHelper.InheritsFrom(Self, AClass); }
         public static MemberInfo MethodAddress(ObjectHandle Self, [In] string AName) { return TObjectHelper.MethodAddress(Self, AName); }
         public static string MethodName(ObjectHandle Self, MemberInfo ACode) { return TObjectHelper.MethodName(Self, ACode); }
         public object FieldAddress([In] string AName) { return TObjectHelper.FieldAddress(this, AName); }

@@ -314,7 +314,7 @@ namespace Elrevia.Vcl.DBCtrls
                 try {
                     // For a copy, the image is read straight from the field, and only if the field
                     // is a blob. Otherwise the control's own picture is used.
-                    if ((this.ControlState & Elrevia.Vcl.Controls.TControlState.csPaintCopy) != 0 && this.FDataLink.Field != null && (Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this.FDataLink.Field) as Elrevia.Vcl.Db.TField.__n0a334d9a714ffb93c2afa89e).IsBlob()) {
+                    if ((this.ControlState & Elrevia.Vcl.Controls.TControlState.csPaintCopy) != 0 && this.FDataLink.Field != null && (Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this.FDataLink.Field) as Elrevia.Vcl.Db.TField.FieldClass).IsBlob()) {
                         DrawPict.Assign(this.FDataLink.Field);
                         if (DrawPict.Graphic is Elrevia.Vcl.Graphics.TBitmap)
                             DrawPict.Bitmap.IgnorePalette = this.QuickDraw;
@@ -471,7 +471,7 @@ namespace Elrevia.Vcl.DBCtrls
         /// </summary>
         public void LoadPicture() {
             if (!this.FPictureLoaded)
-                if (this.FDataLink.Field == null || (Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this.FDataLink.Field) as Elrevia.Vcl.Db.TField.__n0a334d9a714ffb93c2afa89e).IsBlob())
+                if (this.FDataLink.Field == null || (Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this.FDataLink.Field) as Elrevia.Vcl.Db.TField.FieldClass).IsBlob())
                     this.Picture.Assign(this.FDataLink.Field);
         }
 

@@ -45,7 +45,7 @@ namespace Elrevia.Vcl.DBCtrls
 			// Blob fields get three cases. With AutoDisplay on, or while an already loaded memo is
 			// being edited, the text is reloaded. Otherwise only the field's label is shown in
 			// parentheses, and the box stays read-only until LoadMemo runs.
-			if (((Object) dataLink.Field) != null) if (((Elrevia.Vcl.Db.TField.__n0a334d9a714ffb93c2afa89e)Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(dataLink.Field)).IsBlob()) if (autoDisplay || dataLink.Editing && memoLoaded) {
+			if (((Object) dataLink.Field) != null) if (((Elrevia.Vcl.Db.TField.FieldClass)Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(dataLink.Field)).IsBlob()) if (autoDisplay || dataLink.Editing && memoLoaded) {
 				// LoadMemo does nothing while memoLoaded is true, so the flag is cleared first to
 				// force a fresh read.
 				memoLoaded = false;
@@ -127,7 +127,7 @@ namespace Elrevia.Vcl.DBCtrls
 				this.focused = value;
 				// Non-blob fields switch between Text and DisplayText on focus, so the link is
 				// reset to redisplay them. Blob text is left alone so a loaded memo is not reread.
-				if (((Object) dataLink.Field) == null || !((Elrevia.Vcl.Db.TField.__n0a334d9a714ffb93c2afa89e)Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(dataLink.Field)).IsBlob()) dataLink.Reset();
+				if (((Object) dataLink.Field) == null || !((Elrevia.Vcl.Db.TField.FieldClass)Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(dataLink.Field)).IsBlob()) dataLink.Reset();
 			}
 		}
 		/// <summary>
@@ -204,7 +204,7 @@ namespace Elrevia.Vcl.DBCtrls
 				// This mirrors DataChange. Blob text is shown with line breaks normalised to CR/LF
 				// when AutoDisplay is on, and as the field label in parentheses otherwise.
 				// Non-blob fields show DisplayText. With no field, the text stays empty.
-				if (((Object) dataLink.Field) != null) if (((Elrevia.Vcl.Db.TField.__n0a334d9a714ffb93c2afa89e)Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(dataLink.Field)).IsBlob()) if (autoDisplay) text = SysUtils.Unit.AdjustLineBreaks(dataLink.Field.AsString, TTextLineBreakStyle.tlbsCRLF);
+				if (((Object) dataLink.Field) != null) if (((Elrevia.Vcl.Db.TField.FieldClass)Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(dataLink.Field)).IsBlob()) if (autoDisplay) text = SysUtils.Unit.AdjustLineBreaks(dataLink.Field.AsString, TTextLineBreakStyle.tlbsCRLF);
 				else {
 					String format = "(%s)";
 					Object[] args = new Object[1];
@@ -334,7 +334,7 @@ namespace Elrevia.Vcl.DBCtrls
 		public virtual void LoadMemo() {
 			// Only blob fields whose text is not yet loaded are read. Repeated calls after a load
 			// do nothing.
-			if (!memoLoaded && ((Object) dataLink.Field) != null && ((Elrevia.Vcl.Db.TField.__n0a334d9a714ffb93c2afa89e)Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(dataLink.Field)).IsBlob()) {
+			if (!memoLoaded && ((Object) dataLink.Field) != null && ((Elrevia.Vcl.Db.TField.FieldClass)Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(dataLink.Field)).IsBlob()) {
 				try {
 					base.Lines.Text = dataLink.Field.AsString;
 					memoLoaded = true;

@@ -56,7 +56,7 @@ namespace Elrevia.Vcl.DBCtrls
                     // DataChange compares against FDataSave to skip a reload that would throw away
                     // the user's pending keystroke. The finally block always clears FDataSave,
                     // even when Edit() throws, so the skip only happens during this call.
-                    if ((Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.__n0a334d9a714ffb93c2afa89e).IsBlob())
+                    if ((Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.FieldClass).IsBlob())
                         FDataSave = FDataLink.Field.AsString;
                     FDataLink.Edit();
                 }
@@ -71,7 +71,7 @@ namespace Elrevia.Vcl.DBCtrls
         {
             if (FDataLink.Field != null)
             {
-                if ((Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.__n0a334d9a714ffb93c2afa89e).IsBlob())
+                if ((Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.FieldClass).IsBlob())
                 {
                     // Blob content is loaded only when AutoDisplay is on, or while editing with
                     // content already loaded. Otherwise a placeholder such as "(Notes)" is shown,
@@ -210,7 +210,7 @@ namespace Elrevia.Vcl.DBCtrls
                 // between Text and DisplayText. Blob content is left as is, so a loaded memo is
                 // not reloaded.
                 if (((FDataLink.Field == null)
-                            || !(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.__n0a334d9a714ffb93c2afa89e).IsBlob()))
+                            || !(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.FieldClass).IsBlob()))
                 {
                     FDataLink.Reset();
                 }
@@ -222,7 +222,7 @@ namespace Elrevia.Vcl.DBCtrls
             // Blob fields receive the whole Lines object through Assign so formatting is kept.
             // Other fields receive the plain Text. This assumes a field is bound whenever the link
             // asks for data.
-            if ((Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.__n0a334d9a714ffb93c2afa89e).IsBlob())
+            if ((Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.FieldClass).IsBlob())
             {
                 FDataLink.Field.Assign(base.Lines);
             }
@@ -480,7 +480,7 @@ namespace Elrevia.Vcl.DBCtrls
             {
                 // Only blob fields are loaded here; non-blob fields are filled by DataChange.
                 // FMemoLoaded is set only after Assign succeeds.
-                if ((Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.__n0a334d9a714ffb93c2afa89e).IsBlob())
+                if ((Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(FDataLink.Field) as TField.FieldClass).IsBlob())
                 {
                     try
                     {

@@ -100,10 +100,10 @@ namespace Elrevia.Vcl.DBLogDlg {
 		public static void RegisterProcs() {
 			// Login handlers are set only when empty, so one registered earlier is kept. The
 			// cursor handler below is always replaced.
-			if (Elrevia.Vcl.Db.Unit.LoginDialogProc == null) Elrevia.Vcl.Db.Unit.LoginDialogProc = new Elrevia.Vcl.Db.LoginDialogHandler(LoginDialog);
-			if (Elrevia.Vcl.Db.Unit.LoginDialogExProc == null) Elrevia.Vcl.Db.Unit.LoginDialogExProc = new Elrevia.Vcl.Db.LoginDialogExHandler(LoginDialogEx);
-			if (Elrevia.Vcl.Db.Unit.RemoteLoginDialogProc == null) Elrevia.Vcl.Db.Unit.RemoteLoginDialogProc = new Elrevia.Vcl.Db.RemoteLoginDialogHandler(RemoteLoginDialog);
-			Elrevia.Vcl.Db.Unit.ScreenCursorProc = new Elrevia.Vcl.Db.ScreenCursorHandler(SetCursorType);
+			if (Elrevia.Vcl.Db.Unit.LoginDialogProc == null) Elrevia.Vcl.Db.Unit.LoginDialogProc = new Elrevia.Vcl.Db.DatabaseLoginHandler(LoginDialog);
+			if (Elrevia.Vcl.Db.Unit.LoginDialogExProc == null) Elrevia.Vcl.Db.Unit.LoginDialogExProc = new Elrevia.Vcl.Db.ReadOnlyLoginHandler(LoginDialogEx);
+			if (Elrevia.Vcl.Db.Unit.RemoteLoginDialogProc == null) Elrevia.Vcl.Db.Unit.RemoteLoginDialogProc = new Elrevia.Vcl.Db.CredentialsHandler(RemoteLoginDialog);
+			Elrevia.Vcl.Db.Unit.ScreenCursorProc = new Elrevia.Vcl.Db.IndexChangedHandler(SetCursorType);
 		}
 		
 		/// <summary>

@@ -20,7 +20,7 @@ namespace Elrevia.Vcl.DBConnAdmin
         /// </summary>
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class MetaTConnectionAdmin : __na21253d601aa31a4612b438b
+        public class MetaTConnectionAdmin : ClassReference
         {
             internal static MetaTConnectionAdmin Instance;
 

@@ -545,7 +545,7 @@ namespace Elrevia.Vcl.SqlExpr
 	using Elrevia.Delphi;
 	using Elrevia.Delphi.System;
 
-public class TSQLBlobStream : TMemoryStream, IDisposable
+public partial class TSQLBlobStream : TMemoryStream, IDisposable
 {
     internal TCustomSQLDataSet FDataSet;
     internal TBlobField FField;

@@ -8,7 +8,7 @@ namespace Elrevia.Vcl.SqlExpr {
     using Elrevia.Vcl.Classes;
     using Elrevia.Vcl.Db;
 
-    public class TSQLTable : TCustomSQLDataSet {
+    public partial class TSQLTable : TCustomSQLDataSet {
 
         private const Int32 csLoading = 1;
 

@@ -33,7 +33,7 @@ using System.Runtime.InteropServices;
     public string PackageName;
   }
 
-  public class TSQLDataLink : TDetailDataLink {
+  public partial class TSQLDataLink : TDetailDataLink {
     internal TCustomSQLDataSet FDataSet;
 
     protected internal override void ActiveChanged() {
@@ -60,7 +60,7 @@ using System.Runtime.InteropServices;
     }
   }
 
-  internal class TSQLParams : TParams {
+  internal partial class TSQLParams : TParams {
     internal TStrings FFieldNames;
     internal bool FHasWhereClause;
     internal string Check_select(string SQL, bool CheckWhereClause) {
@@ -260,7 +260,7 @@ using System.Runtime.InteropServices;
     }
   }
 
-  public class TSQLDataSet : TCustomSQLDataSet {
+  public partial class TSQLDataSet : TCustomSQLDataSet {
     public TSQLDataSet(Component AOwner) : base(AOwner) {
       FCommandType = TSQLCommandType.ctQuery;
       FReadOnly = true;
@@ -351,7 +351,7 @@ using System.Runtime.InteropServices;
     }
   }
 
-  public class TSQLQuery : TCustomSQLDataSet {
+  public partial class TSQLQuery : TCustomSQLDataSet {
     internal TStrings FQuery;
     internal string FText;
     internal void sql_changing(object Sender) {
@@ -526,7 +526,7 @@ using System.Runtime.InteropServices;
     }
   }
 
-  public class TSQLStoredProc : TCustomSQLDataSet {
+  public partial class TSQLStoredProc : TCustomSQLDataSet {
     internal string FProcedureName;
     internal string FPackageName;
     internal void set_name(string Value) {

@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaSPParamDesc : __na21253d601aa31a4612b438b
+        public class MetaSPParamDesc : ClassReference
         {
             internal static MetaSPParamDesc Instance;
 

@@ -10,13 +10,13 @@ namespace Elrevia.Vcl.SqlExpr
         /// Class descriptor for TSQLDataLink; it records the instance type and parent descriptor
         /// and creates links on request.
         /// </summary>
-        [ComVisible(false)][System.CLSCompliant(false)] public class y : Elrevia.Vcl.Db.TDetailDataLink.__n60cab40befaf5ba428c9b3a3
+        [ComVisible(false)][System.CLSCompliant(false)] public class y : Elrevia.Vcl.Db.TDetailDataLink.DetailDataLinkFactory
         {
             public y() :
                 base()
             {
                 this.FInstanceTypeHandle = typeof(TSQLDataLink).TypeHandle;
-                this.FClassParent = Elrevia.Vcl.Db.TDetailDataLink.__n60cab40befaf5ba428c9b3a3.__nb235c1e93c71e7796b98d39c;
+                this.FClassParent = Elrevia.Vcl.Db.TDetailDataLink.DetailDataLinkFactory.oh;
             }
             static y()
             {

@@ -10,7 +10,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// Class descriptor for TSQLParams, visible only inside this assembly like the class it
         /// describes.
         /// </summary>
-        [ComVisible(false)][System.CLSCompliant(false)] protected internal class z : Elrevia.Vcl.Db.TParams.__nff109ea374f47fe15c5e7cf9
+        [ComVisible(false)][System.CLSCompliant(false)] protected internal class z : Elrevia.Vcl.Db.TParams.ParamsFactory
         {
             public z() :
                 base()
@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.SqlExpr
                 this.FInstanceTypeHandle = typeof(TSQLParams).TypeHandle;
                 // Chains to the parent descriptor so lookups that walk class ancestry reach
                 // TParams.
-                this.FClassParent = Elrevia.Vcl.Db.TParams.__nff109ea374f47fe15c5e7cf9.__nb235c1e93c71e7796b98d39c;
+                this.FClassParent = Elrevia.Vcl.Db.TParams.ParamsFactory.Instance;
             }
             static z()
             {

@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class MetaTCustomSQLDataSet : TDataSet.__n43478d742292de702d139db6
+        public class MetaTCustomSQLDataSet : TDataSet.DataSetClass
         {
             internal static MetaTCustomSQLDataSet Instance;
 
@@ -27,7 +27,7 @@ namespace Elrevia.Vcl.SqlExpr
                 this.FInstanceTypeHandle = typeof(TCustomSQLDataSet).TypeHandle;
                 // Links this class reference to TDataSet's, so class-parent queries resolve
                 // through the dataset hierarchy.
-                this.FClassParent = TDataSet.__n43478d742292de702d139db6.__nb235c1e93c71e7796b98d39c;
+                this.FClassParent = TDataSet.DataSetClass.DefaultInstance;
             }
             public override object __n44d8890f883820620ec58307(Component AOwner)
             {

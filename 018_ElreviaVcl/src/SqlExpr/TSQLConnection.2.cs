@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaTSQLConnection : TCustomConnection.__n74278777c85babf43a4772c2
+        public class MetaTSQLConnection : TCustomConnection.ConnectionClassRef
         {
             internal static MetaTSQLConnection Instance;
 
@@ -27,7 +27,7 @@ namespace Elrevia.Vcl.SqlExpr
                 this.FInstanceTypeHandle = typeof(TSQLConnection).TypeHandle;
                 // Links this class reference to TCustomConnection's, so class-parent and
                 // inheritance checks resolve correctly.
-                this.FClassParent = TCustomConnection.__n74278777c85babf43a4772c2.__nb235c1e93c71e7796b98d39c;
+                this.FClassParent = TCustomConnection.ConnectionClassRef.Prototype;
             }
             public override object __n44d8890f883820620ec58307(Component AOwner)
             {

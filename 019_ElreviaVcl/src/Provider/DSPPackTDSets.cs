@@ -307,7 +307,7 @@ namespace Elrevia.Vcl.Provider
                 // Blob check is skipped once the record was refreshed; a null blob or a
                 // zero-length byte array means the client sent no blob data, so the blob is
                 // fetched from the source without a full record refresh.
-                if (!refreshed && (Options & TFetchOptions.foBlobs) != 0 && (Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(field) as TField.FieldTypeInfo).IsBlob()) {
+                if (!refreshed && (Options & TFetchOptions.foBlobs) != 0 && (Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(field) as TField.FieldClass).IsBlob()) {
                   if (Elrevia.Vcl.Variants.Unit.VarIsNull(field.NewValue) || Elrevia.Vcl.Variants.Unit.VarIsArray(field.NewValue) && (field.NewValue as Array).Length == 0) {
                     refreshed = true;
                     resolver.Provider.UpdateRecord(Source, Delta, true, false);

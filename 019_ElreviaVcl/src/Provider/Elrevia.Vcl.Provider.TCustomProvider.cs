@@ -15,7 +15,7 @@ namespace Elrevia.Vcl.Provider {
     
     
     [RootDesignerSerializerAttribute("", "", false)]
-    public abstract partial class TCustomProvider : System.ComponentModel.Component, System.IDisposable, Elrevia.Vcl.Classes.IComponentHooks, Elrevia.Vcl.Classes.IPersistenceHooks {
+    public abstract partial class TCustomProvider : System.ComponentModel.Component, System.IDisposable, Elrevia.Vcl.Classes.IComponentDesignHooks, Elrevia.Vcl.Classes.IPersistentHooks {
         
         /// <summary>
         /// Builds the metadata-only packet. Count -1 together with grMetaData asks for the
@@ -625,10 +625,10 @@ namespace Elrevia.Vcl.Provider {
         
         /// <summary>
         /// The explicit interface members forward to the protected virtual methods. This way, the
-        /// framework's calls through IComponentHooks and IPersistenceHooks reach any override in a
+        /// framework's calls through IComponentDesignHooks and IPersistentHooks reach any override in a
         /// subclass.
         /// </summary>
-        void Elrevia.Vcl.Classes.IComponentHooks.SetName(string NewName) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.SetName(string NewName) {
             this.SetName(NewName);
         }
         
@@ -677,7 +677,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.DefineProperties(this, Filer);
         }
         
-        void Elrevia.Vcl.Classes.IPersistenceHooks.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
+        void Elrevia.Vcl.Classes.IPersistentHooks.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
             this.DefineProperties(Filer);
         }
         
@@ -685,7 +685,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.GetChildren(this, Proc, Root);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.GetChildren(Elrevia.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildren(Elrevia.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root) {
             this.GetChildren(Proc, Root);
         }
         
@@ -693,7 +693,7 @@ namespace Elrevia.Vcl.Provider {
             return Elrevia.Vcl.Classes.TComponentHelper.GetChildOwner(this);
         }
         
-        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentHooks.GetChildOwner() {
+        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildOwner() {
             return this.GetChildOwner();
         }
         
@@ -701,7 +701,7 @@ namespace Elrevia.Vcl.Provider {
             return Elrevia.Vcl.Classes.TComponentHelper.GetChildParent(this);
         }
         
-        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentHooks.GetChildParent() {
+        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildParent() {
             return this.GetChildParent();
         }
         
@@ -709,7 +709,7 @@ namespace Elrevia.Vcl.Provider {
             return Elrevia.Vcl.Classes.TComponentHelper.GetOwner(this);
         }
         
-        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistenceHooks.GetOwner() {
+        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistentHooks.GetOwner() {
             return this.GetOwner();
         }
         
@@ -725,7 +725,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.Loaded(this);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.Loaded() {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Loaded() {
             this.Loaded();
         }
         
@@ -733,7 +733,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.Notification(this, AComponent, Operation);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.Notification(System.ComponentModel.Component AComponent, Elrevia.Vcl.Classes.TOperation Operation) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Notification(System.ComponentModel.Component AComponent, Elrevia.Vcl.Classes.TOperation Operation) {
             this.Notification(AComponent, Operation);
         }
         
@@ -741,7 +741,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.PaletteCreated(this);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.PaletteCreated() {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.PaletteCreated() {
             this.PaletteCreated();
         }
         
@@ -749,7 +749,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.ReadState(this, Reader);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.ReadState(Elrevia.Vcl.Classes.TReader Reader) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ReadState(Elrevia.Vcl.Classes.TReader Reader) {
             this.ReadState(Reader);
         }
         
@@ -777,7 +777,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.SetChildOrder(this, Child, Order);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.SetChildOrder(System.ComponentModel.Component Child, int Order) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.SetChildOrder(System.ComponentModel.Component Child, int Order) {
             this.SetChildOrder(Child, Order);
         }
         
@@ -785,7 +785,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.Updating(this);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.Updating() {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Updating() {
             this.Updating();
         }
         
@@ -793,7 +793,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.Updated(this);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.Updated() {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Updated() {
             this.Updated();
         }
         
@@ -801,7 +801,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName) {
             this.ValidateRename(AComponent, CurName, NewName);
         }
         
@@ -809,7 +809,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.ValidateContainer(this, AComponent);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.ValidateContainer(System.ComponentModel.Component AComponent) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateContainer(System.ComponentModel.Component AComponent) {
             this.ValidateContainer(AComponent);
         }
         
@@ -817,7 +817,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.ValidateInsert(this, AComponent);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.ValidateInsert(System.ComponentModel.Component AComponent) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateInsert(System.ComponentModel.Component AComponent) {
             this.ValidateInsert(AComponent);
         }
         
@@ -825,7 +825,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TComponentHelper.WriteState(this, Writer);
         }
         
-        void Elrevia.Vcl.Classes.IComponentHooks.WriteState(Elrevia.Vcl.Classes.TWriter Writer) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.WriteState(Elrevia.Vcl.Classes.TWriter Writer) {
             this.WriteState(Writer);
         }
         
@@ -905,7 +905,7 @@ namespace Elrevia.Vcl.Provider {
             Elrevia.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
         }
         
-        void Elrevia.Vcl.Classes.IPersistenceHooks.AssignTo(System.MarshalByRefObject Dest) {
+        void Elrevia.Vcl.Classes.IPersistentHooks.AssignTo(System.MarshalByRefObject Dest) {
             this.AssignTo(Dest);
         }
         

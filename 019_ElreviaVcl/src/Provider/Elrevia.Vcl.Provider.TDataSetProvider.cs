@@ -456,7 +456,7 @@ namespace Elrevia.Vcl.Provider
 					{
 						// With BlobsOnly set, only blob fields whose new value is null or an empty
 						// array are filled in. Every other field keeps its delta value.
-						if ( !BlobsOnly || (Elrevia.Delphi.System.Unit.ClassRefOf(FSource) as TField.FieldTypeInfo).IsBlob() && (Variants.Unit.VarIsNull(Delta.Fields[i].NewValue) || Variants.Unit.VarIsArray(Delta.Fields[i].NewValue) && (Delta.Fields[i].NewValue as System.Array).Length == 0))
+						if ( !BlobsOnly || (Elrevia.Delphi.System.Unit.ClassRefOf(FSource) as TField.FieldClass).IsBlob() && (Variants.Unit.VarIsNull(Delta.Fields[i].NewValue) || Variants.Unit.VarIsArray(Delta.Fields[i].NewValue) && (Delta.Fields[i].NewValue as System.Array).Length == 0))
 						{
 							Delta.Fields[i].Assign(FSource);
 						}
@@ -1199,7 +1199,7 @@ namespace Elrevia.Vcl.Provider
 				TFieldType FieldType = Field.DataType;
 				if (FieldType != TFieldType.ftBytes && FieldType != TFieldType.ftVarBytes)
 				{
-					if (!(Elrevia.Delphi.System.Unit.ClassRefOf(Field) as TField.FieldTypeInfo).IsBlob() && !(Field.DataSet.Fields[i] is TObjectField))
+					if (!(Elrevia.Delphi.System.Unit.ClassRefOf(Field) as TField.FieldClass).IsBlob() && !(Field.DataSet.Fields[i] is TObjectField))
 					{
 						switch (Mode)
 						{

@@ -108,7 +108,7 @@ namespace Elrevia.Vcl.Provider {
       Tree.InitErrorPacket(null, TResolverResponse.rrApply);
       for (int iField = 0; iField < Tree.Delta.FieldCount; iField++) {
         // Blob and raw byte fields are not copied into the error packet.
-        if ((Elrevia.Delphi.System.TObjectHelper.ClassType(Tree.Delta.Fields[iField]) as TField.FieldTypeInfo).IsBlob()) continue;
+        if ((Elrevia.Delphi.System.TObjectHelper.ClassType(Tree.Delta.Fields[iField]) as TField.FieldClass).IsBlob()) continue;
         if (Tree.Delta.Fields[iField].DataType >= TFieldType.ftBytes && 
             Tree.Delta.Fields[iField].DataType <= TFieldType.ftVarBytes) {
               continue;
@@ -133,7 +133,7 @@ namespace Elrevia.Vcl.Provider {
       // only the error and response are logged.
       if (Tree.Delta.HasCurValues()) {
         for (int iField = 0; iField < Tree.Delta.FieldCount; iField++) {
-          if ((Elrevia.Delphi.System.TObjectHelper.ClassType(Tree.Delta.Fields[iField]) as TField.FieldTypeInfo).IsBlob()) continue;
+          if ((Elrevia.Delphi.System.TObjectHelper.ClassType(Tree.Delta.Fields[iField]) as TField.FieldClass).IsBlob()) continue;
           if (Tree.Delta.Fields[iField].DataType >= TFieldType.ftBytes && 
             Tree.Delta.Fields[iField].DataType <= TFieldType.ftVarBytes) {
               continue;

@@ -35,22 +35,22 @@ namespace Elrevia.Vcl.IB
     public void Free() => TObjectHelper.Free(this);
     
     [return: TAliasType(typeof (TClass))]
-    public ClassRef ClassType() => TObjectHelper.ClassType(this);
+    public ClassReference ClassType() => TObjectHelper.ClassType(this);
     
-    public static string ClassName(TISCStatusSelf Self) => TObjectHelper.ClassName((ClassRef) Self);
+    public static string ClassName(TISCStatusSelf Self) => TObjectHelper.ClassName((ClassReference) Self);
     
-    public static bool ClassNameIs(TISCStatusSelf Self, [In] string Name) => TObjectHelper.ClassNameIs((ClassRef) Self, Name);
+    public static bool ClassNameIs(TISCStatusSelf Self, [In] string Name) => TObjectHelper.ClassNameIs((ClassReference) Self, Name);
     
     [return: TAliasType(typeof (TClass))]
-    public static ClassRef ClassParent(TISCStatusSelf Self) => TObjectHelper.ClassParent((ClassRef) Self);
+    public static ClassReference ClassParent(TISCStatusSelf Self) => TObjectHelper.ClassParent((ClassReference) Self);
     
-    public static System.Type ClassInfo(TISCStatusSelf Self) => TObjectHelper.ClassInfo((ClassRef) Self);
+    public static System.Type ClassInfo(TISCStatusSelf Self) => TObjectHelper.ClassInfo((ClassReference) Self);
     
-    public static bool InheritsFrom(TISCStatusSelf Self, ClassRef AClass) => TObjectHelper.InheritsFrom((ClassRef) Self, AClass);
+    public static bool InheritsFrom(TISCStatusSelf Self, ClassReference AClass) => TObjectHelper.InheritsFrom((ClassReference) Self, AClass);
     
-    public static System.Reflection.MemberInfo MethodAddress(TISCStatusSelf Self, [In] string AName) => TObjectHelper.MethodAddress((ClassRef) Self, AName);
+    public static System.Reflection.MemberInfo MethodAddress(TISCStatusSelf Self, [In] string AName) => TObjectHelper.MethodAddress((ClassReference) Self, AName);
     
-    public static string MethodName(TISCStatusSelf Self, System.Reflection.MemberInfo ACode) => TObjectHelper.MethodName((ClassRef) Self, ACode);
+    public static string MethodName(TISCStatusSelf Self, System.Reflection.MemberInfo ACode) => TObjectHelper.MethodName((ClassReference) Self, ACode);
     
     public object FieldAddress([In] string AName) => TObjectHelper.FieldAddress(this, AName);
     

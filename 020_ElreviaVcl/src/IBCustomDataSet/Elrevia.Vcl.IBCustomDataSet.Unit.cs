@@ -22,7 +22,7 @@ namespace Elrevia.Vcl.IBCustomDataSet {
     #region Class implementations
 
     #region TIBDataSetUpdateObject
-    public abstract partial class TIBDataSetUpdateObject : System.ComponentModel.Component, System.IDisposable, Elrevia.Vcl.Classes.IComponentVirtuals, Elrevia.Vcl.Classes.IPersistentVirtuals {
+    public abstract partial class TIBDataSetUpdateObject : System.ComponentModel.Component, System.IDisposable, Elrevia.Vcl.Classes.IComponentDesignHooks, Elrevia.Vcl.Classes.IPersistentHooks {
         /// <summary>
         /// This list is owned by this object. It is created in the constructor and freed in
         /// Dispose.
@@ -85,7 +85,7 @@ namespace Elrevia.Vcl.IBCustomDataSet {
         protected internal virtual void SetName([System.Runtime.InteropServices.In] [Elrevia.Vcl.Classes.TComponentName] string NewName) {
             Elrevia.Vcl.Classes.TComponentHelper.SetName(this, NewName);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.SetName(string NewName) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.SetName(string NewName) {
             this.SetName(NewName);
         }
         [System.Runtime.CompilerServices.SpecialName]
@@ -116,31 +116,31 @@ namespace Elrevia.Vcl.IBCustomDataSet {
         protected internal virtual void DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
             Elrevia.Vcl.Classes.TComponentHelper.DefineProperties(this, Filer);
         }
-        void Elrevia.Vcl.Classes.IPersistentVirtuals.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
+        void Elrevia.Vcl.Classes.IPersistentHooks.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
             this.DefineProperties(Filer);
         }
         protected internal virtual void GetChildren(Elrevia.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root) {
             Elrevia.Vcl.Classes.TComponentHelper.GetChildren(this, Proc, Root);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.GetChildren(Elrevia.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildren(Elrevia.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root) {
             this.GetChildren(Proc, Root);
         }
         protected internal virtual System.ComponentModel.Component GetChildOwner() {
             return Elrevia.Vcl.Classes.TComponentHelper.GetChildOwner(this);
         }
-        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentVirtuals.GetChildOwner() {
+        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildOwner() {
             return this.GetChildOwner();
         }
         protected internal virtual System.ComponentModel.Component GetChildParent() {
             return Elrevia.Vcl.Classes.TComponentHelper.GetChildParent(this);
         }
-        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentVirtuals.GetChildParent() {
+        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildParent() {
             return this.GetChildParent();
         }
         protected internal virtual System.MarshalByRefObject GetOwner() {
             return Elrevia.Vcl.Classes.TComponentHelper.GetOwner(this);
         }
-        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistentVirtuals.GetOwner() {
+        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistentHooks.GetOwner() {
             return this.GetOwner();
         }
         protected internal Elrevia.Vcl.Classes.TComponentSite GetSiteObject() {
@@ -152,25 +152,25 @@ namespace Elrevia.Vcl.IBCustomDataSet {
         protected internal virtual void Loaded() {
             Elrevia.Vcl.Classes.TComponentHelper.Loaded(this);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.Loaded() {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Loaded() {
             this.Loaded();
         }
         protected internal virtual void Notification(System.ComponentModel.Component AComponent, Elrevia.Vcl.Classes.TOperation Operation) {
             Elrevia.Vcl.Classes.TComponentHelper.Notification(this, AComponent, Operation);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.Notification(System.ComponentModel.Component AComponent, Elrevia.Vcl.Classes.TOperation Operation) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Notification(System.ComponentModel.Component AComponent, Elrevia.Vcl.Classes.TOperation Operation) {
             this.Notification(AComponent, Operation);
         }
         protected internal virtual void PaletteCreated() {
             Elrevia.Vcl.Classes.TComponentHelper.PaletteCreated(this);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.PaletteCreated() {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.PaletteCreated() {
             this.PaletteCreated();
         }
         protected internal virtual void ReadState(Elrevia.Vcl.Classes.TReader Reader) {
             Elrevia.Vcl.Classes.TComponentHelper.ReadState(this, Reader);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.ReadState(Elrevia.Vcl.Classes.TReader Reader) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ReadState(Elrevia.Vcl.Classes.TReader Reader) {
             this.ReadState(Reader);
         }
         protected internal void SetAncestor(bool Value) {
@@ -188,43 +188,43 @@ namespace Elrevia.Vcl.IBCustomDataSet {
         protected internal virtual void SetChildOrder(System.ComponentModel.Component Child, int Order) {
             Elrevia.Vcl.Classes.TComponentHelper.SetChildOrder(this, Child, Order);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.SetChildOrder(System.ComponentModel.Component Child, int Order) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.SetChildOrder(System.ComponentModel.Component Child, int Order) {
             this.SetChildOrder(Child, Order);
         }
         protected internal virtual void Updating() {
             Elrevia.Vcl.Classes.TComponentHelper.Updating(this);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.Updating() {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Updating() {
             this.Updating();
         }
         protected internal virtual void Updated() {
             Elrevia.Vcl.Classes.TComponentHelper.Updated(this);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.Updated() {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Updated() {
             this.Updated();
         }
         protected internal virtual void ValidateRename(System.ComponentModel.Component AComponent, [System.Runtime.InteropServices.In] string CurName, [System.Runtime.InteropServices.In] string NewName) {
             Elrevia.Vcl.Classes.TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName) {
             this.ValidateRename(AComponent, CurName, NewName);
         }
         protected internal virtual void ValidateContainer(System.ComponentModel.Component AComponent) {
             Elrevia.Vcl.Classes.TComponentHelper.ValidateContainer(this, AComponent);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.ValidateContainer(System.ComponentModel.Component AComponent) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateContainer(System.ComponentModel.Component AComponent) {
             this.ValidateContainer(AComponent);
         }
         protected internal virtual void ValidateInsert(System.ComponentModel.Component AComponent) {
             Elrevia.Vcl.Classes.TComponentHelper.ValidateInsert(this, AComponent);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.ValidateInsert(System.ComponentModel.Component AComponent) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateInsert(System.ComponentModel.Component AComponent) {
             this.ValidateInsert(AComponent);
         }
         protected internal virtual void WriteState(Elrevia.Vcl.Classes.TWriter Writer) {
             Elrevia.Vcl.Classes.TComponentHelper.WriteState(this, Writer);
         }
-        void Elrevia.Vcl.Classes.IComponentVirtuals.WriteState(Elrevia.Vcl.Classes.TWriter Writer) {
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.WriteState(Elrevia.Vcl.Classes.TWriter Writer) {
             this.WriteState(Writer);
         }
         public void DestroyComponents() {
@@ -284,7 +284,7 @@ namespace Elrevia.Vcl.IBCustomDataSet {
         protected internal virtual void AssignTo(System.MarshalByRefObject Dest) {
             Elrevia.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
         }
-        void Elrevia.Vcl.Classes.IPersistentVirtuals.AssignTo(System.MarshalByRefObject Dest) {
+        void Elrevia.Vcl.Classes.IPersistentHooks.AssignTo(System.MarshalByRefObject Dest) {
             this.AssignTo(Dest);
         }
         public virtual void Assign(System.MarshalByRefObject Source) {
@@ -297,7 +297,7 @@ namespace Elrevia.Vcl.IBCustomDataSet {
             Elrevia.Delphi.System.TObjectHelper.Free(this);
         }
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-        public Elrevia.Delphi.System.ClassRef ClassType() {
+        public Elrevia.Delphi.System.ClassReference ClassType() {
             return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
         }
         public static string ClassName(UpdateObjectClass Self) {
@@ -307,13 +307,13 @@ namespace Elrevia.Vcl.IBCustomDataSet {
             return Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
         }
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-        public static Elrevia.Delphi.System.ClassRef ClassParent(UpdateObjectClass Self) {
+        public static Elrevia.Delphi.System.ClassReference ClassParent(UpdateObjectClass Self) {
             return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
         }
         public static System.Type ClassInfo(UpdateObjectClass Self) {
             return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
         }
-        public static bool InheritsFrom(UpdateObjectClass Self, Elrevia.Delphi.System.ClassRef AClass) {
+        public static bool InheritsFrom(UpdateObjectClass Self, Elrevia.Delphi.System.ClassReference AClass) {
             return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
         }
         public static System.Reflection.MemberInfo MethodAddress(UpdateObjectClass Self, [System.Runtime.InteropServices.In] string AName) {
@@ -338,7 +338,7 @@ namespace Elrevia.Vcl.IBCustomDataSet {
 
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        public class UpdateObjectClass : Elrevia.Delphi.System.ClassRef {
+        public class UpdateObjectClass : Elrevia.Delphi.System.ClassReference {
             public static UpdateObjectClass Instance;
 
             public UpdateObjectClass() {
@@ -370,7 +370,7 @@ namespace Elrevia.Vcl.IBCustomDataSet {
     /// Links a table field to a database generator, with a step and a moment of application. It
     /// holds the owning data set passed in at construction.
     /// </summary>
-    public class TIBGeneratorField : System.MarshalByRefObject, Elrevia.Vcl.Classes.IPersistentVirtuals {
+    public class TIBGeneratorField : System.MarshalByRefObject, Elrevia.Vcl.Classes.IPersistentHooks {
         string FField;
         string FGenerator;
         int FIncrementBy;
@@ -455,19 +455,19 @@ namespace Elrevia.Vcl.IBCustomDataSet {
         protected internal virtual void AssignTo(System.MarshalByRefObject Dest) {
             Elrevia.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
         }
-        void Elrevia.Vcl.Classes.IPersistentVirtuals.AssignTo(System.MarshalByRefObject Dest) {
+        void Elrevia.Vcl.Classes.IPersistentHooks.AssignTo(System.MarshalByRefObject Dest) {
             this.AssignTo(Dest);
         }
         protected internal virtual void DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
             Elrevia.Vcl.Classes.TPersistentHelper.DefineProperties(this, Filer);
         }
-        void Elrevia.Vcl.Classes.IPersistentVirtuals.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
+        void Elrevia.Vcl.Classes.IPersistentHooks.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer) {
             this.DefineProperties(Filer);
         }
         protected internal virtual System.MarshalByRefObject GetOwner() {
             return Elrevia.Vcl.Classes.TPersistentHelper.GetOwner(this);
         }
-        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistentVirtuals.GetOwner() {
+        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistentHooks.GetOwner() {
             return this.GetOwner();
         }
         public virtual string GetNamePath() {
@@ -480,7 +480,7 @@ namespace Elrevia.Vcl.IBCustomDataSet {
             Elrevia.Delphi.System.TObjectHelper.Free(this);
         }
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-        public Elrevia.Delphi.System.ClassRef ClassType() {
+        public Elrevia.Delphi.System.ClassReference ClassType() {
             return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
         }
         public static string ClassName(GeneratorFieldClass Self) {
@@ -490,13 +490,13 @@ namespace Elrevia.Vcl.IBCustomDataSet {
             return Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
         }
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-        public static Elrevia.Delphi.System.ClassRef ClassParent(GeneratorFieldClass Self) {
+        public static Elrevia.Delphi.System.ClassReference ClassParent(GeneratorFieldClass Self) {
             return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
         }
         public static System.Type ClassInfo(GeneratorFieldClass Self) {
             return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
         }
-        public static bool InheritsFrom(GeneratorFieldClass Self, Elrevia.Delphi.System.ClassRef AClass) {
+        public static bool InheritsFrom(GeneratorFieldClass Self, Elrevia.Delphi.System.ClassReference AClass) {
             return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
         }
         public static System.Reflection.MemberInfo MethodAddress(GeneratorFieldClass Self, [System.Runtime.InteropServices.In] string AName) {
@@ -520,7 +520,7 @@ namespace Elrevia.Vcl.IBCustomDataSet {
 
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        public class GeneratorFieldClass : Elrevia.Delphi.System.ClassRef {
+        public class GeneratorFieldClass : Elrevia.Delphi.System.ClassReference {
             public static GeneratorFieldClass Instance;
 
             public GeneratorFieldClass() {

@@ -645,7 +645,7 @@ namespace Elrevia.Vcl.IBIntf
             TObjectHelper.Free(this);
         }
 
-        public ClassRef ClassType()
+        public ClassReference ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
@@ -660,7 +660,7 @@ namespace Elrevia.Vcl.IBIntf
             return TObjectHelper.ClassNameIs(Self, Name);
         }
 
-        public static ClassRef ClassParent(MetaClass Self)
+        public static ClassReference ClassParent(MetaClass Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
@@ -670,7 +670,7 @@ namespace Elrevia.Vcl.IBIntf
             return TObjectHelper.ClassInfo(Self);
         }
 
-        public static bool InheritsFrom(MetaClass Self, ClassRef AClass)
+        public static bool InheritsFrom(MetaClass Self, ClassReference AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }

@@ -58,30 +58,30 @@ namespace Elrevia.Vcl.IBSQL
         }
 
         [return: TAliasType(typeof(TClass))]
-        public Elrevia.Delphi.System.ClassRef ClassType() => 
+        public Elrevia.Delphi.System.ClassReference ClassType() => 
             TObjectHelper.ClassType(this);
 
-        public static string ClassName(ClassRef Self) => 
-            TObjectHelper.ClassName((Elrevia.Delphi.System.ClassRef) Self);
+        public static string ClassName(ClassReference Self) => 
+            TObjectHelper.ClassName((Elrevia.Delphi.System.ClassReference) Self);
 
-        public static bool ClassNameIs(ClassRef Self, [In] string Name) => 
-            TObjectHelper.ClassNameIs((Elrevia.Delphi.System.ClassRef) Self, Name);
+        public static bool ClassNameIs(ClassReference Self, [In] string Name) => 
+            TObjectHelper.ClassNameIs((Elrevia.Delphi.System.ClassReference) Self, Name);
 
         [return: TAliasType(typeof(TClass))]
-        public static Elrevia.Delphi.System.ClassRef ClassParent(ClassRef Self) => 
-            TObjectHelper.ClassParent((Elrevia.Delphi.System.ClassRef) Self);
+        public static Elrevia.Delphi.System.ClassReference ClassParent(ClassReference Self) => 
+            TObjectHelper.ClassParent((Elrevia.Delphi.System.ClassReference) Self);
 
-        public static Type ClassInfo(ClassRef Self) => 
-            TObjectHelper.ClassInfo((Elrevia.Delphi.System.ClassRef) Self);
+        public static Type ClassInfo(ClassReference Self) => 
+            TObjectHelper.ClassInfo((Elrevia.Delphi.System.ClassReference) Self);
 
-        public static bool InheritsFrom(ClassRef Self, Elrevia.Delphi.System.ClassRef AClass) => 
-            TObjectHelper.InheritsFrom((Elrevia.Delphi.System.ClassRef) Self, AClass);
+        public static bool InheritsFrom(ClassReference Self, Elrevia.Delphi.System.ClassReference AClass) => 
+            TObjectHelper.InheritsFrom((Elrevia.Delphi.System.ClassReference) Self, AClass);
 
-        public static MemberInfo MethodAddress(ClassRef Self, [In] string AName) => 
-            TObjectHelper.MethodAddress((Elrevia.Delphi.System.ClassRef) Self, AName);
+        public static MemberInfo MethodAddress(ClassReference Self, [In] string AName) => 
+            TObjectHelper.MethodAddress((Elrevia.Delphi.System.ClassReference) Self, AName);
 
-        public static string MethodName(ClassRef Self, MemberInfo ACode) => 
-            TObjectHelper.MethodName((Elrevia.Delphi.System.ClassRef) Self, ACode);
+        public static string MethodName(ClassReference Self, MemberInfo ACode) => 
+            TObjectHelper.MethodName((Elrevia.Delphi.System.ClassReference) Self, ACode);
 
         public object FieldAddress([In] string AName) => 
             TObjectHelper.FieldAddress(this, AName);

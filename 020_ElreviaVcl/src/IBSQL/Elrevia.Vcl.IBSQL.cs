@@ -92,45 +92,45 @@ namespace Elrevia.Vcl.IBSQL
 		}
 
 		[return: TAliasTypeAttribute(typeof(TClass))]
-		public ClassRef ClassType()
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
 
 		public static string ClassName(TIBOutputXML.MetaClass Self)
 		{
-			return TObjectHelper.ClassName((ClassRef) Self);
+			return TObjectHelper.ClassName((ClassReference) Self);
 		}
 
 		public static bool ClassNameIs(TIBOutputXML.MetaClass Self, [In]string Name)
 		{
-			return TObjectHelper.ClassNameIs((ClassRef) Self, Name);
+			return TObjectHelper.ClassNameIs((ClassReference) Self, Name);
 		}
 
 		[return: TAliasTypeAttribute(typeof(TClass))]
-		public static ClassRef ClassParent(TIBOutputXML.MetaClass Self)
+		public static ClassReference ClassParent(TIBOutputXML.MetaClass Self)
 		{
-			return TObjectHelper.ClassParent((ClassRef) Self);
+			return TObjectHelper.ClassParent((ClassReference) Self);
 		}
 
 		public static System.Type ClassInfo(TIBOutputXML.MetaClass Self)
 		{
-			return TObjectHelper.ClassInfo((ClassRef) Self);
+			return TObjectHelper.ClassInfo((ClassReference) Self);
 		}
 
-		public static bool InheritsFrom(TIBOutputXML.MetaClass Self, ClassRef AClass)
+		public static bool InheritsFrom(TIBOutputXML.MetaClass Self, ClassReference AClass)
 		{
-			return TObjectHelper.InheritsFrom((ClassRef) Self, AClass);
+			return TObjectHelper.InheritsFrom((ClassReference) Self, AClass);
 		}
 
 		public static System.Reflection.MemberInfo MethodAddress(TIBOutputXML.MetaClass Self, [In]string AName)
 		{
-			return TObjectHelper.MethodAddress((ClassRef) Self, AName);
+			return TObjectHelper.MethodAddress((ClassReference) Self, AName);
 		}
 
 		public static string MethodName(TIBOutputXML.MetaClass Self, System.Reflection.MemberInfo ACode)
 		{
-			return TObjectHelper.MethodName((ClassRef) Self, ACode);
+			return TObjectHelper.MethodName((ClassReference) Self, ACode);
 		}
 
 		public object FieldAddress([In]string AName)
@@ -540,45 +540,45 @@ namespace Elrevia.Vcl.IBSQLMonitor
 		}
 
 		[return: TAliasTypeAttribute(typeof(TClass))]
-		public ClassRef ClassType()
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
 
 		public static string ClassName(TIBSQLMonitorHook.MetaClass Self)
 		{
-			return TObjectHelper.ClassName((ClassRef) Self);
+			return TObjectHelper.ClassName((ClassReference) Self);
 		}
 
 		public static bool ClassNameIs(TIBSQLMonitorHook.MetaClass Self, [In]string Name)
 		{
-			return TObjectHelper.ClassNameIs((ClassRef) Self, Name);
+			return TObjectHelper.ClassNameIs((ClassReference) Self, Name);
 		}
 
 		[return: TAliasTypeAttribute(typeof(TClass))]
-		public static ClassRef ClassParent(TIBSQLMonitorHook.MetaClass Self)
+		public static ClassReference ClassParent(TIBSQLMonitorHook.MetaClass Self)
 		{
-			return TObjectHelper.ClassParent((ClassRef) Self);
+			return TObjectHelper.ClassParent((ClassReference) Self);
 		}
 
 		public static System.Type ClassInfo(TIBSQLMonitorHook.MetaClass Self)
 		{
-			return TObjectHelper.ClassInfo((ClassRef) Self);
+			return TObjectHelper.ClassInfo((ClassReference) Self);
 		}
 
-		public static bool InheritsFrom(TIBSQLMonitorHook.MetaClass Self, ClassRef AClass)
+		public static bool InheritsFrom(TIBSQLMonitorHook.MetaClass Self, ClassReference AClass)
 		{
-			return TObjectHelper.InheritsFrom((ClassRef) Self, AClass);
+			return TObjectHelper.InheritsFrom((ClassReference) Self, AClass);
 		}
 
 		public static System.Reflection.MemberInfo MethodAddress(TIBSQLMonitorHook.MetaClass Self, [In]string AName)
 		{
-			return TObjectHelper.MethodAddress((ClassRef) Self, AName);
+			return TObjectHelper.MethodAddress((ClassReference) Self, AName);
 		}
 
 		public static string MethodName(TIBSQLMonitorHook.MetaClass Self, System.Reflection.MemberInfo ACode)
 		{
-			return TObjectHelper.MethodName((ClassRef) Self, ACode);
+			return TObjectHelper.MethodName((ClassReference) Self, ACode);
 		}
 
 		public object FieldAddress([In]string AName)

@@ -77,26 +77,26 @@ namespace Elrevia.Vcl.IBSQL
     public void Free() => TObjectHelper.Free(this);
     
     [return: TAliasType(typeof (TClass))]
-    public ClassRef ClassType() => TObjectHelper.ClassType(this);
+    public ClassReference ClassType() => TObjectHelper.ClassType(this);
     
     /// <summary>
-    /// The static members take the class reference as their first argument and cast it to ClassRef
+    /// The static members take the class reference as their first argument and cast it to ClassReference
     /// before passing it on, so they can be called without an instance.
     /// </summary>
-    public static string ClassName(TSQLVARSelf Self) => TObjectHelper.ClassName((ClassRef) Self);
+    public static string ClassName(TSQLVARSelf Self) => TObjectHelper.ClassName((ClassReference) Self);
     
-    public static bool ClassNameIs(TSQLVARSelf Self, [In] string Name) => TObjectHelper.ClassNameIs((ClassRef) Self, Name);
+    public static bool ClassNameIs(TSQLVARSelf Self, [In] string Name) => TObjectHelper.ClassNameIs((ClassReference) Self, Name);
     
     [return: TAliasType(typeof (TClass))]
-    public static ClassRef ClassParent(TSQLVARSelf Self) => TObjectHelper.ClassParent((ClassRef) Self);
+    public static ClassReference ClassParent(TSQLVARSelf Self) => TObjectHelper.ClassParent((ClassReference) Self);
     
-    public static System.Type ClassInfo(TSQLVARSelf Self) => TObjectHelper.ClassInfo((ClassRef) Self);
+    public static System.Type ClassInfo(TSQLVARSelf Self) => TObjectHelper.ClassInfo((ClassReference) Self);
     
-    public static bool InheritsFrom(TSQLVARSelf Self, ClassRef AClass) => TObjectHelper.InheritsFrom((ClassRef) Self, AClass);
+    public static bool InheritsFrom(TSQLVARSelf Self, ClassReference AClass) => TObjectHelper.InheritsFrom((ClassReference) Self, AClass);
     
-    public static System.Reflection.MemberInfo MethodAddress(TSQLVARSelf Self, [In] string AName) => TObjectHelper.MethodAddress((ClassRef) Self, AName);
+    public static System.Reflection.MemberInfo MethodAddress(TSQLVARSelf Self, [In] string AName) => TObjectHelper.MethodAddress((ClassReference) Self, AName);
     
-    public static string MethodName(TSQLVARSelf Self, System.Reflection.MemberInfo ACode) => TObjectHelper.MethodName((ClassRef) Self, ACode);
+    public static string MethodName(TSQLVARSelf Self, System.Reflection.MemberInfo ACode) => TObjectHelper.MethodName((ClassReference) Self, ACode);
     
     public object FieldAddress([In] string AName) => TObjectHelper.FieldAddress(this, AName);
     

@@ -152,7 +152,9 @@ namespace Elrevia.Vcl.Db {
       NewIndexDef.Options = Options;
     }
 
-    [System.Runtime.CompilerServices.IndexerName("Items")]
+    public new TIndexDef get_Items(int Index) => GetItemAt(Index);
+    public void set_Items(int Index, TIndexDef Value) => SetItemAt(Index, Value);
+
     [System.ComponentModel.Browsable(false)]
     public new TIndexDef this[int Index] {
       get {

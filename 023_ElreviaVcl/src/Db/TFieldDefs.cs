@@ -132,7 +132,9 @@ namespace Elrevia.Vcl.Db
     }
 
     [Browsable(false)]
-    [IndexerName("Items")]
+    public new TFieldDef get_Items(int Index) => this.GetFieldDef(Index);
+    public void set_Items(int Index, TFieldDef Value) => this.SetFieldDef(Index, Value);
+
     public TFieldDef this[int Index]
     {
       get => this.GetFieldDef(Index);

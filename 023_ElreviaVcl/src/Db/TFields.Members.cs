@@ -30,7 +30,8 @@ namespace Elrevia.Vcl.Db
         public int Count => ho.Count;
 
         [Browsable(false)]
-        [IndexerName("Fields")]
+        public TField get_Fields(int Index) => this[Index];
+
         public TField this[int Index]
         {
             get => (TField)ho.get_Items(Index);

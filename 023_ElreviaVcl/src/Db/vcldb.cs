@@ -297,7 +297,8 @@ namespace Elrevia.Vcl.Db {
 		public TField Find([In] string Name) { return (TField)FindItem(Name, false);}
 		
 		[Browsable(false)]
-		[IndexerName("Fields")]
+		public TField get_Fields(int Index) => GetFieldAt(Index);
+
 		public TField this[int Index] {
 			get { return GetFieldAt(Index); }
 		}
@@ -321,7 +322,9 @@ namespace Elrevia.Vcl.Db {
 		
 #endregion
 		[Browsable(false)]
-		[IndexerName("Items")]
+		public new TCheckConstraint get_Items(int Index) => GetCheckConstraint(Index);
+		public void set_Items(int Index, TCheckConstraint Value) => SetCheckConstraint(Index, Value);
+
 		public TCheckConstraint this[int Index] {
 			get { return GetCheckConstraint(Index); }
 			set { SetCheckConstraint(Index, value); }
@@ -780,7 +783,9 @@ namespace Elrevia.Vcl.Db {
 		}
 		
 		[Browsable(false)]
-		[IndexerName("Items")]
+		public new TParam get_Items(int Index) => GetParam(Index);
+		public void set_Items(int Index, TParam Value) => SetParam(Index, Value);
+
 		public TParam this[int Index] {
 			get { return GetParam(Index); }
 			set { SetParam(Index, value); }

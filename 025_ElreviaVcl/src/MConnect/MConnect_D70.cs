@@ -250,7 +250,7 @@ public partial class TDispatchConnection : TCustomRemoteServer  {
   } // end. finalization
 }
 
-public class TCOMConnection : TDispatchConnection  { 
+public partial class TCOMConnection : TDispatchConnection  { 
   
   protected internal override void SetConnected( bool Value ) { // override
     // The blank-server check is skipped while the component is being read, because the GUID and
@@ -277,7 +277,7 @@ public class TCOMConnection : TDispatchConnection  {
   } // end. finalization
 }
 
-public class TDCOMConnection : TCOMConnection  { 
+public partial class TDCOMConnection : TCOMConnection  { 
   internal string FComputerName; 
   internal void SetComputerName( [In] string Value ) { // set_ComputerName
     if (String.CompareOrdinal(Value ?? "", FComputerName ?? "") != 0) {

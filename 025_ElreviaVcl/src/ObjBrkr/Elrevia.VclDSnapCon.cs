@@ -432,7 +432,7 @@ namespace Elrevia.Vcl.ObjBrkr
 
         [CLSCompliantAttribute(false)]
         [ComVisibleAttribute(false)]
-        public partial class MetaEBrokerException : Elrevia.Delphi.System.__na21253d601aa31a4612b438b
+        public partial class MetaEBrokerException : Elrevia.Delphi.System.ClassReference
         {
             public MetaEBrokerException()
             {
@@ -470,12 +470,12 @@ namespace Elrevia.Vcl.ObjBrkr
 
         [CLSCompliantAttribute(false)]
         [ComVisibleAttribute(false)]
-        public partial class MetaTServerItem : TCollectionItem.__n60825413b35711fca7359582
+        public partial class MetaTServerItem : TCollectionItem.CollectionItemClass
         {
             public MetaTServerItem()
             {
                 FInstanceTypeHandle = typeof(TServerItem).TypeHandle;
-                FClassParent = TCollectionItem.__n60825413b35711fca7359582.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TCollectionItem.CollectionItemClass.__nb235c1e93c71e7796b98d39c;
             }
 
             static MetaTServerItem()

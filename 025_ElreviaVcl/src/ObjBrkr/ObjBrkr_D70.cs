@@ -25,7 +25,7 @@ public partial class EBrokerException : System.Exception  {
     Elrevia.Delphi.System.TObjectHelper.Free(this);
   } // ==> end of Free
 
-  public new Elrevia.Delphi.System.TClass ClassType() { // object
+  public new Elrevia.Delphi.System.ClassReference ClassType() { // object
     return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
   } // ==> end of ClassType
 
@@ -37,7 +37,7 @@ public partial class EBrokerException : System.Exception  {
     return Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
   } // ==> end of ClassNameIs
 
-  public static new Elrevia.Delphi.System.TClass ClassParent( EBrokerException.MetaClass Self ) { // static
+  public static new Elrevia.Delphi.System.ClassReference ClassParent( EBrokerException.MetaClass Self ) { // static
     return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
   } // ==> end of ClassParent
 
@@ -45,7 +45,7 @@ public partial class EBrokerException : System.Exception  {
     return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
   } // ==> end of ClassInfo
 
-  public static new bool InheritsFrom( EBrokerException.MetaClass Self, Elrevia.Delphi.System.TClass AClass ) { // static
+  public static new bool InheritsFrom( EBrokerException.MetaClass Self, Elrevia.Delphi.System.ClassReference AClass ) { // static
     return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
   } // ==> end of InheritsFrom
 
@@ -79,7 +79,7 @@ public partial class EBrokerException : System.Exception  {
   }
 }
 
-public class TServerItem : TCollectionItem  { 
+public partial class TServerItem : TCollectionItem  { 
   internal bool FEnabled;
   internal string FComputerName;
   internal bool FHasFailed;
@@ -133,7 +133,7 @@ public class TServerItem : TCollectionItem  {
   } // end. finalization
 }
 
-public class TServerCollection : TOwnedCollection  { 
+public partial class TServerCollection : TOwnedCollection  { 
   internal TServerItem GetServerItem( int Index ) { // get_Items
     return base.GetItem(Index) as TServerItem;
   } // ==> end of get_Items

@@ -44,7 +44,7 @@ namespace Elrevia.Vcl.MConnect
     /// with this instance, so the helpers hold the per-instance state.
     /// </summary>
     [System.ComponentModel.Design.Serialization.RootDesignerSerializerAttribute("", "", false)]
-    public class TCustomObjectBroker : System.ComponentModel.Component, Elrevia.Vcl.Classes.ILocalInterface, Elrevia.Vcl.Classes.IPersistent
+    public class TCustomObjectBroker : System.ComponentModel.Component, Elrevia.Vcl.Classes.IComponentDesignHooks, Elrevia.Vcl.Classes.IPersistentHooks
     {
         /// <summary>
         /// Runs the MConnect unit initializer before any broker instance or static member is used.
@@ -92,7 +92,7 @@ namespace Elrevia.Vcl.MConnect
         }
 
         /// <summary>
-        /// Virtual so descendants can react to renames. The ILocalInterface.SetName implementation
+        /// Virtual so descendants can react to renames. The IComponentDesignHooks.SetName implementation
         /// routes here, so overrides also see renames made through the interface.
         /// </summary>
         protected virtual void SetName([System.Runtime.InteropServices.In] [Elrevia.Vcl.Classes.TComponentName] string NewName)
@@ -100,7 +100,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.SetName(this, NewName);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.SetName(string NewName)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.SetName(string NewName)
         {
             this.SetName(NewName);
         }
@@ -160,7 +160,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.DefineProperties(this, Filer);
         }
 
-        void Elrevia.Vcl.Classes.IPersistent.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer)
+        void Elrevia.Vcl.Classes.IPersistentHooks.DefineProperties(Elrevia.Vcl.Classes.TFiler Filer)
         {
             this.DefineProperties(Filer);
         }
@@ -170,7 +170,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.GetChildren(this, Proc, Root);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.GetChildren(Elrevia.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildren(Elrevia.Vcl.Classes.TGetChildProc Proc, System.ComponentModel.Component Root)
         {
             this.GetChildren(Proc, Root);
         }
@@ -180,7 +180,7 @@ namespace Elrevia.Vcl.MConnect
             return Elrevia.Vcl.Classes.TComponentHelper.GetChildOwner(this);
         }
 
-        System.ComponentModel.Component Elrevia.Vcl.Classes.ILocalInterface.GetChildOwner()
+        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildOwner()
         {
             return this.GetChildOwner();
         }
@@ -190,7 +190,7 @@ namespace Elrevia.Vcl.MConnect
             return Elrevia.Vcl.Classes.TComponentHelper.GetChildParent(this);
         }
 
-        System.ComponentModel.Component Elrevia.Vcl.Classes.ILocalInterface.GetChildParent()
+        System.ComponentModel.Component Elrevia.Vcl.Classes.IComponentDesignHooks.GetChildParent()
         {
             return this.GetChildParent();
         }
@@ -200,7 +200,7 @@ namespace Elrevia.Vcl.MConnect
             return Elrevia.Vcl.Classes.TComponentHelper.GetOwner(this);
         }
 
-        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistent.GetOwner()
+        System.MarshalByRefObject Elrevia.Vcl.Classes.IPersistentHooks.GetOwner()
         {
             return this.GetOwner();
         }
@@ -220,7 +220,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.Loaded(this);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.Loaded()
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Loaded()
         {
             this.Loaded();
         }
@@ -230,7 +230,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.Notification(this, AComponent, Operation);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.Notification(System.ComponentModel.Component AComponent, Elrevia.Vcl.Classes.TOperation Operation)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Notification(System.ComponentModel.Component AComponent, Elrevia.Vcl.Classes.TOperation Operation)
         {
             this.Notification(AComponent, Operation);
         }
@@ -240,7 +240,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.PaletteCreated(this);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.PaletteCreated()
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.PaletteCreated()
         {
             this.PaletteCreated();
         }
@@ -250,7 +250,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.ReadState(this, Reader);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.ReadState(Elrevia.Vcl.Classes.TReader Reader)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ReadState(Elrevia.Vcl.Classes.TReader Reader)
         {
             this.ReadState(Reader);
         }
@@ -285,7 +285,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.SetChildOrder(this, Child, Order);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.SetChildOrder(System.ComponentModel.Component Child, System.Int32 Order)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.SetChildOrder(System.ComponentModel.Component Child, System.Int32 Order)
         {
             this.SetChildOrder(Child, Order);
         }
@@ -295,7 +295,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.Updating(this);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.Updating()
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Updating()
         {
             this.Updating();
         }
@@ -305,7 +305,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.Updated(this);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.Updated()
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.Updated()
         {
             this.Updated();
         }
@@ -317,7 +317,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.ValidateRename(System.ComponentModel.Component AComponent, System.String CurName, System.String NewName)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateRename(System.ComponentModel.Component AComponent, System.String CurName, System.String NewName)
         {
             this.ValidateRename(AComponent, CurName, NewName);
         }
@@ -327,7 +327,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.ValidateContainer(this, AComponent);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.ValidateContainer(System.ComponentModel.Component AComponent)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateContainer(System.ComponentModel.Component AComponent)
         {
             this.ValidateContainer(AComponent);
         }
@@ -337,7 +337,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.ValidateInsert(this, AComponent);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.ValidateInsert(System.ComponentModel.Component AComponent)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.ValidateInsert(System.ComponentModel.Component AComponent)
         {
             this.ValidateInsert(AComponent);
         }
@@ -347,7 +347,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TComponentHelper.WriteState(this, Writer);
         }
 
-        void Elrevia.Vcl.Classes.ILocalInterface.WriteState(Elrevia.Vcl.Classes.TWriter Writer)
+        void Elrevia.Vcl.Classes.IComponentDesignHooks.WriteState(Elrevia.Vcl.Classes.TWriter Writer)
         {
             this.WriteState(Writer);
         }
@@ -447,7 +447,7 @@ namespace Elrevia.Vcl.MConnect
             Elrevia.Vcl.Classes.TPersistentHelper.AssignTo(this, Dest);
         }
 
-        void Elrevia.Vcl.Classes.IPersistent.AssignTo(System.MarshalByRefObject Dest)
+        void Elrevia.Vcl.Classes.IPersistentHooks.AssignTo(System.MarshalByRefObject Dest)
         {
             this.AssignTo(Dest);
         }
@@ -472,7 +472,7 @@ namespace Elrevia.Vcl.MConnect
         }
 
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-        public Elrevia.Delphi.System.TMetaClass ClassType()
+        public Elrevia.Delphi.System.ClassReference ClassType()
         {
             return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
         }
@@ -492,7 +492,7 @@ namespace Elrevia.Vcl.MConnect
         }
 
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-        public static Elrevia.Delphi.System.TMetaClass ClassParent(TCustomObjectBroker.Metaclass Self)
+        public static Elrevia.Delphi.System.ClassReference ClassParent(TCustomObjectBroker.Metaclass Self)
         {
             return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
         }
@@ -502,7 +502,7 @@ namespace Elrevia.Vcl.MConnect
             return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
         }
 
-        public static System.Boolean InheritsFrom(TCustomObjectBroker.Metaclass Self, Elrevia.Delphi.System.TMetaClass AClass)
+        public static System.Boolean InheritsFrom(TCustomObjectBroker.Metaclass Self, Elrevia.Delphi.System.ClassReference AClass)
         {
             return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -533,7 +533,7 @@ namespace Elrevia.Vcl.MConnect
         /// </summary>
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class Metaclass : Elrevia.Delphi.System.TMetaClass
+        public class Metaclass : Elrevia.Delphi.System.ClassReference
         {
             public Metaclass() : base()
             {
