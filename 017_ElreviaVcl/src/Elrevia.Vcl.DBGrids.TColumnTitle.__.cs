@@ -27,22 +27,22 @@ namespace Elrevia.Vcl
 			/// changes no longer overwrite it; the column is told a font changed.
 			/// </summary>
 			internal void FontChanged(object Sender) {
-				ga.gt |= ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ;
+				ga.FAssignedValues |= ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ;
 				ga.Changed(true);
 			}
 			internal Elrevia.Vcl.Classes.TAlignment GetAlignment() {
-				return ( ( ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleAlignment ) ) != 0 ) ? ge : DefaultAlignment();
+				return ( ( ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleAlignment ) ) != 0 ) ? ge : DefaultAlignment();
 			}
 			internal Elrevia.Vcl.Graphics.TColor GetColor() {
-				return ( ( ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleColor ) ) != 0 ) ? gd : DefaultColor();
+				return ( ( ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleColor ) ) != 0 ) ? gd : DefaultColor();
 			}
 			internal string GetCaption() {
-				return ( ( ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleCaption ) ) != 0 ) ? gb : DefaultCaption();
+				return ( ( ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleCaption ) ) != 0 ) ? gb : DefaultCaption();
 			}
 			internal Elrevia.Vcl.Graphics.TFont GetFont() {
 				// When the font was never set on the title, it is resynced to the current default
 				// before being returned, so a changed grid title font shows through.
-				if ((ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) == 0) {
+				if ((ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) == 0) {
 					Elrevia.Vcl.Graphics.TFont DefFont = DefaultFont();
 					if ((gc.Handle != DefFont.Handle) || (gc.Color != DefFont.Color)) {
 						Elrevia.Vcl.Classes.TNotifyEvent SaveChange = gc.OnChange;
@@ -60,20 +60,20 @@ namespace Elrevia.Vcl
 			/// default, so setting it back to the default value stores nothing.
 			/// </summary>
 			internal bool IsAlignmentStored() {
-				return ( ( ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleAlignment ) ) != 0 ) && (ge != DefaultAlignment());
+				return ( ( ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleAlignment ) ) != 0 ) && (ge != DefaultAlignment());
 			}
 			internal bool IsColorStored() {
-				return ( ( ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleColor ) ) != 0 ) && (gd != DefaultColor());
+				return ( ( ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleColor ) ) != 0 ) && (gd != DefaultColor());
 			}
 			internal bool IsFontStored() {
-				return (ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) != 0;
+				return (ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) != 0;
 			}
 			/// <summary>
 			/// The caption is stored only when set and its text differs from the default caption,
 			/// so a caption equal to the field's display name is not written.
 			/// </summary>
 			internal bool IsCaptionStored() {
-				return ( ( ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleCaption ) ) != 0 ) && (Elrevia.Delphi.System.Unit.StrComp(gb, DefaultCaption()) != 0);
+				return ( ( ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleCaption ) ) != 0 ) && (Elrevia.Delphi.System.Unit.StrComp(gb, DefaultCaption()) != 0);
 			}
 			internal void SetFont(Elrevia.Vcl.Graphics.TFont Value) {
 				gc.Assign(Value);
@@ -84,7 +84,7 @@ namespace Elrevia.Vcl
 			/// even if Assign throws.
 			/// </summary>
 			protected internal void RefreshDefaultFont() {
-				if ((ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) == 0) {
+				if ((ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) == 0) {
 					Elrevia.Vcl.Classes.TNotifyEvent SaveChange = gc.OnChange;
 					gc.OnChange = null;
 					try {
@@ -117,16 +117,16 @@ namespace Elrevia.Vcl
 			/// </summary>
 			public virtual void Assign(ms.MarshalByRefObject Source) {
 				if ((Source as object) is Elrevia.Vcl.DBGrids.TColumnTitle) {
-					if ((((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleAlignment ) ) != 0) {
+					if ((((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleAlignment ) ) != 0) {
 						Alignment = ((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).Alignment;
 					}
-					if ((((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleColor ) ) != 0) {
+					if ((((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleColor ) ) != 0) {
 						Color = ((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).Color;
 					}
-					if ((((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleCaption ) ) != 0) {
+					if ((((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleCaption ) ) != 0) {
 						Caption = ((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).Caption;
 					}
-					if ((((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) != 0) {
+					if ((((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) != 0) {
 						Font = ((Source as object) as Elrevia.Vcl.DBGrids.TColumnTitle).Font;
 					}
 				} else {
@@ -160,8 +160,8 @@ namespace Elrevia.Vcl
 			/// before.
 			/// </summary>
 			public virtual void RestoreDefaults() {
-				bool FontAssigned = (ga.gt & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) != 0;
-				ga.gt &= ~ ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleAlignment | Elrevia.Vcl.DBGrids.TColumnValues.cvTitleColor | Elrevia.Vcl.DBGrids.TColumnValues.cvTitleCaption | Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ;
+				bool FontAssigned = (ga.FAssignedValues & ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ) != 0;
+				ga.FAssignedValues &= ~ ( Elrevia.Vcl.DBGrids.TColumnValues.cvTitleAlignment | Elrevia.Vcl.DBGrids.TColumnValues.cvTitleColor | Elrevia.Vcl.DBGrids.TColumnValues.cvTitleCaption | Elrevia.Vcl.DBGrids.TColumnValues.cvTitleFont ) ;
 				// The stored caption is cleared so it cannot come back if the caption flag is set
 				// again without a new value.
 				gb = "";

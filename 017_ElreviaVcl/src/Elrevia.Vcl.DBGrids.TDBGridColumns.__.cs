@@ -19,7 +19,7 @@ namespace Elrevia.Vcl
 					FInstanceTypeHandle = typeof(TDBGridColumns).TypeHandle;
 					FClassParent = Elrevia.Vcl.Classes.TCollection.CollectionFactory.__nb235c1e93c71e7796b98d39c;
 				}
-				public override object JJ(Elrevia.Vcl.DBGrids.TCustomDBGrid Grid, [TAliasType(typeof(Elrevia.Vcl.DBGrids.TColumnClass))] Elrevia.Vcl.DBGrids.TColumn.az ColumnClass) {
+				public virtual object JJ(Elrevia.Vcl.DBGrids.TCustomDBGrid Grid, [TAliasType(typeof(Elrevia.Vcl.DBGrids.TColumnClass))] Elrevia.Vcl.DBGrids.TColumn.az ColumnClass) {
 					return new Elrevia.Vcl.DBGrids.TDBGridColumns(Grid, ColumnClass);
 				}
 			}

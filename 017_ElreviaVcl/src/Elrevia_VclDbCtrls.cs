@@ -23,7 +23,7 @@ namespace Elrevia.Vcl
 	namespace DBCtrls
 	{
 		public enum NavButtonOption : byte { nsAllowTimer = 0, nsFocusRect = 1 };
-		public class Unit
+		public partial class Unit
 		{
 			/// <summary>
 			/// Runs the class constructors of every unit this one relies on before

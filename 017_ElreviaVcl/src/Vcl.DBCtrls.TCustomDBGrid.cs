@@ -71,7 +71,7 @@ namespace Elrevia.Vcl
                        grid.FBookmarks.Find(grid.DataLink.DataSource.DataSet.Bookmark, ref index);
             }
 
-            private static void DrawTitleCell([In] ref DrawCellFrame frame, [In] TCustomDBGrid grid, int ACol, int ARow, TColumn column,
+            private static void DrawTitleCell([In] ref CellDrawInfo frame, [In] TCustomDBGrid grid, int ACol, int ARow, TColumn column,
                 ref TGridDrawState state)
             {
                 TColumnTitle title;
@@ -124,7 +124,7 @@ namespace Elrevia.Vcl
                     }
 
                     title = masterCol.Title;
-                    Unit.WriteText(grid.Canvas, textRect, frame.FrameOffs, frame.FrameOffs, title.Caption, title.Alignment, grid.IsRightToLeft());
+                    Unit.DrawAlignedText(grid.Canvas, textRect, frame.FrameOffs, frame.FrameOffs, title.Caption, title.Alignment, grid.IsRightToLeft());
                     if ((grid.Options & (TDBGridOptions.dgColLines | TDBGridOptions.dgRowLines)) ==
                         (TDBGridOptions.dgColLines | TDBGridOptions.dgRowLines))
                     {
@@ -150,7 +150,7 @@ namespace Elrevia.Vcl
             }
 
             /// <summary>Method TCustomDBGrid.DoSelection</summary>
-            private static void DoSelection([In] ref KeyDownState state, [In] TCustomDBGrid grid, bool select, int direction)
+            private static void DoSelection([In] ref ShiftStateHolder state, [In] TCustomDBGrid grid, bool select, int direction)
             {
                 bool addAfter = false;
                 grid.BeginUpdate();
@@ -197,7 +197,7 @@ namespace Elrevia.Vcl
             }
 
             /// <summary>Method TCustomDBGrid.NextRow</summary>
-            private static void NextRow([In] ref KeyDownState state, [In] TCustomDBGrid grid, bool select)
+            private static void NextRow([In] ref ShiftStateHolder state, [In] TCustomDBGrid grid, bool select)
             {
                 TDataSet dataSet = grid.FDataLink.DataSet;
                 // An untouched appended row is cancelled instead of moving past it. If it is
@@ -218,7 +218,7 @@ namespace Elrevia.Vcl
             }
 
             /// <summary>Method TCustomDBGrid.PriorRow</summary>
-            private static void PriorRow([In] ref KeyDownState state, [In] TCustomDBGrid grid, bool select)
+            private static void PriorRow([In] ref ShiftStateHolder state, [In] TCustomDBGrid grid, bool select)
             {
                 TDataSet dataSet = grid.FDataLink.DataSet;
                 // Moving up from an untouched new row at the end discards it rather than leaving a
@@ -230,7 +230,7 @@ namespace Elrevia.Vcl
             }
 
             /// <summary>Method TCustomDBGrid.Tab</summary>
-            private static void Tab([In] ref KeyDownState state, [In] TCustomDBGrid grid, bool goForward)
+            private static void Tab([In] ref ShiftStateHolder state, [In] TCustomDBGrid grid, bool goForward)
             {
                 int col = grid.Col;
                 int startCol = col;
@@ -428,7 +428,7 @@ namespace Elrevia.Vcl
                 {
                     // Any queued deferred layout message is removed, because this layout
                     // supersedes it.
-                    if (HandleAllocated()) Unit.KillMessage(Handle, 0x464);
+                    if (HandleAllocated()) Unit.ProcessQuitMessage(Handle, 0x464);
                     CheckForPassthroughs(this);
                     // The indicator offset is 1 with the indicator column and 0 without. Every
                     // raw-to-data column conversion depends on it.
@@ -800,7 +800,7 @@ namespace Elrevia.Vcl
                         // be edited in the inplace editor. The ranges are field type ordinals. Any
                         // other type is editable only through OnSetText.
                         if ((uint)dataType < 12u || ((uint)dataType >= 14u && ((uint)dataType < 15u || (uint)dataType >= 23u && ((uint)dataType < 26u || (uint)dataType >= 30u)) ||
-                                              column.Field.OnSetText != null))
+                                              column.Field.get_OnSetText() != null))
                         {
                             // Editing starts only when the dataset actually entered edit or insert
                             // state. The record is then flagged modified so it gets posted.
@@ -1006,7 +1006,7 @@ namespace Elrevia.Vcl
             /// <summary>Method TCustomDBGrid.DrawCell</summary>
             protected internal override void DrawCell(int ACol, int ARow, TRect ARect, TGridDrawState AState)
             {
-                DrawCellFrame frame = default;
+                CellDrawInfo frame = default;
                 frame.ARect = ARect;
                 if ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0)
                 {
@@ -1127,7 +1127,7 @@ namespace Elrevia.Vcl
 
                                 if (!Enabled) canvas.Font.Color = ColorHelper.clGrayText;
                                 if (FDefaultDrawing)
-                                    Unit.WriteText(Canvas, frame.ARect, 2, 2, text, column.Alignment,
+                                    Unit.DrawAlignedText(Canvas, frame.ARect, 2, 2, text, column.Alignment,
                                         UseRightToLeftAlignmentForField(column.Field, column.Alignment));
                                 // The legacy per-field draw event fires only for default,
                                 // non-customized columns. The per-column event always fires.
@@ -1349,7 +1349,7 @@ namespace Elrevia.Vcl
             /// <summary>Method TCustomDBGrid.KeyDown</summary>
             protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
             {
-                KeyDownState state = default;
+                ShiftStateHolder state = default;
                 state.Shift = Shift;
                 TKeyEvent keyEvent = OnKeyDown;
                 // The user's OnKeyDown runs first and may change or clear Key before the grid acts
@@ -2038,7 +2038,7 @@ namespace Elrevia.Vcl
                     global::Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref bookmarks);
                     FBookmarks = bookmarks as TBookmarkList;
                     base.Destroy();
-                    Unit.ReleaseBitmap();
+                    Unit.ReleaseScratchBitmap();
                     Disposed_ = true;
                 }
             }
@@ -2054,7 +2054,7 @@ namespace Elrevia.Vcl
                     text = Field.DisplayText;
                 }
 
-                Unit.WriteText(Canvas, Rect, 2, 2, text, alignment, UseRightToLeftAlignmentForField(Field, alignment));
+                Unit.DrawAlignedText(Canvas, Rect, 2, 2, text, alignment, UseRightToLeftAlignmentForField(Field, alignment));
             }
 
             /// <summary>Method TCustomDBGrid.DefaultDrawColumnCell</summary>
@@ -2062,7 +2062,7 @@ namespace Elrevia.Vcl
             {
                 string text = "";
                 if (Column.Field != null) text = Column.Field.DisplayText;
-                Unit.WriteText(Canvas, Rect, 2, 2, text, Column.Alignment, UseRightToLeftAlignmentForField(Column.Field, Column.Alignment));
+                Unit.DrawAlignedText(Canvas, Rect, 2, 2, text, Column.Alignment, UseRightToLeftAlignmentForField(Column.Field, Column.Alignment));
             }
 
             /// <summary>Method TCustomDBGrid.DefaultHandler</summary>

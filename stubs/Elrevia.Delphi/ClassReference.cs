@@ -21,6 +21,13 @@ namespace Elrevia.Delphi.System
 
     public class TUniqueTypeModifier { }
 
+    public enum TTextLineBreakStyle : byte { tlbsLF, tlbsCRLF }
+    public enum TFileMode : ushort { fmOpenRead = 0, fmOpenWrite = 1, fmOpenReadWrite = 2, fmCreate = 0xFFFF }
+    public class EAssertionFailed : Exception { public EAssertionFailed(string Msg) : base(Msg) { } }
+
+    /// <summary>The extra parameter that tells overloaded constructors apart.</summary>
+    public enum TOverloadMarker : byte { }
+
     public static class TObjectHelper
     {
         static readonly Dictionary<Type, ClassReference> classRefs = new Dictionary<Type, ClassReference>();

@@ -29,6 +29,14 @@ namespace Elrevia.Delphi.System
         public static string LoadResString(Type unit, string key) => key;
         public static string LoadResourceString(Type unit, string key) => key;
         public static string ResStringConst(Type unit, string key) => key;
+        public static string LoadResStr(Type unit, string key) => key;
+        public static string ResString(Type unit, string key) => key;
+        public static string ResStringRecord(Type unit, string key) => key;
+        /// <summary>Compares ordinally, as StrComp on null-terminated strings: negative, zero or positive.</summary>
+        public static int StrComp(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
+        /// <summary>A failed Assert: raised as EAssertionFailed with the place it failed.</summary>
+        public static void AssertFailure(string Message, string FileName, int LineNumber) =>
+            throw new EAssertionFailed(Message + " (" + FileName + ", line " + LineNumber + ")");
         public static string __n1ed976cf218efd4876055e6d(Type unit, string key) => key;
 
         // Ordinal string comparison; null is the empty string.

@@ -43,17 +43,31 @@ namespace Elrevia.Vcl.DfmConvert
                     return data;   // binary form with its resource header already
                 }
             }
+            string className;
+            byte[] form = Convert(File.ReadAllText(fileName, Encoding.Default), fileName, out className);
+            return AddHeader(className, form);
+        }
+
+        /// <summary>The binary form stream (no resource header) of a form in text form; name stands in errors.</summary>
+        public static byte[] TextToBinary(string text, string name)
+        {
+            string className;
+            return Convert(text, name, out className);
+        }
+
+        private static byte[] Convert(string text, string fileName, out string className)
+        {
             TConvert convert = new TConvert();
             convert.fileName = fileName;
-            convert.text = File.ReadAllText(fileName, Encoding.Default);
+            convert.text = text;
             convert.Next();
             convert.output.Write(Encoding.ASCII.GetBytes("TPF0"));
-            string className = convert.ConvertObject();
+            className = convert.ConvertObject();
             if (convert.kind != '\0')
             {
                 convert.Error("end of file expected");
             }
-            return AddHeader(className, ((MemoryStream) convert.output.BaseStream).ToArray());
+            return ((MemoryStream) convert.output.BaseStream).ToArray();
         }
 
         private static bool IsSignature(byte[] data, int i)

@@ -72,7 +72,7 @@ namespace Elrevia.Vcl.Classes
         void WriteState(TWriter Writer);
     }
 
-    public class Unit
+    public partial class Unit
     {
         /// <summary>The host application's handler for exceptions that a component reports; none until a host sets it.</summary>
         public static TNotifyEvent ApplicationHandleException;
@@ -369,7 +369,7 @@ namespace Elrevia.Vcl.Classes
     }
 
     /// <summary>An action a component can carry out; what it does comes from the descendant.</summary>
-    public class TBasicAction : Component
+    public partial class TBasicAction : Component
     {
         public virtual bool HandlesTarget(object Target) => false;
         public virtual void ExecuteTarget(object Target) { }

@@ -194,6 +194,12 @@ namespace Elrevia.Vcl.Classes
         MarshalByRefObject IPersistentHooks.GetOwner() => GetOwner();
 
         public virtual void Dispose() { }
+        public void Free() => Dispose();
+        public int IndexOfObject(object AObject)
+        {
+            for (int i = 0; i < GetCount(); i++) if (ReferenceEquals(GetObject(i), AObject)) return i;
+            return -1;
+        }
     }
 
     public class TStringList : TStrings, IDisposable
@@ -319,6 +325,12 @@ namespace Elrevia.Vcl.Classes
             Changed();
         }
         internal int IndexOfItem(TCollectionItem Item) => items.IndexOf(Item);
+        internal void MoveItem(TCollectionItem Item, int NewIndex)
+        {
+            items.Remove(Item);
+            items.Insert(NewIndex > items.Count ? items.Count : NewIndex, Item);
+            Changed();
+        }
 
         protected internal virtual void Added(TCollectionItem Item) { }
         protected internal virtual void Notify(TCollectionItem Item, TCollectionNotification Action) { }
@@ -398,7 +410,12 @@ namespace Elrevia.Vcl.Classes
         public TCollection Collection { get => collection; set => SetCollection(value); }
         public int ID => id;
 
-        public int Index => collection?.IndexOfItem(this) ?? -1;
+        public int Index { get => collection?.IndexOfItem(this) ?? -1; set => SetIndex(value); }
+        /// <summary>Moves the item to another place in its collection.</summary>
+        protected internal virtual void SetIndex(int Value)
+        {
+            if (collection != null && Value >= 0 && Value != Index) collection.MoveItem(this, Value);
+        }
 
         protected internal virtual string GetDisplayName() => GetType().Name;
 

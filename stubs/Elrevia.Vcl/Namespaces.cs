@@ -7,7 +7,7 @@ namespace Elrevia.Vcl.TypInfo
 
 namespace Elrevia.Vcl.Types
 {
-    public class Unit { }
+    public partial class Unit { }
 }
 
 namespace Elrevia.Vcl.Windows
@@ -17,5 +17,5 @@ namespace Elrevia.Vcl.Windows
 
 namespace Elrevia.Vcl.Messages
 {
-    public class Unit { }
+    public partial class Unit { }
 }

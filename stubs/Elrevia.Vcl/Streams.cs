@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.Classes
     /// A stream: TMemoryStream and TFileStream keep a .NET stream (Inner); the parts' own streams override Read,
     /// Write, Seek and SetSize instead, and everything else goes through those four.
     /// </summary>
-    public abstract class TStream : MarshalByRefObject, IDisposable
+    public abstract partial class TStream : MarshalByRefObject, IDisposable
     {
         protected virtual Stream Inner => null;
 
@@ -137,7 +137,7 @@ namespace Elrevia.Vcl.Classes
         public virtual void Dispose() { }
     }
 
-    public class TReader : TFiler
+    public partial class TReader : TFiler
     {
         public TReader(TStream Stream) : base(Stream) { }
 
@@ -176,7 +176,7 @@ namespace Elrevia.Vcl.Classes
         }
     }
 
-    public class TWriter : TFiler
+    public partial class TWriter : TFiler
     {
         public TWriter(TStream Stream) : base(Stream) { }
 

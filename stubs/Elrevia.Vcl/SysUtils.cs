@@ -22,9 +22,12 @@ namespace Elrevia.Vcl.SysUtils
     public struct TSysLocale
     {
         public bool FarEast;
+        public bool MiddleEast;
+        public int PriLangID;
     }
 
     public class EAbort : Exception { public EAbort(string msg) : base(msg) { } }
+    public class EOutOfResources : Exception { public EOutOfResources(string msg) : base(msg) { } }
 
     public static class ExceptionHelper
     {
@@ -43,6 +46,12 @@ namespace Elrevia.Vcl.SysUtils
 
     public partial class Unit
     {
+        /// <summary>Line breaks made all CR LF (or all LF).</summary>
+        public static string AdjustLineBreaks(string S, Elrevia.Delphi.System.TTextLineBreakStyle Style = Elrevia.Delphi.System.TTextLineBreakStyle.tlbsCRLF)
+        {
+            string lf = (S ?? "").Replace("\r\n", "\n").Replace('\r', '\n');
+            return Style == Elrevia.Delphi.System.TTextLineBreakStyle.tlbsCRLF ? lf.Replace("\n", "\r\n") : lf;
+        }
         public static string DecimalSeparator = ".";
         public static string ThousandSeparator = ",";
         public static string DateSeparator = "/";

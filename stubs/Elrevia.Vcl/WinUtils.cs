@@ -11,7 +11,7 @@ namespace Elrevia.Vcl.WinUtils
         public ESafeArrayError(int hr) : base("Safe array error " + hr.ToString("X8")) { HResult = hr; }
     }
 
-    public class Unit
+    public partial class Unit
     {
         public static void SafeArrayCheck(int AResult)
         {

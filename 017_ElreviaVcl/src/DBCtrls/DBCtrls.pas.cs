@@ -181,7 +181,7 @@ namespace Elrevia.Vcl.DBCtrls
 			return FDataLink;
 		}
 		
-		TDataLink Elrevia.Vcl.Db.IDataControl.GetDataLink()
+		TDataLink IDataControl.GetDataLink()
 		{
 			return this.GetDataLink();
 		}

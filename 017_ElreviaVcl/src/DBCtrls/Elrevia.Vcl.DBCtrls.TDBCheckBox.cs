@@ -290,8 +290,8 @@ namespace Elrevia.Vcl.DBCtrls {
       valueUncheck = Elrevia.Delphi.System.Unit.LoadResStr(typeof(Elrevia.Vcl.DBConsts.Unit), "Elrevia.Vcl.DBConsts:STextFalse");
       dataLink = new TFieldDataLink();
       dataLink.Control = this;
-      dataLink.OnDataChange = DataChange;
-      dataLink.OnUpdateData = UpdateData;
+      dataLink.set_OnDataChange(DataChange);
+      dataLink.set_OnUpdateData(UpdateData);
       // A hidden standard button window used only for copy-painting. WndProc drops its handle when
       // the appearance changes.
       paintControl = new TPaintControl(this, "BUTTON");

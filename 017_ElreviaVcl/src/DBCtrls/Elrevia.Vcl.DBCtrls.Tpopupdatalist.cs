@@ -30,7 +30,7 @@ namespace Elrevia.Vcl.DBCtrls
 		public TPopupDataList(Component AOwner) : base(AOwner)
 		{
 			ControlStyle |= TControlStyle.csNoDesignVisible | TControlStyle.csReplicatable;
-			fe = true;
+			FPopup = true;
 		}
 	}
 

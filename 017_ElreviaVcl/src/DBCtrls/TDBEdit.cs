@@ -41,7 +41,7 @@ namespace Elrevia.Vcl.DBCtrls {
 					// If the record is being edited and the link flag is set, the control stays
 					// marked as modified after the refresh, so the pending text is still written
 					// back.
-					if (dataLink.Editing && dataLink.cf) Modified = true;
+					if (dataLink.Editing && dataLink.FModified) Modified = true;
 				}
 			}
 			else {
@@ -426,10 +426,10 @@ namespace Elrevia.Vcl.DBCtrls {
 			((Elrevia.Vcl.Controls.TControl)this).ControlStyle = ((Elrevia.Vcl.Controls.TControl)this).ControlStyle | Elrevia.Vcl.Controls.TControlStyle.csReplicatable;
 			dataLink = new TFieldDataLink();
 			dataLink.Control = this;
-			dataLink.OnDataChange = new Elrevia.Vcl.Classes.TNotifyEvent(DataChange);
-			dataLink.OnEditingChange = new Elrevia.Vcl.Classes.TNotifyEvent(EditingChange);
-			dataLink.OnUpdateData = new Elrevia.Vcl.Classes.TNotifyEvent(UpdateData);
-			dataLink.OnActiveChange = new Elrevia.Vcl.Classes.TNotifyEvent(ActiveChange);
+			dataLink.set_OnDataChange(new Elrevia.Vcl.Classes.TNotifyEvent(DataChange));
+			dataLink.set_OnEditingChange(new Elrevia.Vcl.Classes.TNotifyEvent(EditingChange));
+			dataLink.set_OnUpdateData(new Elrevia.Vcl.Classes.TNotifyEvent(UpdateData));
+			dataLink.set_OnActiveChange(new Elrevia.Vcl.Classes.TNotifyEvent(ActiveChange));
 		}
 		
 		public override void Destroy() {

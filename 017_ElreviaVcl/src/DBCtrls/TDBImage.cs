@@ -370,7 +370,7 @@ namespace Elrevia.Vcl.DBCtrls
                 // Without a field, the component's Name is used. For example, a control named
                 // Image1 shows "(Image1)".
                 if (this.FDataLink.Field != null)
-                    S = this.FDataLink.Field.DisplayLabel;
+                    S = this.FDataLink.Field.get_DisplayLabel();
                 else
                     S = base.Name;
                 S = "(" + S + ")";

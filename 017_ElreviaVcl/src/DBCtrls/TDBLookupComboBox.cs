@@ -166,7 +166,7 @@ namespace Elrevia.Vcl.DBCtrls
         }
         protected internal TDataLink GetDataLink()
         {
-            return (TDataLink)ej;
+            return (TDataLink)dataLink;
         }
         protected internal override void CreateParams(ref TCreateParams Params)
         {
@@ -201,16 +201,16 @@ namespace Elrevia.Vcl.DBCtrls
             }
             // When painted as a copy, the text comes straight from the field instead of FText,
             // because each copy shows a different record.
-            if ((ControlState & TControlState.csPaintCopy) != 0 && ep != null && ep.Lookup)
+            if ((ControlState & TControlState.csPaintCopy) != 0 && dataField != null && dataField.Lookup)
             {
-                S = ep.DisplayText;
-                TextAlignment = ep.Alignment;
+                S = dataField.DisplayText;
+                TextAlignment = dataField.Alignment;
             }
             else
             {
                 // At design time with no field bound, the component name is shown as a
                 // placeholder.
-                if ((Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState((System.ComponentModel.Component)this) & TComponentState.csDesigning) != 0 && ep == null) S = Name; else S = FText;
+                if ((Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState((System.ComponentModel.Component)this) & TComponentState.csDesigning) != 0 && dataField == null) S = Name; else S = FText;
                 TextAlignment = FAlignment;
             }
             if (UseRightToLeftAlignment()) Elrevia.Vcl.Controls.Unit.ChangeBiDiModeAlignment(ref TextAlignment);
@@ -281,7 +281,7 @@ namespace Elrevia.Vcl.DBCtrls
                             if (Key == Elrevia.Vcl.Windows.Unit.VK_UP) Delta = -1; else Delta = 1;
                             ListLink.DataSet.MoveBy(Delta);
                         }
-                        SelectKeyValue((System.Object)er.Value);
+                        SelectKeyValue((System.Object)keyField.Value);
                         Key = 0;
                     }
             // Keys not consumed above are passed on to the open popup so it can handle its own
@@ -307,13 +307,13 @@ namespace Elrevia.Vcl.DBCtrls
             // inactive list gives empty, left-justified text.
             if (FLookupMode)
             {
-                FText = ep.DisplayText;
-                FAlignment = ep.Alignment;
+                FText = dataField.DisplayText;
+                FAlignment = dataField.Alignment;
             }
             else if (ListActive && LocateKey())
             {
-                FText = es.DisplayText;
-                FAlignment = es.Alignment;
+                FText = listField.DisplayText;
+                FAlignment = listField.Alignment;
             }
             else
             {
@@ -431,7 +431,7 @@ namespace Elrevia.Vcl.DBCtrls
                 // fewer records exist. For example, 3 records with 7 rows gives 3. A count of 0
                 // (empty or unknown) falls back to DropDownRows so the list never gets zero rows.
                 if (ListLink.DataSet.RecordCount > 0 && FDropDownRows > ListLink.DataSet.RecordCount) FDataList.RowCount = ListLink.DataSet.RecordCount; else FDataList.RowCount = FDropDownRows;
-                FDataList.KeyField = em;
+                FDataList.KeyField = keyFieldName;
                 I = 0;
                 LastIndex = ListFields.Count - 1;
                 // Builds a semicolon-separated list such as "Name;City;" from every list field,
@@ -449,7 +449,7 @@ namespace Elrevia.Vcl.DBCtrls
                 FDataList.ListField = FieldNames;
                 // The popup shows the same display field as the closed box by taking that field's
                 // index in ListFields.
-                FDataList.ListFieldIndex = ListFields.IndexOf((System.Object)es);
+                FDataList.ListFieldIndex = ListFields.IndexOf((System.Object)listField);
                 // The list source is attached only while the popup is open and is set to null
                 // again in CloseUp. KeyValue must be assigned after this so the popup can position
                 // itself on the current key.
@@ -467,7 +467,7 @@ namespace Elrevia.Vcl.DBCtrls
                 Align = FDropDownAlign;
                 // Under right-to-left alignment, left and right drop-down alignment swap so the
                 // popup lines up with the reading direction. Center is left as it is.
-                if (Unit.DBUseRightToLeftAlignment(this, es)) if (Align == TDropDownAlign.daLeft) Align = TDropDownAlign.daRight; else if (Align == TDropDownAlign.daRight) Align = TDropDownAlign.daLeft;
+                if (Unit.DBUseRightToLeftAlignment(this, listField)) if (Align == TDropDownAlign.daLeft) Align = TDropDownAlign.daRight; else if (Align == TDropDownAlign.daRight) Align = TDropDownAlign.daLeft;
                 switch (Align)
                 {
                     case TDropDownAlign.daRight:
@@ -494,7 +494,7 @@ namespace Elrevia.Vcl.DBCtrls
             bool Handled;
             // The action is handled if either the base class or the data link handles it. The data
             // link is consulted only when it exists.
-            if (!base.ExecuteAction(Action) && (ej == null || !((TDataLink)ej).ExecuteAction((System.Object)Action))) Handled = false; else Handled = true;
+            if (!base.ExecuteAction(Action) && (dataLink == null || !((TDataLink)dataLink).ExecuteAction(Action))) Handled = false; else Handled = true;
             return Handled;
         }
         public override void SetBounds(int ALeft, int ATop, int AWidth, int AHeight)
@@ -508,7 +508,7 @@ namespace Elrevia.Vcl.DBCtrls
         public override bool UpdateAction(TBasicAction Action)
         {
             bool Handled;
-            if (!base.UpdateAction(Action) && (ej == null || !((TDataLink)ej).UpdateAction((System.Object)Action))) Handled = false; else Handled = true;
+            if (!base.UpdateAction(Action) && (dataLink == null || !((TDataLink)dataLink).UpdateAction(Action))) Handled = false; else Handled = true;
             return Handled;
         }
         public override bool UseRightToLeftAlignment()

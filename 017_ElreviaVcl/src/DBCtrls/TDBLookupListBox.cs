@@ -27,15 +27,15 @@ namespace Elrevia.Vcl.DBCtrls {
             int i;
             // When the compared value is null no row can match, and the result is -1 without
             // touching the buffer.
-            if ( ! Elrevia.Vcl.Variants.Unit.VarIsNull ( this.eu ) ) {
+            if ( ! Elrevia.Vcl.Variants.Unit.VarIsNull ( this.keyValue ) ) {
                 for ( i = 0; i < this.FRecordCount; i ++ ) {
                     // Walks the buffered rows by switching ActiveRecord. The cursor is put back to
                     // FRecordIndex before the comparison, so the data link is never left on a
                     // different record, even when the method returns early.
                     this.ListLink.ActiveRecord = i;
-                    object value = this.er.Value;
+                    object value = this.keyField.Value;
                     this.ListLink.ActiveRecord = this.FRecordIndex;
-                    if ( Unit.a ( value, this.eu ) )
+                    if ( Unit.a ( value, this.keyValue ) )
                     {
                         result = i;
                         return result;
@@ -51,7 +51,7 @@ namespace Elrevia.Vcl.DBCtrls {
             // user just picked. The finally block clears the flag even if SelectKeyValue throws.
             this.FLockPosition = true;
             try {
-                this.SelectKeyValue ( this.er.Value ) ;
+                this.SelectKeyValue ( this.keyField.Value ) ;
             }
             finally {
                 this.FLockPosition = false;
@@ -396,8 +396,8 @@ namespace Elrevia.Vcl.DBCtrls {
                 this.ListLink.DataSet.First ( ) ;
             }
             // FSelectedItem falls back to an empty string when there is no display field.
-            if ( this.es != null ) {
-                this.FSelectedItem = this.es.DisplayText;
+            if ( this.listField != null ) {
+                this.FSelectedItem = this.listField.DisplayText;
             }
             else {
                 this.FSelectedItem = "";
@@ -410,7 +410,7 @@ namespace Elrevia.Vcl.DBCtrls {
                 // FKeySelected is false only when the key is null and the list is at its first
                 // record. Paint then puts a focus rect on row 0 so there is still a visible
                 // cursor.
-                this.FKeySelected = ! ( Elrevia.Vcl.Variants.Unit.VarIsNull ( this.eu ) && this.ListLink.DataSet.Bof );
+                this.FKeySelected = ! ( Elrevia.Vcl.Variants.Unit.VarIsNull ( this.keyValue ) && this.ListLink.DataSet.Bof );
             }
             else {
                 this.FRecordIndex = (0);
@@ -510,7 +510,7 @@ namespace Elrevia.Vcl.DBCtrls {
                     // Paint moves ActiveRecord through the rows. The final block puts it back to
                     // FRecordIndex so the data link stays on its real current record.
                     this.ListLink.ActiveRecord = i;
-                    if ((! Elrevia.Vcl.Variants.Unit.VarIsNull ( this.eu )) && (Unit.a ( this.er.Value, this.eu )))
+                    if ((! Elrevia.Vcl.Variants.Unit.VarIsNull ( this.keyValue )) && (Unit.a ( this.keyField.Value, this.keyValue )))
                     {
                         this.Canvas.Font.Color = Elrevia.Vcl.Graphics.TColor.clHighlightText;
                         this.Canvas.Brush.Color = Elrevia.Vcl.Graphics.TColor.clHighlight;
@@ -522,7 +522,7 @@ namespace Elrevia.Vcl.DBCtrls {
                         // Every column except the last is DisplayWidth characters of "0" width
                         // plus 4 pixels. The last column takes whatever width is left.
                         if ( j < flastindex )
-                            dx = (field.DisplayWidth * cw + 4);
+                            dx = (field.get_DisplayWidth() * cw + 4);
                         else
                             dx = (this.ClientWidth - r.Right);
                         string s;
@@ -601,15 +601,15 @@ namespace Elrevia.Vcl.DBCtrls {
         }
         public override bool ExecuteAction (  Elrevia.Vcl.Classes.TBasicAction  Action  )
         {
-            // Returns true when either the base control or the non-null ej object handles the
+            // Returns true when either the base control or the non-null dataLink object handles the
             // action.
-            if ( ! base.ExecuteAction ( Action ) && ( this.ej == null || ! this.ej.ExecuteAction ( Action ) ) ) {
+            if ( ! base.ExecuteAction ( Action ) && ( this.dataLink == null || ! this.dataLink.ExecuteAction ( Action ) ) ) {
                 return false;
             }
             return true;
         }
         public override bool UpdateAction (  Elrevia.Vcl.Classes.TBasicAction  Action  ) {
-            if ( ! base.UpdateAction ( Action ) && ( this.ej == null || ! this.ej.UpdateAction ( Action ) ) ) {
+            if ( ! base.UpdateAction ( Action ) && ( this.dataLink == null || ! this.dataLink.UpdateAction ( Action ) ) ) {
                 return false;
             }
             return true;

@@ -54,7 +54,7 @@ namespace Elrevia.Vcl.DBCtrls
 			else {
 				String format = "(%s)";
 				Object[] args = new Object[1];
-				args[0] = dataLink.Field.DisplayLabel;
+				args[0] = dataLink.Field.get_DisplayLabel();
 				base.Text = SysUtils.Unit.Format(format, args);
 				memoLoaded = false;
 				// The box holds a placeholder rather than field text, so it is locked against
@@ -208,7 +208,7 @@ namespace Elrevia.Vcl.DBCtrls
 				else {
 					String format = "(%s)";
 					Object[] args = new Object[1];
-					args[0] = dataLink.Field.DisplayLabel;
+					args[0] = dataLink.Field.get_DisplayLabel();
 					text = SysUtils.Unit.Format(format, args);
 				}
 				else text = dataLink.Field.DisplayText;

@@ -94,7 +94,7 @@ namespace Elrevia.Vcl.DBCtrls
                     else
                     {
                         base.Text = SysUtils.Unit.Format("(%s)", new System.Object[]{
-                                    FDataLink.Field.DisplayLabel});
+                                    FDataLink.Field.get_DisplayLabel()});
                         FMemoLoaded = false;
                     }
                 }
@@ -445,9 +445,9 @@ namespace Elrevia.Vcl.DBCtrls
             FAutoDisplay = true;
             FDataLink = new TFieldDataLink();
             FDataLink.Control = this;
-            FDataLink.OnDataChange = new Elrevia.Vcl.Classes.TNotifyEvent(DataChange);
-            FDataLink.OnEditingChange = new Elrevia.Vcl.Classes.TNotifyEvent(EditingChange);
-            FDataLink.OnUpdateData = new Elrevia.Vcl.Classes.TNotifyEvent(UpdateData);
+            FDataLink.set_OnDataChange(new Elrevia.Vcl.Classes.TNotifyEvent(DataChange));
+            FDataLink.set_OnEditingChange(new Elrevia.Vcl.Classes.TNotifyEvent(EditingChange));
+            FDataLink.set_OnUpdateData(new Elrevia.Vcl.Classes.TNotifyEvent(UpdateData));
         }
 
         public override void Destroy()

@@ -148,7 +148,7 @@ public class TDBText : Elrevia.Vcl.StdCtrls.TCustomLabel, IDataControl {
     // change rewrites Caption from GetFieldText.
     FDataLink = new Elrevia.Vcl.DBCtrls.TFieldDataLink();
     ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).Control = this;
-    ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).OnDataChange = new Elrevia.Vcl.Classes.TNotifyEvent(DataChange);
+    ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).set_OnDataChange(new Elrevia.Vcl.Classes.TNotifyEvent(DataChange));
   }
   public override void Destroy() {
     // Disposed_ makes Destroy run its body at most once; a second call does nothing.

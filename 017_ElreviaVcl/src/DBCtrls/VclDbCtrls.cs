@@ -57,12 +57,12 @@ namespace Elrevia.Vcl.DBCtrls
 			base.VisualControl = true;
 		}
 
-		public override void Destroy()
+		public override void Dispose()
 		{
 			if (!Disposed_)
 			{
 				navigator = null;
-				base.Destroy();
+				base.Dispose();
 				Disposed_ = true;
 			}
 		}
@@ -105,7 +105,7 @@ namespace Elrevia.Vcl.DBCtrls
 			// A focus frame is drawn only on the button whose index equals the navigator's ec and
 			// only while the navigator window itself has focus. The frame is inset by 3 pixels and
 			// moves 1 pixel down and right while the button is pressed.
-			if (Windows.Unit.GetFocus() == base.Parent.Handle && index == (base.Parent as TDBNavigator).ec)
+			if (Windows.Unit.GetFocus() == base.Parent.Handle && index == (base.Parent as TDBNavigator).focusedButton)
 			{
 				TRect t2 = Types.Unit.Bounds(0, 0, base.Width, base.Height);
 				Windows.Unit.InflateRect(ref t2, -3, -3);

@@ -169,12 +169,12 @@ namespace Elrevia.Vcl.DBGrids
 			VisualControl = true;
 		}
 		
-		public override void Destroy()
+		public override void Dispose()
 		{
 			if (!Disposed_)
 			{
 				ClearMapping();
-				base.Destroy();
+				base.Dispose();
 				Disposed_ = true;
 			}
 		}
@@ -188,7 +188,7 @@ namespace Elrevia.Vcl.DBGrids
 			// The column count is checked before the field lookup, so an overflowing call reports
 			// too many columns rather than a missing field.
 			if (FFieldCount >= 268435455)
-				Unit.a(Elrevia.Delphi.System.Unit.ResStringRecord(typeof(Elrevia.Vcl.DBConsts.Unit), "Elrevia.Vcl.DBConsts:STooManyColumns"));
+				Unit.RaiseGridError(Elrevia.Delphi.System.Unit.ResStringRecord(typeof(Elrevia.Vcl.DBConsts.Unit), "Elrevia.Vcl.DBConsts:STooManyColumns"));
 			// With a sparse map an unknown name is allowed and stored as -1; otherwise FieldByName
 			// is used for the lookup.
 			if (SparseMap)

@@ -557,7 +557,7 @@ namespace Elrevia.Vcl.DBGrids
                      {
                      NewField                         = Column.Field;
                      if (NewField != null)
-                        Field.Index                = NewField.Index;
+                        Field.set_Index(NewField.get_Index());
                      }
                   }
                finally
@@ -579,7 +579,7 @@ namespace Elrevia.Vcl.DBGrids
             FStored = value;
          }
       }
-      public override void Destroy()
+      public override void Dispose()
       {
          unchecked
          {
@@ -745,7 +745,7 @@ namespace Elrevia.Vcl.DBGrids
                      {
                      Grid.Canvas.Font  = Font;
                      Elrevia.Vcl.Windows.Unit.GetTextMetrics (Grid.Canvas.Handle, out Metrics);
-                     Result            = Field.DisplayWidth * (Grid.Canvas.TextWidth("0") - Metrics.tmOverhang) + Metrics.tmOverhang + 4;
+                     Result            = Field.get_DisplayWidth() * (Grid.Canvas.TextWidth("0") - Metrics.tmOverhang) + Metrics.tmOverhang + 4;
                      if ((Grid.Options & TDBGridOptions.dgTitles) !=  0)
                         {
                         Grid.Canvas.Font = Title.Font;

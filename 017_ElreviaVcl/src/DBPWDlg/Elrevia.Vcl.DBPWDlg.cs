@@ -18,14 +18,14 @@ namespace Elrevia.Vcl.DBPWDlg {
 			TPasswordDialog PwDialog = new TPasswordDialog(Elrevia.Vcl.Forms.Unit.Application);
 			// The session is attached before showing. True comes only from a modal result of 1,
 			// and the dialog is freed either way.
-			try { PwDialog.ca = ASession; return PwDialog.ShowModal() == 1; }
+			try { PwDialog.Session = ASession; return PwDialog.ShowModal() == 1; }
 			finally { PwDialog.Free(); }
 		}
 		
 		/// <summary>
 		/// Unlike the login handlers, this always replaces an existing handler.
 		/// </summary>
-		public static void RegisterPasswordProc() => Elrevia.Vcl.Db.Unit.PasswordDialog = new Elrevia.Vcl.Db.PasswordDialogHandler(PasswordDialog);
+		public static void RegisterPasswordProc() => Elrevia.Vcl.Db.Unit.PasswordDialog = new Elrevia.Vcl.Db.SessionHandler(PasswordDialog);
 		
 		/// <summary>
 		/// The units this one uses run first, so the Db field exists before it is assigned.

@@ -1,0 +1,183 @@
+// Stand-in for the component library's Messages unit: the message record as a class, the typed views of it that
+// message handlers take (each reads and writes the one message it wraps), and the message numbers the screen code
+// names.
+using Elrevia.Vcl.Types;
+
+namespace Elrevia.Vcl.Messages
+{
+    public class TMessage
+    {
+        public uint Msg;
+        public int WParam, LParam, Result;
+        public TMessage() { }
+        public TMessage(uint Msg, int WParam, int LParam) { this.Msg = Msg; this.WParam = WParam; this.LParam = LParam; }
+        public int WParamLo => (short)(WParam & 0xFFFF);
+        public int WParamHi => (short)(WParam >> 16);
+        public int LParamLo => (short)(LParam & 0xFFFF);
+        public int LParamHi => (short)(LParam >> 16);
+    }
+
+    /// <summary>A typed view of one message: reads and writes go to the message it wraps.</summary>
+    public class TWMBase
+    {
+        public readonly TMessage OriginalMessage;
+        public TWMBase(TMessage Message) { OriginalMessage = Message ?? new TMessage(); }
+        public uint Msg { get => OriginalMessage.Msg; set => OriginalMessage.Msg = value; }
+        public int Result { get => OriginalMessage.Result; set => OriginalMessage.Result = value; }
+        protected int W { get => OriginalMessage.WParam; set => OriginalMessage.WParam = value; }
+        protected int L { get => OriginalMessage.LParam; set => OriginalMessage.LParam = value; }
+    }
+
+    public class TWMNoParams : TWMBase { public TWMNoParams(TMessage M) : base(M) { } }
+    public class TWMKey : TWMNoParams
+    {
+        public TWMKey(TMessage M) : base(M) { }
+        public ushort CharCode { get => (ushort)W; set => W = value; }
+        public int KeyData { get => L; set => L = value; }
+    }
+    public class TWMKeyDown : TWMKey { public TWMKeyDown(TMessage M) : base(M) { } }
+    public class TWMChar : TWMKey { public TWMChar(TMessage M) : base(M) { } }
+    public class TWMPosition : TWMBase
+    {
+        public TWMPosition(TMessage M) : base(M) { }
+        public int Keys { get => W; set => W = value; }
+        public short XPos { get => (short)(L & 0xFFFF); set => L = (L & ~0xFFFF) | (ushort)value; }
+        public short YPos { get => (short)(L >> 16); set => L = (L & 0xFFFF) | (value << 16); }
+        public TSmallPoint Pos { get => new TSmallPoint { x = XPos, y = YPos }; set { XPos = value.x; YPos = value.y; } }
+    }
+    public class TWMMouse : TWMPosition { public TWMMouse(TMessage M) : base(M) { } }
+    public class TWMLButtonDown : TWMMouse { public TWMLButtonDown(TMessage M) : base(M) { } }
+    public class TWMNCHitTest : TWMPosition { public TWMNCHitTest(TMessage M) : base(M) { } }
+    public class TCMDesignHitTest : TWMPosition { public TCMDesignHitTest(TMessage M) : base(M) { } }
+    public class TWMSetCursor : TWMBase
+    {
+        public TWMSetCursor(TMessage M) : base(M) { }
+        public uint CursorWnd => (uint)W;
+        public short HitTest => (short)(L & 0xFFFF);
+        public short MouseMsg => (short)(L >> 16);
+    }
+    public class TWMPaint : TWMBase
+    {
+        public TWMPaint(TMessage M) : base(M) { }
+        public uint DC { get => (uint)W; set => W = (int)value; }
+    }
+    public class TWMEraseBkgnd : TWMPaint { public TWMEraseBkgnd(TMessage M) : base(M) { } }
+    public class TWMSize : TWMBase
+    {
+        public TWMSize(TMessage M) : base(M) { }
+        public int SizeType => W;
+        public short Width => (short)(L & 0xFFFF);
+        public short Height => (short)(L >> 16);
+    }
+    public class TWMScroll : TWMBase
+    {
+        public TWMScroll(TMessage M) : base(M) { }
+        public short ScrollCode { get => (short)(W & 0xFFFF); set => W = (W & ~0xFFFF) | (ushort)value; }
+        public short Pos { get => (short)(W >> 16); set => W = (W & 0xFFFF) | (value << 16); }
+        public uint ScrollBar => (uint)L;
+    }
+    public class TWMSetFocus : TWMBase
+    {
+        public TWMSetFocus(TMessage M) : base(M) { }
+        public uint FocusedWnd => (uint)W;
+    }
+    public class TWMKillFocus : TWMSetFocus { public TWMKillFocus(TMessage M) : base(M) { } }
+    public class TWMTimer : TWMBase
+    {
+        public TWMTimer(TMessage M) : base(M) { }
+        public int TimerID => W;
+    }
+    public class TWMCommand : TWMBase
+    {
+        public TWMCommand(TMessage M) : base(M) { }
+        public ushort ItemID => (ushort)(W & 0xFFFF);
+        public ushort NotifyCode => (ushort)(W >> 16);
+        public uint Ctl => (uint)L;
+    }
+    public class TWMGetDlgCode : TWMBase { public TWMGetDlgCode(TMessage M) : base(M) { } }
+    /// <summary>A window's new place: LParam names a record kept in the window table.</summary>
+    public class TWMWindowPosMsg : TWMBase
+    {
+        public TWMWindowPosMsg(TMessage M) : base(M) { }
+        public Elrevia.Vcl.Windows.tagWINDOWPOS WindowPos
+        {
+            get => Elrevia.Vcl.Windows.Unit.WindowPosOf(L);
+            set => Elrevia.Vcl.Windows.Unit.SetWindowPosOf(L, value);
+        }
+    }
+    public class TWMWindowPosChanging : TWMWindowPosMsg { public TWMWindowPosChanging(TMessage M) : base(M) { } }
+    public class TWMIMEStartComp : TWMBase { public TWMIMEStartComp(TMessage M) : base(M) { } }
+    /// <summary>CM_ messages whose LParam names a control: the control is kept in the window table.</summary>
+    public class TCMCancelMode : TWMBase
+    {
+        public TCMCancelMode(TMessage M) : base(M) { }
+        public object Sender => Elrevia.Vcl.Windows.Unit.ObjectOf(L);
+    }
+    public class TCMChildKey : TWMBase
+    {
+        public TCMChildKey(TMessage M) : base(M) { }
+        public ushort CharCode { get => (ushort)W; set => W = value; }
+        public uint Sender => (uint)L;
+    }
+    public class TCMParentFontChanged : TWMBase
+    {
+        public TCMParentFontChanged(TMessage M) : base(M) { }
+        public bool WParamBool => W != 0;
+        public object Font => Elrevia.Vcl.Windows.Unit.ObjectOf(L);
+    }
+    public class TCMFocusChanged : TWMBase
+    {
+        public TCMFocusChanged(TMessage M) : base(M) { }
+        public object Sender => Elrevia.Vcl.Windows.Unit.ObjectOf(L);
+    }
+    public class TCMHintShow : TWMBase { public TCMHintShow(TMessage M) : base(M) { } }
+    public class TCMExit : TWMNoParams { public TCMExit(TMessage M) : base(M) { } }
+
+    public partial class Unit
+    {
+        public const int WM_NULL = 0, WM_SIZE = 5, WM_SETFOCUS = 7, WM_KILLFOCUS = 8, WM_SETTEXT = 12, WM_GETTEXT = 13,
+            WM_GETTEXTLENGTH = 14, WM_PAINT = 15, WM_CLOSE = 16, WM_ERASEBKGND = 20, WM_CANCELMODE = 31, WM_SETCURSOR = 32,
+            WM_WINDOWPOSCHANGING = 70, WM_WINDOWPOSCHANGED = 71, WM_GETDLGCODE = 135, WM_KEYDOWN = 256, WM_KEYUP = 257,
+            WM_CHAR = 258, WM_SYSKEYDOWN = 260, WM_IME_STARTCOMPOSITION = 269, WM_COMMAND = 273, WM_TIMER = 275,
+            WM_HSCROLL = 276, WM_VSCROLL = 277, WM_MOUSEMOVE = 512, WM_LBUTTONDOWN = 513, WM_LBUTTONUP = 514,
+            WM_LBUTTONDBLCLK = 515, WM_RBUTTONDOWN = 516, WM_RBUTTONUP = 517, WM_MBUTTONDOWN = 519, WM_MBUTTONUP = 520,
+            WM_CUT = 768, WM_COPY = 769, WM_PASTE = 770, WM_CLEAR = 771, WM_UNDO = 772, WM_USER = 1024;
+        public const int CM_BASE = 0xB000, CM_ACTIVATE = CM_BASE, CM_DEACTIVATE = CM_BASE + 1, CM_GOTFOCUS = CM_BASE + 2,
+            CM_LOSTFOCUS = CM_BASE + 3, CM_CANCELMODE = CM_BASE + 4, CM_DIALOGKEY = CM_BASE + 5, CM_DIALOGCHAR = CM_BASE + 6,
+            CM_FOCUSCHANGED = CM_BASE + 7, CM_PARENTFONTCHANGED = CM_BASE + 8, CM_PARENTCOLORCHANGED = CM_BASE + 9,
+            CM_HITTEST = CM_BASE + 10, CM_VISIBLECHANGED = CM_BASE + 11, CM_ENABLEDCHANGED = CM_BASE + 12,
+            CM_COLORCHANGED = CM_BASE + 13, CM_FONTCHANGED = CM_BASE + 14, CM_CURSORCHANGED = CM_BASE + 15,
+            CM_CTL3DCHANGED = CM_BASE + 16, CM_PARENTCTL3DCHANGED = CM_BASE + 17, CM_TEXTCHANGED = CM_BASE + 18,
+            CM_MOUSEENTER = CM_BASE + 19, CM_MOUSELEAVE = CM_BASE + 20, CM_MENUCHANGED = CM_BASE + 21,
+            CM_APPKEYDOWN = CM_BASE + 22, CM_APPSYSCOMMAND = CM_BASE + 23, CM_BUTTONPRESSED = CM_BASE + 24,
+            CM_SHOWINGCHANGED = CM_BASE + 25, CM_ENTER = CM_BASE + 26, CM_EXIT = CM_BASE + 27, CM_DESIGNHITTEST = CM_BASE + 28,
+            CM_ICONCHANGED = CM_BASE + 29, CM_WANTSPECIALKEY = CM_BASE + 30, CM_INVOKEHELP = CM_BASE + 31,
+            CM_WINDOWHOOK = CM_BASE + 32, CM_RELEASE = CM_BASE + 33, CM_SHOWHINTCHANGED = CM_BASE + 34,
+            CM_PARENTSHOWHINTCHANGED = CM_BASE + 35, CM_SYSCOLORCHANGE = CM_BASE + 36, CM_WININICHANGE = CM_BASE + 37,
+            CM_FONTCHANGE = CM_BASE + 38, CM_TIMECHANGE = CM_BASE + 39, CM_TABSTOPCHANGED = CM_BASE + 40,
+            CM_UIACTIVATE = CM_BASE + 41, CM_UIDEACTIVATE = CM_BASE + 42, CM_DOCWINDOWACTIVATE = CM_BASE + 43,
+            CM_CONTROLLISTCHANGE = CM_BASE + 44, CM_GETDATALINK = CM_BASE + 45, CM_CHILDKEY = CM_BASE + 46,
+            CM_DRAG = CM_BASE + 47, CM_HINTSHOW = CM_BASE + 48, CM_DIALOGHANDLE = CM_BASE + 49, CM_ISTOOLCONTROL = CM_BASE + 50,
+            CM_RECREATEWND = CM_BASE + 51, CM_INVALIDATE = CM_BASE + 52, CM_SYSFONTCHANGED = CM_BASE + 53,
+            CM_CONTROLCHANGE = CM_BASE + 54, CM_CHANGED = CM_BASE + 55, CM_DOCKCLIENT = CM_BASE + 56,
+            CM_UNDOCKCLIENT = CM_BASE + 57, CM_FLOAT = CM_BASE + 58, CM_BORDERCHANGED = CM_BASE + 59,
+            CM_BIDIMODECHANGED = CM_BASE + 60, CM_PARENTBIDIMODECHANGED = CM_BASE + 61, CM_ALLCHILDRENFLIPPED = CM_BASE + 62,
+            CM_ACTIONUPDATE = CM_BASE + 63, CM_ACTIONEXECUTE = CM_BASE + 64, CM_HINTSHOWPAUSE = CM_BASE + 65,
+            CM_DOCKNOTIFICATION = CM_BASE + 66, CM_MOUSEWHEEL = CM_BASE + 67, CM_ISSHORTCUT = CM_BASE + 68,
+            CM_INVALIDATEDOCKHOST = CM_BASE + 70, CM_SETACTIVECONTROL = CM_BASE + 71, CM_POPUPHWNDDESTROY = CM_BASE + 72,
+            CM_CREATEPOPUP = CM_BASE + 73, CM_DESTROYHANDLE = CM_BASE + 74, CM_MOUSEACTIVATE = CM_BASE + 75,
+            CM_CONTROLLISTCHANGING = CM_BASE + 76, CM_BUFFEREDPRINTCLIENT = CM_BASE + 77, CM_UNTHEMECONTROL = CM_BASE + 78;
+        public const int CN_BASE = 0xBC00, CN_COMMAND = CN_BASE + WM_COMMAND, CN_KEYDOWN = CN_BASE + WM_KEYDOWN, CN_CHAR = CN_BASE + WM_CHAR;
+
+        /// <summary>The message itself, also when a typed view of it was handed on.</summary>
+        public static TMessage UnwrapMessage(object Msg) => Msg as TMessage ?? (Msg as TWMBase)?.OriginalMessage ?? new TMessage();
+
+        /// <summary>Sends a message whose LParam is a string: the string is kept in the window table for the call.</summary>
+        public static int SendTextMessage(uint Handle, uint Msg, int WParam, string LParam)
+        {
+            int key = Elrevia.Vcl.Windows.Unit.KeepObject(LParam ?? "");
+            try { return Elrevia.Vcl.Windows.Unit.SendMessage(Handle, Msg, WParam, key); }
+            finally { Elrevia.Vcl.Windows.Unit.DropObject(key); }
+        }
+    }
+}
