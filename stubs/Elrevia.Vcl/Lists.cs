@@ -144,6 +144,12 @@ namespace Elrevia.Vcl.Classes
         MarshalByRefObject IPersistentHooks.GetOwner() => GetOwner();
 
         public virtual void Dispose() { }
+
+        public abstract void Delete(int Index);
+        /// <summary>Replaces the string at Index; the object stays.</summary>
+        protected internal abstract void Put(int Index, string S);
+        public void set_Strings(int Index, string S) => Put(Index, S);
+        public void Free() => Dispose();
     }
 
     public class TStringList : TStrings, IDisposable
@@ -205,6 +211,33 @@ namespace Elrevia.Vcl.Classes
         }
 
         public override void Dispose() { OnChange = null; OnChanging = null; items.Clear(); }
+
+        public override void Delete(int Index)
+        {
+            CheckIndex(Index, items.Count - 1);
+            Changing();
+            items.RemoveAt(Index);
+            Changed();
+        }
+
+        protected internal override void Put(int Index, string S)
+        {
+            CheckIndex(Index, items.Count - 1);
+            Changing();
+            items[Index] = new KeyValuePair<string, object>(S ?? "", items[Index].Value);
+            Changed();
+        }
+
+        /// <summary>Sorts the strings, their objects with them, by CompareStrings.</summary>
+        public virtual void Sort()
+        {
+            Changing();
+            var sorted = new List<KeyValuePair<string, object>>(items);
+            sorted.Sort((a, b) => CompareStrings(a.Key, b.Key));
+            items.Clear();
+            items.AddRange(sorted);
+            Changed();
+        }
 
         public class StringListFactory : ClassReference
         {

@@ -188,6 +188,8 @@ namespace Elrevia.Vcl.SysUtils
             Value = (int)v;
             return true;
         }
+        public static int StrToIntDef(string S, int Default) => TryStrToInt(S, out int v) ? v : Default;
+
         public static int StrToInt(string S)
         {
             if (!TryStrToInt(S, out int v)) throw new EConvertError(Error(SysConst.Unit.SInvalidInteger, S));

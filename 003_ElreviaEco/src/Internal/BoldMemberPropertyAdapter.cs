@@ -77,7 +77,7 @@ namespace Elrevia.Eco.Internal
 			/// </summary>
 			[System.CLSCompliantAttribute(false)]
 			[System.Runtime.InteropServices.ComVisibleAttribute(false)]
-			protected internal class tl : Elrevia.Delphi.System.__na21253d601aa31a4612b438b
+			protected internal class tl : __na21253d601aa31a4612b438b
 			{
 				public tl()
 				{
@@ -211,7 +211,7 @@ namespace Elrevia.Eco.Internal
 			}
 
 			[return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-			public Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassType()
+			public __na21253d601aa31a4612b438b ClassType()
 			{
 				return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
 			}
@@ -227,7 +227,7 @@ namespace Elrevia.Eco.Internal
 			}
 
 			[return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-			public static Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassParent(Elrevia.Eco.Internal.BoldSystem.TBoldMemberPropertyAdapter.tl Self)
+			public static __na21253d601aa31a4612b438b ClassParent(Elrevia.Eco.Internal.BoldSystem.TBoldMemberPropertyAdapter.tl Self)
 			{
 				return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
 			}
@@ -237,7 +237,7 @@ namespace Elrevia.Eco.Internal
 				return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
 			}
 
-			public static Boolean InheritsFrom(Elrevia.Eco.Internal.BoldSystem.TBoldMemberPropertyAdapter.tl Self, [Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))] Elrevia.Delphi.System.__na21253d601aa31a4612b438b AClass)
+			public static Boolean InheritsFrom(Elrevia.Eco.Internal.BoldSystem.TBoldMemberPropertyAdapter.tl Self, [Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))] __na21253d601aa31a4612b438b AClass)
 			{
 				return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
 			}

@@ -1,5 +1,3 @@
-using Elrevia.Eco.Internal.BoldSortSupport;
-using Elrevia.Eco.ModelValidatorOcl;
 using Elrevia.Vcl.Classes;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Delphi;

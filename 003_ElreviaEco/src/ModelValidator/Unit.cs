@@ -32,12 +32,12 @@ namespace Elrevia.Eco.ModelValidator {
     /// </summary>
     public const ushort beModelValidated = 1024;
     /// <summary>
-    /// Column names checked by IsTransient. That method loops a fixed number of times, so its bound
+    /// Column names checked by IsBoldReservedWord. That method loops a fixed number of times, so its bound
     /// must change if this list changes size.
     /// </summary>
     internal static readonly string[] BOLD_TRANSIENTPROPERTIES;
     /// <summary>
-    /// Query-language operator words that cannot be used as model names. IsReservedWord's loop
+    /// Query-language operator words that cannot be used as model names. IsOclReservedWord's loop
     /// bound of 8 covers exactly these 7 entries.
     /// </summary>
     internal static readonly string[] BOLD_RESERVED_WORDS;
@@ -82,7 +82,7 @@ namespace Elrevia.Eco.ModelValidator {
     /// and whose remaining characters are '$', '_', ASCII letters or digits. For example "_a1" and
     /// "$x" pass, while "1a" and "a-b" fail, and a null or empty name gives false.
     /// </summary>
-    internal static Boolean ValidateAsIdentifier([In] String Name) {
+    internal static Boolean IsValidSqlIdentifier([In] String Name) {
       int I;
       Byte C;
       Boolean result = false;
@@ -107,7 +107,7 @@ namespace Elrevia.Eco.ModelValidator {
     /// Returns true when the name matches a transient column name without regard to case, so
     /// "bold_id" counts as a match.
     /// </summary>
-    internal static Boolean IsTransient([In] String Name) {
+    internal static Boolean IsBoldReservedWord([In] String Name) {
       int I;
       Boolean result = false;
       I = 1;
@@ -127,7 +127,7 @@ namespace Elrevia.Eco.ModelValidator {
     /// Returns true when the name matches one of the reserved words without regard to case, so
     /// "AND" and "Mod" both match. A null name gives false.
     /// </summary>
-    internal static Boolean IsReservedWord([In] String Name) {
+    internal static Boolean IsOclReservedWord([In] String Name) {
       int I;
       Boolean result = false;
       I = 1;

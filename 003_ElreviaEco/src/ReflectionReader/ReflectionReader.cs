@@ -129,7 +129,7 @@ namespace Elrevia.Eco.ReflectionReader
             Elrevia.Eco.Internal.BoldMeta.TMoldClass referredClass = this.GetEnsuredClass(p.PropertyType,aClass.Model);
             if (referredClass == null)
             {
-                Elrevia.Eco.UmlCodeAttributes.UmlCollectionAttribute collection = System.Attribute.GetCustomAttribute(p.PropertyType,typeof(Elrevia.Eco.UmlCodeAttributes.UmlCollectionAttribute)) as Elrevia.Eco.UmlCodeAttributes.UmlCollectionAttribute;
+                Elrevia.Eco.UmlCodeAttributes.UmlCollectionAttribute collection = System.Attribute.GetCustomAttribute(p,typeof(Elrevia.Eco.UmlCodeAttributes.UmlCollectionAttribute)) as Elrevia.Eco.UmlCodeAttributes.UmlCollectionAttribute;
                 if (collection != null) referredClass = this.GetEnsuredClass(collection.ElementType,aClass.Model);
                 if (referredClass == null)
                 {
@@ -213,9 +213,9 @@ namespace Elrevia.Eco.ReflectionReader
             Elrevia.Eco.Internal.BoldUMLTypes.TAggregationKind result = Elrevia.Eco.Internal.BoldUMLTypes.TAggregationKind.akNone;
             switch (kind)
             {
-                case Elrevia.Eco.UmlRt.AggregationKind.akNone : result = Elrevia.Eco.Internal.BoldUMLTypes.TAggregationKind.akNone; break;
-                case Elrevia.Eco.UmlRt.AggregationKind.akAggregate : result = Elrevia.Eco.Internal.BoldUMLTypes.TAggregationKind.akAggregate; break;
-                case Elrevia.Eco.UmlRt.AggregationKind.akComposite : result = Elrevia.Eco.Internal.BoldUMLTypes.TAggregationKind.akComposite; break;
+                case Elrevia.Eco.UmlRt.AggregationKind.None : result = Elrevia.Eco.Internal.BoldUMLTypes.TAggregationKind.akNone; break;
+                case Elrevia.Eco.UmlRt.AggregationKind.Aggregate : result = Elrevia.Eco.Internal.BoldUMLTypes.TAggregationKind.akAggregate; break;
+                case Elrevia.Eco.UmlRt.AggregationKind.Composite : result = Elrevia.Eco.Internal.BoldUMLTypes.TAggregationKind.akComposite; break;
             }
             return result;
         }
@@ -223,7 +223,7 @@ namespace Elrevia.Eco.ReflectionReader
         private static Elrevia.Eco.Internal.BoldUMLTypes.TChangeableKind ConvertChangeableKind(Elrevia.Eco.UmlRt.ChangeableKind kind)
         {
             // Every kind other than ckFrozen is treated as changeable.
-            if (kind == Elrevia.Eco.UmlRt.ChangeableKind.ckFrozen)
+            if (kind == Elrevia.Eco.UmlRt.ChangeableKind.Frozen)
                 return Elrevia.Eco.Internal.BoldUMLTypes.TChangeableKind.ckFrozen;
             else
                 return Elrevia.Eco.Internal.BoldUMLTypes.TChangeableKind.ckChangeable;

@@ -4,7 +4,7 @@ namespace Elrevia.Eco.Internal.BoldBase
   {
     [global::System.CLSCompliant(false)]
     [global::System.Runtime.InteropServices.ComVisible(false)]
-    public partial class ci : global::Elrevia.Delphi.System.__na21253d601aa31a4612b438b
+    public partial class ci : __na21253d601aa31a4612b438b
     {
       /// <summary>
       /// Root class reference for TBoldFlaggedObject; no parent is assigned.

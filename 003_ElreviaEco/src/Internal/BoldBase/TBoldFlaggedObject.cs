@@ -4,7 +4,7 @@ using Elrevia.Delphi;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl;
 using Elrevia.Vcl.SysUtils;
-using TClassRef = Elrevia.Delphi.System.__na21253d601aa31a4612b438b;
+using TClassRef = Elrevia.Delphi.System.ClassReference;
 
 namespace Elrevia.Eco.Internal.BoldBase
 {

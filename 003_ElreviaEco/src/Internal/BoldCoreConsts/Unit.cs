@@ -2,15 +2,7 @@ namespace Elrevia.Eco.Internal.BoldCoreConsts
 {
     using Elrevia.Delphi;
     using Elrevia.Delphi.System;
-    using Elrevia.Delphi.Types;
-    using Elrevia.Delphi.Text;
-    using Elrevia.Delphi.Types.UITypes;
-    using Elrevia.Delphi.Arrays;
-    using Elrevia.Delphi.Math;
-    using Elrevia.Delphi.Classes;
-    using Elrevia.Delphi.Windows;
     using System.Windows.Forms;
-    using Elrevia.Eco.Ocl.Parser.Core.Antlr;
     using System.CodeDom.Compiler;
     using System.Runtime.CompilerServices;
 

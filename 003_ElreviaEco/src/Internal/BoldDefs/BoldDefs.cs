@@ -7,7 +7,7 @@ namespace Elrevia.Eco.Internal.BoldDefs
 	/// Delphi-style format specifiers such as %s and %d, not {0}. The trailing afv parameter only
 	/// sets this overload apart from the others.
 	/// </summary>
-	public class EcoException : Elrevia.Eco.Exceptions.EcoException
+	public partial class EcoException : Elrevia.Eco.Exceptions.EcoException
 	{
 		public EcoException(string msg, object[] args, afv dummy = default(afv)) : base(Elrevia.Vcl.SysUtils.Unit.Format(msg, args)){}
 		
@@ -22,7 +22,7 @@ namespace Elrevia.Eco.Internal.BoldDefs
 	/// Each subclass passes its format arguments on unchanged to the formatting constructor of
 	/// EcoException.
 	/// </summary>
-	public class EcoGenerationAborted : EcoException
+	public partial class EcoGenerationAborted : EcoException
 	{
 		public EcoGenerationAborted(string msg, object[] args, afv dummy = default(afv)) : base(msg, args, dummy){}
 		
@@ -33,7 +33,7 @@ namespace Elrevia.Eco.Internal.BoldDefs
 		public EcoGenerationAborted(string message, Exception inner) : base(message, inner){}
 	}
 	
-	public class EBoldAccessNullValue : EcoException
+	public partial class EBoldAccessNullValue : EcoException
 	{
 		public EBoldAccessNullValue(string msg, object[] args, afv dummy = default(afv)) : base(msg, args, dummy){}
 		
@@ -44,7 +44,7 @@ namespace Elrevia.Eco.Internal.BoldDefs
 		public EBoldAccessNullValue(string message, Exception inner) : base(message, inner){}
 	}
 	
-	public class EBoldBadConvertion : EcoException
+	public partial class EBoldBadConvertion : EcoException
 	{
 		public EBoldBadConvertion(string msg, object[] args, afv dummy = default(afv)) : base(msg, args, dummy){}
 		
@@ -55,7 +55,7 @@ namespace Elrevia.Eco.Internal.BoldDefs
 		public EBoldBadConvertion(string message, Exception inner) : base(message, inner){}
 	}
 	
-	public class EBoldInternal : EcoException
+	public partial class EBoldInternal : EcoException
 	{
 		public EBoldInternal(string msg, object[] args, afv dummy = default(afv)) : base(msg, args, dummy){}
 		
@@ -70,7 +70,7 @@ namespace Elrevia.Eco.Internal.BoldDefs
 	/// These derive from EBoldInternal, so a handler that catches internal errors catches these
 	/// too.
 	/// </summary>
-	public class EBoldFeatureNotImplementedYet : EBoldInternal
+	public partial class EBoldFeatureNotImplementedYet : EBoldInternal
 	{
 		public EBoldFeatureNotImplementedYet(string msg, object[] args, afv dummy = default(afv)) : base(msg, args, dummy){}
 		
@@ -81,7 +81,7 @@ namespace Elrevia.Eco.Internal.BoldDefs
 		public EBoldFeatureNotImplementedYet(string message, Exception inner) : base(message, inner){}
 	}
 	
-	public class EBoldBadColumnIndex : EBoldInternal
+	public partial class EBoldBadColumnIndex : EBoldInternal
 	{
 		public EBoldBadColumnIndex(string msg, object[] args, afv dummy = default(afv)) : base(msg, args, dummy){}
 		

@@ -4,7 +4,7 @@ namespace Elrevia.Eco.Internal.BoldDefs
   {
     [global::System.CLSCompliant(false)]
     [global::System.Runtime.InteropServices.ComVisible(false)]
-    public partial class bz : global::Elrevia.Delphi.System.__na21253d601aa31a4612b438b
+    public partial class bz : __na21253d601aa31a4612b438b
     {
       /// <summary>
       /// Class reference for EcoException; no parent is set, so it is the root of this exception

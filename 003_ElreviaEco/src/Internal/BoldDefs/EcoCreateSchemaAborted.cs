@@ -4,7 +4,7 @@ using Elrevia.Delphi;
 
 namespace Elrevia.Eco.Internal.BoldDefs
 {
-	public class EcoCreateSchemaAborted : EcoException
+	public partial class EcoCreateSchemaAborted : EcoException
 	{
 		
 		/* class constructor */

@@ -9,7 +9,7 @@ using Elrevia.Eco.Internal.BoldUtils;
 
 namespace Elrevia.Eco.Internal.BoldHashIndexes
 {
-	public class TBoldStringKey
+	public partial class TBoldStringKey
 	{
 		/// <summary>
 		/// Empty and null keys hash the same. In locale case-independent mode the key is uppercased
@@ -168,7 +168,7 @@ namespace Elrevia.Eco.Internal.BoldHashIndexes
 			Find(TBoxedString.Box(TBoxedString.ck.bex, KeyString));
 	}
 
-	public abstract class TBoldObjectHashIndex : TBoldHashIndex
+	public abstract partial class TBoldObjectHashIndex : TBoldHashIndex
 		// An Index based with arbitrary objects.
 		// Abstract method ItemAsKeyObject must be defined in final descendant to return Key for supplied item.
 		// Per default, match and hash methods use Equals and GetHashCode to compare and hash

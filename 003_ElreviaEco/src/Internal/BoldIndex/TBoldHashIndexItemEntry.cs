@@ -6,20 +6,11 @@ namespace Elrevia.Eco.Internal.BoldIndex
 	using System.ComponentModel;
 	using System.ComponentModel.Design.Serialization;
 	using System.Runtime.InteropServices;
-	using global::Elrevia.Eco.Internal.SystemUtilities;
 	using global::Elrevia.Eco.Internal.BoldCoreConsts;
 	using global::Elrevia.Eco.Internal.BoldBase;
 	using global::Elrevia.Eco.Internal.BoldDefs;
-	using global::Elrevia.Eco.Internal.BoldSystemRT;
-	using global::Elrevia.Eco.Internal.BoldSystemRTConsts;
 	using global::Elrevia.Vcl.Classes;
-	using global::Elrevia.Vcl.Forms;
-	using global::Elrevia.Vcl.Controls;
-	using global::Elrevia.Vcl.Graphics;
 	using global::Elrevia.Delphi.System;
-	using DelphiArray = global::Elrevia.Delphi.Arrays.DelphiArray;
-	using InStringAttribute = global::Elrevia.Delphi.Runtime.InStringAttribute;
-	using NotSupportedAttribute = global::Elrevia.Delphi.Runtime.NotSupportedAttribute;
 	
 	public partial class TBoldHashIndexItemEntry
 	{

@@ -122,7 +122,7 @@ namespace Elrevia.Eco.Internal.BoldLogHandlerSimple
     }
     
     [return: global::Elrevia.Delphi.System.TAliasTypeAttribute(typeof(global::Elrevia.Delphi.System.TClass))]
-    public global::Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassType()
+    public __na21253d601aa31a4612b438b ClassType()
     {
       return global::Elrevia.Delphi.System.TObjectHelper.ClassType(this);
     }
@@ -149,7 +149,7 @@ namespace Elrevia.Eco.Internal.BoldLogHandlerSimple
     }
     
     [return: global::Elrevia.Delphi.System.TAliasTypeAttribute(typeof(global::Elrevia.Delphi.System.TClass))]
-    public static global::Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassParent
+    public static __na21253d601aa31a4612b438b ClassParent
     (
       TBoldSimpleLogReceiver.yq Self
     )
@@ -168,7 +168,7 @@ namespace Elrevia.Eco.Internal.BoldLogHandlerSimple
     public static global::System.Boolean InheritsFrom
     (
       TBoldSimpleLogReceiver.yq Self,
-      global::Elrevia.Delphi.System.__na21253d601aa31a4612b438b 
+      __na21253d601aa31a4612b438b 
       AClass
     )
     {
@@ -221,7 +221,7 @@ namespace Elrevia.Eco.Internal.BoldLogHandlerSimple
     
     [global::System.CLSCompliant(false)]
     [global::System.Runtime.InteropServices.ComVisible(false)]
-    public partial class yq : global::Elrevia.Delphi.System.__na21253d601aa31a4612b438b
+    public partial class yq : __na21253d601aa31a4612b438b
     {
       public yq()
       {

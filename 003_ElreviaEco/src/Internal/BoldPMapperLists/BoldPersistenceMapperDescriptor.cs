@@ -1,5 +1,3 @@
-using Elrevia.Eco.Environment.Event;
-using Elrevia.Eco.Internal.BoldPMapperConfigurer;
 using Elrevia.Eco.Internal.BoldIndexableList;
 
 namespace Elrevia.Eco.Internal.BoldPMapperLists
@@ -9,11 +7,14 @@ namespace Elrevia.Eco.Internal.BoldPMapperLists
   /// </summary>
   public class TBoldPersistenceMapperDescriptor
   {
+    public readonly string Name;
+
     /// <summary>
     /// Create a new mapper description for use when install mappers
     /// </summary>
     public TBoldPersistenceMapperDescriptor(string name)
     {
+      Name = name;
     }
   }
 

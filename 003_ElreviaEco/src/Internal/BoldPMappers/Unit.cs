@@ -6,27 +6,14 @@ using Elrevia.Eco.Persistence;
 using Elrevia.Eco.Internal;
 using Elrevia.Eco.Internal.BoldDBConst;
 using Elrevia.Eco.Internal.BoldDefaultStreamNames;
-using Elrevia.Eco.Internal.BoldDBInterfaces;
 using Elrevia.Eco.Internal.BoldDefs;
-using Elrevia.Eco.Internal.BoldUpdatePrecondition;
-using Elrevia.Eco.Internal.BoldPMConsts;
 using Elrevia.Eco.Internal.BoldHashIndexes;
 using Elrevia.Eco.Internal.BoldPMappers;
-using Elrevia.Eco.Internal.BoldPSParams;
-using Elrevia.Eco.Internal.BoldPSDescriptions;
 using Elrevia.Eco.Internal.BoldLogHandler;
 using Elrevia.Eco.Internal.BoldTaggedValueSupport;
-using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldIndexableList;
-using Elrevia.Eco.Internal.BoldCondition;
-using Elrevia.Eco.Internal.BoldValueInterfaces;
-using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
-using Elrevia.Eco.Internal.BoldPMapper;
-using Elrevia.Eco.Internal.BoldPersistenceController;
 using Elrevia.Eco.Internal.BoldUtils;
 using Elrevia.Eco.Internal.BoldMeta;
-using Elrevia.Eco.Internal.BoldPMappersSQL;
-using Elrevia.Eco.Internal.BoldPMappersDefault;
 using Elrevia.Eco.Internal.BoldPMapperLists;
 
 namespace Elrevia.Eco.Internal.BoldPMappers
@@ -63,7 +50,7 @@ namespace Elrevia.Eco.Internal.BoldPMappers
     {
       if (Unit.BoldPMLogHandler != null)
         BoldPMLogHandler.LogFmt(Elrevia.Eco.Internal.BoldUtils.Unit.LongLoggableTimeStamp() + ": " + 
-          Elrevia.Eco.Internal.BoldUtils.Unit.Trim(s), Args, Logging.LogType.logtpInformation);
+          Elrevia.Eco.Internal.BoldUtils.Unit.Trim(s), Args, Logging.LogType.Info);
     }
 
     public static void Initialize()

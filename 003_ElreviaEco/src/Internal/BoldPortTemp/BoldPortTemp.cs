@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Reflection;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.SysUtils;
-using TClassRef = Elrevia.Delphi.System.__na21253d601aa31a4612b438b;
+using TClassRef = Elrevia.Delphi.System.ClassReference;
 
 namespace Elrevia.Eco.Internal.BoldPortTemp
 {

@@ -4,7 +4,7 @@ namespace Elrevia.Eco.Internal.BoldPortTemp
   {
     [global::System.CLSCompliant(false)]
     [global::System.Runtime.InteropServices.ComVisible(false)]
-    public partial class cj : global::Elrevia.Delphi.System.__na21253d601aa31a4612b438b
+    public partial class cj : __na21253d601aa31a4612b438b
     {
       /// <summary>
       /// Root class reference for the boxed wrappers; each wrapper's class reference below uses

@@ -61,30 +61,30 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
       TObjectHelper.Free(this);
     }
     [return: TAliasType(typeof(TClass))]
-    public Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassType() {
+    public __na21253d601aa31a4612b438b ClassType() {
       return TObjectHelper.ClassType(this);
     }
     public static string ClassName(ps Self) {
-      return TObjectHelper.ClassName(((Elrevia.Delphi.System.__na21253d601aa31a4612b438b)(Self)));
+      return TObjectHelper.ClassName(((__na21253d601aa31a4612b438b)(Self)));
     }
     public static bool ClassNameIs(ps Self, [In] string Name) {
-      return TObjectHelper.ClassNameIs(((Elrevia.Delphi.System.__na21253d601aa31a4612b438b)(Self)), Name);
+      return TObjectHelper.ClassNameIs(((__na21253d601aa31a4612b438b)(Self)), Name);
     }
     [return: TAliasType(typeof(TClass))]
-    public static Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassParent(ps Self) {
-      return TObjectHelper.ClassParent(((Elrevia.Delphi.System.__na21253d601aa31a4612b438b)(Self)));
+    public static __na21253d601aa31a4612b438b ClassParent(ps Self) {
+      return TObjectHelper.ClassParent(((__na21253d601aa31a4612b438b)(Self)));
     }
     public static System.Type ClassInfo(ps Self) {
-      return TObjectHelper.ClassInfo(((Elrevia.Delphi.System.__na21253d601aa31a4612b438b)(Self)));
+      return TObjectHelper.ClassInfo(((__na21253d601aa31a4612b438b)(Self)));
     }
-    public static bool InheritsFrom(ps Self, Elrevia.Delphi.System.__na21253d601aa31a4612b438b AClass) {
-      return TObjectHelper.InheritsFrom(((Elrevia.Delphi.System.__na21253d601aa31a4612b438b)(Self)), AClass);
+    public static bool InheritsFrom(ps Self, __na21253d601aa31a4612b438b AClass) {
+      return TObjectHelper.InheritsFrom(((__na21253d601aa31a4612b438b)(Self)), AClass);
     }
     public static MemberInfo MethodAddress(ps Self, [In] string AName) {
-      return TObjectHelper.MethodAddress(((Elrevia.Delphi.System.__na21253d601aa31a4612b438b)(Self)), AName);
+      return TObjectHelper.MethodAddress(((__na21253d601aa31a4612b438b)(Self)), AName);
     }
     public static string MethodName(ps Self, MemberInfo ACode) {
-      return TObjectHelper.MethodName(((Elrevia.Delphi.System.__na21253d601aa31a4612b438b)(Self)), ACode);
+      return TObjectHelper.MethodName(((__na21253d601aa31a4612b438b)(Self)), ACode);
     }
     public object FieldAddress([In] string AName) {
       return TObjectHelper.FieldAddress(this, AName);

@@ -1,4 +1,3 @@
-using Elrevia.Eco.Internal.BoldUMLModelConstants;
 
 namespace Elrevia.Eco.Internal.BoldUMLTypes
 {

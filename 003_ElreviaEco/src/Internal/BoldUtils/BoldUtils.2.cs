@@ -1,9 +1,5 @@
 using System;
-using Elrevia.Eco.Internal.BoldId;
-using Elrevia.Eco.Internal.BoldValueInterfaces;
-using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
 using Elrevia.Eco.Internal.BoldIndex;
-using Elrevia.Eco.Collections.Interfaces;
 using Elrevia.Delphi;
 
 namespace Elrevia.Eco.Internal.BoldUtils

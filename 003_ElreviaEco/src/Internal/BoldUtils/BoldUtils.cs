@@ -5,7 +5,7 @@ namespace Elrevia.Eco.Internal.BoldUtils
 	/// <summary>
 	/// Framework-local exception types with the standard three constructors.
 	/// </summary>
-	public class EAbort : Exception
+	public partial class EAbort : Exception
 	{
 		public EAbort()
 		{

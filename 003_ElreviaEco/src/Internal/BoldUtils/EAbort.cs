@@ -4,7 +4,7 @@ namespace Elrevia.Eco.Internal.BoldUtils
   {
     [global::System.CLSCompliant(false)]
     [global::System.Runtime.InteropServices.ComVisible(false)]
-    public partial class db : global::Elrevia.Delphi.System.__na21253d601aa31a4612b438b
+    public partial class db : __na21253d601aa31a4612b438b
     {
       /// <summary>
       /// Class reference for EAbort, which derives from System.Exception rather than EcoException,

@@ -2,13 +2,6 @@ namespace Elrevia.Eco.Internal.RTModelConst
 {
     using Elrevia.Delphi;
     using Elrevia.Delphi.System;
-    using Elrevia.Delphi.Types;
-    using Elrevia.Delphi.Text;
-    using Elrevia.Delphi.Types.UITypes;
-    using Elrevia.Delphi.Arrays;
-    using Elrevia.Delphi.Math;
-    using Elrevia.Delphi.Classes;
-    using Elrevia.Delphi.Windows;
     using System.Windows.Forms;
     using System.CodeDom.Compiler;
     using System.Runtime.CompilerServices;

@@ -477,7 +477,7 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces {
     }
     
     [return: Elrevia.Delphi.System.TAliasType(typeof(Elrevia.Delphi.System.TClass))]
-    public Elrevia.Delphi.System._TClass ClassType() {
+    public _TClass ClassType() {
       return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
     }
     
@@ -490,7 +490,7 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces {
     }
     
     [return: Elrevia.Delphi.System.TAliasType(typeof(Elrevia.Delphi.System.TClass))]
-    public static Elrevia.Delphi.System._TClass ClassParent(MetaClass Self) {
+    public static _TClass ClassParent(MetaClass Self) {
       return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
     }
     
@@ -498,7 +498,7 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces {
       return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
     }
     
-    public static bool InheritsFrom(MetaClass Self, Elrevia.Delphi.System._TClass AClass) {
+    public static bool InheritsFrom(MetaClass Self, _TClass AClass) {
       return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
     }
     

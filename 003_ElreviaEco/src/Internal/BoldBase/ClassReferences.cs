@@ -1,0 +1,10 @@
+namespace Elrevia.Eco.Internal.BoldBase
+{
+	public partial class TBoldFlaggedObject
+	{
+		public partial class ci
+		{
+			public static ci bev;
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using Elrevia.Delphi.System;
+
+namespace Elrevia.Eco.Internal.BoldEnvironmentWinForms
+{
+	public partial class TBoldWinFormsEnvironmentInstaller
+	{
+		public class jb : ClassReference
+		{
+			public jb() { FInstanceTypeHandle = typeof(TBoldWinFormsEnvironmentInstaller).TypeHandle; }
+		}
+	}
+
+	internal partial class TBoldAppEventQueue
+	{
+		public class jd : ClassReference
+		{
+			public jd() { FInstanceTypeHandle = typeof(TBoldAppEventQueue).TypeHandle; }
+		}
+	}
+}

@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using Elrevia.Eco.Internal.BoldNameExpander;
+using Elrevia.Eco.Internal.BoldTaggedValueSupport;
+using Elrevia.Eco.Internal.BoldUMLTypes;
+using Elrevia.Vcl.Classes;
+using TaggedValues = Elrevia.Eco.Internal.BoldDefaultTaggedValues.Unit;
+
+namespace Elrevia.Eco.Internal.BoldMeta
+{
+	/// <summary>
+	/// The elements of a model, found by name. Names are compared exactly, so names that differ only in case are
+	/// two elements, as the validator expects to find them.
+	/// </summary>
+	public class TMoldElementList<T> : List<T> where T : TMoldElement
+	{
+		public T get_ItemsByName(string Name) => Find(element => element.name == Name);
+	}
+
+	/// <summary>
+	/// An element of the model: its name, its tagged values and its constraints. A tagged value that was not set
+	/// reads as the default its kind of element has for the tag.
+	/// </summary>
+	public abstract class TMoldElement
+	{
+		public string name;
+		public readonly TStringList Constraints = new TStringList();
+		readonly Dictionary<string, string> taggedValues = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+		protected TMoldElement(string Name)
+		{
+			name = Name;
+		}
+
+		public abstract TMoldModel Model { get; }
+
+		public bool HasTaggedValue(string Tag) => taggedValues.ContainsKey(Tag);
+		public string get_TVByName(string Tag) => taggedValues.TryGetValue(Tag, out string value) ? value : TaggedValues.DefaultValue(this, Tag);
+		public void set_TVByName(string Tag, string Value) => taggedValues[Tag] = Value;
+
+		public string this[string Tag]
+		{
+			get => get_TVByName(Tag);
+			set => set_TVByName(Tag, value);
+		}
+
+		/// <summary>The name the element goes by in expressions: its ExpressionName tag with the name put in.</summary>
+		public string ExpandedExpressionName =>
+			Elrevia.Eco.Internal.BoldNameExpander.Unit.BoldExpandName(this[TaggedValues.TAG_EXPRESSIONNAME], name, TExpansionType.xtExpression, -1);
+	}
+
+	public class TMoldModel : TMoldElement
+	{
+		public readonly TMoldElementList<TMoldClass> Classes = new TMoldElementList<TMoldClass>();
+		public readonly TMoldElementList<TMoldAssociation> Associations = new TMoldElementList<TMoldAssociation>();
+		public bool LoopBackIndexesValid;
+
+		/// <summary>Owner is the element the model belongs to; a model read on its own has none.</summary>
+		public TMoldModel(TMoldElement Owner, string Name) : base(Name) { }
+
+		public override TMoldModel Model => this;
+
+		/// <summary>The one class without a superclass; null while there is none or more than one.</summary>
+		public TMoldClass RootClass
+		{
+			get
+			{
+				List<TMoldClass> roots = Classes.FindAll(moldClass => moldClass.SuperClass == null);
+				return roots.Count == 1 ? roots[0] : null;
+			}
+		}
+
+		public bool HasVersionedClass => Classes.Exists(moldClass => TaggedValues.TVIsTrue(moldClass[TaggedValues.TAG_VERSIONED]));
+
+		public string RegionDefinitions => this[TaggedValues.TAG_REGIONDEFINITIONS];
+
+		/// <summary>
+		/// Completes a model that was read: an association end declared without its class takes the class the other
+		/// end refers to, and every end whose embedding was not given is embedded when it is single.
+		/// </summary>
+		public void Boldify()
+		{
+			foreach (TMoldAssociation association in Associations)
+				foreach (TMoldRole role in association.Roles)
+				{
+					if (role.MoldClass == null && role.OtherEnd?.ReferredClass != null)
+						role.MoldClass = role.OtherEnd.ReferredClass;
+					if (!role.HasTaggedValue(TaggedValues.TAG_EMBED))
+						role[TaggedValues.TAG_EMBED] = role.Multi ? TaggedValues.TV_FALSE : TaggedValues.TV_TRUE;
+				}
+		}
+	}
+
+	public class TMoldClass : TMoldElement
+	{
+		readonly TMoldModel model;
+		TMoldClass superClass;
+		public TMoldAssociation Association;
+		public bool IsAbstract;
+		public Type ObjectType;
+		public readonly TMoldElementList<TMoldClass> SubClasses = new TMoldElementList<TMoldClass>();
+		public readonly TMoldElementList<TMoldAttribute> Attributes = new TMoldElementList<TMoldAttribute>();
+		public readonly TMoldElementList<TMoldRole> Roles = new TMoldElementList<TMoldRole>();
+		public readonly TMoldElementList<TMoldMethod> Methods = new TMoldElementList<TMoldMethod>();
+
+		/// <summary>The class enters its model's classes at once, so that it is found by name while it is read.</summary>
+		public TMoldClass(TMoldModel Model, string Name) : base(Name)
+		{
+			model = Model;
+			Model?.Classes.Add(this);
+		}
+
+		public override TMoldModel Model => model;
+
+		public TMoldClass SuperClass
+		{
+			get => superClass;
+			set
+			{
+				superClass?.SubClasses.Remove(this);
+				superClass = value;
+				superClass?.SubClasses.Add(this);
+			}
+		}
+
+		/// <summary>The members of the class and of its superclasses, the superclasses' first.</summary>
+		public List<TMoldMember> AllBoldMembers
+		{
+			get
+			{
+				List<TMoldMember> members = SuperClass?.AllBoldMembers ?? new List<TMoldMember>();
+				members.AddRange(Attributes);
+				members.AddRange(Roles);
+				return members;
+			}
+		}
+
+		public bool Persistent => this[TaggedValues.TAG_PERSISTENCE] == Elrevia.Eco.Internal.BoldUMLTaggedValues.Unit.TV_PERSISTENCE_PERSISTENT;
+
+		/// <summary>The class's locking mode, else its superclass's, else the model's; off when none is given.</summary>
+		public TBoldOptimisticLockingMode EffectiveOptimisticLocking
+		{
+			get
+			{
+				TBoldOptimisticLockingMode mode = TaggedValues.OptimisticLockingMode(this[TaggedValues.TAG_OPTIMISTICLOCKING]);
+				if (mode == TBoldOptimisticLockingMode.bolmDefault)
+					mode = SuperClass?.EffectiveOptimisticLocking ?? TaggedValues.OptimisticLockingMode(model[TaggedValues.TAG_OPTIMISTICLOCKING]);
+				return mode == TBoldOptimisticLockingMode.bolmDefault ? TBoldOptimisticLockingMode.bolmOff : mode;
+			}
+		}
+	}
+
+	public abstract class TMoldMember : TMoldElement
+	{
+		public int LoopbackIndex = -1;
+		public TVisibilityKind Visibility = TVisibilityKind.vkPublic;
+
+		protected TMoldMember(string Name) : base(Name) { }
+
+		public abstract TMoldClass MoldClass { get; set; }
+		public override TMoldModel Model => MoldClass?.Model;
+
+		public virtual bool Derived => TaggedValues.TVIsTrue(this[TaggedValues.TAG_DERIVED]);
+		public bool Persistent => this[TaggedValues.TAG_PERSISTENCE] == Elrevia.Eco.Internal.BoldUMLTaggedValues.Unit.TV_PERSISTENCE_PERSISTENT;
+		public virtual bool EffectivePersistent => Persistent && !Derived && MoldClass != null && MoldClass.Persistent;
+	}
+
+	public class TMoldAttribute : TMoldMember
+	{
+		TMoldClass moldClass;
+		public Type BoxedType;
+		public string BoldType;
+		public string InitialValue;
+
+		public TMoldAttribute(TMoldClass MoldClass, string Name) : base(Name)
+		{
+			this.MoldClass = MoldClass;
+		}
+
+		public override TMoldClass MoldClass
+		{
+			get => moldClass;
+			set
+			{
+				moldClass?.Attributes.Remove(this);
+				moldClass = value;
+				moldClass?.Attributes.Add(this);
+			}
+		}
+	}
+
+	public class TMoldMethod : TMoldMember
+	{
+		TMoldClass moldClass;
+
+		public TMoldMethod(TMoldClass MoldClass, string Name) : base(Name)
+		{
+			this.MoldClass = MoldClass;
+		}
+
+		public override TMoldClass MoldClass
+		{
+			get => moldClass;
+			set
+			{
+				moldClass?.Methods.Remove(this);
+				moldClass = value;
+				moldClass?.Methods.Add(this);
+			}
+		}
+	}
+
+	public class TMoldQualifier : TMoldElement
+	{
+		public TMoldRole Role;
+
+		public TMoldQualifier(TMoldRole Role, string Name) : base(Name)
+		{
+			this.Role = Role;
+			Role?.Qualifiers.Add(this);
+		}
+
+		public override TMoldModel Model => Role?.Model;
+	}
+
+	/// <summary>
+	/// An association end. It is a member of MoldClass, the class it is navigated from; the class it leads to is the
+	/// other end's MoldClass.
+	/// </summary>
+	public class TMoldRole : TMoldMember
+	{
+		TMoldClass moldClass;
+		TMoldAssociation association;
+		public TMoldClass ReferredClass;
+		public string Multiplicity = "0..1";
+		public bool Navigable = true;
+		public bool Ordered;
+		public TAggregationKind Aggregation;
+		public TChangeableKind Changeability;
+		public readonly TMoldElementList<TMoldQualifier> Qualifiers = new TMoldElementList<TMoldQualifier>();
+
+		public TMoldRole(TMoldClass MoldClass, string Name) : base(Name)
+		{
+			this.MoldClass = MoldClass;
+		}
+
+		public override TMoldClass MoldClass
+		{
+			get => moldClass;
+			set
+			{
+				moldClass?.Roles.Remove(this);
+				moldClass = value;
+				moldClass?.Roles.Add(this);
+			}
+		}
+
+		public TMoldAssociation Association => association;
+
+		/// <summary>Puts the role at its end (0 or 1) of the association.</summary>
+		public void SetAssociation(TMoldAssociation Association, int EndIndex)
+		{
+			association?.Roles.Remove(this);
+			association = Association;
+			Association.Roles.Insert(Math.Max(0, Math.Min(EndIndex, Association.Roles.Count)), this);
+		}
+
+		public TMoldRole OtherEnd =>
+			association == null || association.Roles.Count != 2 ? null : association.Roles[association.Roles[0] == this ? 1 : 0];
+
+		public bool Multi => Elrevia.Eco.Internal.BoldUtils.Unit.GetUpperLimitForMultiplicity(Multiplicity) > 1;
+		public override bool Derived => association != null && association.Derived;
+		public override bool EffectivePersistent => association != null && association.EffectivePersistent;
+	}
+
+	public class TMoldAssociation : TMoldElement
+	{
+		readonly TMoldModel model;
+		public TMoldClass LinkClass;
+		public readonly TMoldElementList<TMoldRole> Roles = new TMoldElementList<TMoldRole>();
+
+		public TMoldAssociation(TMoldModel Model, string Name) : base(Name)
+		{
+			model = Model;
+			Model?.Associations.Add(this);
+		}
+
+		public override TMoldModel Model => model;
+
+		public bool Derived => TaggedValues.TVIsTrue(this[TaggedValues.TAG_DERIVED]);
+		public bool Persistent => this[TaggedValues.TAG_PERSISTENCE] == Elrevia.Eco.Internal.BoldUMLTaggedValues.Unit.TV_PERSISTENCE_PERSISTENT;
+
+		/// <summary>Stored when persistent, not derived, and both end classes are persistent.</summary>
+		public bool EffectivePersistent =>
+			Persistent && !Derived && Roles.TrueForAll(role => role.MoldClass == null || role.MoldClass.Persistent);
+	}
+}

@@ -1,0 +1,92 @@
+using System.Collections;
+using Elrevia.Eco.UmlCodeAttributes;
+using Elrevia.Eco.UmlRt;
+
+// The example's own model, written as attributed classes: a shop whose customers place orders.
+[UmlMetaAttribute("ownedElement", typeof(Customer))]
+[UmlMetaAttribute("ownedElement", typeof(Order))]
+[UmlTaggedValue("RegionDefinitions", "Customer.orders;")]
+public class ShopPackage
+{
+    [UmlElement("Association")]
+    [UmlTaggedValue("persistence", "persistent")]
+    public class CustomerOrders { }
+}
+
+[UmlElement]
+[UmlTaggedValue("TableName", "<Prefix>_<Name>")]
+public abstract class ShopObject
+{
+    [UmlElement(Index = 0)]
+    public string Code { get; set; }
+}
+
+[UmlElement]
+[UmlMetaAttribute("constraint", "name <> ''")]
+public class Customer : ShopObject
+{
+    [UmlElement(Index = 1)]
+    [UmlTaggedValue("ColumnName", "CUST_<Name>")]
+    public string Name { get; set; }
+
+    [UmlElement(Index = 2)]
+    [UmlMetaAttribute("initialValue", "0")]
+    public int Age { get; set; }
+
+    [UmlElement(Index = 3)]
+    [UmlTaggedValue("derived", "True")]
+    [UmlTaggedValue("ExpressionName", "display<Name>")]
+    public string Title => Name + " (" + Age + ")";
+
+    [UmlElement("AssociationEnd", Index = 4)]
+    [UmlCollection(typeof(Order))]
+    [UmlMetaAttribute("association", typeof(ShopPackage.CustomerOrders), Index = 0)]
+    [UmlMetaAttribute("multiplicity", "0..*")]
+    [UmlMetaAttribute("aggregation", AggregationKind.Composite)]
+    public IList Orders { get; } = new ArrayList();
+
+    public int OrderCount() => Orders.Count;
+}
+
+[UmlElement]
+public class Order : ShopObject
+{
+    [UmlElement(Index = 1)]
+    public decimal Total { get; set; }
+
+    [UmlElement("AssociationEnd", Index = 2)]
+    [UmlMetaAttribute("association", typeof(ShopPackage.CustomerOrders), Index = 1)]
+    [UmlMetaAttribute("multiplicity", "1")]
+    public Customer Customer { get; set; }
+}
+
+// A model with faults: two classes whose names differ only in case, and an association end that leads to no class.
+[UmlMetaAttribute("ownedElement", typeof(Shelf))]
+[UmlMetaAttribute("ownedElement", typeof(Item))]
+[UmlMetaAttribute("ownedElement", typeof(ITEM))]
+public class FaultyPackage
+{
+    [UmlElement("Association")]
+    public class ShelfContents { }
+
+    [UmlElement("AssociationEnd")]
+    [UmlMetaAttribute("association", typeof(ShelfContents), Index = 1)]
+    public class shelf { }
+}
+
+[UmlElement]
+public class Thing { }
+
+[UmlElement]
+public class Shelf : Thing
+{
+    [UmlElement("AssociationEnd")]
+    [UmlMetaAttribute("association", typeof(FaultyPackage.ShelfContents), Index = 0)]
+    public object Contents { get; set; }
+}
+
+[UmlElement]
+public class Item : Thing { }
+
+[UmlElement]
+public class ITEM : Thing { }

@@ -1,0 +1,55 @@
+using System;
+using Elrevia.Eco.Internal.BoldLogHandlerSimple;
+using Elrevia.Eco.Internal.BoldMeta;
+using Elrevia.Eco.Persistence.Configuration;
+using TaggedValues = Elrevia.Eco.Internal.BoldDefaultTaggedValues.Unit;
+
+// Reads a package of attributed classes into a model, completes it, shows its elements with their expanded
+// names and applied tagged values, and validates it:
+//   Elrevia.Eco.Example.exe ShopPackage|FaultyPackage [sql]
+// With "sql" the model is validated against a SQL database configuration as well (table and column names).
+class Program
+{
+    static int Main(string[] args)
+    {
+        Type package = typeof(Program).Assembly.GetType(args[0], true);
+        SqlDatabaseConfig config = args.Length > 1 && args[1] == "sql" ? new SqlDatabaseConfig() : null;
+
+        TMoldModel model = new TMoldModel(null, package.Name);
+        new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(package, model);
+        model.Boldify();
+
+        Console.WriteLine("model " + model.name + ", region definitions: " + model.RegionDefinitions);
+        foreach (TMoldClass moldClass in model.Classes)
+        {
+            Console.WriteLine("class " + moldClass.name + (moldClass.SuperClass != null ? " : " + moldClass.SuperClass.name : "")
+                + (moldClass.IsAbstract ? ", abstract" : "") + ", table " + SqlName(moldClass[TaggedValues.TAG_TABLENAME], moldClass, config)
+                + (moldClass.Constraints.Count > 0 ? ", constraint " + moldClass.Constraints.get_Strings(0) : ""));
+            foreach (TMoldAttribute attribute in moldClass.Attributes)
+                Console.WriteLine("  attribute " + attribute.name + ": " + attribute.BoldType + ", expression name " + attribute.ExpandedExpressionName
+                    + ", column " + SqlName(attribute[TaggedValues.TAG_COLUMNNAME], attribute, config)
+                    + (attribute.Derived ? ", derived" : "") + (attribute.EffectivePersistent ? ", persistent" : ", not stored")
+                    + (attribute.InitialValue != null ? ", initial value " + attribute.InitialValue : ""));
+            foreach (TMoldRole role in moldClass.Roles)
+                Console.WriteLine("  role " + role.name + " [" + role.Multiplicity + "] to " + role.OtherEnd?.MoldClass?.name
+                    + " in " + role.Association?.name + ", embedded " + role[TaggedValues.TAG_EMBED] + ", aggregation " + role.Aggregation);
+        }
+        foreach (TMoldAssociation association in model.Associations)
+            Console.WriteLine("association " + association.name + ": " + string.Join(" - ", association.Roles.ConvertAll(role => role.name + "@" + role.MoldClass?.name))
+                + (association.EffectivePersistent ? ", persistent" : ""));
+
+        TBoldSimpleLogReceiver log = new TBoldSimpleLogReceiver();
+        Elrevia.Eco.Internal.BoldLogHandler.Unit.BoldLog().RegisterLogReceiver(log);
+        Elrevia.Eco.ModelValidator.ModelValidator validator = new Elrevia.Eco.ModelValidator.ModelValidator(model, config);
+        validator.Validate();
+        foreach (string line in log.LogLines)
+            Console.WriteLine("log: " + line);
+        foreach (string violation in validator.Violations)
+            Console.WriteLine("error: " + violation);
+        Console.WriteLine(validator.Violations.Count == 0 ? "valid" : validator.Violations.Count + " errors");
+        return validator.Violations.Count == 0 ? 0 : 1;
+    }
+
+    static string SqlName(string tag, TMoldElement element, SqlDatabaseConfig config) =>
+        Elrevia.Eco.Internal.BoldNameExpander.Unit.BoldExpandPrefix(tag, element.name, config?.SystemTablePrefix ?? "ECO", config?.MaxDbIdentifierLength ?? -1);
+}
