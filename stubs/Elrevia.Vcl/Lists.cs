@@ -147,7 +147,13 @@ namespace Elrevia.Vcl.Classes
 
         public abstract void Delete(int Index);
         /// <summary>Replaces the string at Index; the object stays.</summary>
-        protected internal abstract void Put(int Index, string S);
+        protected internal virtual void Put(int Index, string S)
+        {
+            object o = GetObject(Index);
+            Delete(Index);
+            Insert(Index, S);
+            PutObject(Index, o);
+        }
         public void set_Strings(int Index, string S) => Put(Index, S);
         public void Free() => Dispose();
     }

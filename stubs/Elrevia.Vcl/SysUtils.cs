@@ -188,6 +188,7 @@ namespace Elrevia.Vcl.SysUtils
             Value = (int)v;
             return true;
         }
+
         public static int StrToIntDef(string S, int Default) => TryStrToInt(S, out int v) ? v : Default;
 
         public static int StrToInt(string S)

@@ -103,17 +103,23 @@ namespace Elrevia.Eco.Internal.BoldIndex
 			count++;
 		}
 
-		/// <summary>Searches every bucket, since the item's key may have changed since it was added.</summary>
+		/// <summary>Looks in the item's bucket, then in every bucket, since the item's key may have changed since it was added.</summary>
 		public override void Remove(object Item)
 		{
-			for (int i = 0; i < buckets.Length; i++)
-				for (TBoldHashIndexItemEntry entry = buckets[i], previous = null; entry != null; previous = entry, entry = entry.Next)
-					if (ReferenceEquals(entry.Item, Item))
-					{
-						if (previous == null) buckets[i] = entry.Next; else previous.Next = entry.Next;
-						count--;
-						return;
-					}
+			if (!RemoveFrom(HashItem(Item) % (uint)buckets.Length, Item))
+				for (uint i = 0; i < buckets.Length && !RemoveFrom(i, Item); i++) { }
+		}
+
+		bool RemoveFrom(uint Bucket, object Item)
+		{
+			for (TBoldHashIndexItemEntry entry = buckets[Bucket], previous = null; entry != null; previous = entry, entry = entry.Next)
+				if (ReferenceEquals(entry.Item, Item))
+				{
+					if (previous == null) buckets[Bucket] = entry.Next; else previous.Next = entry.Next;
+					count--;
+					return true;
+				}
+			return false;
 		}
 
 		public override void Clear(bool DestroyObjects)
