@@ -142,7 +142,7 @@ namespace Elrevia.Eco.Tests
         {
             StringCollection violations = Validate(Read(typeof(FaultyPackage)));
 
-            Assert.Contains("Box: Elrevia.Eco.Internal.BoldMoldConsts:sUMVClassNameExists", violations.Cast<string>());
+            Assert.Single(violations.Cast<string>(), v => v.ToUpper() == "BOX: ELREVIA.ECO.INTERNAL.BOLDMOLDCONSTS:SUMVCLASSNAMEEXISTS");
             Assert.Contains("Crate.Contents: Elrevia.Eco.Internal.BoldMoldConsts:sUMVAssociationEndNeedsType", violations.Cast<string>());
             Assert.Contains("Box.Label: Elrevia.Eco.Internal.BoldMoldConsts:sUMVMemberNameExists", violations.Cast<string>());
             Assert.Contains("Crate.Label: Elrevia.Eco.Internal.BoldMoldConsts:sUMVMemberNameExists", violations.Cast<string>());

@@ -152,12 +152,30 @@ namespace Elrevia.Eco.Internal.BoldMeta
 
 	public abstract class TMoldMember : TMoldElement
 	{
+		TMoldClass moldClass;
 		public int LoopbackIndex = -1;
 		public TVisibilityKind Visibility = TVisibilityKind.vkPublic;
 
-		protected TMoldMember(string Name) : base(Name) { }
+		protected TMoldMember(TMoldClass MoldClass, string Name) : base(Name)
+		{
+			this.MoldClass = MoldClass;
+		}
 
-		public abstract TMoldClass MoldClass { get; set; }
+		/// <summary>The list of a class that holds members of this kind.</summary>
+		protected abstract System.Collections.IList MembersOf(TMoldClass MoldClass);
+
+		/// <summary>The class the member belongs to; the member moves to that class's list.</summary>
+		public TMoldClass MoldClass
+		{
+			get => moldClass;
+			set
+			{
+				if (moldClass != null) MembersOf(moldClass).Remove(this);
+				moldClass = value;
+				if (moldClass != null) MembersOf(moldClass).Add(this);
+			}
+		}
+
 		public override TMoldModel Model => MoldClass?.Model;
 
 		public virtual bool Derived => TaggedValues.TVIsTrue(this[TaggedValues.TAG_DERIVED]);
@@ -167,47 +185,20 @@ namespace Elrevia.Eco.Internal.BoldMeta
 
 	public class TMoldAttribute : TMoldMember
 	{
-		TMoldClass moldClass;
 		public Type BoxedType;
 		public string BoldType;
 		public string InitialValue;
 
-		public TMoldAttribute(TMoldClass MoldClass, string Name) : base(Name)
-		{
-			this.MoldClass = MoldClass;
-		}
+		public TMoldAttribute(TMoldClass MoldClass, string Name) : base(MoldClass, Name) { }
 
-		public override TMoldClass MoldClass
-		{
-			get => moldClass;
-			set
-			{
-				moldClass?.Attributes.Remove(this);
-				moldClass = value;
-				moldClass?.Attributes.Add(this);
-			}
-		}
+		protected override System.Collections.IList MembersOf(TMoldClass MoldClass) => MoldClass.Attributes;
 	}
 
 	public class TMoldMethod : TMoldMember
 	{
-		TMoldClass moldClass;
+		public TMoldMethod(TMoldClass MoldClass, string Name) : base(MoldClass, Name) { }
 
-		public TMoldMethod(TMoldClass MoldClass, string Name) : base(Name)
-		{
-			this.MoldClass = MoldClass;
-		}
-
-		public override TMoldClass MoldClass
-		{
-			get => moldClass;
-			set
-			{
-				moldClass?.Methods.Remove(this);
-				moldClass = value;
-				moldClass?.Methods.Add(this);
-			}
-		}
+		protected override System.Collections.IList MembersOf(TMoldClass MoldClass) => MoldClass.Methods;
 	}
 
 	public class TMoldQualifier : TMoldElement
@@ -229,7 +220,6 @@ namespace Elrevia.Eco.Internal.BoldMeta
 	/// </summary>
 	public class TMoldRole : TMoldMember
 	{
-		TMoldClass moldClass;
 		TMoldAssociation association;
 		public TMoldClass ReferredClass;
 		public string Multiplicity = "0..1";
@@ -239,21 +229,9 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public TChangeableKind Changeability;
 		public readonly TMoldElementList<TMoldQualifier> Qualifiers = new TMoldElementList<TMoldQualifier>();
 
-		public TMoldRole(TMoldClass MoldClass, string Name) : base(Name)
-		{
-			this.MoldClass = MoldClass;
-		}
+		public TMoldRole(TMoldClass MoldClass, string Name) : base(MoldClass, Name) { }
 
-		public override TMoldClass MoldClass
-		{
-			get => moldClass;
-			set
-			{
-				moldClass?.Roles.Remove(this);
-				moldClass = value;
-				moldClass?.Roles.Add(this);
-			}
-		}
+		protected override System.Collections.IList MembersOf(TMoldClass MoldClass) => MoldClass.Roles;
 
 		public TMoldAssociation Association => association;
 
