@@ -44,6 +44,10 @@ namespace Elrevia.Eco.Internal.BoldMeta
 			set => set_TVByName(Tag, value);
 		}
 
+		/// <summary>Whether the persistence tag says persistent, in any case.</summary>
+		protected bool PersistenceTagged =>
+			string.Equals(this[TaggedValues.TAG_PERSISTENCE], Elrevia.Eco.Internal.BoldUMLTaggedValues.Unit.TV_PERSISTENCE_PERSISTENT, StringComparison.OrdinalIgnoreCase);
+
 		/// <summary>The name the element goes by in expressions: its ExpressionName tag with the name put in.</summary>
 		public string ExpandedExpressionName =>
 			Elrevia.Eco.Internal.BoldNameExpander.Unit.BoldExpandName(this[TaggedValues.TAG_EXPRESSIONNAME], name, TExpansionType.xtExpression, -1);
@@ -135,7 +139,7 @@ namespace Elrevia.Eco.Internal.BoldMeta
 			}
 		}
 
-		public bool Persistent => this[TaggedValues.TAG_PERSISTENCE] == Elrevia.Eco.Internal.BoldUMLTaggedValues.Unit.TV_PERSISTENCE_PERSISTENT;
+		public bool Persistent => PersistenceTagged;
 
 		/// <summary>The class's locking mode, else its superclass's, else the model's; off when none is given.</summary>
 		public TBoldOptimisticLockingMode EffectiveOptimisticLocking
@@ -179,7 +183,7 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public override TMoldModel Model => MoldClass?.Model;
 
 		public virtual bool Derived => TaggedValues.TVIsTrue(this[TaggedValues.TAG_DERIVED]);
-		public bool Persistent => this[TaggedValues.TAG_PERSISTENCE] == Elrevia.Eco.Internal.BoldUMLTaggedValues.Unit.TV_PERSISTENCE_PERSISTENT;
+		public bool Persistent => PersistenceTagged;
 		public virtual bool EffectivePersistent => Persistent && !Derived && MoldClass != null && MoldClass.Persistent;
 	}
 
@@ -266,7 +270,7 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public override TMoldModel Model => model;
 
 		public bool Derived => TaggedValues.TVIsTrue(this[TaggedValues.TAG_DERIVED]);
-		public bool Persistent => this[TaggedValues.TAG_PERSISTENCE] == Elrevia.Eco.Internal.BoldUMLTaggedValues.Unit.TV_PERSISTENCE_PERSISTENT;
+		public bool Persistent => PersistenceTagged;
 
 		/// <summary>Stored when persistent, not derived, and both end classes are persistent.</summary>
 		public bool EffectivePersistent =>
