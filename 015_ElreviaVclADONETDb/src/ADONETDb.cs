@@ -320,7 +320,7 @@ namespace Elrevia.Vcl.ADONETDb
           table.Columns.Add(column);
           column.ReadOnly = field.ReadOnly;
           column.AllowDBNull = !field.Required;
-          column.Caption = field.DisplayLabel;
+          column.Caption = field.get_DisplayLabel();
           column.ColumnName = field.FieldName;
           // Size goes straight into MaxLength for every field type, not only strings.
           column.MaxLength = field.Size;
@@ -388,7 +388,7 @@ namespace Elrevia.Vcl.ADONETDb
             TBcd bcd = (TBcd) value;
             // The BCD value is worked on through a local copy of the struct before formatting, so
             // the caller's value is not altered.
-            bcd.__nc8d204cec111633a37a5c28c();
+            bcd.CloneDigits();
             return bcd.ToString();
           }
           return Elrevia.Vcl.Variants.Unit.VarToStr(value);
@@ -526,7 +526,7 @@ namespace Elrevia.Vcl.ADONETDb
       {
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETField(AOwner);
       }
@@ -550,7 +550,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TCustomADONETConnector).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateDataSet(Component AOwner)
       {
         return new TCustomADONETConnector(AOwner);
       }
@@ -576,7 +576,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TADONETConnector).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateDataSet(Component AOwner)
       {
         return new TADONETConnector(AOwner);
       }
@@ -600,7 +600,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TADONETBooleanField).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETBooleanField(AOwner);
       }
@@ -624,7 +624,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TADONETDateTimeField).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETDateTimeField(AOwner);
       }
@@ -657,7 +657,7 @@ namespace Elrevia.Vcl.ADONETDb
           Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.DBConsts.Unit), "Elrevia.Vcl.DBConsts:SInvalidFieldSize"), (Component) null);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETStringField(AOwner);
       }
@@ -681,7 +681,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TADONETNumericField).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETNumericField(AOwner);
       }
@@ -705,7 +705,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TADONETFloatField).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETFloatField(AOwner);
       }
@@ -729,7 +729,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TADONETIntegerField).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETIntegerField(AOwner);
       }
@@ -753,7 +753,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TADONETBinaryField).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETBinaryField(AOwner);
       }
@@ -777,7 +777,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TADONETGuidField).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETGuidField(AOwner);
       }
@@ -801,7 +801,7 @@ namespace Elrevia.Vcl.ADONETDb
         RuntimeHelpers.RunClassConstructor(typeof(TADONETObjectField).TypeHandle);
       }
 
-      public override object CreateComponent(Component AOwner)
+      public override object CreateField(Component AOwner)
       {
         return new TADONETObjectField(AOwner);
       }

@@ -10,7 +10,7 @@ namespace Elrevia.Vcl.ADONETDb
     
     internal void ValidateValue(System.Object value)
     {
-      if (base.OnValidate != null)
+      if (base.get_OnValidate() != null)
       {
         // The saved value is restored in the finally block, so a value set by SetData is never
         // overwritten by validation and the buffer returns to its prior state even if OnValidate
@@ -23,7 +23,7 @@ namespace Elrevia.Vcl.ADONETDb
         this.IsValidating = true;
         try
         {
-          base.OnValidate(this);
+          base.get_OnValidate()(this);
         }
         finally
         {

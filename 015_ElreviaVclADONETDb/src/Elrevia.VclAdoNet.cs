@@ -665,7 +665,7 @@ namespace Elrevia.Vcl.ADONETDb
             Elrevia.Vcl.FMTBcd.TBcd Result = default(Elrevia.Vcl.FMTBcd.TBcd);
             Result.__Initialize__();
             Result = Elrevia.Vcl.FMTBcd.TBcd.op_Implicit(this.GetAsVariant());
-            Result.__nc8d204cec111633a37a5c28c();
+            Result.CloneDigits();
             return Result;
         }
         

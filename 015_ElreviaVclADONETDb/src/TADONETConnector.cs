@@ -100,193 +100,193 @@ namespace Elrevia.Vcl.ADONETDb
         public  new TDataSetNotifyEvent BeforeOpen
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.BeforeOpen; }
+            get{ return base.get_BeforeOpen(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.BeforeOpen = value; }
+            set{ base.set_BeforeOpen(value); }
         }
 
         public  new TDataSetNotifyEvent AfterOpen
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.AfterOpen; }
+            get{ return base.get_AfterOpen(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.AfterOpen = value; }
+            set{ base.set_AfterOpen(value); }
         }
 
         public  new TDataSetNotifyEvent BeforeClose
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.BeforeClose; }
+            get{ return base.get_BeforeClose(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.BeforeClose = value; }
+            set{ base.set_BeforeClose(value); }
         }
 
         public  new TDataSetNotifyEvent AfterClose
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.AfterClose; }
+            get{ return base.get_AfterClose(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.AfterClose = value; }
+            set{ base.set_AfterClose(value); }
         }
 
         public  new TDataSetNotifyEvent BeforeInsert
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.BeforeInsert; }
+            get{ return base.get_BeforeInsert(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.BeforeInsert = value; }
+            set{ base.set_BeforeInsert(value); }
         }
 
         public  new TDataSetNotifyEvent AfterInsert
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.AfterInsert; }
+            get{ return base.get_AfterInsert(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.AfterInsert = value; }
+            set{ base.set_AfterInsert(value); }
         }
 
         public  new TDataSetNotifyEvent BeforeEdit
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.BeforeEdit; }
+            get{ return base.get_BeforeEdit(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.BeforeEdit = value; }
+            set{ base.set_BeforeEdit(value); }
         }
 
         public  new TDataSetNotifyEvent AfterEdit
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.AfterEdit; }
+            get{ return base.get_AfterEdit(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.AfterEdit = value; }
+            set{ base.set_AfterEdit(value); }
         }
 
         public new TDataSetNotifyEvent BeforePost
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.BeforePost; }
+            get{ return base.get_BeforePost(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.BeforePost = value; }
+            set{ base.set_BeforePost(value); }
         }
 
         public  new TDataSetNotifyEvent AfterPost
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.AfterPost; }
+            get{ return base.get_AfterPost(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.AfterPost = value; }
+            set{ base.set_AfterPost(value); }
         }
 
         public  new TDataSetNotifyEvent BeforeCancel
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.BeforeCancel; }
+            get{ return base.get_BeforeCancel(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.BeforeCancel = value; }
+            set{ base.set_BeforeCancel(value); }
         }
 
         public  new TDataSetNotifyEvent AfterCancel
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.AfterCancel; }
+            get{ return base.get_AfterCancel(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.AfterCancel = value; }
+            set{ base.set_AfterCancel(value); }
         }
 
         public  new TDataSetNotifyEvent BeforeDelete
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.BeforeDelete; }
+            get{ return base.get_BeforeDelete(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.BeforeDelete = value; }
+            set{ base.set_BeforeDelete(value); }
         }
 
         public  new TDataSetNotifyEvent AfterDelete
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.AfterDelete; }
+            get{ return base.get_AfterDelete(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.AfterDelete = value; }
+            set{ base.set_AfterDelete(value); }
         }
 
         public  new TDataSetNotifyEvent BeforeScroll
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.BeforeScroll; }
+            get{ return base.get_BeforeScroll(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.BeforeScroll = value; }
+            set{ base.set_BeforeScroll(value); }
         }
 
         public  new TDataSetNotifyEvent AfterScroll
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.AfterScroll; }
+            get{ return base.get_AfterScroll(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.AfterScroll = value; }
+            set{ base.set_AfterScroll(value); }
         }
 
         public  new TDataSetNotifyEvent BeforeRefresh
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.BeforeRefresh; }
+            get{ return base.get_BeforeRefresh(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.BeforeRefresh = value; }
+            set{ base.set_BeforeRefresh(value); }
         }
 
         public  new TDataSetNotifyEvent AfterRefresh
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.AfterRefresh; }
+            get{ return base.get_AfterRefresh(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.AfterRefresh = value; }
+            set{ base.set_AfterRefresh(value); }
         }
 
         public new TDataSetNotifyEvent OnCalcFields
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.OnCalcFields; }
+            get{ return base.get_OnCalcFields(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.OnCalcFields = value; }
+            set{ base.set_OnCalcFields(value); }
         }
 
         public new TDataSetErrorEvent OnDeleteError
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.OnDeleteError; }
+            get{ return base.get_OnDeleteError(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.OnDeleteError = value; }
+            set{ base.set_OnDeleteError(value); }
         }
 
         public new TDataSetErrorEvent OnEditError
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.OnEditError; }
+            get{ return base.get_OnEditError(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.OnEditError = value; }
+            set{ base.set_OnEditError(value); }
         }
 
         public  new TFilterRecordEvent OnFilterRecord
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.OnFilterRecord; }
+            get{ return base.get_OnFilterRecord(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.OnFilterRecord = value; }
+            set{ base.set_OnFilterRecord(value); }
         }
 
         public  new TDataSetNotifyEvent OnNewRecord
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.OnNewRecord; }
+            get{ return base.get_OnNewRecord(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.OnNewRecord = value; }
+            set{ base.set_OnNewRecord(value); }
         }
 
         public  new TDataSetErrorEvent OnPostError
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            get{ return base.OnPostError; }
+            get{ return base.get_OnPostError(); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            set{ base.OnPostError = value; }
+            set{ base.set_OnPostError(value); }
         }
 
         /// <summary>

@@ -585,7 +585,7 @@ namespace Elrevia.Vcl.ADONETDb
 			Elrevia.Vcl.FMTBcd.TBcd bcd = default;
 			bcd.__Initialize__();
 			bcd = Elrevia.Vcl.FMTBcd.TBcd.Parse(this.GetAsString());
-			bcd.__nc8d204cec111633a37a5c28c();
+			bcd.CloneDigits();
 			return bcd;
 		}
 		
@@ -921,27 +921,27 @@ namespace Elrevia.Vcl.ADONETDb
 			if (!base.GetData(ref value))
 			{
 				bcd = Elrevia.Vcl.FMTBcd.TBcd.Empty();
-				bcd.__nc8d204cec111633a37a5c28c();
+				bcd.CloneDigits();
 			}
 			else if (value is Elrevia.Vcl.FMTBcd.TBcd)
 			{
 				bcd = (Elrevia.Vcl.FMTBcd.TBcd)(value);
-				bcd.__nc8d204cec111633a37a5c28c();
+				bcd.CloneDigits();
 			}
 			else if (value is System.Double)
 			{
 				bcd = (Elrevia.Vcl.FMTBcd.TBcd)((System.Double)(value));
-				bcd.__nc8d204cec111633a37a5c28c();
+				bcd.CloneDigits();
 			}
 			else if (value is Elrevia.Delphi.System.Currency)
 			{
 				bcd = (Elrevia.Vcl.FMTBcd.TBcd)((Elrevia.Delphi.System.Currency)(value));
-				bcd.__nc8d204cec111633a37a5c28c();
+				bcd.CloneDigits();
 			}
 			else
 			{
 				bcd = Elrevia.Vcl.FMTBcd.TBcd.op_Implicit(value);
-				bcd.__nc8d204cec111633a37a5c28c();
+				bcd.CloneDigits();
 			}
 			return bcd;
 		}
@@ -986,7 +986,7 @@ namespace Elrevia.Vcl.ADONETDb
 			else if (value is Elrevia.Vcl.FMTBcd.TBcd)
 			{
 				bcd = (Elrevia.Vcl.FMTBcd.TBcd)(value);
-				bcd.__nc8d204cec111633a37a5c28c();
+				bcd.CloneDigits();
 				return decimal.Parse(bcd.ToString());
 			}
 			else
@@ -1035,7 +1035,7 @@ namespace Elrevia.Vcl.ADONETDb
 			else if (value is Elrevia.Vcl.FMTBcd.TBcd)
 			{
 				bcd = (Elrevia.Vcl.FMTBcd.TBcd)(value);
-				bcd.__nc8d204cec111633a37a5c28c();
+				bcd.CloneDigits();
 				return (string)(bcd.ToString());
 			}
 			else

@@ -88,6 +88,9 @@ namespace Elrevia.Delphi.System
             return index < args.Length ? args[index] : "";
         }
 
+        /// <summary>The string of Count characters of Chars from Start.</summary>
+        public static string __n9f8204a02822eba8753911a9(char[] chars, int start, int count) => new string(chars, start, count);
+
         public static string WideStringOf(byte[] bytes) => bytes == null ? "" : Encoding.Unicode.GetString(bytes);
         public static int StringCompare(string a, string b) => CompareStrings(a, b);
     }

@@ -121,6 +121,21 @@ namespace Elrevia.Delphi.System
         }
         public static string ShortStringToString(byte[] s) => s == null ? "" : AnsiEncoding.GetString(s, 1, s[0]);
 
+        // AnsiString conversions.
+        public static byte[] __nb13b4484d67b9c3774c37499(string s) => BytesOf(s);
+        public static string __n295aa26e710f203661a48328(byte[] data) => StringOf(data);
+
+        /// <summary>S[Index] := C, the index counted from 0.</summary>
+        public static void __ncafe2d68e7e29d260da0ace1(ref string s, int index, char c)
+        {
+            char[] chars = s.ToCharArray();
+            chars[index] = c;
+            s = new string(chars);
+        }
+
+        /// <summary>The class reference of the type with this handle.</summary>
+        public static ClassReference __nd4cd7ea24a2e75b168225417(RuntimeTypeHandle handle) => TObjectHelper.ClassOf(Type.GetTypeFromHandle(handle));
+
         public static ClassReference GetClassOf(object obj) => TObjectHelper.ClassType(obj);
         public static ClassReference __nef0726f7190bd53527b35cfc(object obj) => TObjectHelper.ClassType(obj);
     }

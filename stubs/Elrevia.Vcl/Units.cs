@@ -23,6 +23,13 @@ namespace Elrevia.Vcl.StrUtils
     public class Unit
     {
         public static string LeftStr(string AText, int ACount) => Elrevia.Delphi.System.Unit.Copy(AText, 1, ACount);
+        /// <summary>1-based position of the first character of S, at or after StartIdx, that is in Delimiters; 0 when none is.</summary>
+        public static int FindDelimiter(string Delimiters, string S, int StartIdx = 1)
+        {
+            for (int i = System.Math.Max(StartIdx, 1); i <= (S?.Length ?? 0); i++)
+                if ((Delimiters ?? "").IndexOf(S[i - 1]) >= 0) return i;
+            return 0;
+        }
         /// <summary>1-based position of SubStr in S at or after Offset; 0 when absent.</summary>
         public static int PosEx(string SubStr, string S, int Offset = 1)
         {

@@ -84,6 +84,7 @@ namespace Elrevia.Vcl.Db
             try
             {
                 field.Size = FSize;
+                field.SetFieldType(FDataType);
                 field.FieldName = string.IsNullOrEmpty(FieldName) ? Name : FieldName;
                 field.Required = (FAttributes & TFieldAttributes.faRequired) != 0;
                 field.ReadOnly = (FAttributes & TFieldAttributes.faReadonly) != 0;

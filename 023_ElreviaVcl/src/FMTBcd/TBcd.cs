@@ -2201,7 +2201,6 @@ namespace Elrevia.Vcl.FMTBcd
             return result;
         }
 
-        [SpecialName]
         public static TBcd op_Implicit([In] [Elrevia.Vcl.Variants.Variant] object AValue)
         {
             TBcd result = default(TBcd);

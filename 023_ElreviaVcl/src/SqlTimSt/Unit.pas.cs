@@ -550,7 +550,6 @@ namespace Elrevia.Vcl.SqlTimSt
         Result.Fractions = LMillisecond;
         return Result;
       }
-      [System.Runtime.CompilerServices.SpecialName]
       public static TSQLTimeStamp op_Implicit([In] [global::Elrevia.Vcl.Variants.Variant] Object AValue){
         TSQLTimeStamp Result;
         Object LValue;
