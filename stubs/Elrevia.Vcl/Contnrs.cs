@@ -29,3 +29,8 @@ namespace Elrevia.Vcl.Contnrs
         }
     }
 }
+
+namespace Elrevia.Vcl.Contnrs
+{
+    public partial class Unit { }
+}

@@ -67,6 +67,24 @@ namespace Elrevia.Vcl.Classes
         public string get_Strings(int Index) => Get(Index);
         public string this[int Index] => Get(Index);
         public object get_Objects(int Index) => GetObject(Index);
+        // Name=value lines: the name is the part before the first '=', found without regard to case.
+        public string get_Names(int Index) { string s = Get(Index); int p = s.IndexOf('='); return p < 0 ? "" : s.Substring(0, p); }
+        public int IndexOfName(string Name)
+        {
+            for (int i = 0; i < GetCount(); i++) { string s = Get(i); int p = s.IndexOf('='); if (p >= 0 && CompareStrings(s.Substring(0, p), Name) == 0) return i; }
+            return -1;
+        }
+        public string get_Values(string Name) { int i = IndexOfName(Name); return i < 0 ? "" : Get(i).Substring(Get(i).IndexOf('=') + 1); }
+        /// <summary>Sets Name's value; an empty value deletes the line.</summary>
+        public void set_Values(string Name, string Value)
+        {
+            int i = IndexOfName(Name);
+            if (string.IsNullOrEmpty(Value)) { if (i >= 0) Delete(i); }
+            else if (i < 0) Add(Name + "=" + Value);
+            else Put(i, Name + "=" + Value);
+        }
+        public void LoadFromFile(string FileName) => Text = System.IO.File.ReadAllText(FileName);
+        public void SaveToFile(string FileName) => System.IO.File.WriteAllText(FileName, Text);
 
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
         public virtual int AddObject(string S, object AObject) { int i = Add(S); PutObject(i, AObject); return i; }
@@ -194,6 +212,18 @@ namespace Elrevia.Vcl.Classes
         MarshalByRefObject IPersistentHooks.GetOwner() => GetOwner();
 
         public virtual void Dispose() { }
+
+        public abstract void Delete(int Index);
+        /// <summary>Replaces the string at Index; the object stays.</summary>
+        protected internal virtual void Put(int Index, string S)
+        {
+            object o = GetObject(Index);
+            Delete(Index);
+            Insert(Index, S);
+            PutObject(Index, o);
+        }
+        public void set_Strings(int Index, string S) => Put(Index, S);
+        public void Free() => Dispose();
     }
 
     public class TStringList : TStrings, IDisposable
@@ -255,6 +285,33 @@ namespace Elrevia.Vcl.Classes
         }
 
         public override void Dispose() { OnChange = null; OnChanging = null; items.Clear(); }
+
+        public override void Delete(int Index)
+        {
+            CheckIndex(Index, items.Count - 1);
+            Changing();
+            items.RemoveAt(Index);
+            Changed();
+        }
+
+        protected internal override void Put(int Index, string S)
+        {
+            CheckIndex(Index, items.Count - 1);
+            Changing();
+            items[Index] = new KeyValuePair<string, object>(S ?? "", items[Index].Value);
+            Changed();
+        }
+
+        /// <summary>Sorts the strings, their objects with them, by CompareStrings.</summary>
+        public virtual void Sort()
+        {
+            Changing();
+            var sorted = new List<KeyValuePair<string, object>>(items);
+            sorted.Sort((a, b) => CompareStrings(a.Key, b.Key));
+            items.Clear();
+            items.AddRange(sorted);
+            Changed();
+        }
 
         public class StringListFactory : ClassReference
         {

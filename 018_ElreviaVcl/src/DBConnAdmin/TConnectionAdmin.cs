@@ -1,8 +1,5 @@
 using Elrevia.Delphi.System;
-using Elrevia.Vcl.Controls;
 using Elrevia.Vcl.DBXpress;
-using Elrevia.Vcl.Dialogs;
-using Elrevia.Vcl.Graphics;
 using Elrevia.Vcl.SysUtils;
 using System;
 using System.Runtime.CompilerServices;

@@ -296,7 +296,7 @@ public partial class TConnectionAdmin : IConnectionAdmin, IDisposable
 
     protected internal int GetDriverParams(string DriverName, TStrings Params)
     {
-        p Data = new p() { Params = Params };
+        ParamsHolder Data = new ParamsHolder() { Params = Params };
         this.DriverConfig.ReadSectionValues(DriverName, Data.Params);
         // Library file names are dropped from the returned parameters; GetDriverLibNames reads
         // them separately.
@@ -378,13 +378,13 @@ public partial class TConnectionAdmin : IConnectionAdmin, IDisposable
             this.GetDriverParams(DriverName, List);
             // DriverName is placed first, ahead of the copied driver parameters, in the new
             // connection section.
-            List.Insert(0, Unit.a("DriverName", DriverName));
+            List.Insert(0, Unit.FormatNameValue("DriverName", DriverName));
             // GetDriverFunc is a driver-level setting and is removed before the list is written as
             // connection parameters.
             int i = List.IndexOfName("GetDriverFunc");
             if (i != -1)
                 List.Delete(i);
-            Unit.a(this.ConnectionConfig, ConnectionName, List);
+            Unit.WriteSection(this.ConnectionConfig, ConnectionName, List);
         }
         finally
         {
@@ -407,7 +407,7 @@ public partial class TConnectionAdmin : IConnectionAdmin, IDisposable
 
     protected internal void ModifyConnection(string ConnectionName, TStrings Params)
     {
-        Unit.a(this.ConnectionConfig, ConnectionName, Params);
+        Unit.WriteSection(this.ConnectionConfig, ConnectionName, Params);
     } // ModifyConnection
     void Elrevia.Vcl.DBConnAdmin.IConnectionAdmin.ModifyConnection(string ConnectionName, TStrings Params)
     {
@@ -424,7 +424,7 @@ public partial class TConnectionAdmin : IConnectionAdmin, IDisposable
             // parameters are lost. Renaming to the same name still works because the list was read
             // first.
             this.ConnectionConfig.EraseSection(OldName);
-            Unit.a(this.ConnectionConfig, NewName, List);
+            Unit.WriteSection(this.ConnectionConfig, NewName, List);
         }
         finally
         {
@@ -438,7 +438,7 @@ public partial class TConnectionAdmin : IConnectionAdmin, IDisposable
 
     protected internal void ModifyDriverParams(string DriverName, TStrings Params)
     {
-        Unit.a(this.DriverConfig, DriverName, Params);
+        Unit.WriteSection(this.DriverConfig, DriverName, Params);
     } // ModifyDriverParams
     void Elrevia.Vcl.DBConnAdmin.IConnectionAdmin.ModifyDriverParams(string DriverName, TStrings Params)
     {
@@ -487,7 +487,7 @@ public partial class TConnectionAdmin : IConnectionAdmin, IDisposable
         get { return this.FDriverConfig; }
     } // DriverConfig
 
-    private static void RemoveParam(ref p Data, string Name)
+    private static void RemoveParam(ref ParamsHolder Data, string Name)
     {
         int i = Data.Params.IndexOfName(Name);
         if (i > -1)
@@ -515,7 +515,7 @@ namespace Elrevia.Vcl.SqlExpr
 	using Elrevia.Delphi;
 	using Elrevia.Delphi.System;
 
-public class SPParamDesc
+public partial class SPParamDesc
 {
     public ushort iParamNum;
     public string szName;
@@ -577,7 +577,7 @@ public partial class TSQLBlobStream : TMemoryStream, IDisposable
         // Clearing first means a repeated read replaces earlier content instead of appending to
         // it.
         base.Clear();
-        int i = (int)Unit.a(this.FDataSet, this.FFieldNo);
+        int i = (int)Unit.GetBlobSize(this.FDataSet, this.FFieldNo);
         this.SetSize(i);
         if (i != 0)
         {
@@ -591,8 +591,8 @@ public partial class TSQLBlobStream : TMemoryStream, IDisposable
                     // Copies the bytes the dataset reports in aq into its ak buffer and writes
                     // that many to the stream, so the stream's content length comes from aq even
                     // though the unmanaged block was sized from the value read at the start.
-                    Marshal.Copy(p, this.FDataSet.ak, 0, (int)this.FDataSet.aq);
-                    base.Write(this.FDataSet.ak, (int)this.FDataSet.aq);
+                    Marshal.Copy(p, this.FDataSet.FBlobBuffer, 0, (int)this.FDataSet.FCurrentBlobSize);
+                    base.Write(this.FDataSet.FBlobBuffer, (int)this.FDataSet.FCurrentBlobSize);
                 }
                 // Rewinds so readers start at the first byte. This runs even when GetFieldData
                 // returns false, leaving a stream of the preset size with no data written.

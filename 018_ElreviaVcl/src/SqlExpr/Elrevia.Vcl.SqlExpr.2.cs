@@ -106,7 +106,7 @@ namespace Elrevia.Vcl.SqlExpr {
             Int32 l;
             Int32 n;
             n=0;
-            if (!aw) AddIndexDefs(this,"");
+            if (!FIndexDefsExist) AddIndexDefs(this,"");
             indexFields.Clear();
             Int32 first;
             first=0;
@@ -148,8 +148,8 @@ namespace Elrevia.Vcl.SqlExpr {
                 // clears the other. Each setter only recurses with an empty string, so the two
                 // calls cannot loop.
                 if (!String.IsNullOrEmpty(indexFieldNames)) SetIndexName("");
-                ba="";
-                b(false);
+                FNativeCommand="";
+                SetPrepared(false);
             }
         }
 
@@ -158,12 +158,12 @@ namespace Elrevia.Vcl.SqlExpr {
             if ((((Int32)(TComponentHelper.get_ComponentState(this))) & csDesigning)!=0 && (((Int32)(TComponentHelper.get_ComponentState(this))) & csLoading)==0 && String.IsNullOrEmpty(TableName)) Elrevia.Vcl.Db.Unit .DatabaseError(Elrevia.Vcl.SqlConst.Unit .SNoTableName, this);
             if ((indexName ?? "")!=(i ?? "")) {
                 indexName=i;
-                ba="";
-                if (((Object)(bn))!=((Object)(null)) && !String.IsNullOrEmpty(i)) {
+                FNativeCommand="";
+                if (((Object)(FSQLConnection))!=((Object)(null)) && !String.IsNullOrEmpty(i)) {
                     this.SetIndexFieldNames("");
                     if ((((Int32)(TComponentHelper.get_ComponentState(this))) & csDesigning)!=0 && (((Int32)(TComponentHelper.get_ComponentState(this))) & csLoading)==0) AddIndexDefs(this,i);
                 }
-                b(false);
+                SetPrepared(false);
             }
             // Reset on every call, changed or not, so the index field cache is rebuilt on the next
             // access.
@@ -173,12 +173,12 @@ namespace Elrevia.Vcl.SqlExpr {
         internal void SetMasterFields(String i) {
             masterLink.FieldNames=i;
             // During loading the dataset is not closed. Outside loading, the statement is freed
-            // and ba cleared, so the next open rebuilds the where clause from the new master
+            // and FNativeCommand cleared, so the next open rebuilds the where clause from the new master
             // fields.
             if ((((Int32)(TComponentHelper.get_ComponentState(this))) & csLoading)==0) {
                 Close();
                 FreeStatement();
-                ba="";
+                FNativeCommand="";
             }
         }
 
@@ -186,28 +186,28 @@ namespace Elrevia.Vcl.SqlExpr {
             // Names are compared with null treated as empty, so changing between null and "" does
             // nothing.
             if ((tableName ?? "")!=(i ?? "")) {
-                ba="";
+                FNativeCommand="";
                 tableName=i;
                 SetCommandText(i);
             }
         }
 
         internal override String GetQueryFromType() {
-            if (!String.IsNullOrEmpty(ba)) {
-                return ba;
+            if (!String.IsNullOrEmpty(FNativeCommand)) {
+                return FNativeCommand;
             }
             return base.GetQueryFromType();
         }
 
         internal void SetMasterSource(TDataSource i) {
-            base.a(i);
+            base.SetDataSource(i);
         }
 
         protected internal override void OpenCursor(Boolean InfoQuery) {
             base.OpenCursor(InfoQuery);
             // Detail queries skip loading index definitions, because their text is a query rather
             // than a table.
-            if (!isDetailQuery && !aw) AddIndexDefs(this,"");
+            if (!isDetailQuery && !FIndexDefsExist) AddIndexDefs(this,"");
         }
 
         /// <summary>
@@ -215,9 +215,9 @@ namespace Elrevia.Vcl.SqlExpr {
         /// semicolon list. Names are compared case-sensitively here. No match gives "".
         /// </summary>
         private static String GetIndexNameFields(TSQLTable table, String name) {
-            TCustomSQLDataSet schema=table.bn.a(TSchemaType.stIndexes, table.TableName, "", "", "");
+            TCustomSQLDataSet schema=table.FSQLConnection.OpenSchemaTable(TSchemaType.stIndexes, table.TableName, "", "", "");
             if (((Object)(schema))==null) {
-                table.bn.SQLError(65535, TSQLExceptionType.exceptMetaData, IntPtr.Zero);
+                table.FSQLConnection.SQLError(65535, TSQLExceptionType.exceptMetaData, IntPtr.Zero);
             }
             StringBuilder fields;
             String result;
@@ -236,8 +236,8 @@ namespace Elrevia.Vcl.SqlExpr {
                 result=fields.ToString();
             }
             finally {
-                // The schema dataset is handed back to bn even if reading it throws.
-                table.bn.a(schema);
+                // The schema dataset is handed back to FSQLConnection even if reading it throws.
+                table.FSQLConnection.FreeSchemaTable(schema);
             }
             return result;
         }
@@ -372,8 +372,8 @@ namespace Elrevia.Vcl.SqlExpr {
         /// fields.
         /// </summary>
         public TSQLTable(Component AOwner) : base(AOwner) {
-            ap=TSQLCommandType.ctTable;
-            bb=true;
+            FCommandType=TSQLCommandType.ctTable;
+            FGetMetadata=true;
             indexFieldCount=-1;
             masterLink=(new TMasterDataLink(this));
             indexFields=(new TList());
@@ -383,7 +383,7 @@ namespace Elrevia.Vcl.SqlExpr {
         /// Guarded by Disposed_, so a second Destroy call does nothing. Members are freed before
         /// the base class is destroyed.
         /// </summary>
-        public override void Destroy() {
+        public override void Dispose() {
             if (!Disposed_) {
                 Object link;
                 Object list;
@@ -393,7 +393,7 @@ namespace Elrevia.Vcl.SqlExpr {
                 list=((Object)(indexFields));
                 Elrevia.Vcl.SysUtils.Unit .FreeAndNil(ref list);
                 indexFields=list as TList;
-                base.Destroy();
+                base.Dispose();
                 Disposed_=true;
             }
         }
@@ -416,13 +416,13 @@ namespace Elrevia.Vcl.SqlExpr {
             String detailFields;
             table=tableName;
             if (String.IsNullOrEmpty(table)) Elrevia.Vcl.Db.Unit .DatabaseError(Elrevia.Vcl.SqlConst.Unit .SEmptySQLStatement, this);
-            // A non-empty ba means the statement text is already built. Every setter that changes
-            // the table, index or master fields clears ba, which forces a rebuild here.
-            if (String.IsNullOrEmpty(ba)) {
-                quote=bn.QuoteChar;
+            // A non-empty FNativeCommand means the statement text is already built. Every setter that changes
+            // the table, index or master fields clears FNativeCommand, which forces a rebuild here.
+            if (String.IsNullOrEmpty(FNativeCommand)) {
+                quote=FSQLConnection.QuoteChar;
                 l=(new StringBuilder(" select * from ",512));
-                if (((Object)(ar.DataSource))!=((Object)(null)) && !String.IsNullOrEmpty(MasterFields)) {
-                    l.Append(Unit.a((TCustomSQLDataSet)(this),tableName,quote));
+                if (((Object)(FDataLink.DataSource))!=((Object)(null)) && !String.IsNullOrEmpty(MasterFields)) {
+                    l.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),tableName,quote));
                     isDetailQuery=true;
                     masterPos=1;
                     detailPos=1;
@@ -445,7 +445,7 @@ namespace Elrevia.Vcl.SqlExpr {
                         l.Append(masterField);
                         condition++;
                     }
-                    ap=TSQLCommandType.ctQuery;
+                    FCommandType=TSQLCommandType.ctQuery;
                     SetCommandText(l.ToString());
                 }
                 else {
@@ -454,31 +454,31 @@ namespace Elrevia.Vcl.SqlExpr {
                     // the named index looked up in the metadata. If both are empty there is no
                     // order by.
                     orderFields=GetTableIndexFields(this,IndexFieldNames,IndexName);
-                    // Prefixes the table with bq and a dot only when bq is non-empty. Unit.a is
+                    // Prefixes the table with FSchemaName and a dot only when FSchemaName is non-empty. Unit.a is
                     // given the quote character, so the whole name is passed through it.
-                    if (!String.IsNullOrEmpty(bq)) l.Append(Unit.a((TCustomSQLDataSet)(this),bq+"."+tableName,quote)); else l.Append(Unit.a((TCustomSQLDataSet)(this),tableName,quote));
+                    if (!String.IsNullOrEmpty(FSchemaName)) l.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),FSchemaName+"."+tableName,quote)); else l.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),tableName,quote));
                     if (!String.IsNullOrEmpty(orderFields)) {
                         l.Append(" order by ");
                         // Index field lists are semicolon-separated. SQL needs commas, so "A;B"
                         // becomes "order by A,B".
                         l.Append(Elrevia.Vcl.SysUtils.Unit .StringReplace(orderFields,";",",",Elrevia.Vcl.SysUtils.TReplaceFlags.rfReplaceAll));
                     }
-                    ao=l.ToString();
+                    FCommandText=l.ToString();
                 }
             }
             else if (((TCollection)(Params)).Count>0) this.AddParamsToNativeCommand();
-            bn.bs++;
-            base.a(false);
-            // Prepares ba, the text built above or the cached one. For a detail query that text
+            FSQLConnection.FSelectStatements++;
+            base.CheckStatement(false);
+            // Prepares FNativeCommand, the text built above or the cached one. For a detail query that text
             // came from SetCommandText. The parameter count is the number of params, so each
             // ":field" written into the where clause must match a master-link parameter.
-            Check(Elrevia.Vcl.DBXpress.Unit .ISQLCommand_prepare(bm,ba,(UInt16)(ParamCount)),TSQLExceptionType.exceptCommand);
-            Unit.ep.AddCommand(bm);
+            Check(Elrevia.Vcl.DBXpress.Unit .ISQLCommand_prepare(FStatement,FNativeCommand,(UInt16)(ParamCount)),TSQLExceptionType.exceptCommand);
+            Unit.SQLResourceMgr.AddCommand(FStatement);
             // Restores the table command type and table-name text after preparing. The detail
             // branch switched them to a query, so the published state always reads as a plain
             // table again.
-            ap=TSQLCommandType.ctTable;
-            ao=tableName;
+            FCommandType=TSQLCommandType.ctTable;
+            FCommandText=tableName;
         }
 
         public void DeleteRecords() {
@@ -488,7 +488,7 @@ namespace Elrevia.Vcl.SqlExpr {
         }
 
         public void GetIndexNames(TStrings List) {
-            bn.GetIndexNames(tableName,List);
+            FSQLConnection.GetIndexNames(tableName,List);
         }
 
         #endregion Members

@@ -199,7 +199,7 @@ namespace Elrevia.Vcl.SqlExpr
 			var status = default(ushort);
 			var qualifiedLength = default(short);
 			MethodResult = "";
-			status = DBXpress.Unit.ISQLConnection_SetOption(sqlDataSet.GetInternalConnection().FSQLConnection, TSQLConnectionOption.eConnQualifiedName, _name);
+			status = DBXpress.Unit.ISQLConnection_SetOption(sqlDataSet.GetConnection().SQLConnection, TSQLConnectionOption.eConnQualifiedName, _name);
 			if (status != 0)
 				sqlDataSet.SQLError(status, TSQLExceptionType.exceptConnection);
 			var qualifiedName = default(nint);
@@ -210,7 +210,7 @@ namespace Elrevia.Vcl.SqlExpr
 			try
 			{
 				DBCommon.Unit.InitializeBuffer(qualifiedName, maxname, (byte)0);
-				status = DBXpress.Unit.ISQLConnection_GetOption(sqlDataSet.GetInternalConnection().FSQLConnection, TSQLConnectionOption.eConnQuotedObjectName, qualifiedName, (short)maxname, out qualifiedLength);
+				status = DBXpress.Unit.ISQLConnection_GetOption(sqlDataSet.GetConnection().SQLConnection, TSQLConnectionOption.eConnQuotedObjectName, qualifiedName, (short)maxname, out qualifiedLength);
 				if (status != 0)
 					sqlDataSet.SQLError(status, TSQLExceptionType.exceptConnection);
 				MethodResult = Marshal.PtrToStringAnsi(qualifiedName, (int)qualifiedLength);

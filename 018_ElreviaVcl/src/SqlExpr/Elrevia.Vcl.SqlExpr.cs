@@ -9,10 +9,8 @@ using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.SqlTimSt;
 using Elrevia.Vcl.Db;
 using Elrevia.Vcl.FMTBcd;
-using Elrevia.Vcl.SqlClasses;
 using Elrevia.Vcl.SqlConst;
 using Elrevia.Vcl.DBXpress;
-using Elrevia.Vcl.SqlConnect;
 using Elrevia.Vcl.SqlExpr;
 using System;
 using System.ComponentModel;
@@ -219,9 +217,9 @@ using System.Runtime.InteropServices;
     /// FFieldNames is freed after the base destructor, and the Disposed_ flag makes a second call
     /// do nothing.
     /// </summary>
-    public override void Destroy() {
+    public override void Dispose() {
       if (!Disposed_) {
-        base.Destroy();
+        base.Dispose();
         object Obj = FFieldNames;
         SysUtils.Unit.FreeAndNil(ref Obj);
         FFieldNames = Obj as TStrings;
@@ -359,7 +357,7 @@ using System.Runtime.InteropServices;
       // kept as streamed; only the SQL text is rewritten.
       if ((TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0) {
         Close();
-        KillQuery(false);
+        SetPrepared(false);
         // Parameters are rebuilt from the new SQL only when ParamCheck is on or in the designer;
         // existing values are copied into the new list by name before it replaces the old one.
         if (ParamCheck || ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0)) {
@@ -367,15 +365,15 @@ using System.Runtime.InteropServices;
           try {
             FText = SQL.Text;
             P.Parse(ref FText, true);
-            P.AssignValues(FParamList);
-            FParamList.Clear();
-            FParamList.Assign(P);
+            P.AssignValues(FParams);
+            FParams.Clear();
+            FParams.Assign(P);
           } finally {
             P.Free();
           }
         } else FText = SQL.Text;
         DataEvent(TDataEvent.dePropertyChange, null);
-      } else FText = FParamList.ParseSQL(SQL.Text, false);
+      } else FText = FParams.ParseSQL(SQL.Text, false);
       SetFCommandText(FText);
     }
 
@@ -404,12 +402,12 @@ using System.Runtime.InteropServices;
     /// <summary>
     /// FQuery is freed before the base destructor runs.
     /// </summary>
-    public override void Destroy() {
+    public override void Dispose() {
       if (!Disposed_) {
         object Obj = FQuery;
         SysUtils.Unit.FreeAndNil(ref Obj);
         FQuery = Obj as TStrings;
-        base.Destroy();
+        base.Dispose();
         Disposed_ = true;
       }
     }
@@ -421,7 +419,7 @@ using System.Runtime.InteropServices;
     public override void PrepareStatement() {
       // An empty command text means the SQL was never pushed into the command, so the handler runs
       // again through SetSQL before preparing.
-      if (string.IsNullOrEmpty(FQueryCommandText))
+      if (string.IsNullOrEmpty(FCommandText))
         SetSQL(SQL);
       TSQLToken Token = TSQLToken.stUnknown;
       int I;
@@ -434,11 +432,11 @@ using System.Runtime.InteropServices;
       // Each prepared SELECT is counted on the connection.
       if (Token == TSQLToken.stSelect)
         FSQLConnection.FSelectStatements++;
-      InternalSetParams(false);
+      CheckStatement(false);
       // The parameter count given to the driver must match the parameters just set by
       // InternalSetParams.
-      Check(DBXpress.Unit.ISQLCommand_prepare(ICommand, FNativeCommand, (ushort)ParamCount), TSQLExceptionType.exceptCommand);
-      Unit.CommandList.AddCommand(ICommand);
+      Check(DBXpress.Unit.ISQLCommand_prepare(FStatement, FNativeCommand, (ushort)ParamCount), TSQLExceptionType.exceptCommand);
+      Unit.SQLResourceMgr.AddCommand(FStatement);
     }
 
     [Browsable(false)]
@@ -534,7 +532,7 @@ using System.Runtime.InteropServices;
       SetCommandText(Value);
       // Changing the procedure name drops the old procedure parameters so they are fetched again
       // for the new name.
-      if (FParams != null) Unit.FreeProcParams(ref FParams);
+      if (FProcParams != null) Unit.FreeProcParams(ref FProcParams);
     }
 
     internal void SetPackageName(string Value) {
@@ -543,7 +541,7 @@ using System.Runtime.InteropServices;
       if ((FPackageName ?? "") != (Value ?? "")) {
         FPackageName = Value;
         FSchemaInfo.PackageName = Value;
-        if (FParams != null) Unit.FreeProcParams(ref FParams);
+        if (FProcParams != null) Unit.FreeProcParams(ref FProcParams);
         // A new package invalidates the chosen procedure, so the name and command text are cleared
         // with it.
         FProcedureName = "";
@@ -561,9 +559,9 @@ using System.Runtime.InteropServices;
     }
 
     public TCustomSQLDataSet NextRecordSet() {
-      // FIsProcRest stays set only while the next result set is opened and is reset even if
+      // FGetNextRecordSet stays set only while the next result set is opened and is reset even if
       // opening throws.
-      FIsProcRest = true;
+      FGetNextRecordSet = true;
       SetState(TDataSetState.dsInactive);
       CloseCursor();
       // Marking the field definitions stale makes them be read again, since the next result set
@@ -572,29 +570,29 @@ using System.Runtime.InteropServices;
       try {
         Active = true;
       } finally {
-        FIsProcRest = false;
+        FGetNextRecordSet = false;
       }
       return this;
     }
 
     public override void PrepareStatement() {
       string quote = FSQLConnection.QuoteChar;
-      if (string.IsNullOrEmpty(FQueryCommandText)) set_name(FProcedureName);
+      if (string.IsNullOrEmpty(FCommandText)) set_name(FProcedureName);
       string SQLCommand;
       string SQLText = CommandText;
       if (string.IsNullOrEmpty(SQLText))
         Db.Unit.DatabaseError(Elrevia.Delphi.System.Unit.LoadResString(typeof(SqlConst.Unit), "Elrevia.Vcl.SqlConst:SEmptySQLStatement"), this);
-      InternalSetParams(false);
+      CheckStatement(false);
       // The stored-procedure and package options must be set on the command before it is prepared.
-      Check(DBXpress.Unit.ISQLCommand_SetOption(ICommand, TSQLCommandOption.eCommStoredProc, 1), TSQLExceptionType.exceptCommand);
-      Check(DBXpress.Unit.ISQLCommand_SetOption(ICommand, TSQLCommandOption.eCommPackageName, FPackageName), TSQLExceptionType.exceptCommand);
+      Check(DBXpress.Unit.ISQLCommand_SetOption(FStatement, TSQLCommandOption.eCommStoredProc, 1), TSQLExceptionType.exceptCommand);
+      Check(DBXpress.Unit.ISQLCommand_SetOption(FStatement, TSQLCommandOption.eCommPackageName, FPackageName), TSQLExceptionType.exceptCommand);
       // With a schema name the procedure is called as "schema.procedure", quoted by the
       // connection's quote character.
       if (!string.IsNullOrEmpty(FSchemaName)) 
-        SQLCommand = Unit.MakeQueryForCom(this, FSchemaName + "." + FNativeCommand, quote);
-      else SQLCommand = Unit.MakeQueryForCom(this, FNativeCommand, quote);
-      Check(DBXpress.Unit.ISQLCommand_prepare(ICommand, SQLCommand, (ushort)ParamCount), TSQLExceptionType.exceptCommand);
-      Unit.CommandList.AddCommand(ICommand);
+        SQLCommand = Unit.AddQuoteCharToObjectName(this, FSchemaName + "." + FNativeCommand, quote);
+      else SQLCommand = Unit.AddQuoteCharToObjectName(this, FNativeCommand, quote);
+      Check(DBXpress.Unit.ISQLCommand_prepare(FStatement, SQLCommand, (ushort)ParamCount), TSQLExceptionType.exceptCommand);
+      Unit.SQLResourceMgr.AddCommand(FStatement);
     }
 
     [Browsable(true), DefaultValue(0)]

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Elrevia.Vcl.SqlExpr
 {
-    public class SPParamDesc
+    public partial class SPParamDesc
     {
         /// <summary>
         /// Class reference for SPParamDesc, creating instances with the parameterless constructor

@@ -12,6 +12,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         [ComVisible(false)][System.CLSCompliant(false)] public class y : Elrevia.Vcl.Db.TDetailDataLink.DetailDataLinkFactory
         {
+            internal static y eg;
             public y() :
                 base()
             {
@@ -25,7 +26,7 @@ namespace Elrevia.Vcl.SqlExpr
                 // instance exists.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSQLDataLink).TypeHandle);
             }
-            public override System.Object __n44d8890f883820620ec58307 (TCustomSQLDataSet ADataSet)
+            public virtual System.Object CreateInstance(TCustomSQLDataSet ADataSet)
             {
                 return new TSQLDataLink(ADataSet);
             }

@@ -12,6 +12,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         [ComVisible(false)][System.CLSCompliant(false)] protected internal class z : Elrevia.Vcl.Db.TParams.ParamsFactory
         {
+            internal static z eh;
             public z() :
                 base()
             {
@@ -31,7 +32,7 @@ namespace Elrevia.Vcl.SqlExpr
             /// Builds a new parameter collection for the given owner; each call returns a fresh
             /// instance.
             /// </summary>
-            public override System.Object __n44d8890f883820620ec58307 (System.MarshalByRefObject Owner)
+            public override System.Object CreateInstance(System.MarshalByRefObject Owner)
             {
                 return new TSQLParams(Owner);
             }
@@ -43,13 +44,14 @@ namespace Elrevia.Vcl.SqlExpr
         /// Class descriptor for TSQLDataSet; its parent is the shared descriptor ed of
         /// TCustomSQLDataSet.
         /// </summary>
-        [ComVisible(false)][System.CLSCompliant(false)] public class aa : TCustomSQLDataSet.v
+        [ComVisible(false)][System.CLSCompliant(false)] public class aa : TCustomSQLDataSet.MetaTCustomSQLDataSet
         {
+            internal static aa ei;
             public aa() :
                 base()
             {
                 this.FInstanceTypeHandle = typeof(TSQLDataSet).TypeHandle;
-                this.FClassParent = TCustomSQLDataSet.v.ed;
+                this.FClassParent = TCustomSQLDataSet.MetaTCustomSQLDataSet.Instance;
             }
             static aa()
             {
@@ -61,7 +63,7 @@ namespace Elrevia.Vcl.SqlExpr
             /// <summary>
             /// Creates a new TSQLDataSet owned by AOwner.
             /// </summary>
-            public override System.Object __n44d8890f883820620ec58307 (System.ComponentModel.Component AOwner)
+            public override System.Object CreateDataSet(System.ComponentModel.Component AOwner)
             {
                 return new TSQLDataSet(AOwner);
             }
@@ -72,20 +74,21 @@ namespace Elrevia.Vcl.SqlExpr
         /// <summary>
         /// Class descriptor for TSQLQuery, built the same way as the one for TSQLDataSet.
         /// </summary>
-        [ComVisible(false)][System.CLSCompliant(false)] public class ab : TCustomSQLDataSet.v
+        [ComVisible(false)][System.CLSCompliant(false)] public class ab : TCustomSQLDataSet.MetaTCustomSQLDataSet
         {
+            internal static ab ej;
             public ab() :
                 base()
             {
                 this.FInstanceTypeHandle = typeof(TSQLQuery).TypeHandle;
-                this.FClassParent = TCustomSQLDataSet.v.ed;
+                this.FClassParent = TCustomSQLDataSet.MetaTCustomSQLDataSet.Instance;
             }
             static ab()
             {
                 ej = new TSQLQuery.ab();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSQLQuery).TypeHandle);
             }
-            public override System.Object __n44d8890f883820620ec58307 (System.ComponentModel.Component AOwner)
+            public override System.Object CreateDataSet(System.ComponentModel.Component AOwner)
             {
                 return new TSQLQuery(AOwner);
             }
@@ -96,20 +99,21 @@ namespace Elrevia.Vcl.SqlExpr
         /// <summary>
         /// Class descriptor for TSQLStoredProc, built the same way as the one for TSQLDataSet.
         /// </summary>
-        [ComVisible(false)][System.CLSCompliant(false)] public class ac : TCustomSQLDataSet.v
+        [ComVisible(false)][System.CLSCompliant(false)] public class ac : TCustomSQLDataSet.MetaTCustomSQLDataSet
         {
+            internal static ac ek;
             public ac() :
                 base()
             {
                 this.FInstanceTypeHandle = typeof(TSQLStoredProc).TypeHandle;
-                this.FClassParent = TCustomSQLDataSet.v.ed;
+                this.FClassParent = TCustomSQLDataSet.MetaTCustomSQLDataSet.Instance;
             }
             static ac()
             {
                 ek = new TSQLStoredProc.ac();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSQLStoredProc).TypeHandle);
             }
-            public override System.Object __n44d8890f883820620ec58307 (System.ComponentModel.Component AOwner)
+            public override System.Object CreateDataSet(System.ComponentModel.Component AOwner)
             {
                 return new TSQLStoredProc(AOwner);
             }
@@ -120,20 +124,21 @@ namespace Elrevia.Vcl.SqlExpr
         /// <summary>
         /// Class descriptor for TSQLTable, built the same way as the one for TSQLDataSet.
         /// </summary>
-        [ComVisible(false)][System.CLSCompliant(false)] public class ad : TCustomSQLDataSet.v
+        [ComVisible(false)][System.CLSCompliant(false)] public class ad : TCustomSQLDataSet.MetaTCustomSQLDataSet
         {
+            internal static ad el;
             public ad() :
                 base()
             {
                 this.FInstanceTypeHandle = typeof(TSQLTable).TypeHandle;
-                this.FClassParent = TCustomSQLDataSet.v.ed;
+                this.FClassParent = TCustomSQLDataSet.MetaTCustomSQLDataSet.Instance;
             }
             static ad()
             {
                 el = new TSQLTable.ad();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSQLTable).TypeHandle);
             }
-            public override System.Object __n44d8890f883820620ec58307 (System.ComponentModel.Component AOwner)
+            public override System.Object CreateDataSet(System.ComponentModel.Component AOwner)
             {
                 return new TSQLTable(AOwner);
             }

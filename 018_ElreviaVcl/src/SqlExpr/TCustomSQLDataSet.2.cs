@@ -29,7 +29,7 @@ namespace Elrevia.Vcl.SqlExpr
                 // through the dataset hierarchy.
                 this.FClassParent = TDataSet.DataSetClass.DefaultInstance;
             }
-            public override object __n44d8890f883820620ec58307(Component AOwner)
+            public override object CreateDataSet(Component AOwner)
             {
                 return (object)new TCustomSQLDataSet(AOwner);
             }

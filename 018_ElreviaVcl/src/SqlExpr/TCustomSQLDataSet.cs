@@ -111,7 +111,7 @@ namespace Elrevia.Vcl.SqlExpr
 			TempConnection = FSQLConnection.GetConnectionForStatement();
 			// A cloned connection is remembered so FreeStatement can free it together with the
 			// statement.
-			if ((TempConnection.FIsCloned))
+			if ((TempConnection.isClone))
 				FClonedConnection = TempConnection;
 			if ((TempConnection.LoadParamsOnConnect))
 				TempConnection.LoadParamsFromIniFile("");
@@ -146,7 +146,7 @@ namespace Elrevia.Vcl.SqlExpr
 				if (((FNativeCommand?.Length ?? 0) == 0))
 				{
 					if ((FParams.Count > 0))
-						FNativeCommand = Unit.SetPlaceholders(CommandText, FParams.Count, TempConnection.GetQuoteChar());
+						FNativeCommand = Unit.ReplaceParams(CommandText, FParams.Count, TempConnection.GetQuoteChar());
 					else
 						FNativeCommand = CommandText;
 				}
@@ -706,24 +706,24 @@ namespace Elrevia.Vcl.SqlExpr
 			string Catalog = null;
 			if ((ObjectName?.Length ?? 0) != 0)
 			{
-				Status = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_SetOption(GetConnection().FDBXConnection, TSQLConnectionOption.eConnQualifiedName, ObjectName);
+				Status = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_SetOption(GetConnection().SQLConnection, TSQLConnectionOption.eConnQualifiedName, ObjectName);
 				if (Status != 0)
 					SQLError(Status, TSQLExceptionType.exceptConnection);
 				try
 				{
 					Buffer = Marshal.AllocHGlobal(256);
 					Elrevia.Vcl.DBCommon.Unit.InitializeBuffer(Buffer, 256, 0);
-					Status = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_GetOption(GetConnection().FDBXConnection, TSQLConnectionOption.eConnCatalogName, Buffer, 256, out Length);
+					Status = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_GetOption(GetConnection().SQLConnection, TSQLConnectionOption.eConnCatalogName, Buffer, 256, out Length);
 					if (Status != 0)
 						SQLError(Status, TSQLExceptionType.exceptConnection);
 					Catalog = Marshal.PtrToStringAnsi(Buffer, Length);
 					Elrevia.Vcl.DBCommon.Unit.InitializeBuffer(Buffer, 256, 0);
-					Status = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_GetOption(GetConnection().FDBXConnection, TSQLConnectionOption.eConnSchemaName, Buffer, 256, out Length);
+					Status = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_GetOption(GetConnection().SQLConnection, TSQLConnectionOption.eConnSchemaName, Buffer, 256, out Length);
 					if (Status != 0)
 						SQLError(Status, TSQLExceptionType.exceptConnection);
 					Schema = Marshal.PtrToStringAnsi(Buffer, Length);
 					Elrevia.Vcl.DBCommon.Unit.InitializeBuffer(Buffer, 256, 0);
-					Status = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_GetOption(GetConnection().FDBXConnection, TSQLConnectionOption.eConnObjectName, Buffer, 256, out Length);
+					Status = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_GetOption(GetConnection().SQLConnection, TSQLConnectionOption.eConnObjectName, Buffer, 256, out Length);
 					if (Status != 0)
 						SQLError(Status, TSQLExceptionType.exceptConnection);
 					FSchemaInfo.ObjectName = Marshal.PtrToStringAnsi(Buffer, Length);
@@ -734,9 +734,9 @@ namespace Elrevia.Vcl.SqlExpr
 				}
 			}
 			if ((Catalog?.Length ?? 0) == 0)
-				Catalog = GetConnection().FParams.get_Values("Database");
+				Catalog = GetConnection().Params.get_Values("Database");
 			if ((Catalog?.Length ?? 0) > 0)
-				Status = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_SetOption(GetConnection().FDBXMetaData, TSQLMetaDataOption.eMetaCatalogName, Catalog);
+				Status = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_SetOption(GetConnection().MetaData, TSQLMetaDataOption.eMetaCatalogName, Catalog);
 			// Status still holds the last connection call when a setter is skipped, and that is 0
 			// because a nonzero status would already have raised.
 			if (Status != 0)
@@ -744,9 +744,9 @@ namespace Elrevia.Vcl.SqlExpr
 			if ((Schema?.Length ?? 0) == 0)
 				Schema = SchemaName;
 			if ((Schema?.Length ?? 0) == 0)
-				Schema = GetConnection().FParams.get_Values("USER_NAME");
+				Schema = GetConnection().Params.get_Values("USER_NAME");
 			if ((Schema?.Length ?? 0) > 0)
-				Status = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_SetOption(GetConnection().FDBXMetaData, TSQLMetaDataOption.eMetaSchemaName, Schema);
+				Status = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_SetOption(GetConnection().MetaData, TSQLMetaDataOption.eMetaSchemaName, Schema);
 			if (Status != 0)
 				SQLError(Status, TSQLExceptionType.exceptMetaData);
 		}
@@ -760,7 +760,7 @@ namespace Elrevia.Vcl.SqlExpr
 			Elrevia.Vcl.DBXpress.TTransactionDesc TransDesc = default(Elrevia.Vcl.DBXpress.TTransactionDesc);
 			TransDesc.TransactionID = 1;
 			TransDesc.GlobalID = 0;
-			TransDesc.IsolationLevel = FSQLConnection.FTransIsolationLevel;
+			TransDesc.IsolationLevel = FSQLConnection.transIsolationLevel;
 			TransDesc.CustomIsolation = 0;
 			if (Commit)
 				FSQLConnection.Commit(TransDesc);
@@ -948,7 +948,7 @@ namespace Elrevia.Vcl.SqlExpr
 			Elrevia.Vcl.DBXpress.TTransactionDesc TransDesc = default(Elrevia.Vcl.DBXpress.TTransactionDesc);
 			TransDesc.TransactionID = 1;
 			TransDesc.GlobalID = 0;
-			TransDesc.IsolationLevel = FSQLConnection.FTransIsolationLevel;
+			TransDesc.IsolationLevel = FSQLConnection.transIsolationLevel;
 			TransDesc.CustomIsolation = 0;
 			FSQLConnection.StartTransaction(TransDesc);
 		}
@@ -1065,7 +1065,7 @@ namespace Elrevia.Vcl.SqlExpr
 			if ((FCursor == System.IntPtr.Zero))
 			{
 				Elrevia.Vcl.DBXpress.Unit.ISQLCommand_close(FStatement);
-				Unit.StatementList.RemoveCommand(FStatement);
+				Unit.SQLResourceMgr.RemoveCommand(FStatement);
 				FStatementOpen = false;
 				Elrevia.Vcl.Db.Unit.DatabaseError(((Elrevia.Vcl.SqlConst.Unit.SNoCursor)), this);
 			}
@@ -1102,7 +1102,7 @@ namespace Elrevia.Vcl.SqlExpr
 			string FieldName = null;
 			FLDDesc FD = default(FLDDesc);
 			FD = FieldDescs[DescNo];
-			FD.Prepare();
+			FD.CloneArrays();
 			Base = FD.szName;
 			FieldName = Base;
 			I = 0;
@@ -1223,7 +1223,7 @@ namespace Elrevia.Vcl.SqlExpr
 				FieldDef.Attributes = FieldDef.Attributes | ((Elrevia.Vcl.Db.TFieldAttributes.faReadonly));
 			if ((FD.iSubType == 31))
 				FieldDef.Attributes = FieldDef.Attributes | ((Elrevia.Vcl.Db.TFieldAttributes.faFixed));
-			FieldDef.InternalCalcField = FD.bCalcField != 0;
+			FieldDef.InternalCalcField = FD.bCalcField;
 			switch (DataType)
 			{
 				case Elrevia.Vcl.Db.TFieldType.ftADT:
@@ -1299,7 +1299,7 @@ namespace Elrevia.Vcl.SqlExpr
 			if ((FStatement != System.IntPtr.Zero) && FStatementOpen)
 			{
 				Elrevia.Vcl.DBXpress.Unit.ISQLCommand_close(FStatement);
-				Unit.StatementList.RemoveCommand(FStatement);
+				Unit.SQLResourceMgr.RemoveCommand(FStatement);
 			}
 		}
 
@@ -1373,9 +1373,9 @@ namespace Elrevia.Vcl.SqlExpr
 				if ((FParams != null) && (!FGetNextRecordSet))
 				{
 					if ((CommandType == TSQLCommandType.ctStoredProc))
-						Unit.SetProcedureParams(FSQLConnection, FStatement, Params, ProcParams);
+						Unit.SetParamsFromCursor(FSQLConnection, FStatement, Params, ProcParams);
 					else if ((FParams.Count > 0))
-						Unit.SetQueryParams(FSQLConnection, FStatement, Params);
+						Unit.SetSQLParamsFromDataSet(FSQLConnection, FStatement, Params);
 				}
 				if ((FGetNextRecordSet))
 				{
@@ -1445,7 +1445,7 @@ namespace Elrevia.Vcl.SqlExpr
 			{
 				FreeCursor();
 				CloseStatement();
-				Unit.StatementList.RemoveCommand(FStatement);
+				Unit.SQLResourceMgr.RemoveCommand(FStatement);
 				Elrevia.Vcl.DBXpress.Unit.ISQLCommand_release(FStatement);
 				FStatement = System.IntPtr.Zero;
 				if ((FSQLConnection != null) && (FClonedConnection != null))
@@ -1691,46 +1691,46 @@ namespace Elrevia.Vcl.SqlExpr
 			switch (FSchemaInfo.FType)
 			{
 				case TSchemaType.stTables:
-					uint TableScope = Unit.GetTableScope(GetConnection().FTableScope);
+					uint TableScope = Unit.GetSchemaScopes(GetConnection().TableScope);
 					if ((FSchemaInfo.Pattern?.Length ?? 0) == 0)
-						OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getTables(GetConnection().FDBXMetaData, System.IntPtr.Zero, TableScope, out FCursor);
+						OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getTables(GetConnection().MetaData, System.IntPtr.Zero, TableScope, out FCursor);
 					else
-						OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getTables(GetConnection().FDBXMetaData, FSchemaInfo.Pattern, TableScope, out FCursor);
+						OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getTables(GetConnection().MetaData, FSchemaInfo.Pattern, TableScope, out FCursor);
 					break;
 				case TSchemaType.stSysTables:
 					if ((FSchemaInfo.Pattern?.Length ?? 0) == 0)
-						OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getTables(GetConnection().FDBXMetaData, System.IntPtr.Zero, 4u, out FCursor);
+						OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getTables(GetConnection().MetaData, System.IntPtr.Zero, 4u, out FCursor);
 					else
-						OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getTables(GetConnection().FDBXMetaData, FSchemaInfo.Pattern, 4u, out FCursor);
+						OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getTables(GetConnection().MetaData, FSchemaInfo.Pattern, 4u, out FCursor);
 					break;
 				case TSchemaType.stColumns:
-					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getColumns(GetConnection().FDBXMetaData, FSchemaInfo.ObjectName, FSchemaInfo.Pattern, 0u, out FCursor);
+					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getColumns(GetConnection().MetaData, FSchemaInfo.ObjectName, FSchemaInfo.Pattern, 0u, out FCursor);
 					break;
 				case TSchemaType.stProcedures:
-					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_SetOption(GetConnection().FDBXMetaData, TSQLMetaDataOption.eMetaPackageName, FSchemaInfo.PackageName);
+					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_SetOption(GetConnection().MetaData, TSQLMetaDataOption.eMetaPackageName, FSchemaInfo.PackageName);
 					if ((OpStatus == 0))
 					{
 						if ((FSchemaInfo.Pattern?.Length ?? 0) == 0)
-							OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getProcedures(GetConnection().FDBXMetaData, System.IntPtr.Zero, 1u, out FCursor);
+							OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getProcedures(GetConnection().MetaData, System.IntPtr.Zero, 1u, out FCursor);
 						else
-							OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getProcedures(GetConnection().FDBXMetaData, FSchemaInfo.Pattern, 1u, out FCursor);
+							OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getProcedures(GetConnection().MetaData, FSchemaInfo.Pattern, 1u, out FCursor);
 					}
 					break;
 				case TSchemaType.stPackages:
-					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getObjectList(GetConnection().FDBXMetaData, TSQLObjectType.eObjTypePackage, out FCursor);
+					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getObjectList(GetConnection().MetaData, TSQLObjectType.eObjTypePackage, out FCursor);
 					break;
 				case TSchemaType.stProcedureParams:
-					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_SetOption(GetConnection().FDBXMetaData, TSQLMetaDataOption.eMetaPackageName, FSchemaInfo.PackageName);
+					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_SetOption(GetConnection().MetaData, TSQLMetaDataOption.eMetaPackageName, FSchemaInfo.PackageName);
 					if ((OpStatus == 0))
 					{
 						if ((FSchemaInfo.Pattern?.Length ?? 0) == 0)
-							OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getProcedureParams(GetConnection().FDBXMetaData, FSchemaInfo.ObjectName, System.IntPtr.Zero, out FCursor);
+							OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getProcedureParams(GetConnection().MetaData, FSchemaInfo.ObjectName, System.IntPtr.Zero, out FCursor);
 						else
-							OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getProcedureParams(GetConnection().FDBXMetaData, FSchemaInfo.ObjectName, FSchemaInfo.Pattern, out FCursor);
+							OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getProcedureParams(GetConnection().MetaData, FSchemaInfo.ObjectName, FSchemaInfo.Pattern, out FCursor);
 					}
 					break;
 				case TSchemaType.stIndexes:
-					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getIndices(GetConnection().FDBXMetaData, FSchemaInfo.ObjectName, 0u, out FCursor);
+					OpStatus = Elrevia.Vcl.DBXpress.Unit.ISQLMetaData_getIndices(GetConnection().MetaData, FSchemaInfo.ObjectName, 0u, out FCursor);
 					break;
 				case TSchemaType.stNoSchema:
 					break;
@@ -1862,7 +1862,7 @@ namespace Elrevia.Vcl.SqlExpr
 				else if ((OpStatus == 65))
 					DBXError = Elrevia.Vcl.SysUtils.Unit.Format(Elrevia.Vcl.SqlConst.Unit.SDBXError, new object[] { Elrevia.Vcl.SqlConst.Unit.SSQLERROR });
 				else
-					DBXError = Elrevia.Vcl.SysUtils.Unit.Format(Elrevia.Vcl.SqlConst.Unit.SDBXError, new object[] { Unit.DBXErrorMessages[OpStatus] });
+					DBXError = Elrevia.Vcl.SysUtils.Unit.Format(Elrevia.Vcl.SqlConst.Unit.SDBXError, new object[] { Unit.SQLErrorMsgs[OpStatus] });
 			}
 			switch (eType)
 			{
@@ -2100,14 +2100,14 @@ namespace Elrevia.Vcl.SqlExpr
 				case TSQLCommandType.ctTable:
 					// This value is replaced below by the driver's quoted object name.
 					SQLCountQuery = ("select count(*) from ") + GetQuoteChar() + FCommandText + GetQuoteChar();
-					RetCode = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_SetOption(GetConnection().FDBXConnection, TSQLConnectionOption.eConnQualifiedName, CommandText);
+					RetCode = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_SetOption(GetConnection().SQLConnection, TSQLConnectionOption.eConnQualifiedName, CommandText);
 					if (RetCode != 0)
 						SQLError(RetCode, TSQLExceptionType.exceptConnection);
 					Temp = Marshal.AllocHGlobal(256);
 					try
 					{
 						Elrevia.Vcl.DBCommon.Unit.InitializeBuffer(Temp, 256, 0);
-						RetCode = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_GetOption(GetConnection().FDBXConnection, TSQLConnectionOption.eConnQuotedObjectName, Temp, 256, out StrLen);
+						RetCode = Elrevia.Vcl.DBXpress.Unit.ISQLConnection_GetOption(GetConnection().SQLConnection, TSQLConnectionOption.eConnQuotedObjectName, Temp, 256, out StrLen);
 						if (RetCode != 0)
 							SQLError(RetCode, TSQLExceptionType.exceptConnection);
 						SQLCountQuery = ("select count(*) from ") + Marshal.PtrToStringAnsi(Temp);
@@ -2143,7 +2143,7 @@ namespace Elrevia.Vcl.SqlExpr
 					Elrevia.Vcl.Db.Unit.DatabaseError(((Elrevia.Vcl.SqlConst.Unit.SNOTSUPPORTED)), null);
 					break;
 			}
-			FRecordCount = Unit.GetRecordCountFromSQL(SQLCountQuery, FSQLConnection);
+			FRecordCount = Unit.GetDefaultSchemaInt(SQLCountQuery, FSQLConnection);
 			return FRecordCount;
 		}
 
@@ -2207,7 +2207,7 @@ namespace Elrevia.Vcl.SqlExpr
 		/// connection that a clone may depend on. FreeBuffers runs last because it still uses
 		/// FBufferList.
 		/// </summary>
-		public override void Destroy()
+		public override void Dispose()
 		{
 			if (!Disposed_)
 			{
@@ -2227,7 +2227,7 @@ namespace Elrevia.Vcl.SqlExpr
 				FBufferList = TmpBufferList as TDBBufferList;
 				SetConnection(null);
 				Unit.FreeProcParams(ref FProcParams);
-				base.Destroy();
+				base.Dispose();
 				FDataLink.Free();
 				FreeBuffers();
 				Disposed_ = true;
@@ -2260,7 +2260,7 @@ namespace Elrevia.Vcl.SqlExpr
 		public override int GetBlobFieldData(int FieldNo, ref byte[] Buffer)
 		{
 			int Result = 0;
-			Unit.CalculateBlobLength(this, FieldNo);
+			Unit.GetBlobSize(this, FieldNo);
 			if ((FCursor == System.IntPtr.Zero))
 				Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.DBConsts.Unit.SDataSetClosed, this);
 			Elrevia.Delphi.System.LongBool Null = default(Elrevia.Delphi.System.LongBool);
@@ -2312,7 +2312,7 @@ namespace Elrevia.Vcl.SqlExpr
 		/// type. It returns true only if the value is not null. Any nonzero driver status raises.
 		/// BCD values are renormalised to the precision and scale of the bound TField.
 		/// </summary>
-		public override bool GetFieldData(int FieldNo, System.IntPtr Buffer)
+		public override bool GetFieldData(int FieldNo, nint Buffer)
 		{
 			ushort BCDScale = 0;
 			ushort BCDPrecision = 0;
@@ -2364,7 +2364,7 @@ namespace Elrevia.Vcl.SqlExpr
 						}
 						else
 							Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SBadFieldType, new object[] { DataField.FieldName }, null);
-						Unit.NormalizeBcd(Buffer, BCDPrecision, BCDScale);
+						Unit.NormalizeBcdData(Buffer, BCDPrecision, BCDScale);
 						break;
 					case 2:
 						RetCode = Elrevia.Vcl.DBXpress.Unit.ISQLCursor_getDate(FCursor, (ushort)(FieldNo), Buffer, ref Null);
@@ -2383,7 +2383,7 @@ namespace Elrevia.Vcl.SqlExpr
 						RetCode = Elrevia.Vcl.DBXpress.Unit.ISQLCursor_getBytes(FCursor, (ushort)(FieldNo), Buffer, ref Null);
 						break;
 					case 3:
-						Unit.CalculateBlobLength(this, FieldNo);
+						Unit.GetBlobSize(this, FieldNo);
 						// A zero-length blob is reported as null without calling getBlob.
 						if ((CurrentBlobSize == 0))
 							Null = unchecked((Elrevia.Delphi.System.LongBool)(-1));
@@ -2509,7 +2509,7 @@ namespace Elrevia.Vcl.SqlExpr
 			else
 				Check(Elrevia.Vcl.DBXpress.Unit.ISQLCommand_SetOption(FStatement, TSQLCommandOption.eCommStoredProc, 0), TSQLExceptionType.exceptCommand);
 			Check(Elrevia.Vcl.DBXpress.Unit.ISQLCommand_prepare(FStatement, ModifiedSQL, (ushort)ParamCount), TSQLExceptionType.exceptCommand);
-			Unit.StatementList.AddCommand(FStatement);
+			Unit.SQLResourceMgr.AddCommand(FStatement);
 		}
 
 		[Browsable(false)]
@@ -2690,109 +2690,109 @@ namespace Elrevia.Vcl.SqlExpr
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TDataSetNotifyEvent get_BeforeOpen()
 		{
-			return base.BeforeOpen;
+			return base.get_BeforeOpen();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_BeforeOpen(TDataSetNotifyEvent Value)
 		{
-			base.BeforeOpen = Value;
+			base.set_BeforeOpen(Value);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TDataSetNotifyEvent get_AfterOpen()
 		{
-			return base.AfterOpen;
+			return base.get_AfterOpen();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_AfterOpen(TDataSetNotifyEvent Value)
 		{
-			base.AfterOpen = Value;
+			base.set_AfterOpen(Value);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TDataSetNotifyEvent get_BeforeClose()
 		{
-			return base.BeforeClose;
+			return base.get_BeforeClose();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_BeforeClose(TDataSetNotifyEvent Value)
 		{
-			base.BeforeClose = Value;
+			base.set_BeforeClose(Value);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TDataSetNotifyEvent get_AfterClose()
 		{
-			return base.AfterClose;
+			return base.get_AfterClose();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_AfterClose(TDataSetNotifyEvent Value)
 		{
-			base.AfterClose = Value;
+			base.set_AfterClose(Value);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TDataSetNotifyEvent get_BeforeScroll()
 		{
-			return base.BeforeScroll;
+			return base.get_BeforeScroll();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_BeforeScroll(TDataSetNotifyEvent Value)
 		{
-			base.BeforeScroll = Value;
+			base.set_BeforeScroll(Value);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TDataSetNotifyEvent get_AfterScroll()
 		{
-			return base.AfterScroll;
+			return base.get_AfterScroll();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_AfterScroll(TDataSetNotifyEvent Value)
 		{
-			base.AfterScroll = Value;
+			base.set_AfterScroll(Value);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TDataSetNotifyEvent get_BeforeRefresh()
 		{
-			return base.BeforeRefresh;
+			return base.get_BeforeRefresh();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_BeforeRefresh(TDataSetNotifyEvent Value)
 		{
-			base.BeforeRefresh = Value;
+			base.set_BeforeRefresh(Value);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TDataSetNotifyEvent get_AfterRefresh()
 		{
-			return base.AfterRefresh;
+			return base.get_AfterRefresh();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_AfterRefresh(TDataSetNotifyEvent Value)
 		{
-			base.AfterRefresh = Value;
+			base.set_AfterRefresh(Value);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TDataSetNotifyEvent get_OnCalcFields()
 		{
-			return base.OnCalcFields;
+			return base.get_OnCalcFields();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_OnCalcFields(TDataSetNotifyEvent Value)
 		{
-			base.OnCalcFields = Value;
+			base.set_OnCalcFields(Value);
 		}
 
 		[DefaultValue((short)0), Browsable(true)]

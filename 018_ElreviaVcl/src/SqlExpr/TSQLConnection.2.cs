@@ -29,7 +29,7 @@ namespace Elrevia.Vcl.SqlExpr
                 // inheritance checks resolve correctly.
                 this.FClassParent = TCustomConnection.ConnectionClassRef.Prototype;
             }
-            public override object __n44d8890f883820620ec58307(Component AOwner)
+            public override object CreateConnection(Component AOwner)
             {
                 return (object)new TSQLConnection(AOwner);
             }

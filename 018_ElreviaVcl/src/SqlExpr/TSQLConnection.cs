@@ -100,26 +100,26 @@ namespace Elrevia.Vcl.SqlExpr
             if (this.loadParamsOnConnect)
             {
                 this.LoadParamsFromIniFile("");
-                this.driverName = Unit.a(this.connectionName, "DriverName", this.ConnectionRegistryFile);
+                this.driverName = Unit.GetIniToken(this.connectionName, "DriverName", this.ConnectionRegistryFile);
             }
 
             if (string.IsNullOrEmpty(this.driverName))
                 Elrevia.Vcl.Db.Unit.DatabaseError(LoadResourceString("Elrevia.Vcl.SqlConst:SMissingDriverName"), null);
 
             if (this.LoadParamsOnConnect)
-                this.libraryName = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.a(this.driverName, "LibraryName", Unit.GetDriverRegistryFile(this.InState(ComponentStateDesigning))));
+                this.libraryName = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.GetIniToken(this.driverName, "LibraryName", Unit.GetDriverRegistryFile(this.InState(ComponentStateDesigning))));
 
             if (string.IsNullOrEmpty(this.libraryName))
                 Elrevia.Vcl.Db.Unit.DatabaseError(LoadResourceString("Elrevia.Vcl.SqlConst:SMissingDLLName"), this);
 
             if (this.LoadParamsOnConnect)
-                this.vendorLib = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.a(this.driverName, "VendorLib", Unit.GetDriverRegistryFile(false)));
+                this.vendorLib = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.GetIniToken(this.driverName, "VendorLib", Unit.GetDriverRegistryFile(false)));
 
             if (string.IsNullOrEmpty(this.vendorLib))
                 Elrevia.Vcl.Db.Unit.DatabaseError(LoadResourceString("Elrevia.Vcl.SqlConst:SMissingDLLName"), this);
 
             if (this.LoadParamsOnConnect)
-                this.getDriverFunc = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.a(this.driverName, "GetDriverFunc", Unit.GetDriverRegistryFile(false)));
+                this.getDriverFunc = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.GetIniToken(this.driverName, "GetDriverFunc", Unit.GetDriverRegistryFile(false)));
 
             // A blank Database value always raises an error. The message names the missing
             // connection name when ConnectionName is also blank, and otherwise names the missing
@@ -156,7 +156,7 @@ namespace Elrevia.Vcl.SqlExpr
                 else
                 {
                     (this.monitorList.get_Items(0) as TSQLMonitor).SetActive(false);
-                    (this.monitorList.get_Items(0) as TSQLMonitor).dh = null;
+                    (this.monitorList.get_Items(0) as TSQLMonitor).SQLConnection = null;
                 }
             }
         }
@@ -168,8 +168,8 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         internal void FreeSchemaTable(TCustomSQLDataSet dataSet)
         {
-            object obj = dataSet.an;
-            dataSet.an = null;
+            object obj = dataSet.FClonedConnection;
+            dataSet.FClonedConnection = null;
             Elrevia.Delphi.System.TObjectHelper.Free(obj);
             bool saveKeepConnection = this.keepConnection;
             this.keepConnection = true;
@@ -251,7 +251,7 @@ namespace Elrevia.Vcl.SqlExpr
             if (string.IsNullOrEmpty(name))
             {
                 if (this.loadParamsOnConnect || this.InState(ComponentStateLoading))
-                    name = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.a(this.driverName, "LibraryName", this.DriverRegistryFile));
+                    name = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.GetIniToken(this.driverName, "LibraryName", this.DriverRegistryFile));
             }
 
             return name;
@@ -322,7 +322,7 @@ namespace Elrevia.Vcl.SqlExpr
             if (string.IsNullOrEmpty(name))
             {
                 if (this.loadParamsOnConnect || this.InState(ComponentStateLoading))
-                    name = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.a(this.driverName, "VendorLib", this.DriverRegistryFile));
+                    name = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.GetIniToken(this.driverName, "VendorLib", this.DriverRegistryFile));
             }
 
             return name;
@@ -409,7 +409,7 @@ namespace Elrevia.Vcl.SqlExpr
                     return;
 
                 this.Check(Elrevia.Vcl.DBXpress.Unit.ISQLConnection_SetOption(this.sqlConnection, TSQLConnectionOption.eConnCallBack, this.traceCallbackEvent));
-                Unit.ep.AddCallback(this.sqlConnection, this.traceCallbackEvent);
+                Unit.SQLResourceMgr.AddCallback(this.sqlConnection, this.traceCallbackEvent);
                 this.Check(Elrevia.Vcl.DBXpress.Unit.ISQLConnection_SetOption(this.sqlConnection, TSQLConnectionOption.eConnCallBackInfo, this.traceClientInfo));
             }
             else
@@ -418,7 +418,7 @@ namespace Elrevia.Vcl.SqlExpr
                     return;
 
                 this.Check(Elrevia.Vcl.DBXpress.Unit.ISQLConnection_SetOption(this.sqlConnection, TSQLConnectionOption.eConnCallBack, 0));
-                Unit.ep.RemoveCallback(this.sqlConnection);
+                Unit.SQLResourceMgr.RemoveCallback(this.sqlConnection);
                 this.Check(Elrevia.Vcl.DBXpress.Unit.ISQLConnection_SetOption(this.sqlConnection, TSQLConnectionOption.eConnCallBackInfo, 0));
             }
         }
@@ -540,7 +540,7 @@ namespace Elrevia.Vcl.SqlExpr
             if (string.IsNullOrEmpty(value))
                 return;
 
-            string newDriverName = Unit.a(this.connectionName, "DriverName", this.ConnectionRegistryFile);
+            string newDriverName = Unit.GetIniToken(this.connectionName, "DriverName", this.ConnectionRegistryFile);
 
             // The driver name is assigned only when it differs. That keeps SetDriverName from
             // clearing parameters that are loaded on the next line.
@@ -584,9 +584,9 @@ namespace Elrevia.Vcl.SqlExpr
 
             try
             {
-                this.vendorLib = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.a(this.driverName, "VendorLib", this.DriverRegistryFile));
-                this.libraryName = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.a(this.driverName, "LibraryName", this.DriverRegistryFile));
-                this.getDriverFunc = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.a(this.driverName, "GetDriverFunc", this.DriverRegistryFile));
+                this.vendorLib = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.GetIniToken(this.driverName, "VendorLib", this.DriverRegistryFile));
+                this.libraryName = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.GetIniToken(this.driverName, "LibraryName", this.DriverRegistryFile));
+                this.getDriverFunc = Elrevia.Vcl.SysUtils.Unit.Trim(Unit.GetIniToken(this.driverName, "GetDriverFunc", this.DriverRegistryFile));
 
                 if (string.IsNullOrEmpty(this.connectionName))
                     LoadDriverParams(this);
@@ -693,7 +693,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// every step succeeds. The finally block uses that state to tell a failed attempt from a
         /// good one.
         /// </summary>
-        protected override void DoConnect()
+        protected internal override void DoConnect()
         {
             this.CheckLoginParams();
             this.ConnectionState = TConnectionState.csStateConnecting;
@@ -718,7 +718,7 @@ namespace Elrevia.Vcl.SqlExpr
                 // while it connects.
                 this.SetConnectionParams();
                 this.Check(Elrevia.Vcl.DBXpress.Unit.ISQLConnection_connect(this.Connection, Elrevia.Vcl.SysUtils.Unit.Trim(loginParams.get_Values("Database")), loginParams.get_Values("USER_NAME"), loginParams.get_Values("PASSWORD")));
-                Unit.ep.AddConnection(this.sqlConnection);
+                Unit.SQLResourceMgr.AddConnection(this.sqlConnection);
                 short length;
                 // The driver writes its statement limit straight into maxStmtsPerConn.
                 // GetConnectionForStatement reads that value to decide when to clone.
@@ -747,7 +747,7 @@ namespace Elrevia.Vcl.SqlExpr
                 {
                     if (this.sqlConnection != IntPtr.Zero)
                     {
-                        Unit.ep.RemoveConnection(this.sqlConnection);
+                        Unit.SQLResourceMgr.RemoveConnection(this.sqlConnection);
                         Elrevia.Vcl.DBXpress.Unit.ISQLConnection_release(this.sqlConnection);
                         this.sqlConnection = IntPtr.Zero;
                     }
@@ -762,7 +762,7 @@ namespace Elrevia.Vcl.SqlExpr
                             this.sqlDriver = IntPtr.Zero;
                         }
 
-                        Unit.ep.FreeModule(this.SQLDllHandle);
+                        Unit.SQLResourceMgr.FreeModule(this.SQLDllHandle);
                         this.SQLDllHandle = 0;
                     }
                 }
@@ -776,7 +776,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// on disconnect. paramsLoaded is cleared even when no driver was loaded, so the next
         /// connect rereads the configuration file.
         /// </summary>
-        protected override void DoDisconnect()
+        protected internal override void DoDisconnect()
         {
             if (this.sqlDriver != IntPtr.Zero)
             {
@@ -795,7 +795,7 @@ namespace Elrevia.Vcl.SqlExpr
                 if (this.sqlConnection != IntPtr.Zero)
                 {
                     Elrevia.Vcl.DBXpress.Unit.ISQLConnection_disconnect(this.sqlConnection);
-                    Unit.ep.RemoveConnection(this.sqlConnection);
+                    Unit.SQLResourceMgr.RemoveConnection(this.sqlConnection);
                     this.transactionCount = 0;
                     Elrevia.Vcl.DBXpress.Unit.ISQLConnection_release(this.sqlConnection);
                     this.sqlConnection = IntPtr.Zero;
@@ -805,7 +805,7 @@ namespace Elrevia.Vcl.SqlExpr
                 {
                     Elrevia.Vcl.DBXpress.Unit.ISQLDriver_release(this.sqlDriver);
                     this.sqlDriver = IntPtr.Zero;
-                    Unit.ep.FreeModule(this.SQLDllHandle);
+                    Unit.SQLResourceMgr.FreeModule(this.SQLDllHandle);
                     this.SQLDllHandle = 0;
                 }
 
@@ -820,7 +820,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// disconnecting. A handle that exists during DoConnect therefore does not yet count as
         /// connected.
         /// </summary>
-        protected override bool GetConnected()
+        protected internal override bool GetConnected()
         {
             if (this.sqlConnection != IntPtr.Zero)
             {
@@ -844,7 +844,7 @@ namespace Elrevia.Vcl.SqlExpr
             return base.GetDataSet(Index) as TCustomSQLDataSet;
         }
 
-        protected override void Loaded()
+        protected internal override void Loaded()
         {
             base.Loaded();
         }
@@ -861,10 +861,10 @@ namespace Elrevia.Vcl.SqlExpr
             if (this.SQLDllHandle == 0)
                 Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(LoadResourceString("Elrevia.Vcl.SqlConst:SDllLoadError"), new object[1] { this.LibraryName }, null);
 
-            Unit.ep.AddModule(this.SQLDllHandle);
+            Unit.SQLResourceMgr.AddModule(this.SQLDllHandle);
         }
 
-        protected override void Notification(Component AComponent, TOperation Operation)
+        protected internal override void Notification(Component AComponent, TOperation Operation)
         {
             base.Notification(AComponent, Operation);
         }
@@ -976,7 +976,7 @@ namespace Elrevia.Vcl.SqlExpr
             }
         }
 
-        protected override void RegisterClient(object Client, TConnectChangeEvent Event = null)
+        protected internal override void RegisterClient(object Client, TConnectChangeEvent Event = null)
         {
             base.RegisterClient(Client, Event);
         }
@@ -1005,7 +1005,7 @@ namespace Elrevia.Vcl.SqlExpr
                 else if (OpStatus == 65)
                     dbxError = Elrevia.Vcl.SysUtils.Unit.Format(LoadResourceString("Elrevia.Vcl.SqlConst:SDBXError"), new object[1] { LoadResourceString("Elrevia.Vcl.SqlConst:SSQLERROR") });
                 else
-                    dbxError = Elrevia.Vcl.SysUtils.Unit.Format(LoadResourceString("Elrevia.Vcl.SqlConst:SDBXError"), new object[1] { Unit.er[(int)OpStatus] });
+                    dbxError = Elrevia.Vcl.SysUtils.Unit.Format(LoadResourceString("Elrevia.Vcl.SqlConst:SDBXError"), new object[1] { Unit.SQLErrorMsgs[(int)OpStatus] });
             }
 
             switch (eType)
@@ -1067,7 +1067,7 @@ namespace Elrevia.Vcl.SqlExpr
             Elrevia.Vcl.Db.Unit.DatabaseError(errorText, null);
         }
 
-        protected override void UnRegisterClient(object Client)
+        protected internal override void UnRegisterClient(object Client)
         {
             base.UnRegisterClient(Client);
         }
@@ -1169,19 +1169,19 @@ namespace Elrevia.Vcl.SqlExpr
         /// before the base destroy runs. Params are freed afterward. The Disposed_ flag makes a
         /// second call do nothing.
         /// </summary>
-        public override void Destroy()
+        public override void Dispose()
         {
             if (this.Disposed_)
                 return;
 
             base.Destroying();
-            this.d();
+            this.ReleaseMonitors();
             base.Close();
             this.ReleaseMonitors();
             object monitors = this.monitorList;
             Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref monitors);
             this.monitorList = monitors as TList;
-            base.Destroy();
+            base.Dispose();
             object parameters = this.connectionParams;
             Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref parameters);
             this.connectionParams = parameters as TStrings;
@@ -1318,7 +1318,7 @@ namespace Elrevia.Vcl.SqlExpr
 
                 if (Params != null && ((TCollection)Params).Count > 0)
                 {
-                    sqlText = Unit.a(SQL, ((TCollection)Params).Count, this.GetQuoteChar());
+                    sqlText = Unit.ReplaceParams(SQL, ((TCollection)Params).Count, this.GetQuoteChar());
                     paramCount = ((TCollection)Params).Count;
                 }
                 else
@@ -1327,30 +1327,30 @@ namespace Elrevia.Vcl.SqlExpr
                     paramCount = 0;
                 }
 
-                dataSet.ao = sqlText;
+                dataSet.FCommandText = sqlText;
 
                 // Null selects the no-result path. The overload above passes Variants Null() and
                 // frees whatever comes back.
                 if (ResultSet == null)
                 {
-                    dataSet.a(false);
-                    ushort status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_prepare(dataSet.bm, sqlText, (ushort)paramCount);
+                    dataSet.CheckStatement(false);
+                    ushort status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_prepare(dataSet.FStatement, sqlText, (ushort)paramCount);
 
                     if (status != 0)
-                        this.SQLError(status, TSQLExceptionType.exceptCommand, dataSet.bm);
+                        this.SQLError(status, TSQLExceptionType.exceptCommand, dataSet.FStatement);
 
                     if (paramCount > 0)
-                        Unit.a(this, dataSet.bm, Params);
+                        Unit.SetSQLParamsFromDataSet(this, dataSet.FStatement, Params);
 
-                    status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_execute(dataSet.bm, ref dataSet.bo);
-
-                    if (status != 0)
-                        this.SQLError(status, TSQLExceptionType.exceptCommand, dataSet.bm);
-
-                    status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_getRowsAffected(dataSet.bm, ref rows);
+                    status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_execute(dataSet.FStatement, ref dataSet.FCursor);
 
                     if (status != 0)
-                        this.SQLError(status, TSQLExceptionType.exceptCommand, dataSet.bm);
+                        this.SQLError(status, TSQLExceptionType.exceptCommand, dataSet.FStatement);
+
+                    status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_getRowsAffected(dataSet.FStatement, ref rows);
+
+                    if (status != 0)
+                        this.SQLError(status, TSQLExceptionType.exceptCommand, dataSet.FStatement);
 
                     // The unsigned row count is cast to int, so counts above int.MaxValue come out
                     // negative.
@@ -1970,49 +1970,49 @@ namespace Elrevia.Vcl.SqlExpr
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TNotifyEvent get_AfterConnect()
         {
-            return base.AfterConnect;
+            return base.get_AfterConnect();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void set_AfterConnect(TNotifyEvent Value)
         {
-            base.AfterConnect = Value;
+            base.set_AfterConnect(Value);
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TNotifyEvent get_AfterDisconnect()
         {
-            return base.AfterDisconnect;
+            return base.get_AfterDisconnect();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void set_AfterDisconnect(TNotifyEvent Value)
         {
-            base.AfterDisconnect = Value;
+            base.set_AfterDisconnect(Value);
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TNotifyEvent get_BeforeConnect()
         {
-            return base.BeforeConnect;
+            return base.get_BeforeConnect();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void set_BeforeConnect(TNotifyEvent Value)
         {
-            base.BeforeConnect = Value;
+            base.set_BeforeConnect(Value);
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TNotifyEvent get_BeforeDisconnect()
         {
-            return base.BeforeDisconnect;
+            return base.get_BeforeDisconnect();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void set_BeforeDisconnect(TNotifyEvent Value)
         {
-            base.BeforeDisconnect = Value;
+            base.set_BeforeDisconnect(Value);
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
