@@ -1649,6 +1649,8 @@ namespace Elrevia.Vcl.SqlExpr
 							break;
 						Next();
 					}
+					// Back on the record it started from, nothing was found.
+					return false;
 				}
 				return !Eof;
 			}

@@ -604,7 +604,8 @@ namespace Elrevia.Vcl.Db
         /// </summary>
         protected internal virtual void CheckFieldCompatibility(TField Field, TFieldDef FieldDef)
         {
-            if (Unit.FieldTypeTable[(int)Field.DataType] != Unit.FieldTypeTable[(int)FieldDef.DataType])
+            // Types past the end of the table (ftTimeStamp, ftFMTBcd, ...) are their own category.
+            if (((int)Field.DataType < Unit.FieldTypeTable.Length ? Unit.FieldTypeTable[(int)Field.DataType] : Field.DataType) != ((int)FieldDef.DataType < Unit.FieldTypeTable.Length ? Unit.FieldTypeTable[(int)FieldDef.DataType] : FieldDef.DataType))
             {
                 Unit.DatabaseErrorFmt(SystemUnit.LoadResString(typeof(DBConstsUnit), "Elrevia.Vcl.DBConsts:SFieldTypeMismatch"),
                     new object[] { Field.DisplayName, Unit.FieldTypeNames[(int)Field.DataType], Unit.FieldTypeNames[(int)FieldDef.DataType] }, this);

@@ -2,7 +2,7 @@
    ISQLDriver_, ISQLConnection_, ISQLCommand_, ISQLCursor_ and ISQLMetaData_ calls), with one driver behind it:
    the database is an SQLite file (see ../common/sqlstub.c). Values travel in the driver's layouts: strings as
    zero-terminated text, dates as day numbers from 1 Jan 0001 (that day is 1), times as milliseconds of the day,
-   timestamps as the year..fraction record. Stored procedures are rows of SYS_PROCEDURES and
+   date-times as milliseconds from day 0, timestamps as the year..fraction record. Stored procedures are rows of SYS_PROCEDURES and
    SYS_PROCEDURE_PARAMS, as the common core keeps them. */
 #include "../common/sqlstub.h"
 #include <stdint.h>
@@ -209,7 +209,7 @@ static int put_value(sq_stmt *s, int col, int isparam, int type, void *dest, int
       int ms = ((ts.hour * 60 + ts.minute) * 60 + ts.second) * 1000 + (int)ts.fraction;
       if (type == fDATE) memcpy(dest, &day, 4);
       else if (type == fTIME) memcpy(dest, &ms, 4);
-      else { double v = (double)(day - 1) * 86400000.0 + ms; memcpy(dest, &v, 8); }
+      else { double v = (double)day * 86400000.0 + ms; memcpy(dest, &v, 8); }
     }
   } else if (type == fBCD || type == fFMTBCD) {
     return E_NOTSUPPORTED;
@@ -390,9 +390,9 @@ int ISQLCommand_setParameter(command *m, unsigned short n, unsigned short child,
     else if (type == fTIME) time_text(*(const int *)data, b);
     else if (type == fTIMESTAMP) {
       double v = *(const double *)data;
-      int day = (int)(v / 86400000.0) + 1;
+      int day = (int)(v / 86400000.0);
       day_text(day, b); b[10] = ' ';
-      time_text((int)(v - (double)(day - 1) * 86400000.0), b + 11);
+      time_text((int)(v - (double)day * 86400000.0), b + 11);
     } else if (type == fBCD || type == fFMTBCD) bcd_text(data, b);
     else if (k == K_LBIN) { memcpy(b, &len, 4); memcpy(b + 4, data, len); }
     else if (k != K_STR) memcpy(b, data, len);

@@ -1,0 +1,267 @@
+using System;
+using System.IO;
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DBConnAdmin;
+using Elrevia.Vcl.DBXpress;
+using Elrevia.Vcl.SqlExpr;
+using Microsoft.Win32;
+using Elrevia.Delphi.System;
+using Xunit;
+
+namespace Elrevia.Vcl.SqlExpr.Tests
+{
+    /// <summary>
+    /// A database file with two tables and a procedure, and copies of the settings files that the registry
+    /// setting points the components at (the program's own folder is the test runner's).
+    /// </summary>
+    public sealed class Database : IDisposable
+    {
+        const string Key = @"Software\Elrevia\BDS\dbExpress";
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "dbx" + Guid.NewGuid().ToString("N"));
+        public string File => Path.Combine(Folder, "test.db");
+        public string Connections => Path.Combine(Folder, "dbxconnections.ini");
+        /// <summary>The tests' folder, where the driver library and the shipped settings files are.</summary>
+        public static readonly string Home = Path.GetDirectoryName(typeof(Database).Assembly.Location);
+        public static readonly string Library = Path.Combine(Home, "DbxIntf.dll");
+
+        public Database()
+        {
+            Directory.CreateDirectory(Folder);
+            System.IO.File.WriteAllText(Path.Combine(Folder, "dbxdrivers.ini"), System.IO.File.ReadAllText(Path.Combine(Home, "dbxdrivers.ini")).Replace("LibraryName=DbxIntf.dll", "LibraryName=" + Library));
+            System.IO.File.WriteAllText(Connections, System.IO.File.ReadAllText(Path.Combine(Home, "dbxconnections.ini")).Replace("Database=example.db", "Database=" + File));
+            using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Key))
+            {
+                key.SetValue("Driver Registry File", Path.Combine(Folder, "dbxdrivers.ini"));
+                key.SetValue("Connection Registry File", Connections);
+            }
+            System.IO.File.WriteAllBytes(File, new byte[0]);
+            TSQLConnection c = Open();
+            foreach (string sql in new[] {
+                "CREATE TABLE ITEM (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE, MADE DATE, AT TIME, STAMP TIMESTAMP, NOTE TEXT)",
+                "CREATE UNIQUE INDEX ITEM_NAME ON ITEM (NAME)",
+                "CREATE TABLE LOG (TEXT VARCHAR(10))",
+                "INSERT INTO ITEM (ID, NAME, PRICE, NOTE) VALUES (1, 'bolt', 0.5, 'small'), (2, 'nut', 0.25, NULL), (3, 'gear', 12, 'large')",
+                "INSERT INTO SYS_PROCEDURES VALUES ('PRICE_OF', 'SELECT NAME, PRICE * ?2 FROM ITEM WHERE ID = ?1')",
+                "INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('PRICE_OF', 'ID', 1, 'IN', 'INTEGER'), ('PRICE_OF', 'COUNT', 2, 'IN', 'INTEGER'), " +
+                "('PRICE_OF', 'NAME', 3, 'OUT', 'VARCHAR(20)'), ('PRICE_OF', 'TOTAL', 4, 'OUT', 'DOUBLE')" })
+                c.ExecuteDirect(sql);
+            c.Connected = false;
+        }
+
+        /// <summary>Connects through the named connection of the settings file.</summary>
+        public TSQLConnection Open()
+        {
+            var c = new TSQLConnection(null) { ConnectionName = "SQLiteConnection", LoadParamsOnConnect = true, LoginPrompt = false };
+            c.Connected = true;
+            return c;
+        }
+
+        public void Dispose()
+        {
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(Key, false);
+            Directory.Delete(Folder, true);
+        }
+    }
+
+    public class SqlExprTests : IClassFixture<Database>
+    {
+        readonly Database db;
+        public SqlExprTests(Database db) { this.db = db; }
+
+        static TSQLQuery Query(TSQLConnection c, string sql)
+        {
+            var q = new TSQLQuery(null) { SQLConnection = c };
+            q.SQL.Text = sql;
+            return q;
+        }
+
+        [Fact]
+        public void ConnectsThroughTheNamedConnectionAndWithParametersInCode()
+        {
+            TSQLConnection named = db.Open();
+            Assert.True(named.Connected);
+            Assert.Equal(db.File, named.Params.get_Values("Database"));
+            named.Connected = false;
+
+            var coded = new TSQLConnection(null) { DriverName = "SQLite", LibraryName = Database.Library, VendorLib = "libsqlite3.so.0", LoginPrompt = false };
+            coded.Params.set_Values("Database", db.File);
+            coded.Connected = true;
+            Assert.True(coded.Connected);
+            coded.Connected = false;
+            coded.Params.set_Values("Database", db.File + ".missing");
+            var e = Assert.ThrowsAny<EDatabaseError>(() => coded.Connected = true);
+            Assert.Contains("SSQLServerError", e.Message);
+            Assert.False(coded.Connected);
+        }
+
+        [Fact]
+        public void QueryWithParametersReadsRowsAndExecSQLCountsThem()
+        {
+            TSQLConnection c = db.Open();
+            TSQLQuery q = Query(c, "SELECT ID, NAME, PRICE FROM ITEM WHERE PRICE < :LIMIT ORDER BY ID");
+            Assert.Equal(1, q.Params.Count);
+            q.ParamByName("LIMIT").AsFloat = 1;
+            q.Open();
+            Assert.Equal(TFieldType.ftString, q.FieldByName("NAME").DataType);
+            Assert.Equal(1, q.FieldByName("ID").AsInteger);
+            Assert.Equal("bolt", q.FieldByName("NAME").AsString);
+            q.Next();
+            Assert.Equal(0.25, q.FieldByName("PRICE").AsFloat);
+            q.Next();
+            Assert.True(q.Eof);
+            q.Close();
+
+            q.SQL.Text = "INSERT INTO LOG (TEXT) VALUES (:T)";
+            q.ParamByName("T").AsString = "one";
+            Assert.Equal(1, q.ExecSQL());
+            q.SQL.Text = "UPDATE LOG SET TEXT = :T WHERE TEXT = :OLD";
+            q.ParamByName("T").AsString = "two";
+            q.ParamByName("OLD").AsString = "none";
+            Assert.Equal(0, q.ExecSQL());
+            c.ExecuteDirect("DELETE FROM LOG");
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void DatesTimesTimeStampsAndMemosTravelBothWays()
+        {
+            TSQLConnection c = db.Open();
+            TSQLQuery q = Query(c, "UPDATE ITEM SET MADE = :D, AT = :T, STAMP = :S WHERE ID = 3");
+            q.ParamByName("D").AsDate = TDateTime.FromDateTime(new DateTime(2024, 2, 29));
+            q.ParamByName("T").AsTime = TDateTime.FromDateTime(new DateTime(1899, 12, 30, 13, 45, 10));
+            q.ParamByName("S").AsDateTime = TDateTime.FromDateTime(new DateTime(2001, 12, 31, 23, 59, 58));
+            Assert.Equal(1, q.ExecSQL());
+            q.SQL.Text = "SELECT MADE, AT, STAMP, NOTE FROM ITEM WHERE ID = 3";
+            q.Open();
+            Assert.Equal(new DateTime(2024, 2, 29), q.FieldByName("MADE").AsDateTime.ToDateTime());
+            Assert.Equal("13:45:10", q.FieldByName("AT").AsDateTime.ToDateTime().ToString("HH:mm:ss"));
+            Assert.Equal(new DateTime(2001, 12, 31, 23, 59, 58), q.FieldByName("STAMP").AsDateTime.ToDateTime());
+            Assert.Equal(TFieldType.ftMemo, q.FieldByName("NOTE").DataType);
+            Assert.Equal("large", q.FieldByName("NOTE").AsString);
+            q.Close();
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void TableReadsInIndexOrderAndLocates()
+        {
+            TSQLConnection c = db.Open();
+            var t = new TSQLTable(null) { SQLConnection = c, TableName = "ITEM", IndexName = "ITEM_NAME" };
+            t.Open();
+            var names = new TStringList();
+            for (; !t.Eof; t.Next()) names.Add(t.FieldByName("NAME").AsString);
+            Assert.Equal("bolt,gear,nut", names.CommaText);
+            Assert.Equal(3, t.RecordCount);
+            Assert.True(t.Locate("NAME", "GE", TLocateOptions.loCaseInsensitive | TLocateOptions.loPartialKey));
+            Assert.Equal(3, t.FieldByName("ID").AsInteger);
+            Assert.False(t.Locate("NAME", "washer", 0));
+            t.Close();
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void StoredProcedureFillsItsOutputParameters()
+        {
+            TSQLConnection c = db.Open();
+            var p = new TSQLStoredProc(null) { SQLConnection = c, StoredProcName = "PRICE_OF" };
+            Assert.Equal(4, p.Params.Count);
+            Assert.Equal(TParamType.ptOutput, p.ParamByName("TOTAL").ParamType);
+            p.ParamByName("ID").AsInteger = 3;
+            p.ParamByName("COUNT").AsInteger = 4;
+            p.ExecProc();
+            Assert.Equal("gear", p.ParamByName("NAME").AsString);
+            Assert.Equal(48.0, p.ParamByName("TOTAL").AsFloat);
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void MetadataNamesTablesFieldsIndexesAndProcedures()
+        {
+            TSQLConnection c = db.Open();
+            var list = new TStringList();
+            c.GetTableNames(list, false);
+            Assert.Equal("ITEM,LOG", list.CommaText);
+            c.GetTableNames(list, true);
+            Assert.Contains("SYS_PROCEDURES", list.CommaText);
+            c.GetFieldNames("ITEM", list);
+            Assert.Equal("ID,NAME,PRICE,MADE,AT,STAMP,NOTE", list.CommaText);
+            c.GetIndexNames("ITEM", list);
+            Assert.Equal("ITEM_NAME,PK_ITEM", list.CommaText);
+            c.GetProcedureNames(list);
+            Assert.Equal("PRICE_OF", list.CommaText);
+            var t = new TSQLTable(null) { SQLConnection = c, TableName = "ITEM" };
+            Assert.Equal(2, t.GetKeyFieldNames(list));
+            Assert.Equal("NAME,ID", list.CommaText);
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void TransactionsCommitAndRollBack()
+        {
+            TSQLConnection c = db.Open();
+            var desc = new TTransactionDesc { TransactionID = 1 };
+            c.StartTransaction(desc);
+            Assert.True(c.InTransaction);
+            c.ExecuteDirect("INSERT INTO LOG VALUES ('gone')");
+            c.Rollback(desc);
+            c.StartTransaction(desc);
+            c.ExecuteDirect("INSERT INTO LOG VALUES ('kept')");
+            c.Commit(desc);
+            Assert.False(c.InTransaction);
+            Assert.Throws<EDatabaseError>(() => c.Commit(desc));
+            TSQLQuery q = Query(c, "SELECT TEXT FROM LOG");
+            q.Open();
+            Assert.Equal("kept", q.FieldByName("TEXT").AsString);
+            q.Next();
+            Assert.True(q.Eof);
+            q.Close();
+            c.ExecuteDirect("DELETE FROM LOG");
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void MonitorTracesTheStatementsOfItsConnection()
+        {
+            TSQLConnection c = db.Open();
+            var m = new TSQLMonitor(null) { SQLConnection = c };
+            m.Active = true;
+            c.ExecuteDirect("DELETE FROM LOG");
+            var d = new TTransactionDesc { TransactionID = 1 };
+            c.StartTransaction(d);
+            c.Rollback(d);
+            m.Active = false;
+            c.ExecuteDirect("SELECT 1");
+            Assert.Equal("\"DELETE FROM LOG\",\"BEGIN TRANSACTION\",ROLLBACK", m.get_TraceList().CommaText);
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void ConnectionAdminListsAndEditsConnections()
+        {
+            IConnectionAdmin admin = Elrevia.Vcl.DBConnAdmin.Unit.GetConnectionAdmin();
+            var list = new TStringList();
+            Assert.Equal(1, admin.GetDriverNames(list));
+            Assert.Equal("SQLite", list[0]);
+            admin.AddConnection("Copy", "SQLite");
+            admin.GetConnectionParams("Copy", list);
+            Assert.Equal("SQLite", list.get_Values("DriverName"));
+            Assert.Equal(-1, list.IndexOfName("GetDriverFunc"));
+            list.set_Values("Database", db.File);
+            admin.ModifyConnection("Copy", list);
+            admin.RenameConnection("Copy", "Moved");
+            Assert.Equal(2, admin.GetConnectionNames(list, "sqlite"));
+            Assert.Equal(0, admin.GetConnectionNames(list, "Other"));
+            ((IDisposable)admin).Dispose();
+
+            var c = new TSQLConnection(null) { ConnectionName = "Moved", LoadParamsOnConnect = true, LoginPrompt = false };
+            c.Connected = true;
+            Assert.True(c.Connected);
+            c.Connected = false;
+            admin = Elrevia.Vcl.DBConnAdmin.Unit.GetConnectionAdmin();
+            admin.DeleteConnection("Moved");
+            Assert.Equal(1, admin.GetConnectionNames(list, ""));
+            ((IDisposable)admin).Dispose();
+        }
+    }
+}
