@@ -38,7 +38,7 @@ namespace Elrevia.Vcl.SqlExpr.Tests
             System.IO.File.WriteAllBytes(File, new byte[0]);
             TSQLConnection c = Open();
             foreach (string sql in new[] {
-                "CREATE TABLE ITEM (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE, MADE DATE, AT TIME, STAMP TIMESTAMP, NOTE TEXT)",
+                "CREATE TABLE ITEM (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE, MADE DATE, AT TIME, STAMP TIMESTAMP, NOTE TEXT, PIC BLOB)",
                 "CREATE UNIQUE INDEX ITEM_NAME ON ITEM (NAME)",
                 "CREATE TABLE LOG (TEXT VARCHAR(10))",
                 "INSERT INTO ITEM (ID, NAME, PRICE, NOTE) VALUES (1, 'bolt', 0.5, 'small'), (2, 'nut', 0.25, NULL), (3, 'gear', 12, 'large')",
@@ -124,21 +124,42 @@ namespace Elrevia.Vcl.SqlExpr.Tests
         }
 
         [Fact]
-        public void DatesTimesTimeStampsAndMemosTravelBothWays()
+        public void ExecuteBindsNamedParametersOutsideQuotedTextAndReportsErrors()
         {
             TSQLConnection c = db.Open();
-            TSQLQuery q = Query(c, "UPDATE ITEM SET MADE = :D, AT = :T, STAMP = :S WHERE ID = 3");
+            var ps = new TParams();
+            ps.CreateParam(TFieldType.ftString, "T", TParamType.ptInput).AsString = "x:y";
+            Assert.Equal(1, c.Execute("INSERT INTO LOG (TEXT) SELECT :T WHERE ':T' <> ''", ps));
+            TSQLQuery q = Query(c, "SELECT TEXT FROM LOG");
+            q.Open();
+            Assert.Equal("x:y", q.FieldByName("TEXT").AsString);
+            q.Close();
+            q.SQL.Text = "SELECT * FROM MISSING";
+            Assert.ThrowsAny<EDatabaseError>(() => q.Open());
+            Assert.False(q.Active);
+            c.ExecuteDirect("DELETE FROM LOG");
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void DatesTimesTimeStampsMemosAndBlobsTravelBothWays()
+        {
+            TSQLConnection c = db.Open();
+            TSQLQuery q = Query(c, "UPDATE ITEM SET MADE = :D, AT = :T, STAMP = :S, PIC = :P WHERE ID = 3");
             q.ParamByName("D").AsDate = TDateTime.FromDateTime(new DateTime(2024, 2, 29));
             q.ParamByName("T").AsTime = TDateTime.FromDateTime(new DateTime(1899, 12, 30, 13, 45, 10));
             q.ParamByName("S").AsDateTime = TDateTime.FromDateTime(new DateTime(2001, 12, 31, 23, 59, 58));
+            q.ParamByName("P").AsBlob = "gear\u0001bytes";
             Assert.Equal(1, q.ExecSQL());
-            q.SQL.Text = "SELECT MADE, AT, STAMP, NOTE FROM ITEM WHERE ID = 3";
+            q.SQL.Text = "SELECT MADE, AT, STAMP, NOTE, PIC FROM ITEM WHERE ID = 3";
             q.Open();
             Assert.Equal(new DateTime(2024, 2, 29), q.FieldByName("MADE").AsDateTime.ToDateTime());
             Assert.Equal("13:45:10", q.FieldByName("AT").AsDateTime.ToDateTime().ToString("HH:mm:ss"));
             Assert.Equal(new DateTime(2001, 12, 31, 23, 59, 58), q.FieldByName("STAMP").AsDateTime.ToDateTime());
             Assert.Equal(TFieldType.ftMemo, q.FieldByName("NOTE").DataType);
             Assert.Equal("large", q.FieldByName("NOTE").AsString);
+            Assert.Equal(TFieldType.ftBlob, q.FieldByName("PIC").DataType);
+            Assert.Equal("gear\u0001bytes", q.FieldByName("PIC").AsString);
             q.Close();
             c.Connected = false;
         }
@@ -185,7 +206,7 @@ namespace Elrevia.Vcl.SqlExpr.Tests
             c.GetTableNames(list, true);
             Assert.Contains("SYS_PROCEDURES", list.CommaText);
             c.GetFieldNames("ITEM", list);
-            Assert.Equal("ID,NAME,PRICE,MADE,AT,STAMP,NOTE", list.CommaText);
+            Assert.Equal("ID,NAME,PRICE,MADE,AT,STAMP,NOTE,PIC", list.CommaText);
             c.GetIndexNames("ITEM", list);
             Assert.Equal("ITEM_NAME,PK_ITEM", list.CommaText);
             c.GetProcedureNames(list);

@@ -1285,7 +1285,7 @@ namespace Elrevia.Vcl.SqlExpr
 
         public int Execute([In] string SQL, TParams Params)
         {
-            object ResultSet = Elrevia.Vcl.Variants.Unit.Null();
+            object ResultSet = null;
             int rowsAffected = this.Execute(SQL, Params, ref ResultSet);
 
             if (ResultSet != null)
@@ -1329,7 +1329,7 @@ namespace Elrevia.Vcl.SqlExpr
 
                 dataSet.FCommandText = sqlText;
 
-                // Null selects the no-result path. The overload above passes Variants Null() and
+                // Null selects the no-result path. The overload above passes null and
                 // frees whatever comes back.
                 if (ResultSet == null)
                 {
