@@ -454,7 +454,7 @@ namespace Elrevia.Vcl.SqlExpr {
                     // the named index looked up in the metadata. If both are empty there is no
                     // order by.
                     orderFields=GetTableIndexFields(this,IndexFieldNames,IndexName);
-                    // Prefixes the table with FSchemaName and a dot only when FSchemaName is non-empty. Unit.a is
+                    // Prefixes the table with FSchemaName and a dot only when FSchemaName is non-empty. Unit.AddQuoteCharToObjectName is
                     // given the quote character, so the whole name is passed through it.
                     if (!String.IsNullOrEmpty(FSchemaName)) l.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),FSchemaName+"."+tableName,quote)); else l.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),tableName,quote));
                     if (!String.IsNullOrEmpty(orderFields)) {

@@ -374,7 +374,7 @@ int ISQLCommand_setParameter(command *m, unsigned short n, unsigned short child,
   b = m->buf[n - 1] = calloc(1, (len > 64 ? len : 64) + 8);
   m->type[n - 1] = type;
   switch (type) {
-  case fZSTRING: k = K_STR; if (data && !isnull) memcpy(b, data, strnlen(data, len > 0 ? (size_t)len : 65536)); len = (int)strlen(b); break;
+  case fZSTRING: k = K_STR; if (data && !isnull && len > 0) memcpy(b, data, strnlen(data, len)); len = (int)strlen(b); break;
   case fBOOL: case fINT16: case fUINT16: k = K_I16; len = 2; break;
   case fINT32: case fUINT32: k = K_I32; len = 4; break;
   case fINT64: k = K_I64; len = 8; break;
