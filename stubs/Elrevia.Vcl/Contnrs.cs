@@ -5,8 +5,6 @@ using Elrevia.Vcl.Classes;
 
 namespace Elrevia.Vcl.Contnrs
 {
-    public class Unit { }
-
     public class TObjectList : TList
     {
         public TObjectList() : this(true) { }
@@ -30,4 +28,9 @@ namespace Elrevia.Vcl.Contnrs
             public virtual object CreateInstance(bool AOwnsObjects) => new TObjectList(AOwnsObjects);
         }
     }
+}
+
+namespace Elrevia.Vcl.Contnrs
+{
+    public partial class Unit { }
 }

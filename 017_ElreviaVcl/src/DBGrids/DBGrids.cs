@@ -81,15 +81,15 @@ namespace Elrevia.Vcl.DBGrids
 
 			// The grid flag is forced on for the layout pass and restored in finally, so an
 			// exception cannot leave it changed.
-			oldValue = FGrid.he;
-			FGrid.he = true;
+			oldValue = FGrid.FLayoutFromDataset;
+			FGrid.FLayoutFromDataset = true;
 			try
 			{
 				FGrid.LayoutChanged();
 			}
 			finally
 			{
-				FGrid.he = oldValue;
+				FGrid.FLayoutFromDataset = oldValue;
 			}
 			base.LayoutChanged();
 		}
@@ -104,7 +104,7 @@ namespace Elrevia.Vcl.DBGrids
 				// Pending edits are pushed to the grid only when Modified was called since the
 				// last data, record or activation change.
 				if (FModified)
-					FGrid.j();
+					FGrid.UpdateData();
 				FModified = false;
 			}
 			finally
@@ -119,7 +119,7 @@ namespace Elrevia.Vcl.DBGrids
 		
 		protected internal override void DataSetChanged()
 		{
-			FGrid.b();
+			FGrid.DataChanged();
 			FModified = false;
 		}
 		
@@ -134,14 +134,14 @@ namespace Elrevia.Vcl.DBGrids
 			{
 				FGrid.SelectedField = Field;
 				// The editor is shown only if the grid accepted the field as selected.
-				if (Object.Equals(FGrid.SelectedField, Field) && FGrid.a())
+				if (Object.Equals(FGrid.SelectedField, Field) && FGrid.AcquireFocus())
 					FGrid.ShowEditor();
 			}
 		}
 		
 		protected internal override void EditingChanged()
 		{
-			FGrid.c();
+			FGrid.EditingChanged();
 		}
 		
 		protected internal int GetMappedIndex(int ColIndex)
@@ -154,7 +154,7 @@ namespace Elrevia.Vcl.DBGrids
 		
 		protected internal override void RecordChanged(Elrevia.Vcl.Db.TField Field)
 		{
-			FGrid.a(Field);
+			FGrid.RecordChanged(Field);
 			FModified = false;
 		}
 		
