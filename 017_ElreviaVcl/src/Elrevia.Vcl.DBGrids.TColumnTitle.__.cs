@@ -180,7 +180,7 @@ namespace Elrevia.Vcl
 					return GetAlignment();
 				}
 				set {
-					a(value);
+					SetAlignment(value);
 				}
 			}
 			public bool stored_Alignment() {
@@ -202,7 +202,7 @@ namespace Elrevia.Vcl
 					return GetColor();
 				}
 				set {
-					a(value);
+					SetColor(value);
 				}
 			}
 			public bool stored_Color() {
@@ -264,7 +264,7 @@ namespace Elrevia.Vcl
 				return TObjectHelper.ClassInfo(Self);
 			}
 			public static bool InheritsFrom(TColumnTitle.ay Self, TClass AClass) {
-				return TObjectHelper.InheritsFrom(Self, AClass);
+				return TObjectHelper.InheritsFrom(Self, (ClassReference)(object)AClass);
 			}
 			public static ms.Reflection.MemberInfo MethodAddress(TColumnTitle.ay Self, [ms.Runtime.InteropServices.InAttribute()] string AName) {
 				return TObjectHelper.MethodAddress(Self, AName);

@@ -2205,7 +2205,7 @@ namespace Elrevia.Vcl
                 get => GetFieldCount();
             }
             /// <summary>Method TCustomDBGrid.get_Fields</summary>
-            public TField get_Fields(int FieldIndex) => GetMappedField(FieldIndex);
+            public TField get_Fields(int FieldIndex) => FDataLink.GetFields(FieldIndex);
             /// <summary>Property TCustomDBGrid.SelectedField</summary>
             [Browsable(false)]
             public TField SelectedField

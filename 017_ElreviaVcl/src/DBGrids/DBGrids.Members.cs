@@ -15,6 +15,7 @@ namespace Elrevia.Vcl.DBGrids
     public partial class TColumn
     {
         internal TColumnTitle gj;
+        protected internal bool Disposed_;
 
         public TColumn(TCollection Collection) : base(Collection)
         {
@@ -51,6 +52,7 @@ namespace Elrevia.Vcl.DBGrids
     /// <summary>The values a title keeps, their setters (each marks the value as set), and its class reference.</summary>
     public partial class TColumnTitle
     {
+        protected internal bool Disposed_;
         internal TColumn ga;
         internal string gb = "";
         internal TFont gc;
@@ -73,6 +75,100 @@ namespace Elrevia.Vcl.DBGrids
     /// <summary>The grid's parts that the first commit does not hold: its constructor and the arrows of expandable titles.</summary>
     public partial class TCustomDBGrid
     {
+        internal TDBGridColumns FColumns;
+
+        /// <summary>Moves to raw column RawCol (kept within the data columns); with a Direction, hidden columns are stepped over that way. The old column is exited and the new one entered.</summary>
+        protected internal void MoveCol(int RawCol, int Direction)
+        {
+            FDataLink.UpdateData();
+            if (RawCol >= ColCount) RawCol = ColCount - 1;
+            if (RawCol < FIndicatorOffset) RawCol = FIndicatorOffset;
+            if (Direction != 0)
+            {
+                while (RawCol < ColCount && RawCol >= FIndicatorOffset && get_ColWidths(RawCol) <= 0) RawCol += Direction;
+                if (RawCol >= ColCount || RawCol < FIndicatorOffset) return;
+            }
+            int oldCol = Col;
+            if (RawCol == oldCol) return;
+            if (!FInColExit)
+            {
+                FInColExit = true;
+                try { ColExit(); } finally { FInColExit = false; }
+                if (Col != oldCol) return;
+            }
+            if ((FOptions & TDBGridOptions.dgAlwaysShowEditor) == 0) HideEditor();
+            base.Col = RawCol;
+            ColEnter();
+        }
+
+        /// <summary>
+        /// Binds the columns to the fields the data link maps: default columns are made anew, one for each mapped field;
+        /// customized columns keep their places and take the field of their name (none when the dataset has none).
+        /// </summary>
+        static void ResetColumnFieldBindings(TCustomDBGrid Grid)
+        {
+            TGridDataLink link = Grid.FDataLink;
+            if (Grid.FColumns.State == TDBGridColumnsState.csDefault)
+            {
+                Grid.FColumns.BeginUpdate();
+                try
+                {
+                    Grid.FColumns.Clear();
+                    if (link.Active)
+                        for (int i = 0; i < link.FFieldCount; i++)
+                        {
+                            TField field = link.GetFields(i);
+                            if (field == null) continue;
+                            TColumn column = Grid.FColumns.InternalAdd();
+                            column.Field = field;
+                        }
+                }
+                finally { Grid.FColumns.EndUpdate(); }
+            }
+            else
+                for (int i = 0; i < Grid.FColumns.Count; i++)
+                    Grid.FColumns[i].Field = link.Active ? link.GetFields(i) : null;
+        }
+
+        /// <summary>Lays each column's width and tab stop on the grid's raw columns; the indicator column is narrow and no tab stop.</summary>
+        protected internal virtual void SetColumnAttributes()
+        {
+            for (int i = 0; i < FColumns.Count; i++)
+            {
+                TColumn column = FColumns[i];
+                int raw = DataToRawColumn(i);
+                set_ColWidths(raw, column.Showing ? column.Width : -1);
+                set_TabStops(raw, column.Showing && !column.ReadOnly && FDataLink.Active && column.Field != null
+                    && column.Field.FieldKind != TFieldKind.fkCalculated && !Unit.IsFieldReadOnly(column.Field));
+            }
+            if ((FOptions & TDBGridOptions.dgIndicator) != 0)
+            {
+                set_ColWidths(0, Unit.IndicatorWidth);
+                set_TabStops(0, false);
+            }
+        }
+
+        // The grid's events read and written through accessor methods, as the published grid calls them.
+        protected internal TDBGridClickEvent get_OnCellClick() => FOnCellClick;
+        protected internal void set_OnCellClick(TDBGridClickEvent Value) => FOnCellClick = Value;
+        protected internal TDBGridClickEvent get_OnTitleClick() => FOnTitleClick;
+        protected internal void set_OnTitleClick(TDBGridClickEvent Value) => FOnTitleClick = Value;
+        protected internal TNotifyEvent get_OnColEnter() => FOnColEnter;
+        protected internal void set_OnColEnter(TNotifyEvent Value) => FOnColEnter = Value;
+        protected internal TNotifyEvent get_OnColExit() => FOnColExit;
+        protected internal void set_OnColExit(TNotifyEvent Value) => FOnColExit = Value;
+        protected internal TMovedEvent get_OnColumnMoved() => FOnColumnMoved;
+        protected internal void set_OnColumnMoved(TMovedEvent Value) => FOnColumnMoved = Value;
+        protected internal TDrawDataCellEvent get_OnDrawDataCell() => FOnDrawDataCell;
+        protected internal void set_OnDrawDataCell(TDrawDataCellEvent Value) => FOnDrawDataCell = Value;
+        protected internal TDrawColumnCellEvent get_OnDrawColumnCell() => FOnDrawColumnCell;
+        protected internal void set_OnDrawColumnCell(TDrawColumnCellEvent Value) => FOnDrawColumnCell = Value;
+        protected internal TNotifyEvent get_OnEditButtonClick() => FOnEditButtonClick;
+        protected internal void set_OnEditButtonClick(TNotifyEvent Value) => FOnEditButtonClick = Value;
+
+        /// <summary>The class reference of a grid class: Create makes a grid of the class it stands for.</summary>
+        public class TCustomDBGridClass : TComponentClassRef { }
+
         public TCustomDBGrid(Component AOwner) : base(AOwner)
         {
             Unit.AcquireScratchBitmap();
@@ -97,6 +193,20 @@ namespace Elrevia.Vcl.DBGrids
             FBookmarks = new TBookmarkList(this);
             HideEditor();
         }
+    }
+
+    /// <summary>The direction a column's selection moves when it is expanded (right) or collapsed (left).</summary>
+    internal static class z
+    {
+        internal static readonly int[] a = { -1, 1 };
+    }
+
+    /// <summary>A component that holds a column collection, so that columns stream to and from a file as a form does.</summary>
+    public class TColumnsWrapper : Component
+    {
+        public TColumnsWrapper(Component AOwner) { TComponentHelper.Create(this, AOwner); }
+        public TDBGridColumns Columns { get; set; }
+        public void Free() => TObjectHelper.Free(this);
     }
 
     /// <summary>The expand arrow of a title, by right-to-left and expanded: DFCS_SCROLLLEFT (2) or DFCS_SCROLLRIGHT (3).</summary>
@@ -130,7 +240,7 @@ namespace Elrevia.Vcl.DBGrids
         }
         public string CurrentRow()
         {
-            if (!FGrid.DataLink.Active) throw new EInvalidGridOperation(Elrevia.Delphi.System.Unit.LoadResString(typeof(VDBConsts.Unit), VDBConsts.Unit.sDataSetClosed));
+            if (!FGrid.DataLink.Active) throw new EInvalidGridOperation(Elrevia.Delphi.System.Unit.LoadResString(typeof(VDBConsts.Unit), DBConsts.Unit.SDataSetClosed));
             return DataSet.Bookmark;
         }
         public bool CurrentRowSelected

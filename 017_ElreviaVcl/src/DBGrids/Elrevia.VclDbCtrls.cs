@@ -314,7 +314,7 @@ namespace Elrevia.Vcl.DBGrids
                FExpanded                     = Value;
                Changed (true);
                if ((Grid != null) && WasShowing && !Grid.Columns[Grid.SelectedIndex].Showing)
-                  Grid.a (Grid.Col, (System.Int32)z.a [FExpanded?1:0]);
+                  Grid.MoveCol (Grid.Col, (System.Int32)z.a [FExpanded?1:0]);
                }
          }
 
@@ -598,7 +598,7 @@ namespace Elrevia.Vcl.DBGrids
                Obj                   = FPickList;
                Elrevia.Vcl.SysUtils.Unit.FreeAndNil (ref Obj);
                FPickList             = Obj as Elrevia.Vcl.Classes.TStrings;
-               base.Destroy ();
+               base.Dispose ();
                Disposed_             = true;
                }
          }
@@ -890,7 +890,7 @@ namespace Elrevia.Vcl.DBGrids
          }
          set
          {
-            a(value);
+            SetColor(value);
          }
       }
       public System.Boolean stored_Color()
