@@ -44,7 +44,9 @@ namespace Elrevia.Vcl.Buttons
         protected internal override void MouseUp(TMouseButton Button, TShiftState Shift, int X, int Y)
         {
             base.MouseUp(Button, Shift, X, Y);
-            if (FState == TButtonState.bsDown) FState = TButtonState.bsUp;
+            if (FState != TButtonState.bsDown) return;
+            FState = TButtonState.bsUp;
+            if (X >= 0 && Y >= 0 && X < FWidth && Y < FHeight) Click();
         }
         protected internal override void Click() => base.Click();
         protected internal override void Paint()

@@ -511,6 +511,7 @@ namespace Elrevia.Vcl.Controls
         public virtual void WMLButtonDown(ref TWMMouse Message)
         {
             SendCancelMode(this);
+            CallDefault(Message.OriginalMessage);
             if ((FControlStyle & TControlStyle.csCaptureMouse) != 0) MouseCapture = true;
             if ((FControlStyle & TControlStyle.csClickEvents) != 0) FControlState |= TControlState.csClicked;
             FControlState |= TControlState.csLButtonDown;
@@ -520,6 +521,7 @@ namespace Elrevia.Vcl.Controls
         public virtual void WMLButtonDblClk(ref TWMMouse Message)
         {
             SendCancelMode(this);
+            CallDefault(Message.OriginalMessage);
             if ((FControlStyle & TControlStyle.csCaptureMouse) != 0) MouseCapture = true;
             if ((FControlStyle & TControlStyle.csClickEvents) != 0) DblClick();
             DoMouseDown(Message, TMouseButton.mbLeft, TShiftState.ssDouble);
@@ -527,6 +529,7 @@ namespace Elrevia.Vcl.Controls
         [MessageMethod((int)M.WM_LBUTTONUP)]
         public virtual void WMLButtonUp(ref TWMMouse Message)
         {
+            CallDefault(Message.OriginalMessage);
             if ((FControlStyle & TControlStyle.csCaptureMouse) != 0) MouseCapture = false;
             FControlState &= ~TControlState.csLButtonDown;
             if ((FControlState & TControlState.csClicked) != 0)
@@ -537,9 +540,9 @@ namespace Elrevia.Vcl.Controls
             DoMouseUp(Message, TMouseButton.mbLeft);
         }
         [MessageMethod((int)M.WM_RBUTTONDOWN)]
-        public virtual void WMRButtonDown(ref TWMMouse Message) => DoMouseDown(Message, TMouseButton.mbRight, 0);
+        public virtual void WMRButtonDown(ref TWMMouse Message) { CallDefault(Message.OriginalMessage); DoMouseDown(Message, TMouseButton.mbRight, 0); }
         [MessageMethod((int)M.WM_RBUTTONUP)]
-        public virtual void WMRButtonUp(ref TWMMouse Message) => DoMouseUp(Message, TMouseButton.mbRight);
+        public virtual void WMRButtonUp(ref TWMMouse Message) { CallDefault(Message.OriginalMessage); DoMouseUp(Message, TMouseButton.mbRight); }
         [MessageMethod((int)M.WM_MOUSEMOVE)]
         public virtual void WMMouseMove(ref TWMMouse Message)
         {
@@ -747,10 +750,12 @@ namespace Elrevia.Vcl.Controls
         public uint WindowHandle { get => FHandle; set => FHandle = value; }
         public bool HandleAllocated() => FHandle != 0;
         public void HandleNeeded() { if (FHandle == 0) { FParent?.HandleNeeded(); CreateHandle(); } }
+        /// <summary>Makes the window, then the windows of the visible children, as showing a window does.</summary>
         protected internal virtual void CreateHandle()
         {
             if (FHandle != 0) return;
             CreateWnd();
+            foreach (TControl c in FControls.ToArray()) if (c is TWinControl w && w.FVisible) w.HandleNeeded();
         }
         protected internal virtual void CreateParams(ref TCreateParams Params)
         {
@@ -814,6 +819,7 @@ namespace Elrevia.Vcl.Controls
             if (AControl.FParentFont) { AControl.FFont.Assign(FFont); AControl.FParentFont = true; }
             if (AControl.FParentColor) AControl.FColor = FColor;
             Perform(M.CM_CONTROLCHANGE, W.KeepObject(AControl), 1);
+            if (FHandle != 0 && AControl is TWinControl child && child.FVisible) child.HandleNeeded();
             Realign();
         }
         public void RemoveControl(TControl AControl)
@@ -1072,7 +1078,8 @@ namespace Elrevia.Vcl.Controls
         public virtual void WMKeyUp(ref TWMKey Message)
         {
             ushort key = Message.CharCode;
-            if ((FControlStyle & TControlStyle.csNoStdEvents) == 0) KeyUp(ref key, Forms.Unit.KeyDataToShiftState(Message.KeyData));
+            if ((FControlStyle & TControlStyle.csNoStdEvents) == 0) { KeyUp(ref key, Forms.Unit.KeyDataToShiftState(Message.KeyData)); Message.CharCode = key; }
+            if (key != 0) CallDefault(Message.OriginalMessage);
         }
         [MessageMethod((int)M.WM_CHAR)]
         public virtual void WMChar(ref TWMKey Message)

@@ -5,6 +5,8 @@ using Elrevia.Vcl.Controls;
 using Elrevia.Vcl.DBCtrls;
 using Elrevia.Vcl.Db;
 using Elrevia.Vcl.Forms;
+using Elrevia.Vcl.DBGrids;
+using Elrevia.Vcl.StdCtrls;
 using Xunit;
 using M = Elrevia.Vcl.Messages.Unit;
 using W = Elrevia.Vcl.Windows.Unit;
@@ -60,5 +62,162 @@ public class DataControlTests
         id.SetFocus();
         data.Post();
         Assert.Equal("Bruno", data.FieldByName("NAME").AsString);
+    }
+
+    /// <summary>Keys to the control that has the focus, as the keyboard sends them.</summary>
+    internal static void TypeToFocus(string text)
+    {
+        foreach (char ch in text) W.SendMessage(W.GetFocus(), (uint)M.WM_CHAR, ch, 0);
+    }
+
+    internal static void KeyToFocus(ushort key)
+    {
+        W.SendMessage(W.GetFocus(), (uint)M.WM_KEYDOWN, key, 0);
+        W.SendMessage(W.GetFocus(), (uint)M.WM_KEYUP, key, 0);
+    }
+
+    /// <summary>A click in the middle of a control.</summary>
+    internal static void Click(TControl control)
+    {
+        int at = (control.Width / 2) | ((control.Height / 2) << 16);
+        control.Perform(M.WM_LBUTTONDOWN, 1, at);
+        control.Perform(M.WM_LBUTTONUP, 0, at);
+    }
+
+    [Fact]
+    public void NavigatorButtonsMoveInsertDeleteCancelAndPost()
+    {
+        TADONETConnector data = Employees();
+        var source = new TDataSource(null) { DataSet = data };
+        var form = new TForm(null, 0, 0);
+        var nav = new TDBNavigator(form) { Parent = form, DataSource = source, ConfirmDelete = false };
+        var name = new TDBEdit(form) { Parent = form, DataSource = source, DataField = "NAME", Top = 40 };
+        form.Show();
+        TControl Button(TNavigateBtn b) => nav.get_Controls((int)b);
+
+        Assert.False(Button(TNavigateBtn.nbPrior).Enabled);
+        Click(Button(TNavigateBtn.nbLast));
+        Assert.Equal("Chen", name.Text);
+        Assert.False(Button(TNavigateBtn.nbNext).Enabled);
+        Click(Button(TNavigateBtn.nbPrior));
+        Assert.Equal("Brian", name.Text);
+
+        Click(Button(TNavigateBtn.nbInsert));
+        Assert.Equal(TDataSetState.dsInsert, data.State);
+        Assert.True(Button(TNavigateBtn.nbPost).Enabled);
+        Click(Button(TNavigateBtn.nbCancel));
+        Assert.Equal(3, data.RecordCount);
+
+        Click(Button(TNavigateBtn.nbInsert));
+        data.FieldByName("ID").AsInteger = 13;
+        name.SetFocus();
+        Type(name, "Dora");
+        Click(Button(TNavigateBtn.nbPost));
+        Assert.Equal(4, data.RecordCount);
+        Assert.True(data.Locate("NAME", "Dora", 0));
+
+        Click(Button(TNavigateBtn.nbDelete));
+        Assert.Equal(3, data.RecordCount);
+        Assert.False(data.Locate("NAME", "Dora", 0));
+    }
+
+    [Fact]
+    public void CheckBoxFollowsTheFieldAndSpaceTogglesIt()
+    {
+        TADONETConnector data = Employees();
+        var source = new TDataSource(null) { DataSet = data };
+        var form = new TForm(null, 0, 0);
+        var active = new TDBCheckBox(form) { Parent = form, DataSource = source, DataField = "ACTIVE" };
+        form.Show();
+        Assert.True(active.Checked);
+        data.Next();
+        Assert.False(active.Checked);
+        active.SetFocus();
+        KeyToFocus(' ');
+        Assert.True(active.Checked);
+        data.Post();
+        Assert.True(data.FieldByName("ACTIVE").AsBoolean);
+    }
+
+    [Fact]
+    public void RequiredFieldLeftEmptyIsRefused()
+    {
+        TADONETConnector data = Employees();
+        var source = new TDataSource(null) { DataSet = data };
+        var form = new TForm(null, 0, 0);
+        var name = new TDBEdit(form) { Parent = form, DataSource = source, DataField = "NAME" };
+        form.Show();
+        data.Insert();
+        data.FieldByName("ID").AsInteger = 20;
+        Assert.ThrowsAny<EDatabaseError>(() => data.Post());
+        Assert.Equal(TDataSetState.dsInsert, data.State);
+        name.SetFocus();
+        TypeToFocus("Eve");
+        data.Post();
+        Assert.Equal("Eve", data.FieldByName("NAME").AsString);
+    }
+
+    internal static TADONETConnector Departments()
+    {
+        var t = new DataTable("DEPTS");
+        t.Columns.Add("ID", typeof(int));
+        t.Columns.Add("NAME", typeof(string));
+        t.Rows.Add(1, "Sales");
+        t.Rows.Add(2, "Research");
+        t.AcceptChanges();
+        var c = new TADONETConnector(null) { DataTable = t, IndexFieldNames = "ID" };
+        c.Open();
+        return c;
+    }
+
+    [Fact]
+    public void LookupComboBoxShowsTheListFieldAndAKeyChoosesTheNextOne()
+    {
+        TADONETConnector data = Employees();
+        var source = new TDataSource(null) { DataSet = data };
+        var depts = new TDataSource(null) { DataSet = Departments() };
+        var form = new TForm(null, 0, 0);
+        var dept = new TDBLookupComboBox(form) { Parent = form, DataSource = source, DataField = "DEPT_ID", ListSource = depts, KeyField = "ID", ListField = "NAME" };
+        form.Show();
+        Assert.Equal("Sales", dept.Text);
+        data.Next();
+        Assert.Equal("Research", dept.Text);
+        data.Prior();
+        dept.SetFocus();
+        KeyToFocus(W.VK_DOWN);
+        Assert.Equal("Research", dept.Text);
+        data.Post();
+        Assert.Equal(2, data.FieldByName("DEPT_ID").AsInteger);
+    }
+
+    [Fact]
+    public void GridFollowsTheDatasetAndItsEditorEditsACell()
+    {
+        TADONETConnector data = Employees();
+        var source = new TDataSource(null) { DataSet = data };
+        var form = new TForm(null, 0, 0) { Width = 400, Height = 300 };
+        var grid = new TDBGrid(form) { Parent = form, DataSource = source, Width = 380, Height = 200 };
+        form.Show();
+        Assert.Equal(4, grid.get_Columns().Count);
+        Assert.Equal("NAME", grid.get_Columns()[1].Field.FieldName);
+        Assert.Equal(5, grid.ColCount);
+        Assert.Equal(4, grid.RowCount);
+
+        grid.SetFocus();
+        KeyToFocus(W.VK_DOWN);
+        Assert.Equal("Brian", data.FieldByName("NAME").AsString);
+        grid.SelectedIndex = 1;
+        TypeToFocus("Bo");
+        Assert.True(grid.EditorMode);
+        Assert.Equal("Bo", grid.InplaceEditor.Text);
+        KeyToFocus(W.VK_RETURN);
+        data.Post();
+        Assert.Equal("Bo", data.FieldByName("NAME").AsString);
+
+        data.Append();
+        data.FieldByName("ID").AsInteger = 14;
+        data.FieldByName("NAME").AsString = "Fay";
+        data.Post();
+        Assert.Equal(5, grid.RowCount);
     }
 }

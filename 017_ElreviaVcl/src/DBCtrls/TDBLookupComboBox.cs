@@ -305,7 +305,7 @@ namespace Elrevia.Vcl.DBCtrls
         {
             // Recomputes the shown text and alignment from the current key. An unmatched key or
             // inactive list gives empty, left-justified text.
-            if (FLookupMode)
+            if (lookupMode)
             {
                 FText = dataField.DisplayText;
                 FAlignment = dataField.Alignment;

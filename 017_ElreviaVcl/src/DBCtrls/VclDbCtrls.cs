@@ -933,7 +933,7 @@ namespace Elrevia.Vcl.DBCtrls
 			dataLink.control = this;
 			listLink = new TListSourceLink();
 			listLink.control = this;
-			listFields = new TObjectList();
+			listFields = new TObjectList(false);
 			keyValue = Variants.Unit.Null();
 		}
 

@@ -389,7 +389,7 @@ namespace Elrevia.Vcl.DBGrids
          // A null value frees the pick list. The next read of PickList creates a new empty list.
          if (Value == null)
             {
-            FPickList.Free ();
+            FPickList?.Free ();
             FPickList                   = null;
             }
          else
@@ -797,7 +797,7 @@ namespace Elrevia.Vcl.DBGrids
          FAssignedValues              = (TColumnValues)0;
          RefreshDefaultFont ();
          // The pick list is freed rather than cleared; the PickList getter recreates it on demand.
-         FPickList.Free ();
+         FPickList?.Free ();
          FPickList                    = null;
          ButtonStyle                  = TColumnButtonStyle.cbsAuto;
          Changed (FontWasSet);
