@@ -1059,7 +1059,7 @@ namespace Elrevia.Vcl.Controls
         [MessageMethod((int)M.WM_KEYDOWN)]
         public virtual void WMKeyDown(ref TWMKey Message)
         {
-            if (DoKeyDown(Message)) return;
+            if (DoKeyDown(Message)) { Message.Result = 1; return; }
             ushort key = Message.CharCode;
             if (key == 9 || key == 13 || key == 27 || (key >= 33 && key <= 40))
             {
@@ -1069,7 +1069,7 @@ namespace Elrevia.Vcl.Controls
                 if (!wanted)
                 {
                     Forms.TCustomForm form = Forms.Unit.GetParentForm(this);
-                    if (form != null && form.Perform(M.CM_DIALOGKEY, key, Message.KeyData) != 0) return;
+                    if (form != null && form.Perform(M.CM_DIALOGKEY, key, Message.KeyData) != 0) { Message.Result = 1; return; }
                 }
             }
             CallDefault(Message.OriginalMessage);

@@ -160,7 +160,7 @@ namespace Elrevia.Vcl.Forms
             set
             {
                 if (FActiveControl == value) return;
-                if (value != null && (value == this || Unit.GetParentForm(value) != this || !value.CanFocus())) throw new EInvalidOperation("Cannot focus a disabled or invisible window");
+                if (value != null && (value == this || Unit.GetParentForm(value) != this || (ComponentState & TComponentState.csLoading) == 0 && !value.CanFocus())) throw new EInvalidOperation("Cannot focus a disabled or invisible window");
                 if (FShowing && value != null) FocusControl(value); else FActiveControl = value;
             }
         }
@@ -169,19 +169,25 @@ namespace Elrevia.Vcl.Forms
             if (!FShowing) { FActiveControl = Control; return; }
             if (Control.CanFocus()) W.SetFocus(Control.Handle);
         }
-        /// <summary>The focus moves: the control that had it gets CM_EXIT, the new one CM_ENTER (an exception in CM_EXIT keeps the focus where it was).</summary>
+        /// <summary>
+        /// The focus moves: each control that had it and does not hold the new one gets CM_EXIT, from the inside out (an
+        /// exception there keeps the focus where it was); then each control that now holds it and did not before gets
+        /// CM_ENTER, from the outside in.
+        /// </summary>
         public virtual bool SetFocusedControl(TWinControl Control)
         {
             if (FFocusedControl == Control) return true;
             TWinControl old = FFocusedControl;
-            if (old != null && old != this)
+            for (TWinControl c = old; c != null && c != this && !c.ContainsControl(Control); c = c.FParent)
             {
-                try { old.Perform(M.CM_EXIT, 0, 0); }
+                try { c.Perform(M.CM_EXIT, 0, 0); }
                 catch { W.SetFocus(old.Handle); throw; }
             }
             FFocusedControl = Control;
-            FActiveControl = Control == this ? FActiveControl : Control;
-            if (Control != null && Control != this) Control.Perform(M.CM_ENTER, 0, 0);
+            if (Control != this) FActiveControl = Control;
+            var entered = new List<TWinControl>();
+            for (TWinControl c = Control; c != null && c != this && (old == null || !c.ContainsControl(old)); c = c.FParent) entered.Insert(0, c);
+            foreach (TWinControl c in entered) c.Perform(M.CM_ENTER, 0, 0);
             return true;
         }
         public TWinControl FocusedControl => FFocusedControl;

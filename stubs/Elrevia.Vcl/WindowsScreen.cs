@@ -95,7 +95,7 @@ namespace Elrevia.Vcl.Windows
         public const uint SRCCOPY = 0xCC0020, MF_STRING = 0, MF_SEPARATOR = 0x800, CS_VREDRAW = 1, CS_HREDRAW = 2;
         public const uint WS_BORDER = 0x800000, WS_CLIPCHILDREN = 0x2000000, WS_EX_CLIENTEDGE = 0x200;
         public const int HS_BDIAGONAL = 3;
-        public const ushort VK_BACK = 8, VK_TAB = 9, VK_RETURN = 13, VK_SHIFT = 16, VK_CONTROL = 17, VK_MENU = 18, VK_ESCAPE = 27,
+        public const ushort VK_BACK = 8, VK_TAB = 9, VK_RETURN = 13, VK_SPACE = 32, VK_SHIFT = 16, VK_CONTROL = 17, VK_MENU = 18, VK_ESCAPE = 27,
             VK_PRIOR = 33, VK_NEXT = 34, VK_END = 35, VK_HOME = 36, VK_LEFT = 37, VK_UP = 38, VK_RIGHT = 39, VK_DOWN = 40,
             VK_INSERT = 45, VK_DELETE = 46, VK_F2 = 113, VK_F4 = 115;
 
@@ -313,6 +313,20 @@ namespace Elrevia.Vcl.Windows
         public static short GetKeyState(int nVirtKey) => 0;
         public static uint ActivateKeyboardLayout(uint hkl, uint Flags) => hkl;
         public static bool MessageBeep(uint uType) => true;
+        /// <summary>
+        /// A key pressed (or, with KEYEVENTF_KEYUP (2), released) on the keyboard: the window with the focus gets
+        /// WM_KEYDOWN and, when no control took the key as it went down (a result of 0), the character it types
+        /// (Backspace, Tab, Enter, Escape, Space, digits and letters) as WM_CHAR; then WM_KEYUP when released.
+        /// </summary>
+        public static void keybd_event(byte bVk, byte bScan, uint dwFlags, UIntPtr dwExtraInfo)
+        {
+            uint window = focus;
+            if ((dwFlags & 2) != 0) { SendMessage(window, Messages.Unit.WM_KEYUP, bVk, unchecked((int)0xC0000001)); return; }
+            if (SendMessage(window, Messages.Unit.WM_KEYDOWN, bVk, 1) != 0) return;
+            char ch = bVk == VK_BACK || bVk == VK_TAB || bVk == VK_RETURN || bVk == VK_ESCAPE || bVk == VK_SPACE ? (char)bVk
+                : bVk >= '0' && bVk <= '9' ? (char)bVk : bVk >= 'A' && bVk <= 'Z' ? char.ToLower((char)bVk) : '\0';
+            if (ch != 0 && ObjectOf((int)window) != null) SendMessage(window, Messages.Unit.WM_CHAR, ch, 1);
+        }
         public static uint SetTimer(uint hWnd, uint nIDEvent, uint uElapse, object lpTimerFunc) => nIDEvent;
         public static bool KillTimer(uint hWnd, uint uIDEvent) => true;
         public static uint LoadCursor(uint hInstance, int lpCursorName) => 0;

@@ -35,12 +35,6 @@ public class DataControlTests
         foreach (char ch in text) control.Perform(M.WM_CHAR, ch, 0);
     }
 
-    internal static void Key(TWinControl control, ushort key)
-    {
-        control.Perform(M.WM_KEYDOWN, key, 0);
-        control.Perform(M.WM_KEYUP, key, 0);
-    }
-
     [Fact]
     public void EditShowsTheRecordAndWhatIsTypedIsPostedToTheField()
     {
@@ -70,10 +64,11 @@ public class DataControlTests
         foreach (char ch in text) W.SendMessage(W.GetFocus(), (uint)M.WM_CHAR, ch, 0);
     }
 
+    /// <summary>A key pressed and released on the keyboard.</summary>
     internal static void KeyToFocus(ushort key)
     {
-        W.SendMessage(W.GetFocus(), (uint)M.WM_KEYDOWN, key, 0);
-        W.SendMessage(W.GetFocus(), (uint)M.WM_KEYUP, key, 0);
+        W.keybd_event((byte)key, 0, 0, UIntPtr.Zero);
+        W.keybd_event((byte)key, 0, 2, UIntPtr.Zero);
     }
 
     /// <summary>A click in the middle of a control.</summary>
