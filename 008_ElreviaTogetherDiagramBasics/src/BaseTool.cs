@@ -13,13 +13,13 @@ namespace Elrevia.Together.DiagramBasics
 	{
 		private string toolType;
 		/// <summary>
-		/// Starts at (0,0); nothing in this class moves it, so subclasses read it through
+		/// Starts at (0,0); MouseDown moves it to the pointer, and subclasses read it through
 		/// getAnchor.
 		/// </summary>
 		private Point anchor     = new Point(); //"the position from where the tool has been activated"
 		private IDiagramView diagramView;
 		/// <summary>
-		/// False until a subclass or caller sets it; deactivate and MouseUp both clear it.
+		/// False until MouseDown, a subclass or a caller sets it; deactivate and MouseUp both clear it.
 		/// </summary>
 		private bool activatable = false;
 
@@ -62,6 +62,15 @@ namespace Elrevia.Together.DiagramBasics
 		public virtual void deactivate()
 		{
 			this.Activatable = false;
+		}
+
+		/// <summary>
+		/// Pressing the mouse activates the tool from the pointer's position (the anchor).
+		/// </summary>
+		public virtual void MouseDown(MouseEventArgs evt)
+		{
+			this.anchor = new Point(evt.X, evt.Y);
+			this.Activatable = true;
 		}
 
 		public virtual void MouseDrag(MouseEventArgs evt){}

@@ -6,6 +6,7 @@ using Elrevia.Together.DiagramBasics.Viewmap;
 using Elrevia.Together.DiagramBasics.InplaceEditor;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.Core;
+using Elrevia.Together.CoreResources;
 using System.Reflection;
 
 namespace Elrevia.Together.DiagramBasics
@@ -30,16 +31,16 @@ namespace Elrevia.Together.DiagramBasics
             if (blnSetupMode)
             {
                 // Action Extension Provider
-                ActionExtensionProvider _objActionExtensionProvider = new ActionExtensionProvider();
+                ActionExtensionProvider _objSetupActionExtensionProvider = new ActionExtensionProvider();
                 // The provider is registered before it is filled. The three BaseActions calls then
                 // add to the same instance that is already registered.
-                registerExtensionProvider("Module.ExtType.Action", _objActionExtensionProvider);
+                registerExtensionProvider("Module.ExtType.Action", _objSetupActionExtensionProvider);
                 // register action group
-                BaseActions.RegisterActionGroups(_objActionExtensionProvider);
+                BaseActions.RegisterActionGroups(_objSetupActionExtensionProvider);
                 // register action
-                BaseActions.RegisterActions(_objActionExtensionProvider);
+                BaseActions.RegisterActions(_objSetupActionExtensionProvider);
                 // register action information
-                BaseActions.RegisterActionInfos(_objActionExtensionProvider);
+                BaseActions.RegisterActionInfos(_objSetupActionExtensionProvider);
                 // Returning here keeps setup mode from creating the resource and diagram providers
                 // below.
                 return;

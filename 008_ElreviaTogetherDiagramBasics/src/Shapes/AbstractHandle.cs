@@ -16,6 +16,16 @@ namespace Elrevia.Together.DiagramBasics.Shapes
 		private bool enabled = false;
 		private Size size;
 
+		/// <summary>
+		/// A handle of the given shape, enabled, HANDLESIZE square.
+		/// </summary>
+		protected AbstractHandle(IShape owner)
+		{
+			this.owner = owner;
+			this.enabled = true;
+			this.size = new Size(HANDLESIZE, HANDLESIZE);
+		}
+
 		public abstract Point Location
 		{
 			get;

@@ -436,6 +436,20 @@ namespace Elrevia.Together.DiagramBasics.Shapes
 		#endregion
 
 		#region Event Category Handling
+
+		// Change categories (bits of the event category).
+		public const int SHAPE_CHANGED_LOCATION = 1;
+		public const int SHAPE_CHANGED_SIZE = 2;
+		public const int SHAPE_CHANGED_APPEARANCE = 4;
+		public const int SHAPE_CHANGED_SHAPES = 16;
+		public const int SHAPE_CHANGED_NEED_LAYOUT = 32;
+		public const int SHAPE_CHANGED_NEED_NOTIFY_USERS = 256;
+
+		// Requests a shape sends to its container (ShapeRequest.SHOW is 1).
+		public const int SHAPE_REQUEST_EXPAND = 2;
+
+		// Bit of IDiagramGraphics.Mode: compartments are painted as separator lines.
+		public const int PAINT_MODE_SEPARATORS = 16;
 		
 		protected int ShapeEventCategory
 		{

@@ -1,0 +1,360 @@
+// Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), actions namespaces: the actions
+// that modules register (AbstractAction, the base they derive from), the registry that holds them with
+// their groups and infos, the contexts they are applied in, and the toolbox's selected action. The
+// contexts are made from the host's active diagram: its selected elements are the subjects.
+using System;
+using System.Collections;
+using System.Reflection;
+using Elrevia.Together.OpenAPI3.Actions.Utils;
+using Elrevia.Together.OpenAPI3.Diagram;
+using Elrevia.Together.OpenAPI3.Diagram.Element;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+
+namespace Elrevia.Together.OpenAPI3.Actions
+{
+	public enum ActionKind
+	{
+		MODIFY_MODEL_EXISTING_ELEMENTS,
+		CREATE_SUBJECT,
+		CREATE_RELATION,
+		NODE_CREATION,
+		LINK_CREATION,
+	}
+
+	public enum ActionUseArea
+	{
+		DIAGRAM,
+		DIAGRAM_MENU,
+		DIAGRAM_TOOL_BAR,
+		PALETTE,
+		TRAY_GUI,
+		MenuArea,
+		InvokingToolbar,
+		DiagramPopupMenu,
+	}
+
+	public enum ActionUIResource
+	{
+		TEXT,
+		TEXT_TOOL_BAR,
+		TOOLTIP_TOOL_BAR,
+		ICON_16X16,
+		ICON_24X24,
+		CREATION_TOOL,
+	}
+
+	public interface IActionGroup
+	{
+		string Id { get; }
+	}
+
+	public interface IActionContext
+	{
+		/// <summary>The first subject, or the diagram when nothing is selected.</summary>
+		Element Subject { get; }
+		ElementEnumeration Subjects { get; }
+		/// <summary>The diagram the context is in (parameter "$diagram" when given).</summary>
+		ReferenceCollection Diagram { get; }
+		/// <summary>The template of the element to create (parameter "$template").</summary>
+		Entity Template { get; }
+		ActionUseArea UseArea { get; }
+		object GetParameter(string sName);
+	}
+
+	public interface IAction
+	{
+		string Id { get; }
+		ActionKind Kind { get; }
+		bool IsApplicable(IActionContext objContext);
+		bool CanApply(IActionContext objContext);
+		bool Apply(IActionContext objContext);
+		bool CanAcceptParticipant(IActionContext objContext, Element objParticipant, string sRole);
+	}
+
+	public abstract class AbstractAction : IAction
+	{
+		/// <summary>What an action is: its id, kind, texts and icons, where it is offered and its
+		/// keyboard shortcut.</summary>
+		public class ActionInitializer
+		{
+			public ActionInitializer()
+			{
+				UIDescriptor = new Hashtable();
+				UseAreas = new ArrayList();
+				Subjects = new ArrayList();
+			}
+
+			public string Id { get; set; }
+			public ActionKind Kind { get; set; }
+			public Hashtable UIDescriptor { get; private set; }
+			public ArrayList UseAreas { get; private set; }
+			/// <summary>The metaclasses the action is offered on; empty for any.</summary>
+			public ArrayList Subjects { get; private set; }
+			public int MenuPriority { get; set; }
+			public int ToolbarPriority { get; set; }
+			public int ShortcutCode { get; set; }
+		}
+
+		protected Assembly m_ResourceAssembly;
+		protected string m_sMenuGroupName;
+		protected string m_sToolbarGroupName;
+		private ActionInitializer m_initializer = new ActionInitializer();
+
+		protected AbstractAction()
+		{
+		}
+
+		protected AbstractAction(ActionInitializer objInitializer)
+		{
+			m_initializer = objInitializer;
+		}
+
+		protected AbstractAction(ActionInitializer objInitializer, Assembly objAssembly, string sMenuGroupName, string sToolbarGroupName) : this(objInitializer)
+		{
+			m_ResourceAssembly = objAssembly;
+			m_sMenuGroupName = sMenuGroupName;
+			m_sToolbarGroupName = sToolbarGroupName;
+		}
+
+		public string Id { get { return m_initializer.Id; } }
+		public ActionKind Kind { get { return m_initializer.Kind; } }
+		public ActionInitializer Initializer { get { return m_initializer; } }
+
+		public bool IsApplicable(IActionContext objContext) { return DoIsApplicable(objContext); }
+		public bool CanApply(IActionContext objContext) { return DoCanApply(objContext); }
+		public bool Apply(IActionContext objContext) { return DoApply(objContext); }
+		public bool CanAcceptParticipant(IActionContext objContext, Element objParticipant, string sRole) { return DoCanAcceptParticipant(objContext, objParticipant, sRole); }
+		public IActionGroup GetMenuGroup() { return DoGetMenuGroup(); }
+		public IActionGroup GetToolbarGroup() { return DoGetToolbarGroup(); }
+
+		/// <summary>A context with a subject, one subject unless the action takes several, each
+		/// of a metaclass the action is offered on (by its initializer's subjects and by the
+		/// registry's infos for its id, when there are any).</summary>
+		protected bool StandardIsApplicable(IActionContext objContext)
+		{
+			if (objContext == null || objContext.Subject == null)
+				return false;
+			int nCount = 0;
+			ElementEnumeration subjects = objContext.Subjects;
+			while (subjects != null && subjects.hasMoreElements())
+			{
+				Element subject = subjects.next();
+				nCount++;
+				if (!IsOfferedOn(subject.getPropertyValue("$metaclass")))
+					return false;
+			}
+			return nCount == 0 ? IsOfferedOn(objContext.Subject.getPropertyValue("$metaclass")) : nCount == 1 || DoCanProcessSeveralSubjects();
+		}
+
+		private bool IsOfferedOn(string sMetaclass)
+		{
+			if (m_initializer.Subjects.Count > 0 && !m_initializer.Subjects.Contains(sMetaclass))
+				return false;
+			IList metaclasses = ActionsAccess.ActionRegistry == null ? null : ActionsAccess.ActionRegistry.GetInfoMetaclasses(Id);
+			return metaclasses == null || metaclasses.Contains(sMetaclass);
+		}
+
+		protected virtual bool DoIsApplicable(IActionContext objContext) { return StandardIsApplicable(objContext); }
+		protected virtual bool DoCanApply(IActionContext objContext) { return IsApplicable(objContext); }
+		protected abstract bool DoApply(IActionContext objContext);
+		protected virtual bool DoCanProcessSeveralSubjects() { return false; }
+		protected virtual bool DoCanAcceptParticipant(IActionContext objContext, Element objParticipant, string sRole) { return false; }
+
+		protected virtual IActionGroup DoGetMenuGroup()
+		{
+			return m_sMenuGroupName == null ? null : ActionsAccess.ActionRegistry.GetGroup(m_sMenuGroupName);
+		}
+
+		protected virtual IActionGroup DoGetToolbarGroup()
+		{
+			return m_sToolbarGroupName == null ? null : ActionsAccess.ActionRegistry.GetGroup(m_sToolbarGroupName);
+		}
+	}
+
+	public interface IActionRegistry
+	{
+		IAction GetAction(string sId);
+		/// <summary>The actions of this shortcut offered in this area.</summary>
+		IAction[] GetActions(int nShortcut, ActionUseArea enArea);
+		IActionGroup GetGroup(string sId);
+		/// <summary>The metaclasses the infos for this action id name; null when there is no info.</summary>
+		IList GetInfoMetaclasses(string sId);
+	}
+
+	public interface IActionContextCreator
+	{
+		IActionContext CreateContext(ActionUseArea enArea);
+		IActionContext CreateDiagramContextForToolbox(ReferenceCollection objDiagram);
+		void AddContextParameters(IActionContext objContext, Hashtable objParameters);
+	}
+
+	public interface IToolboxPane
+	{
+		void Reset();
+	}
+
+	public interface IToolboxManager
+	{
+		IAction SelectedAction { get; }
+		IToolboxPane SelectedPane { get; }
+		void ActionCompleted();
+	}
+
+	public class ActionsAccess
+	{
+		public static IActionRegistry ActionRegistry { get; set; }
+		public static IActionContextCreator ContextCreator { get; set; }
+		public static IToolboxManager ToolboxManager { get; set; }
+	}
+
+	/// <summary>The host's action registry: the actions, groups and infos of the action extension
+	/// providers it is given.</summary>
+	public class ActionRegistry : IActionRegistry
+	{
+		private readonly Hashtable m_actions = new Hashtable();
+		private readonly Hashtable m_groups = new Hashtable();
+		private readonly Hashtable m_infos = new Hashtable();
+
+		public void Register(ActionExtensionProvider objProvider)
+		{
+			foreach (IAction action in objProvider.Actions)
+				m_actions[action.Id] = action;
+			foreach (ActionGroup group in objProvider.ActionGroups)
+				m_groups[group.Id] = group;
+			foreach (ActionInfo info in objProvider.ActionInfos)
+			{
+				ArrayList metaclasses = m_infos[info.ActionId] as ArrayList;
+				if (metaclasses == null)
+					m_infos[info.ActionId] = metaclasses = new ArrayList();
+				metaclasses.AddRange(info.Metaclasses);
+			}
+		}
+
+		public IAction GetAction(string sId) { return sId == null ? null : m_actions[sId] as IAction; }
+
+		public IAction[] GetActions(int nShortcut, ActionUseArea enArea)
+		{
+			ArrayList found = new ArrayList();
+			foreach (IAction action in m_actions.Values)
+			{
+				AbstractAction abstractAction = action as AbstractAction;
+				if (abstractAction != null && abstractAction.Initializer.ShortcutCode == nShortcut && nShortcut != 0)
+					found.Add(action);
+			}
+			return (IAction[])found.ToArray(typeof(IAction));
+		}
+
+		public IActionGroup GetGroup(string sId) { return sId == null ? null : m_groups[sId] as IActionGroup; }
+
+		public IList GetInfoMetaclasses(string sId) { return sId == null ? null : m_infos[sId] as IList; }
+	}
+
+	/// <summary>The host's context creator: a context's subjects are the model elements of the
+	/// active diagram's selected elements (the diagram itself when none is selected).</summary>
+	public class ActionContextCreator : IActionContextCreator
+	{
+		public IActionContext CreateContext(ActionUseArea enArea)
+		{
+			ArrayList subjects = new ArrayList();
+			IDiagram diagram = DiagramManagerAccess.Manager == null ? null : DiagramManagerAccess.Manager.ActiveDiagram;
+			IEnumerator selected = diagram == null ? null : diagram.DiagramSelection.SelectedEnumerator;
+			while (selected != null && selected.MoveNext())
+				subjects.Add(((IDiagramElement)selected.Current).ElementReference);
+			return new ActionContext(enArea, subjects, diagram == null ? null : diagram.DiagramReference);
+		}
+
+		public IActionContext CreateDiagramContextForToolbox(ReferenceCollection objDiagram)
+		{
+			return new ActionContext(ActionUseArea.PALETTE, new ArrayList(), objDiagram);
+		}
+
+		public void AddContextParameters(IActionContext objContext, Hashtable objParameters)
+		{
+			foreach (DictionaryEntry entry in objParameters)
+				((ActionContext)objContext).Parameters[entry.Key] = entry.Value;
+		}
+
+		private class ActionContext : IActionContext
+		{
+			private readonly ArrayList m_subjects;
+			private readonly ReferenceCollection m_diagram;
+
+			internal ActionContext(ActionUseArea enArea, ArrayList subjects, ReferenceCollection objDiagram)
+			{
+				UseArea = enArea;
+				m_subjects = subjects;
+				m_diagram = objDiagram;
+				Parameters = new Hashtable();
+			}
+
+			internal Hashtable Parameters { get; private set; }
+			public ActionUseArea UseArea { get; private set; }
+			public Element Subject { get { return m_subjects.Count > 0 ? (Element)m_subjects[0] : m_diagram; } }
+			public ElementEnumeration Subjects { get { return new ElementEnumeration(m_subjects); } }
+			public ReferenceCollection Diagram { get { return Parameters["$diagram"] as ReferenceCollection ?? m_diagram; } }
+			public Entity Template { get { return Parameters["$template"] as Entity; } }
+			public object GetParameter(string sName) { return Parameters[sName]; }
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Actions.Utils
+{
+	/// <summary>The metaclasses an action (by id) is offered on.</summary>
+	public class ActionInfo
+	{
+		public ActionInfo(string sActionId, string[] metaclasses, string sStereotype)
+		{
+			ActionId = sActionId;
+			Metaclasses = metaclasses;
+		}
+
+		public ActionInfo(string sActionId, string sMetaclass, string sStereotype) : this(sActionId, new string[] { sMetaclass }, sStereotype)
+		{
+		}
+
+		public ActionInfo(string sActionId, string[] metaclasses) : this(sActionId, metaclasses, null)
+		{
+		}
+
+		public ActionInfo(string sActionId, string sMetaclass) : this(sActionId, sMetaclass, null)
+		{
+		}
+
+		public string ActionId { get; private set; }
+		public string[] Metaclasses { get; private set; }
+	}
+
+	/// <summary>A menu or toolbar group of actions, with its priority, optionally a submenu with
+	/// its text (a resource key of the given assembly), inside a parent group.</summary>
+	public class ActionGroup : IActionGroup
+	{
+		public ActionGroup(string sId, int nPriority) : this(sId, nPriority, false, null, null, null)
+		{
+		}
+
+		public ActionGroup(string sId, int nPriority, string sParentId) : this(sId, nPriority, false, null, null, sParentId)
+		{
+		}
+
+		public ActionGroup(string sId, int nPriority, bool bSubmenu, string sTextKey, Assembly objAssembly) : this(sId, nPriority, bSubmenu, sTextKey, objAssembly, null)
+		{
+		}
+
+		public ActionGroup(string sId, int nPriority, bool bSubmenu, string sTextKey, Assembly objAssembly, string sParentId)
+		{
+			Id = sId;
+			Priority = nPriority;
+			IsSubmenu = bSubmenu;
+			TextKey = sTextKey;
+			ParentId = sParentId;
+		}
+
+		public string Id { get; private set; }
+		public int Priority { get; private set; }
+		public bool IsSubmenu { get; private set; }
+		public string TextKey { get; private set; }
+		public string ParentId { get; private set; }
+	}
+}

@@ -1,0 +1,115 @@
+// Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), small namespaces: colour strings
+// (Utils), the values properties take (Properties), the IDE core and the model view (holders of the
+// host's IDE helper and model tree, which answer as a host with no source control and no tree window
+// does), and the host's property-value converter module (Core.Util).
+using System.Drawing;
+using System.Globalization;
+
+namespace Elrevia.Together.OpenAPI3.Utils
+{
+	/// <summary>Colours as the model stores them: "#RRGGBB".</summary>
+	public class ColorUtils
+	{
+		/// <summary>Color.Empty for a null or empty string.</summary>
+		public static Color getColorFromString(string sColor)
+		{
+			if (sColor == null || sColor.Length == 0)
+				return Color.Empty;
+			return Color.FromArgb(int.Parse(sColor.TrimStart('#'), NumberStyles.HexNumber) | unchecked((int)0xFF000000));
+		}
+
+		public static string getColorString(Color color)
+		{
+			return "#" + (color.ToArgb() & 0xFFFFFF).ToString("X6");
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Properties
+{
+	/// <summary>Values of the stereotype properties.</summary>
+	public class PropertiesValue
+	{
+		public class ObjectStereotype
+		{
+			public const string ACTOR = "actor";
+			public const string BOUNDARY = "boundary";
+			public const string CONTROL = "control";
+			public const string ENTITY = "entity";
+			public const string WORKER = "worker";
+			public const string CASEWORKER = "case worker";
+		}
+
+		public class LinkStereotype
+		{
+			public const string SUPPORTS = "supports";
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.IDECore
+{
+	public interface IIdeHelper
+	{
+		/// <summary>Makes the project of the entity writable; true when it is.</summary>
+		bool CheckOutProjectFor(Elrevia.Together.OpenAPI3.Model.Elements.Entity objEntity);
+		void ShowModelExplorer(bool bActivate);
+	}
+
+	public class IdeCoreAccess
+	{
+		private static IIdeHelper s_helper = new HostIdeHelper();
+
+		public static IIdeHelper IdeHelper { get { return s_helper; } set { s_helper = value; } }
+
+		/// <summary>A host without source control: every project is writable; there is no model
+		/// explorer window to show.</summary>
+		private class HostIdeHelper : IIdeHelper
+		{
+			public bool CheckOutProjectFor(Elrevia.Together.OpenAPI3.Model.Elements.Entity objEntity) { return true; }
+			public void ShowModelExplorer(bool bActivate) { }
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.ModelView
+{
+	public interface IModelView
+	{
+		void SelectElement(int nElementId, bool bShow);
+	}
+
+	/// <summary>The host's model tree: it holds the element selected last.</summary>
+	public class ModelViewAccess
+	{
+		private static IModelView s_view = new ModelView();
+
+		public static IModelView GetInstance() { return s_view; }
+
+		public static void SetInstance(IModelView objView) { s_view = objView; }
+
+		private class ModelView : IModelView
+		{
+			public void SelectElement(int nElementId, bool bShow) { SelectedElementId = nElementId; }
+
+			internal int SelectedElementId { get; private set; }
+		}
+	}
+}
+
+namespace Elrevia.Together.Core.Util
+{
+	/// <summary>Turns property values into the names shown for them: a stereotype is shown as its value.</summary>
+	public class PropValueConverter
+	{
+		public string getObjectStereotypeName(string sStereotype) { return sStereotype; }
+		public string getLinkStereotypeName(string sStereotype) { return sStereotype; }
+	}
+
+	public class PropValueConverterManager
+	{
+		private static readonly PropValueConverter s_converter = new PropValueConverter();
+
+		public static PropValueConverter getConverter() { return s_converter; }
+	}
+}
