@@ -1,7 +1,7 @@
 // The modelling host's part in the example: the plug-in's directories (as 048's PluginConfig gives them),
-// a model with one project and one diagram, and a module manager whose one module registers the Note
-// images by size (as 008's module does) and tells its listeners, as 048's ModuleManagerImpl does, that
-// the modules are loaded.
+// a model with one project and one diagram, and a module manager holding the modules it is given, and a
+// module of its own that registers the Note images by size (as 008's module does, for the parts run
+// without it), which tells its listeners, as 048's ModuleManagerImpl does, that the modules are loaded.
 using System.Collections;
 using System.IO;
 using System.Reflection;
@@ -19,6 +19,7 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 {
 	public const string ProjectName = "Shop";
 	private readonly string m_pluginDir;
+	private readonly ArrayList m_modules = new ArrayList();
 
 	/// <summary>Installs the default options in the plug-in directory's Config folder when they are
 	/// not there yet, and opens a project whose model files are in the directory's Model folder.</summary>
@@ -35,7 +36,8 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 
 		Model = new MemoryModel();
 		Project = Model.addElement(null, "Project", ProjectName);
-		Diagram = Model.addElement(Project, "Class Diagram", "Orders");
+		DiagramCollection = Model.addDiagram(Project, "Class Diagram", "Orders");
+		Diagram = DiagramCollection.getEntity();
 		ModelAccess.setInstance(Model);
 		TgSupportData.getInstance().setModelPath(ProjectName, modelDir);
 		ModuleManagerAccess.Manager = this;
@@ -44,6 +46,10 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 	public MemoryModel Model { get; private set; }
 	public Element Project { get; private set; }
 	public Element Diagram { get; private set; }
+	public ReferenceCollection DiagramCollection { get; private set; }
+
+	/// <summary>Modules to load besides the host's own.</summary>
+	public IList Modules { get { return m_modules; } }
 
 	public string getDirectory(PluginConfigDirectory enKind)
 	{
@@ -58,7 +64,12 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 
 	public IEnumerator GetLoadedProviders(string type)
 	{
-		return (type == "Module.ExtType.Resource" ? new object[] { this } : new object[0]).GetEnumerator();
+		ArrayList providers = new ArrayList();
+		if (type == "Module.ExtType.Resource")
+			providers.Add(this);
+		foreach (IModule module in m_modules)
+			providers.AddRange(module.GetExtensionProviders(type));
+		return providers.GetEnumerator();
 	}
 
 	public ResourceInfo[] Resources

@@ -1,10 +1,11 @@
-// Example of the modelling plug-ins 032 (options) and 038 (resources): plays the host (Host.cs), starts
-// the parts as the platform plug-in (048) does, then runs one job a line from the file given:
+// Example of the modelling plug-ins 032 (options), 038 (resources) and 008 (diagrams, laid out by 037's
+// layout converter): plays the host (Host.cs, Diagrams.cs), starts the parts as the platform plug-in
+// (048) does, then runs one job a line from the file given:
 // "get <level> <option>" reads an option, "set <level> <option> <value>" changes it at that level
 // (default, project, diagram or module), "save" writes every level's file, "restart" starts the options
 // anew from the files, "page <code> <option> <value>" shows an option page in a form, enters the value
 // and accepts the page, "bitmap <metaclass> <16|32>" looks up an element's image by metaclass and size,
-// "string <key>" a core resource string.
+// "string <key>" a core resource string; the diagram jobs are in Diagrams.cs.
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -19,6 +20,7 @@ using Elrevia.Together.ResManager;
 public static class Program
 {
 	static Host host;
+	static Diagrams diagrams;
 
 	public static int Main(string[] args)
 	{
@@ -27,14 +29,16 @@ public static class Program
 			return 1;
 		}
 		host = new Host(args[0]);
+		diagrams = new Diagrams(host);
 		new ResManagerImpl();
 		ConfigInitializer.Startup();
 		host.LoadModules();
+		diagrams.Start();
 		foreach (string line in File.ReadAllLines(args[1])) {
 			if (line.Trim().Length == 0)
 				continue;
 			try {
-				Console.WriteLine("{0} => {1}", line, Run(line.Split(new[] { ' ' }, 4)));
+				Console.WriteLine("{0} => {1}", line, Run(line));
 			}
 			catch (Exception e) {
 				Console.WriteLine("{0} => {1}: {2}", line, e.GetType().Name, e.Message);
@@ -43,8 +47,9 @@ public static class Program
 		return 0;
 	}
 
-	static string Run(string[] job)
+	static string Run(string line)
 	{
+		string[] job = line.Split(new[] { ' ' }, 4);
 		switch (job[0]) {
 			case "get":
 				return Show(Level(job[1]).getOption(job[2]));
@@ -70,7 +75,7 @@ public static class Program
 			case "string":
 				return ResourcesAccess.ResManager.CoreResourceProvider().GetString(job[1]);
 		}
-		return "unknown job";
+		return diagrams.Run(line.Split(' '));
 	}
 
 	static IConfigLevel Level(string name)

@@ -39,7 +39,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		Entity getParent();
 		/// <summary>Whether the element is kept in source code (classes, interfaces and their members).</summary>
 		bool IsSourceCodeElement();
-		/// <summary>1 an entity, 2 a class, 3 an interface, 4 a reference, 5 a reference collection.</summary>
+		/// <summary>2 an entity, 3 a diagram (reference collection), 4 a reference.</summary>
 		int getElementType();
 		bool canDelete();
 		void delete();
@@ -271,7 +271,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 		/// diagram itself when null).</summary>
 		public Reference addReference(ReferenceCollection objDiagram, Reference objParent, Entity objEntity)
 		{
-			return new MemoryReference(this, (MemoryReference)(objParent ?? objDiagram), (MemoryEntity)objEntity, null);
+			return new MemoryReference(this, (MemoryReference)(objParent ?? objDiagram), (MemoryEntity)objEntity);
 		}
 
 		public Element findElement(string sUniqueName)
@@ -458,11 +458,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 			{
 			}
 
-			public override int getElementType()
-			{
-				string metaclass = getMetaclass();
-				return metaclass == "Class" ? 2 : metaclass == "Interface" ? 3 : 1;
-			}
+			public override int getElementType() { return 2; }
 
 			public bool canSetPropertyValue(string sName, string sValue) { return !isDeleted() && getPropertyValue("ReadOnly") != bool.TrueString; }
 
@@ -495,7 +491,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate)
 			{
-				return new MemoryReference(m_model, null, this, sMetaclass);
+				return new MemoryCollection(m_model, this, sMetaclass);
 			}
 
 			public ParticipantEnumeration getParticipants() { return new ParticipantEnumeration(m_participants); }
@@ -549,33 +545,36 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public Element getElement() { return m_element; }
 		}
 
-		/// <summary>A reference on a diagram, in the diagram and below its parent reference; a diagram's
-		/// own reference collection has no parent reference and stands below its entity. A reference's
-		/// properties fall back to its entity's.</summary>
-		private class MemoryReference : MemoryElement, ReferenceCollection
+		/// <summary>A reference on a diagram, in the diagram and below its parent reference. A
+		/// reference's properties fall back to its entity's.</summary>
+		private class MemoryReference : MemoryElement, Reference
 		{
 			private readonly MemoryEntity m_entity;
 			private readonly MemoryReference m_parentReference;
-			private readonly bool m_collection;
 			private readonly ArrayList m_references = new ArrayList();
 
-			internal MemoryReference(MemoryModel objModel, MemoryReference objParent, MemoryEntity objEntity, string sCollectionMetaclass)
-				: base(objModel, objParent == null ? (Entity)objEntity : objParent.Collection, sCollectionMetaclass ?? objEntity.getMetaclass(), objEntity.getPropertyValue("$name"))
+			internal MemoryReference(MemoryModel objModel, MemoryReference objParent, MemoryEntity objEntity)
+				: this(objModel, objParent, objEntity, objParent.Collection, objEntity.getMetaclass())
+			{
+				objParent.m_references.Add(this);
+				objEntity.m_references.Add(this);
+			}
+
+			protected MemoryReference(MemoryModel objModel, MemoryReference objParent, MemoryEntity objEntity, Entity objContainer, string sMetaclass)
+				: base(objModel, objContainer, sMetaclass, objEntity.getPropertyValue("$name"))
 			{
 				m_entity = objEntity;
 				m_parentReference = objParent;
-				m_collection = sCollectionMetaclass != null;
-				if (objParent != null)
-					objParent.m_references.Add(this);
-				if (!m_collection)
-					objEntity.m_references.Add(this);
 			}
 
-			public override int getElementType() { return m_collection ? 5 : 4; }
+			public override int getElementType() { return 4; }
 
+			/// <summary>The name is the entity's; other properties the reference's own when set.</summary>
 			public override string getPropertyValue(string sName)
 			{
-				return base.getPropertyValue(sName) ?? (sName == "$metaclass" || sName == "$name" ? null : m_entity.getPropertyValue(sName));
+				if (sName == "$name")
+					return m_entity.getPropertyValue(sName);
+				return base.getPropertyValue(sName) ?? (sName == "$metaclass" ? null : m_entity.getPropertyValue(sName));
 			}
 
 			public Entity getEntity() { return m_entity; }
@@ -595,7 +594,21 @@ namespace Elrevia.Together.OpenAPI3.Model
 					m_parentReference.m_references.Remove(this);
 			}
 
-			// A diagram is an entity too; it holds no diagrams of its own.
+			/// <summary>The diagram the reference is on.</summary>
+			internal MemoryCollection Collection { get { return this as MemoryCollection ?? m_parentReference.Collection; } }
+		}
+
+		/// <summary>A diagram's reference collection: it stands below its entity, has no parent
+		/// reference, and is an entity too (holding no diagrams of its own).</summary>
+		private class MemoryCollection : MemoryReference, ReferenceCollection
+		{
+			internal MemoryCollection(MemoryModel objModel, MemoryEntity objEntity, string sMetaclass)
+				: base(objModel, null, objEntity, objEntity, sMetaclass)
+			{
+			}
+
+			public override int getElementType() { return 3; }
+
 			public bool canSetPropertyValue(string sName, string sValue) { return !isDeleted(); }
 			public ReferenceCollectionEnumeration childReferenceCollections() { return new ReferenceCollectionEnumeration(new ArrayList()); }
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return false; }
@@ -617,8 +630,6 @@ namespace Elrevia.Together.OpenAPI3.Model
 							found.Add(reference);
 				return new ReferenceEnumeration(found);
 			}
-
-			internal MemoryReference Collection { get { return m_parentReference == null ? this : m_parentReference.Collection; } }
 		}
 
 		/// <summary>The model's clipboard: nothing can be cut or pasted in this stand-in.</summary>

@@ -470,6 +470,12 @@ namespace java.util
     }
 
     /// <summary>Map sorted by its keys, through the keys' Comparable.</summary>
+    /// <summary>java.util.Hashtable: the map LayoutConverter keeps its mirrors in (the engine's
+    /// ids and boxed diagram ids as keys, never null).</summary>
+    public class Hashtable : HashMap
+    {
+    }
+
     public class TreeMap : AbstractMap
     {
         private readonly List<object> keys = new List<object>();

@@ -23,6 +23,11 @@ namespace Elrevia.Together.DiagramBasics.InplaceEditor
 		private System.Drawing.Size minSize = new Size(100,60);
 
 		
+		public TextAreaControl()
+		{
+			InitializeComponent();
+		}
+
 		private void InitializeComponent()
 		{
 			components = new System.ComponentModel.Container();
