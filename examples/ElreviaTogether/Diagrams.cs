@@ -53,7 +53,7 @@ public class Diagrams : IToolboxManager
 	public void ActionCompleted() { }
 
 	public MemoryDiagram Diagram { get { return (MemoryDiagram)manager.getDiagram(host.DiagramCollection.getUniqueName().getID()); } }
-	private DiagramView View { get { return Diagram.View; } }
+	public DiagramView View { get { return Diagram.View; } }
 
 	public string Run(string[] job)
 	{
@@ -108,7 +108,7 @@ public class Diagrams : IToolboxManager
 
 	private Entity Entity(string name) { return (Entity)entities[name]; }
 
-	private IDiagramElement Element(string name)
+	public IDiagramElement Element(string name)
 	{
 		ReferenceEnumeration references = host.DiagramCollection.FindReferencesForOrigin(Entity(name));
 		return references.hasMoreElements() ? Diagram.findDiagramElement(references.next().getUniqueName().getID()) : null;
@@ -151,20 +151,24 @@ public class Diagrams : IToolboxManager
 
 	private static Point Center(Rectangle r) { return new Point(r.X + r.Width / 2, r.Y + r.Height / 2); }
 
-	// The user's mouse on the view (the view is not zoomed or scrolled here, so its points are the
-	// diagram's).
+	// The user's mouse on the view, at the view's pixel for a point of the diagram.
+	private MouseEventArgs Mouse(Point p, int clicks)
+	{
+		return new MouseEventArgs(MouseButtons.Left, clicks, (int)Math.Round(p.X * View.ZoomFactor) - View.DiagramOffset.X, (int)Math.Round(p.Y * View.ZoomFactor) - View.DiagramOffset.Y, 0);
+	}
+
 	private void Click(Point p, int clicks)
 	{
-		View.mouseDown(new MouseEventArgs(MouseButtons.Left, clicks, p.X, p.Y, 0));
-		View.mouseUp(new MouseEventArgs(MouseButtons.Left, clicks, p.X, p.Y, 0));
+		View.mouseDown(Mouse(p, clicks));
+		View.mouseUp(Mouse(p, clicks));
 	}
 
 	private void Drag(Point from, Point to)
 	{
-		View.mouseDown(new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
-		View.mouseMove(new MouseEventArgs(MouseButtons.Left, 0, (from.X + to.X) / 2, (from.Y + to.Y) / 2, 0));
-		View.mouseMove(new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
-		View.mouseUp(new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
+		View.mouseDown(Mouse(from, 1));
+		View.mouseMove(Mouse(new Point((from.X + to.X) / 2, (from.Y + to.Y) / 2), 0));
+		View.mouseMove(Mouse(to, 0));
+		View.mouseUp(Mouse(to, 1));
 	}
 
 	private string Move(IDiagramElement element, int dx, int dy)
@@ -200,8 +204,8 @@ public class Diagrams : IToolboxManager
 	{
 		Point p = Center(element.Shape.DisplayBox);
 		Click(p, 1);
-		View.mouseDown(new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0));
-		View.mouseUp(new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0));
+		View.mouseDown(Mouse(p, 2));
+		View.mouseUp(Mouse(p, 2));
 		IInplaceEditor editor = View.InplaceEditor;
 		if (editor == null)
 			return "no editor";

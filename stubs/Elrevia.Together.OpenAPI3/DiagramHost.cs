@@ -26,6 +26,7 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 	{
 		private readonly ArrayList m_providers = new ArrayList();
 		private readonly Hashtable m_diagrams = new Hashtable();
+		private bool m_updating;
 
 		public DiagramManager()
 		{
@@ -34,7 +35,25 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 				m_providers.Add(providers.Current);
 			MemoryModel model = ModelAccess.getInstance() as MemoryModel;
 			if (model != null)
-				model.TransactionEnded += delegate { foreach (MemoryDiagram diagram in new ArrayList(m_diagrams.Values)) diagram.updateByDelta(); };
+				model.TransactionEnded += delegate { updateByDelta(); };
+		}
+
+		/// <summary>The open diagrams follow each change of the model; what their updaters change in
+		/// the model meanwhile needs no following.</summary>
+		private void updateByDelta()
+		{
+			if (m_updating)
+				return;
+			m_updating = true;
+			try
+			{
+				foreach (MemoryDiagram diagram in new ArrayList(m_diagrams.Values))
+					diagram.updateByDelta();
+			}
+			finally
+			{
+				m_updating = false;
+			}
 		}
 
 		public IDiagramFacilities Facilities { get { return this; } }

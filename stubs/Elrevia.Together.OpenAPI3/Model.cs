@@ -225,7 +225,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 	/// <summary>The host's model in memory. Entities are made with addElement (links with addLink),
 	/// diagrams with addDiagram, and the diagram's references with addReference; the model's root is
 	/// the parent of its projects.</summary>
-	public class MemoryModel : Elements.Model, TransactionHelper, ModelDelta
+	public class MemoryModel : Elements.Model, TransactionHelper
 	{
 		private readonly Hashtable m_elements = new Hashtable();
 		private readonly Hashtable m_ids = new Hashtable();
@@ -233,7 +233,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 		private int m_lastId;
 		private int m_transactionDepth;
 		private ArrayList m_new = new ArrayList(), m_changed = new ArrayList(), m_deleted = new ArrayList(), m_details = new ArrayList();
-		private ArrayList m_lastNew = new ArrayList(), m_lastChanged = new ArrayList(), m_lastDeleted = new ArrayList(), m_lastDetails = new ArrayList();
+		private ModelDelta m_lastDelta = new Delta(new ArrayList(), new ArrayList(), new ArrayList(), new ArrayList());
 		private readonly IModelClipboard m_clipboard;
 
 		public MemoryModel()
@@ -248,16 +248,32 @@ namespace Elrevia.Together.OpenAPI3.Model
 		/// <summary>Adds an entity under the given parent (the root when null).</summary>
 		public Element addElement(Element objParent, string sMetaclass, string sName)
 		{
-			return new MemoryEntity(this, objParent ?? m_root, sMetaclass, sName);
+			BeginTransaction();
+			try
+			{
+				return new MemoryEntity(this, objParent ?? m_root, sMetaclass, sName);
+			}
+			finally
+			{
+				EndTransaction();
+			}
 		}
 
 		/// <summary>Adds a link entity from the client to the supplier under the given parent.</summary>
 		public Link addLink(Element objParent, string sMetaclass, Entity objClient, Entity objSupplier)
 		{
-			MemoryEntity link = new MemoryEntity(this, objParent ?? m_root, sMetaclass, sMetaclass);
-			link.m_participants.Add(new MemoryParticipant("Client", objClient));
-			link.m_participants.Add(new MemoryParticipant("Supplier", objSupplier));
-			return link;
+			BeginTransaction();
+			try
+			{
+				MemoryEntity link = new MemoryEntity(this, objParent ?? m_root, sMetaclass, sMetaclass);
+				link.m_participants.Add(new MemoryParticipant("Client", objClient));
+				link.m_participants.Add(new MemoryParticipant("Supplier", objSupplier));
+				return link;
+			}
+			finally
+			{
+				EndTransaction();
+			}
 		}
 
 		/// <summary>Adds a diagram: an entity of the diagram's metaclass under the parent, and its
@@ -271,7 +287,15 @@ namespace Elrevia.Together.OpenAPI3.Model
 		/// diagram itself when null).</summary>
 		public Reference addReference(ReferenceCollection objDiagram, Reference objParent, Entity objEntity)
 		{
-			return new MemoryReference(this, (MemoryReference)(objParent ?? objDiagram), (MemoryEntity)objEntity);
+			BeginTransaction();
+			try
+			{
+				return new MemoryReference(this, (MemoryReference)(objParent ?? objDiagram), (MemoryEntity)objEntity);
+			}
+			finally
+			{
+				EndTransaction();
+			}
 		}
 
 		public Element findElement(string sUniqueName)
@@ -292,17 +316,10 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 		public Elements.Model getModel() { return this; }
 		public TransactionHelper getTransactionHelper() { return this; }
-		public ModelDelta getModelDelta() { return this; }
+		public ModelDelta getModelDelta() { return m_lastDelta; }
 		public IModelClipboard getModelClipboard() { return m_clipboard; }
 		public Entity createEntityTemplate() { return new MemoryEntity(this, null, "Template", null); }
 		public Entity createReferenceCollectionTemplate() { return new MemoryEntity(this, null, "Template", null); }
-
-		// The delta of the last transaction.
-		public bool isTotalUpdateRequired() { return false; }
-		public IdEnumeration getNewElements() { return new IdEnumeration(m_lastNew); }
-		public IdEnumeration getChangedElements() { return new IdEnumeration(m_lastChanged); }
-		public IdEnumeration getDeletedElements() { return new IdEnumeration(m_lastDeleted); }
-		public ElementDeltaDetailEnumeration getChangedElementsDetail() { return new ElementDeltaDetailEnumeration(m_lastDetails); }
 
 		public void BeginTransaction() { m_transactionDepth++; }
 
@@ -311,7 +328,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 		{
 			if (--m_transactionDepth > 0)
 				return;
-			m_lastNew = m_new; m_lastChanged = m_changed; m_lastDeleted = m_deleted; m_lastDetails = m_details;
+			m_lastDelta = new Delta(m_new, m_changed, m_deleted, m_details);
 			m_new = new ArrayList(); m_changed = new ArrayList(); m_deleted = new ArrayList(); m_details = new ArrayList();
 			if (TransactionEnded != null)
 				TransactionEnded(this, EventArgs.Empty);
@@ -357,28 +374,27 @@ namespace Elrevia.Together.OpenAPI3.Model
 			}
 		}
 
+		// Each change is in a transaction: the one running, or one of its own (elements are made in
+		// their maker's, so they are whole when the delta is handed on).
 		private void noteNew(MemoryElement objElement)
 		{
 			m_new.Add(objElement.getID());
-			if (m_transactionDepth == 0)
-				m_lastNew = new ArrayList { objElement.getID() };
 		}
 
 		private void noteChanged(MemoryElement objElement, string sProperty)
 		{
-			if (m_transactionDepth == 0)
-				return;
+			BeginTransaction();
 			if (!m_changed.Contains(objElement.getID()))
 				m_changed.Add(objElement.getID());
 			m_details.Add(new ElementDeltaDetail(objElement.getID(), ElementDeltaDetailType.PropertiesChanged, new PropertyChangedDetail(sProperty)));
+			EndTransaction();
 		}
 
 		private void noteDeleted(MemoryElement objElement)
 		{
 			m_elements.Remove(objElement.getUin());
 			m_ids.Remove(objElement.getID());
-			if (m_transactionDepth > 0)
-				m_deleted.Add(objElement.getID());
+			m_deleted.Add(objElement.getID());
 		}
 
 		private abstract class MemoryElement : Element, UniqueName
@@ -433,16 +449,24 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public bool isDeleted() { return m_deleted; }
 			public virtual bool canDelete() { return !m_deleted; }
 
-			/// <summary>Deletes the element with everything below it.</summary>
+			/// <summary>Deletes the element with everything below it, in one transaction.</summary>
 			public virtual void delete()
 			{
-				foreach (MemoryElement child in m_children.ToArray())
-					if (!child.m_deleted)
-						child.delete();
-				m_deleted = true;
-				if (m_parent != null)
-					((MemoryElement)m_parent).m_children.Remove(this);
-				m_model.noteDeleted(this);
+				m_model.BeginTransaction();
+				try
+				{
+					foreach (MemoryElement child in m_children.ToArray())
+						if (!child.m_deleted)
+							child.delete();
+					m_deleted = true;
+					if (m_parent != null)
+						((MemoryElement)m_parent).m_children.Remove(this);
+					m_model.noteDeleted(this);
+				}
+				finally
+				{
+					m_model.EndTransaction();
+				}
 			}
 
 			/// <summary>The unique name's text, which findElement takes.</summary>
@@ -491,7 +515,15 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate)
 			{
-				return new MemoryCollection(m_model, this, sMetaclass);
+				m_model.BeginTransaction();
+				try
+				{
+					return new MemoryCollection(m_model, this, sMetaclass);
+				}
+				finally
+				{
+					m_model.EndTransaction();
+				}
 			}
 
 			public ParticipantEnumeration getParticipants() { return new ParticipantEnumeration(m_participants); }
@@ -630,6 +662,26 @@ namespace Elrevia.Together.OpenAPI3.Model
 							found.Add(reference);
 				return new ReferenceEnumeration(found);
 			}
+		}
+
+		/// <summary>What one transaction changed.</summary>
+		private class Delta : ModelDelta
+		{
+			private readonly ArrayList m_new, m_changed, m_deleted, m_details;
+
+			internal Delta(ArrayList newIds, ArrayList changedIds, ArrayList deletedIds, ArrayList details)
+			{
+				m_new = newIds;
+				m_changed = changedIds;
+				m_deleted = deletedIds;
+				m_details = details;
+			}
+
+			public bool isTotalUpdateRequired() { return false; }
+			public IdEnumeration getNewElements() { return new IdEnumeration(m_new); }
+			public IdEnumeration getChangedElements() { return new IdEnumeration(m_changed); }
+			public IdEnumeration getDeletedElements() { return new IdEnumeration(m_deleted); }
+			public ElementDeltaDetailEnumeration getChangedElementsDetail() { return new ElementDeltaDetailEnumeration(m_details); }
 		}
 
 		/// <summary>The model's clipboard: nothing can be cut or pasted in this stand-in.</summary>
