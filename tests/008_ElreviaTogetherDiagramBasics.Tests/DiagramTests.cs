@@ -189,4 +189,44 @@ public class DiagramTests : IDisposable
 		IDiagramLink dependency = (IDiagramLink)diagrams.Element("d1");
 		Assert.True(OnBorder(dependency.LinkShape.SourcePoint, Box("order1")));
 	}
+
+	[Fact]
+	public void ObjectRowsAreStackedByTheGridBagLayout()
+	{
+		Reference order = host.DiagramCollection.FindReferenceForOrigin((Entity)host.Model.findChild(host.Project, "order1"));
+		order.setPropertyValue("$state", "open");
+		order.setPropertyValue("$persistence", "persistent");
+		Run("open");
+		Rectangle box = Box("order1");
+		int bottom = box.Top;
+		int rows = 0;
+		foreach (Elrevia.Together.OpenAPI3.Diagram.Shape.INodeShape row in ((ObjectShape)diagrams.Element("order1").Shape).Shapes)
+		{
+			if (!row.Visible || row.Size.Height == 0)
+				continue;
+			Rectangle r = row.DisplayBox;
+			Assert.True(r.Top >= bottom, "rows overlap");
+			Assert.True(box.Contains(r), "row outside the object");
+			bottom = r.Bottom;
+			rows++;
+		}
+		Assert.Equal(3, rows);
+	}
+
+	[Fact]
+	public void RoleLabelSitsBesideTheLinksEnd()
+	{
+		Reference dependency = host.DiagramCollection.FindReferenceForOrigin((Entity)host.Model.findChild(host.Project, "d1"));
+		dependency.setPropertyValue("@clientRole", "buyer");
+		Run("open");
+		IDiagramLink link = (IDiagramLink)diagrams.Element("d1");
+		Rectangle label = Rectangle.Empty;
+		foreach (Elrevia.Together.DiagramBasics.Shapes.Node.TextShape shape in ((Elrevia.Together.DiagramBasics.Shapes.Link.LinkShape)link.LinkShape).LabelShapes)
+			if (shape.Text == "buyer")
+				label = shape.DisplayBox;
+		Assert.False(label.IsEmpty);
+		Assert.False(label.IntersectsWith(Box("order1")));
+		Point start = link.LinkShape.SourcePoint;
+		Assert.True(Rectangle.Inflate(label, label.Width, label.Height).Contains(start), label + " far from " + start);
+	}
 }

@@ -6,16 +6,16 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
 public partial class TextShape
 {
     /// <summary>
-    /// Measures the text in the style's font into textSize (whole pixels, rounded up; an empty
-    /// text is as high as one line) and tells whether the size changed.
+    /// Measures the text in the style's font into textSize (whole pixels, rounded up; no text
+    /// takes no room) and tells whether the size changed.
     /// </summary>
     protected virtual bool updateSize()
     {
         Font font = Style.Font;
         Size size = Size.Empty;
-        if (font != null)
+        if (font != null && mText != null && mText.Length > 0)
         {
-            SizeF measured = cGraphics.MeasureString(mText == null || mText.Length == 0 ? " " : mText, font);
+            SizeF measured = cGraphics.MeasureString(mText, font);
             size = new Size((int)Math.Ceiling(measured.Width), (int)Math.Ceiling(measured.Height));
         }
         if (size == textSize)
