@@ -125,8 +125,6 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		public bool CanApply(IActionContext objContext) { return DoCanApply(objContext); }
 		public bool Apply(IActionContext objContext) { return DoApply(objContext); }
 		public bool CanAcceptParticipant(IActionContext objContext, Element objParticipant, string sRole) { return DoCanAcceptParticipant(objContext, objParticipant, sRole); }
-		public IActionGroup GetMenuGroup() { return DoGetMenuGroup(); }
-		public IActionGroup GetToolbarGroup() { return DoGetToolbarGroup(); }
 
 		/// <summary>A context with a subject, one subject unless the action takes several, each
 		/// of a metaclass the action is offered on (by its initializer's subjects and by the
@@ -326,8 +324,8 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 		public string[] Metaclasses { get; private set; }
 	}
 
-	/// <summary>A menu or toolbar group of actions, with its priority, optionally a submenu with
-	/// its text (a resource key of the given assembly), inside a parent group.</summary>
+	/// <summary>A menu or toolbar group of actions, known by its id (its priority, submenu text and
+	/// parent group are for the host's menus, which this stand-in does not build).</summary>
 	public class ActionGroup : IActionGroup
 	{
 		public ActionGroup(string sId, int nPriority) : this(sId, nPriority, false, null, null, null)
@@ -345,16 +343,8 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 		public ActionGroup(string sId, int nPriority, bool bSubmenu, string sTextKey, Assembly objAssembly, string sParentId)
 		{
 			Id = sId;
-			Priority = nPriority;
-			IsSubmenu = bSubmenu;
-			TextKey = sTextKey;
-			ParentId = sParentId;
 		}
 
 		public string Id { get; private set; }
-		public int Priority { get; private set; }
-		public bool IsSubmenu { get; private set; }
-		public string TextKey { get; private set; }
-		public string ParentId { get; private set; }
 	}
 }

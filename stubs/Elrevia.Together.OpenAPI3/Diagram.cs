@@ -75,7 +75,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 		int Mode { get; }
 		float DpiX { get; }
 		float DpiY { get; }
-		Graphics Graphics { get; }
 		Rectangle GetClip();
 		void SetClip(Rectangle rect);
 		void IntersectClip(Rectangle rect);
@@ -286,7 +285,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 		string Type { get; }
 		string Value { get; set; }
 		event InplaceEventHandler InplaceFinished;
-		event InplaceEventHandler InplaceFocusLost;
 		event InplaceEventHandler InplaceCanceled;
 		Control getControl();
 		void setBounds(Rectangle bounds);
@@ -519,8 +517,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		void willChange();
 		void ensureShown();
 		bool containsPoint(int x, int y);
-		bool intersects(Rectangle box);
-		bool isInside(Rectangle box);
 		void moveBy(Point offset);
 		void dispose();
 		IList getOuterHandles();
@@ -572,8 +568,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		Point DestinationPoint { get; set; }
 		void addPoint(Point p);
 		void insertPointAt(Point p, int index);
-		void setPointAt(Point p, int index);
-		void removePointAt(int index);
 		void removePoints();
 		Point getPointAt(int index);
 		int pointCount();

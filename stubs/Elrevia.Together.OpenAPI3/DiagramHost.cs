@@ -960,7 +960,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 			public int Mode { get { return 0; } }
 			public float DpiX { get { return g.DpiX; } }
 			public float DpiY { get { return g.DpiY; } }
-			public Graphics Graphics { get { return g; } }
 			public Rectangle GetClip() { return Rectangle.Round(g.ClipBounds); }
 			public void SetClip(Rectangle rect) { g.SetClip(rect); }
 			public void IntersectClip(Rectangle rect) { g.IntersectClip(rect); }

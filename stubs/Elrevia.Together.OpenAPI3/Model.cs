@@ -203,11 +203,6 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public static bool IsImplementation(string sMetaclass) { return "Implementation Link".Equals(sMetaclass); }
 		/// <summary>The object framework's elements (009's), whose metaclasses begin with "Eco".</summary>
 		public static bool IsEcoElement(string sMetaclass) { return sMetaclass != null && sMetaclass.StartsWith("Eco"); }
-		/// <summary>Links' metaclasses end with " Link", as "Transition" and "Object Flow" are links too.</summary>
-		public static bool IsLink(string sMetaclass)
-		{
-			return sMetaclass != null && (sMetaclass.EndsWith(" Link") || sMetaclass == "Transition" || sMetaclass == "Object Flow");
-		}
 	}
 }
 
