@@ -1,7 +1,7 @@
 // Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), module-manager basics: the module
 // base that plug-in modules derive from, and the extension providers they register with it (resources,
-// actions, diagram facilities). The module manager (048's, or whoever plays the host) reads a module's
-// providers by type.
+// actions, diagram facilities, each for the diagrams its description names). The module manager (048's,
+// or whoever plays the host) reads a module's providers by type.
 using System;
 using System.Collections;
 using System.Reflection;
@@ -11,31 +11,6 @@ using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.ModuleManager.ExtensionProvider;
 using Elrevia.Together.OpenAPI3.Resources;
-
-namespace Elrevia.Together.OpenAPI3.ModuleManager
-{
-	public interface IModule
-	{
-		string Name { get; }
-		/// <summary>The provider types the module registered, in the order it registered them.</summary>
-		string[] ProviderTypes { get; }
-		IExtensionProvider[] GetExtensionProviders(string sType);
-	}
-}
-
-namespace Elrevia.Together.OpenAPI3.ModuleManager.ExtensionProvider
-{
-	public interface IExtensionProvider
-	{
-	}
-
-	public interface IActionExtensionProvider : IExtensionProvider
-	{
-		IAction[] Actions { get; }
-		ActionGroup[] ActionGroups { get; }
-		ActionInfo[] ActionInfos { get; }
-	}
-}
 
 namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 {

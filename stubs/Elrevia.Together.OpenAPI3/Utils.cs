@@ -1,7 +1,7 @@
 // Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), small namespaces: colour strings
 // (Utils), the values properties take (Properties), the IDE core and the model view (holders of the
 // host's IDE helper and model tree, which answer as a host with no source control and no tree window
-// does), and the host's property-value converter module (Core.Util).
+// does).
 using System.Drawing;
 using System.Globalization;
 
@@ -94,22 +94,5 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 
 			internal int SelectedElementId { get; private set; }
 		}
-	}
-}
-
-namespace Elrevia.Together.Core.Util
-{
-	/// <summary>Turns property values into the names shown for them: a stereotype is shown as its value.</summary>
-	public class PropValueConverter
-	{
-		public string getObjectStereotypeName(string sStereotype) { return sStereotype; }
-		public string getLinkStereotypeName(string sStereotype) { return sStereotype; }
-	}
-
-	public class PropValueConverterManager
-	{
-		private static readonly PropValueConverter s_converter = new PropValueConverter();
-
-		public static PropValueConverter getConverter() { return s_converter; }
 	}
 }
