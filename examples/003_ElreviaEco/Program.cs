@@ -7,11 +7,14 @@ using TaggedValues = Elrevia.Eco.Internal.BoldDefaultTaggedValues.Unit;
 // Reads a package of attributed classes into a model, completes it, shows its elements with their expanded
 // names and applied tagged values, and validates it:
 //   Elrevia.Eco.Example.exe ShopPackage|FaultyPackage [sql]
+// "values <file>" instead runs the jobs of ids and values: a value space of the shop's objects streamed to the XML file.
 // With "sql" the model is validated against a SQL database configuration as well (table and column names).
 class Program
 {
     static int Main(string[] args)
     {
+        if (args[0] == "values")
+            return Values.Run(args[1]);
         Type package = typeof(Program).Assembly.GetType(args[0], true);
         SqlDatabaseConfig config = args.Length > 1 && args[1] == "sql" ? new SqlDatabaseConfig() : null;
 

@@ -25,6 +25,7 @@ namespace Elrevia.Vcl.SysUtils
     }
 
     public class EAbort : Exception { public EAbort(string msg) : base(msg) { } }
+    public class EAssertionFailed : Exception { public EAssertionFailed(string msg) : base(msg) { } }
 
     public static class ExceptionHelper
     {

@@ -1,11 +1,6 @@
 using Elrevia.Eco.Condition;
 using Elrevia.Eco.Internal.BoldCondition;
-using Elrevia.Eco.ObjectLocator;
-using Elrevia.Eco.PCTInterfaces;
 using Elrevia.Eco.Persistence;
-using Elrevia.Eco.SystemModel;
-using Elrevia.Eco.TransmittableException;
-using Elrevia.Eco.Persistence.Query;
 
 namespace Elrevia.Eco.Condition.Temporal
 {

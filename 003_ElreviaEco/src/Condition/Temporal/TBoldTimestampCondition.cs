@@ -1,13 +1,5 @@
-using Elrevia.Eco.PCTInterfaces;
-using Elrevia.Eco.ObjectLocator;
-using Elrevia.Eco.SystemModel;
-using Elrevia.Eco.SystemModelAccess;
-using Elrevia.Eco.TransmittableException;
 using Elrevia.Eco.Persistence;
 using Elrevia.Eco.Internal.BoldCondition;
-using Elrevia.Eco.Framework;
-using Elrevia.Eco.Utils;
-using Elrevia.Eco.Utils.events;
 
 namespace Elrevia.Eco.Condition.Temporal
 {

@@ -1,8 +1,5 @@
 using Elrevia.Eco.Condition.Temporal;
 using Elrevia.Eco.Internal.BoldCondition;
-using Elrevia.Eco.Internal.BoldXMLStreamers;
-using Elrevia.Eco.SystemModel;
-using Elrevia.Eco.SystemModelAccess;
 
 namespace Elrevia.Eco.Condition.Temporal
 {

@@ -1,8 +1,6 @@
 using System;
-using Elrevia.Eco.Internal.BoldId.BoldBuffer;
 using Elrevia.Eco.Internal.BoldId;
-using Elrevia.Eco.Resources;
-using Elrevia.Eco.Utils;
+using Elrevia.Eco.Internal.BoldXMLStreaming;
 
 namespace Elrevia.Eco.Internal.BoldDefaultId
 {
@@ -28,5 +26,20 @@ namespace Elrevia.Eco.Internal.BoldDefaultId
 
   internal class TBoldXMLDefaultIdStreamer : TBoldXMLObjectIdStreamer
   {
+    public override string get_StreamName() => "BoldDefaultObjectId";
+
+    public override void WriteObject(object Obj, TBoldXMLNode Node)
+    {
+      base.WriteObject(Obj, Node);
+      Node.WriteSubNodeInteger("IdValue", ((TBoldDefaultID)Obj).AsInteger);
+    }
+
+    public override void ReadObject(object Obj, TBoldXMLNode Node)
+    {
+      base.ReadObject(Obj, Node);
+      ((TBoldDefaultID)Obj).fDbValue = Node.ReadSubNodeInteger("IdValue");
+    }
+
+    public override object CreateObject() => new TBoldDefaultID(0, false, 0);
   }
 }

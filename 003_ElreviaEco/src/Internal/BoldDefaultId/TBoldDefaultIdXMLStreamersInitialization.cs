@@ -13,5 +13,14 @@ namespace Elrevia.Eco.Internal.BoldDefaultId
     /// Constructor. Empty because .NET needs this value.
     /// </summary>
     public TBoldDefaultIdXMLStreamersInitialization(){}     
+
+    public static void RegisterStreamers(kb Self) =>
+      Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamerRegistry.MainStreamerRegistry(Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamerRegistry.en.bgz).RegisterStreamer(new TBoldXMLDefaultIdStreamer());
+
+    public class kb : Elrevia.Delphi.System.ClassReference
+    {
+      public static readonly kb bmk = new kb();
+      public kb() { FInstanceTypeHandle = typeof(TBoldDefaultIdXMLStreamersInitialization).TypeHandle; }
+    }
   }
 }

@@ -1,7 +1,4 @@
 using Elrevia.Eco.Internal.BoldId;
-using Elrevia.Eco.Internal.BoldXMLStreamers;
-using Elrevia.Eco.Persistence;
-using Elrevia.Eco.Utils;
 
 namespace Elrevia.Eco.Internal.BoldDefaultId
 {

@@ -57,14 +57,14 @@ namespace Elrevia.Eco.Internal.BoldFreeStandingValues {
             SetIndexCapacity(1);
             // The list owns its entries, so removing or overwriting one frees the contents.
             this.OwnsEntries = true;
-            // Registers the hash index on object id and stores its slot in Unit.a, which
+            // Registers the hash index on object id and stores its slot in Unit.CachedIndex, which
             // FindObjectContentById uses. Lookups by id then go through the hash rather than a
             // scan.
-            Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.a, base.AddIndex(new TBoldFSObjectContentHashIndex()));
+            Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.CachedIndex, base.AddIndex(new TBoldFSObjectContentHashIndex()));
         }
 
         public TBoldFreeStandingObjectContents FindObjectContentById(TBoldObjectId Id) {
-            return (base[Unit.a] as TBoldFSObjectContentHashIndex).FindById(Id) as TBoldFreeStandingObjectContents;
+            return (((TBoldUnOrderedIndexableList)this)[Unit.CachedIndex] as TBoldFSObjectContentHashIndex).FindById(Id) as TBoldFreeStandingObjectContents;
         }
 
         [IndexerName("Items")]
@@ -148,12 +148,12 @@ namespace Elrevia.Eco.Internal.BoldFreeStandingValues {
         /// instance if they assign to it.
         /// </summary>
         public static TBoldFreeStandingValue NilIdValue() {
-            if ((Unit.ckf == null)) {
-                Unit.ckf = CreateFSObjectId();
-                Unit.ckf.BoldPersistenceState = Elrevia.Eco.Internal.BoldValueInterfaces.TBoldValuePersistenceState.bvpsCurrent;
-                Unit.ckf.BoxedContent = new TBoldIdContents(null, -1);
+            if ((Unit.SharedValue == null)) {
+                Unit.SharedValue = CreateFSObjectId();
+                Unit.SharedValue.BoldPersistenceState = Elrevia.Eco.Internal.BoldValueInterfaces.TBoldValuePersistenceState.bvpsCurrent;
+                Unit.SharedValue.BoxedContent = new TBoldIdContents(null, -1);
             }
-            return Unit.ckf;
+            return Unit.SharedValue;
         }
 
         public void AssignContent(IBoldValue Source) {

@@ -60,5 +60,15 @@ namespace Elrevia.Eco.Internal.BoldIndexableList
 			RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Delphi.System.Unit).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Eco.Internal.BoldIndex.Unit).TypeHandle);
 		}
+
+		/// <summary>
+		/// Keeps the slot at which every list of one kind adds its index: the first list sets it,
+		/// the others must add theirs at the same slot.
+		/// </summary>
+		public static void SetIndexVariable(ref int IndexVariable, int Index)
+		{
+			if (IndexVariable == -1) IndexVariable = Index;
+			else if (IndexVariable != Index) throw new Elrevia.Vcl.SysUtils.EAssertionFailed("Assertion failure");
+		}
 	}
 }

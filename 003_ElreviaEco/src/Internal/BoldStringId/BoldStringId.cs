@@ -8,7 +8,13 @@ namespace Elrevia.Eco.Internal.BoldStringId
 {
   public class TBoldStringIdXMLStreamersInitialization
   {
-    public static void RegisterStreamers()
+    public class yr : Elrevia.Delphi.System.ClassReference
+    {
+      public static readonly yr cay = new yr();
+      public yr() { FInstanceTypeHandle = typeof(TBoldStringIdXMLStreamersInitialization).TypeHandle; }
+    }
+
+    public static void RegisterStreamers(yr Self)
     {
       // The flag makes registration happen at most once, so repeated calls do not add duplicate
       // streamers.

@@ -1,6 +1,5 @@
 using Elrevia.Delphi;
 using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
-using Elrevia.Eco.ObjectRepresentation;
 
 namespace Elrevia.Eco.Internal.BoldValueInterfaces
 {
@@ -34,6 +33,10 @@ namespace Elrevia.Eco.Internal.BoldValueInterfaces
 
     public interface IBoldValue
     {
+        object BoxedContent { get; set; }
+        System.Type BoxedType { get; }
+        TBoldValuePersistenceState BoldPersistenceState { get; set; }
+
         /// <summary>
         /// Takes its content from Source.
         /// </summary>

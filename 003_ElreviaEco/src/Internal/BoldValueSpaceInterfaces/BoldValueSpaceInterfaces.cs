@@ -19,6 +19,12 @@ namespace Elrevia.Eco.Internal.BoldValueSpaceInterfaces
     #region Interfaces
     public interface IBoldObjectContents
     {
+        TBoldExistenceState BoldExistenceState { get; set; }
+        TBoldValuePersistenceState BoldPersistenceState { get; set; }
+        int BoldMemberCount { get; }
+        [System.Runtime.CompilerServices.IndexerName("ValueByIndex")]
+        IBoldValue this[int I] { get; }
+
         /// <summary>
         /// Returns the member at Index; BoxedType gives the type to use for it.
         /// </summary>
