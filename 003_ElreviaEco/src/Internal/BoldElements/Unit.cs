@@ -1,13 +1,6 @@
 namespace Elrevia.Eco.Internal.BoldElements
 {
     using Elrevia.Delphi;
-    using Elrevia.Delphi.Types;
-    using Elrevia.Delphi.Text;
-    using Elrevia.Delphi.Types.UITypes;
-    using Elrevia.Delphi.Arrays;
-    using Elrevia.Delphi.Math;
-    using Elrevia.Delphi.Classes;
-    using Elrevia.Delphi.Windows;
     using System.Windows.Forms;
     using Elrevia.Eco.Internal.BoldIndexableList;
     using Elrevia.Eco.Internal.BoldHashIndexes;

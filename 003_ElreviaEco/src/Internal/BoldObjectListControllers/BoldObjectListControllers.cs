@@ -1,16 +1,9 @@
 using System;
-using Elrevia.Eco.Internal.BoldClassifierProxies;
 using Elrevia.Eco.Internal.BoldDomainElement;
-using Elrevia.Eco.Internal.BoldElementHandle;
-using Elrevia.Eco.Internal.BoldIdAccess;
 using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldObjectListControllers;
-using Elrevia.Eco.Internal.BoldOid;
-using Elrevia.Eco.Internal.BoldSubscription;
 using Elrevia.Eco.Internal.BoldSystem;
-using Elrevia.Eco.Internal.BoldWeaklyList;
 using Elrevia.Eco.ObjectRepresentation;
-using Elrevia.Eco.PersistenceMapperInterfaces;
 using Elrevia.Eco.Subscription;
 using Elrevia.Eco.UmlRt;
 

@@ -1,7 +1,5 @@
 using System;
 using Elrevia.Delphi;
-using Elrevia.Eco.Collections.Interfaces;
-using Elrevia.Eco.Collections;
 using Elrevia.Eco.Internal.BoldDomainElement;
 using Elrevia.Eco.Internal.BoldElements;
 using Elrevia.Eco.Internal.BoldId;

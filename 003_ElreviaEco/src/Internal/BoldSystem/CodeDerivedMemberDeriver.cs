@@ -2,14 +2,10 @@ using Elrevia.Eco.UmlRt;
 using Elrevia.Eco.Services;
 
 using Elrevia.Eco.Internal.BoldDomainElement;
-using Elrevia.Eco.Internal.BoldDynamicPropertiesDefinition;
 using Elrevia.Eco.Internal.BoldBase;
 using Elrevia.Eco.Internal.BoldElements;
 using Elrevia.Eco.Internal.BoldId;
-using Elrevia.Eco.Internal.Core;
 using Elrevia.Eco.Internal.BoldDefs;
-using Elrevia.Eco.Internal.BoldSnapshotHandler;
-using Elrevia.Eco.Internal.ExpressionResolverConst;
 using Elrevia.Eco.Internal.BORepresentationConst;
 using Elrevia.Delphi;
 using Elrevia.Delphi.System;

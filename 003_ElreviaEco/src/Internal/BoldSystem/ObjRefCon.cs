@@ -1,7 +1,6 @@
 using System;
 using Elrevia.Eco.UmlRt;
 
-using Elrevia.Eco.Internal.Core;
 using Elrevia.Eco.Internal.BoldValueInterfaces;
 using Elrevia.Eco.Internal.BoldElements;
 using Elrevia.Eco.Internal.BoldDomainElement;

@@ -3,7 +3,6 @@ using Elrevia.Delphi.System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Elrevia.Eco.Internal.BoldBase;
-using Elrevia.Eco.Internal.BoldCollections;
 using Elrevia.Delphi;
 using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Vcl.SysUtils;

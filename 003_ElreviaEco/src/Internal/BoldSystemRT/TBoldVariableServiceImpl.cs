@@ -2,7 +2,6 @@ using System;
 
 
 
-using Elrevia.Eco.Internal.Core;
 using Elrevia.Eco.Internal.BoldElements;
 using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Eco.Internal.BoldBase;

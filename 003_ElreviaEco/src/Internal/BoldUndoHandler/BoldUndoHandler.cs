@@ -4,8 +4,6 @@ using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
 using Elrevia.Eco.Internal.BoldValueInterfaces;
 using Elrevia.Eco.Internal.BoldFreeStandingValues;
 using Elrevia.Eco.Internal.BoldUndoInterfaces;
-using Elrevia.Eco.Collections.Interfaces;
-using Elrevia.Eco.Collections;
 
 namespace Elrevia.Eco.Internal.BoldUndoHandler
 {
