@@ -72,7 +72,7 @@ namespace Elrevia.Vcl.Classes
         void WriteState(TWriter Writer);
     }
 
-    public class Unit
+    public partial class Unit
     {
         /// <summary>The host application's handler for exceptions that a component reports; none until a host sets it.</summary>
         public static TNotifyEvent ApplicationHandleException;

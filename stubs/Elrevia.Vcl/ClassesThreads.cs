@@ -25,6 +25,7 @@ namespace Elrevia.Vcl.Classes
 
         public bool FreeOnTerminate;
         public int ReturnValue;
+        protected internal bool Disposed_;
         public event TNotifyEvent OnTerminate;
 
         protected TThread(bool CreateSuspended)

@@ -5,6 +5,8 @@ using Elrevia.Vcl.Classes;
 
 namespace Elrevia.Vcl.Contnrs
 {
+    public partial class Unit { }
+
     public class TObjectList : TList
     {
         public TObjectList() : this(true) { }

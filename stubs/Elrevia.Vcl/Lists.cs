@@ -22,6 +22,7 @@ namespace Elrevia.Vcl.Classes
         protected internal virtual void Notify(object Ptr, TListNotification Action) { }
 
         public object get_Items(int Index) { CheckIndex(Index); return FList[Index]; }
+        public object this[int Index] => get_Items(Index);
         public int Add(object Item) { FList.Add(Item); if (Item != null) Notify(Item, TListNotification.lnAdded); return FList.Count - 1; }
         public void Insert(int Index, object Item)
         {
@@ -67,6 +68,10 @@ namespace Elrevia.Vcl.Classes
         public string get_Strings(int Index) => Get(Index);
         public string this[int Index] => Get(Index);
         public object get_Objects(int Index) => GetObject(Index);
+        /// <summary>The name part of a "name=value" line (the whole line when it has no '=').</summary>
+        public string get_Names(int Index) { string s = Get(Index); int i = s.IndexOf('='); return i < 0 ? s : s.Substring(0, i); }
+        public abstract void Delete(int Index);
+        public void Free() => TObjectHelper.Free(this);
 
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
         public virtual int AddObject(string S, object AObject) { int i = Add(S); PutObject(i, AObject); return i; }
@@ -244,6 +249,14 @@ namespace Elrevia.Vcl.Classes
         {
             CheckIndex(Index, items.Count);
             InsertItem(Index, S, null);
+        }
+
+        public override void Delete(int Index)
+        {
+            CheckIndex(Index, items.Count - 1);
+            Changing();
+            items.RemoveAt(Index);
+            Changed();
         }
 
         public override void Clear()

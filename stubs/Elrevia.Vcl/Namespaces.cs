@@ -17,5 +17,5 @@ namespace Elrevia.Vcl.Windows
 
 namespace Elrevia.Vcl.Messages
 {
-    public class Unit { }
+    public partial class Unit { }
 }

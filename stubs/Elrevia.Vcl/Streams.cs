@@ -110,6 +110,15 @@ namespace Elrevia.Vcl.Classes
         }
     }
 
+    /// <summary>A memory stream over the ANSI bytes of a string; DataString is its content as a string.</summary>
+    public class TStringStream : TStream
+    {
+        readonly MemoryStream stream = new MemoryStream();
+        protected override Stream Inner => stream;
+        public TStringStream(string AString) { byte[] b = Elrevia.Delphi.System.Unit.BytesOf(AString); stream.Write(b, 0, b.Length); stream.Position = 0; }
+        public string DataString => Elrevia.Delphi.System.Unit.StringOf(stream.ToArray());
+    }
+
     public class TFileStream : TStream
     {
         public const ushort fmCreate = 0xFFFF, fmOpenRead = 0, fmOpenWrite = 1, fmOpenReadWrite = 2;

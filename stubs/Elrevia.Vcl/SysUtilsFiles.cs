@@ -75,6 +75,8 @@ namespace Elrevia.Vcl.SysUtils
         public static string AnsiUpperCase(string S) => (S ?? "").ToUpper(CultureInfo.CurrentCulture);
         public static string AnsiUpperCaseFileName(string S) => AnsiUpperCase(S);
         public static int AnsiPos(string Substr, string S) => Elrevia.Delphi.System.Unit.Pos(Substr, S);
+        public static int AnsiPos(Elrevia.Delphi.System.AnsiString Substr, Elrevia.Delphi.System.AnsiString S) =>
+            AnsiPos(Elrevia.Delphi.System.Unit.StringOf(Substr.Data), Elrevia.Delphi.System.Unit.StringOf(S.Data));
 
         public static string TrimLeft(string S) => (S ?? "").TrimStart(TrimChars());
         public static string TrimRight(string S) => (S ?? "").TrimEnd(TrimChars());
@@ -93,6 +95,7 @@ namespace Elrevia.Vcl.SysUtils
             TDateTime.DecodeDateTime(DateTime, out Year, out Month, out Day, out _, out _, out _, out _);
         public static void DecodeTime(TDateTime DateTime, ref ushort Hour, ref ushort Min, ref ushort Sec, ref ushort MSec) =>
             TDateTime.DecodeDateTime(DateTime, out _, out _, out _, out Hour, out Min, out Sec, out MSec);
+        public static TDateTime Now() => TDateTime.FromDateTime(DateTime.Now);
 
         public static string DateToStr(TDateTime Date) { string s = ""; DateTimeToString(ref s, "ddddd", Date); return s; }
         public static string TimeToStr(TDateTime Time) { string s = ""; DateTimeToString(ref s, "tt", Time); return s; }

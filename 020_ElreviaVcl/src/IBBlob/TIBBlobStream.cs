@@ -212,13 +212,13 @@ namespace Elrevia.Vcl.IBBlob
     public void CheckReadable()
     {
       if (StreamMode == TBlobStreamMode.bmWrite)
-        Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeCannotReadWrite, new object[] { null });
+        Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeBlobCannotBeRead, new object[] { null });
     }
     
     public void CheckWritable()
     {
       if (StreamMode == TBlobStreamMode.bmRead)
-        Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeReadWrite, new object[] { null });
+        Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeBlobCannotBeWritten, new object[] { null });
     }
     
     public void FinalizeBlob()
@@ -352,7 +352,7 @@ namespace Elrevia.Vcl.IBBlob
           SetSize((long) (CurrentPos + Count));
         // The address is computed as a 32-bit int, so this assumes DataBuffer + CurrentPos fits in
         // 32 bits.
-        Marshal.Copy(Buffer, Offset, (IntPtr) ((int) DataBuffer + CurrentPos), Count);
+        Marshal.Copy(Buffer, Offset, DataBuffer + CurrentPos, Count);
         CurrentPos += Count;
         IsModified = true;
       }

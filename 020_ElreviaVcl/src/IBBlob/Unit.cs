@@ -152,7 +152,7 @@ namespace Elrevia.Vcl.IBBlob
                             IB.Unit.IBDataBaseError();
                         // Advances by the bytes actually returned, which may be fewer than
                         // requested.
-                        BufPtr1 = (IntPtr)((int)BufPtr1 + Marshal.ReadInt16(BufPtr));
+                        BufPtr1 = BufPtr1 + Marshal.ReadInt16(BufPtr);
                         n += Marshal.ReadInt16(BufPtr);
                         // Cleared so a call that returns no length does not reuse the previous
                         // count.
@@ -183,8 +183,7 @@ namespace Elrevia.Vcl.IBBlob
                        hBlobHandle, (UInt16)BufLen, BufPtr) > 0)
                         IB.Unit.IBDataBaseError();
                     n += BufLen;
-                    // Pointer arithmetic through int assumes addresses fit in 32 bits.
-                    BufPtr = (IntPtr)((int)BufPtr + BufLen);
+                    BufPtr = BufPtr + BufLen;
                 } while (n < BlobSize);
         }
 

@@ -6,7 +6,7 @@ namespace Elrevia.Vcl.IBCustomDataSet
     using Elrevia.Vcl.Db;
     using Currency = Elrevia.Delphi.System.Currency;
 
-    public class TIBStringField : TStringField
+    public partial class TIBStringField : TStringField
     {
         internal IntPtr ValueBuffer;
 
@@ -61,13 +61,13 @@ namespace Elrevia.Vcl.IBCustomDataSet
         /// Disposed_ guards against a second Destroy freeing ValueBuffer twice; the buffer is freed
         /// only when one was allocated.
         /// </summary>
-        public override void Destroy()
+        public override void Dispose()
         {
             if (!Disposed_)
             {
                 if (ValueBuffer != IntPtr.Zero)
                     Marshal.FreeHGlobal(ValueBuffer);
-                base.Destroy();
+                base.Dispose();
                 Disposed_ = true;
             }
         }
@@ -82,7 +82,7 @@ namespace Elrevia.Vcl.IBCustomDataSet
 
     }
 
-    public class TIBBCDField : TBCDField
+    public partial class TIBBCDField : TBCDField
     {
         protected internal override Currency GetAsCurrency()
         {

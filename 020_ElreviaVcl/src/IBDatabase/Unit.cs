@@ -155,9 +155,9 @@ namespace Elrevia.Vcl.IBDatabase
                             // A code from 1 to 67 is a known name that this method does not
                             // encode. Zero means the name was not found.
                             if (j > 0 && j <= 67)
-                                IB.Unit.IBError(TIBClientError.ibxeBadDPBConstantName, new object[] { DPBConstantNames[j - 1] });
+                                IB.Unit.IBError(TIBClientError.ibxeDPBConstantNotSupported, new object[] { DPBConstantNames[j - 1] });
                             else
-                                IB.Unit.IBError(TIBClientError.ibxeUnknownDPBConstantName, new object[] { sl.get_Names(i) });
+                                IB.Unit.IBError(TIBClientError.ibxeDPBConstantUnknown, new object[] { sl.get_Names(i) });
                             break;
                     }
                 }
@@ -240,9 +240,9 @@ namespace Elrevia.Vcl.IBDatabase
                             break;
                         default:
                             if (k > 0 && k <= 20)
-                                IB.Unit.IBError(TIBClientError.ibxeBadTPBConstantName, new object[] { TPBConstantNames[k - 1] });
+                                IB.Unit.IBError(TIBClientError.ibxeTPBConstantNotSupported, new object[] { TPBConstantNames[k - 1] });
                             else
-                                IB.Unit.IBError(TIBClientError.ibxeUnknownTPBConstantName, new object[] { sl.get_Names(i) });
+                                IB.Unit.IBError(TIBClientError.ibxeTPBConstantUnknown, new object[] { sl.get_Names(i) });
                             break;
                     }
                 }

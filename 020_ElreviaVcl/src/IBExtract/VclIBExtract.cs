@@ -403,6 +403,23 @@ namespace Elrevia.Vcl.IBSQLMonitor
         void SendError(string Msg, TIBDatabase db);
         void SendError(string Msg);
         int GetMonitorCount();
+        void RegisterMonitor(TIBCustomSQLMonitor SQLMonitor);
+        void UnregisterMonitor(TIBCustomSQLMonitor SQLMonitor);
+        void ReleaseMonitor(TIBCustomSQLMonitor Arg);
+        void SQLPrepare(TIBSQL qry);
+        void SQLExecute(TIBSQL qry);
+        void SQLFetch(TIBSQL qry);
+        void TRStart(TIBTransaction tr);
+        void TRCommit(TIBTransaction tr);
+        void TRCommitRetaining(TIBTransaction tr);
+        void TRRollback(TIBTransaction tr);
+        void TRRollbackRetaining(TIBTransaction tr);
+        void ServiceAttach(Elrevia.Vcl.IBServices.TIBCustomService service);
+        void ServiceDetach(Elrevia.Vcl.IBServices.TIBCustomService service);
+        void ServiceQuery(Elrevia.Vcl.IBServices.TIBCustomService service);
+        void ServiceStart(Elrevia.Vcl.IBServices.TIBCustomService service);
+        bool Enabled { get; set; }
+        Elrevia.Vcl.IB.TTraceFlags TraceFlags { get; set; }
     }
 
     /// <summary>

@@ -192,14 +192,14 @@ namespace Elrevia.Vcl.IBSQLMonitor
 				// The shared block is 1024 bytes with counters packed at its tail: ReadFinished at
 				// offset 1020, Read at 1016, WriteFinished at 1012, then a TDateTime below that
 				// and SharedMem 4 bytes further down.
-				Unit.ReadFinishedEventHandle = (IntPtr) ((int) Unit.MutexHandle + 1024 - 4);
-				Unit.ReadEventHandle = (IntPtr) ((int) Unit.ReadFinishedEventHandle - 4);
-				Unit.WriteFinishedEventHandle = (IntPtr) ((int) Unit.ReadEventHandle - 4);
+				Unit.ReadFinishedEventHandle = Unit.MutexHandle + 1024 - 4;
+				Unit.ReadEventHandle = Unit.ReadFinishedEventHandle - 4;
+				Unit.WriteFinishedEventHandle = Unit.ReadEventHandle - 4;
 				// Steps down by sizeof(TDateTime), not 4, so the slot between
 				// WriteFinishedEventHandle and WriteEventHandle is wide enough for a TDateTime
 				// value.
-				Unit.WriteEventHandle = (IntPtr) ((int) Unit.WriteFinishedEventHandle - sizeof(TDateTime));
-				Unit.SharedMemHandle = (IntPtr) ((int) Unit.WriteEventHandle - 4);
+				Unit.WriteEventHandle = Unit.WriteFinishedEventHandle - sizeof(TDateTime);
+				Unit.SharedMemHandle = Unit.WriteEventHandle - 4;
 				Unit.WritePosition = Elrevia.Vcl.Windows.Unit.OpenMutex(0x1F0001, (LongBool) 0, Unit.MonitorObjectNames[0]);
 				Unit.RecordCount = OpenProtectEvent(2);
 				Unit.RecordSize = OpenProtectEvent(3);
@@ -215,11 +215,11 @@ namespace Elrevia.Vcl.IBSQLMonitor
 
 				Unit.MutexHandle = Elrevia.Vcl.Windows.Unit.MapViewOfFile(Unit.ReadPosition, 983071, 0, 0, 0);
 				
-				Unit.ReadFinishedEventHandle = (IntPtr) ((int) Unit.MutexHandle + 1024 - 4);
-				Unit.ReadEventHandle = (IntPtr) ((int) Unit.ReadFinishedEventHandle - 4);
-				Unit.WriteFinishedEventHandle = (IntPtr) ((int) Unit.ReadEventHandle - 4);
-				Unit.WriteEventHandle = (IntPtr) ((int) Unit.WriteFinishedEventHandle - sizeof(TDateTime));
-				Unit.SharedMemHandle = (IntPtr) ((int) Unit.WriteEventHandle - 4);
+				Unit.ReadFinishedEventHandle = Unit.MutexHandle + 1024 - 4;
+				Unit.ReadEventHandle = Unit.ReadFinishedEventHandle - 4;
+				Unit.WriteFinishedEventHandle = Unit.ReadEventHandle - 4;
+				Unit.WriteEventHandle = Unit.WriteFinishedEventHandle - sizeof(TDateTime);
+				Unit.SharedMemHandle = Unit.WriteEventHandle - 4;
 				// Only the creating process zeroes the counters; a joining process keeps the
 				// values already in shared memory.
 				Marshal.WriteInt32(Unit.ReadFinishedEventHandle, 0 );

@@ -656,8 +656,7 @@ namespace Elrevia.Vcl.IBSQL
                                 // A varying value starts with a two-byte length, and the text
                                 // follows right after it.
                                 len = Marshal.ReadInt16(Data.SqlData);
-                                // Pointer arithmetic through int assumes addresses fit in 32 bits.
-                                p = (IntPtr)((int)p + sizeof(short));
+                                p = p + sizeof(short);
                             }
                             result = Marshal.PtrToStringAnsi(p, len);
                         }
@@ -1208,7 +1207,7 @@ namespace Elrevia.Vcl.IBSQL
                             // When the buffer was preallocated with a fixed maximum, a longer
                             // string is rejected here instead of being truncated silently; the
                             // error reports the actual length and the limit.
-                            Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeStringWillTruncated,
+                            Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeStringTooLarge,
                                 new object[]{
                            DataLen,
                            Owner.DbKeyMaxLength});

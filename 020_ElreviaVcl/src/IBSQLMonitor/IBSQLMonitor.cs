@@ -263,7 +263,7 @@ namespace Elrevia.Vcl.IBSQLMonitor
                             // message 1025. The receiving window has to release that memory.
                             IntPtr Buffer = Marshal.AllocHGlobal(Marshal.SizeOf((object)Trace));
                             Marshal.StructureToPtr((object)Trace, Buffer, false);
-                            Elrevia.Vcl.Windows.Unit.PostMessage(((TIBCustomSQLMonitor)(((TList)(monitors))[Ofs])).Handle, 1025, 0, (int)Buffer);
+                            Elrevia.Vcl.Windows.Unit.PostMessage(((TIBCustomSQLMonitor)(((TList)(monitors))[Ofs])).Handle, 1025, 0, Buffer);
                         }
                     }
             }
@@ -556,14 +556,14 @@ namespace Elrevia.Vcl.IBCustomDataSet
             dataSet = ADataSet;
         }
 
-        public override void Destroy()
+        public override void Dispose()
         {
             if (!Disposed_)
             {
                 // Detaches from the dataset before the base destroy runs, so the dataset is not
                 // left pointing at a freed link.
                 dataSet.MasterLink = null;
-                base.Destroy();
+                base.Dispose();
                 Disposed_ = true;
             }
         }

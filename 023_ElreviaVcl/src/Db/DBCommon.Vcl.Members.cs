@@ -23,4 +23,7 @@ public partial class Unit
 		Of(typeof(TGuidField)), Of(typeof(TSQLTimeStampField)), Of(typeof(TFMTBCDField)) };
 
 	static TField.FieldClass Of(System.Type FieldType) => (TField.FieldClass)TObjectHelper.ClassOf(FieldType);
+
+	/// <summary>The unit's initialization: the default screen and application until a host sets its own.</summary>
+	static Unit() => InitializeScreens();
 }

@@ -7,5 +7,7 @@ namespace Elrevia.Vcl.Db {
     public interface IDBApplication {
         
         void ProcessMessages();
+        string GetTitle();
+        void SetTitle(string Value);
     }
 }

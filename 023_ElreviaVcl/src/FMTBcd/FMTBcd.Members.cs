@@ -12,6 +12,9 @@ namespace Elrevia.Vcl.FMTBcd
             : this(AValue.ToString("0.############################", CultureInfo.InvariantCulture).Replace(".", SysUtils.Unit.DecimalSeparator), APrecision, AScale)
         {
         }
+
+        /// <summary>Keeps the value at its own precision and scale, with digits of its own.</summary>
+        public void Normalize() => this = Normalize(DigitCount, Scale());
     }
 
     /// <summary>v.a: the character that parts the sections (positive;negative;zero) of a format.</summary>
