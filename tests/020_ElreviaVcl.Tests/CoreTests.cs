@@ -45,7 +45,12 @@ namespace Elrevia.Vcl.IB.Tests
             return q;
         }
 
-        public void Exec(TIBTransaction tr, string text) => Sql(tr, text).ExecQuery();
+        public void Exec(TIBTransaction tr, string text, bool paramCheck = true)
+        {
+            TIBSQL q = Sql(tr, text);
+            q.ParamCheck = paramCheck;
+            q.ExecQuery();
+        }
 
         public int Count(TIBTransaction tr, string where = "")
         {

@@ -2,7 +2,7 @@ namespace Elrevia.Vcl.IBCustomDataSet {
     using Elrevia.Vcl.Classes;
     using Elrevia.Vcl.Windows;
     using Elrevia.Vcl.SysUtils;
-    using Elrevia.Vcl.DB;
+    using Elrevia.Vcl.Db;
     using Elrevia.Vcl.IBCustomDataSet;
     using Elrevia.Vcl.IBDatabase;
     using Elrevia.Delphi.System;

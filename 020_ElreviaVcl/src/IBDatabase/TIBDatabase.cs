@@ -202,6 +202,25 @@ namespace Elrevia.Vcl.IBDatabase
             return p;
         }
 
+        /// <summary>Whether Field is part of Relation's primary key (read once per relation through TSchema).</summary>
+        public bool In_Key(string Relation, string Field)
+        {
+            if (FSchema == null) FSchema = new TSchema(this);
+            return FSchema.In_Key(Relation, Field);
+        }
+
+        public bool Has_DEFAULT_VALUE(string Relation, string Field)
+        {
+            if (FSchema == null) FSchema = new TSchema(this);
+            return FSchema.Has_DEFAULT_VALUE(Relation, Field);
+        }
+
+        public bool Has_COMPUTED_BLR(string Relation, string Field)
+        {
+            if (FSchema == null) FSchema = new TSchema(this);
+            return FSchema.Has_COMPUTED_BLR(Relation, Field);
+        }
+
         public int AddTransaction(TIBTransaction TR)
         {
             int i = FTransactions.IndexOf(TR);

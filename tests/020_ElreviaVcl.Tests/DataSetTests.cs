@@ -1,0 +1,161 @@
+using System;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.IB;
+using Elrevia.Vcl.IBCustomDataSet;
+using Elrevia.Vcl.IBDatabase;
+using Elrevia.Vcl.IBQuery;
+using Elrevia.Vcl.IBStoredProc;
+using Elrevia.Vcl.IBTable;
+using Elrevia.Vcl.IBUpdateSQL;
+using Xunit;
+
+namespace Elrevia.Vcl.IB.Tests
+{
+    public class DataSetTests : IDisposable
+    {
+        readonly IBFile file = new IBFile();
+        readonly TIBTransaction tr;
+
+        public DataSetTests()
+        {
+            tr = file.NewTransaction();
+            tr.StartTransaction();
+            file.Exec(tr, "CREATE GENERATOR GEN_ITEMS");
+            file.Exec(tr, "CREATE PROCEDURE TOTAL (FROM_ID INTEGER, FACTOR NUMERIC(6,2)) RETURNS (ITEMS INTEGER, AMOUNT NUMERIC(12,2)) AS BEGIN SELECT COUNT(*), SUM(PRICE) * :FACTOR FROM ITEMS WHERE ID >= :FROM_ID INTO :ITEMS, :AMOUNT; END", false);
+            tr.Commit();
+            tr.StartTransaction();
+            for (int i = 1; i <= 3; i++) file.Exec(tr, "INSERT INTO ITEMS (ID, NAME, PRICE) VALUES (" + i + ", 'item " + i + "', " + i + ".5)");
+            tr.Commit();
+        }
+
+        public void Dispose() => file.Dispose();
+
+        TIBDataSet Items()
+        {
+            TIBDataSet ds = new TIBDataSet(null) { Database = file.Db, Transaction = tr };
+            ds.SelectSQL.Text = "SELECT ID, NAME, PRICE, NOTE FROM ITEMS WHERE ID >= :FROM_ID ORDER BY ID";
+            ds.InsertSQL.Text = "INSERT INTO ITEMS (ID, NAME, PRICE, NOTE) VALUES (:ID, :NAME, :PRICE, :NOTE)";
+            ds.ModifySQL.Text = "UPDATE ITEMS SET ID = :ID, NAME = :NAME, PRICE = :PRICE, NOTE = :NOTE WHERE ID = :OLD_ID";
+            ds.DeleteSQL.Text = "DELETE FROM ITEMS WHERE ID = :OLD_ID";
+            ds.RefreshSQL.Text = "SELECT NAME, PRICE FROM ITEMS WHERE ID = :ID";
+            return ds;
+        }
+
+        [Fact]
+        public void DataSetOpensNavigatesAndPostsThroughItsSQL()
+        {
+            TIBDataSet ds = Items();
+            ds.Params.ByName("FROM_ID").AsInteger = 2;
+            ds.Open();
+            Assert.Equal(2, ds.RecordCount);
+            Assert.Equal(2, ds.FieldByName("ID").AsInteger);
+            Assert.Equal("item 2", ds.FieldByName("NAME").AsString);
+            Assert.Equal(2.5, ds.FieldByName("PRICE").AsFloat);
+            Assert.True(ds.FieldByName("NOTE").IsNull);
+            ds.Next();
+            Assert.Equal(3, ds.FieldByName("ID").AsInteger);
+            ds.Next();
+            Assert.True(ds.Eof);
+
+            ds.First();
+            ds.Edit();
+            ds.FieldByName("NAME").AsString = "renamed";
+            ds.FieldByName("NOTE").AsString = "a long note";
+            ds.Post();
+            ds.Append();
+            ds.FieldByName("ID").AsInteger = 10;
+            ds.FieldByName("NAME").AsString = "new";
+            ds.Post();
+            ds.First();
+            ds.Delete();
+            Assert.Equal(2, ds.RecordCount);
+            Assert.Equal(1, file.Count(tr, "WHERE ID = 10 AND NAME = 'new'"));
+            Assert.Equal(0, file.Count(tr, "WHERE ID = 2"));
+            file.Exec(tr, "UPDATE ITEMS SET NAME = 'changed' WHERE ID = 3");
+            ds.First();
+            ds.Refresh();
+            Assert.Equal("changed", ds.FieldByName("NAME").AsString);
+            ds.Close();
+            tr.Commit();
+        }
+
+        [Fact]
+        public void CachedUpdatesAreAppliedThroughTheUpdateObject()
+        {
+            TIBQuery q = new TIBQuery(null) { Database = file.Db, Transaction = tr, CachedUpdates = true };
+            q.SQL.Text = "SELECT ID, NAME, PRICE FROM ITEMS WHERE PRICE > :MINPRICE ORDER BY ID";
+            TIBUpdateSQL upd = new TIBUpdateSQL(null);
+            upd.ModifySQL.Text = "UPDATE ITEMS SET NAME = :NAME, PRICE = :PRICE WHERE ID = :OLD_ID";
+            upd.InsertSQL.Text = "INSERT INTO ITEMS (ID, NAME, PRICE) VALUES (:ID, :NAME, :PRICE)";
+            upd.DeleteSQL.Text = "DELETE FROM ITEMS WHERE ID = :OLD_ID";
+            q.UpdateObject = upd;
+            q.GeneratorField.Field = "ID";
+            q.GeneratorField.Generator = "GEN_ITEMS";
+            q.GeneratorField.IncrementBy = 100;
+            q.ParamByName("MINPRICE").AsFloat = 1;
+            q.Open();
+            Assert.Equal(3, q.RecordCount);
+            q.Edit();
+            q.FieldByName("PRICE").AsFloat = 9.25;
+            q.Post();
+            q.Insert();
+            Assert.Equal(100, q.FieldByName("ID").AsInteger);
+            q.FieldByName("NAME").AsString = "generated";
+            q.Post();
+            q.Last();
+            q.Delete();
+            Assert.True(q.UpdatesPending);
+            Assert.Equal(0, file.Count(tr, "WHERE ID = 100"));
+            q.ApplyUpdates();
+            q.CommitUpdates();
+            Assert.False(q.UpdatesPending);
+            Assert.Equal(1, file.Count(tr, "WHERE ID = 100 AND NAME = 'generated'"));
+            Assert.Equal(1, file.Count(tr, "WHERE ID = 1 AND PRICE = 9.25"));
+            Assert.Equal(0, file.Count(tr, "WHERE ID = 3"));
+
+            q.Edit();
+            q.FieldByName("NAME").AsString = "dropped";
+            q.Post();
+            q.CancelUpdates();
+            Assert.False(q.UpdatesPending);
+            q.Close();
+            tr.Commit();
+        }
+    
+        [Fact]
+        public void TableIsEditedThroughItsPrimaryKey()
+        {
+            TIBTable t = new TIBTable(null) { Database = file.Db, Transaction = tr, TableName = "items" };
+            Assert.True(t.Exists());
+            t.Open();
+            Assert.Equal(3, t.RecordCount);
+            Assert.Equal(7, t.FieldCount);
+            t.Next();
+            t.Edit();
+            t.FieldByName("ID").AsInteger = 20;
+            t.FieldByName("PRICE").AsFloat = 1;
+            t.Post();
+            t.Delete();
+            t.Close();
+            Assert.Equal(0, file.Count(tr, "WHERE ID IN (2, 20)"));
+            Assert.Equal(2, file.Count(tr));
+            Assert.False(new TIBTable(null) { Database = file.Db, Transaction = tr, TableName = "NO_SUCH" }.Exists());
+            tr.Commit();
+        }
+
+        [Fact]
+        public void StoredProcTakesInputsAndGivesOutputs()
+        {
+            TIBStoredProc sp = new TIBStoredProc(null) { Database = file.Db, Transaction = tr, StoredProcName = "TOTAL" };
+            sp.Prepare();
+            Assert.Equal(4, sp.Params.Count);
+            sp.ParamByName("FROM_ID").Value = 2;
+            sp.ParamByName("FACTOR").Value = 2;
+            sp.ExecProc();
+            Assert.Equal(2, System.Convert.ToInt32(sp.ParamByName("ITEMS").Value));
+            Assert.Equal(12m, System.Convert.ToDecimal(sp.ParamByName("AMOUNT").Value));
+            Assert.Equal(TParamType.ptOutput, sp.ParamByName("AMOUNT").ParamType);
+            tr.Commit();
+        }
+    }
+}
