@@ -88,6 +88,13 @@ namespace Elrevia.Delphi.System
         public static bool InSet(byte[] set, int value, int size) =>
             set != null && value >= 0 && value < size * 8 && (value >> 3) < set.Length && (set[value >> 3] & (1 << (value & 7))) != 0;
         public static bool __n46ad78fe9814556cf167f535(byte[] set, int value, int size) => InSet(set, value, size);
+        /// <summary>A set held in SrcSize bytes from element SrcLow, as a set of DstSize bytes from element DstLow.</summary>
+        public static ulong __n6ffda8d2dab056e496fa4ef9(ulong value, int srcSize, int srcLow, int dstSize, int dstLow)
+        {
+            int shift = srcLow - dstLow;
+            ulong bits = shift >= 0 ? value << shift : value >> -shift;
+            return dstSize >= 8 ? bits : bits & ((1UL << (dstSize * 8)) - 1);
+        }
         public static void CopySet(ref byte[] dest, byte[] source, int size)
         {
             dest = new byte[size];

@@ -68,6 +68,22 @@ namespace Elrevia.Vcl.Classes
         public string this[int Index] => Get(Index);
         public object get_Objects(int Index) => GetObject(Index);
 
+        /// <summary>Lines of the form NAME=VALUE: the name of line Index, the value of a name, and its line.</summary>
+        public string get_Names(int Index) { string s = Get(Index); int p = s.IndexOf('='); return p > 0 ? s.Substring(0, p) : ""; }
+        public int IndexOfName(string Name)
+        {
+            for (int i = 0; i < GetCount(); i++) if (CompareStrings(get_Names(i), Name) == 0) return i;
+            return -1;
+        }
+        public string get_Values(string Name) { int i = IndexOfName(Name); return i < 0 ? "" : Get(i).Substring(Get(i).IndexOf('=') + 1); }
+        public void set_Values(string Name, string Value)
+        {
+            int i = IndexOfName(Name);
+            if (string.IsNullOrEmpty(Value)) { if (i >= 0) Delete(i); }
+            else if (i < 0) Add(Name + "=" + Value);
+            else { object o = GetObject(i); Delete(i); Insert(i, Name + "=" + Value); PutObject(i, o); }
+        }
+
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
         public virtual int AddObject(string S, object AObject) { int i = Add(S); PutObject(i, AObject); return i; }
         public virtual void AddStrings(TStrings Strings)
@@ -241,6 +257,12 @@ namespace Elrevia.Vcl.Classes
         public override int AddObject(string S, object AObject)
         {
             int index = items.Count;
+            if (sorted)
+            {
+                index = 0;
+                while (index < items.Count && CompareStrings(items[index].Key, S) < 0) index++;
+                if (index < items.Count && CompareStrings(items[index].Key, S) == 0) return index;
+            }
             InsertItem(index, S, AObject);
             return index;
         }
@@ -283,6 +305,10 @@ namespace Elrevia.Vcl.Classes
             items[Index] = new KeyValuePair<string, object>(S ?? "", items[Index].Value);
             Changed();
         }
+
+        bool sorted;
+        /// <summary>Kept sorted: set, the list is sorted and each line added goes to its place.</summary>
+        public bool Sorted { get => sorted; set { if (value && !sorted) Sort(); sorted = value; } }
 
         /// <summary>Sorts the strings, their objects with them, by CompareStrings.</summary>
         public virtual void Sort()
@@ -473,6 +499,8 @@ namespace Elrevia.Vcl.Classes
         readonly List<bool> bits = new List<bool>();
 
         public void set_Bits(int Index, bool Value) { while (bits.Count <= Index) bits.Add(false); bits[Index] = Value; }
+        /// <summary>The index of the first bit that is off (the count when all are on).</summary>
+        public int OpenBit() { int i = bits.IndexOf(false); return i < 0 ? bits.Count : i; }
         public void Dispose() { }
     }
 }

@@ -166,6 +166,28 @@ namespace Elrevia.Vcl.Classes
 
         public bool ReadBoolean() { byte b = 0; Stream.ReadBuffer(ref b, 1); return b != 0; }
 
+        /// <summary>The value-type byte that stands before a value (vaCollection before a collection).</summary>
+        public byte ReadValue() { byte b = 0; Stream.ReadBuffer(ref b, 1); return b; }
+
+        /// <summary>Replaces the items with those written by TWriter.WriteCollection.</summary>
+        public void ReadCollection(TCollection Collection)
+        {
+            int count = 0;
+            Stream.ReadBuffer(ref count, 4);
+            Collection.Clear();
+            for (int i = 0; i < count; i++)
+            {
+                TCollectionItem item = Collection.Add();
+                for (string name = ReadString(); name.Length > 0; name = ReadString())
+                {
+                    string text = ReadString();
+                    var prop = item.GetType().GetProperty(name);
+                    Type type = prop.PropertyType;
+                    prop.SetValue(item, type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture));
+                }
+            }
+        }
+
         public string ReadString()
         {
             int len = 0;
@@ -198,6 +220,28 @@ namespace Elrevia.Vcl.Classes
         }
 
         public void WriteBoolean(bool Value) => Stream.WriteBuffer(new[] { (byte)(Value ? 1 : 0) }, 1);
+
+        /// <summary>
+        /// Writes vaCollection (14), the item count, then each item's readable and writable properties
+        /// of simple types (strings, numbers, enums) as name and text, ending with an empty name.
+        /// </summary>
+        public void WriteCollection(TCollection Value)
+        {
+            Stream.WriteBuffer(new byte[] { 14 }, 1);
+            Stream.WriteBuffer(BitConverter.GetBytes(Value.Count), 4);
+            for (int i = 0; i < Value.Count; i++)
+            {
+                TCollectionItem item = Value.get_Items(i);
+                foreach (var prop in item.GetType().GetProperties())
+                {
+                    Type type = prop.PropertyType;
+                    if (!prop.CanRead || !prop.CanWrite || prop.GetIndexParameters().Length > 0 || !(type.IsPrimitive || type.IsEnum || type == typeof(string))) continue;
+                    WriteString(prop.Name);
+                    WriteString(Convert.ToString(prop.GetValue(item), System.Globalization.CultureInfo.InvariantCulture));
+                }
+                WriteString("");
+            }
+        }
 
         public void WriteString(string Value)
         {

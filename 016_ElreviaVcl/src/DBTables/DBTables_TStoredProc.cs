@@ -420,7 +420,7 @@ namespace Elrevia.Vcl.DBTables {
         /// Disconnect runs before the collection is freed, so unpreparing still sees the
         /// parameters.
         /// </summary>
-        public override void Destroy()
+        public override void Dispose()
         {
             if (!this.Disposed_)
             {
@@ -428,7 +428,7 @@ namespace Elrevia.Vcl.DBTables {
                 this.Disconnect();
 
                 (this.paramsCollection as TCollection).Free();
-                base.Destroy();
+                base.Dispose();
                 this.Disposed_ = true;
             }
         }

@@ -925,7 +925,7 @@ namespace Elrevia.Vcl.DBTables
 	    RuntimeHelpers.RunClassConstructor(typeof(TDatabase).TypeHandle);
       }
       /** Creates a TDatabase instance owned by the given component. */
-      public override object CreateInstance(Component AOwner) {
+      public override object CreateConnection(Component AOwner) {
       	return new TDatabase(AOwner);
       }
     }

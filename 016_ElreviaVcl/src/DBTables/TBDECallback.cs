@@ -149,7 +149,7 @@ namespace Elrevia.Vcl.DBTables
 		{}
 	}
 
-	public class TNestedTable : TBDEDataSet
+	public partial class TNestedTable : TBDEDataSet
 	{
 		protected internal override IntPtr CreateHandle()
 		{
@@ -190,7 +190,7 @@ namespace Elrevia.Vcl.DBTables
 					if(length <= ((Elrevia.Vcl.Db.TField) DataSetField).DataSize)
 					{
 						Array.Resize(ref reference, length);
-						((Elrevia.Vcl.Db.TField) DataSetField).AsVariant = (Elrevia.Vcl.Variants.VariantHelper) reference;
+						((Elrevia.Vcl.Db.TField) DataSetField).AsVariant = (object) reference;
 					}
 				}
 			base.DoAfterPost();

@@ -108,7 +108,7 @@ namespace Elrevia.Vcl.DBTables
     /// Only a record already fetched from the cursor (flag bfCurrent) can be reread; inserted or
     /// empty positions return false.
     /// </summary>
-    public override bool GetCurrentRecord(IntPtr Buffer)
+    public override bool GetCurrentRecord(nint Buffer)
     {
       if (!IsEmpty() && GetBookmarkFlag(ActiveBuffer()) == TBookmarkFlag.bfCurrent)
       {
@@ -198,7 +198,7 @@ namespace Elrevia.Vcl.DBTables
     /// Returns false for null values. In block-read mode errors also give false; otherwise they
     /// throw.
     /// </summary>
-    public override bool GetFieldData(int FieldNo, IntPtr Buffer)
+    public override bool GetFieldData(int FieldNo, nint Buffer)
     {
       bool Result;
       ushort DBIResult;
@@ -231,8 +231,8 @@ namespace Elrevia.Vcl.DBTables
       IndexDesc.__Initialize__();
       if (Elrevia.Vcl.BDE.Unit.DbiGetIndexDesc(CursorHandle, 0, out IndexDesc) == 0)
       {
-        ExpIndexActive = (int)IndexDesc.bExpIdx != 0;
-        IndexCaseInsensitive = (int)IndexDesc.bCaseInsensitive != 0;
+        ExpIndexActive = (bool)IndexDesc.bExpIdx;
+        IndexCaseInsensitive = (bool)IndexDesc.bCaseInsensitive;
         if (!ExpIndex)
         {
           IndexFieldCount2 = IndexDesc.iFldsInKey;
@@ -572,11 +572,11 @@ namespace Elrevia.Vcl.DBTables
     /// Guarded by Disposed_ so a second call does nothing; the update object is detached so it no
     /// longer points at this dataset.
     /// </summary>
-    public override void Destroy()
+    public override void Dispose()
     {
       if (!Disposed_)
       {
-        base.Destroy();
+        base.Dispose();
         if (BlockBuffer != IntPtr.Zero)
         {
           Unit.BufferList.FreeHGlobal(BlockBuffer);
@@ -732,97 +732,97 @@ namespace Elrevia.Vcl.DBTables
     #region Event accessors
     
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_BeforeOpen() { return base.BeforeOpen; }
+    public TDataSetNotifyEvent get_BeforeOpen() { return base.get_BeforeOpen(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_BeforeOpen(TDataSetNotifyEvent Value) { base.BeforeOpen = Value; }
+    public void set_BeforeOpen(TDataSetNotifyEvent Value) { base.set_BeforeOpen(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_AfterOpen() { return base.AfterOpen; }
+    public TDataSetNotifyEvent get_AfterOpen() { return base.get_AfterOpen(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_AfterOpen(TDataSetNotifyEvent Value) { base.AfterOpen = Value; }
+    public void set_AfterOpen(TDataSetNotifyEvent Value) { base.set_AfterOpen(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_BeforeClose() { return base.BeforeClose; }
+    public TDataSetNotifyEvent get_BeforeClose() { return base.get_BeforeClose(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_BeforeClose(TDataSetNotifyEvent Value) { base.BeforeClose = Value; }
+    public void set_BeforeClose(TDataSetNotifyEvent Value) { base.set_BeforeClose(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_AfterClose() { return base.AfterClose; }
+    public TDataSetNotifyEvent get_AfterClose() { return base.get_AfterClose(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_AfterClose(TDataSetNotifyEvent Value) { base.AfterClose = Value; }
+    public void set_AfterClose(TDataSetNotifyEvent Value) { base.set_AfterClose(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_BeforeInsert() { return base.BeforeInsert; }
+    public TDataSetNotifyEvent get_BeforeInsert() { return base.get_BeforeInsert(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_BeforeInsert(TDataSetNotifyEvent Value) { base.BeforeInsert = Value; }
+    public void set_BeforeInsert(TDataSetNotifyEvent Value) { base.set_BeforeInsert(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_AfterInsert() { return base.AfterInsert; }
+    public TDataSetNotifyEvent get_AfterInsert() { return base.get_AfterInsert(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_AfterInsert(TDataSetNotifyEvent Value) { base.AfterInsert = Value; }
+    public void set_AfterInsert(TDataSetNotifyEvent Value) { base.set_AfterInsert(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_BeforeEdit() { return base.BeforeEdit; }
+    public TDataSetNotifyEvent get_BeforeEdit() { return base.get_BeforeEdit(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_BeforeEdit(TDataSetNotifyEvent Value) { base.BeforeEdit = Value; }
+    public void set_BeforeEdit(TDataSetNotifyEvent Value) { base.set_BeforeEdit(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_AfterEdit() { return base.AfterEdit; }
+    public TDataSetNotifyEvent get_AfterEdit() { return base.get_AfterEdit(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_AfterEdit(TDataSetNotifyEvent Value) { base.AfterEdit = Value; }
+    public void set_AfterEdit(TDataSetNotifyEvent Value) { base.set_AfterEdit(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_BeforePost() { return base.BeforePost; }
+    public TDataSetNotifyEvent get_BeforePost() { return base.get_BeforePost(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_BeforePost(TDataSetNotifyEvent Value) { base.BeforePost = Value; }
+    public void set_BeforePost(TDataSetNotifyEvent Value) { base.set_BeforePost(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_AfterPost() { return base.AfterPost; }
+    public TDataSetNotifyEvent get_AfterPost() { return base.get_AfterPost(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_AfterPost(TDataSetNotifyEvent Value) { base.AfterPost = Value; }
+    public void set_AfterPost(TDataSetNotifyEvent Value) { base.set_AfterPost(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_BeforeCancel() { return base.BeforeCancel; }
+    public TDataSetNotifyEvent get_BeforeCancel() { return base.get_BeforeCancel(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_BeforeCancel(TDataSetNotifyEvent Value) { base.BeforeCancel = Value; }
+    public void set_BeforeCancel(TDataSetNotifyEvent Value) { base.set_BeforeCancel(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_AfterCancel() { return base.AfterCancel; }
+    public TDataSetNotifyEvent get_AfterCancel() { return base.get_AfterCancel(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_AfterCancel(TDataSetNotifyEvent Value) { base.AfterCancel = Value; }
+    public void set_AfterCancel(TDataSetNotifyEvent Value) { base.set_AfterCancel(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_BeforeDelete() { return base.BeforeDelete; }
+    public TDataSetNotifyEvent get_BeforeDelete() { return base.get_BeforeDelete(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_BeforeDelete(TDataSetNotifyEvent Value) { base.BeforeDelete = Value; }
+    public void set_BeforeDelete(TDataSetNotifyEvent Value) { base.set_BeforeDelete(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_AfterDelete() { return base.AfterDelete; }
+    public TDataSetNotifyEvent get_AfterDelete() { return base.get_AfterDelete(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_AfterDelete(TDataSetNotifyEvent Value) { base.AfterDelete = Value; }
+    public void set_AfterDelete(TDataSetNotifyEvent Value) { base.set_AfterDelete(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_BeforeScroll() { return base.BeforeScroll; }
+    public TDataSetNotifyEvent get_BeforeScroll() { return base.get_BeforeScroll(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_BeforeScroll(TDataSetNotifyEvent Value) { base.BeforeScroll = Value; }
+    public void set_BeforeScroll(TDataSetNotifyEvent Value) { base.set_BeforeScroll(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_AfterScroll() { return base.AfterScroll; }
+    public TDataSetNotifyEvent get_AfterScroll() { return base.get_AfterScroll(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_AfterScroll(TDataSetNotifyEvent Value) { base.AfterScroll = Value; }
+    public void set_AfterScroll(TDataSetNotifyEvent Value) { base.set_AfterScroll(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_BeforeRefresh() { return base.BeforeRefresh; }
+    public TDataSetNotifyEvent get_BeforeRefresh() { return base.get_BeforeRefresh(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_BeforeRefresh(TDataSetNotifyEvent Value) { base.BeforeRefresh = Value; }
+    public void set_BeforeRefresh(TDataSetNotifyEvent Value) { base.set_BeforeRefresh(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_AfterRefresh() { return base.AfterRefresh; }
+    public TDataSetNotifyEvent get_AfterRefresh() { return base.get_AfterRefresh(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_AfterRefresh(TDataSetNotifyEvent Value) { base.AfterRefresh = Value; }
+    public void set_AfterRefresh(TDataSetNotifyEvent Value) { base.set_AfterRefresh(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_OnCalcFields() { return base.OnCalcFields; }
+    public TDataSetNotifyEvent get_OnCalcFields() { return base.get_OnCalcFields(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_OnCalcFields(TDataSetNotifyEvent Value) { base.OnCalcFields = Value; }
+    public void set_OnCalcFields(TDataSetNotifyEvent Value) { base.set_OnCalcFields(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetErrorEvent get_OnDeleteError() { return base.OnDeleteError; }
+    public TDataSetErrorEvent get_OnDeleteError() { return base.get_OnDeleteError(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_OnDeleteError(TDataSetErrorEvent Value) { base.OnDeleteError = Value; }
+    public void set_OnDeleteError(TDataSetErrorEvent Value) { base.set_OnDeleteError(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetErrorEvent get_OnEditError() { return base.OnEditError; }
+    public TDataSetErrorEvent get_OnEditError() { return base.get_OnEditError(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_OnEditError(TDataSetErrorEvent Value) { base.OnEditError = Value; }
+    public void set_OnEditError(TDataSetErrorEvent Value) { base.set_OnEditError(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetNotifyEvent get_OnNewRecord() { return base.OnNewRecord; }
+    public TDataSetNotifyEvent get_OnNewRecord() { return base.get_OnNewRecord(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_OnNewRecord(TDataSetNotifyEvent Value) { base.OnNewRecord = Value; }
+    public void set_OnNewRecord(TDataSetNotifyEvent Value) { base.set_OnNewRecord(Value); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public TDataSetErrorEvent get_OnPostError() { return base.OnPostError; }
+    public TDataSetErrorEvent get_OnPostError() { return base.get_OnPostError(); }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_OnPostError(TDataSetErrorEvent Value) { base.OnPostError = Value; }
+    public void set_OnPostError(TDataSetErrorEvent Value) { base.set_OnPostError(Value); }
     
     #endregion
   }

@@ -256,7 +256,7 @@ namespace Elrevia.Vcl.DBTables
       {
         // Accept defaults to true so a handler that does not touch it keeps the record.
         LocalAccept = true;
-        base.OnFilterRecord.Invoke(this, ref LocalAccept);
+        base.get_OnFilterRecord().Invoke(this, ref LocalAccept);
       }
       catch (Exception)
       {
@@ -430,7 +430,7 @@ namespace Elrevia.Vcl.DBTables
         FieldDef.Attributes = FieldDef.Attributes | TFieldAttributes.faReadonly;
       if (FieldDesc.iSubType == 31)
         FieldDef.Attributes = FieldDef.Attributes | TFieldAttributes.faFixed;
-      FieldDef.InternalCalcField = (int)FieldDesc.bCalcField != 0;
+      FieldDef.InternalCalcField = (bool)FieldDesc.bCalcField;
       switch (FieldType)
       {
         case TFieldType.ftADT:
@@ -742,7 +742,7 @@ namespace Elrevia.Vcl.DBTables
       Elrevia.Vcl.DBCommon.Unit.CopyBuffer((IntPtr)(Buffer.ToInt32() + BookmarkOffset), Data, (uint)BookmarkSize);
     }
 
-    protected internal override TBookmarkFlag GetBookmarkFlag(IntPtr Buffer)
+    protected internal override TBookmarkFlag GetBookmarkFlag(nint Buffer)
     {
       // Byte 5 of TRecInfo holds the bookmark flag and byte 4 the update status; the record number
       // is the first 4 bytes.
@@ -1092,7 +1092,7 @@ namespace Elrevia.Vcl.DBTables
       Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetToBegin(CursorHandle));
     }
 
-    protected internal override void InternalGotoBookmark(IntPtr Bookmark)
+    protected internal override void InternalGotoBookmark(nint Bookmark)
     {
       Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetToBookMark(CursorHandle, Bookmark));
     }
@@ -1245,7 +1245,7 @@ namespace Elrevia.Vcl.DBTables
       // Filters are always created when defined but only activated when Filtered is set.
       if (CompareStr(Filter, "") != 0)
         ExprFilterHandle = CreateExprFilter(Filter, FilterOptions, 0);
-      if (base.OnFilterRecord != null)
+      if (base.get_OnFilterRecord() != null)
       {
         FuncFilterDelegate = new pfGENFilter(ApplyFilterRecord);
         FuncFilterHandle = CreateFuncFilter(FuncFilterDelegate, 1);
@@ -1879,7 +1879,7 @@ namespace Elrevia.Vcl.DBTables
       if (Active)
       {
         CheckBrowseMode();
-        if ((base.OnFilterRecord != null) != (Value != null))
+        if ((base.get_OnFilterRecord() != null) != (Value != null))
         {
           IntPtr Filter;
           if (Value != null)
@@ -1946,7 +1946,7 @@ namespace Elrevia.Vcl.DBTables
       }
       else if (CallbackObject != null)
       {
-        CallbackObject.Free();
+        CallbackObject.Dispose();
         CallbackObject = null;
       }
     }

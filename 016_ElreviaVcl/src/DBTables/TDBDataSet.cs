@@ -272,12 +272,12 @@ namespace Elrevia.Vcl.DBTables
             // When the base class leaves the record unapplied, a TUpdateSQL object is pointed at
             // the delta and this dataset's database and session, then applied, and the record
             // counts as handled.
-            if (!result && (fu != null) && (fu is TUpdateSQL))
+            if (!result && (UpdateObjectField != null) && (UpdateObjectField is TUpdateSQL))
             {
-                (fu as TUpdateSQL).DataSet = Delta;
-                (fu as TUpdateSQL).DatabaseName = DatabaseName;
-                (fu as TUpdateSQL).SessionName = SessionName;
-                (fu as TUpdateSQL).Apply(UpdateKind);
+                (UpdateObjectField as TUpdateSQL).DataSet = Delta;
+                (UpdateObjectField as TUpdateSQL).DatabaseName = DatabaseName;
+                (UpdateObjectField as TUpdateSQL).SessionName = SessionName;
+                (UpdateObjectField as TUpdateSQL).Apply(UpdateKind);
                 result = true;
             }
             return result;
@@ -383,6 +383,31 @@ namespace Elrevia.Vcl.DBTables
                 Database.Session.CloseDatabase(Database);
         }
 
+        /// <summary>
+        /// Raises or clears one of the flags that hold the database open: the first flag raised
+        /// opens it, the last one cleared closes it. Returns whether the flag was raised before.
+        /// </summary>
+        protected internal System.Boolean SetDBFlag(System.Int32 Flag, System.Boolean Value)
+        {
+            TDBFlags Bit = (TDBFlags)(1 << Flag);
+            System.Boolean result = (DbFlags & Bit) != 0;
+            if (Value && !result)
+            {
+                if (DbFlags == 0) DatabaseObject = OpenDatabase();
+                DbFlags |= Bit;
+            }
+            else if (!Value && result)
+            {
+                DbFlags &= ~Bit;
+                if (DbFlags == 0)
+                {
+                    CloseDatabase(DatabaseObject);
+                    DatabaseObject = null;
+                }
+            }
+            return result;
+        }
+
         public TDatabase OpenDatabase()
         {	//  DBTables.TDBDataSet.OpenDatabase
             TSession i;
@@ -457,11 +482,11 @@ namespace Elrevia.Vcl.DBTables
         }
         public TFilterRecordEvent get_OnFilterRecord()
         {
-            lock( this ) { return base.OnFilterRecord;  }
+            lock( this ) { return base.get_OnFilterRecord();  }
         }
         public void set_OnFilterRecord(TFilterRecordEvent Value)
         {
-            lock( this ) { base.OnFilterRecord = Value; }
+            lock( this ) { base.set_OnFilterRecord(Value); }
         }
 
         private static void AssignParamsFromFields(TDataSet i, TParams j)
@@ -483,7 +508,7 @@ namespace Elrevia.Vcl.DBTables
                     @as = l.Name;
                     // Parameters named with an OLD_ prefix, in any letter case, take the field's
                     // old value; for example OLD_ID reads the old value of field ID.
-                    m = SysUtils.Unit.CompareText(@as == null ? "" : @as.Substring(0, Math.Min(4, @as.Length)), "OLD_") == 0;
+                    m = SysUtils.Unit.CompareText(@as == null ? "" : @as.Substring(0, System.Math.Min(4, @as.Length)), "OLD_") == 0;
                     if (m) @as = @as.Substring(4);
                     k = i.FindField(@as);
                     if (k != null)

@@ -104,7 +104,7 @@ namespace Elrevia.Vcl.DBTables
 					}
 				} else Password = paramList.get_Values("PASSWORD");
 				if (SyncAliasParams(this, ref P) == true) {
-					FSession.AddAliasEntry(databaseNameValue, Driver, P.AliasParams, TConfigMode.cmSession, false);
+					FSession.AddAliasEntry(databaseNameValue, Driver, P.AliasParams, TConfigMode.cfmSession, false);
 					sessionAliasUsed = true;
 				}
 			}
@@ -311,7 +311,7 @@ namespace Elrevia.Vcl.DBTables
 				finalizer.DatabaseHandle = Value;
 				ReadDatabaseProps();
 				LoadLocale();
-				Session.RaiseDatabaseEvent(TDatabaseEvent.dbeOpendb, this);
+				Session.RaiseDatabaseEvent(TDatabaseEvent.dbOpen, this);
 				handleOwned = true;
 			}
 		}
@@ -382,7 +382,7 @@ namespace Elrevia.Vcl.DBTables
 								LoadLocale();
 								if (IsSQLBased) FSession.NoOp(((int) TComponentHelper.get_ComponentState(this) & 16) != 0);
 								TraceFlags = FSession.TraceFlags;
-								Session.RaiseDatabaseEvent(TDatabaseEvent.dbeOpendb, this);
+								Session.RaiseDatabaseEvent(TDatabaseEvent.dbOpen, this);
 								finalizer.Register(Session);
 							}
 							catch (Exception E) {
@@ -390,7 +390,7 @@ namespace Elrevia.Vcl.DBTables
 								Elrevia.Delphi.System.Unit.__n27183e02080b4dd4d85181a9 = TempE;
 								// A session alias added during login is removed if the open fails,
 								// so a failed connect leaves no alias behind.
-								if (sessionAliasUsed == true) FSession.RemoveAliasEntry(databaseNameValue, TConfigMode.cmSession, false);
+								if (sessionAliasUsed == true) FSession.RemoveAliasEntry(databaseNameValue, TConfigMode.cfmSession, false);
 								throw;
 							}
 						}
@@ -413,7 +413,7 @@ namespace Elrevia.Vcl.DBTables
 		{
 			if (finalizer.DatabaseHandle != System.IntPtr.Zero) {
 				ClearStatementCache();
-				Session.RaiseDatabaseEvent(TDatabaseEvent.dbeClosedb, this);
+				Session.RaiseDatabaseEvent(TDatabaseEvent.dbClose, this);
 				CloseDataSets();
 				if (localeLoaded) Elrevia.Vcl.BDE.Unit.OsLdUnloadObj(ref localeHandle);
 				localeLoaded = false;
@@ -428,7 +428,7 @@ namespace Elrevia.Vcl.DBTables
 				// next open.
 				refCount = 0;
 				if (sessionAliasUsed == true) {
-					FSession.RemoveAliasEntry(databaseNameValue, TConfigMode.cmSession, true);
+					FSession.RemoveAliasEntry(databaseNameValue, TConfigMode.cfmSession, true);
 					sessionAliasUsed = false;
 				}
 			}
@@ -469,7 +469,7 @@ namespace Elrevia.Vcl.DBTables
 			// A TSession owner becomes the session; otherwise the global default session is used.
 			if (FSession == null) if (AOwner is TSession) FSession = (TSession) AOwner; else FSession = Unit.GetSession();
 			finalizer = new TDatabaseFinalizer();
-			SessionName = FSession.SessionName;
+			SessionName = FSession.get_SessionName();
 			FSession.AddDatabase(this);
 			paramList = new TStringList();
 			((TStringList) paramList).OnChanging = new Elrevia.Vcl.Classes.TNotifyEvent(OnNotify);
@@ -478,14 +478,14 @@ namespace Elrevia.Vcl.DBTables
 			localeHandle = FSession.Locale;
 			transIsolationLevel = TTransIsolation.tiReadCommitted;
 		}
-		public override void Destroy()
+		public override void Dispose()
 		{
 			if (!Disposed_) {
 				Destroying();
 				this.Close();
 				if (FSession != null) FSession.RemoveDatabase(this);
 				GC.SuppressFinalize(finalizer);
-				base.Destroy();
+				base.Dispose();
 				paramList.Free();
 				statementCache.Free();
 				Disposed_ = true;
@@ -674,42 +674,42 @@ namespace Elrevia.Vcl.DBTables
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public Elrevia.Vcl.Classes.TNotifyEvent get_AfterConnect()
 		{
-			return AfterConnect;
+			return base.get_AfterConnect();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public void set_AfterConnect(Elrevia.Vcl.Classes.TNotifyEvent Value)
 		{
-			AfterConnect = Value;
+			base.set_AfterConnect(Value);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public Elrevia.Vcl.Classes.TNotifyEvent get_AfterDisconnect()
 		{
-			return AfterDisconnect;
+			return base.get_AfterDisconnect();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public void set_AfterDisconnect(Elrevia.Vcl.Classes.TNotifyEvent Value)
 		{
-			AfterDisconnect = Value;
+			base.set_AfterDisconnect(Value);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public Elrevia.Vcl.Classes.TNotifyEvent get_BeforeConnect()
 		{
-			return BeforeConnect;
+			return base.get_BeforeConnect();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public void set_BeforeConnect(Elrevia.Vcl.Classes.TNotifyEvent Value)
 		{
-			BeforeConnect = Value;
+			base.set_BeforeConnect(Value);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public Elrevia.Vcl.Classes.TNotifyEvent get_BeforeDisconnect()
 		{
-			return BeforeDisconnect;
+			return base.get_BeforeDisconnect();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public void set_BeforeDisconnect(Elrevia.Vcl.Classes.TNotifyEvent Value)
 		{
-			BeforeDisconnect = Value;
+			base.set_BeforeDisconnect(Value);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public TDatabaseLoginEvent get_OnLogin()

@@ -49,7 +49,7 @@ namespace Elrevia.Vcl.DBTables
         public void Register(TSession ASession)
         {	//  DBTables.TDatabaseFinalizer.Register
             ef = ASession;
-            ef.bs.RegisterFinalizeNotify(FinalizeNotify);
+            ef.m_dbiStatus.RegisterFinalizeNotify(FinalizeNotify);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace Elrevia.Vcl.DBTables
         /// </summary>
         public void Unregister()
         {	//  DBTables.TDatabaseFinalizer.Unregister
-            ef.bs.UnregisterFinalizeNotify(FinalizeNotify);
+            ef.m_dbiStatus.UnregisterFinalizeNotify(FinalizeNotify);
             ef = null;
         }
 

@@ -637,14 +637,14 @@ namespace Elrevia.Vcl.DBTables
             CachedRowCount = -1;
         }
 
-        public override void Destroy() {
+        public override void Dispose() {
             if (!Disposed_) {
                 Destroying();
                 Disconnect();
                 SQL.Free();
                 ParamValues.Free();
                 MasterLink.Free();
-                base.Destroy();
+                base.Dispose();
                 Disposed_ = true;
             }
         }
@@ -744,7 +744,7 @@ namespace Elrevia.Vcl.DBTables
     /// <summary>
     /// Field descriptors and an unmanaged record buffer. Dispose releases the buffer once.
     /// </summary>
-    public class TParamList : System.IDisposable
+    public partial class TParamList : System.IDisposable
     {
         internal int FieldTotal;
 

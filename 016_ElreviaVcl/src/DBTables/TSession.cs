@@ -30,7 +30,7 @@ namespace Elrevia.Vcl.DBTables
 		internal void AddDatabase(TDatabase Database)
 		{
 			m_databases.Add(Database);
-			RaiseDatabaseEvent(TDatabaseEvent.dbeOpen, Database);
+			RaiseDatabaseEvent(TDatabaseEvent.dbAdd, Database);
 		}
 
 		internal void RunInitProcs()
@@ -423,14 +423,14 @@ namespace Elrevia.Vcl.DBTables
 				LeaveSession();
 			}
 			// The event is raised only after the alias is added, so a failed add raises no event.
-			RaiseDatabaseEvent(TDatabaseEvent.dbeAddAlias, Name);
+			RaiseDatabaseEvent(TDatabaseEvent.dbAddAlias, Name);
 		}
 
 		internal void RemoveAliasEntry(string Name, TConfigMode Mode, bool Temporary)
 		{
 			// The delete event is raised before the alias is removed, so listeners still see the
 			// alias.
-			RaiseDatabaseEvent(TDatabaseEvent.dbeDeleteAlias, Name);
+			RaiseDatabaseEvent(TDatabaseEvent.dbDeleteAlias, Name);
 			EnterSession();
 			try
 			{
@@ -513,7 +513,7 @@ namespace Elrevia.Vcl.DBTables
 				// Freed from the end so the list is emptied in reverse of registration before it
 				// is cleared.
 				for (int i = m_callbacks.Count - 1; i >= 0; i--)
-					(m_callbacks.get_Items(i) as TBDECallback).Free();
+					(m_callbacks.get_Items(i) as TBDECallback).Dispose();
 				m_callbacks.Clear();
 			}
 		}
@@ -521,7 +521,7 @@ namespace Elrevia.Vcl.DBTables
 		internal void RemoveDatabase(TDatabase Database)
 		{
 			m_databases.Remove(Database);
-			RaiseDatabaseEvent(TDatabaseEvent.dbeClose, Database);
+			RaiseDatabaseEvent(TDatabaseEvent.dbRemove, Database);
 		}
 
 		/// <summary>
@@ -572,8 +572,8 @@ namespace Elrevia.Vcl.DBTables
 					{
 						// The lowest free number is reserved under the global lock so two sessions
 						// never get the same one.
-						m_sessionNumber = Unit.Sessions.SessionNumbers.OpenBit();
-						Unit.Sessions.SessionNumbers.set_Bits(m_sessionNumber, true);
+						m_sessionNumber = Unit.Sessions.SessionBits.OpenBit();
+						Unit.Sessions.SessionBits.set_Bits(m_sessionNumber, true);
 					}
 					finally
 					{
@@ -586,7 +586,7 @@ namespace Elrevia.Vcl.DBTables
 					Monitor.Enter(Unit.SyncRoot);
 					try
 					{
-						Unit.Sessions.SessionNumbers.set_Bits(m_sessionNumber, false);
+						Unit.Sessions.SessionBits.set_Bits(m_sessionNumber, false);
 					}
 					finally
 					{
@@ -629,7 +629,7 @@ namespace Elrevia.Vcl.DBTables
 			}
 			finally
 			{
-				lParams.Free();
+				lParams.Dispose();
 			}
 		}
 
@@ -917,7 +917,7 @@ namespace Elrevia.Vcl.DBTables
 			if (AutoSessionName && Operation == TOperation.opInsert)
 			{
 				if (AComponent is TDBDataSet) (AComponent as TDBDataSet).SessionNameValue = get_SessionName();
-				else if (AComponent is TDatabase) (AComponent as TDatabase).m_session = this;
+				else if (AComponent is TDatabase) (AComponent as TDatabase).FSession = this;
 			}
 		}
 
@@ -997,7 +997,7 @@ public TSession(Component AOwner) : base()
 			{
 				// An open session is closed before it leaves the session list.
 				if (m_dbiStatus.SessionHandle != IntPtr.Zero) SetActiveState(false);
-				Unit.Sessions.SessionList.Remove(this);
+				Unit.Sessions.SessionThreadList.Remove(this);
 				if (m_dbiStatus != null)
 				{
 					// The finalizer is freed here, so it is kept from running again later.
@@ -1066,7 +1066,7 @@ public TSession(Component AOwner) : base()
 			{
 				LeaveSession();
 			}
-			RaiseDatabaseEvent(TDatabaseEvent.dbeAddDriver, Name);
+			RaiseDatabaseEvent(TDatabaseEvent.dbAddDriver, Name);
 		}
 
 
@@ -1181,7 +1181,7 @@ public TSession(Component AOwner) : base()
 		/// </param>
 		public void DeleteDriver(string Name)
 		{
-			RaiseDatabaseEvent(TDatabaseEvent.dbeDeleteDriver, Name);
+			RaiseDatabaseEvent(TDatabaseEvent.dbDeleteDriver, Name);
 			EnterSession();
 			try
 			{

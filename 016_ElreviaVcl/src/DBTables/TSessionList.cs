@@ -24,7 +24,7 @@ namespace Elrevia.Vcl.DBTables
       try
       {
         if (e.Count == 0)
-          d.bs.OwnsEngine = true;
+          d.m_dbiStatus.OwnsEngine = true;
         e.Add(d);
       }
       finally
@@ -156,7 +156,7 @@ namespace Elrevia.Vcl.DBTables
     /// </summary>
     internal void SetCurrentSession(TSession d)
     {
-      Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetCurrSession(d.bs.SessionHandle));
+      Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetCurrSession(d.m_dbiStatus.SessionHandle));
     }
 
     [BrowsableAttribute(false)]
@@ -199,7 +199,7 @@ namespace Elrevia.Vcl.DBTables
             j++;
             do
             {
-              if (Elrevia.Vcl.SysUtils.Unit.WideCompareText((c[i]as TSession).SessionName, SessionName) == 0)
+              if (Elrevia.Vcl.SysUtils.Unit.WideCompareText((c[i]as TSession).get_SessionName(), SessionName) == 0)
               {
                 Result = c[i]as TSession;
                 break;
@@ -241,7 +241,7 @@ namespace Elrevia.Vcl.DBTables
             do
             {
               c = d[i]as TSession;
-              List.Add(c.SessionName);
+              List.Add(c.get_SessionName());
               i++;
             } while (i != j);
           }
@@ -268,7 +268,7 @@ namespace Elrevia.Vcl.DBTables
       if (Result == null)
       {
         Result = new TSession(null);
-        Result.SessionName = SessionName;
+        Result.set_SessionName(SessionName);
       }
       Result.SetActiveState(true);
       return Result;

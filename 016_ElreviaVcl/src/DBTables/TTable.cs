@@ -103,7 +103,7 @@ public partial class TTable : TDBDataSet
                 {
                     ushort status;
                     IntPtr cursor;
-                    status = Elrevia.Vcl.BDE.Unit.DbiOpenFieldList(this.DBHandle, this.NativeTableName(), IntPtr.Zero, 0, out cursor);
+                    status = Elrevia.Vcl.BDE.Unit.DbiOpenFieldList(this.DBHandle, this.NativeTableName(), IntPtr.Zero, false, out cursor);
                     exists = status == 0;
                     if (exists) { Elrevia.Vcl.BDE.Unit.DbiCloseCursor(ref cursor); }
                     else
@@ -400,7 +400,7 @@ public partial class TTable : TDBDataSet
         else
         {
             Elrevia.Vcl.DBTables.Unit.Check(
-                Elrevia.Vcl.BDE.Unit.DbiRelTableLock(this.Handle, 0, lockKind));
+                Elrevia.Vcl.BDE.Unit.DbiRelTableLock(this.Handle, false, lockKind));
         }
     }
 
@@ -626,7 +626,7 @@ public partial class TTable : TDBDataSet
             // wait for PrepareCursor.
             if (!string.IsNullOrEmpty(indexName) && this.IsProductionIndex(indexName))
             {
-                Elrevia.Vcl.DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSwitchToIndex(ref cursor, indexName, indexTag, 0, 0));
+                Elrevia.Vcl.DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSwitchToIndex(ref cursor, indexName, indexTag, 0, false));
             }
         }
 
@@ -757,7 +757,7 @@ public partial class TTable : TDBDataSet
             {
                 IndexDesc.aiKeyFld[(int)IndexDesc.iFldsInKey] =
                     (ushort)this.FieldDefs.Find(Elrevia.Vcl.Db.Unit.ExtractFieldName(FieldExpression, ref position)).FieldNo;
-                IndexDesc.abDescending[(int)IndexDesc.iFldsInKey] = (ushort)IndexDesc.bDescending;
+                IndexDesc.abDescending[(int)IndexDesc.iFldsInKey] = (ushort)(IndexDesc.bDescending ? 1 : 0);
                 IndexDesc.iFldsInKey = (ushort)(IndexDesc.iFldsInKey + 1u);
             }
 
@@ -821,7 +821,7 @@ public partial class TTable : TDBDataSet
         {
             status = Elrevia.Vcl.BDE.Unit.DbiOpenTable(
                 this.DBHandle, this.NativeTableName(), this.GetTableTypeCode(), IndexName, IndexTag, indexId, openMode,
-                Elrevia.Vcl.DBTables.Unit.ShareModes[this.ExclusiveFlag ? 1 : 0], XLTMode.xltFIELD, 0, IntPtr.Zero, out cursor);
+                Elrevia.Vcl.DBTables.Unit.ShareModes[this.ExclusiveFlag ? 1 : 0], XLTMode.xltFIELD, false, IntPtr.Zero, out cursor);
             if (status == 10763) { openMode = DBIOpenMode.dbiREADONLY; }
             else
             {
@@ -944,10 +944,10 @@ public partial class TTable : TDBDataSet
                     if ((KeyFields?.Length ?? 0) < 127)
                     {
                         Elrevia.Vcl.DBTables.Unit.Check(
-                            Elrevia.Vcl.BDE.Unit.DbiCloneCursor(this.Handle, unchecked((LongBool)(-1)), 0, out this.LookupCursorHandle));
+                            Elrevia.Vcl.BDE.Unit.DbiCloneCursor(this.Handle, unchecked((LongBool)(-1)), false, out this.LookupCursorHandle));
                         this.ResolveIndexSpec(spec, fieldsSpec, ref indexName, ref indexTag);
                         Elrevia.Vcl.DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSwitchToIndex(
-                                                            ref this.LookupCursorHandle, indexName, indexTag, 0, 0));
+                                                            ref this.LookupCursorHandle, indexName, indexTag, 0, false));
                     }
                 }
 
@@ -990,7 +990,7 @@ public partial class TTable : TDBDataSet
                 {
                     // Repeats the field-list open until CheckOpen accepts the status.
                     do { } while (!this.CheckOpen(Elrevia.Vcl.BDE.Unit.DbiOpenFieldList(
-                                                      this.DBHandle, this.NativeTableName(), this.GetTableTypeCode(), 0, out fieldList)));
+                                                      this.DBHandle, this.NativeTableName(), this.GetTableTypeCode(), false, out fieldList)));
                     try
                     {
                         Elrevia.Vcl.DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetRecordCount(fieldList, ref count));
@@ -1268,8 +1268,8 @@ public partial class TTable : TDBDataSet
     {
         this.OwnIndexDefs = new TIndexDefs(this);
         this.MasterLinkData = new TMasterDataLink(this);
-        this.MasterLinkData.OnMasterChange = this.HandleMasterChange;
-        this.MasterLinkData.OnMasterDisable = this.HandleMasterDisable;
+        this.MasterLinkData.set_OnMasterChange(this.HandleMasterChange);
+        this.MasterLinkData.set_OnMasterDisable(this.HandleMasterDisable);
         this.IndexFileList = new TIndexFiles(this);
         // DefaultIndex starts out true, which matches its declared default of -1.
         this.DefaultIndexFlag = true;
@@ -1278,11 +1278,11 @@ public partial class TTable : TDBDataSet
     /// <summary>
     /// The Disposed_ guard makes a second Destroy a no-op.
     /// </summary>
-    public override void Destroy()
+    public override void Dispose()
     {
         if (!this.Disposed_)
         {
-            base.Destroy();
+            base.Dispose();
             this.IndexFileList.Free();
             this.MasterLinkData.Free();
             this.OwnIndexDefs.Free();
@@ -1841,14 +1841,10 @@ public partial class TTable : TDBDataSet
         return this.HasFieldConstraints();
     }
 
-    public TIndexDefs get_IndexDefs()
+    public TIndexDefs IndexDefs
     {
-        return this.OwnIndexDefs;
-    }
-
-    public void set_IndexDefs(TIndexDefs Value)
-    {
-        this.SetIndexDefs(Value);
+        get { return this.OwnIndexDefs; }
+        set { this.SetIndexDefs(value); }
     }
 
     public bool stored_IndexDefs()
@@ -2172,7 +2168,7 @@ public partial class TTable : TDBDataSet
         // into the pfldDesc buffer allocated above.
         Elrevia.Vcl.DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiTranslateRecordStructure(
                                             IntPtr.Zero, info.TableDesc.iFldCount, descs, table.GetDatabaseLocale(), info.SQLLName,
-                                            info.TableDesc.pfldDesc, 0));
+                                            info.TableDesc.pfldDesc, false));
     }
 
     private static void BuildIndexDescs(TTable table, ref TableCreateInfo info)
