@@ -2202,8 +2202,16 @@ namespace Elrevia.Vcl.BDE
         public static extern ushort DbiGetErrorString(ushort rslt, System.Text.StringBuilder pszError);
         [DllImport("idapi32.dll", EntryPoint = "DbiRegisterCallBack")]
         public static extern ushort DbiRegisterCallBack(nint hCursor, CBType ecbType, int iClientData, ushort iCbBufLen, nint CbBuf, pfDBICallBack pfCb);
+        // The callback comes back as a function pointer: Mono does not marshal a delegate by reference.
         [DllImport("idapi32.dll", EntryPoint = "DbiGetCallBack")]
-        public static extern ushort DbiGetCallBack(nint hCursor, CBType ecbType, ref int piClientData, ref ushort piCbBufLen, ref nint ppCbBuf, ref pfDBICallBack pfCb);
+        static extern ushort DbiGetCallBackFn(nint hCursor, CBType ecbType, ref int piClientData, ref ushort piCbBufLen, ref nint ppCbBuf, ref nint pfCb);
+        public static ushort DbiGetCallBack(nint hCursor, CBType ecbType, ref int piClientData, ref ushort piCbBufLen, ref nint ppCbBuf, ref pfDBICallBack pfCb)
+        {
+            nint fn = 0;
+            ushort result = DbiGetCallBackFn(hCursor, ecbType, ref piClientData, ref piCbBufLen, ref ppCbBuf, ref fn);
+            pfCb = fn == 0 ? null : (pfDBICallBack)Marshal.GetDelegateForFunctionPointer(fn, typeof(pfDBICallBack));
+            return result;
+        }
         [DllImport("idapi32.dll", EntryPoint = "DbiNativeToAnsi")]
         public static extern ushort DbiNativeToAnsi(nint LdObj, System.Text.StringBuilder pAnsiStr, string pNativeStr, int iLen, ref LongBool bDataLoss);
         [DllImport("idapi32.dll", EntryPoint = "DbiNativeToAnsi")]

@@ -565,7 +565,7 @@ namespace Elrevia.Vcl.DBTables {
                                 // one 16-bit word per parameter counted backwards: with a 100-byte
                                 // buffer, parameter 0's indicator is at offset 98 and parameter
                                 // 2's at offset 94.
-                                IntPtr l = (System.IntPtr.Zero + this.resultBuffer.ToInt32()) + this.resultBufferSize - (2 * (x + 1));
+                                IntPtr l = this.resultBuffer + (this.resultBufferSize - (2 * (x + 1)));
                                 ushort k = (ushort)Marshal.ReadInt16(l);
                                 // 65535 marks a null output value; 65534 marks a value cut short
                                 // by the server, reported as a truncation error naming the
@@ -598,10 +598,10 @@ namespace Elrevia.Vcl.DBTables {
                         {
                             case TFieldType.ftString:
                             case TFieldType.ftFixedChar:
-                                n = System.IntPtr.Zero + n.ToInt32() + 255;
+                                n = n + 255;
                                 break;
                             default:
-                                n = System.IntPtr.Zero + n.ToInt32() + Unit.GetParamSize(this.Params[x]);
+                                n = n + Unit.GetParamSize(this.Params[x]);
                                 break;
                         }
 

@@ -131,7 +131,7 @@ namespace Elrevia.Vcl.DBTables
       int Size = 0;
       Cached = BlockReadSize == 0;
       if (BlockReadSize > 0)
-        RecBuf = (IntPtr)(BlockBuffer.ToInt32() + BlockPos * RecordBufSize);
+        RecBuf = (IntPtr)(BlockBuffer.ToInt64() + BlockPos * RecordBufSize);
       else if (!TryGetStateBuffer(ref RecBuf))
         return Size;
       Result = Elrevia.Vcl.BDE.Unit.DbiOpenBlob(CursorHandle, RecBuf, (ushort)FieldNo, DBIOpenMode.dbiREADONLY);
@@ -184,10 +184,10 @@ namespace Elrevia.Vcl.DBTables
           if (lState >= TDataSetState.dsBrowse)
             if (lState <= TDataSetState.dsInsert || lState == TDataSetState.dsCalcFields || lState == TDataSetState.dsBlockRead)
             {
-              Buffer2 = (IntPtr)(Buffer2.ToInt32() + RecordBufSize + Field.Offset);
+              Buffer2 = (IntPtr)(Buffer2.ToInt64() + RecordBufSize + Field.Offset);
               Result = Marshal.ReadByte(Buffer2) != 0;
               if (Result && Buffer != IntPtr.Zero)
-                Elrevia.Vcl.DBCommon.Unit.CopyBuffer((IntPtr)(Buffer2.ToInt32() + 1), Buffer, (uint)Field.DataSize);
+                Elrevia.Vcl.DBCommon.Unit.CopyBuffer((IntPtr)(Buffer2.ToInt64() + 1), Buffer, (uint)Field.DataSize);
             }
         }
       }
@@ -206,7 +206,7 @@ namespace Elrevia.Vcl.DBTables
       IntPtr Buffer2 = IntPtr.Zero;
       if (BlockReadSize > 0)
       {
-        DBIResult = Elrevia.Vcl.BDE.Unit.DbiGetField(CursorHandle, (ushort)FieldNo, (IntPtr)(BlockBuffer.ToInt32() + BlockPos * RecordBufSize), Buffer, out InUse);
+        DBIResult = Elrevia.Vcl.BDE.Unit.DbiGetField(CursorHandle, (ushort)FieldNo, (IntPtr)(BlockBuffer.ToInt64() + BlockPos * RecordBufSize), Buffer, out InUse);
         Result = DBIResult == 0 && InUse == (LongBool)0;
       }
       else

@@ -84,9 +84,7 @@ namespace Elrevia.Vcl.DBTables
           if (P != IntPtr.Zero)
           {
             Unit.BufferList.FreeHGlobal(P);
-            // Only the low 32 bits of the slot are cleared, which matches pointer size only in a
-            // 32-bit process.
-            Marshal.WriteInt32(Buffer, BlobOffset + i * Marshal.SizeOf(typeof(IntPtr)), 0);
+            Marshal.WriteIntPtr(Buffer, BlobOffset + i * Marshal.SizeOf(typeof(IntPtr)), IntPtr.Zero);
           }
         }
       }
@@ -101,7 +99,7 @@ namespace Elrevia.Vcl.DBTables
       if (BlobCacheEnabled)
       {
         for (int i = 0; i < BlobFieldCount; i++)
-          Marshal.WriteInt32(Buffer, BlobOffset + i * Marshal.SizeOf(typeof(IntPtr)), 0);
+          Marshal.WriteIntPtr(Buffer, BlobOffset + i * Marshal.SizeOf(typeof(IntPtr)), IntPtr.Zero);
       }
     }
 
@@ -117,7 +115,7 @@ namespace Elrevia.Vcl.DBTables
         case TDataSetState.dsBlockRead:
           // Block-read mode points into the block buffer; with RecordBufSize 120 and BlockPos 3
           // the record starts 360 bytes in.
-          Buffer = (IntPtr)(BlockBuffer.ToInt32() + BlockPos * RecordBufSize);
+          Buffer = (IntPtr)(BlockBuffer.ToInt64() + BlockPos * RecordBufSize);
           break;
         case TDataSetState.dsBrowse:
           if (IsEmpty())
@@ -131,7 +129,7 @@ namespace Elrevia.Vcl.DBTables
           break;
         case TDataSetState.dsSetKey:
           // In set-key mode the record image sits right after the TKeyBuffer header.
-          Buffer = (IntPtr)(CurrentKeyBuffer.ToInt32() + Marshal.SizeOf(typeof(TKeyBuffer)));
+          Buffer = (IntPtr)(CurrentKeyBuffer.ToInt64() + Marshal.SizeOf(typeof(TKeyBuffer)));
           break;
         case TDataSetState.dsCalcFields:
           Buffer = CalcBuffer;
@@ -175,7 +173,7 @@ namespace Elrevia.Vcl.DBTables
         if (BlobLen > 0)
         {
           Result = new byte[BlobLen];
-          Marshal.Copy((IntPtr)(P.ToInt32() + 4), Result, 0, BlobLen);
+          Marshal.Copy((IntPtr)(P.ToInt64() + 4), Result, 0, BlobLen);
         }
       }
       return Result;
@@ -286,7 +284,7 @@ namespace Elrevia.Vcl.DBTables
         P = Unit.BufferList.AllocHGlobal(Len + 4);
         Marshal.WriteInt32(P, 0, Len);
         if (Value != null)
-          Marshal.Copy(Value, 0, (IntPtr)(P.ToInt32() + 4), Len);
+          Marshal.Copy(Value, 0, (IntPtr)(P.ToInt64() + 4), Len);
         Marshal.WriteIntPtr(Buffer, BlobOffset + Field.Offset * Marshal.SizeOf(typeof(IntPtr)), P);
       }
     }
@@ -739,7 +737,7 @@ namespace Elrevia.Vcl.DBTables
 
     protected internal override void GetBookmarkData(IntPtr Buffer, ref IntPtr Data)
     {
-      Elrevia.Vcl.DBCommon.Unit.CopyBuffer((IntPtr)(Buffer.ToInt32() + BookmarkOffset), Data, (uint)BookmarkSize);
+      Elrevia.Vcl.DBCommon.Unit.CopyBuffer((IntPtr)(Buffer.ToInt64() + BookmarkOffset), Data, (uint)BookmarkSize);
     }
 
     protected internal override TBookmarkFlag GetBookmarkFlag(nint Buffer)
@@ -904,7 +902,7 @@ namespace Elrevia.Vcl.DBTables
           // Old cached blobs belong to the previous record in this buffer and are dropped.
           FreeBlobBuffers(Buffer);
           GetCalcFields(Buffer);
-          Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetBookMark(CursorHandle, (IntPtr)(Buffer.ToInt32() + BookmarkOffset)));
+          Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetBookMark(CursorHandle, (IntPtr)(Buffer.ToInt64() + BookmarkOffset)));
           Result = TGetResult.grOK;
           break;
         case 8705:
@@ -1006,7 +1004,7 @@ namespace Elrevia.Vcl.DBTables
     protected internal IntPtr InitKeyBuffer(IntPtr Buffer)
     {
       Elrevia.Vcl.DBCommon.Unit.InitializeBuffer(Buffer, Marshal.SizeOf(typeof(TKeyBuffer)) + RecordBufSize, (byte)0);
-      Elrevia.Vcl.BDE.Unit.DbiInitRecord(CursorHandle, (IntPtr)(Buffer.ToInt32() + Marshal.SizeOf(typeof(TKeyBuffer))));
+      Elrevia.Vcl.BDE.Unit.DbiInitRecord(CursorHandle, (IntPtr)(Buffer.ToInt64() + Marshal.SizeOf(typeof(TKeyBuffer))));
       return Buffer;
     }
 
@@ -1276,7 +1274,7 @@ namespace Elrevia.Vcl.DBTables
 
     protected internal override void InternalSetToRecord(IntPtr Buffer)
     {
-      InternalGotoBookmark((IntPtr)(Buffer.ToInt32() + BookmarkOffset));
+      InternalGotoBookmark((IntPtr)(Buffer.ToInt64() + BookmarkOffset));
     }
 
     protected internal override bool IsCursorOpen()
@@ -1500,7 +1498,7 @@ namespace Elrevia.Vcl.DBTables
 
     protected internal override void SetBookmarkData(IntPtr Buffer, IntPtr Data)
     {
-      Elrevia.Vcl.DBCommon.Unit.CopyBuffer(Data, (IntPtr)(Buffer.ToInt32() + BookmarkOffset), (uint)BookmarkSize);
+      Elrevia.Vcl.DBCommon.Unit.CopyBuffer(Data, (IntPtr)(Buffer.ToInt64() + BookmarkOffset), (uint)BookmarkSize);
     }
 
     protected internal override void SetBookmarkFlag(IntPtr Buffer, TBookmarkFlag Value)
@@ -1563,7 +1561,7 @@ namespace Elrevia.Vcl.DBTables
           p1 = KeyBuffers[1];
           if (Marshal.ReadByte(p1) != 0)
           {
-            k1 = (IntPtr)(p1.ToInt32() + Marshal.SizeOf(typeof(TKeyBuffer)));
+            k1 = (IntPtr)(p1.ToInt64() + Marshal.SizeOf(typeof(TKeyBuffer)));
             StartOk = Elrevia.Vcl.BDE.Unit.DbiExtractKey(Handle, k1, RangeKeyBuf) == 0;
           }
           else
@@ -1571,8 +1569,8 @@ namespace Elrevia.Vcl.DBTables
           p2 = KeyBuffers[2];
           if (Marshal.ReadByte(p2) != 0)
           {
-            k2 = (IntPtr)(p2.ToInt32() + Marshal.SizeOf(typeof(TKeyBuffer)));
-            EndOk = Elrevia.Vcl.BDE.Unit.DbiExtractKey(Handle, k2, (IntPtr)(RangeKeyBuf.ToInt32() + KeySize)) == 0;
+            k2 = (IntPtr)(p2.ToInt64() + Marshal.SizeOf(typeof(TKeyBuffer)));
+            EndOk = Elrevia.Vcl.BDE.Unit.DbiExtractKey(Handle, k2, (IntPtr)(RangeKeyBuf.ToInt64() + KeySize)) == 0;
           }
           else
             k2 = IntPtr.Zero;
@@ -1582,7 +1580,7 @@ namespace Elrevia.Vcl.DBTables
             if (k1 != IntPtr.Zero)
               k1 = RangeKeyBuf;
             if (k2 != IntPtr.Zero)
-              k2 = (IntPtr)(RangeKeyBuf.ToInt32() + KeySize);
+              k2 = (IntPtr)(RangeKeyBuf.ToInt64() + KeySize);
           }
           // The native call takes "inclusive" flags, so the stored Exclusive byte is inverted.
           Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetRange(CursorHandle, (LongBool)(Result ? -1 : 0), (ushort)Marshal.ReadInt32(p1, 2), 0, k1, (LongBool)(Marshal.ReadByte(p1, 1) == 0 ? -1 : 0), (ushort)Marshal.ReadInt32(p2, 2), 0, k2, (LongBool)(Marshal.ReadByte(p2, 1) == 0 ? -1 : 0)));
@@ -1685,11 +1683,11 @@ namespace Elrevia.Vcl.DBTables
       }
       else
       {
-        RecBuf = (IntPtr)(RecBuf.ToInt32() + RecordBufSize + Field.Offset);
+        RecBuf = (IntPtr)(RecBuf.ToInt64() + RecordBufSize + Field.Offset);
         // A zero Buffer stores null: the flag byte is 0 and no data is copied.
         Marshal.WriteByte(RecBuf, (byte)(Buffer != IntPtr.Zero ? 1 : 0));
         if (Buffer != IntPtr.Zero)
-          Elrevia.Vcl.DBCommon.Unit.CopyBuffer(Buffer, (IntPtr)(RecBuf.ToInt32() + 1), (uint)Field.DataSize);
+          Elrevia.Vcl.DBCommon.Unit.CopyBuffer(Buffer, (IntPtr)(RecBuf.ToInt64() + 1), (uint)Field.DataSize);
       }
       // Field-change events are not sent in the calc-fields to new-value states, so internal
       // writes do not notify controls.

@@ -77,6 +77,8 @@ namespace Elrevia.Vcl.DBTables
 
         static Unit()
         {
+            // The DB unit's screens, which its own initialization would set up, are there before a session starts.
+            if (Elrevia.Vcl.Db.Unit.DBScreen == null) Elrevia.Vcl.Db.Unit.InitializeScreens();
             Sessions = new TSessionList();
             BufferList = new TBDEBufferList(Sessions);
             Session = new TSession(null);
