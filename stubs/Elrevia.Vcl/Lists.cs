@@ -259,6 +259,12 @@ namespace Elrevia.Vcl.Classes
         public override int AddObject(string S, object AObject)
         {
             int index = items.Count;
+            if (sorted)
+            {
+                index = 0;
+                while (index < items.Count && CompareStrings(items[index].Key, S) < 0) index++;
+                if (index < items.Count && CompareStrings(items[index].Key, S) == 0) return index;
+            }
             InsertItem(index, S, AObject);
             return index;
         }
@@ -301,6 +307,10 @@ namespace Elrevia.Vcl.Classes
             items[Index] = new KeyValuePair<string, object>(S ?? "", items[Index].Value);
             Changed();
         }
+
+        bool sorted;
+        /// <summary>Kept sorted: set, the list is sorted and each line added goes to its place.</summary>
+        public bool Sorted { get => sorted; set { if (value && !sorted) Sort(); sorted = value; } }
 
         /// <summary>Sorts the strings, their objects with them, by CompareStrings.</summary>
         public virtual void Sort()
@@ -491,6 +501,8 @@ namespace Elrevia.Vcl.Classes
         readonly List<bool> bits = new List<bool>();
 
         public void set_Bits(int Index, bool Value) { while (bits.Count <= Index) bits.Add(false); bits[Index] = Value; }
+        /// <summary>The index of the first bit that is off (the count when all are on).</summary>
+        public int OpenBit() { int i = bits.IndexOf(false); return i < 0 ? bits.Count : i; }
         public void Dispose() { }
     }
 }
