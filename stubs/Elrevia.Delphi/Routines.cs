@@ -16,6 +16,7 @@ namespace Elrevia.Delphi.System
         public LongBool(int value) { Value = value; }
         public static explicit operator LongBool(int value) => new LongBool(value);
         public static implicit operator bool(LongBool value) => value.Value != 0;
+        public static explicit operator int(LongBool value) => value.Value;
         public static implicit operator LongBool(bool value) => new LongBool(value ? -1 : 0);
     }
 

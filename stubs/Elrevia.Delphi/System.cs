@@ -88,6 +88,14 @@ namespace Elrevia.Delphi.System
         public static bool InSet(byte[] set, int value, int size) =>
             set != null && value >= 0 && value < size * 8 && (value >> 3) < set.Length && (set[value >> 3] & (1 << (value & 7))) != 0;
         public static bool __n46ad78fe9814556cf167f535(byte[] set, int value, int size) => InSet(set, value, size);
+
+        /// <summary>A set held in SrcSize bytes whose first element is SrcLow, as a set of DestSize bytes starting at DestLow.</summary>
+        public static ulong __n6ffda8d2dab056e496fa4ef9(ulong value, int destSize, int destLow, int srcSize, int srcLow)
+        {
+            int shift = destLow - srcLow;
+            ulong moved = shift >= 0 ? value >> shift : value << -shift;
+            return destSize >= 8 ? moved : moved & ((1UL << (destSize * 8)) - 1);
+        }
         public static void CopySet(ref byte[] dest, byte[] source, int size)
         {
             dest = new byte[size];

@@ -15,6 +15,17 @@ namespace Elrevia.Vcl.ActiveX
     }
 
     [Guid("DF0B3D60-548F-101B-8E65-08002B2BD119")]
+    /// <summary>The component category manager's lookup of the classes that implement categories.</summary>
+    public interface ICatInformation
+    {
+        [PreserveSig] int EnumClassesOfCategories(int cImplemented, Guid[] rgcatidImpl, int cRequired, IntPtr rgcatidReq, out IEnumGUID ppenumClsid);
+    }
+
+    public interface IEnumGUID
+    {
+        [PreserveSig] int Next(uint celt, out Guid rgelt, out uint pceltFetched);
+    }
+
     public interface ISupportErrorInfo
     {
         [PreserveSig] int InterfaceSupportsErrorInfo(Guid iid);
@@ -101,6 +112,22 @@ namespace Elrevia.Vcl.ActiveX
                 if (key?.GetValue("") is string text && Guid.TryParse(text, out Guid clsid)) { lpclsid = clsid; return S_OK; }
             }
             return CO_E_CLASSSTRING;
+        }
+
+        /// <summary>As the other form, the ProgID in memory the caller frees with FreeCoTaskMem.</summary>
+        public static int ProgIDFromCLSID(Guid clsid, out IntPtr lplpszProgID)
+        {
+            int hr = ProgIDFromCLSID(clsid, out string progID);
+            lplpszProgID = hr == S_OK ? Marshal.StringToCoTaskMemUni(progID) : IntPtr.Zero;
+            return hr;
+        }
+
+        /// <summary>An instance of the in-process class registered as clsid (as ComObj's CreateComObject), or its failure code.</summary>
+        public static int CoCreateInstance(Guid clsid, object pUnkOuter, int dwClsContext, Guid iid, out object ppv)
+        {
+            ppv = null;
+            try { ppv = ComObj.Unit.CreateComObject(clsid); return S_OK; }
+            catch (ComObj.EOleSysError e) { return e.HResult; }
         }
 
         public static int ProgIDFromCLSID(Guid clsid, out string lplpszProgID)

@@ -129,6 +129,7 @@ namespace Elrevia.Vcl.Classes
         }
 
         public object First() => get_Items(0);
+        public object this[int Index] { get => get_Items(Index); set => set_Items(Index, value); }
 
         /// <summary>Removes the nil entries.</summary>
         public void Pack() => FList.RemoveAll(item => item == null);

@@ -5,6 +5,8 @@ using Elrevia.Vcl.Classes;
 
 namespace Elrevia.Vcl.Contnrs
 {
+    public class Unit { }
+
     public class TObjectList : TList
     {
         public TObjectList() : this(true) { }

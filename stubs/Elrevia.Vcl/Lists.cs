@@ -65,7 +65,9 @@ namespace Elrevia.Vcl.Classes
         public int Count => GetCount();
         public int UpdateCount => updateCount;
         public string get_Strings(int Index) => Get(Index);
-        public string this[int Index] => Get(Index);
+        public string this[int Index] { get => Get(Index); set => Put(Index, value); }
+        protected internal virtual void Put(int Index, string S) => throw new NotSupportedException(GetType().Name);
+        public void Free() => TObjectHelper.Free(this);
         public object get_Objects(int Index) => GetObject(Index);
 
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
@@ -255,6 +257,25 @@ namespace Elrevia.Vcl.Classes
         }
 
         public override void Dispose() { OnChange = null; OnChanging = null; items.Clear(); }
+
+        protected internal override void Put(int Index, string S)
+        {
+            CheckIndex(Index, items.Count - 1);
+            Changing();
+            items[Index] = new KeyValuePair<string, object>(S ?? "", items[Index].Value);
+            Changed();
+        }
+
+        /// <summary>Orders the lines by CompareStrings.</summary>
+        public virtual void Sort()
+        {
+            Changing();
+            var sorted = new List<KeyValuePair<string, object>>(items);
+            sorted.Sort((a, b) => CompareStrings(a.Key, b.Key));
+            items.Clear();
+            items.AddRange(sorted);
+            Changed();
+        }
 
         public class StringListFactory : ClassReference
         {

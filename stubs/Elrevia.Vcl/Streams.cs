@@ -95,11 +95,16 @@ namespace Elrevia.Vcl.Classes
         public void Free() => Dispose();
     }
 
-    public class TMemoryStream : TStream
+    public abstract class TCustomMemoryStream : TStream
+    {
+        public abstract byte[] Memory { get; }
+    }
+
+    public class TMemoryStream : TCustomMemoryStream
     {
         readonly MemoryStream stream = new MemoryStream();
         protected override Stream Inner => stream;
-        public byte[] Memory => stream.ToArray();
+        public override byte[] Memory => stream.ToArray();
         public void SaveToStream(TStream Stream) { if (Size > 0) Stream.WriteBuffer(Memory, (int)Size); }
         public void Clear() => stream.SetLength(0);
 
@@ -135,17 +140,57 @@ namespace Elrevia.Vcl.Classes
         public abstract void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData);
         public abstract void DefineBinaryProperty(string Name, TStreamProc ReadData, TStreamProc WriteData, bool HasData);
         public virtual void Dispose() { }
+        public void Free() => Dispose();
     }
 
     public class TReader : TFiler
     {
         public TReader(TStream Stream) : base(Stream) { }
+        public TReader(TStream Stream, int BufSize) : base(Stream) { }
+
+        /// <summary>A list of properties: a start byte, then name and value strings, ended by a zero byte.</summary>
+        public void ReadListBegin() { byte b = 0; Stream.ReadBuffer(ref b, 1); }
+        public bool EndOfList()
+        {
+            if (Stream.Position >= Stream.Size) return true;
+            byte b = 0;
+            Stream.ReadBuffer(ref b, 1);
+            Stream.Position = Stream.Position - 1;
+            return b == 0;
+        }
+        /// <summary>Reads one property (name, then its value as text) and sets it on Instance.</summary>
+        protected internal void ReadProperty(object Instance)
+        {
+            string name = ReadString(), value = ReadString();
+            var property = Instance.GetType().GetProperty(name);
+            if (property != null && property.CanWrite)
+                property.SetValue(Instance, Convert.ChangeType(value, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
+        }
 
         public Component Parent;
         /// <summary>The name of the defined property that is read next; set by ReadPropName.</summary>
         public string PropName = "";
 
         public string ReadPropName() => PropName = ReadString();
+
+        /// <summary>Reads the marker in front of a value.</summary>
+        public byte ReadValue() { byte b = 0; Stream.ReadBuffer(ref b, 1); return b; }
+
+        /// <summary>Reads the items WriteCollection wrote into Value, each a new item.</summary>
+        public void ReadCollection(TCollection Value)
+        {
+            for (string name = ReadString(); name != ""; name = ReadString())
+            {
+                TCollectionItem item = Value.Add();
+                for (; name != ""; name = ReadString())
+                {
+                    string text = ReadString();
+                    var property = item.GetType().GetProperty(name);
+                    if (property != null && property.CanWrite)
+                        property.SetValue(item, Convert.ChangeType(text, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
+                }
+            }
+        }
 
         public override void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData)
         {
@@ -179,6 +224,24 @@ namespace Elrevia.Vcl.Classes
     public class TWriter : TFiler
     {
         public TWriter(TStream Stream) : base(Stream) { }
+        public TWriter(TStream Stream, int BufSize) : base(Stream) { }
+
+        /// <summary>A collection: a list marker, then each item's readable and writable properties as name and text, ended by an empty name.</summary>
+        public void WriteCollection(TCollection Value)
+        {
+            Stream.WriteBuffer(new byte[] { 1 }, 1);
+            for (int i = 0; i < Value.Count; i++)
+            {
+                foreach (var property in Value.get_Items(i).GetType().GetProperties())
+                    if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0 && (property.PropertyType.IsPrimitive || property.PropertyType == typeof(string)))
+                    {
+                        WriteString(property.Name);
+                        WriteString(Convert.ToString(property.GetValue(Value.get_Items(i), null), System.Globalization.CultureInfo.InvariantCulture));
+                    }
+                WriteString("");
+            }
+            WriteString("");
+        }
 
         public override void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData)
         {

@@ -11,7 +11,6 @@ using Elrevia.Vcl.Classes;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.SysUtils;
 using Elrevia.Vcl.WinUtils;
-using Elrevia.Vcl.MConnect;
 using Elrevia.Vcl.DBClient;
 using Elrevia.Vcl.DSIntf;
 using Elrevia.Vcl.MidConst;
@@ -332,8 +331,8 @@ namespace Elrevia.Vcl.DBClient
 			KeyBuffers = new TKeyBuffer[6];
 			bufferList = new TDBBufferList();
 			MasterLink = new TMasterDataLink(this);
-			MasterLink.OnMasterChange = new TNotifyEvent(SyncToMasterRecord);
-			MasterLink.OnMasterDisable = new TNotifyEvent(CancelMasterRange);
+			MasterLink.set_OnMasterChange(new TNotifyEvent(SyncToMasterRecord));
+			MasterLink.set_OnMasterDisable(new TNotifyEvent(CancelMasterRange));
 			// This field backs PacketRecords, which starts at -1.
 			NestedSourceState = -1;
 			FetchOnDemandFlag = true;
@@ -345,7 +344,7 @@ namespace Elrevia.Vcl.DBClient
 			ObjectView = true;
 		}
 		
-		public override void Destroy()
+		public override void Dispose()
 		{
 			// Disposed_ makes repeated Destroy calls a no-op.
 			if (!Disposed_)
@@ -353,10 +352,10 @@ namespace Elrevia.Vcl.DBClient
 				// This is cleared before base.Destroy so that closing does not treat the cursor as
 				// still open.
 				CursorOpened = false;
-				base.Destroy();
+				base.Dispose();
 				FreePacketBuffer();
 				if (DataPacketHolder != null)
-					DSIntf.Unit.FreeDataPacket(ref DataPacketHolder.a);
+					DSIntf.Unit.FreeDataPacket(ref DataPacketHolder.DataPacket);
 				SetRemoteServer(null);
 				SetConnectionBroker(null);
 				AppServer = null;
@@ -534,7 +533,7 @@ namespace Elrevia.Vcl.DBClient
 			return result;
 		}
 		
-		public override bool BookmarkValid([In] IntPtr Bookmark)
+		public override bool BookmarkValid([In] nint Bookmark)
 		{
 			bool result = DSCursor != null;
 			if (result)
@@ -688,7 +687,7 @@ namespace Elrevia.Vcl.DBClient
 			Source.RegisterNotifyCallback();
 		}
 		
-		public override int CompareBookmarks([In] IntPtr Bookmark1, [In] IntPtr Bookmark2)
+		public override int CompareBookmarks([In] nint Bookmark1, [In] nint Bookmark2)
 		{
 			int lFlag1;
 			// The table lookup gives the result when one or both bookmarks are null; only a lookup
@@ -827,7 +826,7 @@ namespace Elrevia.Vcl.DBClient
 			GotoNearest();
 		}
 		
-		public override bool GetCurrentRecord(IntPtr Buffer)
+		public override bool GetCurrentRecord(nint Buffer)
 		{
 			if (!IsEmpty() && (GetBookmarkFlag(ActiveBuffer()) == TBookmarkFlag.bfCurrent))
 			{
@@ -840,7 +839,7 @@ namespace Elrevia.Vcl.DBClient
 			}
 		}
 		
-		public override bool GetFieldData(TField Field, IntPtr Buffer)
+		public override bool GetFieldData(TField Field, nint Buffer)
 		{
 			bool result = false;
 			int retVal = 0, i;
@@ -865,7 +864,7 @@ namespace Elrevia.Vcl.DBClient
 								// Non-data fields (calculated, lookup) are not stored by the
 								// cursor. They sit in the record buffer after KeyFieldCount2 bytes
 								// at Field.Offset: one null-flag byte, then the value.
-								lRecPtr = (IntPtr)(((int)lRecPtr) + KeyFieldCount2 + Field.Offset);
+								lRecPtr = (IntPtr)((lRecPtr) + KeyFieldCount2 + Field.Offset);
 								result = Marshal.ReadByte(lRecPtr) != 0;
 								if (result && (Buffer != IntPtr.Zero))
 								{
@@ -893,7 +892,7 @@ namespace Elrevia.Vcl.DBClient
 			return result;
 		}
 		
-		public override bool GetFieldData(int FieldNo, IntPtr Buffer)
+		public override bool GetFieldData(int FieldNo, nint Buffer)
 		{
 			bool result;
 			IntPtr lRecPtr = IntPtr.Zero;

@@ -113,7 +113,7 @@ namespace Elrevia.Vcl.DBClient
             {
                 // For example, a size of 12 gives an 8-byte array copied from pvValue plus 4.
                 Array.Resize(ref bytes, (int)(pdwValueSize - 4));
-                Marshal.Copy((IntPtr)((int)pvValue + 4), bytes, 0, (int)pdwValueSize - 4);
+                Marshal.Copy((IntPtr)(pvValue + 4), bytes, 0, (int)pdwValueSize - 4);
                 result = bytes;
             }
             else
@@ -170,7 +170,7 @@ namespace Elrevia.Vcl.DBClient
             return result;
         }
 
-        protected internal override void InternalGotoBookmark([In] IntPtr Bookmark)
+        protected internal override void InternalGotoBookmark([In] nint Bookmark)
         { Check(DSCursor.MoveToBookMark(Bookmark)); }
 
         protected internal override void InternalInitFieldDefs()
@@ -202,7 +202,7 @@ namespace Elrevia.Vcl.DBClient
                 AddFieldDesc(DSFD, ref I, ref i, FieldDefs);
         }
 
-        protected internal override void InternalInitRecord(IntPtr Buffer)
+        protected internal override void InternalInitRecord(nint Buffer)
         {  Check(DSCursor.InitRecord(Buffer)); }
 
         protected internal override void InternalInsert()
@@ -262,7 +262,7 @@ namespace Elrevia.Vcl.DBClient
                 else
                     OtherRecords = -1;
                 NewBuffer = new TDataPacketWrapper();
-                NewBuffer.Buffer = DoGetRecords(OtherRecords, out I, (byte)TRecordFetchOption.Refresh, "", Elrevia.Vcl.Variants.Unit.Unassigned());
+                NewBuffer.DataPacket = DoGetRecords(OtherRecords, out I, (byte)TGetRecordOptions.grReset, "", Elrevia.Vcl.Variants.Unit.Unassigned());
                 // If the provider returned fewer records than requested, more remain and
                 // ProviderEOF stays false.
                 ProviderEOF = I != OtherRecords;
@@ -270,7 +270,7 @@ namespace Elrevia.Vcl.DBClient
                 // The partial flag is cleared because the refreshed packet replaces all earlier
                 // data.
                 DSBase.SetProp(DSProp.dspropDSISPARTIAL, 0);
-                Check(DSBase.AppendData(NewBuffer.Buffer, (Elrevia.Delphi.System.LongBool)- ((ProviderEOF ? 1 : 0))));
+                Check(DSBase.AppendData(NewBuffer.DataPacket, (Elrevia.Delphi.System.LongBool)(-(ProviderEOF ? 1 : 0))));
                 DSCursor.MoveToSeqNo(CurWid);
             }
         }
@@ -288,8 +288,8 @@ namespace Elrevia.Vcl.DBClient
                 UpdateAggregates(State == TDataSetState.dsEdit);
         }
        
-        protected internal override void InternalSetToRecord(IntPtr Buffer)
-        {  InternalGotoBookmark((IntPtr)((int)Buffer + BookmarkOffset)); }
+        protected internal override void InternalSetToRecord(nint Buffer)
+        {  InternalGotoBookmark((IntPtr)(Buffer + BookmarkOffset)); }
         
         protected internal override bool IsCursorOpen()
         { return DSCursor != null; }
@@ -299,7 +299,7 @@ namespace Elrevia.Vcl.DBClient
             base.Loaded();
             // Opening is delayed until loading ends; it only happens when a streamed data packet
             // exists.
-            if (Active && DataPacket != null && DataPacket.Buffer != IntPtr.Zero)
+            if (Active && DataPacket != null && DataPacket.DataPacket != IntPtr.Zero)
                 Open();
         }
         
@@ -471,8 +471,8 @@ namespace Elrevia.Vcl.DBClient
             else if (DSBase == null)
             {
                 IntPtr InData;int OtherRecords = default;	// Integer;
-                if ((DataPacket != null) && (DataPacket.Buffer != IntPtr.Zero))
-                    InData = DataPacket.Buffer;
+                if ((DataPacket != null) && (DataPacket.DataPacket != IntPtr.Zero))
+                    InData = DataPacket.DataPacket;
                 else
                 {
                     TGetRecordOptions Options = TGetRecordOptions.grMetaData;
@@ -485,7 +485,7 @@ namespace Elrevia.Vcl.DBClient
                 if (InData == IntPtr.Zero)
                     Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.MidConst.Unit.SNoDataProvider, this);
                 DSBase = CreateDSBase();
-                Check(DSBase.AppendData(InData, (Elrevia.Delphi.System.LongBool)- ((ProviderEOF ? 1 : 0))));
+                Check(DSBase.AppendData(InData, (Elrevia.Delphi.System.LongBool)(-(ProviderEOF ? 1 : 0))));
             }
             base.OpenCursor(InfoQuery);
             // A clone opens at the same position as its source unless the source is before the
@@ -536,7 +536,7 @@ namespace Elrevia.Vcl.DBClient
             DataEvent(TDataEvent.deDataSetChange, 0);
         }
 
-        protected internal override void RefreshInternalCalcFields(IntPtr Buffer)
+        protected internal override void RefreshInternalCalcFields(nint Buffer)
         { CalculateFields(Buffer); }
 
         protected internal void ReadDataPacket(TStream Stream, bool ReadSize)
@@ -563,7 +563,7 @@ namespace Elrevia.Vcl.DBClient
                 {
                     DataPacket = new TDataPacketWrapper();
                 }
-                DataPacket.Buffer = Elrevia.Vcl.DSIntf.Unit.VarToDataPacket(tmpBuf);
+                DataPacket.DataPacket = Elrevia.Vcl.DSIntf.Unit.VarToDataPacket(tmpBuf);
             }
         }
         
@@ -596,7 +596,7 @@ namespace Elrevia.Vcl.DBClient
                 FreePacketBuffer();
         }
         
-        protected internal override void SetBookmarkData(IntPtr Buffer, [In] IntPtr Bookmark)
+        protected internal override void SetBookmarkData(nint Buffer, [In] nint Bookmark)
         {
             int I = 0;
             int blt1lim = BookmarkSize - 1;
@@ -609,12 +609,12 @@ namespace Elrevia.Vcl.DBClient
             }
         }
 
-        protected internal override void SetBookmarkFlag(IntPtr Buffer, TBookmarkFlag Value)
+        protected internal override void SetBookmarkFlag(nint Buffer, TBookmarkFlag Value)
         {
             TRecInfo R;IntPtr MarshalTemp7;
             // The record-info block sits at RecInfoOffset inside the buffer; it is read, changed
             // and written back.
-            MarshalTemp7 = (IntPtr)((int)Buffer + RecInfoOffset);
+            MarshalTemp7 = (IntPtr)(Buffer + RecInfoOffset);
             R = (TRecInfo)Marshal.PtrToStructure(MarshalTemp7, typeof(TRecInfo));
             R.BookmarkFlag = Value;
             Marshal.StructureToPtr(R, MarshalTemp7, false);
@@ -669,7 +669,7 @@ namespace Elrevia.Vcl.DBClient
                 IntPtr EndData = EndBuffer.Data;
                 if (!EndBuffer.Modified)
                     EndData = IntPtr.Zero;
-                Check(DSCursor.SetRange((uint)StartBuffer.FieldCount, StartData, (Elrevia.Delphi.System.LongBool)- ((!StartBuffer.Exclusive ? 1 : 0)), EndData, (Elrevia.Delphi.System.LongBool)- ((!EndBuffer.Exclusive ? 1 : 0))));
+                Check(DSCursor.SetRange((uint)StartBuffer.FieldCount, StartData, (Elrevia.Delphi.System.LongBool)(-(!StartBuffer.Exclusive ? 1 : 0)), EndData, (Elrevia.Delphi.System.LongBool)(-(!EndBuffer.Exclusive ? 1 : 0))));
                 CopyKeyBuffer(KeyBuffers[1], ref KeyBuffers[3]);
                 CopyKeyBuffer(KeyBuffers[2], ref KeyBuffers[4]);
                 DestroyLookupCursor();

@@ -4,6 +4,7 @@ using Elrevia.Vcl.Db;
 using Elrevia.Vcl.DBCommon;
 using Elrevia.Vcl.DSIntf;
 using Elrevia.Vcl.Midas;
+using Elrevia.Vcl.Provider;
 using Elrevia.Vcl.SysUtils;
 using Elrevia.Vcl.Variants;
 using System;
@@ -337,7 +338,7 @@ namespace Elrevia.Vcl.DBClient
 		internal void FreePacketBuffer()
 		{
 			if (DataPacket != null)
-				DSIntfUnit.FreeDataPacket(ref DataPacket.a);
+				DSIntfUnit.FreeDataPacket(ref DataPacket.DataPacket);
 		}
 
 		internal void ResetAggregates()
@@ -350,7 +351,7 @@ namespace Elrevia.Vcl.DBClient
 				if (Aggregates2[i].AggHandle != 0 && DSCursor != null)
 					DSCursor.DropAggregate(Aggregates2[i].AggHandle);
 				Aggregates2[i].AggHandle = 0;
-				Aggregates2[i].cn = false;
+				Aggregates2[i].InUse = false;
 			}
 			TAggregateField field;
 			count = base.AggFields.Count;
@@ -617,8 +618,8 @@ namespace Elrevia.Vcl.DBClient
 					// area, and its value is written into the byte right after it. The flag is 0
 					// when a non-blank value was read and 1 when the value is blank, inactive or
 					// failed to load.
-					IntPtr flagPtr = (IntPtr)(buffer.ToInt32() + aggregateOffset + aggregate.RecBufOfs);
-					if (aggregate.InUse && aggregate.Active && DSCursor.GetAggregateValue(aggregate.AggHandle, (IntPtr)(flagPtr.ToInt32() + 1), ref isBlank) == 0 && isBlank == (LongBool)0)
+					IntPtr flagPtr = (IntPtr)(buffer + aggregateOffset + aggregate.RecBufOfs);
+					if (aggregate.InUse && aggregate.Active && DSCursor.GetAggregateValue(aggregate.AggHandle, (IntPtr)(flagPtr + 1), ref isBlank) == 0 && isBlank == (LongBool)0)
 						Marshal.WriteByte(flagPtr, 0);
 					else
 						Marshal.WriteByte(flagPtr, 1);
@@ -659,7 +660,7 @@ namespace Elrevia.Vcl.DBClient
 				Check(DSBase.StreamDS(out packet));
 			}
 			else if (DataPacket != null)
-				packet = DataPacket.a;
+				packet = DataPacket.DataPacket;
 			else
 				packet = IntPtr.Zero;
 			DSIntfUnit.DataPacketToVariant(packet, ref result);
@@ -678,14 +679,14 @@ namespace Elrevia.Vcl.DBClient
 			else if (Active)
 			{
 				FetchDataPacket(TDataPacketFormat.dfBinary);
-				if (DataPacket != null && DataPacket.a != IntPtr.Zero)
-					size = DSIntfUnit.DataPacketSize(DataPacket.a);
+				if (DataPacket != null && DataPacket.DataPacket != IntPtr.Zero)
+					size = DSIntfUnit.DataPacketSize(DataPacket.DataPacket);
 				else
 					size = 0;
 				FreePacketBuffer();
 			}
-			else if (DataPacket != null && DataPacket.a != IntPtr.Zero)
-				size = DSIntfUnit.DataPacketSize(DataPacket.a);
+			else if (DataPacket != null && DataPacket.DataPacket != IntPtr.Zero)
+				size = DSIntfUnit.DataPacketSize(DataPacket.DataPacket);
 			else
 				size = 0;
 			return size;
@@ -701,18 +702,18 @@ namespace Elrevia.Vcl.DBClient
 			// The holder is reused: its previous packet is freed before the new delta is streamed
 			// into it.
 			if (DataPacketHolder != null)
-				DSIntfUnit.FreeDataPacket(ref DataPacketHolder.a);
+				DSIntfUnit.FreeDataPacket(ref DataPacketHolder.DataPacket);
 			else
 				DataPacketHolder = new TDataPacketWrapper();
-			Check(delta.StreamDS(out DataPacketHolder.a));
-			DSIntfUnit.DataPacketToVariant(DataPacketHolder.a, ref result);
+			Check(delta.StreamDS(out DataPacketHolder.DataPacket));
+			DSIntfUnit.DataPacketToVariant(DataPacketHolder.DataPacket, ref result);
 			return result;
 		}
 
 		internal IDSBase GetBaseHandle()
 		{
 			if (DSBaseHolder != null)
-				return DSBaseHolder.a;
+				return DSBaseHolder.DSBase;
 			else
 				return null;
 		}
@@ -869,9 +870,9 @@ namespace Elrevia.Vcl.DBClient
 			base.UpdateCursorPos();
 			TCustomClientDataSet root;
 			TDataPacketWrapper packet = new TDataPacketWrapper();
-			Check(DSCursor.GetRowRequestPacket((LongBool)((options & TFetchOptions.foRecord) != 0 ? -1 : 0), (LongBool)((options & TFetchOptions.foBlobs) != 0 ? -1 : 0), (LongBool)((options & TFetchOptions.foDetails) != 0 ? -1 : 0), unchecked((LongBool)(-1)), out packet.a));
+			Check(DSCursor.GetRowRequestPacket((LongBool)((options & TFetchOptions.foRecord) != 0 ? -1 : 0), (LongBool)((options & TFetchOptions.foBlobs) != 0 ? -1 : 0), (LongBool)((options & TFetchOptions.foDetails) != 0 ? -1 : 0), unchecked((LongBool)(-1)), out packet.DataPacket));
 			object request = null;
-			DSIntfUnit.DataPacketToVariant(packet.a, ref request);
+			DSIntfUnit.DataPacketToVariant(packet.DataPacket, ref request);
 			root = this;
 			// The row request is sent through the outermost master dataset, walking up
 			// MasterDataSet links.
@@ -915,7 +916,7 @@ namespace Elrevia.Vcl.DBClient
 				IntPtr masterBuffer;
 				masterBookmark = new byte[System.Math.Max(0, MasterDataSet.BookmarkSize)];
 				masterBuffer = MasterDataSet.ActiveBuffer();
-				Marshal.Copy((IntPtr)(masterBuffer.ToInt32() + MasterDataSet.BookmarkOffset), masterBookmark, 0, MasterDataSet.BookmarkSize);
+				Marshal.Copy((IntPtr)(masterBuffer + MasterDataSet.BookmarkOffset), masterBookmark, 0, MasterDataSet.BookmarkSize);
 				if (!Unit.ByteArraysEqual(bookmarkData, masterBookmark))
 				{
 					if (FetchOnDemand)
@@ -923,7 +924,7 @@ namespace Elrevia.Vcl.DBClient
 					base.First();
 					System.Array.Resize(ref bookmarkData, System.Math.Max(0, MasterDataSet.BookmarkSize));
 					masterBuffer = MasterDataSet.ActiveBuffer();
-					Marshal.Copy((IntPtr)(masterBuffer.ToInt32() + MasterDataSet.BookmarkOffset), bookmarkData, 0, MasterDataSet.BookmarkSize);
+					Marshal.Copy((IntPtr)(masterBuffer + MasterDataSet.BookmarkOffset), bookmarkData, 0, MasterDataSet.BookmarkSize);
 				}
 				else
 				{

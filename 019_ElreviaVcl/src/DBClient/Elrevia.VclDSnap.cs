@@ -297,7 +297,7 @@ namespace Elrevia.Vcl.DBClient
             }
         }
 
-        protected internal override IntPtr AllocRecordBuffer()
+        protected internal override nint AllocRecordBuffer()
         {
             return bufferList.AllocHGlobal(totalBufferSize);
         }
@@ -372,7 +372,7 @@ namespace Elrevia.Vcl.DBClient
                 Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.DBConsts.Unit), "Elrevia.Vcl.DBConsts:SNotEditing"), this);
         }
 
-        protected internal override void ClearCalcFields(IntPtr Buffer)
+        protected internal override void ClearCalcFields(nint Buffer)
         {
             int i;
             for (i = 0; i <= this.CalcFieldsSize - 1; i++)
@@ -451,7 +451,7 @@ namespace Elrevia.Vcl.DBClient
         /// length and the characters follow. For example, "ab" becomes 4, 'a', 'b'. Going back the
         /// other way, the characters are written out with a terminating zero word.
         /// </summary>
-        protected internal override void DataConvert(Elrevia.Vcl.Db.TField Field, IntPtr Source, IntPtr Dest, bool ToNative)
+        protected internal override void DataConvert(Elrevia.Vcl.Db.TField Field, nint Source, nint Dest, bool ToNative)
         {
             int iLimit;
             int iField1;
@@ -650,7 +650,7 @@ namespace Elrevia.Vcl.DBClient
             };
         }
 
-        protected internal override void FreeRecordBuffer(ref IntPtr Buffer)
+        protected internal override void FreeRecordBuffer(ref nint Buffer)
         {
             bufferList.FreeHGlobal(Buffer);
             Buffer = IntPtr.Zero;
@@ -676,7 +676,7 @@ namespace Elrevia.Vcl.DBClient
                             if (Marshal.ReadInt16(Buffer, aggregateOffset + Aggregate.RecBufOfs) == 1)
                                 ValuePtr = Elrevia.Vcl.Variants.Unit.Null();
                             else
-                                ValuePtr = Unit.FieldValueFromPointer(Aggregate, (IntPtr)((int)Buffer + aggregateOffset + Aggregate.RecBufOfs + 1));
+                                ValuePtr = Unit.FieldValueFromPointer(Aggregate, (IntPtr)(Buffer + aggregateOffset + Aggregate.RecBufOfs + 1));
                         else
                             ValuePtr = Elrevia.Vcl.Variants.Unit.Null();
                 };
@@ -718,7 +718,7 @@ namespace Elrevia.Vcl.DBClient
             return AppServerRef;
         }
 
-        protected internal override void GetBookmarkData(IntPtr Buffer, ref IntPtr Bookmark)
+        protected internal override void GetBookmarkData(nint Buffer, ref nint Bookmark)
         {
             int i;
             for (i = 0; i <= this.BookmarkSize - 1; i++)
@@ -727,9 +727,9 @@ namespace Elrevia.Vcl.DBClient
             };
         }
 
-        protected internal override Elrevia.Vcl.Db.TBookmarkFlag GetBookmarkFlag(IntPtr Buffer)
+        protected internal override Elrevia.Vcl.Db.TBookmarkFlag GetBookmarkFlag(nint Buffer)
         {
-            return ((TRecInfo)Marshal.PtrToStructure((IntPtr)(Buffer.ToInt32() + RecInfoOffset), typeof(TRecInfo))).BookmarkFlag;
+            return ((TRecInfo)Marshal.PtrToStructure((IntPtr)(Buffer + RecInfoOffset), typeof(TRecInfo))).BookmarkFlag;
         }
 
         protected internal override bool GetCanModify()
@@ -832,9 +832,9 @@ namespace Elrevia.Vcl.DBClient
                     CurCursor.GetSequenceNumber(ref iSequenceNum);
                     Info.RecordNumber = (int)iSequenceNum;
                     CurCursor.GetRecordAttribute(ref Info.Attribute);
-                    Marshal.StructureToPtr(Info, (IntPtr)(Buffer.ToInt32() + RecInfoOffset), false);
+                    Marshal.StructureToPtr(Info, (IntPtr)(Buffer + RecInfoOffset), false);
                     GetCalcFields(Buffer);
-                    Check(CurCursor.GetCurrentBookMark((IntPtr)((int)Buffer + BookmarkOffset)));
+                    Check(CurCursor.GetCurrentBookMark((IntPtr)(Buffer + BookmarkOffset)));
                     Result = Elrevia.Vcl.Db.TGetResult.grOK;
                     break;
                 // 8705 and 8706 are the cursor's BOF and EOF statuses. Any other nonzero status is
@@ -881,7 +881,7 @@ namespace Elrevia.Vcl.DBClient
                     Buffer = base.CalcBuffer;
                 else
                     Buffer = ActiveBuffer();
-                return ((TRecInfo)Marshal.PtrToStructure((IntPtr)(Buffer.ToInt32() + RecInfoOffset), typeof(TRecInfo))).RecordNumber;
+                return ((TRecInfo)Marshal.PtrToStructure((IntPtr)(Buffer + RecInfoOffset), typeof(TRecInfo))).RecordNumber;
             };
         }
 
@@ -940,7 +940,7 @@ namespace Elrevia.Vcl.DBClient
             Check(DSCursor.InitRecord(Buffer.Data));
         }
 
-        protected internal override void InitRecord(IntPtr Buffer)
+        protected internal override void InitRecord(nint Buffer)
         {
             TRecInfo Info = new TRecInfo();
             base.InitRecord(Buffer);
@@ -949,10 +949,10 @@ namespace Elrevia.Vcl.DBClient
             // Inserted records start with attribute 4 and a record number of -1 until they are
             // posted.
             Info.Attribute = 4;
-            Marshal.StructureToPtr(Info, (IntPtr)(Buffer.ToInt32() + RecInfoOffset), false);
+            Marshal.StructureToPtr(Info, (IntPtr)(Buffer + RecInfoOffset), false);
         }
 
-        protected internal override void InternalAddRecord(IntPtr Buffer, bool Append)
+        protected internal override void InternalAddRecord(nint Buffer, bool Append)
         {
             // Appending moves to EOF first. Otherwise the record is inserted at the current
             // position.

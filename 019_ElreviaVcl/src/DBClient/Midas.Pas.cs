@@ -1,25 +1,16 @@
 namespace Elrevia.Vcl.DBClient
 {
     using Elrevia.Delphi;
-    using Elrevia.Delphi.Sets;
     using Elrevia.Delphi.System;
     using Elrevia.Vcl.ActiveX;
-    using Elrevia.Vcl.Bde;
-    using Elrevia.Vcl.BdeADT;
     using Elrevia.Vcl.Classes;
     using Elrevia.Vcl.Consts;
     using Elrevia.Vcl.Contnrs;
-    using Elrevia.Vcl.Controls;
     using Elrevia.Vcl.Db;
     using Elrevia.Vcl.DBCommon;
     using Elrevia.Vcl.DBConsts;
-    using Elrevia.Vcl.DBLocal;
-    using Elrevia.Vcl.DBLocalI;
-    using Elrevia.Vcl.DsgnIntf;
     using Elrevia.Vcl.DSIntf;
     using Elrevia.Vcl.FMTBcd;
-    using Elrevia.Vcl.Graphics;
-    using Elrevia.Vcl.Mask;
     using Elrevia.Vcl.MidConst;
     using Elrevia.Vcl.Midas;
     using Elrevia.Vcl.Provider;
@@ -28,11 +19,9 @@ namespace Elrevia.Vcl.DBClient
     using Elrevia.Vcl.SysUtils;
     using Elrevia.Vcl.Types;
     using Elrevia.Vcl.TypInfo;
-    using Elrevia.Vcl.VCLCom;
     using Elrevia.Vcl.Variants;
     using Elrevia.Vcl.WinUtils;
     using Elrevia.Vcl.Windows;
-    using Elrevia.Vcl.WinTypes;
     
     
     public class Unit
@@ -218,7 +207,7 @@ namespace Elrevia.Vcl.DBClient
                     System.Runtime.InteropServices.Marshal.WriteInt32(P, Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Value));
                     break;
                 case 4:
-                    System.Runtime.InteropServices.Marshal.Copy(System.BitConverter.GetBytes(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Value)), 0, P, 4);
+                    System.Runtime.InteropServices.Marshal.Copy(System.BitConverter.GetBytes((float)Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Value)), 0, P, 4);
                     break;
                 case 5:
                     System.Runtime.InteropServices.Marshal.WriteInt64(P, System.BitConverter.DoubleToInt64Bits(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Value)));
@@ -354,7 +343,7 @@ namespace Elrevia.Vcl.DBClient
                     Text = System.Runtime.InteropServices.Marshal.ReadIntPtr(Data);
                     // The wide-string slot holds a pointer to a 16-bit character count followed by
                     // the characters. The text starts 2 bytes past that pointer.
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.PtrToStringUni(((System.IntPtr)(Text.ToInt32() + 2)), ((int)(System.Runtime.InteropServices.Marshal.ReadInt16(Text)))))));
+                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.PtrToStringUni(((System.IntPtr)(Text + 2)), ((int)(System.Runtime.InteropServices.Marshal.ReadInt16(Text)))))));
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftTimeStamp:
                     Result = Elrevia.Vcl.SqlTimSt.Unit.VarSQLTimeStampCreate(((Elrevia.Vcl.SqlTimSt.TSQLTimeStamp)(System.Runtime.InteropServices.Marshal.PtrToStructure(Data, typeof(Elrevia.Vcl.SqlTimSt.TSQLTimeStamp)))));
@@ -420,7 +409,7 @@ namespace Elrevia.Vcl.DBClient
                 }
                 // Text is copied as bytes straight after the header. ErrLen bytes are taken from
                 // the converted string, so the conversion must give at least that many.
-                System.Runtime.InteropServices.Marshal.Copy(Elrevia.Delphi.System.Unit.BytesOf(ErrorText), 0, ((System.IntPtr)(Mem.ToInt32() + InfoSize)), ErrLen);
+                System.Runtime.InteropServices.Marshal.Copy(Elrevia.Delphi.System.Unit.BytesOf(ErrorText), 0, ((System.IntPtr)(Mem + InfoSize)), ErrLen);
                 MemSize = MemSize - ErrLen;
             }
             // The header holds the message length at offset 0, the field index at 4 and the
@@ -439,7 +428,7 @@ namespace Elrevia.Vcl.DBClient
             // Expression data is limited to the space left after header and message. It is copied
             // in full only when it fits. A smaller DataSize shrinks the copy to DataSize.
             if (ExprParser.DataSize < MemSize) MemSize = ExprParser.DataSize;
-            System.Runtime.InteropServices.Marshal.Copy(ExprParser.FilterData, 0, ((System.IntPtr)(Mem.ToInt32() + InfoSize + ErrLen)), MemSize);
+            System.Runtime.InteropServices.Marshal.Copy(ExprParser.FilterData, 0, ((System.IntPtr)(Mem + InfoSize + ErrLen)), MemSize);
             // Reports the bytes used: header, then error text, then expression data. Callers pass
             // the buffer capacity in Size and get back what was written.
             Size = MemSize + InfoSize + ErrLen;

@@ -12,7 +12,7 @@ namespace Elrevia.Vcl.DBClient
             return Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.DBConsts.Unit), key);
         }
 
-        protected override void SetFieldData(Elrevia.Vcl.Db.TField Field, nint Buffer)
+        protected internal override void SetFieldData(Elrevia.Vcl.Db.TField Field, nint Buffer)
         {
             Elrevia.Vcl.Db.TDataSetState state = State;
             // Writable states are dsEdit through dsNewValue in enum order, plus dsInternalCalc;
@@ -104,7 +104,7 @@ namespace Elrevia.Vcl.DBClient
         /// The cursor is moved to BOF before filters are toggled so it never sits on a record the
         /// new filter state hides; First() then runs even when Value equals the current state.
         /// </summary>
-        protected override void SetFiltered(bool Value)
+        protected internal override void SetFiltered(bool Value)
         {
             if (Active)
             {
@@ -127,12 +127,12 @@ namespace Elrevia.Vcl.DBClient
                 base.SetFiltered(Value);
         }
 
-        protected override void SetFilterOptions(Elrevia.Vcl.Db.TFilterOptions Value)
+        protected internal override void SetFilterOptions(Elrevia.Vcl.Db.TFilterOptions Value)
         {
             SetFilterData(Filter, Value);
         }
 
-        protected override void SetFilterText(string Value)
+        protected internal override void SetFilterText(string Value)
         {
             SetFilterData(Value, FilterOptions);
         }
@@ -230,7 +230,7 @@ namespace Elrevia.Vcl.DBClient
             CopyKeyBuffer(KeyBuffers[1], ref KeyBuffers[2]);
         }
 
-        protected override void SetOnFilterRecord(Elrevia.Vcl.Db.TFilterRecordEvent Value)
+        protected internal override void SetOnFilterRecord(Elrevia.Vcl.Db.TFilterRecordEvent Value)
         {
             if (Active && Filtered)
             {
@@ -258,7 +258,7 @@ namespace Elrevia.Vcl.DBClient
             base.SetOnFilterRecord(Value);
         }
 
-        protected override void SetRecNo(int Value)
+        protected internal override void SetRecNo(int Value)
         {
             CheckBrowseMode();
             if (Value != RecNo)
@@ -363,7 +363,7 @@ namespace Elrevia.Vcl.DBClient
             }
         }
 
-        protected override void UpdateIndexDefs()
+        protected internal override void UpdateIndexDefs()
         {
             Elrevia.Vcl.DSIntf.DSProps props = default;
             props.__Initialize__();
@@ -430,13 +430,13 @@ namespace Elrevia.Vcl.DBClient
                 FetchDataPacket(Format);
             }
             // Nothing is written when there is no packet, not even the size prefix.
-            if (DataPacket != null && DataPacket.a != IntPtr.Zero)
+            if (DataPacket != null && DataPacket.DataPacket != IntPtr.Zero)
             {
-                int size = Elrevia.Vcl.DSIntf.Unit.DataPacketSize(DataPacket.a);
+                int size = Elrevia.Vcl.DSIntf.Unit.DataPacketSize(DataPacket.DataPacket);
                 object data = null;
-                Elrevia.Vcl.DSIntf.Unit.DataPacketToVariant(DataPacket.a, ref data);
+                Elrevia.Vcl.DSIntf.Unit.DataPacketToVariant(DataPacket.DataPacket, ref data);
                 if (WriteSize)
-                    Stream.Write(size, 4);
+                    Stream.Write(System.BitConverter.GetBytes(size), 4);
                 Stream.Write(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(data), size);
                 if (Active)
                     FreePacketBuffer();
@@ -628,146 +628,146 @@ namespace Elrevia.Vcl.DBClient
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent BeforeOpen
         {
-            get => base.BeforeOpen;
-            set => base.BeforeOpen = value;
+            get => base.get_BeforeOpen();
+            set => base.set_BeforeOpen(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent AfterOpen
         {
-            get => base.AfterOpen;
-            set => base.AfterOpen = value;
+            get => base.get_AfterOpen();
+            set => base.set_AfterOpen(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent BeforeClose
         {
-            get => base.BeforeClose;
-            set => base.BeforeClose = value;
+            get => base.get_BeforeClose();
+            set => base.set_BeforeClose(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent AfterClose
         {
-            get => base.AfterClose;
-            set => base.AfterClose = value;
+            get => base.get_AfterClose();
+            set => base.set_AfterClose(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent BeforeInsert
         {
-            get => base.BeforeInsert;
-            set => base.BeforeInsert = value;
+            get => base.get_BeforeInsert();
+            set => base.set_BeforeInsert(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent AfterInsert
         {
-            get => base.AfterInsert;
-            set => base.AfterInsert = value;
+            get => base.get_AfterInsert();
+            set => base.set_AfterInsert(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent BeforeEdit
         {
-            get => base.BeforeEdit;
-            set => base.BeforeEdit = value;
+            get => base.get_BeforeEdit();
+            set => base.set_BeforeEdit(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent AfterEdit
         {
-            get => base.AfterEdit;
-            set => base.AfterEdit = value;
+            get => base.get_AfterEdit();
+            set => base.set_AfterEdit(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent BeforePost
         {
-            get => base.BeforePost;
-            set => base.BeforePost = value;
+            get => base.get_BeforePost();
+            set => base.set_BeforePost(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent AfterPost
         {
-            get => base.AfterPost;
-            set => base.AfterPost = value;
+            get => base.get_AfterPost();
+            set => base.set_AfterPost(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent BeforeCancel
         {
-            get => base.BeforeCancel;
-            set => base.BeforeCancel = value;
+            get => base.get_BeforeCancel();
+            set => base.set_BeforeCancel(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent AfterCancel
         {
-            get => base.AfterCancel;
-            set => base.AfterCancel = value;
+            get => base.get_AfterCancel();
+            set => base.set_AfterCancel(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent BeforeDelete
         {
-            get => base.BeforeDelete;
-            set => base.BeforeDelete = value;
+            get => base.get_BeforeDelete();
+            set => base.set_BeforeDelete(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent AfterDelete
         {
-            get => base.AfterDelete;
-            set => base.AfterDelete = value;
+            get => base.get_AfterDelete();
+            set => base.set_AfterDelete(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent BeforeScroll
         {
-            get => base.BeforeScroll;
-            set => base.BeforeScroll = value;
+            get => base.get_BeforeScroll();
+            set => base.set_BeforeScroll(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent AfterScroll
         {
-            get => base.AfterScroll;
-            set => base.AfterScroll = value;
+            get => base.get_AfterScroll();
+            set => base.set_AfterScroll(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent BeforeRefresh
         {
-            get => base.BeforeRefresh;
-            set => base.BeforeRefresh = value;
+            get => base.get_BeforeRefresh();
+            set => base.set_BeforeRefresh(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent AfterRefresh
         {
-            get => base.AfterRefresh;
-            set => base.AfterRefresh = value;
+            get => base.get_AfterRefresh();
+            set => base.set_AfterRefresh(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent OnCalcFields
         {
-            get => base.OnCalcFields;
-            set => base.OnCalcFields = value;
+            get => base.get_OnCalcFields();
+            set => base.set_OnCalcFields(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetErrorEvent OnDeleteError
         {
-            get => base.OnDeleteError;
-            set => base.OnDeleteError = value;
+            get => base.get_OnDeleteError();
+            set => base.set_OnDeleteError(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetErrorEvent OnEditError
         {
-            get => base.OnEditError;
-            set => base.OnEditError = value;
+            get => base.get_OnEditError();
+            set => base.set_OnEditError(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TFilterRecordEvent OnFilterRecord
         {
-            get => base.OnFilterRecord;
-            set => base.OnFilterRecord = value;
+            get => base.get_OnFilterRecord();
+            set => base.set_OnFilterRecord(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetNotifyEvent OnNewRecord
         {
-            get => base.OnNewRecord;
-            set => base.OnNewRecord = value;
+            get => base.get_OnNewRecord();
+            set => base.set_OnNewRecord(value);
         }
 
         protected internal new Elrevia.Vcl.Db.TDataSetErrorEvent OnPostError
         {
-            get => base.OnPostError;
-            set => base.OnPostError = value;
+            get => base.get_OnPostError();
+            set => base.set_OnPostError(value);
         }
 
         protected internal TReconcileErrorEvent get_OnReconcileError()

@@ -322,7 +322,7 @@ namespace Elrevia.Vcl.DBClient
 						TField field = FindField(DeltaDataSet.Fields.get_Fields(i).FieldName);
 						if (field != null)
 						{
-							DeltaDataSet.Fields.get_Fields(i).DisplayLabel = field.DisplayLabel;
+							DeltaDataSet.Fields.get_Fields(i).set_DisplayLabel(field.get_DisplayLabel());
 						}
 					}
 					Check(DSBase.Reconcile_MD(DeltaDataSet.DSBase, DataPacketHolder.DataPacket, DSIntfUnit.VarToDataPacket(Results), 0u,
@@ -595,7 +595,7 @@ namespace Elrevia.Vcl.DBClient
 			}
 			// The status byte is read from the record info at RecInfoOffset. Pointer arithmetic
 			// through ToInt32 assumes 32-bit addresses.
-			byte attribute = ((TRecInfo)Marshal.PtrToStructure((IntPtr)(buffer.ToInt32() + RecInfoOffset), typeof(TRecInfo))).Attribute;
+			byte attribute = ((TRecInfo)Marshal.PtrToStructure((IntPtr)(buffer + RecInfoOffset), typeof(TRecInfo))).Attribute;
 			if ((attribute & 8) != 0)
 			{
 				return TUpdateStatus.usModified;

@@ -127,10 +127,10 @@ namespace Elrevia.Vcl.DBClient {
 			// maintaining it.
 			if (aggregate.Active && (SysUtils.Unit.AnsiCompareText(aggregate.IndexName, this.ActiveIndexName) == 0 || aggregate.GroupingLevel == 0)) {
 				if (aggregate.DataSet == null) {
-					aggregate.ci = this;
+					aggregate.DataSet = this;
 				}
 				aggregate.Activate();
-				aggregate.cn = true;
+				aggregate.InUse = true;
 				if (aggregate.GroupingLevel > this.HighestGroupLevel) {
 					this.HighestGroupLevel = aggregate.GroupingLevel;
 				}
@@ -145,10 +145,10 @@ namespace Elrevia.Vcl.DBClient {
 					(this.GroupLists[aggregate.GroupingLevel] as TList).Add(aggregate);
 				}
 			} else {
-				aggregate.cn = false;
-				if (aggregate.AggHandle != IntPtr.Zero) {
+				aggregate.InUse = false;
+				if (aggregate.AggHandle != 0) {
 					this.DSCursor.DropAggregate(aggregate.AggHandle);
-					aggregate.AggHandle = IntPtr.Zero;
+					aggregate.AggHandle = 0;
 				}
 			}
 			if (this.HighestGroupLevel > this.GroupingLevel) {
@@ -170,7 +170,7 @@ namespace Elrevia.Vcl.DBClient {
 					this.GroupingDepth = 0;
 					this.HighestGroupLevel = 0;
 					if (!this.AggregatesBuilt) {
-						this.RebuildAggregates(this);
+						RebuildAggregates(this);
 					}
 					if (this.DSCursor != null) {
 						if (this.AggregatesEnabled) {
@@ -184,7 +184,7 @@ namespace Elrevia.Vcl.DBClient {
 									if (reactivate) {
 										this.UpdateAggregate(aggregate, false);
 									} else {
-										aggregate.cn = false;
+										aggregate.InUse = false;
 									}
 									index++;
 								} while (index != count);
@@ -201,9 +201,9 @@ namespace Elrevia.Vcl.DBClient {
 										// not the active one; ungrouped fields stay enabled under
 										// any index.
 										if (aggregateField.GroupingLevel != 0 && SystemUnit.__n5c13c701d68c16d38d30a747(aggregateField.IndexName, this.ActiveIndexName) != 0) {
-											(aggregateField.Handle as TAggregate).cn = false;
+											(aggregateField.Handle as TAggregate).InUse = false;
 										} else {
-											(aggregateField.Handle as TAggregate).cn = true;
+											(aggregateField.Handle as TAggregate).InUse = true;
 										}
 									}
 									index++;
@@ -234,7 +234,7 @@ namespace Elrevia.Vcl.DBClient {
 			if (i >= index) {
 				i++;
 				do {
-					if (!this.HasGroupingLevel(this, index)) {
+					if (!HasGroupingLevel(this, index)) {
 						aggregate = this.Aggregates2.Add();
 						aggregate.GroupingLevel = index;
 						aggregate.IndexName = this.ActiveIndexName;
@@ -290,7 +290,7 @@ namespace Elrevia.Vcl.DBClient {
 					if (this.DataPacket == null) {
 						this.DataPacket = new TDataPacketWrapper();
 					}
-					Check(this.DSBase.StreamDS(out this.DataPacket.a));
+					Check(this.DSBase.StreamDS(out this.DataPacket.DataPacket));
 				}
 			}
 		}
@@ -305,7 +305,7 @@ namespace Elrevia.Vcl.DBClient {
 				if (this.DataPacket == null) {
 					this.DataPacket = new TDataPacketWrapper();
 				}
-				this.DataPacket.a = DSIntf.Unit.VarToDataPacket(value);
+				this.DataPacket.DataPacket = DSIntf.Unit.VarToDataPacket(value);
 				this.Open();
 			}
 		}
@@ -348,7 +348,7 @@ namespace Elrevia.Vcl.DBClient {
 				}
 				this.DSBaseHolder = new TDSBaseWrapper();
 			}
-			this.DSBaseHolder.a = value;
+			this.DSBaseHolder.DSBase = value;
 		}
 
 		internal void SetDSCursor(Elrevia.Vcl.DSIntf.IDSCursor value) {
@@ -530,9 +530,9 @@ namespace Elrevia.Vcl.DBClient {
 					}
 					// Each unmanaged block is freed in its own finally, so a failure in a later
 					// allocation or in the sort still releases earlier ones.
-					pDescending = this.AllocFieldFlags(ref holder, (Elrevia.Delphi.System.LongBool)(-(descending ? 1 : 0)), ref descendingFlags);
+					pDescending = AllocFieldFlags(ref holder, (Elrevia.Delphi.System.LongBool)(-(descending ? 1 : 0)), ref descendingFlags);
 					try {
-						pCaseInsensitive = this.AllocFieldFlags(ref holder, (Elrevia.Delphi.System.LongBool)(-(caseInsensitive ? 1 : 0)), ref caseInsensitiveFlags);
+						pCaseInsensitive = AllocFieldFlags(ref holder, (Elrevia.Delphi.System.LongBool)(-(caseInsensitive ? 1 : 0)), ref caseInsensitiveFlags);
 						try {
 							Check(cursor.SortOnFields((uint)holder.FieldList.Count, data, pDescending, pCaseInsensitive));
 						} finally {
@@ -574,8 +574,8 @@ namespace Elrevia.Vcl.DBClient {
 							j++;
 							do {
 								constraint = this.Constraints[i];
-								this.AddExpressionConstraint(this, parser, constraint.ImportedConstraint, constraint.ErrorMessage, "", 0, TConstraintType.ctCheckConstraint, false);
-								this.AddExpressionConstraint(this, parser, constraint.CustomConstraint, constraint.ErrorMessage, "", 0, TConstraintType.ctCheckConstraint, false);
+								this.AddExpressionConstraint(this, parser, constraint.ImportedConstraint, constraint.ErrorMessage, "", 0, TConstraintType.ctRecord, false);
+								this.AddExpressionConstraint(this, parser, constraint.CustomConstraint, constraint.ErrorMessage, "", 0, TConstraintType.ctRecord, false);
 								i++;
 							} while (i != j);
 						}
@@ -593,12 +593,12 @@ namespace Elrevia.Vcl.DBClient {
 							s = SystemUnit.__n1ed976cf218efd4876055e6d(typeof(MidConst.Unit), "Elrevia.Vcl.MidConst:SRecConstFail");
 						}
 						if (SystemUnit.ExceptObject() is Exception) {
-							throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.id, s, new object[]
+							throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.Instance, s, new object[]
 							{
 								(SystemUnit.ExceptObject() as Exception).Message
 							});
 						}
-						throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.id, s, new object[]
+						throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.Instance, s, new object[]
 							{
 								""
 							});
@@ -617,10 +617,10 @@ namespace Elrevia.Vcl.DBClient {
 							object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
 							SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 							string s;
-							if (SystemUnit.__n5c13c701d68c16d38d30a747(field.Name, "") != 0) {
+							if (SystemUnit.__n5c13c701d68c16d38d30a747(field.get_Name(), "") != 0) {
 								s = SysUtils.Unit.Format("%s: %s", new object[]
 								{
-									field.Name,
+									field.get_Name(),
 									SystemUnit.__n1ed976cf218efd4876055e6d(typeof(MidConst.Unit), "Elrevia.Vcl.MidConst:SDefExprFail")
 								});
 							} else {
@@ -642,12 +642,12 @@ namespace Elrevia.Vcl.DBClient {
 								}
 							}
 							if (SystemUnit.ExceptObject() is Exception) {
-								throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.id, s, new object[]
+								throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.Instance, s, new object[]
 								{
 									(SystemUnit.ExceptObject() as Exception).Message
 								});
 							}
-							throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.id, s, new object[]
+							throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.Instance, s, new object[]
 							{
 								""
 							});
@@ -659,10 +659,10 @@ namespace Elrevia.Vcl.DBClient {
 							object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
 							SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 							string s;
-							if (SystemUnit.__n5c13c701d68c16d38d30a747(field.Name, "") != 0) {
+							if (SystemUnit.__n5c13c701d68c16d38d30a747(field.get_Name(), "") != 0) {
 								s = SysUtils.Unit.Format("%s: %s", new object[]
 								{
-									field.Name,
+									field.get_Name(),
 									SystemUnit.__n1ed976cf218efd4876055e6d(typeof(MidConst.Unit), "Elrevia.Vcl.MidConst:SFieldConstFail")
 								});
 							} else {
@@ -682,12 +682,12 @@ namespace Elrevia.Vcl.DBClient {
 								}
 							}
 							if (SystemUnit.ExceptObject() is Exception) {
-								throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.id, s, new object[]
+								throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.Instance, s, new object[]
 								{
 									(SystemUnit.ExceptObject() as Exception).Message
 								});
 							}
-							throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.id, s, new object[]
+							throw EDSWriter.CreateFmt(EDSWriter.EDSWriterFactory.Instance, s, new object[]
 							{
 								""
 							});

@@ -389,7 +389,7 @@ namespace Elrevia.Vcl.DSIntf
 			Elrevia.Vcl.SysUtils.Unit.CheckThreadingModel(ApartmentState.STA);
 			EnsureMidasLoaded(CLSID);
 			Elrevia.Vcl.ActiveX.IClassFactory Factory = ClassFactoryProc(CLSID, new Guid(UnknownIid));
-			Factory.CreateInstance(null, IID, out Obj);
+			Factory.CreateInstance(null, ref IID, out Obj);
 		}
 
 		/// <summary>

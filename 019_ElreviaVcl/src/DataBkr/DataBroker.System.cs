@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.DataBkr
    /// remote clients over them.
    /// </summary>
    [ComVisible(true)]
-   public class TRemoteDataModule : TDataModule, Elrevia.Vcl.Midas.IAppServer
+   public partial class TRemoteDataModule : TDataModule, Elrevia.Vcl.Midas.IAppServer, Elrevia.Vcl.Provider.IProviderContainer
    {
       /// <summary>
       /// Holds registered providers in registration order; the same list is walked by both lookup
@@ -114,7 +114,7 @@ namespace Elrevia.Vcl.DataBkr
          {
             Elrevia.Vcl.Provider.TCustomProvider provider = providers[i] as Elrevia.Vcl.Provider.TCustomProvider;
             // CompareText ignores case, so "Orders" and "ORDERS" find the same provider.
-            if(Elrevia.Vcl.SysUtils.Unit.CompareText(provider.Name, ProviderName) == 0)
+            if(Elrevia.Vcl.SysUtils.Unit.CompareText(provider.get_Name(), ProviderName) == 0)
             {
                // A name match that is not exported gives null and no exception; the search does
                // not go on to later entries with the same name.
@@ -149,7 +149,7 @@ namespace Elrevia.Vcl.DataBkr
                {
                   Elrevia.Vcl.Provider.TCustomProvider provider = this.providers[i] as Elrevia.Vcl.Provider.TCustomProvider;
                   if(provider.Exported)
-                     names.Add(provider.Name);
+                     names.Add(provider.get_Name());
                }
                // Sorting happens after filtering, so registration order never shows in the result.
                names.Sort();

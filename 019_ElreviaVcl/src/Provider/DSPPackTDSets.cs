@@ -17,7 +17,7 @@ using Elrevia.Vcl.DSIntf;
 
 namespace Elrevia.Vcl.Provider
 {
-    public class TPacketDataSet: TCustomClientDataSet
+    public partial class TPacketDataSet: TCustomClientDataSet
     {
         internal IntPtr oldRecordBuffer; 
         internal IntPtr curValuesBuffer;
@@ -119,7 +119,7 @@ namespace Elrevia.Vcl.Provider
           DSBase.SetProp(DSProp.dspropMD_SEMANTICS, semantics);
         }
 
-        protected internal override void InternalInitRecord(IntPtr Buffer)
+        protected internal override void InternalInitRecord(nint Buffer)
         {
           base.InternalInitRecord(Buffer);
           int fieldCount = FieldCount;
@@ -128,7 +128,7 @@ namespace Elrevia.Vcl.Provider
             DSBase.PutBlank(Buffer, 0, (UInt32)fieldNo, 2);
         }
 
-        protected internal override void SetFieldData(TField Field, System.IntPtr Buffer)
+        protected internal override void SetFieldData(TField Field, nint Buffer)
         {
           // Any write in dsNewValue state marks the new values as modified until the next
           // record-changing event resets it.

@@ -26,7 +26,7 @@ namespace Elrevia.Vcl.Provider {
         internal object GetMetaData() {
             // Kept in a typed local and converted to int only at the call, because GetRecords
             // takes the options as a plain int for remote callers.
-            Elrevia.Vcl.Db.TGetRecordOptions _Options = Elrevia.Vcl.Db.TGetRecordOptions.grMetaData;
+            Elrevia.Vcl.Provider.TGetRecordOptions _Options = Elrevia.Vcl.Provider.TGetRecordOptions.grMetaData;
             int _RecsOut;
             // RecsOut is thrown away, since only the packet matters for metadata.
             return this.GetRecords(-1, out _RecsOut, ((int)(_Options)));
@@ -38,7 +38,7 @@ namespace Elrevia.Vcl.Provider {
         /// failing. Overrides must always assign RecsOut, because it is an out parameter.
         /// </summary>
         [return: Elrevia.Vcl.Variants.OleVariant()]
-        protected internal virtual object InternalGetRecords(int Count, out int RecsOut, Elrevia.Vcl.Db.TGetRecordOptions Options, [ System.Runtime.InteropServices.InAttribute()] string CommandText, [ Elrevia.Vcl.Variants.OleVariantAttribute()] ref object Params) {
+        protected internal virtual object InternalGetRecords(int Count, out int RecsOut, Elrevia.Vcl.Provider.TGetRecordOptions Options, [ System.Runtime.InteropServices.InAttribute()] string CommandText, [ Elrevia.Vcl.Variants.OleVariantAttribute()] ref object Params) {
             // An out parameter must be set on every path, even when no rows are produced.
             RecsOut = 0;
             object Result = Elrevia.Vcl.Variants.Unit.Null();
@@ -519,7 +519,7 @@ namespace Elrevia.Vcl.Provider {
             // Options comes in as an int, but only its low eight bits survive the byte cast. For
             // example, 0x101 reaches InternalGetRecords as 0x01, and higher bits are silently
             // dropped.
-            object Result = this.InternalGetRecords(Count, out RecsOut, ((Elrevia.Vcl.Db.TGetRecordOptions)(((byte)(Options))))
+            object Result = this.InternalGetRecords(Count, out RecsOut, ((Elrevia.Vcl.Provider.TGetRecordOptions)(((byte)(Options))))
                         , CommandText, ref Params);
             this.DoAfterGetRecords(ref OwnerData);
             // Only ptOutput and ptInputOutput are collected here, so input-only and result

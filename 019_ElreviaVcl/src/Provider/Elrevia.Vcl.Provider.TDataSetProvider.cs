@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.Provider
 	/// <summary>
 	/// A TDataSetProvider component obtains data from an underlying TDataSet component.
 	/// </summary>
-	public class TDataSetProvider : TBaseProvider
+	public partial class TDataSetProvider : TBaseProvider
 	{
 		private bool resolveToDataSet;
 		private bool constraints;
@@ -578,7 +578,7 @@ namespace Elrevia.Vcl.Provider
 					ResetDataSet();
 					if (Count == 0)
 					{
-						Elrevia.Delphi.System.Unit.ExceptObject = null;
+						Elrevia.Delphi.System.Unit.__n27183e02080b4dd4d85181a9 = null;
 						return Result;
 					}
 				}
@@ -631,7 +631,7 @@ namespace Elrevia.Vcl.Provider
 				// The runtime error object is set before the reset, so it refers to the real
 				// failure while cleanup runs. A non-CLS exception is unwrapped first. The original
 				// exception is then rethrown.
-				Elrevia.Delphi.System.Unit.ExceptObject = (E is RuntimeWrappedException ? ((RuntimeWrappedException)E).WrappedException : E);
+				Elrevia.Delphi.System.Unit.__n27183e02080b4dd4d85181a9 = (E is RuntimeWrappedException ? ((RuntimeWrappedException)E).WrappedException : E);
 				ResetDataSet(); 
 				throw;
 			}

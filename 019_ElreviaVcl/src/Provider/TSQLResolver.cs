@@ -14,7 +14,7 @@
       namespace Elrevia.Vcl.Provider {
       // Summary:
       //     SQL resolver.
-      public class TSQLResolver : TCustomResolver
+      public partial class TSQLResolver : TCustomResolver
       {
     private TStringList sqlText;
     private TParams sqlParams;

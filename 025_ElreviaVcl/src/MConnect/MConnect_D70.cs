@@ -26,7 +26,7 @@ public partial class TDispatchConnection : TCustomRemoteServer  {
   internal void SetServerGUID( [In] string Value ) { // set_ServerGUID
     // While the component is streaming in from a form, changing the GUID must not drop a live
     // connection; at any other time a new server identity forces a disconnect first.
-    if (((int)TComponentHelper.get_ComponentState(this) & (int)eComponentState.csLoading) == 0) 
+    if (((int)TComponentHelper.get_ComponentState(this) & (int)TComponentState.csLoading) == 0) 
       SetConnected(false); 
     // An empty or null string clears the CLSID, so GetServerCLSID falls back to ServerName.
     if (String.CompareOrdinal(Value ?? "", "") == 0) 
@@ -51,7 +51,7 @@ public partial class TDispatchConnection : TCustomRemoteServer  {
     if (String.CompareOrdinal(Value ?? "", FServerName ?? "") != 0) {
       // During loading only the name is stored; the CLSID is not looked up, so a GUID and a name
       // that are both streamed in are kept as written.
-      if (((int)TComponentHelper.get_ComponentState(this) & (int)eComponentState.csLoading) == 0) {
+      if (((int)TComponentHelper.get_ComponentState(this) & (int)TComponentState.csLoading) == 0) {
         SetConnected(false); 
         // A name that cannot be resolved clears the CLSID, so a later connect resolves the name
         // again and raises an error.
@@ -90,7 +90,7 @@ public partial class TDispatchConnection : TCustomRemoteServer  {
   protected internal override void SetConnected( bool Value ) { // override
     // The login sequence runs only for a real transition from disconnected to connected at run
     // time with LoginPrompt on; it never runs at design time or on disconnect.
-    bool wantLogin = LoginPrompt & Value & !Connected & (((int)TComponentHelper.get_ComponentState(this) & (int)eComponentState.csDesigning) == 0);
+    bool wantLogin = LoginPrompt & Value & !Connected & (((int)TComponentHelper.get_ComponentState(this) & (int)TComponentState.csDesigning) == 0);
     String UserName = null, Password = null;
     if (wantLogin) {
       if (OnGetUsername != null) 
@@ -107,8 +107,8 @@ public partial class TDispatchConnection : TCustomRemoteServer  {
     base.SetConnected(Value);
     if (wantLogin) {
       if (Connected) 
-        if (OnLogin != null) 
-          OnLogin(this, UserName, Password);
+        if (get_OnLogin() != null) 
+          get_OnLogin()(this, UserName, Password);
     }
   } // ==> end of SetConnected
 
@@ -197,35 +197,35 @@ public partial class TDispatchConnection : TCustomRemoteServer  {
 
   [MethodImpl(MethodImplOptions.Synchronized)]
   public TNotifyEvent get_AfterConnect() { // property access
-    return AfterConnect;
+    return base.get_AfterConnect();
   } // ==> end of get_AfterConnect
   [MethodImpl(MethodImplOptions.Synchronized)]
   public void set_AfterConnect(TNotifyEvent Value) { // property access
-    AfterConnect = Value;
+    base.set_AfterConnect(Value);
   } // ==> end of set_AfterConnect
   [MethodImpl(MethodImplOptions.Synchronized)]
   public TNotifyEvent get_AfterDisconnect() { // property access
-    return AfterDisconnect;
+    return base.get_AfterDisconnect();
   } // ==> end of get_AfterDisconnect
   [MethodImpl(MethodImplOptions.Synchronized)]
   public void set_AfterDisconnect(TNotifyEvent Value) { // property access
-    AfterDisconnect = Value;
+    base.set_AfterDisconnect(Value);
   } // ==> end of set_AfterDisconnect
   [MethodImpl(MethodImplOptions.Synchronized)]
   public TNotifyEvent get_BeforeConnect() { // property access
-    return BeforeConnect;
+    return base.get_BeforeConnect();
   } // ==> end of get_BeforeConnect
   [MethodImpl(MethodImplOptions.Synchronized)]
   public void set_BeforeConnect(TNotifyEvent Value) { // property access
-    BeforeConnect = Value;
+    base.set_BeforeConnect(Value);
   } // ==> end of set_BeforeConnect
   [MethodImpl(MethodImplOptions.Synchronized)]
   public TNotifyEvent get_BeforeDisconnect() { // property access
-    return BeforeDisconnect;
+    return base.get_BeforeDisconnect();
   } // ==> end of get_BeforeDisconnect
   [MethodImpl(MethodImplOptions.Synchronized)]
   public void set_BeforeDisconnect(TNotifyEvent Value) { // property access
-    BeforeDisconnect = Value;
+    base.set_BeforeDisconnect(Value);
   } // ==> end of set_BeforeDisconnect
   [MethodImpl(MethodImplOptions.Synchronized)]
   public TGetUsernameEvent get_OnGetUsername() { // property access
@@ -237,11 +237,11 @@ public partial class TDispatchConnection : TCustomRemoteServer  {
   } // ==> end of set_OnGetUsername
   [MethodImpl(MethodImplOptions.Synchronized)]
   public TLoginEvent get_OnLogin() { // property access
-    return OnLogin;
+    return base.get_OnLogin();
   } // ==> end of get_OnLogin
   [MethodImpl(MethodImplOptions.Synchronized)]
   public void set_OnLogin(TLoginEvent Value) { // property access
-    OnLogin = Value;
+    base.set_OnLogin(Value);
   } // ==> end of set_OnLogin
 
 
@@ -255,7 +255,7 @@ public partial class TCOMConnection : TDispatchConnection  {
   protected internal override void SetConnected( bool Value ) { // override
     // The blank-server check is skipped while the component is being read, because the GUID and
     // name may not have been streamed in yet.
-    if (((int)TComponentHelper.get_ComponentState(this) & (int)eComponentState.csReading) == 0) 
+    if (((int)TComponentHelper.get_ComponentState(this) & (int)TComponentState.csReading) == 0) 
       if (Value && !Connected)
         if (GetServerCLSID().CompareTo(System.Guid.Empty) == 0) 
           throw SysUtils.ExceptionHelper.CreateFmt(Elrevia.Delphi.System.Unit.GetMetaFromHandle(typeof(System.Exception).TypeHandle), Elrevia.Delphi.System.Unit.LoadResString(typeof(MidConst.Unit), "Elrevia.Vcl.MidConst:SServerNameBlank"), new object[] { Name });

@@ -273,14 +273,14 @@ namespace Elrevia.Vcl.ObjBrkr
 
         [CLSCompliantAttribute(false)]
         [ComVisibleAttribute(false)]
-        public partial class MetaTSimpleObjectBroker : TCustomObjectBroker.d
+        public partial class MetaTSimpleObjectBroker : TCustomObjectBroker.Metaclass
         {
             public MetaTSimpleObjectBroker()
             {
                 FInstanceTypeHandle = typeof(TSimpleObjectBroker).TypeHandle;
                 // The parent metaclass chain must follow the class hierarchy, so this points at
                 // TCustomObjectBroker's metaclass.
-                FClassParent = TCustomObjectBroker.d.w;
+                FClassParent = TCustomObjectBroker.Metaclass.Instance;
             }
 
             /// <summary>
@@ -297,12 +297,12 @@ namespace Elrevia.Vcl.ObjBrkr
             /// The factory overloads let a metaclass build an instance with or without an owner
             /// component.
             /// </summary>
-            public override Object __n44d8890f883820620ec58307(Component AOwner)
+            public override Object Create(Component AOwner)
             {
                 return new @TSimpleObjectBroker(AOwner);
             }
 
-            public override Object __n44d8890f883820620ec58307()
+            public override Object Create()
             {
                 return new @TSimpleObjectBroker();
             }
@@ -484,7 +484,7 @@ namespace Elrevia.Vcl.ObjBrkr
                 RuntimeHelpers.RunClassConstructor(typeof(TServerItem).TypeHandle);
             }
 
-            public override Object __n44d8890f883820620ec58307(@TCollection AOwner)
+            public override Object CreateInstance(@TCollection AOwner)
             {
                 return new @TServerItem(AOwner);
             }
@@ -513,7 +513,7 @@ namespace Elrevia.Vcl.ObjBrkr
                 RuntimeHelpers.RunClassConstructor(typeof(TServerCollection).TypeHandle);
             }
 
-            public override Object __n44d8890f883820620ec58307(Component AOwner)
+            public virtual Object __n44d8890f883820620ec58307(Component AOwner)
             {
                 return new @TServerCollection(AOwner);
             }

@@ -7,13 +7,13 @@ using Elrevia.Vcl.Classes;
 namespace Elrevia.Vcl.ObjBrkr;
 
 public partial class EBrokerException : System.Exception  { 
-  public static new System.Exception CreateFmt( EBrokerException.MetaClass Self, [In] string Msg, [In] params object[] Args ) { // static
+  public static new System.Exception CreateFmt( EBrokerException.MetaEBrokerException Self, [In] string Msg, [In] params object[] Args ) { // static
     return Elrevia.Vcl.SysUtils.ExceptionHelper.CreateFmt(Self, Msg, Args);
   } // ==> end of CreateFmt
-  public new static System.Exception CreateHelp( EBrokerException.MetaClass Self, [In] string Msg, int AHelpContext ) { // static
+  public new static System.Exception CreateHelp( EBrokerException.MetaEBrokerException Self, [In] string Msg, int AHelpContext ) { // static
     return Elrevia.Vcl.SysUtils.ExceptionHelper.CreateHelp(Self, Msg, AHelpContext);
   } // ==> end of CreateHelp
-  public new static System.Exception CreateFmtHelp( EBrokerException.MetaClass Self, [In] string Msg, [In] object[] Args, int AHelpContext ) { // static
+  public new static System.Exception CreateFmtHelp( EBrokerException.MetaEBrokerException Self, [In] string Msg, [In] object[] Args, int AHelpContext ) { // static
     return Elrevia.Vcl.SysUtils.ExceptionHelper.CreateFmtHelp(Self, Msg, Args, AHelpContext);
   } // ==> end of CreateFmtHelp
 
@@ -29,31 +29,31 @@ public partial class EBrokerException : System.Exception  {
     return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
   } // ==> end of ClassType
 
-  public static new string ClassName( EBrokerException.MetaClass Self ) { // static
+  public static new string ClassName( EBrokerException.MetaEBrokerException Self ) { // static
     return Elrevia.Delphi.System.TObjectHelper.ClassName(Self);
   } // ==> end of ClassName
 
-  public static new bool ClassNameIs( EBrokerException.MetaClass Self, [In] string Name ) { // static
+  public static new bool ClassNameIs( EBrokerException.MetaEBrokerException Self, [In] string Name ) { // static
     return Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
   } // ==> end of ClassNameIs
 
-  public static new Elrevia.Delphi.System.ClassReference ClassParent( EBrokerException.MetaClass Self ) { // static
+  public static new Elrevia.Delphi.System.ClassReference ClassParent( EBrokerException.MetaEBrokerException Self ) { // static
     return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
   } // ==> end of ClassParent
 
-  public static new System.Type ClassInfo( EBrokerException.MetaClass Self ) { // static
+  public static new System.Type ClassInfo( EBrokerException.MetaEBrokerException Self ) { // static
     return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
   } // ==> end of ClassInfo
 
-  public static new bool InheritsFrom( EBrokerException.MetaClass Self, Elrevia.Delphi.System.ClassReference AClass ) { // static
+  public static new bool InheritsFrom( EBrokerException.MetaEBrokerException Self, Elrevia.Delphi.System.ClassReference AClass ) { // static
     return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
   } // ==> end of InheritsFrom
 
-  public static new System.Reflection.MemberInfo MethodAddress( EBrokerException.MetaClass Self, [In] string AName ) { // static
+  public static new System.Reflection.MemberInfo MethodAddress( EBrokerException.MetaEBrokerException Self, [In] string AName ) { // static
     return Elrevia.Delphi.System.TObjectHelper.MethodAddress(Self, AName);
   } // ==> end of MethodAddress
 
-  public static new string MethodName( EBrokerException.MetaClass Self, System.Reflection.MemberInfo ACode ) { // static
+  public static new string MethodName( EBrokerException.MetaEBrokerException Self, System.Reflection.MemberInfo ACode ) { // static
     return Elrevia.Delphi.System.TObjectHelper.MethodName(Self, ACode);
   } // ==> end of MethodName
 
@@ -141,7 +141,7 @@ public partial class TServerCollection : TOwnedCollection  {
     base.SetItem(Index, Value);
   } // ==> end of set_Items
   
-  public TServerCollection( Component AOwner ) : base( AOwner, typeof(TServerItem) ) {
+  public TServerCollection( Component AOwner ) : base( AOwner, TServerItem.MetaTServerItem.ac ) {
   } // ==> end of Create
 
   public string GetBalancedName() {

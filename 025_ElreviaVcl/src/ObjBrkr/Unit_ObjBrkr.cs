@@ -44,7 +44,7 @@ namespace Elrevia.Vcl.MConnect
     /// with this instance, so the helpers hold the per-instance state.
     /// </summary>
     [System.ComponentModel.Design.Serialization.RootDesignerSerializerAttribute("", "", false)]
-    public class TCustomObjectBroker : System.ComponentModel.Component, Elrevia.Vcl.Classes.IComponentDesignHooks, Elrevia.Vcl.Classes.IPersistentHooks
+    public partial class TCustomObjectBroker : System.ComponentModel.Component, Elrevia.Vcl.Classes.IComponentDesignHooks, Elrevia.Vcl.Classes.IPersistentHooks
     {
         /// <summary>
         /// Runs the MConnect unit initializer before any broker instance or static member is used.
@@ -535,6 +535,8 @@ namespace Elrevia.Vcl.MConnect
         [System.Runtime.InteropServices.ComVisible(false)]
         public class Metaclass : Elrevia.Delphi.System.ClassReference
         {
+            public static Metaclass Instance;
+
             public Metaclass() : base()
             {
                 // Binds this metaclass to TCustomObjectBroker. Descendant metaclasses need their

@@ -25,7 +25,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
       Elrevia.Delphi.System.AnsiString itemName = new Elrevia.Delphi.System.AnsiString(), searchName = new Elrevia.Delphi.System.AnsiString();
       // Names are compared as ANSI text without regard to case, so a lookup for "Orders" matches a
       // provider named "orders".
-      itemName.Data = System.Text.Encoding.Default.GetBytes((FProviders.get_Items(i) as Elrevia.Vcl.Provider.TCustomProvider).Name ?? "");
+      itemName.Data = System.Text.Encoding.Default.GetBytes((FProviders.get_Items(i) as Elrevia.Vcl.Provider.TCustomProvider).get_Name() ?? "");
       searchName.Data = System.Text.Encoding.Default.GetBytes(ProviderName ?? "");
       if (SysUtils.Unit.AnsiCompareText(itemName, searchName) == 0) {
         result = FProviders.get_Items(i) as Elrevia.Vcl.Provider.TCustomProvider;
@@ -50,7 +50,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
     try {
       for (i = 0, stop = FProviders.Count - 1; i <= stop ; i ++) {
         if ((FProviders.get_Items(i) as Elrevia.Vcl.Provider.TCustomProvider).Exported) {
-          s.Add((FProviders.get_Items(i) as Elrevia.Vcl.Provider.TCustomProvider).Name);
+          s.Add((FProviders.get_Items(i) as Elrevia.Vcl.Provider.TCustomProvider).get_Name());
         }
       }
       // Only exported providers are listed, sorted by name.
@@ -116,7 +116,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
     }
   } // ==> end of Create
 
-  public override void Destroy() { // override
+  public override void Dispose() { // override
     if (!Disposed_) {
       // Frees the list and sets it to nil, and the Disposed_ flag makes a second Destroy do
       // nothing.
@@ -124,7 +124,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
       SysUtils.Unit.FreeAndNil(ref providers);
       FProviders = providers as TList;
       FAppServer = null;
-      base.Destroy();
+      base.Dispose();
       Disposed_ = true;
     }
   } // ==> end of Destroy

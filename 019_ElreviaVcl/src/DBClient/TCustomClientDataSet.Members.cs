@@ -1,0 +1,72 @@
+// TCustomClientDataSet's members that its other files call and no file holds: opening the cursor on the engine base
+// (field definitions, fields, the calculated-field callback, the record buffer layout, key buffers, the selected index,
+// filters, aggregates and the master range), and reading an engine index descriptor back into index definition terms.
+using System;
+using System.Runtime.InteropServices;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DSIntf;
+
+namespace Elrevia.Vcl.DBClient
+{
+    public partial class TCustomClientDataSet
+    {
+        protected internal override void InternalOpen()
+        {
+            DSCursor = CreateCursorClone(null);
+            FieldDefs.Updated = false;
+            FieldDefs.Update();
+            if (DefaultFields) CreateFields();
+            BindFields(true);
+            if (CloneOrigin == null)
+            {
+                RegisterFieldsWithProvider(true);
+                if (InternalCalcFields)
+                {
+                    Check(DSBase.SetFieldCalculation(0u, new pfDSCalcField(CalculateFieldsSafe)));
+                    DSBaseHolder.fn = true;
+                }
+            }
+            ReadFieldProperties();
+            IntPtr value = Marshal.AllocHGlobal(4);
+            try
+            {
+                DSBase.GetProp(DSProp.dspropREADONLY, value);
+                IsWritable = Marshal.ReadInt32(value) == 0 && !IsReadOnly;
+            }
+            finally { Marshal.FreeHGlobal(value); }
+            if (!string.IsNullOrEmpty(ActiveIndexName))
+            {
+                if (DescendingOrder) CreateSortedIndex(DSCursor, ActiveIndexName, false, false);
+                else SwitchToIndex(ActiveIndexName);
+            }
+            else GetIndexInfo("");
+            AggregatesBuilt = false;
+            RebuildAggregates(AggregatesEnabled);
+            InitBufferLayout(true);
+            AllocKeyBuffers();
+            if (Filtered) ActivateFilters();
+            if (MasterLink.Active && MasterLink.Fields.Count > 0) { SetLinkRanges(MasterLink.Fields); SetCursorRange(); }
+            IsOpen = true;
+        }
+
+        /// <summary>An engine index descriptor as the field lists and options of an index definition.</summary>
+        internal void DecodeIndexDesc(DSIDXDesc IndexDesc, ref string Name, ref string Fields, ref string DescFields, ref string CaseInsFields, ref TIndexOptions Options)
+        {
+            Name = IndexDesc.szName;
+            Fields = DescFields = CaseInsFields = "";
+            Options = IndexDesc.bUnique ? TIndexOptions.ixUnique : 0;
+            bool allDescending = IndexDesc.iFields > 0, allCaseInsensitive = IndexDesc.iFields > 0;
+            for (int i = 0; i < IndexDesc.iFields; i++)
+            {
+                string fieldName = FieldDefs[IndexDesc.iKeyFields[i] - 1].Name;
+                Fields = Fields + (Fields == "" ? "" : ";") + fieldName;
+                if (IndexDesc.bDescending[i] != 0) DescFields = DescFields + (DescFields == "" ? "" : ";") + fieldName;
+                else allDescending = false;
+                if (IndexDesc.bCaseInsensitive[i] != 0) CaseInsFields = CaseInsFields + (CaseInsFields == "" ? "" : ";") + fieldName;
+                else allCaseInsensitive = false;
+            }
+            if (allDescending) { Options |= TIndexOptions.ixDescending; DescFields = ""; }
+            if (allCaseInsensitive) { Options |= TIndexOptions.ixCaseInsensitive; CaseInsFields = ""; }
+        }
+    }
+}
