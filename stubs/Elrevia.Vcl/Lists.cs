@@ -65,7 +65,7 @@ namespace Elrevia.Vcl.Classes
         public int Count => GetCount();
         public int UpdateCount => updateCount;
         public string get_Strings(int Index) => Get(Index);
-        public string this[int Index] => Get(Index);
+        public string this[int Index] { get => Get(Index); set => Put(Index, value); }
         public object get_Objects(int Index) => GetObject(Index);
         // Name=value lines: the name is the part before the first '=', found without regard to case.
         public string get_Names(int Index) { string s = Get(Index); int p = s.IndexOf('='); return p < 0 ? "" : s.Substring(0, p); }

@@ -95,11 +95,16 @@ namespace Elrevia.Vcl.Classes
         public void Free() => Dispose();
     }
 
-    public class TMemoryStream : TStream
+    public abstract class TCustomMemoryStream : TStream
+    {
+        public abstract byte[] Memory { get; }
+    }
+
+    public class TMemoryStream : TCustomMemoryStream
     {
         readonly MemoryStream stream = new MemoryStream();
         protected override Stream Inner => stream;
-        public byte[] Memory => stream.ToArray();
+        public override byte[] Memory => stream.ToArray();
         public void SaveToStream(TStream Stream) { if (Size > 0) Stream.WriteBuffer(Memory, (int)Size); }
         public void Clear() => stream.SetLength(0);
 
@@ -144,11 +149,32 @@ namespace Elrevia.Vcl.Classes
         public abstract void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData);
         public abstract void DefineBinaryProperty(string Name, TStreamProc ReadData, TStreamProc WriteData, bool HasData);
         public virtual void Dispose() { }
+        public void Free() => Dispose();
     }
 
     public class TReader : TFiler
     {
         public TReader(TStream Stream) : base(Stream) { }
+        public TReader(TStream Stream, int BufSize) : base(Stream) { }
+
+        /// <summary>A list of properties: a start byte, then name and value strings, ended by a zero byte.</summary>
+        public void ReadListBegin() { byte b = 0; Stream.ReadBuffer(ref b, 1); }
+        public bool EndOfList()
+        {
+            if (Stream.Position >= Stream.Size) return true;
+            byte b = 0;
+            Stream.ReadBuffer(ref b, 1);
+            Stream.Position = Stream.Position - 1;
+            return b == 0;
+        }
+        /// <summary>Reads one property (name, then its value as text) and sets it on Instance.</summary>
+        protected internal void ReadProperty(object Instance)
+        {
+            string name = ReadString(), value = ReadString();
+            var property = Instance.GetType().GetProperty(name);
+            if (property != null && property.CanWrite)
+                property.SetValue(Instance, Convert.ChangeType(value, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
+        }
 
         public Component Parent;
         /// <summary>The name of the defined property that is read next; set by ReadPropName.</summary>
@@ -210,6 +236,7 @@ namespace Elrevia.Vcl.Classes
     public class TWriter : TFiler
     {
         public TWriter(TStream Stream) : base(Stream) { }
+        public TWriter(TStream Stream, int BufSize) : base(Stream) { }
 
         public override void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData)
         {
