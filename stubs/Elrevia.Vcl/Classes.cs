@@ -369,7 +369,7 @@ namespace Elrevia.Vcl.Classes
     }
 
     /// <summary>An action a component can carry out; what it does comes from the descendant.</summary>
-    public class TBasicAction : Component
+    public partial class TBasicAction : Component
     {
         public virtual bool HandlesTarget(object Target) => false;
         public virtual void ExecuteTarget(object Target) { }

@@ -1,29 +1,15 @@
-// Stand-in for the component library's hidden message windows (Classes' AllocateHWnd/DeallocateHWnd), the
-// Messages unit's TMessage and the Windows unit's PostMessage to such a window. Each window has its own queue,
+// Stand-in for the component library's hidden message windows (Classes' AllocateHWnd/DeallocateHWnd) and the
+// Windows unit's PostMessage to such a window. Each window is an entry of the window table with its own queue,
 // and a thread of its own hands the posted messages to its procedure in order, as a message loop would.
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Threading;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.Messages;
-
-namespace Elrevia.Vcl.Messages
-{
-    /// <summary>A window message: its number, its two parameters and the answer.</summary>
-    public struct TMessage
-    {
-        public uint Msg;
-        public int WParam;
-        public IntPtr LParam;
-        public int Result;
-    }
-}
+using Elrevia.Vcl.WinUtils;
 
 namespace Elrevia.Vcl.Classes
 {
-    public delegate void TWndMethod(ref TMessage Message);
-
     public partial class Unit
     {
         /// <summary>A hidden window whose messages go to Method; its handle for PostMessage.</summary>
@@ -40,18 +26,14 @@ namespace Elrevia.Vcl.Windows
     {
         sealed class MessageWindow
         {
-            public Classes.TWndMethod Method;
+            public TWndMethod Method;
             public readonly BlockingCollection<TMessage> Queue = new BlockingCollection<TMessage>();
         }
 
-        static readonly Dictionary<uint, MessageWindow> windows = new Dictionary<uint, MessageWindow>();
-        static uint nextWindow = 0x10000;
-
-        internal static uint CreateMessageWindow(Classes.TWndMethod Method)
+        internal static uint CreateMessageWindow(TWndMethod Method)
         {
             var window = new MessageWindow { Method = Method };
-            uint handle;
-            lock (windows) { handle = nextWindow++; windows[handle] = window; }
+            uint handle = RegisterWindow(window);
             var loop = new Thread(() =>
             {
                 foreach (TMessage m in window.Queue.GetConsumingEnumerable())
@@ -66,26 +48,18 @@ namespace Elrevia.Vcl.Windows
 
         internal static void DestroyMessageWindow(uint Wnd)
         {
-            MessageWindow window;
-            lock (windows)
-            {
-                if (!windows.TryGetValue(Wnd, out window)) return;
-                windows.Remove(Wnd);
-            }
+            if (!(ObjectOf((int)Wnd) is MessageWindow window)) return;
+            UnregisterWindow(Wnd);
             window.Queue.CompleteAdding();
         }
 
-        /// <summary>Queues the message for the window's procedure; false when no such window exists.</summary>
+        /// <summary>Queues the message for a hidden window's procedure; false when no such window exists.</summary>
         public static LongBool PostMessage(uint hWnd, uint Msg, int wParam, IntPtr lParam)
         {
-            MessageWindow window;
-            lock (windows) windows.TryGetValue(hWnd, out window);
-            if (window == null || window.Queue.IsAddingCompleted) return (LongBool)0;
+            if (!(ObjectOf((int)hWnd) is MessageWindow window) || window.Queue.IsAddingCompleted) return (LongBool)0;
             try { window.Queue.Add(new TMessage { Msg = Msg, WParam = wParam, LParam = lParam }); }
             catch (InvalidOperationException) { return (LongBool)0; }
             return (LongBool)1;
         }
-
-        public static LongBool PostMessage(uint hWnd, uint Msg, int wParam, int lParam) => PostMessage(hWnd, Msg, wParam, (IntPtr)lParam);
     }
 }

@@ -7,7 +7,7 @@ namespace Elrevia.Vcl.TypInfo
 
 namespace Elrevia.Vcl.Types
 {
-    public class Unit { }
+    public partial class Unit { }
 }
 
 namespace Elrevia.Vcl.Windows

@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.Classes
     /// A stream: TMemoryStream and TFileStream keep a .NET stream (Inner); the parts' own streams override Read,
     /// Write, Seek and SetSize instead, and everything else goes through those four.
     /// </summary>
-    public abstract class TStream : MarshalByRefObject, IDisposable
+    public abstract partial class TStream : MarshalByRefObject, IDisposable
     {
         protected virtual Stream Inner => null;
 
@@ -152,29 +152,12 @@ namespace Elrevia.Vcl.Classes
         public void Free() => Dispose();
     }
 
-    public class TReader : TFiler
+    public partial class TReader : TFiler
     {
         public TReader(TStream Stream) : base(Stream) { }
-        public TReader(TStream Stream, int BufSize) : base(Stream) { }
 
-        /// <summary>A list of properties: a start byte, then name and value strings, ended by a zero byte.</summary>
-        public void ReadListBegin() { byte b = 0; Stream.ReadBuffer(ref b, 1); }
-        public bool EndOfList()
-        {
-            if (Stream.Position >= Stream.Size) return true;
-            byte b = 0;
-            Stream.ReadBuffer(ref b, 1);
-            Stream.Position = Stream.Position - 1;
-            return b == 0;
-        }
-        /// <summary>Reads one property (name, then its value as text) and sets it on Instance.</summary>
-        protected internal void ReadProperty(object Instance)
-        {
-            string name = ReadString(), value = ReadString();
-            var property = Instance.GetType().GetProperty(name);
-            if (property != null && property.CanWrite)
-                property.SetValue(Instance, Convert.ChangeType(value, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
-        }
+        /// <summary>Reads one property, its name and its value, and sets it on Instance.</summary>
+        protected internal void ReadProperty(object Instance) => SetProperty(Instance, ReadStr(), ReadVariant());
 
         public Component Parent;
         /// <summary>The name of the defined property that is read next; set by ReadPropName.</summary>
@@ -201,28 +184,6 @@ namespace Elrevia.Vcl.Classes
 
         public bool ReadBoolean() { byte b = 0; Stream.ReadBuffer(ref b, 1); return b != 0; }
 
-        /// <summary>The value-type byte that stands before a value (vaCollection before a collection).</summary>
-        public byte ReadValue() { byte b = 0; Stream.ReadBuffer(ref b, 1); return b; }
-
-        /// <summary>Replaces the items with those written by TWriter.WriteCollection.</summary>
-        public void ReadCollection(TCollection Collection)
-        {
-            int count = 0;
-            Stream.ReadBuffer(ref count, 4);
-            Collection.Clear();
-            for (int i = 0; i < count; i++)
-            {
-                TCollectionItem item = Collection.Add();
-                for (string name = ReadString(); name.Length > 0; name = ReadString())
-                {
-                    string text = ReadString();
-                    var prop = item.GetType().GetProperty(name);
-                    Type type = prop.PropertyType;
-                    prop.SetValue(item, type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture));
-                }
-            }
-        }
-
         public string ReadString()
         {
             int len = 0;
@@ -233,10 +194,9 @@ namespace Elrevia.Vcl.Classes
         }
     }
 
-    public class TWriter : TFiler
+    public partial class TWriter : TFiler
     {
         public TWriter(TStream Stream) : base(Stream) { }
-        public TWriter(TStream Stream, int BufSize) : base(Stream) { }
 
         public override void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData)
         {
@@ -256,28 +216,6 @@ namespace Elrevia.Vcl.Classes
         }
 
         public void WriteBoolean(bool Value) => Stream.WriteBuffer(new[] { (byte)(Value ? 1 : 0) }, 1);
-
-        /// <summary>
-        /// Writes vaCollection (14), the item count, then each item's readable and writable properties
-        /// of simple types (strings, numbers, enums) as name and text, ending with an empty name.
-        /// </summary>
-        public void WriteCollection(TCollection Value)
-        {
-            Stream.WriteBuffer(new byte[] { 14 }, 1);
-            Stream.WriteBuffer(BitConverter.GetBytes(Value.Count), 4);
-            for (int i = 0; i < Value.Count; i++)
-            {
-                TCollectionItem item = Value.get_Items(i);
-                foreach (var prop in item.GetType().GetProperties())
-                {
-                    Type type = prop.PropertyType;
-                    if (!prop.CanRead || !prop.CanWrite || prop.GetIndexParameters().Length > 0 || !(type.IsPrimitive || type.IsEnum || type == typeof(string))) continue;
-                    WriteString(prop.Name);
-                    WriteString(Convert.ToString(prop.GetValue(item), System.Globalization.CultureInfo.InvariantCulture));
-                }
-                WriteString("");
-            }
-        }
 
         public void WriteString(string Value)
         {
