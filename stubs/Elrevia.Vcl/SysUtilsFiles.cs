@@ -116,7 +116,9 @@ namespace Elrevia.Vcl.SysUtils
         public static void CheckThreadingModel(ApartmentState Model)
         {
             ApartmentState current = Thread.CurrentThread.GetApartmentState();
-            if (current != ApartmentState.Unknown && current != Model) Thread.CurrentThread.TrySetApartmentState(Model);
+            // A started thread keeps its apartment (Mono refuses the change); objects made in this process need none.
+            if (current != ApartmentState.Unknown && current != Model)
+                try { Thread.CurrentThread.TrySetApartmentState(Model); } catch (ThreadStateException) { }
         }
 
         /// <summary>A Delphi date-time format (see DateTimeToString) as a .NET custom format giving the same text.</summary>

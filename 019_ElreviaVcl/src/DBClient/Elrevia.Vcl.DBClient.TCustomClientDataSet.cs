@@ -315,7 +315,7 @@ namespace Elrevia.Vcl.DBClient
             CursorPosChanged();
             FetchNextPacketIfNeeded();
             int J = default;	// Integer;
-            TObjectList LookupFields = new TObjectList();
+            TObjectList LookupFields = new TObjectList(false);
             try
             {
                 GetFieldList(LookupFields, KeyFields);

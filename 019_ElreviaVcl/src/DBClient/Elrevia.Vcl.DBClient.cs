@@ -370,7 +370,7 @@ namespace Elrevia.Vcl.DBClient
 		internal IDSBase CreateDSBase()
 		{
 			object instance;
-			DSIntfUnit.CreateDbClientObject(SysUtilsUnit.StringToGUID(DSIntfUnit.CLSID_DSBase), SysUtilsUnit.StringToGUID("9E8D2FA2-591C-11D0-BF52-0020AF32BD64"), out instance);
+			DSIntfUnit.CreateDbClientObject(SysUtilsUnit.StringToGUID(DSIntfUnit.CLSID_DSBase), SysUtilsUnit.StringToGUID("{9E8D2FA2-591C-11D0-BF52-0020AF32BD64}"), out instance);
 			return instance as IDSBase;
 		}
 
@@ -378,7 +378,7 @@ namespace Elrevia.Vcl.DBClient
 		{
 			IDSCursor cursor;
 			object instance;
-			DSIntfUnit.CreateDbClientObject(SysUtilsUnit.StringToGUID(DSIntfUnit.CLSID_DSCursor), SysUtilsUnit.StringToGUID("9E8D2FA4-591C-11D0-BF52-0020AF32BD64"), out instance);
+			DSIntfUnit.CreateDbClientObject(SysUtilsUnit.StringToGUID(DSIntfUnit.CLSID_DSCursor), SysUtilsUnit.StringToGUID("{9E8D2FA4-591C-11D0-BF52-0020AF32BD64}"), out instance);
 			cursor = instance as IDSCursor;
 			// With a source cursor the new cursor is a clone of it. Otherwise it starts fresh on
 			// this dataset's base.

@@ -46,7 +46,6 @@ namespace Elrevia.Vcl.DBClient
             AllocKeyBuffers();
             if (Filtered) ActivateFilters();
             if (MasterLink.Active && MasterLink.Fields.Count > 0) { SetLinkRanges(MasterLink.Fields); SetCursorRange(); }
-            IsOpen = true;
         }
 
         /// <summary>An engine index descriptor as the field lists and options of an index definition.</summary>

@@ -504,7 +504,7 @@ namespace Elrevia.Vcl.DBClient {
 			// memory. Calculated or lookup fields (FieldNo 0 or less) cannot be sorted on.
 			int[] descendingFlags = new int[16];
 			int[] caseInsensitiveFlags = new int[16];
-			holder.FieldList = new TObjectList();
+			holder.FieldList = new TObjectList(false);
 			try {
 				this.GetFieldList(holder.FieldList, fieldNames);
 				IntPtr pDescending;

@@ -259,9 +259,9 @@ namespace Elrevia.Vcl.DSIntf
 
 		static Unit()
 		{
-			CLSID_DSBase = "9E8D2FA1-591C-11D0-BF52-0020AF32BD64";
-			CLSID_DSCursor = "9E8D2FA3-591C-11D0-BF52-0020AF32BD64";
-			CLSID_DSWriter = "9E8D2FA5-591C-11D0-BF52-0020AF32BD64";
+			CLSID_DSBase = "{9E8D2FA1-591C-11D0-BF52-0020AF32BD64}";
+			CLSID_DSCursor = "{9E8D2FA3-591C-11D0-BF52-0020AF32BD64}";
+			CLSID_DSWriter = "{9E8D2FA5-591C-11D0-BF52-0020AF32BD64}";
 			FieldTypeMap = new byte[] {0, 1, 5, 6, 12, 4, 7, 7, 8, 2, 10, 11, 9, 15, 6, 3, 3, 3, 3, 3, 3, 3, 17, 1, 1, 18, 20, 21, 22, 23, 3, 3, 0, 0, 0, 1, 24, 25};
 			FldSubTypeMap = new ushort[] {0, 0, 0, 0, 0, 0, 0, 21, 0, 0, 0, 0, 0, 0, 29, 23, 22, 26, 24, 25, 27, 28, 0, 31, 32, 0, 0, 0, 0, 0, 34, 33, 0, 0, 0, 38, 24, 0};
 			DataTypeMap = new TFieldType[] {

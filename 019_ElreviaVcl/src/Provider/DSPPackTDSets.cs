@@ -411,7 +411,7 @@ namespace Elrevia.Vcl.Provider
                     }
                   }
                 }
-                detailDataSets = new TObjectList();
+                detailDataSets = new TObjectList(false);
                 try {
                   source.GetDetailDataSets(detailDataSets);
                   int lastDetailIndex = detailDataSets.Count - 1;

@@ -591,7 +591,7 @@ namespace Elrevia.Vcl.Provider
 				// rebuilt, and the sent-row tally restarts at zero.
 				if ((Count == 0) || ((Options & TGetRecordOptions.grMetaData) != 0))
 				{
-					FMetaData.Free();
+					FMetaData?.Free();
 					FMetaData = null;
 					recordsSent = 0;
 				}

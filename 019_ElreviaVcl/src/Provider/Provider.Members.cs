@@ -181,8 +181,8 @@ namespace Elrevia.Vcl.Provider
                 case TFieldType.ftWord: type = Elrevia.Vcl.DSIntf.Unit.dsfldUINT; break;
                 case TFieldType.ftBoolean: type = Elrevia.Vcl.DSIntf.Unit.dsfldBOOL; break;
                 case TFieldType.ftFloat: case TFieldType.ftCurrency: type = Elrevia.Vcl.DSIntf.Unit.dsfldFLOATIEEE; break;
-                case TFieldType.ftBCD: type = Elrevia.Vcl.DSIntf.Unit.dsfldBCD; break;
-                case TFieldType.ftFMTBcd: type = Elrevia.Vcl.DSIntf.Unit.dsfldFMTBCD; break;
+                case TFieldType.ftBCD: type = Elrevia.Vcl.DSIntf.Unit.dsfldBCD; size = Field.Size; break;
+                case TFieldType.ftFMTBcd: type = Elrevia.Vcl.DSIntf.Unit.dsfldFMTBCD; size = Field.Size; break;
                 case TFieldType.ftDate: type = Elrevia.Vcl.DSIntf.Unit.dsfldDATE; break;
                 case TFieldType.ftTime: type = Elrevia.Vcl.DSIntf.Unit.dsfldTIME; break;
                 case TFieldType.ftDateTime: type = Elrevia.Vcl.DSIntf.Unit.dsfldTIMESTAMP; break;
@@ -215,7 +215,7 @@ namespace Elrevia.Vcl.Provider
                     IntPtr p = Marshal.AllocHGlobal(bytes.Length + 1);
                     Marshal.Copy(bytes, 0, p, bytes.Length);
                     Marshal.WriteByte(p, bytes.Length, 0);
-                    try { writer.AddAttribute(Area, name, (uint)(Elrevia.Vcl.DSIntf.Unit.dsfldZSTRING << 16) | (uint)Elrevia.Vcl.DSIntf.Unit.dsVaryingFldType, (uint)bytes.Length, p); }
+                    try { writer.AddAttribute(Area, name, (uint)(Elrevia.Vcl.DSIntf.Unit.dsfldZSTRING << 16) | (uint)Elrevia.Vcl.DSIntf.Unit.dsVaryingFldType, (uint)bytes.Length + 1, p); }
                     finally { Marshal.FreeHGlobal(p); }
                 }
                 else
@@ -263,13 +263,9 @@ namespace Elrevia.Vcl.Provider
                 if (fields[i].Required) attributes |= Elrevia.Vcl.DSIntf.Unit.fldAttrREQUIRED;
                 desc.iAttributes = (short)attributes;
                 Check(writer.AddColumnDesc(ref desc));
-            }
-            for (int i = 0; i < count; i++)
-            {
-                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szSUBTYPE + "\0" + (i + 1), (int)SubType(fields[i]));
-                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szPROVFLAGS + "\0" + (i + 1), (int)(byte)fields[i].ProviderFlags);
-                string origin = string.IsNullOrEmpty(fields[i].Origin) ? fields[i].FieldName : fields[i].Origin;
-                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szORIGIN + "\0" + (i + 1), origin);
+                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szSUBTYPE, (int)SubType(fields[i]));
+                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szPROVFLAGS, (int)(byte)fields[i].ProviderFlags);
+                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szORIGIN, string.IsNullOrEmpty(fields[i].Origin) ? fields[i].FieldName : fields[i].Origin);
             }
             if ((Options & TProviderOptions.poReadOnly) != 0) AddAttribute(TPcktAttrArea.pcktAttrArea, Elrevia.Vcl.DSIntf.Unit.szREADONLY, true);
             if ((Options & TProviderOptions.poDisableInserts) != 0) AddAttribute(TPcktAttrArea.pcktAttrArea, Elrevia.Vcl.DSIntf.Unit.szDISABLE_INSERTS, true);
@@ -288,19 +284,13 @@ namespace Elrevia.Vcl.Provider
                 finally { list.Free(); }
             }
             int written = 0;
-            if ((PacketOptions & TGetRecordOptions.grMetaData) == 0 || RecsOut != -1)
+            // A packet with metadata starts a fresh stream, from the first record.
+            if ((PacketOptions & TGetRecordOptions.grMetaData) != 0 && !DataSet.IsUniDirectional) DataSet.First();
+            while (RecsOut != 0 && !DataSet.Eof && (RecsOut == -1 || written < RecsOut))
             {
-                if ((PacketOptions & TGetRecordOptions.grMetaData) != 0 && RecsOut == 0) { }
-                else
-                {
-                    if (!DataSet.IsUniDirectional && DataSet.Bof == false && written == 0 && RecsOut == -1) { }
-                    while (!DataSet.Eof && (RecsOut == -1 || written < RecsOut))
-                    {
-                        for (int i = 0; i < count; i++) PutField(fields[i]);
-                        written++;
-                        if (RecsOut == -1 || written < RecsOut) DataSet.Next();
-                    }
-                }
+                for (int i = 0; i < count; i++) PutField(fields[i]);
+                written++;
+                if (RecsOut == -1 || written < RecsOut) DataSet.Next();
             }
             if (RecsOut == -1 || written < RecsOut) RecsOut = written;
             IntPtr packet = IntPtr.Zero;
@@ -315,7 +305,7 @@ namespace Elrevia.Vcl.Provider
             if (Field.IsNull) { Check(writer.PutField(TPcktFldStatus.fldIsNull, 0, IntPtr.Zero)); return; }
             byte[] bytes;
             if ((Elrevia.Delphi.System.Unit.ClassRefOf(Field) as TField.FieldClass).IsBlob())
-                bytes = (byte[])Field.Value ?? new byte[0];
+                bytes = Field.Value is string text ? Elrevia.Delphi.System.Unit.BytesOf(text) : (byte[])Field.Value ?? new byte[0];
             else if (Field.DataType == TFieldType.ftString || Field.DataType == TFieldType.ftFixedChar || Field.DataType == TFieldType.ftGuid)
                 bytes = Elrevia.Delphi.System.Unit.BytesOf(Field.AsString);
             else if (Field.DataType == TFieldType.ftWideString)

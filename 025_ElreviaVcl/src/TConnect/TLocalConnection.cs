@@ -69,7 +69,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
   [return: Elrevia.Vcl.Windows.HRESULT]
   protected internal int InterfaceSupportsErrorInfo( System.Guid iid ) {
     // Reports rich error info only for this one interface IID; every other IID gets S_FALSE.
-    if (SysUtils.Unit.IsEqualGUID(SysUtils.Unit.StringToGUID("1AEFCC20-7A24-11D2-98B0-C69BEB4B5B6D"), iid)) 
+    if (SysUtils.Unit.IsEqualGUID(SysUtils.Unit.StringToGUID("{1AEFCC20-7A24-11D2-98B0-C69BEB4B5B6D}"), iid)) 
       return Elrevia.Vcl.Windows.Unit.S_OK; 
     else 
       return Elrevia.Vcl.Windows.Unit.S_FALSE;

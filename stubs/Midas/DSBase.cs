@@ -1,0 +1,526 @@
+// Stand-in for the client-dataset engine (midas.dll): the dataset base (IDSBase). It holds the fields, optional
+// parameters, records with their change log (each insert, change and delete, undone in reverse), indexes and blobs;
+// it streams itself as a packet, gives its change log as a delta, merges the provider's error packet back
+// (Reconcile_MD) and takes further packets (AppendData).
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Text;
+using Elrevia.Delphi.System;
+using Elrevia.Vcl.DSIntf;
+using D = Elrevia.Vcl.DSIntf.Unit;
+
+namespace Elrevia.Vcl.MidasLib
+{
+    class Index
+    {
+        public string Name;
+        public int[] Fields = new int[0];
+        public bool[] Descending = new bool[0], CaseInsensitive = new bool[0];
+        public bool Unique;
+    }
+
+    class Change
+    {
+        public Record Rec;
+        public byte[] Data, Original;
+        public byte Attr;
+        public bool Inserted;
+    }
+
+    class DSBase : IDSBase
+    {
+        public const ushort ErrNotSupported = 0x3E8, ErrNoRecord = 0x2204, ErrRequired = 0x2604;
+        public readonly List<Field> Fields = new List<Field>();
+        public readonly List<Param> Params = new List<Param>();
+        public readonly List<Record> Records = new List<Record>();
+        public readonly Dictionary<int, byte[]> Blobs = new Dictionary<int, byte[]>();
+        public readonly List<Change> Log = new List<Change>();
+        public readonly List<Index> Indexes = new List<Index> { new Index { Name = D.szDEFAULT_ORDER }, new Index { Name = D.szCHANGEINDEX } };
+        public readonly List<DSCursor> Cursors = new List<DSCursor>();
+        readonly Dictionary<DSProp, uint> props = new Dictionary<DSProp, uint> { { DSProp.dspropLOGCHANGES, 1 } };
+        public bool IsDelta;
+        public int RecordSize, Version;
+        int nextId;
+        byte[] pendingOriginal;
+        public pfDSCalcField CalcField;
+        public uint CalcClientData;
+
+        public uint Prop(DSProp p) => props.TryGetValue(p, out uint v) ? v : 0;
+        public bool LogChanges => Prop(DSProp.dspropLOGCHANGES) != 0 && !IsDelta;
+
+        /// <summary>Takes fields, parameters and the delta flag from a packet when the base has no fields yet.</summary>
+        public void Define(List<Field> fields, List<Param> parameters, bool delta)
+        {
+            if (Fields.Count > 0) return;
+            foreach (Field f in fields) AddFieldDesc(f);
+            Params.AddRange(parameters);
+            IsDelta = delta;
+        }
+
+        void AddFieldDesc(Field f)
+        {
+            f.Offset = RecordSize;
+            f.Size = Field.DataSize(f.Type, f.Units1);
+            RecordSize += f.Size + 1;
+            Fields.Add(f);
+        }
+
+        public Record NewRecord(byte[] image, byte attr) => new Record { Id = ++nextId, Data = image, Attr = attr };
+
+        /// <summary>Adds a packet row: a delta keeps its rows as they are; data rebuilds each change-log entry.</summary>
+        public void AddRow(byte attr, byte[] image)
+        {
+            if (IsDelta) { Records.Add(NewRecord(image, attr)); return; }
+            if (attr == D.dsRecOrg) { pendingOriginal = image; return; }
+            Record rec = NewRecord(image, attr);
+            if (attr == D.dsRecModified) { rec.Original = pendingOriginal ?? (byte[])image.Clone(); pendingOriginal = null; }
+            Records.Add(rec);
+            if (attr != 0) Log.Add(new Change { Rec = rec, Data = rec.Original ?? image, Attr = 0, Inserted = attr == D.dsRecNew });
+        }
+
+        /// <summary>The rows a packet of this base carries: each record, a changed one after its original.</summary>
+        public List<KeyValuePair<byte, byte[]>> Rows()
+        {
+            var rows = new List<KeyValuePair<byte, byte[]>>();
+            foreach (Record r in Records)
+            {
+                if (IsDelta) { rows.Add(new KeyValuePair<byte, byte[]>(r.Attr, r.Data)); continue; }
+                if ((r.Attr & D.dsRecNew) != 0 && r.Deleted) continue;
+                if (r.Deleted) rows.Add(new KeyValuePair<byte, byte[]>(D.dsRecDeleted, r.Original ?? r.Data));
+                else if ((r.Attr & D.dsRecModified) != 0)
+                {
+                    rows.Add(new KeyValuePair<byte, byte[]>(D.dsRecOrg, r.Original));
+                    rows.Add(new KeyValuePair<byte, byte[]>(D.dsRecModified, r.Data));
+                }
+                else rows.Add(new KeyValuePair<byte, byte[]>(r.Attr, r.Data));
+            }
+            return rows;
+        }
+
+        /// <summary>The changed records as a delta's rows: inserted, deleted, or an original followed by its change (unchanged fields marked).</summary>
+        public List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>> DeltaRows()
+        {
+            var rows = new List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>>();
+            var seen = new HashSet<Record>();
+            foreach (Record r in Records)
+            {
+                if (r.Attr == 0 || seen.Contains(r)) continue;
+                seen.Add(r);
+                if ((r.Attr & D.dsRecNew) != 0) { if (!r.Deleted) rows.Add(Row(r, D.dsRecNew, r.Data)); }
+                else if (r.Deleted) rows.Add(Row(r, D.dsRecDeleted, r.Original ?? r.Data));
+                else
+                {
+                    rows.Add(Row(r, D.dsRecOrg, r.Original));
+                    byte[] changed = (byte[])r.Data.Clone();
+                    foreach (Field f in Fields)
+                        if (Values.Compare(Values.Get(f, r.Data, Blobs), Values.Get(f, r.Original, Blobs), false) == 0)
+                        {
+                            Array.Clear(changed, f.Offset, f.Size + 1);
+                            changed[f.Offset] = D.BLANK_NOTCHANGED;
+                        }
+                    rows.Add(Row(r, D.dsRecModified, changed));
+                }
+            }
+            return rows;
+        }
+
+        static KeyValuePair<Record, KeyValuePair<byte, byte[]>> Row(Record r, byte attr, byte[] data) =>
+            new KeyValuePair<Record, KeyValuePair<byte, byte[]>>(r, new KeyValuePair<byte, byte[]>(attr, data));
+
+        DSBase CopyStructure()
+        {
+            var copy = new DSBase();
+            foreach (Field f in Fields) copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2, Attr = f.Attr, Calculated = f.Calculated });
+            copy.Params.AddRange(Params);
+            foreach (var blob in Blobs) copy.Blobs[blob.Key] = blob.Value;
+            return copy;
+        }
+
+        /// <summary>Records one change, then tells the other cursors over this base.</summary>
+        public void Logged(Record rec, byte[] data, byte attr, byte[] original, bool inserted, DSCursor by)
+        {
+            Version++;
+            if (LogChanges) Log.Add(new Change { Rec = rec, Data = data, Attr = attr, Original = original, Inserted = inserted });
+            else { rec.Attr = IsDelta ? rec.Attr : (byte)0; rec.Original = null; if (rec.Deleted && !IsDelta) Records.Remove(rec); }
+            props[DSProp.dspropDATAHASCHANGED] = 1;
+            foreach (DSCursor c in Cursors.ToArray()) if (c != by) c.Notify();
+        }
+
+        public void Undo(Change c)
+        {
+            Log.Remove(c);
+            c.Rec.Data = c.Data;
+            c.Rec.Attr = c.Attr;
+            c.Rec.Original = c.Original;
+            if (c.Inserted) Records.Remove(c.Rec);
+            Version++;
+        }
+
+        /// <summary>Takes a record's changes into the data: it loses its log entries and original, a deleted one goes.</summary>
+        public void Accept(Record r)
+        {
+            Log.RemoveAll(c => c.Rec == r);
+            if (r.Deleted) Records.Remove(r);
+            r.Attr = 0;
+            r.Original = null;
+            Version++;
+        }
+
+        public void Revert(Record r)
+        {
+            for (int i = Log.Count - 1; i >= 0; i--) if (Log[i].Rec == r) Undo(Log[i]);
+        }
+
+        static string Ansi(IntPtr p) => p == IntPtr.Zero ? null : Marshal.PtrToStringAnsi(p);
+
+        public ushort Create(uint iFields, IntPtr pFldDes, string pszName)
+        {
+            int size = Marshal.SizeOf(typeof(DSFLDDesc));
+            for (int i = 0; i < iFields; i++) AddField(pFldDes + i * size);
+            return 0;
+        }
+
+        public ushort AddField(IntPtr pFldDes)
+        {
+            if (pFldDes == IntPtr.Zero) return 0;
+            var d = (DSFLDDesc)Marshal.PtrToStructure(pFldDes, typeof(DSFLDDesc));
+            var f = new Field { Name = d.szName, Type = d.iFldType, SubType = d.iFldSubType, Units1 = d.iUnits1, Units2 = d.iUnits2, Attr = d.iFldAttr, Calculated = d.bCalculated };
+            int old = RecordSize;
+            AddFieldDesc(f);
+            foreach (Record r in Records)
+            {
+                Array.Resize(ref r.Data, RecordSize);
+                r.Data[f.Offset] = D.BLANK_NULL;
+                if (r.Original != null) { Array.Resize(ref r.Original, RecordSize); r.Original[f.Offset] = D.BLANK_NULL; }
+            }
+            return 0;
+        }
+
+        public ushort AppendData(IntPtr Packet, LongBool bEof)
+        {
+            if (Packet == IntPtr.Zero) return 0;
+            object bytes = null;
+            D.DataPacketToVariant(Packet, ref bytes);
+            MidasLib.Packet.Read(this, (byte[])bytes);
+            props[DSProp.dspropDSISPARTIAL] = bEof ? 0u : 1u;
+            Version++;
+            return 0;
+        }
+
+        public ushort GetOptParameter(uint iNo, uint iFldNo, ref IntPtr ppName, ref uint piType, ref uint piLen, ref IntPtr ppValue)
+        {
+            string name = Ansi(ppName);
+            Param p = iNo > 0 ? (iNo <= Params.Count ? Params[(int)iNo - 1] : null) : Params.Find(x => x.FieldNo == iFldNo && x.Name == name);
+            if (p == null) return ErrNotSupported;
+            if (p.Native == IntPtr.Zero)
+            {
+                p.Native = Marshal.AllocHGlobal(System.Math.Max(1, p.Value.Length));
+                Marshal.Copy(p.Value, 0, p.Native, p.Value.Length);
+            }
+            piType = p.Type;
+            piLen = (uint)p.Value.Length;
+            ppValue = p.Native;
+            return 0;
+        }
+
+        public ushort AddOptParameter(uint iFldNo, IntPtr pszAttr, uint iType, uint iLen, IntPtr pValue)
+        {
+            string name = Ansi(pszAttr);
+            byte[] value = new byte[iLen];
+            if (iLen > 0) Marshal.Copy(pValue, value, 0, (int)iLen);
+            Params.RemoveAll(x => x.FieldNo == iFldNo && x.Name == name);
+            Params.Add(new Param { FieldNo = (int)iFldNo, Name = name, Type = iType, Value = value });
+            return 0;
+        }
+
+        public ushort DropOptParameter(uint iFldNo, IntPtr pName)
+        {
+            string name = Ansi(pName);
+            Params.RemoveAll(x => x.FieldNo == iFldNo && x.Name == name);
+            return 0;
+        }
+
+        public ushort GetProps(ref DSProps Prop)
+        {
+            Prop.iFields = Fields.Count;
+            Prop.iRecBufSize = RecordSize;
+            Prop.iBookMarkSize = Marshal.SizeOf(typeof(DSBOOKMRK));
+            Prop.iIndexes = Indexes.Count;
+            Prop.bDelta = IsDelta;
+            return 0;
+        }
+
+        public ushort GetFieldDescs(IntPtr Fields)
+        {
+            int size = Marshal.SizeOf(typeof(DSFLDDesc));
+            for (int i = 0; i < this.Fields.Count; i++) Marshal.StructureToPtr(Desc(this.Fields[i]), Fields + i * size, false);
+            return 0;
+        }
+
+        public static DSFLDDesc Desc(Field f) => new DSFLDDesc
+        {
+            szName = f.Name, iFldType = f.Type, iFldSubType = f.SubType, iUnits1 = f.Units1, iUnits2 = f.Units2,
+            iFldLen = f.Size, iFldAttr = f.Attr, bCalculated = f.Calculated
+        };
+
+        public DSIDXDesc Desc(Index x)
+        {
+            var d = new DSIDXDesc();
+            d.__Initialize__();
+            d.szName = x.Name;
+            d.iFields = x.Fields.Length;
+            d.bUnique = x.Unique;
+            for (int i = 0; i < x.Fields.Length; i++)
+            {
+                d.iKeyFields[i] = x.Fields[i];
+                d.bDescending[i] = x.Descending[i] ? 1 : 0;
+                d.bCaseInsensitive[i] = x.CaseInsensitive[i] ? 1 : 0;
+                d.iKeyLen += Fields[x.Fields[i] - 1].Size + 1;
+            }
+            return d;
+        }
+
+        public ushort GetIndexDescs(IntPtr p1)
+        {
+            int size = Marshal.SizeOf(typeof(DSIDXDesc));
+            for (int i = 0; i < Indexes.Count; i++) Marshal.StructureToPtr(Desc(Indexes[i]), p1 + i * size, false);
+            return 0;
+        }
+
+        public ushort GetDelta(out IDSBase DsDelta)
+        {
+            DSBase delta = CopyStructure();
+            delta.IsDelta = true;
+            foreach (var row in DeltaRows()) delta.Records.Add(delta.NewRecord((byte[])row.Value.Value.Clone(), row.Value.Key));
+            DsDelta = delta;
+            return 0;
+        }
+
+        public ushort StreamDS(out IntPtr Packet)
+        {
+            byte[] bytes = MidasLib.Packet.Write(this, Prop(DSProp.dspropXML_STREAMMODE) != 0);
+            Packet = D.VarToDataPacket(bytes);
+            return 0;
+        }
+
+        public ushort AcceptChanges()
+        {
+            foreach (Record r in Records.ToArray()) if (r.Attr != 0 || r.Original != null) Accept(r);
+            Log.Clear();
+            return 0;
+        }
+
+        public ushort PutBlank(IntPtr pRecBuf, uint iRecNo, uint iFldNo, uint iBlankValue)
+        {
+            Field f = Fields[(int)iFldNo - 1];
+            for (int i = 0; i <= f.Size; i++) Marshal.WriteByte(pRecBuf, f.Offset + i, 0);
+            Marshal.WriteByte(pRecBuf, f.Offset, (byte)iBlankValue);
+            return 0;
+        }
+
+        public ushort CreateIndex(ref DSIDXDesc IdxDesc)
+        {
+            string name = IdxDesc.szName;
+            var x = new Index { Name = name, Unique = IdxDesc.bUnique, Fields = new int[IdxDesc.iFields], Descending = new bool[IdxDesc.iFields], CaseInsensitive = new bool[IdxDesc.iFields] };
+            for (int i = 0; i < IdxDesc.iFields; i++)
+            {
+                x.Fields[i] = IdxDesc.iKeyFields[i];
+                x.Descending[i] = IdxDesc.bDescending[i] != 0;
+                x.CaseInsensitive[i] = IdxDesc.bCaseInsensitive[i] != 0;
+            }
+            Indexes.RemoveAll(i => string.Equals(i.Name, name, StringComparison.OrdinalIgnoreCase));
+            Indexes.Add(x);
+            return 0;
+        }
+
+        public ushort RemoveIndex(IntPtr pszName)
+        {
+            string name = Ansi(pszName);
+            return Indexes.RemoveAll(i => string.Equals(i.Name, name, StringComparison.OrdinalIgnoreCase)) > 0 ? (ushort)0 : D.DBERR_NOSUCHINDEX;
+        }
+
+        public ushort GetErrorString(ushort iErrCode, IntPtr pString)
+        {
+            string text;
+            switch (iErrCode)
+            {
+                case D.DBERR_BOF: text = "At beginning of table"; break;
+                case D.DBERR_EOF: text = "At end of table"; break;
+                case D.DBERR_NOSUCHINDEX: text = "Index not found"; break;
+                case ErrNoRecord: text = "Record not found"; break;
+                case ErrRequired: text = "Field value required"; break;
+                case D.DBERR_NOTHINGTOUNDO: text = "Nothing to undo"; break;
+                case D.DBERR_DELTAISEMPTY: text = "Delta is empty"; break;
+                default: text = "Client dataset engine error " + iErrCode.ToString("X4"); break;
+            }
+            byte[] b = Encoding.Default.GetBytes(text + "\0");
+            Marshal.Copy(b, 0, pString, b.Length);
+            return 0;
+        }
+
+        public int FldCmp(uint iFldType, IntPtr pFld1, IntPtr pFld2, uint iUnits1, uint iUnits2)
+        {
+            var f = new Field { Type = (int)iFldType, Units1 = (int)iUnits1, Size = Field.DataSize((int)iFldType, (int)iUnits1) };
+            byte[] a = new byte[f.Size + 1], b = new byte[f.Size + 1];
+            Marshal.Copy(pFld1, a, 1, f.Size);
+            Marshal.Copy(pFld2, b, 1, f.Size);
+            return Values.Compare(Values.Get(f, a, Blobs), Values.Get(f, b, Blobs), false);
+        }
+
+        public ushort GetProp(DSProp eProp, IntPtr piPropValue)
+        {
+            uint value;
+            switch (eProp)
+            {
+                case DSProp.dspropNOOFCHANGES: value = (uint)Log.Count; break;
+                case DSProp.dspropGETSAVEPOINT: value = (uint)Log.Count; break;
+                case DSProp.dspropRECORDSINDS: value = (uint)Records.FindAll(r => !r.Deleted).Count; break;
+                case DSProp.dspropISDELTA: value = IsDelta ? 1u : 0u; break;
+                default: value = Prop(eProp); break;
+            }
+            Marshal.WriteInt32(piPropValue, (int)value);
+            return 0;
+        }
+
+        public ushort SetProp(DSProp eProp, uint iPropValue)
+        {
+            props[eProp] = iPropValue;
+            return 0;
+        }
+
+        public ushort SetFieldCalculation(uint iClientData, pfDSCalcField pfCalc)
+        {
+            CalcField = pfCalc;
+            CalcClientData = iClientData;
+            return 0;
+        }
+
+        public ushort Reconcile(IntPtr DeltaPacket, IntPtr ErrorPacket, uint iClientData, pfDSReconcile pfReconcile) =>
+            Reconcile_MD(null, DeltaPacket, ErrorPacket, iClientData,
+                (c, r, a, resp, code, msg, ctx, upd, org, conflict, levels, ids) => pfReconcile(c, r, a, resp, code, msg, ctx, upd, org, conflict));
+
+        /// <summary>
+        /// Merges the provider's answer to a delta: each error row goes to the handler with the record's new, old and
+        /// conflicting values, and its answer keeps the change, merges it, cancels it or takes the server's values;
+        /// every change without an error row was applied and is merged.
+        /// </summary>
+        public ushort Reconcile_MD(IDSBase pDsRec, IntPtr pDeltaPacket, IntPtr pErrorPacket, uint iClientData, pfDSReconcile_MD pfReconcile_MD)
+        {
+            var delta = DeltaRows();
+            var keep = new HashSet<Record>();
+            var errors = new DSBase();
+            object bytes = null;
+            D.DataPacketToVariant(pErrorPacket, ref bytes);
+            Packet.Read(errors, (byte[])bytes);
+            bool aborted = false;
+            IntPtr upd = Marshal.AllocHGlobal(RecordSize), org = Marshal.AllocHGlobal(RecordSize), cur = Marshal.AllocHGlobal(RecordSize);
+            try
+            {
+                foreach (Record e in errors.Records)
+                {
+                    object recNo = Values.Get(errors.Fields[0], e.Data, errors.Blobs), response = Values.Get(errors.Fields[1], e.Data, errors.Blobs);
+                    if (recNo == null || Convert.ToInt32(recNo) < 1 || Convert.ToInt32(recNo) > delta.Count) continue;
+                    var row = delta[Convert.ToInt32(recNo) - 1];
+                    Record rec = row.Key;
+                    if (response == null || Convert.ToInt32(response) == 0)
+                    {
+                        if (response != null) TakeValues(errors, e, rec);
+                        continue;
+                    }
+                    keep.Add(rec);
+                    if (aborted) continue;
+                    byte[] conflict = new byte[RecordSize];
+                    foreach (Field f in Fields)
+                    {
+                        Field ef = errors.Fields.Find(x => x.Name == f.Name);
+                        if (ef != null && e.Data[ef.Offset] == 0) Values.Put(f, conflict, Values.Get(ef, e.Data, errors.Blobs), Blobs);
+                        else conflict[f.Offset] = D.BLANK_NOTCHANGED;
+                    }
+                    Marshal.Copy(row.Value.Value, 0, upd, RecordSize);
+                    Marshal.Copy(rec.Original ?? rec.Data, 0, org, RecordSize);
+                    Marshal.Copy(conflict, 0, cur, RecordSize);
+                    int action = pfReconcile_MD((int)iClientData, 0, row.Value.Key, Convert.ToInt32(response), Convert.ToInt32(Values.Get(errors.Fields[5], e.Data, errors.Blobs) ?? 0),
+                        Convert.ToString(Values.Get(errors.Fields[2], e.Data, errors.Blobs)), Convert.ToString(Values.Get(errors.Fields[3], e.Data, errors.Blobs)), upd, org, cur, 0, IntPtr.Zero);
+                    switch (action)
+                    {
+                        case 2: aborted = true; break;
+                        case 3: keep.Remove(rec); break;
+                        case 4: Marshal.Copy(upd, rec.Data, 0, RecordSize); break;
+                        case 5: Revert(rec); keep.Remove(rec); break;
+                        case 6: Revert(rec); TakeValues(errors, e, rec); keep.Remove(rec); break;
+                    }
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(upd); Marshal.FreeHGlobal(org); Marshal.FreeHGlobal(cur);
+            }
+            foreach (var row in delta) if (!keep.Contains(row.Key) && Records.Contains(row.Key)) Accept(row.Key);
+            foreach (DSCursor c in Cursors.ToArray()) c.Notify();
+            return 0;
+        }
+
+        void TakeValues(DSBase errors, Record e, Record rec)
+        {
+            foreach (Field f in Fields)
+            {
+                Field ef = errors.Fields.Find(x => x.Name == f.Name);
+                if (ef != null && e.Data[ef.Offset] == 0) Values.Put(f, rec.Data, Values.Get(ef, e.Data, errors.Blobs), Blobs);
+            }
+        }
+
+        public ushort Reserved1(IntPtr Input) => ErrNotSupported;
+        public ushort Reserved2(IntPtr Input) => ErrNotSupported;
+        public ushort Reserved3(IntPtr Input) => ErrNotSupported;
+
+        public ushort Refresh(IntPtr NewPacket, uint iClientData, pfDSReconcile pfReconcile)
+        {
+            Records.Clear();
+            Log.Clear();
+            return AppendData(NewPacket, true);
+        }
+
+        public ushort Reset()
+        {
+            Records.Clear();
+            Log.Clear();
+            Version++;
+            return 0;
+        }
+
+        public ushort RollBack(int iSavePoint)
+        {
+            while (Log.Count > System.Math.Max(0, iSavePoint)) Undo(Log[Log.Count - 1]);
+            return 0;
+        }
+
+        public ushort GetEmbeddedDS(uint iFieldID, out IDSBase DsDet) { DsDet = null; return ErrNotSupported; }
+        public ushort MakeEmbedded(IDSBase DsDet, uint iFieldsLink, IntPtr piFieldsM, IntPtr piFieldsD, string pMasterFieldName, string pDetailFieldName) => ErrNotSupported;
+        public ushort RefreshRecords(IntPtr NewDataPacket, uint iRecNo, uint iClientData, pfDSReconcile pfReconcile) => ErrNotSupported;
+        public ushort ReleaseBlobs(uint iBlobId) => 0;
+
+        /// <summary>A copy of this base: 0 its delta, 2 the error packet of that delta (the error columns first), else its data.</summary>
+        public ushort Clone(uint iPType, LongBool bRecurse, LongBool bCloneOptParams, ref IDSBase DataSet)
+        {
+            if (iPType == 0) return GetDelta(out DataSet);
+            DSBase copy;
+            if (iPType == 2)
+            {
+                copy = new DSBase();
+                foreach (var e in new[] { "ERROR_RECORDNO", "ERROR_RESPONSE", "ERROR_MESSAGE", "ERROR_CONTEXT", "ERROR_CATEGORY", "ERROR_CODE" })
+                    copy.AddFieldDesc(new Field { Name = e, Type = e == "ERROR_MESSAGE" || e == "ERROR_CONTEXT" ? D.fldZSTRING : D.fldINT32, Units1 = 255 });
+                foreach (Field f in Fields) copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2, Attr = f.Attr });
+                copy.props[DSProp.dspropLOGCHANGES] = 0;
+            }
+            else
+            {
+                copy = CopyStructure();
+                foreach (Record r in Records) copy.Records.Add(copy.NewRecord((byte[])r.Data.Clone(), r.Attr));
+                copy.IsDelta = IsDelta;
+            }
+            DataSet = copy;
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,116 @@
+// Stand-in for the client-dataset engine (midas.dll): the packet writer (IDSWriter) a provider writes a dataset's
+// records through. Its columns (engine packet types: a dsfld type with size and flags) become the fields of a base,
+// an attribute follows its column (or the packet), each row is filled value by value, and the packet is that base
+// streamed (binary, or XML in XML mode).
+using System;
+using System.Runtime.InteropServices;
+using Elrevia.Vcl.DSIntf;
+using D = Elrevia.Vcl.DSIntf.Unit;
+
+namespace Elrevia.Vcl.MidasLib
+{
+    class DSWriter : IDSWriter
+    {
+        DSBase packet = new DSBase();
+        byte[] row;
+        int column, mode;
+
+        public ushort Init_Sequential(uint Version, ushort Columns) { Reset(); return 0; }
+
+        public ushort Init(uint Version, ushort Columns, ref TDSDataPacketFldDesc FieldDesc)
+        {
+            Reset();
+            return AddColumnDesc(ref FieldDesc);
+        }
+
+        /// <summary>A packet column as an engine field: its type code from the dsfld type and size.</summary>
+        public ushort AddColumnDesc(ref TDSDataPacketFldDesc FldDes)
+        {
+            int type = (FldDes.iFieldType & (int)D.dsTypeBitsMask) >> D.dsSizeBitsLen, size = FldDes.iFieldType & D.dsSizeBitsMask;
+            bool varying = (FldDes.iFieldType & D.dsVaryingFldType) != 0;
+            var f = new Field { Name = FldDes.szFieldName, Attr = FldDes.iAttributes };
+            switch (type)
+            {
+                case D.dsfldZSTRING: f.Type = D.fldZSTRING; f.Units1 = size; break;
+                case D.dsfldUNICODE: f.Type = D.fldUNICODE; f.Units1 = size; break;
+                case D.dsfldINT: f.Type = size == 2 ? D.fldINT16 : size == 8 ? D.fldINT64 : D.fldINT32; break;
+                case D.dsfldUINT: f.Type = size == 2 ? D.fldUINT16 : D.fldUINT32; break;
+                case D.dsfldBOOL: f.Type = D.fldBOOL; break;
+                case D.dsfldFLOATIEEE: f.Type = D.fldFLOAT; break;
+                case D.dsfldBCD: f.Type = D.fldBCD; f.Units1 = 32; f.Units2 = size; break;
+                case D.dsfldFMTBCD: f.Type = D.fldFMTBCD; f.Units1 = 32; f.Units2 = size; break;
+                case D.dsfldDATE: f.Type = D.fldDATE; break;
+                case D.dsfldTIME: f.Type = D.fldTIME; break;
+                case D.dsfldTIMESTAMP: f.Type = D.fldTIMESTAMP; break;
+                case D.dsfldDATETIME: f.Type = D.fldDATETIME; break;
+                case D.dsfldBYTES:
+                    if (varying && size == 4) f.Type = D.fldBLOB;
+                    else { f.Type = varying ? D.fldVARBYTES : D.fldBYTES; f.Units1 = size; }
+                    break;
+                default: return DSBase.ErrNotSupported;
+            }
+            packet.Define(new System.Collections.Generic.List<Field>(), new System.Collections.Generic.List<Param>(), false);
+            var fields = new System.Collections.Generic.List<Field>(packet.Fields) { f };
+            var fresh = new DSBase();
+            fresh.Define(fields, packet.Params, false);
+            packet = fresh;
+            return 0;
+        }
+
+        /// <summary>An attribute of the packet, or of the column added last; a SUBTYPE sets that column's subtype.</summary>
+        public ushort AddAttribute(TPcktAttrArea AttrArea, IntPtr Attr, uint AttrType, uint Len, IntPtr Value)
+        {
+            string name = Marshal.PtrToStringAnsi(Attr);
+            int fieldNo = AttrArea == TPcktAttrArea.fldAttrArea ? packet.Fields.Count : 0;
+            if (name == D.szSUBTYPE && fieldNo > 0) { packet.Fields[fieldNo - 1].SubType = Marshal.ReadInt32(Value); return 0; }
+            return packet.AddOptParameter((uint)fieldNo, Attr, AttrType, Len, Value);
+        }
+
+        public ushort PutField(TPcktFldStatus FldStatus, uint Len, IntPtr Src)
+        {
+            if (row == null) row = new byte[packet.RecordSize];
+            Field f = packet.Fields[column];
+            if (FldStatus == TPcktFldStatus.fldIsChanged)
+            {
+                byte[] value = new byte[Len];
+                if (Len > 0) Marshal.Copy(Src, value, 0, (int)Len);
+                switch (f.Type)
+                {
+                    case D.fldZSTRING: Values.Put(f, row, System.Text.Encoding.Default.GetString(value), packet.Blobs); break;
+                    case D.fldUNICODE: Values.Put(f, row, System.Text.Encoding.Unicode.GetString(value), packet.Blobs); break;
+                    case D.fldBLOB: case D.fldVARBYTES: Values.Put(f, row, value, packet.Blobs); break;
+                    default: Array.Copy(value, 0, row, f.Offset + 1, System.Math.Min(value.Length, f.Size)); break;
+                }
+            }
+            else row[f.Offset] = FldStatus == TPcktFldStatus.fldIsNull ? D.BLANK_NULL : D.BLANK_NOTCHANGED;
+            if (++column == packet.Fields.Count)
+            {
+                packet.AddRow(0, row);
+                row = null;
+                column = 0;
+            }
+            return 0;
+        }
+
+        public ushort GetDataPacket(ref IntPtr SA)
+        {
+            packet.SetProp(DSProp.dspropXML_STREAMMODE, (uint)mode);
+            return packet.StreamDS(out SA);
+        }
+
+        public ushort GetSize(ref uint DataPacketSize)
+        {
+            DataPacketSize = (uint)Packet.Write(packet, mode != 0).Length;
+            return 0;
+        }
+
+        public ushort Reset() { packet = new DSBase(); row = null; column = 0; return 0; }
+        public ushort GetColumnCount(ref uint Count) { Count = (uint)packet.Fields.Count; return 0; }
+
+        public ushort GetColumnDescs(IntPtr FieldDes) => packet.GetFieldDescs(FieldDes);
+        public ushort GetErrorString(ushort iErrCode, IntPtr pString) => packet.GetErrorString(iErrCode, pString);
+        public ushort EndOfNestedRows() => 0;
+        public ushort SetXMLMode(int iMode) { mode = iMode; return 0; }
+        public uint GetXMLMode() => (uint)mode;
+    }
+}

@@ -1,0 +1,64 @@
+// Tests of the client dataset filled from a provider over another dataset, on the client-dataset engine stand-in.
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DBClient;
+using Elrevia.Vcl.Provider;
+using Xunit;
+
+namespace Elrevia.Vcl.DBClient.Tests
+{
+    public class Owner : Component { }
+
+    public class ClientDataSetTests
+    {
+        static ClientDataSetTests() => RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
+
+        /// <summary>A table of goods held by a client dataset of its own, the provider's source.</summary>
+        internal static TClientDataSet Goods(Component owner)
+        {
+            var goods = new TClientDataSet(owner);
+            goods.FieldDefs.Add("ID", TFieldType.ftInteger, 0, true);
+            goods.FieldDefs.Add("NAME", TFieldType.ftString, 20);
+            goods.FieldDefs.Add("PRICE", TFieldType.ftFloat);
+            goods.FieldDefs.Add("QTY", TFieldType.ftInteger);
+            goods.CreateDataSet();
+            object[][] rows = { new object[] { 1, "pear", 2.5, 10 }, new object[] { 2, "apple", 1.5, 20 }, new object[] { 3, "melon", 12.0, 2 },
+                new object[] { 4, "grape", 8.0, 5 }, new object[] { 5, "kiwi", 15.0, 1 } };
+            foreach (object[] row in rows) goods.AppendRecord(row);
+            goods.MergeChangeLog();
+            return goods;
+        }
+
+        internal static TClientDataSet Client(Component owner, out TClientDataSet source)
+        {
+            source = Goods(owner);
+            var provider = new TDataSetProvider(owner) { DataSet = source, ResolveToDataSet = true };
+            TComponentHelper.SetName(provider, "GoodsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "GoodsProvider" };
+            client.Open();
+            return client;
+        }
+
+        [Fact]
+        public void FilledFromProviderNavigatesIndexesFindsAndFilters()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out _);
+            Assert.Equal(5, client.RecordCount);
+            Assert.Equal("pear", client.FieldByName("NAME").AsString);
+            client.Next();
+            Assert.Equal("apple", client.FieldByName("NAME").AsString);
+            client.IndexFieldNames = "NAME";
+            client.First();
+            Assert.Equal("apple", client.FieldByName("NAME").AsString);
+            Assert.True(client.FindKey(new object[] { "melon" }));
+            Assert.Equal(3, client.FieldByName("ID").AsInteger);
+            client.Filter = "PRICE > 5 and QTY < 5";
+            client.Filtered = true;
+            Assert.Equal(2, client.RecordCount);
+        }
+    }
+}
