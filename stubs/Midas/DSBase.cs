@@ -510,7 +510,7 @@ namespace Elrevia.Vcl.MidasLib
                 copy = new DSBase();
                 foreach (var e in new[] { "ERROR_RECORDNO", "ERROR_RESPONSE", "ERROR_MESSAGE", "ERROR_CONTEXT", "ERROR_CATEGORY", "ERROR_CODE" })
                     copy.AddFieldDesc(new Field { Name = e, Type = e == "ERROR_MESSAGE" || e == "ERROR_CONTEXT" ? D.fldZSTRING : D.fldINT32, Units1 = 255 });
-                foreach (Field f in Fields) copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2, Attr = f.Attr });
+                foreach (Field f in Fields) copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2 });
                 copy.props[DSProp.dspropLOGCHANGES] = 0;
             }
             else

@@ -60,5 +60,57 @@ namespace Elrevia.Vcl.DBClient.Tests
             client.Filtered = true;
             Assert.Equal(2, client.RecordCount);
         }
+
+        [Fact]
+        public void EditsAreLoggedUndoneAndAppliedThroughTheProvider()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out TClientDataSet source);
+            client.Edit();
+            client.FieldByName("PRICE").AsFloat = 3.0;
+            client.Post();
+            client.Append();
+            client.FieldByName("ID").AsInteger = 6;
+            client.FieldByName("NAME").AsString = "plum";
+            client.Post();
+            client.Last();
+            client.Prior();
+            client.Delete();
+            Assert.Equal(3, client.ChangeCount);
+            Assert.Equal(5, client.RecordCount);
+            Assert.True(client.UndoLastChange(true));
+            Assert.Equal(2, client.ChangeCount);
+            Assert.Equal(6, client.RecordCount);
+            Assert.Equal(0, client.ApplyUpdates(-1));
+            Assert.Equal(0, client.ChangeCount);
+            Assert.Equal(6, source.RecordCount);
+            Assert.True(source.Locate("ID", 1, default(TLocateOptions)));
+            Assert.Equal(3.0, source.FieldByName("PRICE").AsFloat);
+            Assert.True(source.Locate("NAME", "plum", default(TLocateOptions)));
+        }
+
+        [Fact]
+        public void AnUpdateTheSourceRefusesReachesOnReconcileError()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out TClientDataSet source);
+            source.Edit();
+            source.FieldByName("NAME").AsString = "pears";
+            source.Post();
+            source.MergeChangeLog();
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 11;
+            client.Post();
+            string reported = null;
+            client.set_OnReconcileError((TCustomClientDataSet dataSet, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) =>
+            {
+                reported = kind + " " + dataSet.FieldByName("ID").AsInteger;
+                action = TReconcileAction.raCancel;
+            });
+            Assert.Equal(1, client.ApplyUpdates(-1));
+            Assert.Equal("ukModify 1", reported);
+            Assert.Equal(0, client.ChangeCount);
+            Assert.Equal(10, client.FieldByName("QTY").AsInteger);
+        }
     }
 }

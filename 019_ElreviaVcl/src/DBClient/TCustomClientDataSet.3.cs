@@ -689,7 +689,7 @@ namespace Elrevia.Vcl.DBClient
 			{
 				return VariantUnit.Null();
 			}
-			return ACDS.GetStateFieldValue(Af.State, Af.Field);
+			return ACDS.BaseStateFieldValue(Af.State, Af.Field);
 		}
 
 		/// <summary>

@@ -48,6 +48,9 @@ namespace Elrevia.Vcl.DBClient
             if (MasterLink.Active && MasterLink.Fields.Count > 0) { SetLinkRanges(MasterLink.Fields); SetCursorRange(); }
         }
 
+        /// <summary>The field's value read in State through the state's record buffer (TDataSet's reading, not this class's).</summary>
+        internal object BaseStateFieldValue(TDataSetState State, TField Field) => base.GetStateFieldValue(State, Field);
+
         /// <summary>An engine index descriptor as the field lists and options of an index definition.</summary>
         internal void DecodeIndexDesc(DSIDXDesc IndexDesc, ref string Name, ref string Fields, ref string DescFields, ref string CaseInsFields, ref TIndexOptions Options)
         {

@@ -444,11 +444,11 @@ namespace Elrevia.Vcl.Provider
         /// </summary>
         protected internal bool DoUpdates()
         {
-            resolver.InternalBeforeResolve(this);
             Delta.First();
             while (!Delta.Eof)
             {
                 Delta.InitAltRecBuffers(true);
+                resolver.InternalBeforeResolve(this);
                 if (!resolver.InternalUpdateRecord(this)) return false;
                 for (int i = 0; i < details.Count; i++)
                 {

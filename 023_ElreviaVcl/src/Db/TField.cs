@@ -1220,13 +1220,13 @@ namespace Elrevia.Vcl.Db
                 case 19:
                 case 20:
                 case 21:
-                    AsInteger = (int)Value;
+                    AsInteger = Convert.ToInt32(Value);
 
                     return;
                 
                 case 4:
                 case 5:
-                    AsFloat = (double)Value;
+                    AsFloat = Convert.ToDouble(Value);
                     return;
                 
                 case 6:
