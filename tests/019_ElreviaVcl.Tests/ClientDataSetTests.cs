@@ -112,5 +112,50 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(0, client.ChangeCount);
             Assert.Equal(10, client.FieldByName("QTY").AsInteger);
         }
+
+        [Theory]
+        [InlineData("goods.cds", TDataPacketFormat.dfBinary)]
+        [InlineData("goods.xml", TDataPacketFormat.dfXML)]
+        public void SavedToAFileAndLoadedAgainWithItsChanges(string name, TDataPacketFormat format)
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out _);
+            client.Edit();
+            client.FieldByName("NAME").AsString = "quince";
+            client.Post();
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name);
+            client.SaveToFile(file, format);
+            var loaded = new TClientDataSet(owner);
+            loaded.LoadFromFile(file);
+            Assert.Equal(5, loaded.RecordCount);
+            Assert.Equal(1, loaded.ChangeCount);
+            Assert.True(loaded.Locate("NAME", "quince", default(TLocateOptions)));
+            Assert.Equal(2.5, loaded.FieldByName("PRICE").AsFloat);
+            Assert.Equal(format == TDataPacketFormat.dfXML, System.IO.File.ReadAllText(file).StartsWith("<?xml"));
+        }
+
+        [Fact]
+        public void AggregatesAreKeptCurrent()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out _);
+            client.Close();
+            foreach (TFieldDef def in new[] { client.FieldDefs[0], client.FieldDefs[1], client.FieldDefs[2], client.FieldDefs[3] })
+                def.CreateField(client, null, def.Name, true);
+            var total = new TAggregateField(owner) { FieldName = "TOTAL", Expression = "SUM(PRICE * QTY)", Active = true };
+            total.DataSet = client;
+            var count = new TAggregateField(owner) { FieldName = "ROWS", Expression = "COUNT(*)", Active = true };
+            count.DataSet = client;
+            client.AggregatesActive = true;
+            client.Open();
+            Assert.Equal(25 + 30 + 24 + 40 + 15.0, total.Value);
+            Assert.Equal(5, count.Value);
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 12;
+            client.Post();
+            client.Delete();
+            Assert.Equal(30 + 24 + 40 + 15.0, total.Value);
+            Assert.Equal(4, count.Value);
+        }
     }
 }

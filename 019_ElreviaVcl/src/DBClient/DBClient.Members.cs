@@ -104,7 +104,7 @@ namespace Elrevia.Vcl.DBClient
         int dataSize;
         internal int AggHandle;
         internal int RecBufOfs;
-        internal bool InUse;
+        bool inUse;
         internal TBits DependentFields;
         byte[] filterData;
         TAggUpdateEvent onUpdate;
@@ -116,6 +116,13 @@ namespace Elrevia.Vcl.DBClient
         }
 
         public TCustomClientDataSet DataSet { get => dataSet; internal set => dataSet = value; }
+
+        /// <summary>Whether the dataset keeps this aggregate; taking it into use hands it to the cursor.</summary>
+        public bool InUse
+        {
+            get => inUse;
+            internal set { inUse = value; if (value && active) Activate(); }
+        }
         public string AggregateName { get => aggregateName; set => aggregateName = value; }
         public string Expression { get => expression; set { expression = value; Active = active; } }
         public int GroupingLevel { get => groupingLevel; set => groupingLevel = value; }
@@ -142,6 +149,12 @@ namespace Elrevia.Vcl.DBClient
                         Array.Copy(parser.FilterData, filterData, parser.DataSize);
                     }
                     finally { parser.Free(); }
+                    if (dataSet.DSCursor != null)
+                    {
+                        Activate();
+                        dataSet.DSCursor.DropAggregate(AggHandle);
+                        AggHandle = 0;
+                    }
                 }
                 active = value;
                 if (!value && AggHandle != 0 && dataSet?.DSCursor != null)

@@ -487,7 +487,7 @@ namespace Elrevia.Vcl.DBClient
 			if (count != 0)
 			{
 				int recsOut;
-				AddDataPacket(DoGetRecords(count, out recsOut, 0, "", OleVariantHelper.op_Implicit(VariantUnit.Unassigned())), recsOut != count);
+				AddDataPacket(DoGetRecords(count, out recsOut, 0, "", (VariantUnit.Unassigned())), recsOut != count);
 				// The provider is treated as exhausted once it returns a different number of
 				// records than was requested.
 				ProviderEOF = recsOut != count;

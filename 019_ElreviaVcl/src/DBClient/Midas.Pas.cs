@@ -78,7 +78,7 @@ namespace Elrevia.Vcl.DBClient
             TParam Param;
             TParamType ParamType;
             object Value;
-            object Result = ((object)(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.Unit.Null())))));
+            object Result = ((object)((((object)(Elrevia.Vcl.Variants.Unit.Null())))));
             int Count = 0;
             int Index;
             int LastIndex = ((Elrevia.Vcl.Classes.TCollection)(Params)).Count - 1;
@@ -98,7 +98,7 @@ namespace Elrevia.Vcl.DBClient
                 Index = 0;
                 // The array is sized from the first pass, so one element is created per selected
                 // parameter. With no selected parameters the result stays Null.
-                Result = ((object)(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, Count - 1 }, 12))))));
+                Result = ((object)((((object)(Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, Count - 1 }, 12))))));
                 LastIndex = ((Elrevia.Vcl.Classes.TCollection)(Params)).Count - 1;
                 for (int I = 0; I <= LastIndex; I++)
                 {
@@ -124,7 +124,7 @@ namespace Elrevia.Vcl.DBClient
                         Item[4] = ((object)(Param.Size));
                         Item[5] = ((object)(Param.Precision));
                         Item[6] = ((object)(Param.NumericScale));
-                        Elrevia.Vcl.Variants.OleVariantHelper.set_Items(Result, new int[] { Index }, ((object)(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.Unit.VarArrayOf(Item)))))));
+                        Elrevia.Vcl.Variants.OleVariantHelper.set_Items(Result, new int[] { Index }, ((object)((((object)(Elrevia.Vcl.Variants.Unit.VarArrayOf(Item)))))));
                         Index = Index + 1;
                     }
                 }
@@ -134,20 +134,20 @@ namespace Elrevia.Vcl.DBClient
         
         public static void UnpackParams([System.Runtime.InteropServices.In()] [Elrevia.Vcl.Variants.OleVariant()] object Source, TParams Dest)
         {
-            if (!Elrevia.Vcl.Variants.Unit.VarIsNull(((object)(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Source)))) && Elrevia.Vcl.Variants.Unit.VarIsArray(((object)(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Source)))))
+            if (!Elrevia.Vcl.Variants.Unit.VarIsNull(((object)((Source)))) && Elrevia.Vcl.Variants.Unit.VarIsArray(((object)((Source)))))
             {
                 // Only an array of arrays is unpacked. A flat array, Null or a scalar leaves Dest
                 // untouched.
-                if (Elrevia.Vcl.Variants.Unit.VarIsArray(((object)(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Source, new int[] { 0 }))))))))
+                if (Elrevia.Vcl.Variants.Unit.VarIsArray(((object)((((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Source, new int[] { 0 }))))))))
                 {
                     TParams TempParams = new TParams();
                     try
                     {
-                        int HighIndex = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(((object)(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Source))), 1);
+                        int HighIndex = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(((object)((Source))), 1);
                         for (int I = 0; I <= HighIndex; I++)
                         {
                             object Item = Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Source, new int[] { I });
-                            int ItemHigh = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(((object)(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Item))), 1);
+                            int ItemHigh = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(((object)((Item))), 1);
                             TParam Param = ((object)(((Elrevia.Vcl.Classes.TCollection)(TempParams)).Add())) as TParam;
                             Param.Name = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 0 }))));
                             int Ordinal;
@@ -177,7 +177,7 @@ namespace Elrevia.Vcl.DBClient
                                 Param.NumericScale = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 6 }))));
                             }
                             // The value is assigned last, after the data type is set from slot 2.
-                            Param.Value = ((object)(Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 1 }))))));
+                            Param.Value = ((object)((((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 1 }))))));
                         }
                         ((Elrevia.Vcl.Classes.TCollection)(Dest)).Assign(TempParams);
                     }

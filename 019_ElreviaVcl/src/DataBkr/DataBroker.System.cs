@@ -153,7 +153,7 @@ namespace Elrevia.Vcl.DataBkr
                }
                // Sorting happens after filtering, so registration order never shows in the result.
                names.Sort();
-               result_ = (Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Provider.Unit.VarArrayFromStrings(names)));
+               result_ = ((Elrevia.Vcl.Provider.Unit.VarArrayFromStrings(names)));
             }
             finally
             {

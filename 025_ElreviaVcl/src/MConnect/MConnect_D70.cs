@@ -149,16 +149,16 @@ public partial class TDispatchConnection : TCustomRemoteServer  {
     int i, stop;
     object result;
     // Returns a Null variant when no servers are registered, rather than an empty array.
-    result = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.Unit.Null());
+    result = (Elrevia.Vcl.Variants.Unit.Null());
     s = new TStringList();
     try {
       Elrevia.Vcl.MConnect.Unit.GetMIDASAppServerList(s, "");
       if (s.Count > 0) {
         // Builds a zero-based array of OLE strings with exactly one element for each registered
         // server name.
-        result = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, s.Count - 1 }, Elrevia.Vcl.Variants.Unit.varOleStr));
+        result = (Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, s.Count - 1 }, Elrevia.Vcl.Variants.Unit.varOleStr));
         for (i = 0, stop = s.Count - 1; i <= stop ; i ++) {
-          Elrevia.Vcl.Variants.OleVariantHelper.set_Items(result, new int[] { i }, Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(s.get_Strings(i)));
+          Elrevia.Vcl.Variants.OleVariantHelper.set_Items(result, new int[] { i }, (s.get_Strings(i)));
         }
       }
     } finally {

@@ -55,7 +55,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
       }
       // Only exported providers are listed, sorted by name.
       s.Sort();
-      result = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Provider.Unit.VarArrayFromStrings(s));
+      result = (Elrevia.Vcl.Provider.Unit.VarArrayFromStrings(s));
     } finally {
       s.Free();
     }
@@ -144,7 +144,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
     Connected = true;
     variantStr = null;
     try {
-      variantStr = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(AppServer.AS_GetProviderNames());
+      variantStr = (AppServer.AS_GetProviderNames());
     } catch (System.Exception E) {
     }
     // Only a one-dimensional array is walked, using its own bounds; anything else yields no
