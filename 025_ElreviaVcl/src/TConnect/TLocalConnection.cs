@@ -55,7 +55,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
       }
       // Only exported providers are listed, sorted by name.
       s.Sort();
-      result = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Provider.Unit.VarArrayFromStrings(s));
+      result = (Elrevia.Vcl.Provider.Unit.VarArrayFromStrings(s));
     } finally {
       s.Free();
     }
@@ -69,7 +69,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
   [return: Elrevia.Vcl.Windows.HRESULT]
   protected internal int InterfaceSupportsErrorInfo( System.Guid iid ) {
     // Reports rich error info only for this one interface IID; every other IID gets S_FALSE.
-    if (SysUtils.Unit.IsEqualGUID(SysUtils.Unit.StringToGUID("1AEFCC20-7A24-11D2-98B0-C69BEB4B5B6D"), iid)) 
+    if (SysUtils.Unit.IsEqualGUID(SysUtils.Unit.StringToGUID("{1AEFCC20-7A24-11D2-98B0-C69BEB4B5B6D}"), iid)) 
       return Elrevia.Vcl.Windows.Unit.S_OK; 
     else 
       return Elrevia.Vcl.Windows.Unit.S_FALSE;
@@ -144,7 +144,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
     Connected = true;
     variantStr = null;
     try {
-      variantStr = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(AppServer.AS_GetProviderNames());
+      variantStr = (AppServer.AS_GetProviderNames());
     } catch (System.Exception E) {
     }
     // Only a one-dimensional array is walked, using its own bounds; anything else yields no
