@@ -50,6 +50,7 @@ namespace Elrevia.Vcl.ActnList
 {
     public class TContainedAction : TBasicAction, IComponentDesignHooks
     {
+        protected internal bool Disposed_;
         internal TCustomActionList FActionList;
         public string Category = "";
         public TContainedAction(Component AOwner) { TComponentHelper.Create(this, AOwner); }
@@ -59,7 +60,7 @@ namespace Elrevia.Vcl.ActnList
         protected internal virtual void Notification(Component AComponent, TOperation Operation) => TComponentHelper.Notification(this, AComponent, Operation);
         protected internal virtual void Loaded() => TComponentHelper.Loaded(this);
         public void Free() => TObjectHelper.Free(this);
-        public virtual void Destroy() { ActionList = null; Dispose(); }
+        public virtual void Destroy() { if (Disposed_) return; ActionList = null; Dispose(); Disposed_ = true; }
 
         /// <summary>OnExecute, else the action list's handler, else the application (the focused control, then the active form's controls).</summary>
         public override bool Execute()

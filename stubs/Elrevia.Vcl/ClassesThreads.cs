@@ -104,7 +104,20 @@ namespace Elrevia.Vcl.Classes
         }
 
         public void Free() => Destroy();
+
+        /// <summary>The class reference of a data module class: its two constructors made virtual.</summary>
+        public class __ncd3e8ee23cdc877b289c611b : ClassReference
+        {
+            public static __ncd3e8ee23cdc877b289c611b __nb235c1e93c71e7796b98d39c = new __ncd3e8ee23cdc877b289c611b();
+            public __ncd3e8ee23cdc877b289c611b() { FInstanceTypeHandle = typeof(TDataModule).TypeHandle; }
+            public virtual object __n44d8890f883820620ec58307(Component AOwner) => new TDataModule(AOwner);
+            public virtual object __n031d950c2947446590b0e203(Component AOwner, int Dummy, __n081bc1d260ec6ec8fd98741a Options) => new TDataModule(AOwner, Dummy, (ModuleCreateOptions)Options);
+        }
+        public TDataModule(Component AOwner, int Dummy, __n081bc1d260ec6ec8fd98741a Options) : this(AOwner) { }
     }
+
+    /// <summary>The options of a data module made without its form file.</summary>
+    public enum __n081bc1d260ec6ec8fd98741a : byte { at }
 
     public static partial class TComponentHelper
     {

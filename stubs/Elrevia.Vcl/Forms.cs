@@ -287,6 +287,15 @@ namespace Elrevia.Vcl.Forms
     {
         public TForm(Component AOwner) : base(AOwner) { }
         public TForm(Component AOwner, int Dummy, __n5282dcb73b7e25acd120ba7d Kind) : base(AOwner, Dummy, Kind) { }
+
+        /// <summary>The class reference of a form class: its two constructors made virtual.</summary>
+        public class __n5b1e0a34e8ae09a62a0eb5a3 : TComponentClassRef
+        {
+            public static __n5b1e0a34e8ae09a62a0eb5a3 __nb235c1e93c71e7796b98d39c = new __n5b1e0a34e8ae09a62a0eb5a3();
+            public __n5b1e0a34e8ae09a62a0eb5a3() { FInstanceTypeHandle = typeof(TForm).TypeHandle; }
+            public virtual object __n44d8890f883820620ec58307(Component AOwner) => new TForm(AOwner);
+            public virtual object __n031d950c2947446590b0e203(Component AOwner, int Dummy, __n5282dcb73b7e25acd120ba7d Kind) => new TForm(AOwner, Dummy, Kind);
+        }
         public TNotifyEvent OnResizeForm;
     }
 

@@ -29,6 +29,7 @@ namespace Elrevia.Vcl.Grids
     public enum TEditStyle : byte { esSimple, esEllipsis, esPickList }
     public delegate void TMovedEvent(object Sender, int FromIndex, int ToIndex);
     public delegate void TSelectCellEvent(object Sender, int ACol, int ARow, ref bool CanSelect);
+    public delegate void TSetEditEvent(object Sender, int ACol, int ARow, string Value);
     public delegate void TDrawCellEvent(object Sender, int ACol, int ARow, TRect Rect, TGridDrawState State);
 
     public struct TGridCoord { public int X, Y; }
@@ -586,17 +587,22 @@ namespace Elrevia.Vcl.Grids
 
     public class TDrawGrid : TCustomGrid
     {
+        public TSetEditEvent OnSetEditText;
         public TDrawGrid(Component AOwner) : base(AOwner) { }
+        protected internal override void SetEditText(int ACol, int ARow, string Value) => OnSetEditText?.Invoke(this, ACol, ARow, Value);
     }
 
     public class TStringGrid : TDrawGrid
     {
         readonly Dictionary<(int, int), string> cells = new Dictionary<(int, int), string>();
+        readonly Dictionary<(int, int), object> objects = new Dictionary<(int, int), object>();
         public TStringGrid(Component AOwner) : base(AOwner) { }
+        public object get_Objects(int ACol, int ARow) => objects.TryGetValue((ACol, ARow), out object o) ? o : null;
+        public void set_Objects(int ACol, int ARow, object Value) => objects[(ACol, ARow)] = Value;
         public string get_Cells(int ACol, int ARow) => cells.TryGetValue((ACol, ARow), out string s) ? s : "";
         public void set_Cells(int ACol, int ARow, string Value) => cells[(ACol, ARow)] = Value;
         protected internal override string GetEditText(int ACol, int ARow) => get_Cells(ACol, ARow);
-        protected internal override void SetEditText(int ACol, int ARow, string Value) => set_Cells(ACol, ARow, Value);
+        protected internal override void SetEditText(int ACol, int ARow, string Value) { set_Cells(ACol, ARow, Value); base.SetEditText(ACol, ARow, Value); }
         protected internal override void DrawCell(int ACol, int ARow, TRect ARect, TGridDrawState AState)
         {
             Canvas.TextRect(ARect, ARect.Left + 2, ARect.Top + 2, get_Cells(ACol, ARow));

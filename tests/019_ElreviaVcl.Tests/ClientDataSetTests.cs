@@ -8,6 +8,9 @@ using Elrevia.Vcl.DBClient;
 using Elrevia.Vcl.Provider;
 using Xunit;
 
+// The units' class constructors start each other, as the program starts them one after another: the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Elrevia.Vcl.DBClient.Tests
 {
     public class Owner : Component { }

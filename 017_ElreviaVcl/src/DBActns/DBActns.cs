@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.DBActns
     /// Base class for actions that work on the dataset of a TDataSource. The data source is either
     /// set explicitly or taken from the action's target.
     /// </summary>
-    public class TDataSetAction : TAction
+    public partial class TDataSetAction : TAction
     {
         internal TDataSource FDataSource;
 

@@ -64,3 +64,17 @@ namespace Elrevia.Vcl.DBCtrls
         internal static readonly uint[,] a = { { 0, 0x1000, 0 }, { 0x1000, 0, 0 } };
     }
 }
+
+namespace Elrevia.Vcl.DBActns
+{
+    /// <summary>The class reference of a dataset action class: its constructor made virtual.</summary>
+    public partial class TDataSetAction
+    {
+        public class __n2bd18979d5b0297d6caef719 : ClassReference
+        {
+            public static __n2bd18979d5b0297d6caef719 __nb235c1e93c71e7796b98d39c = new __n2bd18979d5b0297d6caef719();
+            public __n2bd18979d5b0297d6caef719() { FInstanceTypeHandle = typeof(TDataSetAction).TypeHandle; }
+            public virtual object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) => new TDataSetAction(AOwner);
+        }
+    }
+}

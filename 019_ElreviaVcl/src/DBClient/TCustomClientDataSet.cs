@@ -72,6 +72,8 @@ namespace Elrevia.Vcl.DBClient {
 					info.ReconcileError = error;
 					info.ActionRef = action;
 					this.DataEvent(TDataEvent.deReconcileError, info);
+					// A link answers through the info (024's apply action shows the reconcile dialog).
+					action = info.ActionRef;
 					if (this.ReconcileErrorHandler != null) {
 						this.ReconcileErrorHandler(dataSet, error, updateKind, ref action);
 					}

@@ -12,7 +12,7 @@ namespace Elrevia.Vcl.DBClientActnRes
 	/// Data module that holds an instance of each client dataset action, together with an image
 	/// list.
 	/// </summary>
-	public class TClientDatasetActions : Elrevia.Vcl.Classes.TDataModule
+	public partial class TClientDatasetActions : Elrevia.Vcl.Classes.TDataModule
 	{
 		public Elrevia.Vcl.ActnList.TActionList ActionList1;
 		public Elrevia.Vcl.DBClientActns.TClientDataSetApply ClientDataSetApply1;

@@ -17,20 +17,20 @@ namespace Elrevia.Vcl.DBClientActns {
         /// </summary>
         [ComVisibleAttribute(false)]
         [CLSCompliantAttribute(false)]
-        public class MetaTReconcileActionLink : TDataLink.__n856b4730ce9f3567d49ab462
+        public class MetaTReconcileActionLink : TDataLink.DataLinkMetaclass
         {
             public static MetaTReconcileActionLink Instance = new MetaTReconcileActionLink();
 
             /// <summary>
             /// Each call returns a new link. Nothing is shared between callers.
             /// </summary>
-            public override object __n44d8890f883820620ec58307() {
+            public override object CreateInstance() {
                 return new TReconcileActionLink();
             }
             
             public MetaTReconcileActionLink() {
                 FInstanceTypeHandle = typeof(TReconcileActionLink).TypeHandle;
-                FClassParent = TDataLink.__n856b4730ce9f3567d49ab462.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TDataLink.DataLinkMetaclass.nr;
             }
             
             static MetaTReconcileActionLink() {

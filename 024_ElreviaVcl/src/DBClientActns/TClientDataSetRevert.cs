@@ -10,7 +10,7 @@ namespace Elrevia.Vcl.DBClientActns
 	/// <summary>
 	/// Action that reverts the current record's pending change.
 	/// </summary>
-	public class TClientDataSetRevert : Elrevia.Vcl.DBActns.TDataSetAction
+	public partial class TClientDataSetRevert : Elrevia.Vcl.DBActns.TDataSetAction
 	{
 		public override void ExecuteTarget(System.Object Target)
 		{

@@ -12,7 +12,7 @@ namespace Elrevia.Vcl.DBClientActns
 	/// Action that undoes the most recent change. FollowChange decides whether the cursor moves to
 	/// the restored record.
 	/// </summary>
-	public class TClientDataSetUndo : Elrevia.Vcl.DBActns.TDataSetAction
+	public partial class TClientDataSetUndo : Elrevia.Vcl.DBActns.TDataSetAction
 	{
         internal System.Boolean FFollowChange;
 

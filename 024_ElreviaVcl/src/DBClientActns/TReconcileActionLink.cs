@@ -13,7 +13,7 @@ namespace Elrevia.Vcl.DBClientActns
 	/// Data link that passes reconcile-error events from the client dataset to its owning apply
 	/// action.
 	/// </summary>
-	public class TReconcileActionLink : Elrevia.Vcl.Db.TDataLink
+	public partial class TReconcileActionLink : Elrevia.Vcl.Db.TDataLink
 	{
         internal TClientDataSetApply FApplyAction;
 
@@ -39,7 +39,7 @@ namespace Elrevia.Vcl.DBClientActns
 	/// Action that applies pending updates, stopping after MaxErrors errors. When DisplayErrorDlg
 	/// is set, the reconcile dialog handles each error.
 	/// </summary>
-	public class TClientDataSetApply : Elrevia.Vcl.DBActns.TDataSetAction
+	public partial class TClientDataSetApply : Elrevia.Vcl.DBActns.TDataSetAction
 	{
         internal TReconcileActionLink FReconcileLink;
 

@@ -20,7 +20,7 @@ namespace Elrevia.Vcl.recerror {
     /// <summary>
     /// Display texts for the dialog that resolves update errors.
     /// </summary>
-    public class Unit {
+    public partial class Unit {
         /// <summary>
         /// Order fixed: skip, abort, merge, correct, cancel, refresh. It is indexed by position, so
         /// reordering changes the text shown for each action.

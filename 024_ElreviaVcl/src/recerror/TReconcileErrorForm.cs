@@ -22,7 +22,7 @@ namespace Elrevia.Vcl.recerror
 	/// Dialog shown for one reconcile error. It lists each data field's values for the failed
 	/// update and offers the reconcile actions that apply.
 	/// </summary>
-	public class TReconcileErrorForm : Elrevia.Vcl.Forms.TForm
+	public partial class TReconcileErrorForm : Elrevia.Vcl.Forms.TForm
 	{
 		public Elrevia.Vcl.StdCtrls.TLabel UpdateType;
 		public Elrevia.Vcl.Grids.TStringGrid UpdateData;
@@ -119,15 +119,15 @@ namespace Elrevia.Vcl.recerror
 					D.Field = this.FDataSet.Fields.get_Fields(N);
 					D.Edited = false;
 					if(FUpdateKind != Elrevia.Vcl.Db.TUpdateKind.ukDelete)
-						D.NewValue = Unit.a(F.NewValue, F.DataType);
+						D.NewValue = Unit.GetFieldValueText(F.NewValue, F.DataType);
 					System.Object CurValue = F.CurValue;
 					// A single field with a non-clear current value is enough to turn on the
 					// conflict column for the whole grid.
 					if(!Elrevia.Vcl.Variants.Unit.VarIsClear(CurValue))
 						HaveConflicts = true;
-					D.CurValue = Unit.a(F.CurValue, F.DataType);
+					D.CurValue = Unit.GetFieldValueText(F.CurValue, F.DataType);
 					if(FUpdateKind != Elrevia.Vcl.Db.TUpdateKind.ukInsert)
-						D.OldValue = Unit.a(F.OldValue, F.DataType);
+						D.OldValue = Unit.GetFieldValueText(F.OldValue, F.DataType);
 					this.FDataFields.Add(D);
 				}
 			}
