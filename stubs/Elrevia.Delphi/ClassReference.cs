@@ -17,6 +17,9 @@ namespace Elrevia.Delphi.System
 
     public class TAliasTypeBase { }
 
+    /// <summary>The class reference of a class that streams (a persistent class), as registered classes are.</summary>
+    public class __na21253d601aa31a4612b438b : ClassReference { }
+
     public class TClass : TAliasTypeBase { }
 
     public class TUniqueTypeModifier { }

@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.Buttons
     public enum TButtonLayout : byte { blGlyphLeft, blGlyphRight, blGlyphTop, blGlyphBottom }
     public enum TNumGlyphs : int { }
 
-    public class TSpeedButton : TGraphicControl
+    public partial class TSpeedButton : TGraphicControl
     {
         protected internal TButtonState FState;
         internal TBitmap FGlyph = new TBitmap();
@@ -76,7 +76,7 @@ namespace Elrevia.Vcl.Buttons
         }
     }
 
-    public class TBitBtn : StdCtrls.TButton
+    public partial class TBitBtn : StdCtrls.TButton
     {
         public TBitmap Glyph = new TBitmap();
         public TBitBtn(Component AOwner) : base(AOwner) { }

@@ -367,6 +367,16 @@ namespace Elrevia.Vcl.Classes
 
     public partial class Unit
     {
+        static object activeClassGroup;
+        /// <summary>Makes the group of AClass the one class names are looked up in; the group that was active. All registered classes form one group here.</summary>
+        public static TClass ActivateClassGroup(object AClass)
+        {
+            object previous = activeClassGroup;
+            activeClassGroup = AClass;
+            return previous as TClass;
+        }
+        /// <summary>Sets or clears the designing state of a component (and, when asked, of the components it owns).</summary>
+        public static void SetComponentDesigning(Component AComponent, bool Value, bool SetChildren) => TComponentHelper.SetDesigning(AComponent, Value, SetChildren);
         static readonly object classLock = new object();
         /// <summary>Registers the classes that form files name.</summary>
         public static void RegisterClasses(ClassReference[] AClasses) { foreach (ClassReference c in AClasses) TReader.Register(c.InstanceType); }

@@ -201,7 +201,201 @@ namespace Elrevia.Vcl.Classes
             var s2 = new TMemoryStream();
             new TWriter(s1).WriteCollection(C1);
             new TWriter(s2).WriteCollection(C2);
-            return System.Linq.Enumerable.SequenceEqual(s1.Memory, s2.Memory);
+            return s1.Size == s2.Size && System.Linq.Enumerable.SequenceEqual(s1.Memory, s2.Memory);
+        }
+    }
+}
+
+namespace Elrevia.Vcl.Classes
+{
+    /// <summary>The bytes of a memory stream in one array exactly as long as the stream, so Memory is the stream's own content.</summary>
+    internal class TExactMemory : System.IO.Stream
+    {
+        byte[] buffer = new byte[0];
+        long position;
+        public byte[] Buffer => buffer;
+        public override bool CanRead => true;
+        public override bool CanSeek => true;
+        public override bool CanWrite => true;
+        public override long Length => buffer.Length;
+        public override long Position { get => position; set => position = value; }
+        public override void Flush() { }
+        public override int Read(byte[] dest, int offset, int count)
+        {
+            int n = (int)System.Math.Max(0, System.Math.Min(count, buffer.Length - position));
+            Array.Copy(buffer, position, dest, offset, n);
+            position += n;
+            return n;
+        }
+        public override long Seek(long offset, System.IO.SeekOrigin origin) =>
+            position = origin == System.IO.SeekOrigin.Begin ? offset : origin == System.IO.SeekOrigin.Current ? position + offset : buffer.Length + offset;
+        public override void SetLength(long value) => Array.Resize(ref buffer, (int)value);
+        public override void Write(byte[] src, int offset, int count)
+        {
+            if (position + count > buffer.Length) Array.Resize(ref buffer, (int)(position + count));
+            Array.Copy(src, offset, buffer, position, count);
+            position += count;
+        }
+    }
+
+    public abstract partial class TStream
+    {
+        /// <summary>Reads Count little-endian bytes into an integer; the number of bytes read.</summary>
+        public int Read(ref int Buffer, int Count)
+        {
+            var b = new byte[4];
+            int n = Read(ref b, 0, System.Math.Min(Count, 4));
+            Buffer = BitConverter.ToInt32(b, 0);
+            return n;
+        }
+        /// <summary>Writes a 16-bit resource header named Name (type RCDATA) whose size FixupResourceHeader fills in later; FixupInfo is where the size goes.</summary>
+        public void WriteResourceHeader(string Name, out int FixupInfo)
+        {
+            var header = new List<byte> { 0xFF, 10, 0 };
+            header.AddRange(Encoding.ASCII.GetBytes((Name ?? "").ToUpperInvariant()));
+            header.AddRange(new byte[] { 0, 0x30, 0x10 });
+            WriteBuffer(header.ToArray(), header.Count);
+            FixupInfo = (int)Position;
+            WriteBuffer(new byte[4], 4);
+        }
+        /// <summary>Writes the size of what follows the header into it.</summary>
+        public void FixupResourceHeader(int FixupInfo)
+        {
+            long end = Position;
+            Position = FixupInfo;
+            WriteBuffer(BitConverter.GetBytes((int)(end - FixupInfo - 4)), 4);
+            Position = end;
+        }
+        /// <summary>Steps over a 16-bit resource header (0xFF, type, name ending in a zero byte, flags, size).</summary>
+        public void ReadResHeader()
+        {
+            byte b = 0;
+            ReadBuffer(ref b, 1);
+            if (b != 0xFF) throw new EReadError("Invalid stream format");
+            var skip = new byte[2];
+            ReadBuffer(skip, 2);
+            do ReadBuffer(ref b, 1); while (b != 0);
+            ReadBuffer(new byte[6], 6);
+        }
+    }
+
+    public partial class TMemoryStream
+    {
+        public void LoadFromStream(TStream Stream)
+        {
+            Stream.Position = 0;
+            Size = 0;
+            CopyFrom(Stream, 0);
+            Position = 0;
+        }
+        public void LoadFromFile(string FileName) { using (var f = new TFileStream(FileName, TFileStream.fmOpenRead)) LoadFromStream(f); }
+        public void SaveToFile(string FileName) { using (var f = new TFileStream(FileName, TFileStream.fmCreate)) SaveToStream(f); }
+    }
+
+    public partial class Unit
+    {
+        /// <summary>A form in text (from Input's position) as a binary form stream behind a resource header named after its class.</summary>
+        public static void ObjectTextToResource(TStream Input, TStream Output)
+        {
+            var text = new byte[Input.Size - Input.Position];
+            Input.ReadBuffer(text, text.Length);
+            byte[] binary = Elrevia.Vcl.DfmConvert.TConvert.TextToBinary(Encoding.UTF8.GetString(text), "form");
+            var body = new TMemoryStream();
+            body.WriteBuffer(binary, binary.Length);
+            body.Position = 0;
+            var reader = new TReader(body);
+            reader.ReadSignature();
+            TFilerFlags flags = 0;
+            int pos = 0;
+            reader.ReadPrefix(ref flags, ref pos);
+            Output.WriteResourceHeader(reader.ReadStr(), out int fixup);
+            Output.WriteBuffer(binary, binary.Length);
+            Output.FixupResourceHeader(fixup);
+        }
+        public static void ObjectResourceToText(TStream Input, TStream Output)
+        {
+            Input.ReadResHeader();
+            ObjectBinaryToText(Input, Output);
+        }
+        /// <summary>A binary form stream (from Input's position) as text: object Name: TClass, its properties, its children, end.</summary>
+        public static void ObjectBinaryToText(TStream Input, TStream Output)
+        {
+            var reader = new TReader(Input);
+            var sb = new StringBuilder();
+            reader.ReadSignature();
+            WriteObjectText(reader, sb, "");
+            byte[] bytes = Encoding.UTF8.GetBytes(sb.ToString());
+            Output.WriteBuffer(bytes, bytes.Length);
+        }
+        static void WriteObjectText(TReader reader, StringBuilder sb, string indent)
+        {
+            TFilerFlags flags = 0;
+            int pos = 0;
+            reader.ReadPrefix(ref flags, ref pos);
+            string className = reader.ReadStr(), name = reader.ReadStr();
+            sb.Append(indent).Append((flags & TFilerFlags.ffInherited) != 0 ? "inherited " : (flags & TFilerFlags.ffInline) != 0 ? "inline " : "object ")
+              .Append(name.Length > 0 ? name + ": " : "").Append(className);
+            if ((flags & TFilerFlags.ffChildPos) != 0) sb.Append(" [").Append(pos).Append(']');
+            sb.Append("\r\n");
+            while (!reader.EndOfList())
+            {
+                sb.Append(indent).Append("  ").Append(reader.ReadStr()).Append(" = ");
+                WriteValueText(reader.ReadVariant(), sb, indent + "  ");
+                sb.Append("\r\n");
+            }
+            reader.ReadListEnd();
+            while (!reader.EndOfList()) WriteObjectText(reader, sb, indent + "  ");
+            reader.ReadListEnd();
+            sb.Append(indent).Append("end\r\n");
+        }
+        static void WriteValueText(object value, StringBuilder sb, string indent)
+        {
+            switch (value)
+            {
+                case null: sb.Append("nil"); break;
+                case DBNull _: sb.Append("Null"); break;
+                case bool b: sb.Append(b ? "True" : "False"); break;
+                case TIdent i: sb.Append(i.Name); break;
+                case string s: sb.Append(QuoteText(s)); break;
+                case double d: sb.Append(d.ToString("R", CultureInfo.InvariantCulture)); break;
+                case string[] set: sb.Append('[').Append(string.Join(", ", set)).Append(']'); break;
+                case byte[] bytes:
+                    sb.Append('{');
+                    for (int i = 0; i < bytes.Length; i++) { if (i % 32 == 0) sb.Append("\r\n").Append(indent).Append("  "); sb.Append(bytes[i].ToString("X2")); }
+                    sb.Append('}');
+                    break;
+                case List<List<(string, object)>> items:
+                    sb.Append('<');
+                    foreach (var props in items)
+                    {
+                        sb.Append("\r\n").Append(indent).Append("  item");
+                        foreach (var (n, v) in props) { sb.Append("\r\n").Append(indent).Append("    ").Append(n).Append(" = "); WriteValueText(v, sb, indent + "    "); }
+                        sb.Append("\r\n").Append(indent).Append("  end");
+                    }
+                    sb.Append('>');
+                    break;
+                case List<object> list:
+                    sb.Append('(');
+                    foreach (object o in list) { sb.Append("\r\n").Append(indent).Append("  "); WriteValueText(o, sb, indent + "  "); }
+                    sb.Append(')');
+                    break;
+                default: sb.Append(Convert.ToString(value, CultureInfo.InvariantCulture)); break;
+            }
+        }
+        /// <summary>A string as the text form writes it: quoted parts, with #nn for characters below a space.</summary>
+        static string QuoteText(string s)
+        {
+            if (s.Length == 0) return "''";
+            var sb = new StringBuilder();
+            bool quoted = false;
+            foreach (char c in s)
+            {
+                if (c < ' ') { if (quoted) { sb.Append('\''); quoted = false; } sb.Append('#').Append((int)c); continue; }
+                if (!quoted) { sb.Append('\''); quoted = true; }
+                sb.Append(c == '\'' ? "''" : c.ToString());
+            }
+            if (quoted) sb.Append('\'');
+            return sb.ToString();
         }
     }
 }

@@ -613,6 +613,16 @@ namespace Elrevia.Vcl.Controls
         protected internal virtual void DoContextPopup(TPoint MousePos, ref bool Handled) => OnContextPopup?.Invoke(this, MousePos, ref Handled);
     }
 
+    public partial class TControl
+    {
+        /// <summary>The class reference of the control classes (the class group forms are read in).</summary>
+        public class __n4ca8c4fc9c8d6b046098b255 : TComponentClassRef
+        {
+            public static __n4ca8c4fc9c8d6b046098b255 __nb235c1e93c71e7796b98d39c = new __n4ca8c4fc9c8d6b046098b255();
+            public __n4ca8c4fc9c8d6b046098b255() { FInstanceTypeHandle = typeof(TControl).TypeHandle; }
+        }
+    }
+
     public class EInvalidOperation : Exception { public EInvalidOperation(string Msg) : base(Msg) { } }
 
 
@@ -668,7 +678,7 @@ namespace Elrevia.Vcl.Controls
     }
 
     /// <summary>The class reference of a component class: Create makes a component of the class it stands for.</summary>
-    public class TComponentClassRef : ClassReference
+    public class TComponentClassRef : __na21253d601aa31a4612b438b
     {
         public Component Create(Component AOwner) => (Component)Activator.CreateInstance(InstanceType, AOwner);
     }

@@ -62,13 +62,13 @@ namespace Elrevia.Vcl.ExtCtrls
         }
     }
 
-    public class TPanel : TCustomPanel
+    public partial class TPanel : TCustomPanel
     {
         public TPanel(Component AOwner) : base(AOwner) { }
     }
 
     /// <summary>A bevel: a sunken or raised frame or line.</summary>
-    public class TBevel : TGraphicControl
+    public partial class TBevel : TGraphicControl
     {
         public TBevelShape Shape = TBevelShape.bsBox;
         public TBevelStyle Style = TBevelStyle.bsLowered;
@@ -142,13 +142,13 @@ namespace Elrevia.Vcl.ExtCtrls
         public override void SetBounds(int ALeft, int ATop, int AWidth, int AHeight) { base.SetBounds(ALeft, ATop, AWidth, AHeight); ArrangeButtons(); }
     }
 
-    public class TRadioGroup : TCustomRadioGroup
+    public partial class TRadioGroup : TCustomRadioGroup
     {
         public TRadioGroup(Component AOwner) : base(AOwner) { }
     }
 
     /// <summary>A timer: its settings only; with no message loop it fires when Fire is called (as an elapsed interval would).</summary>
-    public class TTimer : Component
+    public partial class TTimer : Component
     {
         public uint Interval = 1000;
         public bool Enabled = true;
@@ -159,7 +159,7 @@ namespace Elrevia.Vcl.ExtCtrls
     }
 
     /// <summary>Shows a picture, stretched or centred.</summary>
-    public class TImage : TGraphicControl
+    public partial class TImage : TGraphicControl
     {
         public readonly TPicture Picture = new TPicture();
         public bool Stretch, Center, Proportional, Transparent;
@@ -172,22 +172,87 @@ namespace Elrevia.Vcl.ExtCtrls
         }
     }
 
-    public class TPaintBox : TGraphicControl
+    public partial class TPaintBox : TGraphicControl
     {
         public TNotifyEvent OnPaint;
         public TPaintBox(Component AOwner) : base(AOwner) { }
         protected internal override void Paint() => OnPaint?.Invoke(this);
     }
 
-    public class TSplitter : TGraphicControl
+    public partial class TSplitter : TGraphicControl
     {
         public TSplitter(Component AOwner) : base(AOwner) { }
     }
 
-    public class TShape : TGraphicControl
+    public partial class TShape : TGraphicControl
     {
         public TShape(Component AOwner) : base(AOwner) { }
     }
 
     public partial class Unit { }
+}
+
+// The other classes of the unit that form files name: windows of their own with no behaviour beyond the base's
+// (nothing in the parts calls more of them).
+namespace Elrevia.Vcl.ExtCtrls
+{
+    public partial class TColorBox : StdCtrls.TCustomComboBox
+    {
+        public TColorBox(System.ComponentModel.Component AOwner) : base(AOwner) { }
+        public class __n16ef67f946db47513c4e801b : TComponentClassRef
+        {
+            public static __n16ef67f946db47513c4e801b __nb235c1e93c71e7796b98d39c = new __n16ef67f946db47513c4e801b();
+            public __n16ef67f946db47513c4e801b() { FInstanceTypeHandle = typeof(TColorBox).TypeHandle; }
+        }
+    }
+
+    public partial class TColorListBox : StdCtrls.TCustomListBox
+    {
+        public TColorListBox(System.ComponentModel.Component AOwner) : base(AOwner) { }
+        public class __ne005522b56d183495f759d7f : TComponentClassRef
+        {
+            public static __ne005522b56d183495f759d7f __nb235c1e93c71e7796b98d39c = new __ne005522b56d183495f759d7f();
+            public __ne005522b56d183495f759d7f() { FInstanceTypeHandle = typeof(TColorListBox).TypeHandle; }
+        }
+    }
+
+    public partial class TControlBar : TCustomControl
+    {
+        public TControlBar(System.ComponentModel.Component AOwner) : base(AOwner) { }
+        public class __n5066250e3132403620082af3 : TComponentClassRef
+        {
+            public static __n5066250e3132403620082af3 __nb235c1e93c71e7796b98d39c = new __n5066250e3132403620082af3();
+            public __n5066250e3132403620082af3() { FInstanceTypeHandle = typeof(TControlBar).TypeHandle; }
+        }
+    }
+
+    public partial class THeader : TCustomControl
+    {
+        public THeader(System.ComponentModel.Component AOwner) : base(AOwner) { }
+        public class __n9f476caf058ee494cced5c1e : TComponentClassRef
+        {
+            public static __n9f476caf058ee494cced5c1e __nb235c1e93c71e7796b98d39c = new __n9f476caf058ee494cced5c1e();
+            public __n9f476caf058ee494cced5c1e() { FInstanceTypeHandle = typeof(THeader).TypeHandle; }
+        }
+    }
+
+    public partial class TLabeledEdit : StdCtrls.TCustomEdit
+    {
+        public TLabeledEdit(System.ComponentModel.Component AOwner) : base(AOwner) { }
+        public class __nf619146c81d12b60f389d4de : TComponentClassRef
+        {
+            public static __nf619146c81d12b60f389d4de __nb235c1e93c71e7796b98d39c = new __nf619146c81d12b60f389d4de();
+            public __nf619146c81d12b60f389d4de() { FInstanceTypeHandle = typeof(TLabeledEdit).TypeHandle; }
+        }
+    }
+
+    public partial class TNotebook : TCustomControl
+    {
+        public TNotebook(System.ComponentModel.Component AOwner) : base(AOwner) { }
+        public class __nf59cde7e8da6c51cae5e2e4d : TComponentClassRef
+        {
+            public static __nf59cde7e8da6c51cae5e2e4d __nb235c1e93c71e7796b98d39c = new __nf59cde7e8da6c51cae5e2e4d();
+            public __nf59cde7e8da6c51cae5e2e4d() { FInstanceTypeHandle = typeof(TNotebook).TypeHandle; }
+        }
+    }
 }

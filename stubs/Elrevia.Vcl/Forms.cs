@@ -48,6 +48,7 @@ namespace Elrevia.Vcl.Forms
     public class TControlScrollBar : MarshalByRefObject
     {
         public int Position, Range, Increment = 8;
+        public int ScrollPos => Position;
         public bool Visible = true;
     }
 
@@ -58,7 +59,7 @@ namespace Elrevia.Vcl.Forms
         public TScrollingWinControl(Component AOwner) : base(AOwner) { }
     }
 
-    public class TScrollBox : TScrollingWinControl
+    public partial class TScrollBox : TScrollingWinControl
     {
         public TBorderStyle BorderStyle = TBorderStyle.bsSingle;
         public TScrollBox(Component AOwner) : base(AOwner) { FTabStop = false; FControlStyle |= TControlStyle.csAcceptsControls; }
@@ -72,7 +73,7 @@ namespace Elrevia.Vcl.Forms
         internal bool FKeyPreview, FShowing;
         internal IDesignerHook FDesigner;
         internal TCanvas FCanvas;
-        public TBorderStyle BorderStyle = TBorderStyle.bsSizeable;
+        public TFormBorderStyle BorderStyle = TFormBorderStyle.bsSizeable;
         public TBorderIcons BorderIcons = TBorderIcons.biSystemMenu | TBorderIcons.biMinimize | TBorderIcons.biMaximize;
         public TPosition Position;
         public TFormStyle FormStyle;
@@ -299,7 +300,7 @@ namespace Elrevia.Vcl.Forms
         public TNotifyEvent OnResizeForm;
     }
 
-    public class TCustomDockForm : TCustomForm
+    public partial class TCustomDockForm : TCustomForm
     {
         public TCustomDockForm(Component AOwner) : base(AOwner, 0, 0) { }
         public class TCustomDockFormClass : TWinControl.TWinControlClass

@@ -235,6 +235,7 @@ namespace Elrevia.Vcl.Graphics
             Windows.TDeviceContext dc = W.DeviceContextOf(Canvas.Handle);
             if (dc?.Bitmap != null) G.DrawImage(dc.Bitmap, R(Dest), R(Source), GraphicsUnit.Pixel);
         }
+        public void set_Pixels(int X, int Y, TColor Value) => W.DeviceContextOf(Handle)?.Bitmap?.SetPixel(X, Y, Unit.ToColor(Value));
         public Color get_Pixels(int X, int Y) => W.DeviceContextOf(Handle)?.Bitmap?.GetPixel(X, Y) ?? System.Drawing.Color.Empty;
         void IPersistentHooks.AssignTo(MarshalByRefObject Dest) => TPersistentHelper.AssignTo(this, Dest);
         void IPersistentHooks.DefineProperties(TFiler Filer) { }

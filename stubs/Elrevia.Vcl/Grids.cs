@@ -585,14 +585,14 @@ namespace Elrevia.Vcl.Grids
         }
     }
 
-    public class TDrawGrid : TCustomGrid
+    public partial class TDrawGrid : TCustomGrid
     {
         public TSetEditEvent OnSetEditText;
         public TDrawGrid(Component AOwner) : base(AOwner) { }
         protected internal override void SetEditText(int ACol, int ARow, string Value) => OnSetEditText?.Invoke(this, ACol, ARow, Value);
     }
 
-    public class TStringGrid : TDrawGrid
+    public partial class TStringGrid : TDrawGrid
     {
         readonly Dictionary<(int, int), string> cells = new Dictionary<(int, int), string>();
         readonly Dictionary<(int, int), object> objects = new Dictionary<(int, int), object>();

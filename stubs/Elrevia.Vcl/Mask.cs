@@ -46,7 +46,7 @@ namespace Elrevia.Vcl.Mask
         }
     }
 
-    public class TMaskEdit : TCustomMaskEdit
+    public partial class TMaskEdit : TCustomMaskEdit
     {
         public TMaskEdit(Component AOwner) : base(AOwner) { }
     }

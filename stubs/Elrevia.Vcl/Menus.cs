@@ -27,12 +27,12 @@ namespace Elrevia.Vcl.Menus
         public void FreeNotification(Component AComponent) => TComponentHelper.FreeNotification(this, AComponent);
     }
 
-    public class TMainMenu : TMenu
+    public partial class TMainMenu : TMenu
     {
         public TMainMenu(Component AOwner) : base(AOwner) { }
     }
 
-    public class TPopupMenu : TMenu
+    public partial class TPopupMenu : TMenu
     {
         public bool AutoPopup = true;
         public Component PopupComponent;

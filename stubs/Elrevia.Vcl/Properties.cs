@@ -11,3 +11,4 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Elrevia.Vcl.IB")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.MConnect")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.DBClientActns")]
+[assembly: InternalsVisibleTo("ITEDotNetNFMFormType")]

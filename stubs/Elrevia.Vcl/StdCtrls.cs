@@ -171,7 +171,7 @@ namespace Elrevia.Vcl.StdCtrls
         }
     }
 
-    public class TEdit : TCustomEdit
+    public partial class TEdit : TCustomEdit
     {
         public TEdit(Component AOwner) : base(AOwner) { }
     }
@@ -226,7 +226,7 @@ namespace Elrevia.Vcl.StdCtrls
         }
     }
 
-    public class TMemo : TCustomMemo
+    public partial class TMemo : TCustomMemo
     {
         public TMemo(Component AOwner) : base(AOwner) { }
     }
@@ -356,7 +356,7 @@ namespace Elrevia.Vcl.StdCtrls
         }
     }
 
-    public class TComboBox : TCustomComboBox
+    public partial class TComboBox : TCustomComboBox
     {
         public TComboBox(Component AOwner) : base(AOwner) { }
     }
@@ -430,7 +430,7 @@ namespace Elrevia.Vcl.StdCtrls
         }
     }
 
-    public class TListBox : TCustomListBox
+    public partial class TListBox : TCustomListBox
     {
         public TListBox(Component AOwner) : base(AOwner) { }
     }
@@ -452,7 +452,7 @@ namespace Elrevia.Vcl.StdCtrls
     }
 
     /// <summary>A push button: a click sets its form's ModalResult; Enter and Escape click the default and cancel buttons.</summary>
-    public class TButton : TButtonControl
+    public partial class TButton : TButtonControl
     {
         public int ModalResult;
         public bool Default, Cancel;
@@ -531,12 +531,12 @@ namespace Elrevia.Vcl.StdCtrls
         }
     }
 
-    public class TCheckBox : TCustomCheckBox
+    public partial class TCheckBox : TCustomCheckBox
     {
         public TCheckBox(Component AOwner) : base(AOwner) { }
     }
 
-    public class TRadioButton : TButtonControl
+    public partial class TRadioButton : TButtonControl
     {
         bool FChecked;
         public TRadioButton(Component AOwner) : base(AOwner) { FWidth = 113; FHeight = 17; }
@@ -589,7 +589,7 @@ namespace Elrevia.Vcl.StdCtrls
         }
     }
 
-    public class TGroupBox : TCustomGroupBox
+    public partial class TGroupBox : TCustomGroupBox
     {
         public TGroupBox(Component AOwner) : base(AOwner) { }
     }
@@ -638,17 +638,17 @@ namespace Elrevia.Vcl.StdCtrls
         }
     }
 
-    public class TLabel : TCustomLabel
+    public partial class TLabel : TCustomLabel
     {
         public TLabel(Component AOwner) : base(AOwner) { }
     }
 
-    public class TStaticText : TWinControl
+    public partial class TStaticText : TWinControl
     {
         public TStaticText(Component AOwner) : base(AOwner) { }
     }
 
-    public class TScrollBar : TWinControl
+    public partial class TScrollBar : TWinControl
     {
         public int Position, Min, Max = 100;
         public TScrollBar(Component AOwner) : base(AOwner) { }

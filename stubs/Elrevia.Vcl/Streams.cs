@@ -100,11 +100,11 @@ namespace Elrevia.Vcl.Classes
         public abstract byte[] Memory { get; }
     }
 
-    public class TMemoryStream : TCustomMemoryStream
+    public partial class TMemoryStream : TCustomMemoryStream
     {
-        readonly MemoryStream stream = new MemoryStream();
+        readonly TExactMemory stream = new TExactMemory();
         protected override Stream Inner => stream;
-        public override byte[] Memory => stream.ToArray();
+        public override byte[] Memory => stream.Buffer;
         public void SaveToStream(TStream Stream) { if (Size > 0) Stream.WriteBuffer(Memory, (int)Size); }
         public void Clear() => stream.SetLength(0);
 
