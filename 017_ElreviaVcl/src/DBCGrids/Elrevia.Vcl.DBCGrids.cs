@@ -12,10 +12,10 @@ public class TDBCtrlGridLink : TDataLink {
 	/// Activation and dataset changes both pass false, so the grid handles them the same way.
 	/// </summary>
 	protected internal override void ActiveChanged() {
-		FDBCtrlGrid.HandleLinkChanged(false);
+		FDBCtrlGrid.UpdateRecordsets(false);
 	}
 	protected internal override void DataSetChanged() {
-		FDBCtrlGrid.HandleLinkChanged(false);
+		FDBCtrlGrid.UpdateRecordsets(false);
 	}
 	public TDBCtrlGridLink(TDBCtrlGrid DBCtrlGrid) : base()  {
 		FDBCtrlGrid = DBCtrlGrid;

@@ -857,7 +857,7 @@ namespace Elrevia.Vcl.DBCGrids
 			// child does not want are handled here.
 			if (Message.Sender != this.Handle)
 			{
-				TShiftState Shift = Unit.a();
+				TShiftState Shift = Unit.GetShiftState();
 				if (this.get_OnKeyDown() != null)
 				{
 				    ushort KeyParam = Message.CharCode;
@@ -1086,7 +1086,7 @@ namespace Elrevia.Vcl.DBCGrids
 			this.TabStop = true;
 			this.FDataLink = new TDBCtrlGridLink(this);
 			this.FCanvas = new TCanvas();
-			this.FPanel = new TDBCtrlPanel(this, (bz) 0);
+			this.FPanel = new TDBCtrlPanel(this, (TOverloadMarker) 0);
 			this.FColCount = 1;
 			this.FRowCount = 3;
 			this.FPanelWidth = 200;

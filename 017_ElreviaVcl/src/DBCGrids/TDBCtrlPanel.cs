@@ -53,7 +53,7 @@ namespace Elrevia.Vcl.DBCGrids
                 // The panel is rendered into the grid's offscreen bitmap first and copied to the
                 // screen in one step. The finally block releases the bitmap even if painting
                 // throws.
-                this.FDBCtrlGrid.CreatePanelBitmap();
+                this.FDBCtrlGrid.PanelCreateBitmap();
                 try
                 {
                     Message.DC = this.FDBCtrlGrid.FPanelDC;
@@ -69,7 +69,7 @@ namespace Elrevia.Vcl.DBCGrids
                 }
                 finally
                 {
-                    this.FDBCtrlGrid.DestroyPanelBitmap();
+                    this.FDBCtrlGrid.PanelFreeBitmap();
                 }
             }
             else
@@ -97,7 +97,7 @@ namespace Elrevia.Vcl.DBCGrids
         {
             // Inserting or removing a child is reported to the grid, which tracks the controls
             // shown for every record.
-            this.FDBCtrlGrid.HandlePanelControlChange(Child, Inserting);
+            this.FDBCtrlGrid.UpdateDataLinks(Child, Inserting);
         }
 
         protected internal override void CreateParams(ref TCreateParams Params)
@@ -132,16 +132,16 @@ namespace Elrevia.Vcl.DBCGrids
             if (Grid.FDataLink.Active)
             {
                 bool Selected = Grid.FDataLink.ActiveRecord == Grid.FPanelIndex;
-                Grid.DrawPanelBackground(DC, this.ClientRect, true, Selected);
+                Grid.PaintPanelRect(DC, this.ClientRect, true, Selected);
                 // The grid's shared canvas is pointed at this DC only for the duration of the
                 // paint. The finally block resets it to 0 so the canvas never keeps a DC that is
                 // no longer valid.
-                Grid.FPanelCanvas.Handle = DC;
+                Grid.FCanvas.Handle = DC;
                 try
                 {
-                    Grid.FPanelCanvas.Font = Grid.Font;
-                    Grid.FPanelCanvas.Brush.Style = TBrushStyle.bsSolid;
-                    Grid.FPanelCanvas.Brush.Color = Grid.Color;
+                    Grid.FCanvas.Font = Grid.Font;
+                    Grid.FCanvas.Brush.Style = TBrushStyle.bsSolid;
+                    Grid.FCanvas.Brush.Color = Grid.Color;
                     Grid.PaintPanel(Grid.FDataLink.ActiveRecord);
                     if (Grid.FFocused && Grid.FShowFocus && Selected)
                     {
@@ -152,20 +152,20 @@ namespace Elrevia.Vcl.DBCGrids
                         {
                             Elrevia.Vcl.Windows.Unit.InflateRect(ref FocusRect, -2, -2);
                         }
-                        Grid.FPanelCanvas.Brush.Color = Grid.Color;
-                        Grid.FPanelCanvas.DrawFocusRect(FocusRect);
+                        Grid.FCanvas.Brush.Color = Grid.Color;
+                        Grid.FCanvas.DrawFocusRect(FocusRect);
                     }
                 }
                 finally
                 {
-                    Grid.FPanelCanvas.Handle = 0;
+                    Grid.FCanvas.Handle = 0;
                 }
             }
             else
             {
                 // With no active data, only the background is drawn, and it is highlighted only at
                 // design time.
-                Grid.DrawPanelBackground(DC, this.ClientRect, true, ((int)TComponentHelper.get_ComponentState(Grid) & DesigningStateFlag) != 0);
+                Grid.PaintPanelRect(DC, this.ClientRect, true, ((int)TComponentHelper.get_ComponentState(Grid) & DesigningStateFlag) != 0);
             }
         }
 
