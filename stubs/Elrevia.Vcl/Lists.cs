@@ -82,7 +82,7 @@ namespace Elrevia.Vcl.Classes
             finally { EndUpdate(); }
         }
 
-        public void BeginUpdate() { if (updateCount++ == 0) SetUpdateState(true); }
+        public void BeginUpdate() { if (updateCount == 0) SetUpdateState(true); updateCount++; }
         public void EndUpdate() { if (--updateCount == 0) SetUpdateState(false); }
 
         public virtual int IndexOf(string S)

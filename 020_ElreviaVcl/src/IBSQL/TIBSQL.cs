@@ -125,7 +125,8 @@ namespace Elrevia.Vcl.IBSQL
 
         /// <summary>
         /// Replaces each ":name" outside quotes and comments by "?" and records the names in order;
-        /// a name may be quoted (":"Name"") to keep its case.
+        /// a name may be quoted (":"Name"") to keep its case. A "?" of the text is named by its
+        /// position ("?1", "?2" ...), so that it takes a value of its own.
         /// </summary>
         protected internal void PreprocessSQL()
         {
@@ -180,7 +181,7 @@ namespace Elrevia.Vcl.IBSQL
                 }
                 else
                 {
-                    if (c == '?') FParamNames.Add("");
+                    if (c == '?') FParamNames.Add("?" + (FParamNames.Count + 1));
                     sb.Append(c);
                     i++;
                 }
