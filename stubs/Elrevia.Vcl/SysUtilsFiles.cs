@@ -48,6 +48,10 @@ namespace Elrevia.Vcl.SysUtils
             return (i >= 0 && FileName[i] == '.' ? FileName.Substring(0, i) : FileName) + Extension;
         }
 
+        /// <summary>The directory part with its trailing delimiter.</summary>
+        public static string ExtractFilePath(string FileName) { int i = LastDelimiter(FileName, "\\/:"); return i < 0 ? "" : FileName.Substring(0, i + 1); }
+        public static string ExtractFileName(string FileName) { int i = LastDelimiter(FileName, "\\/:"); return (FileName ?? "").Substring(i + 1); }
+
         /// <summary>The directory part, without a trailing delimiter unless it is a root.</summary>
         public static string ExtractFileDir(string FileName)
         {

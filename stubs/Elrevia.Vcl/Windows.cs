@@ -115,6 +115,20 @@ namespace Elrevia.Vcl.Windows
             return dlclose(lib.Handle) == 0;
         }
 
+        /// <summary>This module's handle: 0, the program's own module (a part's assembly is loaded into it, not a module of its own).</summary>
+        public static int HInstance() => 0;
+
+        /// <summary>The file of module 0 (the program); lpFilename gets it, cut to nSize; its length.</summary>
+        public static uint GetModuleFileName(int hModule, StringBuilder lpFilename, uint nSize)
+        {
+            if (hModule != 0) { lastError = ERROR_INVALID_HANDLE; return 0; }
+            string file = System.Reflection.Assembly.GetEntryAssembly()?.Location ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AppDomain.CurrentDomain.FriendlyName);
+            if (file.Length > nSize) file = file.Substring(0, (int)nSize);
+            lpFilename.Length = 0;
+            lpFilename.Append(file);
+            return (uint)file.Length;
+        }
+
         sealed class NativeLibrary
         {
             public readonly IntPtr Handle;

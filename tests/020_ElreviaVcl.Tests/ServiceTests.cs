@@ -4,6 +4,8 @@ using System.Text;
 using Elrevia.Vcl.IB;
 using Elrevia.Vcl.IBDatabase;
 using Elrevia.Vcl.IBServices;
+using Elrevia.Vcl.IBConnectionBroker;
+using Elrevia.Vcl.IBDatabaseINI;
 using Xunit;
 
 namespace Elrevia.Vcl.IB.Tests
@@ -104,6 +106,51 @@ namespace Elrevia.Vcl.IB.Tests
             b.Detach();
             Assert.Throws<EIBClientError>(() => b.Detach());
             Assert.Throws<EIBClientError>(() => new TIBBackupService(null) { Params = { Text = "no_such=1" } }.Attach());
+        }
+    
+        [Fact]
+        public void IniSettingsConnectADatabase()
+        {
+            string ini = Path.Combine(Path.GetTempPath(), "ibx-" + Guid.NewGuid().ToString("N") + ".ini");
+            try
+            {
+                file.Db.Params.Text = "user_name=SYSDBA\npassword=masterkey";
+                TIBDatabaseINI settings = new TIBDatabaseINI(null) { Database = file.Db, FileName = ini };
+                settings.ReadFromDatabase();
+                settings.SaveToINI();
+                TIBDatabaseINI read = new TIBDatabaseINI(null) { FileName = ini };
+                read.ReadFromINI();
+                Assert.Equal("SYSDBA", read.Username);
+                TIBDatabase db = new TIBDatabase(null);
+                read.WriteToDatabase(db);
+                Assert.Equal(file.Path, db.DatabaseName);
+                db.Open();
+                Assert.True(db.TestConnected());
+                db.Close();
+            }
+            finally
+            {
+                File.Delete(ini);
+            }
+        }
+
+        [Fact]
+        public void BrokerLendsConnectionsUpToItsMaximum()
+        {
+            var log = new StringBuilder();
+            TIBConnectionBroker broker = new TIBConnectionBroker(null) { DatabaseName = file.Path, InitConnections = 1, MaxConnections = 2 };
+            broker.Params.Text = "user_name=SYSDBA";
+            broker.OnLog = (s, m) => log.AppendLine(m);
+            broker.Init();
+            TIBDatabase a = broker.GetConnection(), b = broker.GetConnection();
+            Assert.NotSame(a, b);
+            Assert.Equal(0, broker.AvailableConnections);
+            Assert.Throws<EIBClientError>(() => broker.GetConnection());
+            broker.ReleaseConnection(a);
+            Assert.Same(a, broker.GetConnection());
+            broker.Close();
+            Assert.False(a.Connected);
+            Assert.Contains("Lent connection 2", log.ToString());
         }
     }
 }

@@ -173,7 +173,7 @@ namespace Elrevia.Vcl.IBCustomDataSet
 
         protected internal override bool IsCursorOpen() => FOpen;
 
-        /// <summary>A field definition for each column of the select.</summary>
+        /// <summary>A field definition for each column of the select; a NOT NULL column is required unless the server fills it.</summary>
         protected internal override void InternalInitFieldDefs()
         {
             if (!FQSelect.Prepared) { ActivateConnection(); FQSelect.Prepare(); }
@@ -184,7 +184,9 @@ namespace Elrevia.Vcl.IBCustomDataSet
                 TIBXSQLVAR v = cols[i];
                 int size = 0;
                 TFieldType type = FieldTypeOf(v, ref size);
-                FieldDefs.Add(v.Name, type, size, !v.IsNullable);
+                // A column the server fills (a default or a computed value) is not required of the user.
+                bool required = !v.IsNullable && !(v.Data.RelName != "" && (Database.Has_DEFAULT_VALUE(v.Data.RelName, v.Data.SqlName) || Database.Has_COMPUTED_BLR(v.Data.RelName, v.Data.SqlName)));
+                FieldDefs.Add(v.Name, type, size, required);
             }
         }
 

@@ -60,9 +60,10 @@ namespace Elrevia.Vcl.IBDatabase
             FInternalTransaction.Dispose();
             FDBParams.Free();
             Marshal.FreeHGlobal(FHandle);
+            FHandle = IntPtr.Zero;
         }
 
-        protected internal override bool GetConnected() => Marshal.ReadIntPtr(FHandle) != IntPtr.Zero;
+        protected internal override bool GetConnected() => FHandle != IntPtr.Zero && Marshal.ReadIntPtr(FHandle) != IntPtr.Zero;
 
         protected internal override void DoConnect()
         {

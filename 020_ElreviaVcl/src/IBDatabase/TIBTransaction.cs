@@ -49,6 +49,7 @@ namespace Elrevia.Vcl.IBDatabase
                 RemoveDatabases();
                 FTRParams.Free();
                 Marshal.FreeHGlobal(FHandle);
+                FHandle = IntPtr.Zero;
             }
             base.Dispose(disposing);
         }
@@ -63,7 +64,7 @@ namespace Elrevia.Vcl.IBDatabase
             return ErrCode;
         }
 
-        public bool InTransaction => Marshal.ReadIntPtr(FHandle) != IntPtr.Zero;
+        public bool InTransaction => FHandle != IntPtr.Zero && Marshal.ReadIntPtr(FHandle) != IntPtr.Zero;
 
         public void CheckInTransaction()
         {

@@ -71,6 +71,7 @@ namespace Elrevia.Vcl.IBSQL
                 FSQLParams.Free();
                 FSQLRecord.Free();
                 Marshal.FreeHGlobal(FHandle);
+                FHandle = IntPtr.Zero;
             }
             base.Dispose(disposing);
         }

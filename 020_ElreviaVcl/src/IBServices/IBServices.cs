@@ -442,7 +442,8 @@ namespace Elrevia.Vcl.IBServices
                 switch (item)
                 {
                     case 50:
-                        while (OutputByte(pos) != isc_info_end)
+                        // the block ends with isc_info_flag_end
+                        while (OutputByte(pos) != 127 && OutputByte(pos) != isc_info_end)
                         {
                             byte sub = OutputByte(pos++);
                             if (sub == 5) FDatabaseInfo.NoOfAttachments = ParseInteger(ref pos); // isc_spb_num_att

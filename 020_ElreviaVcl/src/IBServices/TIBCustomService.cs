@@ -35,6 +35,7 @@ namespace Elrevia.Vcl.IBServices
         {
             TComponentHelper.Create(this, AOwner);
             FGDSLibrary = Elrevia.Vcl.IBIntf.Unit.GetGDSLibrary();
+            FGDSLibrary.CheckIBLoaded();
             FParams = new TStringList();
             FHandle = Marshal.AllocHGlobal(IntPtr.Size);
             Marshal.WriteIntPtr(FHandle, IntPtr.Zero);
@@ -49,6 +50,7 @@ namespace Elrevia.Vcl.IBServices
                 if (Active) Detach();
                 FParams.Free();
                 Marshal.FreeHGlobal(FHandle);
+                FHandle = IntPtr.Zero;
                 Marshal.FreeHGlobal(FOutputBuffer);
             }
             base.Dispose(disposing);
@@ -169,7 +171,7 @@ namespace Elrevia.Vcl.IBServices
             return value;
         }
 
-        [Browsable(false)] public bool Active => Marshal.ReadIntPtr(FHandle) != IntPtr.Zero;
+        [Browsable(false)] public bool Active => FHandle != IntPtr.Zero && Marshal.ReadIntPtr(FHandle) != IntPtr.Zero;
         [Browsable(false)] public IntPtr Handle => FHandle;
         [Browsable(false)] public IntPtr OutputBuffer => FOutputBuffer;
         public string Name { get => TComponentHelper.get_Name(this); set => TComponentHelper.SetName(this, value); }
