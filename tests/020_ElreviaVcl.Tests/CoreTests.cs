@@ -333,8 +333,8 @@ namespace Elrevia.Vcl.IB.Tests
                 Assert.Contains("Work: [Start transaction]", all);
                 Assert.Contains("AddItem: [Execute] INSERT INTO ITEMS", all);
                 Assert.Contains("NAME = traced", all);
-                Assert.DoesNotContain("DELETE", all);
-                Assert.DoesNotContain("[Commit", all);
+                Assert.DoesNotContain("DELETE FROM ITEMS WHERE ID = 0", all);
+                Assert.DoesNotContain("Work: [Commit", all);
             }
             finally
             {

@@ -118,6 +118,16 @@ namespace Elrevia.Vcl.IB.Tests
             q.Post();
             q.CancelUpdates();
             Assert.False(q.UpdatesPending);
+
+            // a change the database refuses (a key that exists) fails, or is skipped by OnUpdateError
+            q.Append();
+            q.FieldByName("ID").AsInteger = 2;
+            q.Post();
+            Assert.Throws<EIBInterBaseError>(() => q.ApplyUpdates());
+            var errors = new System.Collections.Generic.List<TUpdateKind>();
+            q.OnUpdateError = (TDataSet ds, EDatabaseError e, TUpdateKind kind, ref TIBUpdateAction action) => { errors.Add(kind); action = TIBUpdateAction.uaSkip; };
+            q.ApplyUpdates();
+            Assert.Equal(new[] { TUpdateKind.ukInsert }, errors.ToArray());
             q.Close();
             tr.Commit();
         }

@@ -47,7 +47,6 @@ namespace Elrevia.Vcl.IBCustomDataSet
         internal TIBGeneratorField FGeneratorField;
         internal bool FCachedUpdates;
         internal bool FOpen;
-        internal bool FDidActivateTransaction;
         internal readonly List<TRow> FRows = new List<TRow>();
         internal readonly Dictionary<nint, TBuffer> FBuffers = new Dictionary<nint, TBuffer>();
         internal int FCurrent = -1;
@@ -107,11 +106,7 @@ namespace Elrevia.Vcl.IBCustomDataSet
             if (FBase.Database == null) Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeDatabaseNotAssigned, null);
             if (FBase.Transaction == null) Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeTransactionNotAssigned, null);
             if (!FBase.Database.Connected) FBase.Database.Open();
-            if (!FBase.Transaction.InTransaction)
-            {
-                FBase.Transaction.StartTransaction();
-                FDidActivateTransaction = true;
-            }
+            if (!FBase.Transaction.InTransaction) FBase.Transaction.StartTransaction();
         }
 
         // opening and closing
@@ -603,19 +598,39 @@ namespace Elrevia.Vcl.IBCustomDataSet
                 Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeNoRecordsAffected, null);
         }
 
-        /// <summary>Writes every cached change to the database; the changes stay cached until CommitUpdates.</summary>
+        /// <summary>
+        /// Writes every cached change to the database; the changes stay cached until CommitUpdates.
+        /// A change that fails goes to OnUpdateError, which may skip it, retry it or stop here.
+        /// </summary>
         public void ApplyUpdates()
         {
             if (!FCachedUpdates) Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeNotCachedUpdates, null);
             if (State == TDataSetState.dsEdit || State == TDataSetState.dsInsert) Post();
             foreach (TRow row in FRows.ToArray())
             {
+                TUpdateKind kind;
                 switch (row.Status)
                 {
-                    case TCachedUpdateStatus.cusInserted: ApplyRow(TUpdateKind.ukInsert, row); break;
-                    case TCachedUpdateStatus.cusModified: ApplyRow(TUpdateKind.ukModify, row); break;
-                    case TCachedUpdateStatus.cusDeleted: ApplyRow(TUpdateKind.ukDelete, row); break;
+                    case TCachedUpdateStatus.cusInserted: kind = TUpdateKind.ukInsert; break;
+                    case TCachedUpdateStatus.cusModified: kind = TUpdateKind.ukModify; break;
+                    case TCachedUpdateStatus.cusDeleted: kind = TUpdateKind.ukDelete; break;
                     default: continue;
+                }
+                for (bool retry = true; retry;)
+                {
+                    retry = false;
+                    try
+                    {
+                        ApplyRow(kind, row);
+                    }
+                    catch (EDatabaseError e) when (FOnUpdateError != null)
+                    {
+                        TIBUpdateAction action = TIBUpdateAction.uaFail;
+                        FOnUpdateError(this, e, kind, ref action);
+                        if (action == TIBUpdateAction.uaFail) throw;
+                        if (action == TIBUpdateAction.uaAbort) return;
+                        retry = action == TIBUpdateAction.uaRetry;
+                    }
                 }
             }
         }
@@ -662,10 +677,12 @@ namespace Elrevia.Vcl.IBCustomDataSet
             }
         }
 
-        /// <summary>The current record read again through RefreshSQL; without one, every row is read again.</summary>
+        /// <summary>The current record read again through RefreshSQL (the update object's, when the data set has none); without one, every row is read again.</summary>
         protected internal override void InternalRefresh()
         {
             TRow row = FBuffers.TryGetValue(ActiveBuffer(), out TBuffer b) ? b.Row : null;
+            if (row != null && FUpdateObject != null && string.IsNullOrEmpty(FQRefresh.SQL.Text.Trim()))
+                FQRefresh.SQL.Assign(FUpdateObject.RefreshSQL);
             if (row != null && !string.IsNullOrEmpty(FQRefresh.SQL.Text.Trim()))
             {
                 ActivateConnection();

@@ -276,8 +276,6 @@ namespace Elrevia.Vcl.IBDatabase
         [Browsable(false)] public TIBTransaction InternalTransaction => FInternalTransaction;
         [Browsable(false)] public int TransactionCount => FTransactions.Count;
         [Browsable(false)] public TIBTransaction get_Transactions(int Index) => FTransactions[Index];
-        [Browsable(false)] public int SQLObjectCount => FSQLObjects.Count;
-        [Browsable(false)] public IGDSLibrary GDSLibrary => FGDSLibrary;
 
         static TIBDatabase()
         {

@@ -205,7 +205,6 @@ namespace Elrevia.Vcl.IBDatabase
         public TTransactionAction DefaultAction { get => FDefaultAction; set => FDefaultAction = value; }
         [Browsable(false)] public int DatabaseCount => FDatabases.Count;
         [Browsable(false)] public TIBDatabase get_Databases(int Index) => FDatabases[Index];
-        [Browsable(false)] public int SQLObjectCount => FSQLObjects.Count;
 
         static TIBTransaction()
         {
