@@ -1296,7 +1296,7 @@ namespace Elrevia.Vcl.DBTables
       CheckBrowseMode();
       CursorPosChanged();
       IntPtr Buffer = TempBuffer();
-      Fields = new TObjectList();
+      Fields = new TObjectList(false);
       try
       {
         GetFieldList(Fields, KeyFields);

@@ -933,6 +933,22 @@ u16 DbiOpenFieldList(db_t *d, const char *table, const char *drv, int phy, void 
   return 0;
 }
 
+u16 DbiOpenVchkList(db_t *d, const char *table, const char *drv, void **h)
+{
+  void *t;
+  u16 r;
+  list_t *l;
+  if ((r = DbiOpenTable(d, table, drv, NULL, NULL, 65535, 1, 0, 0, 0, NULL, &t))) return r;
+  l = new_list(sizeof(VCHKDesc));
+  for (;;) {
+    u16 n = (u16)(l->n + 1);
+    if (DbiGetVchkDesc(t, n, list_add(l))) { l->n--; break; } /* the last one asked for is not there */
+  }
+  DbiCloseCursor(&t);
+  *h = l;
+  return 0;
+}
+
 u16 DbiOpenTableList(db_t *d, int ext, int sys, const char *wild, void **h)
 {
   sqlite3_stmt *st;

@@ -1,0 +1,100 @@
+using System;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DBTables;
+using Xunit;
+
+/// <summary>
+/// The engine's rules that the jobs rest on: cached edits stay in the cursor until applied, transactions,
+/// locating and bookmarks, descending and exclusive ranges.
+/// </summary>
+public class EngineRuleTests
+{
+	static int Count(ShopDb db, string where)
+	{
+		TQuery q = db.Query("SELECT COUNT(*) FROM ITEMS WHERE " + where);
+		q.Open();
+		int n = q.Fields[0].AsInteger;
+		q.Close();
+		return n;
+	}
+
+	[Fact]
+	public void CachedEditsStayInTheCursorUntilTheEngineAppliesThem()
+	{
+		using (var db = new ShopDb()) {
+			TTable t = db.Table();
+			t.CachedUpdates = true;
+			t.Open();
+			t.Insert();
+			t.FieldByName("ID").AsInteger = 9;
+			t.FieldByName("NAME").AsString = "Gear";
+			t.Post();
+			Assert.Equal(TUpdateStatus.usInserted, t.UpdateStatus());
+			t.First();
+			t.Delete();
+			Assert.Equal("2 Nut 250, 3 Washer 40, 4 Hinge 12, 9 Gear ", ShopDb.Rows(t));
+			Assert.Equal(0, Count(db, "ID = 9"));
+			Assert.Equal(1, Count(db, "ID = 1"));
+			t.CancelUpdates();
+			Assert.Equal(4, t.RecordCount);
+			t.First();
+			t.Delete();
+			t.ApplyUpdates();
+			t.CommitUpdates();
+			Assert.Equal(0, Count(db, "ID = 1"));
+			Assert.Equal(3, t.RecordCount);
+		}
+	}
+
+	[Fact]
+	public void RolledBackTransactionLeavesTheTable()
+	{
+		using (var db = new ShopDb()) {
+			db.Database.StartTransaction();
+			Assert.True(db.Database.InTransaction);
+			db.Query("DELETE FROM ITEMS WHERE QTY < 50").ExecSQL();
+			db.Database.Rollback();
+			Assert.Equal(4, Count(db, "1 = 1"));
+			db.Database.StartTransaction();
+			db.Query("DELETE FROM ITEMS WHERE QTY < 50").ExecSQL();
+			db.Database.Commit();
+			Assert.Equal(2, Count(db, "1 = 1"));
+		}
+	}
+
+	[Fact]
+	public void LocateAndBookmarksFindTheirRows()
+	{
+		using (var db = new ShopDb()) {
+			TTable t = db.Table();
+			t.Open();
+			Assert.True(t.Locate("NAME", "wash", TLocateOptions.loCaseInsensitive | TLocateOptions.loPartialKey));
+			Assert.Equal(3, t.FieldByName("ID").AsInteger);
+			Assert.Equal(3, t.RecNo);
+			var mark = t.GetBookmark();
+			t.First();
+			t.GotoBookmark(mark);
+			Assert.Equal("Washer", t.FieldByName("NAME").AsString);
+			Assert.False(t.Locate("NAME", "Gear", 0));
+		}
+	}
+
+	[Fact]
+	public void RangeEndsAreExclusiveWhenAsked()
+	{
+		using (var db = new ShopDb()) {
+			db.Database.Execute("CREATE INDEX IX_QTY ON ITEMS (QTY DESC)", null, false, IntPtr.Zero);
+			TTable t = db.Table();
+			t.IndexName = "IX_QTY";
+			t.Open();
+			Assert.Equal("2 Nut 250, 1 Bolt 100, 3 Washer 40, 4 Hinge 12", ShopDb.Rows(t));
+			t.SetRangeStart();
+			t.FieldByName("QTY").AsInteger = 250;
+			t.KeyExclusive = true;
+			t.SetRangeEnd();
+			t.FieldByName("QTY").AsInteger = 40;
+			t.ApplyRange();
+			Assert.Equal("1 Bolt 100, 3 Washer 40", ShopDb.Rows(t));
+		}
+	}
+}
