@@ -80,6 +80,22 @@ public class EngineRuleTests
 	}
 
 	[Fact]
+	public void ClosingTheDatabaseClosesItsDataSets()
+	{
+		using (var db = new ShopDb()) {
+			TTable t = db.Table();
+			TQuery q = db.Query("SELECT * FROM ITEMS");
+			t.Open();
+			q.Open();
+			Assert.Equal(2, db.Database.DataSetCount);
+			q.Close();
+			Assert.Equal(1, db.Database.DataSetCount);
+			db.Database.Close();
+			Assert.False(t.Active);
+		}
+	}
+
+	[Fact]
 	public void RangeEndsAreExclusiveWhenAsked()
 	{
 		using (var db = new ShopDb()) {

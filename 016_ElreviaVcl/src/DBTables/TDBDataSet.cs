@@ -385,7 +385,8 @@ namespace Elrevia.Vcl.DBTables
 
         /// <summary>
         /// Raises or clears one of the flags that hold the database open: the first flag raised
-        /// opens it, the last one cleared closes it. Returns whether the flag was raised before.
+        /// opens it and joins the database's datasets, the last one cleared leaves and closes it.
+        /// Returns whether the flag was raised before.
         /// </summary>
         protected internal System.Boolean SetDBFlag(System.Int32 Flag, System.Boolean Value)
         {
@@ -393,7 +394,11 @@ namespace Elrevia.Vcl.DBTables
             System.Boolean result = (DbFlags & Bit) != 0;
             if (Value && !result)
             {
-                if (DbFlags == 0) DatabaseObject = OpenDatabase();
+                if (DbFlags == 0)
+                {
+                    DatabaseObject = OpenDatabase();
+                    DatabaseObject.RegisterClient(this, null);
+                }
                 DbFlags |= Bit;
             }
             else if (!Value && result)
@@ -401,6 +406,7 @@ namespace Elrevia.Vcl.DBTables
                 DbFlags &= ~Bit;
                 if (DbFlags == 0)
                 {
+                    DatabaseObject.UnRegisterClient(this);
                     CloseDatabase(DatabaseObject);
                     DatabaseObject = null;
                 }

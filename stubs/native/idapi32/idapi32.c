@@ -73,10 +73,11 @@ typedef short (*filter_fn)(int client, void *rec, int phy);
 /* ---- errors ---- */
 static int last_code, last_native;
 static char last_msg[1024];
+static const char *code_text(int code);
 static u16 fail(int code, const char *msg, int native)
 {
   last_code = code; last_native = native;
-  snprintf(last_msg, sizeof last_msg, "%s", msg ? msg : "");
+  snprintf(last_msg, sizeof last_msg, "%s", msg ? msg : code_text(code));
   return (u16)code;
 }
 static u16 dbfail(sqlite3 *db, int code)
@@ -1025,8 +1026,8 @@ static void copy_out(cur_t *c, void *rec, RECProps *rp)
 
 static u16 list_next(list_t *l, void *rec, int prior)
 {
-  if (prior) { if (l->pos <= 1) { l->pos = 0; return E_BOF; } l->pos--; }
-  else { if (l->pos >= l->n) return E_EOF; l->pos++; }
+  if (prior) { if (l->pos <= 1) { l->pos = 0; return fail(E_BOF, NULL, 0); } l->pos--; }
+  else { if (l->pos >= l->n) return fail(E_EOF, NULL, 0); l->pos++; }
   if (rec) memcpy(rec, l->recs + (size_t)(l->pos - 1) * l->size, l->size);
   return 0;
 }
@@ -1053,7 +1054,7 @@ u16 DbiGetNextRecord(void *h, u32 lock, void *rec, RECProps *rp)
   (void)lock;
   if (!c) { list_t *l = h; if (l && l->tag == T_LIST) return list_next(l, rec, 0); return fail(E_INVALIDHNDL, "Invalid cursor handle", 0); }
   t = c->crack ? c->pos : c->pos + 1;
-  if (t >= c->n) { c->pos = c->n; c->crack = 1; return E_EOF; }
+  if (t >= c->n) { c->pos = c->n; c->crack = 1; return fail(E_EOF, NULL, 0); }
   c->pos = t; c->crack = 0;
   copy_out(c, rec, rp);
   return 0;
@@ -1064,7 +1065,7 @@ u16 DbiGetPriorRecord(void *h, u32 lock, void *rec, RECProps *rp)
   cur_t *c = curh(h);
   (void)lock;
   if (!c) { list_t *l = h; if (l && l->tag == T_LIST) return list_next(l, rec, 1); return fail(E_INVALIDHNDL, "Invalid cursor handle", 0); }
-  if (c->pos - 1 < 0) { c->pos = 0; c->crack = 1; return E_BOF; }
+  if (c->pos - 1 < 0) { c->pos = 0; c->crack = 1; return fail(E_BOF, NULL, 0); }
   c->pos--; c->crack = 0;
   copy_out(c, rec, rp);
   return 0;
@@ -1250,7 +1251,7 @@ u16 DbiGetBlob(void *h, unsigned char *rec, u16 fno, int off, int len, unsigned 
   if (off > b->len) return fail(E_ENDOFBLOB, "End of BLOB", 0);
   *read = len < b->len - off ? len : b->len - off;
   if (*read > 0) memcpy(dest, b->data + off, *read);
-  return *read < len ? E_ENDOFBLOB : 0;
+  return *read < len ? fail(E_ENDOFBLOB, NULL, 0) : 0;
 }
 
 u16 DbiPutBlob(void *h, unsigned char *rec, u16 fno, int off, int len, const unsigned char *src)
