@@ -16,6 +16,7 @@ namespace Elrevia.Delphi.System
         public LongBool(int value) { Value = value; }
         public static explicit operator LongBool(int value) => new LongBool(value);
         public static implicit operator bool(LongBool value) => value.Value != 0;
+        public static explicit operator int(LongBool value) => value.Value;
         public static implicit operator LongBool(bool value) => new LongBool(value ? -1 : 0);
     }
 
@@ -87,6 +88,9 @@ namespace Elrevia.Delphi.System
             if (index == 0) return global::System.Reflection.Assembly.GetEntryAssembly()?.Location ?? (args.Length > 0 ? args[0] : "");
             return index < args.Length ? args[index] : "";
         }
+
+        /// <summary>The string of Count characters of Chars from Start.</summary>
+        public static string __n9f8204a02822eba8753911a9(char[] chars, int start, int count) => new string(chars, start, count);
 
         public static string WideStringOf(byte[] bytes) => bytes == null ? "" : Encoding.Unicode.GetString(bytes);
         public static int StringCompare(string a, string b) => CompareStrings(a, b);

@@ -5,6 +5,8 @@ using Elrevia.Vcl.Classes;
 
 namespace Elrevia.Vcl.Contnrs
 {
+    public partial class Unit { }
+
     public class TObjectList : TList
     {
         public TObjectList() : this(true) { }
@@ -28,4 +30,9 @@ namespace Elrevia.Vcl.Contnrs
             public virtual object CreateInstance(bool AOwnsObjects) => new TObjectList(AOwnsObjects);
         }
     }
+}
+
+namespace Elrevia.Vcl.Contnrs
+{
+    public partial class Unit { }
 }

@@ -65,24 +65,26 @@ namespace Elrevia.Vcl.Classes
         public int Count => GetCount();
         public int UpdateCount => updateCount;
         public string get_Strings(int Index) => Get(Index);
-        public string this[int Index] => Get(Index);
+        public string this[int Index] { get => Get(Index); set => Put(Index, value); }
         public object get_Objects(int Index) => GetObject(Index);
-
-        /// <summary>Lines of the form NAME=VALUE: the name of line Index, the value of a name, and its line.</summary>
-        public string get_Names(int Index) { string s = Get(Index); int p = s.IndexOf('='); return p > 0 ? s.Substring(0, p) : ""; }
+        // Name=value lines: the name is the part before the first '=', found without regard to case.
+        public string get_Names(int Index) { string s = Get(Index); int p = s.IndexOf('='); return p < 0 ? "" : s.Substring(0, p); }
         public int IndexOfName(string Name)
         {
-            for (int i = 0; i < GetCount(); i++) if (CompareStrings(get_Names(i), Name) == 0) return i;
+            for (int i = 0; i < GetCount(); i++) { string s = Get(i); int p = s.IndexOf('='); if (p >= 0 && CompareStrings(s.Substring(0, p), Name) == 0) return i; }
             return -1;
         }
         public string get_Values(string Name) { int i = IndexOfName(Name); return i < 0 ? "" : Get(i).Substring(Get(i).IndexOf('=') + 1); }
+        /// <summary>Sets Name's value; an empty value deletes the line.</summary>
         public void set_Values(string Name, string Value)
         {
             int i = IndexOfName(Name);
             if (string.IsNullOrEmpty(Value)) { if (i >= 0) Delete(i); }
             else if (i < 0) Add(Name + "=" + Value);
-            else { object o = GetObject(i); Delete(i); Insert(i, Name + "=" + Value); PutObject(i, o); }
+            else Put(i, Name + "=" + Value);
         }
+        public void LoadFromFile(string FileName) => Text = System.IO.File.ReadAllText(FileName);
+        public void SaveToFile(string FileName) => System.IO.File.WriteAllText(FileName, Text);
 
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
         public virtual int AddObject(string S, object AObject) { int i = Add(S); PutObject(i, AObject); return i; }
@@ -222,6 +224,11 @@ namespace Elrevia.Vcl.Classes
         }
         public void set_Strings(int Index, string S) => Put(Index, S);
         public void Free() => Dispose();
+        public int IndexOfObject(object AObject)
+        {
+            for (int i = 0; i < GetCount(); i++) if (ReferenceEquals(GetObject(i), AObject)) return i;
+            return -1;
+        }
     }
 
     public class TStringList : TStrings, IDisposable
@@ -384,6 +391,12 @@ namespace Elrevia.Vcl.Classes
             Changed();
         }
         internal int IndexOfItem(TCollectionItem Item) => items.IndexOf(Item);
+        internal void MoveItem(TCollectionItem Item, int NewIndex)
+        {
+            items.Remove(Item);
+            items.Insert(NewIndex > items.Count ? items.Count : NewIndex, Item);
+            Changed();
+        }
 
         protected internal virtual void Added(TCollectionItem Item) { }
         protected internal virtual void Notify(TCollectionItem Item, TCollectionNotification Action) { }
@@ -463,7 +476,12 @@ namespace Elrevia.Vcl.Classes
         public TCollection Collection { get => collection; set => SetCollection(value); }
         public int ID => id;
 
-        public int Index => collection?.IndexOfItem(this) ?? -1;
+        public int Index { get => collection?.IndexOfItem(this) ?? -1; set => SetIndex(value); }
+        /// <summary>Moves the item to another place in its collection.</summary>
+        protected internal virtual void SetIndex(int Value)
+        {
+            if (collection != null && Value >= 0 && Value != Index) collection.MoveItem(this, Value);
+        }
 
         protected internal virtual string GetDisplayName() => GetType().Name;
 

@@ -22,9 +22,13 @@ namespace Elrevia.Vcl.SysUtils
     public struct TSysLocale
     {
         public bool FarEast;
+        public bool MiddleEast;
+        public int PriLangID;
     }
 
     public class EAbort : Exception { public EAbort(string msg) : base(msg) { } }
+    public class EAssertionFailed : Exception { public EAssertionFailed(string msg) : base(msg) { } }
+    public class EOutOfResources : Exception { public EOutOfResources(string msg) : base(msg) { } }
 
     public static class ExceptionHelper
     {
@@ -43,6 +47,12 @@ namespace Elrevia.Vcl.SysUtils
 
     public partial class Unit
     {
+        /// <summary>Line breaks made all CR LF (or all LF).</summary>
+        public static string AdjustLineBreaks(string S, Elrevia.Delphi.System.TTextLineBreakStyle Style = Elrevia.Delphi.System.TTextLineBreakStyle.tlbsCRLF)
+        {
+            string lf = (S ?? "").Replace("\r\n", "\n").Replace('\r', '\n');
+            return Style == Elrevia.Delphi.System.TTextLineBreakStyle.tlbsCRLF ? lf.Replace("\n", "\r\n") : lf;
+        }
         public static string DecimalSeparator = ".";
         public static string ThousandSeparator = ",";
         public static string DateSeparator = "/";
@@ -360,6 +370,7 @@ namespace Elrevia.Vcl.SysUtils
         public static bool SameText(string S1, string S2) => CompareText(S1, S2) == 0;
         public static int AnsiCompareStr(string S1, string S2) => string.Compare(S1 ?? "", S2 ?? "", StringComparison.CurrentCulture);
         public static int AnsiCompareText(string S1, string S2) => string.Compare(S1 ?? "", S2 ?? "", StringComparison.CurrentCultureIgnoreCase);
+        public static int AnsiCompareText(Elrevia.Delphi.System.AnsiString S1, Elrevia.Delphi.System.AnsiString S2) => AnsiCompareText(S1.ToString(), S2.ToString());
         public static int WideCompareText(string S1, string S2) => AnsiCompareText(S1, S2);
 
         /// <summary>Removes the quotes around S and undoubles the quotes inside; S without a leading quote is returned as is.</summary>

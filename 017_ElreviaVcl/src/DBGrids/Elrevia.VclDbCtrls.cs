@@ -314,7 +314,7 @@ namespace Elrevia.Vcl.DBGrids
                FExpanded                     = Value;
                Changed (true);
                if ((Grid != null) && WasShowing && !Grid.Columns[Grid.SelectedIndex].Showing)
-                  Grid.a (Grid.Col, (System.Int32)z.a [FExpanded?1:0]);
+                  Grid.MoveCol (Grid.Col, (System.Int32)z.a [FExpanded?1:0]);
                }
          }
 
@@ -389,7 +389,7 @@ namespace Elrevia.Vcl.DBGrids
          // A null value frees the pick list. The next read of PickList creates a new empty list.
          if (Value == null)
             {
-            FPickList.Free ();
+            FPickList?.Free ();
             FPickList                   = null;
             }
          else
@@ -557,7 +557,7 @@ namespace Elrevia.Vcl.DBGrids
                      {
                      NewField                         = Column.Field;
                      if (NewField != null)
-                        Field.Index                = NewField.Index;
+                        Field.set_Index(NewField.get_Index());
                      }
                   }
                finally
@@ -579,7 +579,7 @@ namespace Elrevia.Vcl.DBGrids
             FStored = value;
          }
       }
-      public override void Destroy()
+      public override void Dispose()
       {
          unchecked
          {
@@ -598,7 +598,7 @@ namespace Elrevia.Vcl.DBGrids
                Obj                   = FPickList;
                Elrevia.Vcl.SysUtils.Unit.FreeAndNil (ref Obj);
                FPickList             = Obj as Elrevia.Vcl.Classes.TStrings;
-               base.Destroy ();
+               base.Dispose ();
                Disposed_             = true;
                }
          }
@@ -745,7 +745,7 @@ namespace Elrevia.Vcl.DBGrids
                      {
                      Grid.Canvas.Font  = Font;
                      Elrevia.Vcl.Windows.Unit.GetTextMetrics (Grid.Canvas.Handle, out Metrics);
-                     Result            = Field.DisplayWidth * (Grid.Canvas.TextWidth("0") - Metrics.tmOverhang) + Metrics.tmOverhang + 4;
+                     Result            = Field.get_DisplayWidth() * (Grid.Canvas.TextWidth("0") - Metrics.tmOverhang) + Metrics.tmOverhang + 4;
                      if ((Grid.Options & TDBGridOptions.dgTitles) !=  0)
                         {
                         Grid.Canvas.Font = Title.Font;
@@ -797,7 +797,7 @@ namespace Elrevia.Vcl.DBGrids
          FAssignedValues              = (TColumnValues)0;
          RefreshDefaultFont ();
          // The pick list is freed rather than cleared; the PickList getter recreates it on demand.
-         FPickList.Free ();
+         FPickList?.Free ();
          FPickList                    = null;
          ButtonStyle                  = TColumnButtonStyle.cbsAuto;
          Changed (FontWasSet);
@@ -890,7 +890,7 @@ namespace Elrevia.Vcl.DBGrids
          }
          set
          {
-            a(value);
+            SetColor(value);
          }
       }
       public System.Boolean stored_Color()
