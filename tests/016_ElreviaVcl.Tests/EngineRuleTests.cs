@@ -96,6 +96,25 @@ public class EngineRuleTests
 	}
 
 	[Fact]
+	public void DatesAndTimeStampsKeepTheirDays()
+	{
+		using (var db = new ShopDb()) {
+			db.Database.Execute("CREATE TABLE EVENTS (ID INTEGER PRIMARY KEY, DAY DATE, AT TIMESTAMP)", null, false, IntPtr.Zero);
+			db.Database.Execute("INSERT INTO EVENTS VALUES (1, '2024-03-15', '1999-12-31 23:59:58')", null, false, IntPtr.Zero);
+			TTable t = db.Table("EVENTS");
+			t.Open();
+			Assert.Equal("3/15/2024", t.FieldByName("DAY").AsString);
+			Assert.Equal("12/31/1999 11:59:58 PM", t.FieldByName("AT").AsString);
+			t.Edit();
+			t.FieldByName("DAY").AsDateTime = t.FieldByName("AT").AsDateTime;
+			t.Post();
+			TQuery q = db.Query("SELECT DAY || '' FROM EVENTS");
+			q.Open();
+			Assert.Equal("1999-12-31", q.Fields[0].AsString);
+		}
+	}
+
+	[Fact]
 	public void RangeEndsAreExclusiveWhenAsked()
 	{
 		using (var db = new ShopDb()) {

@@ -418,7 +418,7 @@ static long days_from_civil(int y, int m, int d)
   yoe = (unsigned)(y - era * 400);
   doy = (153 * (m + (m > 2 ? -3 : 9)) + 2) / 5 + d - 1;
   doe = yoe * 365 + yoe / 4 - yoe / 100 + doy;
-  return era * 146097 + (long)doe - 719162 + 719163; /* 1970-01-01 is day 719163 */
+  return era * 146097 + (long)doe - 719468 + 719163; /* 1970-01-01 is day 719163 */
 }
 static void civil_from_days(long z, int *y, int *m, int *d)
 {
@@ -2111,6 +2111,38 @@ u16 DbiCreateTable(db_t *d, int overwrite, CRTblDesc *t)
     r = exec_sql(db, sql);
   }
   free(sql);
+  return r;
+}
+
+/* an index of the table named, or of the cursor's table; the key fields by number */
+u16 DbiAddIndex(db_t *d, void *h, const char *table, const char *drv, IDXDesc *x, const char *kv)
+{
+  cur_t *c = curh(h);
+  void *t = NULL;
+  char sql[1200];
+  int k;
+  u16 r;
+  (void)kv;
+  if (!c) { if ((r = DbiOpenTable(d, table, drv, NULL, NULL, 65535, 1, 0, 0, 0, NULL, &t))) return r; c = t; }
+  snprintf(sql, sizeof sql, "CREATE %sINDEX \"%s\" ON \"%s\" (", x->bUnique ? "UNIQUE " : "", x->szName, c->table);
+  for (k = 0; k < x->iFldsInKey && x->aiKeyFld[k] >= 1 && x->aiKeyFld[k] <= c->nf; k++)
+    sprintf(sql + strlen(sql), "%s\"%s\"%s%s", k ? ", " : "", c->f[x->aiKeyFld[k] - 1].name, x->bCaseInsensitive ? " COLLATE NOCASE" : "", x->bDescending ? " DESC" : "");
+  strcat(sql, ")");
+  r = exec_sql(dbh(c->db), sql);
+  if (!r) table_indexes(c);
+  if (t) DbiCloseCursor(&t);
+  return r;
+}
+
+u16 DbiDeleteIndex(db_t *d, void *h, const char *table, const char *drv, const char *name, const char *tag, u16 id)
+{
+  cur_t *c = curh(h);
+  char sql[400];
+  u16 r;
+  (void)table; (void)drv; (void)id;
+  snprintf(sql, sizeof sql, "DROP INDEX \"%s\"", name && *name ? name : tag ? tag : "");
+  r = exec_sql(c ? dbh(c->db) : dbh(d), sql);
+  if (!r && c) table_indexes(c);
   return r;
 }
 
