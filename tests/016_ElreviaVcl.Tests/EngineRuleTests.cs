@@ -76,6 +76,14 @@ public class EngineRuleTests
 			t.GotoBookmark(mark);
 			Assert.Equal("Washer", t.FieldByName("NAME").AsString);
 			Assert.False(t.Locate("NAME", "Gear", 0));
+			t.Close();
+			db.Database.Execute("CREATE INDEX IX_NAME_QTY ON ITEMS (NAME, QTY)", null, false, IntPtr.Zero);
+			t.IndexName = "IX_NAME_QTY";
+			t.Open();
+			Assert.True(t.Locate("NAME", "Wa", TLocateOptions.loPartialKey));
+			Assert.Equal(3, t.FieldByName("ID").AsInteger);
+			t.FindNearest(new object[] { "O" });
+			Assert.Equal("Washer", t.FieldByName("NAME").AsString);
 		}
 	}
 

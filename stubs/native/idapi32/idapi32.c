@@ -651,9 +651,8 @@ static int cmp_key(cur_t *c, const unsigned char *rec, const unsigned char *key,
   index_t *x = c->cur_idx >= 0 ? &c->idx[c->cur_idx] : NULL;
   int k, r;
   if (!x) return 0;
+  if (len > 0) n++; /* the field matched partially counts too */
   if (n <= 0 || n > x->n) n = x->n;
-  if (len > 0) n++;
-  if (n > x->n) n = x->n;
   for (k = 0; k < n; k++) {
     r = cmp_field(c, x->flds[k], rec, key, x->nocase, len > 0 && k == n - 1 ? len : 0);
     if (r) return x->desc ? -r : r;
@@ -1413,8 +1412,8 @@ u16 DbiModifyRecord(void *h, unsigned char *rec, int freelock)
   if (c->delayed) {
     int i;
     for (i = c->nlog - 1; i >= 0; i--) if (!c->log[i].applied && c->log[i].rowid == id && (c->log[i].op == 2 || c->log[i].op == 1)) break;
-    if (i >= 0 && c->log[i].op == 2) { memcpy(c->log[i].rec, rec, c->recsize); set_rowid(c, c->log[i].rec, id); }
-    else log_add(c, 1, id, rec, i >= 0 ? c->log[i].old : c->rows[c->pos].rec);
+    if (i >= 0) { memcpy(c->log[i].rec, rec, c->recsize); set_rowid(c, c->log[i].rec, id); } /* one cached update a row */
+    else log_add(c, 1, id, rec, c->rows[c->pos].rec);
   } else if ((r = write_row(c, 1, id, rec, NULL))) return r;
   if ((r = refresh(c))) return r;
   go_to(c, id);
