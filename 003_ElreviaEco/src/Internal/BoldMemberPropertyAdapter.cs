@@ -10,9 +10,6 @@ using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Eco.Internal.BoldValueInterfaces;
 using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
 using Elrevia.Eco.Internal.BoldFreeStandingValues;
-using Elrevia.Eco.Internal.BoldSqlSymbols;
-using Elrevia.Eco.Internal.BoldSQLQuery;
-using Elrevia.Eco.Internal.BoldOcl;
 using Elrevia.Eco.Internal.BoldBase;
 using Elrevia.Eco.Internal.BoldUtils;
 using Elrevia.Eco.Ocl;
@@ -73,12 +70,14 @@ namespace Elrevia.Eco.Internal
 			public Boolean get_IsProperty() {
 				return true;
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.IsProperty { get { return get_IsProperty(); } }
 
 			public Boolean get_ReadOnly() {
 				// A derived member is writable only when it is also reverse derived; plain stored
 				// members are never read-only here.
 				return fRtInfo.IsDerived && !fRtInfo.IsReverseDerived;
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.ReadOnly { get { return get_ReadOnly(); } }
 
 			public Object get_AsObject() {
 				// EnsuredBoldObject makes sure the object is available before it is read.
@@ -89,10 +88,43 @@ namespace Elrevia.Eco.Internal
 			public void set_AsObject(Object Value) {
 				BoldObjectLocator.EnsuredBoldObject.a().set_MemberByIndex(fRtInfo.LoopbackIndex, Value);
 			}
+			Object Elrevia.Eco.ObjectRepresentation.IElement.AsObject { get { return get_AsObject(); } set { set_AsObject(value); } }
 
 			public Boolean get_Mutable() {
 				return GetInternalElement().Mutable;
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.Mutable { get { return get_Mutable(); } }
+
+			// The element operations the adapter kinds override; by default they go to the member itself.
+			public virtual Elrevia.Eco.ObjectRepresentation.ContentType get_ContentType() {
+				return (GetInternalElement() as Elrevia.Eco.ObjectRepresentation.IElement).ContentType;
+			}
+
+			public virtual Elrevia.Eco.UmlRt.IClassifier get_UMLType() {
+				return fRtInfo.BoldType.AsIClassifier();
+			}
+
+			public virtual Elrevia.Eco.ObjectRepresentation.IElementCollection GetAsCollection() {
+				return (GetInternalElement() as Elrevia.Eco.ObjectRepresentation.IElement).GetAsCollection();
+			}
+
+			public virtual Boolean IsEqual(Elrevia.Eco.ObjectRepresentation.IElement Element) {
+				return (GetInternalElement() as Elrevia.Eco.ObjectRepresentation.IElement).IsEqual(Element);
+			}
+
+			public virtual void Assign(Elrevia.Eco.ObjectRepresentation.IElement Element) {
+				(GetInternalElement() as Elrevia.Eco.ObjectRepresentation.IElement).Assign(Element);
+			}
+
+			public virtual Elrevia.Eco.ObjectRepresentation.IElement ConvertTo(Elrevia.Eco.UmlRt.IClassifier Classifier) {
+				return (GetInternalElement() as Elrevia.Eco.ObjectRepresentation.IElement).ConvertTo(Classifier);
+			}
+
+			public virtual Object ConvertToObject(Elrevia.Eco.UmlRt.IClassifier Classifier) {
+				return (GetInternalElement() as Elrevia.Eco.ObjectRepresentation.IElement).ConvertToObject(Classifier);
+			}
+
+			Elrevia.Eco.ObjectRepresentation.ContentType Elrevia.Eco.ObjectRepresentation.IElement.ContentType { get { return get_ContentType(); } }
 
 			public virtual Elrevia.Eco.ObjectRepresentation.IElement CloneValue(Boolean ReadOnly) {
 				// The clone is a free-standing member of the same type, detached from the owning
@@ -120,10 +152,12 @@ namespace Elrevia.Eco.Internal
 			public Elrevia.Eco.ObjectRepresentation.IFeatured get_Owner() {
 				return BoldObjectLocator as Elrevia.Eco.ObjectRepresentation.IFeatured;
 			}
+			Elrevia.Eco.ObjectRepresentation.IFeatured Elrevia.Eco.ObjectRepresentation.IProperty.Owner { get { return get_Owner(); } }
 
 			public Elrevia.Eco.UmlRt.IStructuralFeature get_StructuralFeature() {
 				return fRtInfo as Elrevia.Eco.UmlRt.IStructuralFeature;
 			}
+			Elrevia.Eco.UmlRt.IStructuralFeature Elrevia.Eco.ObjectRepresentation.IProperty.StructuralFeature { get { return get_StructuralFeature(); } }
 
 			public Elrevia.Eco.Internal.BoldElements.TBoldElement GetInternalElement() {
 				// Members are fetched by index, while get_AsObject uses LoopbackIndex; the two
@@ -272,6 +306,7 @@ namespace Elrevia.Eco.Internal
 			public override Elrevia.Eco.ObjectRepresentation.ContentType get_ContentType() {
 				return Elrevia.Eco.ObjectRepresentation.ContentType.Object;
 			}
+			Elrevia.Eco.ObjectRepresentation.ContentType Elrevia.Eco.ObjectRepresentation.IElement.ContentType { get { return get_ContentType(); } }
 
 			/// <summary>
 			/// Reports the UML class of the referenced object instead of the feature's type.
@@ -319,10 +354,12 @@ namespace Elrevia.Eco.Internal
 			public Elrevia.Eco.ObjectRepresentation.IPropertyCollection get_Properties() {
 				return (GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectReference).get_Properties();
 			}
+			Elrevia.Eco.ObjectRepresentation.IPropertyCollection Elrevia.Eco.ObjectRepresentation.IFeatured.Properties { get { return get_Properties(); } }
 
 			public System.Int32 get_Count() {
 				return (GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectReference).get_Count();
 			}
+			System.Int32 Elrevia.Eco.ObjectRepresentation.IObjectContainer.Count { get { return get_Count(); } }
 
 			public void  Clear() {
 				(GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectReference).Clear();
@@ -338,10 +375,12 @@ namespace Elrevia.Eco.Internal
 			public Elrevia.Eco.ObjectRepresentation.IEcoServiceProvider get_ServiceProvider() {
 				return (GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectReference).get_ServiceProvider();
 			}
+			Elrevia.Eco.ObjectRepresentation.IEcoServiceProvider Elrevia.Eco.ObjectRepresentation.IObject.ServiceProvider { get { return get_ServiceProvider(); } }
 
 			public Boolean get_Deleted() {
 				return (GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectReference).get_Deleted();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IObject.Deleted { get { return get_Deleted(); } }
 
 			public void  Delete() {
 				(GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectReference).Delete();
@@ -374,16 +413,19 @@ namespace Elrevia.Eco.Internal
 			{
 				return base.get_Mutable();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.Mutable { get { return get_Mutable(); } }
 			// Forwarder to inherited method
 			public new Boolean get_ReadOnly()
 			{
 				return base.get_ReadOnly();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.ReadOnly { get { return get_ReadOnly(); } }
 			// Forwarder to inherited method
 			public new Boolean get_IsProperty()
 			{
 				return base.get_IsProperty();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.IsProperty { get { return get_IsProperty(); } }
 			// Forwarder to inherited method
 			public new Object get_AsObject()
 			{
@@ -394,6 +436,7 @@ namespace Elrevia.Eco.Internal
 			{
 				base.set_AsObject(Value);
 			}
+			Object Elrevia.Eco.ObjectRepresentation.IElement.AsObject { get { return get_AsObject(); } set { set_AsObject(value); } }
 		}
 
 		/// <summary> This class is decorating a boldobjectlist to the IProperty, IElement and IObject interfaces. Along with the
@@ -436,6 +479,7 @@ namespace Elrevia.Eco.Internal
 			public override Elrevia.Eco.ObjectRepresentation.ContentType get_ContentType() {
 				return Elrevia.Eco.ObjectRepresentation.ContentType.Collection;
 			}
+			Elrevia.Eco.ObjectRepresentation.ContentType Elrevia.Eco.ObjectRepresentation.IElement.ContentType { get { return get_ContentType(); } }
 
 			public override Elrevia.Eco.ObjectRepresentation.IElementCollection GetAsCollection() {
 				// The adapter is itself the collection, so changes made through the result affect
@@ -469,6 +513,8 @@ namespace Elrevia.Eco.Internal
 			public System.Int32 get_Count() {
 				return (GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectList).get_Count();
 			}
+			System.Int32 Elrevia.Eco.ObjectRepresentation.IElementCollection.Count { get { return get_Count(); } }
+			System.Int32 Elrevia.Eco.ObjectRepresentation.IObjectContainer.Count { get { return get_Count(); } }
 
 			public void  Clear() {
 				(GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectList).Clear();
@@ -496,6 +542,7 @@ namespace Elrevia.Eco.Internal
 			public void  set_Item(System.Int32 index, Elrevia.Eco.ObjectRepresentation.IObject Value) {
 				(GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectList).set_Item(index, Value);
 			}
+			Elrevia.Eco.ObjectRepresentation.IObject Elrevia.Eco.ObjectRepresentation.IObjectList.this[System.Int32 index] { get { return get_Item(index); } set { set_Item(index, value); } }
 
 			public Boolean get_RemoveDeletedObjects() {
 				return (GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectList).get_RemoveDeletedObjects();
@@ -504,6 +551,7 @@ namespace Elrevia.Eco.Internal
 			public void  set_RemoveDeletedObjects(Boolean value) {
 				(GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectList).set_RemoveDeletedObjects(value);
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IObjectList.RemoveDeletedObjects { get { return get_RemoveDeletedObjects(); } set { set_RemoveDeletedObjects(value); } }
 
 			public void  Add(Elrevia.Eco.ObjectRepresentation.IObject value) {
 				(GetInternalElement() as Elrevia.Eco.Internal.BoldSystem.TBoldObjectList).IObjectList_Add(value);
@@ -647,16 +695,19 @@ namespace Elrevia.Eco.Internal
 			{
 				return base.get_Mutable();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.Mutable { get { return get_Mutable(); } }
 			// Forwarder to inherited method
 			public new Boolean get_ReadOnly()
 			{
 				return base.get_ReadOnly();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.ReadOnly { get { return get_ReadOnly(); } }
 			// Forwarder to inherited method
 			public new Boolean get_IsProperty()
 			{
 				return base.get_IsProperty();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.IsProperty { get { return get_IsProperty(); } }
 			// Forwarder to inherited method
 			public override Elrevia.Eco.UmlRt.IClassifier get_UMLType()
 			{
@@ -672,6 +723,7 @@ namespace Elrevia.Eco.Internal
 			{
 				base.set_AsObject(Value);
 			}
+			Object Elrevia.Eco.ObjectRepresentation.IElement.AsObject { get { return get_AsObject(); } set { set_AsObject(value); } }
 		}
 	}
 }

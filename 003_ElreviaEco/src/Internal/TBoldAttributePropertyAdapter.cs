@@ -8,9 +8,6 @@ using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Eco.Internal.BoldValueInterfaces;
 using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
 using Elrevia.Eco.Internal.BoldFreeStandingValues;
-using Elrevia.Eco.Internal.BoldSqlSymbols;
-using Elrevia.Eco.Internal.BoldSQLQuery;
-using Elrevia.Eco.Internal.BoldOcl;
 using Elrevia.Eco.Internal.BoldBase;
 using Elrevia.Eco.Internal.BoldUtils;
 using Elrevia.Eco.Ocl;
@@ -65,6 +62,7 @@ namespace Elrevia.Eco.Internal
 			public override Elrevia.Eco.ObjectRepresentation.ContentType get_ContentType() {
 				return Elrevia.Eco.ObjectRepresentation.ContentType.Primitive;
 			}
+			Elrevia.Eco.ObjectRepresentation.ContentType Elrevia.Eco.ObjectRepresentation.IElement.ContentType { get { return get_ContentType(); } }
 
 			public override Elrevia.Eco.ObjectRepresentation.IElementCollection GetAsCollection() {
 				// Wraps the single value into a collection of the attribute type's collection
@@ -141,16 +139,19 @@ namespace Elrevia.Eco.Internal
 			{
 				return base.get_Mutable();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.Mutable { get { return get_Mutable(); } }
 			// Forwarder to inherited method
 			public new Boolean get_ReadOnly()
 			{
 				return base.get_ReadOnly();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.ReadOnly { get { return get_ReadOnly(); } }
 			// Forwarder to inherited method
 			public new Boolean get_IsProperty()
 			{
 				return base.get_IsProperty();
 			}
+			Boolean Elrevia.Eco.ObjectRepresentation.IElement.IsProperty { get { return get_IsProperty(); } }
 			// Forwarder to inherited method
 			public override Elrevia.Eco.UmlRt.IClassifier get_UMLType()
 			{
@@ -166,6 +167,7 @@ namespace Elrevia.Eco.Internal
 			{
 				base.set_AsObject(Value);
 			}
+			Object Elrevia.Eco.ObjectRepresentation.IElement.AsObject { get { return get_AsObject(); } set { set_AsObject(value); } }
 		}
 	}
 }

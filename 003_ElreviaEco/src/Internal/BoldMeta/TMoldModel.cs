@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Elrevia.Eco.Internal.BoldNameExpander;
 using Elrevia.Eco.Internal.BoldTaggedValueSupport;
 using Elrevia.Eco.Internal.BoldUMLTypes;
+using Elrevia.Eco.Internal.BoldDefs;
 using Elrevia.Vcl.Classes;
 using TaggedValues = Elrevia.Eco.Internal.BoldDefaultTaggedValues.Unit;
 
@@ -51,6 +52,15 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		/// <summary>The name the element goes by in expressions: its ExpressionName tag with the name put in.</summary>
 		public string ExpandedExpressionName =>
 			Elrevia.Eco.Internal.BoldNameExpander.Unit.BoldExpandName(this[TaggedValues.TAG_EXPRESSIONNAME], name, TExpansionType.xtExpression, -1);
+
+		/// <summary>The tagged values set on the element, as "tag=value" lines, for the runtime's elements to show.</summary>
+		public TStringList GetAllNonBoldTaggedValues()
+		{
+			TStringList result = new TStringList();
+			foreach (KeyValuePair<string, string> taggedValue in taggedValues)
+				result.Add(taggedValue.Key + "=" + taggedValue.Value);
+			return result;
+		}
 	}
 
 	public class TMoldModel : TMoldElement
@@ -58,6 +68,7 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public readonly TMoldElementList<TMoldClass> Classes = new TMoldElementList<TMoldClass>();
 		public readonly TMoldElementList<TMoldAssociation> Associations = new TMoldElementList<TMoldAssociation>();
 		public bool LoopBackIndexesValid;
+		public string Stereotype = "";
 
 		/// <summary>Owner is the element the model belongs to; a model read on its own has none.</summary>
 		public TMoldModel(TMoldElement Owner, string Name) : base(Name) { }
@@ -77,6 +88,20 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public bool HasVersionedClass => Classes.Exists(moldClass => TaggedValues.TVIsTrue(moldClass[TaggedValues.TAG_VERSIONED]));
 
 		public string RegionDefinitions => this[TaggedValues.TAG_REGIONDEFINITIONS];
+
+		public bool GenerateDefaultRegions => TaggedValues.TVIsTrue(this["GenerateDefaultRegions"]);
+
+		/// <summary>Orders the classes so that each comes after its superclass, the root first; classes keep their order otherwise.</summary>
+		public void EnsureTopSorted()
+		{
+			List<TMoldClass> sorted = new List<TMoldClass>();
+			while (sorted.Count < Classes.Count)
+				foreach (TMoldClass moldClass in Classes)
+					if (!sorted.Contains(moldClass) && (moldClass.SuperClass == null || sorted.Contains(moldClass.SuperClass) || !Classes.Contains(moldClass.SuperClass)))
+						sorted.Add(moldClass);
+			Classes.Clear();
+			Classes.AddRange(sorted);
+		}
 
 		/// <summary>
 		/// Completes a model that was read: an association end declared without its class takes the class the other
@@ -140,6 +165,7 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		}
 
 		public bool Persistent => PersistenceTagged;
+		public bool Versioned => TaggedValues.TVIsTrue(this[TaggedValues.TAG_VERSIONED]);
 
 		/// <summary>The class's locking mode, else its superclass's, else the model's; off when none is given.</summary>
 		public TBoldOptimisticLockingMode EffectiveOptimisticLocking
@@ -231,6 +257,12 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public bool Ordered;
 		public TAggregationKind Aggregation;
 		public TChangeableKind Changeability;
+		public Type BoxedType;
+		public TBoldRoleType RoleType = TBoldRoleType.rtRole;
+		/// <summary>The role of the association's link class that stands for this end; none without a link class.</summary>
+		public TMoldRole LinkRole;
+		public TDeleteAction DeleteAction;
+		public TBoldAssociationEndDefaultRegionMode DefaultRegionMode;
 		public readonly TMoldElementList<TMoldQualifier> Qualifiers = new TMoldElementList<TMoldQualifier>();
 
 		public TMoldRole(TMoldClass MoldClass, string Name) : base(MoldClass, Name) { }
@@ -251,6 +283,20 @@ namespace Elrevia.Eco.Internal.BoldMeta
 			association == null || association.Roles.Count != 2 ? null : association.Roles[association.Roles[0] == this ? 1 : 0];
 
 		public bool Multi => Elrevia.Eco.Internal.BoldUtils.Unit.GetUpperLimitForMultiplicity(Multiplicity) > 1;
+		public bool Mandatory => Elrevia.Eco.Internal.BoldUtils.Unit.GetLowerLimitForMultiplicity(Multiplicity) > 0;
+		public bool QualifiedMulti => Qualifiers.Count > 0 && Multi;
+		public bool HasLinkRole => LinkRole != null;
+		public bool EffectiveEmbedded => TaggedValues.TVIsTrue(this[TaggedValues.TAG_EMBED]);
+		public bool EffectiveOrdered => Ordered;
+
+		/// <summary>Unless given, a composite's parts go with it: its end cascades, the others allow the deletion.</summary>
+		public TDeleteAction EffectiveDeleteAction =>
+			DeleteAction != TDeleteAction.daDefault ? DeleteAction : Aggregation == TAggregationKind.akComposite ? TDeleteAction.daCascade : TDeleteAction.daAllow;
+
+		/// <summary>Unless given, a composite's end cascades its regions, the others add none.</summary>
+		public TBoldAssociationEndDefaultRegionMode EffectiveDefaultRegionMode =>
+			DefaultRegionMode != TBoldAssociationEndDefaultRegionMode.aedrmDefault ? DefaultRegionMode
+			: Aggregation == TAggregationKind.akComposite ? TBoldAssociationEndDefaultRegionMode.aedrmCascade : TBoldAssociationEndDefaultRegionMode.aedrmNone;
 		public override bool Derived => association != null && association.Derived;
 		public override bool EffectivePersistent => association != null && association.EffectivePersistent;
 	}
@@ -259,6 +305,8 @@ namespace Elrevia.Eco.Internal.BoldMeta
 	{
 		readonly TMoldModel model;
 		public TMoldClass LinkClass;
+		public string Stereotype = "";
+		public TBoldEvolutionState EvolutionState;
 		public readonly TMoldElementList<TMoldRole> Roles = new TMoldElementList<TMoldRole>();
 
 		public TMoldAssociation(TMoldModel Model, string Name) : base(Name)

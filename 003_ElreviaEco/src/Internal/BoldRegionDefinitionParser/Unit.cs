@@ -4,7 +4,6 @@ using Elrevia.Vcl;
 using Elrevia.Eco.Persistence;
 using Elrevia.Eco.Internal;
 using Elrevia.Vcl.Classes;
-using Elrevia.Eco.Handles;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 namespace Elrevia.Eco.Internal.BoldRegionDefinitionParser{

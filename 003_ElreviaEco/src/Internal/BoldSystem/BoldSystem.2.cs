@@ -98,7 +98,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
     internal abstract partial class DerivedMemberDeriver : AbstractDeriver
     {
-        protected internal override void DoNotifyOutOfDate()
+        protected override void DoNotifyOutOfDate()
         {
             a.e();
         }
@@ -904,6 +904,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
             IElement Element = ProxedMember as IElement;
             return Element.UmlType.ObjectType;
         }
+        Type IBoldValue.BoxedType { get { return get_BoxedType(); } }
 
         public TBoldValuePersistenceState get_BoldPersistenceState()
         {
@@ -914,6 +915,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         {
             ProxedMember.SetBoldPersistenceState(Value);
         }
+        TBoldValuePersistenceState IBoldValue.BoldPersistenceState { get { return get_BoldPersistenceState(); } set { set_BoldPersistenceState(value); } }
 
         internal TBoldMember GetProxedMember()
         {
@@ -927,6 +929,12 @@ namespace Elrevia.Eco.Internal.BoldSystem
         {
             return ProxedMember.GetController();
         }
+
+        public virtual object get_BoxedContent() { return null; }
+
+        public virtual void set_BoxedContent(object Value) { }
+
+        object IBoldValue.BoxedContent { get { return get_BoxedContent(); } set { set_BoxedContent(value); } }
 
         protected internal virtual void AssignContentValue(IBoldValue Source)
         {

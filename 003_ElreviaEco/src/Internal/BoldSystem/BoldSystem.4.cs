@@ -11,7 +11,6 @@ using Elrevia.Eco.Internal.BoldElements;
 using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldNetStringList;
 using Elrevia.Eco.Internal.BoldPMappers;
-using Elrevia.Eco.Internal.BoldPMappersDefault;
 using Elrevia.Eco.Internal.BoldStreams;
 using Elrevia.Eco.Internal.BoldSystemRT;
 using Elrevia.Eco.Internal.BoldTaggedValueSupport;
@@ -146,6 +145,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
                                     return Member[Mode];
 				return null;
         }
+		IBoldValue IBoldObjectContents.this[int I] { get { return get_ValueByIndex(I); } }
 
 		public int TimeStamp
 		{
@@ -279,16 +279,14 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 	internal class TBoldAttribute_Proxy : TBoldMember_Proxy
 	{
-        public override object BoxedContent
+        public override object get_BoxedContent()
 		{
-			get
-			{
-				return this.ProxedAttribute.GetBoxedContent();
-			}
-			set
-			{
-				this.ProxedAttribute.SetBoxedContent(value);
-			}
+			return this.ProxedAttribute.GetBoxedContent();
+		}
+
+        public override void set_BoxedContent(object value)
+		{
+			this.ProxedAttribute.SetBoxedContent(value);
 		}
 
         protected internal TBoldAttribute ProxedAttribute

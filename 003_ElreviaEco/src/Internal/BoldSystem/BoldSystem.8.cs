@@ -39,7 +39,7 @@ namespace Elrevia.Eco.Internal.BoldSystem {
         /// throws.
         /// </summary>
         public virtual TBoldMember AtTime(int Time) {
-            throw new BoldDefs.EBoldInternal(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(BORepresentationConst.Unit), "Elrevia.Eco.Internal.BORepresentationConst:sAtTimeNotHandled"), new object[]{TBoldAbstractController.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as qx)}, default(BoldDefs.agc));
+            throw new BoldDefs.EBoldInternal(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(BORepresentationConst.Unit), "Elrevia.Eco.Internal.BORepresentationConst:sAtTimeNotHandled"), new object[]{TBoldAbstractController.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as qn)}, default(BoldDefs.afv));
         }
         public override BoldElements.TBoldElement GetElement(int index) {
             TBoldObjectLocator tempLocator1 = this.GetLocator(index);
@@ -273,7 +273,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
             if (!this.LocatorList.HasMembersIndex) if ((this.OwningObjectList.BoldRoleRTInfo != null) && this.OwningObjectList.BoldRoleRTInfo.IsQualified) {
                 this.OwningObjectList.EnsureContentsCurrent();
                 this.LocatorList.InitMembersIndex(this.OwningObjectList, this.OwningObjectList.BoldRoleRTInfo.InternalQualifiers as Elrevia.Eco.UmlRt.IStructuralFeatureCollection);
-            } else throw new BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(BORepresentationConst.Unit), "Elrevia.Eco.Internal.BORepresentationConst:sRoleNotQualified"), new object[]{Elrevia.Eco.Internal.BoldSystem.TBoldAbstractController.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as ra), "GetLocatorByQualifiersAndSubscribe"}, default(BoldDefs.agc));
+            } else throw new BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(BORepresentationConst.Unit), "Elrevia.Eco.Internal.BORepresentationConst:sRoleNotQualified"), new object[]{Elrevia.Eco.Internal.BoldSystem.TBoldAbstractController.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as ra), "GetLocatorByQualifiersAndSubscribe"}, default(BoldDefs.afv));
             return temp4775.GetLocatorByAttributesAndSubscribe(MemberList, SubscriberBlock);
         }
         public override bool IncludesLocator(BoldSystem.TBoldObjectLocator Locator)

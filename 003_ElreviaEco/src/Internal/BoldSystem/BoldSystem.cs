@@ -183,7 +183,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			}
 		}
 		
-		[IndexerName("EmbeddedSingleLinks")]
+		// One indexer name serves the class (C# wants one), the feature and name lookups being the others.
 		[Browsable(false)]
 		public TBoldObjectLocator this[int EmbeddedIndex]
 		{
@@ -263,7 +263,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		public IElement ConvertTo(IClassifier Classifier)
 		{
 			IElement Result = null;
-			if (Classifier.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.List) {
+			if (Classifier.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Collection) {
 				TBoldElementTypeInfo BoldType = (Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier as object) as TBoldListTypeInfo).ListElementTypeInfo;
 				if (this.ExactBoldType.BoldIsA(BoldType)) {
 					TBoldObjectList List = new TBoldObjectList(BoldType, 0);
@@ -579,7 +579,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// <summary>
 		/// Each locator registers itself in the system's locator collection on construction.
 		/// </summary>
-		internal TBoldObjectLocator( TBoldSystem BoldSystem , Elrevia.Eco.Internal.BoldId.TBoldObjectId BoldObjectID , [In] TBoldLocatorIdMarker Marker = default(TBoldLocatorIdMarker) )
+		internal TBoldObjectLocator( TBoldSystem BoldSystem , Elrevia.Eco.Internal.BoldId.TBoldObjectId BoldObjectID , [In] TBoldSystemMarkerA Marker = default(TBoldSystemMarkerA) )
 		{
 			_BoldSystem = BoldSystem;
 			_BoldObjectID = BoldObjectID;
@@ -590,7 +590,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// Builds an internal, non-storable id from the class index, so FetchBoldObject will refuse
 		/// to load it.
 		/// </summary>
-		internal TBoldObjectLocator( TBoldSystem BoldSystem , int TopSortedIndex , bool Exact , [In] TBoldLocatorClassIdMarker Marker = default(TBoldLocatorClassIdMarker) )
+		internal TBoldObjectLocator( TBoldSystem BoldSystem , int TopSortedIndex , bool Exact , [In] TBoldSystemMarkerB Marker = default(TBoldSystemMarkerB) )
 		{
 			_BoldSystem = BoldSystem;
 			_BoldObjectID = new Elrevia.Eco.Internal.BoldId.TBoldInternalObjectId(
@@ -760,6 +760,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		{
 			return base.Count;
 		}
+		int IConstraintCollection.Count { get { return get_Count(); } }
 		#endregion
 
 		#region Methods

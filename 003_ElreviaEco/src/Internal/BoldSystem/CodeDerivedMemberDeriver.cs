@@ -21,7 +21,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 
 		#region Methods
-		public override void DoDeriveAndSubscribe(bool subscribe)
+		protected override void DoDeriveAndSubscribe(bool subscribe)
 		{
 			a.b(base.ReevaluateSubscriber, base.ResubscribeSubscriber);
 		}

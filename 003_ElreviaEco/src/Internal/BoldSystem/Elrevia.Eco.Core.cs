@@ -67,7 +67,7 @@ namespace Elrevia.Eco.Internal.BoldSystem {
                 var listClass = (listTypeInfo.ListClass as TBoldObjectList.qm);
                 // Every slot is replaced with a fresh list made by that element's ListClass, so
                 // the lists carried over above do not survive construction.
-                awl[i] = (listClass.__nd581abe025206389539c300b(System, listTypeInfo, default(agc))) as TBoldObjectList;
+                awl[i] = (listClass.__nd581abe025206389539c300b(System, listTypeInfo, default(TBoldSystemMarkerC))) as TBoldObjectList;
             }
         }
 

@@ -32,7 +32,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
       }
       else
         Value = null;
-      Result = (BoldType.SystemTypeInfo as TBoldSystemTypeInfo).VariableFactoryService.CreateConstant(UMLType.CollectionType, (object)Value) as Elrevia.Eco.ObjectRepresentation.IElementCollection;
+      Result = (BoldType.SystemTypeInfo as TBoldSystemTypeInfo).VariableFactoryService.CreateConstant(get_UMLType().CollectionType, (object)Value) as Elrevia.Eco.ObjectRepresentation.IElementCollection;
       return (Elrevia.Eco.ObjectRepresentation.IElementCollection)Result;
     }
 
@@ -42,6 +42,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
       Result = ContentType.Primitive;
       return Result;
     }
+    ContentType IElement.ContentType { get { return get_ContentType(); } }
 
     [CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
@@ -96,7 +97,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
     #region TBoldAttribute delegations
     /// <summary>
-    /// Interface version of this.UMLType.
+    /// Interface version of this.get_UMLType().
     /// </summary>
     IDataType IPrimitive.UmlDataType
     {
@@ -276,7 +277,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
       // marker.
       EnsureNotNull();
       // Array content is cloned on the way out so callers cannot mutate the stored array in place.
-      if (UMLType.ObjectType.IsArray)
+      if (get_UMLType().ObjectType.IsArray)
         return ((Array)Content).Clone();
       else
         return Content;
@@ -301,7 +302,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
           PreChange();
           // Arrays are cloned on the way in so later changes to the caller's array cannot alter
           // the stored content without a change notification.
-          if (UMLType.ObjectType.IsArray)
+          if (get_UMLType().ObjectType.IsArray)
             Content = ((Array)Value).Clone();
           else
             Content = Value;
@@ -441,10 +442,10 @@ namespace Elrevia.Eco.Internal.BoldSystem
       object Result=null;
       // Conversion is allowed only when this attribute's type conforms to the target classifier;
       // otherwise EBoldBadConvertion names both types.
-      if (this.UMLType.EcoClassifier.ConformsTo(Classifier))
+      if (this.get_UMLType().EcoClassifier.ConformsTo(Classifier))
         Result = (object)((TBoldAttributeTypeInfo)(BoldType)).ConvertElementTo(this, Classifier);
       else
-        throw new EBoldBadConvertion(((string)(Elrevia.Eco.Internal.BORepresentationConst.Unit.sCannotConvert)), (object[])(new Object[]{((IModelElement)(UMLType)).Name, ((IModelElement)(Classifier)).Name}), 0);
+        throw new EBoldBadConvertion(((string)(Elrevia.Eco.Internal.BORepresentationConst.Unit.sCannotConvert)), (object[])(new Object[]{((IModelElement)(get_UMLType())).Name, ((IModelElement)(Classifier)).Name}), 0);
       return Result;
     }
     #endregion

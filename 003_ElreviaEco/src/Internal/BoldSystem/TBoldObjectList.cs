@@ -56,14 +56,14 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// is read.
         /// </summary>
         public bool Contains(Elrevia.Eco.ObjectRepresentation.IElement value) {
-            return (value.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.OclObject && this.IObjectList_Contains(value as Elrevia.Eco.ObjectRepresentation.IObject));
+            return (value.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.Object && this.IObjectList_Contains(value as Elrevia.Eco.ObjectRepresentation.IObject));
         }
 
         /// <summary>
         /// Null or non-object values return -1 rather than throwing.
         /// </summary>
         public int IElementCollection_IndexOf(Elrevia.Eco.ObjectRepresentation.IElement value) {
-            if (value != null && value.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.OclObject)
+            if (value != null && value.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.Object)
                 return this.IObjectList_IndexOf(value as Elrevia.Eco.ObjectRepresentation.IObject);
             else
                 return -1;
@@ -82,19 +82,23 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// Non-object elements are ignored instead of raising an error.
         /// </summary>
         public void Remove(Elrevia.Eco.ObjectRepresentation.IElement value) {
-            if (value.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.OclObject)
+            if (value.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.Object)
                 this.IObjectList_Remove(value as Elrevia.Eco.ObjectRepresentation.IObject);
         }
 
         Elrevia.Eco.UmlRt.ICollectionType Eco.ObjectRepresentation.IElementCollection.UmlCollectionType => (TBoldListTypeInfo)BoldType as ICollectionType;
 
         public int get_Count() => base.Count;
+        int IElementCollection.Count { get { return get_Count(); } }
+        int IObjectContainer.Count { get { return get_Count(); } }
 
         public Elrevia.Eco.UmlRt.IClass get_UmlClass() => (BoldType as TBoldListTypeInfo).ListElementTypeInfo as TBoldClassTypeInfo as IClass;
+        Elrevia.Eco.UmlRt.IClass IObjectContainer.UmlClass { get { return get_UmlClass(); } }
 
         public Elrevia.Eco.ObjectRepresentation.IObject get_Item(int index) => (object)get_Locators(index) as Elrevia.Eco.ObjectRepresentation.IObject;
 
         public void set_Item(int index, Elrevia.Eco.ObjectRepresentation.IObject Value) => SetLocatorAt(index, TBoldSystemUtils.LocatorForIObject(Value));
+        Elrevia.Eco.ObjectRepresentation.IObject IObjectList.this[int index] { get { return get_Item(index); } set { set_Item(index, value); } }
 
         /// <summary>
         /// RemoveDeletedObjects is another name for SubscribeToObjectsInList, with the same
@@ -103,6 +107,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         public bool get_RemoveDeletedObjects() => SubscribeToObjectsInList;
 
         public void set_RemoveDeletedObjects(bool value) => SubscribeToObjectsInList = value;
+        bool IObjectList.RemoveDeletedObjects { get { return get_RemoveDeletedObjects(); } set { set_RemoveDeletedObjects(value); } }
 
         public void IObjectList_Add(Elrevia.Eco.ObjectRepresentation.IObject value) => AddLocator(TBoldSystemUtils.LocatorForIObject(value));
 
@@ -139,7 +144,8 @@ namespace Elrevia.Eco.Internal.BoldSystem
                 this[0].BoldSystem.FetchLinksWithObjects(this as Elrevia.Eco.ObjectRepresentation.IObjectList, MemberName);
         }
 
-        public override ContentType get_ContentType() => ContentType.OclCollection;
+        public override ContentType get_ContentType() => ContentType.Collection;
+        ContentType IElement.ContentType { get { return get_ContentType(); } }
 
         /// <summary>
         /// Two lists are equal only when both are object lists with the same count and equal
@@ -166,7 +172,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// </summary>
         public override Elrevia.Eco.ObjectRepresentation.IElement ConvertTo(Elrevia.Eco.UmlRt.IClassifier Classifier) {
             IElement Result = null;
-            if (Classifier.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.ctCollection) {
+            if (Classifier.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Collection) {
                 TBoldElementTypeInfo TempElementType;
                 TempElementType = ((TBoldListTypeInfo)Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier)).ListElementTypeInfo;
                 if (((TBoldClassTypeInfo)BoldType).BoldIsA(TempElementType)) {
@@ -220,6 +226,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
             while (base.Count > i)
                 this.RemoveAt(base.Count - 1);
         }
+        object IElement.AsObject { get { return get_AsObject(); } set { set_AsObject(value); } }
 
         /// <summary>
         /// Without at-time support the list itself is returned for every version.
@@ -391,7 +398,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         }
 
         internal void EnsureIsObject(Elrevia.Eco.ObjectRepresentation.IElement Element) {
-            if (Element.ContentType != Elrevia.Eco.ObjectRepresentation.ContentType.OclObject)
+            if (Element.ContentType != Elrevia.Eco.ObjectRepresentation.ContentType.Object)
                 throw new EcoException(Elrevia.Eco.Internal.BORepresentationConst.Unit.@sElementNotObject);
         }
 
@@ -509,7 +516,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// The list is bound to the system. Merge mode is set again after InitializeMember, so it
         /// holds whatever the controller setup did.
         /// </summary>
-        public TBoldObjectList(TBoldSystem System, TBoldListTypeInfo ListTypeInfo, [System.Runtime.InteropServices.In] agc DelayedFetch = default(agc))
+        public TBoldObjectList(TBoldSystem System, TBoldListTypeInfo ListTypeInfo, [System.Runtime.InteropServices.In] TBoldSystemMarkerC DelayedFetch = default(TBoldSystemMarkerC))
             : base(System, false) {
             InitializeMember(ListTypeInfo);
             DuplicateMode = TBoldListDupMode.bldmMerge;
@@ -529,10 +536,13 @@ namespace Elrevia.Eco.Internal.BoldSystem
         public void SubscribeToValue(ISubscriber subscriber) => base.SubscribeToValue(subscriber);
 
         public bool get_Mutable() => base.get_Mutable();
+        bool IElement.Mutable { get { return get_Mutable(); } }
 
         public bool get_ReadOnly() => base.get_ReadOnly();
+        bool IElement.ReadOnly { get { return get_ReadOnly(); } }
 
         public bool get_IsProperty() => base.get_IsProperty();
+        bool IElement.IsProperty { get { return get_IsProperty(); } }
 
         public override Elrevia.Eco.UmlRt.IClassifier get_UMLType() => base.get_UMLType();
 

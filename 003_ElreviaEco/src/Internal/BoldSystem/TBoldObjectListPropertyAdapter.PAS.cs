@@ -12,7 +12,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	{
 		public override Elrevia.Eco.ObjectRepresentation.ContentType get_ContentType()
 		{
-			return Elrevia.Eco.ObjectRepresentation.ContentType.ctObjectList;
+			return Elrevia.Eco.ObjectRepresentation.ContentType.Collection;
 		}
 		public override Elrevia.Eco.ObjectRepresentation.IElementCollection GetAsCollection()
 		{

@@ -58,6 +58,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			result = (Locator != null) ? 1 : 0;
 			return result;
 		}
+		int IObjectContainer.Count { get { return get_Count(); } }
 
 		IClass IObjectContainer.UmlClass
 		{
@@ -76,6 +77,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			result = (BoldObject != null) ? Locator.get_Deleted() : false;
 			return result;
 		}
+		bool IObject.Deleted { get { return get_Deleted(); } }
 
 		public void Delete()
 		{
@@ -87,6 +89,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			return (Locator != null) ? Locator.BoldSystem as IEcoServiceProvider : BoldSystem as IEcoServiceProvider;
 		}
+		IEcoServiceProvider IObject.ServiceProvider { get { return get_ServiceProvider(); } }
 
 		/// <summary>
 		/// Throws when no object is referenced; the locator itself serves as the property
@@ -100,6 +103,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			} // end if
 			return Locator as IPropertyCollection;
 		}
+		IPropertyCollection IFeatured.Properties { get { return get_Properties(); } }
 
 		public override ContentType get_ContentType()
 		{
@@ -107,6 +111,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			result = ContentType.Object;
 			return result;
 		}
+		ContentType IElement.ContentType { get { return get_ContentType(); } }
 
 		/// <summary>
 		/// An empty reference equals any object element whose container holds nothing.
@@ -132,7 +137,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			IElement result = null;
 			TBoldElementTypeInfo elementTypeInfo;
-			if (Classifier.ClassifierType == ClassifierType.clList)
+			if (Classifier.ClassifierType == ClassifierType.Collection)
 			{
 				elementTypeInfo = ((TBoldListTypeInfo)BoldBase.Unit.ObjectForInterface(Classifier)).ListElementTypeInfo;
 				if (((TBoldClassTypeInfo)(object)BoldType).BoldIsA(elementTypeInfo))
@@ -145,7 +150,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 				} // end if
 			}
 			else 
-				if (Classifier.ClassifierType == ClassifierType.clClass)
+				if (Classifier.ClassifierType == ClassifierType.Class)
 				{
 					elementTypeInfo = (TBoldElementTypeInfo)BoldBase.Unit.ObjectForInterface(Classifier);
 					if (((TBoldClassTypeInfo)(object)BoldType).BoldIsA(elementTypeInfo))
@@ -605,16 +610,19 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			return base.get_Mutable();
 		}
+		bool IElement.Mutable { get { return get_Mutable(); } }
 
 		public bool get_ReadOnly()
 		{
 			return base.get_ReadOnly();
 		}
+		bool IElement.ReadOnly { get { return get_ReadOnly(); } }
 
 		public bool get_IsProperty()
 		{
 			return base.get_IsProperty();
 		}
+		bool IElement.IsProperty { get { return get_IsProperty(); } }
 
 		public override object get_AsObject()
 		{
@@ -625,6 +633,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			base.set_AsObject(Value);
 		}
+		object IElement.AsObject { get { return get_AsObject(); } set { set_AsObject(value); } }
 
 		/// <summary>
 		/// Copies the old link's ids into u; for a pair list the second ids go to v in the same

@@ -12,12 +12,10 @@ using System.Collections.Specialized;
 using Elrevia.Eco.Internal.BoldCondition;
 using Elrevia.Eco.Internal.BoldFreeStandingValues;
 using Elrevia.Eco.Internal.BoldBase;
-using Elrevia.Eco.Internal.BoldOptimisticLockingSupport;
 using Elrevia.Eco.Internal.BoldElements;
 using Elrevia.Eco.Internal.BoldLinks;
 using Elrevia.Eco.Internal.BoldUndoHandler;
 using Elrevia.Eco.Internal.BoldSystemOldValuehandler;
-using Elrevia.Eco.Internal.BoldSystemPersistenceHandler;
 using Elrevia.Eco.UmlRt;
 using Elrevia.Eco.ObjectImplementation;
 using Elrevia.Eco.Internal.BoldUndoInterfaces;
@@ -73,13 +71,13 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			bool result = false;
 			// EnsuredBoldObject may load the owner. An owner of list type reports false, and any
 			// other owner type trips the assertion and also reports false.
-			if (prop.Owner.ContentType == ContentType.EObject)
+			if (prop.Owner.ContentType == ContentType.Object)
 			{
 				TBoldObject boldObject = (prop.Owner as IInternalObjectAccess).GetInternalLocator().EnsuredBoldObject;
 				int index = prop.StructuralFeature.EcoStructuralFeature.IndexInAllStructuralFeatures;
 				result = boldObject.get_BoldMembers(index).BoldDirty;
 			}
-			else if (prop.Owner.ContentType != ContentType.EObjectList)
+			else if (prop.Owner.ContentType != ContentType.Collection)
 				System.Diagnostics.Debug.Assert(false, @"Property owner should be an EObject or an EObjectList");
 			return result;
 		}
@@ -129,7 +127,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// <summary>Reports that a running system cannot be validated.</summary>
 		/// <returns><see langword="true" /></returns>
 		/// <param name="ModelErrors">StringList that will hold any problems</param>
-		public bool ValidateModel(StringCollection ModelErrors)
+		public bool ValidateModel(StringCollection ModelErrors, Elrevia.Eco.Persistence.Configuration.SqlDatabaseConfig SqlDatabaseConfig)
 		{
 			// Always returns true and always adds exactly one message to ModelErrors.
 			bool result = true;

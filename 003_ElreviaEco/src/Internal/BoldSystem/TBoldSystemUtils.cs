@@ -1,5 +1,6 @@
 namespace Elrevia.Eco.Internal.BoldSystem
 {
+    using Elrevia.Delphi;
     using Elrevia.Delphi.System;
     using Elrevia.Eco.Internal.BoldId;
     using Elrevia.Eco.ObjectRepresentation;

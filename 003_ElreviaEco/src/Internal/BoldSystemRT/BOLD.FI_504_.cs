@@ -164,7 +164,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		}
 		internal void InstallDefaultConverters()
 		{
-			InstallConverter("System.Int32", "System.Double", new ElementConverter(Unit.a));
+			InstallConverter("System.Int32", "System.Double", new ElementConverter(Unit.IntegerElementToFloat));
 		}
 		/// <summary>
 		/// Created on first use and cached until ReleaseEvaluator or Dispose; throws if no
@@ -228,7 +228,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 					// Associations are processed only after every class is wrapped, since role
 					// info links existing class type infos.
 					for (x = 0, z_2 = moldModel.Associations.Count - 1; x <= z_2; x++)
-						TBoldRoleRTInfo.a(TBoldRoleRTInfo.pk.brr, this, moldModel.Associations[x]);
+						TBoldRoleRTInfo.InitializeAssociationRoles(TBoldRoleRTInfo.TBoldRoleRTInfoClass.Instance, this, moldModel.Associations[x]);
 				}
 				// Multiplicity constraints are added only when the model's tagged value enables
 				// them, and only after associations exist.

@@ -18,7 +18,6 @@ using Elrevia.Eco.Internal.BoldBase;
 using Elrevia.Eco.Internal.BoldLogHandler;
 using Elrevia.Eco.Internal.BoldDefaultStreamNames;
 using Elrevia.Eco.Internal.BoldIndex;
-using Elrevia.Eco.Internal.BoldOcl;
 using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Vcl.SysConst;
 namespace Elrevia.Eco.Internal.BoldSystemRT
@@ -343,7 +342,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 				object[] args = new object[2];
 				args[0] = association.name;
 				args[1] = association.Roles [0].name;
-				typeInfo.a(message, args);
+				typeInfo.LogError(message, args);
 			}
 			else
 				if (association.Roles [1].MoldClass == null)
@@ -353,7 +352,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 				object[] args = new object[2];
 				args[0] = association.name;
 				args[1] = association.Roles [1].name;
-				typeInfo.a(message, args);
+				typeInfo.LogError(message, args);
 			}
 			else
 			{
@@ -445,7 +444,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		/// An empty qualifier list leaves fQualifiers null. Names are resolved on the other end's
 		/// class, so that class must already be set.
 		/// </summary>
-		internal void InitializeQualifiers(TMoldQualifierList qualifiers)
+		internal void InitializeQualifiers(TMoldElementList<TMoldQualifier> qualifiers)
 		{
 			if (qualifiers.Count > 0)
 			{
@@ -541,6 +540,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		{
 			return GetElementFlag(FlagNavigable);
 		}
+		bool IAssociationEnd.IsNavigable { get { return get_IsNavigable(); } }
 		protected internal override bool IsSame(IModelElement Value)
 		{
 			return base.IsSame(Value);
@@ -549,6 +549,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		{
 			return base.get_Name();
 		}
+		System.String IModelElement.Name { get { return get_Name(); } }
 		protected internal IConstraintCollection get_Constraints()
 		{
 			return base.get_Constraints();
@@ -564,6 +565,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		{
 			return base.get_OwnerScope();
 		}
+		ScopeKind IFeature.OwnerScope { get { return get_OwnerScope(); } }
 		VisibilityKind IFeature.Visibility
 		{
 			get
@@ -573,12 +575,14 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		}
 		public override FeatureType get_FeatureType()
 		{
-			return FeatureType.ftRoleDef;
+			return FeatureType.AssociationEnd;
 		}
+		FeatureType IFeature.FeatureType { get { return get_FeatureType(); } }
 		public IClassifier get_Owner()
 		{
 			return base.get_Owner();
 		}
+		IClassifier IFeature.Owner { get { return get_Owner(); } }
 		protected internal override ChangeableKind get_Changeability()
 		{
 			return base.get_Changeability();
@@ -587,48 +591,57 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		{
 			return base.get_EcoStructuralFeature();
 		}
+		IEcoStructuralFeature IStructuralFeature.EcoStructuralFeature { get { return get_EcoStructuralFeature(); } }
 		public int get_IndexInAllStructuralFeatures()
 		{
 			return base.get_IndexInAllStructuralFeatures();
 		}
+		int IEcoStructuralFeature.IndexInAllStructuralFeatures { get { return get_IndexInAllStructuralFeatures(); } }
 		public bool get_IsStoredInObject()
 		{
 			return base.IsStoredInObject;
 		}
+		bool IEcoStructuralFeature.IsStoredInObject { get { return get_IsStoredInObject(); } }
 		public bool get_Persistent()
 		{
 			return base.Persistent;
 		}
+		bool IEcoStructuralFeature.Persistent { get { return get_Persistent(); } }
 		public bool get_IsDerived()
 		{
 			return base.IsDerived;
 		}
+		bool IEcoStructuralFeature.IsDerived { get { return get_IsDerived(); } }
 		public bool get_IsReverseDerived()
 		{
 			return base.IsReverseDerived;
 		}
+		bool IEcoStructuralFeature.IsReverseDerived { get { return get_IsReverseDerived(); } }
 		public bool get_IsDelayedFetch()
 		{
 			return base.get_IsDelayedFetch();
 		}
+		bool IEcoStructuralFeature.IsDelayedFetch { get { return get_IsDelayedFetch(); } }
 		public IEcoAssociationEnd get_EcoAssociationEnd()
 		{
 			return this as IEcoAssociationEnd;
 		}
+		IEcoAssociationEnd IAssociationEnd.EcoAssociationEnd { get { return get_EcoAssociationEnd(); } }
 		public AssociationEndKind get_AssociationEndKind()
 		{
 			switch (RoleType)
 			{
 				case TBoldRoleType.rtRole:
-					return AssociationEndKind.aekRef;
+					return AssociationEndKind.Normal;
 				case TBoldRoleType.rtLinkRole:
-					return AssociationEndKind.aekLinkEnd;
+					return AssociationEndKind.InnerLink;
 				case TBoldRoleType.rtInnerLinkRole:
-					return AssociationEndKind.aekLinkObject;
+					return AssociationEndKind.ToLinkObject;
 			}
 			// Any role type outside the three handled here raises an exception.
 			throw new Elrevia.Eco.Internal.BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.RTModelConst.Unit), "Elrevia.Eco.Internal.RTModelConst:sUnknownRoleType"));
 		}
+		AssociationEndKind IAssociationEnd.AssociationEndKind { get { return get_AssociationEndKind(); } }
 		AggregationKind IAssociationEnd.Aggregation
 		{
 			get
@@ -636,11 +649,11 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 				switch (InternalAggregation)
 				{
 					case TAggregationKind.akNone:
-						return AggregationKind.akNone;
+						return AggregationKind.None;
 					case TAggregationKind.akAggregate:
-						return AggregationKind.akAggregation;
+						return AggregationKind.Aggregate;
 					case TAggregationKind.akComposite:
-						return AggregationKind.akComposition;
+						return AggregationKind.Composite;
 					default:
 						throw new System.Exception(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.RTModelConst.Unit), "Elrevia.Eco.Internal.RTModelConst:sUnknownAggregationKind"));
 				}
@@ -659,19 +672,22 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		{
 			return (ClassTypeInfoOfOtherEnd as IClass);
 		}
+		IClass IEcoAssociationEnd.Class { get { return get_Class_(); } }
 		public OrderingKind get_Ordering()
 		{
 			if (IsOrdered)
-				return OrderingKind.okOrdered;
+				return OrderingKind.Ordered;
 			else
-				return OrderingKind.okUnordered;
+				return OrderingKind.Unordered;
 		}
+		OrderingKind IAssociationEnd.Ordering { get { return get_Ordering(); } }
 		public IAssociationEnd get_OtherEnd()
 		{
 			// For an indirect role, this is the link role set during initialization, not the main
 			// role at the far class.
 			return (RoleRTInfoOfOtherEnd as IAssociationEnd);
 		}
+		IAssociationEnd IAssociationEnd.OtherEnd { get { return get_OtherEnd(); } }
 		#pragma warning restore 1591
 
 		#region Dynamic classsupport
@@ -753,15 +769,18 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		{
 			return fQualifier.ExpressionName;
 		}
+		System.String IModelElement.Name { get { return get_Name(); } }
 		public IConstraintCollection get_Constraints()
 		{
 			return fQualifier.get_Constraints();
 		}
+		IConstraintCollection IModelElement.Constraints { get { return get_Constraints(); } }
 		public ITaggedValueCollection get_TaggedValues()
 		{
 			// Qualifiers always report an empty tagged value collection.
 			return new TBoldTaggedValueCollectionAdapter(null) as ITaggedValueCollection;
 		}
+		ITaggedValueCollection IModelElement.TaggedValues { get { return get_TaggedValues(); } }
 		/// <summary>
 		/// A role qualifier's type is the class at that role's other end, and an attribute
 		/// qualifier's type is its attribute type. Any other member kind raises an exception.
@@ -783,6 +802,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 				throw Elrevia.Vcl.SysUtils.ExceptionHelper.CreateFmt(exceptionClass, format, args);
 			}
 		}
+		IClassifier IQualifier.Type { get { return get_Type_(); } }
 		public TBoldQualifierAdapter(TBoldMemberRTInfo Qualifier)
 		{
 			fQualifier = Qualifier;

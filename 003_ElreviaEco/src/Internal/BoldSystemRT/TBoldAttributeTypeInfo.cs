@@ -3,7 +3,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT {
     using Elrevia.Eco.ObjectRepresentation;
     using Elrevia.Eco.UmlRt;
 
-    public abstract partial class TBoldAttributeTypeInfo : TBoldMemberTypeInfo, Elrevia.Eco.UmlRt.IModelElement, Elrevia.Eco.UmlRt.IClassifier, Elrevia.Eco.UmlRt.IEcoClassifier, IDataType {
+    public partial class TBoldAttributeTypeInfo : TBoldMemberTypeInfo, Elrevia.Eco.UmlRt.IModelElement, Elrevia.Eco.UmlRt.IClassifier, Elrevia.Eco.UmlRt.IEcoClassifier, IDataType {
         /// <summary>
         /// A new empty collection is made on every call; nothing added to it is kept.
         /// </summary>
@@ -168,7 +168,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT {
         public object ConvertElementTo(IElement Element, IClassifier Classifier) {
             object Result = null;
             if (object.Equals(Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier as object), this)) Result = Element.AsObject;
-            else if (Classifier.ClassifierType == ClassifierType.ctCollectionType) Result = ((Elrevia.Eco.ObjectRepresentation.IElement)Element.GetAsCollection()).AsObject;
+            else if (Classifier.ClassifierType == ClassifierType.Collection) Result = ((Elrevia.Eco.ObjectRepresentation.IElement)Element.GetAsCollection()).AsObject;
             else {
                 {
                     Elrevia.Eco.Internal.BoldSystemRT.TConverterEntry Converter;
@@ -243,7 +243,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT {
 
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliant(false)]
-        public class pd : Elrevia.Eco.Internal.BoldSystemRT.TBoldMemberTypeInfo.pc {
+        public partial class pd : Elrevia.Eco.Internal.BoldSystemRT.TBoldMemberTypeInfo.pc {
             public pd() {
                 this.FInstanceTypeHandle = typeof(global::Elrevia.Eco.Internal.BoldSystemRT.TBoldAttributeTypeInfo).TypeHandle;
                 this.FClassParent = Elrevia.Eco.Internal.BoldSystemRT.TBoldMemberTypeInfo.pc.brj;

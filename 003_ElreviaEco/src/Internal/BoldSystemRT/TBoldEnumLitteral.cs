@@ -27,6 +27,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
     public string get_Name() {
       return expressionName;
     }
+    string IModelElement.Name { get { return get_Name(); } }
     /// <summary>
     /// A fresh, empty constraint collection is created on every call, so results from separate
     /// calls are never the same instance.
@@ -34,14 +35,17 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
     public IConstraintCollection get_Constraints() {
       return new TBoldConstraintRTInfoList() as IConstraintCollection;
     }
+    IConstraintCollection IModelElement.Constraints { get { return get_Constraints(); } }
     public ITaggedValueCollection get_TaggedValues() {
       // Built on a null source, so the literal reports no tagged values; a new adapter is created
       // on every call.
       return new TBoldTaggedValueCollectionAdapter(null) as ITaggedValueCollection;
     }
+    ITaggedValueCollection IModelElement.TaggedValues { get { return get_TaggedValues(); } }
     public IEcoEnumerationLiteral get_EcoEnumerationLiteral() {
       return this as IEcoEnumerationLiteral;
     }
+    IEcoEnumerationLiteral IEnumerationLiteral.EcoEnumerationLiteral { get { return get_EcoEnumerationLiteral(); } }
     /// <summary>
     /// Explicit implementation: the integer value is reachable only through the
     /// IEcoEnumerationLiteral interface, which get_EcoEnumerationLiteral returns.

@@ -21,12 +21,14 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
     public int get_Count() {;
       return literals != null ? literals.Length : 0;
     }
+    int IEnumerationLiteralCollection.Count { get { return get_Count(); } }
     /// <summary>
     /// No bounds check here: an index outside 0..Count-1 throws from the array access.
     /// </summary>
     public IEnumerationLiteral get_Item(int Index) {;
       return literals[Index] as IEnumerationLiteral;
     }
+    IEnumerationLiteral IEnumerationLiteralCollection.this[int Index] { get { return get_Item(Index); } }
     public TBoldEnumerationLiteralList(System.Type enumType)
     {
       // Enum.GetNames and Enum.GetValues return matching order, so index i pairs each name with

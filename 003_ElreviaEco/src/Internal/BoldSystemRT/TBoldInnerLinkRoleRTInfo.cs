@@ -7,13 +7,15 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaClass : TBoldRoleRTInfo.pw
+		public class MetaClass : TBoldRoleRTInfo.TBoldRoleRTInfoClass
 		{
+			internal static MetaClass cbi;
+
 			public MetaClass()
 			{
 				// Objects built through this metaclass are TBoldInnerLinkRoleRTInfo instances.
 				this.FInstanceTypeHandle = typeof(TBoldInnerLinkRoleRTInfo).TypeHandle;
-				this.FClassParent = TBoldRoleRTInfo.pw.bsw;
+				this.FClassParent = TBoldRoleRTInfo.TBoldRoleRTInfoClass.Instance;
 			}
 
 			/// <summary>

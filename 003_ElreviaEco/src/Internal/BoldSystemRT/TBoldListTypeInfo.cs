@@ -186,10 +186,10 @@ namespace Elrevia.Eco.Internal.BoldSystemRT {
 		
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class pq: pp {
+		public partial class pq: TBoldMemberTypeInfo.pc {
 			public pq() {
 				FInstanceTypeHandle = typeof(TBoldListTypeInfo).TypeHandle;
-				FClassParent = pp.bsp;
+				FClassParent = TBoldMemberTypeInfo.pc.brj;
 			}
 			
 			static pq() {

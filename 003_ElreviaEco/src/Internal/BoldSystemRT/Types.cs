@@ -143,6 +143,8 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 			}
 		}
 
+		IDataType IEcoPredefinedTypes.String { get { return fStringType; } }
+
 		public IClass NullType
 		{
 			get

@@ -1,0 +1,81 @@
+using Elrevia.Eco.ObjectRepresentation;
+
+// The class references (metaclasses) that the object space's helper methods name but whose classes leave out, and
+// the locals record of TBoldAbstractSystemPersistenceHandler.StartUpdateForAll.
+namespace Elrevia.Eco.Internal.BoldSystem
+{
+	public partial class TBoldTimeStampHolder
+	{
+		public class py : __na21253d601aa31a4612b438b
+		{
+			public py() { FInstanceTypeHandle = typeof(TBoldTimeStampHolder).TypeHandle; }
+		}
+	}
+
+	public partial class TBoldSystemExtension
+	{
+		public class qd : __na21253d601aa31a4612b438b
+		{
+			public qd() { FInstanceTypeHandle = typeof(TBoldSystemExtension).TypeHandle; }
+		}
+	}
+
+	public abstract partial class TBoldAbstractController
+	{
+		public class qg : __na21253d601aa31a4612b438b
+		{
+			public qg() { FInstanceTypeHandle = typeof(TBoldAbstractController).TypeHandle; }
+		}
+	}
+
+	public abstract partial class TBoldAbstractUndoHandler
+	{
+		public class ri : TBoldSystemExtension.qd
+		{
+			public ri() { FInstanceTypeHandle = typeof(TBoldAbstractUndoHandler).TypeHandle; }
+		}
+	}
+
+	public partial class TBoldSystemUtils
+	{
+		public class TClassRef : __na21253d601aa31a4612b438b
+		{
+			public TClassRef() { FInstanceTypeHandle = typeof(TBoldSystemUtils).TypeHandle; }
+		}
+	}
+
+	public partial class TBoldExtentHandler
+	{
+		public class rf : __na21253d601aa31a4612b438b
+		{
+			public rf() { FInstanceTypeHandle = typeof(TBoldExtentHandler).TypeHandle; }
+		}
+	}
+
+	public abstract partial class TBoldAbstractSystemPersistenceHandler
+	{
+		private struct az
+		{
+			public IObjectList ObjectList;
+		}
+	}
+}
+
+namespace Elrevia.Eco.Internal.BoldSystemRT
+{
+	public partial class TBoldEnumLitteral
+	{
+		public class ps : __na21253d601aa31a4612b438b
+		{
+			public ps() { FInstanceTypeHandle = typeof(TBoldEnumLitteral).TypeHandle; }
+		}
+	}
+
+	public partial class TBoldEnumerationLiteralList
+	{
+		public class pr : __na21253d601aa31a4612b438b
+		{
+			public pr() { FInstanceTypeHandle = typeof(TBoldEnumerationLiteralList).TypeHandle; }
+		}
+	}
+}
