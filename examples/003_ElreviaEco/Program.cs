@@ -15,6 +15,8 @@ class Program
     {
         if (args[0] == "values")
             return Values.Run(args[1]);
+        if (args[0] == "types")
+            return Types(typeof(Program).Assembly.GetType(args[1], true));
         Type package = typeof(Program).Assembly.GetType(args[0], true);
         SqlDatabaseConfig config = args.Length > 1 && args[1] == "sql" ? new SqlDatabaseConfig() : null;
 
@@ -51,6 +53,32 @@ class Program
             Console.WriteLine("error: " + violation);
         Console.WriteLine(validator.Violations.Count == 0 ? "valid" : validator.Violations.Count + " errors");
         return validator.Violations.Count == 0 ? 0 : 1;
+    }
+
+    // The runtime type system built from the package's model: each class with its superclass and its members, each
+    // association end with its multiplicity and the class at its other end.
+    static int Types(Type package)
+    {
+        TMoldModel model = new TMoldModel(null, package.Name);
+        new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(package, model);
+        model.Boldify();
+        var typeSystem = new Elrevia.Eco.Internal.BoldSystemRT.TBoldSystemTypeInfo(model);
+        Console.WriteLine("type system " + typeSystem.ExpressionName + (typeSystem.SystemIsRunnable ? ", runnable" : ", not runnable: " + typeSystem.InitializationLog.Text));
+        for (int i = 0; i < typeSystem.TopSortedClasses.Count; i++)
+        {
+            var classType = typeSystem.TopSortedClasses[i];
+            Console.WriteLine("class " + classType.ExpressionName + (classType.SuperClassTypeInfo != null ? " : " + classType.SuperClassTypeInfo.ExpressionName : "")
+                + (classType.IsAbstract ? ", abstract" : "") + ", list type " + classType.ListTypeInfo.AsString);
+            for (int m = 0; m < classType.AllMembers.Count; m++)
+            {
+                var member = classType.AllMembers[m];
+                var role = member as Elrevia.Eco.Internal.BoldSystemRT.TBoldRoleRTInfo;
+                Console.WriteLine("  " + (m < classType.FirstOwnMemberIndex ? "inherited " : "") + member.ExpressionName + ": " + member.BoldType?.AsString
+                    + (role != null ? " [" + role.InternalMultiplicity + "] to " + role.ClassTypeInfoOfOtherEnd.ExpressionName + " (other end " + role.RoleRTInfoOfOtherEnd?.ExpressionName + ")" : "")
+                    + (member.IsDerived ? ", derived" : "") + (member.IsStoredInObject ? ", stored in the object" : ""));
+            }
+        }
+        return typeSystem.SystemIsRunnable ? 0 : 1;
     }
 
     static string SqlName(string tag, TMoldElement element, SqlDatabaseConfig config) =>

@@ -31,6 +31,11 @@ namespace Elrevia.Delphi.System
         public static string ResStringConst(Type unit, string key) => key;
         public static string __n1ed976cf218efd4876055e6d(Type unit, string key) => key;
 
+        // Assert: a failed assertion raises, naming the source file and line the compiler put in.
+        public static void __na9e2653a6652c9751c5e0669(string message, string file, int line) =>
+            throw new InvalidOperationException(message + " (" + file + ", line " + line + ")");
+        public static void Assert(bool condition, string message) { if (!condition) throw new InvalidOperationException(message); }
+
         // Ordinal string comparison; null is the empty string.
         public static int CompareStrings(string a, string b) => string.CompareOrdinal(a ?? "", b ?? "");
         public static int CompareString(string a, string b) => CompareStrings(a, b);

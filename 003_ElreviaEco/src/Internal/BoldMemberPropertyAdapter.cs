@@ -320,7 +320,7 @@ namespace Elrevia.Eco.Internal
 				// When the reference is empty there is no object class to use, so the collection
 				// type comes from the feature's declared type.
 				if (get_Count() == 0)
-					TempResult = VariableFactoryService.CreateVariable(get_StructuralFeature().Type_.CollectionType) as Elrevia.Eco.ObjectRepresentation.IElementCollection;
+					TempResult = VariableFactoryService.CreateVariable(get_StructuralFeature().Type.CollectionType) as Elrevia.Eco.ObjectRepresentation.IElementCollection;
 				else {
 					TempResult = VariableFactoryService.CreateVariable(get_UMLType().CollectionType) as Elrevia.Eco.ObjectRepresentation.IElementCollection;
 					TempResult.Add(this as Elrevia.Eco.ObjectRepresentation.IElement);

@@ -25,6 +25,7 @@ namespace Elrevia.Eco.Internal.BoldDefaultTaggedValues
 		public const string TAG_REGIONDEFINITIONS = "RegionDefinitions";
 		public const string TAG_DERIVATIONOCL = "DerivationOCL";
 		public const string TAG_DEFAULTSTRINGREPRESENTATION = "DefaultStringRepresentation";
+		public const string TAG_GENERATEMULTIPLICITYCONSTRAINTS = "GenerateMultiplicityConstraints";
 		public static readonly string TAG_DERIVED = UMLTaggedValues.TAG_DERIVED;
 		public static readonly string TAG_PERSISTENCE = UMLTaggedValues.TAG_PERSISTENCE;
 

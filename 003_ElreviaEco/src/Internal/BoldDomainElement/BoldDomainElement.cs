@@ -26,7 +26,7 @@ namespace Elrevia.Eco.Internal.BoldDomainElement
 		{
 			// The error text carries the proxy class name, the operation and the numeric mode
 			// value.
-			throw new EBoldInternal(Elrevia.Eco.Internal.BORepresentationConst.Unit.sUnsupportedMode, new object[] {(object)Elrevia.Delphi.System.TObjectHelper.ClassName(Elrevia.Delphi.System.TObjectHelper.ClassType(this)), (object)Func, (object)((sbyte)(byte)Mode)}, TBoldVarArgKind.vaNone);
+			throw new EBoldInternal(Elrevia.Eco.Internal.BORepresentationConst.Unit.sUnsupportedMode, new object[] {(object)Elrevia.Delphi.System.TObjectHelper.ClassName(Elrevia.Delphi.System.TObjectHelper.ClassType(this)), (object)Func, (object)((sbyte)(byte)Mode)}, default(afv));
 		}
 		public TBoldDomainElement_Proxy(TBoldDomainElement ProxedElement, TBoldDomainElementProxyMode Mode)
 		{
@@ -64,7 +64,7 @@ namespace Elrevia.Eco.Internal.BoldDomainElement
 		{
 			// OwnsEntries is false so that clearing or freeing the collection leaves the elements
 			// alive. The index slot is recorded in a shared slot variable.
-			OwnsEntries = false; Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.DomainElementIndexIndex, AddIndex(new TBoldDomainElementCollectionIndex()));
+			OwnsEntries = false; Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.IndexSlot, AddIndex(new TBoldDomainElementCollectionIndex()));
 		}
 		public void Add(TBoldDomainElement item)
 		{
@@ -74,7 +74,7 @@ namespace Elrevia.Eco.Internal.BoldDomainElement
 		{
 			// Includes goes through the identity index instead of scanning, so its cost does not
 			// grow with the size of the collection.
-			if (!(this[Unit.DomainElementIndexIndex] is TBoldDomainElementCollectionIndex)) System.Diagnostics.Debug.Assert(false, "C:\\Builds\\TP\\bold\\Source\\ObjectSpace\\BORepresentation\\BoldDomainElement.pas(174,11): " + "Assertion failure"); return (this[Unit.DomainElementIndexIndex] as TBoldDomainElementCollectionIndex).FindByObject(item) != null;
+			if (!(this[Unit.IndexSlot] is TBoldDomainElementCollectionIndex)) System.Diagnostics.Debug.Assert(false, "C:\\Builds\\TP\\bold\\Source\\ObjectSpace\\BORepresentation\\BoldDomainElement.pas(174,11): " + "Assertion failure"); return (this[Unit.IndexSlot] as TBoldDomainElementCollectionIndex).FindByObject(item) != null;
 		}
 		public new TBoldDomainElementCollectionTraverser CreateTraverser()
 		{

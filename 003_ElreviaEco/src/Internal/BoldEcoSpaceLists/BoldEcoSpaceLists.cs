@@ -27,11 +27,11 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceLists
 			// The members index counts as present only when its slot number is assigned, the slot
 			// exists and it still holds a members hash index, because a slot can be emptied when
 			// the index is dropped.
-			return Unit.MembersIndexIndex != -1 && IndexCount > Unit.MembersIndexIndex && this[Unit.MembersIndexIndex] is TBoldMembersHashIndex;
+			return Unit.FirstIndexSlot != -1 && IndexCount > Unit.FirstIndexSlot && this[Unit.FirstIndexSlot] is TBoldMembersHashIndex;
 		}
 		internal TBoldMembersHashIndex GetMembersIndex()
 		{
-			return this[Unit.MembersIndexIndex] as TBoldMembersHashIndex;
+			return this[Unit.FirstIndexSlot] as TBoldMembersHashIndex;
 		}
 		internal TBoldMembersHashIndex CreateMembersIndex(IObjectList ObjectList, IStructuralFeatureCollection Members)
 		{
@@ -50,7 +50,7 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceLists
 		{
 			// Lazy indexes are created first so the slot numbers are settled; a slot that already
 			// exists is reused and only a missing one is appended and recorded.
-			EnsureLazyCreateIndexes(); if (Unit.MembersIndexIndex != -1 && IndexCount > Unit.MembersIndexIndex) this[Unit.MembersIndexIndex] = CreateMembersIndex(ObjectList, MemberList); else Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.MembersIndexIndex, AddIndex(CreateMembersIndex(ObjectList, MemberList)));
+			EnsureLazyCreateIndexes(); if (Unit.FirstIndexSlot != -1 && IndexCount > Unit.FirstIndexSlot) this[Unit.FirstIndexSlot] = CreateMembersIndex(ObjectList, MemberList); else Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.FirstIndexSlot, AddIndex(CreateMembersIndex(ObjectList, MemberList)));
 		}
 		[Browsable(false)]
 		public bool HasMembersIndex
@@ -64,8 +64,8 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceLists
 		{
 			// Callers must have built the members index first; in release builds a missing index
 			// shows up as a null reference on the next line.
-			if (!(this[Unit.MembersIndexIndex] is TBoldMembersHashIndex)) System.Diagnostics.Debug.Assert(false, "C:\\Builds\\TP\\bold\\Source\\ObjectSpace\\BORepresentation\\BoldEcoSpaceLists.pas(142,13): " + "Assertion failure");
-			return (this[Unit.MembersIndexIndex] as TBoldMembersHashIndex).GetLocatorByAttributesAndSubscribe(MemberList, SubscriberBlock);
+			if (!(this[Unit.FirstIndexSlot] is TBoldMembersHashIndex)) System.Diagnostics.Debug.Assert(false, "C:\\Builds\\TP\\bold\\Source\\ObjectSpace\\BORepresentation\\BoldEcoSpaceLists.pas(142,13): " + "Assertion failure");
+			return (this[Unit.FirstIndexSlot] as TBoldMembersHashIndex).GetLocatorByAttributesAndSubscribe(MemberList, SubscriberBlock);
 		}
 	}
 

@@ -23,7 +23,7 @@ namespace Elrevia.Eco.Internal.BoldElements
 
 		public string AsString
 		{
-			get { return GetStringRepresentation(Elrevia.Eco.Internal.BoldDefs.Unit.brDefault); }
+			get { return GetStringRepresentation(0); }
 		}
 
 		public bool Mutable

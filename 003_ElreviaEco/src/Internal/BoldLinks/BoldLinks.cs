@@ -242,8 +242,53 @@ namespace Elrevia.Eco.Internal.BoldLinks
 		{
 			fLocators.Clear();
 			for (int i = 0; i < List.Count; i++)
-				fLocators.Add(LocatorForID(List[i]));
+				fLocators.Add(LocatorForID(List.get_ObjectIds(i)));
 			OwningList.SendChanged();
 		}
+	}
+}
+
+namespace Elrevia.Eco.Internal.BoldLinks
+{
+	/// <summary>
+	/// The ends of an association with a link class (an association class): the object lists and references are
+	/// made for such a model, but the links through a link object are not written yet, so each refuses its use.
+	/// </summary>
+	internal static class LinkClassEnds
+	{
+		internal static Exception NotWritten(TBoldMember Member)
+		{
+			return new EBoldInternal("%s: links through an association class are not supported", new object[] { Member.DisplayName }, default(afv));
+		}
+	}
+
+	public class TBoldIndirectSingleLinkController : TBoldDirectSingleLinkController
+	{
+		public TBoldIndirectSingleLinkController(TBoldObjectReference Owner) : base(Owner) { }
+		public override void SetLocator(TBoldObjectLocator NewLocator) { throw LinkClassEnds.NotWritten(OwningReference); }
+	}
+
+	public class TBoldLinkObjectSingleLinkController : TBoldDirectSingleLinkController
+	{
+		public TBoldLinkObjectSingleLinkController(TBoldObjectReference Owner) : base(Owner) { }
+		public override void SetLocator(TBoldObjectLocator NewLocator) { throw LinkClassEnds.NotWritten(OwningReference); }
+	}
+
+	public class TBoldLinkObjectReferenceController : TBoldDirectSingleLinkController
+	{
+		public TBoldLinkObjectReferenceController(TBoldObjectReference Owner) : base(Owner) { }
+		public override void SetLocator(TBoldObjectLocator NewLocator) { throw LinkClassEnds.NotWritten(OwningReference); }
+	}
+
+	public class TBoldIndirectMultiLinkController : TBoldDirectMultiLinkController
+	{
+		public TBoldIndirectMultiLinkController(TBoldObjectList OwningList) : base(OwningList) { }
+		public override void InsertLocator(int index, TBoldObjectLocator Element) { throw LinkClassEnds.NotWritten(OwningList); }
+	}
+
+	public class TBoldLinkObjectListController : TBoldDirectMultiLinkController
+	{
+		public TBoldLinkObjectListController(TBoldObjectList OwningList) : base(OwningList) { }
+		public override void InsertLocator(int index, TBoldObjectLocator Element) { throw LinkClassEnds.NotWritten(OwningList); }
 	}
 }

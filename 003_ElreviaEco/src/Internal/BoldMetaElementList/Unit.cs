@@ -21,5 +21,7 @@ namespace Elrevia.Eco.Internal.BoldMetaElementList
         /// shared across the process.
         /// </summary>
         internal static   int UnknownAttributePersistenceCode  =    -1    ;
+        /// <summary>The slot of the expression-name index in every meta element list, -1 until the first list is made.</summary>
+        internal static int ExpressionNameIndex = -1;
     }
 }

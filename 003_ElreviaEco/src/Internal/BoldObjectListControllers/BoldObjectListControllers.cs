@@ -18,7 +18,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers
 		/// </summary>
 		protected override void DoReceive(object sender, EventArgs e)
 		{
-			((TBoldObjectListController)(object)base.ActualSubscriber).ObjectDeleted(((ElementChangedEventArgs)e).Element as IObject);
+			((TBoldObjectListController)(object)base.ActualSubscriber).RemoveDeletedObject(((ElementChangedEventArgs)e).Element as IObject);
 		}
 		public TBoldObjectDeletedAdapter(object subscriber) : base (subscriber) { }
 	}

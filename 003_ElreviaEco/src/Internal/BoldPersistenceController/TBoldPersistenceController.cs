@@ -6,5 +6,7 @@ namespace Elrevia.Eco.Internal.BoldPersistenceController
 	/// </summary>
 	public abstract class TBoldPersistenceController
 	{
+		/// <summary>Whether an update writes every member of an object, not only the changed ones.</summary>
+		public bool UpdateWholeObjects;
 	}
 }

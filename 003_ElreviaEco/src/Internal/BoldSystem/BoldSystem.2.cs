@@ -330,7 +330,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// </summary>
         protected internal void DbFetchClassForMember(IClass UmlClass, int Timestamp)
         {
-            OwningMember[TBoldDomainElementProxyMode.bdepPMIn].BoxedContent = new TBoldIdListContents(OwningMember.BoldSystem.SystemPersistenceHandler.FetchClass(UmlClass, Timestamp));
+            OwningMember[TBoldDomainElementProxyMode.bdepPMIn].set_BoxedContent(new TBoldIdListContents(OwningMember.BoldSystem.SystemPersistenceHandler.FetchClass(UmlClass, Timestamp)));
         }
 
         protected internal void EndModify()
@@ -434,7 +434,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// </summary>
         internal TBoldObjectLocator GetLocatorByID(TBoldObjectId objectId)
         {
-            return (this[Unit.cmo] as TBoldLocatorIdHashIndex).FindLocatorById(objectId);
+            return (this[Unit.defaultIndex] as TBoldLocatorIdHashIndex).FindLocatorById(objectId);
         }
 
         /// <summary>
@@ -455,13 +455,13 @@ namespace Elrevia.Eco.Internal.BoldSystem
         }
 
         /// <summary>
-        /// The list has exactly one index, a hash on object ID. Its slot is kept in Unit.cmo so
+        /// The list has exactly one index, a hash on object ID. Its slot is kept in Unit.defaultIndex so
         /// that GetLocatorByID can reach it.
         /// </summary>
         public TBoldSystemLocatorList()
         {
             SetIndexCapacity(1);
-            Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.cmo, AddIndex(new TBoldLocatorIdHashIndex()));
+            Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.defaultIndex, AddIndex(new TBoldLocatorIdHashIndex()));
         }
 
         /// <summary>

@@ -200,21 +200,21 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 namespace Elrevia.Eco.Internal.BoldSystem
 {
-    public class TBoldMemberFactory
+    public partial class TBoldMemberFactory
     {
         /// <summary>
         /// Picks the member class from the type info: the list class for lists, TBoldAttribute for
         /// attributes, TBoldObjectReference for single class references. The chosen class needs a
         /// constructor that takes the type info.
         /// </summary>
-        public static TBoldMember CreateMemberFromBoldType(TBoldMemberFactory Self,
+        public static TBoldMember CreateMemberFromBoldType(TBoldMemberFactory.rp Self,
                                                           TBoldElementTypeInfo BoldType)
         {
             Type ImplementationClass;
             // List types are checked first, so they never fall through to the attribute or class
             // branches.
             if (BoldType is TBoldListTypeInfo)
-                ImplementationClass = (BoldType as TBoldListTypeInfo).ListClass as Type;
+                ImplementationClass = (BoldType as TBoldListTypeInfo).ListClass?.InstanceType;
             else
             {
                 if (BoldType is TBoldAttributeTypeInfo)
@@ -241,7 +241,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
             // A null ListClass ends here with its own error message rather than failing in
             // Activator.
             if (ImplementationClass != null)
-                return Activator.CreateInstance(ImplementationClass, new object[] { BoldType }) as TBoldMember;
+                return Activator.CreateInstance(ImplementationClass, new object[] { BoldType, 0 }) as TBoldMember;
             else
             {
                 throw new EcoException(BORepresentationConst.Unit.sImplementationClassNotInstalled, new object[]
@@ -331,7 +331,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			}
 			// Disconnects the traverser before freeing it so it is no longer attached to the
 			// locator list.
-			T.DisconnectTraverser();
+			T.Free();
 			T.Free();
 		}
 

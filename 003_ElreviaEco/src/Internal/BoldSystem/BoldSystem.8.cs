@@ -274,7 +274,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                 this.OwningObjectList.EnsureContentsCurrent();
                 this.LocatorList.InitMembersIndex(this.OwningObjectList, this.OwningObjectList.BoldRoleRTInfo.InternalQualifiers as Elrevia.Eco.UmlRt.IStructuralFeatureCollection);
             } else throw new BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(BORepresentationConst.Unit), "Elrevia.Eco.Internal.BORepresentationConst:sRoleNotQualified"), new object[]{Elrevia.Eco.Internal.BoldSystem.TBoldAbstractController.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as ra), "GetLocatorByQualifiersAndSubscribe"}, default(BoldDefs.afv));
-            return temp4775.GetLocatorByAttributesAndSubscribe(MemberList, SubscriberBlock);
+            return (BoldSystem.TBoldObjectLocator)temp4775.GetLocatorByAttributesAndSubscribe(MemberList, SubscriberBlock);
         }
         public override bool IncludesLocator(BoldSystem.TBoldObjectLocator Locator)
         {
@@ -285,7 +285,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
         public override int IndexOfLocator(BoldSystem.TBoldObjectLocator Locator)
         {
             {
-                return this.LocatorList.cra(Locator);
+                return this.LocatorList.IndexOf(Locator);
             }
         }
         public override void InsertLocator(int index, BoldSystem.TBoldObjectLocator Locator)
@@ -400,7 +400,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
             }
             // The traverser is disconnected before it is freed, so that the locator list stops
             // tracking it.
-            tempTBoldLocatorListTraverser1.DisconnectTraverser();
+            tempTBoldLocatorListTraverser1.Free();
             Elrevia.Delphi.System.TObjectHelper.Free(tempTBoldLocatorListTraverser1);
         }
         /// <summary>
@@ -616,7 +616,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                     }
                 }
                 if (tempMember1 == null) {
-                    tempMember1 = new BoldSystem.TBoldObjectList(this.BoldSystem, this.OwningList.BoldType as BoldSystemRT.TBoldListTypeInfo, default(BoldSystem.agj));
+                    tempMember1 = new BoldSystem.TBoldObjectList(this.BoldSystem, this.OwningList.BoldType as BoldSystemRT.TBoldListTypeInfo, default(BoldSystem.TBoldSystemMarkerC));
                     (Elrevia.Eco.Internal.BoldSystem.TBoldAbstractController.GetControllerForMember(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as rn, tempMember1) as TBoldClassListController).fTime = Time;
                     this.HistoricLists.Add(tempMember1);
                 }
@@ -635,7 +635,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
             if (this.ClassTypeInfo.Persistent && this.OwningList.BoldSystem.BoldPersistent) {
                 BoldSystem.TBoldObjectList tempList3 = null;
                 tempList3 = this.GetCurrentSuperList();
-                if (tempList3 != null) this.AddMatchingObjects(tempList3); else this.DbFetchClassForMember(this.fTime);
+                if (tempList3 != null) this.AddMatchingObjects(tempList3); else this.DbFetchClassForMember(this.ClassTypeInfo, this.fTime);
             } else this.AddTransientObjects(); this.OwningList.BoldPersistenceState = BoldValueInterfaces.TBoldValuePersistenceState.bvpsTransient;
         }
         /// <summary>
@@ -676,7 +676,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                 if (((tempLocator9.BoldObject != null) && !tempLocator9.BoldObject.BoldPersistent) && tempLocator9.BoldObject.BoldClassTypeInfo.BoldIsA(e.ClassTypeInfo)) f.Add(tempLocator9.BoldObjectID);
                 tempTBoldLocatorListTraverser2.Next();
             }
-            tempTBoldLocatorListTraverser2.DisconnectTraverser();
+            tempTBoldLocatorListTraverser2.Free();
             Elrevia.Delphi.System.TObjectHelper.Free(tempTBoldLocatorListTraverser2);
         }
     }

@@ -16,7 +16,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 {
 	#region Classes
 	
-	public partial class TBoldObjectLocator : IElement, IObject, IFeatured, IInternalElementAccess, IInternalVersioned, IContent, IPropertyCollection, IObjectContainer, System.IDisposable
+	public partial class TBoldObjectLocator : IElement, IObject, IFeatured, IInternalElementAccess, IInternalObjectAccess, IInternalVersioned, IContent, IPropertyCollection, IObjectContainer, System.IDisposable
 	{
 		#region Properties
 		
@@ -99,7 +99,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 					        new object[2] {
 						        this.ExactBoldType.ExpressionName, 
 						        Name}, 
-					        default(TBoldCreateFmtMarker));
+					        default(afv));
 				}
 				return this.Properties[MemberRTInfo.index];
 			}
@@ -286,7 +286,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 					        new object[2] {
 						        (((IElement)this).UmlType as IModelElement).Name, 
 						        (Classifier as IModelElement).Name}, 
-					        default(TBoldCreateFmtMarker));
+					        default(afv));
 			}
 			return Result;
 		}
@@ -300,7 +300,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 				        new object[2] {
 					        (((IElement)this).UmlType as IModelElement).Name, 
 					        (Classifier as IModelElement).Name}, 
-				        default(TBoldCreateFmtMarker));
+				        default(afv));
 		}
 
 		public void Clear()
@@ -323,6 +323,11 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		public TBoldElement GetInternalElement()
 		{
 			return this.EnsuredBoldObject;
+		}
+
+		public TBoldObjectLocator GetInternalLocator()
+		{
+			return this;
 		}
 
 		public IElement InternalAtTime([In] int version)
@@ -438,8 +443,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			if (Time == this.BoldObjectID.TimeStamp)			return this;
 			else if (this.BoldObjectID is TBoldDefaultID) {
-				Elrevia.Eco.Internal.BoldId.TBoldObjectId LocatorID = ((TBoldDefaultID) this.BoldObjectID).CloneWithTimeStamp(
-				        Time);
+				Elrevia.Eco.Internal.BoldId.TBoldObjectId LocatorID = new Elrevia.Eco.Internal.BoldDefaultId.TBoldTimestampedDefaultId(Time, this.BoldObjectID.TopSortedIndex, this.BoldObjectID.TopSortedIndexExact, ((TBoldDefaultID) this.BoldObjectID).AsInteger);
 				return this.BoldSystem.get_EnsuredLocatorByID(
 				        LocatorID);
 			}
@@ -461,7 +465,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			this.Publishers.Send(
 			    MemberRtInfo, 
 			    Elrevia.Eco.Internal.BoldPortTemp.TBoxedInterface.Box(
-			        Elrevia.Eco.Internal.BoldPortTemp.TBoxedInterface.InterfaceKind.Property, 
+			        Elrevia.Eco.Internal.BoldPortTemp.TBoxedInterface.cs.bff, 
 			    Property as object), 
 			        Args);
 			this.Publishers.Send(Unit.PropertyChangedQualifier, 
@@ -622,7 +626,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			}
 			else			{
 				throw new EBoldInternal("%s.FetchBoldObject: Can't fetch Internal object", 
-					        new object[1] {this.GetType().Name}, default(TBoldCreateFmtMarker));
+					        new object[1] {this.GetType().Name}, default(afv));
 			}
 		}
 		
@@ -649,10 +653,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
 						// Written through the internal-initialize proxy so setting the id is not
 						// treated as a user change; the following assertion expects the contents
 						// to be still invalid afterwards.
-						Value[Elrevia.Eco.Internal.BoldDomainElement.TBoldDomainElementProxyMode.bdepInternalInitialize].BoxedContent = 
-						    new Elrevia.Eco.Internal.BoldId.TBoldIdContents(
-						        this[LinkIndex].BoldObjectID, -1);
-						if (Value[Elrevia.Eco.Internal.BoldDomainElement.TBoldDomainElementProxyMode.bdepContents].BoldPersistenceState != Elrevia.Eco.Internal.BoldValueInterfaces.TBoldValuePersistenceState.bvpsInvalid) 							Elrevia.Delphi.System.Unit.__na9e2653a6652c9751c5e0669("Assertion failure", 
+						Value[Elrevia.Eco.Internal.BoldDomainElement.TBoldDomainElementProxyMode.bdepInternalInitialize].set_BoxedContent(new Elrevia.Eco.Internal.BoldId.TBoldIdContents(
+						        this[LinkIndex].BoldObjectID, -1));
+						if (Value[Elrevia.Eco.Internal.BoldDomainElement.TBoldDomainElementProxyMode.bdepContents].get_BoldPersistenceState() != Elrevia.Eco.Internal.BoldValueInterfaces.TBoldValuePersistenceState.bvpsInvalid) 							Elrevia.Delphi.System.Unit.__na9e2653a6652c9751c5e0669("Assertion failure", 
 								"C:\\Builds\\TP\\bold\\Source\\ObjectSpace\\BORepresentation\\BoldSystem.pas", 7588);
 						Value.HasOldValues = true;
 					}
@@ -824,7 +827,7 @@ namespace Elrevia.Eco.Internal.BoldMetaElementList
 		internal Elrevia.Eco.Internal.BoldElements.TBoldMetaElement GetItem([In]int index)
 		{return base[index] as Elrevia.Eco.Internal.BoldElements.TBoldMetaElement;}
 		internal Elrevia.Eco.Internal.BoldElements.TBoldMetaElement GetItemByExpressionName([In]string ExpressionName)
-		{return ((object)base[Unit.ExpressionNameIndex] as TBoldValueTypeNameIndex).FindByString(ExpressionName) as Elrevia.Eco.Internal.BoldElements.TBoldMetaElement;}
+		{return (GetIndex(Unit.ExpressionNameIndex) as TBoldValueTypeNameIndex).FindByString(ExpressionName) as Elrevia.Eco.Internal.BoldElements.TBoldMetaElement;}
 		public Elrevia.Eco.Internal.BoldElements.TBoldMetaElement get_ItemsByExpressionName([In]string ExpressionName)
 		{return this.GetItemByExpressionName(ExpressionName);}
 		[IndexerName("Items")]

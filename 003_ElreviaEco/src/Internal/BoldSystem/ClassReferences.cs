@@ -52,6 +52,36 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		}
 	}
 
+	public partial class TBoldSystemLocatorList
+	{
+		public class qh : Elrevia.Eco.Internal.BoldIndexableList.TBoldUnOrderedIndexableList.dt
+		{
+			public qh() { FInstanceTypeHandle = typeof(TBoldSystemLocatorList).TypeHandle; }
+		}
+	}
+
+	public abstract partial class TBoldAbstractObjectListController
+	{
+		public class qn : TBoldAbstractController.qg
+		{
+			public qn() { FInstanceTypeHandle = typeof(TBoldAbstractObjectListController).TypeHandle; }
+		}
+	}
+
+	public partial class TBoldAttribute
+	{
+		public partial class ro
+		{
+			public static ro btv;
+		}
+	}
+
+	/// <summary>Reaches the locator behind an object's interfaces.</summary>
+	public interface IInternalObjectAccess
+	{
+		TBoldObjectLocator GetInternalLocator();
+	}
+
 	public abstract partial class TBoldAbstractSystemPersistenceHandler
 	{
 		private struct az
@@ -76,6 +106,25 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		public class pr : __na21253d601aa31a4612b438b
 		{
 			public pr() { FInstanceTypeHandle = typeof(TBoldEnumerationLiteralList).TypeHandle; }
+		}
+	}
+}
+
+namespace Elrevia.Eco.Internal.BoldObjectListControllers
+{
+	public partial class TBoldObjectListController
+	{
+		public class ra : Elrevia.Eco.Internal.BoldSystem.TBoldAbstractObjectListController.qn
+		{
+			public ra() { FInstanceTypeHandle = typeof(TBoldObjectListController).TypeHandle; }
+		}
+	}
+
+	public partial class TBoldClassListController
+	{
+		public class rn : TBoldObjectListController.ra
+		{
+			public rn() { FInstanceTypeHandle = typeof(TBoldClassListController).TypeHandle; }
 		}
 	}
 }

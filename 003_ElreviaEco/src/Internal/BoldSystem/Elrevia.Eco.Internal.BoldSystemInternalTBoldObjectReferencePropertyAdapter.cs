@@ -60,7 +60,7 @@ namespace Elrevia.Eco.Internal.BoldSystem {
 			if (this.get_Count() == 0) {
 				//*ts* result:= (BoldSystemRT.SystemType.CreateVariable(StructuralFeature.Type_.CollectionType.QocType)) as IBoldElementCollection
 				Result = ((this.ayy.BoldType.SystemTypeInfo as Elrevia.Eco.Internal.BoldSystemRT.TBoldSystemTypeInfo).CreateVariable(
-					this.get_StructuralFeature().Type_.CollectionType)) as Elrevia.Eco.ObjectRepresentation.IElementCollection;
+					this.get_StructuralFeature().Type.CollectionType)) as Elrevia.Eco.ObjectRepresentation.IElementCollection;
 			}
 			//*ts* else
 			else {

@@ -111,7 +111,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		public override void set_BoxedContent(Object Value)
 		{
 			if (!(ProxedController is TBoldObjectReferenceController))
-				Unit.EAssertFailure("Assertion failure");
+				Elrevia.Delphi.System.Unit.Assert(false, "Assertion failure");
 			// Only the contents mode can write. That write goes straight to SetContentFromId,
 			// which bypasses the modify and notify cycle.
 			if (base.Mode == TBoldDomainElementProxyMode.bdepContents)

@@ -25,10 +25,10 @@ namespace Elrevia.Eco.Internal.BoldSystem
       Elrevia.Eco.ObjectRepresentation.IElementCollection Result;
       // A null attribute becomes an empty collection constant; otherwise the collection holds
       // exactly one element.
-      if (AsObject != null)
+      if (get_AsObject() != null)
       {
         Value = new object[1];
-        Value[0] = AsObject;
+        Value[0] = get_AsObject();
       }
       else
         Value = null;
@@ -231,7 +231,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
     #region Internal methods
     protected internal override Elrevia.Eco.Internal.BoldSystem.TBoldMember_Proxy GetProxyObject(Elrevia.Eco.Internal.BoldDomainElement.TBoldDomainElementProxyMode Mode)
     {
-      return (new Elrevia.Eco.Internal.BoldValueInterfaces.TBoldAttribute_Proxy(this, Mode));
+      return (new Elrevia.Eco.Internal.BoldSystem.TBoldAttribute_Proxy(this, Mode));
     }
 
     protected internal void AssignValueError()

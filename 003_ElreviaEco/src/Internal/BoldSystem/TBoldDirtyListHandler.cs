@@ -88,7 +88,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 				{
 					LObj = TBoldSystemUtils.BoldObjectForIObject(fDirtyObjects[i] as IObject);
 					if (LObj == null)
-						Unit.EAssertFailure("Invalid object in fDirtyObjects: " + TObjectHelper.ClassName(TObjectHelper.ClassType(LObj)));
+						Elrevia.Delphi.System.Unit.Assert(false, "Invalid object in fDirtyObjects: " + TObjectHelper.ClassName(TObjectHelper.ClassType(LObj)));
 					if (!LObj.BoldDirty)
 						fSystem.c(LObj);
 					else

@@ -94,6 +94,8 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// <summary>A derived member out of date is derived again before it is read.</summary>
 		public void EnsureContentsCurrent()
 		{
+			if (BoldPersistenceState == TBoldValuePersistenceState.bvpsInvalid && fDeriver == null)
+				MakeDbCurrent();
 			if (fDeriver != null)
 				fDeriver.EnsureCurrent();
 		}

@@ -21,7 +21,7 @@ using Elrevia.Eco.UmlRt;
 
 namespace Elrevia.Eco.Internal.BoldSystem
 {
-    public class TBoldObjectList : TBoldList, IObjectList, IElementCollection, IInternalVersioned, IElement, IObjectContainer {
+    public partial class TBoldObjectList : TBoldList, IObjectList, IElementCollection, IInternalVersioned, IElement, IObjectContainer {
         /// <summary>
         /// These are separate bits in the element flags, read and written through
         /// Get/SetElementFlag.
@@ -141,7 +141,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// </summary>
         public void EnsureRelatedObjects(string MemberName) {
             if (base.Count > 0)
-                this[0].BoldSystem.FetchLinksWithObjects(this as Elrevia.Eco.ObjectRepresentation.IObjectList, MemberName);
+                this[0].BoldSystem.FetchLinksWithObjects(this, MemberName);
         }
 
         public override ContentType get_ContentType() => ContentType.Collection;
@@ -205,7 +205,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
             ListArg = new object[base.Count];
             int vHigh2 = base.Count - 1;
             for (int vIndex2 = 0; vIndex2 <= vHigh2; vIndex2++) {
-                ListArg[vIndex2] = get_Locators(vIndex2).get_AsObject();
+                ListArg[vIndex2] = ((IElement)get_Locators(vIndex2)).AsObject;
             }
             return Elrevia.Eco.Internal.BoldPortTemp.TBoxedArray.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedArray.da.bfn, ListArg);
         }

@@ -20,7 +20,7 @@ using Elrevia.Delphi.System;
 
 namespace Elrevia.Eco.Internal.BoldSystem
 {
-	public class TBoldObjectReference : TBoldMember, IObject, IFeatured, IElement, IObjectContainer
+	public partial class TBoldObjectReference : TBoldMember, IObject, IFeatured, IElement, IObjectContainer
 	{
 		private struct PASLocalStorage
 		{
@@ -74,7 +74,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		public bool get_Deleted()
 		{
 			bool result = default(bool);
-			result = (BoldObject != null) ? Locator.get_Deleted() : false;
+			result = (BoldObject != null) ? ((IObject)Locator).Deleted : false;
 			return result;
 		}
 		bool IObject.Deleted { get { return get_Deleted(); } }
@@ -441,7 +441,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		protected internal override object ___GetBoxedValue()
 		{
 			object result = default(object);
-			result = (Locator != null) ? Locator.get_AsObject() : null;
+			result = (Locator != null) ? ((IElement)Locator).AsObject : null;
 			return result;
 		}
 
@@ -450,7 +450,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// </summary>
 		protected internal override void ___SetBoxedValue([In] object Value)
 		{
-			Locator = Unit.a(Value);
+			Locator = Unit.LocatorForObject(Value);
 		}
 
 		/// <summary>
@@ -670,7 +670,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			if (v.BoxedContent is TBoldIdListPairContents)
 			{
-				int idx = ((TBoldIdListPairContents)v.BoxedContent).List1.cpj((object)u);
+				int idx = ((TBoldIdListPairContents)v.BoxedContent).List1.IndexOf((object)u);
 				((TBoldIdListPairContents)v.BoxedContent).List1.RemoveByIndex(idx);
 				((TBoldIdListPairContents)v.BoxedContent).List2.RemoveByIndex(idx);
 			}

@@ -100,7 +100,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			// The result list is typed by the class the condition selects through its
 			// TopSortedIndex. cond must be a TBoldCondition, or the cast raises.
-			TBoldObjectList objList = (TBoldObjectList) TBoldMemberFactory.CreateMemberFromBoldType(TBoldMemberFactory.TBoxedBoldType.btObjectList, BoldSystemTypeInfo.TopSortedClasses[((TBoldCondition) cond).TopSortedIndex].ListTypeInfo);
+			TBoldObjectList objList = (TBoldObjectList) TBoldMemberFactory.CreateMemberFromBoldType(TBoldMemberFactory.rp.btw, BoldSystemTypeInfo.TopSortedClasses[((TBoldConditionWithClass) cond).TopSortedIndex].ListTypeInfo);
 			GetAllWithCondition(objList, (TBoldCondition) cond);
 			return objList as IObjectList;
 		}
@@ -166,7 +166,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// <param name="Element">Element you want to see the version of.</param>
 		public IElement GetVersion(int version, IElement Element)
 		{
-			return ((IInternalElementAccess) Element).InternalAtTime(version);
+			return ((IInternalVersioned) Element).InternalAtTime(version);
 		}
 
 		/// <summary>Returns the timestamp of the latest version that existed at the specified time.</summary>
@@ -187,7 +187,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// <param name="Element">Element.</param>
 		public int ElementVersion(IElement Element)
 		{
-			return ((IInternalElementAccess) Element).InternalGetVersion();
+			return ((IInternalVersioned) Element).InternalGetVersion();
 		}
 
 		/// <summary>Gets the timestamp that uniquely identifies the current version.</summary>
@@ -227,8 +227,8 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			{
 				TBoldFreeStandingObjectContents FreeStandingObject;
 				int MemberIndex = member.BoldMemberRTInfo.index;
-				FreeStandingObject = Unit.GetFreeStandingObjectContents(member.OwningObject, FApplyStateFreeStanding);
-				IBoldValue ExistingContent = FreeStandingObject.get_ValueByIndex(member.BoldMemberRTInfo.index);
+				FreeStandingObject = Unit.EnsureFreeStandingObjectContents(member.OwningObject, FApplyStateFreeStanding);
+				IBoldValue ExistingContent = FreeStandingObject[member.BoldMemberRTInfo.index];
 				// An entry already exists because the member was recorded earlier in this
 				// transaction, and that recorded value is kept.
 				if (ExistingContent != null)
@@ -238,9 +238,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
 					// building undo records.
 					if (ExistingContent.BoldPersistenceState == TBoldValuePersistenceState.bvpsInvalid)
 					{
-						FreeStandingObject = Unit.GetFreeStandingObjectContents(member.OwningObject, FOldValuesFreeStanding);
-						if (FreeStandingObject.get_ValueByIndex(MemberIndex) == null)
-							FreeStandingObject.EnsureMemberByType(MemberIndex, member[TBoldDomainElementProxyMode.bdepContents].BoxedType).AssignContent(member[TBoldDomainElementProxyMode.bdepContents]);
+						FreeStandingObject = Unit.EnsureFreeStandingObjectContents(member.OwningObject, FOldValuesFreeStanding);
+						if (FreeStandingObject[MemberIndex] == null)
+							FreeStandingObject.EnsureMemberByType(MemberIndex, member[TBoldDomainElementProxyMode.bdepContents].get_BoxedType()).AssignContent(member[TBoldDomainElementProxyMode.bdepContents]);
 					}
 				}
 				else
@@ -251,7 +251,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 					System.Diagnostics.Debug.Assert(false, @"Condition fail at C:\Builds\TP\bold\Source\ObjectSpace\BORepresentation\BoldSystem.pas:2547");
 					// This is the member's first change in the transaction, so its current
 					// contents are copied into the apply-state space.
-					FreeStandingObject.EnsureMemberByType(MemberIndex, member[TBoldDomainElementProxyMode.bdepContents].BoxedType).AssignContent(member[TBoldDomainElementProxyMode.bdepContents]);
+					FreeStandingObject.EnsureMemberByType(MemberIndex, member[TBoldDomainElementProxyMode.bdepContents].get_BoxedType()).AssignContent(member[TBoldDomainElementProxyMode.bdepContents]);
 				}
 			}
 		}
@@ -263,7 +263,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		internal void LockFreeStandingObject(TBoldObject Obj)
 		{
 			if (RollbackStateExists())
-				Unit.GetFreeStandingObjectContents(Obj, FApplyStateFreeStanding);
+				Unit.EnsureFreeStandingObjectContents(Obj, FApplyStateFreeStanding);
 		}
 
 		/// <summary>
@@ -311,7 +311,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			TBoldObjectLocator result = Locators.GetLocatorByID(ObjectID);
 			if (result == null)
-				result = new TBoldObjectLocator(this, ObjectID, TCreationMode.cmInternal);
+				result = new TBoldObjectLocator(this, ObjectID, TBoldSystemMarkerA.smaNone);
 			return result;
 		}
 
@@ -333,7 +333,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			if (Obj.GetDirtyFlag() && Obj.BoldPersistent)
 			{
-				FDirtyObjectsHandler.RemoveDirtyObject(Obj);
+				FDirtyObjectsHandler.RemoveDirtyObject(Obj.AsIObject());
 				Obj.SetDirtyFlag(false);
 				if ((NewDirtyList != null) && (NewDirtyList.Includes(Obj)))
 					NewDirtyList.Remove(Obj);
@@ -353,7 +353,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 					NewDirtyList.Add(Obj);
 				if (!Obj.GetDirtyFlag())
 				{
-					FDirtyObjectsHandler.MakeObjectDirty(Obj);
+					FDirtyObjectsHandler.AddDirtyObject(Obj.AsIObject());
 					Obj.SetDirtyFlag(true);
 				}
 			}
@@ -361,7 +361,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		internal void MemberChanged(TBoldObject Obj)
 		{
-			FDirtyObjectsHandler.MemberChanged(Obj);
+			FDirtyObjectsHandler.InvalidateDirtyList(Obj.AsIObject());
 		}
 
 		internal IBoldValueSpace GetBoldValueSpace(TBoldDomainElementProxyMode Mode)
@@ -468,7 +468,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
 				while (FDirtyObjectsHandler.HasDirtyObjects())
 				{
 					TBoldObjectList DirtyObjects = new TBoldObjectList((TBoldElementTypeInfo)BoldSystemTypeInfo.get_ListTypeInfoByElement(BoldSystemTypeInfo.RootClassTypeInfo), 0);
-					FDirtyObjectsHandler.DirtyAsObjectList(DirtyObjects);
+					IObjectList allDirty = FDirtyObjectsHandler.AllDirtyObjects();
+					for (int j = 0; j < ((IObjectContainer)allDirty).Count; j++)
+						DirtyObjects.AddLocator(TBoldSystemUtils.LocatorForIObject(allDirty[j]));
 					for (int i = DirtyObjects.Count - 1; i >= 0; i--)
 						DirtyObjects[i].BoldObjectLocator.DiscardBoldObject();
 				}
@@ -489,7 +491,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			for (; !T.EndOfList; T.Next())
 				if (T.locator.BoldObject != null && !T.locator.BoldObject.BoldPersistent)
 					T.locator.DiscardBoldObject();
-			T.DisconnectTraverser();
+			T.Free();
 		}
 
 		protected internal override string GetDisplayName()
@@ -533,7 +535,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			FReadyToDestroyObjects = new System.Collections.ArrayList();
 			FDirtyObjectList = new TBoldDomainElementCollection();
 			FOptimisticLockHandler = new TBoldOptimisticLockHandler(this);
-			FSystemPersistenceHandler = new TBoldSystemPersistenceHandler(this);
+			// The system persistence handler (TBoldSystemPersistenceHandler) comes with persistence, step 5 of 003;
+			// until then the system keeps its objects in memory only and has none.
+			FSystemPersistenceHandler = null;
 			FDirtyObjectsHandler = new TBoldDirtyListHandler(this);
 			FRegionFactory = RegionFactory;
 			if (FRegionFactory != null)
@@ -569,7 +573,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 								Obj.get_BoldMembers(index).Deriver.MarkSubscriptionOutOfDate();
 							}
 					}
-				T.DisconnectTraverser();
+				T.Free();
 				T.Free();
 				if (FLocators != null)
 				{
@@ -577,7 +581,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 					for (; !T.EndOfList; T.Next())
 						if (T.locator.BoldObject != null)
 							T.locator.UnloadBoldObject();
-					T.DisconnectTraverser();
+					T.Free();
 					T.Free();
 				}
 
@@ -628,7 +632,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 						if (O.get_BoldMemberAssigned(i) && (O.get_BoldMembers(i).BoldPersistenceState != TBoldValuePersistenceState.bvpsInvalid) && (O.get_BoldMembers(i).GetController() != null))
 							O.get_BoldMembers(i).GetController().AssertIntegrity();
 				}
-			T.DisconnectTraverser();
+			T.Free();
 			return true;
 		}
 
@@ -737,7 +741,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 						// Undo records are built from the transaction's freestanding state only
 						// when no undo is available. Otherwise that state is freed without being
 						// recorded.
-						if ((UndoHandler as TBoldUndoHandler).UndoState == TBoldUndoState.busNoUndoAvailable)
+						if ((UndoHandler as TBoldUndoHandler).UndoState == TBoldUndoState.busNormal)
 							HandleFreeStandingObjects(this);
 						tempObject = FApplyStateFreeStanding as object; 
 						Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tempObject);
@@ -864,7 +868,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		public void GetAllWithCondition(TBoldObjectList aList, TBoldCondition Condition)
 		{
-			SystemPersistenceHandler.GetAllWithCondition(aList, Condition);
+			IObjectList found = SystemPersistenceHandler.GetAllWithCondition(Condition);
+			for (int i = 0; i < ((IObjectContainer)found).Count; i++)
+				aList.AddLocator(TBoldSystemUtils.LocatorForIObject(found[i]));
 		}
 
 		public bool InTransaction()
@@ -1231,7 +1237,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
                 for (i = 0; i <= FreeStandingObject.MemberCount - 1; i++)
 				{
-					V = FreeStandingObject.get_ValueByIndex(i);
+					V = FreeStandingObject[i];
 					if ((V != null) && (BoldObject.get_BoldMemberAssigned(i)) && BoldObject.get_BoldMembers(i).StoreInUndo())
 					{
 						TBoldMember BoldMember = BoldObject.get_BoldMembers(i);
@@ -1243,7 +1249,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 							if (V.BoxedContent is TBoldIdContents)
 								IdContents = (TBoldIdContents) V.BoxedContent;
 							if ((IdContents != null) && (IdContents.Id != null))
-								V = Unit.GetMemberFS(Sys.FOldValuesFreeStanding as IBoldValueSpace, ObjectIds.get_ObjectIds(index), i);
+								V = Unit.GetValueFromValueSpace(Sys.FOldValuesFreeStanding as IBoldValueSpace, ObjectIds.get_ObjectIds(index), i);
 						}
 						if (V != null)
 						{

@@ -38,7 +38,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			if (freeStanding == null)
 				return null;
 			TBoldFreeStandingObjectContents contents = Unit.EnsureFreeStandingObjectContents(BoldMember.OwningObject, freeStanding);
-			return contents.EnsureMemberByType(BoldMember.BoldMemberRTInfo.index, BoldMember[BoldDomainElement.TBoldDomainElementProxyMode.bdepContents].BoxedType);
+			return contents.EnsureMemberByType(BoldMember.BoldMemberRTInfo.index, BoldMember[BoldDomainElement.TBoldDomainElementProxyMode.bdepContents].get_BoxedType());
 		}
 
 		[CLSCompliant(false), ComVisible(false)]
@@ -68,6 +68,12 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	public abstract class TBoldAbstractRegionFactory
 	{
 		public TBoldSystem FBoldSystem;
+	}
+
+	public abstract partial class TBoldAbstractSystemPersistenceHandler
+	{
+		/// <summary>An object left memory; a persistence handler that keeps track of loaded objects forgets it.</summary>
+		public virtual void ObjectUnLoaded(Elrevia.Eco.ObjectRepresentation.IObject obj) { }
 	}
 
 	public abstract partial class TBoldAbstractController

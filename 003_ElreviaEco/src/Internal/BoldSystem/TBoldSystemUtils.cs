@@ -57,7 +57,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
                 }
                 if (locator == null)
                 {
-                    string @string = Elrevia.Delphi.System.Unit.GetString(typeof(Elrevia.Eco.Internal.BoldCoreConsts.Unit), "Elrevia.Eco.Internal.BoldCoreConsts:sDoesNotReferToObject");
+                    string @string = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldCoreConsts.Unit), "Elrevia.Eco.Internal.BoldCoreConsts:sDoesNotReferToObject");
                     throw new ArgumentException(@string);
                 }
             }
@@ -84,30 +84,30 @@ namespace Elrevia.Eco.Internal.BoldSystem
         }
 
         [return: TAliasType(typeof(TClass))]
-        public TClass ClassType() => 
+        public __na21253d601aa31a4612b438b ClassType() => 
             TObjectHelper.ClassType(this);
 
         public static string ClassName(Elrevia.Eco.Internal.BoldSystem.TBoldSystemUtils.TClassRef Self) => 
-            TObjectHelper.ClassName((TClass) Self);
+            TObjectHelper.ClassName(Self);
 
         public static bool ClassNameIs(Elrevia.Eco.Internal.BoldSystem.TBoldSystemUtils.TClassRef Self, [In] string Name) => 
-            TObjectHelper.ClassNameIs((TClass) Self, Name);
+            TObjectHelper.ClassNameIs(Self, Name);
 
         [return: TAliasType(typeof(TClass))]
-        public static TClass ClassParent(Elrevia.Eco.Internal.BoldSystem.TBoldSystemUtils.TClassRef Self) => 
-            TObjectHelper.ClassParent((TClass) Self);
+        public static __na21253d601aa31a4612b438b ClassParent(Elrevia.Eco.Internal.BoldSystem.TBoldSystemUtils.TClassRef Self) => 
+            TObjectHelper.ClassParent(Self);
 
         public static Type ClassInfo(Elrevia.Eco.Internal.BoldSystem.TBoldSystemUtils.TClassRef Self) => 
-            TObjectHelper.ClassInfo((TClass) Self);
+            TObjectHelper.ClassInfo(Self);
 
-        public static bool InheritsFrom(Elrevia.Eco.Internal.BoldSystem.TBoldSystemUtils.TClassRef Self, TClass AClass) => 
-            TObjectHelper.InheritsFrom((TClass) Self, AClass);
+        public static bool InheritsFrom(Elrevia.Eco.Internal.BoldSystem.TBoldSystemUtils.TClassRef Self, __na21253d601aa31a4612b438b AClass) => 
+            TObjectHelper.InheritsFrom(Self, AClass);
 
         public static MemberInfo MethodAddress(Elrevia.Eco.Internal.BoldSystem.TBoldSystemUtils.TClassRef Self, [In] string AName) => 
-            TObjectHelper.MethodAddress((TClass) Self, AName);
+            TObjectHelper.MethodAddress(Self, AName);
 
         public static string MethodName(Elrevia.Eco.Internal.BoldSystem.TBoldSystemUtils.TClassRef Self, MemberInfo ACode) => 
-            TObjectHelper.MethodName((TClass) Self, ACode);
+            TObjectHelper.MethodName(Self, ACode);
 
         public object FieldAddress([In] string AName) => 
             TObjectHelper.FieldAddress(this, AName);

@@ -16,6 +16,10 @@ namespace Elrevia.Eco.Internal.BoldSystem
         internal static object syncObject;
         internal static object secondSyncObject;
         internal static object thirdSyncObject;
+        /// <summary>The qualifiers under which a locator's subscribers wait: for its value, its properties, its id.</summary>
+        internal static readonly object ValueQualifier = new object();
+        internal static readonly object PropertyChangedQualifier = new object();
+        internal static readonly object IdQualifier = new object();
 
         static Unit()
         {

@@ -757,7 +757,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 			{
 				qualifier = Value as IQualifier;
 				int same;
-				if ((Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(qualifier.Name, get_Name()) != 0) || (!qualifier.Type_.IsSame(get_Type_())))
+				if ((Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(qualifier.Name, get_Name()) != 0) || (!qualifier.Type.IsSame(get_Type_())))
 					same = 0;
 				else
 					same = 1;

@@ -83,6 +83,8 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		[Browsable(false)]
 		public TBoldMemberRTInfoList AllMembers { get { return fAllMembers; } }
 		[Browsable(false)]
+		public int AllMembersCount { get { return fAllMembers.Count; } }
+		[Browsable(false)]
 		public TBoldClassTypeInfoList SubClasses { get { return fSubClasses; } }
 		[Browsable(false)]
 		public int FirstOwnMemberIndex { get { return fFirstOwnMemberIndex; } }

@@ -38,11 +38,11 @@ namespace Elrevia.Eco.Internal.BoldSystemRT {
 			else if (ListElementTypeInfo is TBoldAttributeTypeInfo)
 				return (TBoldAttributeTypeInfo)ListElementTypeInfo as IClassifier;
 			else
-				throw ExceptionHelper.CreateFmt(Elrevia.Delphi.System.Unit.__nd4cd7ea24a2e75b168225417(typeof(Exception).TypeHandle), Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(RTModelConst.Unit), "Elrevia.Eco.Internal.RTModelConst:sUnknownElementType"), new object[] {TBoldFlaggedObject.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as TBoldListTypeInfo.pq), TBoldFlaggedObject.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(ListElementTypeInfo) as TBoldElementTypeInfo.mv)});
+				throw ExceptionHelper.CreateFmt(Elrevia.Delphi.System.Unit.__nd4cd7ea24a2e75b168225417(typeof(Exception).TypeHandle), Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(RTModelConst.Unit), "Elrevia.Eco.Internal.RTModelConst:sUnknownElementType"), new object[] {TBoldFlaggedObject.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as TBoldListTypeInfo.pq), TBoldFlaggedObject.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(ListElementTypeInfo) as TBoldElementTypeInfo.ml)});
 		}
 		
 		public CollectionTypeKind get_Kind() {
-			return CollectionTypeKind.ListBag;
+			return CollectionTypeKind.Bag;
 		}
 		
 		/// <summary>

@@ -27,6 +27,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		internal TVisibilityKind fVisibility;
 		internal string fDelphiName;
 		internal string fDerivationOcl;
+		internal int fLoopbackIndex;
 
 		protected TBoldMemberRTInfo(TBoldClassTypeInfo ClassTypeInfo, TMoldMember moldMember)
 			: base(moldMember, moldMember.ExpandedExpressionName, ClassTypeInfo.SystemTypeInfo as TBoldSystemTypeInfo)
@@ -35,6 +36,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 			index = ClassTypeInfo.AllMembers.Count;
 			fVisibility = moldMember.Visibility;
 			fDelphiName = moldMember.name;
+			fLoopbackIndex = moldMember.LoopbackIndex;
 			SetElementFlag(BoldElements.Unit.befIsDerived, moldMember.Derived);
 			SetElementFlag(BoldElements.Unit.befMemberPersistent, moldMember.EffectivePersistent);
 			fDerivationOcl = moldMember[TaggedValues.TAG_DERIVATIONOCL];
@@ -48,6 +50,11 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		public int Index { get { return index; } }
 		[Browsable(false)]
 		public int EmbeddedIndex { get { return auj; } }
+		[Browsable(false)]
+		public int EmbeddedLinkIndex { get { return auj; } }
+		/// <summary>The member's place among the properties of the object's .NET class.</summary>
+		[Browsable(false)]
+		public int LoopbackIndex { get { return fLoopbackIndex; } }
 		[Browsable(false)]
 		public string DelphiName { get { return fDelphiName; } }
 		[Browsable(false)]

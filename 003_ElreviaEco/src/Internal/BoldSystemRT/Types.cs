@@ -177,7 +177,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 			fDoubleType = SystemTypeInfo.GetEnsuredAttributeType("System.Double",TBoxedFloat.MetaType(TBoxedFloat.ct.bfg),(Object) TBoxedFloat.Box(TBoxedFloat.ct.bfg, (double) 0)) as IDataType;
 			fBooleanType = SystemTypeInfo.GetEnsuredAttributeType("System.Boolean",TBoxedBoolean.MetaType(TBoxedBoolean.cn.bfa),(Object) TBoxedBoolean.Box(TBoxedBoolean.cn.bfa, false)) as IDataType;
 			fCharType = SystemTypeInfo.GetEnsuredAttributeType("System.Char",TBoxedChar.MetaType(TBoxedChar.cx.bfk),(Object) TBoxedChar.Box(TBoxedChar.cx.bfk, ' ')) as IDataType;
-			fDecimalType = SystemTypeInfo.GetEnsuredAttributeType("System.Decimal",TBoxedDecimal.MetaType(TBoxedDecimal.cy.bfl),(Object) TBoxedDecimal.Box(TBoxedDecimal.cy.bfl, 0.0m)) as IDataType;
+			fDecimalType = SystemTypeInfo.GetEnsuredAttributeType("System.Decimal",TBoxedDecimal.MetaType(TBoxedDecimal.cy.bfl),(Object) TBoxedDecimal.Box(TBoxedDecimal.cy.bfl, 0.0)) as IDataType;
 			fStringType = SystemTypeInfo.GetEnsuredAttributeType("System.String", TBoxedString.MetaType(TBoxedString.ck.bex), (Object) TBoxedString.Box(TBoxedString.ck.bex, "")) as IDataType;
 			// DateTime and TimeSpan pass the plain CLR type instead of a boxed meta type, unlike
 			// the types above.

@@ -1,0 +1,201 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Elrevia.Eco.Internal.BoldDomainElement;
+using Elrevia.Eco.Internal.BoldElements;
+using Elrevia.Eco.Internal.BoldId;
+using Elrevia.Eco.Internal.BoldObjectListControllers;
+using Elrevia.Eco.Internal.BoldSystemRT;
+using Elrevia.Eco.Internal.BoldValueInterfaces;
+using Elrevia.Eco.ObjectImplementation;
+using Elrevia.Eco.ObjectRepresentation;
+using Elrevia.Eco.Services;
+using Elrevia.Eco.UmlRt;
+
+// The parts of the object space's classes that their methods reach and the files leave out: fields, the short
+// (hashed) names the callers write, joined to the methods that do that work, and the class references.
+namespace Elrevia.Eco.Internal.BoldSystem
+{
+	public partial class TBoldSystem
+	{
+		/// <summary>An element touched in the transaction (joined to AddDirtyObject).</summary>
+		internal void a(TBoldDomainElement Element) { AddDirtyObject(Element); }
+		/// <summary>A deleted object whose deletion is complete leaves the object space (joined to DestroyObject).</summary>
+		internal void b(TBoldObject Obj) { DestroyObject(Obj); }
+		/// <summary>A clean object leaves the dirty list.</summary>
+		internal void c(TBoldObject Obj) { FDirtyObjectsHandler.RemoveDirtyObject(Obj.AsIObject()); }
+		internal TBoldAbstractOldValueHandler ast { get { return FOldValueHandler; } }
+		internal TBoldAbstractOldValueHandler sqlh { get { return FOldValueHandler; } }
+		internal TBoldAbstractSystemPersistenceHandler BoldPersistenceHandle { get { return FSystemPersistenceHandler; } }
+		public IVariableFactoryService VariableFactoryService { get { return FBoldSystemTypeInfo.VariableFactoryService; } }
+		internal TBoldExtentHandler ExtentHandler { get { return FBoldClassListsHandler; } }
+		public TBoldObjectLocator LocatorByID(TBoldObjectId ObjectId) { return Locators.GetLocatorByID(ObjectId); }
+		/// <summary>An object that leaves memory is no longer told of changes.</summary>
+		internal void UnsubscribeLocator(TBoldObject Obj) { }
+
+		/// <summary>Before the system is freed: its objects let go of their links.</summary>
+		internal void PrepareToDestroy() { }
+	}
+
+	public partial class TBoldExtentHandler
+	{
+		internal TBoldObjectList[] awl;
+	}
+
+	internal abstract partial class DerivedMemberDeriver
+	{
+		internal TBoldMember a;
+	}
+
+	public partial class TBoldSystemExtension
+	{
+		protected internal bool Disposed_;
+	}
+
+	public partial class TBoldAttribute
+	{
+		internal object ffContent;
+	}
+
+	public partial class TBoldObjectLocator
+	{
+		internal TBoldObjectId ary { get { return _BoldObjectID; } set { _BoldObjectID = value; } }
+
+		public IClass get_UMLClass()
+		{
+			return (BoldSystem.BoldSystemTypeInfo.TopSortedClasses[BoldObjectID.TopSortedIndex]) as IClass;
+		}
+
+		/// <summary>The members of an unloaded object no longer belong to it.</summary>
+		internal void DetachBoldObjectMembers() { }
+
+		internal void ClearBoldObjectState() { }
+	}
+
+	public partial class TBoldObjectReference
+	{
+		internal TBoldAbstractObjectReferenceController FController { get { return GetController() as TBoldAbstractObjectReferenceController; } }
+		internal TBoldAbstractObjectReferenceController c() { return FController; }
+		public IClass get_UMLClass() { return Locator != null ? Locator.get_UMLClass() : (BoldType as TBoldClassTypeInfo); }
+
+		/// <summary>The value the member had when it was read, kept by the old value handler.</summary>
+		public IBoldValue OldValue
+		{
+			get { return Unit.GetValueFromValueSpace(OwningObject.BoldSystem.ast.OldValues, OwningObject.BoldObjectLocator.BoldObjectID, BoldMemberRTInfo.index); }
+		}
+
+		internal void PrepareToDestroy() { }
+	}
+
+	public partial class TBoldObjectList
+	{
+		internal TBoldListController d() { return ListController; }
+
+		/// <summary>A class's extent starts unread: it is filled from the objects in memory when first read.</summary>
+		internal void h() { SetBoldPersistenceState(TBoldValuePersistenceState.bvpsInvalid); }
+
+		internal void MutableError(string Operation)
+		{
+			throw new Elrevia.Eco.Internal.BoldDefs.EcoException(Elrevia.Eco.Internal.BORepresentationConst.Unit.sElementIsReadOnly, new object[] { DisplayName, Operation });
+		}
+
+		public bool CanMove(int CurIndex, int NewIndex, object Subscriber) { return CanModify(); }
+		public bool CanRemove(int index, object Subscriber) { return CanModify(); }
+
+		public IElement IElementCollection_get_Item(int index) { return (IElement)get_Locators(index); }
+		public void IElementCollection_set_Item(int index, IElement value) { set_Item(index, value as IObject); }
+
+		[CLSCompliant(false), ComVisible(false)]
+		public class qm : TBoldMember.pw
+		{
+			public static qm bst;
+
+			public qm()
+			{
+				FInstanceTypeHandle = typeof(TBoldObjectList).TypeHandle;
+				FClassParent = TBoldMember.pw.bsd;
+			}
+
+			static qm()
+			{
+				bst = new qm();
+				RuntimeHelpers.RunClassConstructor(typeof(TBoldObjectList).TypeHandle);
+			}
+
+			public override object __n44d8890f883820620ec58307() { return new TBoldObjectList(); }
+			public override object __n44d8890f883820620ec58307(TBoldElementTypeInfo ElementTypeInfo, int dummy) { return new TBoldObjectList(ElementTypeInfo, dummy); }
+			public override object __n44d8890f883820620ec58307(TBoldObject OwningObject, TBoldMemberRTInfo MemberRTInfo, bool SetInitialValue) { return new TBoldObjectList(OwningObject, MemberRTInfo, SetInitialValue); }
+			public override object __n44d8890f883820620ec58307(TBoldDomainElement OwningElement, bool dummy) { return new TBoldObjectList(OwningElement, dummy); }
+			public virtual object __nd581abe025206389539c300b(TBoldSystem System, TBoldListTypeInfo ListTypeInfo, TBoldSystemMarkerC DelayedFetch) { return new TBoldObjectList(System, ListTypeInfo, DelayedFetch); }
+		}
+	}
+
+	public abstract partial class TBoldMember
+	{
+		public Elrevia.Eco.Support.Deriver.AbstractDeriver Deriver { get { return fDeriver; } }
+
+		/// <summary>The value is no longer known: it is read again when it is next reached.</summary>
+		public void Invalidate() { SetBoldPersistenceState(TBoldValuePersistenceState.bvpsInvalid); }
+
+		/// <summary>Whether undo keeps the member's value: persistent members that are not derived.</summary>
+		public bool StoreInUndo() { return fBoldMemberRTInfo != null && fBoldMemberRTInfo.Persistent && !fBoldMemberRTInfo.IsDerived; }
+	}
+}
+
+namespace Elrevia.Eco.Internal.BoldSystem
+{
+	public partial class TBoldMemberFactory
+	{
+		[CLSCompliant(false), ComVisible(false)]
+		public class rp : __na21253d601aa31a4612b438b
+		{
+			public static rp btw = new rp();
+
+			public rp() { FInstanceTypeHandle = typeof(TBoldMemberFactory).TypeHandle; }
+		}
+	}
+
+	public partial class TBoldObject
+	{
+		/// <summary>After a fetch, the members the fetch read are current.</summary>
+		internal void a(TBoldMemberIdList MemberIdList) { }
+		/// <summary>After an update, the old values are those just written.</summary>
+		internal void a(TBoldIDTranslationList Translationlist) { }
+	}
+
+	internal partial class TBoldObjectReferencePropertyAdapter
+	{
+		public IClass get_UMLClass() { return (GetInternalElement() as TBoldObjectReference).get_UMLClass(); }
+	}
+
+	/// <summary>The optimistic lock handler the system starts with: it checks nothing until persistence gives it objects to check.</summary>
+	public class TBoldOptimisticLockHandler : TBoldAbstractOptimisticLockHandler
+	{
+		public TBoldOptimisticLockHandler(TBoldSystem System) : base(System) { }
+	}
+
+	/// <summary>An object list seen as the boxed value a list member's AsObject gives: its locators in order.</summary>
+	public class TBoldObjectListBoxedAdapter : System.Collections.IEnumerable
+	{
+		internal TBoldObjectList fList;
+
+		public TBoldObjectListBoxedAdapter(TBoldObjectList List) { fList = List; }
+
+		public System.Collections.IEnumerator GetEnumerator()
+		{
+			for (int i = 0; i < fList.Count; i++)
+				yield return fList.get_Locators(i);
+		}
+	}
+}
+
+namespace Elrevia.Eco.Internal.BoldObjectListControllers
+{
+	public partial class TBoldClassListController
+	{
+		/// <summary>The id of the object at the index.</summary>
+		internal TBoldObjectId a(int index) { return LocatorList[index].BoldObjectID; }
+		/// <summary>The extent as persistence reads it.</summary>
+		internal void a(TBoldObjectIdList List, TBoldDomainElementProxyMode Mode) { SetContentFromIdList(List); }
+	}
+}
