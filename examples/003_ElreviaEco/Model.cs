@@ -1,8 +1,11 @@
 using System.Collections;
+using Elrevia.Eco.ObjectImplementation;
+using Elrevia.Eco.ObjectRepresentation;
 using Elrevia.Eco.UmlCodeAttributes;
 using Elrevia.Eco.UmlRt;
 
-// The example's own model, written as attributed classes: a shop whose customers place orders.
+// The example's own model, written as attributed classes: a shop whose customers place orders. An object made in
+// an object space keeps its attributes there: its properties read and write them through its content.
 [UmlMetaAttribute("ownedElement", typeof(Customer))]
 [UmlMetaAttribute("ownedElement", typeof(Order))]
 [UmlTaggedValue("RegionDefinitions", "Customer.orders;")]
@@ -15,23 +18,34 @@ public class ShopPackage
 
 [UmlElement]
 [UmlTaggedValue("TableName", "<Prefix>_<Name>")]
-public abstract class ShopObject
+public abstract class ShopObject : ILoopBack
 {
+    protected readonly IContent content;
+
+    protected ShopObject(IEcoServiceProvider space) =>
+        content = ((IInternalObjectContentFactory)space.GetEcoService(typeof(IInternalObjectContentFactory))).CreateContent(this);
+
     [UmlElement(Index = 0)]
-    public string Code { get; set; }
+    public string Code { get => (string)content.get_MemberByIndex(0); set => content.set_MemberByIndex(0, value); }
+
+    public IObject AsIObject() => content.AsIObject();
+    public object get_MemberByIndex(int index) => content.get_MemberByIndex(index);
+    public void set_MemberByIndex(int index, object value) => content.set_MemberByIndex(index, value);
 }
 
 [UmlElement]
 [UmlMetaAttribute("constraint", "name <> ''")]
 public class Customer : ShopObject
 {
+    public Customer(IEcoServiceProvider space) : base(space) { }
+
     [UmlElement(Index = 1)]
     [UmlTaggedValue("ColumnName", "CUST_<Name>")]
-    public string Name { get; set; }
+    public string Name { get => (string)content.get_MemberByIndex(1); set => content.set_MemberByIndex(1, value); }
 
     [UmlElement(Index = 2)]
     [UmlMetaAttribute("initialValue", "0")]
-    public int Age { get; set; }
+    public int Age { get => (int)content.get_MemberByIndex(2); set => content.set_MemberByIndex(2, value); }
 
     [UmlElement(Index = 3)]
     [UmlTaggedValue("derived", "True")]
@@ -51,8 +65,10 @@ public class Customer : ShopObject
 [UmlElement]
 public class Order : ShopObject
 {
+    public Order(IEcoServiceProvider space) : base(space) { }
+
     [UmlElement(Index = 1)]
-    public decimal Total { get; set; }
+    public decimal Total { get => (decimal)content.get_MemberByIndex(1); set => content.set_MemberByIndex(1, value); }
 
     [UmlElement("AssociationEnd", Index = 2)]
     [UmlMetaAttribute("association", typeof(ShopPackage.CustomerOrders), Index = 1)]

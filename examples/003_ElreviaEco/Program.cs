@@ -8,6 +8,7 @@ using TaggedValues = Elrevia.Eco.Internal.BoldDefaultTaggedValues.Unit;
 // names and applied tagged values, and validates it:
 //   Elrevia.Eco.Example.exe ShopPackage|FaultyPackage [sql]
 // "values <file>" instead runs the jobs of ids and values: a value space of the shop's objects streamed to the XML file.
+// "types ShopPackage" prints the runtime type system built from the model; "objects" runs the jobs of the object space.
 // With "sql" the model is validated against a SQL database configuration as well (table and column names).
 class Program
 {
@@ -15,6 +16,8 @@ class Program
     {
         if (args[0] == "values")
             return Values.Run(args[1]);
+        if (args[0] == "objects")
+            return Objects.Run();
         if (args[0] == "types")
             return Types(typeof(Program).Assembly.GetType(args[1], true));
         Type package = typeof(Program).Assembly.GetType(args[0], true);

@@ -1,26 +1,70 @@
+using System;
 using System.Linq;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Eco.Internal.BoldSystemRT;
+using Elrevia.Eco.ObjectImplementation;
+using Elrevia.Eco.ObjectRepresentation;
+using Elrevia.Eco.Services;
+using Elrevia.Eco.Subscription;
+using Elrevia.Eco.UmlCodeAttributes;
 using Elrevia.Eco.UmlRt;
 using Xunit;
 
 namespace Elrevia.Eco.Tests
 {
+    // A class whose objects live in the object space: its properties read and write the object's members through
+    // its content, and its derived property is computed in code.
+    [UmlMetaAttribute("ownedElement", typeof(Counter))]
+    public class CounterPackage { }
+
+    [UmlElement]
+    public class Counter : ILoopBack
+    {
+        readonly IContent content;
+
+        public Counter(IEcoServiceProvider space) { content = ((IInternalObjectContentFactory)space.GetEcoService(typeof(IInternalObjectContentFactory))).CreateContent(this); }
+
+        [UmlElement(Index = 0)]
+        public int Value { get => (int)content.get_MemberByIndex(0); set => content.set_MemberByIndex(0, value); }
+
+        [UmlElement(Index = 1)]
+        [UmlTaggedValue("derived", "True")]
+        public int Twice => Value * 2;
+
+        public IObject AsIObject() => content.AsIObject();
+        public object get_MemberByIndex(int index) => content.get_MemberByIndex(index);
+        public void set_MemberByIndex(int index, object value) => content.set_MemberByIndex(index, value);
+    }
+
     public class ObjectSpaceTests
     {
-        static TBoldSystemTypeInfo TypeSystem()
+        class Counted : ISubscriber
         {
-            TMoldModel model = new TMoldModel(null, nameof(LibraryPackage));
-            new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(typeof(LibraryPackage), model);
+            public int Count;
+            public bool Receive(object sender, EventArgs e) { Count++; return true; }
+            public bool IsAlive() => true;
+        }
+
+        static TBoldSystemTypeInfo TypeSystem(Type package)
+        {
+            TMoldModel model = new TMoldModel(null, package.Name);
+            new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(package, model);
             model.Boldify();
             return new TBoldSystemTypeInfo(model);
         }
 
+        static TBoldSystem Space() => new TBoldSystem(null, TypeSystem(typeof(LibraryPackage)), null, null);
+
+        static TBoldMember Member(TBoldObject obj, string name) => obj.get_BoldMemberByExpressionName(name);
+        static TBoldObjectReference Owner(TBoldObject book) => (TBoldObjectReference)Member(book, "Owner");
+        static TBoldObjectList Books(TBoldObject library) => (TBoldObjectList)Member(library, "Books");
+        static int Count(IObjectList list) => ((IObjectContainer)list).Count;
+
         [Fact]
         public void TypeSystemIsBuiltFromTheAttributedClasses()
         {
-            TBoldSystemTypeInfo typeSystem = TypeSystem();
+            TBoldSystemTypeInfo typeSystem = TypeSystem(typeof(LibraryPackage));
             Assert.True(typeSystem.SystemIsRunnable, typeSystem.InitializationLog.Text);
             TBoldClassTypeInfo library = typeSystem.get_ClassTypeInfoByExpressionName("Library");
             TBoldClassTypeInfo book = typeSystem.get_ClassTypeInfoByExpressionName("Book");
@@ -39,6 +83,151 @@ namespace Elrevia.Eco.Tests
             Assert.Same(book, ecoTypeSystem.GetClassifierByType(typeof(Book)));
             Assert.Equal("System.String", ((IStructuralFeature)book.get_MemberRTInfoByExpressionName("Title")).Type.Name);
             Assert.Equal("untitled", ((TBoldAttributeRTInfo)book.get_MemberRTInfoByExpressionName("Title")).InitialValueAsObject);
+        }
+
+        [Fact]
+        public void ObjectsAreCreatedWithInitialValuesAndTheirAttributesSetAndRead()
+        {
+            TBoldSystem space = Space();
+            TBoldObject book = space.CreateNewObjectByExpressionName("Book", true);
+            Assert.Equal("untitled", Member(book, "Title").get_AsObject());
+            Member(book, "Title").set_AsObject("Emma");
+            Assert.Equal("Emma", book.BoldObjectLocator.get_MemberByIndex(3));
+            Assert.Throws<Elrevia.Eco.Internal.BoldDefs.EcoException>(() => space.CreateNewObjectByExpressionName("Shelf", true));
+        }
+
+        [Fact]
+        public void LinksAreSetFromEitherEnd()
+        {
+            TBoldSystem space = Space();
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            TBoldObject town = space.CreateNewObjectByExpressionName("Library", true);
+            TBoldObject emma = space.CreateNewObjectByExpressionName("Book", true);
+            TBoldObject persuasion = space.CreateNewObjectByExpressionName("Book", true);
+            Owner(emma).Locator = city.BoldObjectLocator;
+            Books(city).AddLocator(persuasion.BoldObjectLocator);
+            Assert.True(Books(city).LocatorInList(emma.BoldObjectLocator));
+            Assert.Same(city.BoldObjectLocator, Owner(persuasion).Locator);
+            // A single end that takes another object lets go of the one it had, at both ends.
+            Owner(emma).Locator = town.BoldObjectLocator;
+            Assert.Equal(1, Books(city).Count);
+            Assert.True(Books(town).LocatorInList(emma.BoldObjectLocator));
+            Books(town).RemoveAt(0);
+            Assert.Null(Owner(emma).Locator);
+        }
+
+        [Fact]
+        public void DeletedObjectsLeaveTheirLinksAndTheirExtent()
+        {
+            TBoldSystem space = Space();
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            TBoldObject emma = space.CreateNewObjectByExpressionName("Book", true);
+            Owner(emma).Locator = city.BoldObjectLocator;
+            IExtentService extent = (IExtentService)space.GetEcoService(typeof(IExtentService));
+            IClass bookClass = space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Book");
+            Assert.Equal(1, Count(extent.AllInstances(bookClass)));
+            emma.Delete();
+            Assert.True(emma.BoldObjectIsDeleted);
+            Assert.Equal(0, Books(city).Count);
+            Assert.Equal(0, Count(extent.AllInstances(bookClass)));
+        }
+
+        [Fact]
+        public void AllInstancesOfAClassIncludeThoseOfItsSubclasses()
+        {
+            TBoldSystem space = Space();
+            space.CreateNewObjectByExpressionName("Library", true);
+            space.CreateNewObjectByExpressionName("Book", true);
+            IExtentService extent = (IExtentService)space.GetEcoService(typeof(IExtentService));
+            Assert.Equal(2, Count(extent.AllInstances(space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Library"))));
+            Assert.Equal(1, Count(extent.AllInstances(space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Book"))));
+        }
+
+        [Fact]
+        public void SubscribersAreToldOfAChange()
+        {
+            TBoldSystem space = Space();
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            TBoldObject emma = space.CreateNewObjectByExpressionName("Book", true);
+            Counted nameChanges = new Counted(), bookChanges = new Counted();
+            Member(city, "Name").SubscribeToValue(nameChanges);
+            Books(city).SubscribeToValue(bookChanges);
+            Member(city, "Name").set_AsObject("City");
+            Member(city, "Name").set_AsObject("City");
+            Owner(emma).Locator = city.BoldObjectLocator;
+            Assert.Equal(1, nameChanges.Count);
+            Assert.Equal(1, bookChanges.Count);
+        }
+
+        [Fact]
+        public void ACodeDerivedAttributeIsDerivedAgainWhenItsSourceChanges()
+        {
+            TBoldSystem space = new TBoldSystem(null, TypeSystem(typeof(CounterPackage)), null, null);
+            Counter counter = new Counter(space) { Value = 2 };
+            IElement twice = (IElement)((IObject)counter.AsIObject()).Properties["Twice"];
+            Assert.Equal(4, twice.AsObject);
+            Counted changes = new Counted();
+            twice.SubscribeToValue(changes);
+            counter.Value = 5;
+            Assert.Equal(1, changes.Count);
+            Assert.Equal(10, twice.AsObject);
+        }
+
+        [Fact]
+        public void ChangesAreUndoneAndRedoneByBlock()
+        {
+            TBoldSystem space = Space();
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            TBoldObject emma = space.CreateNewObjectByExpressionName("Book", true);
+            Member(city, "Name").set_AsObject("City");
+            IUndoService undo = (IUndoService)space.GetEcoService(typeof(IUndoService));
+            undo.StartUndoBlock("lend");
+            Member(city, "Name").set_AsObject("Town");
+            Owner(emma).Locator = city.BoldObjectLocator;
+            Assert.True(undo.UndoList.TopBlock.ContainsChanges);
+            undo.UndoLatest();
+            Assert.Equal("City", Member(city, "Name").get_AsObject());
+            Assert.Null(Owner(emma).Locator);
+            Assert.Equal(0, Books(city).Count);
+            Assert.Equal("lend", undo.RedoList.TopBlock.Name);
+            undo.RedoLatest();
+            Assert.Equal("Town", Member(city, "Name").get_AsObject());
+            Assert.True(Books(city).LocatorInList(emma.BoldObjectLocator));
+        }
+
+        [Fact]
+        public void ARolledBackTransactionPutsTheValuesBack()
+        {
+            TBoldSystem space = Space();
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            TBoldObject emma = space.CreateNewObjectByExpressionName("Book", true);
+            Member(city, "Name").set_AsObject("City");
+            space.StartTransaction(TBoldSystemTransactionMode.stmNormal);
+            Member(city, "Name").set_AsObject("Town");
+            Owner(emma).Locator = city.BoldObjectLocator;
+            space.RollbackTransaction(TBoldSystemTransactionMode.stmNormal);
+            Assert.Equal("City", Member(city, "Name").get_AsObject());
+            Assert.Null(Owner(emma).Locator);
+            Assert.False(space.InTransaction());
+            // A nested rollback fails the whole transaction: the outer commit refuses.
+            space.StartTransaction(TBoldSystemTransactionMode.stmNormal);
+            space.StartTransaction(TBoldSystemTransactionMode.stmNormal);
+            space.RollbackTransaction(TBoldSystemTransactionMode.stmNormal);
+            Assert.ThrowsAny<Exception>(() => space.CommitTransaction(TBoldSystemTransactionMode.stmNormal));
+            space.RollbackTransaction(TBoldSystemTransactionMode.stmNormal);
+            Assert.False(space.InTransaction());
+        }
+
+        [Fact]
+        public void ADerivedMemberAndAReadOnlyObjectRefuseAWrite()
+        {
+            TBoldSystem space = Space();
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            Assert.True(((IElement)Member(city, "totalCount")).ReadOnly);
+            Assert.Throws<EBoldFailure>(() => Member(city, "totalCount").set_AsObject(3));
+            city.IsReadOnly = true;
+            Assert.Throws<EBoldFailure>(() => Member(city, "Name").set_AsObject("Town"));
+            Assert.Equal("", Member(city, "Name").get_AsObject() ?? "");
         }
     }
 }

@@ -9,9 +9,9 @@ namespace Elrevia.Eco.Internal.BoldDomainElement {
         bdepUnDo = 3,
         bdepInternalInitialize = 4,
         bdRemove = 5,
-        bdepCurrentDB_Read = 6,
-        bdepStringifiedContent = 7,
-        bdepDiffContents = 8,
+        bdepCurrentDB_Read = bdepPMIn,
+        bdepStringifiedContent = bdepInternalInitialize,
+        bdepDiffContents = bdepUnDo,
         pmNormal = bdepContents,
     }
 }

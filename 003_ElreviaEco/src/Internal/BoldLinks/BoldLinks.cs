@@ -129,6 +129,29 @@ namespace Elrevia.Eco.Internal.BoldLinks
 		}
 	}
 
+	/// <summary>A multi end's value as a list of ids, set as persistence, undo or rollback give it.</summary>
+	internal class TBoldDirectMultiLinkController_Proxy : TBoldMember_Proxy
+	{
+		public TBoldDirectMultiLinkController_Proxy(TBoldDomainElement ProxedElement, TBoldDomainElementProxyMode Mode) : base(ProxedElement, Mode) { }
+
+		TBoldDirectMultiLinkController Controller { get { return (TBoldDirectMultiLinkController)ProxedMember.GetController(); } }
+
+		public override object get_BoxedContent()
+		{
+			TBoldObjectIdList ids = new TBoldObjectIdList();
+			for (int i = 0; i < Controller.GetCount(); i++)
+				ids.Add(Controller.GetLocator(i).BoldObjectID);
+			return new TBoldIdListContents(ids);
+		}
+
+		public override void set_BoxedContent(object Value)
+		{
+			Controller.SetFromIdList(((TBoldIdListContents)Value).List);
+		}
+
+		public override Type get_BoxedType() { return typeof(TBoldIdListContents); }
+	}
+
 	/// <summary>A multi end: the locators of the objects at the far end, in order.</summary>
 	public class TBoldDirectMultiLinkController : TBoldAbstractObjectListController
 	{
@@ -140,7 +163,7 @@ namespace Elrevia.Eco.Internal.BoldLinks
 
 		protected internal override TBoldMember_Proxy GetProxyObject(TBoldDomainElementProxyMode Mode)
 		{
-			return new TBoldObjectList_Proxy(OwningList, Mode);
+			return new TBoldDirectMultiLinkController_Proxy(OwningList, Mode);
 		}
 
 		TBoldObjectLocator OwnLocator { get { return OwningList.OwningObject.BoldObjectLocator; } }

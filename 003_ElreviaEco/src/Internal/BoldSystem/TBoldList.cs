@@ -25,6 +25,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		protected TBoldList(TBoldDomainElement OwningElement, bool dummy) : base(OwningElement, dummy) { }
 
 		public TBoldListController ListController { get { return fListController; } set { fListController = value; } }
+		internal override TBoldAbstractController GetController() { return fListController; }
 		public TBoldListDupMode DuplicateMode { get { return fDuplicateMode; } set { fDuplicateMode = value; } }
 
 		protected internal abstract void AddElement(TBoldElement Element);

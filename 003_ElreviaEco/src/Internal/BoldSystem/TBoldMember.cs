@@ -74,7 +74,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		public virtual IClassifier get_UMLType() { return fBoldType != null ? fBoldType.AsIClassifier() : null; }
 
 		// The value protocol the member kinds fill.
-		protected internal virtual void InitializeMember(TBoldElementTypeInfo ElementTypeInfo) { }
+		protected internal virtual void InitializeMember(TBoldElementTypeInfo ElementTypeInfo) { fBoldType = ElementTypeInfo; }
 		internal virtual void DoSetInitialValue() { }
 		protected internal virtual void FreeContent() { }
 		internal virtual void MakeDbCurrent() { }
@@ -108,7 +108,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		/// <summary>
 		/// Derives a member whose value is computed in code: the property of the object's .NET object that the
-		/// member is named after. The deriver is told when any other member of the object changes.
+		/// member is named after. The deriver is told when any attribute of the object that is not derived changes.
 		/// </summary>
 		internal void b(ISubscriber Reevaluate, ISubscriber Resubscribe)
 		{
@@ -121,7 +121,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			for (int i = 0; i < OwningObject.BoldClassTypeInfo.AllMembers.Count; i++)
 			{
 				TBoldMember member = OwningObject.get_BoldMembers(i);
-				if (member != this && !member.Derived)
+				if (member is TBoldAttribute && !member.Derived)
 					member.AddSubscription(Reevaluate);
 			}
 		}
@@ -156,17 +156,44 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			TBoldObject owningObject = OwningObject;
 			if (owningObject == null || (fDeriver != null && fDeriver.IsDeriving))
 				return;
-			TBoldSystem system = owningObject.BoldSystem;
-			system.CreateFreestandingFromMember(this);
-			if (system.UndoHandler is Elrevia.Eco.Internal.BoldUndoHandler.TBoldUndoHandler && BoldMemberRTInfo.Persistent)
-				system.UndoHandler.HandleMember(owningObject.AsIBoldObjectContents(TBoldDomainElementProxyMode.bdepContents), BoldMemberRTInfo.index, this[TBoldDomainElementProxyMode.bdepContents]);
+			owningObject.BoldSystem.CreateFreestandingFromMember(this);
 		}
 
-		/// <summary>After a change: the member and its object are modified, and the subscribers are told.</summary>
+		/// <summary>
+		/// A change of a member of an object is a transaction of its own (nested in one that is open): its commit
+		/// hands the old values to undo, its rollback puts them back.
+		/// </summary>
+		public override bool StartModify()
+		{
+			if (!base.StartModify())
+				return false;
+			if (OwningObject != null)
+				OwningObject.BoldSystem.StartTransaction(TBoldSystemTransactionMode.stmUnsafe);
+			return true;
+		}
+
+		public override void EndModify()
+		{
+			if (OwningObject != null)
+				OwningObject.BoldSystem.CommitTransaction(TBoldSystemTransactionMode.stmUnsafe);
+		}
+
+		public override void FailModify()
+		{
+			if (OwningObject != null)
+				OwningObject.BoldSystem.RollbackTransaction(TBoldSystemTransactionMode.stmUnsafe);
+		}
+
+		/// <summary>
+		/// After a change: the member and its object are modified, and the subscribers are told. A member being
+		/// derived tells no one: its subscribers were told when it went out of date.
+		/// </summary>
 		public virtual void Changed(bool dummy)
 		{
 			TBoldObject owningObject = OwningObject;
-			if (owningObject != null && !(fDeriver != null && fDeriver.IsDeriving))
+			if (fDeriver != null && fDeriver.IsDeriving)
+				return;
+			if (owningObject != null)
 			{
 				if (BoldMemberRTInfo.Persistent)
 				{

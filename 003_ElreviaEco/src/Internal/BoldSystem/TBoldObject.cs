@@ -44,14 +44,12 @@ namespace Elrevia.Eco.Internal.BoldSystem
 				throw new Elrevia.Eco.Internal.BoldDefs.EcoException(Elrevia.Eco.Internal.BORepresentationConst.Unit.sClassIsAbstract, new object[] { ClassTypeInfo.ExpressionName });
 			TBoldObjectLocator locator = new TBoldObjectLocator(System, ClassTypeInfo.TopSortedIndex, true);
 			TBoldObject result = new TBoldObject(locator, ClassTypeInfo);
-			result.SetElementFlag(BoldElements.Unit.befPersistent, Persistent && ClassTypeInfo.Persistent);
+			result.SetElementFlag(BoldElements.Unit.befPersistent, Persistent && ClassTypeInfo.Persistent && System.BoldPersistent);
 			result.SetElementFlag(BoldElements.Unit.befObjectWasCreatedNew, true);
 			result.DirectSetExistenceState(TBoldExistenceState.besExisting);
 			result.DirectSetPersistenceState(result.BoldPersistent ? TBoldValuePersistenceState.bvpsModified : TBoldValuePersistenceState.bvpsTransient);
 			for (int i = 0; i < result.BoldMemberCount; i++)
 				result.CreateMember(i, true);
-			if (System.UndoHandler is Elrevia.Eco.Internal.BoldUndoHandler.TBoldUndoHandler)
-				System.UndoHandler.HandleObject(result.AsIBoldObjectContents(TBoldDomainElementProxyMode.bdepContents), false);
 			System.MakeObjectDirty(result);
 			System.AddDirtyObject(result);
 			System.FBoldClassListsHandler.ObjectCreated(result.AsIObject());
@@ -62,7 +60,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		public static TBoldObject ReCreateByTypeInfo(TBoldClassTypeInfo ClassTypeInfo, TBoldObjectLocator Locator)
 		{
 			TBoldObject result = new TBoldObject(Locator, ClassTypeInfo);
-			result.SetElementFlag(BoldElements.Unit.befPersistent, ClassTypeInfo.Persistent);
+			result.SetElementFlag(BoldElements.Unit.befPersistent, ClassTypeInfo.Persistent && Locator.BoldSystem.BoldPersistent);
 			result.DirectSetExistenceState(TBoldExistenceState.besExisting);
 			result.DirectSetPersistenceState(TBoldValuePersistenceState.bvpsCurrent);
 			return result;
@@ -211,8 +209,22 @@ namespace Elrevia.Eco.Internal.BoldSystem
 				}
 			}
 			TBoldSystem system = BoldSystem;
-			if (system.UndoHandler is Elrevia.Eco.Internal.BoldUndoHandler.TBoldUndoHandler)
-				system.UndoHandler.HandleObject(AsIBoldObjectContents(TBoldDomainElementProxyMode.bdepContents), true);
+			system.StartTransaction(TBoldSystemTransactionMode.stmUnsafe);
+			try
+			{
+				DeleteLinks();
+				system.CommitTransaction(TBoldSystemTransactionMode.stmUnsafe);
+			}
+			catch
+			{
+				system.RollbackTransaction(TBoldSystemTransactionMode.stmUnsafe);
+				throw;
+			}
+		}
+
+		void DeleteLinks()
+		{
+			TBoldSystem system = BoldSystem;
 			system.LockFreeStandingObject(this);
 			for (int i = 0; i < BoldMemberCount; i++)
 			{

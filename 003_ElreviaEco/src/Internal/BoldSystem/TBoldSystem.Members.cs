@@ -18,6 +18,11 @@ namespace Elrevia.Eco.Internal.BoldSystem
 {
 	public partial class TBoldSystem
 	{
+		protected internal override TBoldSystem GetBoldSystem() { return this; }
+
+		/// <summary>A system stores its objects when it was made with a persistence controller (the flag its constructor sets).</summary>
+		public override bool BoldPersistent { get { return GetElementFlag(BoldElements.Unit.befSystemPersistent); } }
+
 		/// <summary>An element touched in the transaction (joined to AddDirtyObject).</summary>
 		internal void a(TBoldDomainElement Element) { AddDirtyObject(Element); }
 		/// <summary>A deleted object whose deletion is complete leaves the object space (joined to DestroyObject).</summary>
@@ -91,8 +96,11 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	{
 		internal TBoldListController d() { return ListController; }
 
-		/// <summary>A class's extent starts unread: it is filled from the objects in memory when first read.</summary>
-		internal void h() { SetBoldPersistenceState(TBoldValuePersistenceState.bvpsInvalid); }
+		/// <summary>
+		/// A class's extent in a system that stores its objects starts unread (it is read when first reached); in one
+		/// that keeps them in memory it starts empty and takes each object as it is made.
+		/// </summary>
+		internal void h() { SetBoldPersistenceState(BoldSystem.BoldPersistent ? TBoldValuePersistenceState.bvpsInvalid : TBoldValuePersistenceState.bvpsTransient); }
 
 		internal void MutableError(string Operation)
 		{
@@ -134,11 +142,24 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	{
 		public Elrevia.Eco.Support.Deriver.AbstractDeriver Deriver { get { return fDeriver; } }
 
-		/// <summary>The value is no longer known: it is read again when it is next reached.</summary>
-		public void Invalidate() { SetBoldPersistenceState(TBoldValuePersistenceState.bvpsInvalid); }
+		/// <summary>The member's subscribers are told, and those of its object that wait for this member.</summary>
+		public override void SendChanged()
+		{
+			base.SendChanged();
+			TBoldObject owningObject = OwningObject;
+			if (owningObject != null && owningObject.BoldObjectLocator._Publishers != null && owningObject.BoldObjectLocator.Publishers.HasPublisherForQualifier(fBoldMemberRTInfo))
+				owningObject.BoldObjectLocator.MemberChanged(fBoldMemberRTInfo);
+		}
 
-		/// <summary>Whether undo keeps the member's value: persistent members that are not derived.</summary>
-		public bool StoreInUndo() { return fBoldMemberRTInfo != null && fBoldMemberRTInfo.Persistent && !fBoldMemberRTInfo.IsDerived; }
+		/// <summary>The value is no longer known: it is read again when it is next reached.</summary>
+		public void Invalidate()
+		{
+			FreeContent();
+			SetBoldPersistenceState(TBoldValuePersistenceState.bvpsInvalid);
+		}
+
+		/// <summary>Whether undo keeps the member's value: persistent members stored in the object (a link is kept by its single end) that are not derived.</summary>
+		public bool StoreInUndo() { return fBoldMemberRTInfo != null && fBoldMemberRTInfo.Persistent && !fBoldMemberRTInfo.IsDerived && fBoldMemberRTInfo.IsStoredInObject; }
 	}
 }
 
