@@ -76,12 +76,6 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		}
 	}
 
-	/// <summary>Reaches the locator behind an object's interfaces.</summary>
-	public interface IInternalObjectAccess
-	{
-		TBoldObjectLocator GetInternalLocator();
-	}
-
 	public abstract partial class TBoldAbstractSystemPersistenceHandler
 	{
 		private struct az
