@@ -228,6 +228,10 @@ namespace Elrevia.Eco.Tests
             city.IsReadOnly = true;
             Assert.Throws<EBoldFailure>(() => Member(city, "Name").set_AsObject("Town"));
             Assert.Equal("", Member(city, "Name").get_AsObject() ?? "");
+            // A constant of the type system is frozen once it holds its value.
+            IElement constant = space.BoldSystemTypeInfo.VariableFactoryService.CreateConstant((IClassifier)((IEcoTypeSystem)space.BoldSystemTypeInfo).PredefinedTypes.String, "fixed");
+            Assert.Throws<EBoldFailure>(() => constant.AsObject = "changed");
+            Assert.Equal("fixed", constant.AsObject);
         }
     }
 }
