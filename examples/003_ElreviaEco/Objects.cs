@@ -87,8 +87,11 @@ static class Objects
             Console.WriteLine("refused: " + failure.Message + ", reason " + failure.ReasonObject.Reason);
         }
 
+        undo.StartUndoBlock("delete");
         Bold(bob).Delete();
         Console.WriteLine("deleted Bob with his orders (a composite): shop objects " + Codes(extent.AllInstances(shopObject)) + ", O1 deleted " + Bold(first).BoldObjectIsDeleted);
+        undo.UndoLatest();
+        Console.WriteLine("deletion undone: shop objects " + Codes(extent.AllInstances(shopObject)) + ", Bob's orders " + Codes(Orders(bob)));
         return 0;
     }
 }

@@ -193,6 +193,16 @@ namespace Elrevia.Eco.Tests
             undo.RedoLatest();
             Assert.Equal("Town", Member(city, "Name").get_AsObject());
             Assert.True(Books(city).LocatorInList(emma.BoldObjectLocator));
+            // A deleted object comes back with its links.
+            undo.StartUndoBlock("delete");
+            emma.Delete();
+            undo.UndoLatest();
+            Assert.False(emma.BoldObjectIsDeleted);
+            Assert.Same(city.BoldObjectLocator, Owner(emma).Locator);
+            Assert.True(Books(city).LocatorInList(emma.BoldObjectLocator));
+            undo.RedoLatest();
+            Assert.True(emma.BoldObjectIsDeleted);
+            Assert.Equal(0, Books(city).Count);
         }
 
         [Fact]

@@ -13,9 +13,9 @@ namespace Elrevia.Eco.Internal.BoldUndoHandler
 	/// <summary>
 	/// The system's undo handler, made when the system is first asked for it, written from the system's calls and
 	/// the undo service it stands for. When a change's transaction is committed the system hands it each member's
-	/// value from before the transaction; the handler keeps the first one of each member in the newest undo block.
-	/// Undoing a block puts those values back and keeps the values it replaces in a redo block, and the other way
-	/// round.
+	/// value from before the transaction; the handler keeps the first one of each member in the newest undo block,
+	/// with whether the object existed. Undoing a block puts those values back (a deleted object comes back) and keeps
+	/// the values it replaces in a redo block, and the other way round.
 	/// </summary>
 	public class TBoldUndoHandler : TBoldAbstractUndoHandler, IUndoService
 	{
@@ -112,6 +112,16 @@ namespace Elrevia.Eco.Internal.BoldUndoHandler
 					TBoldObject boldObject = System.Locators.GetObjectByID(ids.get_ObjectIds(i));
 					TBoldFreeStandingObjectContents values = block.fValueSpace.GetFSObjectContentsByObjectId(ids.get_ObjectIds(i));
 					TBoldFreeStandingObjectContents replaced = opposite.fValueSpace.GetEnsuredFSObjectContentsByObjectId(ids.get_ObjectIds(i));
+					replaced.BoldExistenceState = boldObject.BoldExistenceState;
+					// A deleted object comes back (or goes again) with its place in its class's extent.
+					if (values.BoldExistenceState != boldObject.BoldExistenceState && values.BoldExistenceState != TBoldExistenceState.besNotCreated)
+					{
+						boldObject.DirectSetExistenceState(values.BoldExistenceState);
+						if (values.BoldExistenceState == TBoldExistenceState.besExisting)
+							System.ExtentHandler.ObjectCreated(boldObject.AsIObject());
+						else
+							System.ExtentHandler.ObjectDeleted(boldObject.AsIObject());
+					}
 					for (int m = 0; m < values.BoldMemberCount; m++)
 						if (values[m] != null)
 						{
