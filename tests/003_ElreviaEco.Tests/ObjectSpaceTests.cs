@@ -86,6 +86,34 @@ namespace Elrevia.Eco.Tests
         }
 
         [Fact]
+        public void AnAttributeConvertsOnlyToATypeItConformsTo()
+        {
+            TBoldSystemTypeInfo typeSystem = TypeSystem(typeof(LibraryPackage));
+            IEcoPredefinedTypes types = ((IEcoTypeSystem)typeSystem).PredefinedTypes;
+            IElement three = typeSystem.VariableFactoryService.CreateConstant((IClassifier)types.Int32, 3);
+            Assert.Equal(3.0, three.ConvertTo((IClassifier)types.Double).AsObject);
+            Assert.True(((IClassifier)types.Int32).EcoClassifier.ConformsTo((IClassifier)types.Double));
+            Assert.False(((IClassifier)types.Double).EcoClassifier.ConformsTo((IClassifier)types.Int32));
+            Assert.Throws<Elrevia.Eco.Internal.BoldDefs.EBoldBadConvertion>(() => three.ConvertTo((IClassifier)types.String));
+        }
+
+        [Fact]
+        public void AStandAloneListMergesOrKeepsDuplicatesAsAsked()
+        {
+            TBoldSystem space = Space();
+            IObject city = space.CreateNewObjectByExpressionName("Library", true).AsIObject();
+            IObjectList merged = space.VariableFactoryService.CreateUntypedObjectList(false);
+            IObjectList kept = space.VariableFactoryService.CreateUntypedObjectList(true);
+            foreach (IObjectList list in new[] { merged, kept })
+            {
+                list.Add(city);
+                list.Add(city);
+            }
+            Assert.Equal(1, Count(merged));
+            Assert.Equal(2, Count(kept));
+        }
+
+        [Fact]
         public void ObjectsAreCreatedWithInitialValuesAndTheirAttributesSetAndRead()
         {
             TBoldSystem space = Space();

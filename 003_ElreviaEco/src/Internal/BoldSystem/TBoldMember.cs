@@ -24,7 +24,12 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		internal TBoldElementTypeInfo fBoldType;
 		internal DerivedMemberDeriver fDeriver;
 
-		protected TBoldMember() { }
+		/// <summary>A free member of no type yet: a stand-alone list, a variable.</summary>
+		protected TBoldMember()
+		{
+			SetBoldPersistenceState(TBoldValuePersistenceState.bvpsTransient);
+			InitializeMember(null);
+		}
 
 		protected TBoldMember(TBoldElementTypeInfo ElementTypeInfo, int dummy)
 		{
