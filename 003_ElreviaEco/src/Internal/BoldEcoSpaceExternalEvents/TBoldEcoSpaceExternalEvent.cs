@@ -14,7 +14,7 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents
         /// Fills ObjectID from an "E:" or "I:" message, and only when the caller passes in a
         /// non-null ObjectID; a null one is left null and nothing is parsed.
         /// </summary>
-        internal static void ParseObjectId(Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents.TBoldEcoSpaceExternalEvent.aen Self, string Event, [Out] ref Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultID ObjectID)
+        internal static void ParseObjectId(Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents.TBoldEcoSpaceExternalEvent.aen Self, string Event, ref Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultID ObjectID)
         {
             string IdString = default;
             if (ObjectID != null)
@@ -136,7 +136,7 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents
         /// Reverse of the encoder; it fills only the out values that belong to the decoded kind and
         /// leaves the others unchanged.
         /// </summary>
-        public static TBoldEcoSpaceSubscriptionType DecodeExternalEvent(Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents.TBoldEcoSpaceExternalEvent.aen Self, string Event, ref string Classname, ref string MemberName, ref string LockName, [Out] ref Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultID ObjectID)
+        public static TBoldEcoSpaceSubscriptionType DecodeExternalEvent(Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents.TBoldEcoSpaceExternalEvent.aen Self, string Event, ref string Classname, ref string MemberName, ref string LockName, ref Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultID ObjectID)
         {
             TBoldEcoSpaceSubscriptionType SubscriptionType = GetSubscriptionType(Self, Event);
             switch (SubscriptionType)

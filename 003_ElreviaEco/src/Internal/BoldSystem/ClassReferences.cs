@@ -122,3 +122,14 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers
 		}
 	}
 }
+
+namespace Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents
+{
+	public partial class TBoldEcoSpaceExternalEvent
+	{
+		public class aen : __na21253d601aa31a4612b438b
+		{
+			public aen() { FInstanceTypeHandle = typeof(TBoldEcoSpaceExternalEvent).TypeHandle; }
+		}
+	}
+}
