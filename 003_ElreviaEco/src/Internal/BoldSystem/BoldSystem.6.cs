@@ -134,7 +134,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
       }
       else
       {
-        if (prop.Owner.ContentType != Elrevia.Eco.ObjectRepresentation.ContentType.Collection)
+        if (prop.Owner.ContentType != Elrevia.Eco.ObjectRepresentation.ContentType.List)
           AssertionFailure(2755);
       }
       return result;

@@ -183,7 +183,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			}
 		}
 		
-		// One indexer name serves the class (C# wants one), the feature and name lookups being the others.
+		// C# gives all indexers of a class one name: the lookups by feature and by name keep the default, so this one does too.
 		[Browsable(false)]
 		public TBoldObjectLocator this[int EmbeddedIndex]
 		{

@@ -12,7 +12,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	{
 		public override Elrevia.Eco.ObjectRepresentation.ContentType get_ContentType()
 		{
-			return Elrevia.Eco.ObjectRepresentation.ContentType.Collection;
+			return Elrevia.Eco.ObjectRepresentation.ContentType.ctObjectList;
 		}
 		public override Elrevia.Eco.ObjectRepresentation.IElementCollection GetAsCollection()
 		{

@@ -131,7 +131,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 #region Locals
       ContentType Result;
 #endregion Locals
-      Result = ContentType.Object;
+      Result = ContentType.ctObject;
       return Result;
     }
 
@@ -159,7 +159,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
       IElement Result;
 #endregion Locals
       Result = null;
-      if (Classifier.ClassifierType == ClassifierType.Collection)
+      if (Classifier.ClassifierType == ClassifierType.ctCollectionType)
       {
         NewElementType = ((TBoldListTypeInfo)(BoldBase.Unit.ObjectForInterface(Classifier))).ListElementTypeInfo;
         if (((TBoldClassTypeInfo)(BoldType)).BoldIsA(NewElementType))
@@ -171,7 +171,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         }
       }
       else
-        if (Classifier.ClassifierType == ClassifierType.Class)
+        if (Classifier.ClassifierType == ClassifierType.ctClassType)
         {
           NewElementType = (TBoldElementTypeInfo)(BoldBase.Unit.ObjectForInterface(Classifier));
           if (((TBoldClassTypeInfo)(BoldType)).BoldIsA(NewElementType))
@@ -218,7 +218,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 #region Locals
 #endregion Locals
       // Null and non-object elements are rejected before the cast to IInternalObjectAccess.
-      if ((Element == null) || (Element.ContentType != ContentType.Object))
+      if ((Element == null) || (Element.ContentType != ContentType.ctObject))
         throw new EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(BORepresentationConst.Unit), "Elrevia.Eco.Internal.BORepresentationConst:sElementIsNotAnObject"), new object[] {ClassType()}, 0);
       Locator = ((IInternalObjectAccess)(Element)).GetInternalLocator();
     }
