@@ -20,7 +20,7 @@ using Elrevia.Delphi.System;
 
 namespace Elrevia.Eco.Internal.BoldSystem
 {
-	public class TBoldObjectReference : TBoldMember, IObject, IFeatured, IElement, IObjectContainer
+	public partial class TBoldObjectReference : TBoldMember, IObject, IFeatured, IElement, IObjectContainer
 	{
 		private struct PASLocalStorage
 		{
@@ -58,6 +58,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			result = (Locator != null) ? 1 : 0;
 			return result;
 		}
+		int IObjectContainer.Count { get { return get_Count(); } }
 
 		IClass IObjectContainer.UmlClass
 		{
@@ -73,9 +74,10 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		public bool get_Deleted()
 		{
 			bool result = default(bool);
-			result = (BoldObject != null) ? Locator.get_Deleted() : false;
+			result = (BoldObject != null) ? ((IObject)Locator).Deleted : false;
 			return result;
 		}
+		bool IObject.Deleted { get { return get_Deleted(); } }
 
 		public void Delete()
 		{
@@ -87,6 +89,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			return (Locator != null) ? Locator.BoldSystem as IEcoServiceProvider : BoldSystem as IEcoServiceProvider;
 		}
+		IEcoServiceProvider IObject.ServiceProvider { get { return get_ServiceProvider(); } }
 
 		/// <summary>
 		/// Throws when no object is referenced; the locator itself serves as the property
@@ -100,6 +103,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			} // end if
 			return Locator as IPropertyCollection;
 		}
+		IPropertyCollection IFeatured.Properties { get { return get_Properties(); } }
 
 		public override ContentType get_ContentType()
 		{
@@ -107,6 +111,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			result = ContentType.Object;
 			return result;
 		}
+		ContentType IElement.ContentType { get { return get_ContentType(); } }
 
 		/// <summary>
 		/// An empty reference equals any object element whose container holds nothing.
@@ -132,7 +137,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			IElement result = null;
 			TBoldElementTypeInfo elementTypeInfo;
-			if (Classifier.ClassifierType == ClassifierType.clList)
+			if (Classifier.ClassifierType == ClassifierType.Collection)
 			{
 				elementTypeInfo = ((TBoldListTypeInfo)BoldBase.Unit.ObjectForInterface(Classifier)).ListElementTypeInfo;
 				if (((TBoldClassTypeInfo)(object)BoldType).BoldIsA(elementTypeInfo))
@@ -145,7 +150,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 				} // end if
 			}
 			else 
-				if (Classifier.ClassifierType == ClassifierType.clClass)
+				if (Classifier.ClassifierType == ClassifierType.Class)
 				{
 					elementTypeInfo = (TBoldElementTypeInfo)BoldBase.Unit.ObjectForInterface(Classifier);
 					if (((TBoldClassTypeInfo)(object)BoldType).BoldIsA(elementTypeInfo))
@@ -436,7 +441,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		protected internal override object ___GetBoxedValue()
 		{
 			object result = default(object);
-			result = (Locator != null) ? Locator.get_AsObject() : null;
+			result = (Locator != null) ? ((IElement)Locator).AsObject : null;
 			return result;
 		}
 
@@ -445,7 +450,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// </summary>
 		protected internal override void ___SetBoxedValue([In] object Value)
 		{
-			Locator = Unit.a(Value);
+			Locator = Unit.LocatorForObject(Value);
 		}
 
 		/// <summary>
@@ -605,16 +610,19 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			return base.get_Mutable();
 		}
+		bool IElement.Mutable { get { return get_Mutable(); } }
 
 		public bool get_ReadOnly()
 		{
 			return base.get_ReadOnly();
 		}
+		bool IElement.ReadOnly { get { return get_ReadOnly(); } }
 
 		public bool get_IsProperty()
 		{
 			return base.get_IsProperty();
 		}
+		bool IElement.IsProperty { get { return get_IsProperty(); } }
 
 		public override object get_AsObject()
 		{
@@ -625,6 +633,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			base.set_AsObject(Value);
 		}
+		object IElement.AsObject { get { return get_AsObject(); } set { set_AsObject(value); } }
 
 		/// <summary>
 		/// Copies the old link's ids into u; for a pair list the second ids go to v in the same
@@ -661,7 +670,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			if (v.BoxedContent is TBoldIdListPairContents)
 			{
-				int idx = ((TBoldIdListPairContents)v.BoxedContent).List1.cpj((object)u);
+				int idx = ((TBoldIdListPairContents)v.BoxedContent).List1.IndexOf((object)u);
 				((TBoldIdListPairContents)v.BoxedContent).List1.RemoveByIndex(idx);
 				((TBoldIdListPairContents)v.BoxedContent).List2.RemoveByIndex(idx);
 			}
