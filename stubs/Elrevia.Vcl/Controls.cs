@@ -678,7 +678,7 @@ namespace Elrevia.Vcl.Controls
     }
 
     /// <summary>The class reference of a component class: Create makes a component of the class it stands for.</summary>
-    public class TComponentClassRef : __na21253d601aa31a4612b438b
+    public class TComponentClassRef : ClassReference
     {
         public Component Create(Component AOwner) => (Component)Activator.CreateInstance(InstanceType, AOwner);
     }

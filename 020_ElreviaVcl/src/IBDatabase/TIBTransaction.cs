@@ -49,6 +49,7 @@ namespace Elrevia.Vcl.IBDatabase
                 RemoveDatabases();
                 FTRParams.Free();
                 Marshal.FreeHGlobal(FHandle);
+                FHandle = IntPtr.Zero;
             }
             base.Dispose(disposing);
         }
@@ -63,7 +64,7 @@ namespace Elrevia.Vcl.IBDatabase
             return ErrCode;
         }
 
-        public bool InTransaction => Marshal.ReadIntPtr(FHandle) != IntPtr.Zero;
+        public bool InTransaction => FHandle != IntPtr.Zero && Marshal.ReadIntPtr(FHandle) != IntPtr.Zero;
 
         public void CheckInTransaction()
         {
@@ -204,7 +205,6 @@ namespace Elrevia.Vcl.IBDatabase
         public TTransactionAction DefaultAction { get => FDefaultAction; set => FDefaultAction = value; }
         [Browsable(false)] public int DatabaseCount => FDatabases.Count;
         [Browsable(false)] public TIBDatabase get_Databases(int Index) => FDatabases[Index];
-        [Browsable(false)] public int SQLObjectCount => FSQLObjects.Count;
 
         static TIBTransaction()
         {

@@ -73,10 +73,11 @@ typedef short (*filter_fn)(int client, void *rec, int phy);
 /* ---- errors ---- */
 static int last_code, last_native;
 static char last_msg[1024];
+static const char *code_text(int code);
 static u16 fail(int code, const char *msg, int native)
 {
   last_code = code; last_native = native;
-  snprintf(last_msg, sizeof last_msg, "%s", msg ? msg : "");
+  snprintf(last_msg, sizeof last_msg, "%s", msg ? msg : code_text(code));
   return (u16)code;
 }
 static u16 dbfail(sqlite3 *db, int code)
@@ -417,7 +418,7 @@ static long days_from_civil(int y, int m, int d)
   yoe = (unsigned)(y - era * 400);
   doy = (153 * (m + (m > 2 ? -3 : 9)) + 2) / 5 + d - 1;
   doe = yoe * 365 + yoe / 4 - yoe / 100 + doy;
-  return era * 146097 + (long)doe - 719162 + 719163; /* 1970-01-01 is day 719163 */
+  return era * 146097 + (long)doe - 719468 + 719163; /* 1970-01-01 is day 719163 */
 }
 static void civil_from_days(long z, int *y, int *m, int *d)
 {
@@ -650,9 +651,8 @@ static int cmp_key(cur_t *c, const unsigned char *rec, const unsigned char *key,
   index_t *x = c->cur_idx >= 0 ? &c->idx[c->cur_idx] : NULL;
   int k, r;
   if (!x) return 0;
+  if (len > 0) n++; /* the field matched partially counts too */
   if (n <= 0 || n > x->n) n = x->n;
-  if (len > 0) n++;
-  if (n > x->n) n = x->n;
   for (k = 0; k < n; k++) {
     r = cmp_field(c, x->flds[k], rec, key, x->nocase, len > 0 && k == n - 1 ? len : 0);
     if (r) return x->desc ? -r : r;
@@ -933,6 +933,22 @@ u16 DbiOpenFieldList(db_t *d, const char *table, const char *drv, int phy, void 
   return 0;
 }
 
+u16 DbiOpenVchkList(db_t *d, const char *table, const char *drv, void **h)
+{
+  void *t;
+  u16 r;
+  list_t *l;
+  if ((r = DbiOpenTable(d, table, drv, NULL, NULL, 65535, 1, 0, 0, 0, NULL, &t))) return r;
+  l = new_list(sizeof(VCHKDesc));
+  for (;;) {
+    u16 n = (u16)(l->n + 1);
+    if (DbiGetVchkDesc(t, n, list_add(l))) { l->n--; break; } /* the last one asked for is not there */
+  }
+  DbiCloseCursor(&t);
+  *h = l;
+  return 0;
+}
+
 u16 DbiOpenTableList(db_t *d, int ext, int sys, const char *wild, void **h)
 {
   sqlite3_stmt *st;
@@ -1009,8 +1025,8 @@ static void copy_out(cur_t *c, void *rec, RECProps *rp)
 
 static u16 list_next(list_t *l, void *rec, int prior)
 {
-  if (prior) { if (l->pos <= 1) { l->pos = 0; return E_BOF; } l->pos--; }
-  else { if (l->pos >= l->n) return E_EOF; l->pos++; }
+  if (prior) { if (l->pos <= 1) { l->pos = 0; return fail(E_BOF, NULL, 0); } l->pos--; }
+  else { if (l->pos >= l->n) return fail(E_EOF, NULL, 0); l->pos++; }
   if (rec) memcpy(rec, l->recs + (size_t)(l->pos - 1) * l->size, l->size);
   return 0;
 }
@@ -1037,7 +1053,7 @@ u16 DbiGetNextRecord(void *h, u32 lock, void *rec, RECProps *rp)
   (void)lock;
   if (!c) { list_t *l = h; if (l && l->tag == T_LIST) return list_next(l, rec, 0); return fail(E_INVALIDHNDL, "Invalid cursor handle", 0); }
   t = c->crack ? c->pos : c->pos + 1;
-  if (t >= c->n) { c->pos = c->n; c->crack = 1; return E_EOF; }
+  if (t >= c->n) { c->pos = c->n; c->crack = 1; return fail(E_EOF, NULL, 0); }
   c->pos = t; c->crack = 0;
   copy_out(c, rec, rp);
   return 0;
@@ -1048,7 +1064,7 @@ u16 DbiGetPriorRecord(void *h, u32 lock, void *rec, RECProps *rp)
   cur_t *c = curh(h);
   (void)lock;
   if (!c) { list_t *l = h; if (l && l->tag == T_LIST) return list_next(l, rec, 1); return fail(E_INVALIDHNDL, "Invalid cursor handle", 0); }
-  if (c->pos - 1 < 0) { c->pos = 0; c->crack = 1; return E_BOF; }
+  if (c->pos - 1 < 0) { c->pos = 0; c->crack = 1; return fail(E_BOF, NULL, 0); }
   c->pos--; c->crack = 0;
   copy_out(c, rec, rp);
   return 0;
@@ -1234,7 +1250,7 @@ u16 DbiGetBlob(void *h, unsigned char *rec, u16 fno, int off, int len, unsigned 
   if (off > b->len) return fail(E_ENDOFBLOB, "End of BLOB", 0);
   *read = len < b->len - off ? len : b->len - off;
   if (*read > 0) memcpy(dest, b->data + off, *read);
-  return *read < len ? E_ENDOFBLOB : 0;
+  return *read < len ? fail(E_ENDOFBLOB, NULL, 0) : 0;
 }
 
 u16 DbiPutBlob(void *h, unsigned char *rec, u16 fno, int off, int len, const unsigned char *src)
@@ -1396,8 +1412,8 @@ u16 DbiModifyRecord(void *h, unsigned char *rec, int freelock)
   if (c->delayed) {
     int i;
     for (i = c->nlog - 1; i >= 0; i--) if (!c->log[i].applied && c->log[i].rowid == id && (c->log[i].op == 2 || c->log[i].op == 1)) break;
-    if (i >= 0 && c->log[i].op == 2) { memcpy(c->log[i].rec, rec, c->recsize); set_rowid(c, c->log[i].rec, id); }
-    else log_add(c, 1, id, rec, i >= 0 ? c->log[i].old : c->rows[c->pos].rec);
+    if (i >= 0) { memcpy(c->log[i].rec, rec, c->recsize); set_rowid(c, c->log[i].rec, id); } /* one cached update a row */
+    else log_add(c, 1, id, rec, c->rows[c->pos].rec);
   } else if ((r = write_row(c, 1, id, rec, NULL))) return r;
   if ((r = refresh(c))) return r;
   go_to(c, id);
@@ -2094,6 +2110,38 @@ u16 DbiCreateTable(db_t *d, int overwrite, CRTblDesc *t)
     r = exec_sql(db, sql);
   }
   free(sql);
+  return r;
+}
+
+/* an index of the table named, or of the cursor's table; the key fields by number */
+u16 DbiAddIndex(db_t *d, void *h, const char *table, const char *drv, IDXDesc *x, const char *kv)
+{
+  cur_t *c = curh(h);
+  void *t = NULL;
+  char sql[1200];
+  int k;
+  u16 r;
+  (void)kv;
+  if (!c) { if ((r = DbiOpenTable(d, table, drv, NULL, NULL, 65535, 1, 0, 0, 0, NULL, &t))) return r; c = t; }
+  snprintf(sql, sizeof sql, "CREATE %sINDEX \"%s\" ON \"%s\" (", x->bUnique ? "UNIQUE " : "", x->szName, c->table);
+  for (k = 0; k < x->iFldsInKey && x->aiKeyFld[k] >= 1 && x->aiKeyFld[k] <= c->nf; k++)
+    sprintf(sql + strlen(sql), "%s\"%s\"%s%s", k ? ", " : "", c->f[x->aiKeyFld[k] - 1].name, x->bCaseInsensitive ? " COLLATE NOCASE" : "", x->bDescending ? " DESC" : "");
+  strcat(sql, ")");
+  r = exec_sql(dbh(c->db), sql);
+  if (!r) table_indexes(c);
+  if (t) DbiCloseCursor(&t);
+  return r;
+}
+
+u16 DbiDeleteIndex(db_t *d, void *h, const char *table, const char *drv, const char *name, const char *tag, u16 id)
+{
+  cur_t *c = curh(h);
+  char sql[400];
+  u16 r;
+  (void)table; (void)drv; (void)id;
+  snprintf(sql, sizeof sql, "DROP INDEX \"%s\"", name && *name ? name : tag ? tag : "");
+  r = exec_sql(c ? dbh(c->db) : dbh(d), sql);
+  if (!r && c) table_indexes(c);
   return r;
 }
 
