@@ -250,6 +250,8 @@ namespace Elrevia.Vcl.Forms
         public virtual int ShowModal()
         {
             FModalResult = 0;
+            TCustomForm previousForm = Unit.Screen.FActiveForm;
+            uint previousFocus = W.GetFocus();
             Show();
             try
             {
@@ -259,7 +261,13 @@ namespace Elrevia.Vcl.Forms
                 if (!CloseQuery()) FModalResult = 0;
                 Unit.Application.OnModalEnd?.Invoke(this);
             }
-            finally { Hide(); }
+            finally
+            {
+                Hide();
+                // The form that was active before gets the focus back, as when the modal window closes.
+                if (previousForm != null && previousForm.FShowing) Unit.Screen.FActiveForm = previousForm;
+                if (previousFocus != 0 && W.ObjectOf((int)previousFocus) != null) W.SetFocus(previousFocus);
+            }
             return FModalResult;
         }
         public virtual bool CloseQuery()
