@@ -155,7 +155,7 @@ namespace Elrevia.Vcl.Controls
         internal object FHelpContext;
         public TWndMethod WindowProc;
 
-        public TNotifyEvent OnClick, OnDblClick, OnResize, OnCanResizeNotify;
+        public TNotifyEvent OnClick, OnDblClick, OnResize;
         public TMouseEvent OnMouseDown, OnMouseUp;
         public TMouseMoveEvent OnMouseMove;
         public TDragOverEvent OnDragOver;
@@ -697,7 +697,6 @@ namespace Elrevia.Vcl.Controls
         public static TWinControl FindControl(uint Handle) => W.ObjectOf((int)Handle) as TWinControl;
         public static void SetImeMode(uint hWnd, TImeMode Mode) { }
         public static void SetImeName(string Name) { }
-        public static TCursor Screen_Cursor;
     }
 
     /// <summary>The control under capture, kept for the application.</summary>
@@ -1169,7 +1168,6 @@ namespace Elrevia.Vcl.Controls
             if (UseRightToLeftScrollBar()) ExStyle |= 0x4000;
             if (UseRightToLeftAlignment()) ExStyle |= 0x1000;
         }
-        protected internal virtual void SetParent(TWinControl AParent, bool ignored) => SetParent(AParent);
     }
 
     /// <summary>A windowed control that paints itself on its canvas.</summary>
@@ -1197,10 +1195,5 @@ namespace Elrevia.Vcl.Controls
         }
     }
 
-    /// <summary>A window that holds other controls and does nothing else; used for parented helper windows.</summary>
-    public class THintWindow : TCustomControl
-    {
-        public THintWindow(Component AOwner) : base(AOwner) { }
-    }
 }
 

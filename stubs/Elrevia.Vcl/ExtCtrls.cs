@@ -1,6 +1,6 @@
 // Stand-in for the component library's ExtCtrls unit: panels and bevels that paint their frames, a radio group
-// made of radio buttons for its items, a timer that keeps its settings (with no message loop it fires only when
-// Fire is called), an image and a paint box.
+// made of radio buttons for its items, a timer that keeps its settings (with no message loop, it does not fire), an
+// image and a paint box.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -147,14 +147,13 @@ namespace Elrevia.Vcl.ExtCtrls
         public TRadioGroup(Component AOwner) : base(AOwner) { }
     }
 
-    /// <summary>A timer: its settings only; with no message loop it fires when Fire is called (as an elapsed interval would).</summary>
+    /// <summary>A timer: its settings only (with no message loop behind the controls, it does not fire).</summary>
     public partial class TTimer : Component
     {
         public uint Interval = 1000;
         public bool Enabled = true;
         public TNotifyEvent OnTimer;
         public TTimer(Component AOwner) { TComponentHelper.Create(this, AOwner); }
-        public void Fire() { if (Enabled) OnTimer?.Invoke(this); }
         public void Free() => TObjectHelper.Free(this);
     }
 

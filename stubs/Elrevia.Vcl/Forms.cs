@@ -202,7 +202,6 @@ namespace Elrevia.Vcl.Forms
         {
             if (FActiveControl != null && FActiveControl != Sender) FActiveControl.Perform(M.CM_CANCELMODE, 0, W.KeepObject(Sender));
         }
-        public TControl get_Controls2(int Index) => get_Controls(Index);
 
         /// <summary>Enter clicks the default button, Escape the cancel button; Tab moves the focus.</summary>
         [MessageMethod((int)M.CM_DIALOGKEY)]
@@ -305,7 +304,6 @@ namespace Elrevia.Vcl.Forms
             public virtual object __n44d8890f883820620ec58307(Component AOwner) => new TForm(AOwner);
             public virtual object __n031d950c2947446590b0e203(Component AOwner, int Dummy, __n5282dcb73b7e25acd120ba7d Kind) => new TForm(AOwner, Dummy, Kind);
         }
-        public TNotifyEvent OnResizeForm;
     }
 
     public partial class TCustomDockForm : TCustomForm

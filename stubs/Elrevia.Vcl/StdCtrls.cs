@@ -87,7 +87,7 @@ namespace Elrevia.Vcl.StdCtrls
         public void Undo() => Perform(M.WM_UNDO, 0, 0);
         public bool CanUndo => FUndoText != null;
         string ApplyCase(string s) => FCharCase == TEditCharCase.ecUpperCase ? s.ToUpper() : FCharCase == TEditCharCase.ecLowerCase ? s.ToLower() : s;
-        protected internal virtual void Change() { if (!FReadOnly || true) FModified = true; OnChange?.Invoke(this); }
+        protected internal virtual void Change() { FModified = true; OnChange?.Invoke(this); }
 
         /// <summary>Setting the text tells of the change, as the edit window does.</summary>
         protected internal override void SetText(string Value)

@@ -1,5 +1,6 @@
 // Stand-in for the Windows unit's timers (SetTimer, KillTimer) that the data units start: the timer
-// procedure is called on a thread-pool timer every uElapse milliseconds until the timer is killed.
+// procedure is called on a thread-pool timer every uElapse milliseconds until the timer is killed; with no
+// procedure, WM_TIMER is posted to the window, for the message loop (ProcessMessages) to deliver.
 using System.Collections.Generic;
 using System.Threading;
 
@@ -18,7 +19,7 @@ namespace Elrevia.Vcl.Windows
             {
                 uint id = nIDEvent != 0 ? nIDEvent : ++lastTimer;
                 KillTimer(hWnd, id);
-                timers[id] = new Timer(_ => lpTimerFunc(hWnd, 0x113, id, GetTickCount()), null, uElapse, uElapse);
+                timers[id] = new Timer(_ => { if (lpTimerFunc != null) lpTimerFunc(hWnd, 0x113, id, GetTickCount()); else PostMessage(hWnd, 0x113, (int)id, 0); }, null, uElapse, uElapse);
                 return id;
             }
         }
