@@ -216,3 +216,45 @@ public class DataControlTests
         Assert.Equal(5, grid.RowCount);
     }
 }
+
+public class OtherDataControlTests
+{
+    [Fact]
+    public void TextMemoListComboAndRadioGroupShowTheFieldAndWriteWhatIsChosen()
+    {
+        TADONETConnector data = DataControlTests.Employees();
+        var source = new TDataSource(null) { DataSet = data };
+        var form = new TForm(null, 0, 0);
+        var text = new TDBText(form) { Parent = form, DataSource = source, DataField = "NAME" };
+        var memo = new TDBMemo(form) { Parent = form, DataSource = source, DataField = "NAME", Top = 20 };
+        var list = new TDBListBox(form) { Parent = form, Top = 120 };
+        list.Items.Add("Ada"); list.Items.Add("Brian"); list.Items.Add("Cleo");
+        list.DataSource = source; list.DataField = "NAME";
+        var combo = new TDBComboBox(form) { Parent = form, Top = 220 };
+        combo.Items.Add("Ada"); combo.Items.Add("Brian"); combo.Items.Add("Cleo");
+        combo.DataSource = source; combo.DataField = "NAME";
+        var radio = new TDBRadioGroup(form) { Parent = form, Top = 250, Height = 80 };
+        radio.Items.Add("Ada"); radio.Items.Add("Brian"); radio.Items.Add("Cleo");
+        radio.DataSource = source; radio.DataField = "NAME";
+        form.Show();
+        Assert.Equal("Ada", text.Caption);
+        Assert.Equal("Ada", memo.Text);
+        Assert.Equal(0, list.ItemIndex);
+        Assert.Equal("Ada", combo.Text);
+        Assert.Equal(0, radio.ItemIndex);
+
+        // A choice is written to the field when the control is left.
+        list.SetFocus();
+        DataControlTests.KeyToFocus(W.VK_DOWN);
+        combo.SetFocus();
+        Assert.Equal("Brian", data.FieldByName("NAME").AsString);
+        DataControlTests.KeyToFocus(W.VK_DOWN);
+        radio.SetFocus();
+        Assert.Equal("Cleo", data.FieldByName("NAME").AsString);
+        DataControlTests.Click(radio.get_Buttons(1));
+        memo.SetFocus();
+        data.Post();
+        Assert.Equal("Brian", text.Caption);
+        Assert.Equal("Brian", memo.Text);
+    }
+}
