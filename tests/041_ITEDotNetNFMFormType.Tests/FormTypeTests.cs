@@ -75,4 +75,27 @@ public class FormTypeTests
         }
         finally { File.Delete(saved); }
     }
+
+    [Fact]
+    public void DraggingAComponentOnTheShownFormMovesItOnTheGridAndTellsTheHost()
+    {
+        IITEDesignerForm designerForm = ((IITEFormType)new TITEFormType()).CreateForm();
+        designerForm.InitForm(Sample, 0, false);
+        var notifier = new Notifier();
+        designerForm.GetFormDesigner().SetNotifier(notifier);
+        var form = (Elrevia.Vcl.Forms.TForm)typeof(TITEFormType).Assembly.GetType("ITEDotNetNFMFormType.TITEDesignerForm")
+            .GetField("designerForm", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(designerForm);
+        form.Show();
+        var customer = (Elrevia.Vcl.Controls.TControl)form.FindComponent("Customer");
+        customer.Perform(Elrevia.Vcl.Messages.Unit.WM_LBUTTONDOWN, 1, 5 | (5 << 16));
+        customer.Perform(Elrevia.Vcl.Messages.Unit.WM_MOUSEMOVE, 1, 18 | (21 << 16));
+        // The mouse stays where it is; the edit has moved under it, so the point is 2,5 in the edit now.
+        customer.Perform(Elrevia.Vcl.Messages.Unit.WM_LBUTTONUP, 0, 2 | (5 << 16));
+        // 80,8 moved by 13,16 is 93,24, on the 8-pixel grid 96,24.
+        Assert.Equal(96, customer.Left);
+        Assert.Equal(24, customer.Top);
+        Assert.StartsWith("selected Customer;moved Customer 96,24;", notifier.Log);
+        Assert.Equal("Ada", ((Elrevia.Vcl.StdCtrls.TEdit)customer).Text);
+        designerForm.DestroyForm();
+    }
 }
