@@ -266,6 +266,14 @@ namespace Elrevia.Vcl.Controls
             return message.Result;
         }
 
+        /// <summary>Sends a message that names an object (in WParam, with LParam 1, or in LParam): the object is in the window table for the call only.</summary>
+        internal int PerformWith(uint Msg, object Value, bool InWParam)
+        {
+            int key = W.KeepObject(Value);
+            try { return InWParam ? Perform(Msg, key, 1) : Perform(Msg, 0, key); }
+            finally { W.DropObject(key); }
+        }
+
         /// <summary>Mouse messages set the capture and the clicked state as the window system would, then the message is dispatched.</summary>
         protected internal virtual void WndProc(ref TMessage Message)
         {
@@ -552,9 +560,9 @@ namespace Elrevia.Vcl.Controls
         [MessageMethod((int)M.WM_CANCELMODE)]
         public virtual void WMCancelMode(ref TWMNoParams Message) => MouseCapture = false;
         [MessageMethod((int)M.CM_MOUSEENTER)]
-        public virtual void CMMouseEnter(ref TMessage Message) => FParent?.Perform(M.CM_MOUSEENTER, 0, W.KeepObject(this));
+        public virtual void CMMouseEnter(ref TMessage Message) => FParent?.PerformWith(M.CM_MOUSEENTER, this, false);
         [MessageMethod((int)M.CM_MOUSELEAVE)]
-        public virtual void CMMouseLeave(ref TMessage Message) => FParent?.Perform(M.CM_MOUSELEAVE, 0, W.KeepObject(this));
+        public virtual void CMMouseLeave(ref TMessage Message) => FParent?.PerformWith(M.CM_MOUSELEAVE, this, false);
         [MessageMethod((int)M.CM_ENABLEDCHANGED)]
         public virtual void CMEnabledChanged(ref TMessage Message) => Invalidate();
         [MessageMethod((int)M.CM_VISIBLECHANGED)]
@@ -820,14 +828,14 @@ namespace Elrevia.Vcl.Controls
         public void InsertControl(TControl AControl)
         {
             AControl.ValidateContainer(this);
-            Perform(M.CM_CONTROLLISTCHANGING, W.KeepObject(AControl), 1);
+            PerformWith(M.CM_CONTROLLISTCHANGING, AControl, true);
             ControlListChange(true, AControl);
             FControls.Add(AControl);
             AControl.FParent = this;
             if (AControl is TWinControl w && !FTabList.Contains(w)) FTabList.Add(w);
             if (AControl.FParentFont) { AControl.FFont.Assign(FFont); AControl.FParentFont = true; }
             if (AControl.FParentColor) AControl.FColor = FColor;
-            Perform(M.CM_CONTROLCHANGE, W.KeepObject(AControl), 1);
+            PerformWith(M.CM_CONTROLCHANGE, AControl, true);
             if (FHandle != 0 && AControl is TWinControl child && child.FVisible) child.HandleNeeded();
             Realign();
         }

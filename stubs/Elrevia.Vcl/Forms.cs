@@ -200,7 +200,7 @@ namespace Elrevia.Vcl.Forms
         internal void SelectNextFrom(TWinControl Control) => SelectNext(Control, true, true);
         public void SendCancelMode(TControl Sender)
         {
-            if (FActiveControl != null && FActiveControl != Sender) FActiveControl.Perform(M.CM_CANCELMODE, 0, W.KeepObject(Sender));
+            if (FActiveControl != null && FActiveControl != Sender) FActiveControl.PerformWith(M.CM_CANCELMODE, Sender, false);
         }
 
         /// <summary>Enter clicks the default button, Escape the cancel button; Tab moves the focus.</summary>

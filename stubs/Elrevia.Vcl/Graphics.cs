@@ -94,7 +94,9 @@ namespace Elrevia.Vcl.Graphics
     {
         TColor FColor = TColor.clWhite;
         TBrushStyle FStyle;
+        uint FHandle;
         public TColor Color { get => FColor; set { FColor = value; if (FStyle == TBrushStyle.bsClear) FStyle = TBrushStyle.bsSolid; Changed(); } }
+        protected internal override void Changed() { if (FHandle != 0) { W.DeleteObject(FHandle); FHandle = 0; } base.Changed(); }
         public TBrushStyle Style { get => FStyle; set { FStyle = value; Changed(); } }
         public TGraphic Bitmap;
         public override void Assign(MarshalByRefObject Source)
@@ -102,7 +104,7 @@ namespace Elrevia.Vcl.Graphics
             if (Source is TBrush b) { FColor = b.FColor; FStyle = b.FStyle; Changed(); } else base.Assign(Source);
         }
         public System.Drawing.Brush ToBrush() => new SolidBrush(Unit.ToColor(FColor));
-        public uint Handle => (uint)W.KeepObject(ToBrush());
+        public uint Handle { get { if (FHandle == 0) FHandle = (uint)W.KeepObject(ToBrush()); return FHandle; } }
     }
 
     public class TPen : TGraphicsObject
