@@ -29,6 +29,14 @@ namespace Elrevia.Delphi.System
         public static string LoadResString(Type unit, string key) => key;
         public static string LoadResourceString(Type unit, string key) => key;
         public static string ResStringConst(Type unit, string key) => key;
+        public static string LoadResStr(Type unit, string key) => key;
+        public static string ResString(Type unit, string key) => key;
+        public static string ResStringRecord(Type unit, string key) => key;
+        /// <summary>Compares ordinally, as StrComp on null-terminated strings: negative, zero or positive.</summary>
+        public static int StrComp(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
+        /// <summary>A failed Assert: raised as EAssertionFailed with the place it failed.</summary>
+        public static void AssertFailure(string Message, string FileName, int LineNumber) =>
+            throw new EAssertionFailed(Message + " (" + FileName + ", line " + LineNumber + ")");
         public static string __n1ed976cf218efd4876055e6d(Type unit, string key) => key;
 
         // Ordinal string comparison; null is the empty string.
@@ -128,6 +136,21 @@ namespace Elrevia.Delphi.System
             Array.Copy(source, index, dest, 1, n);
         }
         public static string ShortStringToString(byte[] s) => s == null ? "" : AnsiEncoding.GetString(s, 1, s[0]);
+
+        // AnsiString conversions.
+        public static byte[] __nb13b4484d67b9c3774c37499(string s) => BytesOf(s);
+        public static string __n295aa26e710f203661a48328(byte[] data) => StringOf(data);
+
+        /// <summary>S[Index] := C, the index counted from 0.</summary>
+        public static void __ncafe2d68e7e29d260da0ace1(ref string s, int index, char c)
+        {
+            char[] chars = s.ToCharArray();
+            chars[index] = c;
+            s = new string(chars);
+        }
+
+        /// <summary>The class reference of the type with this handle.</summary>
+        public static ClassReference __nd4cd7ea24a2e75b168225417(RuntimeTypeHandle handle) => TObjectHelper.ClassOf(Type.GetTypeFromHandle(handle));
 
         public static ClassReference GetClassOf(object obj) => TObjectHelper.ClassType(obj);
         public static ClassReference __nef0726f7190bd53527b35cfc(object obj) => TObjectHelper.ClassType(obj);

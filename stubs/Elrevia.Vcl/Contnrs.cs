@@ -5,7 +5,7 @@ using Elrevia.Vcl.Classes;
 
 namespace Elrevia.Vcl.Contnrs
 {
-    public class Unit { }
+    public partial class Unit { }
 
     public class TObjectList : TList
     {
@@ -30,4 +30,9 @@ namespace Elrevia.Vcl.Contnrs
             public virtual object CreateInstance(bool AOwnsObjects) => new TObjectList(AOwnsObjects);
         }
     }
+}
+
+namespace Elrevia.Vcl.Contnrs
+{
+    public partial class Unit { }
 }

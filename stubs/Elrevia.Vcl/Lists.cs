@@ -66,9 +66,25 @@ namespace Elrevia.Vcl.Classes
         public int UpdateCount => updateCount;
         public string get_Strings(int Index) => Get(Index);
         public string this[int Index] { get => Get(Index); set => Put(Index, value); }
-        protected internal virtual void Put(int Index, string S) => throw new NotSupportedException(GetType().Name);
-        public void Free() => TObjectHelper.Free(this);
         public object get_Objects(int Index) => GetObject(Index);
+        // Name=value lines: the name is the part before the first '=', found without regard to case.
+        public string get_Names(int Index) { string s = Get(Index); int p = s.IndexOf('='); return p < 0 ? "" : s.Substring(0, p); }
+        public int IndexOfName(string Name)
+        {
+            for (int i = 0; i < GetCount(); i++) { string s = Get(i); int p = s.IndexOf('='); if (p >= 0 && CompareStrings(s.Substring(0, p), Name) == 0) return i; }
+            return -1;
+        }
+        public string get_Values(string Name) { int i = IndexOfName(Name); return i < 0 ? "" : Get(i).Substring(Get(i).IndexOf('=') + 1); }
+        /// <summary>Sets Name's value; an empty value deletes the line.</summary>
+        public void set_Values(string Name, string Value)
+        {
+            int i = IndexOfName(Name);
+            if (string.IsNullOrEmpty(Value)) { if (i >= 0) Delete(i); }
+            else if (i < 0) Add(Name + "=" + Value);
+            else Put(i, Name + "=" + Value);
+        }
+        public void LoadFromFile(string FileName) => Text = System.IO.File.ReadAllText(FileName);
+        public void SaveToFile(string FileName) => System.IO.File.WriteAllText(FileName, Text);
 
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
         public virtual int AddObject(string S, object AObject) { int i = Add(S); PutObject(i, AObject); return i; }
@@ -196,6 +212,23 @@ namespace Elrevia.Vcl.Classes
         MarshalByRefObject IPersistentHooks.GetOwner() => GetOwner();
 
         public virtual void Dispose() { }
+
+        public abstract void Delete(int Index);
+        /// <summary>Replaces the string at Index; the object stays.</summary>
+        protected internal virtual void Put(int Index, string S)
+        {
+            object o = GetObject(Index);
+            Delete(Index);
+            Insert(Index, S);
+            PutObject(Index, o);
+        }
+        public void set_Strings(int Index, string S) => Put(Index, S);
+        public void Free() => Dispose();
+        public int IndexOfObject(object AObject)
+        {
+            for (int i = 0; i < GetCount(); i++) if (ReferenceEquals(GetObject(i), AObject)) return i;
+            return -1;
+        }
     }
 
     public class TStringList : TStrings, IDisposable
@@ -231,6 +264,12 @@ namespace Elrevia.Vcl.Classes
         public override int AddObject(string S, object AObject)
         {
             int index = items.Count;
+            if (sorted)
+            {
+                index = 0;
+                while (index < items.Count && CompareStrings(items[index].Key, S) < 0) index++;
+                if (index < items.Count && CompareStrings(items[index].Key, S) == 0) return index;
+            }
             InsertItem(index, S, AObject);
             return index;
         }
@@ -258,6 +297,14 @@ namespace Elrevia.Vcl.Classes
 
         public override void Dispose() { OnChange = null; OnChanging = null; items.Clear(); }
 
+        public override void Delete(int Index)
+        {
+            CheckIndex(Index, items.Count - 1);
+            Changing();
+            items.RemoveAt(Index);
+            Changed();
+        }
+
         protected internal override void Put(int Index, string S)
         {
             CheckIndex(Index, items.Count - 1);
@@ -266,7 +313,11 @@ namespace Elrevia.Vcl.Classes
             Changed();
         }
 
-        /// <summary>Orders the lines by CompareStrings.</summary>
+        bool sorted;
+        /// <summary>Kept sorted: set, the list is sorted and each line added goes to its place.</summary>
+        public bool Sorted { get => sorted; set { if (value && !sorted) Sort(); sorted = value; } }
+
+        /// <summary>Sorts the strings, their objects with them, by CompareStrings.</summary>
         public virtual void Sort()
         {
             Changing();
@@ -340,6 +391,12 @@ namespace Elrevia.Vcl.Classes
             Changed();
         }
         internal int IndexOfItem(TCollectionItem Item) => items.IndexOf(Item);
+        internal void MoveItem(TCollectionItem Item, int NewIndex)
+        {
+            items.Remove(Item);
+            items.Insert(NewIndex > items.Count ? items.Count : NewIndex, Item);
+            Changed();
+        }
 
         protected internal virtual void Added(TCollectionItem Item) { }
         protected internal virtual void Notify(TCollectionItem Item, TCollectionNotification Action) { }
@@ -419,7 +476,12 @@ namespace Elrevia.Vcl.Classes
         public TCollection Collection { get => collection; set => SetCollection(value); }
         public int ID => id;
 
-        public int Index => collection?.IndexOfItem(this) ?? -1;
+        public int Index { get => collection?.IndexOfItem(this) ?? -1; set => SetIndex(value); }
+        /// <summary>Moves the item to another place in its collection.</summary>
+        protected internal virtual void SetIndex(int Value)
+        {
+            if (collection != null && Value >= 0 && Value != Index) collection.MoveItem(this, Value);
+        }
 
         protected internal virtual string GetDisplayName() => GetType().Name;
 
@@ -455,6 +517,8 @@ namespace Elrevia.Vcl.Classes
         readonly List<bool> bits = new List<bool>();
 
         public void set_Bits(int Index, bool Value) { while (bits.Count <= Index) bits.Add(false); bits[Index] = Value; }
+        /// <summary>The index of the first bit that is off (the count when all are on).</summary>
+        public int OpenBit() { int i = bits.IndexOf(false); return i < 0 ? bits.Count : i; }
         public void Dispose() { }
     }
 }

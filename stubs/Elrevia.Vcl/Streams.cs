@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.Classes
     /// A stream: TMemoryStream and TFileStream keep a .NET stream (Inner); the parts' own streams override Read,
     /// Write, Seek and SetSize instead, and everything else goes through those four.
     /// </summary>
-    public abstract class TStream : MarshalByRefObject, IDisposable
+    public abstract partial class TStream : MarshalByRefObject, IDisposable
     {
         protected virtual Stream Inner => null;
 
@@ -115,6 +115,15 @@ namespace Elrevia.Vcl.Classes
         }
     }
 
+    /// <summary>A memory stream over the ANSI bytes of a string; DataString is its content as a string.</summary>
+    public class TStringStream : TStream
+    {
+        readonly MemoryStream stream = new MemoryStream();
+        protected override Stream Inner => stream;
+        public TStringStream(string AString) { byte[] b = Elrevia.Delphi.System.Unit.BytesOf(AString); stream.Write(b, 0, b.Length); stream.Position = 0; }
+        public string DataString => Elrevia.Delphi.System.Unit.StringOf(stream.ToArray());
+    }
+
     public class TFileStream : TStream
     {
         public const ushort fmCreate = 0xFFFF, fmOpenRead = 0, fmOpenWrite = 1, fmOpenReadWrite = 2;
@@ -143,54 +152,18 @@ namespace Elrevia.Vcl.Classes
         public void Free() => Dispose();
     }
 
-    public class TReader : TFiler
+    public partial class TReader : TFiler
     {
         public TReader(TStream Stream) : base(Stream) { }
-        public TReader(TStream Stream, int BufSize) : base(Stream) { }
 
-        /// <summary>A list of properties: a start byte, then name and value strings, ended by a zero byte.</summary>
-        public void ReadListBegin() { byte b = 0; Stream.ReadBuffer(ref b, 1); }
-        public bool EndOfList()
-        {
-            if (Stream.Position >= Stream.Size) return true;
-            byte b = 0;
-            Stream.ReadBuffer(ref b, 1);
-            Stream.Position = Stream.Position - 1;
-            return b == 0;
-        }
-        /// <summary>Reads one property (name, then its value as text) and sets it on Instance.</summary>
-        protected internal void ReadProperty(object Instance)
-        {
-            string name = ReadString(), value = ReadString();
-            var property = Instance.GetType().GetProperty(name);
-            if (property != null && property.CanWrite)
-                property.SetValue(Instance, Convert.ChangeType(value, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
-        }
+        /// <summary>Reads one property, its name and its value, and sets it on Instance.</summary>
+        protected internal void ReadProperty(object Instance) => SetProperty(Instance, ReadStr(), ReadVariant());
 
         public Component Parent;
         /// <summary>The name of the defined property that is read next; set by ReadPropName.</summary>
         public string PropName = "";
 
         public string ReadPropName() => PropName = ReadString();
-
-        /// <summary>Reads the marker in front of a value.</summary>
-        public byte ReadValue() { byte b = 0; Stream.ReadBuffer(ref b, 1); return b; }
-
-        /// <summary>Reads the items WriteCollection wrote into Value, each a new item.</summary>
-        public void ReadCollection(TCollection Value)
-        {
-            for (string name = ReadString(); name != ""; name = ReadString())
-            {
-                TCollectionItem item = Value.Add();
-                for (; name != ""; name = ReadString())
-                {
-                    string text = ReadString();
-                    var property = item.GetType().GetProperty(name);
-                    if (property != null && property.CanWrite)
-                        property.SetValue(item, Convert.ChangeType(text, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
-                }
-            }
-        }
 
         public override void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData)
         {
@@ -221,27 +194,9 @@ namespace Elrevia.Vcl.Classes
         }
     }
 
-    public class TWriter : TFiler
+    public partial class TWriter : TFiler
     {
         public TWriter(TStream Stream) : base(Stream) { }
-        public TWriter(TStream Stream, int BufSize) : base(Stream) { }
-
-        /// <summary>A collection: a list marker, then each item's readable and writable properties as name and text, ended by an empty name.</summary>
-        public void WriteCollection(TCollection Value)
-        {
-            Stream.WriteBuffer(new byte[] { 1 }, 1);
-            for (int i = 0; i < Value.Count; i++)
-            {
-                foreach (var property in Value.get_Items(i).GetType().GetProperties())
-                    if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0 && (property.PropertyType.IsPrimitive || property.PropertyType == typeof(string)))
-                    {
-                        WriteString(property.Name);
-                        WriteString(Convert.ToString(property.GetValue(Value.get_Items(i), null), System.Globalization.CultureInfo.InvariantCulture));
-                    }
-                WriteString("");
-            }
-            WriteString("");
-        }
 
         public override void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData)
         {

@@ -12,6 +12,7 @@ namespace Elrevia.Vcl.DBClient.Tests
 {
     public class Owner : Component { }
 
+    [Collection("client datasets")]
     public class ClientDataSetTests
     {
         static ClientDataSetTests() => RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);

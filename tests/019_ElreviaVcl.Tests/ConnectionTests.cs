@@ -24,6 +24,7 @@ namespace Elrevia.Vcl.DBClient.Tests
         }
     }
 
+    [Collection("client datasets")]
     public class ConnectionTests
     {
         static ConnectionTests() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);

@@ -3,61 +3,21 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Reflection;
 using Elrevia.Eco;
-using Elrevia.Eco.Interfaces;
-using Elrevia.Eco.Loader;
 using Elrevia.Eco.UmlRt;
-using Elrevia.Eco.Expressions;
-using Elrevia.Eco.Updater;
-using Elrevia.Eco.Properties;
-using Elrevia.Eco.Internal.BoldTypeMap;
 using Elrevia.Eco.Internal.BoldElements;
-using Elrevia.Eco.Internal.BoldMetaElements;
-using Elrevia.Eco.Internal.BoldOptions;
 using Elrevia.Eco.Internal.BoldSystemRT;
-using Elrevia.Eco.Internal.BoldEcoInterfaces;
 using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Eco.Internal.BoldValueInterfaces;
 using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
 using Elrevia.Eco.Internal.BoldFreeStandingValues;
 using Elrevia.Eco.Internal.BoldSqlSymbols;
-using Elrevia.Eco.Internal.BoldSqlNodes;
 using Elrevia.Eco.Internal.BoldSQLQuery;
-using Elrevia.Eco.Internal.BoldDefaultServices;
-using Elrevia.Eco.Internal.BoldExceptions;
-using Elrevia.Eco.Internal.BoldEvaluator;
 using Elrevia.Eco.Internal.BoldOcl;
-using Elrevia.Eco.Internal.BoldOclCore;
-using Elrevia.Eco.Internal.BoldOclParser;
 using Elrevia.Eco.Internal.BoldBase;
 using Elrevia.Eco.Internal.BoldUtils;
-using Elrevia.Eco.Internal.BoldOclActionParser;
-using Elrevia.Eco.Internal.BoldOclCustomization;
-using Elrevia.Eco.Internal.BoldOclInterfaces;
-using Elrevia.Eco.Internal.BoldOclRT;
-using Elrevia.Eco.Internal.BoldRTInfoCore;
-using Elrevia.Eco.Internal.BoldSubscription;
-using Elrevia.Eco.Internal.auBold;
-using Elrevia.Eco.Internal.BoldExpressionHandling;
-using Elrevia.Eco.Internal.BoldJavaTypes;
-using Elrevia.Eco.Internal.BoldJavaValues;
-using Elrevia.Eco.Internal.BoldOclJavaGlue;
-using Elrevia.Eco.Internal.BoldElementHandles;
-using Elrevia.Eco.Internal.BoldUMLModelSupport68;
-using Elrevia.Eco.Internal.BoldRtSystemInterfaces;
-using Elrevia.Eco.Internal.BoldUMLModelSupport.StandardRtModelData;
-using Elrevia.Eco.Internal.BoldRuntimeFault;
-using Elrevia.Eco.Internal.RuntimeFault;
 using Elrevia.Eco.Ocl;
-using Elrevia.Eco.Ocl.Meta;
-using Elrevia.Eco.Ocl.Interpreter;
-using Elrevia.Eco.Ocl.Action;
-using Elrevia.Eco.Features;
-using Elrevia.Eco.HandlerClasses;
 using Elrevia.Data.Provider;
 using Elrevia.Delphi;
-using Elrevia.Delphi.Classes;
-using Elrevia.Delphi.SysUtils;
-using Elrevia.Delphi.Windows;
 using Elrevia.Vcl;
 
 namespace Elrevia.Eco.Internal
@@ -77,7 +37,7 @@ namespace Elrevia.Eco.Internal
 			/// </summary>
 			[System.CLSCompliantAttribute(false)]
 			[System.Runtime.InteropServices.ComVisibleAttribute(false)]
-			protected internal class tl : Elrevia.Delphi.System.__na21253d601aa31a4612b438b
+			protected internal class tl : __na21253d601aa31a4612b438b
 			{
 				public tl()
 				{
@@ -211,7 +171,7 @@ namespace Elrevia.Eco.Internal
 			}
 
 			[return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-			public Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassType()
+			public __na21253d601aa31a4612b438b ClassType()
 			{
 				return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
 			}
@@ -227,7 +187,7 @@ namespace Elrevia.Eco.Internal
 			}
 
 			[return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
-			public static Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassParent(Elrevia.Eco.Internal.BoldSystem.TBoldMemberPropertyAdapter.tl Self)
+			public static __na21253d601aa31a4612b438b ClassParent(Elrevia.Eco.Internal.BoldSystem.TBoldMemberPropertyAdapter.tl Self)
 			{
 				return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
 			}
@@ -237,7 +197,7 @@ namespace Elrevia.Eco.Internal
 				return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
 			}
 
-			public static Boolean InheritsFrom(Elrevia.Eco.Internal.BoldSystem.TBoldMemberPropertyAdapter.tl Self, [Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))] Elrevia.Delphi.System.__na21253d601aa31a4612b438b AClass)
+			public static Boolean InheritsFrom(Elrevia.Eco.Internal.BoldSystem.TBoldMemberPropertyAdapter.tl Self, [Elrevia.Delphi.System.TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))] __na21253d601aa31a4612b438b AClass)
 			{
 				return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
 			}
