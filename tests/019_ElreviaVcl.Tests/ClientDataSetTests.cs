@@ -1,7 +1,9 @@
 // Tests of the client dataset filled from a provider over another dataset, on the client-dataset engine stand-in.
 using System;
 using System.ComponentModel;
+using System.Data;
 using System.Runtime.CompilerServices;
+using Elrevia.Vcl.ADONETDb;
 using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.Db;
 using Elrevia.Vcl.DBClient;
@@ -17,23 +19,26 @@ namespace Elrevia.Vcl.DBClient.Tests
     {
         static ClientDataSetTests() => RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
 
-        /// <summary>A table of goods held by a client dataset of its own, the provider's source.</summary>
-        internal static TClientDataSet Goods(Component owner)
+        /// <summary>A table of goods read by 015's ADO.NET connector, the provider's source.</summary>
+        internal static TDataSet Goods(Component owner)
         {
-            var goods = new TClientDataSet(owner);
-            goods.FieldDefs.Add("ID", TFieldType.ftInteger, 0, true);
-            goods.FieldDefs.Add("NAME", TFieldType.ftString, 20);
-            goods.FieldDefs.Add("PRICE", TFieldType.ftFloat);
-            goods.FieldDefs.Add("QTY", TFieldType.ftInteger);
-            goods.CreateDataSet();
-            object[][] rows = { new object[] { 1, "pear", 2.5, 10 }, new object[] { 2, "apple", 1.5, 20 }, new object[] { 3, "melon", 12.0, 2 },
-                new object[] { 4, "grape", 8.0, 5 }, new object[] { 5, "kiwi", 15.0, 1 } };
-            foreach (object[] row in rows) goods.AppendRecord(row);
-            goods.MergeChangeLog();
+            var table = new DataTable("GOODS");
+            table.Columns.Add("ID", typeof(int));
+            table.Columns.Add("NAME", typeof(string)).MaxLength = 20;
+            table.Columns.Add("PRICE", typeof(double));
+            table.Columns.Add("QTY", typeof(int));
+            table.PrimaryKey = new[] { table.Columns[0] };
+            table.Rows.Add(1, "pear", 2.5, 10);
+            table.Rows.Add(2, "apple", 1.5, 20);
+            table.Rows.Add(3, "melon", 12.0, 2);
+            table.Rows.Add(4, "grape", 8.0, 5);
+            table.Rows.Add(5, "kiwi", 15.0, 1);
+            var goods = new TADONETConnector(owner) { DataTable = table };
+            goods.Open();
             return goods;
         }
 
-        internal static TClientDataSet Client(Component owner, out TClientDataSet source)
+        internal static TClientDataSet Client(Component owner, out TDataSet source)
         {
             source = Goods(owner);
             var provider = new TDataSetProvider(owner) { DataSet = source, ResolveToDataSet = true };
@@ -66,7 +71,7 @@ namespace Elrevia.Vcl.DBClient.Tests
         public void EditsAreLoggedUndoneAndAppliedThroughTheProvider()
         {
             var owner = new Owner();
-            TClientDataSet client = Client(owner, out TClientDataSet source);
+            TClientDataSet client = Client(owner, out TDataSet source);
             client.Edit();
             client.FieldByName("PRICE").AsFloat = 3.0;
             client.Post();
@@ -90,15 +95,16 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.True(source.Locate("NAME", "plum", default(TLocateOptions)));
         }
 
-        [Fact]
-        public void AnUpdateTheSourceRefusesReachesOnReconcileError()
+        [Theory]
+        [InlineData(TReconcileAction.raCancel, 0, 10)]
+        [InlineData(TReconcileAction.raSkip, 1, 11)]
+        public void AnUpdateTheSourceRefusesReachesOnReconcileError(TReconcileAction answer, int changesLeft, int quantity)
         {
             var owner = new Owner();
-            TClientDataSet client = Client(owner, out TClientDataSet source);
+            TClientDataSet client = Client(owner, out TDataSet source);
             source.Edit();
             source.FieldByName("NAME").AsString = "pears";
             source.Post();
-            source.MergeChangeLog();
             client.Edit();
             client.FieldByName("QTY").AsInteger = 11;
             client.Post();
@@ -106,12 +112,65 @@ namespace Elrevia.Vcl.DBClient.Tests
             client.set_OnReconcileError((TCustomClientDataSet dataSet, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) =>
             {
                 reported = kind + " " + dataSet.FieldByName("ID").AsInteger;
-                action = TReconcileAction.raCancel;
+                action = answer;
             });
             Assert.Equal(1, client.ApplyUpdates(-1));
             Assert.Equal("ukModify 1", reported);
-            Assert.Equal(0, client.ChangeCount);
+            Assert.Equal(changesLeft, client.ChangeCount);
+            Assert.Equal(quantity, client.FieldByName("QTY").AsInteger);
+            Assert.True(source.Locate("ID", 1, default(TLocateOptions)));
+            Assert.Equal(10, source.FieldByName("QTY").AsInteger);
+        }
+
+        [Fact]
+        public void KeysRangesAndFilterExpressions()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out _);
+            client.Append();
+            client.FieldByName("ID").AsInteger = 6;
+            client.FieldByName("NAME").AsString = "Fig";
+            client.Post();
+            client.IndexFieldNames = "PRICE";
+            Assert.False(client.FindKey(new object[] { 9.0 }));
+            client.FindNearest(new object[] { 9.0 });
+            Assert.Equal("melon", client.FieldByName("NAME").AsString);
+            client.SetRange(new object[] { 2.0 }, new object[] { 12.0 });
+            Assert.Equal(3, client.RecordCount);
+            client.CancelRange();
+            Assert.Equal(6, client.RecordCount);
+            client.Filtered = true;
+            foreach (var expected in new[] { Tuple.Create("NAME LIKE '%ap%'", 2), Tuple.Create("ID IN (1, 3, 6)", 3),
+                Tuple.Create("UPPER(NAME) = 'FIG'", 1), Tuple.Create("PRICE IS NULL", 1), Tuple.Create("NAME = 'p*'", 1) })
+            {
+                client.Filter = expected.Item1;
+                Assert.Equal(expected.Item2, client.RecordCount);
+            }
+        }
+
+        [Fact]
+        public void ChangesRevertedOneByOneOrAllTogether()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out _);
+            Assert.False(client.UndoLastChange(true));
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 1;
+            client.Post();
+            client.Edit();
+            client.FieldByName("NAME").AsString = "nashi";
+            client.Post();
+            client.Next();
+            client.Delete();
+            Assert.Equal(3, client.ChangeCount);
+            client.First();
+            client.RevertRecord();
+            Assert.Equal("pear", client.FieldByName("NAME").AsString);
             Assert.Equal(10, client.FieldByName("QTY").AsInteger);
+            Assert.Equal(1, client.ChangeCount);
+            client.CancelUpdates();
+            Assert.Equal(0, client.ChangeCount);
+            Assert.Equal(5, client.RecordCount);
         }
 
         [Theory]
