@@ -206,9 +206,15 @@ namespace Elrevia.Vcl.DBClient.Tests
             total.DataSet = client;
             var count = new TAggregateField(owner) { FieldName = "ROWS", Expression = "COUNT(*)", Active = true };
             count.DataSet = client;
+            TAggregate quantity = client.Aggregates.Add();
+            quantity.Expression = "SUM(QTY)";
+            quantity.Active = true;
+            int updates = 0;
+            quantity.set_OnUpdate(aggregate => updates++);
             client.AggregatesActive = true;
             client.Open();
             Assert.Equal(25 + 30 + 24 + 40 + 15.0, total.Value);
+            Assert.Equal(38.0, quantity.Value());
             Assert.Equal(5, count.Value);
             client.Edit();
             client.FieldByName("QTY").AsInteger = 12;
@@ -216,6 +222,8 @@ namespace Elrevia.Vcl.DBClient.Tests
             client.Delete();
             Assert.Equal(30 + 24 + 40 + 15.0, total.Value);
             Assert.Equal(4, count.Value);
+            Assert.Equal(28.0, quantity.Value());
+            Assert.Equal(3, updates);
         }
     }
 }

@@ -133,30 +133,14 @@ namespace Elrevia.Vcl.DBClient
         public TAggUpdateEvent get_OnUpdate() => onUpdate;
         public void set_OnUpdate(TAggUpdateEvent Value) => onUpdate = Value;
 
-        /// <summary>Turning an aggregate on parses its expression (its type and the fields it reads).</summary>
+        /// <summary>Turning an aggregate on parses its expression (its type and the fields it reads) once the dataset has a cursor.</summary>
         public bool Active
         {
             get => active;
             set
             {
-                if (value && dataSet != null && !string.IsNullOrEmpty(expression) && filterData == null)
-                {
-                    TExprParser parser = new TExprParser(dataSet, expression, default(TFilterOptions),
-                        TParserOptions.poExtSyntax | TParserOptions.poAggregate | TParserOptions.poFieldDepend, "", DependentFields, Elrevia.Vcl.DSIntf.Unit.FieldTypeMap);
-                    try
-                    {
-                        filterData = new byte[parser.DataSize];
-                        Array.Copy(parser.FilterData, filterData, parser.DataSize);
-                    }
-                    finally { parser.Free(); }
-                    if (dataSet.DSCursor != null)
-                    {
-                        Activate();
-                        dataSet.DSCursor.DropAggregate(AggHandle);
-                        AggHandle = 0;
-                    }
-                }
                 active = value;
+                if (value && filterData == null && dataSet?.DSCursor != null) Parse();
                 if (!value && AggHandle != 0 && dataSet?.DSCursor != null)
                 {
                     dataSet.DSCursor.DropAggregate(AggHandle);
@@ -165,9 +149,29 @@ namespace Elrevia.Vcl.DBClient
             }
         }
 
+        void Parse()
+        {
+            if (string.IsNullOrEmpty(expression)) return;
+            TExprParser parser = new TExprParser(dataSet, expression, default(TFilterOptions),
+                TParserOptions.poExtSyntax | TParserOptions.poAggregate | TParserOptions.poFieldDepend, "", DependentFields, Elrevia.Vcl.DSIntf.Unit.FieldTypeMap);
+            try
+            {
+                filterData = new byte[parser.DataSize];
+                Array.Copy(parser.FilterData, filterData, parser.DataSize);
+            }
+            finally { parser.Free(); }
+            if (dataSet.DSCursor != null)
+            {
+                Activate();
+                dataSet.DSCursor.DropAggregate(AggHandle);
+                AggHandle = 0;
+            }
+        }
+
         /// <summary>Hands the expression to the dataset's cursor, which keeps the value from then on.</summary>
         public void Activate()
         {
+            if (filterData == null && dataSet?.DSCursor != null) Parse();
             if (AggHandle != 0 || filterData == null || dataSet?.DSCursor == null) return;
             IntPtr data = Marshal.AllocHGlobal(filterData.Length);
             try
