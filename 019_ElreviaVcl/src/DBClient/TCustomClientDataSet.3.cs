@@ -593,8 +593,7 @@ namespace Elrevia.Vcl.DBClient
 			{
 				buffer = ActiveBuffer();
 			}
-			// The status byte is read from the record info at RecInfoOffset. Pointer arithmetic
-			// through ToInt32 assumes 32-bit addresses.
+			// The status byte is read from the record info at RecInfoOffset.
 			byte attribute = ((TRecInfo)Marshal.PtrToStructure((IntPtr)(buffer + RecInfoOffset), typeof(TRecInfo))).Attribute;
 			if ((attribute & 8) != 0)
 			{

@@ -149,8 +149,8 @@ namespace Elrevia.Vcl.Provider
 
     /// <summary>
     /// Writes a dataset's records into a data packet through the engine's packet writer: one column a field (with
-    /// its provider flags and origin as column attributes), the provider's attributes, then the rows from the
-    /// current record on.
+    /// its provider flags and origin as column attributes), the provider's attributes, then the rows: from the first
+    /// record when the packet starts a stream (it carries the metadata), else from the current one.
     /// </summary>
     public class TDataPacketWriter : IDisposable
     {
