@@ -206,6 +206,8 @@ namespace Elrevia.Vcl.Provider
 
         void AddAttribute(TPcktAttrArea Area, string Name, object Value)
         {
+            // An OLE variant made by an implicit conversion arrives wrapped; the packet takes its value.
+            if (Value is VariantValue variant) Value = variant.Value;
             IntPtr name = Marshal.StringToHGlobalAnsi(Name);
             try
             {

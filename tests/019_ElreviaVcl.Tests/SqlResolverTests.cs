@@ -1,0 +1,51 @@
+// A test of the provider's default resolver: the changes of a client dataset applied as SQL statements through a
+// dbExpress query (018) on a database file.
+using System;
+using System.IO;
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.Provider;
+using Elrevia.Vcl.SqlExpr;
+using Xunit;
+
+namespace Elrevia.Vcl.DBClient.Tests
+{
+    [Collection("client datasets")]
+    public class SqlResolverTests
+    {
+        static SqlResolverTests() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
+
+        [Fact]
+        public void ChangesAppliedAsSqlStatements()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "goods" + Guid.NewGuid().ToString("N") + ".db");
+            File.WriteAllBytes(file, new byte[0]);
+            string home = Path.GetDirectoryName(typeof(SqlResolverTests).Assembly.Location);
+            var connection = new TSQLConnection(null) { DriverName = "SQLite", LibraryName = Path.Combine(home, "DbxIntf.dll"), VendorLib = "libsqlite3.so.0", LoginPrompt = false };
+            connection.Params.set_Values("Database", file);
+            connection.Connected = true;
+            connection.ExecuteDirect("CREATE TABLE GOODS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE)");
+            connection.ExecuteDirect("INSERT INTO GOODS VALUES (1, 'pear', 2.5), (2, 'apple', 1.5)");
+            var owner = new Owner();
+            var query = new TSQLQuery(owner) { SQLConnection = connection };
+            query.SQL.Text = "SELECT ID, NAME, PRICE FROM GOODS";
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = query }, "GoodsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "GoodsProvider" };
+            client.Open();
+            Assert.Equal(2, client.RecordCount);
+            client.Edit();
+            client.FieldByName("PRICE").AsFloat = 2.75;
+            client.Post();
+            client.AppendRecord(new object[] { 3, "plum", 3.0 });
+            client.Locate("NAME", "apple", default(TLocateOptions));
+            client.Delete();
+            Assert.Equal(0, client.ApplyUpdates(0));
+            var check = new TSQLQuery(null) { SQLConnection = connection };
+            check.SQL.Text = "SELECT NAME, PRICE FROM GOODS ORDER BY ID";
+            check.Open();
+            string rows = "";
+            while (!check.Eof) { rows += check.FieldByName("NAME").AsString + " " + check.FieldByName("PRICE").AsFloat + ";"; check.Next(); }
+            Assert.Equal("pear 2.75;plum 3;", rows);
+        }
+    }
+}
