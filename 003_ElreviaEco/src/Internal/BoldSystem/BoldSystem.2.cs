@@ -98,7 +98,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
     internal abstract partial class DerivedMemberDeriver : AbstractDeriver
     {
-        protected internal override void DoNotifyOutOfDate()
+        protected override void DoNotifyOutOfDate()
         {
             a.e();
         }
@@ -330,7 +330,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// </summary>
         protected internal void DbFetchClassForMember(IClass UmlClass, int Timestamp)
         {
-            OwningMember[TBoldDomainElementProxyMode.bdepPMIn].BoxedContent = new TBoldIdListContents(OwningMember.BoldSystem.SystemPersistenceHandler.FetchClass(UmlClass, Timestamp));
+            OwningMember[TBoldDomainElementProxyMode.bdepPMIn].set_BoxedContent(new TBoldIdListContents(OwningMember.BoldSystem.SystemPersistenceHandler.FetchClass(UmlClass, Timestamp)));
         }
 
         protected internal void EndModify()
@@ -434,7 +434,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// </summary>
         internal TBoldObjectLocator GetLocatorByID(TBoldObjectId objectId)
         {
-            return (this[Unit.cmo] as TBoldLocatorIdHashIndex).FindLocatorById(objectId);
+            return (this[Unit.defaultIndex] as TBoldLocatorIdHashIndex).FindLocatorById(objectId);
         }
 
         /// <summary>
@@ -455,13 +455,13 @@ namespace Elrevia.Eco.Internal.BoldSystem
         }
 
         /// <summary>
-        /// The list has exactly one index, a hash on object ID. Its slot is kept in Unit.cmo so
+        /// The list has exactly one index, a hash on object ID. Its slot is kept in Unit.defaultIndex so
         /// that GetLocatorByID can reach it.
         /// </summary>
         public TBoldSystemLocatorList()
         {
             SetIndexCapacity(1);
-            Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.cmo, AddIndex(new TBoldLocatorIdHashIndex()));
+            Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.defaultIndex, AddIndex(new TBoldLocatorIdHashIndex()));
         }
 
         /// <summary>
@@ -904,6 +904,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
             IElement Element = ProxedMember as IElement;
             return Element.UmlType.ObjectType;
         }
+        Type IBoldValue.BoxedType { get { return get_BoxedType(); } }
 
         public TBoldValuePersistenceState get_BoldPersistenceState()
         {
@@ -914,6 +915,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
         {
             ProxedMember.SetBoldPersistenceState(Value);
         }
+        TBoldValuePersistenceState IBoldValue.BoldPersistenceState { get { return get_BoldPersistenceState(); } set { set_BoldPersistenceState(value); } }
 
         internal TBoldMember GetProxedMember()
         {
@@ -927,6 +929,12 @@ namespace Elrevia.Eco.Internal.BoldSystem
         {
             return ProxedMember.GetController();
         }
+
+        public virtual object get_BoxedContent() { return null; }
+
+        public virtual void set_BoxedContent(object Value) { }
+
+        object IBoldValue.BoxedContent { get { return get_BoxedContent(); } set { set_BoxedContent(value); } }
 
         protected internal virtual void AssignContentValue(IBoldValue Source)
         {
