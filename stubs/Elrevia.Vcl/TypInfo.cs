@@ -15,3 +15,12 @@ namespace Elrevia.Vcl.TypInfo
         public static string GetStrProp(object Instance, MemberInfo PropInfo) => Convert.ToString(((PropertyInfo)PropInfo).GetValue(Instance, null)) ?? "";
     }
 }
+
+namespace Elrevia.Vcl.TypInfo
+{
+    public partial class Unit
+    {
+        /// <summary>The type data of a class: the class's own type stands for it.</summary>
+        public static Type GetTypeData(Type TypeInfo) => TypeInfo;
+    }
+}
