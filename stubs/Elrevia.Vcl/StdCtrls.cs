@@ -217,6 +217,12 @@ namespace Elrevia.Vcl.StdCtrls
                 memo.SetText(string.Join("\r\n", l));
             }
             public override void Clear() => memo.SetText("");
+            public override void Delete(int Index)
+            {
+                var l = new System.Collections.Generic.List<string>(Lines());
+                l.RemoveAt(Index);
+                memo.SetText(string.Join("\r\n", l));
+            }
         }
     }
 
