@@ -31,3 +31,8 @@ namespace Elrevia.Vcl.Contnrs
         }
     }
 }
+
+namespace Elrevia.Vcl.Contnrs
+{
+    public partial class Unit { }
+}

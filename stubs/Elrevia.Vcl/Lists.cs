@@ -67,6 +67,24 @@ namespace Elrevia.Vcl.Classes
         public string get_Strings(int Index) => Get(Index);
         public string this[int Index] => Get(Index);
         public object get_Objects(int Index) => GetObject(Index);
+        // Name=value lines: the name is the part before the first '=', found without regard to case.
+        public string get_Names(int Index) { string s = Get(Index); int p = s.IndexOf('='); return p < 0 ? "" : s.Substring(0, p); }
+        public int IndexOfName(string Name)
+        {
+            for (int i = 0; i < GetCount(); i++) { string s = Get(i); int p = s.IndexOf('='); if (p >= 0 && CompareStrings(s.Substring(0, p), Name) == 0) return i; }
+            return -1;
+        }
+        public string get_Values(string Name) { int i = IndexOfName(Name); return i < 0 ? "" : Get(i).Substring(Get(i).IndexOf('=') + 1); }
+        /// <summary>Sets Name's value; an empty value deletes the line.</summary>
+        public void set_Values(string Name, string Value)
+        {
+            int i = IndexOfName(Name);
+            if (string.IsNullOrEmpty(Value)) { if (i >= 0) Delete(i); }
+            else if (i < 0) Add(Name + "=" + Value);
+            else Put(i, Name + "=" + Value);
+        }
+        public void LoadFromFile(string FileName) => Text = System.IO.File.ReadAllText(FileName);
+        public void SaveToFile(string FileName) => System.IO.File.WriteAllText(FileName, Text);
 
         public virtual int Add(string S) { int i = GetCount(); Insert(i, S); return i; }
         public virtual int AddObject(string S, object AObject) { int i = Add(S); PutObject(i, AObject); return i; }
