@@ -73,7 +73,7 @@ namespace Elrevia.Vcl.Design.DesignIntf
         Component GetRoot();
         Component GetComponent(string Name);
         string GetComponentName(Component Component);
-        void GetComponentNames(Type TypeData, TGetStrProc Proc);
+        void GetComponentNames(TypInfo.TTypeData TypeData, TGetStrProc Proc);
         Component CreateComponent(ClassReference ComponentClass, Component Parent, int Left, int Top, int Width, int Height);
         bool IsComponentLinkable(Component Component);
         void MakeComponentLinkable(Component Component);
@@ -203,6 +203,26 @@ namespace Elrevia.Vcl.Design.DesignIntf
                 if (match && !result.Contains(e.Category)) result.Add(e.Category);
             }
             return result;
+        }
+    }
+}
+
+namespace Elrevia.Vcl.Design.DesignIntf
+{
+    /// <summary>Takes what is dragged from an editor window and dropped on the designer's form.</summary>
+    public abstract class TDragTarget
+    {
+        readonly IDesigner designer;
+        protected TDragTarget(IDesigner ADesigner) { designer = ADesigner; }
+        public IDesigner Designer => designer;
+        public abstract bool DragOver(object Target, object Source, int X, int Y, Elrevia.Vcl.Controls.TDragState State);
+        public abstract void DragDrop(object Target, object Source, int X, int Y);
+
+        public class DragTargetClassRef : ClassReference
+        {
+            public static DragTargetClassRef ClassValue = new DragTargetClassRef();
+            public DragTargetClassRef() { FInstanceTypeHandle = typeof(TDragTarget).TypeHandle; }
+            public virtual object CreateInstance(IDesigner ADesigner) => Activator.CreateInstance(InstanceType, ADesigner);
         }
     }
 }

@@ -13,6 +13,23 @@ using Elrevia.Vcl.Design.DesignIntf;
 
 namespace Elrevia.Vcl.Design.StandIn
 {
+    /// <summary>The IDE's side of package loading: the hooks a package's Register calls through, and what they recorded.</summary>
+    public static class TIde
+    {
+        public static readonly Dictionary<string, List<ClassReference>> Palette = new Dictionary<string, List<ClassReference>>();
+        public static readonly List<ClassReference> NoIcons = new List<ClassReference>();
+
+        public static void Start()
+        {
+            Classes.Unit.RegisterComponentsProc = (page, classes) =>
+            {
+                if (!Palette.TryGetValue(page, out List<ClassReference> list)) Palette[page] = list = new List<ClassReference>();
+                list.AddRange(classes);
+            };
+            Classes.Unit.RegisterNoIconProc = classes => NoIcons.AddRange(classes);
+        }
+    }
+
     public class TFormDesigner : IDesigner
     {
         readonly Component root;
@@ -66,13 +83,13 @@ namespace Elrevia.Vcl.Design.StandIn
         }
 
         /// <summary>The names of the components of the given class on the root and on the linked modules.</summary>
-        public void GetComponentNames(Type TypeData, TGetStrProc Proc)
+        public void GetComponentNames(TypInfo.TTypeData TypeData, TGetStrProc Proc)
         {
             foreach (Component module in new[] { root }.Concat(linked))
                 for (int i = 0; i < TComponentHelper.get_ComponentCount(module); i++)
                 {
                     Component c = TComponentHelper.get_Components(module, i);
-                    if (TypeData.IsInstanceOfType(c) && !string.IsNullOrEmpty(TComponentHelper.get_Name(c))) Proc(GetComponentName(c));
+                    if (TypeData.TypeInfo.IsInstanceOfType(c) && !string.IsNullOrEmpty(TComponentHelper.get_Name(c))) Proc(GetComponentName(c));
                 }
         }
 

@@ -156,7 +156,7 @@ namespace Elrevia.Vcl.Classes
             var loaded = new List<Component> { Root };
             try
             {
-                if (name != "" && TComponentHelper.get_Name(Root) != name) TComponentHelper.SetName(Root, name);
+                if (name != "" && TComponentHelper.get_Name(Root) != name) TComponentHelper.SetName(Root, UniqueRootName(Root, name));
                 ReadProperties(Root);
                 while (!EndOfList()) ReadChild(Root, loaded);
                 ReadListEnd();
@@ -177,6 +177,15 @@ namespace Elrevia.Vcl.Classes
             return Root;
         }
         public Component ReadComponent(Component Component) => ReadRootComponent(Component);
+
+        /// <summary>A root read while its owner already holds one of that name (a second form of a class) gets Name_1, Name_2...</summary>
+        static string UniqueRootName(Component Root, string Name)
+        {
+            Component owner = TComponentHelper.get_Owner(Root);
+            if (owner == null || TComponentHelper.FindComponent(owner, Name) == null) return Name;
+            for (int i = 1; ; i++)
+                if (TComponentHelper.FindComponent(owner, Name + "_" + i) == null) return Name + "_" + i;
+        }
 
         void ReadChild(Component Parent, List<Component> loaded)
         {

@@ -74,7 +74,7 @@ namespace Elrevia.Vcl.Controls
     public delegate void TContextPopupEvent(object Sender, TPoint MousePos, ref bool Handled);
     public delegate void TCanResizeEvent(object Sender, ref int NewWidth, ref int NewHeight, ref bool Resize);
 
-    public class TDragObject { }
+    public partial class TDragObject { }
     public class TDragDockObject : TDragObject { }
 
     public struct TCreateParams

@@ -277,7 +277,7 @@ namespace Elrevia.Vcl.Forms
 
     public class TCustomActiveForm : TCustomForm { public TCustomActiveForm(Component AOwner) : base(AOwner) { } }
 
-    public class TForm : TCustomForm
+    public partial class TForm : TCustomForm
     {
         public TForm(Component AOwner) : base(AOwner) { }
         public TForm(Component AOwner, int Dummy, __n5282dcb73b7e25acd120ba7d Kind) : base(AOwner, Dummy, Kind) { }
@@ -297,7 +297,7 @@ namespace Elrevia.Vcl.Forms
     public class EResNotFound : Exception { public EResNotFound(string Msg) : base(Msg) { } }
 
     /// <summary>The application: the owner of the forms it makes, its title and the modal hooks.</summary>
-    public class TApplication : Component
+    public partial class TApplication : Component
     {
         public string Title = "";
         public TCustomForm MainForm;

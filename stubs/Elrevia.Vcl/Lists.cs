@@ -49,7 +49,7 @@ namespace Elrevia.Vcl.Classes
         public void Free() => Dispose();
     }
 
-    public abstract class TStrings : MarshalByRefObject, IPersistentHooks
+    public abstract partial class TStrings : MarshalByRefObject, IPersistentHooks
     {
         int updateCount;
 

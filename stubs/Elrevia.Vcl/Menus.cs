@@ -42,7 +42,7 @@ namespace Elrevia.Vcl.Menus
         public virtual void Popup(int X, int Y) => OnPopup?.Invoke(this);
     }
 
-    public class Unit
+    public partial class Unit
     {
         public static TShortCut ShortCut(ushort Key, TShiftState Shift)
         {

@@ -10,3 +10,4 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Elrevia.Vcl.DBClient")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.IB")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.MConnect")]
+[assembly: InternalsVisibleTo("Elrevia.Vcl.DesignIDE")]

@@ -362,7 +362,7 @@ namespace Elrevia.Vcl.StdCtrls
     }
 
     /// <summary>A list box: its items and the selected one; a click or an arrow key selects.</summary>
-    public class TCustomListBox : TWinControl
+    public partial class TCustomListBox : TWinControl
     {
         internal TStrings FItems;
         internal int FItemIndex = -1, FItemHeight = 16, FTopIndex, FColumns;

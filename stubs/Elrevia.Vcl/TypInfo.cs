@@ -20,7 +20,6 @@ namespace Elrevia.Vcl.TypInfo
 {
     public partial class Unit
     {
-        /// <summary>The type data of a class: the class's own type stands for it.</summary>
-        public static Type GetTypeData(Type TypeInfo) => TypeInfo;
+        public static TTypeData GetTypeData(Type TypeInfo) => new TTypeData(TypeInfo);
     }
 }

@@ -26,7 +26,7 @@ namespace Elrevia.Vcl.Design.DSAdd {
                 RuntimeHelpers.RunClassConstructor(typeof(TAddFields).TypeHandle);
             }
             public override object CreateInstance(System.ComponentModel.Component AOwner) => new TAddFields(AOwner);
-            public override object CreateInstance(System.ComponentModel.Component AOwner, int Dummy = 0, Forms.FormCreateFlags Flags = default(Forms.FormCreateFlags)) => new TAddFields(AOwner, Dummy, Flags);
+            public override object CreateInstance(System.ComponentModel.Component AOwner, int Dummy = 0, Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d Flags = default(Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d)) => new TAddFields(AOwner, Dummy, Flags);
         }
     }
 }

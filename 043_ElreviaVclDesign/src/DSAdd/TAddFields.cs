@@ -10,7 +10,7 @@ using Elrevia.Vcl.StdCtrls;
 
 namespace Elrevia.Vcl.Design.DSAdd
 {
-    public class TAddFields : TForm
+    public partial class TAddFields : TForm
     {
         static TAddFields() {
             // Runs the unit's class constructor first so its initialization has happened before
@@ -20,7 +20,7 @@ namespace Elrevia.Vcl.Design.DSAdd
         public TAddFields(System.ComponentModel.Component AOwner) : base(AOwner) {
         }
         public TAddFields(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] int Dummy,
-            [In, DefaultParameterValue(default(FormCreateFlags))] FormCreateFlags Flags) : base(AOwner, Dummy, Flags) {
+            [In, DefaultParameterValue(default(Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d))] Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d Flags) : base(AOwner, Dummy, Flags) {
         }
         public TButton OkBtn;
         public TButton CancelBtn;

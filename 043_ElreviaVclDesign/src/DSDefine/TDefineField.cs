@@ -89,7 +89,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 			// removed, which is the form FindFieldClassByName expects back.
 			for (int I = 0; I < Unit.RegisteredFieldClasses.Count; I++)
 			{
-				FieldTypeList.Items.Add(Unit.ClassNameNoT(Unit.RegisteredFieldClasses[I] as TField.FieldClassRef));
+				FieldTypeList.Items.Add(Unit.ClassNameNoT(Unit.RegisteredFieldClasses[I] as TField.FieldClass));
 			}
 			HelpContext = 27130;
 		}
@@ -136,10 +136,10 @@ namespace Elrevia.Vcl.Design.DSDefine
 					ShowRequiredError(ref State, ResultFieldLabel);
 			if (!State.ErrorFound) {
 				// The new field is owned by the dataset's owner, as it is in DoCreateField.
-				createdField = FieldClass.CreateInstance(TComponentHelper.get_Owner(Dataset)) as TField;
+				createdField = FieldClass.CreateField(TComponentHelper.get_Owner(Dataset)) as TField;
 				try
 				{
-					createdField.Name = ComponentName;
+					Elrevia.Vcl.Classes.TComponentHelper.SetName(createdField, ComponentName);
 					createdField.FieldName = FieldName;
 					if (Calculated)
 						createdField.FieldKind = TFieldKind.fkCalculated;
@@ -198,7 +198,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 			// first and restored afterwards.
 			SavText = DatasetList.Text;
 			DatasetList.Clear();
-			((IDesigner60)Designer).GetComponentNames(TypInfo.Unit.GetTypeData(TDataSet.ClassInfo(TDataSet.DataSetClassRef.Instance)), DatasetList.Items.Append);
+			((IDesigner60)Designer).GetComponentNames(TypInfo.Unit.GetTypeData(TDataSet.ClassInfo(TDataSet.DataSetClass.DefaultInstance)), DatasetList.Items.Append);
 			DatasetList.Text = SavText;
 		}
 		
@@ -259,7 +259,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 				{
 					// The value is discarded; the getter is read only so that an unknown type name
 					// throws, which is caught to disable SizeEdit.
-					TField.FieldClassRef FieldType = FieldClass;
+					TField.FieldClass FieldType = FieldClass;
 					SizeEdit.Enabled = true;
 				} catch (System.Exception)
 				{
@@ -280,7 +280,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 		}
 		
 		[return:Elrevia.Delphi.System.TAliasType(typeof(TFieldClass))]
-		internal TField.FieldClassRef GetFieldClassFromText()
+		internal TField.FieldClass GetFieldClassFromText()
 		{
 			return Unit.FindFieldClassByName(FieldTypeList.Text);
 		}
@@ -352,7 +352,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 			FieldNameEdit.Text = "";
 		}
 		
-		internal void SetFieldClass([Elrevia.Delphi.System.TAliasType(typeof(TFieldClass))] TField.FieldClassRef Value)
+		internal void SetFieldClass([Elrevia.Delphi.System.TAliasType(typeof(TFieldClass))] TField.FieldClass Value)
 		{
 			if (Value != null)
 			{
@@ -471,7 +471,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 		///</remarks>
 		[BrowsableAttribute(false)]
 		[Elrevia.Delphi.System.TAliasType(typeof(TFieldClass))]
-		public TField.FieldClassRef FieldClass {
+		public TField.FieldClass FieldClass {
 			[return:Elrevia.Delphi.System.TAliasType(typeof(TFieldClass))]
 			get {
 				return GetFieldClassFromText();
@@ -607,7 +607,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 		{
 		}
 
-		public TDefineField(System.ComponentModel.Component AOwner, int Dummy = 0, Elrevia.Vcl.Forms.FormCreateFlags CreateMode = 0) : base(AOwner, Dummy, CreateMode)
+		public TDefineField(System.ComponentModel.Component AOwner, int Dummy = 0, Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d CreateMode = 0) : base(AOwner, Dummy, CreateMode)
 		{
 		}
 		

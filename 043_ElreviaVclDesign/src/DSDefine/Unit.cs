@@ -60,7 +60,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 		/// Shortens a field class name for display. For example, "TIntegerField" loses the leading
 		/// T to become "IntegerField", then loses the trailing "Field" to become "Integer".
 		/// </summary>
-		public static string ClassNameNoT([Delphi.System.TAliasType(typeof(TFieldClass))] TField.FieldClassRef FieldClass)
+		public static string ClassNameNoT([Delphi.System.TAliasType(typeof(TFieldClass))] TField.FieldClass FieldClass)
 		{
 			string Result = TField.ClassName(FieldClass);
 			if (Result[0] == 'T')
@@ -75,7 +75,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 		/// Creates the list on first use. Duplicates are skipped, so each class is added to the
 		/// list and passed to RegisterClass only once. A null or empty argument registers nothing.
 		/// </summary>
-		internal static void RegisterFieldClasses([In] params TField.FieldClassRef[] FieldClasses)
+		internal static void RegisterFieldClasses([In] params TField.FieldClass[] FieldClasses)
 		{
 			if ((RegisteredFieldClasses == null))
 				RegisteredFieldClasses = new TList();
@@ -89,7 +89,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 					if (RegisteredFieldClasses.IndexOf(FieldClasses[I] as object) == -1)
 					{
 						RegisteredFieldClasses.Add(FieldClasses[I] as object);
-						Vcl.Classes.Unit.RegisterClass((Delphi.System.ClassRef)FieldClasses[I]);
+						Vcl.Classes.Unit.RegisterClass((ClassReference)FieldClasses[I]);
 					}
 					I++;
 				}
@@ -100,9 +100,9 @@ namespace Elrevia.Vcl.Design.DSDefine
 		/// Finds a registered class by its full name or its shortened name, ignoring case, for
 		/// example "TIntegerField" or "Integer". Returns null when nothing matches.
 		/// </summary>
-		internal static TField.FieldClassRef FindFieldClassByName([In] string ClassName)
+		internal static TField.FieldClass FindFieldClassByName([In] string ClassName)
 		{
-			TField.FieldClassRef FieldClass;
+			TField.FieldClass FieldClass;
 			int Last = RegisteredFieldClasses.Count - 1;
 			int I = 0;
 			if (Last >= I)
@@ -110,7 +110,7 @@ namespace Elrevia.Vcl.Design.DSDefine
 				Last++;
 				do
 				{
-					FieldClass = Delphi.System.Unit.GetMetaFromObject(RegisteredFieldClasses.get_Items(I)) as TField.FieldClassRef;
+					FieldClass = RegisteredFieldClasses.get_Items(I) as TField.FieldClass;
 					if ((Vcl.SysUtils.Unit.CompareText(ClassName, TField.ClassName(FieldClass)) == 0) || (Vcl.SysUtils.Unit.CompareText(ClassName, Unit.ClassNameNoT(FieldClass)) == 0))
 						return FieldClass;
 					I++;
@@ -123,6 +123,6 @@ namespace Elrevia.Vcl.Design.DSDefine
 		/// Hooks the Db unit so that its field registration calls are routed into
 		/// RegisterFieldClasses.
 		/// </summary>
-		public static void InitializeDefineFields() => Vcl.Db.Unit.RegisterFieldsProc = new TRegisterFieldsProc(Unit.RegisterFieldClasses);
+		public static void InitializeDefineFields() => Vcl.Db.Unit.RegisterFieldsProc = new Vcl.Db.RegisterFieldsHandler(Unit.RegisterFieldClasses);
 	}
 }

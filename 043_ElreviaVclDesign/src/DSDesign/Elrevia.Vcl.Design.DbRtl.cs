@@ -83,7 +83,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
 							// Each selected field takes the target field's Index, which moves it
 							// in front of the target. The target's Index changes as fields move
 							// ahead of it, so it is read again on every pass.
-							if (list.get_Selected(index)) (list.Items.get_Objects(index) as Elrevia.Vcl.Db.TField).Index = target.Index;
+							if (list.get_Selected(index)) (list.Items.get_Objects(index) as Elrevia.Vcl.Db.TField).set_Index(target.get_Index());
 						}
 					}
 					finally {
@@ -314,7 +314,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
 							Elrevia.Vcl.Db.TField field = list.Items.get_Objects(index) as Elrevia.Vcl.Db.TField;
 							// Index is the field's position in the dataset's field order.
 							// RefreshView rebuilds the list from that order afterwards.
-							field.Index += Delta;
+							field.set_Index(field.get_Index() + Delta);
 						}
 						// The loop steps against the direction of the move, so index -= Delta
 						// walks upward when Delta is 1 and downward when Delta is -1.
@@ -362,13 +362,13 @@ namespace Elrevia.Vcl.Design.DSDesign {
 					if (field != null) {
 						// Pasted fields are renamed by UniqueName from their FullName within this
 						// dataset, which keeps component names from colliding with existing ones.
-						field.Name = UniqueName(field);
+						Elrevia.Vcl.Classes.TComponentHelper.SetName(field, UniqueName(field));
 						int position = FieldListBox.Items.IndexOf(field.FullName);
 						if (position != -1) FieldListBox.set_Selected(position, true);
 						// Each pasted field takes the anchor's Index in turn. The anchor moves
 						// down each time, so the pasted fields keep their pasted order ahead of
 						// it.
-						if (anchor != null) field.Index = anchor.Index;
+						if (anchor != null) field.set_Index(anchor.get_Index());
 					}
 				}
 			}
@@ -521,7 +521,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
 							if (System.String.IsNullOrEmpty(name)) {
 								// A field with an empty FullName is shown as its component name in
 								// angle brackets, so it still has a visible, non-empty entry.
-								name = Elrevia.Vcl.SysUtils.Unit.Format("<%s>", new System.Object[] { field.Name });
+								name = Elrevia.Vcl.SysUtils.Unit.Format("<%s>", new System.Object[] { Elrevia.Vcl.Classes.TComponentHelper.get_Name(field) });
 							}
 							FieldListBox.Items.AddObject(name, field);
 						}
@@ -531,7 +531,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
 						if ((Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState(field) & Elrevia.Vcl.Classes.TComponentState.csDestroying) == 0 && System.Object.Equals(Elrevia.Vcl.Classes.TComponentHelper.get_Owner(field), Elrevia.Vcl.Classes.TComponentHelper.get_Owner(Dataset))) {
 							System.String name = field.FullName;
 							if (System.String.IsNullOrEmpty(name)) {
-								name = Elrevia.Vcl.SysUtils.Unit.Format("<%s>", new System.Object[] { field.Name });
+								name = Elrevia.Vcl.SysUtils.Unit.Format("<%s>", new System.Object[] { Elrevia.Vcl.Classes.TComponentHelper.get_Name(field) });
 							}
 							AggListBox.Items.AddObject(name, field);
 						}
@@ -617,7 +617,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
 			string name;
 			if (Component is Elrevia.Vcl.Db.TField) name = (Component as Elrevia.Vcl.Db.TField).FullName;
 			else name = "";
-			return Unit.CreateUniqueName(Dataset, name, Elrevia.Delphi.System.TObjectHelper.ClassType(Component) as Elrevia.Vcl.Db.TField.FieldClassRef, Component);
+			return Unit.CreateUniqueName(Dataset, name, Elrevia.Delphi.System.TObjectHelper.ClassType(Component) as Elrevia.Vcl.Db.TField.FieldClass, Component);
 		}
 		
 		public override void Destroy() {
@@ -772,7 +772,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
 			dialog = new Elrevia.Vcl.Design.DSAdd.TAddFields(Elrevia.Vcl.Forms.Unit.Application);
 			try {
 				for (int index = 0; index < Dataset.FieldDefList.Count; index++) {
-					Elrevia.Vcl.Db.TFieldDef fieldDef = Dataset.FieldDefList.get_FieldDefs(index);
+					Elrevia.Vcl.Db.TFieldDef fieldDef = Dataset.FieldDefList[index];
 					// Definitions with no field class, and hidden columns, cannot become
 					// persistent fields.
 					if (fieldDef.FieldClass != null && (fieldDef.Attributes & Elrevia.Vcl.Db.TFieldAttributes.faHiddenCol) == 0) {
@@ -817,7 +817,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
 		public TFieldsEditor(System.ComponentModel.Component AOwner) : base(AOwner) {
 		}
 		
-		public TFieldsEditor(System.ComponentModel.Component AOwner, int Dummy = 0, Elrevia.Vcl.Forms.FormCreateFlags CreateFlags = default(Elrevia.Vcl.Forms.FormCreateFlags)) : base(AOwner, Dummy, CreateFlags) {
+		public TFieldsEditor(System.ComponentModel.Component AOwner, int Dummy = 0, Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d CreateFlags = default(Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d)) : base(AOwner, Dummy, CreateFlags) {
 		}
 		
 		private static void SetDropIndex(TFieldsEditor Editor, int Index) {

@@ -20,14 +20,14 @@ namespace Elrevia.Vcl.Design.DSDesign {
     public partial class TDSDesigner : TDataSetDesigner {
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public partial class DSDesignerRegistration : TDataSetDesigner.DataSetDesignerClassRef {
+        public partial class DSDesignerRegistration : TDataSetDesigner.DataSetDesignerFactory {
             /// <summary>
             /// Class reference for the dataset designer, so a designer can be created for a given
             /// dataset through the metaclass.
             /// </summary>
             public DSDesignerRegistration() {
                 this.FInstanceTypeHandle = typeof(TDSDesigner).TypeHandle;
-                this.FClassParent = TDataSetDesigner.DataSetDesignerClassRef.ClassValue;
+                this.FClassParent = TDataSetDesigner.DataSetDesignerFactory.Instance;
             }
             /// <summary>
             /// Publishes ClassValue before running TDSDesigner's static constructor.

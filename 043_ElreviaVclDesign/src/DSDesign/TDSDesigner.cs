@@ -21,7 +21,7 @@ namespace Elrevia.Vcl.Design.DSDesign
 		
 		/// <summary>Frees memory and releases resources used by the dataset designer.</summary>
 		/// <remarks>Detaches the fields editor from this designer and releases it before the designer itself is destroyed.</remarks>
-		public override void Destroy()
+		public override void Dispose()
 		{
 			// The Disposed_ flag makes a second Destroy call do nothing, so the editor is not
 			// released twice.
@@ -32,7 +32,7 @@ namespace Elrevia.Vcl.Design.DSDesign
 					editor.FieldsDesigner = null;
 					editor.Release();
 				}
-				base.Destroy();
+				base.Dispose();
 				Disposed_ = true;
 			}
 		}
@@ -119,7 +119,7 @@ namespace Elrevia.Vcl.Design.DSDesign
 				Result.Origin = Origin;
 				// A failure while naming the field frees it before the exception is rethrown, so
 				// no half-initialised field is left on the dataset.
-				Result.Name = Unit.CreateUniqueName(DataSet, FieldName, ClassType() as TField.FieldClassRef, null);
+				TComponentHelper.SetName(Result, Unit.CreateUniqueName(DataSet, FieldName, Elrevia.Delphi.System.TObjectHelper.ClassType(this) as TField.FieldClass, null));
 			}
 			catch (System.Exception)
 			{

@@ -39,7 +39,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
             /// <summary>
             /// The drag object keeps both the dragged control and the editor it came from.
             /// </summary>
-            public override object CreateInstance(Controls.TControl AControl, TFieldsEditor AEditor) => new TDragFields(AControl, AEditor);
+            public virtual object CreateInstance(Controls.TControl AControl, TFieldsEditor AEditor) => new TDragFields(AControl, AEditor);
         }
     }
 }

@@ -7,7 +7,7 @@ using Elrevia.Vcl.Classes;
 
 namespace Elrevia.Vcl.Design.DSDesign
 {
-    class TDragFields : TDragControlObject
+    partial class TDragFields : TDragControlObject
     {
         static TDragFields()
         {

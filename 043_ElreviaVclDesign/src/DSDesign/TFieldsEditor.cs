@@ -45,7 +45,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
             /// The Dummy and Flags parameters are passed unchanged to the matching form
             /// constructor.
             /// </summary>
-            public override object CreateInstance(System.ComponentModel.Component AOwner, int Dummy = 0, Forms.FormCreateFlags Flags = default(Forms.FormCreateFlags)) => new TFieldsEditor(AOwner, Dummy, Flags);
+            public override object CreateInstance(System.ComponentModel.Component AOwner, int Dummy = 0, Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d Flags = default(Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d)) => new TFieldsEditor(AOwner, Dummy, Flags);
         }
     }
 }

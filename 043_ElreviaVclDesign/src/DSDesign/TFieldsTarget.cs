@@ -15,7 +15,7 @@ namespace Elrevia.Vcl.Design.DSDesign
 	using Elrevia.Vcl.Design.DsnDBCst;
 	
 	/// <summary>The drop target for field controls, used by Drag-and-Drop.</summary>
-	internal class TFieldsTarget : TDragTarget
+	internal partial class TFieldsTarget : TDragTarget
 	{
 		
 		/// <summary>Determines whether the drag-and-drop operation is accepted.</summary>

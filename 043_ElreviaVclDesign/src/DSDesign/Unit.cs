@@ -126,7 +126,7 @@ namespace Elrevia.Vcl.Design.DSDesign
 					SystemUnit.Delete(ref State.FieldName, i, 1);
 			}
 		}
-		internal static string BuildFieldName(TDataSet Dataset, string FieldName, [TAliasType(typeof(TFieldClass))] TField.FieldClassRef FieldClass, int Index)
+		internal static string BuildFieldName(TDataSet Dataset, string FieldName, [TAliasType(typeof(TFieldClass))] TField.FieldClass FieldClass, int Index)
 		{
 			FieldNameState Temp;
 			string Fmt;
@@ -172,7 +172,7 @@ namespace Elrevia.Vcl.Design.DSDesign
 			return Result;
 		}
 		
-		public static string CreateUniqueName(TDataSet Dataset, [In] string FieldName, [TAliasType(typeof(TFieldClass))] TField.FieldClassRef FieldClass, Component Component)
+		public static string CreateUniqueName(TDataSet Dataset, [In] string FieldName, [TAliasType(typeof(TFieldClass))] TField.FieldClass FieldClass, Component Component)
 		{
 			DatasetDesignState Data;
 			int I;

@@ -23,7 +23,7 @@ namespace Elrevia.Vcl.Design.DbColnEd
 	/// commands to the base collection editor. It also limits drag-reordering to columns whose
 	/// fields share one parent field.
 	/// </summary>
-	public class TDBGridColumnsEditor : TCollectionEditor
+	public partial class TDBGridColumnsEditor : TCollectionEditor
 	{
 		public TMenuItem AddAllFields1;
 		public TMenuItem Restoredefaults1;
@@ -122,7 +122,7 @@ namespace Elrevia.Vcl.Design.DbColnEd
 					{
 						if (ListView1.Items[I].Selected)
 						{
-							(((TDBGridColumns)Collection).get_Items(I)).RestoreDefaults();
+							(((TDBGridColumns)Collection)[I]).RestoreDefaults();
 						}
 						I++;
 					}
@@ -173,7 +173,7 @@ namespace Elrevia.Vcl.Design.DbColnEd
 					{
 						if (ListView1.Items[I].Selected)
 						{
-							col = ((TDBGridColumns)Collection).get_Items(I);
+							col = ((TDBGridColumns)Collection)[I];
 							// Selected columns with no field are ignored and take no part in the
 							// parent comparison.
 							if ((col.Field != null))
@@ -206,7 +206,7 @@ namespace Elrevia.Vcl.Design.DbColnEd
 				SelectedItem = ListView1.GetItemAt(X, Y);
 				if ((SelectedItem != null))
 				{
-					col = ((TDBGridColumns)Collection).get_Items(SelectedItem.Index);
+					col = ((TDBGridColumns)Collection)[SelectedItem.Index];
 					Accept = ((SelectedItem != null) && (((col.Field == null) || Object.Equals(col.Field.ParentField, ParentField))));
 				}
 			}
@@ -215,7 +215,7 @@ namespace Elrevia.Vcl.Design.DbColnEd
 			: base(AOwner)
 		{
 		}
-		public TDBGridColumnsEditor(System.ComponentModel.Component AOwner, int Dummy, FormCreateFlags Flags)
+		public TDBGridColumnsEditor(System.ComponentModel.Component AOwner, int Dummy, Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d Flags)
 			: base(AOwner, Dummy, Flags)
 		{
 		}
@@ -237,10 +237,10 @@ namespace Elrevia.Vcl.Design.DbColnEd
 			TDataSource Result = null;
 			if ((Component != null))
 			{
-				PropInfo = TypInfo.Unit.GetPropInfo(Delphi.System.TObjectHelper.ClassInfo(Delphi.System.Unit.GetMetaFromObject(Component)), "DataSource");
+				PropInfo = TypInfo.Unit.GetPropInfo(Delphi.System.TObjectHelper.ClassInfo(Delphi.System.Unit.GetClassOf(Component)), "DataSource");
 				if ((PropInfo != null) && (TypInfo.Unit.KindOf(TPropInfoHelper.PropType(PropInfo)) == TTypeKind.tkClass))
 				{
-					Result = (TDataSource)TypInfo.Unit.GetObjectProp(Component, PropInfo, default(Delphi.System.ClassRef));
+					Result = (TDataSource)TypInfo.Unit.GetObjectProp(Component, PropInfo, default(ClassReference));
 				}
 			}
 			return Result;

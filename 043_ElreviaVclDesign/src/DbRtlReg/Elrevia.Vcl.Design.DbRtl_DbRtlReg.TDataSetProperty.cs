@@ -9,7 +9,7 @@ namespace Elrevia.Vcl.Design.DbRtlReg
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    internal class TDataSetProperty : TComponentProperty
+    internal partial class TDataSetProperty : TComponentProperty
     {
         private TGetStrProc ValueProc;
 

@@ -9,7 +9,7 @@ namespace Elrevia.Vcl.Design.DbRtlReg
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    internal class TDataSourceProperty : TComponentProperty
+    internal partial class TDataSourceProperty : TComponentProperty
     {
         private TGetStrProc ValueProc;
 

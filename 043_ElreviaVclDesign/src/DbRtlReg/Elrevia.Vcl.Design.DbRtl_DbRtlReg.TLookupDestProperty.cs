@@ -9,7 +9,7 @@ namespace Elrevia.Vcl.Design.DbRtlReg
     /// <summary>
     /// Lists the field names of the lookup data set, for the field the property belongs to.
     /// </summary>
-    internal class TLookupDestProperty : TDBStringProperty
+    internal partial class TLookupDestProperty : TDBStringProperty
     {
         public TLookupDestProperty([System.Runtime.InteropServices.In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {

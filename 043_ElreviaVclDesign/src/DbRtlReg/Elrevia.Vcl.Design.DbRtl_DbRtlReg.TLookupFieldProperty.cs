@@ -8,7 +8,7 @@ namespace Elrevia.Vcl.Design.DbRtlReg
     /// Same field list as the data field editor, but read through the LookupSource property instead
     /// of DataSource.
     /// </summary>
-    internal class TLookupFieldProperty : TDataFieldProperty
+    internal partial class TLookupFieldProperty : TDataFieldProperty
     {
         public TLookupFieldProperty([System.Runtime.InteropServices.In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {

@@ -11,7 +11,7 @@ namespace Elrevia.Vcl.Design.DbRtlReg
     /// Lists field names of the data set behind the data source named by GetDataSourcePropName,
     /// which is LookupSource here.
     /// </summary>
-    internal class TLookupIndexProperty : TLookupFieldProperty
+    internal partial class TLookupIndexProperty : TLookupFieldProperty
     {
         public TLookupIndexProperty([System.Runtime.InteropServices.In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {
@@ -26,7 +26,7 @@ namespace Elrevia.Vcl.Design.DbRtlReg
         {
             // GetObjectProp reads the property by name, so any component exposing a LookupSource
             // of type TDataSource works.
-            TDataSource anObject = (TDataSource) Elrevia.Vcl.TypInfo.Unit.GetObjectProp(base.GetComponent(0), this.GetDataSourcePropName(), (ClassRef) null);
+            TDataSource anObject = (TDataSource) Elrevia.Vcl.TypInfo.Unit.GetObjectProp(base.GetComponent(0), this.GetDataSourcePropName(), (ClassReference) null);
             if ((anObject != null) && (anObject.DataSet != null))
             {
                 anObject.DataSet.GetFieldNames(List);

@@ -10,7 +10,7 @@ namespace Elrevia.Vcl.Design.DbRtlReg
     /// Lists field names of the field's own data set, for picking the key fields on the source side
     /// of a lookup.
     /// </summary>
-    internal class TLookupSourceProperty : TDBStringProperty
+    internal partial class TLookupSourceProperty : TDBStringProperty
     {
         public TLookupSourceProperty([System.Runtime.InteropServices.In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {

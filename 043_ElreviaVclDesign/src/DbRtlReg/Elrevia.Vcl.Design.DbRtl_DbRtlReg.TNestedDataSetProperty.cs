@@ -13,7 +13,7 @@ namespace Elrevia.Vcl.Design.DbRtlReg
     /// Offers data sets for a nested data set field, excluding the data set that owns the field
     /// itself.
     /// </summary>
-    internal class TNestedDataSetProperty : TComponentProperty
+    internal partial class TNestedDataSetProperty : TComponentProperty
     {
         private TGetStrProc ValueProc;
 

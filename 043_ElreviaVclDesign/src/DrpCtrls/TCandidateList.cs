@@ -23,7 +23,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 		/// <remarks>
 		/// <para>The <c>Create</c> constructor creates the list of form components based on the class specified in <paramref name="CandidateClass"/>.</para>
 		/// </remarks>
-		public TCandidateList([Elrevia.Delphi.System.TAliasType(typeof(TComponentClass))] Elrevia.Delphi.System.ClassRef CandidateClass, IDesigner Designer)
+		public TCandidateList([Elrevia.Delphi.System.TAliasType(typeof(TComponentClass))] Elrevia.Delphi.System.ClassReference CandidateClass, IDesigner Designer)
 		{
 			// The designer must be stored before GetComponentNames runs, because the
 			// AddComponentByName callback reads it.

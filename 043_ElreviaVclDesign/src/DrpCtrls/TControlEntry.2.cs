@@ -10,7 +10,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls {
     partial class TControlEntry {
         [CLSCompliant(false)]
         [ComVisible(false)]
-        protected internal partial class ControlEntryRegistration : Elrevia.Delphi.System.ClassRef {
+        protected internal partial class ControlEntryRegistration : Elrevia.Delphi.System.ClassReference {
             /// <summary>
             /// Class reference with no parent class reference, used to build control entries for a
             /// field class and a control class name.
@@ -23,7 +23,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls {
                 TControlEntry.ControlEntryRegistration.ClassValue = new TControlEntry.ControlEntryRegistration();
                 RuntimeHelpers.RunClassConstructor(typeof(TControlEntry).TypeHandle);
             }
-            public virtual object CreateInstance(TField.FieldClassRef FieldClass, [System.Runtime.InteropServices.In] string ControlClass) => new TControlEntry(FieldClass, ControlClass);
+            public virtual object CreateInstance(TField.FieldClass FieldClass, [System.Runtime.InteropServices.In] string ControlClass) => new TControlEntry(FieldClass, ControlClass);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
         /// Pairs a field class with the name of the control class used to show fields of that
         /// class.
         /// </summary>
-        public TControlEntry([TAliasType(typeof(TFieldClass))] TField.FieldClassRef FieldClass,
+        public TControlEntry([TAliasType(typeof(TFieldClass))] TField.FieldClass FieldClass,
             [In] string ControlClass)
         {
             a = FieldClass;

@@ -63,7 +63,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 		/// </summary>
 		/// <param name="FieldClass">Field type</param>
 		/// <param name="ControlClass">matching DBControl</param>
-		public static void RegisterFieldControl([TAliasType(typeof(TFieldClass))] TField.FieldClassRef FieldClass, [In] string ControlClass)
+		public static void RegisterFieldControl([TAliasType(typeof(TFieldClass))] TField.FieldClass FieldClass, [In] string ControlClass)
 		{
 			ControlEntries.Add(new TControlEntry(FieldClass, @ControlClass));
 		}
@@ -71,7 +71,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 		{
 			MemberInfo Info;
 			TTypeKind Kind;
-			Info = TypInfoUnit.GetPropInfo(TObjectHelper.ClassInfo(SystemUnit.GetType(Instance)), PropName);
+			Info = TypInfoUnit.GetPropInfo(TObjectHelper.ClassInfo(SystemUnit.GetClassOf(Instance)), PropName);
 			if(Info != null)
 			{
 				Kind = TypInfoUnit.KindOf(TPropInfoHelper.PropType(Info));
@@ -85,7 +85,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 		{
 			MemberInfo Info;
 			object Result = null;
-			Info = TypInfoUnit.GetPropInfo(TObjectHelper.ClassInfo(SystemUnit.GetType(Instance)), PropName);
+			Info = TypInfoUnit.GetPropInfo(TObjectHelper.ClassInfo(SystemUnit.GetClassOf(Instance)), PropName);
 			if(Info != null && TypInfoUnit.KindOf(TPropInfoHelper.PropType(Info)) == TTypeKind.tkClass && TObjectHelper.InheritsFrom(TypInfoUnit.GetTypeData(TPropInfoHelper.PropType(Info)).ClassType(), ClassType))
 				Result = TypInfoUnit.GetObjectProp(Instance, Info, null);
 			return Result;
@@ -94,7 +94,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 		public static void SetClassProp(object Instance, [In] string PropName, [TAliasType(typeof(TClass))] ClassRef ClassType, object Value)
 		{
 			MemberInfo Info;
-			Info = TypInfoUnit.GetPropInfo(TObjectHelper.ClassInfo(SystemUnit.GetType(Instance)), PropName);
+			Info = TypInfoUnit.GetPropInfo(TObjectHelper.ClassInfo(SystemUnit.GetClassOf(Instance)), PropName);
 			if(Info != null && TypInfoUnit.KindOf(TPropInfoHelper.PropType(Info)) == TTypeKind.tkClass && TObjectHelper.InheritsFrom(TypInfoUnit.GetTypeData(TPropInfoHelper.PropType(Info)).ClassType(), ClassType))
 				TypInfoUnit.SetObjectProp(Instance, Info, Value, true);
 		}
@@ -107,7 +107,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 			TCandidateList Candidates;
 			// Reuses an existing data source on the designer's root that already points at this
 			// dataset, so dropping several fields shares one data source.
-			Candidates = new TCandidateList(TDataSource.DataSourceClassRef.ClassValue, Designer);
+			Candidates = new TCandidateList(Elrevia.Delphi.System.Unit.GetClassReference(typeof(TDataSource).TypeHandle), Designer);
 			try
 			{
 				Result = null;
@@ -122,7 +122,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 				{
 					// Nothing matched, so a new data source is created at position 0,0 with size
 					// 1,1 and wired to the dataset.
-					Result = ((IDesigner60)Designer).CreateComponent(TDataSource.DataSourceClassRef.ClassValue, null, 0, 0, 1, 1) as TDataSource;
+					Result = ((IDesigner60)Designer).CreateComponent(Elrevia.Delphi.System.Unit.GetClassReference(typeof(TDataSource).TypeHandle), null, 0, 0, 1, 1) as TDataSource;
 					Result.DataSet = Dataset;
 				}
 			}
@@ -133,15 +133,15 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 			return Result;
 		}
 		
-		public static TControl.ControlClassRef CreateControlClass(TDataSet Dataset, [In] string FieldName, string ControlClassName)
+		public static ClassReference CreateControlClass(TDataSet Dataset, [In] string FieldName, string ControlClassName)
 		{
 			int i;
-			TField.FieldClassRef FieldClass;
-			TControl.ControlClassRef ToControlClass;
+			TField.FieldClass FieldClass;
+			ClassReference ToControlClass;
 			TField Field;
-			TField.FieldClassRef Best;
+			TField.FieldClass Best;
 			TControlEntry Entry;
-			Best = TField.FieldClassRef.ClassValue;
+			Best = TField.FieldClass.Instance;
 			Field = Dataset.FindField(FieldName);
 			if(Field != null)
 			{
@@ -149,7 +149,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 				// caller asked for.
 				if(Field.FieldKind == TFieldKind.fkLookup)
 					ControlClassName = "TDBLookupComboBox";
-				FieldClass = Field.ClassType() as TField.FieldClassRef;
+				FieldClass = Field.ClassType() as TField.FieldClass;
 			}
 			else
 			{
@@ -160,7 +160,7 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 			}
 			// A class name given by the caller and registered with the streaming system is used as
 			// is; the registry scan below only runs when that lookup fails.
-			ToControlClass = ClassesUnit.GetClass(ControlClassName) as TControl.ControlClassRef;
+			ToControlClass = ClassesUnit.GetClass(ControlClassName) as ClassReference;
 			if(ToControlClass == null)
 			{
 				// Fallback when no registry entry matches the field class.
@@ -180,10 +180,10 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 				}
 				{
 					TClassFinder Finder;
-					Finder = new TClassFinder(TControl.ControlClassRef.ClassValue, false);
+					Finder = new TClassFinder(Elrevia.Delphi.System.Unit.GetClassReference(typeof(TControl).TypeHandle), false);
 					try
 					{
-						ToControlClass = Finder.GetClass(ControlClassName) as TControl.ControlClassRef;
+						ToControlClass = Finder.GetClass(ControlClassName) as ClassReference;
 					}
 					finally
 					{
@@ -191,12 +191,12 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 					}
 				}
 				if(ToControlClass == null)
-					throw EStreamError.CreateFmt(EClassNotFound.ClassNotFoundClassRef.ClassValue, SystemUnit.LoadResString(typeof(RTLConstsUnit), "Elrevia.Vcl.RTLConsts:SClassNotFound"), new object[]{ControlClassName});
+					throw ExceptionHelper.CreateFmt(Elrevia.Delphi.System.Unit.GetClassReference(typeof(EClassNotFound).TypeHandle), SystemUnit.LoadResString(typeof(RTLConstsUnit), "Elrevia.Vcl.RTLConsts:SClassNotFound"), new object[]{ControlClassName});
 			}
 			// Even a class found by name must descend from TControl, because the caller creates it
 			// as a visual control.
-			if(!TControl.InheritsFrom(ToControlClass, TControl.ControlClassRef.ClassValue))
-				throw ExceptionHelper.CreateFmt(SystemUnit.ClassRefOf(typeof(System.Exception).TypeHandle), SystemUnit.LoadResString(typeof(DsnDBCstUnit), "Elrevia.Vcl.Design.DsnDBCst:SInvalidBaseClass"), new object[]{ControlClassName});
+			if(!TControl.InheritsFrom(ToControlClass, Elrevia.Delphi.System.Unit.GetClassReference(typeof(TControl).TypeHandle)))
+				throw ExceptionHelper.CreateFmt(SystemUnit.GetClassReference(typeof(System.Exception).TypeHandle), SystemUnit.LoadResString(typeof(DsnDBCstUnit), "Elrevia.Vcl.Design.DsnDBCst:SInvalidBaseClass"), new object[]{ControlClassName});
 			return ToControlClass;
 		}
         
@@ -208,14 +208,14 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 		{
 			if(Control.Parent != null)
 				BindDataSourceRecursive(Control.Parent, DataSource);
-			if(GetObjectPropOfClass(Control, "DataSource", TDataSource.DataSourceClassRef.ClassValue) == null)
-				SetClassProp(Control, "DataSource", TDataSource.DataSourceClassRef.ClassValue, DataSource);
+			if(GetObjectPropOfClass(Control, "DataSource", Elrevia.Delphi.System.Unit.GetClassReference(typeof(TDataSource).TypeHandle)) == null)
+				SetClassProp(Control, "DataSource", Elrevia.Delphi.System.Unit.GetClassReference(typeof(TDataSource).TypeHandle), DataSource);
 		}
 		
 
 		public static TControl CreateFieldControl([In] IDesigner Designer, TField Field, string ControlClassName, Component Parent, int X, int Y, bool WithLabel)
 		{
-			TControl.ControlClassRef ControlClass;
+			ClassReference ControlClass;
 			TControl Result;
 			int Width;
 			int Height;
@@ -231,33 +231,33 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 			WithLabel = i != 0;
 			if(WithLabel)
 			{
-				Label = ((IDesigner60)Designer).CreateComponent(TLabel.LabelClassRef.ClassValue, Parent, X, Y, Width, Height) as TLabel;
+				Label = ((IDesigner60)Designer).CreateComponent(Elrevia.Delphi.System.Unit.GetClassReference(typeof(TLabel).TypeHandle), Parent, X, Y, Width, Height) as TLabel;
 				// The control is placed one pixel below the label.
 				Y = Label.Top + Label.Height + 1;
 			}
 			Result = ((IDesigner60)Designer).CreateComponent(ControlClass, Parent, X, Y, Width, Height) as TControl;
-			if(TControl.InheritsFrom(ControlClass, TDBEdit.DBEditClassRef.ClassValue) || TControl.InheritsFrom(ControlClass, TDBLookupComboBox.DBLookupComboBoxClassRef.ClassValue))
+			if(TControl.InheritsFrom(ControlClass, Elrevia.Delphi.System.Unit.GetClassReference(typeof(TDBEdit).TypeHandle)) || TControl.InheritsFrom(ControlClass, Elrevia.Delphi.System.Unit.GetClassReference(typeof(TDBLookupComboBox).TypeHandle)))
 			{
 				int Extra;
 				// Lookup combos get 10 extra pixels, presumably for the drop-down button; width is
 				// DisplayWidth characters of the form font, so 20 characters at a text height of
 				// 13 give 260 (270 for a lookup combo).
-				if(object.Equals(ControlClass, TDBLookupComboBox.DBLookupComboBoxClassRef.ClassValue)) Extra = 10; else Extra = 0;
+				if(object.Equals(ControlClass, Elrevia.Delphi.System.Unit.GetClassReference(typeof(TDBLookupComboBox).TypeHandle))) Extra = 10; else Extra = 0;
 				int j;
 				// Without a form root there is no canvas, so 10 pixels per character is assumed.
 				if(((IDesigner60)Designer).GetRoot() is TForm) j = (((IDesigner60)Designer).GetRoot() as TForm).Canvas.TextHeight("0"); else j = 10;
-				Result.ClientWidth = Field.DisplayWidth * j + Extra;
+				Result.ClientWidth = Field.get_DisplayWidth() * j + Extra;
 			}
 			// Data source binding comes before DataField, since the field name is resolved against
 			// the bound dataset.
 			BindDataSourceRecursive(Result, GetDataSource(Designer, Field.DataSet));
 			SetStringPropIfEditable(Result, "DataField", Field.FullName);
-			SetStringPropIfEditable(Result, "Caption", Field.DisplayLabel);
+			SetStringPropIfEditable(Result, "Caption", Field.get_DisplayLabel());
 			if(WithLabel)
 			{
 				if(Result is TWinControl)
 					Label.FocusControl = Result as TWinControl;
-				Label.Caption = Field.DisplayLabel;
+				Label.Caption = Field.get_DisplayLabel();
 			}
 			((IDesigner60)Designer).Modified();
 			return Result;
@@ -285,10 +285,10 @@ namespace Elrevia.Vcl.Design.DrpCtrls
 			Unit.ControlEntries = new TList();
 			// The blob entry is registered after the graphic one; matching picks the most derived
 			// class, not the first entry.
-			Unit.RegisterFieldControl(TBooleanField.BooleanFieldClassRef.ClassValue, "TDBCheckbox");
-			Unit.RegisterFieldControl(TMemoField.MemoFieldClassRef.ClassValue, "TDBMemo");
-			Unit.RegisterFieldControl(TGraphicField.GraphicFieldClassRef.ClassValue, "TDBImage");
-			Unit.RegisterFieldControl(TBlobField.BlobFieldClassRef.ClassValue, "TDBImage");
+			Unit.RegisterFieldControl(TBooleanField.BooleanFieldFactory.FInstance, "TDBCheckbox");
+			Unit.RegisterFieldControl(TMemoField.MemoFieldFactory.FInstance, "TDBMemo");
+			Unit.RegisterFieldControl(TGraphicField.GraphicFieldFactory.FInstance, "TDBImage");
+			Unit.RegisterFieldControl(TBlobField.BlobFieldFactory.oi, "TDBImage");
 		}
 	}
 }

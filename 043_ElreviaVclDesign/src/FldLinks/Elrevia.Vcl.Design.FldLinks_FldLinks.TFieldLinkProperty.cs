@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.Design.FldLinks
     /// Base for the master-fields property; opens the link dialog and lets subclasses say how index
     /// and master field values are read and written.
     /// </summary>
-    public abstract class TFieldLinkProperty : TStringProperty
+    public abstract partial class TFieldLinkProperty : TStringProperty
     {
         private bool isChanged;
         private TDataSet dataSetCache;

@@ -58,7 +58,7 @@ namespace Elrevia.Vcl.Design.FldLinks
         {
         }
 
-        public TLinkFields(Component AOwner, [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue((FormCreateFlags) 0)] FormCreateFlags Flags) : base(AOwner, Dummy, Flags)
+        public TLinkFields(Component AOwner, [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue((Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d) 0)] Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d Flags) : base(AOwner, Dummy, Flags)
         {
         }
 

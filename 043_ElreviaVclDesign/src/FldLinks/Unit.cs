@@ -61,7 +61,7 @@ namespace Elrevia.Vcl.Design.FldLinks {
             // p keeps its position.
             while(Elrevia.Delphi.System.Unit.Pos("->", Temp) > 0) {
                 p = Elrevia.Delphi.System.Unit.Pos("->", Temp);
-                Elrevia.Delphi.System.Unit.MyStr(ref Temp, p - 1, ' ');
+                Elrevia.Delphi.System.Unit.__ncafe2d68e7e29d260da0ace1(ref Temp, p - 1, ' ');
             }
             // The length p - 2 drops the space before the arrow.
             return Elrevia.Delphi.System.Unit.Copy(AStr, 0, p - 2);
@@ -75,7 +75,7 @@ namespace Elrevia.Vcl.Design.FldLinks {
             i = 0;
             while(Elrevia.Delphi.System.Unit.Pos("->", Temp) > 0) {
                 i = Elrevia.Delphi.System.Unit.Pos("->", Temp);
-                Elrevia.Delphi.System.Unit.MyStr(ref Temp, i - 1, ' ');
+                Elrevia.Delphi.System.Unit.__ncafe2d68e7e29d260da0ace1(ref Temp, i - 1, ' ');
             }
             return Elrevia.Delphi.System.Unit.Copy(AStr, i + 3, AStr?.Length ?? 0);
         }

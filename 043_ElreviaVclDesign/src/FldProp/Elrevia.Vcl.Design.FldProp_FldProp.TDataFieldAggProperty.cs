@@ -11,7 +11,7 @@ namespace Elrevia.Vcl.Design.FldProp
     /// Lists ordinary field names followed by aggregate field names of the data set behind the data
     /// source property.
     /// </summary>
-    public class TDataFieldAggProperty : TDBStringProperty
+    public partial class TDataFieldAggProperty : TDBStringProperty
     {
         public TDataFieldAggProperty([System.Runtime.InteropServices.In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {
@@ -30,7 +30,7 @@ namespace Elrevia.Vcl.Design.FldProp
 
         public override void GetValueList(TStrings List)
         {
-            TDataSource anObject = (TDataSource) Elrevia.Vcl.TypInfo.Unit.GetObjectProp(base.GetComponent(0), this.GetDataSourcePropName(), (ClassRef) null);
+            TDataSource anObject = (TDataSource) Elrevia.Vcl.TypInfo.Unit.GetObjectProp(base.GetComponent(0), this.GetDataSourcePropName(), (ClassReference) null);
             if ((anObject != null) && (anObject.DataSet != null))
             {
                 anObject.DataSet.GetFieldNames(List);

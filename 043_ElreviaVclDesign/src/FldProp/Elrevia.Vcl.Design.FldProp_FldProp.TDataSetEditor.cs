@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.Design.FldProp
     /// <summary>
     /// Adds one context menu verb that opens the fields editor for the selected data set.
     /// </summary>
-    public class TDataSetEditor : TComponentEditor
+    public partial class TDataSetEditor : TComponentEditor
     {
         public TDataSetEditor(Component AComponent, IDesigner ADesigner) : base(AComponent, ADesigner)
         {
@@ -39,7 +39,7 @@ namespace Elrevia.Vcl.Design.FldProp
         /// </summary>
         [return: TAliasType(typeof(TDSDesignerClass))]
         protected internal virtual TDSDesigner.DSDesignerRegistration GetDSDesignerClass() => 
-            TDSDesigner.DSDesignerRegistration.Instance;
+            TDSDesigner.DSDesignerRegistration.ClassValue;
 
         public override string GetVerb(int Index) => 
             Elrevia.Delphi.System.Unit.LoadResString(typeof(Elrevia.Vcl.Design.DsnDBCst.Unit), "Elrevia.Vcl.Design.DsnDBCst:SDatasetDesigner");

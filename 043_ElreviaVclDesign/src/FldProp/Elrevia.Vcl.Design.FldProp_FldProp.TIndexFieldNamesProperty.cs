@@ -9,7 +9,7 @@ namespace Elrevia.Vcl.Design.FldProp
     /// <summary>
     /// Offers field lists of indexes that can be used as IndexFieldNames.
     /// </summary>
-    public class TIndexFieldNamesProperty : TDBStringProperty
+    public partial class TIndexFieldNamesProperty : TDBStringProperty
     {
         public TIndexFieldNamesProperty([System.Runtime.InteropServices.In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {

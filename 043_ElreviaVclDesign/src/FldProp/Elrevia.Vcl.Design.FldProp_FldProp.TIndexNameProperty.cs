@@ -8,7 +8,7 @@ namespace Elrevia.Vcl.Design.FldProp
     /// <summary>
     /// Offers the names of all index definitions of the selected data set.
     /// </summary>
-    public class TIndexNameProperty : TDBStringProperty
+    public partial class TIndexNameProperty : TDBStringProperty
     {
         public TIndexNameProperty([System.Runtime.InteropServices.In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {

@@ -6,7 +6,7 @@ namespace Elrevia.Vcl.Design.FldProp
     /// <summary>
     /// Same field list as the data field editor, but read through the ListSource property.
     /// </summary>
-    public class TListFieldProperty : TDataFieldProperty
+    public partial class TListFieldProperty : TDataFieldProperty
     {
         public TListFieldProperty([System.Runtime.InteropServices.In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {

@@ -9,7 +9,7 @@ namespace Elrevia.Vcl.Design.FldProp
 	/// <summary>The <c>TPropertyEditor</c> that lists dataset values.</summary>
 	/// <remarks><para><c>TDBStringProperty</c> is the ancestor property editor for <c>String</c>-type properties that apply to dataset components.</para>
 	/// </remarks>
-	public class TDBStringProperty : TStringProperty
+	public partial class TDBStringProperty : TStringProperty
 	{
 		
 		static TDBStringProperty()

@@ -9,7 +9,7 @@ namespace Elrevia.Vcl.Design.FldProp
 	/// <summary>The property editor for dataset fields.</summary>
 	/// <remarks><para><c>TDataFieldProperty</c> is the property editor for the <c>DataField</c> property used by data-aware controls. It creates a list of fields based on the <see cref="TDataSet">TDataSet</see> component from which the control receives its data.</para>
 	/// </remarks>
-	public class TDataFieldProperty : TDBStringProperty
+	public partial class TDataFieldProperty : TDBStringProperty
 	{
 		
 		static TDataFieldProperty()
@@ -35,7 +35,7 @@ namespace Elrevia.Vcl.Design.FldProp
 		{
 			// Only the first selected component supplies the data source, and a null ClassRef
 			// skips the class check on the object read from the property.
-			TDataSource ADataSource = (TDataSource)Elrevia.Vcl.TypInfo.Unit.GetObjectProp(GetComponent(0), GetDataSourcePropName(), (Elrevia.Delphi.System.ClassRef)null);
+			TDataSource ADataSource = (TDataSource)Elrevia.Vcl.TypInfo.Unit.GetObjectProp(GetComponent(0), GetDataSourcePropName(), (ClassReference)null);
 			// With no data source or no dataset the list stays empty.
 			if (((ADataSource != null) && (ADataSource.DataSet != null))) {
 				ADataSource.DataSet.GetFieldNames(List);

@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Elrevia.Vcl.ADONETDb;
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.Design.DesignEditors;
+using Elrevia.Vcl.Design.DesignIntf;
+using Elrevia.Vcl.Design.DSDefine;
+using Elrevia.Vcl.Design.DSDesign;
+using Elrevia.Vcl.Design.StandIn;
+using Xunit;
+using Forms = Elrevia.Vcl.Forms;
+using Dialogs = Elrevia.Vcl.Dialogs;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The data design core (043) loaded into the stand-in IDE and worked on a data module in a designer.</summary>
+public class DataDesignTests
+{
+    static DataDesignTests()
+    {
+        TIde.Start();
+        Elrevia.Vcl.Design.DbRtlReg.Unit.Register();
+    }
+
+    internal static TDataModule Module(string name)
+    {
+        var module = new TDataModule(null);
+        TComponentHelper.SetName(module, name);
+        return module;
+    }
+
+    internal static TADONETConnector Connector(TDataModule module, string name)
+    {
+        var t = new DataTable(name);
+        t.Columns.Add("ID", typeof(int));
+        t.Columns.Add("NAME", typeof(string)).MaxLength = 20;
+        t.Columns.Add("1ST", typeof(double));
+        t.Rows.Add(1, "Ada", 2.5);
+        var c = new TADONETConnector(module) { DataTable = t };
+        TComponentHelper.SetName(c, name);
+        return c;
+    }
+
+    internal static TDataSource Source(TDataModule module, string name, TDataSet dataSet)
+    {
+        var s = new TDataSource(module) { DataSet = dataSet };
+        TComponentHelper.SetName(s, name);
+        return s;
+    }
+
+    internal static List<string> Values(TPropertyEditor editor)
+    {
+        var list = new List<string>();
+        editor.GetValues(s => list.Add(s));
+        return list;
+    }
+
+    internal static List<string> FieldNames(TDataSet ds)
+    {
+        var list = new List<string>();
+        for (int i = 0; i < ds.Fields.Count; i++) list.Add(TComponentHelper.get_Name(ds.Fields[i]));
+        return list;
+    }
+
+    static TFieldsEditor OpenFieldsEditor(TFormDesigner designer, TDataSet dataSet)
+    {
+        TComponentEditor editor = designer.GetComponentEditor(dataSet);
+        Assert.Equal(1, editor.GetVerbCount());
+        editor.Edit();
+        return ((TDSDesigner)dataSet.Designer).FieldsEditor;
+    }
+
+    [Fact]
+    public void RegisterRecordsThePaletteTheFieldClassesTheEditorsAndTheCategories()
+    {
+        Assert.Contains(TIde.Palette[Elrevia.Vcl.Design.DsnDBCst.Unit.srDAccess], c => c.InstanceType == typeof(TDataSource));
+        Assert.Contains(TIde.NoIcons, c => c.InstanceType == typeof(TField));
+        Assert.IsType<Elrevia.Vcl.Design.FldProp.TDataSetEditor>(new TFormDesigner(Module("M0")).GetComponentEditor(new TADONETConnector(null)));
+        Assert.Contains(Elrevia.Vcl.Design.DesignIntf.Unit.sDatabaseCategoryName, Elrevia.Vcl.Design.DesignIntf.Unit.GetPropertyCategories(typeof(TADONETConnector), "IndexFieldNames", typeof(string)));
+        Assert.DoesNotContain(Elrevia.Vcl.Design.DesignIntf.Unit.sDatabaseCategoryName, Elrevia.Vcl.Design.DesignIntf.Unit.GetPropertyCategories(typeof(TADONETConnector), "Name", typeof(string)));
+    }
+
+    [Fact]
+    public void DataSetPropertyListsTheDataSetsOfTheModuleSetsOneAndRefusesAnUnknownName()
+    {
+        TDataModule module = Module("M1");
+        TADONETConnector orders = Connector(module, "Orders");
+        Connector(module, "Customers");
+        TDataSource source = Source(module, "OrdersSource", null);
+        var designer = new TFormDesigner(module);
+        TPropertyEditor editor = designer.GetPropertyEditor("DataSet", source);
+        Assert.Equal("TDataSetProperty", editor.GetType().Name);
+        Assert.Equal(new[] { "Orders", "Customers" }, Values(editor));
+        editor.SetValue("Orders");
+        Assert.Same(orders, source.DataSet);
+        Assert.Equal(1, designer.ModifiedCount);
+        Assert.Throws<EDesignPropertyError>(() => editor.SetValue("Nothing"));
+        Assert.Same(orders, source.DataSet);
+    }
+
+    [Fact]
+    public void MasterSourceLeavesOutTheDataSourcesThatWouldMakeACircle()
+    {
+        TDataModule module = Module("M2");
+        TADONETConnector orders = Connector(module, "Orders"), items = Connector(module, "Items");
+        Source(module, "OrdersSource", orders);
+        Source(module, "ItemsSource", items);
+        var designer = new TFormDesigner(module);
+        Assert.Equal(new[] { "OrdersSource" }, Values(designer.GetPropertyEditor("MasterSource", items)));
+        Assert.Equal(new[] { "ItemsSource" }, Values(designer.GetPropertyEditor("MasterSource", orders)));
+    }
+
+    [Fact]
+    public void FieldsEditorAddsEachFieldDefinitionOnceUnderAValidUniqueName()
+    {
+        TDataModule module = Module("M3");
+        TADONETConnector orders = Connector(module, "Orders");
+        var designer = new TFormDesigner(module);
+        TFieldsEditor editor = OpenFieldsEditor(designer, orders);
+        editor.DoAddFields(true);
+        Assert.Equal(new[] { "OrdersID", "OrdersNAME", "OrdersField1ST" }, FieldNames(orders));
+        Assert.Same(module, TComponentHelper.get_Owner(orders.Fields[0]));
+        editor.DoAddFields(true);
+        Assert.Equal(3, orders.Fields.Count);
+        Assert.Equal(3, editor.FieldListBox.Items.Count);
+    }
+
+    [Fact]
+    public void NewFieldDialogMakesACalculatedFieldAndRefusesOneWithoutAName()
+    {
+        TDataModule module = Module("M4");
+        TADONETConnector orders = Connector(module, "Orders");
+        TFieldsEditor editor = OpenFieldsEditor(new TFormDesigner(module), orders);
+        var messages = new List<string>();
+        Dialogs.Unit.OnMessageDlg = (msg, type, buttons) => { messages.Add(msg); return Dialogs.Unit.mrOk; };
+        string name = "";
+        Forms.Unit.Application.OnModalBegin = form =>
+        {
+            var dialog = (TDefineField)form;
+            Assert.Contains("String", ToArray(dialog.FieldTypeList.Items));
+            dialog.FieldNameEdit.Text = name;
+            dialog.FieldTypeList.Text = "Float";
+            dialog.FieldKind.ItemIndex = 1;
+            dialog.OkBtn.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
+        };
+        try
+        {
+            Assert.Null(editor.DoNewField());
+            Assert.Contains(Elrevia.Vcl.Design.DsnDBCst.Unit.SDSMustBeSpecified, messages);
+            name = "Total";
+            TField total = editor.DoNewField();
+            Assert.Equal("OrdersTotal", TComponentHelper.get_Name(total));
+            Assert.Equal(TFieldKind.fkCalculated, total.FieldKind);
+            Assert.IsType<TFloatField>(total);
+            Assert.Same(orders, total.DataSet);
+        }
+        finally
+        {
+            Forms.Unit.Application.OnModalBegin = null;
+            Dialogs.Unit.OnMessageDlg = null;
+        }
+    }
+
+    [Fact]
+    public void LookupPropertiesListTheFieldsOfTheirDataSets()
+    {
+        TDataModule module = Module("M5");
+        TADONETConnector orders = Connector(module, "Orders"), customers = Connector(module, "Customers");
+        var designer = new TFormDesigner(module);
+        OpenFieldsEditor(designer, orders).DoAddFields(true);
+        TField name = orders.FieldByName("NAME");
+        Assert.Equal(new[] { "1ST", "ID", "NAME" }, Sorted(Values(designer.GetPropertyEditor("KeyFields", name))));
+        Assert.Empty(Values(designer.GetPropertyEditor("LookupKeyFields", name)));
+        name.LookupDataSet = customers;
+        Assert.Equal(new[] { "1ST", "ID", "NAME" }, Sorted(Values(designer.GetPropertyEditor("LookupResultField", name))));
+    }
+
+    static string[] ToArray(TStrings strings)
+    {
+        var result = new string[strings.Count];
+        for (int i = 0; i < result.Length; i++) result[i] = strings.get_Strings(i);
+        return result;
+    }
+
+    static List<string> Sorted(List<string> list) { list.Sort(StringComparer.Ordinal); return list; }
+}
