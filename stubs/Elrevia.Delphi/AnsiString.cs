@@ -5,4 +5,10 @@ namespace Elrevia.Delphi.System
     {
         public byte[] Data;
     }
+
+    public partial class Unit
+    {
+        /// <summary>The ANSI bytes of one character (a character converted to an AnsiString).</summary>
+        public static byte[] __n83b7ffbd5ea2d3d219decf45(char c) => BytesOf(c.ToString());
+    }
 }

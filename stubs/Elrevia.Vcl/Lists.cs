@@ -65,7 +65,7 @@ namespace Elrevia.Vcl.Classes
         public int Count => GetCount();
         public int UpdateCount => updateCount;
         public string get_Strings(int Index) => Get(Index);
-        public string this[int Index] => Get(Index);
+        public string this[int Index] { get => Get(Index); set => Put(Index, value); }
         public object get_Objects(int Index) => GetObject(Index);
         // Name=value lines: the name is the part before the first '=', found without regard to case.
         public string get_Names(int Index) { string s = Get(Index); int p = s.IndexOf('='); return p < 0 ? "" : s.Substring(0, p); }
@@ -95,7 +95,7 @@ namespace Elrevia.Vcl.Classes
             finally { EndUpdate(); }
         }
 
-        public void BeginUpdate() { if (updateCount++ == 0) SetUpdateState(true); }
+        public void BeginUpdate() { if (updateCount == 0) SetUpdateState(true); updateCount++; }
         public void EndUpdate() { if (--updateCount == 0) SetUpdateState(false); }
 
         public virtual int IndexOf(string S)
@@ -264,6 +264,12 @@ namespace Elrevia.Vcl.Classes
         public override int AddObject(string S, object AObject)
         {
             int index = items.Count;
+            if (sorted)
+            {
+                index = 0;
+                while (index < items.Count && CompareStrings(items[index].Key, S) < 0) index++;
+                if (index < items.Count && CompareStrings(items[index].Key, S) == 0) return index;
+            }
             InsertItem(index, S, AObject);
             return index;
         }
@@ -306,6 +312,10 @@ namespace Elrevia.Vcl.Classes
             items[Index] = new KeyValuePair<string, object>(S ?? "", items[Index].Value);
             Changed();
         }
+
+        bool sorted;
+        /// <summary>Kept sorted: set, the list is sorted and each line added goes to its place.</summary>
+        public bool Sorted { get => sorted; set { if (value && !sorted) Sort(); sorted = value; } }
 
         /// <summary>Sorts the strings, their objects with them, by CompareStrings.</summary>
         public virtual void Sort()
@@ -507,6 +517,8 @@ namespace Elrevia.Vcl.Classes
         readonly List<bool> bits = new List<bool>();
 
         public void set_Bits(int Index, bool Value) { while (bits.Count <= Index) bits.Add(false); bits[Index] = Value; }
+        /// <summary>The index of the first bit that is off (the count when all are on).</summary>
+        public int OpenBit() { int i = bits.IndexOf(false); return i < 0 ? bits.Count : i; }
         public void Dispose() { }
     }
 }

@@ -5,10 +5,22 @@ using Elrevia.Vcl.Types;
 
 namespace Elrevia.Vcl.Messages
 {
+    /// <summary>A message's LParam: a number, or a pointer that a posted message carries (both ways without a cast).</summary>
+    public struct TMessageParam
+    {
+        readonly long value;
+        TMessageParam(long Value) { value = Value; }
+        public static implicit operator TMessageParam(int Value) => new TMessageParam(Value);
+        public static implicit operator TMessageParam(System.IntPtr Value) => new TMessageParam((long)Value);
+        public static implicit operator int(TMessageParam Value) => (int)Value.value;
+        public static implicit operator System.IntPtr(TMessageParam Value) => (System.IntPtr)Value.value;
+    }
+
     public class TMessage
     {
         public uint Msg;
-        public int WParam, LParam, Result;
+        public int WParam, Result;
+        public TMessageParam LParam;
         public TMessage() { }
         public TMessage(uint Msg, int WParam, int LParam) { this.Msg = Msg; this.WParam = WParam; this.LParam = LParam; }
         public int WParamLo => (short)(WParam & 0xFFFF);

@@ -95,11 +95,16 @@ namespace Elrevia.Vcl.Classes
         public void Free() => Dispose();
     }
 
-    public class TMemoryStream : TStream
+    public abstract class TCustomMemoryStream : TStream
+    {
+        public abstract byte[] Memory { get; }
+    }
+
+    public class TMemoryStream : TCustomMemoryStream
     {
         readonly MemoryStream stream = new MemoryStream();
         protected override Stream Inner => stream;
-        public byte[] Memory => stream.ToArray();
+        public override byte[] Memory => stream.ToArray();
         public void SaveToStream(TStream Stream) { if (Size > 0) Stream.WriteBuffer(Memory, (int)Size); }
         public void Clear() => stream.SetLength(0);
 
@@ -108,6 +113,15 @@ namespace Elrevia.Vcl.Classes
             public static __nd9c8bd3e9fba7ae587f1e256 __nb235c1e93c71e7796b98d39c = new __nd9c8bd3e9fba7ae587f1e256();
             public __nd9c8bd3e9fba7ae587f1e256() { FInstanceTypeHandle = typeof(TMemoryStream).TypeHandle; }
         }
+    }
+
+    /// <summary>A memory stream over the ANSI bytes of a string; DataString is its content as a string.</summary>
+    public class TStringStream : TStream
+    {
+        readonly MemoryStream stream = new MemoryStream();
+        protected override Stream Inner => stream;
+        public TStringStream(string AString) { byte[] b = Elrevia.Delphi.System.Unit.BytesOf(AString); stream.Write(b, 0, b.Length); stream.Position = 0; }
+        public string DataString => Elrevia.Delphi.System.Unit.StringOf(stream.ToArray());
     }
 
     public class TFileStream : TStream
@@ -135,11 +149,15 @@ namespace Elrevia.Vcl.Classes
         public abstract void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData);
         public abstract void DefineBinaryProperty(string Name, TStreamProc ReadData, TStreamProc WriteData, bool HasData);
         public virtual void Dispose() { }
+        public void Free() => Dispose();
     }
 
     public partial class TReader : TFiler
     {
         public TReader(TStream Stream) : base(Stream) { }
+
+        /// <summary>Reads one property, its name and its value, and sets it on Instance.</summary>
+        protected internal void ReadProperty(object Instance) => SetProperty(Instance, ReadStr(), ReadVariant());
 
         public Component Parent;
         /// <summary>The name of the defined property that is read next; set by ReadPropName.</summary>

@@ -48,6 +48,10 @@ namespace Elrevia.Vcl.SysUtils
             return (i >= 0 && FileName[i] == '.' ? FileName.Substring(0, i) : FileName) + Extension;
         }
 
+        /// <summary>The directory part with its trailing delimiter.</summary>
+        public static string ExtractFilePath(string FileName) { int i = LastDelimiter(FileName, "\\/:"); return i < 0 ? "" : FileName.Substring(0, i + 1); }
+        public static string ExtractFileName(string FileName) { int i = LastDelimiter(FileName, "\\/:"); return (FileName ?? "").Substring(i + 1); }
+
         /// <summary>The directory part, without a trailing delimiter unless it is a root.</summary>
         public static string ExtractFileDir(string FileName)
         {
@@ -75,6 +79,8 @@ namespace Elrevia.Vcl.SysUtils
         public static string AnsiUpperCase(string S) => (S ?? "").ToUpper(CultureInfo.CurrentCulture);
         public static string AnsiUpperCaseFileName(string S) => AnsiUpperCase(S);
         public static int AnsiPos(string Substr, string S) => Elrevia.Delphi.System.Unit.Pos(Substr, S);
+        public static int AnsiPos(Elrevia.Delphi.System.AnsiString Substr, Elrevia.Delphi.System.AnsiString S) =>
+            AnsiPos(Elrevia.Delphi.System.Unit.StringOf(Substr.Data), Elrevia.Delphi.System.Unit.StringOf(S.Data));
 
         public static string TrimLeft(string S) => (S ?? "").TrimStart(TrimChars());
         public static string TrimRight(string S) => (S ?? "").TrimEnd(TrimChars());
@@ -93,6 +99,7 @@ namespace Elrevia.Vcl.SysUtils
             TDateTime.DecodeDateTime(DateTime, out Year, out Month, out Day, out _, out _, out _, out _);
         public static void DecodeTime(TDateTime DateTime, ref ushort Hour, ref ushort Min, ref ushort Sec, ref ushort MSec) =>
             TDateTime.DecodeDateTime(DateTime, out _, out _, out _, out Hour, out Min, out Sec, out MSec);
+        public static TDateTime Now() => TDateTime.FromDateTime(DateTime.Now);
 
         public static string DateToStr(TDateTime Date) { string s = ""; DateTimeToString(ref s, "ddddd", Date); return s; }
         public static string TimeToStr(TDateTime Time) { string s = ""; DateTimeToString(ref s, "tt", Time); return s; }

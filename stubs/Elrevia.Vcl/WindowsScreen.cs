@@ -135,6 +135,7 @@ namespace Elrevia.Vcl.Windows
         public static int SendMessage(uint hWnd, uint Msg, int wParam, string lParam) => Messages.Unit.SendTextMessage(hWnd, Msg, wParam, lParam);
         public static bool PostMessage(uint hWnd, uint Msg, int wParam, int lParam)
         {
+            if (ObjectOf((int)hWnd) is MessageWindow) return PostMessage(hWnd, Msg, wParam, (IntPtr)lParam);
             lock (posted) posted.Enqueue(new tagMSG { hwnd = hWnd, message = Msg, wParam = wParam, lParam = lParam, time = GetTickCount() });
             return true;
         }
@@ -313,8 +314,6 @@ namespace Elrevia.Vcl.Windows
         public static short GetKeyState(int nVirtKey) => 0;
         public static uint ActivateKeyboardLayout(uint hkl, uint Flags) => hkl;
         public static bool MessageBeep(uint uType) => true;
-        public static uint SetTimer(uint hWnd, uint nIDEvent, uint uElapse, object lpTimerFunc) => nIDEvent;
-        public static bool KillTimer(uint hWnd, uint uIDEvent) => true;
         public static uint LoadCursor(uint hInstance, int lpCursorName) => 0;
         public static uint SetCursor(uint hCursor) => 0;
         public static int GetSystemMetrics(int nIndex) => nIndex == SM_CXVSCROLL || nIndex == SM_CYHSCROLL || nIndex == 21 ? 16 : 0;
