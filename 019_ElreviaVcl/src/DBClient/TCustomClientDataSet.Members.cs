@@ -46,8 +46,10 @@ namespace Elrevia.Vcl.DBClient
             AllocKeyBuffers();
             if (Filtered) ActivateFilters();
             if (MasterLink.Active && MasterLink.Fields.Count > 0) { SetLinkRanges(MasterLink.Fields); SetCursorRange(); }
-            IsOpen = true;
         }
+
+        /// <summary>The field's value read in State through the state's record buffer (TDataSet's reading, not this class's).</summary>
+        internal object BaseStateFieldValue(TDataSetState State, TField Field) => base.GetStateFieldValue(State, Field);
 
         /// <summary>An engine index descriptor as the field lists and options of an index definition.</summary>
         internal void DecodeIndexDesc(DSIDXDesc IndexDesc, ref string Name, ref string Fields, ref string DescFields, ref string CaseInsFields, ref TIndexOptions Options)
