@@ -6,6 +6,10 @@ namespace Elrevia.Together.EcoSourceModel
 	public enum AggregationKind {
 		None,
 		Aggregate,
-		Composite
+		Composite,
+		// The names the performers (010) read the kinds by.
+		NONE = None,
+		AGGREGATE = Aggregate,
+		COMPOSITE = Composite
 	};
 }

@@ -11,6 +11,12 @@ namespace Elrevia.Together.EcoSourceModel
 		Protected, // 1
 		Friend, // 2
 		Package, // 3
-		Private // 4
+		Private, // 4
+		// The names the performers (010) read the kinds by; NONE is no visibility given.
+		PUBLIC = Public,
+		PROTECTED = Protected,
+		PACKAGE = Package,
+		PRIVATE = Private,
+		NONE = 5
 	};
 }

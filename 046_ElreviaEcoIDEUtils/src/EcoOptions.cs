@@ -66,7 +66,11 @@ namespace Elrevia.Eco.IDEUtils
             UnInitialized,
             Enterprise,
             Architect,
-            Cap
+            Cap,
+            // The names the ECO diagrams (009) read: the edition not known yet (not set), and the
+            // edition whose diagrams show the ECO elements.
+            UNKNOWN = UnInitialized,
+            JTOGO_S
         }
 
         public static bool AlwaysShowVisualisation

@@ -62,6 +62,11 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 		NotificationControllerAccess.GetInstance().SendNotification(new TgEvent(12, 2, new ArrayList { "Module.Example" }, "MODULEMANAGER"));
 	}
 
+	public void Load(IModule[] modules)
+	{
+		m_modules.AddRange(modules);
+	}
+
 	public IEnumerator GetLoadedProviders(string type)
 	{
 		ArrayList providers = new ArrayList();

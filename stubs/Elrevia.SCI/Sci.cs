@@ -23,9 +23,11 @@ namespace Elrevia.SCI
     public enum SciDeltaObjectKind { sdoTop }
 
     /// <summary>OperationKind is a constructor; SCI_ET_ARRAY a type with an indexer.</summary>
-    public enum SciElementKind { SCI_ET_CLASS, SCI_ET_ARRAY, SCI_EK_FIELD, SCI_EK_PROPERTY, SCI_EK_INDEXEDPROPERTY, SCI_EK_METHOD, OperationKind }
+    public enum SciElementKind { SCI_ET_CLASS, SCI_ET_ARRAY, SCI_EK_FIELD, SCI_EK_PROPERTY, SCI_EK_INDEXEDPROPERTY, SCI_EK_METHOD, OperationKind, CONSTRUCTOR = OperationKind }
 
-    public enum SciProperty { PUBLIC, PROTECTED, PACKAGE, INTERNAL, PRIVATE, sp_IsFinalClass }
+    /// <summary>Access flags, then the scope flags: ABSTRACT, FINAL (sealed), OVERRIDE, VIRTUAL (none
+    /// of the others) and INSTANCE, under which the element is kept static.</summary>
+    public enum SciProperty { PUBLIC, PROTECTED, PACKAGE, INTERNAL, PRIVATE, sp_IsFinalClass, ABSTRACT, FINAL, OVERRIDE, VIRTUAL, INSTANCE }
 
     public static class SciModelAccess
     {
@@ -82,6 +84,11 @@ namespace Elrevia.SCI
     }
 
     /// <summary>A source file of the project; Dom is its code.</summary>
+    public class SciPositions
+    {
+        public int StartOffset { get; }
+    }
+
     public class SciFile : SciObject
     {
         internal SciFile(string name, CodeCompileUnit dom) { QualifiedName = name; Dom = dom; }
@@ -99,6 +106,9 @@ namespace Elrevia.SCI
         public SciProject SciProject => Project;
         public SciFile ContainingFile { get; internal set; }
         public SciProperties SciProperties => new SciProperties(this);
+        public SciElementKind Kind => this is SciMember m ? m.Kind : this is SciClass c ? c.Kind : SciElementKind.SCI_ET_CLASS;
+        /// <summary>Where the element's text is in its file: no text is parsed, so every element starts at 0.</summary>
+        public SciPositions Positions => new SciPositions();
 
         public string Name
         {
@@ -305,10 +315,33 @@ namespace Elrevia.SCI
             }
         }
 
+        static MemberAttributes Scope(SciProperty p)
+        {
+            switch (p)
+            {
+                case SciProperty.ABSTRACT: return MemberAttributes.Abstract;
+                case SciProperty.FINAL: return MemberAttributes.Final;
+                case SciProperty.OVERRIDE: return MemberAttributes.Override;
+                case SciProperty.INSTANCE: return MemberAttributes.Static;
+                default: return 0;
+            }
+        }
+
+        static System.Reflection.TypeAttributes TypeFlag(SciProperty p) =>
+            p == SciProperty.sp_IsFinalClass || p == SciProperty.FINAL ? System.Reflection.TypeAttributes.Sealed
+            : p == SciProperty.ABSTRACT ? System.Reflection.TypeAttributes.Abstract
+            : p == SciProperty.PUBLIC ? System.Reflection.TypeAttributes.Public : 0;
+
         public bool this[SciProperty property]
         {
             get
             {
+                if (property >= SciProperty.ABSTRACT)
+                {
+                    if (element.code is CodeTypeDeclaration type)
+                        return TypeFlag(property) != 0 && (type.TypeAttributes & TypeFlag(property)) != 0;
+                    return (((CodeTypeMember)element.code).Attributes & MemberAttributes.ScopeMask) == Scope(property);
+                }
                 if (element.code is CodeTypeDeclaration t)
                     return property == SciProperty.sp_IsFinalClass ? (t.TypeAttributes & System.Reflection.TypeAttributes.Sealed) != 0
                         : property == SciProperty.PUBLIC && (t.TypeAttributes & System.Reflection.TypeAttributes.VisibilityMask) == System.Reflection.TypeAttributes.Public;
@@ -317,10 +350,18 @@ namespace Elrevia.SCI
             }
             set
             {
-                if (element.code is CodeTypeDeclaration t)
+                if (property >= SciProperty.ABSTRACT && element.code is CodeTypeMember member)
                 {
-                    var flag = property == SciProperty.sp_IsFinalClass ? System.Reflection.TypeAttributes.Sealed
-                        : property == SciProperty.PUBLIC ? System.Reflection.TypeAttributes.Public : 0;
+                    // A scope is one value of the member's scope bits: set it, or clear it (a method
+                    // that stops being virtual becomes final).
+                    MemberAttributes scope = member.Attributes & MemberAttributes.ScopeMask;
+                    if (value) scope = Scope(property);
+                    else if (scope == Scope(property)) scope = property == SciProperty.VIRTUAL ? MemberAttributes.Final : 0;
+                    member.Attributes = (member.Attributes & ~MemberAttributes.ScopeMask) | scope;
+                }
+                else if (element.code is CodeTypeDeclaration t)
+                {
+                    var flag = TypeFlag(property);
                     t.TypeAttributes = value ? t.TypeAttributes | flag : t.TypeAttributes & ~flag;
                 }
                 else if (property != SciProperty.sp_IsFinalClass)

@@ -10,8 +10,17 @@ namespace Elrevia.Studio.ToolsAPI
         object GetService(Type serviceType);
     }
 
-    public interface IOTAModule
+    /// <summary>A module open in the IDE; its services (GetService) include IOTADotNetModule for a .NET source file.</summary>
+    public interface IOTAModule : IOTAServiceProvider
     {
+        /// <summary>Brings the file's editor to the front.</summary>
+        void ShowFileName(string fileName);
+    }
+
+    public interface IOTADotNetModule
+    {
+        /// <summary>Puts the editor's cursor at the offset in the file.</summary>
+        void ShowCodeOffset(int offset);
     }
 
     public interface IOTAModuleInfo

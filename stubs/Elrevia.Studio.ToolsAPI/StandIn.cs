@@ -39,14 +39,21 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
         public IOTAProject this[int index] => Projects[index];
     }
 
-    public class Module : IOTAModule, IOTAServiceProvider
+    public class Module : IOTAModule, IOTAServiceProvider, IOTADotNetModule
     {
         internal Module(string fileName, Project project) { FileName = fileName; Project = project; }
         public string FileName { get; }
         public Project Project { get; }
+        /// <summary>The file the editor shows, and where its cursor is.</summary>
+        public string ShownFileName { get; private set; }
+        public int CodeOffset { get; private set; }
 
         public object GetService(Type serviceType) =>
-            serviceType == typeof(CodeDomProvider) && Project.Personality == OTAIDEPersonalities.sCSharpPersonality ? new CSharpCodeProvider() : null;
+            serviceType == typeof(CodeDomProvider) && Project.Personality == OTAIDEPersonalities.sCSharpPersonality ? new CSharpCodeProvider()
+            : serviceType == typeof(IOTADotNetModule) ? this : (object)null;
+
+        public void ShowFileName(string fileName) => ShownFileName = fileName;
+        public void ShowCodeOffset(int offset) => CodeOffset = offset;
     }
 
     class ModuleInfo : IOTAModuleInfo
@@ -83,6 +90,9 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
         }
 
         public object GetService(Type serviceType) => serviceType == typeof(IProject) ? this : null;
+
+        /// <summary>A project's file is shown by opening it.</summary>
+        public void ShowFileName(string fileName) { }
 
         public IOTACodeDomFile GetDomFile(IOTAModule module) => new CodeDomFile(Sci.FindFile(((Module)module).FileName), this);
 

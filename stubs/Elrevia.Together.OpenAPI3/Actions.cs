@@ -9,6 +9,7 @@ using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
 namespace Elrevia.Together.OpenAPI3.Actions
@@ -20,6 +21,9 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		CREATE_RELATION,
 		NODE_CREATION,
 		LINK_CREATION,
+		CLICK,
+		GRIP,
+		OPEN,
 	}
 
 	public enum ActionUseArea
@@ -32,6 +36,11 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		MenuArea,
 		InvokingToolbar,
 		DiagramPopupMenu,
+		MAIN_MENU,
+		CONTEXT_MENU,
+		TEXT_EDITOR,
+		DIAGRAM_WINDOW,
+		OBJECT_TREE,
 	}
 
 	public enum ActionUIResource
@@ -42,6 +51,12 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		ICON_16X16,
 		ICON_24X24,
 		CREATION_TOOL,
+		TOOLBAR_ICON16,
+		OBJECTTREE_AND_PROPERTIES_ICON16,
+		MENU_TEXT,
+		ON_DIAGRAM_ICON,
+		ON_DIAGRAM_TEXT,
+		TOOLBAR_TEXT,
 	}
 
 	public interface IActionGroup
@@ -83,6 +98,7 @@ namespace Elrevia.Together.OpenAPI3.Actions
 				UIDescriptor = new Hashtable();
 				UseAreas = new ArrayList();
 				Subjects = new ArrayList();
+				Diagrams = new ArrayList();
 			}
 
 			public string Id { get; set; }
@@ -91,6 +107,8 @@ namespace Elrevia.Together.OpenAPI3.Actions
 			public ArrayList UseAreas { get; private set; }
 			/// <summary>The metaclasses the action is offered on; empty for any.</summary>
 			public ArrayList Subjects { get; private set; }
+			/// <summary>The diagram metaclasses the action is offered in; empty for any.</summary>
+			public ArrayList Diagrams { get; private set; }
 			public int MenuPriority { get; set; }
 			public int ToolbarPriority { get; set; }
 			public int ShortcutCode { get; set; }
@@ -132,6 +150,8 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		protected bool StandardIsApplicable(IActionContext objContext)
 		{
 			if (objContext == null || objContext.Subject == null)
+				return false;
+			if (m_initializer.Diagrams.Count > 0 && (objContext.Diagram == null || !m_initializer.Diagrams.Contains(objContext.Diagram.getUniqueName().getMetaclass())))
 				return false;
 			int nCount = 0;
 			ElementEnumeration subjects = objContext.Subjects;

@@ -1,6 +1,7 @@
 // Stand-in for the modelling host's design-model module (Elrevia.Together.DesignModel.DSModel): where
 // a project's model files are, and the options file of a diagram, which sits beside them. Whoever plays
-// the host names each project's model directory through TgSupportData.setModelPath.
+// the host names each project's model directory through TgSupportData.setModelPath. The design model's
+// diagrams of a package are kept in memory by the package's id (no diagram files are read or written).
 using System.Collections;
 using Elrevia.Together.DesignModel.DSModel.TgSupport;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -33,6 +34,69 @@ namespace Elrevia.Together.DesignModel.DSModel
 				objProject = objProject.getParent();
 			string sModelPath = objProject == null ? null : TgSupportData.getInstance().getModelPathByProjectName(objProject.getPropertyValue("$name"));
 			return sModelPath + "\\" + objDiagram.getPropertyValue("$name") + ".diagram.config";
+		}
+	}
+
+	/// <summary>An element of the design model: a diagram, or an element's reference on one, with the
+	/// properties it keeps.</summary>
+	public interface IDSElement
+	{
+		string getProperty(string sName);
+		void setProperty(string sName, string sValue);
+		bool IsShortcut { get; set; }
+	}
+
+	public interface IDSDiagram : IDSElement
+	{
+	}
+
+	/// <summary>The diagrams of the design model by the id of the element they belong to.</summary>
+	public interface IDSDiagramStorage
+	{
+		/// <summary>The diagrams stored for the package at the path (none are kept in files here).</summary>
+		IEnumerator LoadPackageDiagrams(string sPath, int nParentId, string sFilter);
+		IEnumerator getDiagramsByParentId(int nParentId);
+		IDSDiagram CreateDiagram(int nParentId, string sMetaclass, string sName);
+	}
+
+	public class DSDiagramStorageAccess
+	{
+		private static readonly IDSDiagramStorage s_storage = new MemoryStorage();
+
+		public static IDSDiagramStorage getInstance() { return s_storage; }
+
+		private class MemoryStorage : IDSDiagramStorage
+		{
+			private readonly Hashtable m_diagrams = new Hashtable();
+
+			public IEnumerator LoadPackageDiagrams(string sPath, int nParentId, string sFilter) { return getDiagramsByParentId(nParentId); }
+
+			public IEnumerator getDiagramsByParentId(int nParentId)
+			{
+				ArrayList diagrams = m_diagrams[nParentId] as ArrayList;
+				return (diagrams ?? new ArrayList()).GetEnumerator();
+			}
+
+			public IDSDiagram CreateDiagram(int nParentId, string sMetaclass, string sName)
+			{
+				ArrayList diagrams = m_diagrams[nParentId] as ArrayList;
+				if (diagrams == null)
+					m_diagrams[nParentId] = diagrams = new ArrayList();
+				MemoryDiagram diagram = new MemoryDiagram();
+				diagram.setProperty("$metaclass", sMetaclass);
+				diagram.setProperty("$name", sName);
+				diagrams.Add(diagram);
+				return diagram;
+			}
+		}
+
+		private class MemoryDiagram : IDSDiagram
+		{
+			private readonly Hashtable m_properties = new Hashtable();
+
+			public string getProperty(string sName) { return m_properties[sName] as string ?? ""; }
+			public void setProperty(string sName, string sValue) { m_properties[sName] = sValue; }
+			public bool IsShortcut { get; set; }
 		}
 	}
 }

@@ -449,6 +449,8 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		bool UseDefaultBackColor { get; set; }
 		bool UseDefaultForeColor { get; set; }
 		void setFontPT(string sName, float fSize, FontStyle enStyle);
+		/// <summary>The font style with the given style added or taken away.</summary>
+		void updateStyle(FontStyle enStyle, bool bAdd);
 		/// <summary>Values not set on this style are the given one's; subscribed, its changes are this one's.</summary>
 		void setDefaultStyle(IShapeStyle objStyle, bool bSubscribe);
 	}
@@ -556,10 +558,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		string Text { get; set; }
 	}
 
-	public interface ITextShapeEx : ITextShape
-	{
-	}
-
 	public interface ILinkShape : IShape
 	{
 		IShape SourceShape { get; set; }
@@ -573,6 +571,8 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		int pointCount();
 		void attachLabel(string sPropertyName, string sPropertyValue, int nPosition);
 		void attachLabel(string sPropertyName, string sPropertyValue, int nPosition, IShapeInplace objInplace);
+		/// <summary>The label is the given text shape.</summary>
+		void attachLabel(string sPropertyName, string sPropertyValue, int nPosition, ITextShape objLabelShape, IShapeInplace objInplace);
 	}
 
 	public interface IElementLinkShape : IElementShape, ILinkShape

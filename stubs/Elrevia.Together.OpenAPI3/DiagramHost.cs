@@ -687,6 +687,11 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 			changed();
 		}
 
+		public void updateStyle(FontStyle enStyle, bool bAdd)
+		{
+			FontStyle = bAdd ? FontStyle | enStyle : FontStyle & ~enStyle;
+		}
+
 		/// <summary>The diagram's style is the last one: it has no default of its own.</summary>
 		public void setDefaultStyle(IShapeStyle objStyle, bool bSubscribe) { }
 

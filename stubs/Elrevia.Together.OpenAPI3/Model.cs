@@ -11,6 +11,8 @@ using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard;
+using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
+using Elrevia.Together.OpenAPI3.Model.Utils.FQName;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 using Elrevia.Together.OpenAPI3.Model.Utils.Batch;
 
@@ -30,6 +32,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		int getID();
 		/// <summary>The unique name's text, which Model.findElement takes.</summary>
 		string getUin();
+		/// <summary>The element's name.</summary>
+		string getName();
+		/// <summary>The name of the project the element is in.</summary>
+		string getDomain();
 	}
 
 	public interface Element : PropertyMap
@@ -37,10 +43,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		UniqueName getUniqueName();
 		/// <summary>The entity the element is in: a reference's is its diagram.</summary>
 		Entity getParent();
+		Model getModel();
 		/// <summary>Whether the element is kept in source code (classes, interfaces and their members).</summary>
 		bool IsSourceCodeElement();
 		/// <summary>2 an entity, 3 a diagram (reference collection), 4 a reference.</summary>
 		int getElementType();
+		bool isDeleted();
 		bool canDelete();
 		void delete();
 	}
@@ -52,6 +60,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		object getObjectPropertyValue(string sName);
 		void setObjectPropertyValue(string sName, object objValue);
 		ReferenceCollectionEnumeration childReferenceCollections();
+		/// <summary>The entities directly below this one.</summary>
+		EntityEnumeration children();
+		EntityEnumeration childEntities();
+		/// <summary>A link's participants in the role (none for other entities).</summary>
+		ElementEnumeration participants(string sRole);
 		bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate);
 		ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate);
 	}
@@ -100,6 +113,13 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		ElementDeltaDetailEnumeration getChangedElementsDetail();
 	}
 
+	/// <summary>A property of an element: its name and value.</summary>
+	public interface Property
+	{
+		string getName();
+		string getValue();
+	}
+
 	public class ElementDeltaDetail
 	{
 		public ElementDeltaDetail(int nElementId, ElementDeltaDetailType enType, object objDetail)
@@ -121,6 +141,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public string PropertyName { get; private set; }
 	}
 
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Enums
+{
 	public class ModelEnumeration
 	{
 		private readonly IList m_items;
@@ -129,6 +153,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public ModelEnumeration(IList items) { m_items = items; }
 
 		public bool hasMoreElements() { return m_next < m_items.Count; }
+
+		public int getCount() { return m_items.Count; }
 
 		protected object nextItem() { return m_items[m_next++]; }
 	}
@@ -163,12 +189,33 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public int next() { return (int)nextItem(); }
 	}
 
+	public class EntityEnumeration : ModelEnumeration
+	{
+		public EntityEnumeration(IList items) : base(items) { }
+		public Entity next() { return (Entity)nextItem(); }
+	}
+
+	public class UniqueNameDescriptorEnumeration : ModelEnumeration
+	{
+		public UniqueNameDescriptorEnumeration(IList items) : base(items) { }
+		public UniqueNameDescriptor next() { return (UniqueNameDescriptor)nextItem(); }
+	}
+
+	public class PropertyEnumeration : ModelEnumeration
+	{
+		public PropertyEnumeration(IList items) : base(items) { }
+		public Property next() { return (Property)nextItem(); }
+	}
+
 	public class ElementDeltaDetailEnumeration : ModelEnumeration
 	{
 		public ElementDeltaDetailEnumeration(IList items) : base(items) { }
 		public ElementDeltaDetail next() { return (ElementDeltaDetail)nextItem(); }
 	}
+}
 
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
 	public interface Model
 	{
 		/// <summary>Null when no element has this unique name.</summary>
@@ -179,6 +226,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>What the last transaction changed.</summary>
 		ModelDelta getModelDelta();
 		IModelClipboard getModelClipboard();
+		IFQNHelper getFQNHelper();
+		/// <summary>The element changed outside the model (in its source): its children are read anew
+		/// through its performers, and the diagrams are told.</summary>
+		void ProcessExternalChanges(int nID);
+		/// <summary>Everything may have changed outside the model: the diagrams are built anew.</summary>
+		void ForceTotalUpdate();
 		/// <summary>A detached entity that carries properties for the element an action creates.</summary>
 		Entity createEntityTemplate();
 		Entity createReferenceCollectionTemplate();
@@ -197,6 +250,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	public class Metaclass
 	{
 		public static bool IsClass(string sMetaclass) { return "Class".Equals(sMetaclass); }
+		public static bool IsInterface(string sMetaclass) { return "Interface".Equals(sMetaclass); }
 		public static bool IsOperation(string sMetaclass) { return "Operation".Equals(sMetaclass); }
 		public static bool IsPackage(string sMetaclass) { return "Package".Equals(sMetaclass); }
 		public static bool IsGeneralization(string sMetaclass) { return "Generalization Link".Equals(sMetaclass); }
@@ -228,8 +282,13 @@ namespace Elrevia.Together.OpenAPI3.Model
 		private int m_lastId;
 		private int m_transactionDepth;
 		private ArrayList m_new = new ArrayList(), m_changed = new ArrayList(), m_deleted = new ArrayList(), m_details = new ArrayList();
-		private ModelDelta m_lastDelta = new Delta(new ArrayList(), new ArrayList(), new ArrayList(), new ArrayList());
+		private ModelDelta m_lastDelta = new Delta(new ArrayList(), new ArrayList(), new ArrayList(), new ArrayList(), false);
 		private readonly IModelClipboard m_clipboard;
+		private readonly IFQNHelper m_fqnHelper = new FQNHelper();
+		// What performers made: each element's source object by id, the elements by descriptor text.
+		private readonly Hashtable m_sources = new Hashtable(), m_described = new Hashtable();
+		private bool m_totalUpdate;
+		private int m_dropping;
 
 		public MemoryModel()
 		{
@@ -295,7 +354,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 		public Element findElement(string sUniqueName)
 		{
-			return sUniqueName == null ? null : m_elements[sUniqueName] as Element;
+			return sUniqueName == null ? null : (m_elements[sUniqueName] ?? m_described[sUniqueName]) as Element;
 		}
 
 		public Element findElement(int nID) { return m_ids[nID] as Element; }
@@ -315,6 +374,94 @@ namespace Elrevia.Together.OpenAPI3.Model
 		public IModelClipboard getModelClipboard() { return m_clipboard; }
 		public Entity createEntityTemplate() { return new MemoryEntity(this, null, "Template", null); }
 		public Entity createReferenceCollectionTemplate() { return new MemoryEntity(this, null, "Template", null); }
+		public IFQNHelper getFQNHelper() { return m_fqnHelper; }
+
+		public void ProcessExternalChanges(int nID)
+		{
+			MemoryEntity entity = findElement(nID) as MemoryEntity;
+			if (entity == null)
+				return;
+			BeginTransaction();
+			try
+			{
+				readChildren(entity, PerformerMap.ACTION_OPENNODECHILDS);
+				readChildren(entity, PerformerMap.ACTION_OPENLINKCHILDS);
+				noteChanged(entity, "$name");
+			}
+			finally
+			{
+				EndTransaction();
+			}
+		}
+
+		public void ForceTotalUpdate()
+		{
+			BeginTransaction();
+			m_totalUpdate = true;
+			EndTransaction();
+		}
+
+		/// <summary>The source object a performer made the element for (a reference's, its entity's).</summary>
+		public object getSourceObject(Element objElement)
+		{
+			Reference reference = objElement as Reference;
+			Element element = reference != null && !(reference is ReferenceCollection) ? reference.getEntity() : objElement;
+			return element == null ? null : m_sources[element.getUniqueName().getID()];
+		}
+
+		/// <summary>Has the create performer make an element of the metaclass below the parent, then
+		/// makes the model element its descriptor names (null when the performer makes none).</summary>
+		public Entity createThrough(Performer objPerformer, Entity objParent, string sMetaclass, Entity objTemplate)
+		{
+			PerformerInput input = PerformerHost.Input(null, objParent, objTemplate);
+			input.setData(PerformerMap.DATA_METACLASS, sMetaclass);
+			BeginTransaction();
+			try
+			{
+				return elementFor(objPerformer, (MemoryEntity)objParent, PerformerHost.Perform(objPerformer, PerformerMap.PERFORM_SET, input) as UniqueNameDescriptor);
+			}
+			finally
+			{
+				EndTransaction();
+			}
+		}
+
+		/// <summary>The element the descriptor names below the parent: the one made for it before, or a
+		/// new one (a link with the participants it gives); the performer is told its id.</summary>
+		private Entity elementFor(Performer objPerformer, MemoryEntity objParent, UniqueNameDescriptor objDescriptor)
+		{
+			if (objDescriptor == null)
+				return null;
+			MemoryEntity entity = m_described[objDescriptor.getUin()] as MemoryEntity;
+			if (entity == null || entity.m_deleted)
+			{
+				entity = new MemoryEntity(this, objParent, objDescriptor.getMetaclass(), objDescriptor.getName());
+				Participants participants = objDescriptor.getParticipants();
+				for (int i = 0; i < participants.Count; i++)
+					entity.m_participants.Add(new MemoryParticipant(participants.getRole(i), findElement(participants.getId(i))));
+				m_described[objDescriptor.getUin()] = entity;
+			}
+			m_sources[entity.getID()] = objDescriptor.getSourceCodeObject();
+			objPerformer.afterPerform(entity, entity.getID());
+			return entity;
+		}
+
+		/// <summary>The entity's children that its performer for the action lists: those listed are made
+		/// or kept, those it made before and lists no more are dropped.</summary>
+		private void readChildren(MemoryEntity objEntity, int nAction)
+		{
+			Performer performer = PerformerHost.Find(nAction, objEntity.getMetaclass(), null);
+			UniqueNameDescriptorEnumeration descriptors = performer == null ? null : PerformerHost.Perform(performer, PerformerMap.PERFORM_GET, PerformerHost.Input(null, objEntity, null)) as UniqueNameDescriptorEnumeration;
+			if (descriptors == null)
+				return;
+			ArrayList listed = new ArrayList();
+			while (descriptors.hasMoreElements())
+				listed.Add(elementFor(performer, objEntity, descriptors.next()));
+			foreach (MemoryElement child in objEntity.m_children.ToArray())
+				if (child is MemoryEntity && !child.m_deleted && m_sources.ContainsKey(child.getID()) && !listed.Contains(child)
+					&& (((MemoryEntity)child).getParticipantCount() > 0) == (nAction == PerformerMap.ACTION_OPENLINKCHILDS))
+					((MemoryEntity)child).drop();
+		}
 
 		public void BeginTransaction() { m_transactionDepth++; }
 
@@ -323,7 +470,8 @@ namespace Elrevia.Together.OpenAPI3.Model
 		{
 			if (--m_transactionDepth > 0)
 				return;
-			m_lastDelta = new Delta(m_new, m_changed, m_deleted, m_details);
+			m_lastDelta = new Delta(m_new, m_changed, m_deleted, m_details, m_totalUpdate);
+			m_totalUpdate = false;
 			m_new = new ArrayList(); m_changed = new ArrayList(); m_deleted = new ArrayList(); m_details = new ArrayList();
 			if (TransactionEnded != null)
 				TransactionEnded(this, EventArgs.Empty);
@@ -439,6 +587,16 @@ namespace Elrevia.Together.OpenAPI3.Model
 				return Array.IndexOf(new string[] { "Class", "Interface", "Attribute", "Operation", "Property" }, getMetaclass()) >= 0;
 			}
 			public string getMetaclass() { return (string)m_properties["$metaclass"]; }
+			public string getName() { return getPropertyValue("$name"); }
+			public Elements.Model getModel() { return m_model; }
+
+			public string getDomain()
+			{
+				Element element = this;
+				while (element != null && !"Project".Equals(element.getUniqueName().getMetaclass()))
+					element = element.getParent();
+				return element == null ? null : element.getUniqueName().getName();
+			}
 			public int getID() { return m_id; }
 			public string getUin() { return m_text; }
 			public bool isDeleted() { return m_deleted; }
@@ -479,22 +637,88 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public override int getElementType() { return 2; }
 
-			public bool canSetPropertyValue(string sName, string sValue) { return !isDeleted() && getPropertyValue("ReadOnly") != bool.TrueString; }
+			public bool canSetPropertyValue(string sName, string sValue)
+			{
+				Performer performer = Performer(PerformerMap.ACTION_PROPERTIES);
+				if (performer != null)
+					return !isDeleted() && performer.canPerform(PerformerMap.PERFORM_SET, PropertyInput(sName, sValue));
+				return !isDeleted() && getPropertyValue("ReadOnly") != bool.TrueString;
+			}
+
+			/// <summary>A property of a metaclass with a property performer is the performer's (its own
+			/// value when the performer has none).</summary>
+			public override string getPropertyValue(string sName)
+			{
+				Performer performer = sName == "$metaclass" ? null : Performer(PerformerMap.ACTION_PROPERTIES);
+				string value = performer == null ? null : PerformerHost.Perform(performer, PerformerMap.PERFORM_GET, PropertyInput(sName, null)) as string;
+				return value ?? base.getPropertyValue(sName);
+			}
 
 			public override void setPropertyValue(string sName, string sValue)
 			{
-				base.setPropertyValue(sName, sValue);
+				Performer performer = Performer(PerformerMap.ACTION_PROPERTIES);
+				if (performer == null)
+					base.setPropertyValue(sName, sValue);
+				else if (true.Equals(PerformerHost.Perform(performer, PerformerMap.PERFORM_SET, PropertyInput(sName, sValue))))
+					m_model.noteChanged(this, sName);
+				else
+					return;
 				foreach (MemoryReference reference in m_references)
 					m_model.noteChanged(reference, sName);
 			}
 
-			/// <summary>Deleting an entity deletes the references that show it.</summary>
+			public override bool canDelete()
+			{
+				Performer performer = Performer(PerformerMap.ACTION_DELETE);
+				return base.canDelete() && (performer == null || performer.canPerform(PerformerMap.PERFORM_SET, PerformerHost.Input(this, getParent(), null)));
+			}
+
+			/// <summary>An entity with a delete performer is deleted when the performer deletes it.</summary>
 			public override void delete()
 			{
-				foreach (MemoryReference reference in m_references.ToArray())
-					if (!reference.m_deleted)
-						reference.delete();
-				base.delete();
+				Performer performer = m_model.m_dropping > 0 ? null : Performer(PerformerMap.ACTION_DELETE);
+				if (performer == null || true.Equals(PerformerHost.Perform(performer, PerformerMap.PERFORM_SET, PerformerHost.Input(this, getParent(), null))))
+					drop();
+			}
+
+			/// <summary>Deletes the entity, what is below it and the references that show it, with no
+			/// performer asked.</summary>
+			internal void drop()
+			{
+				m_model.m_dropping++;
+				try
+				{
+					foreach (MemoryReference reference in m_references.ToArray())
+						if (!reference.m_deleted)
+							reference.delete();
+					base.delete();
+				}
+				finally
+				{
+					m_model.m_dropping--;
+				}
+			}
+
+			public EntityEnumeration children()
+			{
+				ArrayList entities = new ArrayList();
+				foreach (object child in m_children)
+					if (child is MemoryEntity)
+						entities.Add(child);
+				return new EntityEnumeration(entities);
+			}
+
+			public EntityEnumeration childEntities() { return children(); }
+
+			/// <summary>The performer a module registered for the action on the entity's metaclass.</summary>
+			private Performer Performer(int nAction) { return PerformerHost.Find(nAction, getMetaclass(), null); }
+
+			private PerformerInput PropertyInput(string sName, string sValue)
+			{
+				PerformerInput input = PerformerHost.Input(this, getParent(), null);
+				input.setData(PerformerMap.DATA_NAME, sName);
+				input.setData(PerformerMap.DATA_VALUE, sValue);
+				return input;
 			}
 
 			public ReferenceCollectionEnumeration childReferenceCollections()
@@ -536,16 +760,30 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public bool canSetParticipant(string sRole, Element objOld, Element objNew)
 			{
-				return objNew is Entity && !((Entity)objNew).isDeleted() && IndexOf(sRole, objOld) >= 0;
+				Performer performer = Performer(PerformerMap.ACTION_OPENLINK);
+				return objNew is Entity && !((Entity)objNew).isDeleted() && IndexOf(sRole, objOld) >= 0
+					&& (performer == null || performer.canPerform(PerformerMap.PERFORM_SET, ParticipantInput(sRole, objOld, objNew)));
 			}
 
+			/// <summary>A link with a link performer changes its participant when the performer does.</summary>
 			public void setParticipant(string sRole, Element objOld, Element objNew)
 			{
 				int index = IndexOf(sRole, objOld);
-				if (index < 0)
+				Performer performer = Performer(PerformerMap.ACTION_OPENLINK);
+				if (index < 0 || performer != null && !true.Equals(PerformerHost.Perform(performer, PerformerMap.PERFORM_SET, ParticipantInput(sRole, objOld, objNew))))
 					return;
+				if (performer != null)
+					m_model.noteChanged(this, sRole);
 				m_participants[index] = new MemoryParticipant(sRole, objNew);
 				setPropertyValue(sRole, objNew.getPropertyValue("$name"));
+			}
+
+			private PerformerInput ParticipantInput(string sRole, Element objOld, Element objNew)
+			{
+				PerformerInput input = PerformerHost.Input(objOld, this, null);
+				input.setData(PerformerMap.DATA_NAME, sRole);
+				input.setData(PerformerMap.DATA_NEW_ELEMENT, objNew);
+				return input;
 			}
 
 			private int IndexOf(string sRole, Element objElement)
@@ -638,6 +876,9 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public bool canSetPropertyValue(string sName, string sValue) { return !isDeleted(); }
 			public ReferenceCollectionEnumeration childReferenceCollections() { return new ReferenceCollectionEnumeration(new ArrayList()); }
+			public EntityEnumeration children() { return new EntityEnumeration(new ArrayList()); }
+			public EntityEnumeration childEntities() { return children(); }
+			public ElementEnumeration participants(string sRole) { return new ElementEnumeration(new ArrayList()); }
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return false; }
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate) { return null; }
 
@@ -663,16 +904,18 @@ namespace Elrevia.Together.OpenAPI3.Model
 		private class Delta : ModelDelta
 		{
 			private readonly ArrayList m_new, m_changed, m_deleted, m_details;
+			private readonly bool m_total;
 
-			internal Delta(ArrayList newIds, ArrayList changedIds, ArrayList deletedIds, ArrayList details)
+			internal Delta(ArrayList newIds, ArrayList changedIds, ArrayList deletedIds, ArrayList details, bool bTotal)
 			{
+				m_total = bTotal;
 				m_new = newIds;
 				m_changed = changedIds;
 				m_deleted = deletedIds;
 				m_details = details;
 			}
 
-			public bool isTotalUpdateRequired() { return false; }
+			public bool isTotalUpdateRequired() { return m_total; }
 			public IdEnumeration getNewElements() { return new IdEnumeration(m_new); }
 			public IdEnumeration getChangedElements() { return new IdEnumeration(m_changed); }
 			public IdEnumeration getDeletedElements() { return new IdEnumeration(m_deleted); }

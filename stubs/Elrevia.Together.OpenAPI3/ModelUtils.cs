@@ -4,6 +4,7 @@
 // clipboard.
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Utils.Batch;
 
 namespace Elrevia.Together.OpenAPI3.Model.Utils.Batch
@@ -38,11 +39,6 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 	{
 		bool ExecuteBatchProcess(MultiStageBatchActionProcessor objProcessor, int nStages);
 		bool ExecuteBatchProcess(IdEnumeration ids, BatchActionProcessor objProcessor);
-	}
-
-	public class EnumerationConverter
-	{
-		public static IdEnumeration CreateIdEnumeration(IList ids) { return new IdEnumeration(ids); }
 	}
 
 	/// <summary>Creates model elements as actions do; the model is the in-memory one.</summary>
@@ -156,6 +152,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 		}
 	}
 
+	public class FQNameUtils
+	{
+		/// <summary>The element's fully qualified name: the text of its unique name, which finds it again.</summary>
+		public static string GetElementFQN(Element objElement) { return objElement.getUniqueName().getUin(); }
+	}
+
 	public class ModelSearchHelper
 	{
 		/// <summary>The diagram (reference collection) the reference is on.</summary>
@@ -196,6 +198,16 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 	}
 }
 
+namespace Elrevia.Together.OpenAPI3.Model.Utils.Enums
+{
+	public class EnumerationConverter
+	{
+		public static IdEnumeration CreateIdEnumeration(IList ids) { return new IdEnumeration(ids); }
+		public static PropertyEnumeration CreatePropertyEnumeration(IList properties) { return new PropertyEnumeration(properties); }
+		public static UniqueNameDescriptorEnumeration CreateUniqueNameDescriptorEnumeration(IList descriptors) { return new UniqueNameDescriptorEnumeration(descriptors); }
+	}
+}
+
 namespace Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard
 {
 	public interface IModelClipboard
@@ -211,5 +223,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard
 		bool CanPasteShortcut(Element objTarget, Entity objTemplate);
 		bool PasteShortcut(Element objTarget, Entity objTemplate);
 		void Clear();
+	}
+
+	/// <summary>An element on the clipboard.</summary>
+	public interface IModelClipboardItem
+	{
+		Element Element { get; }
 	}
 }

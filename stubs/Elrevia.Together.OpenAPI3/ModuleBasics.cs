@@ -9,6 +9,7 @@ using Elrevia.Together.CoreResources;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Diagram;
+using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
 using Elrevia.Together.OpenAPI3.ModuleManager.ExtensionProvider;
 using Elrevia.Together.OpenAPI3.Resources;
 
@@ -48,6 +49,19 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 			ResourceKey key = new ResourceKey();
 			key.Type = ResourceType.BITMAP;
 			key.Metaclass = sMetaclass;
+			key.Size = enSize;
+			objProvider.AddResource(new ResourceInfo(key, new ResourcePath(typeof(AssemblyDetector).Assembly, sID)));
+		}
+
+		/// <summary>An image of the metaclass with this stereotype, orientation and shortcut value.</summary>
+		protected void registerResource(string sMetaclass, string sStereotype, string sOrientation, string sShortcut, BitmapType enSize, string sID, ResourceExtensionProvider objProvider)
+		{
+			ResourceKey key = new ResourceKey();
+			key.Type = ResourceType.BITMAP;
+			key.Metaclass = sMetaclass;
+			key.Stereotype = sStereotype;
+			key.Orientation = sOrientation;
+			key.Shortcut = sShortcut;
 			key.Size = enSize;
 			objProvider.AddResource(new ResourceInfo(key, new ResourcePath(typeof(AssemblyDetector).Assembly, sID)));
 		}
@@ -162,5 +176,81 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 		public void addNodeUpdater(DiagramFacilityDescription objDescription, IUpdaterFactory objFactory) { NodeUpdaters.Add(objDescription); NodeUpdaters.Add(objFactory); }
 		public void addLinkUpdater(DiagramFacilityDescription objDescription, IUpdaterFactory objFactory) { LinkUpdaters.Add(objDescription); LinkUpdaters.Add(objFactory); }
 		public void addDiagramUpdater(DiagramFacilityDescription objDescription, IUpdaterFactory objFactory) { DiagramUpdaters.Add(objDescription); DiagramUpdaters.Add(objFactory); }
+	}
+
+	/// <summary>The model extensions a module adds: metadata of its metaclasses, and the performers
+	/// registered for them, each under its condition (the first registered that matches is used).</summary>
+	public class ModelExtensionProvider : IExtensionProvider
+	{
+		private readonly ArrayList m_metaData = new ArrayList();
+		private readonly ArrayList m_conditions = new ArrayList(), m_factories = new ArrayList();
+
+		public void addMetaData(MetaData objMetaData) { m_metaData.Add(objMetaData); }
+
+		public void addPerformerFactory(PerformerCondition objCondition, PerformerFactory objFactory)
+		{
+			m_conditions.Add(objCondition);
+			m_factories.Add(objFactory);
+		}
+
+		public MetaData FindMetaData(string sMetaclass)
+		{
+			foreach (MetaData metaData in m_metaData)
+				if (metaData.Metaclass == sMetaclass)
+					return metaData;
+			return null;
+		}
+
+		public PerformerFactory FindPerformerFactory(int nAction, string sMetaclass, string sParentMetaclass)
+		{
+			for (int i = 0; i < m_conditions.Count; i++)
+				if (((PerformerCondition)m_conditions[i]).Matches(nAction, sMetaclass, sParentMetaclass))
+					return (PerformerFactory)m_factories[i];
+			return null;
+		}
+	}
+
+	/// <summary>What a metaclass is in the model: the children it may hold, the links that may go out
+	/// of it (by link metaclass, to the metaclasses given), and its properties.</summary>
+	public class MetaData
+	{
+		private readonly ArrayList m_children = new ArrayList(), m_selfLinks = new ArrayList();
+		private readonly Hashtable m_outgoing = new Hashtable(), m_properties = new Hashtable();
+
+		public MetaData(string sMetaclass, string sCategory)
+		{
+			Metaclass = sMetaclass;
+			Category = sCategory;
+		}
+
+		public string Metaclass { get; private set; }
+		public string Category { get; private set; }
+
+		public void addChild(string sMetaclass) { m_children.Add(sMetaclass); }
+		public void addOutgoing(string sLinkMetaclass, string[] targets) { m_outgoing[sLinkMetaclass] = targets; }
+		public void addSelfLink(string sLinkMetaclass) { m_selfLinks.Add(sLinkMetaclass); }
+		/// <summary>A property, read-only or not.</summary>
+		public void addProperty(string sName, bool bReadOnly) { m_properties[sName] = bReadOnly; }
+	}
+
+	public class NodeMetaData : MetaData
+	{
+		public NodeMetaData(string sMetaclass) : base(sMetaclass, "Category_Node")
+		{
+		}
+	}
+
+	public class LinkMetaData : MetaData
+	{
+		public LinkMetaData(string sMetaclass) : base(sMetaclass, "Category_Link")
+		{
+		}
+	}
+
+	public class DiagramMetaData : MetaData
+	{
+		public DiagramMetaData(string sMetaclass) : base(sMetaclass, "Category_Diagram")
+		{
+		}
 	}
 }

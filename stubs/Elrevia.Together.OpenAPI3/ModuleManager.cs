@@ -14,6 +14,8 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager
 	{
 		/// <summary>The extension providers of the given type of the modules being loaded.</summary>
 		IEnumerator GetLoadedProviders(string type);
+		/// <summary>Loads the modules: their providers join those of the modules loaded before.</summary>
+		void Load(IModule[] modules);
 	}
 
 	public class ModuleManagerAccess

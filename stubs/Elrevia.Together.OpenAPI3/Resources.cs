@@ -36,6 +36,7 @@ namespace Elrevia.Together.OpenAPI3.Resources
 		Size16Bit,
 		Size16BitTrans,
 		Size32Bit,
+		ICON,
 	}
 
 	public enum ResourceType

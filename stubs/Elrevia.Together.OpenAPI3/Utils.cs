@@ -44,6 +44,12 @@ namespace Elrevia.Together.OpenAPI3.Properties
 		{
 			public const string SUPPORTS = "supports";
 		}
+
+		/// <summary>Visibility values: the access codes the model keeps ("4" public).</summary>
+		public class VisibilityType
+		{
+			public const string PUBLIC = "4";
+		}
 	}
 }
 
@@ -61,6 +67,9 @@ namespace Elrevia.Together.OpenAPI3.IDECore
 		private static IIdeHelper s_helper = new HostIdeHelper();
 
 		public static IIdeHelper IdeHelper { get { return s_helper; } set { s_helper = value; } }
+
+		/// <summary>The IDE's project group (IDEProjects.cs).</summary>
+		public static Project.IIdeProjectGroup ProjectGroup { get; } = new Project.IdeProjectGroup();
 
 		/// <summary>A host without source control: every project is writable; there is no model
 		/// explorer window to show.</summary>

@@ -116,6 +116,13 @@ namespace Elrevia.Together.EcoDiagram.Shapes
 		}
 
 	    /// <summary>
+	    /// Shows the name in italics while the class is abstract.
+	    /// </summary>
+	    internal void setAbstract(bool isAbstract) {
+		    ((Shape)NameLabelShape).Style.updateStyle(FontStyle.Italic, isAbstract);
+	    }
+
+	    /// <summary>
 	    /// Shows the name struck out while the element is marked as deleted.
 	    /// </summary>
 	    internal void MarkDeleted(bool deleted) {

@@ -1,0 +1,87 @@
+// Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), the IDE-core project and SCI
+// namespaces: the projects of the IDE's project group as the host sees them (name, path and the
+// code-insight project of each), and the unique name of a project's model element. Whoever plays the host
+// adds the projects it opened (IdeProjectGroup.AddProject); a project's model element is the model's
+// "Project" element of the same name.
+using System.Collections;
+using Elrevia.SCI;
+using Elrevia.Together.OpenAPI3.IDECore;
+using Elrevia.Together.OpenAPI3.IDECore.Project;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+
+namespace Elrevia.Together.OpenAPI3.IDECore.Project
+{
+	public interface IIdeProject
+	{
+		string Name { get; }
+		string Path { get; }
+		SciProject SciProject { get; }
+	}
+
+	public interface IIdeProjectGroup
+	{
+		/// <summary>Null when the group has no project of that name.</summary>
+		IIdeProject FindProject(string sName);
+	}
+
+	/// <summary>The host's project group: the projects the IDE opened.</summary>
+	public class IdeProjectGroup : IIdeProjectGroup
+	{
+		private readonly Hashtable m_projects = new Hashtable();
+
+		public void AddProject(string sName, string sPath, SciProject objSciProject)
+		{
+			m_projects[sName] = new IdeProject(sName, sPath, objSciProject);
+		}
+
+		public IIdeProject FindProject(string sName) { return sName == null ? null : m_projects[sName] as IIdeProject; }
+
+		internal IIdeProject FindProject(SciProject objSciProject)
+		{
+			foreach (IIdeProject project in m_projects.Values)
+				if (project.SciProject == objSciProject)
+					return project;
+			return null;
+		}
+
+		private class IdeProject : IIdeProject
+		{
+			internal IdeProject(string sName, string sPath, SciProject objSciProject)
+			{
+				Name = sName;
+				Path = sPath;
+				SciProject = objSciProject;
+			}
+
+			public string Name { get; private set; }
+			public string Path { get; private set; }
+			public SciProject SciProject { get; private set; }
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.SCI
+{
+	public interface ISciHelper
+	{
+		/// <summary>The unique name of the project's model element; null for a project the group lacks.</summary>
+		string getUin(SciProject objProject);
+	}
+
+	public class SciHelperAccess
+	{
+		private static readonly ISciHelper s_helper = new ProjectUins();
+
+		public static ISciHelper SciHelper { get { return s_helper; } }
+
+		private class ProjectUins : ISciHelper
+		{
+			public string getUin(SciProject objProject)
+			{
+				IIdeProject project = ((IdeProjectGroup)IdeCoreAccess.ProjectGroup).FindProject(objProject);
+				Element element = project == null ? null : ((Model.MemoryModel)ModelAccess.getInstance()).findChild(null, project.Name);
+				return element == null ? null : element.getUniqueName().getUin();
+			}
+		}
+	}
+}
