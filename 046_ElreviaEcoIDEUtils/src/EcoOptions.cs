@@ -67,10 +67,10 @@ namespace Elrevia.Eco.IDEUtils
             Enterprise,
             Architect,
             Cap,
-            // The names the ECO diagrams (009) read: the edition not known yet (not set), and the
-            // edition whose diagrams show the ECO elements.
-            UNKNOWN = UnInitialized,
-            JTOGO_S
+            // The names the ECO diagrams (009) read: the edition whose diagrams show the ECO
+            // elements, and the edition not known yet (not set).
+            JTOGO_S,
+            UNKNOWN = UnInitialized
         }
 
         public static bool AlwaysShowVisualisation

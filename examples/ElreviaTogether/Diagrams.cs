@@ -22,7 +22,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
-public class Diagrams : IToolboxManager
+public partial class Diagrams : IToolboxManager
 {
 	private readonly Host host;
 	private readonly Hashtable entities = new Hashtable();

@@ -46,7 +46,8 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 	public MemoryModel Model { get; private set; }
 	public Element Project { get; private set; }
 	public Element Diagram { get; private set; }
-	public ReferenceCollection DiagramCollection { get; private set; }
+	/// <summary>The diagram the user works in.</summary>
+	public ReferenceCollection DiagramCollection { get; set; }
 
 	/// <summary>Modules to load besides the host's own.</summary>
 	public IList Modules { get { return m_modules; } }

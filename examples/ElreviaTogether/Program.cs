@@ -30,6 +30,9 @@ public static class Program
 		}
 		host = new Host(args[0]);
 		diagrams = new Diagrams(host);
+		// The installer sets the edition; the IDE starts the ECO diagrams in its project's code directory.
+		Elrevia.Eco.IDEUtils.Register.IDERegister();
+		diagrams.StartIde(Path.Combine(args[0], "Code"));
 		new ResManagerImpl();
 		ConfigInitializer.Startup();
 		host.LoadModules();
@@ -75,7 +78,8 @@ public static class Program
 			case "string":
 				return ResourcesAccess.ResManager.CoreResourceProvider().GetString(job[1]);
 		}
-		return diagrams.Run(line.Split(' '));
+		string[] words = line.Split(' ');
+		return diagrams.RunEco(words) ?? diagrams.Run(words);
 	}
 
 	static IConfigLevel Level(string name)

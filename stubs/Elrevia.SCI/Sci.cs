@@ -350,7 +350,7 @@ namespace Elrevia.SCI
             }
             set
             {
-                if (property >= SciProperty.ABSTRACT && element.code is CodeTypeMember member)
+                if (property >= SciProperty.ABSTRACT && !(element.code is CodeTypeDeclaration) && element.code is CodeTypeMember member)
                 {
                     // A scope is one value of the member's scope bits: set it, or clear it (a method
                     // that stops being virtual becomes final).

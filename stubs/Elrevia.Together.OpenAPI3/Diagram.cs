@@ -549,8 +549,11 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		bool Locked { get; set; }
 	}
 
+	/// <summary>An element's shape that holds the shapes of the elements nested in it.</summary>
 	public interface IElementShapeContainer : IElementNodeShape
 	{
+		void addElementShape(IElementShape objShape, string sMetaclass);
+		void removeElementShape(IElementShape objShape, string sMetaclass);
 	}
 
 	public interface ITextShape : INodeShape

@@ -251,6 +251,9 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 			m_selection.removeSelection(element);
 			if (element.Shape != null)
 			{
+				IElementShapeContainer container = element.ContainerHolder == null ? null : element.ContainerHolder.Shape as IElementShapeContainer;
+				if (container != null)
+					container.removeElementShape(element.Shape, element.Metaclass);
 				element.Shape.ShapeChanged -= element.m_onShapeChanged;
 				element.Shape.dispose();
 			}
@@ -262,8 +265,16 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 		public void assignShapeToElement(IDiagramElement objElement, IElementShape objShape)
 		{
 			DiagramElement element = (DiagramElement)objElement;
+			IElementShapeContainer container = element.ContainerHolder == null ? null : element.ContainerHolder.Shape as IElementShapeContainer;
 			if (element.Shape != null)
+			{
 				element.Shape.ShapeChanged -= element.m_onShapeChanged;
+				if (container != null)
+					container.removeElementShape(element.Shape, element.Metaclass);
+			}
+			// A nested element's shape goes into its container's shape.
+			if (container != null)
+				container.addElementShape(objShape, element.Metaclass);
 			element.Shape = objShape;
 			objShape.ID = element.ReferenceId;
 			objShape.ShapeChanged += element.m_onShapeChanged;

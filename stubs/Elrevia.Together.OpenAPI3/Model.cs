@@ -434,33 +434,39 @@ namespace Elrevia.Together.OpenAPI3.Model
 				return null;
 			MemoryEntity entity = m_described[objDescriptor.getUin()] as MemoryEntity;
 			if (entity == null || entity.m_deleted)
+				entity = madeFor(objDescriptor.getSourceCodeObject());
+			if (entity == null)
 			{
-				entity = new MemoryEntity(this, objParent, objDescriptor.getMetaclass(), objDescriptor.getName());
+				entity = new MemoryEntity(this, objParent, objDescriptor.getMetaclass(), objDescriptor.getName() ?? "");
 				Participants participants = objDescriptor.getParticipants();
 				for (int i = 0; i < participants.Count; i++)
 					entity.m_participants.Add(new MemoryParticipant(participants.getRole(i), findElement(participants.getId(i))));
-				m_described[objDescriptor.getUin()] = entity;
 			}
+			m_described[objDescriptor.getUin()] = entity;
 			m_sources[entity.getID()] = objDescriptor.getSourceCodeObject();
 			objPerformer.afterPerform(entity, entity.getID());
 			return entity;
 		}
 
-		/// <summary>The entity's children that its performer for the action lists: those listed are made
-		/// or kept, those it made before and lists no more are dropped.</summary>
+		/// <summary>The live entity made before for the source object (under another unique name when
+		/// the source was renamed since).</summary>
+		private MemoryEntity madeFor(object objSource)
+		{
+			foreach (DictionaryEntry entry in m_sources)
+				if (objSource != null && objSource.Equals(entry.Value) && m_ids[entry.Key] is MemoryEntity)
+					return (MemoryEntity)m_ids[entry.Key];
+			return null;
+		}
+
+		/// <summary>The entity's children that its performer for the action lists are made, or kept when
+		/// made before. (What the source no longer has stays: the model drops an element when it is
+		/// deleted through it.)</summary>
 		private void readChildren(MemoryEntity objEntity, int nAction)
 		{
 			Performer performer = PerformerHost.Find(nAction, objEntity.getMetaclass(), null);
 			UniqueNameDescriptorEnumeration descriptors = performer == null ? null : PerformerHost.Perform(performer, PerformerMap.PERFORM_GET, PerformerHost.Input(null, objEntity, null)) as UniqueNameDescriptorEnumeration;
-			if (descriptors == null)
-				return;
-			ArrayList listed = new ArrayList();
-			while (descriptors.hasMoreElements())
-				listed.Add(elementFor(performer, objEntity, descriptors.next()));
-			foreach (MemoryElement child in objEntity.m_children.ToArray())
-				if (child is MemoryEntity && !child.m_deleted && m_sources.ContainsKey(child.getID()) && !listed.Contains(child)
-					&& (((MemoryEntity)child).getParticipantCount() > 0) == (nAction == PerformerMap.ACTION_OPENLINKCHILDS))
-					((MemoryEntity)child).drop();
+			while (descriptors != null && descriptors.hasMoreElements())
+				elementFor(performer, objEntity, descriptors.next());
 		}
 
 		public void BeginTransaction() { m_transactionDepth++; }
@@ -639,24 +645,24 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public bool canSetPropertyValue(string sName, string sValue)
 			{
-				Performer performer = Performer(PerformerMap.ACTION_PROPERTIES);
+				Performer performer = PerformerHost.FindForProperty(getMetaclass(), sName);
 				if (performer != null)
 					return !isDeleted() && performer.canPerform(PerformerMap.PERFORM_SET, PropertyInput(sName, sValue));
 				return !isDeleted() && getPropertyValue("ReadOnly") != bool.TrueString;
 			}
 
-			/// <summary>A property of a metaclass with a property performer is the performer's (its own
-			/// value when the performer has none).</summary>
+			/// <summary>A property the metaclass's metadata declares is its property performer's (the
+			/// entity's own value when the performer has none).</summary>
 			public override string getPropertyValue(string sName)
 			{
-				Performer performer = sName == "$metaclass" ? null : Performer(PerformerMap.ACTION_PROPERTIES);
+				Performer performer = PerformerHost.FindForProperty(getMetaclass(), sName);
 				string value = performer == null ? null : PerformerHost.Perform(performer, PerformerMap.PERFORM_GET, PropertyInput(sName, null)) as string;
 				return value ?? base.getPropertyValue(sName);
 			}
 
 			public override void setPropertyValue(string sName, string sValue)
 			{
-				Performer performer = Performer(PerformerMap.ACTION_PROPERTIES);
+				Performer performer = PerformerHost.FindForProperty(getMetaclass(), sName);
 				if (performer == null)
 					base.setPropertyValue(sName, sValue);
 				else if (true.Equals(PerformerHost.Perform(performer, PerformerMap.PERFORM_SET, PropertyInput(sName, sValue))))

@@ -1,10 +1,11 @@
 // Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), model utilities: transactions
 // and batch processors run in them, creating elements and links as actions do (an entity in the model,
-// and its reference on the diagram the action is in), finding diagrams and parents, and the model's
-// clipboard.
+// made by the create performer a module registered for its metaclass when there is one, and its reference
+// on the diagram the action is in), finding diagrams and parents, and the model's clipboard.
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
+using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
 using Elrevia.Together.OpenAPI3.Model.Utils.Batch;
 
 namespace Elrevia.Together.OpenAPI3.Model.Utils.Batch
@@ -46,26 +47,79 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 	{
 		private static MemoryModel Model { get { return (MemoryModel)ModelAccess.getInstance(); } }
 
+		/// <summary>An element of a metaclass a create performer is registered for below the parent (a
+		/// diagram's entity standing for the package or project it is in) is created when the performer
+		/// may; the object framework's elements ("Eco...") only so.</summary>
 		public static bool CanCreate(Element objParent, string sMetaclass)
 		{
-			return objParent != null && sMetaclass != null && !bool.TrueString.Equals(objParent.getPropertyValue("ReadOnly"));
+			return CanCreate(objParent, sMetaclass, (Entity)null);
+		}
+
+		private static bool CanCreate(Element objParent, string sMetaclass, Entity objTemplate)
+		{
+			if (objParent == null || sMetaclass == null || bool.TrueString.Equals(objParent.getPropertyValue("ReadOnly")))
+				return false;
+			Entity container;
+			Performer performer = CreatePerformer(EntityOf(objParent), sMetaclass, out container);
+			if (performer != null)
+				return performer.canPerform(PerformerMap.PERFORM_SET, CreateInput(container, sMetaclass, objTemplate));
+			return !Metaclass.IsEcoElement(sMetaclass);
+		}
+
+		private static Performer CreatePerformer(Entity objParent, string sMetaclass, out Entity objContainer)
+		{
+			for (objContainer = objParent; objContainer != null; objContainer = objContainer.childReferenceCollections().hasMoreElements() ? objContainer.getParent() : null)
+			{
+				Performer performer = PerformerHost.Find(PerformerMap.ACTION_CREATECHILD, sMetaclass, objContainer.getUniqueName().getMetaclass());
+				if (performer != null)
+					return performer;
+			}
+			return null;
+		}
+
+		private static PerformerInput CreateInput(Entity objParent, string sMetaclass, Entity objTemplate)
+		{
+			PerformerInput input = PerformerHost.Input(null, objParent, objTemplate);
+			input.setData(PerformerMap.DATA_METACLASS, sMetaclass);
+			return input;
+		}
+
+		/// <summary>A link's template names its client and supplier entities by id.</summary>
+		private static Entity LinkTemplate(Entity objTemplate, Entity objClient, Entity objSupplier)
+		{
+			Entity template = objTemplate ?? Model.createEntityTemplate();
+			template.setPropertyValue("Client", objClient.getUniqueName().getID().ToString());
+			template.setPropertyValue("Supplier", objSupplier.getUniqueName().getID().ToString());
+			return template;
 		}
 
 		public static bool CanCreate(int nParentId, string sMetaclass, Entity objTemplate)
 		{
-			return CanCreate(Model.findElement(nParentId), sMetaclass);
+			return CanCreate(Model.findElement(nParentId), sMetaclass, objTemplate);
 		}
 
+		/// <summary>A link of a metaclass a create performer is registered for below its client is created
+		/// from the client when the performer may.</summary>
 		public static bool CanCreateLink(int nContextId, string sMetaclass, int nClientId, int nSupplierId, int nDiagramId, Entity objTemplate)
 		{
-			return CanCreate(nContextId, sMetaclass, objTemplate) && EntityOf(Model.findElement(nClientId)) != null && EntityOf(Model.findElement(nSupplierId)) != null;
+			Entity client = EntityOf(Model.findElement(nClientId)), supplier = EntityOf(Model.findElement(nSupplierId));
+			if (client == null || supplier == null)
+				return false;
+			Performer performer = PerformerHost.Find(PerformerMap.ACTION_CREATECHILD, sMetaclass, client.getUniqueName().getMetaclass());
+			if (performer != null)
+				return performer.canPerform(PerformerMap.PERFORM_SET, CreateInput(client, sMetaclass, LinkTemplate(objTemplate, client, supplier)));
+			return CanCreate(nContextId, sMetaclass, objTemplate);
 		}
 
 		/// <summary>A new entity below the parent's entity, named after its metaclass and number.</summary>
 		public static Entity Create(Element objParent, string sMetaclass, Entity objTemplate)
 		{
-			if (!CanCreate(objParent, sMetaclass))
+			if (!CanCreate(objParent, sMetaclass, objTemplate))
 				return null;
+			Entity container;
+			Performer performer = CreatePerformer(EntityOf(objParent), sMetaclass, out container);
+			if (performer != null)
+				return Model.createThrough(performer, container, sMetaclass, objTemplate);
 			Model.BeginTransaction();
 			try
 			{
@@ -112,7 +166,11 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 			try
 			{
 				Entity client = EntityOf(Model.findElement(nClientId)), supplier = EntityOf(Model.findElement(nSupplierId));
-				Entity link = Model.addLink(EntityOf(Model.findElement(nContextId)), sMetaclass, client, supplier);
+				Performer performer = PerformerHost.Find(PerformerMap.ACTION_CREATECHILD, sMetaclass, client.getUniqueName().getMetaclass());
+				Entity link = performer != null ? Model.createThrough(performer, client, sMetaclass, LinkTemplate(objTemplate, client, supplier))
+					: Model.addLink(EntityOf(Model.findElement(nContextId)), sMetaclass, client, supplier);
+				if (link == null)
+					return null;
 				ApplyTemplate(link, objTemplate);
 				if (nDiagramId != -1)
 					Show(link, null, nDiagramId);

@@ -231,6 +231,7 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 		public void addSelfLink(string sLinkMetaclass) { m_selfLinks.Add(sLinkMetaclass); }
 		/// <summary>A property, read-only or not.</summary>
 		public void addProperty(string sName, bool bReadOnly) { m_properties[sName] = bReadOnly; }
+		public bool HasProperty(string sName) { return m_properties.ContainsKey(sName); }
 	}
 
 	public class NodeMetaData : MetaData

@@ -111,17 +111,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 			return null;
 		}
 
-		/// <summary>Whether a loaded module declares the metaclass in its metadata.</summary>
-		public static bool IsDeclared(string sMetaclass)
+		/// <summary>The property performer of the metaclass for a property its metadata declares.</summary>
+		public static Performer FindForProperty(string sMetaclass, string sProperty)
 		{
 			IEnumerator providers = ModuleManagerAccess.Manager == null ? null : ModuleManagerAccess.Manager.GetLoadedProviders("Module.ExtType.Model");
 			while (providers != null && providers.MoveNext())
 			{
 				ModelExtensionProvider provider = providers.Current as ModelExtensionProvider;
-				if (provider != null && provider.FindMetaData(sMetaclass) != null)
-					return true;
+				MetaData metaData = provider == null ? null : provider.FindMetaData(sMetaclass);
+				if (metaData != null && metaData.HasProperty(sProperty))
+					return Find(PerformerMap.ACTION_PROPERTIES, sMetaclass, null);
 			}
-			return false;
+			return null;
 		}
 
 		public static PerformerInput Input(Element objElement, Entity objParent, PropertyMap objTemplate)

@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+using Elrevia.Eco.IDEUtils;
+using Elrevia.Together.Config;
+using Elrevia.Together.EcoDiagram.Viewmap;
+using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.Diagram;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Utils;
+using Elrevia.Together.OpenAPI3.Resources;
+using Elrevia.Together.ResManager;
+using Xunit;
+
+/// <summary>The example's host and IDE (Host.cs, Diagrams.cs, EcoDiagrams.cs) with the ECO class diagrams
+/// started by the IDE's registration in the edition that shows them (the test's own call sets it), a
+/// package made on the project's class diagram, a class diagram added to the package and two classes
+/// made on it, worked as a user does.</summary>
+public class EcoDiagramTests : IDisposable
+{
+	private readonly string dir = Path.Combine(Path.GetTempPath(), "tgeco-" + Guid.NewGuid().ToString("N"));
+	private readonly Host host;
+	private readonly Diagrams diagrams;
+
+	public EcoDiagramTests()
+	{
+		host = Start(dir, out diagrams, () => EcoOptions.SetSku(EcoOptions.SKU.JTOGO_S));
+		Run("eco $create_package");
+		Run("diagram Package_1");
+		Run("eco $create_class");
+		Run("eco $create_class");
+	}
+
+	private static Host Start(string directory, out Diagrams started, Action setEdition)
+	{
+		Host started_host = new Host(directory);
+		started = new Diagrams(started_host);
+		// The platform starts the resource manager once, the options with each host.
+		if (ResourcesAccess.ResManager == null)
+			new ResManagerImpl();
+		ConfigInitializer.Startup();
+		setEdition();
+		started.StartIde(Path.Combine(directory, "Code"));
+		started_host.LoadModules();
+		started.Start();
+		started.Run(new[] { "open" });
+		return started_host;
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(dir, true);
+	}
+
+	private string Run(string job)
+	{
+		string[] words = job.Split(' ');
+		return diagrams.RunEco(words) ?? diagrams.Run(words);
+	}
+
+	private string Code() { return Run("code"); }
+
+	[Fact]
+	public void ModuleRegistersEcoFacilitiesAndActions()
+	{
+		Assert.IsType<ClassViewmap>(DiagramManagerAccess.Manager.Facilities.getViewmap("EcoClass", "Class Diagram"));
+		Assert.IsType<PackageViewmap>(DiagramManagerAccess.Manager.Facilities.getViewmap("EcoPackage", "Package Diagram"));
+		Assert.NotNull(ActionsAccess.ActionRegistry.GetAction("$create_class"));
+		Assert.NotNull(ActionsAccess.ActionRegistry.GetAction("diagram.class.tbx.create_association_link"));
+	}
+
+	[Fact]
+	public void PackageClassAttributeAndOperationMadeThroughActionsLandInTheCode()
+	{
+		Assert.Equal("package Package_1 { class Class_1 { } class Class_2 { } }", Code());
+		Assert.EndsWith("made EcoAttribute Attribute_1", Run("eco $create_attribute Class_1"));
+		Assert.EndsWith("made EcoOperation Operation_1", Run("eco $create_operation Class_1"));
+		Assert.Equal("package Package_1 { class Class_1 { Attribute_1: int; Operation_1(); } class Class_2 { } }", Code());
+		string unit = File.ReadAllText(diagrams.IdeProject.GetModuleInfo(0).FileName);
+		Assert.Contains("class Class_1", unit);
+		Assert.Contains("Attribute_1", unit);
+		// Insert on the attribute (its shape in its class's shape) adds one beside it.
+		Assert.EndsWith("made EcoAttribute Attribute_2", Run("eco $diagram.class.add_attribute Attribute_1"));
+		Assert.Contains("Attribute_2: int", Code());
+	}
+
+	[Fact]
+	public void AssociationAndGeneralizationDrawnBetweenClasses()
+	{
+		Assert.Equal("2 nodes, 1 links; made EcoAssociation Link Association_1", Run("grip diagram.class.tbx.create_association_link Class_1 Class_2"));
+		Assert.StartsWith("2 nodes, 2 links; made EcoGeneralization Link", Run("grip diagram.class.tbx.create_generalization_link Class_2 Class_1"));
+		Assert.Equal("package Package_1 { class Class_1 { end Class_2; } class Class_2 : Class_1 { end Class_1; } association Association_1; }", Code());
+	}
+
+	[Fact]
+	public void AttributeRenamedInPlace()
+	{
+		Run("eco $create_attribute Class_1");
+		Assert.Equal("name Name, type string", Run("rename Attribute_1 +Name: string"));
+		Assert.Equal("package Package_1 { class Class_1 { Name: string; } class Class_2 { } }", Code());
+	}
+
+	[Fact]
+	public void ElementDeletedFromModelCodeAndDiagram()
+	{
+		Run("eco $create_operation Class_1");
+		Assert.Equal("deleted; 2 nodes, 0 links", Run("delete Operation_1"));
+		Assert.Equal("deleted; 1 nodes, 0 links", Run("delete Class_2"));
+		Assert.Equal("package Package_1 { class Class_1 { } }", Code());
+	}
+
+	[Fact]
+	public void PropertiesReadAndSetThroughPerformers()
+	{
+		Run("eco $create_attribute Class_1");
+		Entity attribute = diagrams.FindEntity("Attribute_1");
+		Assert.Equal("int", Run("property Attribute_1 TypeName"));
+		Assert.Equal("False", Run("property Class_1 $abstract"));
+		attribute.setPropertyValue("TypeName", "decimal");
+		Assert.Equal("decimal", attribute.getPropertyValue("TypeName"));
+		// The attribute performer refuses a keyword as a type, and the code keeps its type.
+		Assert.False(attribute.canSetPropertyValue("TypeName", "class"));
+		attribute.setPropertyValue("TypeName", "class");
+		Assert.Contains("Attribute_1: decimal;", Code());
+		diagrams.FindEntity("Class_1").setPropertyValue("$abstract", "True");
+		Assert.Equal("True", Run("property Class_1 $abstract"));
+	}
+
+	[Fact]
+	public void ActionsRefusedOnWrongTargets()
+	{
+		// A class is made in a package only: not on the project's diagram, nor inside a class.
+		Entity project = (Entity)host.Project;
+		Assert.False(ModelActionHelper.CanCreate(project, "EcoClass"));
+		Assert.False(ModelActionHelper.CanCreate(diagrams.FindEntity("Class_1"), "EcoClass"));
+		// An operation is offered on classes, not on the diagram.
+		Assert.Equal("not applicable", Run("eco $create_operation"));
+		// No inheritance cycle, and one superclass.
+		Run("grip diagram.class.tbx.create_generalization_link Class_2 Class_1");
+		Assert.Equal("not applicable", Run("grip diagram.class.tbx.create_generalization_link Class_1 Class_2"));
+		Assert.Equal("not applicable", Run("grip diagram.class.tbx.create_generalization_link Class_2 Class_2"));
+	}
+
+	[Fact]
+	public void OtherEditionRegistersNoEcoPerformers()
+	{
+		string other = dir + "-cap";
+		Diagrams capDiagrams;
+		try
+		{
+			// The installer's registration sets its edition; the IDE's registers the ECO diagrams in it.
+			Start(other, out capDiagrams, Register.IDERegister);
+			Assert.Equal("Cap, ECO create performers off", capDiagrams.RunEco(new[] { "edition" }));
+			Assert.NotNull(ActionsAccess.ActionRegistry.GetAction("$create_package"));
+			Assert.Equal("not applicable", capDiagrams.RunEco(new[] { "eco", "$create_package" }));
+		}
+		finally
+		{
+			Directory.Delete(other, true);
+		}
+	}
+}
