@@ -146,7 +146,8 @@ namespace Elrevia.Together.OpenAPI3.Actions
 
 		/// <summary>A context with a subject, one subject unless the action takes several, each
 		/// of a metaclass the action is offered on (by its initializer's subjects and by the
-		/// registry's infos for its id, when there are any).</summary>
+		/// registry's infos for its id, when there are any: an info naming the diagram's metaclass
+		/// offers the action on anything in that diagram), in a diagram it is offered in.</summary>
 		protected bool StandardIsApplicable(IActionContext objContext)
 		{
 			if (objContext == null || objContext.Subject == null)
@@ -159,18 +160,18 @@ namespace Elrevia.Together.OpenAPI3.Actions
 			{
 				Element subject = subjects.next();
 				nCount++;
-				if (!IsOfferedOn(subject.getPropertyValue("$metaclass")))
+				if (!IsOfferedOn(subject.getPropertyValue("$metaclass"), objContext.Diagram))
 					return false;
 			}
-			return nCount == 0 ? IsOfferedOn(objContext.Subject.getPropertyValue("$metaclass")) : nCount == 1 || DoCanProcessSeveralSubjects();
+			return nCount == 0 ? IsOfferedOn(objContext.Subject.getPropertyValue("$metaclass"), objContext.Diagram) : nCount == 1 || DoCanProcessSeveralSubjects();
 		}
 
-		private bool IsOfferedOn(string sMetaclass)
+		private bool IsOfferedOn(string sMetaclass, ReferenceCollection objDiagram)
 		{
 			if (m_initializer.Subjects.Count > 0 && !m_initializer.Subjects.Contains(sMetaclass))
 				return false;
 			IList metaclasses = ActionsAccess.ActionRegistry == null ? null : ActionsAccess.ActionRegistry.GetInfoMetaclasses(Id);
-			return metaclasses == null || metaclasses.Contains(sMetaclass);
+			return metaclasses == null || metaclasses.Contains(sMetaclass) || objDiagram != null && metaclasses.Contains(objDiagram.getUniqueName().getMetaclass());
 		}
 
 		protected virtual bool DoIsApplicable(IActionContext objContext) { return StandardIsApplicable(objContext); }

@@ -1,6 +1,7 @@
 // Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), module-manager basics: the module
 // base that plug-in modules derive from, and the extension providers they register with it (resources,
-// actions, diagram facilities, each for the diagrams its description names). The module manager (048's,
+// actions, diagram facilities, each for the diagrams its description names, and model extensions: the
+// metadata of their metaclasses and the performers registered for them). The module manager (048's,
 // or whoever plays the host) reads a module's providers by type.
 using System;
 using System.Collections;
