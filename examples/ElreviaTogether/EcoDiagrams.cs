@@ -1,13 +1,13 @@
 // The example's ECO class diagrams (009, with 010's performers over 011's source model): the IDE's part for
 // them (its services, a C# project of the host's project's name in the IDE's and the host's project groups,
 // the ECO diagrams started by the IDE's registration, which waits for the edition the installer sets), then
-// the jobs, on the open class diagram as a user works it. Jobs: "edition" (the edition and whether the ECO
-// diagram module's performers are there), "eco <action> [<element>]" applies a class diagram action with
-// the element (none: the diagram) selected, "diagram <package>" adds a class diagram to the package and
-// works in it, "grip <action> <client> <supplier>" a link action between two
-// elements, "rename <element> <text>" edits the element in place, "delete <element>" deletes it as the
-// host's delete does, "property <element> <name>" reads a property through the model, "code" prints the
-// ECO model read from the project's code.
+// the jobs, on the open class diagram as a user works it. Jobs: "edition" (the edition, whether the ECO
+// diagram module's actions and performers are there), "eco <action> [<element>]" applies a class diagram
+// action with the element (none: the diagram) selected, "diagram <package>" adds a class diagram to the
+// package and works in it, "grip <action> <client> <supplier>" a link action between two elements,
+// "rename <element> <text>" edits the element in place, "delete <element>" deletes it as the host's delete
+// does, "property <element> <name>" reads a property through the model, "code" prints the ECO model read
+// from the project's code. After each job the IDE's code-insight model tells what changed in the code.
 using System;
 using System.Collections;
 using System.Drawing;
@@ -66,7 +66,8 @@ public partial class Diagrams
 		switch (job[0])
 		{
 			case "edition":
-				return EcoOptions.Sku + ", ECO create performers " + (ModelActionHelper.CanCreate(host.Project, "EcoPackage") ? "on" : "off");
+				return EcoOptions.Sku + ", class diagram actions " + (ActionsAccess.ActionRegistry.GetAction("$create_class") != null ? "registered" : "missing")
+					+ ", ECO create performers " + (ModelActionHelper.CanCreate(host.Project, "EcoPackage") ? "on" : "off");
 			case "eco":
 				// The element is selected by a click on its name, at its top.
 				if (job.Length > 2)

@@ -30,9 +30,10 @@ public static class Program
 		}
 		host = new Host(args[0]);
 		diagrams = new Diagrams(host);
-		// The installer sets the edition; the IDE starts the ECO diagrams in its project's code directory.
-		Elrevia.Eco.IDEUtils.Register.IDERegister();
+		// The IDE starts the ECO diagrams in its project's code directory; they wait for the edition,
+		// which the installer sets.
 		diagrams.StartIde(Path.Combine(args[0], "Code"));
+		Elrevia.Eco.IDEUtils.Register.IDERegister();
 		new ResManagerImpl();
 		ConfigInitializer.Startup();
 		host.LoadModules();

@@ -283,9 +283,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard
 		void Clear();
 	}
 
-	/// <summary>An element on the clipboard.</summary>
+	/// <summary>An element on the clipboard (this stand-in's clipboard holds none).</summary>
 	public interface IModelClipboardItem
 	{
-		Element Element { get; }
 	}
 }

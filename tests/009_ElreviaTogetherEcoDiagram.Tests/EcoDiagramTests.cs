@@ -121,6 +121,9 @@ public class EcoDiagramTests : IDisposable
 		Assert.False(attribute.canSetPropertyValue("TypeName", "class"));
 		attribute.setPropertyValue("TypeName", "class");
 		Assert.Contains("Attribute_1: decimal;", Code());
+		// Visibility goes by the model's access codes: "3" is private.
+		attribute.setPropertyValue("Visibility", "3");
+		Assert.Equal("3", attribute.getPropertyValue("Visibility"));
 		diagrams.FindEntity("Class_1").setPropertyValue("$abstract", "True");
 		Assert.Equal("True", Run("property Class_1 $abstract"));
 	}
@@ -149,8 +152,7 @@ public class EcoDiagramTests : IDisposable
 		{
 			// The installer's registration sets its edition; the IDE's registers the ECO diagrams in it.
 			Start(other, out capDiagrams, Register.IDERegister);
-			Assert.Equal("Cap, ECO create performers off", capDiagrams.RunEco(new[] { "edition" }));
-			Assert.NotNull(ActionsAccess.ActionRegistry.GetAction("$create_package"));
+			Assert.Equal("Cap, class diagram actions registered, ECO create performers off", capDiagrams.RunEco(new[] { "edition" }));
 			Assert.Equal("not applicable", capDiagrams.RunEco(new[] { "eco", "$create_package" }));
 		}
 		finally
