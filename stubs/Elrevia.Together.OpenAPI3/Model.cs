@@ -5,7 +5,8 @@
 // holding references to the entities it shows, each reference below its parent reference. Changes made
 // in a transaction are gathered in the model's delta and handed to the listeners when it ends. Whoever
 // plays the host (an example or a test) builds the model through MemoryModel and publishes it with
-// ModelAccess.setInstance.
+// ModelAccess.setInstance. The elements of a metaclass that a loaded module registered performers for
+// are theirs: their declared properties, deletion, link participants and children (Performers.cs).
 using System;
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Elements;
@@ -387,6 +388,8 @@ namespace Elrevia.Together.OpenAPI3.Model
 				readChildren(entity, PerformerMap.ACTION_OPENNODECHILDS);
 				readChildren(entity, PerformerMap.ACTION_OPENLINKCHILDS);
 				noteChanged(entity, "$name");
+				foreach (MemoryElement reference in entity.m_references)
+					noteChanged(reference, "$name");
 			}
 			finally
 			{
@@ -543,6 +546,10 @@ namespace Elrevia.Together.OpenAPI3.Model
 		{
 			m_elements.Remove(objElement.getUin());
 			m_ids.Remove(objElement.getID());
+			m_sources.Remove(objElement.getID());
+			foreach (DictionaryEntry entry in new Hashtable(m_described))
+				if (entry.Value == objElement)
+					m_described.Remove(entry.Key);
 			m_deleted.Add(objElement.getID());
 		}
 
@@ -689,7 +696,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			/// <summary>Deletes the entity, what is below it and the references that show it, with no
 			/// performer asked.</summary>
-			internal void drop()
+			private void drop()
 			{
 				m_model.m_dropping++;
 				try

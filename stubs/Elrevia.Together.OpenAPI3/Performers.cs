@@ -1,8 +1,8 @@
 // Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), model-extension namespaces: the
 // performers that modules register for a metaclass (in a ModelExtensionProvider, under a condition: what
 // is done, to which metaclass, below which parent's), the unique-name descriptors they answer with, and
-// fully qualified names. The host asks a performer what it may do, has it do it, then creates, finds or
-// drops the model elements the descriptors stand for and tells the performer their ids (PerformerHost).
+// fully qualified names. The host asks a performer what it may do, has it do it, then creates or finds
+// the model elements the descriptors stand for and tells the performer their ids (PerformerHost).
 using System;
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Elements;
