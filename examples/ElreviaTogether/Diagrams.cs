@@ -203,18 +203,25 @@ public partial class Diagrams : IToolboxManager
 	/// <summary>A double click opens the in-place editor; the text is typed and applied.</summary>
 	private string Edit(IDiagramElement element, string text)
 	{
-		Point p = Center(element.Shape.DisplayBox);
-		Click(p, 1);
-		View.mouseDown(Mouse(p, 2));
-		View.mouseUp(Mouse(p, 2));
-		IInplaceEditor editor = View.InplaceEditor;
+		IInplaceEditor editor = Type(Center(element.Shape.DisplayBox), text);
 		if (editor == null)
 			return "no editor";
-		editor.Value = text;
 		foreach (Control control in Controls(editor.getControl()))
 			if (control is Button && control.Name == "applyBt")
 				((Button)control).PerformClick();
 		return "note text " + element.ElementEntity.getPropertyValue("$note_text");
+	}
+
+	/// <summary>The in-place editor a double click at the point opens, with the text typed in it.</summary>
+	private IInplaceEditor Type(Point p, string text)
+	{
+		Click(p, 1);
+		View.mouseDown(Mouse(p, 2));
+		View.mouseUp(Mouse(p, 2));
+		IInplaceEditor editor = View.InplaceEditor;
+		if (editor != null)
+			editor.Value = text;
+		return editor;
 	}
 
 	private static IEnumerable Controls(Control parent)

@@ -134,14 +134,9 @@ public partial class Diagrams
 	/// <summary>A double click on the element opens its in-place editor; the text is typed and entered.</summary>
 	private string Rename(IDiagramElement element, string text)
 	{
-		Point p = Center(element.Shape.DisplayBox);
-		Click(p, 1);
-		View.mouseDown(Mouse(p, 2));
-		View.mouseUp(Mouse(p, 2));
-		IInplaceEditor editor = View.InplaceEditor;
+		IInplaceEditor editor = Type(Center(element.Shape.DisplayBox), text);
 		if (editor == null)
 			return "no editor";
-		editor.Value = text;
 		// The user presses Enter in the editor's text box.
 		foreach (System.Windows.Forms.Control control in Controls(editor.getControl()))
 			if (control is System.Windows.Forms.TextBox)
