@@ -66,7 +66,11 @@ namespace Elrevia.Eco.IDEUtils
             UnInitialized,
             Enterprise,
             Architect,
-            Cap
+            Cap,
+            // The names the ECO diagrams (009) read: the edition whose diagrams show the ECO
+            // elements, and the edition not known yet (not set).
+            JTOGO_S,
+            UNKNOWN = UnInitialized
         }
 
         public static bool AlwaysShowVisualisation

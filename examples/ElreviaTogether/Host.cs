@@ -46,7 +46,8 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 	public MemoryModel Model { get; private set; }
 	public Element Project { get; private set; }
 	public Element Diagram { get; private set; }
-	public ReferenceCollection DiagramCollection { get; private set; }
+	/// <summary>The diagram the user works in.</summary>
+	public ReferenceCollection DiagramCollection { get; set; }
 
 	/// <summary>Modules to load besides the host's own.</summary>
 	public IList Modules { get { return m_modules; } }
@@ -60,6 +61,11 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 	public void LoadModules()
 	{
 		NotificationControllerAccess.GetInstance().SendNotification(new TgEvent(12, 2, new ArrayList { "Module.Example" }, "MODULEMANAGER"));
+	}
+
+	public void Load(IModule[] modules)
+	{
+		m_modules.AddRange(modules);
 	}
 
 	public IEnumerator GetLoadedProviders(string type)

@@ -12,3 +12,4 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Elrevia.Vcl.MConnect")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.DBClientActns")]
 [assembly: InternalsVisibleTo("ITEDotNetNFMFormType")]
+[assembly: InternalsVisibleTo("Elrevia.Vcl.DesignIDE")]

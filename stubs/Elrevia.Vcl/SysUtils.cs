@@ -27,8 +27,8 @@ namespace Elrevia.Vcl.SysUtils
     }
 
     public class EAbort : Exception { public EAbort(string msg) : base(msg) { } }
-    public class EAssertionFailed : Exception { public EAssertionFailed(string msg) : base(msg) { } }
     public class EOutOfResources : Exception { public EOutOfResources(string msg) : base(msg) { } }
+    public class EAssertionFailed : Exception { public EAssertionFailed(string msg) : base(msg) { } }
 
     public static class ExceptionHelper
     {
