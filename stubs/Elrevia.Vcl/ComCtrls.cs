@@ -113,9 +113,8 @@ namespace Elrevia.Vcl.ComCtrls
         }
     }
 
-    public partial class TListView : TCustomControl
+    public partial class TListView
     {
-        public TListView(System.ComponentModel.Component AOwner) : base(AOwner) { }
         public class __n0e1eda7f5ad56f2173dfc869 : TComponentClassRef
         {
             public static __n0e1eda7f5ad56f2173dfc869 __nb235c1e93c71e7796b98d39c = new __n0e1eda7f5ad56f2173dfc869();
@@ -193,9 +192,8 @@ namespace Elrevia.Vcl.ComCtrls
         }
     }
 
-    public partial class TToolBar : TWinControl
+    public partial class TToolBar
     {
-        public TToolBar(System.ComponentModel.Component AOwner) : base(AOwner) { }
         public class __nd8e3cdae275639cbc3d2abce : TComponentClassRef
         {
             public static __nd8e3cdae275639cbc3d2abce __nb235c1e93c71e7796b98d39c = new __nd8e3cdae275639cbc3d2abce();
@@ -203,9 +201,8 @@ namespace Elrevia.Vcl.ComCtrls
         }
     }
 
-    public partial class TToolButton : TGraphicControl
+    public partial class TToolButton
     {
-        public TToolButton(System.ComponentModel.Component AOwner) : base(AOwner) { }
         public class __n7bbb1d9c8cfd5424f56a1fba : TComponentClassRef
         {
             public static __n7bbb1d9c8cfd5424f56a1fba __nb235c1e93c71e7796b98d39c = new __n7bbb1d9c8cfd5424f56a1fba();

@@ -31,7 +31,7 @@ namespace Elrevia.Vcl.ComCtrls
         public void EndUpdate() { }
     }
 
-    public class TListView : TWinControl
+    public partial class TListView : TWinControl
     {
         public readonly TListItems Items = new TListItems();
         public bool MultiSelect, ReadOnly, RowSelect, HideSelection;
@@ -55,7 +55,7 @@ namespace Elrevia.Vcl.ComCtrls
         public void ClearSelection() { foreach (TListItem i in Items.FItems) i.Selected = false; }
     }
 
-    public class TToolBar : TWinControl
+    public partial class TToolBar : TWinControl
     {
         public bool Flat, ShowCaptions;
         public ImgList.TCustomImageList Images;
@@ -64,7 +64,7 @@ namespace Elrevia.Vcl.ComCtrls
 
     public enum TToolButtonStyle : byte { tbsButton, tbsCheck, tbsDropDown, tbsSeparator, tbsDivider }
 
-    public class TToolButton : TGraphicControl
+    public partial class TToolButton : TGraphicControl
     {
         public TToolButtonStyle Style;
         public int ImageIndex = -1;

@@ -47,7 +47,7 @@ namespace Elrevia.Vcl.Classes
 
 namespace Elrevia.Vcl.ToolWin
 {
-    public class Unit { }
+    public partial class Unit { }
 }
 
 namespace Elrevia.Vcl.Controls
