@@ -36,6 +36,7 @@ namespace Elrevia.Vcl.Design.Example
 
 		public static int Main(string[] args)
 		{
+			if (args.Length > 0) return DatabaseDesignJobs.Run(args);
 			TIde.Start();
 			Dialogs.Unit.OnMessageDlg = (msg, type, buttons) => { Console.WriteLine("  message: " + msg); return Dialogs.Unit.mrOk; };
 			Console.WriteLine("Register 043 (data design core)");

@@ -177,7 +177,7 @@ namespace Elrevia.Vcl.StdCtrls
     }
 
     /// <summary>A multi-line edit: its lines are its text split at line breaks.</summary>
-    public class TCustomMemo : TCustomEdit
+    public partial class TCustomMemo : TCustomEdit
     {
         internal TMemoStrings FLines;
         internal bool FWordWrap = true, FWantTabs, FWantReturns = true;

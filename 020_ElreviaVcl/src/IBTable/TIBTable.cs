@@ -57,6 +57,17 @@ namespace Elrevia.Vcl.IBTable
             base.InternalOpen();
         }
 
+        /// <summary>The field definitions of the table, read (as the design editors ask) without opening it.</summary>
+        protected internal override void InternalInitFieldDefs()
+        {
+            if (FQSelect.SQL.Count == 0 && !string.IsNullOrEmpty(FTableName))
+            {
+                ActivateConnection();
+                FQSelect.SQL.Text = "SELECT * FROM " + QuotedName(FTableName);
+            }
+            base.InternalInitFieldDefs();
+        }
+
         static string Join(string List, string Separator, string Item) => List == "" ? Item : List + Separator + Item;
 
         string QuotedName(string Name) => Utils.QuoteIdentifier(Database.SQLDialect, Utils.FormatIdentifierValue(Database.SQLDialect, Name));

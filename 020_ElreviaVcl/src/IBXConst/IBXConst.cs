@@ -9,6 +9,7 @@ namespace Elrevia.Vcl.IBXConst
     /// </summary>
     public class Unit
     {
+        [Elrevia.Delphi.System.TResourceKeyString] public const string SInterbaseExpressVersionEx = "Elrevia.Vcl.IBXConst:SInterbaseExpressVersionEx";
         static Unit()
         {
             RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Delphi.System.Unit).TypeHandle);

@@ -9,17 +9,19 @@ using Elrevia.Vcl.Design.FldLinks;
 using Elrevia.Delphi;
 using System.ComponentModel;
 using Elrevia.Vcl.Classes;
-using Elrevia.Vcl.DB;
-using Elrevia.Vcl.IBXpress;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.IBCustomDataSet;
+using Elrevia.Vcl.IBDatabase;
+using Elrevia.Vcl.IBServices;
+using Elrevia.Vcl.IBTable;
 using Elrevia.Vcl.Controls;
-using Elrevia.Vcl.DBClient;
 using Elrevia.Vcl.Forms;
 
 namespace Elrevia.Vcl.Design.IBDBReg
 {
     //{ TIBDataSetEditor }
 
-    public class TIBDataSetEditor : TIBDataSetBaseEditor
+    public partial class TIBDataSetEditor : TIBDataSetBaseEditor
     {
         public TIBDataSetEditor(Component AComponent, IDesigner ADesigner) : base(AComponent, ADesigner)
         {
@@ -27,7 +29,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     }
 
 
-    public class TIBUpdateSQLEditor : TComponentEditor
+    public partial class TIBUpdateSQLEditor : TComponentEditor
     {
         //{ TIBUpdateSQLEditor }
 
@@ -35,17 +37,13 @@ namespace Elrevia.Vcl.Design.IBDBReg
         {
         }
 
-        public override void ExecuteDefaultAction()
-        {
-            TDsnDBReg.ShowDSDesigner(base.Designer);
-        }
-
         /// <summary>
-        /// Every verb index opens the same designer, which matches GetVerbCount returning 1.
+        /// Every verb index opens the update SQL editor, which matches GetVerbCount returning 1;
+        /// the designer is told when the statements were changed.
         /// </summary>
         public override void ExecuteVerb(int Index)
         {
-            TDsnDBReg.ShowDSDesigner(base.Designer);
+            if (IBUpdateSQLEditor.Unit.EditIBUpdateSQL((Elrevia.Vcl.IBUpdateSQL.TIBUpdateSQL)Component)) Designer.Modified();
         }
 
         public override string GetVerb(int Index)
@@ -53,7 +51,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
             switch (Index)
             {
                 case 0:
-                    return DsnDBCst.Unit.SIBUpdateSQLEditor;
+                    return "UpdateSQL Editor...";
                 default:
                     // Indexes other than 0 give an empty caption; with a single verb they are not
                     // expected.
@@ -70,7 +68,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     ///<summary>
     /// Component Editor for Stored procedures parameters.
     ///</summary>
-    public class TIBStoredProcParamsProperty : TCollectionProperty
+    public partial class TIBStoredProcParamsProperty : TCollectionProperty
     {
         //{ TIBStoredProcParamsProperty }
 
@@ -82,21 +80,20 @@ namespace Elrevia.Vcl.Design.IBDBReg
         {
             // paReadOnly stops typing into the grid cell, so parameters can only be changed
             // through the dialog.
-            return TPropertyAttributes.Create(TPropertyAttributes.paDialog, TPropertyAttributes.paReadOnly);
+            return TPropertyAttributes.paDialog | TPropertyAttributes.paReadOnly;
         }
 
-        public override string GetItemName(TCollectionItem Item)
+        public string GetItemName(TCollectionItem Item)
         {
-            // Each collection item is treated as a TIBXSQLVAR, and its Name is the label shown for
-            // that parameter.
-            return ((TIBXSQLVAR)(Item)).Name;
+            // Each collection item is a parameter, and its Name is the label shown for it.
+            return ((TParam)(Item)).Name;
         }
     }
 
     ///<summary>
     /// Component Editor for IBTable field links.
     ///</summary>
-    public class TIBTableFieldLinkProperty : TFieldLinkProperty
+    public partial class TIBTableFieldLinkProperty : TFieldLinkProperty
     {
         public TIBTableFieldLinkProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {
@@ -105,16 +102,21 @@ namespace Elrevia.Vcl.Design.IBDBReg
         /// <summary>
         /// Left empty so the field list keeps the order it is supplied in instead of being sorted.
         /// </summary>
-        protected override void SortFields(TStrings Fields)
+        protected void SortFields(TStrings Fields)
         {
         }
+
+        /// <summary>The master fields are a property of the table, where it has one.</summary>
+        protected internal override string GetMasterFields() => Elrevia.Vcl.TypInfo.Unit.GetPropInfo(DataSet, "MasterFields") is System.Reflection.MemberInfo info ? Elrevia.Vcl.TypInfo.Unit.GetStrProp(DataSet, info) : "";
+
+        protected internal override void SetMasterFields([In] string Value) => Elrevia.Vcl.TypInfo.Unit.SetStrProp(DataSet, Elrevia.Vcl.TypInfo.Unit.GetPropInfo(DataSet, "MasterFields"), Value);
     }
 
 
     ///<summary>
     /// Base Component Editor for SQl property editors.
     ///</summary>
-    public class TSQLPropertyEditor : TClassProperty
+    public partial class TSQLPropertyEditor : TClassProperty
     {
         //{ TSQLPropertyEditor }
 
@@ -128,30 +130,23 @@ namespace Elrevia.Vcl.Design.IBDBReg
         /// </summary>
         public override void Edit()
         {
-            TCustomIBDataSet ADataSet;
-
-            string PropName;
-            {
-                ADataSet = ((TCustomIBDataSet)(this.GetComponent(0)));
-                PropName = base.GetPropName();
-            }
-            {
-                // The dialog is disposed when Execute returns, including when Execute throws.
-                using (IBUpdateSqlEditor.TIBUpdateObjectSQLEditor iBUpdateObjectSQLEditor = new IBUpdateSqlEditor.TIBUpdateObjectSQLEditor(this.Designer, ADataSet, PropName)) {
-                    iBUpdateObjectSQLEditor.Execute();
-                }
-            }
+            // The SQL editor lists the tables of the component's database and the fields of the
+            // table chosen; the designer is told when the statement was changed.
+            TIBDatabase Database = (TIBDatabase)Elrevia.Vcl.Design.IBDBReg.Unit.GetObjectProperty(this.GetComponent(0), "Database");
+            if (IBSqlEdit.Unit.IBEditSQL((TStrings)GetObjValue(), (List, Schema, SystemTables) => Elrevia.Vcl.Design.IBDBReg.Unit.GetTableNames(Database, List, SystemTables),
+                (TableName, List) => Elrevia.Vcl.Design.IBDBReg.Unit.GetFieldNames(Database, TableName, List), "", Database != null && Database.SQLDialect >= 3 ? "\"" : "", null))
+                Modified();
         }
 
         public override TPropertyAttributes GetAttributes()
         {
             // Read-only in the grid, so SQL text is changed only through the dialog.
-            return TPropertyAttributes.Create(TPropertyAttributes.paDialog, TPropertyAttributes.paReadOnly);
+            return TPropertyAttributes.paDialog | TPropertyAttributes.paReadOnly;
         }
     }
 
 
-    public class TIBQuerySQLProperty : TSQLPropertyEditor
+    public partial class TIBQuerySQLProperty : TSQLPropertyEditor
     {
         public TIBQuerySQLProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {
@@ -159,7 +154,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     }
 
 
-    public class TIBDatasetSQLProperty : TSQLPropertyEditor
+    public partial class TIBDatasetSQLProperty : TSQLPropertyEditor
     {
         public TIBDatasetSQLProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {
@@ -170,25 +165,14 @@ namespace Elrevia.Vcl.Design.IBDBReg
         /// </summary>
         public override void Edit()
         {
-            TCustomIBDataSet ADataSet;
-
-            string PropName;
-            {
-                ADataSet = ((TCustomIBDataSet)(this.GetComponent(0)));
-                PropName = base.GetPropName();
-            }
-            {
-                using (IBUpdateSqlEditor.TIBUpdateObjectSQLEditor iBUpdateObjectSQLEditor = new IBUpdateSqlEditor.TIBUpdateObjectSQLEditor(this.Designer, ADataSet, PropName)) {
-                    iBUpdateObjectSQLEditor.Execute();
-                }
-            }
+            base.Edit();
         }
     }
 
     ///<summary>
     /// Component Editor for TIBGeneratorField's GenerateBy property.
     ///</summary>
-    public class TIBGeneratorFieldProperty : TPropertyEditor
+    public partial class TIBGeneratorFieldProperty : TPropertyEditor
     {
         //{ TIBGeneratorFieldProperty }
 
@@ -202,14 +186,9 @@ namespace Elrevia.Vcl.Design.IBDBReg
             // empty value as "(none)" and SetValue maps "(none)" back to empty.
             Proc("");
             {
-                TIBGeneratorField Propertys;
-                TComponent[] Components = GetComponents();
-                // When the editor has no selected components, Propertys stays default (null) and
-                // the dataset lookup on the next line is reached anyway.
-                if (0 < Components.Length) Propertys = (TIBGeneratorField)Components[0]; else Propertys = default;
-                // Generator names are only offered when the field belongs to a dataset, because
-                // the lookup needs that dataset's database and transaction.
-                if (Propertys.GetDataset() != null) TIBController.TryGetGenerators(((TCustomIBDataSet)Propertys.GetDataset()).getDatabase(), ((TCustomIBDataSet)Propertys.GetDataset()).getTransaction(), Proc);
+                // Generator names are only offered when the data set has a database to look them up in.
+                TIBCustomDataSet DataSet = (TIBCustomDataSet)this.GetComponent(0);
+                if (DataSet.Database != null) IBGeneratorEditor.TfrmGeneratorEditor.GetGeneratorNames(DataSet.Database, Proc);
             }
         }
 
@@ -217,13 +196,13 @@ namespace Elrevia.Vcl.Design.IBDBReg
         {
             // paSortList makes the grid sort the offered generator names, so the order they are
             // reported in does not matter.
-            return TPropertyAttributes.Create(TPropertyAttributes.paValueList, TPropertyAttributes.paSortList, TPropertyAttributes.paMultiSelect);
+            return TPropertyAttributes.paValueList | TPropertyAttributes.paSortList | TPropertyAttributes.paDialog;
         }
 
         public override string GetValue()
         {
             string Result;
-            Result = base.GetValue();
+            Result = ((TIBGeneratorField)GetObjValue()).ValueName();
             // An empty GenerateBy is shown as "(none)" so an unset value is visible in the grid;
             // SetValue reverses this mapping.
             if (Result == "") Result = "(none)"; return Result;
@@ -233,8 +212,15 @@ namespace Elrevia.Vcl.Design.IBDBReg
         {
             // "(none)" is only a display label and is stored as an empty string, keeping the
             // stored value and GetValue's output in step.
-            if (Value == "(none)") base.SetValue(""); else
-                base.SetValue(Value);
+            TIBGeneratorField Generator = (TIBGeneratorField)GetObjValue();
+            Generator.Generator = Value == "(none)" ? "" : Value;
+            Modified();
+        }
+
+        /// <summary>The generator editor: generator, field, increment and when it is applied.</summary>
+        public override void Edit()
+        {
+            if (IBGeneratorEditor.TfrmGeneratorEditor.EditGenerator((TIBGeneratorField)GetObjValue(), (TIBCustomDataSet)GetComponent(0))) Modified();
         }
     }
 
@@ -242,7 +228,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     ///<summary>
     /// Component Editor for TIBRestoreService Database Backup Files.
     ///</summary>
-    public class TIBRestoreFilesProperty : TClassProperty
+    public partial class TIBRestoreFilesProperty : TClassProperty
     {
         //{ TIBRestoreFilesProperty }
 
@@ -252,22 +238,14 @@ namespace Elrevia.Vcl.Design.IBDBReg
 
         public override void Edit()
         {
-            TIBRestoreService Service;
-            {
-                Service = ((TIBRestoreService)(this.GetComponent(0)));
-            }
-            {
-                using (IBRestoreEditor.TIBRestoreEditor iBRestoreEditor = new IBRestoreEditor.TIBRestoreEditor(this.Designer, Service)) {
-                    iBRestoreEditor.Execute();
-                }
-            }
+            if (IBRestoreEditor.TfrmIBRestoreEditor.EditFiles((TStrings)GetObjValue())) Modified();
         }
     }
 
     ///<summary>
     /// Component Editor for TIBBackupService Backup Files List.
     ///</summary>
-    public class TIBBackupFilesProperty : TPropertyEditor
+    public partial class TIBBackupFilesProperty : TPropertyEditor
     {
         //{ TIBBackupFilesProperty }
 
@@ -281,23 +259,15 @@ namespace Elrevia.Vcl.Design.IBDBReg
             Result = base.GetAttributes();
             // The backup file list is edited for one service at a time, so multi-select is removed
             // from whatever the base editor allows.
-            Result.Exclude(TPropertyAttributes.paMultiSelect);
+            Result &= ~TPropertyAttributes.paMultiSelect;
             return Result;
         }
 
         public override void Edit()
         {
-            TIBBackupService Service;
-            {
-                // Only the first selected component is edited; this matches multi-select being
-                // turned off for this property.
-                Service = ((TIBBackupService)(this.GetComponent(0)));
-            }
-            {
-                using (IBBackupEditor.TIBBackupEditor iBBackupEditor = new IBBackupEditor.TIBBackupEditor(this.Designer, Service)) {
-                    iBBackupEditor.Execute();
-                }
-            }
+            // Only the first selected component is edited; this matches multi-select being
+            // turned off for this property.
+            if (IBRestoreEditor.TfrmIBRestoreEditor.EditFiles((TStrings)GetObjValue())) Modified();
         }
 
         public override string GetValue()
@@ -305,112 +275,15 @@ namespace Elrevia.Vcl.Design.IBDBReg
             string Result;
             // The grid shows the property's type name in parentheses, such as "(TypeName)",
             // instead of the list contents, which are edited in the dialog.
-            Result = string.Format("({0})", this.GetPropType().GetName());
+            Result = string.Format("({0})", this.GetPropType().Name);
             return Result;
         }
     }
 
-    public class TIBSQLProperty : TSQLPropertyEditor
+    public partial class TIBSQLProperty : TSQLPropertyEditor
     {
         public TIBSQLProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
         {
-        }
-    }
-
-    ///<summary>
-    /// Component Editor for the DatabaseInfo PageSize Property.
-    ///</summary>
-    public class TIBPageSizeProperty : TIntegerProperty
-    {
-        //{ TIBPageSizeProperty }
-
-        public TIBPageSizeProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
-        {
-        }
-
-        public override void GetValues(TGetStrProc Proc)
-        {
-            // The offered page sizes double from 1024 up to 16384 bytes; values outside this list
-            // are not offered here.
-            Proc("1024");
-            Proc("2048");
-            Proc("4096");
-            Proc("8192");
-            Proc("16384");
-        }
-    }
-
-    ///<summary>
-    /// Component editor for TIBConnectionBroker.
-    ///</summary>
-    public class TIBConnectionBrokerEditor : TComponentEditor
-    {
-        //{ TIBConnectionBrokerEditor }
-
-        public TIBConnectionBrokerEditor(Component AComponent, IDesigner ADesigner) : base(AComponent, ADesigner)
-        {
-        }
-
-        /// <summary>
-        /// The selected component must be a TIBCustomDataBase, because the cast throws for any
-        /// other type.
-        /// </summary>
-        public override void Edit()
-        {
-            using (IBDatabaseINIEditor.TIBDatabaseINIEditor iBDatabaseINIEditor = new IBDatabaseINIEditor.TIBDatabaseINIEditor((TIBCustomDataBase)this.GetComponent(), this.Designer)) {
-                iBDatabaseINIEditor.Edit();
-            }
-        }
-
-        /// <summary>
-        /// The only verb runs the same editor as a double-click.
-        /// </summary>
-        public override void ExecuteVerb(int Index)
-        {
-            this.Edit();
-        }
-
-        /// <summary>
-        /// Every index returns the same caption, which is fine because GetVerbCount returns 1.
-        /// </summary>
-        public override string GetVerb(int Index)
-        {
-            return "Edit Connections...";
-        }
-
-        public override int GetVerbCount()
-        {
-            return 1;
-        }
-    }
-
-    public class TIBDatabaseINIEditor : TComponentEditor
-    {
-        //{ TIBDatabaseINIEditor }
-
-        public TIBDatabaseINIEditor(Component AComponent, IDesigner ADesigner) : base(AComponent, ADesigner)
-        {
-        }
-
-        /// <summary>
-        /// Unlike TIBConnectionBrokerEditor, Edit is not overridden here, so the editor opens only
-        /// from the context-menu verb.
-        /// </summary>
-        public override void ExecuteVerb(int Index)
-        {
-            using (IBDatabaseINIEditor.TIBDatabaseINIEditor iBDatabaseINIEditor = new IBDatabaseINIEditor.TIBDatabaseINIEditor((TIBCustomDataBase)this.GetComponent(), this.Designer)) {
-                iBDatabaseINIEditor.Edit();
-            }
-        }
-
-        public override string GetVerb(int Index)
-        {
-            return DsnDBCst.Unit.SIBDatabaseINIEditor;
-        }
-
-        public override int GetVerbCount()
-        {
-            return 1;
         }
     }
 

@@ -28,7 +28,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     /// <summary>
     /// Adds editor verbs after the ones inherited from the base component editor.
     /// </summary>
-    public class TIBConnectionBrokerEditor : DesignEditors.TComponentEditor
+    public partial class TIBConnectionBrokerEditor : DesignEditors.TComponentEditor
     {
         public override void ExecuteVerb(int Index)
         {

@@ -27,7 +27,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     /// <summary>
     /// Verb indexes 0, 1 and 2 must line up across ExecuteVerb, GetVerb and GetVerbCount.
     /// </summary>
-    public class TIBDatabaseINIEditor : DesignEditors.TComponentEditor
+    public partial class TIBDatabaseINIEditor : DesignEditors.TComponentEditor
     {
         public override void ExecuteVerb(int Index)
         {

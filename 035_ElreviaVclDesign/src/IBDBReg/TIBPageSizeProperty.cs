@@ -29,7 +29,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     /// Property editor for the database page size; the designer shows a fixed drop-down of byte
     /// sizes instead of free integer entry.
     /// </summary>
-    public class TIBPageSizeProperty : TIntegerProperty
+    public partial class TIBPageSizeProperty : TIntegerProperty
     {
         public override TPropertyAttributes GetAttributes()
         {

@@ -33,8 +33,7 @@ namespace Elrevia.Vcl.Design.IBDBReg {
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Dialogs.Unit).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Controls.Unit).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Forms.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Design.TreeIntf.Unit).TypeHandle);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Design.IBSqlEdit.Unit).TypeHandle);
+                        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Design.IBSqlEdit.Unit).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Design.DSDesign.Unit).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Design.IBUpdateSQLEditor.Unit).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Design.FldProp.Unit).TypeHandle);
@@ -112,7 +111,7 @@ else
                     while (!query.Eof && (object)((object)query.Next()
 ) != null)
                         list.Add(Elrevia.Vcl.SysUtils.Unit.TrimRight(query.Current(
-).get_Vars(0).AsString
+)[0].AsString
 ));
                 } finally {
                     list.EndUpdate();
@@ -127,14 +126,61 @@ else
         }
 
         /// <summary>
+        /// Fills list with the names of the table's columns in their order, as GetTableNames reads
+        /// the tables (the SQL editor's field list).
+        /// </summary>
+        internal static void GetFieldNames(Elrevia.Vcl.IBDatabase.TIBDatabase database, string tableName, Elrevia.Vcl.Classes.TStrings list) {
+            ReadNames(database, "Select RDB$FIELD_NAME from RDB$RELATION_FIELDS where RDB$RELATION_NAME = :NAME ORDER BY RDB$FIELD_POSITION", tableName, list);
+        }
+
+        /// <summary>
+        /// Fills list with the names of the database's stored procedures in name order.
+        /// </summary>
+        internal static void GetProcedureNames(Elrevia.Vcl.IBDatabase.TIBDatabase database, Elrevia.Vcl.Classes.TStrings list) {
+            ReadNames(database, "Select RDB$PROCEDURE_NAME from RDB$PROCEDURES ORDER BY RDB$PROCEDURE_NAME", null, list);
+        }
+
+        /// <summary>
+        /// The first column of each row the query gives (its parameter NAME set when name is not
+        /// null), read through the internal transaction as GetTableNames does.
+        /// </summary>
+        internal static void ReadNames(Elrevia.Vcl.IBDatabase.TIBDatabase database, string sql, string name, Elrevia.Vcl.Classes.TStrings list) {
+            if (!database.Connected)
+                ((Elrevia.Vcl.Db.TCustomConnection)(database)).Open();
+            if (!database.InternalTransaction.Active)
+                database.InternalTransaction.StartTransaction();
+            Elrevia.Vcl.IBSQL.TIBSQL query = new Elrevia.Vcl.IBSQL.TIBSQL((System.ComponentModel.Component)null);
+            try {
+                query.GoToFirstRecordOnExecute = false;
+                query.Database = database;
+                query.Transaction = database.InternalTransaction;
+                query.SQL.Text = sql;
+                query.Prepare();
+                if (name != null)
+                    query.ParamByName("NAME").AsString = name;
+                query.ExecQuery();
+                list.BeginUpdate();
+                try {
+                    list.Clear();
+                    while (!query.Eof && query.Next() != null)
+                        list.Add(Elrevia.Vcl.SysUtils.Unit.TrimRight(query.Current()[0].AsString));
+                } finally {
+                    list.EndUpdate();
+                }
+            } finally {
+                query.Free();
+                database.InternalTransaction.Commit();
+            }
+        }
+
+        /// <summary>
         /// Registers palette components, field classes, property editors and component editors with
         /// the designer; the two InterBase calls add to the same palette page.
         /// </summary>
         public static void Register() {
             bool servicesSupported = false;
-            Elrevia.Vcl.Classes.Unit.RegisterComponents("InterBase", new Elrevia.Delphi.System.TClass[] {
-                    Elrevia.Vcl.IBTable.TIBTable.__MetaclassType, Elrevia.Vcl.IBQuery.TIBQuery.__MetaclassType, Elrevia.Vcl.IBStoredProc.TIBStoredProc.__MetaclassType, Elrevia.Vcl.IBDatabase.TIBDatabase.__MetaclassType, Elrevia.Vcl.IBDatabase.TIBTransaction.__MetaclassType, Elrevia.Vcl.IBUpdateSQL.TIBUpdateSQL.__MetaclassType, Elrevia.Vcl.IBCustomDataSet.TIBDataSet.__MetaclassType, Elrevia.Vcl.IBSQL.TIBSQL.__MetaclassType, Elrevia.Vcl.IBDatabaseInfo.TIBDatabaseInfo.__MetaclassType, Elrevia.Vcl.IBSQLMonitor.TIBSQLMonitor.__MetaclassType, Elrevia.Vcl.IBExtract.TIBExtract.__MetaclassType});
-            Elrevia.Vcl.Classes.Unit.RegisterComponents("InterBase", new Elrevia.Delphi.System.TClass[] {Elrevia.Vcl.IBConnectionBroker.TIBConnectionBroker.__MetaclassType, Elrevia.Vcl.IBScript.TIBScript.__MetaclassType, Elrevia.Vcl.IBScript.TIBSQLParser.__MetaclassType, Elrevia.Vcl.IBDatabaseINI.TIBDatabaseINI.__MetaclassType});
+            Elrevia.Vcl.Classes.Unit.RegisterComponents("InterBase", TComponentClassOf.Of(typeof(Elrevia.Vcl.IBTable.TIBTable), typeof(Elrevia.Vcl.IBQuery.TIBQuery), typeof(Elrevia.Vcl.IBStoredProc.TIBStoredProc), typeof(Elrevia.Vcl.IBDatabase.TIBDatabase), typeof(Elrevia.Vcl.IBDatabase.TIBTransaction), typeof(Elrevia.Vcl.IBUpdateSQL.TIBUpdateSQL), typeof(Elrevia.Vcl.IBCustomDataSet.TIBDataSet), typeof(Elrevia.Vcl.IBSQL.TIBSQL), typeof(Elrevia.Vcl.IBDatabaseInfo.TIBDatabaseInfo), typeof(Elrevia.Vcl.IBSQLMonitor.TIBSQLMonitor), typeof(Elrevia.Vcl.IBExtract.TIBExtract)));
+            Elrevia.Vcl.Classes.Unit.RegisterComponents("InterBase", TComponentClassOf.Of(typeof(Elrevia.Vcl.IBConnectionBroker.TIBConnectionBroker), typeof(Elrevia.Vcl.IBScript.TIBScript), typeof(Elrevia.Vcl.IBScript.TIBSQLParser), typeof(Elrevia.Vcl.IBDatabaseINI.TIBDatabaseINI)));
             try {
                 // A client library reporting a version below 6 leaves the admin palette page and
                 // every admin editor unregistered; comparison is made as Currency, so 6.5 also
@@ -143,8 +189,7 @@ else
                 // The non-short-circuit & means TryIBLoad runs even when the version check has
                 // already failed, so the library load is always attempted here.
                 if (Elrevia.Vcl.IBIntf.Unit.GetGDSLibrary().TryIBLoad() & servicesSupported)
-                    Elrevia.Vcl.Classes.Unit.RegisterComponents("InterBase Admin", new Elrevia.Delphi.System.TClass[] {
-                    Elrevia.Vcl.IBServices.TIBConfigService.__MetaclassType, Elrevia.Vcl.IBServices.TIBBackupService.__MetaclassType, Elrevia.Vcl.IBServices.TIBRestoreService.__MetaclassType, Elrevia.Vcl.IBServices.TIBValidationService.__MetaclassType, Elrevia.Vcl.IBServices.TIBStatisticalService.__MetaclassType, Elrevia.Vcl.IBServices.TIBLogService.__MetaclassType, Elrevia.Vcl.IBServices.TIBSecurityService.__MetaclassType, Elrevia.Vcl.IBServices.TIBServerProperties.__MetaclassType, Elrevia.Vcl.IBServices.TIBLicensingService.__MetaclassType});
+                    Elrevia.Vcl.Classes.Unit.RegisterComponents("InterBase Admin", TComponentClassOf.Of(typeof(Elrevia.Vcl.IBServices.TIBConfigService), typeof(Elrevia.Vcl.IBServices.TIBBackupService), typeof(Elrevia.Vcl.IBServices.TIBRestoreService), typeof(Elrevia.Vcl.IBServices.TIBValidationService), typeof(Elrevia.Vcl.IBServices.TIBStatisticalService), typeof(Elrevia.Vcl.IBServices.TIBLogService), typeof(Elrevia.Vcl.IBServices.TIBSecurityService), typeof(Elrevia.Vcl.IBServices.TIBServerProperties)));
             }
  catch (System.Exception __exception) {
 // Any failure while probing the client library is swallowed so that the base components registered
@@ -153,54 +198,51 @@ else
 object E = __exception is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)__exception).WrappedException : __exception;
                 // The exception object is set and then immediately cleared, so nothing is rethrown
                 // or shown and no exception stays pending after this handler.
-                Elrevia.Delphi.System.Unit.__SetExceptObject(E);
-                Elrevia.Delphi.System.Unit.__SetExceptObject(null);
+                E = null;
             }
             // The string and BCD field classes are registered both for streaming by class name and
             // as field types, so forms that hold these fields can be loaded and the fields editor
             // offers them.
-            Elrevia.Vcl.Classes.Unit.RegisterClasses(new Elrevia.Delphi.System.TClass[] {
-                    Elrevia.Vcl.IBCustomDataSet.TIBStringField.__MetaclassType, Elrevia.Vcl.IBCustomDataSet.TIBBCDField.__MetaclassType});
-            Elrevia.Vcl.Db.Unit.RegisterFields(new Elrevia.Vcl.Db.TField.TFieldClass[] {
-                    Elrevia.Vcl.IBCustomDataSet.TIBStringField.__MetaclassType, Elrevia.Vcl.IBCustomDataSet.TIBBCDField.__MetaclassType});
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.IBDatabase.TIBFileName), Elrevia.Vcl.IBDatabase.TIBDatabase.__MetaclassType, "DatabaseName", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBFileNameProperty.TIBFileNamePropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.IBStoredProc.TIBStoredProc.__MetaclassType, "StoredProcName", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBStoredProcNameProperty.TIBStoredProcNamePropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Db.TParams), Elrevia.Vcl.IBStoredProc.TIBStoredProc.__MetaclassType, "Params", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBStoredProcParamsProperty.TIBStoredProcParamsPropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.IBTable.TIBTable.__MetaclassType, "TableName", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBTableNameProperty.TIBTableNamePropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.IBTable.TIBTable.__MetaclassType, "IndexName", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBIndexNameProperty.TIBIndexNamePropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.IBTable.TIBTable.__MetaclassType, "IndexFieldNames", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBIndexFieldNamesProperty.TIBIndexFieldNamesPropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.IBTable.TIBTable.__MetaclassType, "MasterFields", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBTableFieldLinkProperty.TIBTableFieldLinkPropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), Elrevia.Vcl.IBQuery.TIBQuery.__MetaclassType, "SQL", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBQuerySQLProperty.TIBQuerySQLPropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), Elrevia.Vcl.IBCustomDataSet.TIBDataSet.__MetaclassType, "SelectSQL", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBDatasetSQLProperty.TIBDataSetSQLPropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), Elrevia.Vcl.IBSQL.TIBSQL.__MetaclassType, "SQL", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBSQLProperty.TIBSQLPropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.IBCustomDataSet.TIBGeneratorField), Elrevia.Vcl.IBCustomDataSet.TIBDataSet.__MetaclassType, "GeneratorField", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBGeneratorFieldProperty.TIBGeneratorFieldPropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.IBCustomDataSet.TIBGeneratorField), Elrevia.Vcl.IBQuery.TIBQuery.__MetaclassType, "GeneratorField", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBGeneratorFieldProperty.TIBGeneratorFieldPropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBConnectionBroker.TIBConnectionBroker.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBConnectionBrokerEditor.TIBConnectionBrokerEditorCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBDatabaseINI.TIBDatabaseINI.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBDatabaseINIEditor.TIBDatabaseINIEditorCreate);
+            Elrevia.Vcl.Classes.Unit.RegisterClasses(TComponentClassOf.Of(typeof(Elrevia.Vcl.IBCustomDataSet.TIBStringField), typeof(Elrevia.Vcl.IBCustomDataSet.TIBBCDField)));
+            Elrevia.Vcl.Db.Unit.RegisterFields(new Elrevia.Vcl.Db.TField.FieldClass[] { new TFieldClassOf(typeof(Elrevia.Vcl.IBCustomDataSet.TIBStringField)), new TFieldClassOf(typeof(Elrevia.Vcl.IBCustomDataSet.TIBBCDField)) });
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(Elrevia.Vcl.IBDatabase.TIBDatabase)), "DatabaseName", TIBFileNameProperty.TIBFileNamePropertyClass.cv);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(Elrevia.Vcl.IBStoredProc.TIBStoredProc)), "StoredProcName", TIBStoredProcNameProperty.TIBStoredProcNamePropertyClass.cx);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Db.TParams), new TComponentClassOf(typeof(Elrevia.Vcl.IBStoredProc.TIBStoredProc)), "Params", TIBStoredProcParamsProperty.TIBStoredProcParamsPropertyCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(Elrevia.Vcl.IBTable.TIBTable)), "TableName", TIBTableNameProperty.TIBTableNamePropertyClass.cy);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(Elrevia.Vcl.IBTable.TIBTable)), "IndexName", TIBIndexNameProperty.TIBIndexNamePropertyClass.db);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(Elrevia.Vcl.IBTable.TIBTable)), "IndexFieldNames", TIBIndexFieldNamesProperty.TIBIndexFieldNamesPropertyClass.da);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(Elrevia.Vcl.IBTable.TIBTable)), "MasterFields", TIBTableFieldLinkProperty.TIBTableFieldLinkPropertyCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), new TComponentClassOf(typeof(Elrevia.Vcl.IBQuery.TIBQuery)), "SQL", TIBQuerySQLProperty.TIBQuerySQLPropertyCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), new TComponentClassOf(typeof(Elrevia.Vcl.IBCustomDataSet.TIBDataSet)), "SelectSQL", TIBDatasetSQLProperty.TIBDataSetSQLPropertyCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), new TComponentClassOf(typeof(Elrevia.Vcl.IBSQL.TIBSQL)), "SQL", TIBSQLProperty.TIBSQLPropertyCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.IBCustomDataSet.TIBGeneratorField), new TComponentClassOf(typeof(Elrevia.Vcl.IBCustomDataSet.TIBDataSet)), "GeneratorField", TIBGeneratorFieldProperty.TIBGeneratorFieldPropertyCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.IBCustomDataSet.TIBGeneratorField), new TComponentClassOf(typeof(Elrevia.Vcl.IBQuery.TIBQuery)), "GeneratorField", TIBGeneratorFieldProperty.TIBGeneratorFieldPropertyCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBConnectionBroker.TIBConnectionBroker)), TIBConnectionBrokerEditor.TIBConnectionBrokerEditorCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBDatabaseINI.TIBDatabaseINI)), TIBDatabaseINIEditor.TIBDatabaseINIEditorCreate);
             // The same file-name editor serves both the database's DatabaseName and the INI
             // component's FileName property.
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.IBDatabaseINI.TIBDatabaseINI.__MetaclassType, "FileName", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBFileNameProperty.TIBFileNamePropertyCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBDatabase.TIBDatabase.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBDatabaseEditor.TIBDatabaseEditorCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBDatabase.TIBTransaction.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBTransactionEditor.TIBTransactionEditorCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBUpdateSQL.TIBUpdateSQL.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBUpdateSQLEditor.TIBUpdateSQLEditorCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBCustomDataSet.TIBDataSet.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBDataSetEditor.TIBDataSetEditorCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBQuery.TIBQuery.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBQueryEditor.TIBQueryEditorCreate);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBStoredProc.TIBStoredProc.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBStoredProcEditor.TIBStoredProcEditorCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(Elrevia.Vcl.IBDatabaseINI.TIBDatabaseINI)), "FileName", TIBFileNameProperty.TIBFileNamePropertyClass.cv);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBDatabase.TIBDatabase)), TIBDatabaseEditor.TIBDatabaseEditorClass.dc);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBDatabase.TIBTransaction)), TIBTransactionEditor.TIBTransactionEditorClass.dd);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBUpdateSQL.TIBUpdateSQL)), TIBUpdateSQLEditor.TIBUpdateSQLEditorCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBCustomDataSet.TIBDataSet)), TIBDataSetEditor.TIBDataSetEditorCreate);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBQuery.TIBQuery)), TIBQueryEditor.TIBQueryEditorClass.dh);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBStoredProc.TIBStoredProc)), TIBStoredProcEditor.TIBStoredProcEditorClass.di);
             // This depends only on the version check, not on TryIBLoad, so the admin editors can
             // be registered even when the admin components were not put on the palette.
             if (servicesSupported) {
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBServices.TIBConfigService.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBServiceEditor.TIBServiceEditorCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBServices.TIBBackupService.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBServiceEditor.TIBServiceEditorCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBServices.TIBLogService.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBSecurityEditor.TIBSecurityEditorCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBServices.TIBRestoreService.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBSecurityEditor.TIBSecurityEditorCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), Elrevia.Vcl.IBServices.TIBRestoreService.__MetaclassType, "PageSize", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBPageSizeProperty.TIBPageSizePropertyCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), Elrevia.Vcl.IBServices.TIBRestoreService.__MetaclassType, "DataBaseName", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBRestoreFilesProperty.TIBRestoreFilesPropertyCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), Elrevia.Vcl.IBServices.TIBRestoreService.__MetaclassType, "BackupFile", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBRestoreFilesProperty.TIBRestoreFilesPropertyCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), Elrevia.Vcl.IBServices.TIBBackupService.__MetaclassType, "BackupFile", (Elrevia.Vcl.Design.DesignIntf.TBasePropertyEditor.TPropertyEditorClass)TIBRestoreFilesProperty.TIBRestoreFilesPropertyCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBServices.TIBSecurityService.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBSecurityEditor.TIBSecurityEditorCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBServices.TIBServerProperties.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBSecurityEditor.TIBSecurityEditorCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBServices.TIBStatisticalService.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBServiceEditor.TIBServiceEditorCreate);
-                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Vcl.IBServices.TIBValidationService.__MetaclassType, (Elrevia.Vcl.Design.DesignIntf.TBaseComponentEditor.TComponentEditorClass)TIBServiceEditor.TIBServiceEditorCreate);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBConfigService)), TIBServiceEditor.TIBServiceEditorClass.de);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBBackupService)), TIBServiceEditor.TIBServiceEditorClass.de);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBLogService)), TIBSecurityEditor.TIBSecurityEditorClass.df);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBRestoreService)), TIBSecurityEditor.TIBSecurityEditorClass.df);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(int), new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBRestoreService)), "PageSize", TIBPageSizeProperty.TIBPageSizePropertyCreate);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBRestoreService)), "DataBaseName", TIBRestoreFilesProperty.TIBRestoreFilesPropertyCreate);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBRestoreService)), "BackupFile", TIBRestoreFilesProperty.TIBRestoreFilesPropertyCreate);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.Classes.TStrings), new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBBackupService)), "BackupFile", TIBRestoreFilesProperty.TIBRestoreFilesPropertyCreate);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBSecurityService)), TIBSecurityEditor.TIBSecurityEditorClass.df);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBServerProperties)), TIBSecurityEditor.TIBSecurityEditorClass.df);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBStatisticalService)), TIBServiceEditor.TIBServiceEditorClass.de);
+                Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(new TComponentClassOf(typeof(Elrevia.Vcl.IBServices.TIBValidationService)), TIBServiceEditor.TIBServiceEditorClass.de);
             }
         }
 
@@ -212,13 +254,13 @@ object E = __exception is System.Runtime.CompilerServices.RuntimeWrappedExceptio
         string propertyName) {
             System.Reflection.MemberInfo propInfo;
             System.MarshalByRefObject result = null;
-            propInfo = Elrevia.Vcl.TypInfo.Unit.GetPropInfo(Elrevia.Delphi.System.TObjectHelper.ClassInfo(Elrevia.Delphi.System.Unit.ClassType(instance)), propertyName);
+            propInfo = Elrevia.Vcl.TypInfo.Unit.GetPropInfo(Elrevia.Delphi.System.TObjectHelper.ClassInfo(Elrevia.Delphi.System.TObjectHelper.ClassType(instance)), propertyName);
             if ((object)((object)propInfo) != null
-&&  Elrevia.Vcl.TypInfo.TTypeInfoHelper.TypeKind(Elrevia.Vcl.TypInfo.TPropInfoHelper.TypeInfo(
+&&  Elrevia.Vcl.TypInfo.Unit.KindOf(Elrevia.Vcl.TypInfo.TPropInfoHelper.PropType(
 propInfo)
 ) == Elrevia.Vcl.TypInfo.TTypeKind.tkClass
 )
-                result = (System.MarshalByRefObject)(object)Elrevia.Vcl.TypInfo.Unit.GetOrdProp(instance, propInfo);
+                result = (System.MarshalByRefObject)(object)Elrevia.Vcl.TypInfo.Unit.GetObjectProp(instance, propInfo);
             return result;
         }
 

@@ -33,7 +33,7 @@ namespace Elrevia.Vcl.Design.IBRestoreEditor
       /// Unlike the other forms, this creation path also takes a Values list, which goes to the
       /// form constructor as given.
       /// </summary>
-      public override object __n44d8890f883820620ec58307(Component AOwner, TStrings Values)
+      public virtual object __n44d8890f883820620ec58307(Component AOwner, TStrings Values)
       {
         return new TfrmIBRestoreEditor(AOwner, Values);
       }

@@ -4,7 +4,7 @@ using Elrevia.Vcl;
 
 namespace Elrevia.Vcl.Design.IBSqlEdit
 {
-	public class TPopulateThread : Elrevia.Vcl.Classes.TThread
+	public partial class TPopulateThread : Elrevia.Vcl.Classes.TThread
 	{
 		
 		internal TExecuteEvent FExecuteEvent;
@@ -28,7 +28,7 @@ namespace Elrevia.Vcl.Design.IBSqlEdit
 		}
 	}
 	
-	public class TIBSQLEditForm : Elrevia.Vcl.Forms.TForm
+	public partial class TIBSQLEditForm : Elrevia.Vcl.Forms.TForm
 	{
 		public Elrevia.Vcl.StdCtrls.TButton OkButton;
 		public Elrevia.Vcl.StdCtrls.TButton HelpButton;
@@ -243,7 +243,7 @@ namespace Elrevia.Vcl.Design.IBSqlEdit
 				lsNewSQL = @"";
 			// Clamping the index keeps Insert from throwing when SelStart lies past the end of the
 			// text.
-			lsNewSQL = lsNewSQL.Insert(Math.Min(start, lsNewSQL.Length), Value);
+			lsNewSQL = lsNewSQL.Insert(System.Math.Min(start, lsNewSQL.Length), Value);
 			((Elrevia.Vcl.StdCtrls.TCustomEdit) SQLMemo).Text = lsNewSQL;
 			((Elrevia.Vcl.StdCtrls.TCustomEdit) SQLMemo).SelStart = start + Value.Length;
 			SQLMemo.Update();
@@ -349,7 +349,7 @@ namespace Elrevia.Vcl.Design.IBSqlEdit
 		{
 		}
 		
-		public TIBSQLEditForm(System.ComponentModel.Component AOwner, int Dummy = 0, [In] Elrevia.Vcl.Forms.FormCreateOption d = default(Elrevia.Vcl.Forms.FormCreateOption)) : base(AOwner, Dummy, d)
+		public TIBSQLEditForm(System.ComponentModel.Component AOwner, int Dummy = 0, [In] Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d d = default(Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d)) : base(AOwner, Dummy, d)
 		{
 		}
 	}

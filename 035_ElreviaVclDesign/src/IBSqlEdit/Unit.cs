@@ -72,8 +72,8 @@ namespace Elrevia.Vcl.Design.IBSqlEdit
 			TIBSQLEditForm SQLEditForm = new TIBSQLEditForm(null);
 			try
 			{
-				SQLEditForm.FOnGetTableNames = AGetTableNames;
-				SQLEditForm.FOnGetFieldNames = AGetFieldNames;
+				SQLEditForm.FGetTableNames = AGetTableNames;
+				SQLEditForm.FGetFieldNames = AGetFieldNames;
 				SQLEditForm.QuoteChar = AQuoteChar;
 				SQLEditForm.StartTable = AStartTblName;
 				SQLEditForm.NameRequiresQuoteChar = ANeedsQuoteCharFunc;

@@ -1,7 +1,7 @@
 namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
     using Elrevia.Delphi;
 
-    public class TIBUpdateSQLEditForm : Elrevia.Vcl.Forms.TForm {
+    public partial class TIBUpdateSQLEditForm : Elrevia.Vcl.Forms.TForm {
         public Elrevia.Vcl.StdCtrls.TButton OkButton;
         public Elrevia.Vcl.StdCtrls.TButton CancelButton;
         public Elrevia.Vcl.StdCtrls.TButton HelpButton;
@@ -143,8 +143,8 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
         public void FormCloseQuery(object Sender, ref bool CanClose) {
             // Closing with OK while settings changed since the last Generate asks for
             // confirmation; only a Yes answer lets the form close, and No or Cancel keep it open.
-            if (this.ModalResult == Elrevia.Vcl.Controls.TModalResult.mrOk && this.FSettingsChanged) {
-                CanClose = Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.IBXConst.Unit), "Elrevia.Vcl.IBXConst:SSQLNotGenerated"), Elrevia.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbYes | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbNo | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) == (int)Elrevia.Vcl.Controls.TModalResult.mrYes;
+            if (this.ModalResult == Elrevia.Vcl.Controls.Unit.mrOk && this.FSettingsChanged) {
+                CanClose = Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.IBXConst.Unit), "Elrevia.Vcl.IBXConst:SSQLNotGenerated"), Elrevia.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbYes | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbNo | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) == Elrevia.Vcl.Controls.Unit.mrYes;
             }
         }
 
@@ -159,7 +159,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
         }
 
         public void SelectAllClick(object Sender) {
-            Unit.a(((Elrevia.Vcl.StdCtrls.TListBox)this.FieldListPopup.PopupComponent));
+            Unit.PickListSelectAll(((Elrevia.Vcl.StdCtrls.TListBox)this.FieldListPopup.PopupComponent));
         }
 
         public void ClearAllClick(object Sender) {
@@ -236,7 +236,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                     title = Elrevia.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(this.FDataSet.Name, 12, (this.FDataSet.Name == null) ? 0 : this.FDataSet.Name.Length);
                     this.Caption = string.Format("{0}{1}{2}", new object[] { Elrevia.Vcl.Classes.TComponentHelper.get_Name(Elrevia.Vcl.Classes.TComponentHelper.get_Owner(Elrevia.Vcl.Classes.TComponentHelper.get_Owner(this.FDataSet))), Elrevia.Vcl.TypInfo.Unit.DotSep, title });
                 } else {
-                    this.Caption = string.Format("{0}{1}{2} ({3})", new object[] { Elrevia.Vcl.Classes.TComponentHelper.get_Name(Elrevia.Vcl.Classes.TComponentHelper.get_Owner(this.FUpdateSQL)), Elrevia.Vcl.TypInfo.Unit.DotSep, this.FUpdateSQL.Name, title });
+                    this.Caption = string.Format("{0}{1}{2} ({3})", new object[] { Elrevia.Vcl.Classes.TComponentHelper.get_Name(Elrevia.Vcl.Classes.TComponentHelper.get_Owner(this.FUpdateSQL)), Elrevia.Vcl.TypInfo.Unit.DotSep, Elrevia.Vcl.Classes.TComponentHelper.get_Name(this.FUpdateSQL), title });
                 }
                 try {
                     // The loop relies on ukModify, ukInsert and ukDelete being consecutive and
@@ -244,7 +244,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                     // index.
                     for (u = Elrevia.Vcl.Db.TUpdateKind.ukModify; u <= Elrevia.Vcl.Db.TUpdateKind.ukDelete; u++) {
                         this.FSQL[(int)u] = new Elrevia.Vcl.Classes.TStringList();
-                        this.FSQL[(int)u].Assign(this.FUpdateSQL.get_SQL(u));
+                        this.FSQL[(int)u].Assign(this.FUpdateSQL.GetSQL(u));
                     }
                     this.FRefreshSQL = new Elrevia.Vcl.Classes.TStringList();
                     this.FRefreshSQL.Assign(this.FUpdateSQL.RefreshSQL);
@@ -258,7 +258,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                     // dialog returns 1 (OK); on any other result the component keeps its old SQL.
                     if (this.ShowModal() == 1) {
                         for (u = Elrevia.Vcl.Db.TUpdateKind.ukModify; u <= Elrevia.Vcl.Db.TUpdateKind.ukDelete; u++) {
-                            this.FUpdateSQL.set_SQL(u, this.FSQL[(int)u]);
+                            this.FUpdateSQL.GetSQL(u).Assign(this.FSQL[(int)u]);
                         }
                         this.FUpdateSQL.RefreshSQL = this.FRefreshSQL;
                         result = true;
@@ -364,7 +364,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                 try {
                     // The refresh statement selects every column read from the table itself, not
                     // only the selected update fields.
-                    Unit.a(((Elrevia.Vcl.Db.TDataSet)this.TempTable()), this.TempTable().TableName, fieldNames, true);
+                    Unit.OpenDataSet(((Elrevia.Vcl.Db.TDataSet)this.TempTable()), this.TempTable().TableName, fieldNames, true);
                     int i = 0;
                     string separator = ",";
                     frame.TableRef = this.GetTableRef(TableName, frame.QuoteChar);
@@ -414,10 +414,10 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                 this.FDataSet.Database.Connected = true;
             }
             try {
-                Unit.a(this.KeyFieldList, (keyFields));
+                Unit.PickListToStrings(this.KeyFieldList, (keyFields));
                 updateFields = new Elrevia.Vcl.Classes.TStringList();
                 try {
-                    Unit.a(this.UpdateFieldList, (updateFields));
+                    Unit.PickListToStrings(this.UpdateFieldList, (updateFields));
                     string quoteChar = null;
                     string tableName = this.UpdateTableName.Text;
                     if (this.QuoteFields.Checked) {
@@ -450,18 +450,18 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
             checked {
                 if (this.FDataSet != null) {
                     if (this.FNested) {
-                        Unit.a(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), Elrevia.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(this.FDataSet.Name, 12, (this.FDataSet.Name == null) ? 0 : this.FDataSet.Name.Length), this.KeyFieldList.Items, true);
-                        Unit.a(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), Elrevia.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(this.FDataSet.Name, 12, (this.FDataSet.Name == null) ? 0 : this.FDataSet.Name.Length), this.UpdateFieldList.Items, false);
+                        Unit.OpenDataSet(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), Elrevia.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(this.FDataSet.Name, 12, (this.FDataSet.Name == null) ? 0 : this.FDataSet.Name.Length), this.KeyFieldList.Items, true);
+                        Unit.OpenDataSet(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), Elrevia.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(this.FDataSet.Name, 12, (this.FDataSet.Name == null) ? 0 : this.FDataSet.Name.Length), this.UpdateFieldList.Items, false);
                     } else {
-                        Unit.a(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), this.FDataSet.Name, this.KeyFieldList.Items, true);
-                        Unit.a(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), this.FDataSet.Name, this.UpdateFieldList.Items, false);
+                        Unit.OpenDataSet(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), this.FDataSet.Name, this.KeyFieldList.Items, true);
+                        Unit.OpenDataSet(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), this.FDataSet.Name, this.UpdateFieldList.Items, false);
                     }
                 }
             }
         }
 
         internal void GetTableFieldNames() {
-            Unit.a(((Elrevia.Vcl.Db.TDataSet)this.TempTable()), this.TempTable().TableName, this.KeyFieldList.Items, true);
+            Unit.OpenDataSet(((Elrevia.Vcl.Db.TDataSet)this.TempTable()), this.TempTable().TableName, this.KeyFieldList.Items, true);
             // Both lists are filled from the same table columns, so key and update fields offer
             // the same choices.
             this.UpdateFieldList.Items.Assign(this.KeyFieldList.Items);
@@ -475,7 +475,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                 // If that name is among the known tables, the field selections come from that SQL;
                 // otherwise the defaults are loaded and the name is added to the list.
                 if (this.FSQL[0].Count > 0) {
-                    Unit.a(this.FSQL[0].Text, ref frame.UpdTabName, null, null);
+                    Unit.GetSQLTableFields(this.FSQL[0].Text, ref frame.UpdTabName, null, null);
                     if (this.UpdateTableName.Items.Count > 0 && this.UpdateTableName.Items.IndexOf(frame.UpdTabName) > -1) {
                         this.UpdateTableName.Text = frame.UpdTabName;
                         SelectFieldsFromSQL(ref frame, this);
@@ -494,10 +494,10 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
             this.UpdateTableName.Items.Clear();
             if (this.FDataSet != null) {
                 if (this.FDataSet is Elrevia.Vcl.IBQuery.TIBQuery) {
-                    Unit.a(((this.FDataSet as Elrevia.Vcl.IBQuery.TIBQuery).SQL.Text), (this.UpdateTableName.Items));
+                    Unit.GetSQLTableName(((this.FDataSet as Elrevia.Vcl.IBQuery.TIBQuery).SQL.Text), (this.UpdateTableName.Items));
                 } else {
                     if (this.FDataSet is Elrevia.Vcl.IBCustomDataSet.TIBDataSet) {
-                        Unit.a(((this.FDataSet as Elrevia.Vcl.IBCustomDataSet.TIBDataSet).SelectSQL.Text), (this.UpdateTableName.Items));
+                        Unit.GetSQLTableName(((this.FDataSet as Elrevia.Vcl.IBCustomDataSet.TIBDataSet).SelectSQL.Text), (this.UpdateTableName.Items));
                     } else {
                         if (this.FDataSet is Elrevia.Vcl.IBTable.TIBTable && Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747((this.FDataSet as Elrevia.Vcl.IBTable.TIBTable).TableName, "") != 0) {
                             this.UpdateTableName.Items.Add((this.FDataSet as Elrevia.Vcl.IBTable.TIBTable).TableName);
@@ -531,10 +531,10 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                     int i = 0;
                     string fieldName = null;
                     string fields = null;
-                    Elrevia.Vcl.IBTable.TIBTable table = this.TempTable();
-                    // The index definitions are refreshed before they are read, so the primary key
-                    // reflects the table named right now.
-                    table.IndexDefs.Update();
+                    // The index definitions are read anew, so the primary key reflects the table
+                    // named right now; a table with no index definitions has no primary key to offer.
+                    Elrevia.Vcl.Db.TIndexDefs indexDefs = Elrevia.Vcl.Design.IBDBReg.Unit.GetIndexDefs(this.TempTable());
+                    if (indexDefs == null) return;
                     i = 0;
                     last = this.KeyFieldList.Items.Count - 1;
                     if (i <= last) {
@@ -547,14 +547,14 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                         } while (true);
                     }
                     i = 0;
-                    last = table.IndexDefs.Count - 1;
+                    last = indexDefs.Count - 1;
                     if (i <= last) {
                         do {
-                            if ((table.IndexDefs.get_Items(i).Options & Elrevia.Vcl.Db.TIndexOptions.ixPrimary) != 0) {
+                            if ((indexDefs.get_Items(i).Options & Elrevia.Vcl.Db.TIndexOptions.ixPrimary) != 0) {
                                 // A ";" is appended so that every name, the last one included,
                                 // ends in a separator. For "A;B", the loop takes "A" and then "B",
                                 // and stops once the string is empty.
-                                fields = table.IndexDefs.get_Items(i).Fields + ";";
+                                fields = indexDefs.get_Items(i).Fields + ";";
                                 while (((fields == null) ? 0 : fields.Length) > 0) {
                                     pos = Elrevia.Delphi.System.Unit.Pos(";", fields);
                                     if (pos < 1) {
@@ -583,15 +583,15 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
 
         internal void SetDefaultSelections() {
             if (this.FDatasetDefaults || this.FDataSet == null) {
-                Unit.a(this.UpdateFieldList);
-                Unit.a(this.KeyFieldList);
+                Unit.PickListSelectAll(this.UpdateFieldList);
+                Unit.PickListSelectAll(this.KeyFieldList);
             } else {
                 if (this.FDataSet.FieldDefs.Count > 0) {
                     Elrevia.Vcl.Classes.TStringList fieldNames = new Elrevia.Vcl.Classes.TStringList();
                     try {
-                        Unit.a(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), "", (fieldNames), true);
-                        Unit.b(this.KeyFieldList, (fieldNames));
-                        Unit.b(this.UpdateFieldList, (fieldNames));
+                        Unit.OpenDataSet(((Elrevia.Vcl.Db.TDataSet)this.FDataSet), "", (fieldNames), true);
+                        Unit.StringsToPickList(this.KeyFieldList, (fieldNames));
+                        Unit.StringsToPickList(this.UpdateFieldList, (fieldNames));
                     } finally {
                         fieldNames.Free();
                     }
@@ -714,15 +714,15 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
             try {
                 Elrevia.Vcl.Classes.TStrings keyFields = new Elrevia.Vcl.Classes.TStringList();
                 try {
-                    Unit.a(Form.FSQL[0].Text, ref Frame.UpdTabName, (updateFields), (keyFields));
+                    Unit.GetSQLTableFields(Form.FSQL[0].Text, ref Frame.UpdTabName, (updateFields), (keyFields));
                     Form.GetDataSetFieldNames();
                     // When none of the fields parsed from the SQL can be matched in a list, the
                     // code falls back to the default selection for that list.
-                    if (Unit.b(Form.UpdateFieldList, (updateFields)) < 1) {
-                        Unit.a(Form.UpdateFieldList);
+                    if (Unit.StringsToPickList(Form.UpdateFieldList, (updateFields)) < 1) {
+                        Unit.PickListSelectAll(Form.UpdateFieldList);
                     }
-                    if (Unit.b(Form.KeyFieldList, (keyFields)) < 1) {
-                        Unit.a(Form.KeyFieldList);
+                    if (Unit.StringsToPickList(Form.KeyFieldList, (keyFields)) < 1) {
+                        Unit.PickListSelectAll(Form.KeyFieldList);
                     }
                     return;
                 } finally {

@@ -74,7 +74,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor
   {
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public partial class TSQLParserClass : Elrevia.Delphi.System.__na21253d601aa31a4612b438b
+    public partial class TSQLParserClass : Elrevia.Delphi.System.ClassReference
     {
       /// <summary>
       /// Class reference for TSQLParser; no FClassParent is set here, unlike the form class

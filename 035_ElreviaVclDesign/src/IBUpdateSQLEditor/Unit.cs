@@ -64,7 +64,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor
 		}
 
 		/// <summary>
-		/// Edits an existing update-SQL component directly; FTableSelected is false because no
+		/// Edits an existing update-SQL component directly; FNested is false because no
 		/// table has been picked yet.
 		/// </summary>
 		public static bool EditIBUpdateSQL(TIBUpdateSQL AUpdateSQL)
@@ -73,9 +73,9 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor
 			TIBUpdateSQLEditForm UpdateSQLEditForm = new TIBUpdateSQLEditForm(Elrevia.Vcl.Forms.Unit.Application);
 			try
 			{
-				UpdateSQLEditForm.FTableSelected = false;
+				UpdateSQLEditForm.FNested = false;
 				UpdateSQLEditForm.FUpdateSQL = AUpdateSQL;
-				Result = UpdateSQLEditForm.EditUpdate();
+				Result = UpdateSQLEditForm.Edit();
 			}
 			finally
 			{
@@ -112,9 +112,9 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor
 				UpdateSQLEditForm = new TIBUpdateSQLEditForm(Elrevia.Vcl.Forms.Unit.Application);
 				try
 				{
-					UpdateSQLEditForm.FTableSelected = true;
+					UpdateSQLEditForm.FNested = true;
 					UpdateSQLEditForm.FUpdateSQL = UpdateSQL;
-					Result = UpdateSQLEditForm.EditUpdate();
+					Result = UpdateSQLEditForm.Edit();
 				}
 				finally
 				{
@@ -239,7 +239,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor
 			catch (Exception)
 			{
 				if (!string.IsNullOrEmpty(ADatasetName))
-					Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.SysUtils.Unit.Format(Elrevia.Vcl.IBXConst.Unit.SSQLDataSetOpen, new object[] {ADatasetName}), TMsgDlgType.mtError, TMsgDlgButtons.mbOK, 
+					Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.SysUtils.Unit.Format(Elrevia.Delphi.System.Unit.LoadResString(typeof(Elrevia.Vcl.IBXConst.Unit), "Elrevia.Vcl.IBXConst:SSQLDataSetOpen"), new object[] {ADatasetName}), TMsgDlgType.mtError, TMsgDlgButtons.mbOK, 
 						0);
 			}
 		}
