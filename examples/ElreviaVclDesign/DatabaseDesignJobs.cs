@@ -23,7 +23,8 @@ namespace Elrevia.Vcl.Design.Example
 			switch (args[0])
 			{
 				case "ib": return Interbase(args[1]);
-				default: Console.WriteLine("jobs: ib <database file>"); return 2;
+				case "bde": return Bde(args[1]);
+				default: Console.WriteLine("jobs: ib <database file> | bde <database file>"); return 2;
 			}
 		}
 
@@ -162,6 +163,92 @@ namespace Elrevia.Vcl.Design.Example
 
 			Console.WriteLine("  designer modified " + designer.ModifiedCount + " times");
 			database.Close();
+			return 0;
+		}
+
+		/// <summary>Puts the database file behind an alias of the default session with two tables and a procedure, then works 013's editors on it.</summary>
+		static int Bde(string file)
+		{
+			Console.WriteLine("Register 013 (BDE design)");
+			Elrevia.Vcl.Design.BdeRtlReg.Unit.Register();
+			Palette();
+
+			if (File.Exists(file)) File.Delete(file);
+			var aliasParams = new TStringList();
+			aliasParams.Add("DATABASE NAME=" + file);
+			DBTables.Unit.Session.AddAlias("SHOP", "SQLITE", aliasParams);
+			var module = Named(new TDataModule(null), "BdeModule");
+			var database = Named(new DBTables.TDatabase(module), "Database1");
+			database.DatabaseName = "ShopDB";
+			database.AliasName = "SHOP";
+			database.LoginPrompt = false;
+			database.Open();
+			foreach (string sql in new[] {
+				"CREATE TABLE ITEMS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE)",
+				"CREATE TABLE CUSTOMERS (CUST_NO INTEGER, CITY VARCHAR(30))",
+				"INSERT INTO SYS_PROCEDURES VALUES ('ITEM_COUNT', 'SELECT COUNT(*) FROM ITEMS')",
+				"INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('ITEM_COUNT', 'N', 1, 'OUT', 'INTEGER')" })
+				database.Execute(sql, null, false, IntPtr.Zero);
+			var designer = new TFormDesigner(module);
+
+			Console.WriteLine("Name editors");
+			var table = Named(new DBTables.TTable(module), "Table1");
+			table.DatabaseName = "ShopDB";
+			var proc = Named(new DBTables.TStoredProc(module), "Proc1");
+			proc.DatabaseName = "ShopDB";
+			Console.WriteLine("  Database1.AliasName: " + Values(designer.GetPropertyEditor("AliasName", database)));
+			Console.WriteLine("  Database1.DriverName: " + Values(designer.GetPropertyEditor("DriverName", database)));
+			Console.WriteLine("  Database1.SessionName: " + Values(designer.GetPropertyEditor("SessionName", database)));
+			Console.WriteLine("  Table1.DatabaseName: " + Values(designer.GetPropertyEditor("DatabaseName", table)));
+			Console.WriteLine("  Table1.TableName: " + Values(designer.GetPropertyEditor("TableName", table)));
+			Console.WriteLine("  Proc1.StoredProcName: " + Values(designer.GetPropertyEditor("StoredProcName", proc)));
+
+			Console.WriteLine("Update SQL editor");
+			var query = Named(new DBTables.TQuery(module), "Query1");
+			query.DatabaseName = "ShopDB";
+			query.SQL.Text = "select ID, NAME, PRICE from ITEMS";
+			var update = Named(new DBTables.TUpdateSQL(module), "Update1");
+			query.UpdateObject = update;
+			TComponentEditor editor = designer.GetComponentEditor(update);
+			Verbs(editor, update);
+			Modal<Updsqled.TUpdateSQLEditForm>(form =>
+			{
+				form.GetTableFieldsButtonClick(null);
+				form.PrimaryKeyButtonClick(null);
+				form.UpdateFieldList.set_Selected(0, false);
+				form.GenerateButtonClick(null);
+				Press(form.OkButton);
+			});
+			editor.ExecuteVerb(0);
+			Console.WriteLine("  ModifySQL: " + Lines(update.ModifySQL));
+			Console.WriteLine("  InsertSQL: " + Lines(update.InsertSQL));
+			Console.WriteLine("  DeleteSQL: " + Lines(update.DeleteSQL));
+
+			Console.WriteLine("Query editor");
+			editor = designer.GetComponentEditor(query);
+			Verbs(editor, query);
+			editor.ExecuteVerb(editor.GetVerbCount() - 1);
+			Console.WriteLine("  query builder (SQLB.DLL) loaded: " + GqeDelph.Unit.GQELoaded() + "; Query1.SQL: " + Lines(query.SQL));
+
+			Console.WriteLine("UpdateObject property");
+			TPropertyEditor updateObject = designer.GetPropertyEditor("UpdateObject", query);
+			try { updateObject.SetValue("Database1"); }
+			catch (EDesignPropertyError e) { Console.WriteLine("  Query1.UpdateObject := Database1 refused: " + e.Message); }
+
+			Console.WriteLine("Database editor");
+			editor = designer.GetComponentEditor(database);
+			Verbs(editor, database);
+			Modal<DbEdit.TDBEditForm>(form =>
+			{
+				form.AliasNameDropDown(null);
+				Console.WriteLine("  aliases offered: " + Lines(form.AliasName.Items));
+				form.DefaultsButtonClick(null);
+				form.KeepConnection.Checked = false;
+				form.OkButtonClick(null);
+			});
+			editor.ExecuteVerb(0);
+			Console.WriteLine("  Database1 connected: " + database.Connected + ", keeps connection: " + database.KeepConnection + ", params: " + Lines(database.Params));
+			Console.WriteLine("  designer modified " + designer.ModifiedCount + " times");
 			return 0;
 		}
 	}

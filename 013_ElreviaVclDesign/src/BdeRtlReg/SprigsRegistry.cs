@@ -49,37 +49,37 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
         {
             // Grouping with TControl keeps these non-visual classes apart from visual controls in
             // the designer's class filtering.
-            Classes.GroupDescendentsWith(typeof(TBDEDataSet), typeof(TControl));
-            Classes.GroupDescendentsWith(typeof(TDatabase), typeof(TControl));
-            Classes.GroupDescendentsWith(typeof(TSession), typeof(TControl));
-            Classes.GroupDescendentsWith(typeof(TBatchMove), typeof(TControl));
-            Classes.GroupDescendentsWith(typeof(TUpdateSQL), typeof(TControl));
-            Classes.RegisterComponents(DsgnDBCsr.srBDE, new TClass[] { typeof(TTable), typeof(TQuery), typeof(TDatabase), typeof(TSession), typeof(TBatchMove) });
-            DsgnIntf.RegisterPropertyEditor(typeof(TStrings), typeof(TDatabase), "Params", typeof(TValueListProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(string), typeof(TDatabase), "AliasName", typeof(TAliasNameProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(string), typeof(TDatabase), "DriverName", typeof(TDriverNameProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(string), typeof(TDatabase), "SessionName", typeof(TSessionNameProperty));
+            Classes.GroupDescendentsWith(new TComponentClassOf(typeof(TBDEDataSet)), new TComponentClassOf(typeof(TControl)));
+            Classes.GroupDescendentsWith(new TComponentClassOf(typeof(TDatabase)), new TComponentClassOf(typeof(TControl)));
+            Classes.GroupDescendentsWith(new TComponentClassOf(typeof(TSession)), new TComponentClassOf(typeof(TControl)));
+            Classes.GroupDescendentsWith(new TComponentClassOf(typeof(TBatchMove)), new TComponentClassOf(typeof(TControl)));
+            Classes.GroupDescendentsWith(new TComponentClassOf(typeof(TUpdateSQL)), new TComponentClassOf(typeof(TControl)));
+            Classes.RegisterComponents(DsgnDBCsr.srBDE, TComponentClassOf.Of(typeof(TTable), typeof(TQuery), typeof(TDatabase), typeof(TSession), typeof(TBatchMove)));
+            DsgnIntf.RegisterPropertyEditor(typeof(TStrings), new TComponentClassOf(typeof(TDatabase)), "Params", TValueListProperty.ValueListPropertyClassRef.ClassValue);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TDatabase)), "AliasName", TAliasNameProperty.MetaTAliasNameProperty.co);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TDatabase)), "DriverName", TDriverNameProperty.MetaTDriverNameProperty.cp);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TDatabase)), "SessionName", TSessionNameProperty.MetaTSessionNameProperty.cq);
             // The TDatabase registration above does not cover data sets, so TDBDataSet needs its
             // own SessionName editor.
-            DsgnIntf.RegisterPropertyEditor(typeof(string), typeof(TDBDataSet), "SessionName", typeof(TSessionNameProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(string), typeof(TDBDataSet), "DatabaseName", typeof(TDatabaseNameProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(TDataSetUpdateObject), typeof(TDataSet), "UpdateObject", typeof(TComponentProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(TFileName), typeof(TTable), "TableName", typeof(TTableNameProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(string), typeof(TTable), "IndexName", typeof(TIndexNameProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(string), typeof(TTable), "IndexFieldNames", typeof(TIndexFieldNamesProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(string), typeof(TTable), "MasterFields", typeof(TTableFieldLinkProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(string), typeof(TStoredProc), "StoredProcName", typeof(TProcedureNameProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(TParams), typeof(TQuery), "Params", typeof(TQueryParamsProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(TParams), typeof(TStoredProc), "Params", typeof(TStoredProcParamsProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(TStrings), typeof(TTable), "IndexFiles", typeof(TIndexFilesProperty));
-            DsgnIntf.RegisterPropertyEditor(typeof(TCheckConstraints), typeof(TDBDataSet), "Constraints", typeof(TCheckConstraintsProperty));
-            DsgnIntf.RegisterComponentEditor(typeof(TDBDataSet), typeof(TDBDataSetEditor));
-            DsgnIntf.RegisterComponentEditor(typeof(TTable), typeof(TTableEditor));
-            DsgnIntf.RegisterComponentEditor(typeof(TDatabase), typeof(TDatabaseEditor));
-            DsgnIntf.RegisterComponentEditor(typeof(TBatchMove), typeof(TBatchMoveEditor));
-            DsgnIntf.RegisterComponentEditor(typeof(TQuery), typeof(TQueryEditor));
-            DsgnIntf.RegisterComponentEditor(typeof(TStoredProc), typeof(TStoredProcEditor));
-            DsgnIntf.RegisterComponentEditor(typeof(TUpdateSQL), typeof(TUpdateSQLEditor));
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TDBDataSet)), "SessionName", TSessionNameProperty.MetaTSessionNameProperty.cq);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TDBDataSet)), "DatabaseName", TDatabaseNameProperty.MetaTDatabaseNameProperty.cr);
+            DsgnIntf.RegisterPropertyEditor(typeof(TDataSetUpdateObject), new TComponentClassOf(typeof(TDataSet)), "UpdateObject", TComponentProperty.ComponentPropertyClassRef.ClassValue);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "TableName", TTableNameProperty.MetaTTableNameProperty.cs);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "IndexName", TIndexNameProperty.IndexNamePropertyFactory.ClassValue);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "IndexFieldNames", TIndexFieldNamesProperty.IndexFieldNamesPropertyFactory.ClassValue);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "MasterFields", TTableFieldLinkProperty.MetaTTableFieldLinkProperty.cg);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TStoredProc)), "StoredProcName", TProcedureNameProperty.MetaTProcedureNameProperty.ct);
+            DsgnIntf.RegisterPropertyEditor(typeof(TParams), new TComponentClassOf(typeof(TQuery)), "Params", TQueryParamsProperty.MetaTQueryParamsProperty.cu);
+            DsgnIntf.RegisterPropertyEditor(typeof(TParams), new TComponentClassOf(typeof(TStoredProc)), "Params", TStoredProcParamsProperty.MetaTStoredProcParamsProperty.cv);
+            DsgnIntf.RegisterPropertyEditor(typeof(TStrings), new TComponentClassOf(typeof(TTable)), "IndexFiles", TIndexFilesProperty.MetaTIndexFilesProperty.cw);
+            DsgnIntf.RegisterPropertyEditor(typeof(TCheckConstraints), new TComponentClassOf(typeof(TDBDataSet)), "Constraints", TCheckConstraintsProperty.CheckConstraintsPropertyClassRef.ClassValue);
+            DsgnIntf.RegisterComponentEditor(new TComponentClassOf(typeof(TDBDataSet)), TDBDataSetEditor.MetaTDBDataSetEditor.cx);
+            DsgnIntf.RegisterComponentEditor(new TComponentClassOf(typeof(TTable)), TTableEditor.MetaTTableEditor.cz);
+            DsgnIntf.RegisterComponentEditor(new TComponentClassOf(typeof(TDatabase)), TDatabaseEditor.MetaTDatabaseEditor.da);
+            DsgnIntf.RegisterComponentEditor(new TComponentClassOf(typeof(TBatchMove)), TBatchMoveEditor.MetaTBatchMoveEditor.db);
+            DsgnIntf.RegisterComponentEditor(new TComponentClassOf(typeof(TQuery)), TQueryEditor.MetaTQueryEditor.dc);
+            DsgnIntf.RegisterComponentEditor(new TComponentClassOf(typeof(TStoredProc)), TStoredProcEditor.MetaTStoredProcEditor.dd);
+            DsgnIntf.RegisterComponentEditor(new TComponentClassOf(typeof(TUpdateSQL)), TUpdateSQLEditor.MetaTUpdateSQLEditor.de);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
         internal static string ConvertDefaultSessionAbbreviation(string S)
         {
             string Result = S;
-            if (string.IsNullOrEmpty(Result) || SysUtils.AnsiSameText(Result, DBTables.Session.SessionName))
+            if (string.IsNullOrEmpty(Result) || SysUtils.SameText(Result, DBTables.Session.get_SessionName()))
                 Result = cDefaultSessionSprigName;
             return Result;
         }

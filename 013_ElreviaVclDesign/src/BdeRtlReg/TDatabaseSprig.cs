@@ -8,7 +8,7 @@ using Elrevia.Vcl.Design.TreeIntf;
 using Elrevia.Vcl.SysUtils;
 
 namespace Elrevia.Vcl.Design.BdeRtlReg {
-public class TDatabaseSprig : TComponentSprig
+public partial class TDatabaseSprig : TComponentSprig
 {
 	public override string Name()
 	{
@@ -42,13 +42,13 @@ public class TDatabaseSprig : TComponentSprig
 	{
 		TSprig Session = null;
 		TDatabase D = (base.Item as TDatabase);
-		string SName = Unit.a(D.SessionName);
+		string SName = Unit.ConvertDefaultSessionAbbreviation(D.SessionName);
 		Session = base.Root.Find(SName, false);
 		if (Session == null && SName == "<DefaultSession>")
 			Session = base.Root.Add(new TDefaultSessionSprig((System.MarshalByRefObject)(null)));
 		if (Session == null)
 		{
-			Session = base.Root.Find(Unit.c(D.SessionName), false);
+			Session = base.Root.Find(Unit.ConvertToImpliedSessionSprig(D.SessionName), false);
 			if (Session == null)
 			{
 				Session = base.Root.Add(new TImpliedSessionSprig((System.MarshalByRefObject)(null)));
@@ -65,12 +65,12 @@ public class TDatabaseSprig : TComponentSprig
 		bool Changed;
 		if ((object)AItem is TSessionSprig)
 		{
-			Changed = !Elrevia.Vcl.SysUtils.Unit.AnsiSameText(((AItem.Item as TSession)).SessionName, ((base.Item as TDatabase)).SessionName);
-			if (Changed) ((base.Item as TDatabase)).SessionName = ((AItem.Item as TSession)).SessionName;
+			Changed = !Elrevia.Vcl.SysUtils.Unit.SameText(((AItem.Item as TSession)).get_SessionName(), ((base.Item as TDatabase)).SessionName);
+			if (Changed) ((base.Item as TDatabase)).SessionName = ((AItem.Item as TSession)).get_SessionName();
 		}
 		else if ((object)AItem is TImpliedSessionSprig)
 		{
-			Changed = !Elrevia.Vcl.SysUtils.Unit.AnsiSameText((AItem as TImpliedSessionSprig).sessionName, ((base.Item as TDatabase)).SessionName);
+			Changed = !Elrevia.Vcl.SysUtils.Unit.SameText((AItem as TImpliedSessionSprig).sessionName, ((base.Item as TDatabase)).SessionName);
 			if (Changed) ((base.Item as TDatabase)).SessionName = (AItem as TImpliedSessionSprig).sessionName;
 		}
 		else if ((object)AItem is TDefaultSessionSprig)
@@ -78,7 +78,7 @@ public class TDatabaseSprig : TComponentSprig
 			string SessionName = ((base.Item as TDatabase)).SessionName;
 			// Dropping on the default session counts as a change unless the name is already empty
 			// and equal to the default session's name; the name is then cleared.
-			Changed = !(Elrevia.Vcl.SysUtils.Unit.AnsiSameText(SessionName, Elrevia.Vcl.DBTables.Unit.Session.SessionName) && (SessionName == null || SessionName.Length == 0));
+			Changed = !(Elrevia.Vcl.SysUtils.Unit.SameText(SessionName, Elrevia.Vcl.DBTables.Unit.Session.get_SessionName()) && (SessionName == null || SessionName.Length == 0));
 			if (Changed) ((base.Item as TDatabase)).SessionName = "";
 		}
 		else
@@ -91,7 +91,7 @@ public class TDatabaseSprig : TComponentSprig
 	public override bool DragOverTo(TSprig AItem)
 	{
 		// Sessions without a name cannot accept a database.
-		return ((AItem is TSessionSprig) && ((AItem.Item as TSession)).SessionName != null && ((AItem.Item as TSession)).SessionName.Length != 0) || (AItem is TImpliedSessionSprig) || (AItem is TDefaultSessionSprig);
+		return ((AItem is TSessionSprig) && ((AItem.Item as TSession)).get_SessionName() != null && ((AItem.Item as TSession)).get_SessionName().Length != 0) || (AItem is TImpliedSessionSprig) || (AItem is TDefaultSessionSprig);
 	}
 	
 	public TDatabaseSprig(System.MarshalByRefObject AItem) : base(AItem)

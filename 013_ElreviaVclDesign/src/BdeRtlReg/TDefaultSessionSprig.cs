@@ -10,7 +10,7 @@ namespace Elrevia.Vcl.Design.BdeRtlReg {
 /// <summary>
 /// Tree node standing for the global default session, which has no component on the form.
 /// </summary>
-public class TDefaultSessionSprig : TTransientSprig
+public partial class TDefaultSessionSprig : TTransientSprig
 {
 	public override string UniqueName()
 	{
@@ -20,12 +20,12 @@ public class TDefaultSessionSprig : TTransientSprig
 	public override string Caption()
 	{
 		// Substring(1) drops the first character of the session's type name for the caption.
-		return base.CaptionFor(Elrevia.Vcl.DBTables.Unit.Session.SessionName, Elrevia.Vcl.DBTables.Unit.Session.GetType().Name.Substring(1), "");
+		return base.CaptionFor(Elrevia.Vcl.DBTables.Unit.Session.get_SessionName(), Elrevia.Vcl.DBTables.Unit.Session.GetType().Name.Substring(1), "");
 	}
 	
-	public override Elrevia.Delphi.System.__na21253d601aa31a4612b438b ItemClass()
+	public override Elrevia.Delphi.System.ClassReference ItemClass()
 	{
-		return TSession.__n695f556ac32560d2fbf66897.__nb235c1e93c71e7796b98d39c;
+		return TSession.SessionClass.Instance;
 	}
 	
 	public TDefaultSessionSprig(System.MarshalByRefObject AItem) : base(AItem)

@@ -10,14 +10,14 @@ namespace Elrevia.Vcl.Design.BdeRtlReg {
 /// <summary>
 /// Tree node for a session name used by databases but with no session component on the form.
 /// </summary>
-public class TImpliedSessionSprig : TTransientSprig
+public partial class TImpliedSessionSprig : TTransientSprig
 {
 	internal string sessionName;
 	
 	public override string UniqueName()
 	{
 		// Keyed by sessionName so databases naming the same session find the same node.
-		return Unit.c(this.sessionName);
+		return Unit.ConvertToImpliedSessionSprig(this.sessionName);
 	}
 	
 	public override string Caption()
@@ -25,9 +25,9 @@ public class TImpliedSessionSprig : TTransientSprig
 		return base.CaptionFor(this.sessionName, "Implied Session", "");
 	}
 	
-	public override Elrevia.Delphi.System.__na21253d601aa31a4612b438b ItemClass()
+	public override Elrevia.Delphi.System.ClassReference ItemClass()
 	{
-		return TSession.__n695f556ac32560d2fbf66897.__nb235c1e93c71e7796b98d39c;
+		return TSession.SessionClass.Instance;
 	}
 	
 	public TImpliedSessionSprig(System.MarshalByRefObject AItem) : base(AItem)

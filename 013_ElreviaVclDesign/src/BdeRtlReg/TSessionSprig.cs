@@ -7,11 +7,11 @@ using Elrevia.Vcl.DBTables;
 using Elrevia.Vcl.Design.TreeIntf;
 
 namespace Elrevia.Vcl.Design.BdeRtlReg {
-public class TSessionSprig : TComponentSprig
+public partial class TSessionSprig : TComponentSprig
 {
 	public override string Name()
 	{
-		return ((base.Item as TSession)).SessionName;
+		return ((base.Item as TSession)).get_SessionName();
 	}
 	
 	public override string Caption()
@@ -24,7 +24,7 @@ public class TSessionSprig : TComponentSprig
 	/// </summary>
 	public override bool AnyProblems()
 	{
-		string SessionName = ((base.Item as TSession)).SessionName;
+		string SessionName = ((base.Item as TSession)).get_SessionName();
 		return SessionName == null || SessionName.Length == 0;
 	}
 	

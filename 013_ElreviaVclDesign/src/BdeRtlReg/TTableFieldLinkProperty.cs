@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.Design.BdeRtlReg {
 /// Edits master-detail links through a private copy of the table so the designer's table is opened
 /// or changed only when the edit is accepted.
 /// </summary>
-public class TTableFieldLinkProperty : TFieldLinkProperty
+public partial class TTableFieldLinkProperty : TFieldLinkProperty
 {
 	internal TTable table;
 	
@@ -27,7 +27,7 @@ public class TTableFieldLinkProperty : TFieldLinkProperty
 		int Count = this.table.IndexFieldCount;
 		for (int i = 0; i < Count; i++)
 		{
-			List.Add(this.table.get_IndexFields(i).FieldName);
+			List.Add(this.table[i].FieldName);
 		}
 		
 	}

@@ -10,14 +10,14 @@ namespace Elrevia.Vcl.Design.CnColEdt
     /// <summary>
     /// Collection editor used for check constraints; it adds nothing to TCollectionEditor.
     /// </summary>
-    public class TConstraintEditor : Elrevia.Vcl.Design.ColnEdit.TCollectionEditor
+    public partial class TConstraintEditor : Elrevia.Vcl.Design.ColnEdit.TCollectionEditor
     {
     }
 
     /// <summary>
     /// Registered for the Constraints property of TDBDataSet.
     /// </summary>
-    public class TCheckConstraintsProperty : Elrevia.Vcl.Design.ColnEdit.TCollectionProperty
+    public partial class TCheckConstraintsProperty : Elrevia.Vcl.Design.ColnEdit.TCollectionProperty
     {
     }
 }

@@ -87,16 +87,16 @@ namespace Elrevia.Vcl.Design.DRIntf
             string Result = TableName;
             if (((Database != null) && (Database.Handle != IntPtr.Zero)) && (Elrevia.Delphi.System.Unit.Pos(".", TableName) == 0))
             {
-                prop = 0;
+                prop = LongBool.False;
                 // If the property query fails, prop is reset so that a failed call counts the same
                 // as "no schema", and the name stays unqualified.
                 if (Elrevia.Vcl.BDE.Unit.DbiGetProp(Database.Handle, 0x4080009, out prop, 4, out PropLen) != 0)
                 {
-                    prop = 0;
+                    prop = LongBool.False;
                 }
                 // The schema name is read only when the first property says schemas apply. If this
                 // second read fails, the name stays unqualified.
-                if ((prop != 0) && (Elrevia.Vcl.BDE.Unit.DbiGetProp(Database.Handle, 0x4080008, nativeBuf, (ushort) sizeof(IntPtr), out PropLen) == 0))
+                if (prop && (Elrevia.Vcl.BDE.Unit.DbiGetProp(Database.Handle, 0x4080008, nativeBuf, (ushort) sizeof(IntPtr), out PropLen) == 0))
                 {
                     // The server returns the schema in the database's native character set, so it
                     // is converted to ANSI before it is joined to the name.

@@ -13,7 +13,7 @@ using Elrevia.Vcl.StdCtrls;
 using Elrevia.Vcl.TypInfo;
 
 namespace Elrevia.Vcl.Design.DbEdit {
-public class TDBEditForm : TForm
+public partial class TDBEditForm : TForm
 {
 	public TGroupBox GroupBox1;
 
@@ -113,7 +113,7 @@ public class TDBEditForm : TForm
 	/// </summary>
 	public void OkButtonClick(object Sender)
 	{
-		this.ModalResult = (TModalResult)Elrevia.Vcl.Controls.Unit.mrNone;
+		this.ModalResult = Elrevia.Vcl.Controls.Unit.mrNone;
 		try
 		{
 			this.database.ValidateName(this.DatabaseName.Text);
@@ -128,12 +128,12 @@ public class TDBEditForm : TForm
 		// first.
 		if (this.database.Connected)
 		{
-			if (Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.BDEConst.Unit), "Elrevia.Vcl.BDEConst:SDisconnectDatabase"), TMsgDlgType.mtConfirmation, TMsgDlgButtons.mbOKCancel, 0) != Elrevia.Vcl.Controls.Unit.mrOk)
+			if (Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.BDEConst.Unit), "Elrevia.Vcl.BDEConst:SDisconnectDatabase"), TMsgDlgType.mtConfirmation, TMsgDlgButtons.mbOK | TMsgDlgButtons.mbCancel, 0) != Elrevia.Vcl.Controls.Unit.mrOk)
 				return;
 			this.database.Close();
 		}
 		
-		this.ModalResult = (TModalResult)Elrevia.Vcl.Controls.Unit.mrOk;
+		this.ModalResult = Elrevia.Vcl.Controls.Unit.mrOk;
 	}
 	
 	public void FormCreate(object Sender)

@@ -62,8 +62,8 @@ namespace Elrevia.Vcl.Design.DbEdit
             {
                 // The database has to be assigned before Execute, since the dialog works on that
                 // instance.
-                fd.FDatabase = ADatabase;
-                return fd.Execute();
+                fd.database = ADatabase;
+                return fd.EditDatabase();
             }
             finally
             {

@@ -7,7 +7,7 @@ namespace Elrevia.Vcl.Design.DrTable
     /// <summary>
     /// Data set class derived from TBDEDataSet with no members of its own.
     /// </summary>
-    public class TQueryDescription : TBDEDataSet
+    public partial class TQueryDescription : TBDEDataSet
     {
     }
 }

@@ -12,7 +12,7 @@ using Elrevia.Vcl.StdCtrls;
 using System.ComponentModel;
 
 namespace Elrevia.Vcl.Design.IxEdit {
-public class TIndexFiles : TForm
+public partial class TIndexFiles : TForm
 {
 	public TGroupBox GroupBox1;
 

@@ -72,7 +72,7 @@ namespace Elrevia.Vcl.Design.IxEdit
                 Elrevia.Vcl.BDE.DBDesc DBDesc = new Elrevia.Vcl.BDE.DBDesc();
                 // A zero result means the alias was found. Any error code leaves the result null
                 // rather than raising.
-                if ((Elrevia.Vcl.BDE.Unit.DbiGetDatabaseDesc(s.ToString(), ref DBDesc) == 0))
+                if ((Elrevia.Vcl.BDE.Unit.DbiGetDatabaseDesc(s.ToString(), out DBDesc) == 0))
                 {
                     if ((DBDesc.szDbType == "STANDARD"))
                     {
@@ -100,7 +100,7 @@ namespace Elrevia.Vcl.Design.IxEdit
             TIndexFiles EditForm = new TIndexFiles(Elrevia.Vcl.Forms.Unit.Application);
             try
             {
-                EditForm.FTable = ATable;
+                EditForm.table = ATable;
                 // The caption reads as owner name, separator, table name, for example
                 // "Form1.Table1".
                 EditForm.Caption = Elrevia.Vcl.SysUtils.Unit.Format(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.BDEConst.Unit), "Elrevia.Vcl.BDEConst:SIndexFilesEditor"), new object[] {

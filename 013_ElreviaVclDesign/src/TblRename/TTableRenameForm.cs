@@ -7,7 +7,7 @@ namespace Elrevia.Vcl.Design.TblRename
     /// <summary>
     /// Form class for renaming a table; it declares no members of its own.
     /// </summary>
-    public class TTableRenameForm : Elrevia.Vcl.Forms.TForm
+    public partial class TTableRenameForm : Elrevia.Vcl.Forms.TForm
     {
     }
 }

@@ -56,8 +56,8 @@ namespace Elrevia.Vcl.Design.Updsqled
             TUpdateSQLEditForm Editor = new TUpdateSQLEditForm(Elrevia.Vcl.Forms.Unit.Application);
             try
             {
-                Editor.bh = AUpdateSQL;
-                return Editor.b();
+                Editor.FUpdateSQL = AUpdateSQL;
+                return Editor.Edit();
             }
             finally
             {
@@ -208,12 +208,12 @@ namespace Elrevia.Vcl.Design.Updsqled
                 {
                     // The parser is reset before each field scan, so the two scans do not depend
                     // on each other's position in the text.
-                    SQLParser.b();
+                    SQLParser.Reset();
                     SQLParser.GetUpdateFields(AUpdateFields);
                 }
                 if (AWhereFields != null)
                 {
-                    SQLParser.b();
+                    SQLParser.Reset();
                     SQLParser.GetWhereFields(AWhereFields);
                 }
             }

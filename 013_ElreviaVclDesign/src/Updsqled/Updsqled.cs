@@ -28,7 +28,7 @@ namespace Elrevia.Vcl.Design.Updsqled
     /// </summary>
     public delegate void TWaitMethod();
 
-    public class TUpdateSQLEditForm : Elrevia.Vcl.Forms.TForm
+    public partial class TUpdateSQLEditForm : Elrevia.Vcl.Forms.TForm
     {
     }
 
@@ -51,7 +51,7 @@ namespace Elrevia.Vcl.Design.Updsqled
     /// <summary>
     /// SQL parser class; it declares no members of its own.
     /// </summary>
-    public class TSQLParser
+    public partial class TSQLParser
     {
     }
 }
