@@ -28,19 +28,19 @@ namespace Elrevia.Vcl.Design.CompatReg
 			string category;
 			// The tab name is looked up from a localized resource rather than hard-coded, so the
 			// palette category follows the IDE's language.
-			category = Elrevia.Delphi.System.Unit.FmtLoadStr(typeof(Elrevia.Vcl.Design.DsnDBCst.Unit), "Elrevia.Vcl.Design.DsnDBCst:srBDE");
-			Elrevia.Delphi.System.TClass[] classes;
-			classes = new Elrevia.Delphi.System.TClass[3];
-			classes[0] = Elrevia.Vcl.DBTables.TStoredProc.MetaTStoredProc.Instance;
-			classes[1] = Elrevia.Vcl.DBTables.TUpdateSQL.MetaTUpdateSQL.Instance;
-			classes[2] = Elrevia.Vcl.DBTables.TNestedTable.MetaTNestedTable.Instance;
+			category = Elrevia.Delphi.System.Unit.LoadResString(typeof(Elrevia.Vcl.Design.DsnDBCst.Unit), "Elrevia.Vcl.Design.DsnDBCst:srBDE");
+			Elrevia.Delphi.System.ClassReference[] classes;
+			classes = new Elrevia.Delphi.System.ClassReference[3];
+			classes[0] = Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBTables.TStoredProc).TypeHandle);
+			classes[1] = Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBTables.TUpdateSQL).TypeHandle);
+			classes[2] = Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBTables.TNestedTable).TypeHandle);
 			Elrevia.Vcl.Classes.Unit.RegisterComponents(category, classes);
-			category = Elrevia.Delphi.System.Unit.FmtLoadStr(typeof(Elrevia.Vcl.Design.DsnDBCst.Unit), "Elrevia.Vcl.Design.DsnDBCst:srMidas");
+			category = Elrevia.Delphi.System.Unit.LoadResString(typeof(Elrevia.Vcl.Design.DsnDBCst.Unit), "Elrevia.Vcl.Design.DsnDBCst:srMidas");
 			// A fresh array replaces the first one for the second category; the three table and
 			// query classes stay registered under the first name.
-			classes = new Elrevia.Delphi.System.TClass[2];
-			classes[0] = Elrevia.Vcl.TConnect.TLocalConnection.MetaTLocalConnection.Instance;
-			classes[1] = Elrevia.Vcl.DBClient.TConnectionBroker.MetaTConnectionBroker.Instance;
+			classes = new Elrevia.Delphi.System.ClassReference[2];
+			classes[0] = Elrevia.Vcl.TConnect.TLocalConnection.MetaTLocalConnection.aa;
+			classes[1] = Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBClient.TConnectionBroker).TypeHandle);
 			Elrevia.Vcl.Classes.Unit.RegisterComponents(category, classes);
 		}
 

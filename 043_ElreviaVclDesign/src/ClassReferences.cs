@@ -242,3 +242,16 @@ namespace Elrevia.Vcl.Design.DSAdd
         public partial class AddFieldsRegistration { public static AddFieldsRegistration ClassValue; }
     }
 }
+
+namespace Elrevia.Vcl.Design.DbColnEd
+{
+    public partial class TDBGridColumnsEditor
+    {
+        public class DBGridColumnsEditorRegistration : ColnEdit.TCollectionEditor.CollectionEditorClassRef
+        {
+            public static new DBGridColumnsEditorRegistration ClassValue = new DBGridColumnsEditorRegistration();
+            public DBGridColumnsEditorRegistration() { FInstanceTypeHandle = typeof(TDBGridColumnsEditor).TypeHandle; FClassParent = ColnEdit.TCollectionEditor.CollectionEditorClassRef.ClassValue; }
+            public override object CreateInstance(Component AOwner) => new TDBGridColumnsEditor(AOwner);
+        }
+    }
+}

@@ -25,14 +25,14 @@ namespace Elrevia.Vcl.Design.DataSnapReg
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal class ClassRef : TStringProperty.__n6641fd3fad43f804001c9f63
+        protected internal class ClassRef : TStringProperty.StringPropertyClassRef
         {
             public static TComputerNameProperty.ClassRef Instance;
 
             public ClassRef() : base()
             {
                 FInstanceTypeHandle = typeof(TComputerNameProperty).TypeHandle;
-                FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TStringProperty.StringPropertyClassRef.ClassValue;
             }
             
             /// <summary>
@@ -48,7 +48,7 @@ namespace Elrevia.Vcl.Design.DataSnapReg
             /// <summary>
             /// This returns a new editor bound to the given designer and property count.
             /// </summary>
-            public override object __n44d8890f883820620ec58307(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
+            public override object CreateInstance(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
             {
                 return new TComputerNameProperty(ADesigner, APropCount);
             }
@@ -70,7 +70,7 @@ namespace Elrevia.Vcl.Design.DataSnapReg
             Elrevia.Vcl.ShlObj._browseinfo bi = default(Elrevia.Vcl.ShlObj._browseinfo);
             // If the root folder can't be obtained, the method throws before anything is
             // allocated, so none of the cleanup blocks run.
-            if (Elrevia.Vcl.Windows.Unit.Failed(Elrevia.Vcl.ShlObj.Unit.SHGetSpecialFolderLocation(Elrevia.Vcl.Forms.Unit.Application.Handle, 18, ref pidl)) != 0)
+            if (Elrevia.Vcl.Windows.Unit.Failed(Elrevia.Vcl.ShlObj.Unit.SHGetSpecialFolderLocation(Elrevia.Vcl.Forms.Unit.Application.Handle, 18, ref pidl)))
                 throw new System.Exception(Elrevia.Vcl.Design.DsnDBCst.Unit.SComputerNameDialogNotSupported);
             Elrevia.Vcl.ActiveX.IMalloc malloc = default;
             try
@@ -113,7 +113,7 @@ namespace Elrevia.Vcl.Design.DataSnapReg
             {
                 // The root item list is released through the shell allocator, whether the browse
                 // succeeded or threw. It is skipped only if the allocator can't be obtained.
-                if (Elrevia.Vcl.Windows.Unit.Succeeded(Elrevia.Vcl.ShlObj.Unit.SHGetMalloc(ref malloc)) != 0)
+                if (Elrevia.Vcl.Windows.Unit.Succeeded(Elrevia.Vcl.ShlObj.Unit.SHGetMalloc(ref malloc)))
                     malloc.Free(pidl);
             }
         }
@@ -136,14 +136,14 @@ namespace Elrevia.Vcl.Design.DataSnapReg
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal class ClassRef : TStringProperty.__n6641fd3fad43f804001c9f63
+        protected internal class ClassRef : TStringProperty.StringPropertyClassRef
         {
             public static TServerNameProperty.ClassRef Instance;
 
             public ClassRef() : base()
             {
                 FInstanceTypeHandle = typeof(TServerNameProperty).TypeHandle;
-                FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TStringProperty.StringPropertyClassRef.ClassValue;
             }
             
             static ClassRef()
@@ -152,7 +152,7 @@ namespace Elrevia.Vcl.Design.DataSnapReg
                 global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TServerNameProperty).TypeHandle);
             }
             
-            public override object __n44d8890f883820620ec58307(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
+            public override object CreateInstance(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
             {
                 return new TServerNameProperty(ADesigner, APropCount);
             }
@@ -226,14 +226,14 @@ namespace Elrevia.Vcl.Design.DataSnapReg
 
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal class ClassRef : TComponentProperty.__ncc4651bb5b82fe1977a8be62
+        protected internal class ClassRef : TComponentProperty.ComponentPropertyClassRef
         {
             public static TUniqueProperty.ClassRef Instance;
 
             public ClassRef() : base()
             {
                 FInstanceTypeHandle = typeof(TUniqueProperty).TypeHandle;
-                FClassParent = TComponentProperty.__ncc4651bb5b82fe1977a8be62.__nb235c1e93c71e7796b98d39c;
+                FClassParent = TComponentProperty.ComponentPropertyClassRef.ClassValue;
             }
             
             static ClassRef()
@@ -242,7 +242,7 @@ namespace Elrevia.Vcl.Design.DataSnapReg
                 global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TUniqueProperty).TypeHandle);
             }
             
-            public override object __n44d8890f883820620ec58307(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
+            public override object CreateInstance(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
             {
                 return new TUniqueProperty(ADesigner, APropCount);
             }
@@ -316,25 +316,25 @@ namespace Elrevia.Vcl.Design.DataSnapReg
         public static void Register()
         {
             // Each of these four connection classes is grouped with TControl.
-            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Vcl.MConnect.TDCOMConnection.__nb6126e362b82cac330b75b0e.__nb235c1e93c71e7796b98d39c, Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255.__nb235c1e93c71e7796b98d39c);
-            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Vcl.TConnect.TLocalConnection.__n1029d38168ce1c353b48f698.__nb235c1e93c71e7796b98d39c, Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255.__nb235c1e93c71e7796b98d39c);
-            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Vcl.DBClient.TConnectionBroker.__n1358f27e6ba0d07040c24e8f.__nb235c1e93c71e7796b98d39c, Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255.__nb235c1e93c71e7796b98d39c);
-            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Vcl.MConnect.TCustomObjectBroker.__n8ba77716e0af161580fdabb4.__nb235c1e93c71e7796b98d39c, Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255.__nb235c1e93c71e7796b98d39c);
+            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TDCOMConnection).TypeHandle), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.Controls.TControl).TypeHandle));
+            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.TConnect.TLocalConnection).TypeHandle), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.Controls.TControl).TypeHandle));
+            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBClient.TConnectionBroker).TypeHandle), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.Controls.TControl).TypeHandle));
+            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TCustomObjectBroker).TypeHandle), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.Controls.TControl).TypeHandle));
             // All components registered below go on the palette page named by srMidas.
             string rtPalette = Elrevia.Vcl.Design.DsnDBCst.Unit.srMidas;
-            Elrevia.Vcl.Classes.Unit.RegisterComponents(rtPalette, new Elrevia.Delphi.System.__na21253d601aa31a4612b438b[] { Elrevia.Vcl.MConnect.TDCOMConnection.__nb6126e362b82cac330b75b0e.__nb235c1e93c71e7796b98d39c });
+            Elrevia.Vcl.Classes.Unit.RegisterComponents(rtPalette, new Elrevia.Delphi.System.ClassReference[] { Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TDCOMConnection).TypeHandle) });
             // The same ComputerName editor is registered for TDispatchConnection and, below, for
             // TServerItem.
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.MConnect.TDispatchConnection.__n8bcbad219daac204a97f5d69.__nb235c1e93c71e7796b98d39c, "ComputerName", TComputerNameProperty.ClassRef.Instance);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.DBClient.TCustomRemoteServer.__n160d4c74e5497ec96cc07b88.__nb235c1e93c71e7796b98d39c, "ServerName", TServerNameProperty.ClassRef.Instance);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.ObjBrkr.TServerItem.__ndc7094cf67e4f39762a99147.__nb235c1e93c71e7796b98d39c, "ComputerName", TComputerNameProperty.ClassRef.Instance);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TDispatchConnection).TypeHandle), "ComputerName", TComputerNameProperty.ClassRef.Instance);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBClient.TCustomRemoteServer).TypeHandle), "ServerName", TServerNameProperty.ClassRef.Instance);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.ObjBrkr.TServerItem).TypeHandle), "ComputerName", TComputerNameProperty.ClassRef.Instance);
             // On TConnectionBroker, the Connection list is filtered by TUniqueProperty.
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.MConnect.TDispatchConnection), Elrevia.Vcl.DBClient.TConnectionBroker.__n1358f27e6ba0d07040c24e8f.__nb235c1e93c71e7796b98d39c, "Connection", TUniqueProperty.ClassRef.Instance);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.MConnect.TDispatchConnection), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBClient.TConnectionBroker).TypeHandle), "Connection", TUniqueProperty.ClassRef.Instance);
             string Category = Elrevia.Vcl.Design.DsnDBCst.Unit.SMidasCategoryName;
             // This category gets the same string as the two category registrations below.
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(Category, Elrevia.Vcl.MConnect.TDispatchConnection.__n8bcbad219daac204a97f5d69.__nb235c1e93c71e7796b98d39c, new string[] { "ComputerName", "Host", "BrokerName", "ServerName", "ServerGUID" });
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(Category, Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TDispatchConnection).TypeHandle), new string[] { "ComputerName", "Host", "BrokerName", "ServerName", "ServerGUID" });
             string serverItemCategory = Elrevia.Vcl.Design.DsnDBCst.Unit.SMidasCategoryName;
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(serverItemCategory, Elrevia.Vcl.ObjBrkr.TServerItem.__ndc7094cf67e4f39762a99147.__nb235c1e93c71e7796b98d39c, new string[] { "ComputerName", "Port" });
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(serverItemCategory, Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.ObjBrkr.TServerItem).TypeHandle), new string[] { "ComputerName", "Port" });
             string clientCategory = Elrevia.Vcl.Design.DsnDBCst.Unit.SMidasCategoryName;
             // These property names are put in the category without naming a component class.
             Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(clientCategory, new object[] { "FetchOnDemand", "PacketRecords", "RemoteServer", "OnReconcileError" });

@@ -4,6 +4,7 @@ using System.Data;
 using Elrevia.Vcl.ADONETDb;
 using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DBClient;
 using Elrevia.Vcl.Design.DesignEditors;
 using Elrevia.Vcl.Design.DesignIntf;
 using Elrevia.Vcl.Design.StandIn;
@@ -34,27 +35,55 @@ namespace Elrevia.Vcl.Design.Example
 				+ " [" + editor.GetAttributes() + "] values: " + string.Join(", ", values));
 		}
 
+		/// <summary>Loads a package as the IDE does (its Register), then prints what the package added to the IDE's registries.</summary>
+		static void Load(string package, Action register)
+		{
+			var palette = new System.Collections.Generic.Dictionary<string, int>();
+			foreach (var page in TIde.Palette) palette[page.Key] = page.Value.Count;
+			int noIcons = TIde.NoIcons.Count, properties = DesignIntf.Unit.PropertyEditors.Count, components = DesignIntf.Unit.ComponentEditors.Count,
+				categories = DesignIntf.Unit.PropertyCategories.Count;
+			register();
+			Console.WriteLine("Register " + package);
+			foreach (var page in TIde.Palette)
+			{
+				int known = palette.TryGetValue(page.Key, out int n) ? n : 0;
+				if (page.Value.Count > known) Console.WriteLine("  palette " + page.Key + ": " + string.Join(", ", page.Value.GetRange(known, page.Value.Count - known).ConvertAll(c => c.InstanceType.Name)));
+			}
+			if (TIde.NoIcons.Count > noIcons) Console.WriteLine("  no icon: " + string.Join(", ", TIde.NoIcons.GetRange(noIcons, TIde.NoIcons.Count - noIcons).ConvertAll(c => c.InstanceType.Name)));
+			for (int i = properties; i < DesignIntf.Unit.PropertyEditors.Count; i++)
+			{
+				var e = DesignIntf.Unit.PropertyEditors[i];
+				Console.WriteLine("  property editor " + e.EditorClass.InstanceType.Name + " for " + (e.ComponentClass?.InstanceType.Name ?? "any") + "." + (e.PropertyName == "" ? "(" + e.PropertyType.Name + ")" : e.PropertyName));
+			}
+			for (int i = components; i < DesignIntf.Unit.ComponentEditors.Count; i++)
+				Console.WriteLine("  component editor " + DesignIntf.Unit.ComponentEditors[i].EditorClass.InstanceType.Name + " for " + DesignIntf.Unit.ComponentEditors[i].ComponentClass.InstanceType.Name);
+			if (DesignIntf.Unit.PropertyCategories.Count > categories) Console.WriteLine("  category filters: " + (DesignIntf.Unit.PropertyCategories.Count - categories));
+		}
+
 		public static int Main(string[] args)
 		{
+			// The application links the client-dataset engine in, as MidasLib does.
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
 			TIde.Start();
 			Dialogs.Unit.OnMessageDlg = (msg, type, buttons) => { Console.WriteLine("  message: " + msg); return Dialogs.Unit.mrOk; };
-			Console.WriteLine("Register 043 (data design core)");
-			Elrevia.Vcl.Design.DbRtlReg.Unit.Register();
-			foreach (var page in TIde.Palette) Console.WriteLine("  palette " + page.Key + ": " + string.Join(", ", page.Value.ConvertAll(c => c.InstanceType.Name)));
-			Console.WriteLine("  no icon: " + string.Join(", ", TIde.NoIcons.ConvertAll(c => c.InstanceType.Name)));
-			Console.WriteLine("  property editors " + DesignIntf.Unit.PropertyEditors.Count + ", component editors " + DesignIntf.Unit.ComponentEditors.Count
-				+ ", category filters " + DesignIntf.Unit.PropertyCategories.Count);
-
-			var orders = new DataTable("ORDERS");
-			orders.Columns.Add("ID", typeof(int));
-			orders.Columns.Add("CUSTOMER", typeof(string)).MaxLength = 20;
-			orders.Columns.Add("AMOUNT", typeof(double));
-			orders.Rows.Add(1, "Ada", 120.5);
-			orders.Rows.Add(2, "Brian", 80.0);
+			Load("043 (data design core)", Elrevia.Vcl.Design.DbRtlReg.Unit.Register);
+			Load("028 (ADO.NET connector)", Elrevia.Vcl.Design.AdoNetReg.Unit.Register);
+			Load("042 (compatibility)", Elrevia.Vcl.Design.CompatReg.Unit.Register);
+			Load("045 (DataSnap)", Elrevia.Vcl.Design.DataSnapReg.Unit.Register);
 
 			var module = new TDataModule(null);
 			TComponentHelper.SetName(module, "DataModule1");
-			TADONETConnector ordersSet = NewConnector(module, "Orders", orders);
+			var ordersSet = new TClientDataSet(module);
+			TComponentHelper.SetName(ordersSet, "Orders");
+			ordersSet.FieldDefs.Add("ID", TFieldType.ftInteger, 0, true);
+			ordersSet.FieldDefs.Add("CUSTOMER", TFieldType.ftString, 20);
+			ordersSet.FieldDefs.Add("AMOUNT", TFieldType.ftFloat);
+			ordersSet.CreateDataSet();
+			ordersSet.AppendRecord(new object[] { 1, "Ada", 120.5 });
+			ordersSet.AppendRecord(new object[] { 2, "Brian", 80.0 });
+			var customers = new DataTable("CUSTOMERS");
+			customers.Columns.Add("NAME", typeof(string));
+			TADONETConnector customersSet = NewConnector(module, "Customers", customers);
 			var source = new TDataSource(module);
 			TComponentHelper.SetName(source, "OrdersSource");
 			var designer = new TFormDesigner(module);
@@ -64,9 +93,10 @@ namespace Elrevia.Vcl.Design.Example
 			TPropertyEditor dataSetEditor = designer.GetPropertyEditor("DataSet", source);
 			dataSetEditor.SetValue("Orders");
 			Console.WriteLine("  OrdersSource.DataSet := " + dataSetEditor.GetValue() + " (designer modified " + designer.ModifiedCount + ")");
-			try { dataSetEditor.SetValue("Customers"); }
-			catch (EDesignPropertyError e) { Console.WriteLine("  OrdersSource.DataSet := Customers refused: " + e.Message); }
+			try { dataSetEditor.SetValue("Invoices"); }
+			catch (EDesignPropertyError e) { Console.WriteLine("  OrdersSource.DataSet := Invoices refused: " + e.Message); }
 
+			Console.WriteLine("Component editor of Customers: " + designer.GetComponentEditor(customersSet).GetType().Name + ", verbs " + designer.GetComponentEditor(customersSet).GetVerbCount());
 			Console.WriteLine("Component editor of Orders");
 			TComponentEditor compEditor = designer.GetComponentEditor(ordersSet);
 			for (int i = 0; i < compEditor.GetVerbCount(); i++) Console.WriteLine("  verb " + i + ": " + compEditor.GetVerb(i));

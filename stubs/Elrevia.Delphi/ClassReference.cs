@@ -32,7 +32,7 @@ namespace Elrevia.Delphi.System
     {
         static readonly Dictionary<Type, ClassReference> classRefs = new Dictionary<Type, ClassReference>();
 
-        /// <summary>The class reference of a type: the metaclass nested in it, else that of its nearest ancestor.</summary>
+        /// <summary>The class reference of a type: the metaclass nested in it, else one of its nearest ancestor's metaclass type.</summary>
         public static ClassReference ClassOf(Type type)
         {
             lock (classRefs)
@@ -46,7 +46,15 @@ namespace Elrevia.Delphi.System
                     var candidate = (ClassReference)ctor.Invoke(null);
                     if (candidate.InstanceType == type) { result = candidate; break; }
                 }
-                if (result == null && type.BaseType != null && type.BaseType != typeof(object)) result = ClassOf(type.BaseType);
+                if (result == null && type.BaseType != null && type.BaseType != typeof(object))
+                {
+                    // A class with no metaclass of its own gets one of its nearest ancestor's metaclass type, standing for itself.
+                    ClassReference parent = ClassOf(type.BaseType);
+                    ConstructorInfo ctor = parent.GetType().IsAbstract ? null : parent.GetType().GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
+                    result = ctor != null ? (ClassReference)ctor.Invoke(null) : new ClassReference();
+                    result.FInstanceTypeHandle = type.TypeHandle;
+                    result.FClassParent = parent;
+                }
                 if (result == null) result = new ClassReference { FInstanceTypeHandle = type.TypeHandle };
                 classRefs[type] = result;
                 return result;

@@ -41,6 +41,8 @@ namespace Elrevia.Vcl.Design.DesignEditors
         public virtual void SetValue(string Value) => throw new EDesignPropertyError(Elrevia.Delphi.System.Unit.LoadResString(typeof(DesignConst.Unit), DesignConst.Unit.SInvalidPropertyValue));
         public virtual void GetValues(TGetStrProc Proc) { }
         public virtual void Edit() { }
+        /// <summary>Whether the inspector completes typed text from the value list.</summary>
+        public virtual bool AutoFill() => true;
 
         public void Modified() => designer?.Modified();
 

@@ -89,7 +89,7 @@ namespace Elrevia.Vcl.Classes
     public enum ModuleCreateOptions { Default = 0 }
 
     /// <summary>A component that owns non-visual components: it frees them when it is destroyed.</summary>
-    public class TDataModule : Component
+    public partial class TDataModule : Component
     {
         protected internal bool Disposed_;
 

@@ -92,6 +92,26 @@ namespace Elrevia.Vcl.StdCtrls
 
 namespace Elrevia.Vcl.Forms
 {
+    public partial class Unit
+    {
+        /// <summary>Disables every enabled form but the active window's, as a modal window does; returns them for EnableTaskWindows.</summary>
+        public static object DisableTaskWindows(uint ActiveWindow)
+        {
+            var disabled = new List<TCustomForm>();
+            for (int i = 0; i < Screen.FormCount; i++)
+            {
+                TCustomForm form = Screen.get_Forms(i);
+                if (form.Enabled && form.Handle != ActiveWindow) { form.Enabled = false; disabled.Add(form); }
+            }
+            return disabled;
+        }
+
+        public static void EnableTaskWindows(object WindowList)
+        {
+            foreach (TCustomForm form in (List<TCustomForm>)WindowList) form.Enabled = true;
+        }
+    }
+
     public partial class TApplication
     {
         /// <summary>No help system is installed: the request is not handled.</summary>
@@ -252,3 +272,38 @@ namespace Elrevia.Vcl.TypInfo
         }
     }
 }
+
+namespace Elrevia.Vcl.Classes
+{
+    public partial class TDataModule
+    {
+        /// <summary>The data module's class reference: creates a module of the class it stands for.</summary>
+        public class __ncd3e8ee23cdc877b289c611b : ClassReference
+        {
+            public static __ncd3e8ee23cdc877b289c611b __nb235c1e93c71e7796b98d39c = new __ncd3e8ee23cdc877b289c611b();
+            public __ncd3e8ee23cdc877b289c611b() { FInstanceTypeHandle = typeof(TDataModule).TypeHandle; }
+            public virtual object __n44d8890f883820620ec58307(Component AOwner) => Activator.CreateInstance(InstanceType, AOwner);
+            public virtual object __n031d950c2947446590b0e203(Component AOwner, int Dummy, ModuleCreateOptions m) => Activator.CreateInstance(InstanceType, AOwner, Dummy, m);
+        }
+    }
+}
+
+namespace Elrevia.Vcl.ActnList
+{
+    public delegate void TRegisterActionsProc(string CategoryName, ClassReference[] AClasses, ClassReference Resource);
+
+    public partial class Unit
+    {
+        /// <summary>Set by the IDE; a package's Register hands its action classes, and the module of their defaults, through it.</summary>
+        public static TRegisterActionsProc RegisterActionsProc;
+
+        public static void RegisterActions(string CategoryName, ClassReference[] AClasses, ClassReference Resource)
+        {
+            if (RegisterActionsProc == null) throw new Exception(Elrevia.Delphi.System.Unit.LoadResString(typeof(Consts.Unit), "Elrevia.Vcl.Consts:SInvalidActionRegistration"));
+            RegisterActionsProc(CategoryName, AClasses, Resource);
+        }
+    }
+}
+
+namespace Elrevia.Vcl.StdActns { public class Unit { } }
+namespace Elrevia.Vcl.FileCtrl { public class Unit { } }

@@ -40,6 +40,7 @@ namespace Elrevia.Vcl.Windows
             ERROR_ALREADY_EXISTS = 183, ERROR_NO_MORE_ITEMS = 259;
 
         public static bool Succeeded(int Status) => Status >= 0;
+        public static bool Failed(int Status) => Status < 0;
 
         [ThreadStatic] static int lastError;
         public static uint GetLastError() => (uint)lastError;

@@ -1,0 +1,25 @@
+using System;
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Design.DesignEditors;
+using Elrevia.Vcl.Design.StandIn;
+using Elrevia.Vcl.MConnect;
+using Xunit;
+
+/// <summary>The DataSnap registration (045) and its computer-name editor, which needs the shell's browser.</summary>
+public class RegisterTests
+{
+    [Fact]
+    public void RegisterRecordsTheConnectionAndItsEditorsAndTheComputerNameBrowserIsRefusedWithoutAShell()
+    {
+        TIde.Start();
+        Elrevia.Vcl.Design.DataSnapReg.Unit.Register();
+        Assert.Contains(TIde.Palette[Elrevia.Vcl.Design.DsnDBCst.Unit.srMidas], c => c.InstanceType == typeof(TDCOMConnection));
+        Assert.Equal(typeof(Elrevia.Vcl.Controls.TControl), Elrevia.Vcl.Classes.Unit.ClassGroups[typeof(TDCOMConnection)]);
+        var module = new TDataModule(null);
+        var connection = new TDCOMConnection(module);
+        TPropertyEditor editor = new TFormDesigner(module).GetPropertyEditor("ComputerName", connection);
+        Assert.Equal("TComputerNameProperty", editor.GetType().Name);
+        Exception e = Assert.ThrowsAny<Exception>(() => editor.Edit());
+        Assert.Equal(Elrevia.Vcl.Design.DsnDBCst.Unit.SComputerNameDialogNotSupported, e.Message);
+    }
+}
