@@ -6,7 +6,7 @@ using Elrevia.Vcl;
 using Elrevia.Vcl.Design.DesignIntf;
 namespace Elrevia.Vcl.Design.XmlReg
 {
-	internal class TXMLDocumentDOMVendorProperty : Design.DesignEditors.TClassProperty
+	internal partial class TXMLDocumentDOMVendorProperty : Design.DesignEditors.TClassProperty
 	{
 		public TXMLDocumentDOMVendorProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
 		{
@@ -57,7 +57,7 @@ namespace Elrevia.Vcl.Design.XmlReg
 		}
 	}
 
-	internal class TXMLDocumentFileProperty : Design.DesignEditors.TStringProperty
+	internal partial class TXMLDocumentFileProperty : Design.DesignEditors.TStringProperty
 	{
 		public TXMLDocumentFileProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
 		{
@@ -77,7 +77,7 @@ namespace Elrevia.Vcl.Design.XmlReg
 		}
 	}
 
-	internal class TXMLNodeIndentStrProperty : Design.DesignEditors.TStringProperty
+	internal partial class TXMLNodeIndentStrProperty : Design.DesignEditors.TStringProperty
 	{
 		public TXMLNodeIndentStrProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
 		{
@@ -184,7 +184,7 @@ namespace Elrevia.Vcl.Design.XmlReg
 		}
 	}
 
-	internal class TXMLProperty : Vcl.Design.StrEdit.TStringListProperty
+	internal partial class TXMLProperty : Vcl.Design.StrEdit.TStringListProperty
 	{
 		public TXMLProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount)
 		{

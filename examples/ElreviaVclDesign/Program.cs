@@ -70,6 +70,7 @@ namespace Elrevia.Vcl.Design.Example
 			Load("028 (ADO.NET connector)", Elrevia.Vcl.Design.AdoNetReg.Unit.Register);
 			Load("042 (compatibility)", Elrevia.Vcl.Design.CompatReg.Unit.Register);
 			Load("045 (DataSnap)", Elrevia.Vcl.Design.DataSnapReg.Unit.Register);
+			Load("014 (XML document)", Elrevia.Vcl.Design.XmlReg.Unit.Register);
 
 			var module = new TDataModule(null);
 			TComponentHelper.SetName(module, "DataModule1");
@@ -118,6 +119,22 @@ namespace Elrevia.Vcl.Design.Example
 			Forms.Unit.Application.OnModalBegin = null;
 			Console.WriteLine("  after the new calculated field: " + string.Join(", ", Fields(ordersSet)));
 			ShowEditor(designer, "KeyFields", ordersSet.FieldByName("Total"));
+
+			Console.WriteLine("XML document");
+			var document = new Elrevia.Vcl.XmlDoc.TXMLDocument(module);
+			TComponentHelper.SetName(document, "XMLDocument1");
+			ShowEditor(designer, "DOMVendor", document);
+			TPropertyEditor xmlEditor = designer.GetPropertyEditor("XML", document);
+			Forms.Unit.Application.OnModalBegin = form =>
+			{
+				var dialog = (Elrevia.Vcl.Design.StrEdit.TStrEditDlg)form;
+				dialog.Memo.Lines.Add("<orders count=\"2\"/>");
+				dialog.OKButton.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
+			};
+			Console.WriteLine("  XML before " + xmlEditor.GetValue());
+			xmlEditor.Edit();
+			Forms.Unit.Application.OnModalBegin = null;
+			Console.WriteLine("  XML after the string list dialog " + xmlEditor.GetValue() + ": " + document.XML.get_Strings(0));
 			return 0;
 		}
 

@@ -307,3 +307,23 @@ namespace Elrevia.Vcl.ActnList
 
 namespace Elrevia.Vcl.StdActns { public class Unit { } }
 namespace Elrevia.Vcl.FileCtrl { public class Unit { } }
+
+namespace Elrevia.Vcl.Dialogs
+{
+    public partial class Unit
+    {
+        /// <summary>Asks for a file name through an open (or save) dialog; true, with the name, when one is chosen.</summary>
+        public static bool PromptForFileName(ref string AFileName, string AFilter = "", string ADefaultExt = "", string ATitle = "", string AInitialDir = "", bool SaveDialog = false)
+        {
+            TOpenDialog dialog = SaveDialog ? new TSaveDialog(null) : new TOpenDialog(null);
+            dialog.FileName = AFileName ?? "";
+            dialog.Filter = AFilter;
+            dialog.DefaultExt = ADefaultExt;
+            dialog.Title = ATitle;
+            dialog.InitialDir = AInitialDir;
+            if (!dialog.Execute()) return false;
+            AFileName = dialog.FileName;
+            return true;
+        }
+    }
+}

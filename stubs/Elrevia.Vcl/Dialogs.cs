@@ -31,7 +31,7 @@ namespace Elrevia.Vcl.Dialogs
         public TSaveDialog(Component AOwner) : base(AOwner) { }
     }
 
-    public class Unit
+    public partial class Unit
     {
         public const int mrNone = 0, mrOk = 1, mrCancel = 2, mrAbort = 3, mrRetry = 4, mrIgnore = 5, mrYes = 6, mrNo = 7;
         /// <summary>Plays the user who answers a message box; null when no one is at the screen.</summary>
