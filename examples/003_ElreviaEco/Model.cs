@@ -59,6 +59,11 @@ public class Customer : ShopObject
     [UmlMetaAttribute("aggregation", AggregationKind.Composite)]
     public IList Orders { get; } = new ArrayList();
 
+    [UmlElement(Index = 5)]
+    [UmlTaggedValue("derived", "True")]
+    [UmlTaggedValue("DerivationOCL", "orders->size")]
+    public int NumberOfOrders => (int)content.get_MemberByIndex(5);
+
     public int OrderCount() => Orders.Count;
 }
 

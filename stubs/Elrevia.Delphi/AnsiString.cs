@@ -4,6 +4,9 @@ namespace Elrevia.Delphi.System
     public struct AnsiString
     {
         public byte[] Data;
+
+        /// <summary>A string converted to an AnsiString: its ANSI bytes.</summary>
+        public static explicit operator AnsiString(string s) => new AnsiString { Data = Unit.BytesOf(s) };
     }
 
     public partial class Unit

@@ -38,6 +38,10 @@ namespace Elrevia.Delphi.System
         public static void AssertFailure(string Message, string FileName, int LineNumber) =>
             throw new EAssertionFailed(Message + " (" + FileName + ", line " + LineNumber + ")");
         public static string __n1ed976cf218efd4876055e6d(Type unit, string key) => key;
+        public static string Format(Type unit, string key) => key;
+        public static string GetString(Type unit, string key) => key;
+        /// <summary>The exception a handler is dealing with, as the handler sets it.</summary>
+        public static object ExceptionContext;
 
         // Assert: a failed assertion raises, naming the source file and line the compiler put in.
         public static void __na9e2653a6652c9751c5e0669(string message, string file, int line) =>

@@ -8,7 +8,6 @@ using Elrevia.Eco.Services;
 using Elrevia.Vcl;
 using Elrevia.Vcl.SysUtils;
 using Elrevia.Vcl.Classes;
-using Elrevia.Vcl.OleConst;
 using Elrevia.Vcl.Variants;
 
 using Elrevia.Data.Common;
@@ -27,7 +26,7 @@ namespace Elrevia.Eco.ModelValidatorOcl {
 		internal IOclService oclService;
 		internal IClassifier AttributeType(TMoldAttribute attribute) {
 			IClassifier classifier = null;
-			classifier = EcoModel.GetClassifierByName(attribute.EffectiveTypeName);
+			classifier = EcoModel.GetClassifierByName(attribute.BoldType);
 			return classifier;
 		}
 		internal IClassifier RoleType(TMoldRole role) {
@@ -139,7 +138,7 @@ namespace Elrevia.Eco.ModelValidatorOcl {
 			if (Context is TMoldClass)
 				contextType = EcoModel.GetClassifierByName(((TMoldClass)Context).ExpandedExpressionName);
 			else if (Context is TMoldAttribute)
-				contextType = EcoModel.GetClassifierByName(((TMoldAttribute)Context).EffectiveTypeName);
+				contextType = EcoModel.GetClassifierByName(((TMoldAttribute)Context).BoldType);
 			else {
 				string violation = LoadMoldConst("Elrevia.Eco.Internal.BoldMoldConsts:sViolationMessage");
 				string detail = Elrevia.Vcl.SysUtils.Unit.Format(LoadMoldConst("Elrevia.Eco.Internal.BoldMoldConsts:sUnsupportedContextType"), new Object[] { Context.GetType().Name });

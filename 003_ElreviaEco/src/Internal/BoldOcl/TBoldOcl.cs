@@ -431,7 +431,7 @@ namespace Elrevia.Eco.Internal.BoldOcl
             Unit.BoldOCLLog(expression);
             try
             {
-                ++Unit.com;
+                ++Unit.logCounter;
                 if (root != null)
                     RootType = root.UmlType;
                 else
@@ -735,12 +735,12 @@ namespace Elrevia.Eco.Internal.BoldOcl
             // The symbol table must be filled before the built-in variables are made, since they
             // use its boolean and integer types.
             TBoldOclSymbolFactoryManager.Instance().InitializeSymbolTable(this.symbolDictionary);
-            IElement TrueObj = SymbolTable.help.CreateNewElement(this.symbolDictionary.help.BooleanType, TBoxedBoolean.Box(TBoxedBoolean.MetaClass.Instance, true), true);
+            IElement TrueObj = SymbolTable.help.CreateNewElement(this.symbolDictionary.help.BooleanType, TBoxedBoolean.Box(TBoxedBoolean.cn.bfa, true), true);
             DefineVariable("true", TrueObj, this.symbolDictionary.help.BooleanType.UMLType, true);
-            IElement FalseObj = SymbolTable.help.CreateNewElement(this.symbolDictionary.help.BooleanType, TBoxedBoolean.Box(TBoxedBoolean.MetaClass.Instance, false), true);
+            IElement FalseObj = SymbolTable.help.CreateNewElement(this.symbolDictionary.help.BooleanType, TBoxedBoolean.Box(TBoxedBoolean.cn.bfa, false), true);
             DefineVariable("false", FalseObj, this.symbolDictionary.help.BooleanType.UMLType, true);
             // timeStampNow is bound to int.MaxValue as a fixed integer value, not a clock reading.
-            IElement NowTimestampObj = SymbolTable.help.CreateNewElement(this.symbolDictionary.help.IntegerType, TBoxedInteger.Box(TBoxedInteger.MetaClass.Instance, int.MaxValue), true);
+            IElement NowTimestampObj = SymbolTable.help.CreateNewElement(this.symbolDictionary.help.IntegerType, TBoxedInteger.Box(TBoxedInteger.cm.bez, int.MaxValue), true);
             DefineVariable("timeStampNow", NowTimestampObj, this.symbolDictionary.help.IntegerType.UMLType, true);
             // nil has no value and is typed as the null type, so it can be compared with any
             // reference.
@@ -859,7 +859,7 @@ namespace Elrevia.Eco.Internal.BoldOcl
 			Unit.BoldOCLLog(Ocl);
 			try
 			{
-				++Unit.com;
+				++Unit.logCounter;
 				// The static type comes from Context first, then from the root element. For an
 				// empty value container the declared type of its property is used, as it carries
 				// no runtime type.
@@ -868,8 +868,8 @@ namespace Elrevia.Eco.Internal.BoldOcl
 				else
 					if (RootElement != null)
 				{
-					if (RootElement.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.Value && ((Elrevia.Eco.ObjectRepresentation.IObjectContainer)(RootElement as Elrevia.Eco.ObjectRepresentation.IObject)).Count == 0)
-						RootType = (RootElement as Elrevia.Eco.ObjectRepresentation.IProperty).StructuralFeature.Type_;
+					if (RootElement.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.Object && ((Elrevia.Eco.ObjectRepresentation.IObjectContainer)(RootElement as Elrevia.Eco.ObjectRepresentation.IObject)).Count == 0)
+						RootType = (RootElement as Elrevia.Eco.ObjectRepresentation.IProperty).StructuralFeature.Type;
 					else
 						RootType = RootElement.UmlType;
 				}
@@ -962,9 +962,9 @@ namespace Elrevia.Eco.Internal.BoldOcl
         /// Returns the actual class type of the instance on which it is called.
         /// </summary>
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(TClass))]
-        public TClass ClassType()
+        public __na21253d601aa31a4612b438b ClassType()
         {
-            TClass Result = default(TClass);
+            __na21253d601aa31a4612b438b Result = default(__na21253d601aa31a4612b438b);
             Result = Elrevia.Delphi.System.TObjectHelper.ClassType(this);
             return Result;
         }
@@ -990,9 +990,9 @@ namespace Elrevia.Eco.Internal.BoldOcl
         /// Returns the class pointer associated with the parent class of the actual class type of the instance on which it is called.
         /// </summary>
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(TClass))]
-        public static TClass ClassParent(TBoldOcl.MetaClass Self)
+        public static __na21253d601aa31a4612b438b ClassParent(TBoldOcl.MetaClass Self)
         {
-            TClass Result = default(TClass);
+            __na21253d601aa31a4612b438b Result = default(__na21253d601aa31a4612b438b);
             Result = TObjectHelper.ClassParent(Self);
             return Result;
         }
@@ -1010,7 +1010,7 @@ namespace Elrevia.Eco.Internal.BoldOcl
         /// </summary>
         /// <param name="AClass">A Tclass element that specifies a class type.</param>
         /// <returns></returns>
-        public static bool InheritsFrom(TBoldOcl.MetaClass Self, TClass AClass)
+        public static bool InheritsFrom(TBoldOcl.MetaClass Self, __na21253d601aa31a4612b438b AClass)
         {
             bool Result;
             Result = TObjectHelper.InheritsFrom(Self, AClass);

@@ -23,7 +23,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
     /// formal argument types, the result type or deduce method, and the notation. Descendants set
     /// these in Init and compute the result in Evaluate.
     /// </summary>
-    public abstract class TBoldOclSymbol : IOclOperation, IOclTypeCollection {
+    public abstract partial class TBoldOclSymbol : IOclOperation, IOclTypeCollection {
         internal TBoldOclSymbolHelp FHelp;
         internal string FSymbolName;
         internal TOclType[] FFormalArguments;
@@ -134,14 +134,14 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
         protected internal bool XBoolean(IElement Element) {
             // A null element reads as false. A non-null element of a type that does not conform to
             // Boolean throws in ConvertElement.
-            if (Element == null) return false; else return TBoxedBoolean.UnBox(Help.ConvertElement(Help.BooleanType, Element));
+            if (Element == null) return false; else return TBoxedBoolean.UnBox(TBoxedBoolean.cn.bfa, Help.ConvertElement(Help.BooleanType, Element));
         }
         /// <remarks>
         /// <para>Returns an integer value from Element.</para>
         /// </remarks>
         protected internal int XInteger(IElement Element) {
             // A null element reads as 0. A non-conforming element throws in ConvertElement.
-            if (Element == null) return 0; else return TBoxedInteger.UnBox(Help.ConvertElement(Help.IntegerType, Element));
+            if (Element == null) return 0; else return TBoxedInteger.UnBox(TBoxedInteger.cm.bez, Help.ConvertElement(Help.IntegerType, Element));
         }
         /// <remarks>
         /// <para>Returns an TBoldOclList value from Element.</para>
@@ -160,14 +160,14 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
         /// </remarks>
         protected internal DateTime XDateTime(IElement Element) {
             // A null element reads as DateTime.MinValue.
-            if (Element == null) return DateTime.MinValue; else return TBoxedDateTime.UnBox(Help.ConvertElement(Help.DateTimeType, Element));
+            if (Element == null) return DateTime.MinValue; else return TBoxedDateTime.UnBox(TBoxedDateTime.co.bfb, Help.ConvertElement(Help.DateTimeType, Element));
         }
         /// <remarks>
         /// <para>Returns a TimeSpan value from Element.</para>
         /// </remarks>
         protected internal TimeSpan XTimeSpan(IElement Element) {
             // A null element reads as TimeSpan.Zero.
-            if (Element == null) return TimeSpan.Zero; else return TBoxedTimeSpan.UnBox(Help.ConvertElement(Help.TimeSpanType, Element));
+            if (Element == null) return TimeSpan.Zero; else return TBoxedTimeSpan.UnBox(TBoxedTimeSpan.cp.bfc, Help.ConvertElement(Help.TimeSpanType, Element));
         }
         /// <remarks>
         /// <para>Returns a double value from Element.</para>
@@ -175,14 +175,14 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
         protected internal double XNumeric(IElement Element) {
             // A null element reads as 0. The value is converted through RealType, so any element
             // conforming to Double is accepted.
-            if (Element == null) return 0d; else return TBoxedFloat.UnBox(Help.ConvertElement(Help.RealType, Element));
+            if (Element == null) return 0d; else return TBoxedFloat.UnBox(TBoxedFloat.ct.bfg, Help.ConvertElement(Help.RealType, Element));
         }
         /// <remarks>
         /// <para>Returns a string value WideString from Element.</para>
         /// </remarks>
         protected internal string XString(IElement Element) {
             // A null element reads as the empty string, not null.
-            if (Element == null) return ""; else return TBoxedString.UnBox(Help.ConvertElement(Help.StringType, Element));
+            if (Element == null) return ""; else return TBoxedString.UnBox(TBoxedString.ck.bex, Help.ConvertElement(Help.StringType, Element));
         }
         /// <remarks>
         /// <para>Returns a type .</para>
@@ -191,7 +191,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
         protected internal IClassifier XType(TBoldOclNode Elem) {
             // A node that is not a type gives null. Only nodes flagged as types carry a classifier
             // value.
-            if (Elem.FIsType) return Elem.ClassifierValue; else return null;
+            if (Elem.FIsTypeNode) return Elem.ClassifierValue; else return null;
         }
         protected internal TBoldOclSymbolHelp Help {
             get {
@@ -336,43 +336,43 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
         public void MakeNewNumeric(TBoldOclNode El, double value) {
             // The value is boxed and stored as a new element owned by the node. It is never
             // created as a constant, so later steps may take it over or change it.
-            AssignReadOnly(El, RealType, TBoxedFloat.Box(value));
+            AssignReadOnly(El, RealType, TBoxedFloat.Box(TBoxedFloat.ct.bfg, value));
         }
         /// <remarks>
         /// <para>Creates an IElement and assigns it to s._Element.</para>
         /// </remarks>
         public void MakeNewTimeSpan(TBoldOclNode El, TimeSpan value) {
-            AssignReadOnly(El, TimeSpanType, TBoxedTimeSpan.Box(value));
+            AssignReadOnly(El, TimeSpanType, TBoxedTimeSpan.Box(TBoxedTimeSpan.cp.bfc, value));
         }
         /// <remarks>
         /// <para>Creates an IElement and assigns it to s._Element.</para>
         /// </remarks>
         public void MakeNewDateTime(TBoldOclNode El, DateTime value) {
-            AssignReadOnly(El, DateTimeType, TBoxedDateTime.Box(value));
+            AssignReadOnly(El, DateTimeType, TBoxedDateTime.Box(TBoxedDateTime.co.bfb, value));
         }
         /// <remarks>
         /// <para>Creates an IElement and assigns it to s._Element.</para>
         /// </remarks>
         public void MakeNewBoolean(TBoldOclNode El, bool value) {
-            AssignReadOnly(El, BooleanType, TBoxedBoolean.Box(value));
+            AssignReadOnly(El, BooleanType, TBoxedBoolean.Box(TBoxedBoolean.cn.bfa, value));
         }
         /// <remarks>
         /// <para>Creates an IElement and assigns it to s._Element.</para>
         /// </remarks>
         public void MakeNewInteger(TBoldOclNode El, int value) {
-            AssignReadOnly(El, IntegerType, TBoxedInteger.Box(value));
+            AssignReadOnly(El, IntegerType, TBoxedInteger.Box(TBoxedInteger.cm.bez, value));
         }
         /// <remarks>
         /// <para>Creates an IElement and assigns it to s._Element.</para>
         /// </remarks>
         public void MakeNewString(TBoldOclNode El, string value) {
-            AssignReadOnly(El, StringType, TBoxedString.Box(value));
+            AssignReadOnly(El, StringType, TBoxedString.Box(TBoxedString.ck.bex, value));
         }
         /// <remarks>
         /// <para>Assigns an IElement clone of Src.Element to s._Element.</para>
         /// </remarks>
         public void TransferOrClone(TBoldOclNode source, TBoldOclNode dest) {
-            if (source.FIsType) throw new EBoldInternal("Cant't make type writeable");
+            if (source.FIsTypeNode) throw new EBoldInternal("Cant't make type writeable");
             // The type check comes first, so a type node is never copied. A null element becomes a
             // null reference on dest. A value the source owns is moved with TransferValue rather
             // than copied. Otherwise dest gets an owned clone, which leaves the element the source
@@ -571,7 +571,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
             // Only the variable factory is asserted, because every CreateNewElement call goes
             // through it. The other services may be null, and the properties that expose them then
             // return null.
-            if (VariableFactoryService == null) Elrevia.Delphi.System.Unit.Assert("Assertion failure", "C:\\Builds\\TP\\bold\\Source\\ObjectSpace\\OCL\\BoldOclClasses.pas", 1047);
+            if (VariableFactoryService == null) Elrevia.Delphi.System.Unit.AssertFailure("Assertion failure", "C:\\Builds\\TP\\bold\\Source\\ObjectSpace\\OCL\\BoldOclClasses.pas", 1047);
             this.FOwningVariableFactory = VariableFactoryService;
             this.FOCLService = OCLService;
             this.FExtentService = ExtentService;
@@ -580,13 +580,13 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
             this.FAnyType = TOclType.AnyType();
             this.FEnumLiteralType = TOclType.EnumLiteralType();
             // RealType and FloatType both wrap Double but are separate TOclType instances.
-            this.FRealType = new TOclType(TypeSystem.PredefinedTypes.Double);
-            this.FStringType = new TOclType(TypeSystem.PredefinedTypes.String_);
-            this.FIntegerType = new TOclType(TypeSystem.PredefinedTypes.Int32);
-            this.FBooleanType = new TOclType(TypeSystem.PredefinedTypes.Boolean);
-            this.FFloatType = new TOclType(TypeSystem.PredefinedTypes.Double);
-            this.FDateTimeType = new TOclType(TypeSystem.PredefinedTypes.DateTime);
-            this.FTimeSpanType = new TOclType(TypeSystem.PredefinedTypes.TimeSpan);
+            this.FRealType = new TOclType((IClassifier)TypeSystem.PredefinedTypes.Double);
+            this.FStringType = new TOclType((IClassifier)TypeSystem.PredefinedTypes.String);
+            this.FIntegerType = new TOclType((IClassifier)TypeSystem.PredefinedTypes.Int32);
+            this.FBooleanType = new TOclType((IClassifier)TypeSystem.PredefinedTypes.Boolean);
+            this.FFloatType = new TOclType((IClassifier)TypeSystem.PredefinedTypes.Double);
+            this.FDateTimeType = new TOclType((IClassifier)TypeSystem.PredefinedTypes.DateTime);
+            this.FTimeSpanType = new TOclType((IClassifier)TypeSystem.PredefinedTypes.TimeSpan);
             this.FObjectType = TOclType.AnyObjectType();
             this.FListType = TOclType.AnyListType();
             this.FObjectListType = TOclType.ObjectListType();

@@ -133,7 +133,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
     
     public bool IsListType() {
       if (FUMLType != null)
-        return FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.ctCollection;
+        return FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Collection;
       else
         return Object.Equals(this, AnyListType()) || Object.Equals(this, ObjectListType());
     }
@@ -147,23 +147,23 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
       if (Object.Equals(this, ObjectListType()))
         Result = true;
       else if (FUMLType != null)
-        Result = (FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.ctCollection) && ((FUMLType as Elrevia.Eco.UmlRt.ICollectionType).ElementType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.ctClass);
+        Result = (FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Collection) && ((FUMLType as Elrevia.Eco.UmlRt.ICollectionType).ElementType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Class);
       return Result;
     }
     
     public bool IsObjectType() {
       if (FUMLType != null)
-        return FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.ctClass;
+        return FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Class;
       else
         return Object.Equals(this, AnyObjectType());
     }
     
     public bool IsPrimitiveType() {
-      return (FUMLType != null) && (FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.ctPrimitive);
+      return (FUMLType != null) && (FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Primitive);
     }
     
     public bool isEnumType() {
-      return (FUMLType != null) && (FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.ctEnum);
+      return (FUMLType != null) && (FUMLType.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Enumeration);
     }
     
     /// <summary>
@@ -445,7 +445,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
   using Elrevia.Eco.Internal.BoldUtils;
   
   
-    public class TBoldOclVisitor {
+    public partial class TBoldOclVisitor {
     public virtual void VisitTBoldOclNode(TBoldOclNode N) {
     }
     
@@ -572,7 +572,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
   }
   
   
-    public class TBoldOclNodeList {
+    public partial class TBoldOclNodeList {
     internal ArrayList FItems;
     
     public TBoldOclNodeList() {
@@ -615,7 +615,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
     /// </summary>
     public void ClearAndFree() {
       for (int I = Count() - 1; I >= 0; I--) {
-        this[I].Free();
+        this[I]?.Free();
         this[I] = null as TBoldOclNode;
       }
       FItems.Clear();
@@ -645,7 +645,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
       {
         int LINDEX  = 0;
         for (int LTO = this.Count() - 1; LINDEX <= LTO; LINDEX++) {
-          this[LINDEX].ClearReferencedValues();
+          if (this[LINDEX] != null) this[LINDEX].ClearReferencedValues();
         }
       }
     }
@@ -669,7 +669,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
       if (!Disposed_) {
         if (Args != null) {
           for (int i = 0; i <= Args.Count() - 1; i++) {
-            Args[i].Free();
+            Args[i]?.Free();
             Args[i] = null as TBoldOclNode;
           }
           object LArgs = Args;
@@ -799,7 +799,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
     public override void Dispose() {
       if (!Disposed_) {
         if (!MethodOf_AddedToArgs)
-          MethodOf.Free();
+          MethodOf?.Free();
         MethodOf = null as TBoldOclNode;
         base.Dispose();
         Disposed_ = true;

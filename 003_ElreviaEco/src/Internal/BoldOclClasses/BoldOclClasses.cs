@@ -22,8 +22,8 @@ namespace Elrevia.Eco.Internal.BoldOclClasses
 
     public static TBoldOclSymbolFactoryManager Instance()
     {
-      if (Unit.cnv == null) Unit.cnv = new TBoldOclSymbolFactoryManager();
-      return Unit.cnv;
+      if (Unit.symbolFactoryManager == null) Unit.symbolFactoryManager = new TBoldOclSymbolFactoryManager();
+      return Unit.symbolFactoryManager;
     }
 
     internal ArrayList factories;

@@ -25,21 +25,21 @@ namespace Elrevia.Eco.Internal.BoldOclClasses
       SetIndexCapacity(1);
       symbolHelp = new TBoldOclSymbolHelp(TypeSystem, VariableFactory, OCLService, ExtentService, VersionService, ref ErrorsEncountered);
       // The slot of the name index is stored so that name lookups can find it again later.
-      BoldIndexableList.Unit.SetIndexVariable(ref Unit.a, AddIndex(new TSymbolNameIndex()));
+      BoldIndexableList.Unit.SetIndexVariable(ref Unit.symbolIndex, AddIndex(new TSymbolNameIndex()));
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     public TBoldOclSymbol get_Symbols(int index) => GetSymbolByIndex(index);
 
-    public IOclOperation get_Item(int index) => get_Symbols(index) as IOclOperation;
+    IOclOperation IOclOperationCollection.this[int index] => get_Symbols(index) as IOclOperation;
 
-    public int get_Count() => Count;
+    int IOclOperationCollection.Count => Count;
 
     /// <summary>
     /// Looks the name up through the name index; the result is null when the entry found is not a
     /// TBoldOclSymbol.
     /// </summary>
-    internal TBoldOclSymbol GetSymbolByName([In]string j) => ((this[Unit.a] as TSymbolNameIndex).FindByString(j)) as TBoldOclSymbol;
+    internal TBoldOclSymbol GetSymbolByName([In]string j) => ((GetIndex(Unit.symbolIndex) as TSymbolNameIndex).FindByString(j)) as TBoldOclSymbol;
 
     internal TBoldOclSymbol GetSymbolByIndex(int j) => this[j] as TBoldOclSymbol;
 

@@ -21,13 +21,13 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
 		/// -1 until an index is given out.
 		/// </summary>
 		internal static int symbolIndex = -1;
-		internal static Elrevia.Eco.Ocl.ParserCore.TBoldOclSymbolFactoryManager symbolFactoryManager = null;
-		internal static Elrevia.Eco.Ocl.ParserCore.TOclType oclType1 = null;
-		internal static Elrevia.Eco.Ocl.ParserCore.TOclType oclType2 = null;
-		internal static Elrevia.Eco.Ocl.ParserCore.TOclType oclType3 = null;
-		internal static Elrevia.Eco.Ocl.ParserCore.TOclType oclType4 = null;
-		internal static Elrevia.Eco.Ocl.ParserCore.TOclType oclType5 = null;
-		internal static Elrevia.Eco.Ocl.ParserCore.TOclType oclType6 = null;
+		internal static TBoldOclSymbolFactoryManager symbolFactoryManager = null;
+		internal static TOclType oclType1 = null;
+		internal static TOclType oclType2 = null;
+		internal static TOclType oclType3 = null;
+		internal static TOclType oclType4 = null;
+		internal static TOclType oclType5 = null;
+		internal static TOclType oclType6 = null;
 		/// <summary>
 		/// Forces the dependent units' static constructors to run first, in the order listed,
 		/// before this unit's statics are used.

@@ -4,12 +4,12 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator {
     /// yields null and SortArg access throws.
     /// </summary>
     internal class TBoldInternalSortWrapper : System.Collections.IComparer {
-        public int Compare(object Item1, object Item2) => Unit.CompareSortArgs((Item1 as TBoldOCLSortClass).SortArg, (Item2 as TBoldOCLSortClass).SortArg);
+        public int Compare(object Item1, object Item2) => Unit.CompareElements((Item1 as TBoldOCLSortClass).SortArg, (Item2 as TBoldOCLSortClass).SortArg);
     }
     internal class TBoldInternalReverseSortWrapper : System.Collections.IComparer {
         /// <summary>
         /// Negating the shared comparison gives descending order with the same tie handling.
         /// </summary>
-        public int Compare(object Item1, object Item2) => -Unit.CompareSortArgs((Item1 as TBoldOCLSortClass).SortArg, (Item2 as TBoldOCLSortClass).SortArg);
+        public int Compare(object Item1, object Item2) => -Unit.CompareElements((Item1 as TBoldOCLSortClass).SortArg, (Item2 as TBoldOCLSortClass).SortArg);
     }
 }

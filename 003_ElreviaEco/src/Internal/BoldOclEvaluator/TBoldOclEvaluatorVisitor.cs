@@ -246,10 +246,10 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator
                     // Unique starts true and stays true unless the symbol finds a repeat.
                     N.Element.AsObject = TBoxedBoolean.Box(TBoxedBoolean.cn.bfa, true);
                     break;
-                case TBoldOCLIteratorSpecifier.OclCollect:
+                case TBoldOCLIteratorSpecifier.OCLCollect:
                 case TBoldOCLIteratorSpecifier.OclSelect:
                 case TBoldOCLIteratorSpecifier.OclReject:
-                case TBoldOCLIteratorSpecifier.OclSortedBy:
+                case TBoldOCLIteratorSpecifier.OclOrderBy:
                 case TBoldOCLIteratorSpecifier.OclOrderDescending:
                     // The result must keep duplicates, because collect can legitimately yield the
                     // same value twice. Deleted objects are kept as well, so the result matches
@@ -269,7 +269,7 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator
                 parameters.Nodes[1] = N.LoopVar;
                 switch (N.IteratorSpecifier)
                 {
-                    case TBoldOCLIteratorSpecifier.OclSortedBy:
+                    case TBoldOCLIteratorSpecifier.OclOrderBy:
                     case TBoldOCLIteratorSpecifier.OclOrderDescending:
                         // For sorting, the symbol collects one sort key per source element into
                         // sortValues instead of writing to N. Unit.a then orders the source by
@@ -302,7 +302,7 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator
                             }
                             while (!(index == sortLimit));
                         }
-                        Unit.a(N, sourceList, sortNode, N.IteratorSpecifier);
+                        Unit.SortIteration(N, sourceList, sortNode, N.IteratorSpecifier);
                         sortNode.Free();
                         break;
                     default:
@@ -347,13 +347,13 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator
             context.N.MemberOf.AcceptVisitor(this);
             if (context.N.MemberOf.Element != null)
             {
-                if (context.N.MemberOf.Element.UmlType.ClassifierType == UmlRt.ClassifierType.ctClass)
+                if (context.N.MemberOf.Element.UmlType.ClassifierType == UmlRt.ClassifierType.Class)
                 {
                     int qualifierLimit, qualifierIndex;
                     IObject ownerObject = null;
                     // A class-typed value must be an object. Any other content is reported with
                     // the model type's name.
-                    if (context.N.MemberOf.Element.ContentType == ContentType.ctObject)
+                    if (context.N.MemberOf.Element.ContentType == ContentType.Object)
                         ownerObject = context.N.MemberOf.Element as IObject;
                     else
                         if (context.N.MemberOf.Element != null)
@@ -383,7 +383,7 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator
                         else
                             context.N.SetReferenceElement((ownerObject as IFeatured).Properties[context.N.MemberMeta]);
                     else
-                        if (context.N.MemberOf.Element.UmlType.ClassifierType == UmlRt.ClassifierType.ctReference)
+                        if (context.N.MemberOf.Element.ContentType == ContentType.Object)
                             context.N.SetOwnedElement(CreateElement(context.N.OCLType, null, false));
                         else
                             context.N.SetReferenceElement(null);
@@ -405,7 +405,7 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator
                             if (context.N.MemberType.IsListType())
                             context.N.SetOwnedElement(CollectListMembers(this, ref context));
                         else
-                            throw new Elrevia.Eco.Internal.BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sUnknownTypeOfMember"), new object[]{TOclType.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(context.N.MemberType) as TOclType.yz)}, default(Elrevia.Eco.Internal.BoldDefs.afv));
+                            throw new Elrevia.Eco.Internal.BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sUnknownTypeOfMember"), new object[]{context.N.MemberType.Name()}, default(Elrevia.Eco.Internal.BoldDefs.afv));
                     }
                     else
                         throw new Elrevia.Eco.Internal.BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sUnknownTypeOfMember"), new object[]{(context.N.MemberOf.Element.UmlType as IModelElement).Name}, default(Elrevia.Eco.Internal.BoldDefs.afv));

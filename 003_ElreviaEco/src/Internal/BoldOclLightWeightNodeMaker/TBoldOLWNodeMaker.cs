@@ -96,7 +96,7 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
     public  override void VisitTBoldOclOperation(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclOperation N) {
         // Only the exact operation class is converted. Subclasses fall through and leave fRootNode
         // as set by whatever was visited last.
-        if (object.Equals(N.ClassType(),Elrevia.Eco.Internal.BoldOclClasses.TBoldOclOperation.zg.cbn)) {
+        if (N.GetType() == typeof(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclOperation)) {
             int tmp13, tmp14;
             Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation oWOperation = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation(N.Position,N.OperationName);
             int tmp15 = 0;
@@ -243,7 +243,7 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
     public  override void VisitTBoldOclNumericLiteral(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNumericLiteral N) {
         // Only the exact float literal class produces a node. Otherwise fRootNode is left
         // unchanged.
-        if (object.Equals(N.ClassType(),Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNumericLiteral.zm.cbt)) {
+        if (N.GetType() == typeof(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNumericLiteral)) {
             fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWFloatLiteral(N.Position,N.FloatValue);
         }
     }

@@ -22,7 +22,6 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
 
         static TBoldOclCondition()
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Eco.Internal.BoldOclLightWeightNodes.Unit).TypeHandle);
         }
 
         /// <summary>
@@ -67,7 +66,7 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
         {
             if (Element != null)
             {
-                if (Element.ContentType == ContentType.ctObject)
+                if (Element.ContentType == ContentType.Object)
                 {
                     TBoldObjectId value = Elrevia.Eco.Internal.BoldOclPMTricks.Unit.GetIdForObject(Element as IObject);
                     // An object that gives no id is skipped rather than added.
@@ -76,7 +75,7 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
                         this.Context.Add(value);
                     }
                 }
-                else if (Element.ContentType == ContentType.ctCollection)
+                else if (Element.ContentType == ContentType.Collection)
                 {
                     IElementCollection elements = Element as IElementCollection;
                     // EnsureRange fetches every element before the loop reads them by index.

@@ -38,7 +38,7 @@ namespace Elrevia.Eco.Internal.BoldOclRTDebug
             TObjectHelper.Free(this);
 
         [return: TAliasType(typeof(TClass))]
-        public TClass ClassType() => 
+        public __na21253d601aa31a4612b438b ClassType() => 
             TObjectHelper.ClassType(this);
 
         public static string ClassName(MetaClass Self) => 
@@ -48,13 +48,13 @@ namespace Elrevia.Eco.Internal.BoldOclRTDebug
             TObjectHelper.ClassNameIs(Self, Name);
 
         [return: TAliasType(typeof(TClass))]
-        public static TClass ClassParent(MetaClass Self) => 
+        public static __na21253d601aa31a4612b438b ClassParent(MetaClass Self) => 
             TObjectHelper.ClassParent(Self);
 
         public static Type ClassInfo(MetaClass Self) => 
             TObjectHelper.ClassInfo(Self);
 
-        public static bool InheritsFrom(MetaClass Self, TClass AClass) => 
+        public static bool InheritsFrom(MetaClass Self, __na21253d601aa31a4612b438b AClass) => 
             TObjectHelper.InheritsFrom(Self, AClass);
 
         public static MemberInfo MethodAddress(MetaClass Self, [In] string AName) => 

@@ -288,7 +288,7 @@ namespace Elrevia.Eco.Internal.BoldOclSemantics
         args = Elrevia.Eco.Internal.BoldUtils.Unit.BoldSeparateStringCollection(argTypes, ", ", "", "");
         Elrevia.Delphi.System.TObjectHelper.Free(argTypes);
         msg = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclError.Unit), "Elrevia.Eco.Internal.BoldOclError:boeunknownExprtypeinDeduce");
-        throw new EBoldOCLError(msg, new System.Object[] {N.Position, N.OperationName, args, Unit.a[((int)(N.Symbol.DeduceMethod))]});
+        throw new EBoldOCLError(msg, new System.Object[] {N.Position, N.OperationName, args, Unit.deduceMethodNames[((int)(N.Symbol.DeduceMethod))]});
       }
     }
     
@@ -734,9 +734,9 @@ namespace Elrevia.Eco.Internal.BoldOclSemantics
             // A feature whose upper multiplicity is unbounded or greater than 1 has a collection
             // type. Otherwise its type is the plain feature type.
             if (N.MemberMeta.Multiplicity.IsUnbounded || N.MemberMeta.Multiplicity.Upper > 1)
-              NewType = N.MemberMeta.Type_.CollectionType;
+              NewType = N.MemberMeta.Type.CollectionType;
             else
-              NewType = N.MemberMeta.Type_;
+              NewType = N.MemberMeta.Type;
             N.MemberType = new TOclType(NewType);
           }
           else
@@ -771,13 +771,13 @@ namespace Elrevia.Eco.Internal.BoldOclSemantics
             if (Role.Multiplicity.IsUnbounded || Role.Multiplicity.Upper > 0 || (N.MemberOf != null && N.MemberOf.OCLType.IsListType()))
               N.OCLType = N.MemberType;
             else
-              N.OCLType = new TOclType(Role.OtherEnd.Type_);
+              N.OCLType = new TOclType(Role.OtherEnd.Type);
             // Qualifier values must match the role's qualifiers in number, which is checked above,
             // and each must conform to the type of its qualifier, in order.
             TraverseList(N.Qualifier, 0, (N.Qualifier.Count() - 1));
             for (i = 0; i <= (Role.Qualifiers.Count - 1); i++)
             {
-              CheckArgumentType(N.Qualifier[i], new TOclType(Role.Qualifiers[i].Type_));
+              CheckArgumentType(N.Qualifier[i], new TOclType(Role.Qualifiers[i].Type));
             }
           }
           else

@@ -4,14 +4,13 @@ using Elrevia.Eco.Internal.BoldOclClasses;
 using Elrevia.Eco.Internal.BoldOclError;
 using Elrevia.Eco.Internal.BoldPortTemp;
 using Elrevia.Eco.ObjectRepresentation;
-using Elrevia.Eco.Ocl.EcoOclCore;
 using Elrevia.Eco.UmlRt;
 using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.SysUtils;
 
 namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 {
-	internal class TBOS_asString : TBoldOclSymbol
+	internal partial class TBOS_asString : TBoldOclSymbol
 	{
 		public TBOS_asString(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -42,31 +41,31 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 				{
 					switch (E.ContentType)
 					{
-						case ContentType.ceObject:
+						case ContentType.Primitive:
 						{
 							temp = E.AsObject.ToString();
 							break;
 						}
-						case ContentType.ceElementCollection:
+						case ContentType.Collection:
 						{
 							// Collections show their type name and count, for example a collection
 							// type "PersonCollection" holding 3 items gives "PersonCollection(3)".
 							temp = E.UmlType.Name + "(" + (E as IElementCollection).Count + ")";
 							break;
 						}
-						case ContentType.ceObjectContainer:
+						case ContentType.ObjectList:
 						{
 							temp = E.UmlType.Name + "(" + (E as IObjectList).Count + ")";
 							break;
 						}
-						case ContentType.ceTuple:
+						case ContentType.Tuple:
 						{
 							temp = "No string representation for tuples yet";
 							break;
 						}
 						// Plain object references are rendered with the class's default string
 						// representation expression when the model defines one.
-						case ContentType.ceObjectRef:
+						case ContentType.Object:
 						{
 							//Use default string repr
 							String ASR = (E as IObject).UmlClass.EcoClass.DefaultStringRepresentation;
@@ -94,7 +93,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_TaggedValue : TBoldOclSymbol
+	internal partial class TBOS_TaggedValue : TBoldOclSymbol
 	{
 		public TBOS_TaggedValue(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -115,7 +114,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		{
 			IObject Element;
 			String S, temp;
-			if (Params.Nodes[0].Element.ContentType == ContentType.ceObjectRef)
+			if (Params.Nodes[0].Element.ContentType == ContentType.Object)
 			{
 				Element = Params.Nodes[0].Element as IObject;
 				S = XString(Params.Nodes[1].Element);
@@ -127,7 +126,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_TypeName : TBoldOclSymbol
+	internal partial class TBOS_TypeName : TBoldOclSymbol
 	{
 		public TBOS_TypeName(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -149,7 +148,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_Attributes : TBoldOclSymbol
+	internal partial class TBOS_Attributes : TBoldOclSymbol
 	{
 		public TBOS_Attributes(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -175,17 +174,17 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 			// The empty result list is attached before the classifier check, so the result already
 			// holds an empty list when a non-class throws below.
 			Params.Result.SetOwnedElement(Help.CreateNewElement(Params.Result.OCLType, null, false));
-			if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.ctClass)
+			if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.Class)
 			{
 				type = Params.Nodes[0].ClassifierValue as IClass;
 				int Count = type.EcoClass.AllStructuralFeatures.Count;
 				for (I = 0; I < Count; I++)
 				{
 					AF = type.EcoClass.AllStructuralFeatures[I];
-					if (AF.FeatureType == FeatureType.ftAttribute)
+					if (AF.FeatureType == FeatureType.Attribute)
 					{
 						newElement = Help.CreateNewElement(Help.StringType, null, false);
-						newElement.AsObject = TBoxedString.Box(TBoxedString.MetaClass.Instance, AF.Name);
+						newElement.AsObject = TBoxedString.Box(TBoxedString.ck.bex, AF.Name);
 						((IElementCollection)Params.Result.Element).Add(newElement);
 					}
 				}
@@ -195,7 +194,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_AssociationEnds : TBoldOclSymbol
+	internal partial class TBOS_AssociationEnds : TBoldOclSymbol
 	{
 		public TBOS_AssociationEnds(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -218,17 +217,17 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 			IClass type;
 			IFeature AF;
 			Params.Result.SetOwnedElement(Help.CreateNewElement(Params.Result.OCLType, null, false));
-			if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.ctClass)
+			if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.Class)
 			{
 				type = Params.Nodes[0].ClassifierValue as IClass;
 				int Count = type.EcoClass.AllStructuralFeatures.Count;
 				for (I = 0; I < Count; I++)
 				{
 					AF = type.EcoClass.AllStructuralFeatures[I];
-					if (AF.FeatureType == FeatureType.ftAssociationEnd)
+					if (AF.FeatureType == FeatureType.AssociationEnd)
 					{
 						newElement = Help.CreateNewElement(Help.StringType, null, false);
-						newElement.AsObject = TBoxedString.Box(TBoxedString.MetaClass.Instance, AF.Name);
+						newElement.AsObject = TBoxedString.Box(TBoxedString.ck.bex, AF.Name);
 						((IElementCollection)Params.Result.Element).Add(newElement);
 					}
 				}
@@ -238,7 +237,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_SuperTypes : TBoldOclSymbol
+	internal partial class TBOS_SuperTypes : TBoldOclSymbol
 	{
 		public TBOS_SuperTypes(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -266,12 +265,12 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 			{
 				int Count = cout.SuperTypes.Count;
 				for (I = 0; I < Count; I++)
-					Result.Add(Help.CreateNewElement(Help.StringType, TBoxedString.Box(TBoxedString.MetaClass.Instance, cout.SuperTypes[I].Name), true));
+					Result.Add(Help.CreateNewElement(Help.StringType, TBoxedString.Box(TBoxedString.ck.bex, cout.SuperTypes[I].Name), true));
 			}
 		}
 	}
 
-	internal class TBOS_AllSuperTypes : TBoldOclSymbol
+	internal partial class TBOS_AllSuperTypes : TBoldOclSymbol
 	{
 		public TBOS_AllSuperTypes(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -309,13 +308,13 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 				for (I = 0; I < Count; I++)
 				{
 					InternalEvaluate(List, Classif.SuperTypes[I]);
-					List.Add(Help.CreateNewElement(Help.StringType, TBoxedString.Box(TBoxedString.MetaClass.Instance, Classif.SuperTypes[I].Name), true));
+					List.Add(Help.CreateNewElement(Help.StringType, TBoxedString.Box(TBoxedString.ck.bex, Classif.SuperTypes[I].Name), true));
 				}
 			}
 		}
 	}
 
-	internal class TBOS_AllSubClasses : TBoldOclSymbol
+	internal partial class TBOS_AllSubClasses : TBoldOclSymbol
 	{
 		public TBOS_AllSubClasses(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -352,13 +351,13 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 				for (I = 0; I < Count; I++)
 				{
 					InternalEvaluate(Result, Classif.SubTypes[I]);
-					Result.Add(Help.CreateNewElement(Help.StringType, TBoxedString.Box(TBoxedString.MetaClass.Instance, Classif.SubTypes[I].Name), true));
+					Result.Add(Help.CreateNewElement(Help.StringType, TBoxedString.Box(TBoxedString.ck.bex, Classif.SubTypes[I].Name), true));
 				}
 			}
 		}
 	}
 
-	internal class TBOS_AllInstances : TBoldOclSymbol
+	internal partial class TBOS_AllInstances : TBoldOclSymbol
 	{
 		public TBOS_AllInstances(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -385,7 +384,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		/// </summary>
 		public override void Evaluate(TBoldOclSymbolParameters Params)
 		{
-			if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.ctClass)
+			if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.Class)
 			{
 				IClass ClassifierValue = Params.Nodes[0].ClassifierValue as IClass;
 				// Without an extent service the instances of a class cannot be listed, so this is
@@ -397,7 +396,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 				else
 					throw new EBoldOclRunTimeError(BoldOclError.Unit.boertCantGetAllInstances);
 			}
-			else if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.ctEnumeration)
+			else if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.Enumeration)
 			{
 				IClassifier EnumType = Params.Nodes[0].ClassifierValue;
 				IEnumerationLiteralCollection Literals = (Params.Nodes[0].ClassifierValue as IEnumerationType).Literals;
@@ -407,7 +406,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 
 				int Count = Literals.Count;
 				for (int I = 0; I < Count; I++)
-					Elements.Add(Help.CreateNewElement(EnumType, TBoxedInteger.Box(TBoxedInteger.MetaClass.Instance, Literals[I].EcoEnumerationLiteral.IntegerValue), true));
+					Elements.Add(Help.CreateNewElement(EnumType, TBoxedInteger.Box(TBoxedInteger.cm.bez, Literals[I].EcoEnumerationLiteral.IntegerValue), true));
 
 				Params.Result.SetOwnedElement(Elements);
 
@@ -415,7 +414,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_AllLoadedObjects : TBoldOclSymbol
+	internal partial class TBOS_AllLoadedObjects : TBoldOclSymbol
 	{
 		public TBOS_AllLoadedObjects(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -433,7 +432,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_EmptyList : TBoldOclSymbol
+	internal partial class TBOS_EmptyList : TBoldOclSymbol
 	{
 		public TBOS_EmptyList(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -456,7 +455,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	}
 
 
-	internal class TBOS_oclType : TBoldOclSymbol
+	internal partial class TBOS_oclType : TBoldOclSymbol
 	{
 		public TBOS_oclType(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -481,7 +480,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_oclIsKindOf : TBoldOclSymbol
+	internal partial class TBOS_oclIsKindOf : TBoldOclSymbol
 	{
 		public TBOS_oclIsKindOf(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -506,7 +505,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_OclIsTypeOf : TBoldOclSymbol
+	internal partial class TBOS_OclIsTypeOf : TBoldOclSymbol
 	{
 		public TBOS_OclIsTypeOf(TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -529,7 +528,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 
-	internal class TBOS_OclAsType : TBoldOclSymbol
+	internal partial class TBOS_OclAsType : TBoldOclSymbol
 	{
 		public TBOS_OclAsType(TBoldOclSymbolHelp Help) : base(Help)
 		{

@@ -27,7 +27,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
             int pv = TBoxedInteger.UnBox(TBoxedInteger.cm.bez, Params.Nodes[1].Element.AsObject);
             // Only classes have instances. Any other classifier raises an OCL runtime error
             // instead of returning an empty list.
-            if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.ctClass)
+            if (Params.Nodes[0].ClassifierValue.ClassifierType == ClassifierType.Class)
             {
                 IClass allInstancesClass = Params.Nodes[0].ClassifierValue as IClass;
                 // Without an extent service the instances cannot be listed, so this is a runtime
@@ -38,10 +38,10 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
                         Help.ExtentService.AllInstances(allInstancesClass) as IElement));
                 }
                 else
-                    throw new EBoldOclRunTimeError(BoldOCLResourceStringsAndConstants.boertCantGetAllInstances);
+                    throw new EBoldOclRunTimeError(Elrevia.Eco.Internal.BoldOclError.Unit.boertCantGetAllInstances);
             }
             else
-                throw new EBoldOclRunTimeError(BoldOCLResourceStringsAndConstants.boertAllInstancesAtTimeOnlyOnClasses);
+                throw new EBoldOclRunTimeError(Elrevia.Eco.Internal.BoldOclError.Unit.boertAllInstancesAtTimeOnlyOnClasses);
         }
 
         public TBOS_AllInstancesAtTime(TBoldOclSymbolHelp Help)

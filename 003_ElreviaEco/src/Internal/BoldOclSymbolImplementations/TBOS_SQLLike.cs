@@ -21,7 +21,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
         {
             // The regular expression is rebuilt on every call from the second argument, so each
             // evaluation pays the cost of compiling it.
-            Regex reg = new Regex(Unit.ConvertSQLLikeToRegExp(XString(Params.Nodes[1].Element)));
+            Regex reg = new Regex(Unit.LikePatternToRegex(XString(Params.Nodes[1].Element)));
             Help.MakeNewBoolean(Params.Result, reg.IsMatch(XString(Params.Nodes[0].Element)));
         }
 

@@ -22,7 +22,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
         {
             // IgnoreCase folds case using the current culture, so whether a match succeeds can
             // depend on the locale.
-            Regex reg = new Regex(Unit.ConvertSQLLikeToRegExp(XString(Params.Nodes[1].Element)), RegexOptions.IgnoreCase);
+            Regex reg = new Regex(Unit.LikePatternToRegex(XString(Params.Nodes[1].Element)), RegexOptions.IgnoreCase);
             Help.MakeNewBoolean(Params.Result, reg.IsMatch(XString(Params.Nodes[0].Element)));
         }
 

@@ -21,7 +21,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		{
 			if (XType(Params.Nodes[1]) == null)
 			{
-				throw new EBoldOclRunTimeError(BoldOCLResourceStringsAndConstants.boeArgrtIsNottype, new object[] { 0, ".safeCast" });
+				throw new EBoldOclRunTimeError(Elrevia.Eco.Internal.BoldOclError.Unit.boeArgrtIsNottype, new object[] { 0, ".safeCast" });
 			}
 
 			// A null receiver passes through unchanged, so the cast of nothing is nothing rather

@@ -6,7 +6,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	/// Left-pads a string to a given length with a repeated filler string: pad(string, length,
 	/// filler).
 	/// </summary>
-	internal class TBOS_Pad : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_Pad : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_Pad(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -68,7 +68,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	/// Right-pads a string to a given length with a repeated filler string: postPad(string, length,
 	/// filler).
 	/// </summary>
-	internal class TBOS_PostPad : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_PostPad : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_PostPad(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -123,7 +123,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	
 	
 	
-	internal class TBOS_or : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_or : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_or(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -149,7 +149,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_and : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_and : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_and(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -173,7 +173,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_not : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_not : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_not(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -196,7 +196,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_xor : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_xor : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_xor(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -220,7 +220,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_implies : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_implies : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_implies(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -250,7 +250,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	/// Conditional choice. Argument 0 must be Boolean; the two branches are untyped here and the
 	/// result type is deduced from them.
 	/// </summary>
-	internal class TBOS_if : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_if : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_if(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -290,7 +290,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_Size : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_Size : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_Size(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -323,7 +323,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	/// <summary>
 	/// True when the collection holds an element equal, by IsEqual, to the second argument.
 	/// </summary>
-	internal class TBOS_includes : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_includes : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_includes(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -362,7 +362,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	/// <summary>
 	/// Number of elements in the collection equal to the second argument.
 	/// </summary>
-	internal class TBOS_Count : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_Count : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_Count(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -410,7 +410,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	/// includesAll over two collections. The checks are done in order: emptiness of the second
 	/// collection first, then nullness of the first.
 	/// </summary>
-	internal class TBOS_IncludesAll : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_IncludesAll : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_IncludesAll(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -465,7 +465,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_isEmpty : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_isEmpty : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_isEmpty(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -498,7 +498,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	/// <summary>
 	/// True when the single argument of any type holds a database null.
 	/// </summary>
-	internal class TBOS_isNull : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_isNull : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_isNull(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -524,7 +524,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_NotEmpty : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_NotEmpty : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_NotEmpty(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -557,7 +557,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	/// <summary>
 	/// Numeric sum of a collection. A null collection gives 0.
 	/// </summary>
-	internal class TBOS_Sum : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_Sum : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_Sum(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -607,7 +607,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_Maxvalue : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_Maxvalue : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_Maxvalue(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -657,7 +657,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_MinValue : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_MinValue : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_MinValue(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -707,7 +707,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		}
 	}
 	
-	internal class TBOS_Average : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_Average : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_Average(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -753,7 +753,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
     /// Existential quantifier. Its Evaluate combines one element's Boolean into the accumulated
     /// result instead of scanning the collection itself.
     /// </summary>
-    internal class TBOS_Exists : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+    internal partial class TBOS_Exists : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_Exists(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -777,7 +777,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 			// value, so it must already hold a Boolean before the first call. Each call folds in
 			// one more element.
 			Params.Result.Element.AsObject = Elrevia.Eco.Internal.BoldPortTemp.TBoxedBoolean.Box(
-				Elrevia.Eco.Internal.BoldPortTemp.TBoxedBoolean.TBoxKind.bkDefault, XBoolean(Params.Result.Element) || XBoolean(Params.Nodes[0].Element));
+				Elrevia.Eco.Internal.BoldPortTemp.TBoxedBoolean.cn.bfa, XBoolean(Params.Result.Element) || XBoolean(Params.Nodes[0].Element));
 		}
 	}
 	
@@ -785,7 +785,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	/// Universal quantifier. Like exists, each call adds one element's Boolean to the accumulated
 	/// result.
 	/// </summary>
-	internal class TBOS_ForAll : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
+	internal partial class TBOS_ForAll : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
 	{
 		public TBOS_ForAll(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp Help) : base(Help)
 		{
@@ -808,7 +808,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 			// The running value in Result.Element is ANDed with this element's body value, so it
 			// must already hold a Boolean before the first call.
 			Params.Result.Element.AsObject = Elrevia.Eco.Internal.BoldPortTemp.TBoxedBoolean.Box(
-				Elrevia.Eco.Internal.BoldPortTemp.TBoxedBoolean.TBoxKind.bkDefault, XBoolean(Params.Result.Element) && XBoolean(Params.Nodes[0].Element));
+				Elrevia.Eco.Internal.BoldPortTemp.TBoxedBoolean.cn.bfa, XBoolean(Params.Result.Element) && XBoolean(Params.Nodes[0].Element));
 		}
 	}
 }

@@ -2,7 +2,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 {
     internal class OclDerivedMemberDeriver : DerivedMemberDeriver
     {
-        public override void DoDeriveAndSubscribe(bool subscribe)
+        protected override void DoDeriveAndSubscribe(bool subscribe)
         {
             // Both subscribers go to the helper, which re-evaluates or resubscribes when
             // dependencies change.

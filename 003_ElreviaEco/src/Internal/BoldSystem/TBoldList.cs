@@ -80,7 +80,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	}
 
 	/// <summary>A list of members: values of an attribute type, kept in the list itself.</summary>
-	public class TBoldMemberList : TBoldList
+	public partial class TBoldMemberList : TBoldList
 	{
 		internal System.Collections.ArrayList fMembers = new System.Collections.ArrayList();
 

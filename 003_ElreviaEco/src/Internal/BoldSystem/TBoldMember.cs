@@ -47,7 +47,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			SetElementFlag(BoldElements.Unit.befDerived, MemberRTInfo.IsDerived);
 			InitializeMember(fBoldType);
 			if (MemberRTInfo.IsDerived)
-				fDeriver = new CodeDerivedMemberDeriver(this);
+				fDeriver = string.IsNullOrEmpty(MemberRTInfo.DerivationOcl) ? (DerivedMemberDeriver)new CodeDerivedMemberDeriver(this) : new OclDerivedMemberDeriver(this);
 			if (SetInitialValue)
 				DoSetInitialValue();
 		}
@@ -129,6 +129,16 @@ namespace Elrevia.Eco.Internal.BoldSystem
 				if (member is TBoldAttribute && !member.Derived)
 					member.AddSubscription(Reevaluate);
 			}
+		}
+
+		/// <summary>
+		/// Derives a member whose model gives it a derivation expression: the system's evaluator evaluates it on the
+		/// owning object, subscribing the deriver to what it reads.
+		/// </summary>
+		internal void DeriveAndSubscribe(ISubscriber Reevaluate, ISubscriber Resubscribe)
+		{
+			IElement value = ((Elrevia.Eco.Services.IOclService)BoldSystem.GetEcoService(typeof(Elrevia.Eco.Services.IOclService))).EvaluateAndSubscribe(OwningObject.BoldObjectLocator as IElement, fBoldMemberRTInfo.DerivationOcl, Reevaluate, Resubscribe);
+			___SetDerivedValue(value != null ? value.AsObject : null);
 		}
 
 		/// <summary>Stores a derived value without the checks a write goes through.</summary>

@@ -50,6 +50,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	internal abstract partial class DerivedMemberDeriver
 	{
 		internal TBoldMember a;
+
+		/// <summary>The member derives itself: the deriver hands it its subscribers.</summary>
+		internal TBoldMember DerivationHelper => a;
 	}
 
 	public partial class TBoldSystemExtension

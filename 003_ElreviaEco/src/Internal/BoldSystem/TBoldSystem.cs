@@ -504,7 +504,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			if (FOCLEvaluator == null)
 			{
 				if (Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory != null)
-					FOCLEvaluator = Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory.CreateEvaluator(BoldSystemTypeInfo as IEcoTypeSystem, BoldSystemTypeInfo as IVariableFactoryService, ExtentService, this);
+					FOCLEvaluator = Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory.CreateEvaluator(BoldSystemTypeInfo as IEcoTypeSystem, VariableFactoryService, ExtentService, this);
 				else
 				{
 					string errorMessage = Elrevia.Eco.Internal.RTModelConst.Unit.sEvaluatorFactoryMissing;
