@@ -340,7 +340,7 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
             TBoldOLWDateLiteral literal = (TBoldOLWDateLiteral) Obj;
             // The date goes through the boxed DateTime wrapper, so its XML form is the one that
             // wrapper uses.
-            Node.WriteSubNodeBoxed("DateValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.co.bfb, literal.DateValue));
+            Node.WriteSubNodeBoxed("DateValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.Factory, literal.DateValue));
         }
 
         public override void ReadObject(object Obj, TBoldXMLNode Node)
@@ -349,7 +349,7 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
             TBoldOLWDateLiteral literal = (TBoldOLWDateLiteral) Obj;
             // Reading asks for the same boxed meta type that was used to write the value, then
             // unboxes it back into a DateTime.
-            literal.DateValue = Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.UnBox(Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.co.bfb, Node.ReadSubNodeBoxed("DateValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.MetaType(Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.co.bfb)));
+            literal.DateValue = Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.UnBox(Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.Factory, Node.ReadSubNodeBoxed("DateValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.MetaType(Elrevia.Eco.Internal.BoldPortTemp.TBoxedDateTime.Factory)));
         }
 
         /// <summary>
@@ -374,14 +374,14 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
             base.WriteObject(Obj, Node);
             TBoldOLWTimeLiteral literal = (TBoldOLWTimeLiteral) Obj;
             // The time span is boxed the same way as dates, through its own wrapper type.
-            Node.WriteSubNodeBoxed("TimeValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.cp.bfc, literal.TimeValue));
+            Node.WriteSubNodeBoxed("TimeValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.Factory, literal.TimeValue));
         }
 
         public override void ReadObject(object Obj, TBoldXMLNode Node)
         {
             base.ReadObject(Obj, Node);
             TBoldOLWTimeLiteral literal = (TBoldOLWTimeLiteral) Obj;
-            literal.TimeValue = Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.UnBox(Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.cp.bfc, Node.ReadSubNodeBoxed("TimeValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.MetaType(Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.cp.bfc)));
+            literal.TimeValue = Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.UnBox(Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.Factory, Node.ReadSubNodeBoxed("TimeValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.MetaType(Elrevia.Eco.Internal.BoldPortTemp.TBoxedTimeSpan.Factory)));
         }
 
         public override object CreateObject() => 
@@ -404,14 +404,14 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
             TBoldOLWFloatLiteral literal = (TBoldOLWFloatLiteral) Obj;
             // The float is boxed, not written as text, so the wrapper controls how it is formatted
             // and parsed.
-            Node.WriteSubNodeBoxed("FloatValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.ct.bfg, literal.FFloatValue));
+            Node.WriteSubNodeBoxed("FloatValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.Factory, literal.FFloatValue));
         }
 
         public override void ReadObject(object Obj, TBoldXMLNode Node)
         {
             base.ReadObject(Obj, Node);
             TBoldOLWFloatLiteral literal = (TBoldOLWFloatLiteral) Obj;
-            literal.FFloatValue = Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.UnBox(Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.ct.bfg, Node.ReadSubNodeBoxed("FloatValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.MetaType(Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.ct.bfg)));
+            literal.FFloatValue = Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.UnBox(Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.Factory, Node.ReadSubNodeBoxed("FloatValue", Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.MetaType(Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.Factory)));
         }
 
         public override object CreateObject() => 

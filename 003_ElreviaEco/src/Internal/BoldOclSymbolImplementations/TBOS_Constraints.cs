@@ -27,7 +27,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
             ArrayList ConstraintList = new ArrayList();
             // Only object receivers have class constraints; any other content type yields an empty
             // list.
-            if (Params.Nodes[0].Element.ContentType == ContentType.Object)
+            if (Params.Nodes[0].Element.ContentType == ContentType.ctObject)
                 AddConstraintsInType(Params, Params.Nodes[0].Element.UmlType as IClass, ConstraintList, Help.OCLService);
 
             // The list is handed over as an owned, read-only collection built from the gathered
@@ -225,7 +225,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
         {
             get
             {
-                return ContentType.Collection;
+                return ContentType.ctCollection;
             }
         }
 
