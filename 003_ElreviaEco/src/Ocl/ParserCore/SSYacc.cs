@@ -91,18 +91,20 @@ namespace Elrevia.Eco.Ocl.ParserCore
 	{
 		readonly SSYaccTable table;
 		readonly IBoldOclParserCoreBackend backend;
-		readonly List<SSLexLexeme> tokens;
+		readonly SSLex lexer;
+		List<SSLexLexeme> tokens;
 		int index;
 
 		public SSYacc(SSLexTable lexTable, SSYaccTable yaccTable, IBoldOclParserCoreBackend backend, string text)
 		{
 			table = yaccTable;
 			this.backend = backend;
-			tokens = new SSLex(lexTable, text).Tokens();
+			lexer = new SSLex(lexTable, text);
 		}
 
 		public BoldOclStackElement Parse()
 		{
+			tokens = lexer.Tokens();
 			BoldOclStackElement result = Expression();
 			if (Current.Token != SSTokenKind.Eof) throw new SSSyntaxError(Current.Offset);
 			return result;

@@ -1,0 +1,163 @@
+using System;
+using Elrevia.Eco.Exceptions;
+using Elrevia.Eco.Internal.BoldMeta;
+using Elrevia.Eco.Internal.BoldSystem;
+using Elrevia.Eco.Internal.BoldSystemRT;
+using Elrevia.Eco.ObjectRepresentation;
+using Elrevia.Eco.Services;
+using Elrevia.Eco.UmlCodeAttributes;
+using Elrevia.Eco.UmlRt;
+using Xunit;
+
+namespace Elrevia.Eco.Tests
+{
+    // A class with an attribute derived by OCL.
+    [UmlMetaAttribute("ownedElement", typeof(Journal))]
+    public class JournalPackage { }
+
+    [UmlElement]
+    public class Journal
+    {
+        [UmlElement(Index = 0)]
+        public int Pages { get; set; }
+
+        [UmlElement(Index = 1)]
+        [UmlTaggedValue("derived", "True")]
+        [UmlTaggedValue("DerivationOCL", "pages * 2")]
+        public int Doubled => 0;
+    }
+
+    public class OclTests
+    {
+        static TMoldModel Model(Type package)
+        {
+            TMoldModel model = new TMoldModel(null, package.Name);
+            new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(package, model);
+            model.Boldify();
+            return model;
+        }
+
+        // The start-up registers the OCL evaluator's factory; the object space asks it for its evaluator.
+        static TBoldSystem Space(TMoldModel model)
+        {
+            Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
+            return new TBoldSystem(null, new TBoldSystemTypeInfo(model), null, null);
+        }
+
+        static IOclService Ocl(TBoldSystem space) => (IOclService)space.GetEcoService(typeof(IOclService));
+
+        static TBoldObject Library(TBoldSystem space, string name)
+        {
+            TBoldObject library = space.CreateNewObjectByExpressionName("Library", true);
+            library.get_BoldMemberByExpressionName("Name").set_AsObject(name);
+            return library;
+        }
+
+        static TBoldObject Book(TBoldSystem space, string title, TBoldObject owner)
+        {
+            TBoldObject book = space.CreateNewObjectByExpressionName("Book", true);
+            book.get_BoldMemberByExpressionName("Title").set_AsObject(title);
+            ((TBoldObjectReference)book.get_BoldMemberByExpressionName("Owner")).Locator = owner.BoldObjectLocator;
+            return book;
+        }
+
+        static string Text(IElement element)
+        {
+            if (element is IElementCollection list)
+            {
+                string items = "";
+                for (int i = 0; i < list.Count; i++)
+                    items += (i > 0 ? "," : "") + Text(list[i]);
+                return "[" + items + "]";
+            }
+            return Convert.ToString(element?.AsObject, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        [Fact]
+        public void ExpressionsAreEvaluatedOnTheObjects()
+        {
+            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            TBoldObject city = Library(space, "City");
+            Book(space, "Emma", city);
+            Book(space, "Persuasion", city);
+            IOclService ocl = Ocl(space);
+            IElement root = city.AsIObject();
+            Assert.Equal("City", Text(ocl.EvaluateAndSubscribe(root, "name", null, null)));
+            Assert.Equal("2", Text(ocl.EvaluateAndSubscribe(root, "books->size", null, null)));
+            Assert.Equal("3", Text(ocl.EvaluateAndSubscribe(root, "Library.allInstances->size", null, null)));
+            Assert.Equal("[Persuasion]", Text(ocl.EvaluateAndSubscribe(root, "Book.allInstances->select(b | b.title.length > 4).title", null, null)));
+            Assert.Equal("[EMMA,PERSUASION]", Text(ocl.EvaluateAndSubscribe(root, "books->collect(title.toUpper)", null, null)));
+            Assert.Equal("14", Text(ocl.EvaluateAndSubscribe(root, "books.title.length->sum", null, null)));
+            Assert.Equal("CITY!", Text(ocl.EvaluateAndSubscribe(root, "self.name.toUpper + '!'", null, null)));
+            Assert.Equal("Ci-", Text(ocl.EvaluateAndSubscribe(root, "name.subString(1, 2).concat('-')", null, null)));
+            Assert.Equal("7", Text(ocl.EvaluateAndSubscribe(root, "1 + 2 * 3", null, null)));
+            Assert.Equal("-1", Text(ocl.EvaluateAndSubscribe(root, "7 div 2 - 4", null, null)));
+            Assert.Equal("many", Text(ocl.EvaluateAndSubscribe(root, "if books->size > 1 then 'many' else 'few' endif", null, null)));
+            Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "books->first.title < books->last.title and Sequence{1..3}->sum = 6", null, null)));
+        }
+
+        [Fact]
+        public void OclDerivedAttributeIsKeptCurrent()
+        {
+            TBoldSystem space = Space(Model(typeof(JournalPackage)));
+            TBoldObject journal = space.CreateNewObjectByExpressionName("Journal", true);
+            journal.get_BoldMemberByExpressionName("Pages").set_AsObject(10);
+            TBoldMember doubled = journal.get_BoldMemberByExpressionName("Doubled");
+            Assert.Equal(20, doubled.get_AsObject());
+            journal.get_BoldMemberByExpressionName("Pages").set_AsObject(15);
+            Assert.Equal(30, doubled.get_AsObject());
+        }
+
+        [Fact]
+        public void ExpressionTypeIsFoundFromTheModel()
+        {
+            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            IOclTypeService types = (IOclTypeService)Ocl(space);
+            IClass library = space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Library");
+            Assert.Equal("Collection(Book)", ((IModelElement)types.ExpressionType("books", library, true)).Name);
+            Assert.Equal("System.Boolean", ((IModelElement)types.ExpressionType("books->isEmpty or name = ''", library, true)).Name);
+            Assert.Null(types.ExpressionType("name.nothing", library, false));
+        }
+
+        [Fact]
+        public void SyntaxErrorsAndUnknownMembersAreReportedWithTheirPosition()
+        {
+            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            IElement root = Library(space, "City").AsIObject();
+            var syntax = Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "books->size +", null, null));
+            Assert.StartsWith("Elrevia.Eco.Internal.BoldOclConst:sOclSyntaxError", syntax.Message);
+            Assert.Equal(13, syntax.Position);
+            Assert.Equal("books->size +", syntax.Expression);
+            var unknown = Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "books->select(b | b.isbn = '1')", null, null));
+            Assert.StartsWith("Elrevia.Eco.Internal.BoldOclError:boeUnknownMember", unknown.Message);
+            Assert.Contains("isbn", unknown.Message);
+            Assert.Equal(20, unknown.Position);
+        }
+
+        [Fact]
+        public void ParserRefusesWhatTheActionsDoNotBuild()
+        {
+            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            IElement root = Library(space, "City").AsIObject();
+            Assert.StartsWith("Elrevia.Eco.Internal.BoldOclError:boeExplicitTypesNotAllowed",
+                Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "books->select(b : Book | b.title = '')", null, null)).Message);
+            Assert.StartsWith("Elrevia.Eco.Internal.BoldOclError:boeWrongNumberOfArgs",
+                Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "name.subString(1)", null, null)).Message);
+            Assert.Equal(5, Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "name $ 1", null, null)).Position);
+        }
+
+        [Fact]
+        public void ModelValidatorChecksTheModelsOcl()
+        {
+            TMoldModel model = Model(typeof(LibraryPackage));
+            TBoldSystem space = Space(model);
+            var checker = new Elrevia.Eco.ModelValidatorOcl.OCLValidityChecker(model, null);
+            checker.ValidateModel(space.BoldSystemTypeInfo, Ocl(space));
+            Assert.Empty(checker.Violations);
+            model.Classes.get_ItemsByName("Book").Constraints.Add("title > 3");
+            model.Classes.get_ItemsByName("Book").Constraints.Add("pages <> 0");
+            checker.ValidateModel(space.BoldSystemTypeInfo, Ocl(space));
+            Assert.Equal(2, checker.Violations.Count);
+        }
+    }
+}
