@@ -59,6 +59,8 @@ static class Ocl
         Link(new Order(space) { Code = "O3", Total = 7m }, ann);
         Console.WriteLine("kept current: after a third order, numberOfOrders = " + orderCount.get_AsObject());
 
+        var condition = (Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOclCondition)ocl.CreateRetrieveCondition(null, null, "Customer.allInstances->select(age > 35)");
+        Console.WriteLine("retrieve condition: " + condition.OclExpr + ", root " + condition.RootNode.GetType().Name + " " + ((Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation)condition.RootNode).OperationName + ", class index " + condition.TopSortedIndex);
         IClass customer = typeSystem.get_ClassTypeInfoByExpressionName("Customer");
         foreach (string expression in new[] { "orders", "Customer.allInstances.age->sum", "name.length > 2" })
             Console.WriteLine("type: " + expression + " : " + ((IModelElement)((IOclTypeService)ocl).ExpressionType(expression, customer, true)).Name);

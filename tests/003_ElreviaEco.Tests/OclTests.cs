@@ -147,6 +147,19 @@ namespace Elrevia.Eco.Tests
         }
 
         [Fact]
+        public void RetrieveConditionCarriesTheExpressionAsLightWeightNodes()
+        {
+            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            var condition = (Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOclCondition)Ocl(space).CreateRetrieveCondition(null, null, "Book.allInstances->select(b | b.title = 'Emma')");
+            var select = Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration>(condition.RootNode);
+            Assert.Equal("select", select.OperationName);
+            Assert.Equal("b", select.LoopVar.VariableName);
+            var equal = Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation>(select.Args[1]);
+            Assert.Equal(3, Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember>(equal.Args[0]).MemberIndex);
+            Assert.Equal(space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Book").TopSortedIndex, condition.TopSortedIndex);
+        }
+
+        [Fact]
         public void ModelValidatorChecksTheModelsOcl()
         {
             TMoldModel model = Model(typeof(LibraryPackage));
