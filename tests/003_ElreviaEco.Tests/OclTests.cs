@@ -97,6 +97,28 @@ namespace Elrevia.Eco.Tests
         }
 
         [Fact]
+        public void CollectionOperationsAndOrderingsKeepTheirRules()
+        {
+            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            TBoldObject city = Library(space, "City");
+            Book(space, "Persuasion", city);
+            Book(space, "Emma", city);
+            IOclService ocl = Ocl(space);
+            IElement root = city.AsIObject();
+            Assert.Equal("[Emma,Persuasion]", Text(ocl.EvaluateAndSubscribe(root, "books->orderby(title).title", null, null)));
+            Assert.Equal("[Persuasion,Emma]", Text(ocl.EvaluateAndSubscribe(root, "books->orderDescending(b | b.title.length).title", null, null)));
+            Assert.Equal("[Persuasion,Emma,Persuasion,Emma]", Text(ocl.EvaluateAndSubscribe(root, "books->union(books).title", null, null)));
+            Assert.Equal("[Persuasion,Emma]", Text(ocl.EvaluateAndSubscribe(root, "books->union(books)->asSet.title", null, null)));
+            Assert.Equal("[Emma]", Text(ocl.EvaluateAndSubscribe(root, "books->excluding(books->first).title", null, null)));
+            Assert.Equal("Emma", Text(ocl.EvaluateAndSubscribe(root, "books->at(2).title", null, null)));
+            Assert.Equal("", Text(ocl.EvaluateAndSubscribe(root, "books->at(3).title", null, null)));
+            Assert.Equal("[Persuasion]", Text(ocl.EvaluateAndSubscribe(root, "books->reject(title.length < 5).title", null, null)));
+            Assert.Equal("False", Text(ocl.EvaluateAndSubscribe(root, "books->forAll(b | b.title.length > 4)", null, null)));
+            Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "books->exists(b | b.title = 'Emma')", null, null)));
+            Assert.Equal("Library", Text(ocl.EvaluateAndSubscribe(root, "Library.typeName", null, null)));
+        }
+
+        [Fact]
         public void OclDerivedAttributeIsKeptCurrent()
         {
             TBoldSystem space = Space(Model(typeof(JournalPackage)));

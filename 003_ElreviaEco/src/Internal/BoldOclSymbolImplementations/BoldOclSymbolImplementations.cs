@@ -144,7 +144,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		/// </summary>
 		public override void Evaluate(TBoldOclSymbolParameters Params)
 		{
-			Help.MakeNewString(Params.Result, XString(Params.Nodes[0].Element));
+			Help.MakeNewString(Params.Result, XType(Params.Nodes[0]).Name);
 		}
 	}
 
