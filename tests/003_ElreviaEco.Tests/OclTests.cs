@@ -165,6 +165,8 @@ namespace Elrevia.Eco.Tests
                 Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "books->select(b : Book | b.title = '')", null, null)).Message);
             Assert.StartsWith("Elrevia.Eco.Internal.BoldOclError:boeWrongNumberOfArgs",
                 Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "name.subString(1)", null, null)).Message);
+            Assert.StartsWith("Elrevia.Eco.Internal.BoldOclError:boeTimeExpressionsUnIMpl",
+                Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "name@pre", null, null)).Message);
             Assert.Equal(5, Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "name $ 1", null, null)).Position);
         }
 

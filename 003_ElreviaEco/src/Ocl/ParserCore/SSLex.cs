@@ -115,7 +115,7 @@ namespace Elrevia.Eco.Ocl.ParserCore
 				if (pos < source.Length && char.IsDigit(source[pos]))
 				{
 					// #yyyy-mm-dd, #yyyy-mm-ddThh:mm[:ss] or #hh:mm[:ss], kept whole with the '#', as the actions read fixed places.
-					while (pos < source.Length && (char.IsDigit(source[pos]) || source[pos] == '-' || source[pos] == ':' || source[pos] == 'T' || source[pos] == ' ' && pos + 1 < source.Length && char.IsDigit(source[pos + 1]) && source[pos - 1] != ':'))
+					while (pos < source.Length && (char.IsDigit(source[pos]) || source[pos] == '-' || source[pos] == ':' || source[pos] == 'T'))
 						pos++;
 					string text = source.Substring(start, pos - start);
 					SSTokenKind kind = text.IndexOf('-') < 0 ? SSTokenKind.Time : text.IndexOf(':') < 0 ? SSTokenKind.Date : SSTokenKind.DateTime;

@@ -298,7 +298,7 @@ namespace Elrevia.Eco.Ocl.ParserCore
 		{
 			int offset = Expect("(").Offset;
 			BoldOclStackElement declaratorName = null, declaratorType = null, arguments = null;
-			if (Current.Token == SSTokenKind.Name && (Is(Peek(1), "|") || Is(Peek(1), ":") && !Is(Peek(2), ":")))
+			if (Current.Token == SSTokenKind.Name && (Is(Peek(1), "|") || Is(Peek(1), ":")))
 			{
 				declaratorName = Token(tokens[index++]);
 				if (Is(":"))
