@@ -225,5 +225,36 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(28.0, quantity.Value());
             Assert.Equal(3, updates);
         }
+
+        [Fact]
+        public void BlobsWrittenUndoneAndSaved()
+        {
+            var owner = new Owner();
+            var notes = new TClientDataSet(owner);
+            notes.FieldDefs.Add("ID", TFieldType.ftInteger);
+            notes.FieldDefs.Add("NOTE", TFieldType.ftMemo);
+            notes.FieldDefs.Add("PIC", TFieldType.ftBlob);
+            notes.CreateDataSet();
+            notes.Append();
+            notes.FieldByName("ID").AsInteger = 1;
+            notes.FieldByName("NOTE").AsString = "first note";
+            var picture = new TMemoryStream();
+            picture.Write(new byte[] { 1, 2, 3 }, 3);
+            picture.Position = 0;
+            ((TBlobField)notes.FieldByName("PIC")).LoadFromStream(picture);
+            notes.Post();
+            notes.Edit();
+            notes.FieldByName("NOTE").AsString = "second";
+            notes.Post();
+            Assert.Equal("second", notes.FieldByName("NOTE").AsString);
+            notes.UndoLastChange(true);
+            Assert.Equal("first note", notes.FieldByName("NOTE").AsString);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "notes.cds");
+            notes.SaveToFile(file, TDataPacketFormat.dfBinary);
+            var loaded = new TClientDataSet(owner);
+            loaded.LoadFromFile(file);
+            Assert.Equal("first note", loaded.FieldByName("NOTE").AsString);
+            Assert.Equal(3, ((TBlobField)loaded.FieldByName("PIC")).BlobSize);
+        }
     }
 }
