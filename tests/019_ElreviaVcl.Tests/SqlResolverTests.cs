@@ -47,5 +47,28 @@ namespace Elrevia.Vcl.DBClient.Tests
             while (!check.Eof) { rows += check.FieldByName("NAME").AsString + " " + check.FieldByName("PRICE").AsFloat + ";"; check.Next(); }
             Assert.Equal("pear 2.75;plum 3;", rows);
         }
+
+        [Fact]
+        public void ParametersGoToTheProvidersQuery()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "goods" + Guid.NewGuid().ToString("N") + ".db");
+            File.WriteAllBytes(file, new byte[0]);
+            string home = Path.GetDirectoryName(typeof(SqlResolverTests).Assembly.Location);
+            var connection = new TSQLConnection(null) { DriverName = "SQLite", LibraryName = Path.Combine(home, "DbxIntf.dll"), VendorLib = "libsqlite3.so.0", LoginPrompt = false };
+            connection.Params.set_Values("Database", file);
+            connection.Connected = true;
+            connection.ExecuteDirect("CREATE TABLE GOODS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE)");
+            connection.ExecuteDirect("INSERT INTO GOODS VALUES (1, 'pear', 2.5), (2, 'apple', 1.5), (3, 'melon', 12)");
+            var owner = new Owner();
+            var query = new TSQLQuery(owner) { SQLConnection = connection };
+            query.SQL.Text = "SELECT ID, NAME, PRICE FROM GOODS WHERE PRICE >= :MINIMUM";
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = query }, "GoodsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "GoodsProvider" };
+            client.FetchParams();
+            Assert.Equal("MINIMUM", client.Params[0].Name);
+            client.Params[0].AsFloat = 2;
+            client.Open();
+            Assert.Equal(2, client.RecordCount);
+        }
     }
 }
