@@ -9,6 +9,7 @@ using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
 namespace Elrevia.Together.OpenAPI3.Actions
@@ -20,6 +21,9 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		CREATE_RELATION,
 		NODE_CREATION,
 		LINK_CREATION,
+		CLICK,
+		GRIP,
+		OPEN,
 	}
 
 	public enum ActionUseArea
@@ -32,6 +36,11 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		MenuArea,
 		InvokingToolbar,
 		DiagramPopupMenu,
+		MAIN_MENU,
+		CONTEXT_MENU,
+		TEXT_EDITOR,
+		DIAGRAM_WINDOW,
+		OBJECT_TREE,
 	}
 
 	public enum ActionUIResource
@@ -42,6 +51,12 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		ICON_16X16,
 		ICON_24X24,
 		CREATION_TOOL,
+		TOOLBAR_ICON16,
+		OBJECTTREE_AND_PROPERTIES_ICON16,
+		MENU_TEXT,
+		ON_DIAGRAM_ICON,
+		ON_DIAGRAM_TEXT,
+		TOOLBAR_TEXT,
 	}
 
 	public interface IActionGroup
@@ -83,6 +98,7 @@ namespace Elrevia.Together.OpenAPI3.Actions
 				UIDescriptor = new Hashtable();
 				UseAreas = new ArrayList();
 				Subjects = new ArrayList();
+				Diagrams = new ArrayList();
 			}
 
 			public string Id { get; set; }
@@ -91,6 +107,8 @@ namespace Elrevia.Together.OpenAPI3.Actions
 			public ArrayList UseAreas { get; private set; }
 			/// <summary>The metaclasses the action is offered on; empty for any.</summary>
 			public ArrayList Subjects { get; private set; }
+			/// <summary>The diagram metaclasses the action is offered in; empty for any.</summary>
+			public ArrayList Diagrams { get; private set; }
 			public int MenuPriority { get; set; }
 			public int ToolbarPriority { get; set; }
 			public int ShortcutCode { get; set; }
@@ -128,10 +146,13 @@ namespace Elrevia.Together.OpenAPI3.Actions
 
 		/// <summary>A context with a subject, one subject unless the action takes several, each
 		/// of a metaclass the action is offered on (by its initializer's subjects and by the
-		/// registry's infos for its id, when there are any).</summary>
+		/// registry's infos for its id, when there are any: an info naming the diagram's metaclass
+		/// offers the action on anything in that diagram), in a diagram it is offered in.</summary>
 		protected bool StandardIsApplicable(IActionContext objContext)
 		{
 			if (objContext == null || objContext.Subject == null)
+				return false;
+			if (m_initializer.Diagrams.Count > 0 && (objContext.Diagram == null || !m_initializer.Diagrams.Contains(objContext.Diagram.getUniqueName().getMetaclass())))
 				return false;
 			int nCount = 0;
 			ElementEnumeration subjects = objContext.Subjects;
@@ -139,18 +160,18 @@ namespace Elrevia.Together.OpenAPI3.Actions
 			{
 				Element subject = subjects.next();
 				nCount++;
-				if (!IsOfferedOn(subject.getPropertyValue("$metaclass")))
+				if (!IsOfferedOn(subject.getPropertyValue("$metaclass"), objContext.Diagram))
 					return false;
 			}
-			return nCount == 0 ? IsOfferedOn(objContext.Subject.getPropertyValue("$metaclass")) : nCount == 1 || DoCanProcessSeveralSubjects();
+			return nCount == 0 ? IsOfferedOn(objContext.Subject.getPropertyValue("$metaclass"), objContext.Diagram) : nCount == 1 || DoCanProcessSeveralSubjects();
 		}
 
-		private bool IsOfferedOn(string sMetaclass)
+		private bool IsOfferedOn(string sMetaclass, ReferenceCollection objDiagram)
 		{
 			if (m_initializer.Subjects.Count > 0 && !m_initializer.Subjects.Contains(sMetaclass))
 				return false;
 			IList metaclasses = ActionsAccess.ActionRegistry == null ? null : ActionsAccess.ActionRegistry.GetInfoMetaclasses(Id);
-			return metaclasses == null || metaclasses.Contains(sMetaclass);
+			return metaclasses == null || metaclasses.Contains(sMetaclass) || objDiagram != null && metaclasses.Contains(objDiagram.getUniqueName().getMetaclass());
 		}
 
 		protected virtual bool DoIsApplicable(IActionContext objContext) { return StandardIsApplicable(objContext); }

@@ -156,7 +156,7 @@ namespace Elrevia.Vcl.Classes
             var loaded = new List<Component> { Root };
             try
             {
-                if (name != "" && TComponentHelper.get_Name(Root) != name) TComponentHelper.SetName(Root, name);
+                if (name != "" && TComponentHelper.get_Name(Root) != name) TComponentHelper.SetName(Root, UniqueRootName(Root, name));
                 ReadProperties(Root);
                 while (!EndOfList()) ReadChild(Root, loaded);
                 ReadListEnd();
@@ -177,6 +177,15 @@ namespace Elrevia.Vcl.Classes
             return Root;
         }
         public Component ReadComponent(Component Component) => ReadRootComponent(Component);
+
+        /// <summary>A root read while its owner already holds one of that name (a second form of a class) gets Name_1, Name_2...</summary>
+        static string UniqueRootName(Component Root, string Name)
+        {
+            Component owner = TComponentHelper.get_Owner(Root);
+            if (owner == null || TComponentHelper.FindComponent(owner, Name) == null) return Name;
+            for (int i = 1; ; i++)
+                if (TComponentHelper.FindComponent(owner, Name + "_" + i) == null) return Name + "_" + i;
+        }
 
         void ReadChild(Component Parent, List<Component> loaded)
         {
@@ -367,6 +376,16 @@ namespace Elrevia.Vcl.Classes
 
     public partial class Unit
     {
+        static object activeClassGroup;
+        /// <summary>Makes the group of AClass the one class names are looked up in; the group that was active. All registered classes form one group here.</summary>
+        public static TClass ActivateClassGroup(object AClass)
+        {
+            object previous = activeClassGroup;
+            activeClassGroup = AClass;
+            return previous as TClass;
+        }
+        /// <summary>Sets or clears the designing state of a component (and, when asked, of the components it owns).</summary>
+        public static void SetComponentDesigning(Component AComponent, bool Value, bool SetChildren) => TComponentHelper.SetDesigning(AComponent, Value, SetChildren);
         static readonly object classLock = new object();
         /// <summary>Registers the classes that form files name.</summary>
         public static void RegisterClasses(ClassReference[] AClasses) { foreach (ClassReference c in AClasses) TReader.Register(c.InstanceType); }

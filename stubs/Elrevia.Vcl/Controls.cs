@@ -74,7 +74,7 @@ namespace Elrevia.Vcl.Controls
     public delegate void TContextPopupEvent(object Sender, TPoint MousePos, ref bool Handled);
     public delegate void TCanResizeEvent(object Sender, ref int NewWidth, ref int NewHeight, ref bool Resize);
 
-    public class TDragObject { }
+    public partial class TDragObject { }
     public class TDragDockObject : TDragObject { }
 
     public struct TCreateParams
@@ -155,7 +155,7 @@ namespace Elrevia.Vcl.Controls
         internal object FHelpContext;
         public TWndMethod WindowProc;
 
-        public TNotifyEvent OnClick, OnDblClick, OnResize, OnCanResizeNotify;
+        public TNotifyEvent OnClick, OnDblClick, OnResize;
         public TMouseEvent OnMouseDown, OnMouseUp;
         public TMouseMoveEvent OnMouseMove;
         public TDragOverEvent OnDragOver;
@@ -613,6 +613,16 @@ namespace Elrevia.Vcl.Controls
         protected internal virtual void DoContextPopup(TPoint MousePos, ref bool Handled) => OnContextPopup?.Invoke(this, MousePos, ref Handled);
     }
 
+    public partial class TControl
+    {
+        /// <summary>The class reference of the control classes (the class group forms are read in).</summary>
+        public class __n4ca8c4fc9c8d6b046098b255 : TComponentClassRef
+        {
+            public static __n4ca8c4fc9c8d6b046098b255 __nb235c1e93c71e7796b98d39c = new __n4ca8c4fc9c8d6b046098b255();
+            public __n4ca8c4fc9c8d6b046098b255() { FInstanceTypeHandle = typeof(TControl).TypeHandle; }
+        }
+    }
+
     public class EInvalidOperation : Exception { public EInvalidOperation(string Msg) : base(Msg) { } }
 
 
@@ -687,7 +697,6 @@ namespace Elrevia.Vcl.Controls
         public static TWinControl FindControl(uint Handle) => W.ObjectOf((int)Handle) as TWinControl;
         public static void SetImeMode(uint hWnd, TImeMode Mode) { }
         public static void SetImeName(string Name) { }
-        public static TCursor Screen_Cursor;
     }
 
     /// <summary>The control under capture, kept for the application.</summary>
@@ -1159,7 +1168,6 @@ namespace Elrevia.Vcl.Controls
             if (UseRightToLeftScrollBar()) ExStyle |= 0x4000;
             if (UseRightToLeftAlignment()) ExStyle |= 0x1000;
         }
-        protected internal virtual void SetParent(TWinControl AParent, bool ignored) => SetParent(AParent);
     }
 
     /// <summary>A windowed control that paints itself on its canvas.</summary>
@@ -1187,10 +1195,5 @@ namespace Elrevia.Vcl.Controls
         }
     }
 
-    /// <summary>A window that holds other controls and does nothing else; used for parented helper windows.</summary>
-    public class THintWindow : TCustomControl
-    {
-        public THintWindow(Component AOwner) : base(AOwner) { }
-    }
 }
 

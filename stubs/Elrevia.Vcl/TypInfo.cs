@@ -15,3 +15,11 @@ namespace Elrevia.Vcl.TypInfo
         public static string GetStrProp(object Instance, MemberInfo PropInfo) => Convert.ToString(((PropertyInfo)PropInfo).GetValue(Instance, null)) ?? "";
     }
 }
+
+namespace Elrevia.Vcl.TypInfo
+{
+    public partial class Unit
+    {
+        public static TTypeData GetTypeData(Type TypeInfo) => new TTypeData(TypeInfo);
+    }
+}
