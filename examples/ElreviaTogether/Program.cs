@@ -30,6 +30,10 @@ public static class Program
 		}
 		host = new Host(args[0]);
 		diagrams = new Diagrams(host);
+		// The IDE starts the ECO diagrams in its project's code directory; they wait for the edition,
+		// which the installer sets.
+		diagrams.StartIde(Path.Combine(args[0], "Code"));
+		Elrevia.Eco.IDEUtils.Register.IDERegister();
 		new ResManagerImpl();
 		ConfigInitializer.Startup();
 		host.LoadModules();
@@ -75,7 +79,8 @@ public static class Program
 			case "string":
 				return ResourcesAccess.ResManager.CoreResourceProvider().GetString(job[1]);
 		}
-		return diagrams.Run(line.Split(' '));
+		string[] words = line.Split(' ');
+		return diagrams.RunEco(words) ?? diagrams.Run(words);
 	}
 
 	static IConfigLevel Level(string name)

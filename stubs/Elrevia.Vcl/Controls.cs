@@ -155,7 +155,7 @@ namespace Elrevia.Vcl.Controls
         internal object FHelpContext;
         public TWndMethod WindowProc;
 
-        public TNotifyEvent OnClick, OnDblClick, OnResize, OnCanResizeNotify;
+        public TNotifyEvent OnClick, OnDblClick, OnResize;
         public TMouseEvent OnMouseDown, OnMouseUp;
         public TMouseMoveEvent OnMouseMove;
         public TDragOverEvent OnDragOver;
@@ -264,6 +264,14 @@ namespace Elrevia.Vcl.Controls
             var message = new TMessage(Msg, WParam, LParam);
             WindowProc(ref message);
             return message.Result;
+        }
+
+        /// <summary>Sends a message that names an object (in WParam, with LParam 1, or in LParam): the object is in the window table for the call only.</summary>
+        internal int PerformWith(uint Msg, object Value, bool InWParam)
+        {
+            int key = W.KeepObject(Value);
+            try { return InWParam ? Perform(Msg, key, 1) : Perform(Msg, 0, key); }
+            finally { W.DropObject(key); }
         }
 
         /// <summary>Mouse messages set the capture and the clicked state as the window system would, then the message is dispatched.</summary>
@@ -552,9 +560,9 @@ namespace Elrevia.Vcl.Controls
         [MessageMethod((int)M.WM_CANCELMODE)]
         public virtual void WMCancelMode(ref TWMNoParams Message) => MouseCapture = false;
         [MessageMethod((int)M.CM_MOUSEENTER)]
-        public virtual void CMMouseEnter(ref TMessage Message) => FParent?.Perform(M.CM_MOUSEENTER, 0, W.KeepObject(this));
+        public virtual void CMMouseEnter(ref TMessage Message) => FParent?.PerformWith(M.CM_MOUSEENTER, this, false);
         [MessageMethod((int)M.CM_MOUSELEAVE)]
-        public virtual void CMMouseLeave(ref TMessage Message) => FParent?.Perform(M.CM_MOUSELEAVE, 0, W.KeepObject(this));
+        public virtual void CMMouseLeave(ref TMessage Message) => FParent?.PerformWith(M.CM_MOUSELEAVE, this, false);
         [MessageMethod((int)M.CM_ENABLEDCHANGED)]
         public virtual void CMEnabledChanged(ref TMessage Message) => Invalidate();
         [MessageMethod((int)M.CM_VISIBLECHANGED)]
@@ -611,6 +619,16 @@ namespace Elrevia.Vcl.Controls
         }
 
         protected internal virtual void DoContextPopup(TPoint MousePos, ref bool Handled) => OnContextPopup?.Invoke(this, MousePos, ref Handled);
+    }
+
+    public partial class TControl
+    {
+        /// <summary>The class reference of the control classes (the class group forms are read in).</summary>
+        public class __n4ca8c4fc9c8d6b046098b255 : TComponentClassRef
+        {
+            public static __n4ca8c4fc9c8d6b046098b255 __nb235c1e93c71e7796b98d39c = new __n4ca8c4fc9c8d6b046098b255();
+            public __n4ca8c4fc9c8d6b046098b255() { FInstanceTypeHandle = typeof(TControl).TypeHandle; }
+        }
     }
 
     public class EInvalidOperation : Exception { public EInvalidOperation(string Msg) : base(Msg) { } }
@@ -687,7 +705,6 @@ namespace Elrevia.Vcl.Controls
         public static TWinControl FindControl(uint Handle) => W.ObjectOf((int)Handle) as TWinControl;
         public static void SetImeMode(uint hWnd, TImeMode Mode) { }
         public static void SetImeName(string Name) { }
-        public static TCursor Screen_Cursor;
     }
 
     /// <summary>The control under capture, kept for the application.</summary>
@@ -811,14 +828,14 @@ namespace Elrevia.Vcl.Controls
         public void InsertControl(TControl AControl)
         {
             AControl.ValidateContainer(this);
-            Perform(M.CM_CONTROLLISTCHANGING, W.KeepObject(AControl), 1);
+            PerformWith(M.CM_CONTROLLISTCHANGING, AControl, true);
             ControlListChange(true, AControl);
             FControls.Add(AControl);
             AControl.FParent = this;
             if (AControl is TWinControl w && !FTabList.Contains(w)) FTabList.Add(w);
             if (AControl.FParentFont) { AControl.FFont.Assign(FFont); AControl.FParentFont = true; }
             if (AControl.FParentColor) AControl.FColor = FColor;
-            Perform(M.CM_CONTROLCHANGE, W.KeepObject(AControl), 1);
+            PerformWith(M.CM_CONTROLCHANGE, AControl, true);
             if (FHandle != 0 && AControl is TWinControl child && child.FVisible) child.HandleNeeded();
             Realign();
         }
@@ -1159,7 +1176,6 @@ namespace Elrevia.Vcl.Controls
             if (UseRightToLeftScrollBar()) ExStyle |= 0x4000;
             if (UseRightToLeftAlignment()) ExStyle |= 0x1000;
         }
-        protected internal virtual void SetParent(TWinControl AParent, bool ignored) => SetParent(AParent);
     }
 
     /// <summary>A windowed control that paints itself on its canvas.</summary>
@@ -1187,10 +1203,5 @@ namespace Elrevia.Vcl.Controls
         }
     }
 
-    /// <summary>A window that holds other controls and does nothing else; used for parented helper windows.</summary>
-    public class THintWindow : TCustomControl
-    {
-        public THintWindow(Component AOwner) : base(AOwner) { }
-    }
 }
 

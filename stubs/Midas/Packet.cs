@@ -1,6 +1,6 @@
 // Stand-in for the client-dataset engine (midas.dll): its data packets. A packet carries the fields, the optional
 // parameters and the rows (each with its change-log attribute: original, new, modified, deleted), in binary form
-// ("DSPK", then lengths and values little-endian, each row a record image followed by its blobs) or as XML text
+// ("DSPK", then lengths and values little-endian, each row its values: a status, then the native data or, for text and blobs, length and content) or as XML text
 // (a DATAPACKET element with METADATA (FIELDS, PARAMS) and ROWDATA, one ROW a record, values as attribute text).
 using System;
 using System.Collections.Generic;
@@ -52,14 +52,20 @@ namespace Elrevia.Vcl.MidasLib
             foreach (var row in rows)
             {
                 w.Write(row.Key);
-                w.Write(row.Value);
                 foreach (Field f in Base.Fields)
-                    if (f.IsBlob && row.Value[f.Offset] == 0)
+                {
+                    byte status = row.Value[f.Offset];
+                    w.Write(status);
+                    if (status != 0) continue;
+                    if (Varying(f))
                     {
-                        byte[] blob = (byte[])Values.Get(f, row.Value, Base.Blobs);
-                        w.Write(blob.Length);
-                        w.Write(blob);
+                        object value = Values.Get(f, row.Value, Base.Blobs);
+                        byte[] bytes = value as byte[] ?? Encoding.UTF8.GetBytes((string)value);
+                        w.Write(bytes.Length);
+                        w.Write(bytes);
                     }
+                    else w.Write(row.Value, f.Offset + 1, f.Size);
+                }
             }
             w.Flush();
             return stream.ToArray();
@@ -173,12 +179,24 @@ namespace Elrevia.Vcl.MidasLib
             for (int i = r.ReadInt32(); i > 0; i--)
             {
                 byte attr = r.ReadByte();
-                byte[] image = r.ReadBytes(Base.RecordSize);
+                byte[] image = new byte[Base.RecordSize];
                 foreach (Field f in Base.Fields)
-                    if (f.IsBlob && image[f.Offset] == 0) Values.Put(f, image, r.ReadBytes(r.ReadInt32()), Base.Blobs);
+                {
+                    byte status = r.ReadByte();
+                    if (status != 0) { image[f.Offset] = status; continue; }
+                    if (Varying(f))
+                    {
+                        byte[] content = r.ReadBytes(r.ReadInt32());
+                        Values.Put(f, image, f.IsText ? (object)Encoding.UTF8.GetString(content) : content, Base.Blobs);
+                    }
+                    else Array.Copy(r.ReadBytes(f.Size), 0, image, f.Offset + 1, f.Size);
+                }
                 Base.AddRow(attr, image);
             }
         }
+
+        /// <summary>Fields whose values a binary packet holds by their length: text, blobs, varying bytes.</summary>
+        static bool Varying(Field f) => f.IsText || f.IsBlob || f.Type == D.fldVARBYTES;
 
         static void ReadXml(DSBase Base, byte[] bytes)
         {

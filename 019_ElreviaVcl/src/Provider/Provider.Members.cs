@@ -149,8 +149,8 @@ namespace Elrevia.Vcl.Provider
 
     /// <summary>
     /// Writes a dataset's records into a data packet through the engine's packet writer: one column a field (with
-    /// its provider flags and origin as column attributes), the provider's attributes, then the rows from the
-    /// current record on.
+    /// its provider flags and origin as column attributes), the provider's attributes, then the rows: from the first
+    /// record when the packet starts a stream (it carries the metadata), else from the current one.
     /// </summary>
     public class TDataPacketWriter : IDisposable
     {
@@ -206,6 +206,8 @@ namespace Elrevia.Vcl.Provider
 
         void AddAttribute(TPcktAttrArea Area, string Name, object Value)
         {
+            // An OLE variant made by an implicit conversion arrives wrapped; the packet takes its value.
+            if (Value is VariantValue variant) Value = variant.Value;
             IntPtr name = Marshal.StringToHGlobalAnsi(Name);
             try
             {
@@ -311,20 +313,23 @@ namespace Elrevia.Vcl.Provider
             else if (Field.DataType == TFieldType.ftWideString)
                 bytes = System.Text.Encoding.Unicode.GetBytes(Field.AsString);
             else
-            {
-                int size = Field.DataSize;
-                IntPtr native = Marshal.AllocHGlobal(System.Math.Max(size, 8));
-                try
+                switch (Field.DataType)
                 {
-                    for (int i = 0; i < System.Math.Max(size, 8); i++) Marshal.WriteByte(native, i, 0);
-                    Field.DataSet.GetFieldData(Field, native);
-                    if (Field.DataType == TFieldType.ftSmallint || Field.DataType == TFieldType.ftWord || Field.DataType == TFieldType.ftBoolean) size = 2;
-                    if (Field.DataType == TFieldType.ftInteger || Field.DataType == TFieldType.ftAutoInc) size = 4;
-                    bytes = new byte[size];
-                    Marshal.Copy(native, bytes, 0, size);
+                    case TFieldType.ftSmallint: bytes = BitConverter.GetBytes((short)Field.AsInteger); break;
+                    case TFieldType.ftWord: bytes = BitConverter.GetBytes((ushort)Field.AsInteger); break;
+                    case TFieldType.ftBoolean: bytes = BitConverter.GetBytes((short)(Field.AsBoolean ? 1 : 0)); break;
+                    case TFieldType.ftLargeint: bytes = BitConverter.GetBytes(Convert.ToInt64(Field.Value)); break;
+                    case TFieldType.ftFloat: case TFieldType.ftCurrency: bytes = BitConverter.GetBytes(Field.AsFloat); break;
+                    case TFieldType.ftBCD: case TFieldType.ftFMTBcd: bytes = Elrevia.Vcl.FMTBcd.TBcd.ToBytes(Field.AsBCD); break;
+                    case TFieldType.ftDate: bytes = BitConverter.GetBytes(Elrevia.Vcl.SysUtils.Unit.DateTimeToTimeStamp(Field.AsDateTime).Date); break;
+                    case TFieldType.ftTime: bytes = BitConverter.GetBytes(Elrevia.Vcl.SysUtils.Unit.DateTimeToTimeStamp(Field.AsDateTime).Time); break;
+                    case TFieldType.ftDateTime:
+                        bytes = BitConverter.GetBytes((double)Elrevia.Vcl.SysUtils.Unit.TimeStampToMSecs(Elrevia.Vcl.SysUtils.Unit.DateTimeToTimeStamp(Field.AsDateTime)));
+                        break;
+                    case TFieldType.ftTimeStamp: bytes = Elrevia.Vcl.SqlTimSt.TSQLTimeStamp.ToBytes(Field.AsSQLTimeStamp); break;
+                    case TFieldType.ftBytes: case TFieldType.ftVarBytes: bytes = Field.Value as byte[] ?? new byte[0]; break;
+                    default: bytes = BitConverter.GetBytes(Field.AsInteger); break;
                 }
-                finally { Marshal.FreeHGlobal(native); }
-            }
             IntPtr p = Marshal.AllocHGlobal(System.Math.Max(bytes.Length, 1));
             try
             {
