@@ -273,21 +273,6 @@ namespace Elrevia.Vcl.TypInfo
     }
 }
 
-namespace Elrevia.Vcl.Classes
-{
-    public partial class TDataModule
-    {
-        /// <summary>The data module's class reference: creates a module of the class it stands for.</summary>
-        public class __ncd3e8ee23cdc877b289c611b : ClassReference
-        {
-            public static __ncd3e8ee23cdc877b289c611b __nb235c1e93c71e7796b98d39c = new __ncd3e8ee23cdc877b289c611b();
-            public __ncd3e8ee23cdc877b289c611b() { FInstanceTypeHandle = typeof(TDataModule).TypeHandle; }
-            public virtual object __n44d8890f883820620ec58307(Component AOwner) => Activator.CreateInstance(InstanceType, AOwner);
-            public virtual object __n031d950c2947446590b0e203(Component AOwner, int Dummy, ModuleCreateOptions m) => Activator.CreateInstance(InstanceType, AOwner, Dummy, m);
-        }
-    }
-}
-
 namespace Elrevia.Vcl.ActnList
 {
     public delegate void TRegisterActionsProc(string CategoryName, ClassReference[] AClasses, ClassReference Resource);
@@ -306,7 +291,6 @@ namespace Elrevia.Vcl.ActnList
 }
 
 namespace Elrevia.Vcl.StdActns { public class Unit { } }
-namespace Elrevia.Vcl.FileCtrl { public class Unit { } }
 
 namespace Elrevia.Vcl.Dialogs
 {
