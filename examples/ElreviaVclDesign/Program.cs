@@ -71,6 +71,10 @@ namespace Elrevia.Vcl.Design.Example
 			Load("042 (compatibility)", Elrevia.Vcl.Design.CompatReg.Unit.Register);
 			Load("045 (DataSnap)", Elrevia.Vcl.Design.DataSnapReg.Unit.Register);
 			Load("014 (XML document)", Elrevia.Vcl.Design.XmlReg.Unit.Register);
+			Load("036 (data controls)", Elrevia.Vcl.Design.DbCtrlsReg.Unit.Register);
+			Load("024 (client data sets)", Elrevia.Vcl.Design.MyBaseReg.Unit.Register);
+			foreach (var category in TIde.Actions)
+				Console.WriteLine("  actions " + category.Key + ": " + string.Join(", ", category.Value.ConvertAll(c => c.InstanceType.Name)) + " (defaults in " + TIde.ActionResources[category.Key].InstanceType.Name + ")");
 
 			var module = new TDataModule(null);
 			TComponentHelper.SetName(module, "DataModule1");
@@ -119,6 +123,66 @@ namespace Elrevia.Vcl.Design.Example
 			Forms.Unit.Application.OnModalBegin = null;
 			Console.WriteLine("  after the new calculated field: " + string.Join(", ", Fields(ordersSet)));
 			ShowEditor(designer, "KeyFields", ordersSet.FieldByName("Total"));
+
+			Console.WriteLine("Client data set editor's verbs");
+			var archive = new TClientDataSet(module);
+			TComponentHelper.SetName(archive, "Archive");
+			TComponentEditor archiveEditor = designer.GetComponentEditor(archive);
+			for (int i = 0; i < archiveEditor.GetVerbCount(); i++)
+				if (archiveEditor.GetVerb(i) == Elrevia.Vcl.Design.DsnDBCst.Unit.SClientDSAssignData)
+				{
+					Forms.Unit.Application.OnModalBegin = form =>
+					{
+						var dialog = (Elrevia.Vcl.Design.CDSEdit.TClientDataForm)form;
+						dialog.DataSetList.ItemIndex = dialog.DataSetList.Items.IndexOf("Orders");
+						dialog.OkBtn.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
+					};
+					archiveEditor.ExecuteVerb(i);
+					Forms.Unit.Application.OnModalBegin = null;
+				}
+			Console.WriteLine("  Archive after \"" + Elrevia.Vcl.Design.DsnDBCst.Unit.SClientDSAssignData + "\" from Orders: " + archive.RecordCount + " records");
+			ordersSet.AddIndex("ByCustomer", "CUSTOMER", 0, "", "", 0);
+			ShowEditor(designer, "IndexName", ordersSet);
+
+			Console.WriteLine("Field links");
+			var items = new TClientDataSet(module);
+			TComponentHelper.SetName(items, "Items");
+			items.FieldDefs.Add("ORDER_ID", TFieldType.ftInteger);
+			items.FieldDefs.Add("ITEM", TFieldType.ftString, 20);
+			items.CreateDataSet();
+			items.MasterSource = source;
+			Forms.Unit.Application.OnModalBegin = form =>
+			{
+				var dialog = (Elrevia.Vcl.Design.FldLinks.TLinkFields)form;
+				dialog.DetailList.ItemIndex = dialog.DetailList.Items.IndexOf("ORDER_ID");
+				dialog.MasterList.ItemIndex = dialog.MasterList.Items.IndexOf("ID");
+				dialog.BindingListClick(dialog.DetailList);
+				dialog.AddButtonClick(dialog.AddButton);
+				dialog.Button1.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
+			};
+			designer.GetPropertyEditor("MasterFields", items).Edit();
+			Forms.Unit.Application.OnModalBegin = null;
+			Console.WriteLine("  Items.MasterFields = " + items.MasterFields + ", IndexFieldNames = " + items.IndexFieldNames);
+
+			Console.WriteLine("Form with a grid");
+			var form1 = new TForm(null, 0, 0);
+			TComponentHelper.SetName(form1, "Form1");
+			var formDesigner = new TFormDesigner(form1);
+			designer.MakeComponentLinkable(module);
+			formDesigner.MakeComponentLinkable(module);
+			var grid = new Elrevia.Vcl.DBGrids.TDBGrid(form1) { Parent = form1 };
+			TComponentHelper.SetName(grid, "DBGrid1");
+			ShowEditor(formDesigner, "DataSource", grid);
+			formDesigner.GetPropertyEditor("DataSource", grid).SetValue("DataModule1.OrdersSource");
+			TComponentEditor gridEditor = formDesigner.GetComponentEditor(grid);
+			Console.WriteLine("  DBGrid1 verb 0: " + gridEditor.GetVerb(0));
+			gridEditor.ExecuteVerb(0);
+			for (int i = 0; i < Forms.Unit.Screen.FormCount; i++)
+				if (Forms.Unit.Screen.get_Forms(i) is Elrevia.Vcl.Design.DbColnEd.TDBGridColumnsEditor columnsEditor)
+				{
+					columnsEditor.AddAllFieldsClick(null);
+					Console.WriteLine("  columns editor, Add All Fields: " + columnsEditor.ListView1.Items.Count + " columns, " + grid.get_Columns().State);
+				}
 
 			Console.WriteLine("XML document");
 			var document = new Elrevia.Vcl.XmlDoc.TXMLDocument(module);

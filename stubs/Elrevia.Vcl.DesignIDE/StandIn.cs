@@ -18,6 +18,9 @@ namespace Elrevia.Vcl.Design.StandIn
     {
         public static readonly Dictionary<string, List<ClassReference>> Palette = new Dictionary<string, List<ClassReference>>();
         public static readonly List<ClassReference> NoIcons = new List<ClassReference>();
+        /// <summary>The action classes by category, with the module that holds their defaults.</summary>
+        public static readonly Dictionary<string, List<ClassReference>> Actions = new Dictionary<string, List<ClassReference>>();
+        public static readonly Dictionary<string, ClassReference> ActionResources = new Dictionary<string, ClassReference>();
 
         public static void Start()
         {
@@ -27,6 +30,12 @@ namespace Elrevia.Vcl.Design.StandIn
                 list.AddRange(classes);
             };
             Classes.Unit.RegisterNoIconProc = classes => NoIcons.AddRange(classes);
+            ActnList.Unit.RegisterActionsProc = (category, classes, resource) =>
+            {
+                if (!Actions.TryGetValue(category, out List<ClassReference> list)) Actions[category] = list = new List<ClassReference>();
+                list.AddRange(classes);
+                ActionResources[category] = resource;
+            };
         }
     }
 

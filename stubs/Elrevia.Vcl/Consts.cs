@@ -36,5 +36,5 @@ namespace Elrevia.Vcl.RTLConsts
 
 namespace Elrevia.Vcl.Consts
 {
-    public class Unit { }
+    public partial class Unit { }
 }

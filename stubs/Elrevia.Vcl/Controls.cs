@@ -972,9 +972,11 @@ namespace Elrevia.Vcl.Controls
         }
         protected internal void FixupTabList() { }
         public bool Focused() => FHandle != 0 && W.GetFocus() == FHandle;
+        /// <summary>Whether the control and its parents up to its form are visible and enabled (the form itself may be hidden yet).</summary>
         public virtual bool CanFocus()
         {
-            for (TControl c = this; c != null; c = c.FParent)
+            Forms.TCustomForm form = Forms.Unit.GetParentForm(this);
+            for (TControl c = this; c != null && c != form; c = c.FParent)
                 if (!c.FVisible || !c.Enabled) return false;
             return true;
         }

@@ -292,8 +292,33 @@ namespace Elrevia.Vcl.ActnList
 
 namespace Elrevia.Vcl.StdActns { public class Unit { } }
 
+namespace Elrevia.Vcl.Consts
+{
+    public partial class Unit
+    {
+        [TResourceKeyString] public const string SOpenFileTitle = "Elrevia.Vcl.Consts:SOpenFileTitle";
+    }
+}
+
 namespace Elrevia.Vcl.Dialogs
 {
+    [Flags]
+    public enum TOpenOptions
+    {
+        ofReadOnly = 1, ofOverwritePrompt = 2, ofHideReadOnly = 4, ofNoChangeDir = 8, ofShowHelp = 16, ofNoValidate = 32,
+        ofAllowMultiSelect = 64, ofExtensionDifferent = 128, ofPathMustExist = 256, ofFileMustExist = 512, ofCreatePrompt = 1024
+    }
+
+    public partial class TCommonDialog
+    {
+        public void Free() => TObjectHelper.Free(this);
+    }
+
+    public partial class TOpenDialog
+    {
+        public TOpenOptions Options = TOpenOptions.ofHideReadOnly;
+    }
+
     public partial class Unit
     {
         /// <summary>Asks for a file name through an open (or save) dialog; true, with the name, when one is chosen.</summary>

@@ -13,7 +13,7 @@ namespace Elrevia.Vcl.Dialogs
     public enum TMsgDlgBtn : byte { mbYes, mbNo, mbOK, mbCancel, mbAbort, mbRetry, mbIgnore, mbAll, mbNoToAll, mbYesToAll, mbHelp }
     public delegate int TMessageDlgAnswer(string Msg, TMsgDlgType DlgType, TMsgDlgButtons Buttons);
 
-    public class TCommonDialog : Component
+    public partial class TCommonDialog : Component
     {
         public TCommonDialog(Component AOwner) { TComponentHelper.Create(this, AOwner); }
         public static Func<TCommonDialog, bool> OnExecute;

@@ -15,7 +15,7 @@ namespace Elrevia.Vcl.Design.FldLinks
     /// Dialog pairing detail fields with master fields; each binding is shown as "detail -&gt;
     /// master".
     /// </summary>
-    public class TLinkFields : TForm
+    public partial class TLinkFields : TForm
     {
         public TListBox DetailList;
         public TListBox MasterList;

@@ -79,6 +79,7 @@ object LinkFields: TLinkFields
     Caption = 'OK'
     Default = True
     ModalResult = 1
+    OnClick = Button1Click
   end
   object Button2: TButton
     Left = 192

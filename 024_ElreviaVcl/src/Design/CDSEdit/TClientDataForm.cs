@@ -19,7 +19,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
 	/// Design-time dialog that replaces a client dataset's data with a copy taken from another
 	/// dataset the designer can see.
 	/// </summary>
-	public class TClientDataForm : Elrevia.Vcl.Forms.TForm
+	public partial class TClientDataForm : Elrevia.Vcl.Forms.TForm
 	{
 		public Elrevia.Vcl.StdCtrls.TGroupBox GroupBox1;
 		public Elrevia.Vcl.StdCtrls.TListBox DataSetList;
@@ -85,7 +85,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
 			{
 				// Clearing ModalResult keeps the dialog open after a failure, and the exception
 				// still propagates to the caller.
-				this.ModalResult = (Elrevia.Vcl.Controls.TModalResult)(0);
+				this.ModalResult = 0;
 				throw;
 			}
 		}
@@ -135,7 +135,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
 			if(DataSetList.Items.Count > 0)
 			{
 				DataSetList.Enabled = true;
-				((Elrevia.Vcl.Controls.TCustomListControl)DataSetList).ItemIndex = 0;
+				DataSetList.ItemIndex = 0;
 				OkBtn.Enabled = true;
 				this.ActiveControl = DataSetList;
 			}

@@ -33,7 +33,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg {
     /// Component editor for client datasets. Its verbs follow the base dataset editor's verbs, and
     /// the set it shows depends on the dataset's state at the time GetVerbCount runs.
     /// </summary>
-    internal class TClientDataSetEditor : TDataSetEditor {
+    internal partial class TClientDataSetEditor : TDataSetEditor {
         
         /// <summary>
         /// Set by GetVerbCount and read by GetVerb and ExecuteVerb, so those two assume
@@ -41,8 +41,8 @@ namespace Elrevia.Vcl.Design.MyBaseReg {
         /// </summary>
         internal bool FCanCreateDataSet;
         
-        protected internal override Type GetDSDesignerClass() {
-            return typeof(TCDSDesigner);
+        protected internal override TDSDesigner.DSDesignerRegistration GetDSDesignerClass() {
+            return TCDSDesigner.MetaTCDSDesigner.Instance;
         }
         
         /// <summary>
@@ -92,7 +92,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg {
                         break;
                     case 7:
                         // Setting Data to a null variant clears the dataset's contents.
-                        ClientDataSet.Data = OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.Unit.Null());
+                        ClientDataSet.Data = OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.Unit.Null()).Value;
                         this.Designer.Modified();
                         break;
                 }
@@ -177,7 +177,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg {
     /// Dataset designer for client datasets. It adds aggregates and internal calculated fields to
     /// what the field editor offers.
     /// </summary>
-    internal class TCDSDesigner : TDSDesigner {
+    internal partial class TCDSDesigner : TDSDesigner {
         
         internal TCustomClientDataSet FClientDataSet;
         

@@ -12,7 +12,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
 	/// Master-detail link editor that reads and writes the link through the client dataset's
 	/// MasterFields and IndexFieldNames.
 	/// </summary>
-	public class TCDSFieldLinkProperty : Elrevia.Vcl.Design.FldLinks.TFieldLinkProperty
+	public partial class TCDSFieldLinkProperty : Elrevia.Vcl.Design.FldLinks.TFieldLinkProperty
 	{
         internal Elrevia.Vcl.DBClient.TCustomClientDataSet FClientDataSet;
 		

@@ -13,7 +13,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
 	/// <summary>
 	/// File name editor that picks a client dataset data file with an open dialog.
 	/// </summary>
-	internal class TCDSFilenameProperty : Elrevia.Vcl.Design.DesignEditors.TStringProperty
+	internal partial class TCDSFilenameProperty : Elrevia.Vcl.Design.DesignEditors.TStringProperty
 	{
 		public override void Edit()
 		{

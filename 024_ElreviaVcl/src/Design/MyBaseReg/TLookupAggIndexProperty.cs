@@ -13,7 +13,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
 	/// <summary>
 	/// Offers the index names of the field's client dataset as choices for an index property.
 	/// </summary>
-	internal class TLookupAggIndexProperty : Elrevia.Vcl.Design.FldProp.TDBStringProperty
+	internal partial class TLookupAggIndexProperty : Elrevia.Vcl.Design.FldProp.TDBStringProperty
 	{
 		public override void GetValueList(Elrevia.Vcl.Classes.TStrings List)
 		{

@@ -13,7 +13,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
 	/// <summary>
 	/// Provider name editor that shows a sorted drop-down list of provider names.
 	/// </summary>
-	internal class TProviderNameProperty : Elrevia.Vcl.Design.DesignEditors.TStringProperty
+	internal partial class TProviderNameProperty : Elrevia.Vcl.Design.DesignEditors.TStringProperty
 	{
 		public override Elrevia.Vcl.Design.DesignIntf.TPropertyAttributes GetAttributes()
 		{
