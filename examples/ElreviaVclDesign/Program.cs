@@ -184,6 +184,20 @@ namespace Elrevia.Vcl.Design.Example
 					Console.WriteLine("  columns editor, Add All Fields: " + columnsEditor.ListView1.Items.Count + " columns, " + grid.get_Columns().State);
 				}
 
+			// Fields dragged from the fields editor of Orders and dropped on the form become data controls there.
+			var fieldList = fieldsEditor.FieldListBox;
+			for (int i = 0; i < fieldList.Items.Count; i++) fieldList.set_Selected(i, fieldList.Items.get_Strings(i) == "CUSTOMER" || fieldList.Items.get_Strings(i) == "AMOUNT");
+			Elrevia.Vcl.Controls.TDragObject drag = null;
+			fieldsEditor.FieldListBoxStartDrag(fieldList, ref drag);
+			var target = (TDragTarget)((TDragTarget.DragTargetClassRef)DesignIntf.Unit.DragTargets[Elrevia.Vcl.Controls.TDragObject.ClassName(Elrevia.Delphi.System.TObjectHelper.ClassType(drag))]).CreateInstance(formDesigner);
+			if (target.DragOver(form1, drag, 10, 120, Elrevia.Vcl.Controls.TDragState.dsDragMove)) target.DragDrop(form1, drag, 10, 120);
+			for (int i = 0; i < TComponentHelper.get_ComponentCount(form1); i++)
+			{
+				var c = TComponentHelper.get_Components(form1, i);
+				if (c is Elrevia.Vcl.StdCtrls.TLabel label) Console.WriteLine("  dropped: label " + label.Caption + " at " + label.Left + "," + label.Top);
+				else if (c is Elrevia.Vcl.DBCtrls.TDBEdit edit) Console.WriteLine("  dropped: " + TComponentHelper.get_Name(edit) + " on " + TComponentHelper.get_Name(edit.DataSource) + "." + edit.DataField + " at " + edit.Left + "," + edit.Top);
+			}
+
 			Console.WriteLine("XML document");
 			var document = new Elrevia.Vcl.XmlDoc.TXMLDocument(module);
 			TComponentHelper.SetName(document, "XMLDocument1");

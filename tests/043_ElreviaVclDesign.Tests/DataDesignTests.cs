@@ -6,6 +6,7 @@ using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.Db;
 using Elrevia.Vcl.Design.DesignEditors;
 using Elrevia.Vcl.Design.DesignIntf;
+using TDragTarget = Elrevia.Vcl.Design.DesignIntf.TDragTarget;
 using Elrevia.Vcl.Design.DSDefine;
 using Elrevia.Vcl.Design.DSDesign;
 using Elrevia.Vcl.Design.StandIn;
@@ -182,6 +183,39 @@ public class DataDesignTests
         var result = new string[strings.Count];
         for (int i = 0; i < result.Length; i++) result[i] = strings.get_Strings(i);
         return result;
+    }
+
+    [Fact]
+    public void FieldsDroppedOnAFormBecomeDataControlsOnOneDataSource()
+    {
+        TDataModule module = Module("M6");
+        TADONETConnector orders = Connector(module, "Orders");
+        var moduleDesigner = new TFormDesigner(module);
+        TFieldsEditor editor = OpenFieldsEditor(moduleDesigner, orders);
+        editor.DoAddFields(true);
+        var form = new Elrevia.Vcl.Forms.TForm(null, 0, 0);
+        TComponentHelper.SetName(form, "Form6");
+        var formDesigner = new TFormDesigner(form);
+        var answers = new List<string>();
+        Dialogs.Unit.OnMessageDlg = (msg, type, buttons) => { answers.Add(msg); return Dialogs.Unit.mrYes; };
+        try
+        {
+            for (int i = 0; i < editor.FieldListBox.Items.Count; i++) editor.FieldListBox.set_Selected(i, i > 0);
+            Elrevia.Vcl.Controls.TDragObject drag = null;
+            editor.FieldListBoxStartDrag(editor.FieldListBox, ref drag);
+            var target = (TDragTarget)((TDragTarget.DragTargetClassRef)Elrevia.Vcl.Design.DesignIntf.Unit.DragTargets["TDragFields"]).CreateInstance(formDesigner);
+            target.DragDrop(form, drag, 8, 40);
+        }
+        finally { Dialogs.Unit.OnMessageDlg = null; }
+        Assert.Single(answers);
+        Assert.True(formDesigner.IsComponentLinkable(module));
+        var edits = new List<Elrevia.Vcl.DBCtrls.TDBEdit>();
+        for (int i = 0; i < TComponentHelper.get_ComponentCount(form); i++)
+            if (TComponentHelper.get_Components(form, i) is Elrevia.Vcl.DBCtrls.TDBEdit e) edits.Add(e);
+        Assert.Equal(new[] { "NAME", "1ST" }, edits.ConvertAll(e => e.DataField));
+        Assert.Same(edits[0].DataSource, edits[1].DataSource);
+        Assert.Same(orders, edits[0].DataSource.DataSet);
+        Assert.True(edits[1].Top > edits[0].Top + edits[0].Height);
     }
 
     static List<string> Sorted(List<string> list) { list.Sort(StringComparer.Ordinal); return list; }
