@@ -77,7 +77,6 @@ namespace Elrevia.Vcl.Design.DesignIntf
         Component CreateComponent(ClassReference ComponentClass, Component Parent, int Left, int Top, int Width, int Height);
         bool IsComponentLinkable(Component Component);
         void MakeComponentLinkable(Component Component);
-        void GetSelections(IDesignerSelections List);
         void SetSelections(IDesignerSelections List);
         void SelectComponent(MarshalByRefObject Instance);
         string UniqueName(string BaseName);
@@ -89,11 +88,8 @@ namespace Elrevia.Vcl.Design.DesignIntf
     public interface IDesignNotification
     {
         void ItemDeleted(IDesigner ADesigner, MarshalByRefObject AItem);
-        void ItemInserted(IDesigner ADesigner, MarshalByRefObject AItem);
         void ItemsModified(IDesigner ADesigner);
         void SelectionChanged(IDesigner ADesigner, IDesignerSelections ASelection);
-        void DesignerOpened(IDesigner ADesigner, bool AResurrecting);
-        void DesignerClosed(IDesigner ADesigner, bool AGoingDormant);
     }
 
     public class EDesignPropertyError : Exception { public EDesignPropertyError(string Msg) : base(Msg) { } }

@@ -36,11 +36,8 @@ namespace Elrevia.Vcl.Design.DesignWindows
         public void ActivateInspector(char Ch) { }
 
         public virtual void ItemDeleted(IDesigner ADesigner, MarshalByRefObject AItem) { }
-        public virtual void ItemInserted(IDesigner ADesigner, MarshalByRefObject AItem) { }
         public virtual void ItemsModified(IDesigner ADesigner) { }
         public virtual void SelectionChanged(IDesigner ADesigner, IDesignerSelections ASelection) { }
-        public virtual void DesignerOpened(IDesigner ADesigner, bool AResurrecting) { }
-        public virtual void DesignerClosed(IDesigner ADesigner, bool AGoingDormant) { if (ADesigner == designer) Release(); }
         public virtual TEditState GetEditState() => 0;
         public virtual bool EditAction(TEditAction Action) => false;
 

@@ -67,8 +67,8 @@ namespace Elrevia.Vcl.Design.StandIn
 
         public void Notification(MarshalByRefObject AnObject, TOperation Operation)
         {
-            foreach (IDesignNotification n in DesignIntf.Unit.DesignNotifications.ToArray())
-                if (Operation == TOperation.opInsert) n.ItemInserted(this, AnObject); else n.ItemDeleted(this, AnObject);
+            if (Operation == TOperation.opRemove)
+                foreach (IDesignNotification n in DesignIntf.Unit.DesignNotifications.ToArray()) n.ItemDeleted(this, AnObject);
         }
 
         /// <summary>A component of the root by name, or of a linked module as "Module.Name".</summary>
@@ -112,7 +112,6 @@ namespace Elrevia.Vcl.Design.StandIn
             SetProp(c, "Top", Top);
             if (Width > 1) SetProp(c, "Width", Width);
             if (Height > 1) SetProp(c, "Height", Height);
-            Notification(c, TOperation.opInsert);
             Modified();
             return c;
         }
@@ -125,11 +124,6 @@ namespace Elrevia.Vcl.Design.StandIn
 
         public bool IsComponentLinkable(Component Component) => Component == root || linked.Contains(Component);
         public void MakeComponentLinkable(Component Component) { if (!IsComponentLinkable(Component)) linked.Add(Component); }
-
-        public void GetSelections(IDesignerSelections List)
-        {
-            for (int i = 0; i < selections.Count; i++) List.Add(selections[i]);
-        }
 
         public void SetSelections(IDesignerSelections List)
         {
