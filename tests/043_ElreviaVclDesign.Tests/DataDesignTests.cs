@@ -120,8 +120,18 @@ public class DataDesignTests
         TADONETConnector orders = Connector(module, "Orders");
         var designer = new TFormDesigner(module);
         TFieldsEditor editor = OpenFieldsEditor(designer, orders);
+        Forms.Unit.Application.OnModalBegin = form =>
+        {
+            var dialog = (Elrevia.Vcl.Design.DSAdd.TAddFields)form;
+            Assert.Equal(3, dialog.FieldsList.SelCount);
+            dialog.FieldsList.set_Selected(1, false);
+            dialog.OkBtn.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
+        };
+        try { editor.DoAddFields(false); }
+        finally { Forms.Unit.Application.OnModalBegin = null; }
+        Assert.Equal(new[] { "OrdersID", "OrdersField1ST" }, FieldNames(orders));
         editor.DoAddFields(true);
-        Assert.Equal(new[] { "OrdersID", "OrdersNAME", "OrdersField1ST" }, FieldNames(orders));
+        Assert.Equal(new[] { "OrdersID", "OrdersField1ST", "OrdersNAME" }, FieldNames(orders));
         Assert.Same(module, TComponentHelper.get_Owner(orders.Fields[0]));
         editor.DoAddFields(true);
         Assert.Equal(3, orders.Fields.Count);
