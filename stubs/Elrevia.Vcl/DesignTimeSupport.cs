@@ -92,6 +92,26 @@ namespace Elrevia.Vcl.StdCtrls
 
 namespace Elrevia.Vcl.Forms
 {
+    public partial class Unit
+    {
+        /// <summary>Disables every enabled form but the active window's, as a modal window does; returns them for EnableTaskWindows.</summary>
+        public static object DisableTaskWindows(uint ActiveWindow)
+        {
+            var disabled = new List<TCustomForm>();
+            for (int i = 0; i < Screen.FormCount; i++)
+            {
+                TCustomForm form = Screen.get_Forms(i);
+                if (form.Enabled && form.Handle != ActiveWindow) { form.Enabled = false; disabled.Add(form); }
+            }
+            return disabled;
+        }
+
+        public static void EnableTaskWindows(object WindowList)
+        {
+            foreach (TCustomForm form in (List<TCustomForm>)WindowList) form.Enabled = true;
+        }
+    }
+
     public partial class TApplication
     {
         /// <summary>No help system is installed: the request is not handled.</summary>
@@ -249,6 +269,70 @@ namespace Elrevia.Vcl.TypInfo
         {
             if (!ValidateClass || Value == null || TPropInfoHelper.PropType(PropInfo).IsInstanceOfType(Value))
                 ((PropertyInfo)PropInfo).SetValue(Instance, Value, null);
+        }
+    }
+}
+
+namespace Elrevia.Vcl.ActnList
+{
+    public delegate void TRegisterActionsProc(string CategoryName, ClassReference[] AClasses, ClassReference Resource);
+
+    public partial class Unit
+    {
+        /// <summary>Set by the IDE; a package's Register hands its action classes, and the module of their defaults, through it.</summary>
+        public static TRegisterActionsProc RegisterActionsProc;
+
+        public static void RegisterActions(string CategoryName, ClassReference[] AClasses, ClassReference Resource)
+        {
+            if (RegisterActionsProc == null) throw new Exception(Elrevia.Delphi.System.Unit.LoadResString(typeof(Consts.Unit), "Elrevia.Vcl.Consts:SInvalidActionRegistration"));
+            RegisterActionsProc(CategoryName, AClasses, Resource);
+        }
+    }
+}
+
+namespace Elrevia.Vcl.StdActns { public class Unit { } }
+
+namespace Elrevia.Vcl.Consts
+{
+    public partial class Unit
+    {
+        [TResourceKeyString] public const string SOpenFileTitle = "Elrevia.Vcl.Consts:SOpenFileTitle";
+    }
+}
+
+namespace Elrevia.Vcl.Dialogs
+{
+    [Flags]
+    public enum TOpenOptions
+    {
+        ofReadOnly = 1, ofOverwritePrompt = 2, ofHideReadOnly = 4, ofNoChangeDir = 8, ofShowHelp = 16, ofNoValidate = 32,
+        ofAllowMultiSelect = 64, ofExtensionDifferent = 128, ofPathMustExist = 256, ofFileMustExist = 512, ofCreatePrompt = 1024
+    }
+
+    public partial class TCommonDialog
+    {
+        public void Free() => TObjectHelper.Free(this);
+    }
+
+    public partial class TOpenDialog
+    {
+        public TOpenOptions Options = TOpenOptions.ofHideReadOnly;
+    }
+
+    public partial class Unit
+    {
+        /// <summary>Asks for a file name through an open (or save) dialog; true, with the name, when one is chosen.</summary>
+        public static bool PromptForFileName(ref string AFileName, string AFilter = "", string ADefaultExt = "", string ATitle = "", string AInitialDir = "", bool SaveDialog = false)
+        {
+            TOpenDialog dialog = SaveDialog ? new TSaveDialog(null) : new TOpenDialog(null);
+            dialog.FileName = AFileName ?? "";
+            dialog.Filter = AFilter;
+            dialog.DefaultExt = ADefaultExt;
+            dialog.Title = ATitle;
+            dialog.InitialDir = AInitialDir;
+            if (!dialog.Execute()) return false;
+            AFileName = dialog.FileName;
+            return true;
         }
     }
 }

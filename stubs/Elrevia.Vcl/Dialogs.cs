@@ -13,7 +13,7 @@ namespace Elrevia.Vcl.Dialogs
     public enum TMsgDlgBtn : byte { mbYes, mbNo, mbOK, mbCancel, mbAbort, mbRetry, mbIgnore, mbAll, mbNoToAll, mbYesToAll, mbHelp }
     public delegate int TMessageDlgAnswer(string Msg, TMsgDlgType DlgType, TMsgDlgButtons Buttons);
 
-    public class TCommonDialog : Component
+    public partial class TCommonDialog : Component
     {
         public TCommonDialog(Component AOwner) { TComponentHelper.Create(this, AOwner); }
         public static Func<TCommonDialog, bool> OnExecute;
@@ -32,7 +32,7 @@ namespace Elrevia.Vcl.Dialogs
         public TSaveDialog(Component AOwner) : base(AOwner) { }
     }
 
-    public class Unit
+    public partial class Unit
     {
         public const int mrNone = 0, mrOk = 1, mrCancel = 2, mrAbort = 3, mrRetry = 4, mrIgnore = 5, mrYes = 6, mrNo = 7;
         /// <summary>Plays the user who answers a message box; null when no one is at the screen.</summary>
