@@ -4,6 +4,7 @@ using System.Data;
 using Elrevia.Vcl.ADONETDb;
 using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DBClient;
 using Elrevia.Vcl.Design.DesignEditors;
 using Elrevia.Vcl.Design.DesignIntf;
 using Elrevia.Vcl.Design.StandIn;
@@ -34,28 +35,61 @@ namespace Elrevia.Vcl.Design.Example
 				+ " [" + editor.GetAttributes() + "] values: " + string.Join(", ", values));
 		}
 
+		/// <summary>Loads a package as the IDE does (its Register), then prints what the package added to the IDE's registries.</summary>
+		static void Load(string package, Action register)
+		{
+			var palette = new System.Collections.Generic.Dictionary<string, int>();
+			foreach (var page in TIde.Palette) palette[page.Key] = page.Value.Count;
+			int noIcons = TIde.NoIcons.Count, properties = DesignIntf.Unit.PropertyEditors.Count, components = DesignIntf.Unit.ComponentEditors.Count,
+				categories = DesignIntf.Unit.PropertyCategories.Count;
+			register();
+			Console.WriteLine("Register " + package);
+			foreach (var page in TIde.Palette)
+			{
+				int known = palette.TryGetValue(page.Key, out int n) ? n : 0;
+				if (page.Value.Count > known) Console.WriteLine("  palette " + page.Key + ": " + string.Join(", ", page.Value.GetRange(known, page.Value.Count - known).ConvertAll(c => c.InstanceType.Name)));
+			}
+			if (TIde.NoIcons.Count > noIcons) Console.WriteLine("  no icon: " + string.Join(", ", TIde.NoIcons.GetRange(noIcons, TIde.NoIcons.Count - noIcons).ConvertAll(c => c.InstanceType.Name)));
+			for (int i = properties; i < DesignIntf.Unit.PropertyEditors.Count; i++)
+			{
+				var e = DesignIntf.Unit.PropertyEditors[i];
+				Console.WriteLine("  property editor " + e.EditorClass.InstanceType.Name + " for " + (e.ComponentClass?.InstanceType.Name ?? "any") + "." + (e.PropertyName == "" ? "(" + e.PropertyType.Name + ")" : e.PropertyName));
+			}
+			for (int i = components; i < DesignIntf.Unit.ComponentEditors.Count; i++)
+				Console.WriteLine("  component editor " + DesignIntf.Unit.ComponentEditors[i].EditorClass.InstanceType.Name + " for " + DesignIntf.Unit.ComponentEditors[i].ComponentClass.InstanceType.Name);
+			if (DesignIntf.Unit.PropertyCategories.Count > categories) Console.WriteLine("  category filters: " + (DesignIntf.Unit.PropertyCategories.Count - categories));
+		}
+
 		public static int Main(string[] args)
 		{
 			if (args.Length > 0) return DatabaseDesignJobs.Run(args);
+			// The application links the client-dataset engine in, as MidasLib does.
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
 			TIde.Start();
 			Dialogs.Unit.OnMessageDlg = (msg, type, buttons) => { Console.WriteLine("  message: " + msg); return Dialogs.Unit.mrOk; };
-			Console.WriteLine("Register 043 (data design core)");
-			Elrevia.Vcl.Design.DbRtlReg.Unit.Register();
-			foreach (var page in TIde.Palette) Console.WriteLine("  palette " + page.Key + ": " + string.Join(", ", page.Value.ConvertAll(c => c.InstanceType.Name)));
-			Console.WriteLine("  no icon: " + string.Join(", ", TIde.NoIcons.ConvertAll(c => c.InstanceType.Name)));
-			Console.WriteLine("  property editors " + DesignIntf.Unit.PropertyEditors.Count + ", component editors " + DesignIntf.Unit.ComponentEditors.Count
-				+ ", category filters " + DesignIntf.Unit.PropertyCategories.Count);
-
-			var orders = new DataTable("ORDERS");
-			orders.Columns.Add("ID", typeof(int));
-			orders.Columns.Add("CUSTOMER", typeof(string)).MaxLength = 20;
-			orders.Columns.Add("AMOUNT", typeof(double));
-			orders.Rows.Add(1, "Ada", 120.5);
-			orders.Rows.Add(2, "Brian", 80.0);
+			Load("043 (data design core)", Elrevia.Vcl.Design.DbRtlReg.Unit.Register);
+			Load("028 (ADO.NET connector)", Elrevia.Vcl.Design.AdoNetReg.Unit.Register);
+			Load("042 (compatibility)", Elrevia.Vcl.Design.CompatReg.Unit.Register);
+			Load("045 (DataSnap)", Elrevia.Vcl.Design.DataSnapReg.Unit.Register);
+			Load("014 (XML document)", Elrevia.Vcl.Design.XmlReg.Unit.Register);
+			Load("036 (data controls)", Elrevia.Vcl.Design.DbCtrlsReg.Unit.Register);
+			Load("024 (client data sets)", Elrevia.Vcl.Design.MyBaseReg.Unit.Register);
+			foreach (var category in TIde.Actions)
+				Console.WriteLine("  actions " + category.Key + ": " + string.Join(", ", category.Value.ConvertAll(c => c.InstanceType.Name)) + " (defaults in " + TIde.ActionResources[category.Key].InstanceType.Name + ")");
 
 			var module = new TDataModule(null);
 			TComponentHelper.SetName(module, "DataModule1");
-			TADONETConnector ordersSet = NewConnector(module, "Orders", orders);
+			var ordersSet = new TClientDataSet(module);
+			TComponentHelper.SetName(ordersSet, "Orders");
+			ordersSet.FieldDefs.Add("ID", TFieldType.ftInteger, 0, true);
+			ordersSet.FieldDefs.Add("CUSTOMER", TFieldType.ftString, 20);
+			ordersSet.FieldDefs.Add("AMOUNT", TFieldType.ftFloat);
+			ordersSet.CreateDataSet();
+			ordersSet.AppendRecord(new object[] { 1, "Ada", 120.5 });
+			ordersSet.AppendRecord(new object[] { 2, "Brian", 80.0 });
+			var customers = new DataTable("CUSTOMERS");
+			customers.Columns.Add("NAME", typeof(string));
+			TADONETConnector customersSet = NewConnector(module, "Customers", customers);
 			var source = new TDataSource(module);
 			TComponentHelper.SetName(source, "OrdersSource");
 			var designer = new TFormDesigner(module);
@@ -65,9 +99,10 @@ namespace Elrevia.Vcl.Design.Example
 			TPropertyEditor dataSetEditor = designer.GetPropertyEditor("DataSet", source);
 			dataSetEditor.SetValue("Orders");
 			Console.WriteLine("  OrdersSource.DataSet := " + dataSetEditor.GetValue() + " (designer modified " + designer.ModifiedCount + ")");
-			try { dataSetEditor.SetValue("Customers"); }
-			catch (EDesignPropertyError e) { Console.WriteLine("  OrdersSource.DataSet := Customers refused: " + e.Message); }
+			try { dataSetEditor.SetValue("Invoices"); }
+			catch (EDesignPropertyError e) { Console.WriteLine("  OrdersSource.DataSet := Invoices refused: " + e.Message); }
 
+			Console.WriteLine("Component editor of Customers: " + designer.GetComponentEditor(customersSet).GetType().Name + ", verbs " + designer.GetComponentEditor(customersSet).GetVerbCount());
 			Console.WriteLine("Component editor of Orders");
 			TComponentEditor compEditor = designer.GetComponentEditor(ordersSet);
 			for (int i = 0; i < compEditor.GetVerbCount(); i++) Console.WriteLine("  verb " + i + ": " + compEditor.GetVerb(i));
@@ -89,6 +124,96 @@ namespace Elrevia.Vcl.Design.Example
 			Forms.Unit.Application.OnModalBegin = null;
 			Console.WriteLine("  after the new calculated field: " + string.Join(", ", Fields(ordersSet)));
 			ShowEditor(designer, "KeyFields", ordersSet.FieldByName("Total"));
+
+			Console.WriteLine("Client data set editor's verbs");
+			var archive = new TClientDataSet(module);
+			TComponentHelper.SetName(archive, "Archive");
+			TComponentEditor archiveEditor = designer.GetComponentEditor(archive);
+			for (int i = 0; i < archiveEditor.GetVerbCount(); i++)
+				if (archiveEditor.GetVerb(i) == Elrevia.Vcl.Design.DsnDBCst.Unit.SClientDSAssignData)
+				{
+					Forms.Unit.Application.OnModalBegin = form =>
+					{
+						var dialog = (Elrevia.Vcl.Design.CDSEdit.TClientDataForm)form;
+						dialog.DataSetList.ItemIndex = dialog.DataSetList.Items.IndexOf("Orders");
+						dialog.OkBtn.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
+					};
+					archiveEditor.ExecuteVerb(i);
+					Forms.Unit.Application.OnModalBegin = null;
+				}
+			Console.WriteLine("  Archive after \"" + Elrevia.Vcl.Design.DsnDBCst.Unit.SClientDSAssignData + "\" from Orders: " + archive.RecordCount + " records");
+			ordersSet.AddIndex("ByCustomer", "CUSTOMER", 0, "", "", 0);
+			ShowEditor(designer, "IndexName", ordersSet);
+
+			Console.WriteLine("Field links");
+			var items = new TClientDataSet(module);
+			TComponentHelper.SetName(items, "Items");
+			items.FieldDefs.Add("ORDER_ID", TFieldType.ftInteger);
+			items.FieldDefs.Add("ITEM", TFieldType.ftString, 20);
+			items.CreateDataSet();
+			items.MasterSource = source;
+			Forms.Unit.Application.OnModalBegin = form =>
+			{
+				var dialog = (Elrevia.Vcl.Design.FldLinks.TLinkFields)form;
+				dialog.DetailList.ItemIndex = dialog.DetailList.Items.IndexOf("ORDER_ID");
+				dialog.MasterList.ItemIndex = dialog.MasterList.Items.IndexOf("ID");
+				dialog.BindingListClick(dialog.DetailList);
+				dialog.AddButtonClick(dialog.AddButton);
+				dialog.Button1.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
+			};
+			designer.GetPropertyEditor("MasterFields", items).Edit();
+			Forms.Unit.Application.OnModalBegin = null;
+			Console.WriteLine("  Items.MasterFields = " + items.MasterFields + ", IndexFieldNames = " + items.IndexFieldNames);
+
+			Console.WriteLine("Form with a grid");
+			var form1 = new TForm(null, 0, 0);
+			TComponentHelper.SetName(form1, "Form1");
+			var formDesigner = new TFormDesigner(form1);
+			designer.MakeComponentLinkable(module);
+			formDesigner.MakeComponentLinkable(module);
+			var grid = new Elrevia.Vcl.DBGrids.TDBGrid(form1) { Parent = form1 };
+			TComponentHelper.SetName(grid, "DBGrid1");
+			ShowEditor(formDesigner, "DataSource", grid);
+			formDesigner.GetPropertyEditor("DataSource", grid).SetValue("DataModule1.OrdersSource");
+			TComponentEditor gridEditor = formDesigner.GetComponentEditor(grid);
+			Console.WriteLine("  DBGrid1 verb 0: " + gridEditor.GetVerb(0));
+			gridEditor.ExecuteVerb(0);
+			for (int i = 0; i < Forms.Unit.Screen.FormCount; i++)
+				if (Forms.Unit.Screen.get_Forms(i) is Elrevia.Vcl.Design.DbColnEd.TDBGridColumnsEditor columnsEditor)
+				{
+					columnsEditor.AddAllFieldsClick(null);
+					Console.WriteLine("  columns editor, Add All Fields: " + columnsEditor.ListView1.Items.Count + " columns, " + grid.get_Columns().State);
+				}
+
+			// Fields dragged from the fields editor of Orders and dropped on the form become data controls there.
+			var fieldList = fieldsEditor.FieldListBox;
+			for (int i = 0; i < fieldList.Items.Count; i++) fieldList.set_Selected(i, fieldList.Items.get_Strings(i) == "CUSTOMER" || fieldList.Items.get_Strings(i) == "AMOUNT");
+			Elrevia.Vcl.Controls.TDragObject drag = null;
+			fieldsEditor.FieldListBoxStartDrag(fieldList, ref drag);
+			var target = (TDragTarget)((TDragTarget.DragTargetClassRef)DesignIntf.Unit.DragTargets[Elrevia.Vcl.Controls.TDragObject.ClassName(Elrevia.Delphi.System.TObjectHelper.ClassType(drag))]).CreateInstance(formDesigner);
+			if (target.DragOver(form1, drag, 10, 120, Elrevia.Vcl.Controls.TDragState.dsDragMove)) target.DragDrop(form1, drag, 10, 120);
+			for (int i = 0; i < TComponentHelper.get_ComponentCount(form1); i++)
+			{
+				var c = TComponentHelper.get_Components(form1, i);
+				if (c is Elrevia.Vcl.StdCtrls.TLabel label) Console.WriteLine("  dropped: label " + label.Caption + " at " + label.Left + "," + label.Top);
+				else if (c is Elrevia.Vcl.DBCtrls.TDBEdit edit) Console.WriteLine("  dropped: " + TComponentHelper.get_Name(edit) + " on " + TComponentHelper.get_Name(edit.DataSource) + "." + edit.DataField + " at " + edit.Left + "," + edit.Top);
+			}
+
+			Console.WriteLine("XML document");
+			var document = new Elrevia.Vcl.XmlDoc.TXMLDocument(module);
+			TComponentHelper.SetName(document, "XMLDocument1");
+			ShowEditor(designer, "DOMVendor", document);
+			TPropertyEditor xmlEditor = designer.GetPropertyEditor("XML", document);
+			Forms.Unit.Application.OnModalBegin = form =>
+			{
+				var dialog = (Elrevia.Vcl.Design.StrEdit.TStrEditDlg)form;
+				dialog.Memo.Lines.Add("<orders count=\"2\"/>");
+				dialog.OKButton.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
+			};
+			Console.WriteLine("  XML before " + xmlEditor.GetValue());
+			xmlEditor.Edit();
+			Forms.Unit.Application.OnModalBegin = null;
+			Console.WriteLine("  XML after the string list dialog " + xmlEditor.GetValue() + ": " + document.XML.get_Strings(0));
 			return 0;
 		}
 

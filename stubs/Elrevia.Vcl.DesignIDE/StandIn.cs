@@ -18,6 +18,9 @@ namespace Elrevia.Vcl.Design.StandIn
     {
         public static readonly Dictionary<string, List<ClassReference>> Palette = new Dictionary<string, List<ClassReference>>();
         public static readonly List<ClassReference> NoIcons = new List<ClassReference>();
+        /// <summary>The action classes by category, with the module that holds their defaults.</summary>
+        public static readonly Dictionary<string, List<ClassReference>> Actions = new Dictionary<string, List<ClassReference>>();
+        public static readonly Dictionary<string, ClassReference> ActionResources = new Dictionary<string, ClassReference>();
 
         public static void Start()
         {
@@ -27,6 +30,12 @@ namespace Elrevia.Vcl.Design.StandIn
                 list.AddRange(classes);
             };
             Classes.Unit.RegisterNoIconProc = classes => NoIcons.AddRange(classes);
+            ActnList.Unit.RegisterActionsProc = (category, classes, resource) =>
+            {
+                if (!Actions.TryGetValue(category, out List<ClassReference> list)) Actions[category] = list = new List<ClassReference>();
+                list.AddRange(classes);
+                ActionResources[category] = resource;
+            };
         }
     }
 
@@ -58,8 +67,8 @@ namespace Elrevia.Vcl.Design.StandIn
 
         public void Notification(MarshalByRefObject AnObject, TOperation Operation)
         {
-            foreach (IDesignNotification n in DesignIntf.Unit.DesignNotifications.ToArray())
-                if (Operation == TOperation.opInsert) n.ItemInserted(this, AnObject); else n.ItemDeleted(this, AnObject);
+            if (Operation == TOperation.opRemove)
+                foreach (IDesignNotification n in DesignIntf.Unit.DesignNotifications.ToArray()) n.ItemDeleted(this, AnObject);
         }
 
         /// <summary>A component of the root by name, or of a linked module as "Module.Name".</summary>
@@ -103,7 +112,6 @@ namespace Elrevia.Vcl.Design.StandIn
             SetProp(c, "Top", Top);
             if (Width > 1) SetProp(c, "Width", Width);
             if (Height > 1) SetProp(c, "Height", Height);
-            Notification(c, TOperation.opInsert);
             Modified();
             return c;
         }
@@ -116,11 +124,6 @@ namespace Elrevia.Vcl.Design.StandIn
 
         public bool IsComponentLinkable(Component Component) => Component == root || linked.Contains(Component);
         public void MakeComponentLinkable(Component Component) { if (!IsComponentLinkable(Component)) linked.Add(Component); }
-
-        public void GetSelections(IDesignerSelections List)
-        {
-            for (int i = 0; i < selections.Count; i++) List.Add(selections[i]);
-        }
 
         public void SetSelections(IDesignerSelections List)
         {
