@@ -230,6 +230,18 @@ namespace Elrevia.Vcl.Design.Example
 			editor.ExecuteVerb(editor.GetVerbCount() - 1);
 			Console.WriteLine("  query builder (SQLB.DLL) loaded: " + GqeDelph.Unit.GQELoaded() + "; Query1.SQL: " + Lines(query.SQL));
 
+			Console.WriteLine("Table editor");
+			table.TableName = "CUSTOMERS";
+			editor = designer.GetComponentEditor(table);
+			Verbs(editor, table);
+			Modal<TblRename.TTableRenameForm>(form =>
+			{
+				form.NewName.Text = "CLIENTS";
+				Press(form.OkButton);
+			});
+			editor.ExecuteVerb(3);
+			Console.WriteLine("  renamed: Table1.TableName = " + table.TableName + "; the database's tables: " + Values(designer.GetPropertyEditor("TableName", table)));
+
 			Console.WriteLine("UpdateObject property");
 			TPropertyEditor updateObject = designer.GetPropertyEditor("UpdateObject", query);
 			try { updateObject.SetValue("Database1"); }

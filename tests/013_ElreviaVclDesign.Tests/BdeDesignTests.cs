@@ -205,6 +205,26 @@ public class BdeDesignTests : IDisposable
     }
 
     [Fact]
+    public void TableEditorRenamesTheTableThroughTheRenameDialog()
+    {
+        var table = Named(new TTable(module), "Table2");
+        table.DatabaseName = name;
+        table.TableName = "CUSTOMERS";
+        TComponentEditor editor = designer.GetComponentEditor(table);
+        Assert.Equal(5, editor.GetVerbCount());
+        Modal<Elrevia.Vcl.Design.TblRename.TTableRenameForm>(form =>
+        {
+            Assert.Equal("CUSTOMERS", form.NewName.Text);
+            form.NewName.Text = "CLIENTS";
+            Press(form.OkButton);
+        });
+        editor.ExecuteVerb(3);
+        Assert.Equal("CLIENTS", table.TableName);
+        Assert.Equal(new[] { "CLIENTS", "ITEMS" }, Values(designer.GetPropertyEditor("TableName", table)).ConvertAll(s => s.ToUpperInvariant()).ToArray().OrderedCopy());
+        Assert.Equal(1, designer.ModifiedCount);
+    }
+
+    [Fact]
     public void QueryBuilderVerbLeavesTheQueryAsItIsWhenTheBuilderIsNotThere()
     {
         var query = Named(new TQuery(module), "Query3");
