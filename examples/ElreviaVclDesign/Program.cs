@@ -62,6 +62,7 @@ namespace Elrevia.Vcl.Design.Example
 
 		public static int Main(string[] args)
 		{
+			if (args.Length > 0) return DatabaseDesignJobs.Run(args);
 			// The application links the client-dataset engine in, as MidasLib does.
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
 			TIde.Start();

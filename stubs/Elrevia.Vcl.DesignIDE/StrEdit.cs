@@ -37,4 +37,16 @@ namespace Elrevia.Vcl.Design.StrEdit
             finally { dialog.Release(); }
         }
     }
+
+    /// <summary>The editor of a string list of name=value lines (a database's parameters), edited as the list's lines.</summary>
+    public class TValueListProperty : TStringListProperty
+    {
+        public TValueListProperty(IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
+
+        public class ValueListPropertyClassRef : TPropertyEditorClass
+        {
+            public static ValueListPropertyClassRef ClassValue = new ValueListPropertyClassRef();
+            public ValueListPropertyClassRef() { FInstanceTypeHandle = typeof(TValueListProperty).TypeHandle; }
+        }
+    }
 }
