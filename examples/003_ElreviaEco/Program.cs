@@ -8,7 +8,8 @@ using TaggedValues = Elrevia.Eco.Internal.BoldDefaultTaggedValues.Unit;
 // names and applied tagged values, and validates it:
 //   Elrevia.Eco.Example.exe ShopPackage|FaultyPackage [sql]
 // "values <file>" instead runs the jobs of ids and values: a value space of the shop's objects streamed to the XML file.
-// "types ShopPackage" prints the runtime type system built from the model; "objects" runs the jobs of the object space.
+// "types ShopPackage" prints the runtime type system built from the model; "objects" runs the jobs of the object space;
+// "file <file>" saves the shop's objects to an XML file and loads them into a new object space.
 // With "sql" the model is validated against a SQL database configuration as well (table and column names).
 class Program
 {
@@ -18,6 +19,8 @@ class Program
             return Values.Run(args[1]);
         if (args[0] == "objects")
             return Objects.Run();
+        if (args[0] == "file")
+            return Persistence.File(args[1]);
         if (args[0] == "types")
             return Types(typeof(Program).Assembly.GetType(args[1], true));
         Type package = typeof(Program).Assembly.GetType(args[0], true);

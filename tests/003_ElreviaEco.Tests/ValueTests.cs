@@ -13,6 +13,7 @@ using Xunit;
 
 namespace Elrevia.Eco.Tests
 {
+    [Collection("XML streamers")]
     public class ValueTests
     {
         static ValueTests()

@@ -14,8 +14,11 @@ namespace Elrevia.Eco.Internal.BoldElements
 	/// Root of everything the runtime holds: model elements (type infos) and domain elements (the system, its objects
 	/// and members). Written from its callers: the state word of TBoldFlaggedObject, a string form and immutability.
 	/// </summary>
-	public abstract class TBoldElement : TBoldFlaggedObject
+	public abstract class TBoldElement : TBoldFlaggedObject, IInternalElementAccess
 	{
+		/// <summary>An element handed out as itself (a list, a variable) is its own internal element.</summary>
+		public TBoldElement GetInternalElement() => this;
+
 		public virtual string GetStringRepresentation(int Representation)
 		{
 			return "";

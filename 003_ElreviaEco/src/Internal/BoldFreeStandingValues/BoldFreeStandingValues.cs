@@ -585,6 +585,8 @@ namespace Elrevia.Eco.Internal.BoldFreeStandingValues {
             }
         }
 
+        bool IBoldValueSpace.this[TBoldObjectId ObjectId] => get_HasContentsForId(ObjectId);
+
         public bool get_HasContentsForId(TBoldObjectId ObjectId) {
             return (get_ObjectContentsByObjectId(ObjectId) != null);
         }

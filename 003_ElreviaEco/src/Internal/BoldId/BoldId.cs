@@ -201,6 +201,8 @@ namespace Elrevia.Eco.Internal.BoldId
 			return index == -1 ? OldId : newIds[index];
 		}
 
+		public TBoldObjectId this[TBoldObjectId OldId] => get_TranslateToNewId(OldId);
+
 		public TBoldObjectId get_TranslateToOldId(TBoldObjectId NewId)
 		{
 			int index = NewId == null ? -1 : newIds.FindIndex(id => id != null && id[NewId]);

@@ -132,6 +132,15 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public readonly TMoldElementList<TMoldRole> Roles = new TMoldElementList<TMoldRole>();
 		public readonly TMoldElementList<TMoldMethod> Methods = new TMoldElementList<TMoldMethod>();
 
+		/// <summary>True for the class itself and for each class below it.</summary>
+		public bool ChildTo(TMoldClass MoldClass)
+		{
+			for (TMoldClass moldClass = this; moldClass != null; moldClass = moldClass.SuperClass)
+				if (moldClass == MoldClass)
+					return true;
+			return false;
+		}
+
 		/// <summary>The class enters its model's classes at once, so that it is found by name while it is read.</summary>
 		public TMoldClass(TMoldModel Model, string Name) : base(Name)
 		{

@@ -78,7 +78,7 @@ namespace Elrevia.Eco.Internal.BoldPersistenceHandleFile
                     fileTimeStamp = BoldUtils.Unit.FileTimeStamp(FileName);
                 }
                 else
-                    fileTimeStamp = 0.0;
+                    fileTimeStamp = (TDateTime)0.0;
             }
         }
 
@@ -201,7 +201,7 @@ namespace Elrevia.Eco.Internal.BoldPersistenceHandleFile
             if (BoldUtils.Unit.FileExists(FileName))
                 aTime = BoldUtils.Unit.FileTimeStamp(FileName);
             else
-                aTime = 0.0;
+                aTime = (TDateTime)0.0;
             // A changed file timestamp means the file was written since this controller last read
             // or wrote it.
             if (aTime != fileTimeStamp)

@@ -68,7 +68,7 @@ namespace Elrevia.Eco.Internal.BoldPersistenceHandleFileXML
     /// <summary>
     /// Persistence handle that builds an XML file controller for its file name and cache setting.
     /// </summary>
-    public class PersistenceHandleFileXML : TBoldAbstractPersistenceHandleFile
+    public partial class PersistenceHandleFileXML : TBoldAbstractPersistenceHandleFile
     {
         protected internal override TBoldPersistenceController CreatePersistenceController()
         {

@@ -1,8 +1,4 @@
-using Elrevia.Eco.SystemModel;
-using Elrevia.Eco.SystemModelAccess;
 using Elrevia.Eco.Persistence;
-using Elrevia.Eco.PCTInterfaces;
-using Elrevia.Eco.Internal.BoldPE;
 using Elrevia.Eco.Internal.BoldCondition;
 using Elrevia.Eco.Internal.BoldSQLCondition;
 

@@ -415,6 +415,8 @@ namespace Elrevia.Eco.Internal.BoldSystem
 					false);
 		}
 
+		bool IBoldValueSpace.this[TBoldObjectId ObjectId] => get_HasContentsForId(ObjectId);
+
 		public bool get_HasContentsForId(TBoldObjectId ObjectId)
 		{
 				return ProxedSystem.Locators.get_ObjectByID(ObjectId) != null;

@@ -162,6 +162,17 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			if (owningObject == null || (fDeriver != null && fDeriver.IsDeriving))
 				return;
 			owningObject.BoldSystem.CreateFreestandingFromMember(this);
+			if (fBoldMemberRTInfo != null && fBoldMemberRTInfo.Persistent)
+				owningObject.BoldSystem.ast.MemberValuePreChange(this);
+		}
+
+		/// <summary>The old value handler forgets the member's old value once the member is current or invalid again.</summary>
+		protected internal override void SetBoldPersistenceState(TBoldValuePersistenceState Value)
+		{
+			TBoldObject owningObject = OwningObject;
+			if (owningObject != null && Value != BoldPersistenceState)
+				owningObject.BoldSystem.ast.MemberPersistenceStatePreChange(this, Value);
+			base.SetBoldPersistenceState(Value);
 		}
 
 		/// <summary>

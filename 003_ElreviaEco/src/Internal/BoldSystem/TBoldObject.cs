@@ -183,6 +183,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		{
 			DirectSetPersistenceState(TBoldValuePersistenceState.bvpsCurrent);
 			SetElementFlag(BoldElements.Unit.befObjectWasCreatedNew, false);
+			BoldSystem.RemoveDirtyObject(this);
 		}
 
 		/// <summary>

@@ -1,8 +1,10 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using Elrevia.Eco.Internal.BoldDefs;
 using Elrevia.Eco.Internal.BoldDomainElement;
 using Elrevia.Eco.Internal.BoldElements;
+using Elrevia.Eco.Internal.BoldFreeStandingValues;
 using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldObjectListControllers;
 using Elrevia.Eco.Internal.BoldSystemRT;
@@ -40,6 +42,30 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		/// <summary>Before the system is freed: its objects let go of their links.</summary>
 		internal void PrepareToDestroy() { }
+	}
+
+	public partial class TBoldSystem
+	{
+		/// <summary>Adds one entry per id, in order. A locator is created for any id that is not yet known.</summary>
+		public void FillIObjectListFromIdList(IObjectList objectList, TBoldObjectIdList ObjectIdList)
+		{
+			for (int i = 0; i < ObjectIdList.Count; i++)
+				objectList.Add(get_EnsuredLocatorByID(ObjectIdList.get_ObjectIds(i)) as IObject);
+		}
+	}
+
+	/// <summary>An operation that failed for some of the objects it was given: their ids travel with it.</summary>
+	public class EBoldOperationFailedForObjectList : EcoException
+	{
+		public readonly TBoldObjectIdList ObjectIds = new TBoldObjectIdList();
+		public readonly TBoldSystem System;
+
+		public EBoldOperationFailedForObjectList(string Msg, object[] Args, TBoldObjectIdList FailureList, TBoldSystem System) : base(Msg, Args)
+		{
+			for (int i = 0; i < FailureList.Count; i++)
+				ObjectIds.Add(FailureList.get_ObjectIds(i));
+			this.System = System;
+		}
 	}
 
 	public partial class TBoldExtentHandler
@@ -82,12 +108,6 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		internal TBoldAbstractObjectReferenceController FController { get { return GetController() as TBoldAbstractObjectReferenceController; } }
 		internal TBoldAbstractObjectReferenceController c() { return FController; }
 		public IClass get_UMLClass() { return Locator != null ? Locator.get_UMLClass() : (BoldType as TBoldClassTypeInfo); }
-
-		/// <summary>The value the member had when it was read, kept by the old value handler.</summary>
-		public IBoldValue OldValue
-		{
-			get { return Unit.GetValueFromValueSpace(OwningObject.BoldSystem.ast.OldValues, OwningObject.BoldObjectLocator.BoldObjectID, BoldMemberRTInfo.index); }
-		}
 
 		internal void PrepareToDestroy() { }
 	}
@@ -158,6 +178,12 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			SetBoldPersistenceState(TBoldValuePersistenceState.bvpsInvalid);
 		}
 
+		/// <summary>The value the member had when it was read, kept by the old value handler.</summary>
+		public IBoldValue OldValue
+		{
+			get { return Unit.GetValueFromValueSpace(OwningObject.BoldSystem.ast.OldValues, OwningObject.BoldObjectLocator.BoldObjectID, BoldMemberRTInfo.index); }
+		}
+
 		/// <summary>Whether undo keeps the member's value: persistent members stored in the object (a link is kept by its single end) that are not derived.</summary>
 		public bool StoreInUndo() { return fBoldMemberRTInfo != null && fBoldMemberRTInfo.Persistent && !fBoldMemberRTInfo.IsDerived && fBoldMemberRTInfo.IsStoredInObject; }
 	}
@@ -180,8 +206,13 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	{
 		/// <summary>After a fetch, the members the fetch read are current.</summary>
 		internal void a(TBoldMemberIdList MemberIdList) { }
-		/// <summary>After an update, the old values are those just written.</summary>
-		internal void a(TBoldIDTranslationList Translationlist) { }
+		/// <summary>After an update, the members written are current: what they hold is what is stored, and their old values are gone.</summary>
+		internal void a(TBoldIDTranslationList Translationlist)
+		{
+			for (int i = 0; i < BoldMemberCount; i++)
+				if (get_BoldMemberAssigned(i) && get_BoldMembers(i).BoldPersistenceState == TBoldValuePersistenceState.bvpsModified)
+					get_BoldMembers(i).SetBoldPersistenceState(TBoldValuePersistenceState.bvpsCurrent);
+		}
 	}
 
 	internal partial class TBoldObjectReferencePropertyAdapter
@@ -189,10 +220,41 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		public IClass get_UMLClass() { return (GetInternalElement() as TBoldObjectReference).get_UMLClass(); }
 	}
 
-	/// <summary>The optimistic lock handler the system starts with: it checks nothing until persistence gives it objects to check.</summary>
+	/// <summary>
+	/// The system's optimistic lock handler: an object read from the store and changed or deleted since is saved
+	/// only if the store still holds the values it was read with. Those values (each changed member's old value, or
+	/// every loaded member of a deleted object) go into the update's precondition, which the store checks.
+	/// </summary>
 	public class TBoldOptimisticLockHandler : TBoldAbstractOptimisticLockHandler
 	{
 		public TBoldOptimisticLockHandler(TBoldSystem System) : base(System) { }
+
+		/// <summary>The values checked are those of the objects saved: no other object joins the save.</summary>
+		public override void EnsureEnclosure(TBoldObject Obj, IObjectList Enclosure, bool ValidateOnly, ref bool ListIsEnclosure) { }
+
+		public override void AddOptimisticLocks(IObjectList ObjectList, Elrevia.Eco.Internal.BoldUpdatePrecondition.TBoldOptimisticLockingPrecondition Precondition)
+		{
+			for (int i = 0; i < ((IObjectContainer)ObjectList).Count; i++)
+			{
+				TBoldObject obj = TBoldSystemUtils.BoldObjectForIObject(ObjectList[i]);
+				if (obj == null || obj.BoldObjectIsNew)
+					continue;
+				for (int m = 0; m < obj.BoldMemberCount; m++)
+				{
+					TBoldMemberRTInfo info = obj.BoldClassTypeInfo.AllMembers[m];
+					if (!obj.get_BoldMemberAssigned(m) || !info.Persistent || !info.IsStoredInObject || info.IsDerived)
+						continue;
+					TBoldMember member = obj.get_BoldMembers(m);
+					IBoldValue value = member.OldValue;
+					if (value == null && obj.BoldObjectIsDeleted && member.BoldPersistenceState == TBoldValuePersistenceState.bvpsCurrent)
+						value = member[TBoldDomainElementProxyMode.bdepContents];
+					if (value == null)
+						continue;
+					TBoldFreeStandingObjectContents contents = Precondition.ValueSpace.GetEnsuredFSObjectContentsByObjectId(obj.BoldObjectLocator.BoldObjectID);
+					contents.EnsureMemberByType(m, value.BoxedType).AssignContent(value);
+				}
+			}
+		}
 	}
 
 	/// <summary>An object list seen as the boxed value a list member's AsObject gives: its locators in order.</summary>

@@ -527,17 +527,16 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			FTransactionMode = TBoldSystemTransactionMode.stmNormal;
 			FOldValueHandler = new TBoldOldValueHandler(this);
 			FBoldSystemTypeInfo = SystemTypeInfo;
-			FBoldClassListsHandler = new TBoldExtentHandler(this, SystemTypeInfo);
+			// Persistent before the extents are made: a stored class's extent starts unread.
 			SetElementFlag(4, SystemTypeInfo.Persistent && (PersistenceController != null));
+			FBoldClassListsHandler = new TBoldExtentHandler(this, SystemTypeInfo);
 			FPersistenceController = PersistenceController;
 			FLocators = new TBoldSystemLocatorList();
 			FLocators.OwnsEntries = true;
 			FReadyToDestroyObjects = new System.Collections.ArrayList();
 			FDirtyObjectList = new TBoldDomainElementCollection();
 			FOptimisticLockHandler = new TBoldOptimisticLockHandler(this);
-			// The system persistence handler (TBoldSystemPersistenceHandler) comes with persistence, step 5 of 003;
-			// until then the system keeps its objects in memory only and has none.
-			FSystemPersistenceHandler = null;
+			FSystemPersistenceHandler = new Elrevia.Eco.Internal.BoldSystemPersistenceHandler.TBoldSystemPersistenceHandler(this);
 			FDirtyObjectsHandler = new TBoldDirtyListHandler(this);
 			FRegionFactory = RegionFactory;
 			if (FRegionFactory != null)

@@ -62,6 +62,10 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	public abstract class TBoldAbstractOptimisticLockHandler : TBoldSystemExtension
 	{
 		protected TBoldAbstractOptimisticLockHandler(TBoldSystem System) : base(System) { }
+		/// <summary>Adds to the list the objects whose stored values the object's save depends on.</summary>
+		public abstract void EnsureEnclosure(TBoldObject Obj, Elrevia.Eco.ObjectRepresentation.IObjectList Enclosure, bool ValidateOnly, ref bool ListIsEnclosure);
+		/// <summary>Puts the values read of the objects to store into the precondition.</summary>
+		public abstract void AddOptimisticLocks(Elrevia.Eco.ObjectRepresentation.IObjectList ObjectList, Elrevia.Eco.Internal.BoldUpdatePrecondition.TBoldOptimisticLockingPrecondition Precondition);
 	}
 
 	/// <summary>Makes the lock regions of objects for pessimistic locking; the system holds the one it is given.</summary>

@@ -1,14 +1,11 @@
 namespace Elrevia.Eco.Internal.BoldSystemPersistenceHandler {
 	using Elrevia.Delphi;
 	using System;
-	using Elrevia.Eco.Internal.BoldSubscription;
 	using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
 	using Elrevia.Eco.Internal.BoldSystem;
 	using Elrevia.Eco.Internal.BoldCondition;
-	using Elrevia.Eco.Internal.BoldBoxingHandling;
 	using Elrevia.Eco.Internal.BoldId;
 	using Elrevia.Eco.Internal.BoldSystemRT;
-	using Elrevia.Eco.Internal.BoldArrayHolder;
 	using Elrevia.Eco.Internal.BoldValueInterfaces;
 	using Elrevia.Eco.Internal.BoldUpdatePrecondition;
 	using Elrevia.Eco.Internal.BoldPersistenceController;
@@ -18,7 +15,6 @@ namespace Elrevia.Eco.Internal.BoldSystemPersistenceHandler {
 	using Elrevia.Eco.Services;
 	using Elrevia.Eco.ObjectRepresentation;
 	using Elrevia.Eco.Internal.BORepresentationConst;
-	using Elrevia.Eco.Internal.BoldValueSpace;
 	using Elrevia.Eco.Internal.BoldDomainElement;
 	public class TBoldSystemPersistenceHandler : Elrevia.Eco.Internal.BoldSystem.TBoldAbstractSystemPersistenceHandler, System.IDisposable {
 		private struct EnclosureFrame {

@@ -171,7 +171,8 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 			fDeleteAction = MoldRole.EffectiveDeleteAction;
 			fChangeability = MoldRole.Changeability;
 			fAssociationStereotype = MoldRole.Association.Stereotype;
-			fBoxedContentType = MoldRole.BoxedType;
+			// A role's value is the ids of the objects it leads to: a list of them for a multi end.
+			fBoxedContentType = MoldRole.BoxedType ?? (IsMultiRole ? typeof(Elrevia.Eco.Internal.BoldId.TBoldIdListContents) : typeof(Elrevia.Eco.Internal.BoldId.TBoldIdContents));
 		}
 
 		/// <summary>
@@ -198,7 +199,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 			fAggregation = TAggregationKind.akNone;
 			fDeleteAction = TDeleteAction.daAllow;
 			fChangeability = TChangeableKind.ckFrozen;
-			fBoxedContentType = MoldRole.BoxedType;
+			fBoxedContentType = MoldRole.BoxedType ?? typeof(Elrevia.Eco.Internal.BoldId.TBoldIdContents);
 		}
 
 		public TBoldRoleRTInfo(TBoldClassTypeInfo ClassTypeInfo, TMoldMember moldMember): base(ClassTypeInfo, moldMember)

@@ -119,6 +119,15 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 			return false;
 		}
 
+		/// <summary>The nearest class that both this class and the other are (null when they share none).</summary>
+		public TBoldClassTypeInfo LeastCommonSuperClass(TBoldClassTypeInfo Other)
+		{
+			for (TBoldClassTypeInfo classTypeInfo = this; classTypeInfo != null; classTypeInfo = classTypeInfo.SuperClassTypeInfo)
+				if (Other != null && Other.BoldIsA(classTypeInfo))
+					return classTypeInfo;
+			return null;
+		}
+
 		public override bool OldConformsTo(TBoldElementTypeInfo CompareElement)
 		{
 			return BoldIsA(CompareElement);

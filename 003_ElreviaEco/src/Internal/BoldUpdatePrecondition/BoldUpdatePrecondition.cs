@@ -13,12 +13,48 @@ namespace Elrevia.Eco.Internal.BoldUpdatePrecondition
 		public bool Failed;
 		public abstract string get_StreamName();
 		string IBoldNamedStreamable.StreamName => get_StreamName();
+
+		public static string ClassName(hq Self) => TObjectHelper.ClassName(Self);
+
+		public class hq : ClassReference
+		{
+			public hq() { FInstanceTypeHandle = typeof(TBoldUpdatePrecondition).TypeHandle; }
+		}
 	}
 
 	/// <summary>The precondition of optimistic locking: the stored values are still those that were read.</summary>
 	public class TBoldOptimisticLockingPrecondition : TBoldUpdatePrecondition
 	{
+		internal Elrevia.Eco.Internal.BoldFreeStandingValues.TBoldFreeStandingValueSpace fValueSpace;
+		internal Elrevia.Eco.Internal.BoldId.TBoldObjectIdList fFailureList;
+
 		public override string get_StreamName() => "OptimisticLockingPrecondition";
+
+		/// <summary>The values each object had when it was read, which the store must still hold for the update to go ahead.</summary>
+		public Elrevia.Eco.Internal.BoldFreeStandingValues.TBoldFreeStandingValueSpace ValueSpace =>
+			fValueSpace ?? (fValueSpace = new Elrevia.Eco.Internal.BoldFreeStandingValues.TBoldFreeStandingValueSpace());
+
+		public bool HasOptimisticLocks
+		{
+			get
+			{
+				if (fValueSpace == null) return false;
+				var ids = new Elrevia.Eco.Internal.BoldId.TBoldObjectIdList();
+				fValueSpace.AllObjectIds(ids, true);
+				return ids.Count > 0;
+			}
+		}
+
+		/// <summary>The objects whose stored values no longer matched.</summary>
+		public Elrevia.Eco.Internal.BoldId.TBoldObjectIdList FailureList => fFailureList ?? (fFailureList = new Elrevia.Eco.Internal.BoldId.TBoldObjectIdList());
+
+		public string FailureReason;
+	}
+
+	public static class TBoldUpdatePreconditionHelper
+	{
+		/// <summary>Frees a precondition; a missing one (nil) is let be, as Free does.</summary>
+		public static void Free(this TBoldUpdatePrecondition Self) { }
 	}
 
 	internal class TBoldXMLOptimisticLockingPreconditionStreamer : TBoldXMLObjectStreamer

@@ -22,6 +22,8 @@ namespace Elrevia.Eco.Internal.BoldValueSpaceInterfaces
         TBoldExistenceState BoldExistenceState { get; set; }
         TBoldValuePersistenceState BoldPersistenceState { get; set; }
         int BoldMemberCount { get; }
+        /// <summary>The stamp of the update that last stored the object.</summary>
+        int TimeStamp { get; set; }
         [System.Runtime.CompilerServices.IndexerName("ValueByIndex")]
         IBoldValue this[int I] { get; }
 
@@ -48,6 +50,9 @@ namespace Elrevia.Eco.Internal.BoldValueSpaceInterfaces
         void ExactifyIDs(TBoldIDTranslationList TranslationList);
         IBoldObjectContents get_ObjectContentsByObjectId(TBoldObjectId ObjectId);
         IBoldObjectContents get_EnsuredObjectContentsByObjectId(TBoldObjectId ObjectId);
+        /// <summary>Whether the space holds the object's contents.</summary>
+        [System.Runtime.CompilerServices.IndexerName("HasContentsForId")]
+        bool this[TBoldObjectId ObjectId] { get; }
     }
     #endregion
 }

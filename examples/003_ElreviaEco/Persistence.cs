@@ -1,0 +1,78 @@
+using System;
+using Elrevia.Eco.Internal.BoldMeta;
+using Elrevia.Eco.Internal.BoldPersistenceHandle;
+using Elrevia.Eco.Internal.BoldPersistenceHandleFileXML;
+using Elrevia.Eco.Internal.BoldSystem;
+using Elrevia.Eco.Internal.BoldSystemRT;
+using Elrevia.Eco.MoldModelProvider;
+using Elrevia.Eco.ObjectRepresentation;
+using Elrevia.Eco.Services;
+
+// The jobs of persistence on the example's model: the shop's objects saved through a persistence handle and read
+// back by a new object space over the same handle's store.
+static class Persistence
+{
+    // The eco space's part: it hands its model to the persistence handle.
+    class ModelProvider : IMoldModelProvider
+    {
+        public TMoldModel MoldModel { get; set; }
+    }
+
+    static TMoldModel Model()
+    {
+        TMoldModel model = new TMoldModel(null, nameof(ShopPackage));
+        new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(typeof(ShopPackage), model);
+        model.Boldify();
+        return model;
+    }
+
+    // As the eco space starts: the handle made active, its controller given to a new object space.
+    static TBoldSystem Space(TMoldModel model, TBoldPersistenceHandle handle)
+    {
+        handle.Active = true;
+        return new TBoldSystem(null, new TBoldSystemTypeInfo(model), handle.PersistenceController, null);
+    }
+
+    static TBoldObject Bold(IObject obj) => TBoldSystemUtils.BoldObjectForIObject(obj);
+    static object Value(TBoldObject obj, string name) => obj.get_BoldMemberByExpressionName(name).get_AsObject();
+
+    static void Show(string what, TBoldSystem space)
+    {
+        IExtentService extent = (IExtentService)space.GetEcoService(typeof(IExtentService));
+        IObjectList customers = extent.AllInstances(space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Customer"));
+        for (int i = 0; i < ((IObjectContainer)customers).Count; i++)
+        {
+            TBoldObject customer = Bold(customers[i]);
+            IObjectList orders = (IObjectList)customer.get_BoldMemberByExpressionName("Orders");
+            string codes = "";
+            for (int o = 0; o < ((IObjectContainer)orders).Count; o++)
+                codes += (codes == "" ? "" : ", ") + Value(Bold(orders[o]), "Code") + " of " + Value(Bold(orders[o]), "Total");
+            Console.WriteLine(what + ": " + Value(customer, "Code") + " " + Value(customer, "Name") + " aged " + Value(customer, "Age") + ", orders [" + codes + "]");
+        }
+    }
+
+    // Objects saved to an XML file and loaded into a new object space.
+    public static int File(string path)
+    {
+        // The start-up's registration of the id streamers that the file's objects are written with.
+        Elrevia.Eco.Internal.BoldId.TBoldIdXMLStreamersInitialization.RegisterStreamers(Elrevia.Eco.Internal.BoldId.TBoldIdXMLStreamersInitialization.ex.bhj);
+        Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultIdXMLStreamersInitialization.RegisterStreamers(Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultIdXMLStreamersInitialization.kb.bmk);
+        if (System.IO.File.Exists(path))
+            System.IO.File.Delete(path);
+        TMoldModel model = Model();
+        TBoldSystem space = Space(model, new PersistenceHandleFileXML { FileName = path, BoldModel = new ModelProvider { MoldModel = model } });
+        Customer ann = new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
+        Order first = new Order(space) { Code = "O1", Total = 12.5m };
+        Order second = new Order(space) { Code = "O2", Total = 3m };
+        IObjectList orders = (IObjectList)Bold(ann.AsIObject()).get_BoldMemberByExpressionName("Orders");
+        orders.Add(first.AsIObject());
+        orders.Add(second.AsIObject());
+        Console.WriteLine("dirty: " + ((IObjectContainer)space.DirtyListService.AllDirtyObjects()).Count + " objects");
+        space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+        Console.WriteLine("saved to " + path + ", dirty: " + space.DirtyListService.HasDirtyObjects());
+
+        TBoldSystem loaded = Space(model, new PersistenceHandleFileXML { FileName = path, BoldModel = new ModelProvider { MoldModel = model } });
+        Show("loaded", loaded);
+        return 0;
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using Elrevia.Eco.Internal.BoldMeta;
+using Elrevia.Eco.Internal.BoldPersistenceHandleFileXML;
+using Elrevia.Eco.Internal.BoldSystem;
+using Elrevia.Eco.Internal.BoldSystemRT;
+using Elrevia.Eco.MoldModelProvider;
+using Elrevia.Eco.ObjectRepresentation;
+using Elrevia.Eco.Services;
+using Xunit;
+
+namespace Elrevia.Eco.Tests
+{
+    // One collection with the value tests: the streamer registry is filled by one test class at a time.
+    [Collection("XML streamers")]
+    public class PersistenceTests
+    {
+        // The start-up's registration of the id streamers, which the file's objects are written with.
+        static PersistenceTests()
+        {
+            Elrevia.Eco.Internal.BoldId.TBoldIdXMLStreamersInitialization.RegisterStreamers(Elrevia.Eco.Internal.BoldId.TBoldIdXMLStreamersInitialization.ex.bhj);
+            Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultIdXMLStreamersInitialization.RegisterStreamers(Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultIdXMLStreamersInitialization.kb.bmk);
+        }
+
+        // The eco space's part: it hands its model to the persistence handle.
+        class ModelProvider : IMoldModelProvider
+        {
+            public TMoldModel MoldModel { get; set; }
+        }
+
+        static TMoldModel Model()
+        {
+            TMoldModel model = new TMoldModel(null, nameof(LibraryPackage));
+            new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(typeof(LibraryPackage), model);
+            model.Boldify();
+            return model;
+        }
+
+        // As the eco space starts: the handle made active, its controller given to a new object space.
+        static TBoldSystem Space(TMoldModel model, Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle handle)
+        {
+            handle.Active = true;
+            return new TBoldSystem(null, new TBoldSystemTypeInfo(model), handle.PersistenceController, null);
+        }
+
+        static TBoldMember Member(TBoldObject obj, string name) => obj.get_BoldMemberByExpressionName(name);
+        static TBoldObject Obj(IObject obj) => TBoldSystemUtils.BoldObjectForIObject(obj);
+        static IObjectList All(TBoldSystem space, string className) =>
+            ((IExtentService)space.GetEcoService(typeof(IExtentService))).AllInstances(space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName(className));
+        static int Count(IObjectList list) => ((IObjectContainer)list).Count;
+
+        [Fact]
+        public void ObjectsSavedToAnXmlFileAreLoadedIntoANewSpace()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".xml");
+            TMoldModel model = Model();
+            var handle = new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } };
+            TBoldSystem space = Space(model, handle);
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            Member(city, "Name").set_AsObject("City");
+            TBoldObject emma = space.CreateNewObjectByExpressionName("Book", true);
+            Member(emma, "Title").set_AsObject("Emma");
+            ((TBoldObjectReference)Member(emma, "Owner")).Locator = city.BoldObjectLocator;
+            IDirtyListService dirty = space.DirtyListService;
+            Assert.Equal(2, Count(dirty.AllDirtyObjects()));
+            space.UpdateDatabaseWithList(dirty.AllDirtyObjects());
+            Assert.False(dirty.HasDirtyObjects());
+            Assert.True(File.Exists(file));
+
+            var other = new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } };
+            TBoldSystem loaded = Space(model, other);
+            IObjectList books = All(loaded, "Book");
+            Assert.Equal(1, Count(books));
+            TBoldObject book = Obj(books[0]);
+            Assert.Equal("Emma", Member(book, "Title").get_AsObject());
+            TBoldObject owner = ((TBoldObjectReference)Member(book, "Owner")).Locator.EnsuredBoldObject;
+            Assert.Equal("City", Member(owner, "Name").get_AsObject());
+            Assert.Equal(2, Count(All(loaded, "Library")));
+            File.Delete(file);
+        }
+    }
+}
