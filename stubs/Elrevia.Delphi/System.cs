@@ -37,6 +37,7 @@ namespace Elrevia.Delphi.System
         /// <summary>A failed Assert: raised as EAssertionFailed with the place it failed.</summary>
         public static void AssertFailure(string Message, string FileName, int LineNumber) =>
             throw new EAssertionFailed(Message + " (" + FileName + ", line " + LineNumber + ")");
+        public static void Assert(string Message, string FileName, int LineNumber) => AssertFailure(Message, FileName, LineNumber);
         public static string __n1ed976cf218efd4876055e6d(Type unit, string key) => key;
 
         // Assert: a failed assertion raises, naming the source file and line the compiler put in.

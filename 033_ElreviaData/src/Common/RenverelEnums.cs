@@ -44,7 +44,9 @@ namespace Elrevia.Data.Common
 		OLELongVarBinaryBLOBLocator = 56,
 		OLELongVarNChar = 57,
 		OLELongVarNCharCLOBLocator = 58,
-		OLELongVarNCharFileLocator = 59
+		OLELongVarNCharFileLocator = 59,
+		// The name the persistence mappers give the Unicode long-text subtype
+		NText = BlobTextUnicode
 	}
 
 	/// <summary>

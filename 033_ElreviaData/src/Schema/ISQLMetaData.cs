@@ -112,7 +112,9 @@ namespace Elrevia.Data.Schema
 		Undefined = 0,
 		NonUnique = 1,
 		Unique = 2,
-		PrimaryKey = 4
+		PrimaryKey = 4,
+		// The name the persistence layer asks for a table's primary-key index by
+		Primary = PrimaryKey
 	}
 	
 	//Meta data properties

@@ -7,25 +7,17 @@ namespace Elrevia.Eco.Internal.BoldAbstractDatabaseAdapter
 	using System.Configuration;
 	using System.ComponentModel.Design.Serialization;
 	using System.Runtime.InteropServices;
-	using global::Elrevia.Eco.Internal.SystemUtilities;
 	using global::Elrevia.Eco.Internal.BoldCoreConsts;
 	using global::Elrevia.Eco.Internal.BoldBase;
 	using global::Elrevia.Eco.Internal.BoldPersistenceHandle;
-	using global::Elrevia.Eco.Internal.BoldPersistenceMapperStorage;
-	using global::Elrevia.Eco.Internal.BoldPersistenceMapperInterfaces;
 	using global::Elrevia.Eco.Persistence.Configuration;
-	using global::Elrevia.Eco.Internal.BoldAbstractPersistenceMapperHandle;
 	using global::Elrevia.Vcl.Classes;
 	using global::Elrevia.Vcl.Forms;
 	using global::Elrevia.Vcl.Controls;
 	using global::Elrevia.Vcl.Graphics;
 	using global::Elrevia.Delphi.System;
 	using global::Elrevia.Eco.Internal.BoldDBInterfaces;
-	using DelphiArray = global::Elrevia.Delphi.Arrays.DelphiArray;
-	using InStringAttribute = global::Elrevia.Delphi.Runtime.InStringAttribute;
-	using NotSupportedAttribute = global::Elrevia.Delphi.Runtime.NotSupportedAttribute;
 	using BoldPMDefs = global::Elrevia.Eco.Internal.BoldPMDefs;
-	using BoldPMapper = global::Elrevia.Eco.Internal.BoldPMapper;
 	using BoldDBInterfaces = global::Elrevia.Eco.Internal.BoldDBInterfaces;
 	
 	public abstract partial class AbstractDatabaseAdapter

@@ -78,6 +78,13 @@ namespace Elrevia.Eco.Internal.BoldDBInterfaces {
 
         // Skip rows in the table
         int MoveBy(int Distance);
+
+        // whether the rows are all read
+        bool Eof { get; }
+
+        // a column of the current row by its position
+        [System.Runtime.CompilerServices.IndexerName("Fields")]
+        IBoldField this[int Index] { get; }
     }
 
     /// <summary>
@@ -146,5 +153,14 @@ namespace Elrevia.Eco.Internal.BoldDBInterfaces {
     /// <summary>
     /// Callback that supplies the database when it is needed.
     /// </summary>
+    /// <summary>A column of the current row of a data set.</summary>
+    public interface IBoldField {
+        string FieldName { get; }
+        bool IsNull { get; }
+        object Value { get; }
+        short AsInt16 { get; }
+        int AsInt32 { get; }
+    }
+
     public delegate IBoldDataBase TBoldGetDatabaseEvent();
 }

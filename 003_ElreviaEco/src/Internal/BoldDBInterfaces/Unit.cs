@@ -45,7 +45,7 @@ namespace Elrevia.Eco.Internal.BoldDBInterfaces
         {
             BoldSQLLogCount++;
             if (BoldSQLLogHandler != null)
-                BoldSQLLogHandler.Log(Elrevia.Eco.Internal.BoldUtils.Unit.LongLoggableTimeStamp() + ": " + Elrevia.Vcl.SysUtils.Unit.Format("SQL %3d- %s", new object[] { BoldSQLLogCount, Elrevia.Eco.Internal.BoldUtils.Unit.Trim(SQL) }), LogType.ltInformation);
+                BoldSQLLogHandler.Log(Elrevia.Eco.Internal.BoldUtils.Unit.LongLoggableTimeStamp() + ": " + Elrevia.Vcl.SysUtils.Unit.Format("SQL %3d- %s", new object[] { BoldSQLLogCount, Elrevia.Eco.Internal.BoldUtils.Unit.Trim(SQL) }), LogType.Info);
         }
 
         public static void cix()

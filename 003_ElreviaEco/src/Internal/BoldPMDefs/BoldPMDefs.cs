@@ -1,5 +1,4 @@
 using Elrevia.Delphi;
-using Elrevia.Eco.Collections.Interfaces;
 using Elrevia.Eco.Internal.BoldSorter;
 using Elrevia.Eco.Internal.BoldUMLTypes;
 using Elrevia.Eco.MoldModelProvider;

@@ -1,9 +1,7 @@
 #pragma warning disable 109
 namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces {
   using Elrevia.Delphi.System;
-  using Elrevia.Delphi.SysInit;
   using Elrevia.Eco;
-  using Elrevia.Eco.Interfaces;
   using Elrevia.Eco.Internal;
   using Elrevia.Eco.Internal.BoldDBInterfaces;
   using Elrevia.Eco.Internal.BoldDefs;

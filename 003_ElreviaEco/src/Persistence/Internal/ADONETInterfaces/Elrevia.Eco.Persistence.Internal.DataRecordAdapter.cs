@@ -10,24 +10,15 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces
 	using System.Configuration;
 	using System.ComponentModel.Design.Serialization;
 	using System.Runtime.InteropServices;
-	using global::Elrevia.Eco.Internal.SystemUtilities;
 	using global::Elrevia.Eco.Internal.BoldCoreConsts;
 	using global::Elrevia.Eco.Internal.BoldBase;
 	using global::Elrevia.Eco.Internal.BoldPersistenceHandle;
-	using global::Elrevia.Eco.Internal.BoldPersistenceMapperStorage;
-	using global::Elrevia.Eco.Internal.BoldPersistenceMapperInterfaces;
 	using global::Elrevia.Eco.Persistence.Configuration;
-	using global::Elrevia.Eco.Internal.BoldAbstractPersistenceMapperHandle;
-	using global::Elrevia.Eco.Internal.BoldGuardedPersistenceHandle;
-	using global::Elrevia.Eco.Internal.BoldConnectionPoolInterface;
 	using global::Elrevia.Vcl.Classes;
 	using global::Elrevia.Vcl.Forms;
 	using global::Elrevia.Vcl.Controls;
 	using global::Elrevia.Vcl.Graphics;
 	using global::Elrevia.Delphi.System;
-	using DelphiArray = global::Elrevia.Delphi.Arrays.DelphiArray;
-	using InStringAttribute = global::Elrevia.Delphi.Runtime.InStringAttribute;
-	using NotSupportedAttribute = global::Elrevia.Delphi.Runtime.NotSupportedAttribute;
 	using BoldDBInterfaces = global::Elrevia.Eco.Internal.BoldDBInterfaces;
 	using BoldDBConst = global::Elrevia.Eco.Internal.BoldDBConst.Unit;
 

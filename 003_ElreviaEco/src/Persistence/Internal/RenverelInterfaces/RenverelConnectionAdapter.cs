@@ -26,7 +26,7 @@ namespace Elrevia.Eco.Persistence.Internal.RenverelInterfaces
 
     protected internal override bool SupportsDefaultColumnValues() => true;
 
-    private static void AddTableNames(ref bm p, TableType Tp)
+    private static void AddTableNames(ref TableListContext p, TableType Tp)
     {
       // Column 3 of each returned row is read as the table name and trimmed before it is added to
       // the caller's list.
@@ -40,7 +40,7 @@ namespace Elrevia.Eco.Persistence.Internal.RenverelInterfaces
 
     protected internal override void AllTableNames(string Pattern, bool SystemTables, System.Collections.Specialized.StringCollection TableNameList)
     {
-      bm p = default(bm);
+      TableListContext p = default(TableListContext);
       p.TableNameList = TableNameList;
       p.Pattern = Pattern;
       // A pattern of "*" is turned into an empty pattern before the metadata lookup.

@@ -8,18 +8,11 @@ namespace Elrevia.Eco.Persistence.Internal.SqlServerInterfaces
 	using System.ComponentModel;
 	using System.Configuration;
 	using System.ComponentModel.Design.Serialization;
-	using global::Elrevia.Eco.Internal.SystemUtilities;
 	using global::Elrevia.Eco.Internal.BoldCoreConsts;
 	using global::Elrevia.Eco.Internal.BoldBase;
 	using global::Elrevia.Eco.Internal.BoldPersistenceHandle;
-	using global::Elrevia.Eco.Internal.BoldPersistenceMapperStorage;
-	using global::Elrevia.Eco.Internal.BoldPersistenceMapperInterfaces;
 	using global::Elrevia.Eco.Persistence.Configuration;
-	using global::Elrevia.Eco.Internal.BoldAbstractPersistenceMapperHandle;
-	using global::Elrevia.Eco.Internal.BoldGuardedPersistenceHandle;
-	using global::Elrevia.Eco.Internal.BoldPersistenceMapperSQL92;
 	using global::Elrevia.Eco.Internal.BoldPortTemp;
-	using global::Elrevia.Vcl.FileCtrl;
 	using global::Elrevia.Vcl.SysUtils;
 	using global::Elrevia.Vcl.Classes;
 	using global::Elrevia.Vcl.Forms;
@@ -27,11 +20,7 @@ namespace Elrevia.Eco.Persistence.Internal.SqlServerInterfaces
 	using global::Elrevia.Vcl.Graphics;
 	using global::Elrevia.Delphi.System;
 	using global::Elrevia.Eco.Persistence.Internal.ADONETInterfaces;
-	using DelphiArray = global::Elrevia.Delphi.Arrays.DelphiArray;
-	using InStringAttribute = global::Elrevia.Delphi.Runtime.InStringAttribute;
-	using NotSupportedAttribute = global::Elrevia.Delphi.Runtime.NotSupportedAttribute;
 	using BoldPMDefs = global::Elrevia.Eco.Internal.BoldPMDefs;
-	using BoldPMapper = global::Elrevia.Eco.Internal.BoldPMapper;
 	using BoldDBInterfaces = global::Elrevia.Eco.Internal.BoldDBInterfaces;
 
 	public class SqlConnectionAdapter : AbstractDbConnectionAdapter
@@ -65,7 +54,7 @@ namespace Elrevia.Eco.Persistence.Internal.SqlServerInterfaces
 	            while (!Query.Eof)
 	            {
 	                // A NULL name is unboxed to the default string value.
-	                TNV = TBoxedString.UnBox(TBoxedString.Defaults.DefaultValue, Query[0].Value);
+	                TNV = TBoxedString.UnBox(TBoxedString.ck.bex, Query[0].Value);
 	                if (string.IsNullOrEmpty(Pattern) || (global::Elrevia.Delphi.System.Unit.Pos(Pattern, TNV) != 0))
 	                  TableNameList.Add(TNV);
 	                Query.Next();
