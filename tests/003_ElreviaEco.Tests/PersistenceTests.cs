@@ -1,7 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using Elrevia.Data.Common;
+using Elrevia.Data.Provider;
 using Elrevia.Eco.Internal.BoldMeta;
+using Elrevia.Eco.Internal.BoldPersistenceHandleDB;
+using Elrevia.Eco.Persistence.Configuration;
+using Elrevia.Eco.Persistence.Internal.RenverelAdapter;
 using Elrevia.Eco.Internal.BoldPersistenceHandleFileXML;
 using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Eco.Internal.BoldSystemRT;
@@ -78,6 +83,50 @@ namespace Elrevia.Eco.Tests
             Assert.Equal("City", Member(owner, "Name").get_AsObject());
             Assert.Equal(2, Count(All(loaded, "Library")));
             File.Delete(file);
+        }
+    
+        // A database handle over a RenverelConnection to a new SQLite database file (the Access driver), its
+        // configuration the generic SQL engine's.
+        static TBoldPersistenceHandleDB DatabaseHandle(string file, TMoldModel model)
+        {
+            RenverelConnectionString cs = new Elrevia.Data.MSAccess.MSAConnectionString();
+            cs.PropertyDictionary["Database"] = file;
+            var adapter = new DatabaseAdapterRenverel { Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions) };
+            DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeGenericANSISQL92, adapter.SQLDatabaseConfig);
+            return new TBoldPersistenceHandleDB { DatabaseAdapter = adapter, BoldModel = new ModelProvider { MoldModel = model } };
+        }
+
+        [Fact]
+        public void ObjectsAreSavedToANewDatabaseAndFetchedByANewSpace()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
+            File.WriteAllBytes(file, new byte[0]);
+            TMoldModel model = Model();
+            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            Member(city, "Name").set_AsObject("City");
+            TBoldObject emma = space.CreateNewObjectByExpressionName("Book", true);
+            Member(emma, "Title").set_AsObject("Emma");
+            ((TBoldObjectReference)Member(emma, "Owner")).Locator = city.BoldObjectLocator;
+            TBoldObject persuasion = space.CreateNewObjectByExpressionName("Book", true);
+            ((TBoldObjectReference)Member(persuasion, "Owner")).Locator = city.BoldObjectLocator;
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            Member(city, "Name").set_AsObject("Town");
+            persuasion.Delete();
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            Assert.False(space.DirtyListService.HasDirtyObjects());
+
+            TBoldSystem loaded = Space(model, DatabaseHandle(file, model));
+            IObjectList books = All(loaded, "Book");
+            Assert.Equal(1, Count(books));
+            TBoldObject book = Obj(books[0]);
+            Assert.Equal("Emma", Member(book, "Title").get_AsObject());
+            TBoldObject owner = ((TBoldObjectReference)Member(book, "Owner")).Locator.EnsuredBoldObject;
+            Assert.Equal("Town", Member(owner, "Name").get_AsObject());
+            Assert.Equal(1, Count((IObjectList)Member(owner, "Books")));
+            Assert.Equal(2, Count(All(loaded, "Library")));
         }
     }
 }

@@ -9,7 +9,6 @@ using Elrevia.Eco.Internal.BoldDBInterfaces;
 using Elrevia.Eco.Internal.BoldDefs;
 using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldMeta;
-using Elrevia.Eco.Internal.BoldPMapper;
 using Elrevia.Eco.Internal.BoldPMappers;
 using Elrevia.Eco.Internal.BoldPMappersSQL;
 using Elrevia.Eco.Internal.BoldPMConsts;

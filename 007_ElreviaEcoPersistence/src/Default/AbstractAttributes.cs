@@ -1,5 +1,4 @@
 using System;
-using Elrevia.Eco.PersistenceMapping;
 
 namespace Elrevia.Eco.Persistence.Default
 {

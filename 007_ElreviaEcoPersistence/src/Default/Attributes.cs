@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Elrevia.Eco.PersistenceMapping;
 
 namespace Elrevia.Eco.Persistence.Default
 {

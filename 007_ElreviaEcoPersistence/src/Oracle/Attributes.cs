@@ -4,7 +4,6 @@ using System.Data;
 namespace Elrevia.Eco.Persistence.Oracle
 {
 	using Elrevia.Data.Common;
-	using Elrevia.Eco.PersistenceMapping;
 	using Elrevia.Eco.Persistence.Default;
 
     

@@ -24,6 +24,9 @@ namespace Elrevia.Eco.Internal.BoldDBInterfaces {
         // disconnect from the database
         void Close();
 
+        // whether a transaction is open
+        bool InTransaction { get; }
+
         // useful for checking "state" being on top system or leaf system
         [Browsable(false)]
         bool IsSqlBased { get; }

@@ -144,6 +144,9 @@ namespace Elrevia.Eco.Internal.BoldId
 
 		public void Add(TBoldObjectId ObjectId) => base.Add(ObjectId == null ? null : ObjectId.Clone());
 
+		/// <summary>Each id the translation list gives an exact one for is replaced by it.</summary>
+		public void ExactifyIds(TBoldIDTranslationList TranslationList) => TBoldBoxedAssociationEnd.TranslateList(this, TranslationList);
+
 		public void AddIfNotInList(TBoldObjectId ObjectId)
 		{
 			if (!get_IdInList(ObjectId)) Add(ObjectId);

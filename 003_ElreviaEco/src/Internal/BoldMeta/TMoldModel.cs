@@ -174,6 +174,8 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		}
 
 		public bool Persistent => PersistenceTagged;
+		/// <summary>The name of the class's table, before expansion.</summary>
+		public string TableName => this[TaggedValues.TAG_TABLENAME];
 		public bool Versioned => TaggedValues.TVIsTrue(this[TaggedValues.TAG_VERSIONED]);
 
 		/// <summary>The class's locking mode, else its superclass's, else the model's; off when none is given.</summary>
@@ -220,6 +222,8 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public virtual bool Derived => TaggedValues.TVIsTrue(this[TaggedValues.TAG_DERIVED]);
 		public bool Persistent => PersistenceTagged;
 		public virtual bool EffectivePersistent => Persistent && !Derived && MoldClass != null && MoldClass.Persistent;
+		/// <summary>The name of the member's column, before expansion.</summary>
+		public string ColumnName => this[TaggedValues.TAG_COLUMNNAME];
 	}
 
 	public class TMoldAttribute : TMoldMember
@@ -227,6 +231,11 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public Type BoxedType;
 		public string BoldType;
 		public string InitialValue;
+		public bool AllowNull => TaggedValues.TVIsTrue(this[TaggedValues.TAG_ALLOWNULL]);
+		/// <summary>The value a new column takes in the rows already stored.</summary>
+		public string DefaultDBValue => this["DefaultDBValue"];
+		/// <summary>The length of a string attribute's column (255 when not given).</summary>
+		public int Length => int.TryParse(this["Length"], out int length) ? length : 255;
 
 		public TMoldAttribute(TMoldClass MoldClass, string Name) : base(MoldClass, Name) { }
 

@@ -27,6 +27,9 @@ namespace Elrevia.Eco.Internal.BoldNameExpander
 			return result;
 		}
 
+		/// <summary>A SQL name: the name put in for its tag.</summary>
+		public static string BoldExpandSqlName(string Value, string Name, int MaxLength) => BoldExpandName(Value, Name, TExpansionType.xtSQL, MaxLength);
+
 		/// <summary>A SQL name: the prefix and the name put in for their tags.</summary>
 		public static string BoldExpandPrefix(string Value, string Name, string SystemTablePrefix, int MaxLength)
 		{

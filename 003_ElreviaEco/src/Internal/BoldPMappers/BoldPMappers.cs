@@ -1,16 +1,9 @@
 using Elrevia.Delphi;
 using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldMeta;
-using Elrevia.Eco.Internal.BoldPSDescrips;
 using Elrevia.Eco.Internal.BoldPSParams;
 using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
-using Elrevia.Eco.Internal.BoldVSPersistenceMapper;
-using Elrevia.Eco.Internal.BoldMtsPSParams;
-using Elrevia.Eco.Internal.BoldSortSupport;
 using Elrevia.Eco.Internal.BoldValueInterfaces;
-using Elrevia.Eco.Internal.BoldVSPersistenceControllerPassthrough;
-using Elrevia.Eco.Collections.Interfaces;
-using Elrevia.Eco.Collections;
 
 namespace Elrevia.Eco.Internal.BoldPMappers
 {

@@ -1,16 +1,13 @@
 using System.Data.Common;
 using Elrevia.Delphi;
-using Elrevia.Eco.Internal.BoldPSDescrips;
 using Elrevia.Eco.Internal.BoldPSParams;
 using Elrevia.Eco.Internal.BoldPMappers;
-using Elrevia.Eco.Internal.BoldSortSupport;
 using Elrevia.Eco.Internal.BoldPMappersSQL;
 using Elrevia.Eco.Internal.BoldPSParamsSQL;
 using Elrevia.Eco.Internal.BoldPMappersDefault;
 using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
 using Elrevia.Eco.Internal.BoldMeta;
-using Elrevia.Eco.Internal.BoldIdSQLStruct;
 
 
 namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL

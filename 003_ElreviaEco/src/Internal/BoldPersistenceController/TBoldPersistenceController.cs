@@ -24,7 +24,22 @@ namespace Elrevia.Eco.Internal.BoldPersistenceController
 		public abstract void PMSetReadOnlyness(TBoldObjectIdList ReadOnlyList, TBoldObjectIdList WriteableList);
 		public abstract void ReserveNewIds(IBoldValueSpace ValueSpace, TBoldObjectIdList ObjectIdList, TBoldIDTranslationList TranslationList);
 		public virtual bool MultilinksAreStoredInObject() => false;
-		public virtual void SubscribeToPeristenceEvents(object Subscriber) { }
+		internal readonly System.Collections.Generic.List<Elrevia.Eco.Subscription.ISubscriber> fSubscribers = new System.Collections.Generic.List<Elrevia.Eco.Subscription.ISubscriber>();
+
+		/// <summary>A subscriber is told of each persistence event (the codes of BoldPersistenceController.Unit).</summary>
+		public virtual void SubscribeToPeristenceEvents(object Subscriber)
+		{
+			if (Subscriber is Elrevia.Eco.Subscription.ISubscriber subscriber)
+				fSubscribers.Add(subscriber);
+		}
+
+		protected internal void SendEvent(int EventCode) => SendExtendedEvent(EventCode, null);
+
+		protected internal void SendExtendedEvent(int EventCode, object[] Args)
+		{
+			foreach (Elrevia.Eco.Subscription.ISubscriber subscriber in fSubscribers.ToArray())
+				subscriber.Receive(this, new TBoldPersistenceEventArgs(EventCode, Args));
+		}
 		/// <summary>A store that keeps no clock log has no time for a stamp: the time stays as it is.</summary>
 		public virtual void PMTimestampForTime(System.DateTime ClockTime, ref int Timestamp) { }
 		public virtual void PMTimeForTimestamp(int Timestamp, ref System.DateTime ClockTime) { }
@@ -35,5 +50,13 @@ namespace Elrevia.Eco.Internal.BoldPersistenceController
 		{
 			public aet() { FInstanceTypeHandle = typeof(TBoldPersistenceController).TypeHandle; }
 		}
+	}
+
+	/// <summary>A persistence event: its code and what it concerns.</summary>
+	public class TBoldPersistenceEventArgs : System.EventArgs
+	{
+		public readonly int EventCode;
+		public readonly object[] Args;
+		public TBoldPersistenceEventArgs(int EventCode, object[] Args) { this.EventCode = EventCode; this.Args = Args; }
 	}
 }

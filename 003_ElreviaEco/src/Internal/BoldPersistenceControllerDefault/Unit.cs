@@ -14,13 +14,11 @@ using Elrevia.Eco.Internal.BoldPSParams;
 using Elrevia.Eco.Internal.BoldPSDescriptions;
 using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
 using Elrevia.Eco.Internal.BoldPersistenceController;
-using Elrevia.Eco.Internal.BoldPMapper;
 using Elrevia.Eco.Internal.BoldPMappers;
 using Elrevia.Eco.Internal.BoldUtils;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Eco.Internal.BoldPMappersSQL;
 using Elrevia.Eco.Internal.BoldPMappersDefault;
-using Elrevia.Eco.Internal.BoldPMappersLinkDefault;
 using Elrevia.Eco.Internal.BoldPMapperLists;
 
 namespace Elrevia.Eco.Internal.BoldPersistenceControllerDefault

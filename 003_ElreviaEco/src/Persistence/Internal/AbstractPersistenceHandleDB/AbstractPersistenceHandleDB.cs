@@ -27,7 +27,7 @@ namespace Elrevia.Eco.Persistence.Internal.AbstractPersistenceHandleDB
 	/// </para>
 	/// </remarks>
 	/// <seealso cref="TBoldPersistenceHandle" />
-	public abstract class AbstractPersistenceHandleDB : Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle, Elrevia.Eco.Internal.BoldPersistenceHandle.IMoldModelConsumer, Elrevia.Eco.Internal.DefaultImpl.IPersistenceHandleDbImpl, Elrevia.Eco.Internal.DefaultImpl.IPersistenceHandleImpl
+	public abstract partial class AbstractPersistenceHandleDB : Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle, Elrevia.Eco.Internal.BoldPersistenceHandle.IMoldModelConsumer, Elrevia.Eco.Internal.DefaultImpl.IPersistenceHandleDbImpl, Elrevia.Eco.Internal.DefaultImpl.IPersistenceHandleImpl
 	{
 		/// <summary>
 		/// Log level passed to LogFmt when schema generation is aborted.
@@ -43,9 +43,9 @@ namespace Elrevia.Eco.Persistence.Internal.AbstractPersistenceHandleDB
 		protected internal abstract Elrevia.Eco.Internal.BoldDBInterfaces.IBoldDataBase GetDataBaseInterface();
 		
 		[Browsable(false)]
-		public abstract SqlDatabaseConfig SqlDatabaseConfig
+		public SqlDatabaseConfig SqlDatabaseConfig
 		{
-			get;
+			get {return get_SQLDatabaseConfig();}
 		}
 		
 		public void ConsumeModel(MoldModelProvider.IMoldModelProvider Model)

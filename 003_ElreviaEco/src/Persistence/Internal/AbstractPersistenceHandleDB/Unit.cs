@@ -21,7 +21,6 @@ using Elrevia.Eco.Internal.BoldPSDescriptions;
 using Elrevia.Eco.Internal.BoldValueInterfaces;
 using Elrevia.Eco.Internal.BoldPersistenceHandle;
 using Elrevia.Eco.Internal.BoldPersistenceController;
-using Elrevia.Eco.Internal.BoldPMapper;
 using Elrevia.Eco.Internal.BoldUtils;
 using Elrevia.Eco.Internal.PersistenceConst;
 using Elrevia.Eco.CoreResMgr;

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Elrevia.Eco.Internal.BoldDBInterfaces;
+using Elrevia.Eco.Internal.BoldDefaultId;
+using Elrevia.Eco.Internal.BoldId;
+using Elrevia.Eco.Internal.BoldMeta;
+using Elrevia.Eco.Internal.BoldPMappers;
+using Elrevia.Eco.Internal.BoldPMappersSQL;
+using Elrevia.Eco.Internal.BoldPSDescriptionsSQL;
+using Elrevia.Eco.Internal.BoldValueInterfaces;
+using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
+
+namespace Elrevia.Eco.Internal.BoldPMappersDefault
+{
+	/// <summary>
+	/// A member mapper of the default mapping: the member's value in an object's contents (made when it has none),
+	/// and whether a row's columns hold a given value (optimistic locking). Written from its callers, the generic
+	/// attribute mapper and the object default mapper.
+	/// </summary>
+	public abstract class TBoldMemberDefaultMapper : TBoldMemberSQLMapper
+	{
+		protected TBoldMemberDefaultMapper(TMoldMember moldMember, TMoldClass moldClass, TBoldObjectPersistenceMapper Owner, int MemberIndex, bool DoPostCreate)
+			: base(moldMember, moldClass, Owner, MemberIndex)
+		{
+			if (DoPostCreate)
+				PostCreate(moldMember, moldClass);
+		}
+
+		/// <summary>Runs once the mapper is made; the default mapper has nothing more to set up.</summary>
+		protected internal virtual void PostCreate(TMoldMember moldMember, TMoldClass moldClass) { }
+
+		/// <summary>The type of the member's value in a value space.</summary>
+		protected internal virtual Type ContentType => (MoldMember as TMoldAttribute)?.BoxedType;
+
+		protected internal IBoldValue GetEnsuredValue(IBoldObjectContents ObjectContent) => ObjectContent.EnsureMemberByType(MemberIndex, ContentType);
+
+		protected internal abstract bool CompareFields(IBoldObjectContents ObjectContent, IBoldField[] Fields, IBoldValueSpace ValueSpace, TBoldIDTranslationList TranslationList);
+
+		protected internal override string GetAllowNullAsSQL() => AllowNull ? "" : SystemPersistenceMapper.SQLDataBaseConfig.EffectiveSQLForNotNull;
+
+		public IEnumerable<TBoldSQLDescriptionElement> ColumnList
+		{
+			get
+			{
+				for (int i = 0; i < ColumnDescriptions.Count; i++)
+					yield return ColumnDescriptions[i];
+			}
+		}
+
+		internal TMoldRole Role => (TMoldRole)MoldMember;
+		internal int OtherClassIndex => ObjectPersistenceMapper.SystemPersistenceMapper.MoldModel.Classes.IndexOf(Role.OtherEnd.MoldClass);
+	}
+
+	/// <summary>A single association end embedded in its object's row: a column with the other object's id.</summary>
+	public class TBoldEmbeddedSingleLinkDefaultMapper : TBoldMemberDefaultMapper
+	{
+		public TBoldEmbeddedSingleLinkDefaultMapper(TMoldMember moldMember, TMoldClass moldClass, TBoldObjectPersistenceMapper Owner, int MemberIndex)
+			: base(moldMember, moldClass, Owner, MemberIndex, true)
+		{
+			fAllowNull = true;
+		}
+
+		protected internal override Type ContentType => typeof(TBoldIdContents);
+		protected internal override int GetColumnCount() => 1;
+		protected internal override string GetColumnTypeAsSQL(int ColumnIndex) => "INTEGER";
+		protected internal override DbType GetColumnBDEFieldType(int ColumnIndex) => DbType.Int32;
+
+		TBoldObjectId IdFromField(IBoldField Field) =>
+			Field.IsNull ? null : new TBoldDefaultID(OtherClassIndex, Role.OtherEnd.MoldClass.SubClasses.Count == 0, Field.AsInt32);
+
+		public override void ValueFromFields(TBoldObjectId OwningObjectId, IBoldObjectContents ObjectContent, IBoldValueSpace ValueSpace, TBoldIDTranslationList TranslationList, params IBoldField[] Fields)
+		{
+			GetEnsuredValue(ObjectContent).BoxedContent = new TBoldIdContents(IdFromField(Fields[0]), -1);
+		}
+
+		public override void ValueToParams(IBoldObjectContents ObjectContent, IDataParameter[] Params, TBoldIDTranslationList TranslationList)
+		{
+			TBoldObjectId id = (GetEnsuredValue(ObjectContent).BoxedContent as TBoldIdContents)?.Id;
+			if (id != null && TranslationList != null)
+				id = TranslationList.get_TranslateToNewId(id);
+			Params[0].DbType = DbType.Int32;
+			Params[0].Value = id is TBoldDefaultID ? (object)((TBoldDefaultID)id).AsInteger : null;
+		}
+
+		protected internal override bool CompareFields(IBoldObjectContents ObjectContent, IBoldField[] Fields, IBoldValueSpace ValueSpace, TBoldIDTranslationList TranslationList)
+		{
+			TBoldObjectId id = (ObjectContent[MemberIndex].BoxedContent as TBoldIdContents)?.Id;
+			return Fields[0].IsNull ? id == null : id is TBoldDefaultID && ((TBoldDefaultID)id).AsInteger == Fields[0].AsInt32;
+		}
+	}
+
+	/// <summary>A multi association end whose other end is embedded: the objects whose column holds this object's id.</summary>
+	public class TBoldDirectMultiLinkDefaultMapper : TBoldMemberDefaultMapper
+	{
+		public TBoldDirectMultiLinkDefaultMapper(TMoldMember moldMember, TMoldClass moldClass, TBoldObjectPersistenceMapper Owner, int MemberIndex)
+			: base(moldMember, moldClass, Owner, MemberIndex, true)
+		{
+		}
+
+		protected internal override Type ContentType => typeof(TBoldIdListContents);
+		protected internal override int GetColumnCount() => 0;
+
+		/// <summary>The other end holds the link: nothing of this end is written.</summary>
+		public override bool IsDirty(IBoldObjectContents ObjectContent) => false;
+
+		protected internal override bool CompareFields(IBoldObjectContents ObjectContent, IBoldField[] Fields, IBoldValueSpace ValueSpace, TBoldIDTranslationList TranslationList) => true;
+
+		internal void FetchLinks(TBoldObjectId ObjectId, IBoldObjectContents ObjectContent)
+		{
+			TBoldSystemDefaultMapper system = (TBoldSystemDefaultMapper)SystemPersistenceMapper;
+			TBoldObjectDefaultMapper other = (TBoldObjectDefaultMapper)system.ObjectPersistenceMappers[system.MoldModel.Classes.IndexOf(Role.OtherEnd.MoldClass)];
+			string column = Elrevia.Eco.Internal.BoldNameExpander.Unit.BoldExpandSqlName(Role.OtherEnd.ColumnName, Role.OtherEnd.name, system.SQLDataBaseConfig.MaxDbIdentifierLength);
+			TBoldObjectIdList ids = new TBoldObjectIdList();
+			IBoldQuery query = system.GetQuery();
+			try
+			{
+				query.AssignSQLText("SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + " FROM " + other.Table.SQLName + " WHERE " + column + " = :Owner ORDER BY " + TBoldSystemDefaultMapper.IDCOLUMN);
+				query.ParamByName("Owner", DbType.Int32).Value = ((TBoldDefaultID)ObjectId).AsInteger;
+				query.Open();
+				while (!query.Eof)
+				{
+					ids.Add(system.IdFromFields(query.FieldByName(TBoldSystemDefaultMapper.IDCOLUMN), query.FieldByName(TBoldSystemDefaultMapper.TYPECOLUMN)));
+					query.Next();
+				}
+				query.Close();
+			}
+			finally
+			{
+				system.ReleaseQuery(ref query);
+			}
+			GetEnsuredValue(ObjectContent).BoxedContent = new TBoldIdListContents(ids);
+		}
+	}
+}
