@@ -252,6 +252,8 @@ public partial class IBCommand : ISQLCommand
 			  break;
 		  case RenverelType.Double:
 		  case RenverelType.BCD:
+		  // an exact number (DbType.Decimal) goes as BCD does
+		  case RenverelType.Decimal:
 			  pParam.uPhyType = IBTypes.fldIBDOUBLE;
 			  if( pParam.iInd != -1 || pParam.eParamType == RenverelParamType.Output )
 				  ret = SetDoubleValue( ref pParam, Value, Length);

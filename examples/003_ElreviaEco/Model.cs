@@ -63,6 +63,7 @@ public class Customer : ShopObject
 }
 
 [UmlElement]
+[UmlTaggedValue("TableName", "<Prefix>_<Name>")]
 public class Order : ShopObject
 {
     public Order(IEcoServiceProvider space) : base(space) { }

@@ -1,4 +1,9 @@
 using System;
+using Elrevia.Data.Common;
+using Elrevia.Data.Provider;
+using Elrevia.Eco.Internal.BoldPersistenceHandleDB;
+using Elrevia.Eco.Persistence.Configuration;
+using Elrevia.Eco.Persistence.Internal.RenverelAdapter;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Eco.Internal.BoldPersistenceHandle;
 using Elrevia.Eco.Internal.BoldPersistenceHandleFileXML;
@@ -73,6 +78,85 @@ static class Persistence
 
         TBoldSystem loaded = Space(model, new PersistenceHandleFileXML { FileName = path, BoldModel = new ModelProvider { MoldModel = model } });
         Show("loaded", loaded);
+        return 0;
+    }
+
+    // A database handle over a RenverelConnection: the Interbase driver on a Firebird file, or the Access driver
+    // on a SQLite file; the configuration that of the engine.
+    static TBoldPersistenceHandleDB DatabaseHandle(string driver, string path, TMoldModel model)
+    {
+        RenverelConnectionString cs;
+        DataBaseEngine engine;
+        if (driver == "interbase")
+        {
+            cs = new Elrevia.Data.Interbase.IBConnectionString { Database = path, UserName = "SYSDBA", RoleName = "" };
+            engine = DataBaseEngine.dbeInterbaseSQLDialect3;
+        }
+        else
+        {
+            cs = new Elrevia.Data.MSAccess.MSAConnectionString();
+            cs.PropertyDictionary["Database"] = path;
+            engine = DataBaseEngine.dbeGenericANSISQL92;
+        }
+        var adapter = new DatabaseAdapterRenverel { Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions) };
+        DatabaseEngineInitializer.InitializeDbEngineSettings(engine, adapter.SQLDatabaseConfig);
+        return new TBoldPersistenceHandleDB { DatabaseAdapter = adapter, BoldModel = new ModelProvider { MoldModel = model } };
+    }
+
+    static void Save(TBoldSystem space) => space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+
+    // The schema made on a new database; objects created, changed, deleted and saved; a new object space fetching
+    // them; a stale update refused by optimistic locking.
+    public static int Database(string driver, string path)
+    {
+        if (System.IO.File.Exists(path))
+            System.IO.File.Delete(path);
+        if (driver == "interbase")
+            Elrevia.Data.Interbase.Example.FirebirdFile.Create(path, "SYSDBA", "masterkey");
+        else
+            System.IO.File.WriteAllBytes(path, new byte[0]);
+        TMoldModel model = Model();
+        TBoldPersistenceHandleDB handle = DatabaseHandle(driver, path, model);
+        handle.CreateDataBaseSchema();
+        Console.WriteLine("schema created in " + path);
+
+        TBoldSystem space = Space(model, handle);
+        Customer ann = new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
+        Customer bob = new Customer(space) { Code = "C2", Name = "Bob", Age = 40 };
+        Order first = new Order(space) { Code = "O1", Total = 12.5m };
+        Order second = new Order(space) { Code = "O2", Total = 3m };
+        IObjectList orders = (IObjectList)Bold(ann.AsIObject()).get_BoldMemberByExpressionName("Orders");
+        orders.Add(first.AsIObject());
+        orders.Add(second.AsIObject());
+        Save(space);
+        Console.WriteLine("saved 4 objects");
+        ann.Age = 32;
+        second.Total = 4m;
+        Bold(bob.AsIObject()).Delete();
+        Save(space);
+        Console.WriteLine("saved: Ann aged 32, O2 of 4, Bob deleted");
+        Show("fetched", Space(model, DatabaseHandle(driver, path, model)));
+
+        TBoldSystem mine = Space(model, DatabaseHandle(driver, path, model));
+        TBoldSystem theirs = Space(model, DatabaseHandle(driver, path, model));
+        theirs.OptimisticLocking = true;
+        IExtentService extent = (IExtentService)theirs.GetEcoService(typeof(IExtentService));
+        TBoldObject theirAnn = Bold(extent.AllInstances(theirs.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Customer"))[0]);
+        Console.WriteLine("read in two spaces: " + Value(theirAnn, "Name"));
+        IExtentService myExtent = (IExtentService)mine.GetEcoService(typeof(IExtentService));
+        Bold(myExtent.AllInstances(mine.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Customer"))[0]).get_BoldMemberByExpressionName("Name").set_AsObject("Anne");
+        Save(mine);
+        Console.WriteLine("one space saves Anne");
+        theirAnn.get_BoldMemberByExpressionName("Name").set_AsObject("Annie");
+        try
+        {
+            Save(theirs);
+        }
+        catch (EBoldOperationFailedForObjectList refused)
+        {
+            Console.WriteLine("the other's stale update refused: " + refused.Message + ", objects " + refused.ObjectIds.Count);
+        }
+        Show("stored", Space(model, DatabaseHandle(driver, path, model)));
         return 0;
     }
 }

@@ -9,7 +9,8 @@ using TaggedValues = Elrevia.Eco.Internal.BoldDefaultTaggedValues.Unit;
 //   Elrevia.Eco.Example.exe ShopPackage|FaultyPackage [sql]
 // "values <file>" instead runs the jobs of ids and values: a value space of the shop's objects streamed to the XML file.
 // "types ShopPackage" prints the runtime type system built from the model; "objects" runs the jobs of the object space;
-// "file <file>" saves the shop's objects to an XML file and loads them into a new object space.
+// "file <file>" saves the shop's objects to an XML file and loads them into a new object space; "db msaccess|interbase
+// <file>" makes the schema in a new database and saves, changes, deletes and fetches them there.
 // With "sql" the model is validated against a SQL database configuration as well (table and column names).
 class Program
 {
@@ -21,6 +22,8 @@ class Program
             return Objects.Run();
         if (args[0] == "file")
             return Persistence.File(args[1]);
+        if (args[0] == "db")
+            return Persistence.Database(args[1], args[2]);
         if (args[0] == "types")
             return Types(typeof(Program).Assembly.GetType(args[1], true));
         Type package = typeof(Program).Assembly.GetType(args[0], true);

@@ -128,5 +128,32 @@ namespace Elrevia.Eco.Tests
             Assert.Equal(1, Count((IObjectList)Member(owner, "Books")));
             Assert.Equal(2, Count(All(loaded, "Library")));
         }
+    
+        [Fact]
+        public void AStaleUpdateIsRefusedByOptimisticLocking()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
+            File.WriteAllBytes(file, new byte[0]);
+            TMoldModel model = Model();
+            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            Member(space.CreateNewObjectByExpressionName("Library", true), "Name").set_AsObject("City");
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+
+            TBoldSystem first = Space(model, DatabaseHandle(file, model));
+            TBoldSystem second = Space(model, DatabaseHandle(file, model));
+            second.OptimisticLocking = true;
+            TBoldObject mine = Obj(All(first, "Library")[0]);
+            TBoldObject theirs = Obj(All(second, "Library")[0]);
+            Assert.Equal("City", Member(theirs, "Name").get_AsObject());
+            Member(mine, "Name").set_AsObject("Town");
+            first.UpdateDatabaseWithList(first.DirtyListService.AllDirtyObjects());
+            Member(theirs, "Name").set_AsObject("Village");
+            var refused = Assert.Throws<EBoldOperationFailedForObjectList>(() => second.UpdateDatabaseWithList(second.DirtyListService.AllDirtyObjects()));
+            Assert.Equal(1, refused.ObjectIds.Count);
+            Assert.True(second.DirtyListService.HasDirtyObjects());
+            Assert.Equal("Town", Member(Obj(All(Space(model, DatabaseHandle(file, model)), "Library")[0]), "Name").get_AsObject());
+        }
     }
 }

@@ -223,6 +223,7 @@ static void free_spare(Stmt *s)
 
 int SQLFreeStatement(Stmt *s, int option)
 {
+  if (!s) return 0; /* a statement already released: a reader closed after its command has nothing left to free */
   Conn *c = s->c;
   close_cursor(s);
   int r = end_implicit(s);

@@ -934,7 +934,17 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
         public virtual void set_BoxedContent(object Value) { }
 
-        object IBoldValue.BoxedContent { get { return get_BoxedContent(); } set { set_BoxedContent(value); } }
+        object IBoldValue.BoxedContent
+        {
+            get { return get_BoxedContent(); }
+            set
+            {
+                set_BoxedContent(value);
+                // What persistence writes is the stored value: the member is current.
+                if (Mode == TBoldDomainElementProxyMode.bdepPMIn)
+                    ProxedMember.SetBoldPersistenceState(TBoldValuePersistenceState.bvpsCurrent);
+            }
+        }
 
         protected internal virtual void AssignContentValue(IBoldValue Source)
         {

@@ -286,7 +286,11 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
         public override void set_BoxedContent(object value)
 		{
-			this.ProxedAttribute.SetBoxedContent(value);
+			// Persistence writes the stored value: the attribute is current, not changed.
+			if (Mode == TBoldDomainElementProxyMode.bdepPMIn)
+				this.ProxedAttribute.SetContentFromStore(value);
+			else
+				this.ProxedAttribute.SetBoxedContent(value);
 		}
 
         protected internal TBoldAttribute ProxedAttribute

@@ -86,6 +86,14 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	public partial class TBoldAttribute
 	{
 		internal object ffContent;
+
+		/// <summary>The value read from the store: the attribute holds it, current, and its subscribers are told.</summary>
+		internal void SetContentFromStore(object Value)
+		{
+			Content = Value;
+			SetBoldPersistenceState(TBoldValuePersistenceState.bvpsCurrent);
+			SendChanged();
+		}
 	}
 
 	public partial class TBoldObjectLocator
