@@ -106,7 +106,7 @@ static class Persistence
     static void Save(TBoldSystem space) => space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
 
     // The schema made on a new database; objects created, changed, deleted and saved; a new object space fetching
-    // them; a stale update refused by optimistic locking.
+    // them; a stale update refused by optimistic locking; the schema validated against a changed model and evolved.
     public static int Database(string driver, string path)
     {
         if (System.IO.File.Exists(path))
@@ -157,6 +157,29 @@ static class Persistence
             Console.WriteLine("the other's stale update refused: " + refused.Message + ", objects " + refused.ObjectIds.Count);
         }
         Show("stored", Space(model, DatabaseHandle(driver, path, model)));
+
+        // The model changes: a customer gets an e-mail address. The database is validated against it, evolved,
+        // and validated again.
+        TMoldModel changed = Model();
+        new TMoldAttribute(changed.Classes.get_ItemsByName("Customer"), "Email") { BoxedType = typeof(string), BoldType = "String" };
+        TBoldPersistenceHandleDB evolved = DatabaseHandle(driver, path, changed);
+        var structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = evolved };
+        Console.WriteLine("valid for the changed model: " + structure.Execute() + ", remedy: " + string.Join("; ", System.Linq.Enumerable.Cast<string>(structure.Remedy)));
+        var evolutor = new Elrevia.Eco.Internal.BoldDbEvolutor.TBoldDataBaseEvolutor(evolved);
+        evolutor.CalculateScript();
+        foreach (string statement in evolutor.GenerateDbScript())
+            Console.WriteLine("evolution: " + statement);
+        evolutor.ExecuteScript();
+        structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = evolved };
+        var data = new Elrevia.Eco.Internal.BoldDbDataValidator.TBoldDbDataValidator { PersistenceHandle = evolved };
+        Console.WriteLine("valid after evolution: structure " + structure.Execute() + ", data " + data.Execute());
+        TBoldSystem later = Space(changed, evolved);
+        TBoldObject customer = Bold(((IExtentService)later.GetEcoService(typeof(IExtentService))).AllInstances(later.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Customer"))[0]);
+        customer.get_BoldMemberByExpressionName("Email").set_AsObject("anne@example.org");
+        Save(later);
+        TBoldSystem reread = Space(changed, DatabaseHandle(driver, path, changed));
+        customer = Bold(((IExtentService)reread.GetEcoService(typeof(IExtentService))).AllInstances(reread.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Customer"))[0]);
+        Console.WriteLine("evolved: " + Value(customer, "Name") + " <" + Value(customer, "Email") + ">");
         return 0;
     }
 }

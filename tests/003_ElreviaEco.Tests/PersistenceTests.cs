@@ -155,5 +155,41 @@ namespace Elrevia.Eco.Tests
             Assert.True(second.DirtyListService.HasDirtyObjects());
             Assert.Equal("Town", Member(Obj(All(Space(model, DatabaseHandle(file, model)), "Library")[0]), "Name").get_AsObject());
         }
+    
+        [Fact]
+        public void TheSchemaIsEvolvedAfterAModelChangeAndValidated()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
+            File.WriteAllBytes(file, new byte[0]);
+            TMoldModel model = Model();
+            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            Member(space.CreateNewObjectByExpressionName("Book", true), "Title").set_AsObject("Emma");
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+
+            // The model changes: a book gets its pages.
+            TMoldModel changed = Model();
+            new TMoldAttribute(changed.Classes.get_ItemsByName("Book"), "Pages") { BoxedType = typeof(int), BoldType = "Integer" };
+            TBoldPersistenceHandleDB evolved = DatabaseHandle(file, changed);
+            var structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = evolved };
+            Assert.False(structure.Execute());
+            Assert.Contains(structure.Remedy.Cast<string>(), remedy => remedy.Contains("Pages"));
+
+            var evolutor = new Elrevia.Eco.Internal.BoldDbEvolutor.TBoldDataBaseEvolutor(evolved);
+            evolutor.CalculateScript();
+            Assert.Contains(evolutor.GenerateDbScript(), statement => statement == "ALTER TABLE Book ADD Pages INTEGER");
+            evolutor.ExecuteScript();
+            structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = evolved };
+            Assert.True(structure.Execute());
+            Assert.True(new Elrevia.Eco.Internal.BoldDbDataValidator.TBoldDbDataValidator { PersistenceHandle = evolved }.Execute());
+
+            TBoldSystem later = Space(changed, evolved);
+            TBoldObject book = Obj(All(later, "Book")[0]);
+            Assert.Equal("Emma", Member(book, "Title").get_AsObject());
+            Member(book, "Pages").set_AsObject(474);
+            later.UpdateDatabaseWithList(later.DirtyListService.AllDirtyObjects());
+            Assert.Equal(474, Member(Obj(All(Space(changed, DatabaseHandle(file, changed)), "Book")[0]), "Pages").get_AsObject());
+        }
     }
 }

@@ -30,6 +30,9 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 		/// <summary>Runs once the mapper is made; the default mapper has nothing more to set up.</summary>
 		protected internal virtual void PostCreate(TMoldMember moldMember, TMoldClass moldClass) { }
 
+		/// <summary>The name the mapping info gives the mapper (the evolutor compares it to see a member's type change).</summary>
+		public virtual string MapperName => this is TBoldGenericSingleColumnAttributeMapper generic ? generic.fMapping.GetType().Name : GetType().Name;
+
 		/// <summary>The type of the member's value in a value space.</summary>
 		protected internal virtual Type ContentType => (MoldMember as TMoldAttribute)?.BoxedType;
 

@@ -31,26 +31,26 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 		public const string TIMESTAMPCOLUMN = "BOLD_TIME_STAMP";
 		internal TBoldSQLTableDescription fIdTable;
 		internal TBoldSQLTableDescription fTimeStampTable;
+		internal TBoldSQLTableDescription fTablesTable;
 
 		public TBoldSystemDefaultMapper(TMoldModel MoldModel, SqlDatabaseConfig SQLDatabaseConfig, TBoldGetDatabaseEvent GetDatabaseFunc, bool UpdateWholeObjects)
 			: base(MoldModel, SQLDatabaseConfig, GetDatabaseFunc, UpdateWholeObjects)
 		{
 		}
 
-		internal string SystemTableName(string Name) => SQLDataBaseConfig.SystemTablePrefix + "_" + Name;
+		internal string SystemTableName(string Name) =>
+			Elrevia.Eco.Internal.BoldNameExpander.Unit.BoldExpandPrefix(Name, "", SQLDataBaseConfig.SystemTablePrefix, SQLDataBaseConfig.MaxDbIdentifierLength);
 
 		/// <summary>A class keeps the number the database has for it; a class the database has not got yet is numbered after the others.</summary>
 		protected internal override void InitializeBoldDbType()
 		{
-			int next = 0;
-			foreach (KeyValuePair<string, int> stored in MappingInfo.AllDbTypes)
-				next = Math.Max(next, stored.Value + 1);
+			int next = MappingInfo.HighestUsedDbType + 1;
 			for (int i = 0; i < ObjectPersistenceMappers.Count; i++)
 			{
 				TBoldObjectSQLMapper mapper = ObjectPersistenceMappers[i] as TBoldObjectSQLMapper;
 				if (mapper == null)
 					continue;
-				int dbType = MappingInfo.DbTypeForClassName(mapper.ExpressionName);
+				int dbType = MappingInfo.GetDbTypeMapping(mapper.ExpressionName);
 				mapper.BoldDbType = dbType != -1 ? dbType : Math.Max(next++, i);
 				next = Math.Max(next, mapper.BoldDbType + 1);
 			}
@@ -96,33 +96,43 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 
 		protected internal override void InitializePSDescriptions()
 		{
-			fIdTable = EnsureTable(SystemTableName("ID"), false);
+			fIdTable = EnsureTable(SystemTableName(Elrevia.Eco.Internal.BoldPMDefs.Unit.IDTABLE_NAME), false);
 			fIdTable.EnsureColumn(IDCOLUMN, "INTEGER", false, false);
-			MappingInfo.AddTypeTable(PSSystemDescription as TBoldSQLSystemDescription);
+			fTablesTable = EnsureTable(SystemTableName(Elrevia.Eco.Internal.BoldPMDefs.Unit.TABLETABLE_NAME), false);
+			fTablesTable.EnsureColumn(Elrevia.Eco.Internal.BoldPMDefs.Unit.TABLENAMECOLUMN_NAME, "VARCHAR(100)", false, true);
+			MappingInfo.AddMappingTables();
 			if (UseTimeStamp)
 			{
-				fTimeStampTable = EnsureTable(SystemTableName("TIMESTAMP"), false);
+				fTimeStampTable = EnsureTable(SystemTableName(Elrevia.Eco.Internal.BoldPMDefs.Unit.TIMESTAMPTABLE_NAME), false);
 				fTimeStampTable.EnsureColumn(TIMESTAMPCOLUMN, "INTEGER", false, false);
 			}
 		}
 
-		/// <summary>The tables made, the id (and stamp) counters start at 0.</summary>
+		/// <summary>The tables made, the id (and stamp) counters start at 0, and the classes' tables are listed in the table of tables.</summary>
 		public override void CreatePersistentStorage()
 		{
 			base.CreatePersistentStorage();
 			ExecSQL("INSERT INTO " + fIdTable.SQLName + " (" + IDCOLUMN + ") VALUES (:" + IDCOLUMN + ")", IDCOLUMN, 0);
 			if (fTimeStampTable != null)
 				ExecSQL("INSERT INTO " + fTimeStampTable.SQLName + " (" + TIMESTAMPCOLUMN + ") VALUES (:" + TIMESTAMPCOLUMN + ")", TIMESTAMPCOLUMN, 0);
+			string tableName = Elrevia.Eco.Internal.BoldPMDefs.Unit.TABLENAMECOLUMN_NAME;
+			List<string> classTables = new List<string>();
+			foreach (Elrevia.Eco.Internal.BoldSQLMappingInfo.TBoldObjectStorageMappingInfo storage in MappingInfo.ObjectStorageMappings)
+				if (!classTables.Contains(storage.TableName))
+				{
+					classTables.Add(storage.TableName);
+					ExecSQL("INSERT INTO " + fTablesTable.SQLName + " (" + tableName + ") VALUES (:" + tableName + ")", tableName, storage.TableName);
+				}
 		}
 
-		internal void ExecSQL(string SQL, string ParamName, int Value)
+		internal void ExecSQL(string SQL, string ParamName, object Value)
 		{
 			IBoldExecQuery query = GetExecQuery();
 			try
 			{
 				query.AssignSQLText(SQL);
 				if (ParamName != null)
-					query.ParamByName(ParamName, DbType.Int32).Value = Value;
+					query.ParamByName(ParamName, Value is int ? DbType.Int32 : DbType.String).Value = Value;
 				query.ExecSQL();
 			}
 			finally
@@ -171,7 +181,7 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 
 		/// <summary>The id of a row: its BOLD_ID, with the class that its BOLD_TYPE numbers.</summary>
 		internal TBoldObjectId IdFromFields(IBoldField IdField, IBoldField TypeField) =>
-			new TBoldDefaultID(TopSortedIndexForBoldDbType(TypeField.AsInt32), true, IdField.AsInt32);
+			new TBoldDefaultID(TopSortedIndexForBoldDbType(Convert.ToInt32(TypeField.Value)), true, IdField.AsInt32);
 	}
 
 	public class TBoldObjectDefaultMapper : TBoldObjectSQLMapper
@@ -223,8 +233,13 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 
 		protected internal override void InitializePSDescriptions()
 		{
+			Elrevia.Eco.Internal.BoldSQLMappingInfo.TBoldSQLMappingInfo mapping = SystemMapper.MappingInfo;
+			mapping.AddTypeIdMapping(ExpressionName, BoldDbType);
+			foreach (TBoldObjectDefaultMapper owner in Chain)
+				mapping.AddObjectStorageMapping(ExpressionName, owner.Table.SQLName);
+			mapping.AddAllInstancesMapping(ExpressionName, Table.SQLName, MoldClass.SubClasses.Count > 0);
 			Table.EnsureColumn(TBoldSystemDefaultMapper.IDCOLUMN, "INTEGER", false, true);
-			Table.EnsureColumn(TBoldSystemDefaultMapper.TYPECOLUMN, "INTEGER", false, false);
+			Table.EnsureColumn(TBoldSystemDefaultMapper.TYPECOLUMN, "SMALLINT", false, false);
 			if (IsRoot && SystemMapper.UseTimeStamp)
 				Table.EnsureColumn(TBoldSystemDefaultMapper.TIMESTAMPCOLUMN, "INTEGER", true, false);
 			foreach (TBoldMemberPersistenceMapper member in MemberPersistenceMappers)
@@ -233,8 +248,16 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 				if (memberMapper == null)
 					continue;
 				TBoldSQLTableDescription table = MapperOf(member.MoldMember.MoldClass).Table;
+				string columns = "";
 				for (int c = 0; c < memberMapper.ColumnCount; c++)
-					memberMapper.ColumnDescriptions.Add(table.EnsureColumn(memberMapper[c], memberMapper.get_ColumnTypeAsSQL(c), memberMapper.AllowNull, false));
+				{
+					TBoldSQLColumnDescription column = table.EnsureColumn(memberMapper[c], memberMapper.get_ColumnTypeAsSQL(c), memberMapper.AllowNull, false);
+					column.DefaultDBValue = memberMapper.ModeledDefaultDbValue == "" ? "" : memberMapper.MapDefaultDbValue(memberMapper.ModeledDefaultDbValue);
+					memberMapper.ColumnDescriptions.Add(column);
+					columns += (columns == "" ? "" : ",") + column.SQLName;
+				}
+				if (columns != "")
+					mapping.AddMemberMapping(ExpressionName, member.ExpressionName, table.SQLName, columns, memberMapper.MapperName);
 			}
 		}
 

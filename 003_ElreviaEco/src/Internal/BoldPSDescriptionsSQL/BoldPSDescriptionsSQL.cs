@@ -148,6 +148,8 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
       {
         column = new TBoldSQLColumnDescription(this, ColumnName) { SQLType = SQLType, AllowNull = AllowNull, PrimaryKey = PrimaryKey };
         ColumnsList.Add(column);
+        if (PrimaryKey)
+          IndexList.Add(new TBoldSQLIndexDescription(this, ColumnName) { IndexOptions = Elrevia.Eco.Internal.BoldPMDefs.TIndexOptions.ixPrimary | Elrevia.Eco.Internal.BoldPMDefs.TIndexOptions.ixUnique });
       }
       return column;
     }
@@ -193,17 +195,22 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
         : base()
     {
     }
+
+    public new TBoldSQLIndexDescription this[int Index] => (TBoldSQLIndexDescription)base[Index];
   }
 
-  /// <summary>An index of a table over its fields.</summary>
+  /// <summary>An index of a table over its fields (the primary key's among them).</summary>
   public class TBoldSQLIndexDescription : TBoldPSDescriptionElement
   {
     public readonly string Fields;
+    public Elrevia.Eco.Internal.BoldPMDefs.TIndexOptions IndexOptions;
 
     public TBoldSQLIndexDescription(TBoldPSDescriptionElement aOwner, string Fields) : base (aOwner)
     {
       this.Fields = Fields;
     }
+
+    public string IndexedFieldsForSQL => Fields;
   }
 
   /// <summary>
@@ -224,12 +231,16 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
     public string SQLType = "";
     public bool AllowNull = true;
     public bool PrimaryKey;
+    /// <summary>The value the column takes in rows already stored when it is added.</summary>
+    public string DefaultDBValue = "";
+
+    public bool Mandatory => !AllowNull || PrimaryKey;
 
     public TBoldSQLColumnDescription(TBoldPSDescriptionElement aOwner, String ColumnName) : base(aOwner)
     {
       Name = ColumnName;
     }
 
-    public string SQLForColumn() => SQLName + " " + SQLType + (AllowNull && !PrimaryKey ? "" : " NOT NULL");
+    public string SQLForColumn() => SQLName + " " + SQLType + (DefaultDBValue == "" ? "" : " DEFAULT " + DefaultDBValue) + (AllowNull && !PrimaryKey ? "" : " NOT NULL");
   }
 }
