@@ -449,6 +449,8 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		bool UseDefaultBackColor { get; set; }
 		bool UseDefaultForeColor { get; set; }
 		void setFontPT(string sName, float fSize, FontStyle enStyle);
+		/// <summary>The font style with the given style added or taken away.</summary>
+		void updateStyle(FontStyle enStyle, bool bAdd);
 		/// <summary>Values not set on this style are the given one's; subscribed, its changes are this one's.</summary>
 		void setDefaultStyle(IShapeStyle objStyle, bool bSubscribe);
 	}
@@ -547,17 +549,16 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		bool Locked { get; set; }
 	}
 
+	/// <summary>An element's shape that holds the shapes of the elements nested in it.</summary>
 	public interface IElementShapeContainer : IElementNodeShape
 	{
+		void addElementShape(IElementShape objShape, string sMetaclass);
+		void removeElementShape(IElementShape objShape, string sMetaclass);
 	}
 
 	public interface ITextShape : INodeShape
 	{
 		string Text { get; set; }
-	}
-
-	public interface ITextShapeEx : ITextShape
-	{
 	}
 
 	public interface ILinkShape : IShape
@@ -573,6 +574,8 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		int pointCount();
 		void attachLabel(string sPropertyName, string sPropertyValue, int nPosition);
 		void attachLabel(string sPropertyName, string sPropertyValue, int nPosition, IShapeInplace objInplace);
+		/// <summary>The label is the given text shape.</summary>
+		void attachLabel(string sPropertyName, string sPropertyValue, int nPosition, ITextShape objLabelShape, IShapeInplace objInplace);
 	}
 
 	public interface IElementLinkShape : IElementShape, ILinkShape

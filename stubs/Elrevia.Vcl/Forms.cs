@@ -48,6 +48,7 @@ namespace Elrevia.Vcl.Forms
     public class TControlScrollBar : MarshalByRefObject
     {
         public int Position, Range, Increment = 8;
+        public int ScrollPos => Position;
         public bool Visible = true;
     }
 
@@ -58,7 +59,7 @@ namespace Elrevia.Vcl.Forms
         public TScrollingWinControl(Component AOwner) : base(AOwner) { }
     }
 
-    public class TScrollBox : TScrollingWinControl
+    public partial class TScrollBox : TScrollingWinControl
     {
         public TBorderStyle BorderStyle = TBorderStyle.bsSingle;
         public TScrollBox(Component AOwner) : base(AOwner) { FTabStop = false; FControlStyle |= TControlStyle.csAcceptsControls; }
@@ -72,7 +73,7 @@ namespace Elrevia.Vcl.Forms
         internal bool FKeyPreview, FShowing;
         internal IDesignerHook FDesigner;
         internal TCanvas FCanvas;
-        public TBorderStyle BorderStyle = TBorderStyle.bsSizeable;
+        public TFormBorderStyle BorderStyle = TFormBorderStyle.bsSizeable;
         public TBorderIcons BorderIcons = TBorderIcons.biSystemMenu | TBorderIcons.biMinimize | TBorderIcons.biMaximize;
         public TPosition Position;
         public TFormStyle FormStyle;
@@ -199,9 +200,8 @@ namespace Elrevia.Vcl.Forms
         internal void SelectNextFrom(TWinControl Control) => SelectNext(Control, true, true);
         public void SendCancelMode(TControl Sender)
         {
-            if (FActiveControl != null && FActiveControl != Sender) FActiveControl.Perform(M.CM_CANCELMODE, 0, W.KeepObject(Sender));
+            if (FActiveControl != null && FActiveControl != Sender) FActiveControl.PerformWith(M.CM_CANCELMODE, Sender, false);
         }
-        public TControl get_Controls2(int Index) => get_Controls(Index);
 
         /// <summary>Enter clicks the default button, Escape the cancel button; Tab moves the focus.</summary>
         [MessageMethod((int)M.CM_DIALOGKEY)]
@@ -249,6 +249,8 @@ namespace Elrevia.Vcl.Forms
         public virtual int ShowModal()
         {
             FModalResult = 0;
+            TCustomForm previousForm = Unit.Screen.FActiveForm;
+            uint previousFocus = W.GetFocus();
             Show();
             try
             {
@@ -258,7 +260,13 @@ namespace Elrevia.Vcl.Forms
                 if (!CloseQuery()) FModalResult = 0;
                 Unit.Application.OnModalEnd?.Invoke(this);
             }
-            finally { Hide(); }
+            finally
+            {
+                Hide();
+                // The form that was active before gets the focus back, as when the modal window closes.
+                if (previousForm != null && previousForm.FShowing) Unit.Screen.FActiveForm = previousForm;
+                if (previousFocus != 0 && W.ObjectOf((int)previousFocus) != null) W.SetFocus(previousFocus);
+            }
             return FModalResult;
         }
         public virtual bool CloseQuery()
@@ -283,14 +291,22 @@ namespace Elrevia.Vcl.Forms
 
     public class TCustomActiveForm : TCustomForm { public TCustomActiveForm(Component AOwner) : base(AOwner) { } }
 
-    public class TForm : TCustomForm
+    public partial class TForm : TCustomForm
     {
         public TForm(Component AOwner) : base(AOwner) { }
         public TForm(Component AOwner, int Dummy, __n5282dcb73b7e25acd120ba7d Kind) : base(AOwner, Dummy, Kind) { }
-        public TNotifyEvent OnResizeForm;
+
+        /// <summary>The class reference of a form class: its two constructors made virtual.</summary>
+        public class __n5b1e0a34e8ae09a62a0eb5a3 : TComponentClassRef
+        {
+            public static __n5b1e0a34e8ae09a62a0eb5a3 __nb235c1e93c71e7796b98d39c = new __n5b1e0a34e8ae09a62a0eb5a3();
+            public __n5b1e0a34e8ae09a62a0eb5a3() { FInstanceTypeHandle = typeof(TForm).TypeHandle; }
+            public virtual object __n44d8890f883820620ec58307(Component AOwner) => new TForm(AOwner);
+            public virtual object __n031d950c2947446590b0e203(Component AOwner, int Dummy, __n5282dcb73b7e25acd120ba7d Kind) => new TForm(AOwner, Dummy, Kind);
+        }
     }
 
-    public class TCustomDockForm : TCustomForm
+    public partial class TCustomDockForm : TCustomForm
     {
         public TCustomDockForm(Component AOwner) : base(AOwner, 0, 0) { }
         public class TCustomDockFormClass : TWinControl.TWinControlClass
@@ -303,7 +319,7 @@ namespace Elrevia.Vcl.Forms
     public class EResNotFound : Exception { public EResNotFound(string Msg) : base(Msg) { } }
 
     /// <summary>The application: the owner of the forms it makes, its title and the modal hooks.</summary>
-    public class TApplication : Component
+    public partial class TApplication : Component
     {
         public string Title = "";
         public TCustomForm MainForm;

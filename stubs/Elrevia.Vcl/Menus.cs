@@ -27,12 +27,12 @@ namespace Elrevia.Vcl.Menus
         public void FreeNotification(Component AComponent) => TComponentHelper.FreeNotification(this, AComponent);
     }
 
-    public class TMainMenu : TMenu
+    public partial class TMainMenu : TMenu
     {
         public TMainMenu(Component AOwner) : base(AOwner) { }
     }
 
-    public class TPopupMenu : TMenu
+    public partial class TPopupMenu : TMenu
     {
         public bool AutoPopup = true;
         public Component PopupComponent;
@@ -42,7 +42,7 @@ namespace Elrevia.Vcl.Menus
         public virtual void Popup(int X, int Y) => OnPopup?.Invoke(this);
     }
 
-    public class Unit
+    public partial class Unit
     {
         public static TShortCut ShortCut(ushort Key, TShiftState Shift)
         {

@@ -16,7 +16,7 @@ namespace Elrevia.Eco.Internal.BoldElements
 	/// </summary>
 	public abstract class TBoldElement : TBoldFlaggedObject, IInternalElementAccess
 	{
-		/// <summary>An element handed out as itself (a list, a variable) is its own internal element.</summary>
+		/// <summary>An element reached through its interfaces is itself.</summary>
 		public TBoldElement GetInternalElement() => this;
 
 		public virtual string GetStringRepresentation(int Representation)
