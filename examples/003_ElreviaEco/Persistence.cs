@@ -137,6 +137,19 @@ static class Persistence
         Console.WriteLine("saved: Ann aged 32, O2 of 4, Bob deleted");
         Show("fetched", Space(model, DatabaseHandle(driver, path, model)));
 
+        // Retrieve conditions in OCL, turned into SQL that the database runs.
+        Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
+        TBoldSystem queried = Space(model, DatabaseHandle(driver, path, model));
+        IOclService ocl = (IOclService)queried.GetEcoService(typeof(IOclService));
+        foreach (string condition in new[] { "Customer.allInstances->select(c | c.age > 30 and c.name <> 'Bob')", "Order.allInstances->select(o | o.customer.name.sqlLike('A%'))->orderDescending(o | o.code)", "ShopObject.allInstances->select(oclIsKindOf(Customer))" })
+        {
+            IObjectList found = queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, condition));
+            string codes = "";
+            for (int i = 0; i < ((IObjectContainer)found).Count; i++)
+                codes += (codes == "" ? "" : ", ") + Value(Bold(found[i]), "Code");
+            Console.WriteLine("fetched by " + condition + ": [" + codes + "]");
+        }
+
         TBoldSystem mine = Space(model, DatabaseHandle(driver, path, model));
         TBoldSystem theirs = Space(model, DatabaseHandle(driver, path, model));
         theirs.OptimisticLocking = true;

@@ -127,6 +127,17 @@ namespace Elrevia.Eco.Tests
             Assert.Equal("Town", Member(owner, "Name").get_AsObject());
             Assert.Equal(1, Count((IObjectList)Member(owner, "Books")));
             Assert.Equal(2, Count(All(loaded, "Library")));
+
+            // A retrieve condition in OCL, turned into SQL and run by the database.
+            Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
+            TBoldSystem queried = Space(model, DatabaseHandle(file, model));
+            IOclService ocl = (IOclService)queried.GetEcoService(typeof(IOclService));
+            IObjectList found = queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Library.allInstances->select(l | l.name.sqlLike('T%'))"));
+            Assert.Equal(new[] { "Town" }, Enumerable.Range(0, Count(found)).Select(i => Member(Obj(found[i]), "Name").get_AsObject()));
+            found = queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Book.allInstances->select(title = 'Emma' and owner.name <> 'City')"));
+            Assert.Equal(1, Count(found));
+            Assert.Equal(0, Count(queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Book.allInstances->select(title = 'Persuasion')"))));
+            Assert.Throws<Elrevia.Eco.Internal.BoldOclError.EBoldOCLError>(() => queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Book.allInstances->select(title.length > 3)")));
         }
     
         [Fact]

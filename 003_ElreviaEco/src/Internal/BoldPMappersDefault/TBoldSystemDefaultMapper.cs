@@ -179,6 +179,36 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 
 		protected internal override int NewTimeStamp() => IncrementCounter(fTimeStampTable, TIMESTAMPCOLUMN, 1);
 
+		/// <summary>An OCL condition is turned into a SQL query on the class's table; the ids of the rows it selects are its objects.</summary>
+		public override void PMFetchClassWithCondition(TBoldObjectIdList ObjectIDList, IBoldValueSpace ValueSpace, Elrevia.Eco.Services.AbstractCondition Condition, int FetchMode, TBoldIDTranslationList TranslationList)
+		{
+			Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOclCondition ocl = Condition as Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOclCondition;
+			if (ocl == null)
+			{
+				base.PMFetchClassWithCondition(ObjectIDList, ValueSpace, Condition, FetchMode, TranslationList);
+				return;
+			}
+			var generator = new Elrevia.Eco.Internal.BoldSqlQueryGenerator.TBoldSqlQueryGenerator(this);
+			Elrevia.Eco.Internal.BoldSQLQuery.TBoldSQLQuery sqlQuery = generator.GenerateQuery(ocl);
+			IBoldQuery query = GetQuery();
+			try
+			{
+				query.AssignSQLText(sqlQuery.GenerateSQL(sqlQuery.MainTable.Column(IDCOLUMN) + ", " + sqlQuery.MainTable.Column(TYPECOLUMN)));
+				generator.NameSpace.SetParams((IBoldParameterized)query);
+				query.Open();
+				while (!query.Eof)
+				{
+					ObjectIDList.Add(IdFromFields(query[0], query[1]));
+					query.Next();
+				}
+				query.Close();
+			}
+			finally
+			{
+				ReleaseQuery(ref query);
+			}
+		}
+
 		/// <summary>The id of a row: its BOLD_ID, with the class that its BOLD_TYPE numbers.</summary>
 		internal TBoldObjectId IdFromFields(IBoldField IdField, IBoldField TypeField) =>
 			new TBoldDefaultID(TopSortedIndexForBoldDbType(Convert.ToInt32(TypeField.Value)), true, IdField.AsInt32);

@@ -1,9 +1,3 @@
-using Elrevia.Eco.Internal.BoldExprParser;
-using Elrevia.Eco.Internal.BoldIdSQLStruct;
-using Elrevia.Eco.Internal.BoldRegionDefinitionParser;
-using Elrevia.Eco.Internal.BoldSQLInterfaces;
-using Elrevia.Eco.Internal.BoldSortSupport;
-using Elrevia.Eco.Collections.Interfaces;
 
 namespace Elrevia.Eco.Internal.BoldSQLQuery
 {

@@ -39,7 +39,7 @@ namespace Elrevia.Eco.Internal.BoldSqlSymbols
         endIndex++;
         do
         {
-          symbolName.Data = Elrevia.Delphi.System.Unit.__nb13b4484d67b9c3774c37499((Symbols[i] as TBSS_Symbol).Name);
+          symbolName.Data = Elrevia.Delphi.System.Unit.__nb13b4484d67b9c3774c37499((Symbols[i] as TBSS_Symbol).get_Name());
           AnsiString currentName = symbolName;
           searchName.Data = Elrevia.Delphi.System.Unit.__nb13b4484d67b9c3774c37499(Name);
           // AnsiCompareText returns 0 for names that are equal when case is ignored.
@@ -52,7 +52,7 @@ namespace Elrevia.Eco.Internal.BoldSqlSymbols
       string resourceKey = "Elrevia.Eco.Internal.BoldPMConsts:sCannotFindSQLSymbol";
       object[] args = new object[1];
       args[0] = Name;
-      throw new BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(BoldPMConsts.Unit), resourceKey), args, BoldDefs.afv.@default);
+      throw new BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(BoldPMConsts.Unit), resourceKey), args, default(BoldDefs.afv));
     }
     public static void Finalization()
     {
