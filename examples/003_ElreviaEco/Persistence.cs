@@ -3,7 +3,6 @@ using Elrevia.Data.Common;
 using Elrevia.Data.Provider;
 using Elrevia.Eco.Internal.BoldPersistenceHandleDB;
 using Elrevia.Eco.Persistence.Configuration;
-using Elrevia.Eco.Persistence.Internal.RenverelAdapter;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Eco.Internal.BoldPersistenceHandle;
 using Elrevia.Eco.Internal.BoldPersistenceHandleFileXML;
@@ -65,7 +64,11 @@ static class Persistence
         if (System.IO.File.Exists(path))
             System.IO.File.Delete(path);
         TMoldModel model = Model();
-        TBoldSystem space = Space(model, new PersistenceHandleFileXML { FileName = path, BoldModel = new ModelProvider { MoldModel = model } });
+        // The file handle, made as the persistence mapper component makes it.
+        var file = (PersistenceHandleFileXML)Elrevia.Eco.Internal.DefaultImpl.CoreGate.CreatePersistenceHandleFileXML();
+        file.FileName = path;
+        file.BoldModel = new ModelProvider { MoldModel = model };
+        TBoldSystem space = Space(model, file);
         Customer ann = new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
         Order first = new Order(space) { Code = "O1", Total = 12.5m };
         Order second = new Order(space) { Code = "O2", Total = 3m };
@@ -98,9 +101,12 @@ static class Persistence
             cs.PropertyDictionary["Database"] = path;
             engine = DataBaseEngine.dbeGenericANSISQL92;
         }
-        var adapter = new DatabaseAdapterRenverel { Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions) };
-        DatabaseEngineInitializer.InitializeDbEngineSettings(engine, adapter.SQLDatabaseConfig);
-        return new TBoldPersistenceHandleDB { DatabaseAdapter = adapter, BoldModel = new ModelProvider { MoldModel = model } };
+        // Made as the persistence mapper component makes it.
+        var handle = (Elrevia.Eco.Internal.DefaultImpl.PersistenceHandleRenverel)Elrevia.Eco.Internal.DefaultImpl.CoreGate.CreatePersistenceHandleRenverel();
+        handle.Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions);
+        DatabaseEngineInitializer.InitializeDbEngineSettings(engine, handle.SqlDatabaseConfig);
+        handle.BoldModel = new ModelProvider { MoldModel = model };
+        return handle;
     }
 
     static void Save(TBoldSystem space) => space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());

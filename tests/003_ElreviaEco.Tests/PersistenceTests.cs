@@ -6,7 +6,6 @@ using Elrevia.Data.Provider;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Eco.Internal.BoldPersistenceHandleDB;
 using Elrevia.Eco.Persistence.Configuration;
-using Elrevia.Eco.Persistence.Internal.RenverelAdapter;
 using Elrevia.Eco.Internal.BoldPersistenceHandleFileXML;
 using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Eco.Internal.BoldSystemRT;
@@ -85,15 +84,17 @@ namespace Elrevia.Eco.Tests
             File.Delete(file);
         }
     
-        // A database handle over a RenverelConnection to a new SQLite database file (the Access driver), its
-        // configuration the generic SQL engine's.
+        // A database handle over a RenverelConnection to a new SQLite database file (the Access driver), made as
+        // the persistence mapper component makes it; its configuration the generic SQL engine's.
         static TBoldPersistenceHandleDB DatabaseHandle(string file, TMoldModel model)
         {
             RenverelConnectionString cs = new Elrevia.Data.MSAccess.MSAConnectionString();
             cs.PropertyDictionary["Database"] = file;
-            var adapter = new DatabaseAdapterRenverel { Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions) };
-            DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeGenericANSISQL92, adapter.SQLDatabaseConfig);
-            return new TBoldPersistenceHandleDB { DatabaseAdapter = adapter, BoldModel = new ModelProvider { MoldModel = model } };
+            var handle = (Elrevia.Eco.Internal.DefaultImpl.PersistenceHandleRenverel)Elrevia.Eco.Internal.DefaultImpl.CoreGate.CreatePersistenceHandleRenverel();
+            handle.Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions);
+            DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeGenericANSISQL92, handle.SqlDatabaseConfig);
+            handle.BoldModel = new ModelProvider { MoldModel = model };
+            return handle;
         }
 
         [Fact]
