@@ -84,24 +84,38 @@ namespace Elrevia.Eco.Tests
             File.Delete(file);
         }
     
-        // A database handle over a RenverelConnection to a new SQLite database file (the Access driver), made as
-        // the persistence mapper component makes it; its configuration the generic SQL engine's.
+        // A new database file: SQLite's (the Access driver) or Firebird's (the Interbase driver).
+        static string NewDatabase(string driver)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + (driver == "interbase" ? ".fdb" : ".db"));
+            if (driver == "interbase")
+                Elrevia.Data.Interbase.Example.FirebirdFile.Create(file, "SYSDBA", "masterkey");
+            else
+                File.WriteAllBytes(file, new byte[0]);
+            return file;
+        }
+
+        // A database handle over a RenverelConnection to the file, made as the persistence mapper component makes
+        // it; its configuration the engine's.
         static TBoldPersistenceHandleDB DatabaseHandle(string file, TMoldModel model)
         {
-            RenverelConnectionString cs = new Elrevia.Data.MSAccess.MSAConnectionString();
-            cs.PropertyDictionary["Database"] = file;
+            bool interbase = file.EndsWith(".fdb");
+            RenverelConnectionString cs = interbase ? new Elrevia.Data.Interbase.IBConnectionString { Database = file, UserName = "SYSDBA", RoleName = "" } : (RenverelConnectionString)new Elrevia.Data.MSAccess.MSAConnectionString();
+            if (!interbase)
+                cs.PropertyDictionary["Database"] = file;
             var handle = (Elrevia.Eco.Internal.DefaultImpl.PersistenceHandleRenverel)Elrevia.Eco.Internal.DefaultImpl.CoreGate.CreatePersistenceHandleRenverel();
             handle.Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions);
-            DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeGenericANSISQL92, handle.SqlDatabaseConfig);
+            DatabaseEngineInitializer.InitializeDbEngineSettings(interbase ? DataBaseEngine.dbeInterbaseSQLDialect3 : DataBaseEngine.dbeGenericANSISQL92, handle.SqlDatabaseConfig);
             handle.BoldModel = new ModelProvider { MoldModel = model };
             return handle;
         }
 
-        [Fact]
-        public void ObjectsAreSavedToANewDatabaseAndFetchedByANewSpace()
+        [Theory]
+        [InlineData("msaccess")]
+        [InlineData("interbase")]
+        public void ObjectsAreSavedToANewDatabaseAndFetchedByANewSpace(string driver)
         {
-            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
-            File.WriteAllBytes(file, new byte[0]);
+            string file = NewDatabase(driver);
             TMoldModel model = Model();
             TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
             handle.CreateDataBaseSchema();
@@ -144,8 +158,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void AStaleUpdateIsRefusedByOptimisticLocking()
         {
-            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
-            File.WriteAllBytes(file, new byte[0]);
+            string file = NewDatabase("msaccess");
             TMoldModel model = Model();
             TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
             handle.CreateDataBaseSchema();
@@ -171,8 +184,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void TheSchemaIsEvolvedAfterAModelChangeAndValidated()
         {
-            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
-            File.WriteAllBytes(file, new byte[0]);
+            string file = NewDatabase("msaccess");
             TMoldModel model = Model();
             TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
             handle.CreateDataBaseSchema();
