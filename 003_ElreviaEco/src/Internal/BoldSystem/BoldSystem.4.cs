@@ -286,7 +286,11 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
         public override void set_BoxedContent(object value)
 		{
-			this.ProxedAttribute.SetBoxedContent(value);
+			// Persistence writes the stored value: the attribute is current, not changed.
+			if (Mode == TBoldDomainElementProxyMode.bdepPMIn)
+				this.ProxedAttribute.SetContentFromStore(value);
+			else
+				this.ProxedAttribute.SetBoxedContent(value);
 		}
 
         protected internal TBoldAttribute ProxedAttribute
@@ -414,6 +418,8 @@ namespace Elrevia.Eco.Internal.BoldSystem
                     TranslationList.get_NewIds(i),
 					false);
 		}
+
+		bool IBoldValueSpace.this[TBoldObjectId ObjectId] => get_HasContentsForId(ObjectId);
 
 		public bool get_HasContentsForId(TBoldObjectId ObjectId)
 		{
