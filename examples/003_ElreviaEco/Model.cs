@@ -8,7 +8,7 @@ using Elrevia.Eco.UmlRt;
 // an object space keeps its attributes there: its properties read and write them through its content.
 [UmlMetaAttribute("ownedElement", typeof(Customer))]
 [UmlMetaAttribute("ownedElement", typeof(Order))]
-[UmlTaggedValue("RegionDefinitions", "Customer.orders;")]
+[UmlTaggedValue("RegionDefinitions", "OrderData: Order(Code, Total); CustomerData: Customer(Name, Age, Orders, Orders.OrderData);")]
 public class ShopPackage
 {
     [UmlElement("Association")]

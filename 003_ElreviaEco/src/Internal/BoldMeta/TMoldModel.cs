@@ -91,6 +91,18 @@ namespace Elrevia.Eco.Internal.BoldMeta
 
 		public bool GenerateDefaultRegions => TaggedValues.TVIsTrue(this["GenerateDefaultRegions"]);
 
+		/// <summary>The structural faults that keep a type system from being built (an association without two ends), as comma text; empty when there are none.</summary>
+		public string SanityCheck()
+		{
+			TStringList errors = new TStringList();
+			foreach (TMoldAssociation association in Associations)
+				if (association.Roles.Count != 2)
+					errors.Add(Elrevia.Eco.Internal.BoldMoldConsts.Unit.sNot2Ends + " (" + association.name + ")");
+			return errors.CommaText;
+		}
+
+		public bool IsSane => SanityCheck() == "";
+
 		/// <summary>Orders the classes so that each comes after its superclass, the root first; classes keep their order otherwise.</summary>
 		public void EnsureTopSorted()
 		{
