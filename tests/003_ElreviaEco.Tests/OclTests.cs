@@ -181,6 +181,16 @@ namespace Elrevia.Eco.Tests
             var equal = Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation>(select.Args[1]);
             Assert.Equal(3, Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember>(equal.Args[0]).MemberIndex);
             Assert.Equal(space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Book").TopSortedIndex, condition.TopSortedIndex);
+
+            // The nodes go to XML through the streamers the start-up registers and come back, the loop variable written once.
+            Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOclLightWeightNodesXMLStreamersInitialization.RegisterStreamers(Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOclLightWeightNodesXMLStreamersInitialization.ms.bpb);
+            var registry = Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamerRegistry.MainStreamerRegistry(Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamerRegistry.en.bgz);
+            var doc = new System.Xml.XmlDocument();
+            new Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamManager(registry).NewRootNode(doc, "Condition").WriteSubNodeObject("Root", "", select);
+            var read = Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration>(
+                new Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamManager(registry).GetRootNode(doc, "Condition").ReadSubNodeObject("Root", ""));
+            Assert.Equal(new object[] { "select", "b", 3 }, new object[] { read.OperationName, read.LoopVar.VariableName, ((Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember)((Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation)read.Args[1]).Args[0]).MemberIndex });
+            Assert.Single(doc.GetElementsByTagName("Binding"));
         }
 
         [Fact]

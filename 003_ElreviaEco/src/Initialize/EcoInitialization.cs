@@ -17,7 +17,7 @@ namespace Elrevia.Eco.Initialize
         {
             // The flag is only read and set here without a lock, so two threads calling in at the
             // same moment could both run the registrations.
-            if (!Unit.a)
+            if (!Unit.initialized)
             {
                 // The Windows Forms environment is installed before anything else, ahead of the
                 // evaluator and the registrations.
@@ -44,7 +44,7 @@ namespace Elrevia.Eco.Initialize
                 Elrevia.Eco.Internal.BoldStringId.TBoldStringIdXMLStreamersInitialization.RegisterStreamers(Elrevia.Eco.Internal.BoldStringId.TBoldStringIdXMLStreamersInitialization.yr.cay);
             }
             // Set after the block as well, so calling again is harmless and does nothing.
-            Unit.a = true;
+            Unit.initialized = true;
         }
 
         public void Free() => TObjectHelper.Free(this);

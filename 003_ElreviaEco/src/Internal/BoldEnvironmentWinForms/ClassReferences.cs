@@ -6,6 +6,7 @@ namespace Elrevia.Eco.Internal.BoldEnvironmentWinForms
 	{
 		public class jb : ClassReference
 		{
+			public static readonly jb blk = new jb();
 			public jb() { FInstanceTypeHandle = typeof(TBoldWinFormsEnvironmentInstaller).TypeHandle; }
 		}
 	}

@@ -8,17 +8,22 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
 	/// The light-weight nodes: an analysed OCL tree cut down to what a retrieve condition carries to the persistence
 	/// layer (names, member indexes, literals, variable bindings), streamable as XML by the streamers of this unit.
 	/// </summary>
-	public class TBoldOLWNode
+	public class TBoldOLWNode : Elrevia.Eco.Internal.BoldStreams.IBoldNamedStreamable
 	{
 		internal int FPosition;
 
 		public TBoldOLWNode(int Position) { FPosition = Position; }
 
 		public int Position => FPosition;
+
+		/// <summary>The name of the node's streamer: its class's name without the "TBold" prefix ("OLWMember"...).</summary>
+		public string StreamName => GetType().Name.Substring(5);
 	}
 
-	public class TBoldOLWNodeList
+	public class TBoldOLWNodeList : Elrevia.Eco.Internal.BoldStreams.IBoldNamedStreamable
 	{
+		public string StreamName => "OLWNodeList";
+
 		readonly ArrayList items = new ArrayList();
 
 		public int Add(object Node) => items.Add(Node);

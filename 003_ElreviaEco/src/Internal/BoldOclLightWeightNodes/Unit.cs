@@ -38,7 +38,7 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
         /// list. Reading must add entries to that list in the same order, or the indexes point at
         /// the wrong binding.
         /// </summary>
-        internal static void WriteBinding(TBoldOLWVariableBinding binding, Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLNode node)
+        internal static void WriteVariableBinding(TBoldOLWVariableBinding binding, Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLNode node)
         {
             int bindingIndex;
             TBoldOLWNodeList bindings = (TBoldOLWNodeList)node.GetStateObject("Bindings");
@@ -56,7 +56,7 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
         /// list, while any other index refers back to a binding read earlier. An index outside the
         /// list throws.
         /// </summary>
-        internal static TBoldOLWVariableBinding ReadBinding(Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLNode node)
+        internal static TBoldOLWVariableBinding ReadVariableBinding(Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLNode node)
         {
             int bindingIndex;
             TBoldOLWNodeList bindings = (TBoldOLWNodeList)node.GetStateObject("Bindings");

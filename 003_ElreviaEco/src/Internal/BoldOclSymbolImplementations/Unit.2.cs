@@ -30,7 +30,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations {
 			RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Eco.Internal.BoldDefs.Unit).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Eco.Internal.BoldPortTemp.Unit).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Eco.Internal.BoldIndexableList.Unit).TypeHandle);
-			Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolFactoryManager.Instance().RegisterSymbolFactory(new TBoldOclBuiltInSymbolFactory());
+			TBoldOclSymbolFactory.RegisterFactory(TBoldOclSymbolFactory.zy.ccf);
 			cnz();
 		}
 		/// <summary>

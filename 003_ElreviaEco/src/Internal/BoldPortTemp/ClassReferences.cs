@@ -46,6 +46,9 @@ namespace Elrevia.Eco.Internal.BoldPortTemp
 		{
 			public static co bfb;
 		}
+
+		/// <summary>The class reference that Box, UnBox and MetaType are called through.</summary>
+		public static co Factory => co.bfb;
 	}
 
 	public partial class TBoxedTimeSpan
@@ -54,6 +57,9 @@ namespace Elrevia.Eco.Internal.BoldPortTemp
 		{
 			public static cp bfc;
 		}
+
+		/// <summary>The class reference that Box, UnBox and MetaType are called through.</summary>
+		public static cp Factory => cp.bfc;
 	}
 
 	public partial class TBoxedGUID
@@ -86,6 +92,9 @@ namespace Elrevia.Eco.Internal.BoldPortTemp
 		{
 			public static ct bfg;
 		}
+
+		/// <summary>The class reference that Box, UnBox and MetaType are called through.</summary>
+		public static ct Factory => ct.bfg;
 	}
 
 	public partial class TBoxedInt16

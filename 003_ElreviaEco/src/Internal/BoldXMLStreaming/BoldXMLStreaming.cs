@@ -36,6 +36,13 @@ namespace Elrevia.Eco.Internal.BoldXMLStreaming
 
 		public void RegisterStreamer(TBoldXMLObjectStreamer Streamer) => streamers[Streamer.get_StreamName()] = Streamer;
 
+		readonly Dictionary<string, Func<object>> stateObjectFactories = new Dictionary<string, Func<object>>();
+
+		/// <summary>Registers how the state object of that name is made, which a stream shares among its nodes (GetStateObject).</summary>
+		public void RegisterStateObject(string Name, Func<object> Factory) => stateObjectFactories[Name] = Factory;
+
+		internal object CreateStateObject(string Name) => stateObjectFactories[Name]();
+
 		public TBoldXMLObjectStreamer get_FindStreamer(string StreamName)
 		{
 			if (StreamName != null && streamers.TryGetValue(StreamName, out TBoldXMLObjectStreamer streamer)) return streamer;
@@ -57,6 +64,9 @@ namespace Elrevia.Eco.Internal.BoldXMLStreaming
 		internal readonly TBoldXMLStreamerRegistry Registry;
 
 		public TBoldXMLStreamManager(TBoldXMLStreamerRegistry Registry) { this.Registry = Registry; }
+
+		/// <summary>The state objects of the stream, by name: each made on its first request by the factory registered for it.</summary>
+		internal readonly Dictionary<string, object> StateObjects = new Dictionary<string, object>();
 
 		public TBoldXMLNode NewRootNode(XmlDocument Doc, string Name)
 		{
@@ -130,6 +140,28 @@ namespace Elrevia.Eco.Internal.BoldXMLStreaming
 		public int ReadSubNodeInteger(string Name) => int.Parse(ReadSubNodeString(Name), CultureInfo.InvariantCulture);
 		public void WriteSubNodeBoolean(string Name, bool Value) => WriteSubNodeString(Name, Value ? "true" : "false");
 		public bool ReadSubNodeBoolean(string Name) => ReadSubNodeString(Name) == "true";
+
+		/// <summary>Writes a boxed value (a date, time span or number) as its invariant text.</summary>
+		public void WriteSubNodeBoxed(string Name, object Value) =>
+			WriteSubNodeString(Name, Value is DateTime date ? date.ToString("o", CultureInfo.InvariantCulture)
+				: Value is double number ? number.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(Value, CultureInfo.InvariantCulture));
+
+		/// <summary>Reads a boxed value of the type back from its invariant text.</summary>
+		public object ReadSubNodeBoxed(string Name, Type MetaType)
+		{
+			string text = ReadSubNodeString(Name);
+			if (MetaType == typeof(DateTime))
+				return DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+			return Elrevia.Eco.Internal.BoldPortTemp.TBoxed.CreateBoxedFromString(MetaType, text, true);
+		}
+
+		/// <summary>The stream's state object of that name (shared by all its nodes), made on the first request.</summary>
+		public object GetStateObject(string Name)
+		{
+			if (!Manager.StateObjects.TryGetValue(Name, out object result))
+				Manager.StateObjects[Name] = result = Manager.Registry.CreateStateObject(Name);
+			return result;
+		}
 
 		/// <summary>
 		/// Writes Obj with its streamer: the one named StreamName, or when that is empty the one the

@@ -3,11 +3,28 @@ using Elrevia.Eco.Internal.BoldOclClasses;
 namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 {
 	/// <summary>
-	/// The factory of the built-in operations, registered with the symbol factory manager when this unit starts: it
-	/// puts one of each operation into every evaluator's symbol table.
+	/// The factory of the built-in operations, registered with the symbol factory manager by the start-up (and when
+	/// this unit starts): it puts one of each operation into every evaluator's symbol table.
 	/// </summary>
-	public class TBoldOclBuiltInSymbolFactory : TBoldAbstractOclSymbolFactory
+	public class TBoldOclSymbolFactory : TBoldAbstractOclSymbolFactory
 	{
+		static bool registered;
+
+		public class zy : Elrevia.Delphi.System.ClassReference
+		{
+			public static readonly zy ccf = new zy();
+			public zy() { FInstanceTypeHandle = typeof(TBoldOclSymbolFactory).TypeHandle; }
+		}
+
+		/// <summary>Registers the factory with the symbol factory manager, once.</summary>
+		public static void RegisterFactory(zy Self)
+		{
+			if (registered)
+				return;
+			TBoldOclSymbolFactoryManager.Instance().RegisterSymbolFactory(new TBoldOclSymbolFactory());
+			registered = true;
+		}
+
 		public override void InstallSymbols(TBoldSymbolDictionary SymTab)
 		{
 			TBoldOclSymbolHelp Help = SymTab.help;
