@@ -1,0 +1,195 @@
+using System;
+using System.IO;
+using System.Linq;
+using Elrevia.Data.Common;
+using Elrevia.Data.Provider;
+using Elrevia.Eco.Internal.BoldMeta;
+using Elrevia.Eco.Internal.BoldPersistenceHandleDB;
+using Elrevia.Eco.Persistence.Configuration;
+using Elrevia.Eco.Persistence.Internal.RenverelAdapter;
+using Elrevia.Eco.Internal.BoldPersistenceHandleFileXML;
+using Elrevia.Eco.Internal.BoldSystem;
+using Elrevia.Eco.Internal.BoldSystemRT;
+using Elrevia.Eco.MoldModelProvider;
+using Elrevia.Eco.ObjectRepresentation;
+using Elrevia.Eco.Services;
+using Xunit;
+
+namespace Elrevia.Eco.Tests
+{
+    // One collection with the value tests: the streamer registry is filled by one test class at a time.
+    [Collection("XML streamers")]
+    public class PersistenceTests
+    {
+        // The start-up's registration of the id streamers, which the file's objects are written with.
+        static PersistenceTests()
+        {
+            Elrevia.Eco.Internal.BoldId.TBoldIdXMLStreamersInitialization.RegisterStreamers(Elrevia.Eco.Internal.BoldId.TBoldIdXMLStreamersInitialization.ex.bhj);
+            Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultIdXMLStreamersInitialization.RegisterStreamers(Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultIdXMLStreamersInitialization.kb.bmk);
+        }
+
+        // The eco space's part: it hands its model to the persistence handle.
+        class ModelProvider : IMoldModelProvider
+        {
+            public TMoldModel MoldModel { get; set; }
+        }
+
+        static TMoldModel Model()
+        {
+            TMoldModel model = new TMoldModel(null, nameof(LibraryPackage));
+            new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(typeof(LibraryPackage), model);
+            model.Boldify();
+            return model;
+        }
+
+        // As the eco space starts: the handle made active, its controller given to a new object space.
+        static TBoldSystem Space(TMoldModel model, Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle handle)
+        {
+            handle.Active = true;
+            return new TBoldSystem(null, new TBoldSystemTypeInfo(model), handle.PersistenceController, null);
+        }
+
+        static TBoldMember Member(TBoldObject obj, string name) => obj.get_BoldMemberByExpressionName(name);
+        static TBoldObject Obj(IObject obj) => TBoldSystemUtils.BoldObjectForIObject(obj);
+        static IObjectList All(TBoldSystem space, string className) =>
+            ((IExtentService)space.GetEcoService(typeof(IExtentService))).AllInstances(space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName(className));
+        static int Count(IObjectList list) => ((IObjectContainer)list).Count;
+
+        [Fact]
+        public void ObjectsSavedToAnXmlFileAreLoadedIntoANewSpace()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".xml");
+            TMoldModel model = Model();
+            var handle = new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } };
+            TBoldSystem space = Space(model, handle);
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            Member(city, "Name").set_AsObject("City");
+            TBoldObject emma = space.CreateNewObjectByExpressionName("Book", true);
+            Member(emma, "Title").set_AsObject("Emma");
+            ((TBoldObjectReference)Member(emma, "Owner")).Locator = city.BoldObjectLocator;
+            IDirtyListService dirty = space.DirtyListService;
+            Assert.Equal(2, Count(dirty.AllDirtyObjects()));
+            space.UpdateDatabaseWithList(dirty.AllDirtyObjects());
+            Assert.False(dirty.HasDirtyObjects());
+            Assert.True(File.Exists(file));
+
+            var other = new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } };
+            TBoldSystem loaded = Space(model, other);
+            IObjectList books = All(loaded, "Book");
+            Assert.Equal(1, Count(books));
+            TBoldObject book = Obj(books[0]);
+            Assert.Equal("Emma", Member(book, "Title").get_AsObject());
+            TBoldObject owner = ((TBoldObjectReference)Member(book, "Owner")).Locator.EnsuredBoldObject;
+            Assert.Equal("City", Member(owner, "Name").get_AsObject());
+            Assert.Equal(2, Count(All(loaded, "Library")));
+            File.Delete(file);
+        }
+    
+        // A database handle over a RenverelConnection to a new SQLite database file (the Access driver), its
+        // configuration the generic SQL engine's.
+        static TBoldPersistenceHandleDB DatabaseHandle(string file, TMoldModel model)
+        {
+            RenverelConnectionString cs = new Elrevia.Data.MSAccess.MSAConnectionString();
+            cs.PropertyDictionary["Database"] = file;
+            var adapter = new DatabaseAdapterRenverel { Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions) };
+            DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeGenericANSISQL92, adapter.SQLDatabaseConfig);
+            return new TBoldPersistenceHandleDB { DatabaseAdapter = adapter, BoldModel = new ModelProvider { MoldModel = model } };
+        }
+
+        [Fact]
+        public void ObjectsAreSavedToANewDatabaseAndFetchedByANewSpace()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
+            File.WriteAllBytes(file, new byte[0]);
+            TMoldModel model = Model();
+            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            Member(city, "Name").set_AsObject("City");
+            TBoldObject emma = space.CreateNewObjectByExpressionName("Book", true);
+            Member(emma, "Title").set_AsObject("Emma");
+            ((TBoldObjectReference)Member(emma, "Owner")).Locator = city.BoldObjectLocator;
+            TBoldObject persuasion = space.CreateNewObjectByExpressionName("Book", true);
+            ((TBoldObjectReference)Member(persuasion, "Owner")).Locator = city.BoldObjectLocator;
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            Member(city, "Name").set_AsObject("Town");
+            persuasion.Delete();
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            Assert.False(space.DirtyListService.HasDirtyObjects());
+
+            TBoldSystem loaded = Space(model, DatabaseHandle(file, model));
+            IObjectList books = All(loaded, "Book");
+            Assert.Equal(1, Count(books));
+            TBoldObject book = Obj(books[0]);
+            Assert.Equal("Emma", Member(book, "Title").get_AsObject());
+            TBoldObject owner = ((TBoldObjectReference)Member(book, "Owner")).Locator.EnsuredBoldObject;
+            Assert.Equal("Town", Member(owner, "Name").get_AsObject());
+            Assert.Equal(1, Count((IObjectList)Member(owner, "Books")));
+            Assert.Equal(2, Count(All(loaded, "Library")));
+        }
+    
+        [Fact]
+        public void AStaleUpdateIsRefusedByOptimisticLocking()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
+            File.WriteAllBytes(file, new byte[0]);
+            TMoldModel model = Model();
+            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            Member(space.CreateNewObjectByExpressionName("Library", true), "Name").set_AsObject("City");
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+
+            TBoldSystem first = Space(model, DatabaseHandle(file, model));
+            TBoldSystem second = Space(model, DatabaseHandle(file, model));
+            second.OptimisticLocking = true;
+            TBoldObject mine = Obj(All(first, "Library")[0]);
+            TBoldObject theirs = Obj(All(second, "Library")[0]);
+            Assert.Equal("City", Member(theirs, "Name").get_AsObject());
+            Member(mine, "Name").set_AsObject("Town");
+            first.UpdateDatabaseWithList(first.DirtyListService.AllDirtyObjects());
+            Member(theirs, "Name").set_AsObject("Village");
+            var refused = Assert.Throws<EBoldOperationFailedForObjectList>(() => second.UpdateDatabaseWithList(second.DirtyListService.AllDirtyObjects()));
+            Assert.Equal(1, refused.ObjectIds.Count);
+            Assert.True(second.DirtyListService.HasDirtyObjects());
+            Assert.Equal("Town", Member(Obj(All(Space(model, DatabaseHandle(file, model)), "Library")[0]), "Name").get_AsObject());
+        }
+    
+        [Fact]
+        public void TheSchemaIsEvolvedAfterAModelChangeAndValidated()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
+            File.WriteAllBytes(file, new byte[0]);
+            TMoldModel model = Model();
+            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            Member(space.CreateNewObjectByExpressionName("Book", true), "Title").set_AsObject("Emma");
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+
+            // The model changes: a book gets its pages.
+            TMoldModel changed = Model();
+            new TMoldAttribute(changed.Classes.get_ItemsByName("Book"), "Pages") { BoxedType = typeof(int), BoldType = "Integer" };
+            TBoldPersistenceHandleDB evolved = DatabaseHandle(file, changed);
+            var structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = evolved };
+            Assert.False(structure.Execute());
+            Assert.Contains(structure.Remedy.Cast<string>(), remedy => remedy.Contains("Pages"));
+
+            var evolutor = new Elrevia.Eco.Internal.BoldDbEvolutor.TBoldDataBaseEvolutor(evolved);
+            evolutor.CalculateScript();
+            Assert.Contains(evolutor.GenerateDbScript(), statement => statement == "ALTER TABLE Book ADD Pages INTEGER");
+            evolutor.ExecuteScript();
+            structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = evolved };
+            Assert.True(structure.Execute());
+            Assert.True(new Elrevia.Eco.Internal.BoldDbDataValidator.TBoldDbDataValidator { PersistenceHandle = evolved }.Execute());
+
+            TBoldSystem later = Space(changed, evolved);
+            TBoldObject book = Obj(All(later, "Book")[0]);
+            Assert.Equal("Emma", Member(book, "Title").get_AsObject());
+            Member(book, "Pages").set_AsObject(474);
+            later.UpdateDatabaseWithList(later.DirtyListService.AllDirtyObjects());
+            Assert.Equal(474, Member(Obj(All(Space(changed, DatabaseHandle(file, changed)), "Book")[0]), "Pages").get_AsObject());
+        }
+    }
+}
