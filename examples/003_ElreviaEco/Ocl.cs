@@ -33,7 +33,7 @@ static class Ocl
     public static int Run()
     {
         // The start-up (Initialize) registers the OCL evaluator's factory; the object space asks it for its evaluator.
-        Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
+        Elrevia.Eco.Initialize.EcoInitialization.Initialize(Elrevia.Eco.Initialize.EcoInitialization.aem.cgs);
         TMoldModel model = new TMoldModel(null, nameof(ShopPackage));
         new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(typeof(ShopPackage), model);
         model.Boldify();

@@ -11,7 +11,7 @@ using TaggedValues = Elrevia.Eco.Internal.BoldDefaultTaggedValues.Unit;
 // "types ShopPackage" prints the runtime type system built from the model; "objects" runs the jobs of the object space;
 // "file <file>" saves the shop's objects to an XML file and loads them into a new object space; "db msaccess|interbase
 // <file>" makes the schema in a new database and saves, changes, deletes and fetches them there.
-// "ocl" runs the jobs of OCL on the object space.
+// "ocl" runs the jobs of OCL on the object space; "space" sets an object space active through the start-up.
 // With "sql" the model is validated against a SQL database configuration as well (table and column names).
 class Program
 {
@@ -27,6 +27,8 @@ class Program
             return Persistence.Database(args[1], args[2]);
         if (args[0] == "ocl")
             return Ocl.Run();
+        if (args[0] == "space")
+            return Space.Run(args.Length > 1 ? args[1] : null);
         if (args[0] == "types")
             return Types(typeof(Program).Assembly.GetType(args[1], true));
         Type package = typeof(Program).Assembly.GetType(args[0], true);

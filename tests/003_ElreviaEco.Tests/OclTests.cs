@@ -27,6 +27,8 @@ namespace Elrevia.Eco.Tests
         public int Doubled => 0;
     }
 
+    // One collection with the value tests: the start-up fills the streamer registry.
+    [Collection("XML streamers")]
     public class OclTests
     {
         static TMoldModel Model(Type package)
@@ -40,7 +42,7 @@ namespace Elrevia.Eco.Tests
         // The start-up registers the OCL evaluator's factory; the object space asks it for its evaluator.
         static TBoldSystem Space(TMoldModel model)
         {
-            Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
+            Elrevia.Eco.Initialize.EcoInitialization.Initialize(Elrevia.Eco.Initialize.EcoInitialization.aem.cgs);
             return new TBoldSystem(null, new TBoldSystemTypeInfo(model), null, null);
         }
 

@@ -16,13 +16,16 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 			public zy() { FInstanceTypeHandle = typeof(TBoldOclSymbolFactory).TypeHandle; }
 		}
 
-		/// <summary>Registers the factory with the symbol factory manager, once.</summary>
+		/// <summary>Registers the factory with the symbol factory manager, once (the start-up and this unit's start may call it on two threads).</summary>
 		public static void RegisterFactory(zy Self)
 		{
-			if (registered)
-				return;
-			TBoldOclSymbolFactoryManager.Instance().RegisterSymbolFactory(new TBoldOclSymbolFactory());
-			registered = true;
+			lock (typeof(TBoldOclSymbolFactory))
+			{
+				if (registered)
+					return;
+				TBoldOclSymbolFactoryManager.Instance().RegisterSymbolFactory(new TBoldOclSymbolFactory());
+				registered = true;
+			}
 		}
 
 		public override void InstallSymbols(TBoldSymbolDictionary SymTab)

@@ -25,7 +25,7 @@ namespace Elrevia.Eco.Internal.BoldPMapperLists
 	}
 
 	/// <summary>
-	/// The registries of the mappers for whole models and for classes.
+	/// The registries of the mappers for whole models, for classes and for members.
 	/// </summary>
 	public class Unit
 	{
@@ -34,5 +34,10 @@ namespace Elrevia.Eco.Internal.BoldPMapperLists
 
 		public static TBoldPersistenceMapperDescriptorList BoldSystemPersistenceMappers() => systemPersistenceMappers;
 		public static TBoldPersistenceMapperDescriptorList BoldObjectPersistenceMappers() => objectPersistenceMappers;
+
+		static readonly TBoldPersistenceMapperDescriptorList memberPersistenceMappers = new TBoldPersistenceMapperDescriptorList();
+
+		/// <summary>The mappers for members (the link mappers) installed in the environment.</summary>
+		public static TBoldPersistenceMapperDescriptorList BoldMemberPersistenceMappers() => memberPersistenceMappers;
 	}
 }

@@ -16,6 +16,16 @@ namespace Elrevia.Eco.Internal.BoldSQLCondition
     public TBoldSqlConditionXMLStreamersInitialization()
     {
     }
+
+    /// <summary>Registers the SQL condition's streamer in the main registry (the start-up calls it).</summary>
+    public static void RegisterStreamers(ju Self) =>
+      Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamerRegistry.MainStreamerRegistry(Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamerRegistry.en.bgz).RegisterStreamer(new TBoldXMLSQLConditionStreamer());
+
+    public class ju : Elrevia.Delphi.System.ClassReference
+    {
+      public static readonly ju bmd = new ju();
+      public ju() { FInstanceTypeHandle = typeof(TBoldSqlConditionXMLStreamersInitialization).TypeHandle; }
+    }
   }
   /// <summary>
   /// This is a TBoldConditionXMLStreamer for TBoldSQLCondition. <BR/>
@@ -26,6 +36,8 @@ namespace Elrevia.Eco.Internal.BoldSQLCondition
   /// </summary>
   public class TBoldXMLSQLConditionStreamer : TBoldXMLConditionWithClassStreamer
   {
+    public override string get_StreamName() => "SQLCondition";
+    public override object CreateObject() => new TBoldSQLCondition();
   }
 
   /// <summary>
@@ -33,6 +45,7 @@ namespace Elrevia.Eco.Internal.BoldSQLCondition
   /// </summary>
   public class TBoldSQLCondition : TBoldConditionWithClass
   {
+    public override string get_StreamName() => "SQLCondition";
   }
 
 }

@@ -289,7 +289,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers
 	{
 		/// <summary>The id of the object at the index.</summary>
 		internal TBoldObjectId a(int index) { return LocatorList[index].BoldObjectID; }
-		/// <summary>The extent as persistence reads it.</summary>
-		internal void a(TBoldObjectIdList List, TBoldDomainElementProxyMode Mode) { SetContentFromIdList(List); }
+		/// <summary>The extent as persistence reads it, with what memory knows better (deleted, changed and new objects).</summary>
+		internal void a(TBoldObjectIdList List, TBoldDomainElementProxyMode Mode) { UpdateContentFromIdList(List, Mode); }
 	}
 }

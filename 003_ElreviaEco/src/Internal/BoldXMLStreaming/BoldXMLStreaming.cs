@@ -34,18 +34,29 @@ namespace Elrevia.Eco.Internal.BoldXMLStreaming
 				return mainRegistry ??= new TBoldXMLStreamerRegistry();
 		}
 
-		public void RegisterStreamer(TBoldXMLObjectStreamer Streamer) => streamers[Streamer.get_StreamName()] = Streamer;
+		/// <summary>Units register their streamers when they start, on whichever thread starts them: the registry is locked.</summary>
+		public void RegisterStreamer(TBoldXMLObjectStreamer Streamer)
+		{
+			lock (streamers)
+				streamers[Streamer.get_StreamName()] = Streamer;
+		}
 
 		readonly Dictionary<string, Func<object>> stateObjectFactories = new Dictionary<string, Func<object>>();
 
 		/// <summary>Registers how the state object of that name is made, which a stream shares among its nodes (GetStateObject).</summary>
-		public void RegisterStateObject(string Name, Func<object> Factory) => stateObjectFactories[Name] = Factory;
+		public void RegisterStateObject(string Name, Func<object> Factory)
+		{
+			lock (streamers)
+				stateObjectFactories[Name] = Factory;
+		}
 
 		internal object CreateStateObject(string Name) => stateObjectFactories[Name]();
 
 		public TBoldXMLObjectStreamer get_FindStreamer(string StreamName)
 		{
-			if (StreamName != null && streamers.TryGetValue(StreamName, out TBoldXMLObjectStreamer streamer)) return streamer;
+			TBoldXMLObjectStreamer streamer = null;
+			lock (streamers)
+				if (StreamName != null && streamers.TryGetValue(StreamName, out streamer)) return streamer;
 			throw new EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldCommonConst.Unit), Elrevia.Eco.Internal.BoldCommonConst.Unit.sStreamerNotFound), new object[] { StreamName });
 		}
 
