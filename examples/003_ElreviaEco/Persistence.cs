@@ -3,7 +3,6 @@ using Elrevia.Data.Common;
 using Elrevia.Data.Provider;
 using Elrevia.Eco.Internal.BoldPersistenceHandleDB;
 using Elrevia.Eco.Persistence.Configuration;
-using Elrevia.Eco.Persistence.Internal.RenverelAdapter;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Eco.Internal.BoldPersistenceHandle;
 using Elrevia.Eco.Internal.BoldPersistenceHandleFileXML;
@@ -65,7 +64,11 @@ static class Persistence
         if (System.IO.File.Exists(path))
             System.IO.File.Delete(path);
         TMoldModel model = Model();
-        TBoldSystem space = Space(model, new PersistenceHandleFileXML { FileName = path, BoldModel = new ModelProvider { MoldModel = model } });
+        // The file handle, made as the persistence mapper component makes it.
+        var file = (PersistenceHandleFileXML)Elrevia.Eco.Internal.DefaultImpl.CoreGate.CreatePersistenceHandleFileXML();
+        file.FileName = path;
+        file.BoldModel = new ModelProvider { MoldModel = model };
+        TBoldSystem space = Space(model, file);
         Customer ann = new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
         Order first = new Order(space) { Code = "O1", Total = 12.5m };
         Order second = new Order(space) { Code = "O2", Total = 3m };
@@ -98,9 +101,12 @@ static class Persistence
             cs.PropertyDictionary["Database"] = path;
             engine = DataBaseEngine.dbeGenericANSISQL92;
         }
-        var adapter = new DatabaseAdapterRenverel { Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions) };
-        DatabaseEngineInitializer.InitializeDbEngineSettings(engine, adapter.SQLDatabaseConfig);
-        return new TBoldPersistenceHandleDB { DatabaseAdapter = adapter, BoldModel = new ModelProvider { MoldModel = model } };
+        // Made as the persistence mapper component makes it.
+        var handle = (Elrevia.Eco.Internal.DefaultImpl.PersistenceHandleRenverel)Elrevia.Eco.Internal.DefaultImpl.CoreGate.CreatePersistenceHandleRenverel();
+        handle.Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions);
+        DatabaseEngineInitializer.InitializeDbEngineSettings(engine, handle.SqlDatabaseConfig);
+        handle.BoldModel = new ModelProvider { MoldModel = model };
+        return handle;
     }
 
     static void Save(TBoldSystem space) => space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
@@ -136,6 +142,19 @@ static class Persistence
         Save(space);
         Console.WriteLine("saved: Ann aged 32, O2 of 4, Bob deleted");
         Show("fetched", Space(model, DatabaseHandle(driver, path, model)));
+
+        // Retrieve conditions in OCL, turned into SQL that the database runs.
+        Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
+        TBoldSystem queried = Space(model, DatabaseHandle(driver, path, model));
+        IOclService ocl = (IOclService)queried.GetEcoService(typeof(IOclService));
+        foreach (string condition in new[] { "Customer.allInstances->select(c | c.age > 30 and c.name <> 'Bob')", "Order.allInstances->select(o | o.customer.name.sqlLike('A%'))->orderDescending(o | o.code)", "ShopObject.allInstances->select(oclIsKindOf(Customer))" })
+        {
+            IObjectList found = queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, condition));
+            string codes = "";
+            for (int i = 0; i < ((IObjectContainer)found).Count; i++)
+                codes += (codes == "" ? "" : ", ") + Value(Bold(found[i]), "Code");
+            Console.WriteLine("fetched by " + condition + ": [" + codes + "]");
+        }
 
         TBoldSystem mine = Space(model, DatabaseHandle(driver, path, model));
         TBoldSystem theirs = Space(model, DatabaseHandle(driver, path, model));

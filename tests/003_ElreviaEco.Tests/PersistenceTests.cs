@@ -6,7 +6,6 @@ using Elrevia.Data.Provider;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Eco.Internal.BoldPersistenceHandleDB;
 using Elrevia.Eco.Persistence.Configuration;
-using Elrevia.Eco.Persistence.Internal.RenverelAdapter;
 using Elrevia.Eco.Internal.BoldPersistenceHandleFileXML;
 using Elrevia.Eco.Internal.BoldSystem;
 using Elrevia.Eco.Internal.BoldSystemRT;
@@ -85,22 +84,38 @@ namespace Elrevia.Eco.Tests
             File.Delete(file);
         }
     
-        // A database handle over a RenverelConnection to a new SQLite database file (the Access driver), its
-        // configuration the generic SQL engine's.
-        static TBoldPersistenceHandleDB DatabaseHandle(string file, TMoldModel model)
+        // A new database file: SQLite's (the Access driver) or Firebird's (the Interbase driver).
+        static string NewDatabase(string driver)
         {
-            RenverelConnectionString cs = new Elrevia.Data.MSAccess.MSAConnectionString();
-            cs.PropertyDictionary["Database"] = file;
-            var adapter = new DatabaseAdapterRenverel { Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions) };
-            DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeGenericANSISQL92, adapter.SQLDatabaseConfig);
-            return new TBoldPersistenceHandleDB { DatabaseAdapter = adapter, BoldModel = new ModelProvider { MoldModel = model } };
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + (driver == "interbase" ? ".fdb" : ".db"));
+            if (driver == "interbase")
+                Elrevia.Data.Interbase.Example.FirebirdFile.Create(file, "SYSDBA", "masterkey");
+            else
+                File.WriteAllBytes(file, new byte[0]);
+            return file;
         }
 
-        [Fact]
-        public void ObjectsAreSavedToANewDatabaseAndFetchedByANewSpace()
+        // A database handle over a RenverelConnection to the file, made as the persistence mapper component makes
+        // it; its configuration the engine's.
+        static TBoldPersistenceHandleDB DatabaseHandle(string file, TMoldModel model)
         {
-            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
-            File.WriteAllBytes(file, new byte[0]);
+            bool interbase = file.EndsWith(".fdb");
+            RenverelConnectionString cs = interbase ? new Elrevia.Data.Interbase.IBConnectionString { Database = file, UserName = "SYSDBA", RoleName = "" } : (RenverelConnectionString)new Elrevia.Data.MSAccess.MSAConnectionString();
+            if (!interbase)
+                cs.PropertyDictionary["Database"] = file;
+            var handle = (Elrevia.Eco.Internal.DefaultImpl.PersistenceHandleRenverel)Elrevia.Eco.Internal.DefaultImpl.CoreGate.CreatePersistenceHandleRenverel();
+            handle.Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions);
+            DatabaseEngineInitializer.InitializeDbEngineSettings(interbase ? DataBaseEngine.dbeInterbaseSQLDialect3 : DataBaseEngine.dbeGenericANSISQL92, handle.SqlDatabaseConfig);
+            handle.BoldModel = new ModelProvider { MoldModel = model };
+            return handle;
+        }
+
+        [Theory]
+        [InlineData("msaccess")]
+        [InlineData("interbase")]
+        public void ObjectsAreSavedToANewDatabaseAndFetchedByANewSpace(string driver)
+        {
+            string file = NewDatabase(driver);
             TMoldModel model = Model();
             TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
             handle.CreateDataBaseSchema();
@@ -127,13 +142,23 @@ namespace Elrevia.Eco.Tests
             Assert.Equal("Town", Member(owner, "Name").get_AsObject());
             Assert.Equal(1, Count((IObjectList)Member(owner, "Books")));
             Assert.Equal(2, Count(All(loaded, "Library")));
+
+            // A retrieve condition in OCL, turned into SQL and run by the database.
+            Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
+            TBoldSystem queried = Space(model, DatabaseHandle(file, model));
+            IOclService ocl = (IOclService)queried.GetEcoService(typeof(IOclService));
+            IObjectList found = queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Library.allInstances->select(l | l.name.sqlLike('T%'))"));
+            Assert.Equal(new[] { "Town" }, Enumerable.Range(0, Count(found)).Select(i => Member(Obj(found[i]), "Name").get_AsObject()));
+            found = queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Book.allInstances->select(title = 'Emma' and owner.name <> 'City')"));
+            Assert.Equal(1, Count(found));
+            Assert.Equal(0, Count(queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Book.allInstances->select(title = 'Persuasion')"))));
+            Assert.Throws<Elrevia.Eco.Internal.BoldOclError.EBoldOCLError>(() => queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Book.allInstances->select(title.length > 3)")));
         }
     
         [Fact]
         public void AStaleUpdateIsRefusedByOptimisticLocking()
         {
-            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
-            File.WriteAllBytes(file, new byte[0]);
+            string file = NewDatabase("msaccess");
             TMoldModel model = Model();
             TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
             handle.CreateDataBaseSchema();
@@ -159,8 +184,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void TheSchemaIsEvolvedAfterAModelChangeAndValidated()
         {
-            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db");
-            File.WriteAllBytes(file, new byte[0]);
+            string file = NewDatabase("msaccess");
             TMoldModel model = Model();
             TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
             handle.CreateDataBaseSchema();
