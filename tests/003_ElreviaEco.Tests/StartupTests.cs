@@ -40,6 +40,25 @@ namespace Elrevia.Eco.Tests
 
     // One collection with the value tests: the start-up fills the streamer registry.
     [Collection("XML streamers")]
+    // A model that is not sane: an association with one end.
+    [UmlMetaAttribute("ownedElement", typeof(Hermit))]
+    public class HermitPackage
+    {
+        [UmlElement("Association")]
+        public class Solitude { }
+    }
+
+    [UmlElement]
+    public class Hermit
+    {
+        [UmlElement("AssociationEnd", Index = 0)]
+        [UmlMetaAttribute("association", typeof(HermitPackage.Solitude), Index = 0)]
+        public Hermit Self { get; set; }
+    }
+
+    [EcoSpacePackage(typeof(HermitPackage))]
+    public class HermitSpace { }
+
     public class StartupTests
     {
         class Counted : ISubscriber
@@ -114,6 +133,19 @@ namespace Elrevia.Eco.Tests
             Assert.Equal("City", ocl.EvaluateAndSubscribe(null, "Library.allInstances->first.name", null, null).AsObject);
             other.SetActive(false, types);
             System.IO.File.Delete(file);
+        }
+
+        [Fact]
+        public void ModelThatIsNotSaneIsNotRunnableAndRefusesActivation()
+        {
+            IDefaultEcoSpaceImpl space = new EcoSpaceImpl();
+            ITypeSystemService types = space.MakeTypeService(typeof(HermitSpace));
+            Assert.False(types.GetTypeSystem().IsRunnable);
+            var errors = new System.Collections.Specialized.StringCollection();
+            Assert.False(types.ValidateModel(errors, null));
+            Assert.Equal("Elrevia.Eco.Internal.BoldMoldConsts:sNot2Ends (Solitude)", errors.Cast<string>().Single());
+            Assert.Contains("sNot2Ends (Solitude)", Assert.Throws<Elrevia.Eco.Internal.BoldDefs.EcoException>(() => space.SetActive(true, types)).Message + types.GetTypeSystem().NonRunnableReason);
+            Assert.False(space.GetActive());
         }
 
         [Fact]
