@@ -27,6 +27,8 @@ namespace Elrevia.Eco.Tests
         public int Doubled => 0;
     }
 
+    // One collection with the value tests: the start-up fills the streamer registry.
+    [Collection("XML streamers")]
     public class OclTests
     {
         static TMoldModel Model(Type package)
@@ -40,7 +42,7 @@ namespace Elrevia.Eco.Tests
         // The start-up registers the OCL evaluator's factory; the object space asks it for its evaluator.
         static TBoldSystem Space(TMoldModel model)
         {
-            Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
+            Elrevia.Eco.Initialize.EcoInitialization.Initialize(Elrevia.Eco.Initialize.EcoInitialization.aem.cgs);
             return new TBoldSystem(null, new TBoldSystemTypeInfo(model), null, null);
         }
 
@@ -181,6 +183,16 @@ namespace Elrevia.Eco.Tests
             var equal = Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation>(select.Args[1]);
             Assert.Equal(3, Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember>(equal.Args[0]).MemberIndex);
             Assert.Equal(space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Book").TopSortedIndex, condition.TopSortedIndex);
+
+            // The nodes go to XML through the streamers the start-up registers and come back, the loop variable written once.
+            Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOclLightWeightNodesXMLStreamersInitialization.RegisterStreamers(Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOclLightWeightNodesXMLStreamersInitialization.ms.bpb);
+            var registry = Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamerRegistry.MainStreamerRegistry(Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamerRegistry.en.bgz);
+            var doc = new System.Xml.XmlDocument();
+            new Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamManager(registry).NewRootNode(doc, "Condition").WriteSubNodeObject("Root", "", select);
+            var read = Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration>(
+                new Elrevia.Eco.Internal.BoldXMLStreaming.TBoldXMLStreamManager(registry).GetRootNode(doc, "Condition").ReadSubNodeObject("Root", ""));
+            Assert.Equal(new object[] { "select", "b", 3 }, new object[] { read.OperationName, read.LoopVar.VariableName, ((Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember)((Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation)read.Args[1]).Args[0]).MemberIndex });
+            Assert.Single(doc.GetElementsByTagName("Binding"));
         }
 
         [Fact]
