@@ -36,7 +36,7 @@ namespace Elrevia.Together.Core.Model
 {
 }
 
-namespace Elrevia.Together.Actions
+namespace Elrevia.Together.Actions.ActionManager
 {
 }
 

@@ -14,6 +14,7 @@ using System.Drawing.Imaging;
 using System.Reflection;
 using System.Windows.Forms;
 using Elrevia.Together.DiagramBasics;
+using Elrevia.Together.DiagramCore;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Element;

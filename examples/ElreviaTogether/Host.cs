@@ -68,6 +68,19 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 		m_modules.AddRange(modules);
 	}
 
+	public IModule GetModule(string name)
+	{
+		foreach (IModule module in m_modules)
+			if (module.Name == name)
+				return module;
+		return null;
+	}
+
+	public void UnloadModule(string name)
+	{
+		m_modules.Remove(GetModule(name));
+	}
+
 	public IEnumerator GetLoadedProviders(string type)
 	{
 		ArrayList providers = new ArrayList();

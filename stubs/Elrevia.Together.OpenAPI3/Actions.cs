@@ -64,6 +64,13 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		string Id { get; }
 	}
 
+	/// <summary>The metaclasses an action (by id) is offered on.</summary>
+	public interface IActionInfo
+	{
+		string ActionId { get; }
+		string[] Metaclasses { get; }
+	}
+
 	public interface IActionContext
 	{
 		/// <summary>The first subject, or the diagram when nothing is selected.</summary>
@@ -199,6 +206,9 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		IActionGroup GetGroup(string sId);
 		/// <summary>The metaclasses the infos for this action id name; null when there is no info.</summary>
 		IList GetInfoMetaclasses(string sId);
+		void AddActionGroup(IActionGroup objGroup);
+		void AddAction(IAction objAction);
+		void AddActionInfo(IActionInfo objInfo);
 	}
 
 	public interface IActionContextCreator
@@ -238,16 +248,23 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		public void Register(ActionExtensionProvider objProvider)
 		{
 			foreach (IAction action in objProvider.Actions)
-				m_actions[action.Id] = action;
+				AddAction(action);
 			foreach (ActionGroup group in objProvider.ActionGroups)
-				m_groups[group.Id] = group;
+				AddActionGroup(group);
 			foreach (ActionInfo info in objProvider.ActionInfos)
-			{
-				ArrayList metaclasses = m_infos[info.ActionId] as ArrayList;
-				if (metaclasses == null)
-					m_infos[info.ActionId] = metaclasses = new ArrayList();
-				metaclasses.AddRange(info.Metaclasses);
-			}
+				AddActionInfo(info);
+		}
+
+		public void AddAction(IAction objAction) { m_actions[objAction.Id] = objAction; }
+
+		public void AddActionGroup(IActionGroup objGroup) { m_groups[objGroup.Id] = objGroup; }
+
+		public void AddActionInfo(IActionInfo objInfo)
+		{
+			ArrayList metaclasses = m_infos[objInfo.ActionId] as ArrayList;
+			if (metaclasses == null)
+				m_infos[objInfo.ActionId] = metaclasses = new ArrayList();
+			metaclasses.AddRange(objInfo.Metaclasses);
 		}
 
 		public IAction GetAction(string sId) { return sId == null ? null : m_actions[sId] as IAction; }
@@ -321,7 +338,7 @@ namespace Elrevia.Together.OpenAPI3.Actions
 namespace Elrevia.Together.OpenAPI3.Actions.Utils
 {
 	/// <summary>The metaclasses an action (by id) is offered on.</summary>
-	public class ActionInfo
+	public class ActionInfo : IActionInfo
 	{
 		public ActionInfo(string sActionId, string[] metaclasses, string sStereotype)
 		{

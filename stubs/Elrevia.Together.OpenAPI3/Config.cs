@@ -1,6 +1,7 @@
 // Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), configuration namespace: the
 // options service and the plug-in's directories. Both are implemented by the plug-ins (032's ConfigImpl,
-// 048's PluginConfig), which publish them here; this holds the interfaces and the holders only.
+// 048's PluginConfig), which publish them here; this holds the interfaces and the holders, and the
+// plug-in's installation directory, which whoever plays the host sets.
 using System.Collections.Specialized;
 using System.Drawing;
 using System.Windows.Forms;
@@ -59,6 +60,11 @@ namespace Elrevia.Together.OpenAPI3.Config
 		PLUGIN_CONFIG_HOME,
 		/// <summary>The options' directory (032's TgNet.config) is the plug-in's Config directory.</summary>
 		CONFIG = PLUGIN_CONFIG_HOME,
+		PLATFORM_CONFIG_HOME,
+		PLUGIN_INTEGRATION_MODEL_DIR,
+		PLUGIN_MODULE_DIR,
+		PLUGIN_GENDOC_DIR,
+		PLUGIN_DESIGN_PATTERNS_DIR,
 	}
 
 	public interface IPluginConfig
@@ -80,5 +86,14 @@ namespace Elrevia.Together.OpenAPI3.Config
 		public static void setInstance(IPluginConfig objConfig) { s_config = objConfig; }
 
 		public string getDirectory(PluginConfigDirectory enKind) { return s_config.getDirectory(enKind); }
+
+		/// <summary>Where the plug-in is installed: the directory whoever plays the host installed it in
+		/// (InstallationDirectory), else the directory of the program.</summary>
+		public static string GetInstallationDirectory()
+		{
+			return InstallationDirectory ?? System.AppDomain.CurrentDomain.BaseDirectory;
+		}
+
+		public static string InstallationDirectory { get; set; }
 	}
 }

@@ -57,37 +57,44 @@ namespace Elrevia.Together.DesignModel.DSModel
 		IEnumerator LoadPackageDiagrams(string sPath, int nParentId, string sFilter);
 		IEnumerator getDiagramsByParentId(int nParentId);
 		IDSDiagram CreateDiagram(int nParentId, string sMetaclass, string sName);
+		/// <summary>Saves the diagrams to their files (none are kept in files here).</summary>
+		void SaveAllDiagrams();
 	}
 
 	public class DSDiagramStorageAccess
 	{
-		private static readonly IDSDiagramStorage s_storage = new MemoryStorage();
+		internal static IDSDiagramStorage s_storage = new DSDiagramStorageImpl();
 
 		public static IDSDiagramStorage getInstance() { return s_storage; }
+	}
 
-		private class MemoryStorage : IDSDiagramStorage
+	/// <summary>The host's diagram storage, which publishes itself in DSDiagramStorageAccess.</summary>
+	public class DSDiagramStorageImpl : IDSDiagramStorage
+	{
+		private readonly Hashtable m_diagrams = new Hashtable();
+
+		public DSDiagramStorageImpl() { DSDiagramStorageAccess.s_storage = this; }
+
+		public void SaveAllDiagrams() { }
+
+		public IEnumerator LoadPackageDiagrams(string sPath, int nParentId, string sFilter) { return getDiagramsByParentId(nParentId); }
+
+		public IEnumerator getDiagramsByParentId(int nParentId)
 		{
-			private readonly Hashtable m_diagrams = new Hashtable();
+			ArrayList diagrams = m_diagrams[nParentId] as ArrayList;
+			return (diagrams ?? new ArrayList()).GetEnumerator();
+		}
 
-			public IEnumerator LoadPackageDiagrams(string sPath, int nParentId, string sFilter) { return getDiagramsByParentId(nParentId); }
-
-			public IEnumerator getDiagramsByParentId(int nParentId)
-			{
-				ArrayList diagrams = m_diagrams[nParentId] as ArrayList;
-				return (diagrams ?? new ArrayList()).GetEnumerator();
-			}
-
-			public IDSDiagram CreateDiagram(int nParentId, string sMetaclass, string sName)
-			{
-				ArrayList diagrams = m_diagrams[nParentId] as ArrayList;
-				if (diagrams == null)
-					m_diagrams[nParentId] = diagrams = new ArrayList();
-				MemoryDiagram diagram = new MemoryDiagram();
-				diagram.setProperty("$metaclass", sMetaclass);
-				diagram.setProperty("$name", sName);
-				diagrams.Add(diagram);
-				return diagram;
-			}
+		public IDSDiagram CreateDiagram(int nParentId, string sMetaclass, string sName)
+		{
+			ArrayList diagrams = m_diagrams[nParentId] as ArrayList;
+			if (diagrams == null)
+				m_diagrams[nParentId] = diagrams = new ArrayList();
+			MemoryDiagram diagram = new MemoryDiagram();
+			diagram.setProperty("$metaclass", sMetaclass);
+			diagram.setProperty("$name", sName);
+			diagrams.Add(diagram);
+			return diagram;
 		}
 
 		private class MemoryDiagram : IDSDiagram

@@ -312,6 +312,7 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 		void rebuildDiagram(int nReferenceCollectionId);
 		bool showInplaceEditor(int nReferenceCollectionId, int nReferenceId);
 		bool showInplaceEditor(IDiagramView objView, IDiagramElement objElement, Point ptClick);
+		void closeAllDiagrams();
 	}
 
 	public class DiagramManagerAccess

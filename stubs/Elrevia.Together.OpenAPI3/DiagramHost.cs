@@ -3,7 +3,8 @@
 // transaction, by its delta) by the updaters, viewmaps, tools, configuration loaders and in-place editors
 // of the loaded diagram modules; a view paints its diagram on a bitmap (zoomed and scrolled) and hands
 // the mouse and keys of its control to the module's event-handling tool; a full layout is done by the
-// host's layout module, 037's LayoutConverter, loaded by name.
+// host's layout module, 037's LayoutConverter, loaded by name. The diagram manager takes the diagram
+// facilities of the modules the module manager loads (or has loaded when it is made).
 using System;
 using System.Collections;
 using System.Drawing;
@@ -17,12 +18,15 @@ using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ModuleManager;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+using Elrevia.Together.OpenAPI3.Notify;
+using Elrevia.Together.DiagramCore;
+using Elrevia.Together.OpenAPI3.Diagram;
 
-namespace Elrevia.Together.OpenAPI3.Diagram
+namespace Elrevia.Together.DiagramCore
 {
 	/// <summary>The host's diagram manager: the facilities of the diagram extension providers the
 	/// module manager has loaded, and the open diagrams (the one opened last is active).</summary>
-	public class DiagramManager : IDiagramManager, IDiagramFacilities
+	public class DiagramManager : IDiagramManager, IDiagramFacilities, EventListener
 	{
 		private readonly ArrayList m_providers = new ArrayList();
 		private readonly Hashtable m_diagrams = new Hashtable();
@@ -30,12 +34,36 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 
 		public DiagramManager()
 		{
-			IEnumerator providers = ModuleManagerAccess.Manager.GetLoadedProviders("Module.ExtType.Diagram");
-			while (providers.MoveNext())
-				m_providers.Add(providers.Current);
+			takeLoadedProviders();
+			NotificationControllerAccess.GetInstance().SubscribeToNotifications(12, this);
 			MemoryModel model = ModelAccess.getInstance() as MemoryModel;
 			if (model != null)
 				model.TransactionEnded += delegate { updateByDelta(); };
+		}
+
+		private void takeLoadedProviders()
+		{
+			IEnumerator providers = ModuleManagerAccess.Manager == null ? null : ModuleManagerAccess.Manager.GetLoadedProviders("Module.ExtType.Diagram");
+			while (providers != null && providers.MoveNext())
+				if (!m_providers.Contains(providers.Current))
+					m_providers.Add(providers.Current);
+		}
+
+		/// <summary>Modules loaded (category 12: one, message 1, or all, message 2).</summary>
+		public int Notify(TgEvent objEvent)
+		{
+			if (objEvent.Message == 1 || objEvent.Message == 2)
+				takeLoadedProviders();
+			return 1;
+		}
+
+		public string GetEventListenerID() { return GetType().FullName; }
+		public int GetEventListenerKind() { return 0; }
+
+		public void closeAllDiagrams()
+		{
+			m_diagrams.Clear();
+			ActiveDiagram = null;
 		}
 
 		/// <summary>The open diagrams follow each change of the model; what their updaters change in
@@ -159,7 +187,10 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 			return null;
 		}
 	}
+}
 
+namespace Elrevia.Together.OpenAPI3.Diagram
+{
 	/// <summary>A diagram in memory: its elements over the references of its reference collection,
 	/// below a root node that stands for the collection itself.</summary>
 	public class MemoryDiagram : IDiagram, ILayoutUtility

@@ -16,23 +16,41 @@ namespace Elrevia.Together.OpenAPI3.IDECore.Project
 		string Name { get; }
 		string Path { get; }
 		SciProject SciProject { get; }
+		bool HasModelSupport { get; }
+		/// <summary>Whether the project had model support once that was taken away.</summary>
+		bool HadModelSupport { get; }
+		void AddModelSupport();
 	}
 
 	public interface IIdeProjectGroup
 	{
 		/// <summary>Null when the group has no project of that name.</summary>
 		IIdeProject FindProject(string sName);
+		int Count { get; }
+		IIdeProject this[int nIndex] { get; }
+		/// <summary>The projects' state is read anew from the IDE (whose projects are this group's).</summary>
+		void RefreshState();
+		/// <summary>During a master operation the IDE's project states are cached.</summary>
+		void SetCacheModeOn(bool bOn);
 	}
 
 	/// <summary>The host's project group: the projects the IDE opened.</summary>
 	public class IdeProjectGroup : IIdeProjectGroup
 	{
 		private readonly Hashtable m_projects = new Hashtable();
+		private readonly ArrayList m_order = new ArrayList();
 
 		public void AddProject(string sName, string sPath, SciProject objSciProject)
 		{
+			m_order.Remove(m_projects[sName]);
 			m_projects[sName] = new IdeProject(sName, sPath, objSciProject);
+			m_order.Add(m_projects[sName]);
 		}
+
+		public int Count { get { return m_order.Count; } }
+		public IIdeProject this[int nIndex] { get { return (IIdeProject)m_order[nIndex]; } }
+		public void RefreshState() { }
+		public void SetCacheModeOn(bool bOn) { }
 
 		public IIdeProject FindProject(string sName) { return sName == null ? null : m_projects[sName] as IIdeProject; }
 
@@ -56,6 +74,9 @@ namespace Elrevia.Together.OpenAPI3.IDECore.Project
 			public string Name { get; private set; }
 			public string Path { get; private set; }
 			public SciProject SciProject { get; private set; }
+			public bool HasModelSupport { get; private set; }
+			public bool HadModelSupport { get { return false; } }
+			public void AddModelSupport() { HasModelSupport = true; }
 		}
 	}
 }

@@ -68,6 +68,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		ElementEnumeration participants(string sRole);
 		bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate);
 		ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate);
+		/// <summary>A new entity of the metaclass below this one, as an action creates it.</summary>
+		Entity createChildEntity(string sMetaclass, Entity objTemplate);
 	}
 
 	public interface Participant
@@ -233,6 +235,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		void ProcessExternalChanges(int nID);
 		/// <summary>Everything may have changed outside the model: the diagrams are built anew.</summary>
 		void ForceTotalUpdate();
+		/// <summary>The model's projects and all below them are dropped (the solution closes).</summary>
+		void ClearContent();
 		/// <summary>A detached entity that carries properties for the element an action creates.</summary>
 		Entity createEntityTemplate();
 		Entity createReferenceCollectionTemplate();
@@ -394,6 +398,20 @@ namespace Elrevia.Together.OpenAPI3.Model
 			finally
 			{
 				EndTransaction();
+			}
+		}
+
+		public void ClearContent()
+		{
+			m_dropping++;
+			try
+			{
+				foreach (MemoryElement child in new ArrayList(((MemoryElement)m_root).m_children))
+					child.delete();
+			}
+			finally
+			{
+				m_dropping--;
 			}
 		}
 
@@ -745,6 +763,8 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return !isDeleted(); }
 
+			public Entity createChildEntity(string sMetaclass, Entity objTemplate) { return ModelActionHelper.Create(this, sMetaclass, objTemplate); }
+
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate)
 			{
 				m_model.BeginTransaction();
@@ -894,6 +914,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public ElementEnumeration participants(string sRole) { return new ElementEnumeration(new ArrayList()); }
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return false; }
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate) { return null; }
+			public Entity createChildEntity(string sMetaclass, Entity objTemplate) { return null; }
 
 			public Reference FindReferenceForOrigin(Entity objEntity)
 			{

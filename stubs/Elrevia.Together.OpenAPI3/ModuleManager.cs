@@ -16,6 +16,9 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager
 		IEnumerator GetLoadedProviders(string type);
 		/// <summary>Loads the modules: their providers join those of the modules loaded before.</summary>
 		void Load(IModule[] modules);
+		/// <summary>A loaded module by name; null when none is.</summary>
+		IModule GetModule(string name);
+		void UnloadModule(string name);
 	}
 
 	public class ModuleManagerAccess
@@ -31,6 +34,10 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager
 		string[] ProviderTypes { get; }
 		IExtensionProvider[] GetExtensionProviders(string sType);
 	}
+
+	public interface IExtensionProvider
+	{
+	}
 }
 
 namespace Elrevia.Together.OpenAPI3.ModuleManager.ExtensionProvider
@@ -38,10 +45,6 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.ExtensionProvider
 	public interface IResourceExtensionProvider
 	{
 		ResourceInfo[] Resources { get; }
-	}
-
-	public interface IExtensionProvider
-	{
 	}
 
 	public interface IActionExtensionProvider : IExtensionProvider

@@ -1,5 +1,6 @@
 // Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), notification namespace: the
-// host's notification controller, which hands each event to the listeners subscribed to its category.
+// host's notification controller, which hands each event (and each command, Commands.cs) to the listeners
+// subscribed to its category.
 using System.Collections;
 
 namespace Elrevia.Together.OpenAPI3.Notify
@@ -29,6 +30,9 @@ namespace Elrevia.Together.OpenAPI3.Notify
 	{
 		void SubscribeToNotifications(int nCategory, EventListener objListener);
 		void SendNotification(TgEvent objEvent);
+		void SubscribeToCommands(int nCategory, CommandListener objListener);
+		/// <summary>The command goes to the listeners of its category, in the order they subscribed.</summary>
+		void SendCommand(TgCommand objCommand);
 	}
 
 	public class NotificationControllerAccess
@@ -40,6 +44,7 @@ namespace Elrevia.Together.OpenAPI3.Notify
 		private class NotificationController : INotificationController2
 		{
 			private readonly Hashtable m_listeners = new Hashtable();
+			private readonly Hashtable m_commandListeners = new Hashtable();
 
 			public void SubscribeToNotifications(int nCategory, EventListener objListener)
 			{
@@ -61,6 +66,22 @@ namespace Elrevia.Together.OpenAPI3.Notify
 					return;
 				foreach (EventListener listener in listeners.ToArray())
 					listener.Notify(objEvent);
+			}
+
+			public void SubscribeToCommands(int nCategory, CommandListener objListener)
+			{
+				ArrayList listeners = m_commandListeners[nCategory] as ArrayList;
+				if (listeners == null)
+					m_commandListeners[nCategory] = listeners = new ArrayList();
+				listeners.Add(objListener);
+			}
+
+			public void SendCommand(TgCommand objCommand)
+			{
+				ArrayList listeners = m_commandListeners[objCommand.Category] as ArrayList;
+				if (listeners != null)
+					foreach (CommandListener listener in listeners.ToArray())
+						listener.Execute(objCommand);
 			}
 		}
 	}

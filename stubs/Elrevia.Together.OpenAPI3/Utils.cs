@@ -86,6 +86,8 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 	public interface IModelView
 	{
 		void SelectElement(int nElementId, bool bShow);
+		/// <summary>The tree is built anew from the model (nothing is selected).</summary>
+		void RebuildTree();
 	}
 
 	/// <summary>The host's model tree: it holds the element selected last.</summary>
@@ -100,6 +102,7 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 		private class ModelView : IModelView
 		{
 			public void SelectElement(int nElementId, bool bShow) { SelectedElementId = nElementId; }
+			public void RebuildTree() { SelectedElementId = 0; }
 
 			internal int SelectedElementId { get; private set; }
 		}

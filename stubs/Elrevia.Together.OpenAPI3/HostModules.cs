@@ -1,0 +1,163 @@
+// Stand-ins for the modelling host's own modules that the platform plug-in (048's TgNETPlatform) creates
+// and starts: modules that register no extension providers here (model basics, class diagrams, diagram
+// extensions, hyperlinks, XML export, the model view), the model view's starter, the selection controller
+// and window pool, the model-support listener, the design model's synchronizer, and the add-in's state in
+// the IDE (Extensibility), which unloads the modules the module manager loaded when the add-in is unloaded.
+using System.Collections;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ModuleManager;
+using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+using Elrevia.Together.OpenAPI3.Notify;
+
+namespace Elrevia.Together.ModelBasics
+{
+	public class ModelBasicsModule : BaseModule
+	{
+		public ModelBasicsModule() : base("Module.ModelBasics")
+		{
+		}
+	}
+}
+
+namespace Elrevia.Together.DiagramClass
+{
+	public class DiagramModule : BaseModule
+	{
+		public DiagramModule() : this(false)
+		{
+		}
+
+		public DiagramModule(bool blnSetupMode) : base("Module.Diagram.Class")
+		{
+		}
+	}
+}
+
+namespace Elrevia.Together.DiagramExtensions
+{
+	public class DiagramModule : BaseModule
+	{
+		public DiagramModule() : base("Module.Diagram.Extensions")
+		{
+		}
+	}
+}
+
+namespace Elrevia.Together.HyperLinks
+{
+	public class HyperlinkModule : BaseModule
+	{
+		public HyperlinkModule() : base("Module.HyperLinks")
+		{
+		}
+	}
+}
+
+namespace Elrevia.Together.XMLExport
+{
+	public class XMLExportModule : BaseModule
+	{
+		public XMLExportModule() : base("Module.XMLExport")
+		{
+		}
+	}
+}
+
+namespace Elrevia.Together.ModelView
+{
+	public class ModelViewModule : BaseModule
+	{
+		public ModelViewModule() : base("Module.ModelView")
+		{
+		}
+	}
+
+	/// <summary>The model tree is the holder's own (ModelViewAccess): nothing more to start.</summary>
+	public class ModelViewStarter
+	{
+		public static void Startup()
+		{
+		}
+	}
+}
+
+namespace Elrevia.Together.Core.Selection
+{
+	public class SelectionControllerImpl
+	{
+	}
+
+	public class WindowPool
+	{
+	}
+}
+
+namespace Elrevia.Together.Core.UI.ModelSupport
+{
+	public class MdlSupportListener
+	{
+	}
+}
+
+namespace Elrevia.Together.DesignModel.DSModel.TgSupport
+{
+	/// <summary>Keeps the model of the projects with model support in step with them: the model is read
+	/// anew.</summary>
+	public class Synchronizer
+	{
+		private static Synchronizer s_instance;
+
+		public Synchronizer() { s_instance = this; }
+
+		public static Synchronizer getInstance() { return s_instance; }
+
+		public void Synchronize()
+		{
+			if (ModelAccess.getInstance() != null)
+				ModelAccess.getInstance().ForceTotalUpdate();
+		}
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Extensibility
+{
+	/// <summary>The add-in's state in the IDE, which whoever plays the IDE sets when it loads the add-in.
+	/// The host follows the module manager's events (category 12: a module loaded, message 1, all loaded,
+	/// 2, one unloaded, 3); when the add-in is unloaded, each module still loaded is unloaded.</summary>
+	public class Extensibility : EventListener
+	{
+		private static readonly ArrayList s_modules = new ArrayList();
+		private static bool s_loaded;
+
+		static Extensibility()
+		{
+			NotificationControllerAccess.GetInstance().SubscribeToNotifications(12, new Extensibility());
+		}
+
+		public static bool IsLoaded
+		{
+			get { return s_loaded; }
+			set
+			{
+				s_loaded = value;
+				if (!value)
+					foreach (string name in s_modules.ToArray())
+						ModuleManagerAccess.Manager.UnloadModule(name);
+			}
+		}
+
+		public int Notify(TgEvent objEvent)
+		{
+			if (objEvent.Message == 1)
+				s_modules.Add(objEvent.Parameters);
+			else if (objEvent.Message == 2)
+				s_modules.AddRange((ICollection)objEvent.Parameters);
+			else if (objEvent.Message == 3)
+				s_modules.Remove(objEvent.Parameters);
+			return 1;
+		}
+
+		public string GetEventListenerID() { return GetType().FullName; }
+		public int GetEventListenerKind() { return 0; }
+	}
+}
