@@ -19,6 +19,7 @@ using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
 public class Diagrams : IToolboxManager

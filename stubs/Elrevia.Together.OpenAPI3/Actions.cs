@@ -9,6 +9,7 @@ using Elrevia.Together.OpenAPI3.Actions.Utils;
 using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
 namespace Elrevia.Together.OpenAPI3.Actions
@@ -72,6 +73,10 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		bool CanAcceptParticipant(IActionContext objContext, Element objParticipant, string sRole);
 	}
 
+}
+
+namespace Elrevia.Together.OpenAPI3.Actions.Utils
+{
 	public abstract class AbstractAction : IAction
 	{
 		/// <summary>What an action is: its id, kind, texts and icons, where it is offered and its
@@ -169,6 +174,10 @@ namespace Elrevia.Together.OpenAPI3.Actions
 			return m_sToolbarGroupName == null ? null : ActionsAccess.ActionRegistry.GetGroup(m_sToolbarGroupName);
 		}
 	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Actions
+{
 
 	public interface IActionRegistry
 	{

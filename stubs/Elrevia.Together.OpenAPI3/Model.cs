@@ -121,6 +121,45 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public string PropertyName { get; private set; }
 	}
 
+	public interface Model
+	{
+		/// <summary>Null when no element has this unique name.</summary>
+		Element findElement(string sUniqueName);
+		Element findElement(int nID);
+		Model getModel();
+		TransactionHelper getTransactionHelper();
+		/// <summary>What the last transaction changed.</summary>
+		ModelDelta getModelDelta();
+		IModelClipboard getModelClipboard();
+		/// <summary>A detached entity that carries properties for the element an action creates.</summary>
+		Entity createEntityTemplate();
+		Entity createReferenceCollectionTemplate();
+	}
+
+	public class ModelAccess
+	{
+		private static Model s_model;
+
+		public static Model getInstance() { return s_model; }
+
+		public static void setInstance(Model objModel) { s_model = objModel; }
+	}
+
+	/// <summary>Metaclass names and their kinds.</summary>
+	public class Metaclass
+	{
+		public static bool IsClass(string sMetaclass) { return "Class".Equals(sMetaclass); }
+		public static bool IsOperation(string sMetaclass) { return "Operation".Equals(sMetaclass); }
+		public static bool IsPackage(string sMetaclass) { return "Package".Equals(sMetaclass); }
+		public static bool IsGeneralization(string sMetaclass) { return "Generalization Link".Equals(sMetaclass); }
+		public static bool IsImplementation(string sMetaclass) { return "Implementation Link".Equals(sMetaclass); }
+		/// <summary>The object framework's elements (009's), whose metaclasses begin with "Eco".</summary>
+		public static bool IsEcoElement(string sMetaclass) { return sMetaclass != null && sMetaclass.StartsWith("Eco"); }
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Enums
+{
 	public class ModelEnumeration
 	{
 		private readonly IList m_items;
@@ -169,45 +208,6 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		public ElementDeltaDetail next() { return (ElementDeltaDetail)nextItem(); }
 	}
 
-	public interface Model
-	{
-		/// <summary>Null when no element has this unique name.</summary>
-		Element findElement(string sUniqueName);
-		Element findElement(int nID);
-		Model getModel();
-		TransactionHelper getTransactionHelper();
-		/// <summary>What the last transaction changed.</summary>
-		ModelDelta getModelDelta();
-		IModelClipboard getModelClipboard();
-		/// <summary>A detached entity that carries properties for the element an action creates.</summary>
-		Entity createEntityTemplate();
-		Entity createReferenceCollectionTemplate();
-	}
-
-	public class ModelAccess
-	{
-		private static Model s_model;
-
-		public static Model getInstance() { return s_model; }
-
-		public static void setInstance(Model objModel) { s_model = objModel; }
-	}
-
-	/// <summary>Metaclass names and their kinds.</summary>
-	public class Metaclass
-	{
-		public static bool IsClass(string sMetaclass) { return "Class".Equals(sMetaclass); }
-		public static bool IsOperation(string sMetaclass) { return "Operation".Equals(sMetaclass); }
-		public static bool IsPackage(string sMetaclass) { return "Package".Equals(sMetaclass); }
-		public static bool IsGeneralization(string sMetaclass) { return "Generalization Link".Equals(sMetaclass); }
-		public static bool IsImplementation(string sMetaclass) { return "Implementation Link".Equals(sMetaclass); }
-		/// <summary>The object framework's elements (009's), whose metaclasses begin with "Eco".</summary>
-		public static bool IsEcoElement(string sMetaclass) { return sMetaclass != null && sMetaclass.StartsWith("Eco"); }
-	}
-}
-
-namespace Elrevia.Together.OpenAPI3.Model.Enums
-{
 	public enum ElementDeltaDetailType
 	{
 		PropertiesChanged,

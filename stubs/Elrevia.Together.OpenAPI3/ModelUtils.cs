@@ -4,6 +4,7 @@
 // clipboard.
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Utils.Batch;
 
 namespace Elrevia.Together.OpenAPI3.Model.Utils.Batch
