@@ -1,4 +1,4 @@
-using System;using System.Windows.Forms;using Elrevia.Together.OpenAPI3.Resources;using com.elrevia.foundation.doc;using com.ms.vjsharp.lang;using vjlib;using vjslib.lang;namespace Elrevia.Together.XMIExchange.util{/// <summary> This XMIInterchangeMessages provides an easy access of I18N resources for this project.
+using System;using System.Windows.Forms;using Elrevia.Together.OpenAPI3.Resources;using com.ms.vjsharp.lang;namespace Elrevia.Together.XMIExchange.util{/// <summary> This XMIInterchangeMessages provides an easy access of I18N resources for this project.
 /// 
 /// </summary>
 public class XMIInterchangeMessages

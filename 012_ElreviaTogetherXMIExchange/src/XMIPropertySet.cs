@@ -401,15 +401,15 @@ public const string LINK_TYPE = "@link";
 /// <summary> This constructor provides access to the association's link type
 /// 
 /// </summary>
-public static readonly string LINK_TYPE_ASSOCIATION;
+public static readonly string LINK_TYPE_ASSOCIATION = "association";
 /// <summary> This constructor provides access to the aggregation's link type
 /// 
 /// </summary>
-public static readonly string LINK_TYPE_AGGREGATION;
+public static readonly string LINK_TYPE_AGGREGATION = "aggregation";
 /// <summary> This constructor provides access to the composition's link type
 /// 
 /// </summary>
-public static readonly string LINK_TYPE_COMPOSITION;
+public static readonly string LINK_TYPE_COMPOSITION = "composition";
 /// <summary> This constructor provides access to the @backDirected property
 /// 
 /// </summary>

@@ -1,4 +1,4 @@
-using System;using System.Windows.Forms;using Elrevia.Together.XMIExchange.handlers;using Elrevia.Together.XMIExchange.util;using com.elrevia.foundation.doc;using com.ms.vjsharp.cor;using com.ms.vjsharp.lang;using vjlib;using vjslib.io;using vjslib.lang;namespace Elrevia.Together.XMIExchange.util{/// <summary> XML writer which writes the document. Can be subclassed for Schema
+using System;using System.Windows.Forms;using Elrevia.Together.XMIExchange.handlers;using Elrevia.Together.XMIExchange.util;using com.ms.vjsharp.cor;using com.ms.vjsharp.lang;namespace Elrevia.Together.XMIExchange.util{/// <summary> XML writer which writes the document. Can be subclassed for Schema
 /// specific syntax.
 /// 
 /// </summary>

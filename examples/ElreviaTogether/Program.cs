@@ -21,6 +21,7 @@ public static class Program
 {
 	static Host host;
 	static Diagrams diagrams;
+	static Exchange exchange;
 
 	public static int Main(string[] args)
 	{
@@ -30,6 +31,7 @@ public static class Program
 		}
 		host = new Host(args[0]);
 		diagrams = new Diagrams(host);
+		exchange = new Exchange(host);
 		new ResManagerImpl();
 		ConfigInitializer.Startup();
 		host.LoadModules();
@@ -75,7 +77,7 @@ public static class Program
 			case "string":
 				return ResourcesAccess.ResManager.CoreResourceProvider().GetString(job[1]);
 		}
-		return diagrams.Run(line.Split(' '));
+		return exchange.Run(line.Split(' ')) ?? diagrams.Run(line.Split(' '));
 	}
 
 	static IConfigLevel Level(string name)

@@ -35,6 +35,12 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		DiagramPopupMenu,
 	}
 
+	/// <summary>An action's texts and icons: resource ids by kind.</summary>
+	public class UIResourceDescriptor : Hashtable
+	{
+		public void SetResourceID(ActionUIResource enKind, string sResourceId) { this[enKind] = sResourceId; }
+	}
+
 	public enum ActionUIResource
 	{
 		TEXT,
@@ -85,14 +91,14 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 		{
 			public ActionInitializer()
 			{
-				UIDescriptor = new Hashtable();
+				UIDescriptor = new UIResourceDescriptor();
 				UseAreas = new ArrayList();
 				Subjects = new ArrayList();
 			}
 
 			public string Id { get; set; }
 			public ActionKind Kind { get; set; }
-			public Hashtable UIDescriptor { get; private set; }
+			public UIResourceDescriptor UIDescriptor { get; private set; }
 			public ArrayList UseAreas { get; private set; }
 			/// <summary>The metaclasses the action is offered on; empty for any.</summary>
 			public ArrayList Subjects { get; private set; }
@@ -258,12 +264,16 @@ namespace Elrevia.Together.OpenAPI3.Actions
 	}
 
 	/// <summary>The host's context creator: a context's subjects are the model elements of the
-	/// active diagram's selected elements (the diagram itself when none is selected).</summary>
+	/// active diagram's selected elements (the diagram itself when none is selected); outside the
+	/// diagram's areas, the element selected in the model tree.</summary>
 	public class ActionContextCreator : IActionContextCreator
 	{
 		public IActionContext CreateContext(ActionUseArea enArea)
 		{
 			ArrayList subjects = new ArrayList();
+			Element selection = ModelAccess.getInstance() == null ? null : ModelAccess.getInstance().findElement(ModelView.ModelViewAccess.SelectedElementId);
+			if (enArea > ActionUseArea.PALETTE && enArea != ActionUseArea.DiagramPopupMenu && selection != null)
+				return new ActionContext(enArea, new ArrayList { selection }, null);
 			IDiagram diagram = DiagramManagerAccess.Manager == null ? null : DiagramManagerAccess.Manager.ActiveDiagram;
 			IEnumerator selected = diagram == null ? null : diagram.DiagramSelection.SelectedEnumerator;
 			while (selected != null && selected.MoveNext())

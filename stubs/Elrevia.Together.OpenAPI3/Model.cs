@@ -21,12 +21,47 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>Null for a property the element does not have; "$metaclass" and "$name" are
 		/// the element's metaclass and name.</summary>
 		string getPropertyValue(string sName);
-		void setPropertyValue(string sName, string sValue);
+		Property setPropertyValue(string sName, string sValue);
+		bool canSetPropertyValue(string sName, string sValue);
+		bool hasProperty(string sName);
+		bool hasPropertyValue(string sName, string sValue);
+		Property getProperty(string sName);
+		/// <summary>The element's properties: each value of each property.</summary>
+		PropertyEnumeration properties();
+		/// <summary>The values of one property (several when values were added to it).</summary>
+		PropertyEnumeration properties(string sName);
+		bool canAddProperty(string sName, string sValue);
+		/// <summary>Adds a value to a property that holds several.</summary>
+		Property addProperty(string sName, string sValue);
+	}
+
+	/// <summary>A value of an element's property.</summary>
+	public class Property
+	{
+		private readonly Element m_element;
+		private readonly string m_name, m_value;
+
+		public Property(Element objElement, string sName, string sValue)
+		{
+			m_element = objElement;
+			m_name = sName;
+			m_value = sValue;
+		}
+
+		public string getName() { return m_name; }
+		public string getValue() { return m_value; }
+		public Element getElement() { return m_element; }
+		/// <summary>Sets the element's property to a new value.</summary>
+		public void setValue(string sValue) { m_element.setPropertyValue(m_name, sValue); }
+		/// <summary>The properties of a structured value; this model's values are plain texts.</summary>
+		public PropertyMap getSubproperties() { return null; }
 	}
 
 	public interface UniqueName
 	{
 		string getMetaclass();
+		/// <summary>The element's name.</summary>
+		string getName();
 		int getID();
 		/// <summary>The unique name's text, which Model.findElement takes.</summary>
 		string getUin();
@@ -39,21 +74,31 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		Entity getParent();
 		/// <summary>Whether the element is kept in source code (classes, interfaces and their members).</summary>
 		bool IsSourceCodeElement();
+		bool isDeleted();
 		/// <summary>2 an entity, 3 a diagram (reference collection), 4 a reference.</summary>
 		int getElementType();
 		bool canDelete();
 		void delete();
+		Model getModel();
 	}
 
 	public interface Entity : Element
 	{
 		bool isDeleted();
-		bool canSetPropertyValue(string sName, string sValue);
+		EntityEnumeration childEntities();
+		bool canCreateChildEntity(string sMetaclass, Entity objTemplate);
+		Entity createChildEntity(string sMetaclass, Entity objTemplate);
 		object getObjectPropertyValue(string sName);
 		void setObjectPropertyValue(string sName, object objValue);
 		ReferenceCollectionEnumeration childReferenceCollections();
 		bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate);
 		ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate);
+	}
+
+	/// <summary>An entity holding others (Entity's childEntities, createChildEntity: a link when the
+	/// template names its "Client" and "Supplier" by their unique names' ids).</summary>
+	public interface Container : Entity
+	{
 	}
 
 	public interface Participant
@@ -66,6 +111,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	public interface Link : Entity
 	{
 		ParticipantEnumeration getParticipants();
+		StringEnumeration participantRoles();
 		ElementEnumeration participants(string sRole);
 		int getParticipantCount();
 		bool canSetParticipant(string sRole, Element objOld, Element objNew);
@@ -73,7 +119,13 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		void setParticipant(string sRole, Element objOld, Element objNew);
 	}
 
-	public interface Reference : Element
+	/// <summary>An element with references below it.</summary>
+	public interface ReferenceContainer : Element
+	{
+		ReferenceEnumeration references();
+	}
+
+	public interface Reference : ReferenceContainer
 	{
 		Entity getEntity();
 		Reference getParentReference();
@@ -87,6 +139,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	public interface ReferenceCollection : Reference, Entity
 	{
 		Reference FindReferenceForOrigin(Entity objEntity);
+		/// <summary>Shows the entity on the diagram, at its top level.</summary>
+		Reference addReference(Entity objEntity, Reference objTemplate);
 		ReferenceEnumeration FindReferencesForOrigin(Entity objEntity);
 	}
 
@@ -123,6 +177,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 	public interface Model
 	{
+		/// <summary>The unique name of the model's root.</summary>
+		UniqueName getUniqueName();
+		/// <summary>A detached reference that carries properties for a reference to be added.</summary>
+		Reference createReferenceTemplate();
 		/// <summary>Null when no element has this unique name.</summary>
 		Element findElement(string sUniqueName);
 		Element findElement(int nID);
@@ -160,7 +218,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 namespace Elrevia.Together.OpenAPI3.Model.Enums
 {
-	public class ModelEnumeration
+	public interface Enumeration
+	{
+		bool hasMoreElements();
+	}
+
+	public class ModelEnumeration : Enumeration
 	{
 		private readonly IList m_items;
 		private int m_next;
@@ -168,6 +231,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Enums
 		public ModelEnumeration(IList items) { m_items = items; }
 
 		public bool hasMoreElements() { return m_next < m_items.Count; }
+		public object nextElement() { return nextItem(); }
 
 		protected object nextItem() { return m_items[m_next++]; }
 	}
@@ -176,6 +240,24 @@ namespace Elrevia.Together.OpenAPI3.Model.Enums
 	{
 		public ElementEnumeration(IList items) : base(items) { }
 		public Element next() { return (Element)nextItem(); }
+	}
+
+	public class EntityEnumeration : ModelEnumeration
+	{
+		public EntityEnumeration(IList items) : base(items) { }
+		public Entity next() { return (Entity)nextItem(); }
+	}
+
+	public class PropertyEnumeration : ModelEnumeration
+	{
+		public PropertyEnumeration(IList items) : base(items) { }
+		public Property next() { return (Property)nextItem(); }
+	}
+
+	public class StringEnumeration : ModelEnumeration
+	{
+		public StringEnumeration(IList items) : base(items) { }
+		public string next() { return (string)nextItem(); }
 	}
 
 	public class ReferenceEnumeration : ModelEnumeration
@@ -310,6 +392,8 @@ namespace Elrevia.Together.OpenAPI3.Model
 		}
 
 		public Elements.Model getModel() { return this; }
+		public UniqueName getUniqueName() { return m_root.getUniqueName(); }
+		public Reference createReferenceTemplate() { return null; }
 		public TransactionHelper getTransactionHelper() { return this; }
 		public ModelDelta getModelDelta() { return m_lastDelta; }
 		public IModelClipboard getModelClipboard() { return m_clipboard; }
@@ -341,6 +425,19 @@ namespace Elrevia.Together.OpenAPI3.Model
 						return false;
 				}
 				return true;
+			}
+			finally
+			{
+				EndTransaction();
+			}
+		}
+
+		public bool ExecuteBatchProcess(BatchActionProcessor objProcessor)
+		{
+			BeginTransaction();
+			try
+			{
+				return objProcessor.ProcessElement(null) == BatchActionResult.SUCCESS;
 			}
 			finally
 			{
@@ -396,6 +493,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 		{
 			protected readonly MemoryModel m_model;
 			private readonly Hashtable m_properties = new Hashtable();
+			private readonly Hashtable m_added = new Hashtable();
 			private readonly Entity m_parent;
 			private readonly int m_id;
 			private readonly string m_text;
@@ -421,11 +519,50 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public virtual string getPropertyValue(string sName) { return m_properties[sName] as string; }
 
-			public virtual void setPropertyValue(string sName, string sValue)
+			public virtual Property setPropertyValue(string sName, string sValue)
 			{
 				m_properties[sName] = sValue;
 				m_model.noteChanged(this, sName);
+				return new Property(this, sName, sValue);
 			}
+
+			public virtual bool canSetPropertyValue(string sName, string sValue) { return !m_deleted; }
+			public bool hasProperty(string sName) { return getPropertyValue(sName) != null || m_added.ContainsKey(sName); }
+			public bool hasPropertyValue(string sName, string sValue) { return sValue == getPropertyValue(sName); }
+			public Property getProperty(string sName) { return getPropertyValue(sName) == null ? null : new Property(this, sName, getPropertyValue(sName)); }
+
+			public PropertyEnumeration properties()
+			{
+				ArrayList all = new ArrayList();
+				foreach (string name in new ArrayList(m_properties.Keys))
+					if (name != "$metaclass" && m_properties[name] is string)
+						all.Add(new Property(this, name, (string)m_properties[name]));
+				foreach (ArrayList values in m_added.Values)
+					all.AddRange(values);
+				return new PropertyEnumeration(all);
+			}
+
+			public PropertyEnumeration properties(string sName)
+			{
+				if (m_added.ContainsKey(sName))
+					return new PropertyEnumeration((ArrayList)m_added[sName]);
+				return new PropertyEnumeration(getPropertyValue(sName) == null ? new ArrayList() : new ArrayList { getProperty(sName) });
+			}
+
+			public bool canAddProperty(string sName, string sValue) { return canSetPropertyValue(sName, sValue); }
+
+			public Property addProperty(string sName, string sValue)
+			{
+				if (!m_added.ContainsKey(sName))
+					m_added[sName] = new ArrayList();
+				Property property = new Property(this, sName, sValue);
+				((ArrayList)m_added[sName]).Add(property);
+				m_model.noteChanged(this, sName);
+				return property;
+			}
+
+			public Elements.Model getModel() { return m_model; }
+			public string getName() { return getPropertyValue("$name"); }
 
 			public object getObjectPropertyValue(string sName) { return m_properties[sName]; }
 			public void setObjectPropertyValue(string sName, object objValue) { m_properties[sName] = objValue; }
@@ -468,7 +605,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public override string ToString() { return m_text; }
 		}
 
-		private class MemoryEntity : MemoryElement, Link
+		private class MemoryEntity : MemoryElement, Link, Container
 		{
 			internal readonly ArrayList m_participants = new ArrayList();
 			internal readonly ArrayList m_references = new ArrayList();
@@ -479,13 +616,43 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public override int getElementType() { return 2; }
 
-			public bool canSetPropertyValue(string sName, string sValue) { return !isDeleted() && getPropertyValue("ReadOnly") != bool.TrueString; }
+			public override bool canSetPropertyValue(string sName, string sValue) { return !isDeleted() && getPropertyValue("ReadOnly") != bool.TrueString; }
 
-			public override void setPropertyValue(string sName, string sValue)
+			public override Property setPropertyValue(string sName, string sValue)
 			{
-				base.setPropertyValue(sName, sValue);
+				Property property = base.setPropertyValue(sName, sValue);
 				foreach (MemoryReference reference in m_references)
 					m_model.noteChanged(reference, sName);
+				return property;
+			}
+
+			public EntityEnumeration childEntities()
+			{
+				ArrayList entities = new ArrayList();
+				foreach (object child in m_children)
+					if (child is MemoryEntity)
+						entities.Add(child);
+				return new EntityEnumeration(entities);
+			}
+
+			public bool canCreateChildEntity(string sMetaclass, Entity objTemplate) { return !isDeleted(); }
+
+			public Entity createChildEntity(string sMetaclass, Entity objTemplate)
+			{
+				string client = objTemplate == null ? null : objTemplate.getPropertyValue("Client");
+				string supplier = objTemplate == null ? null : objTemplate.getPropertyValue("Supplier");
+				if (client != null && supplier != null)
+					return m_model.addLink(this, sMetaclass, (Entity)m_model.findElement(int.Parse(client)), (Entity)m_model.findElement(int.Parse(supplier)));
+				return ModelActionHelper.Create(this, sMetaclass, objTemplate);
+			}
+
+			public StringEnumeration participantRoles()
+			{
+				ArrayList roles = new ArrayList();
+				foreach (Participant participant in m_participants)
+					if (!roles.Contains(participant.getRole()))
+						roles.Add(participant.getRole());
+				return new StringEnumeration(roles);
 			}
 
 			/// <summary>Deleting an entity deletes the references that show it.</summary>
@@ -636,10 +803,14 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public override int getElementType() { return 3; }
 
-			public bool canSetPropertyValue(string sName, string sValue) { return !isDeleted(); }
 			public ReferenceCollectionEnumeration childReferenceCollections() { return new ReferenceCollectionEnumeration(new ArrayList()); }
+			public EntityEnumeration childEntities() { return new EntityEnumeration(new ArrayList()); }
+			public bool canCreateChildEntity(string sMetaclass, Entity objTemplate) { return false; }
+			public Entity createChildEntity(string sMetaclass, Entity objTemplate) { return null; }
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return false; }
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate) { return null; }
+
+			public Reference addReference(Entity objEntity, Reference objTemplate) { return m_model.addReference(this, null, objEntity); }
 
 			public Reference FindReferenceForOrigin(Entity objEntity)
 			{

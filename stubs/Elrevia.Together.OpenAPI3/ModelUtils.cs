@@ -39,6 +39,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 	{
 		bool ExecuteBatchProcess(MultiStageBatchActionProcessor objProcessor, int nStages);
 		bool ExecuteBatchProcess(IdEnumeration ids, BatchActionProcessor objProcessor);
+		/// <summary>Runs the processor once, with no element.</summary>
+		bool ExecuteBatchProcess(BatchActionProcessor objProcessor);
 	}
 
 	public class EnumerationConverter

@@ -126,7 +126,7 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 		public ActionInfo[] ActionInfos { get { return (ActionInfo[])m_infos.ToArray(typeof(ActionInfo)); } }
 
 		public void AddAction(IAction objAction) { m_actions.Add(objAction); }
-		public void AddActionGroup(ActionGroup objGroup) { m_groups.Add(objGroup); }
+		public void AddActionGroup(IActionGroup objGroup) { m_groups.Add(objGroup); }
 		public void AddActionInfo(ActionInfo objInfo) { m_infos.Add(objInfo); }
 	}
 

@@ -44,6 +44,11 @@ namespace Elrevia.Together.OpenAPI3.Properties
 		{
 			public const string SUPPORTS = "supports";
 		}
+
+		public class ForkJoinOrientation
+		{
+			public const string VERTICAL = "vertical";
+		}
 	}
 }
 
@@ -54,6 +59,18 @@ namespace Elrevia.Together.OpenAPI3.IDECore
 		/// <summary>Makes the project of the entity writable; true when it is.</summary>
 		bool CheckOutProjectFor(Elrevia.Together.OpenAPI3.Model.Elements.Entity objEntity);
 		void ShowModelExplorer(bool bActivate);
+		void ShowHelpTopicFromKeyword(string sKeyword);
+	}
+
+	/// <summary>A pane of the IDE's output window.</summary>
+	public interface IIdeOutputPane
+	{
+		void OutputText(string sText, bool bActivate);
+	}
+
+	public interface IIdeOutput
+	{
+		IIdeOutputPane DefaultPane { get; }
 	}
 
 	public class IdeCoreAccess
@@ -62,12 +79,31 @@ namespace Elrevia.Together.OpenAPI3.IDECore
 
 		public static IIdeHelper IdeHelper { get { return s_helper; } set { s_helper = value; } }
 
+		/// <summary>The IDE's output window: its default pane keeps the lines written to it
+		/// (Lines) and shows them on the console.</summary>
+		public static IIdeOutput IdeOutput { get; set; } = new HostOutput();
+
+		private class HostOutput : IIdeOutput, IIdeOutputPane
+		{
+			public IIdeOutputPane DefaultPane { get { return this; } }
+
+			public void OutputText(string sText, bool bActivate)
+			{
+				Lines.Add(sText);
+				System.Console.WriteLine(sText);
+			}
+		}
+
+		public static System.Collections.ArrayList Lines { get; } = new System.Collections.ArrayList();
+
 		/// <summary>A host without source control: every project is writable; there is no model
 		/// explorer window to show.</summary>
 		private class HostIdeHelper : IIdeHelper
 		{
 			public bool CheckOutProjectFor(Elrevia.Together.OpenAPI3.Model.Elements.Entity objEntity) { return true; }
 			public void ShowModelExplorer(bool bActivate) { }
+			/// <summary>There is no help system to show a topic in.</summary>
+			public void ShowHelpTopicFromKeyword(string sKeyword) { }
 		}
 	}
 }
@@ -87,6 +123,9 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 		public static IModelView GetInstance() { return s_view; }
 
 		public static void SetInstance(IModelView objView) { s_view = objView; }
+
+		/// <summary>The id of the element selected last in the model tree.</summary>
+		internal static int SelectedElementId { get { return s_view is ModelView ? ((ModelView)s_view).SelectedElementId : 0; } }
 
 		private class ModelView : IModelView
 		{

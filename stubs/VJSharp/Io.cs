@@ -36,6 +36,33 @@ namespace java.io
         public override void close() { stream.Dispose(); }
     }
 
+    public class UnsupportedEncodingException : IOException
+    {
+        public UnsupportedEncodingException(string message) : base(message) { }
+    }
+
+    /// <summary>Characters written to a byte stream in a named encoding (.NET's encoding of that
+    /// name, without a byte order mark).</summary>
+    public class OutputStreamWriter
+    {
+        private readonly OutputStream @out;
+        private readonly global::System.Text.Encoding encoding;
+
+        public OutputStreamWriter(OutputStream @out, string encodingName)
+        {
+            this.@out = @out;
+            encoding = com.ms.vjsharp.lang.StringImpl.GetEncoding(encodingName);
+        }
+
+        public virtual void write(string s)
+        {
+            foreach (byte b in encoding.GetBytes(s)) @out.write(b);
+        }
+
+        public virtual void flush() { @out.flush(); }
+        public virtual void close() { @out.close(); }
+    }
+
     public class FileNotFoundException : IOException
     {
         public FileNotFoundException(string message) : base(message) { }

@@ -19,6 +19,8 @@ namespace java.lang
     {
         public Throwable() { }
         public Throwable(string message) : base(message) { }
+        public virtual string getMessage() { return Message; }
+        public virtual void printStackTrace() { global::System.Console.Error.WriteLine(this); }
     }
 
     public class Exception : Throwable
@@ -177,7 +179,37 @@ namespace java.lang
         public StringBuffer append(int i) { sb.Append(i); return this; }
         public StringBuffer append(float f) { sb.Append(Float.toString(f)); return this; }
         public StringBuffer append(double d) { sb.Append(Double.toString(d)); return this; }
+        public int length() { return sb.Length; }
+        public char charAt(int index) { return sb[index]; }
+        public void setCharAt(int index, char c) { sb[index] = c; }
         public override string ToString() { return sb.ToString(); }
+    }
+
+    public class InterruptedException : Exception
+    {
+        public InterruptedException() { }
+    }
+
+    /// <summary>java.lang.Character: the character classes the code asks for.</summary>
+    public sealed class Character
+    {
+        public static bool isDigit(char c) { return char.IsDigit(c); }
+
+        /// <summary>A letter, digit, currency symbol or connecting mark ('_'), as Java allows
+        /// after an identifier's first character.</summary>
+        public static bool isJavaIdentifierPart(char c)
+        {
+            switch (char.GetUnicodeCategory(c))
+            {
+                case UnicodeCategory.UppercaseLetter: case UnicodeCategory.LowercaseLetter: case UnicodeCategory.TitlecaseLetter:
+                case UnicodeCategory.ModifierLetter: case UnicodeCategory.OtherLetter: case UnicodeCategory.LetterNumber:
+                case UnicodeCategory.DecimalDigitNumber: case UnicodeCategory.CurrencySymbol: case UnicodeCategory.ConnectorPunctuation:
+                case UnicodeCategory.NonSpacingMark: case UnicodeCategory.SpacingCombiningMark:
+                    return true;
+                default:
+                    return false;
+            }
+        }
     }
 
     public abstract class Number

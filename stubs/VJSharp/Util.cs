@@ -278,6 +278,7 @@ namespace java.util
         public virtual void removeElementAt(int index) { remove(index); }
         public virtual bool removeElement(object o) { return remove(o); }
         public virtual void removeAllElements() { clear(); }
+        public virtual Enumeration elements() { return new ArrayEnumeration(toArray()); }
     }
 
     public class Stack : Vector
@@ -289,6 +290,14 @@ namespace java.util
             object o = peek();
             items.RemoveAt(items.Count - 1);
             return o;
+        }
+
+        /// <summary>The 1-based distance of the object from the top; -1 when it is not on the stack.</summary>
+        public virtual int search(object o)
+        {
+            for (int index = items.Count - 1; index >= 0; index--)
+                if (AbstractCollection.Equal(items[index], o)) return items.Count - index;
+            return -1;
         }
 
         public virtual object peek()
@@ -474,6 +483,104 @@ namespace java.util
     /// ids and boxed diagram ids as keys, never null).</summary>
     public class Hashtable : HashMap
     {
+        /// <summary>Hashtable.contains: whether a value is in the table.</summary>
+        public virtual bool contains(object value) { return containsValue(value); }
+        public virtual bool isEmpty() { return size() == 0; }
+        public virtual Enumeration keys() { return new ArrayEnumeration(Keys()); }
+
+        public virtual Enumeration elements()
+        {
+            object[] keys = Keys();
+            object[] values = new object[keys.Length];
+            for (int i = 0; i < keys.Length; i++) values[i] = get(keys[i]);
+            return new ArrayEnumeration(values);
+        }
+    }
+
+    /// <summary>java.util.Date: a moment, in milliseconds since 1970.</summary>
+    public class Date
+    {
+        private readonly long time;
+
+        public Date() { time = java.lang.System.currentTimeMillis(); }
+        public virtual long getTime() { return time; }
+    }
+
+    /// <summary>java.util.Properties: a table of strings.</summary>
+    public class Properties : Hashtable
+    {
+        public virtual string getProperty(string key) { return get(key) as string; }
+        public virtual string getProperty(string key, string defaultValue) { return getProperty(key) ?? defaultValue; }
+        public virtual object setProperty(string key, string value) { return put(key, value); }
+    }
+
+    /// <summary>An enumeration over a snapshot of elements.</summary>
+    internal sealed class ArrayEnumeration : Enumeration
+    {
+        private readonly object[] items;
+        private int index;
+
+        internal ArrayEnumeration(object[] items) { this.items = items; }
+
+        public bool hasMoreElements() { return index < items.Length; }
+
+        public object nextElement()
+        {
+            if (index >= items.Length) throw new NoSuchElementException();
+            return items[index++];
+        }
+    }
+
+    /// <summary>java.util.StringTokenizer: the tokens of a text between delimiter characters, the
+    /// delimiters themselves as tokens when asked for.</summary>
+    public class StringTokenizer : Enumeration
+    {
+        private readonly string text;
+        private readonly string delimiters;
+        private readonly bool returnDelimiters;
+        private int position;
+
+        public StringTokenizer(string text) : this(text, " \t\n\r\f", false) { }
+        public StringTokenizer(string text, string delimiters) : this(text, delimiters, false) { }
+
+        public StringTokenizer(string text, string delimiters, bool returnDelimiters)
+        {
+            this.text = text;
+            this.delimiters = delimiters;
+            this.returnDelimiters = returnDelimiters;
+        }
+
+        private int Skip(int from)
+        {
+            if (!returnDelimiters)
+                while (from < text.Length && delimiters.IndexOf(text[from]) >= 0) from++;
+            return from;
+        }
+
+        public virtual bool hasMoreTokens() { return Skip(position) < text.Length; }
+
+        public virtual string nextToken()
+        {
+            position = Skip(position);
+            if (position >= text.Length) throw new NoSuchElementException();
+            int start = position;
+            if (delimiters.IndexOf(text[position]) >= 0)
+                position++;
+            else
+                while (position < text.Length && delimiters.IndexOf(text[position]) < 0) position++;
+            return text.Substring(start, position - start);
+        }
+
+        public virtual int countTokens()
+        {
+            int saved = position, count = 0;
+            while (hasMoreTokens()) { nextToken(); count++; }
+            position = saved;
+            return count;
+        }
+
+        public bool hasMoreElements() { return hasMoreTokens(); }
+        public object nextElement() { return nextToken(); }
     }
 
     public class TreeMap : AbstractMap

@@ -21,7 +21,7 @@ namespace  Elrevia.Together.XMIExchange.Actions
         /// </summary>
         /// <param name="objContext"></param>
         /// <returns></returns>
-        public override bool DoApply(OI.Actions.IActionContext objContext)
+        protected override bool DoApply(OI.Actions.IActionContext objContext)
         {
             // Stays false, so the method returns false even after the dialog runs.
             bool ret = false;

@@ -1,5 +1,5 @@
 using Elrevia.Together.OpenAPI3;
-using Elrevia.Together.OpenAPI3.IDECore.IdeCoreAccess;
+using static Elrevia.Together.OpenAPI3.IDECore.IdeCoreAccess;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.XMIExchange.util;
 using System;
@@ -17,7 +17,7 @@ namespace Elrevia.Together.XMIExchange.Wizards
 		private Button exportButton;
 		private Button cancelButton;
 		private Label titleLabel;
-		private Container components = null;
+		private System.ComponentModel.Container components = null;
 		private GroupBox formatGroupBox;
 		private GroupBox fileGroupBox;
 		private TextBox fileNameTextBox;
@@ -382,6 +382,32 @@ namespace Elrevia.Together.XMIExchange.Wizards
 				this.fileNameTextBox.Text = path;
 			}
 			return path;
+		}
+
+		/// <summary>
+		/// Exports the project to the file in the chosen format and encoding, then closes the dialog;
+		/// a failure is reported in the IDE's output.
+		/// </summary>
+		private void ExportButton_Click(object sender, EventArgs e)
+		{
+			string fileName = this.EnsureExtension(this.fileNameTextBox.Text.Trim());
+			this.exportData.setFileName(fileName);
+			this.exportData.setEncoding((string) this.encodingComboBox.SelectedItem);
+			this.Cursor = Cursors.WaitCursor;
+			try
+			{
+				XMI11Export.export(fileName, false, this.xmi13RoseRadioButton.Checked, this.xmi13TccRadioButton.Checked, Path.ChangeExtension(fileName, ".log"));
+				this.DialogResult = DialogResult.OK;
+			}
+			catch (Exception exc)
+			{
+				// What stopped the export goes to the IDE's output; the dialog stays open.
+				Diagnostic.printError(exc.Message, null, null);
+			}
+			finally
+			{
+				this.Cursor = Cursors.Default;
+			}
 		}
 
 		private void BrowseButton_Click(object sender, EventArgs e)

@@ -188,7 +188,7 @@ namespace Elrevia.Together.XMIExchange.elements
             attributeID = value;
         }
 
-        public override Entity createRwiElement()
+        public virtual Entity createRwiElement()
 		{
             Diagnostic.print("createRwiElement");
             // Both ends must be set before a link can be created. If one is missing, the error is
@@ -409,7 +409,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			return entity;
 		}
 
-		public override void  addStereotype()
+		protected internal override void  addStereotype()
 		{
 			if (myElement == null)
 			{

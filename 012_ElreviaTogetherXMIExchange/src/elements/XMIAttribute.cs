@@ -305,7 +305,7 @@ namespace Elrevia.Together.XMIExchange.elements
     ///   no elements are export here, if parent has property '$interface'
     ///   => members of interfaces
     /// </summary>
-    public override bool isRoseCompatible()
+    protected internal override bool isRoseCompatible()
     {
       // Outside of Rose-specific exports every attribute is exported, whatever its parent.
       if (!XMI11Export.isRoseSpecificExport())

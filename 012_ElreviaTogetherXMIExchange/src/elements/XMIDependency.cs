@@ -119,7 +119,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		///<remarks>
         ///	roles are used for the links
         ///</remarks>
-		public override void setReference(int role, string idref)
+		public virtual void setReference(int role, string idref)
 		{
 			// Role codes other than ROLE_SUPPLIER and ROLE_CLIENT are ignored.
 			if (role == ROLE_SUPPLIER)
@@ -143,7 +143,7 @@ namespace Elrevia.Together.XMIExchange.elements
         ///		XMIException is thrown.
         ///		@return the created OpenAPIEntity
         ///</remarks>
-        public override OpenAPIEntity createRwiElement()
+        public virtual OpenAPIEntity createRwiElement()
 		{
 			// Replaced with an empty string so the diagnostic and any XMIException below get a
 			// non-null ID when the XMI gave no xmi.id.

@@ -1,6 +1,4 @@
 using System;
-using Elrevia.Together.Model;
-using Elrevia.Together.OpenAPI3.Enums;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
@@ -99,7 +97,7 @@ namespace Elrevia.Together.XMIExchange.elements
                 Entity oldMyElement = myElement;
                 // Renaming may hand back a different entity, so the import registry is updated to
                 // keep earlier xmi.id lookups pointing at the live element.
-                myElement = XMIAbstractElement.setRwiName((Element) myElement, value);
+                myElement = XMIAbstractElement.setRwiName(myElement, value);
                 XMI11Import.replaceElement(oldMyElement, myElement);
             }
             return myElement;

@@ -1,6 +1,4 @@
 using System;
-using Elrevia.Together.Model;
-using Elrevia.Together.OpenAPI3.Enums;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
@@ -80,7 +78,7 @@ namespace Elrevia.Together.XMIExchange.elements
         /// Roles are ROLE_SOURCE (1) and ROLE_TARGET (2); an empty idref or any other role aborts
         /// the import of this flow.
         /// </summary>
-        public override void setReference(int role, String idref) // throws XMIException
+        public virtual void setReference(int role, String idref) // throws XMIException
         {
             Diagnostic.print("Setting reference " + idref + " role = " + role);
             if (idref == null || idref.Length == 0) 

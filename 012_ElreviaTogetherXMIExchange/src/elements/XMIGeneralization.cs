@@ -1,6 +1,4 @@
 using System;
-using Elrevia.Together.Model;
-using Elrevia.Together.OpenAPI3.Enums;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
@@ -126,7 +124,7 @@ namespace Elrevia.Together.XMIExchange.elements
         /// created under the child. If it is not, the parent name is stored as an Extends or
         /// Implements property. In that case myElement is left unchanged.
         /// </summary>
-        public override Entity createRwiElement() // throws XMIException
+        public virtual Entity createRwiElement() // throws XMIException
         {
             Diagnostic.print("XMIGeneralization.createRwiElement(), id = " + myID + ", parent = " + parentID + ", child = " + childID);
             String parentName = null;
@@ -279,7 +277,7 @@ namespace Elrevia.Together.XMIExchange.elements
             }
         }
 
-        public override void setParent(String idref) 
+        public virtual void setParent(String idref) 
         {
             Diagnostic.print("XMIGeneralization.setParent, id = " + myID + " parent = " + idref);
             parentID = idref;

@@ -1,6 +1,4 @@
 using System;
-using Elrevia.Together.Model;
-using Elrevia.Together.OpenAPI3.Enums;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;

@@ -385,7 +385,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		 * @param role This is the role in the parent/child relationship.
 		 * @param idref This is the key used to connect with the parent.
 		 */
-		public override void setReference(int role, String idref)
+		public virtual void setReference(int role, String idref)
 		{
 			Diagnostic.print("XMIMessage. Setting reference " + role + " : " + idref);
 
@@ -436,7 +436,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		/**
 		 * Create the model element.
 		 */
-		public override Entity createRwiElement()
+		public virtual Entity createRwiElement()
 		{
 			Diagnostic.print("Creating message link from " + mySenderID + " to " + myReceiverID);
 

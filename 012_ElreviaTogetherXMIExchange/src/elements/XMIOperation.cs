@@ -130,7 +130,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			// The return parameter is named after the operation, for example "getSize.Return" for
 			// an operation named getSize.
 			pName = name + "." + RETURN;
-			pTypeName = ((Elrevia.Together.OpenAPI3.Model.Elements.PropertyMap) myElement).getPropertyValue("TypeName");
+			pTypeName = ((Elrevia.Together.OpenAPI3.Model.Elements.PropertyMap) myElement).getPropertyValue("ReturnTypeName");
 			pTypeRef = ((Elrevia.Together.OpenAPI3.Model.Elements.PropertyMap) myElement).getPropertyValue("$typeReferencedElement");
 			// pType was just reset to null, so only the type-name branch can write the return
 			// parameter.
@@ -174,7 +174,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// </returns>
 		/// <exception cref="XMIException">
 		/// </exception>
-		public override Elrevia.Together.OpenAPI3.Model.Elements.Entity createRwiElement(Elrevia.Together.OpenAPI3.Model.Elements.Entity parent, System.String pattern)
+		public virtual Elrevia.Together.OpenAPI3.Model.Elements.Entity createRwiElement(Elrevia.Together.OpenAPI3.Model.Elements.Entity parent, System.String pattern)
 		{
 			// The pattern argument is ignored; an EcoOperation is always created.
 			Elrevia.Together.OpenAPI3.Model.Elements.Entity rwiParent = parent;

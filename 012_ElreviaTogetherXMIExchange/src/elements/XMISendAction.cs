@@ -88,7 +88,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// @see XMIAbstractElement#writeXMI11Content
 		/// </summary>
 		/// <exception cref="System.Exception">Thrown if something went wrong.</exception> 
-		public override void writeXMI11Content()
+		protected internal override void writeXMI11Content()
 		{
 			base.writeXMI11Content();
 

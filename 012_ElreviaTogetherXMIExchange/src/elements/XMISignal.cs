@@ -76,7 +76,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			// lists them separately.
 			if (XMI11Export.isUnisysExport() == true)
 			{
-				XMI11Export.addSignal((XMIElement)this);
+				XMI11Export.addSignal(this);
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace Elrevia.Together.XMIExchange.elements
 
 			if (XMI11Export.isUnisysExport() == true)
 			{
-				XMI11Export.addSignal((XMIElement)this);
+				XMI11Export.addSignal(this);
 			}
 		}
 

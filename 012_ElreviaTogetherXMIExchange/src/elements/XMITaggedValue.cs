@@ -22,9 +22,9 @@ namespace Elrevia.Together.XMIExchange.elements
 
         public const string TAGGEDVALUE_VALUE = "TaggedValue.value";
 
-        private static string[] propertyNames;
+        private static string[] propertyNames = { };
 
-        private static string[] tagNames;
+        private static string[] tagNames = { };
 
         private static Hashtable propertyToTag;
 

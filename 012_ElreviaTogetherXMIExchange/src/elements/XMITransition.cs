@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using com.ms.vjsharp.lang;
 using java.lang;
-using Elrevia.Together.OpenAPI3.Model.Core;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.XMIExchange.util;
@@ -226,7 +225,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// role other than source, target or trigger throws.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;Elrevia/Together/XMIExchange/util/XMIException;")]
-		public override void  setReference(int role, System.String idref)
+		public virtual void  setReference(int role, System.String idref)
 		{
 			Diagnostic.print("Setting reference " + idref + " role = " + role);
 			if (idref == null || idref.Length == 0)
@@ -251,7 +250,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// imported, or this throws.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;Elrevia/Together/XMIExchange/util/XMIException;")]
-		public override Elrevia.Together.OpenAPI3.Model.Elements.Entity createRwiElement()
+		public virtual Elrevia.Together.OpenAPI3.Model.Elements.Entity createRwiElement()
 			
 		{
 			
@@ -413,17 +412,17 @@ namespace Elrevia.Together.XMIExchange.elements
 					if (element is XMISendAction)
 					{
 						System.String actionName = ((XMISendAction) element).getTarget();
-						if (myElement.canSetPropertyValue("$send_clause", (System.Object) actionName))
+						if (myElement.canSetPropertyValue("$send_clause", actionName))
 						{
-							myElement.setPropertyValue("$send_clause", (System.Object) actionName);
+							myElement.setPropertyValue("$send_clause", actionName);
 						}
 					}
 					else if (element is XMIAction)
 					{
 						System.String actionName = ((XMIAction) element).getName();
-						if (myElement.canSetPropertyValue("$action_expression", (System.Object) actionName))
+						if (myElement.canSetPropertyValue("$action_expression", actionName))
 						{
-							myElement.setPropertyValue("$action_expression", (System.Object) actionName);
+							myElement.setPropertyValue("$action_expression", actionName);
 						}
 					}
 				}
@@ -433,9 +432,9 @@ namespace Elrevia.Together.XMIExchange.elements
 			// send action from it.
 			if (sendClause_ != null)
 			{
-				if (myElement.canSetPropertyValue("$send_clause", (System.Object) sendClause_))
+				if (myElement.canSetPropertyValue("$send_clause", sendClause_))
 				{
-					myElement.setPropertyValue("$send_clause", (System.Object) sendClause_);
+					myElement.setPropertyValue("$send_clause", sendClause_);
 					Diagnostic.print("SEND CLAUSE from TCC");
 				}
 			}

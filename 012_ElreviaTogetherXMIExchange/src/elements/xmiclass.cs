@@ -363,7 +363,7 @@ namespace Elrevia.Together.XMIExchange.elements {
         /// export, an actor off a use case diagram or an interface off a component diagram is
         /// recorded as incompatible and skipped.
         /// </summary>
-        public override bool isRoseCompatible() {
+        protected internal override bool isRoseCompatible() {
             if (!XMI11Export.isRoseSpecificExport()) {
                 return true;
             }

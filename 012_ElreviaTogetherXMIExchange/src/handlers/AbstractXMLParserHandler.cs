@@ -1,5 +1,4 @@
 using System;
-using Elrevia.Together.OpenAPI3.Model.Core;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.XMIExchange.util;

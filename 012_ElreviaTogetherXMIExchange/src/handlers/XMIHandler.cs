@@ -2,7 +2,6 @@ namespace Elrevia.Together.XMIExchange.handlers
 {
     using System;
     using Elrevia.Together.OpenAPI3.Model.Elements;
-    using Elrevia.Together.OpenAPI3.Model.Exceptions;
     using Elrevia.Together.XMIExchange.elements;
     using Elrevia.Together.XMIExchange.util;
     using Element = Elrevia.Together.OpenAPI3.Model.Elements.Element;
@@ -37,7 +36,8 @@ namespace Elrevia.Together.XMIExchange.handlers
             // Remembers the latest nested element name. Handlers such as the classifier-role
             // handler use it to read later attributes in context.
             myCurrentElement = localName;
-            return this;
+            XMLParserHandler handler = createHandler(localName);
+            return handler != null ? handler : this;
         }
 
         public virtual void endElement(String uri, String localName, String qName)

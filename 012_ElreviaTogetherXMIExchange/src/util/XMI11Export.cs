@@ -72,8 +72,116 @@ namespace Elrevia.Together.XMIExchange.util
         /// </summary>
         public static void export(string output, bool extensions, bool roseSpecific, bool tccSpecific, string logFile)
         {
-            ModelAccess.getInstance().getTransactionHelper().ExecuteBatchProcess(
-                new XMIExportProcessor(output, extensions, roseSpecific, tccSpecific, logFile));
+            XMIExportProcessor processor = new XMIExportProcessor(output, extensions, roseSpecific, tccSpecific, logFile);
+            ModelAccess.getInstance().getTransactionHelper().ExecuteBatchProcess(processor);
+            if (processor.getException() != null)
+                throw processor.getException();
+        }
+
+        /// <summary>
+        /// The export's run (see XMIExportProcessor): the state of an earlier export is dropped,
+        /// then the document is written in the chosen encoding: the header naming the exporter, and
+        /// as content the model of the exported project or package (the root) with its links,
+        /// stereotypes, data types and tagged values, the use case model and the elements outside
+        /// the project. A Rose-specific export names the exporter by its Rose version.
+        /// </summary>
+        public static void write(string output, bool extensions, bool roseSpecific, bool tccSpecific, string logFile)
+        {
+            Diagnostic.init(logFile);
+            XMITaggedValue.initTables();
+            _isRoseSpecific = roseSpecific;
+            _isTCCSpecific = tccSpecific;
+            _isUnisysExport = false;
+            isSubprocesses = false;
+            warningGenerated = false;
+            elementIDManager = new IDManager("S");
+            modelElementIDManager = new IDManager("M");
+            diagramElementIDManager = new IDManager("D");
+            associationCollector = new XMIElementCollector();
+            dependencyCollector = new XMIElementCollector();
+            stereotypeCollector = new XMIElementCollector(false);
+            eventCollector = new XMIElementCollector();
+            signalCollector = new XMIElementCollector();
+            useCaseCollector = new XMIElementCollector();
+            taggedValueCollector = new XMIElementCollector(false);
+            dataTypeCollector = new DataTypeCollector();
+            diagrams = new java.util.Vector();
+            dummyClassHashtable = new java.util.Hashtable();
+            exportedElements = new java.util.Hashtable();
+            outOfScopeClasses = new java.util.Hashtable();
+            diagramTypes = null;
+            diagramsDispatcher = new java.util.Vector();
+            incompatibleElementsRWI = new java.util.Hashtable();
+            stateMachineStack = new java.util.Stack();
+            collaborationStack = new java.util.Stack();
+            currentDiagram = null;
+
+            Entity root = getRoot();
+            mainModelID = getModelID(root);
+            string encoding = InterchangeUtils.getExportData().getEncoding();
+            xmlWriter = new XMLWriter(output, InterchangeUtils.getExportData().getEncodingForJava());
+            try
+            {
+                xmlWriter.write("<?xml version = '1.0' encoding = '" + encoding + "' ?>");
+                xmlWriter.writeStartTag(XMINames.XMI);
+                xmlWriter.writeAttribute("xmi.version", "1.1");
+                xmlWriter.writeAttribute("xmlns:UML", "href://org.omg/UML/1.3");
+                xmlWriter.writeCloseBrasket();
+                xmlWriter.writeStartTag(XMINames.XMI_HEADER, true);
+                xmlWriter.writeStartTag(XMINames.XMI_DOCUMENTATION, true);
+                xmlWriter.writeStartTag(XMINames.XMI_EXPORTER, true);
+                xmlWriter.write(EXPORTER_NAME);
+                xmlWriter.writeEndTag(XMINames.XMI_EXPORTER);
+                xmlWriter.writeStartTag(XMINames.XMI_EXPORTERVERSION, true);
+                xmlWriter.write(roseSpecific ? EXPORTER_VERSION_FOR_ROSE : EXPORTER_VERSION);
+                xmlWriter.writeEndTag(XMINames.XMI_EXPORTERVERSION);
+                xmlWriter.writeEndTag(XMINames.XMI_DOCUMENTATION);
+                xmlWriter.writeEndTag(XMINames.XMI_HEADER);
+                xmlWriter.writeStartTag(XMINames.XMI_CONTENT, true);
+
+                xmlWriter.writeStartTag("UML", XMINames.MODEL);
+                xmlWriter.writeAttribute("xmi.id", mainModelID);
+                xmlWriter.writeAttribute("name", root.getPropertyValue("$name"), true);
+                xmlWriter.writeAttribute("visibility", "public");
+                xmlWriter.writeAttribute("isSpecification", "false");
+                xmlWriter.writeAttribute("isAbstract", "false");
+                xmlWriter.writeCloseBrasket();
+                xmlWriter.writeStartTag("UML", XMINames.NAMESPACE_OWNEDELEMENT, true);
+                if ("Project".Equals(root.getUniqueName().getMetaclass()))
+                    new XMIModel(xmlWriter, root).writeXMI11Element();
+                else
+                    ElementWriter.writeElement(xmlWriter, root, null);
+                associationCollector.write(xmlWriter);
+                dependencyCollector.write(xmlWriter);
+                eventCollector.write(xmlWriter);
+                signalCollector.write(xmlWriter);
+                writeDummyClasses();
+                stereotypeCollector.write(xmlWriter);
+                dataTypeCollector.write(xmlWriter);
+                xmlWriter.writeEndTag("UML", XMINames.NAMESPACE_OWNEDELEMENT);
+                xmlWriter.writeEndTag("UML", XMINames.MODEL);
+
+                writeUseCaseModel();
+                writeOutOfScopeElements();
+                writeShowXMI11Diagram();
+                taggedValueCollector.write(xmlWriter);
+                xmlWriter.writeEndTag(XMINames.XMI_CONTENT);
+                xmlWriter.writeEndTag(XMINames.XMI);
+                showIncompatibleElementsList();
+            }
+            finally
+            {
+                xmlWriter.close();
+                Diagnostic.finish();
+            }
+        }
+
+        /// <summary>
+        /// The exported project or package.
+        /// </summary>
+        public static Entity getRoot()
+        {
+            return InterchangeUtils.getExportData().getProject();
         }
 
         //Public methods

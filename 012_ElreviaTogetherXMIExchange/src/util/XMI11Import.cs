@@ -893,7 +893,7 @@ namespace Elrevia.Together.XMIExchange.util
 				{
 					XMIFlow xmiFlow = (XMIFlow)flowsEnumeration.Current;
 					Diagnostic.print("Creating flow ");
-					xmiFlow.createRwiElement();
+					xmiFlow.createRwiElement(xmiFlow.getParent());
 				}
 				catch (XMIException exception)
 				{

@@ -1,0 +1,159 @@
+// The example's XMI exchange (012): its module loaded with the others, a project of its own built by the
+// jobs, exported and imported as a user does it: the project selected in the model tree, the action
+// applied in a context made from that selection, its dialog given the file name and accepted. Jobs:
+// "entity <metaclass> <name> [<parent>] [<property>=<value>...]" adds an entity (below the project when
+// no parent is named), "relate <metaclass> <client> <supplier>" a link below its client, "export <file>"
+// exports the project through XMIExportAction, "import <file>" imports the file into an empty model
+// through XMIImportAction and shows what it holds, "tree" shows the project.
+using System;
+using System.Collections;
+using System.Text;
+using System.Windows.Forms;
+using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.IDECore;
+using Elrevia.Together.OpenAPI3.Model;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
+using Elrevia.Together.OpenAPI3.ModelView;
+using Elrevia.Together.XMIExchange;
+using Elrevia.Together.XMIExchange.Actions;
+
+public class Exchange
+{
+	public const string ProjectName = "Catalog";
+	private readonly Host host;
+	private readonly Hashtable entities = new Hashtable();
+	private readonly Entity project;
+
+	public Exchange(Host objHost)
+	{
+		host = objHost;
+		host.Modules.Add(new XMIModule());
+		project = (Entity)host.Model.addElement(null, "Project", ProjectName);
+		entities[ProjectName] = project;
+	}
+
+	public string Run(string[] job)
+	{
+		switch (job[0])
+		{
+			case "entity": return Add(job);
+			case "relate":
+				entities[job[1] + " " + job[2]] = host.Model.addLink(Entity(job[2]), job[1] + " Link", Entity(job[2]), Entity(job[3]));
+				return job[1] + " " + job[2] + " - " + job[3];
+			case "export": return Apply(XMIAction.XMI_EXPORT, project, "export", job[1]) + "; " + System.IO.File.ReadAllLines(job[1]).Length + " lines written";
+			case "import": return Import(job[1]);
+			case "tree": return Tree(project);
+		}
+		return null;
+	}
+
+	private string Add(string[] job)
+	{
+		Entity parent = job.Length > 3 && !job[3].Contains("=") ? Entity(job[3]) : project;
+		Entity entity = (Entity)host.Model.addElement(parent, job[1], job[2]);
+		for (int i = 3; i < job.Length; i++)
+			if (job[i].Contains("="))
+				entity.setPropertyValue(job[i].Substring(0, job[i].IndexOf('=')), job[i].Substring(job[i].IndexOf('=') + 1));
+		entities[job[2]] = entity;
+		return job[1] + " " + job[2];
+	}
+
+	private Entity Entity(string name) { return (Entity)entities[name]; }
+
+	/// <summary>The file is imported into a new model's empty project of the same name, which is the
+	/// host's model for the while.</summary>
+	private string Import(string file)
+	{
+		MemoryModel model = new MemoryModel();
+		Entity target = (Entity)model.addElement(null, "Project", ProjectName);
+		ModelAccess.setInstance(model);
+		int lines = IdeCoreAccess.Lines.Count;
+		try
+		{
+			string result = Apply(XMIAction.XMI_IMPORT, target, "import", file);
+			for (int i = lines; i < IdeCoreAccess.Lines.Count; i++)
+				result += "; output: " + IdeCoreAccess.Lines[i];
+			return result + Tree(target);
+		}
+		finally
+		{
+			ModelAccess.setInstance(host.Model);
+		}
+	}
+
+	/// <summary>The subject is selected in the model tree and the action applied in a context made for
+	/// its area; its dialog, once shown, is given the file name and its button pressed (the dialog
+	/// stays open when the import fails, and is then cancelled).</summary>
+	private string Apply(string id, Entity subject, string button, string file)
+	{
+		IAction action = ActionsAccess.ActionRegistry.GetAction(id);
+		ModelViewAccess.GetInstance().SelectElement(subject.getUniqueName().getID(), true);
+		IActionContext context = ActionsAccess.ContextCreator.CreateContext((ActionUseArea)4);
+		if (!action.IsApplicable(context) || !action.CanApply(context))
+			return "not applicable";
+		bool pressed = false;
+		EventHandler fill = null;
+		fill = delegate {
+			foreach (Form form in Application.OpenForms)
+			{
+				if (!form.Visible || form.Modal == false)
+					continue;
+				if (pressed)
+				{
+					Application.Idle -= fill;
+					form.DialogResult = DialogResult.Cancel;
+					return;
+				}
+				form.Controls.Find("fileName", true)[0].Text = file;
+				((Button)form.Controls.Find(button, true)[0]).PerformClick();
+				pressed = true;
+				if (!form.Visible)
+					Application.Idle -= fill;
+				return;
+			}
+		};
+		Application.Idle += fill;
+		try
+		{
+			action.Apply(context);
+		}
+		finally
+		{
+			Application.Idle -= fill;
+		}
+		return pressed ? button + "ed through " + action.Id : "no dialog";
+	}
+
+	/// <summary>Each entity below the element, indented by its depth: metaclass, name, the properties
+	/// the exchange carries and a link's participants.</summary>
+	private static string Tree(Entity root)
+	{
+		StringBuilder text = new StringBuilder();
+		Tree(root, 0, text);
+		return text.ToString();
+	}
+
+	private static void Tree(Entity entity, int depth, StringBuilder text)
+	{
+		EntityEnumeration children = entity.childEntities();
+		while (children.hasMoreElements())
+		{
+			Entity child = children.next();
+			text.Append(Environment.NewLine).Append(' ', 2 * depth + 2).Append(child.getUniqueName().getMetaclass()).Append(' ').Append(child.getPropertyValue("$name"));
+			foreach (string name in new[] { "TypeName", "ReturnTypeName", "Visibility", "@stereotype", "$abstract" })
+				if (child.getPropertyValue(name) != null)
+					text.Append(' ').Append(name).Append('=').Append(child.getPropertyValue(name));
+			PropertyEnumeration properties = child.properties();
+			while (properties.hasMoreElements())
+			{
+				Property property = properties.next();
+				if (property.getName().StartsWith("[TV]"))
+					text.Append(' ').Append(property.getName()).Append('=').Append(property.getValue());
+			}
+			if (child is Link && ((Link)child).getParticipantCount() > 0)
+				text.Append(" (").Append(((Link)child).participants("Client").next().getPropertyValue("$name")).Append(" -> ").Append(((Link)child).participants("Supplier").next().getPropertyValue("$name")).Append(')');
+			Tree(child, depth + 1, text);
+		}
+	}
+}
