@@ -59,14 +59,17 @@ public class Exchange
 		return job[1] + " " + job[2];
 	}
 
-	private Entity Entity(string name) { return (Entity)entities[name]; }
+	public Entity Entity(string name) { return (Entity)entities[name]; }
+
+	/// <summary>The project the last import was made into.</summary>
+	public Entity Imported { get; private set; }
 
 	/// <summary>The file is imported into a new model's empty project of the same name, which is the
 	/// host's model for the while.</summary>
 	private string Import(string file)
 	{
 		MemoryModel model = new MemoryModel();
-		Entity target = (Entity)model.addElement(null, "Project", ProjectName);
+		Entity target = Imported = (Entity)model.addElement(null, "Project", ProjectName);
 		ModelAccess.setInstance(model);
 		int lines = IdeCoreAccess.Lines.Count;
 		try

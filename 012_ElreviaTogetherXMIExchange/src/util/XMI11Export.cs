@@ -129,12 +129,10 @@ namespace Elrevia.Together.XMIExchange.util
                 xmlWriter.writeCloseBrasket();
                 xmlWriter.writeStartTag(XMINames.XMI_HEADER, true);
                 xmlWriter.writeStartTag(XMINames.XMI_DOCUMENTATION, true);
-                xmlWriter.writeStartTag(XMINames.XMI_EXPORTER, true);
-                xmlWriter.write(EXPORTER_NAME);
-                xmlWriter.writeEndTag(XMINames.XMI_EXPORTER);
-                xmlWriter.writeStartTag(XMINames.XMI_EXPORTERVERSION, true);
-                xmlWriter.write(roseSpecific ? EXPORTER_VERSION_FOR_ROSE : EXPORTER_VERSION);
-                xmlWriter.writeEndTag(XMINames.XMI_EXPORTERVERSION);
+                // The exporter's name and version are written as they are, with no space around
+                // them, as the import compares them (XMI11Import.isRoseCompatible).
+                xmlWriter.write("\n<" + XMINames.XMI_EXPORTER + ">" + EXPORTER_NAME + "</" + XMINames.XMI_EXPORTER + ">");
+                xmlWriter.write("\n<" + XMINames.XMI_EXPORTERVERSION + ">" + (roseSpecific ? EXPORTER_VERSION_FOR_ROSE : EXPORTER_VERSION) + "</" + XMINames.XMI_EXPORTERVERSION + ">");
                 xmlWriter.writeEndTag(XMINames.XMI_DOCUMENTATION);
                 xmlWriter.writeEndTag(XMINames.XMI_HEADER);
                 xmlWriter.writeStartTag(XMINames.XMI_CONTENT, true);

@@ -1,0 +1,177 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Xml;
+using Elrevia.Together.OpenAPI3.Actions;
+using Elrevia.Together.OpenAPI3.IDECore;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
+using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+using Elrevia.Together.ResManager;
+using Xunit;
+
+/// <summary>The host of Host.cs with 038's resource manager and 012's module started as the platform
+/// starts them (the module's actions in the host's registry), and a project of packages, classes, attributes, an operation, an association, a
+/// generalization, a stereotype and a tagged value, exported and imported as a user does (Exchange.cs).</summary>
+public class ExchangeTests : IDisposable
+{
+	private readonly string dir = Path.Combine(Path.GetTempPath(), "tgxmi-" + Guid.NewGuid().ToString("N"));
+	private readonly Host host;
+	private readonly Exchange exchange;
+
+	static ExchangeTests()
+	{
+		new ResManagerImpl();
+	}
+
+	public ExchangeTests()
+	{
+		host = new Host(dir);
+		exchange = new Exchange(host);
+		host.LoadModules();
+		ActionRegistry registry = new ActionRegistry();
+		IEnumerator providers = host.GetLoadedProviders("Module.ExtType.Action");
+		while (providers.MoveNext())
+			registry.Register((ActionExtensionProvider)providers.Current);
+		ActionsAccess.ActionRegistry = registry;
+		ActionsAccess.ContextCreator = new ActionContextCreator();
+		foreach (string job in new[] {
+			"entity EcoPackage Sales",
+			"entity EcoClass Order Sales",
+			"entity EcoAttribute number Order TypeName=Integer",
+			"entity EcoOperation total Order ReturnTypeName=Decimal",
+			"entity EcoClass Customer Sales @stereotype=entity @author=Ann",
+			"entity EcoAttribute name Customer TypeName=String",
+			"entity EcoClass RushOrder Sales",
+			"relate EcoAssociation Order Customer",
+			"relate EcoGeneralization RushOrder Order" })
+			Run(job);
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(dir, true);
+	}
+
+	private string Run(string job) { return exchange.Run(job.Split(' ')); }
+
+	private string File(string name) { return Path.Combine(dir, name); }
+
+	private static Entity Child(Entity parent, string metaclass, string name)
+	{
+		EntityEnumeration children = parent.childEntities();
+		while (children.hasMoreElements())
+		{
+			Entity child = children.next();
+			if (child.getUniqueName().getMetaclass() == metaclass && (name == null || child.getPropertyValue("$name") == name))
+				return child;
+		}
+		return null;
+	}
+
+	private static int Count(Entity parent)
+	{
+		int count = 0;
+		EntityEnumeration children = parent.childEntities();
+		while (children.hasMoreElements())
+			count += 1 + Count(children.next());
+		return count;
+	}
+
+	[Fact]
+	public void ExportActionWritesTheProjectsModel()
+	{
+		Assert.StartsWith("exported through $xmi_export_to_xmi", Run("export " + File("catalog.xml")));
+		XmlDocument document = new XmlDocument();
+		document.Load(File("catalog.xml"));
+		XmlNamespaceManager ns = new XmlNamespaceManager(document.NameTable);
+		ns.AddNamespace("UML", "href://org.omg/UML/1.3");
+		Assert.Equal("Together Edition for Visual Studio .NET", document.SelectSingleNode("//XMI.exporter").InnerText);
+		XmlElement sales = (XmlElement)document.SelectSingleNode("//UML:Model[@name='Catalog']/UML:Namespace.ownedElement/UML:Package[@name='Sales']", ns);
+		XmlElement order = (XmlElement)sales.SelectSingleNode("UML:Namespace.ownedElement/UML:Class[@name='Order']", ns);
+		XmlElement number = (XmlElement)order.SelectSingleNode("UML:Classifier.feature/UML:Attribute[@name='number']", ns);
+		string integer = ((XmlElement)number.SelectSingleNode(".//UML:DataType", ns)).GetAttribute("xmi.idref");
+		Assert.Equal("Integer", ((XmlElement)document.SelectSingleNode("//UML:DataType[@xmi.id='" + integer + "']", ns)).GetAttribute("name"));
+		XmlElement total = (XmlElement)order.SelectSingleNode("UML:Classifier.feature/UML:Operation[@name='total']", ns);
+		Assert.Equal("return", ((XmlElement)total.SelectSingleNode(".//UML:Parameter", ns)).GetAttribute("kind"));
+		XmlElement customer = (XmlElement)sales.SelectSingleNode(".//UML:Class[@name='Customer']", ns);
+		Assert.Equal("entity", ((XmlElement)document.SelectSingleNode("//UML:Stereotype[@xmi.id='" + customer.GetAttribute("stereotype") + "']", ns)).GetAttribute("name"));
+		XmlElement author = (XmlElement)document.SelectSingleNode("//UML:TaggedValue[@name='@author']", ns);
+		Assert.Equal(customer.GetAttribute("xmi.id"), author.GetAttribute("modelElement"));
+		Assert.Equal("Ann", author.InnerText.Trim());
+		XmlNodeList ends = document.SelectNodes("//UML:Association/UML:Association.connection/UML:AssociationEnd//UML:Classifier", ns);
+		Assert.Equal(order.GetAttribute("xmi.id"), ((XmlElement)ends[0]).GetAttribute("xmi.idref"));
+		Assert.Equal(customer.GetAttribute("xmi.id"), ((XmlElement)ends[1]).GetAttribute("xmi.idref"));
+		XmlElement generalization = (XmlElement)document.SelectSingleNode("//UML:Generalization", ns);
+		Assert.Equal(order.GetAttribute("xmi.id"), ((XmlElement)generalization.SelectSingleNode("UML:Generalization.parent/*", ns)).GetAttribute("xmi.idref"));
+	}
+
+	[Fact]
+	public void ImportActionGivesTheExportedElementsInAnEmptyModel()
+	{
+		Run("export " + File("catalog.xml"));
+		Assert.StartsWith("imported through $xmi_import_from_xmi", Run("import " + File("catalog.xml")));
+		Entity sales = Child(exchange.Imported, "EcoPackage", "Sales");
+		Entity order = Child(sales, "EcoClass", "Order"), customer = Child(sales, "EcoClass", "Customer"), rush = Child(sales, "EcoClass", "RushOrder");
+		Assert.Equal("Integer", Child(order, "EcoAttribute", "number").getPropertyValue("TypeName"));
+		Assert.Equal("String", Child(customer, "EcoAttribute", "name").getPropertyValue("TypeName"));
+		Assert.Equal("Decimal", Child(order, "EcoOperation", "total").getPropertyValue("ReturnTypeName"));
+		Assert.Equal("entity", customer.getPropertyValue("@stereotype"));
+		Assert.Equal("Ann", customer.getPropertyValue("[TV]@author"));
+		Link association = (Link)Child(order, "EcoAssociation Link", null);
+		Assert.Same(order, association.participants("Client").next());
+		Assert.Same(customer, association.participants("Supplier").next());
+		Link generalization = (Link)Child(rush, "EcoGeneralization Link", null);
+		Assert.Same(rush, generalization.participants("Client").next());
+		Assert.Same(order, generalization.participants("Supplier").next());
+		Assert.Equal(Count(exchange.Entity(Exchange.ProjectName)), Count(exchange.Imported));
+	}
+
+	[Fact]
+	public void EachImportMakesOnlyItsOwnFilesLinks()
+	{
+		Run("export " + File("catalog.xml"));
+		Run("import " + File("catalog.xml"));
+		Entity order = Child(Child(exchange.Imported, "EcoPackage", "Sales"), "EcoClass", "Order");
+		exchange.Entity("EcoAssociation Order").delete();
+		Run("export " + File("without-association.xml"));
+		Run("import " + File("without-association.xml"));
+		Assert.Equal(3, Count(order));
+		Assert.Null(Child(Child(Child(exchange.Imported, "EcoPackage", "Sales"), "EcoClass", "Order"), "EcoAssociation Link", null));
+	}
+
+	[Fact]
+	public void ElementRefusingAnAttributeIsReportedAndTheRestImported()
+	{
+		System.IO.File.WriteAllText(File("other.xmi"), "<XMI xmi.version='1.1' xmlns:UML='href://org.omg/UML/1.3'><XMI.content>" +
+			"<UML:Model xmi.id='m' name='Other'><UML:Namespace.ownedElement><UML:Package xmi.id='p' name='Stock'><UML:Namespace.ownedElement>" +
+			"<UML:Class xmi.id='c1' name='Item' stereotype='s1'/><UML:Class xmi.id='c2' name='Shelf'/>" +
+			"</UML:Namespace.ownedElement></UML:Package>" +
+			"<UML:Stereotype xmi.id='s1' name='entity' visibility='everywhere'/><UML:Stereotype xmi.id='s2' name='unused' visibility='public'/>" +
+			"</UML:Namespace.ownedElement></UML:Model></XMI.content></XMI>");
+		string result = Run("import " + File("other.xmi"));
+		Assert.Contains("output: ", result);
+		Entity stock = Child(exchange.Imported, "EcoPackage", "Stock");
+		Assert.Equal("entity", Child(stock, "EcoClass", "Item").getPropertyValue("@stereotype"));
+		Assert.NotNull(Child(stock, "EcoClass", "Shelf"));
+	}
+
+	[Fact]
+	public void FileThatIsNotXmiIsRefusedWithTheParsersMessage()
+	{
+		System.IO.File.WriteAllText(File("notes.txt"), "Shop model, draft");
+		int lines = IdeCoreAccess.Lines.Count;
+		string message = null;
+		try
+		{
+			new XmlDocument().Load(File("notes.txt"));
+		}
+		catch (XmlException e)
+		{
+			message = e.Message;
+		}
+		Assert.EndsWith("output: " + message, Run("import " + File("notes.txt")));
+		Assert.Equal(message, IdeCoreAccess.Lines[lines]);
+		Assert.Equal(0, Count(exchange.Imported));
+	}
+}
