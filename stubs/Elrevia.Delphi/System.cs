@@ -29,6 +29,14 @@ namespace Elrevia.Delphi.System
         public static string LoadResString(Type unit, string key) => key;
         public static string LoadResourceString(Type unit, string key) => key;
         public static string ResStringConst(Type unit, string key) => key;
+        public static string LoadResStr(Type unit, string key) => key;
+        public static string ResString(Type unit, string key) => key;
+        public static string ResStringRecord(Type unit, string key) => key;
+        /// <summary>Compares ordinally, as StrComp on null-terminated strings: negative, zero or positive.</summary>
+        public static int StrComp(string S1, string S2) => string.CompareOrdinal(S1 ?? "", S2 ?? "");
+        /// <summary>A failed Assert: raised as EAssertionFailed with the place it failed.</summary>
+        public static void AssertFailure(string Message, string FileName, int LineNumber) =>
+            throw new EAssertionFailed(Message + " (" + FileName + ", line " + LineNumber + ")");
         public static string __n1ed976cf218efd4876055e6d(Type unit, string key) => key;
 
         // Ordinal string comparison; null is the empty string.
@@ -88,6 +96,14 @@ namespace Elrevia.Delphi.System
         public static bool InSet(byte[] set, int value, int size) =>
             set != null && value >= 0 && value < size * 8 && (value >> 3) < set.Length && (set[value >> 3] & (1 << (value & 7))) != 0;
         public static bool __n46ad78fe9814556cf167f535(byte[] set, int value, int size) => InSet(set, value, size);
+
+        /// <summary>A set held in SrcSize bytes whose first element is SrcLow, as a set of DestSize bytes starting at DestLow.</summary>
+        public static ulong __n6ffda8d2dab056e496fa4ef9(ulong value, int destSize, int destLow, int srcSize, int srcLow)
+        {
+            int shift = destLow - srcLow;
+            ulong moved = shift >= 0 ? value >> shift : value << -shift;
+            return destSize >= 8 ? moved : moved & ((1UL << (destSize * 8)) - 1);
+        }
         public static void CopySet(ref byte[] dest, byte[] source, int size)
         {
             dest = new byte[size];
