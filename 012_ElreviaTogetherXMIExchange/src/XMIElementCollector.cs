@@ -1,4 +1,4 @@
-using System;using System.Windows.Forms;using Elrevia.Together.OpenAPI3.Model;using Elrevia.Together.OpenAPI3.Resources;using Elrevia.Together.XMIExchange.elements;using com.ms.vjsharp.cor;using com.ms.vjsharp.lang;namespace Elrevia.Together.XMIExchange.util{/// 
+using System;using System.Windows.Forms;using Elrevia.Together.OpenAPI3.Model;using Elrevia.Together.OpenAPI3.Model.TagsUtils;using Elrevia.Together.OpenAPI3.Resources;using Elrevia.Together.XMIExchange.elements;using com.ms.vjsharp.cor;using com.ms.vjsharp.lang;namespace Elrevia.Together.XMIExchange.util{/// 
 /// <summary> This class allows to store xmi element in order to write them in output file. YOU MUST use this class. It verify if xmi
 /// element is not already existing. If it exists and the collector is unique, the new one is ignored.
 /// 

@@ -1,4 +1,4 @@
-using System;using Elrevia.Together.OpenAPI3.Model.Utils.Batch;using Elrevia.Together.XMIExchange.handlers;using com.ms.vjsharp.cor;using com.ms.vjsharp.lang;namespace Elrevia.Together.XMIExchange.util{public class XMIImportProcessor:BatchActionProcessor
+using System;using Elrevia.Together.OpenAPI3.Model.Utils.Batch;using Elrevia.Together.XMIExchange.Framework;using Elrevia.Together.XMIExchange.handlers;using com.ms.vjsharp.cor;using com.ms.vjsharp.lang;namespace Elrevia.Together.XMIExchange.util{public class XMIImportProcessor:BatchActionProcessor
 {
 private int pass;
 

@@ -1,6 +1,9 @@
 using System;
 using Elrevia.Together.OpenAPI3;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Projects;
+using Elrevia.Together.OpenAPI3.Model.Services;
+using Elrevia.Together.OpenAPI3.Model.Services.Verifier;
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.XMIExchange;

@@ -8,6 +8,7 @@ using Elrevia.Together.XMIExchange;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Features;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 
 /**

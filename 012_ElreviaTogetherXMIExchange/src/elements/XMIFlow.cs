@@ -1,4 +1,5 @@
 using System;
+using Elrevia.Together.OpenAPI3.Enums;
 using Elrevia.Together.XMIExchange.util;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;

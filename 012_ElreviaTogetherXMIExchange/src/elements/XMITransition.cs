@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using com.ms.vjsharp.lang;
 using java.lang;
+using Elrevia.Together.OpenAPI3.Model.Core;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.XMIExchange.util;

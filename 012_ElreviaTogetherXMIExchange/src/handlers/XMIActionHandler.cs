@@ -1,7 +1,9 @@
 using System;
+using Elrevia.Together.OpenAPI3.Model.Core;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.XMIExchange.elements;
+using Elrevia.Together.XMIExchange.parser;
 using Elrevia.Together.XMIExchange.util;
 namespace Elrevia.Together.XMIExchange.handlers
 {

@@ -1,6 +1,8 @@
+using Elrevia.Together.OpenAPI3.Model.Core;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.XMIExchange.elements;
+using Elrevia.Together.XMIExchange.parser;
 namespace Elrevia.Together.XMIExchange.handlers
 {
 	/// <summary>

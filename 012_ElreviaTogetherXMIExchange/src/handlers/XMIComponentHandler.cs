@@ -1,3 +1,4 @@
+using Elrevia.Together.OpenAPI3.Model.Exceptions;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.XMIExchange.elements;
 using Elrevia.Together.XMIExchange.util;

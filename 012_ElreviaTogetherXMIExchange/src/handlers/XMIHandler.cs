@@ -2,6 +2,7 @@ namespace Elrevia.Together.XMIExchange.handlers
 {
     using System;
     using Elrevia.Together.OpenAPI3.Model.Elements;
+    using Elrevia.Together.OpenAPI3.Model.Exceptions;
     using Elrevia.Together.XMIExchange.elements;
     using Elrevia.Together.XMIExchange.util;
     using Element = Elrevia.Together.OpenAPI3.Model.Elements.Element;
