@@ -36,25 +36,15 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	}
 
 	/// <summary>A value of an element's property.</summary>
-	public class Property
+	public interface Property
 	{
-		private readonly Element m_element;
-		private readonly string m_name, m_value;
-
-		public Property(Element objElement, string sName, string sValue)
-		{
-			m_element = objElement;
-			m_name = sName;
-			m_value = sValue;
-		}
-
-		public string getName() { return m_name; }
-		public string getValue() { return m_value; }
-		public Element getElement() { return m_element; }
+		string getName();
+		string getValue();
+		Element getElement();
 		/// <summary>Sets the element's property to a new value.</summary>
-		public void setValue(string sValue) { m_element.setPropertyValue(m_name, sValue); }
-		/// <summary>The properties of a structured value; this model's values are plain texts.</summary>
-		public PropertyMap getSubproperties() { return null; }
+		void setValue(string sValue);
+		/// <summary>The properties of a structured value (null for a plain text).</summary>
+		PropertyMap getSubproperties();
 	}
 
 	public interface UniqueName
@@ -523,20 +513,20 @@ namespace Elrevia.Together.OpenAPI3.Model
 			{
 				m_properties[sName] = sValue;
 				m_model.noteChanged(this, sName);
-				return new Property(this, sName, sValue);
+				return new MemoryProperty(this, sName, sValue);
 			}
 
 			public virtual bool canSetPropertyValue(string sName, string sValue) { return !m_deleted; }
 			public bool hasProperty(string sName) { return getPropertyValue(sName) != null || m_added.ContainsKey(sName); }
 			public bool hasPropertyValue(string sName, string sValue) { return sValue == getPropertyValue(sName); }
-			public Property getProperty(string sName) { return getPropertyValue(sName) == null ? null : new Property(this, sName, getPropertyValue(sName)); }
+			public Property getProperty(string sName) { return getPropertyValue(sName) == null ? null : new MemoryProperty(this, sName, getPropertyValue(sName)); }
 
 			public PropertyEnumeration properties()
 			{
 				ArrayList all = new ArrayList();
 				foreach (string name in new ArrayList(m_properties.Keys))
 					if (name != "$metaclass" && m_properties[name] is string)
-						all.Add(new Property(this, name, (string)m_properties[name]));
+						all.Add(new MemoryProperty(this, name, (string)m_properties[name]));
 				foreach (ArrayList values in m_added.Values)
 					all.AddRange(values);
 				return new PropertyEnumeration(all);
@@ -555,7 +545,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 			{
 				if (!m_added.ContainsKey(sName))
 					m_added[sName] = new ArrayList();
-				Property property = new Property(this, sName, sValue);
+				Property property = new MemoryProperty(this, sName, sValue);
 				((ArrayList)m_added[sName]).Add(property);
 				m_model.noteChanged(this, sName);
 				return property;
@@ -828,6 +818,26 @@ namespace Elrevia.Together.OpenAPI3.Model
 							found.Add(reference);
 				return new ReferenceEnumeration(found);
 			}
+		}
+
+		/// <summary>A value of an element's property; this model's values are plain texts.</summary>
+		private class MemoryProperty : Property
+		{
+			private readonly Element m_element;
+			private readonly string m_name, m_value;
+
+			internal MemoryProperty(Element objElement, string sName, string sValue)
+			{
+				m_element = objElement;
+				m_name = sName;
+				m_value = sValue;
+			}
+
+			public string getName() { return m_name; }
+			public string getValue() { return m_value; }
+			public Element getElement() { return m_element; }
+			public void setValue(string sValue) { m_element.setPropertyValue(m_name, sValue); }
+			public PropertyMap getSubproperties() { return null; }
 		}
 
 		/// <summary>What one transaction changed.</summary>
