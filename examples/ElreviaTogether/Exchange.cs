@@ -2,7 +2,8 @@
 // jobs, exported and imported as a user does it: the project selected in the model tree, the action
 // applied in a context made from that selection, its dialog given the file name and accepted. Jobs:
 // "entity <metaclass> <name> [<parent>] [<property>=<value>...]" adds an entity (below the project when
-// no parent is named), "relate <metaclass> <client> <supplier>" a link below its client, "export <file>"
+// no parent is named), "relate <kind> <client> <supplier> [<property>=<value>...]" a link of the kind
+// ("<kind> Link") below its client, "export <file>"
 // exports the project through XMIExportAction, "import <file>" imports the file into an empty model
 // through XMIImportAction and shows what it holds, "tree" shows the project.
 using System;
@@ -38,9 +39,13 @@ public class Exchange
 		switch (job[0])
 		{
 			case "entity": return Add(job);
-			case "relate":
-				entities[job[1] + " " + job[2]] = host.Model.addLink(Entity(job[2]), job[1] + " Link", Entity(job[2]), Entity(job[3]));
+			case "relate": {
+				Link link = host.Model.addLink(Entity(job[2]), job[1] + " Link", Entity(job[2]), Entity(job[3]));
+				for (int i = 4; i < job.Length; i++)
+					link.setPropertyValue(job[i].Substring(0, job[i].IndexOf('=')), job[i].Substring(job[i].IndexOf('=') + 1));
+				entities[job[1] + " " + job[2]] = link;
 				return job[1] + " " + job[2] + " - " + job[3];
+			}
 			case "export": return Apply(XMIAction.XMI_EXPORT, project, "export", job[1]) + "; " + System.IO.File.ReadAllLines(job[1]).Length + " lines written";
 			case "import": return Import(job[1]);
 			case "tree": return Tree(project);
@@ -144,7 +149,7 @@ public class Exchange
 		{
 			Entity child = children.next();
 			text.Append(Environment.NewLine).Append(' ', 2 * depth + 2).Append(child.getUniqueName().getMetaclass()).Append(' ').Append(child.getPropertyValue("$name"));
-			foreach (string name in new[] { "TypeName", "ReturnTypeName", "Visibility", "@stereotype", "$abstract" })
+			foreach (string name in new[] { "TypeName", "ReturnTypeName", "Visibility", "@stereotype", "@clientCardinality", "@supplierCardinality" })
 				if (child.getPropertyValue(name) != null)
 					text.Append(' ').Append(name).Append('=').Append(child.getPropertyValue(name));
 			PropertyEnumeration properties = child.properties();

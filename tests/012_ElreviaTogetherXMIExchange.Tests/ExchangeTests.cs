@@ -43,7 +43,7 @@ public class ExchangeTests : IDisposable
 			"entity EcoClass Customer Sales @stereotype=entity @author=Ann",
 			"entity EcoAttribute name Customer TypeName=String",
 			"entity EcoClass RushOrder Sales",
-			"relate EcoAssociation Order Customer",
+			"relate EcoAssociation Order Customer @clientCardinality=0..* @supplierCardinality=1",
 			"relate EcoGeneralization RushOrder Order" })
 			Run(job);
 	}
@@ -121,6 +121,8 @@ public class ExchangeTests : IDisposable
 		Link association = (Link)Child(order, "EcoAssociation Link", null);
 		Assert.Same(order, association.participants("Client").next());
 		Assert.Same(customer, association.participants("Supplier").next());
+		Assert.Equal("0..*", association.getPropertyValue("@clientCardinality"));
+		Assert.Equal("1", association.getPropertyValue("@supplierCardinality"));
 		Link generalization = (Link)Child(rush, "EcoGeneralization Link", null);
 		Assert.Same(rush, generalization.participants("Client").next());
 		Assert.Same(order, generalization.participants("Supplier").next());

@@ -14,12 +14,27 @@ namespace Elrevia.Together.XMIExchange.handlers
     /// </summary>
     public partial class XMIHandler
     {
+        private String multiplicityLower;
+
         public virtual void setAttribute(String url, String localName, String value)
         {
             // In pass 1 only the ids are stored (see storeElement); the model items are made and
             // named in pass 2.
             if (storeElement(localName, value))
             {
+                return;
+            }
+            // A multiplicity range inside the element gives its lower bound, then its upper one.
+            if (XMIMultiplicity.MULTIPLICITYRANGE.Equals(myCurrentElement) && myXMIElement != null)
+            {
+                if (localName.Equals(XMIMultiplicity.LOWER))
+                {
+                    multiplicityLower = value;
+                }
+                else if (localName.Equals(XMIMultiplicity.UPPER))
+                {
+                    XMIMultiplicity.setMultiplicity(myXMIElement, multiplicityLower, value);
+                }
                 return;
             }
             if (myXMIElement != null)
