@@ -1,5 +1,5 @@
-// The example's XMI exchange (012): its module loaded with the others, a project of its own built by the
-// jobs, exported and imported as a user does it: the project selected in the model tree, the action
+// The example's XMI exchange (012): its module loaded with the others, a project of its own (with its
+// class diagram) built by the jobs, exported and imported as a user does it: the project selected in the model tree, the action
 // applied in a context made from that selection, its dialog given the file name and accepted. Jobs:
 // "entity <metaclass> <name> [<parent>] [<property>=<value>...]" adds an entity (below the project when
 // no parent is named), "relate <kind> <client> <supplier> [<property>=<value>...]" a link of the kind
@@ -31,6 +31,7 @@ public class Exchange
 		host = objHost;
 		host.Modules.Add(new XMIModule());
 		project = (Entity)host.Model.addElement(null, "Project", ProjectName);
+		project.createChildReferenceCollection("Class Diagram", null);
 		entities[ProjectName] = project;
 	}
 
@@ -46,7 +47,7 @@ public class Exchange
 				entities[job[1] + " " + job[2]] = link;
 				return job[1] + " " + job[2] + " - " + job[3];
 			}
-			case "export": return Apply(XMIAction.XMI_EXPORT, project, "export", job[1]) + "; " + System.IO.File.ReadAllLines(job[1]).Length + " lines written";
+			case "export": return Apply(XMIAction.XMI_EXPORT, project, "export", job[1]);
 			case "import": return Import(job[1]);
 			case "tree": return Tree(project);
 		}
@@ -76,13 +77,9 @@ public class Exchange
 		MemoryModel model = new MemoryModel();
 		Entity target = Imported = (Entity)model.addElement(null, "Project", ProjectName);
 		ModelAccess.setInstance(model);
-		int lines = IdeCoreAccess.Lines.Count;
 		try
 		{
-			string result = Apply(XMIAction.XMI_IMPORT, target, "import", file);
-			for (int i = lines; i < IdeCoreAccess.Lines.Count; i++)
-				result += "; output: " + IdeCoreAccess.Lines[i];
-			return result + Tree(target);
+			return Apply(XMIAction.XMI_IMPORT, target, "import", file) + Tree(target);
 		}
 		finally
 		{
@@ -92,9 +89,11 @@ public class Exchange
 
 	/// <summary>The subject is selected in the model tree and the action applied in a context made for
 	/// its area; its dialog, once shown, is given the file name and its button pressed (the dialog
-	/// stays open when the import fails, and is then cancelled).</summary>
+	/// stays open when the export or import fails, and is then cancelled). What the IDE's output was
+	/// given meanwhile is shown too.</summary>
 	private string Apply(string id, Entity subject, string button, string file)
 	{
+		int lines = IdeCoreAccess.Lines.Count;
 		IAction action = ActionsAccess.ActionRegistry.GetAction(id);
 		ModelViewAccess.GetInstance().SelectElement(subject.getUniqueName().getID(), true);
 		IActionContext context = ActionsAccess.ContextCreator.CreateContext((ActionUseArea)4);
@@ -130,7 +129,10 @@ public class Exchange
 		{
 			Application.Idle -= fill;
 		}
-		return pressed ? button + "ed through " + action.Id : "no dialog";
+		string result = pressed ? button + "ed through " + action.Id : "no dialog";
+		for (int i = lines; i < IdeCoreAccess.Lines.Count; i++)
+			result += "; output: " + IdeCoreAccess.Lines[i];
+		return result;
 	}
 
 	/// <summary>Each entity below the element, indented by its depth: metaclass, name, the properties
@@ -149,7 +151,7 @@ public class Exchange
 		{
 			Entity child = children.next();
 			text.Append(Environment.NewLine).Append(' ', 2 * depth + 2).Append(child.getUniqueName().getMetaclass()).Append(' ').Append(child.getPropertyValue("$name"));
-			foreach (string name in new[] { "TypeName", "ReturnTypeName", "Visibility", "@stereotype", "@clientCardinality", "@supplierCardinality" })
+			foreach (string name in new[] { "TypeName", "InitialValue", "ReturnTypeName", "Visibility", "@stereotype", "@clientCardinality", "@supplierCardinality" })
 				if (child.getPropertyValue(name) != null)
 					text.Append(' ').Append(name).Append('=').Append(child.getPropertyValue(name));
 			PropertyEnumeration properties = child.properties();

@@ -114,10 +114,12 @@ namespace Elrevia.Together.XMIExchange.util
             incompatibleElementsRWI = new java.util.Hashtable();
             stateMachineStack = new java.util.Stack();
             collaborationStack = new java.util.Stack();
-            currentDiagram = null;
 
             Entity root = getRoot();
             mainModelID = getModelID(root);
+            // The elements are written for the root's own diagram (ElementWriter asks for it).
+            ReferenceCollectionEnumeration rootDiagrams = root.childReferenceCollections();
+            currentDiagram = rootDiagrams.hasMoreElements() ? rootDiagrams.next() : null;
             string encoding = InterchangeUtils.getExportData().getEncoding();
             xmlWriter = new XMLWriter(output, InterchangeUtils.getExportData().getEncodingForJava());
             try
