@@ -12,7 +12,7 @@ using Xunit;
 
 /// <summary>The host of Host.cs with 038's resource manager and 012's module started as the platform
 /// starts them (the module's actions in the host's registry), and a project of packages, classes, attributes, an operation, an association, a
-/// generalization, a stereotype and a tagged value, exported and imported as a user does (Exchange.cs).</summary>
+/// generalization, an interface, a stereotype and a tagged value, exported and imported as a user does (Exchange.cs).</summary>
 public class ExchangeTests : IDisposable
 {
 	private readonly string dir = Path.Combine(Path.GetTempPath(), "tgxmi-" + Guid.NewGuid().ToString("N"));
@@ -43,6 +43,7 @@ public class ExchangeTests : IDisposable
 			"entity EcoClass Customer Sales @stereotype=entity @author=Ann",
 			"entity EcoAttribute name Customer TypeName=String",
 			"entity EcoClass RushOrder Sales",
+			"entity EcoInterface IPriced Sales",
 			"relate EcoAssociation Order Customer @clientCardinality=0..* @supplierCardinality=1",
 			"relate EcoGeneralization RushOrder Order" })
 			Run(job);
@@ -113,6 +114,7 @@ public class ExchangeTests : IDisposable
 		Assert.StartsWith("imported through $xmi_import_from_xmi", Run("import " + File("catalog.xml")));
 		Entity sales = Child(exchange.Imported, "EcoPackage", "Sales");
 		Entity order = Child(sales, "EcoClass", "Order"), customer = Child(sales, "EcoClass", "Customer"), rush = Child(sales, "EcoClass", "RushOrder");
+		Assert.NotNull(Child(sales, "EcoInterface", "IPriced"));
 		Assert.Equal("Integer", Child(order, "EcoAttribute", "number").getPropertyValue("TypeName"));
 		Assert.Equal("String", Child(customer, "EcoAttribute", "name").getPropertyValue("TypeName"));
 		Assert.Equal("Decimal", Child(order, "EcoOperation", "total").getPropertyValue("ReturnTypeName"));
