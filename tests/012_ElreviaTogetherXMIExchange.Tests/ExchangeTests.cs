@@ -11,8 +11,9 @@ using Elrevia.Together.ResManager;
 using Xunit;
 
 /// <summary>The host of Host.cs with 038's resource manager and 012's module started as the platform
-/// starts them (the module's actions in the host's registry), and a project of packages, classes, attributes, an operation, an association, a
-/// generalization, an interface, a stereotype and a tagged value, exported and imported as a user does (Exchange.cs).</summary>
+/// starts them (the module's actions in the host's registry), and a project of packages, classes,
+/// attributes, an operation, an association, a generalization, an interface, a stereotype and a
+/// tagged value, exported and imported as a user does (Exchange.cs).</summary>
 public class ExchangeTests : IDisposable
 {
 	private readonly string dir = Path.Combine(Path.GetTempPath(), "tgxmi-" + Guid.NewGuid().ToString("N"));
