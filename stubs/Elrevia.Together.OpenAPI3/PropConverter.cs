@@ -1,6 +1,8 @@
 // Stand-in for the modelling host's model-basics module (Elrevia.Together.ModelBasics), its
-// property converter: the texts the host's model keeps for booleans ("1" and "0") and for access
-// levels (the access names themselves, in lower case).
+// property converter: the texts the host's model keeps for booleans ("True" and "False") and for
+// access levels (the access names themselves, in lower case).
+using System;
+
 namespace Elrevia.Together.ModelBasics.BasicPerformers
 {
 	public class PropConverter
@@ -9,12 +11,10 @@ namespace Elrevia.Together.ModelBasics.BasicPerformers
 
 		public static PropConverter getInstance() { return s_instance; }
 
-		public string Bool2Str(bool bValue) { return bValue ? "1" : "0"; }
+		public string Bool2Str(bool bValue) { return bValue ? bool.TrueString : bool.FalseString; }
 
-		public bool Str2Bool(string sValue)
-		{
-			return "1".Equals(sValue) || "true".Equals(sValue == null ? null : sValue.ToLowerInvariant());
-		}
+		/// <summary>"True" in any case is true; anything else false.</summary>
+		public bool Str2Bool(string sValue) { return bool.TrueString.Equals(sValue, StringComparison.OrdinalIgnoreCase); }
 
 		/// <summary>An access name ("public", "protected internal"...) as the model keeps it.</summary>
 		public string Access2Str(string sAccess) { return sAccess == null ? null : sAccess.ToLowerInvariant(); }
