@@ -1,11 +1,12 @@
 // The example's XMI exchange (012): its module loaded with the others, a project of its own (with its
-// class diagram) built by the jobs, exported and imported as a user does it: the project selected in the model tree, the action
-// applied in a context made from that selection, its dialog given the file name and accepted. Jobs:
-// "entity <metaclass> <name> [<parent>] [<property>=<value>...]" adds an entity (below the project when
-// no parent is named), "relate <kind> <client> <supplier> [<property>=<value>...]" a link of the kind
-// ("<kind> Link") below its client, "export <file>"
-// exports the project through XMIExportAction, "import <file>" imports the file into an empty model
-// through XMIImportAction and shows what it holds, "tree" shows the project.
+// class diagram) built by the jobs, exported and imported as a user does it: the project selected in
+// the model tree, the action applied in a context made from that selection, its dialog given the file
+// name and accepted. Jobs: "entity <metaclass> <name> [<parent>] [<property>=<value>...]" adds an
+// entity (below the project when no parent is named), "relate <kind> <client> <supplier>
+// [<property>=<value>...]" a link of the kind ("<kind> Link") below its client, "export <file>
+// [<encoding>]" exports the project through XMIExportAction (in the encoding chosen in its dialog),
+// "import <file>" imports the file into an empty model through XMIImportAction and shows what it
+// holds, "tree" shows the project.
 using System;
 using System.Collections;
 using System.Text;
@@ -47,7 +48,7 @@ public class Exchange
 				entities[job[1] + " " + job[2]] = link;
 				return job[1] + " " + job[2] + " - " + job[3];
 			}
-			case "export": return Apply(XMIAction.XMI_EXPORT, project, "export", job[1]);
+			case "export": return Apply(XMIAction.XMI_EXPORT, project, "export", job[1], job.Length > 2 ? job[2] : null);
 			case "import": return Import(job[1]);
 			case "tree": return Tree(project);
 		}
@@ -79,7 +80,7 @@ public class Exchange
 		ModelAccess.setInstance(model);
 		try
 		{
-			return Apply(XMIAction.XMI_IMPORT, target, "import", file) + Tree(target);
+			return Apply(XMIAction.XMI_IMPORT, target, "import", file, null) + Tree(target);
 		}
 		finally
 		{
@@ -88,10 +89,10 @@ public class Exchange
 	}
 
 	/// <summary>The subject is selected in the model tree and the action applied in a context made for
-	/// its area; its dialog, once shown, is given the file name and its button pressed (the dialog
-	/// stays open when the export or import fails, and is then cancelled). What the IDE's output was
-	/// given meanwhile is shown too.</summary>
-	private string Apply(string id, Entity subject, string button, string file)
+	/// its area; its dialog, once shown, is given the file name (and the encoding, when one is named)
+	/// and its button pressed (the dialog stays open when the export or import fails, and is then
+	/// cancelled). What the IDE's output was given meanwhile is shown too.</summary>
+	private string Apply(string id, Entity subject, string button, string file, string encoding)
 	{
 		int lines = IdeCoreAccess.Lines.Count;
 		IAction action = ActionsAccess.ActionRegistry.GetAction(id);
@@ -113,6 +114,8 @@ public class Exchange
 					return;
 				}
 				form.Controls.Find("fileName", true)[0].Text = file;
+				if (encoding != null)
+					((ComboBox)form.Controls.Find("encoding", true)[0]).SelectedItem = encoding;
 				((Button)form.Controls.Find(button, true)[0]).PerformClick();
 				pressed = true;
 				if (!form.Visible)

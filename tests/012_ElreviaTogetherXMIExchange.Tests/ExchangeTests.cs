@@ -133,6 +133,19 @@ public class ExchangeTests : IDisposable
 	}
 
 	[Fact]
+	public void ExportIsWrittenInTheEncodingChosenInTheDialog()
+	{
+		Run("entity EcoClass Bücher Sales");
+		Run("export " + File("latin.xml") + " ISO-8859-1");
+		byte[] bytes = System.IO.File.ReadAllBytes(File("latin.xml"));
+		string text = System.Text.Encoding.GetEncoding("ISO-8859-1").GetString(bytes);
+		Assert.StartsWith("<?xml version = '1.0' encoding = 'ISO-8859-1' ?>", text);
+		Assert.Contains((byte)0xFC, bytes);
+		Run("import " + File("latin.xml"));
+		Assert.NotNull(Child(Child(exchange.Imported, "EcoPackage", "Sales"), "EcoClass", "Bücher"));
+	}
+
+	[Fact]
 	public void EachImportMakesOnlyItsOwnFilesLinks()
 	{
 		Run("export " + File("catalog.xml"));
