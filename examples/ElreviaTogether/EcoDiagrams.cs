@@ -42,13 +42,24 @@ public partial class Diagrams
 		Directory.CreateDirectory(sDirectory);
 		foreach (string old in Directory.GetFiles(sDirectory, "*.cs"))
 			File.Delete(old);
-		ModuleServices modules = new ModuleServices();
-		IdeProject = new Project(Path.Combine(sDirectory, Host.ProjectName + ".bdsproj"), OTAIDEPersonalities.sCSharpPersonality);
-		modules.Group.Projects.Add(IdeProject);
+		modules = new ModuleServices();
+		IdeProject = OpenIdeProject(Host.ProjectName, sDirectory);
 		ElreviaIDE.AddService(typeof(IOTAService), new Service());
 		ElreviaIDE.AddService(typeof(IOTAModuleServices), modules);
-		((IdeProjectGroup)IdeCoreAccess.ProjectGroup).AddProject(Host.ProjectName, sDirectory, IdeProject.Sci);
 		Elrevia.Studio.Together.Register.IDERegister();
+	}
+
+	private ModuleServices modules;
+
+	/// <summary>A C# project of the name opened in the IDE (in the directory given), in its and the
+	/// host's project groups.</summary>
+	public Project OpenIdeProject(string sName, string sDirectory)
+	{
+		Directory.CreateDirectory(sDirectory);
+		Project project = new Project(Path.Combine(sDirectory, sName + ".bdsproj"), OTAIDEPersonalities.sCSharpPersonality);
+		modules.Group.Projects.Add(project);
+		((IdeProjectGroup)IdeCoreAccess.ProjectGroup).AddProject(sName, sDirectory, project.Sci);
+		return project;
 	}
 
 	public Project IdeProject { get; private set; }

@@ -43,6 +43,12 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		OBJECT_TREE,
 	}
 
+	/// <summary>An action's texts and icons: resource ids by kind.</summary>
+	public class UIResourceDescriptor : Hashtable
+	{
+		public void SetResourceID(ActionUIResource enKind, string sResourceId) { this[enKind] = sResourceId; }
+	}
+
 	public enum ActionUIResource
 	{
 		TEXT,
@@ -87,6 +93,10 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		bool CanAcceptParticipant(IActionContext objContext, Element objParticipant, string sRole);
 	}
 
+}
+
+namespace Elrevia.Together.OpenAPI3.Actions.Utils
+{
 	public abstract class AbstractAction : IAction
 	{
 		/// <summary>What an action is: its id, kind, texts and icons, where it is offered and its
@@ -95,7 +105,7 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		{
 			public ActionInitializer()
 			{
-				UIDescriptor = new Hashtable();
+				UIDescriptor = new UIResourceDescriptor();
 				UseAreas = new ArrayList();
 				Subjects = new ArrayList();
 				Diagrams = new ArrayList();
@@ -103,7 +113,7 @@ namespace Elrevia.Together.OpenAPI3.Actions
 
 			public string Id { get; set; }
 			public ActionKind Kind { get; set; }
-			public Hashtable UIDescriptor { get; private set; }
+			public UIResourceDescriptor UIDescriptor { get; private set; }
 			public ArrayList UseAreas { get; private set; }
 			/// <summary>The metaclasses the action is offered on; empty for any.</summary>
 			public ArrayList Subjects { get; private set; }
@@ -190,6 +200,10 @@ namespace Elrevia.Together.OpenAPI3.Actions
 			return m_sToolbarGroupName == null ? null : ActionsAccess.ActionRegistry.GetGroup(m_sToolbarGroupName);
 		}
 	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Actions
+{
 
 	public interface IActionRegistry
 	{
@@ -270,12 +284,16 @@ namespace Elrevia.Together.OpenAPI3.Actions
 	}
 
 	/// <summary>The host's context creator: a context's subjects are the model elements of the
-	/// active diagram's selected elements (the diagram itself when none is selected).</summary>
+	/// active diagram's selected elements (the diagram itself when none is selected); outside the
+	/// diagram's areas, the element selected in the model tree.</summary>
 	public class ActionContextCreator : IActionContextCreator
 	{
 		public IActionContext CreateContext(ActionUseArea enArea)
 		{
 			ArrayList subjects = new ArrayList();
+			Element selection = ModelAccess.getInstance() == null ? null : ModelAccess.getInstance().findElement(ModelView.ModelViewAccess.SelectedElementId);
+			if (enArea > ActionUseArea.PALETTE && enArea != ActionUseArea.DiagramPopupMenu && selection != null)
+				return new ActionContext(enArea, new ArrayList { selection }, null);
 			IDiagram diagram = DiagramManagerAccess.Manager == null ? null : DiagramManagerAccess.Manager.ActiveDiagram;
 			IEnumerator selected = diagram == null ? null : diagram.DiagramSelection.SelectedEnumerator;
 			while (selected != null && selected.MoveNext())
