@@ -21,6 +21,7 @@ public static class Program
 {
 	static Host host;
 	static Diagrams diagrams;
+	static Exchange exchange;
 
 	public static int Main(string[] args)
 	{
@@ -30,6 +31,7 @@ public static class Program
 		}
 		host = new Host(args[0]);
 		diagrams = new Diagrams(host);
+		exchange = new Exchange(host, name => diagrams.OpenIdeProject(name, Path.Combine(args[0], name)));
 		// The IDE starts the ECO diagrams in its project's code directory; they wait for the edition,
 		// which the installer sets.
 		diagrams.StartIde(Path.Combine(args[0], "Code"));
@@ -80,7 +82,7 @@ public static class Program
 				return ResourcesAccess.ResManager.CoreResourceProvider().GetString(job[1]);
 		}
 		string[] words = line.Split(' ');
-		return diagrams.RunEco(words) ?? diagrams.Run(words);
+		return exchange.Run(words) ?? diagrams.RunEco(words) ?? diagrams.Run(words);
 	}
 
 	static IConfigLevel Level(string name)
