@@ -24,7 +24,18 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>Null for a property the element does not have; "$metaclass" and "$name" are
 		/// the element's metaclass and name.</summary>
 		string getPropertyValue(string sName);
-		void setPropertyValue(string sName, string sValue);
+		Property setPropertyValue(string sName, string sValue);
+		bool canSetPropertyValue(string sName, string sValue);
+		bool hasProperty(string sName);
+		bool hasPropertyValue(string sName, string sValue);
+		Property getProperty(string sName);
+		/// <summary>The element's properties: each value of each property.</summary>
+		PropertyEnumeration properties();
+		/// <summary>The values of one property (several when values were added to it).</summary>
+		PropertyEnumeration properties(string sName);
+		bool canAddProperty(string sName, string sValue);
+		/// <summary>Adds a value to a property that holds several.</summary>
+		Property addProperty(string sName, string sValue);
 	}
 
 	public interface UniqueName
@@ -56,20 +67,24 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 	public interface Entity : Element
 	{
-		bool isDeleted();
-		bool canSetPropertyValue(string sName, string sValue);
 		object getObjectPropertyValue(string sName);
 		void setObjectPropertyValue(string sName, object objValue);
 		ReferenceCollectionEnumeration childReferenceCollections();
 		/// <summary>The entities directly below this one.</summary>
 		EntityEnumeration children();
 		EntityEnumeration childEntities();
+		bool canCreateChildEntity(string sMetaclass, Entity objTemplate);
+		Entity createChildEntity(string sMetaclass, Entity objTemplate);
 		/// <summary>A link's participants in the role (none for other entities).</summary>
 		ElementEnumeration participants(string sRole);
 		bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate);
 		ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate);
-		/// <summary>A new entity of the metaclass below this one, as an action creates it.</summary>
-		Entity createChildEntity(string sMetaclass, Entity objTemplate);
+	}
+
+	/// <summary>An entity holding others (Entity's childEntities, createChildEntity: a link when the
+	/// template names its "Client" and "Supplier" by their unique names' ids).</summary>
+	public interface Container : Entity
+	{
 	}
 
 	public interface Participant
@@ -82,20 +97,24 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	public interface Link : Entity
 	{
 		ParticipantEnumeration getParticipants();
-		ElementEnumeration participants(string sRole);
+		StringEnumeration participantRoles();
 		int getParticipantCount();
 		bool canSetParticipant(string sRole, Element objOld, Element objNew);
 		/// <summary>The participant of the role that is objOld becomes objNew.</summary>
 		void setParticipant(string sRole, Element objOld, Element objNew);
 	}
 
-	public interface Reference : Element
+	/// <summary>An element with references below it.</summary>
+	public interface ReferenceContainer : Element
+	{
+		/// <summary>The references directly below this one.</summary>
+		ReferenceEnumeration references();
+	}
+
+	public interface Reference : ReferenceContainer
 	{
 		Entity getEntity();
 		Reference getParentReference();
-		/// <summary>The references directly below this one.</summary>
-		ReferenceEnumeration references();
-		bool isDeleted();
 		bool IsCut();
 	}
 
@@ -103,6 +122,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	public interface ReferenceCollection : Reference, Entity
 	{
 		Reference FindReferenceForOrigin(Entity objEntity);
+		/// <summary>Shows the entity on the diagram, at its top level.</summary>
+		Reference addReference(Entity objEntity, Reference objTemplate);
 		ReferenceEnumeration FindReferencesForOrigin(Entity objEntity);
 	}
 
@@ -116,11 +137,16 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		ElementDeltaDetailEnumeration getChangedElementsDetail();
 	}
 
-	/// <summary>A property of an element: its name and value.</summary>
+	/// <summary>A value of an element's property.</summary>
 	public interface Property
 	{
 		string getName();
 		string getValue();
+		Element getElement();
+		/// <summary>Sets the element's property to a new value.</summary>
+		void setValue(string sValue);
+		/// <summary>The properties of a structured value (null for a plain text).</summary>
+		PropertyMap getSubproperties();
 	}
 
 	public class ElementDeltaDetail
@@ -148,7 +174,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 
 namespace Elrevia.Together.OpenAPI3.Model.Enums
 {
-	public class ModelEnumeration
+	public interface Enumeration
+	{
+		bool hasMoreElements();
+	}
+
+	public class ModelEnumeration : Enumeration
 	{
 		private readonly IList m_items;
 		private int m_next;
@@ -158,6 +189,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Enums
 		public bool hasMoreElements() { return m_next < m_items.Count; }
 
 		public int getCount() { return m_items.Count; }
+		public object nextElement() { return nextItem(); }
 
 		protected object nextItem() { return m_items[m_next++]; }
 	}
@@ -210,6 +242,12 @@ namespace Elrevia.Together.OpenAPI3.Model.Enums
 		public Property next() { return (Property)nextItem(); }
 	}
 
+	public class StringEnumeration : ModelEnumeration
+	{
+		public StringEnumeration(IList items) : base(items) { }
+		public string next() { return (string)nextItem(); }
+	}
+
 	public class ElementDeltaDetailEnumeration : ModelEnumeration
 	{
 		public ElementDeltaDetailEnumeration(IList items) : base(items) { }
@@ -221,6 +259,10 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 {
 	public interface Model
 	{
+		/// <summary>The unique name of the model's root.</summary>
+		UniqueName getUniqueName();
+		/// <summary>A detached reference that carries properties for a reference to be added.</summary>
+		Reference createReferenceTemplate();
 		/// <summary>Null when no element has this unique name.</summary>
 		Element findElement(string sUniqueName);
 		Element findElement(int nID);
@@ -377,6 +419,8 @@ namespace Elrevia.Together.OpenAPI3.Model
 		public TransactionHelper getTransactionHelper() { return this; }
 		public ModelDelta getModelDelta() { return m_lastDelta; }
 		public IModelClipboard getModelClipboard() { return m_clipboard; }
+		public UniqueName getUniqueName() { return m_root.getUniqueName(); }
+		public Reference createReferenceTemplate() { return null; }
 		public Entity createEntityTemplate() { return new MemoryEntity(this, null, "Template", null); }
 		public Entity createReferenceCollectionTemplate() { return new MemoryEntity(this, null, "Template", null); }
 		public IFQNHelper getFQNHelper() { return m_fqnHelper; }
@@ -447,16 +491,23 @@ namespace Elrevia.Together.OpenAPI3.Model
 			}
 		}
 
-		/// <summary>The element the descriptor names below the parent: the one made for it before, or a
-		/// new one (a link with the participants it gives); the performer is told its id.</summary>
+		/// <summary>The element the descriptor names below the parent: the one made for its source object
+		/// before (else for its unique name, unless that one was made for another source object: an element
+		/// renamed since keeps its old unique name here), or a new one (a link with the participants it
+		/// gives); the performer is told its id.</summary>
 		private Entity elementFor(Performer objPerformer, MemoryEntity objParent, UniqueNameDescriptor objDescriptor)
 		{
 			if (objDescriptor == null)
 				return null;
-			MemoryEntity entity = m_described[objDescriptor.getUin()] as MemoryEntity;
-			if (entity == null || entity.m_deleted)
-				entity = madeFor(objDescriptor.getSourceCodeObject());
+			object source = objDescriptor.getSourceCodeObject();
+			MemoryEntity entity = madeFor(source);
 			if (entity == null)
+			{
+				entity = m_described[objDescriptor.getUin()] as MemoryEntity;
+				if (entity != null && source != null && m_sources[entity.getID()] != null)
+					entity = null;
+			}
+			if (entity == null || entity.m_deleted)
 			{
 				entity = new MemoryEntity(this, objParent, objDescriptor.getMetaclass(), objDescriptor.getName() ?? "");
 				Participants participants = objDescriptor.getParticipants();
@@ -464,7 +515,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 					entity.m_participants.Add(new MemoryParticipant(participants.getRole(i), findElement(participants.getId(i))));
 			}
 			m_described[objDescriptor.getUin()] = entity;
-			m_sources[entity.getID()] = objDescriptor.getSourceCodeObject();
+			m_sources[entity.getID()] = source;
 			objPerformer.afterPerform(entity, entity.getID());
 			return entity;
 		}
@@ -516,6 +567,19 @@ namespace Elrevia.Together.OpenAPI3.Model
 						return false;
 				}
 				return true;
+			}
+			finally
+			{
+				EndTransaction();
+			}
+		}
+
+		public bool ExecuteBatchProcess(BatchActionProcessor objProcessor)
+		{
+			BeginTransaction();
+			try
+			{
+				return objProcessor.ProcessElement(null) == BatchActionResult.SUCCESS;
 			}
 			finally
 			{
@@ -575,6 +639,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 		{
 			protected readonly MemoryModel m_model;
 			private readonly Hashtable m_properties = new Hashtable();
+			private readonly Hashtable m_added = new Hashtable();
 			private readonly Entity m_parent;
 			private readonly int m_id;
 			private readonly string m_text;
@@ -600,10 +665,46 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public virtual string getPropertyValue(string sName) { return m_properties[sName] as string; }
 
-			public virtual void setPropertyValue(string sName, string sValue)
+			public virtual Property setPropertyValue(string sName, string sValue)
 			{
 				m_properties[sName] = sValue;
 				m_model.noteChanged(this, sName);
+				return new MemoryProperty(this, sName, sValue);
+			}
+
+			public virtual bool canSetPropertyValue(string sName, string sValue) { return !m_deleted; }
+			public bool hasProperty(string sName) { return getPropertyValue(sName) != null || m_added.ContainsKey(sName); }
+			public bool hasPropertyValue(string sName, string sValue) { return sValue == getPropertyValue(sName); }
+			public Property getProperty(string sName) { return getPropertyValue(sName) == null ? null : new MemoryProperty(this, sName, getPropertyValue(sName)); }
+
+			public PropertyEnumeration properties()
+			{
+				ArrayList all = new ArrayList();
+				foreach (string name in new ArrayList(m_properties.Keys))
+					if (name != "$metaclass" && m_properties[name] is string)
+						all.Add(new MemoryProperty(this, name, (string)m_properties[name]));
+				foreach (ArrayList values in m_added.Values)
+					all.AddRange(values);
+				return new PropertyEnumeration(all);
+			}
+
+			public PropertyEnumeration properties(string sName)
+			{
+				if (m_added.ContainsKey(sName))
+					return new PropertyEnumeration((ArrayList)m_added[sName]);
+				return new PropertyEnumeration(getPropertyValue(sName) == null ? new ArrayList() : new ArrayList { getProperty(sName) });
+			}
+
+			public bool canAddProperty(string sName, string sValue) { return canSetPropertyValue(sName, sValue); }
+
+			public Property addProperty(string sName, string sValue)
+			{
+				if (!m_added.ContainsKey(sName))
+					m_added[sName] = new ArrayList();
+				Property property = new MemoryProperty(this, sName, sValue);
+				((ArrayList)m_added[sName]).Add(property);
+				m_model.noteChanged(this, sName);
+				return property;
 			}
 
 			public object getObjectPropertyValue(string sName) { return m_properties[sName]; }
@@ -657,7 +758,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public override string ToString() { return m_text; }
 		}
 
-		private class MemoryEntity : MemoryElement, Link
+		private class MemoryEntity : MemoryElement, Link, Container
 		{
 			internal readonly ArrayList m_participants = new ArrayList();
 			internal readonly ArrayList m_references = new ArrayList();
@@ -668,7 +769,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public override int getElementType() { return 2; }
 
-			public bool canSetPropertyValue(string sName, string sValue)
+			public override bool canSetPropertyValue(string sName, string sValue)
 			{
 				Performer performer = PerformerHost.FindForProperty(getMetaclass(), sName);
 				if (performer != null)
@@ -685,17 +786,19 @@ namespace Elrevia.Together.OpenAPI3.Model
 				return value ?? base.getPropertyValue(sName);
 			}
 
-			public override void setPropertyValue(string sName, string sValue)
+			public override Property setPropertyValue(string sName, string sValue)
 			{
 				Performer performer = PerformerHost.FindForProperty(getMetaclass(), sName);
+				Property property = null;
 				if (performer == null)
-					base.setPropertyValue(sName, sValue);
+					property = base.setPropertyValue(sName, sValue);
 				else if (true.Equals(PerformerHost.Perform(performer, PerformerMap.PERFORM_SET, PropertyInput(sName, sValue))))
 					m_model.noteChanged(this, sName);
 				else
-					return;
+					return null;
 				foreach (MemoryReference reference in m_references)
 					m_model.noteChanged(reference, sName);
+				return property ?? new MemoryProperty(this, sName, getPropertyValue(sName));
 			}
 
 			public override bool canDelete()
@@ -741,6 +844,35 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public EntityEnumeration childEntities() { return children(); }
 
+			/// <summary>A child is made as the host's actions make it (ModelActionHelper: through the
+			/// create performer a module registered for the metaclass, if any); a link, from its client.</summary>
+			public bool canCreateChildEntity(string sMetaclass, Entity objTemplate)
+			{
+				string client = objTemplate == null ? null : objTemplate.getPropertyValue("Client");
+				string supplier = objTemplate == null ? null : objTemplate.getPropertyValue("Supplier");
+				if (client != null && supplier != null)
+					return ModelActionHelper.CanCreateLink(getID(), sMetaclass, int.Parse(client), int.Parse(supplier), -1, objTemplate);
+				return ModelActionHelper.CanCreate(getID(), sMetaclass, objTemplate);
+			}
+
+			public Entity createChildEntity(string sMetaclass, Entity objTemplate)
+			{
+				string client = objTemplate == null ? null : objTemplate.getPropertyValue("Client");
+				string supplier = objTemplate == null ? null : objTemplate.getPropertyValue("Supplier");
+				if (client != null && supplier != null)
+					return ModelActionHelper.CreateLink(getID(), sMetaclass, int.Parse(client), int.Parse(supplier), -1, objTemplate);
+				return ModelActionHelper.Create(this, sMetaclass, objTemplate);
+			}
+
+			public StringEnumeration participantRoles()
+			{
+				ArrayList roles = new ArrayList();
+				foreach (Participant participant in m_participants)
+					if (!roles.Contains(participant.getRole()))
+						roles.Add(participant.getRole());
+				return new StringEnumeration(roles);
+			}
+
 			/// <summary>The performer a module registered for the action on the entity's metaclass.</summary>
 			private Performer Performer(int nAction) { return PerformerHost.Find(nAction, getMetaclass(), null); }
 
@@ -762,8 +894,6 @@ namespace Elrevia.Together.OpenAPI3.Model
 			}
 
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return !isDeleted(); }
-
-			public Entity createChildEntity(string sMetaclass, Entity objTemplate) { return ModelActionHelper.Create(this, sMetaclass, objTemplate); }
 
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate)
 			{
@@ -907,14 +1037,16 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public override int getElementType() { return 3; }
 
-			public bool canSetPropertyValue(string sName, string sValue) { return !isDeleted(); }
 			public ReferenceCollectionEnumeration childReferenceCollections() { return new ReferenceCollectionEnumeration(new ArrayList()); }
 			public EntityEnumeration children() { return new EntityEnumeration(new ArrayList()); }
 			public EntityEnumeration childEntities() { return children(); }
+			public bool canCreateChildEntity(string sMetaclass, Entity objTemplate) { return false; }
+			public Entity createChildEntity(string sMetaclass, Entity objTemplate) { return null; }
 			public ElementEnumeration participants(string sRole) { return new ElementEnumeration(new ArrayList()); }
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return false; }
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate) { return null; }
-			public Entity createChildEntity(string sMetaclass, Entity objTemplate) { return null; }
+
+			public Reference addReference(Entity objEntity, Reference objTemplate) { return m_model.addReference(this, null, objEntity); }
 
 			public Reference FindReferenceForOrigin(Entity objEntity)
 			{
@@ -932,6 +1064,26 @@ namespace Elrevia.Together.OpenAPI3.Model
 							found.Add(reference);
 				return new ReferenceEnumeration(found);
 			}
+		}
+
+		/// <summary>A value of an element's property; this model's values are plain texts.</summary>
+		private class MemoryProperty : Property
+		{
+			private readonly Element m_element;
+			private readonly string m_name, m_value;
+
+			internal MemoryProperty(Element objElement, string sName, string sValue)
+			{
+				m_element = objElement;
+				m_name = sName;
+				m_value = sValue;
+			}
+
+			public string getName() { return m_name; }
+			public string getValue() { return m_value; }
+			public Element getElement() { return m_element; }
+			public void setValue(string sValue) { m_element.setPropertyValue(m_name, sValue); }
+			public PropertyMap getSubproperties() { return null; }
 		}
 
 		/// <summary>What one transaction changed.</summary>
