@@ -44,16 +44,14 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
         internal Module(string fileName, Project project) { FileName = fileName; Project = project; }
         public string FileName { get; }
         public Project Project { get; }
-        /// <summary>The file the editor shows, and where its cursor is.</summary>
-        public string ShownFileName { get; private set; }
-        public int CodeOffset { get; private set; }
 
         public object GetService(Type serviceType) =>
             serviceType == typeof(CodeDomProvider) && Project.Personality == OTAIDEPersonalities.sCSharpPersonality ? new CSharpCodeProvider()
             : serviceType == typeof(IOTADotNetModule) ? this : (object)null;
 
-        public void ShowFileName(string fileName) => ShownFileName = fileName;
-        public void ShowCodeOffset(int offset) => CodeOffset = offset;
+        /// <summary>No editor is shown.</summary>
+        public void ShowFileName(string fileName) { }
+        public void ShowCodeOffset(int offset) { }
     }
 
     class ModuleInfo : IOTAModuleInfo
