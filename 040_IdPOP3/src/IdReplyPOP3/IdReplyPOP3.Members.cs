@@ -40,7 +40,6 @@ namespace IdReplyPOP3
     {
         /// <summary>The reply's code ("-ERR").</summary>
         public string ErrorCode { get; }
-        public string EnhancedCode { get; }
 
         public EIdReplyPOP3Error() { }
         public EIdReplyPOP3Error(string AMsg) : base(AMsg) { }
@@ -49,7 +48,6 @@ namespace IdReplyPOP3
             : base(AReplyMessage)
         {
             ErrorCode = AErrorCode;
-            EnhancedCode = AEnhancedCode;
         }
 
         public partial class EIdReplyPOP3Error_CFC { public static new EIdReplyPOP3Error_CFC Instance; }
