@@ -83,12 +83,12 @@ namespace Elrevia.SCI
         public virtual void Delete() => throw new NotSupportedException();
     }
 
-    /// <summary>A source file of the project; Dom is its code.</summary>
     public class SciPositions
     {
         public int StartOffset { get; }
     }
 
+    /// <summary>A source file of the project; Dom is its code.</summary>
     public class SciFile : SciObject
     {
         internal SciFile(string name, CodeCompileUnit dom) { QualifiedName = name; Dom = dom; }
