@@ -2,9 +2,10 @@ using System;
 namespace Elrevia.Eco.Logging
 {
 	/// <summary>
-	/// Level of a log message; Separator marks a break in the log, not a message level.
+	/// Level of a log message; Separator marks a break in the log, not a message level. Message is a line shown to
+	/// the user as it is (the evolution form's log).
 	/// </summary>
-	public enum LogType{ Info, Detail, Warning, Error, Separator}
+	public enum LogType{ Info, Detail, Warning, Error, Separator, Message}
 	
 	/// <summary>
 	/// A log receiver receives logging messages from a logger.

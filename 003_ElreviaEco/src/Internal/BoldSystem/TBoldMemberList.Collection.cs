@@ -24,5 +24,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		ICollectionType IElementCollection.UmlCollectionType => BoldType as TBoldListTypeInfo;
 		int IElementCollection.Count => Count;
 		ContentType IElement.ContentType => get_ContentType();
+		/// <summary>The list is its own collection, as an object list is (the handles list a member list's elements).</summary>
+		public override IElementCollection GetAsCollection() => this;
 	}
 }

@@ -48,7 +48,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			if (object.Equals(serviceType, typeof(IOclService)))
 				return GetEvaluator();
 			if (object.Equals(serviceType, typeof(IVariableFactoryService)))
-				return BoldSystemTypeInfo;
+				return BoldSystemTypeInfo.VariableFactoryService;
 			if (object.Equals(serviceType, typeof(IUndoService)))
 				return UndoHandler; 
 			return null;

@@ -1,0 +1,198 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Elrevia.Data.Provider;
+using Elrevia.Eco.Handles;
+using Elrevia.Eco.Internal.DefaultImpl;
+using Elrevia.Eco.ObjectRepresentation;
+using Elrevia.Eco.Persistence;
+using Elrevia.Eco.Persistence.Configuration;
+using Elrevia.Eco.Services;
+using Elrevia.Eco.UmlCodeAttributes;
+using Elrevia.Eco.WinForm;
+using Xunit;
+
+[EcoSpace("Shop")]
+[EcoSpacePackage(typeof(ShopPackage))]
+public class TestShopSpace : DefaultEcoSpace
+{
+    static ITypeSystemService service;
+    public static ITypeSystemService GetTypeSystemService() => service ?? (service = MakeTypeService(typeof(TestShopSpace)));
+}
+
+[UmlMetaAttribute("ownedElement", typeof(Shelf2))]
+public class ShelfPackage { }
+
+[UmlElement]
+public class Shelf2 : ShopObject
+{
+    public Shelf2(IEcoServiceProvider space) : base(space) { }
+}
+
+[EcoSpacePackage(typeof(ShopPackage))]
+[EcoSpacePackage(typeof(ShelfPackage))]
+public class GrownTestShopSpace : DefaultEcoSpace { }
+
+namespace Elrevia.Eco.Handles.Tests
+{
+    public class HandlesTests
+    {
+        static string Temp(string extension) => System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+
+        static TestShopSpace XmlSpace(string file)
+        {
+            TestShopSpace space = new TestShopSpace { PersistenceMapper = new PersistenceMapperXml { FileName = file } };
+            space.Active = true;
+            return space;
+        }
+
+        static string[] Strings(ElementHandle handle) =>
+            Enumerable.Range(0, handle.Element.GetAsCollection().Count).Select(i => Convert.ToString(handle.Element.GetAsCollection()[i].AsObject)).ToArray();
+
+        static void Link(Customer customer, Order order) => ((IObjectList)customer.AsIObject().Properties["Orders"]).Add(order.AsIObject());
+
+        [Fact]
+        public void ExpressionHandleGivesBoundControlsItsObjectsAsRows()
+        {
+            TestShopSpace space = XmlSpace(Temp(".xml"));
+            Customer ann = new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
+            Link(ann, new Order(space) { Code = "O1", Total = 2m });
+            new Customer(space) { Code = "C2", Name = "Bob", Age = 40 };
+            ExpressionHandle customers = new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = space }, Expression = "Customer.allInstances", AddDefaultProperties = false };
+            customers.Columns.Add(new Column { Name = "name", Expression = "name" });
+            customers.Columns.Add(new Column { Name = "orders", Expression = "orders->size" });
+            Form form = new Form();
+            CurrencyManager rows = (CurrencyManager)form.BindingContext[customers];
+            PropertyDescriptorCollection columns = rows.GetItemProperties();
+            Assert.Equal(new[] { "name", "orders" }, columns.Cast<PropertyDescriptor>().Select(c => c.Name));
+            Assert.Equal(typeof(string), columns["name"].PropertyType);
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(1, columns["orders"].GetValue(rows.List[0]));
+
+            // The current row's orders, through a currency manager handle on the form's binding context.
+            ExpressionHandle orders = new ExpressionHandle { RootHandle = new CurrencyManagerHandle { RootHandle = customers, BindingContext = form }, Expression = "orders.code" };
+            Assert.Equal(new[] { "O1" }, Strings(orders));
+            rows.Position = 1;
+            Assert.Empty(Strings(orders));
+
+            int resets = 0;
+            ((IBindingList)rows.List).ListChanged += (s, e) => resets += e.ListChangedType == ListChangedType.Reset ? 1 : 0;
+            new Customer(space) { Code = "C3", Name = "Cid", Age = 25 };
+            Assert.Equal(1, resets);
+            Assert.Equal(3, rows.Count);
+            columns["name"].SetValue(rows.List[0], "Anne");
+            Assert.Equal("Anne", ann.Name);
+            // A space with unsaved objects is not made inactive; saved, it is, and its handles hold nothing.
+            Assert.Throws<Elrevia.Eco.Internal.BoldDefs.EcoException>(() => space.Active = false);
+            IDirtyListService dirty = (IDirtyListService)space.GetEcoService(typeof(IDirtyListService));
+            ((IPersistenceService)space.GetEcoService(typeof(IPersistenceService))).UpdateDatabaseWithList(dirty.AllDirtyObjects());
+            space.Active = false;
+            Assert.Equal(0, rows.Count);
+        }
+
+        [Fact]
+        public void ReferenceAndVariableHandlesRootExpressions()
+        {
+            TestShopSpace space = XmlSpace(Temp(".xml"));
+            Customer ann = new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
+            new Customer(space) { Code = "C2", Name = "Bob", Age = 40 };
+            ReferenceHandle reference = new ReferenceHandle { EcoSpace = space, StaticValueTypeName = "Customer" };
+            ExpressionHandle name = new ExpressionHandle { RootHandle = reference, Expression = "name.toUpper" };
+            reference.SetElement(ann.AsIObject());
+            Assert.Equal("ANN", name.Element.AsObject);
+            Assert.Equal("System.String", name.StaticUmlType.Name);
+
+            VariableHandle minimum = new VariableHandle { EcoSpace = space, StaticValueTypeName = "System.Int32" };
+            minimum.Element.AsObject = 30;
+            OclVariables variables = new OclVariables();
+            variables.OclVariableCollection.Add(new OclVariable("minAge", minimum));
+            ExpressionHandle older = new ExpressionHandle { RootHandle = reference, Variables = variables, Expression = "Customer.allInstances->select(age > minAge).name" };
+            Assert.Equal(new[] { "Ann", "Bob" }, Strings(older));
+            minimum.Element.AsObject = 35;
+            Assert.Equal(new[] { "Bob" }, Strings(older));
+        }
+
+        [Fact]
+        public void EcoActionsSaveAndToggleTheSpace()
+        {
+            string file = Temp(".xml");
+            TestShopSpace space = XmlSpace(file);
+            new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
+            ReferenceHandle root = new ReferenceHandle { EcoSpace = space };
+            Button save = new Button();
+            EcoActionExtender actions = new EcoActionExtender { RootHandle = new ExpressionHandle { RootHandle = root } };
+            actions.SetEcoAction(save, EcoAction.UpdateDatabase);
+            save.PerformClick();
+            Assert.False(((IDirtyListService)space.GetEcoService(typeof(IDirtyListService))).HasDirtyObjects());
+            actions.Perform(EcoAction.ToggleActive);
+            Assert.False(space.Active);
+
+            TestShopSpace other = XmlSpace(file);
+            Assert.Equal(new[] { "Ann" }, Strings(new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = other }, Expression = "Customer.allInstances.name" }));
+            // An active space keeps its mapper.
+            Assert.ThrowsAny<Exception>(() => other.PersistenceMapper = new PersistenceMapperXml { FileName = file });
+        }
+
+        static PersistenceMapperRenverel Mapper(string file)
+        {
+            var cs = new Elrevia.Data.MSAccess.MSAConnectionString();
+            cs.PropertyDictionary["Database"] = file;
+            PersistenceMapperRenverel mapper = new PersistenceMapperRenverel { Connection = new RenverelConnection(cs.ConnectionString, cs.ConnectionOptions) };
+            DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeGenericANSISQL92, mapper.SqlDatabaseConfig);
+            return mapper;
+        }
+
+        [Fact]
+        public void OclPSHandleQueriesTheDatabaseAndTheEvolutorGrowsIt()
+        {
+            string file = Temp(".db");
+            System.IO.File.WriteAllBytes(file, new byte[0]);
+            PersistenceMapperRenverel mapper = Mapper(file);
+            TestShopSpace space = new TestShopSpace { PersistenceMapper = mapper };
+            mapper.CreateDataBaseSchema();
+            space.Active = true;
+            new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
+            new Customer(space) { Code = "C2", Name = "Bob", Age = 40 };
+            new EcoActionExtender { RootHandle = new ReferenceHandle { EcoSpace = space } }.Perform(EcoAction.UpdateDatabase);
+
+            TestShopSpace other = new TestShopSpace { PersistenceMapper = Mapper(file) };
+            other.Active = true;
+            OclPSHandle query = new OclPSHandle { RootHandle = new ReferenceHandle { EcoSpace = other }, Expression = "Customer.allInstances->select(age > 35)" };
+            Assert.Null(query.Element);
+            query.Execute();
+            IList rows = ((IListSource)query).GetList();
+            Assert.Equal(1, rows.Count);
+            Assert.Equal("Bob", ((IObject)rows[0]).Properties["Name"].AsObject);
+
+            PersistenceMapperRenverel grown = Mapper(file);
+            GrownTestShopSpace grownSpace = new GrownTestShopSpace { PersistenceMapper = grown };
+            IDBEvolutor evolutor = grown.GetEvolutor();
+            evolutor.CalculateScript();
+            Assert.Contains(evolutor.GenerateDbScript(), s => s.StartsWith("CREATE TABLE") && s.Contains("Shelf2"));
+            evolutor.ExecuteScript();
+            grownSpace.Active = true;
+            new Shelf2(grownSpace) { Code = "S1" };
+            new EcoActionExtender { RootHandle = new ReferenceHandle { EcoSpace = grownSpace } }.Perform(EcoAction.UpdateDatabase);
+            GrownTestShopSpace reread = new GrownTestShopSpace { PersistenceMapper = Mapper(file) };
+            reread.Active = true;
+            Assert.Equal(new[] { "S1" }, Strings(new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = reread }, Expression = "Shelf2.allInstances.code" }));
+        }
+
+        [Fact]
+        public void EngineSettingsLayEachEngineOverTheCommonMappings()
+        {
+            SqlDatabaseConfig config = new SqlDatabaseConfig();
+            Func<string, string> mapper = name => config.PersistenceMappers.Cast<PersistenceMapperDefinition>().First(d => d.Name == name).Mapper.FullName;
+            DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeInterbaseSQLDialect3MBCS, config);
+            Assert.Equal(31, config.MaxDbIdentifierLength);
+            Assert.Equal("Elrevia.Eco.Persistence.Interbase.StringAsNCharUnicode", mapper("System.String"));
+            Assert.Equal("Elrevia.Eco.Persistence.Interbase.DecimalAsDecimal", mapper("System.Decimal"));
+            DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeSQLServer, config);
+            Assert.Equal("Elrevia.Eco.Persistence.Default.StringAsVarChar", mapper("System.String"));
+            Assert.Equal("Elrevia.Eco.Persistence.SqlServer.DateTimeAsDateTime", mapper("System.DateTime"));
+            Assert.DoesNotContain(config.PersistenceMappers.Cast<PersistenceMapperDefinition>(), d => d.Name == "StringAsBlob");
+        }
+    }
+}
