@@ -10,6 +10,16 @@ namespace Elrevia.Eco.Handles.Design
 		public ECOIDEOptions()
 		{
 		}
+
+		static ECOIDEOptions options;
+
+		/// <summary>The options the editors are shown with: one set for the IDE.</summary>
+		internal static ECOIDEOptions get_ECOIDEOptions()
+		{
+			if (options == null)
+				options = new ECOIDEOptions();
+			return options;
+		}
 		#region ECO Project Check
 
 		/// <summary>

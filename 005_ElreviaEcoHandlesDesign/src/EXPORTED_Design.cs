@@ -1,5 +1,6 @@
 using System;
 using Elrevia.Eco.Handles;
+using Elrevia.Eco.Handles.Design;
 using Elrevia.Eco.Persistence.Configuration;
 using Elrevia.Eco.Persistence.Design;
 using Elrevia.Eco.Persistence;
@@ -73,7 +74,7 @@ public class EcoSpaceDesigner : WinForms.Design.ComponentDocumentDesigner {
   public void OnControlAdded(object sender, ControlEventArgs e) {
     // Any added control hides the hint, even when auto-connect is off.
     ecoLabel.Visible = false;
-    if (ECOIDEOptions.AutoConnectComponents()) {
+    if (ECOIDEOptions.AutomaticHookup()) {
       ConnectComponent(GetControlComponent(e.Control));
     }
   } // OnControlAdded
@@ -123,9 +124,6 @@ public class EcoSpaceDesigner : WinForms.Design.ComponentDocumentDesigner {
 
 
 namespace Elrevia.Eco.Persistence.Design {
-internal sealed class StringLiterals {
-} // StringLiterals
-
 [System.Runtime.InteropServices.ComVisible(false)]
 public abstract class PersistenceHandleDesigner : ComponentDesigner {
 #region Variables
@@ -157,43 +155,43 @@ public abstract class PersistenceHandleDesigner : ComponentDesigner {
   } // InitializeComponent
 
   protected void OnConfigureSqlServer(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.SqlServer);
+    InitializeComponent(DataBaseEngine.dbeSQLServer);
   } // OnConfigureSqlServer
 
   protected void OnConfigureSqlServerMBCS(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.SqlServerMBCS);
+    InitializeComponent(DataBaseEngine.dbeSQLServerMBCS);
   } // OnConfigureSqlServerMBCS
 
   protected void OnConfigureOracle(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.Oracle9);
+    InitializeComponent(DataBaseEngine.dbeOracle);
   } // OnConfigureOracle
 
   protected void OnConfigureOracleMBCS(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.Oracle9MBCS);
+    InitializeComponent(DataBaseEngine.dbeOracleMBCS);
   } // OnConfigureOracleMBCS
 
   protected void OnConfigureInterbaseSqlDialect3(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.Interbase6Dialect3);
+    InitializeComponent(DataBaseEngine.dbeInterbaseSQLDialect3);
   } // OnConfigureInterbaseSqlDialect3
 
   protected void OnConfigureInterbaseSqlDialect3MBCS(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.Interbase6Dialect3MBCS);
+    InitializeComponent(DataBaseEngine.dbeInterbaseSQLDialect3MBCS);
   } // OnConfigureInterbaseSqlDialect3MBCS
 
   protected void OnConfigureANSI92(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.Ansi92);
+    InitializeComponent(DataBaseEngine.dbeGenericANSISQL92);
   } // OnConfigureANSI92
 
   protected void OnConfigureDB2(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.DB2);
+    InitializeComponent(DataBaseEngine.dbeDB2);
   } // OnConfigureDB2
 
   protected void OnConfigureDB2MBCS(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.DB2MBCS);
+    InitializeComponent(DataBaseEngine.dbeDB2MBCS);
   } // OnConfigureDB2MBCS
 
   protected void OnConfigureInformix(object sender, EventArgs e) {
-    InitializeComponent(DataBaseEngine.Informix);
+    InitializeComponent(DataBaseEngine.dbeInformix);
   } // OnConfigureInformix
 
   /// <summary>
@@ -220,18 +218,6 @@ public abstract class PersistenceHandleDesigner : ComponentDesigner {
   } // Dispose
 #endregion
 } // PersistenceHandleDesigner
-
-internal sealed class DesignUtils {
-#region Methods
-  public static void SetPropertyValue(object instance, string propertyName, object value) {
-    // Goes through TypeDescriptor rather than a direct assignment so the designer sees the change
-    // as a property edit. Throws if no property of this name exists.
-    TypeDescriptor.GetProperties(instance)[propertyName].SetValue(instance, value);
-  } // SetPropertyValue
-#endregion
-#region Construction
-#endregion
-} // DesignUtils
 
 public class RenverelPersistenceHandleDesigner : Elrevia.Eco.Persistence.Design.PersistenceHandleDesigner {
 #region Construction
@@ -290,7 +276,7 @@ public class SqlServerPersistenceHandleDesigner : Elrevia.Eco.Persistence.Design
   /// undoable transaction as the menu verb.
   /// </summary>
   public override void OnSetComponentDefaults() {
-    InitializeComponent(DataBaseEngine.SqlServer);
+    InitializeComponent(DataBaseEngine.dbeSQLServer);
   } // OnSetComponentDefaults
 #endregion
 

@@ -47,10 +47,11 @@ namespace Elrevia.Eco.Handles.Design
 						   throw new Exception(HandlesDesignResources.GetString("sCannotFindStaticTypeSystem"));
 					   }
 
-					   // This lists the classifier kinds the selector offers.
+					   // This lists the classifier kinds the selector offers (the type system's data types are its
+					   // primitives and enumerations).
 					   // default(ClassifierType) is the enum's zero value, whatever member that
 					   // is.
-					   ClassifierType[] ctl = new ClassifierType[]{ClassifierType.Class, ClassifierType.Type, default(ClassifierType), ClassifierType.Interface};
+					   ClassifierType[] ctl = new ClassifierType[]{ClassifierType.Class, ClassifierType.Primitive, default(ClassifierType), ClassifierType.Enumeration};
 					   // The value is written back only on OK. If the dialog is cancelled,
 					   // StaticValueTypeName is left unchanged.
 					   if (TypeNameSelector.Select(root.StaticValueTypeName, ets, ctl, ECOIDEOptions.get_ECOIDEOptions()) == DialogResult.OK)

@@ -45,7 +45,7 @@ public class GrownShopEcoSpace : DefaultEcoSpace
 
 // The application's part: an object space with a persistence mapper, handles on it, and a form whose grids are bound
 // to the handles. Jobs: `xml FILE` (the objects kept in an XML file), `db interbase|msaccess FILE` (in a database
-// through RenverelConnection).
+// through RenverelConnection), `design FILE` (Design.cs: the designers on a design surface, the database a SQLite file).
 static class Program
 {
     static void Grid(string what, DataGridView grid)
@@ -218,8 +218,9 @@ static class Program
         {
             case "xml": return Xml(args[1]);
             case "db": return Db(args[1], args[2]);
+            case "design": return Design.Run(args[1]);
             default:
-                Console.WriteLine("usage: xml FILE | db interbase|msaccess FILE");
+                Console.WriteLine("usage: xml FILE | db interbase|msaccess FILE | design FILE");
                 return 2;
         }
     }

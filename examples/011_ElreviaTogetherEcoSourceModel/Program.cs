@@ -18,6 +18,7 @@ class Program
     {
         public string BaseRegistryKey => @"Software\Elrevia\BDS\4.0";
         public string BinDirectory => AppDomain.CurrentDomain.BaseDirectory;
+        public event FileNotificationHandler FileNotification;
     }
 
     static void Changed(EcoElement element) =>

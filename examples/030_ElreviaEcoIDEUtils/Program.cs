@@ -12,6 +12,7 @@ class Program
     {
         public string BaseRegistryKey { get; set; }
         public string BinDirectory { get; set; }
+        public event FileNotificationHandler FileNotification;
     }
 
     static void Main(string[] args)

@@ -33,6 +33,7 @@ public partial class Diagrams
 	{
 		public string BaseRegistryKey { get { return @"Software\Elrevia\BDS\4.0"; } }
 		public string BinDirectory { get { return Path.GetDirectoryName(typeof(Diagrams).Assembly.Location); } }
+		public event FileNotificationHandler FileNotification;
 	}
 
 	/// <summary>The IDE's services and its C# project (in the directory given), then the IDE's

@@ -15,6 +15,8 @@ namespace Elrevia.Studio.ToolsAPI
     {
         /// <summary>Brings the file's editor to the front.</summary>
         void ShowFileName(string fileName);
+        /// <summary>The module that owns this one (a source file's project), or null.</summary>
+        IOTAModule GetOwnerModule(int index);
     }
 
     public interface IOTADotNetModule
@@ -26,6 +28,8 @@ namespace Elrevia.Studio.ToolsAPI
     public interface IOTAModuleInfo
     {
         string FileName { get; }
+        /// <summary>The full name of the class the file declares first, or "".</summary>
+        string ClassName { get; }
     }
 
     public interface IOTAProject : IOTAModule
@@ -35,6 +39,7 @@ namespace Elrevia.Studio.ToolsAPI
         int ModuleCount { get; }
         IOTAModuleInfo GetModuleInfo(int index);
         void AddFile(string fileName);
+        IOTAProjectBuilder ProjectBuilder { get; }
     }
 
     public interface IOTAProjectGroup
@@ -48,6 +53,8 @@ namespace Elrevia.Studio.ToolsAPI
         IOTAProjectGroup MainProjectGroup { get; }
         IOTAModule OpenModule(string fileName);
         IOTAModule FindModule(string fileName);
+        /// <summary>The module whose editor is in front.</summary>
+        IOTAModule CurrentModule { get; }
     }
 
     /// <summary>A source module's code as a CodeDom compile unit.</summary>

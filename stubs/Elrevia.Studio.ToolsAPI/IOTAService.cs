@@ -8,5 +8,8 @@ namespace Elrevia.Studio.ToolsAPI
 
         /// <summary>The directory of the IDE's programs and the files shipped with them.</summary>
         string BinDirectory { get; }
+
+        /// <summary>Raised as the IDE opens and closes files, projects and project groups.</summary>
+        event FileNotificationHandler FileNotification;
     }
 }

@@ -23,13 +23,18 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
         /// <summary>Opens a file of a project of the group; throws for any other file.</summary>
         public IOTAModule OpenModule(string fileName)
         {
-            if (open.TryGetValue(fileName, out Module module)) return module;
+            if (open.TryGetValue(fileName, out Module module)) return CurrentModule = module;
             Project project = Group.Projects.FirstOrDefault(p => p.Sci.FindFile(fileName) != null);
             if (project == null) throw new FileNotFoundException(fileName);
-            return open[fileName] = new Module(fileName, project);
+            return CurrentModule = open[fileName] = new Module(fileName, project);
         }
 
-        public IOTAModule FindModule(string fileName) => open.TryGetValue(fileName, out Module module) ? module : null;
+        /// <summary>The module last opened.</summary>
+        public IOTAModule CurrentModule { get; private set; }
+
+        /// <summary>An open file's module, or a project of the group by its file.</summary>
+        public IOTAModule FindModule(string fileName) => open.TryGetValue(fileName, out Module module) ? module
+            : (IOTAModule)Group.Projects.FirstOrDefault(p => string.Equals(p.FileName, fileName, StringComparison.OrdinalIgnoreCase));
     }
 
     public class ProjectGroup : IOTAProjectGroup
@@ -53,12 +58,32 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
             : serviceType == typeof(IOTADotNetModule) ? this : (object)null;
 
         public void ShowFileName(string fileName) => ShownFileName = fileName;
+        public IOTAModule GetOwnerModule(int index) => Project;
         public void ShowCodeOffset(int offset) => CodeOffset = offset;
     }
 
     class ModuleInfo : IOTAModuleInfo
     {
         public string FileName { get; set; }
+        public string ClassName { get; set; }
+    }
+
+    /// <summary>Builds a project's C# files that are on disk into an assembly beside the project file.</summary>
+    class ProjectBuilder : IOTAProjectBuilder
+    {
+        readonly Project project;
+        public ProjectBuilder(Project project) { this.project = project; }
+        public bool ShouldBuild => project.Changed;
+
+        public bool BuildProject(OTACompileMode compileMode, bool wait)
+        {
+            string[] sources = Enumerable.Range(0, project.ModuleCount).Select(i => project.GetModuleInfo(i).FileName)
+                .Where(f => f.EndsWith(".cs", StringComparison.OrdinalIgnoreCase) && File.Exists(f)).ToArray();
+            var parameters = new CompilerParameters { OutputAssembly = Path.ChangeExtension(project.FileName, ".dll") };
+            bool built = new CSharpCodeProvider().CompileAssemblyFromFile(parameters, sources).Errors.HasErrors == false;
+            project.Changed &= !built;
+            return built;
+        }
     }
 
     public class Project : IOTAProject, IOTAServiceProvider, IProject
@@ -77,7 +102,16 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
         public string Personality { get; }
         public SciProject Sci { get; }
         public int ModuleCount => files.Count;
-        public IOTAModuleInfo GetModuleInfo(int index) => new ModuleInfo { FileName = files[index] };
+        /// <summary>Whether files were added or written since the project was last built.</summary>
+        public bool Changed { get; set; }
+        public IOTAProjectBuilder ProjectBuilder => new ProjectBuilder(this);
+        public IOTAModule GetOwnerModule(int index) => null;
+
+        public IOTAModuleInfo GetModuleInfo(int index)
+        {
+            CodeNamespace ns = (Sci.FindFile(files[index])?.Dom?.Namespaces.Cast<CodeNamespace>() ?? Enumerable.Empty<CodeNamespace>()).FirstOrDefault(n => n.Types.Count > 0);
+            return new ModuleInfo { FileName = files[index], ClassName = ns == null ? "" : (ns.Name == "" ? "" : ns.Name + ".") + ns.Types[0].Name };
+        }
 
         public void AddFile(string fileName) => AddFile(fileName, new CodeCompileUnit());
 
@@ -85,6 +119,7 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
         public void AddFile(string fileName, CodeCompileUnit code)
         {
             files.Add(fileName);
+            Changed = true;
             string ext = Path.GetExtension(fileName).ToLowerInvariant();
             if (ext == ".cs" || ext == ".pas") Sci.AddFile(fileName, code);
         }
@@ -113,6 +148,7 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
         public void WriteDom(CodeObject dom, IOTACodeDomGeneratorOptions options)
         {
             file.Dom = (CodeCompileUnit)dom;
+            project.Changed = true;
             if (project.Personality != OTAIDEPersonalities.sCSharpPersonality || !File.Exists(file.QualifiedName)) return;
             var generatorOptions = new CodeGeneratorOptions { BracingStyle = "C", IndentString = "\t" };
             if (options != null)

@@ -18,6 +18,7 @@ namespace Elrevia.Together.EcoSourceModel.Tests
         {
             public string BaseRegistryKey => "";
             public string BinDirectory => System.IO.Path.GetDirectoryName(typeof(Service).Assembly.Location);
+            public event FileNotificationHandler FileNotification;
         }
 
         readonly Project project = new Project("/nowhere/Shop" + Guid.NewGuid().ToString("N") + ".bdsproj", OTAIDEPersonalities.sCSharpPersonality);

@@ -12,6 +12,7 @@ namespace Elrevia.Eco.IDEUtils.Tests
         {
             public string BaseRegistryKey { get; set; }
             public string BinDirectory { get; set; }
+            public event FileNotificationHandler FileNotification;
         }
 
         [Fact]

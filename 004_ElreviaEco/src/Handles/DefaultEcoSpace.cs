@@ -73,7 +73,6 @@ namespace Elrevia.Eco.Handles
 		}
 
 		[LocalizableCategory("sCategoryPersistence")]
-		[TypeConverter("Elrevia.Eco.Handles.Design.PersistenceMapperTypeConverter, Elrevia.Eco.Handles.Design")]
 		public PersistenceMapper PersistenceMapper
 		{
 			get { return persistenceMapper; }

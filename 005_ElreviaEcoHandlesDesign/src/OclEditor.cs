@@ -1,0 +1,87 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Elrevia.Eco.Services;
+using Elrevia.Eco.UmlRt;
+
+namespace Elrevia.Eco.Handles.Design
+{
+	/// <summary>
+	/// The expression editor: the expression of a handle (or anything with an editable expression) edited against its
+	/// static context, which lists the members of the context's type and types the expression as it is typed.
+	/// </summary>
+	public class OclEditor : Form
+	{
+		readonly IHasEditableExpression root;
+		readonly TextBox expression = new TextBox { Multiline = true, Dock = DockStyle.Fill };
+		readonly ListBox members = new ListBox { Dock = DockStyle.Right, Width = 160 };
+		readonly Label type = new Label { Dock = DockStyle.Bottom, Height = 20 };
+		readonly Button ok = new Button { Text = HandlesDesignResources.GetString("sOK"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+		readonly Button cancel = new Button { Text = HandlesDesignResources.GetString("sCancel"), DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
+
+		OclEditor(IHasEditableExpression root)
+		{
+			this.root = root;
+			Text = HandlesDesignResources.GetString("sOclEditor");
+			Size = new Size(480, 300);
+			Controls.AddRange(new Control[] { expression, members, type, ok, cancel });
+			AcceptButton = ok;
+			CancelButton = cancel;
+			IClassifier context = root.StaticContext.StaticUmlType;
+			if (context is IClass)
+			{
+				IStructuralFeatureCollection features = ((IClass)context).EcoClass.AllStructuralFeatures;
+				for (int i = 0; i < features.Count; i++)
+					members.Items.Add(features[i].Name);
+			}
+			members.DoubleClick += delegate { if (members.SelectedItem != null) expression.AppendText((string)members.SelectedItem); };
+			expression.TextChanged += delegate { ShowType(); };
+			expression.Text = root.Expression;
+		}
+
+		/// <summary>The member names of the context's type.</summary>
+		public ListBox Members
+		{
+			get { return members; }
+		}
+
+		public TextBox Expression
+		{
+			get { return expression; }
+		}
+
+		/// <summary>The type of the expression, or why it has none.</summary>
+		public Label ExpressionType
+		{
+			get { return type; }
+		}
+
+		void ShowType()
+		{
+			IStaticContext context = root.StaticContext;
+			if (context.OclTypeService == null)
+				return;
+			try
+			{
+				IClassifier result = context.OclTypeService.ExpressionType(expression.Text, context.StaticUmlType, true, context.VariableList);
+				type.Text = result == null ? "" : result.Name;
+			}
+			catch (Exception e)
+			{
+				type.Text = e.Message;
+			}
+		}
+
+		/// <summary>Shows the editor; on OK the expression is set.</summary>
+		internal static DialogResult ShowEditor(IHasEditableExpression root, ECOIDEOptions options)
+		{
+			using (OclEditor editor = new OclEditor(root))
+			{
+				DialogResult result = editor.ShowDialog();
+				if (result == DialogResult.OK)
+					root.Expression = editor.expression.Text;
+				return result;
+			}
+		}
+	}
+}

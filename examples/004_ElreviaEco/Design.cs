@@ -1,0 +1,203 @@
+using System;
+using System.CodeDom;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing.Design;
+using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using Elrevia.Data.Provider;
+using Elrevia.Eco.Handles;
+using Elrevia.Eco.Handles.Design;
+using Elrevia.Eco.Persistence;
+using Elrevia.Studio.ToolsAPI;
+using Elrevia.Studio.ToolsAPI.StandIn;
+using Microsoft.Win32;
+
+// The design job: the example plays the IDE (its services, a C# project with the object space's file open, its ECO
+// options in the registry, the property grid and the user at the dialogs) around a design surface of .NET's design
+// API, on which the object space, a connection, a persistence mapper and two handles are designed.
+static class Design
+{
+    class Service : IOTAService
+    {
+        public string BaseRegistryKey => @"Software\Elrevia\BDS\4.0";
+        public string BinDirectory => AppDomain.CurrentDomain.BaseDirectory;
+        public event FileNotificationHandler FileNotification;
+        public void Notify(OTAFileNotification code, string file) => FileNotification?.Invoke(this, new FileNotificationEventArgs(code, file));
+    }
+
+    // The IDE's type resolution: the types of the project's assembly (here, the example's).
+    class TypeResolution : ITypeResolutionService
+    {
+        public Type GetType(string name) => GetType(name, false, false);
+        public Type GetType(string name, bool throwOnError) => GetType(name, throwOnError, false);
+        public Type GetType(string name, bool throwOnError, bool ignoreCase) => typeof(Design).Assembly.GetType(name, throwOnError, ignoreCase) ?? Type.GetType(name, throwOnError, ignoreCase);
+        public System.Reflection.Assembly GetAssembly(System.Reflection.AssemblyName name) => GetAssembly(name, false);
+        public System.Reflection.Assembly GetAssembly(System.Reflection.AssemblyName name, bool throwOnError) => System.Reflection.Assembly.Load(name);
+        public string GetPathOfAssembly(System.Reflection.AssemblyName name) => GetAssembly(name).Location;
+        public void ReferenceAssembly(System.Reflection.AssemblyName name) { }
+    }
+
+    // The property grid's part: the context of a property being edited, and its editor service.
+    class Context : ITypeDescriptorContext, IWindowsFormsEditorService
+    {
+        readonly IComponent component;
+        public Context(IComponent component, string property) { this.component = component; PropertyDescriptor = TypeDescriptor.GetProperties(component)[property]; }
+        public IContainer Container => component.Site.Container;
+        public object Instance => component;
+        public PropertyDescriptor PropertyDescriptor { get; }
+        public bool OnComponentChanging() { ChangeService.OnComponentChanging(component, PropertyDescriptor); return true; }
+        public void OnComponentChanged() => ChangeService.OnComponentChanged(component, PropertyDescriptor, null, null);
+        IComponentChangeService ChangeService => (IComponentChangeService)GetService(typeof(IComponentChangeService));
+        public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : component.Site.GetService(serviceType);
+        public void CloseDropDown() { }
+        public void DropDownControl(Control control) { }
+        public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
+    }
+
+    // The user at a dialog: once it is open, acts on it and presses its OK button.
+    static void User<T>(Action<T> act) where T : Form
+    {
+        EventHandler idle = null;
+        idle = delegate
+        {
+            T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+            if (form == null || !form.Visible) return;
+            Application.Idle -= idle;
+            act(form);
+            form.AcceptButton.PerformClick();
+        };
+        Application.Idle += idle;
+    }
+
+    static void Messages(MessageService messages)
+    {
+        foreach (MessageGroup group in messages.Groups)
+            foreach (string line in group.Lines)
+                Console.WriteLine("message view, " + group.Name + ": " + line);
+        messages.Groups.ForEach(g => g.Lines.Clear());
+    }
+
+    public static int Run(string file)
+    {
+        if (System.IO.File.Exists(file))
+            System.IO.File.Delete(file);
+        System.IO.File.WriteAllBytes(file, new byte[0]);
+        Service ide = new Service();
+        ElreviaIDE.AddService(typeof(IOTAService), ide);
+        ModuleServices modules = new ModuleServices();
+        ElreviaIDE.AddService(typeof(IOTAModuleServices), modules);
+        MessageService messages = new MessageService();
+        ElreviaIDE.AddService(typeof(IOTAMessageService), messages);
+        using (RegistryKey options = Registry.CurrentUser.CreateSubKey(ide.BaseRegistryKey + @"\ECO\General"))
+        {
+            options.SetValue("AutoCompile", "False");
+            options.SetValue("AutoHookup", "True");
+        }
+        Project project = new Project("/tmp/Shop/Shop.bdsproj", OTAIDEPersonalities.sCSharpPersonality);
+        modules.Group.Projects.Add(project);
+        foreach (string type in new[] { "ShopEcoSpace", "Program" })
+        {
+            CodeNamespace ns = new CodeNamespace("");
+            ns.Types.Add(new CodeTypeDeclaration(type));
+            CodeCompileUnit unit = new CodeCompileUnit();
+            unit.Namespaces.Add(ns);
+            project.AddFile("/tmp/Shop/" + type + ".cs", unit);
+        }
+        modules.OpenModule("/tmp/Shop/ShopEcoSpace.cs");
+
+        ServiceContainer ideServices = new ServiceContainer();
+        ideServices.AddService(typeof(ITypeResolutionService), new TypeResolution());
+        ideServices.AddService(typeof(IOTAProject), project);
+        DesignSurface surface = new DesignSurface(ideServices);
+        surface.BeginLoad(typeof(Form));
+        IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+        IComponentChangeService changes = (IComponentChangeService)surface.GetService(typeof(IComponentChangeService));
+        changes.ComponentChanged += (s, e) => Console.WriteLine("designer: " + ((IComponent)e.Component).Site.Name + " changed");
+
+        ShopEcoSpace ecoSpace = (ShopEcoSpace)host.CreateComponent(typeof(ShopEcoSpace), "shopEcoSpace");
+        var cs = new Elrevia.Data.MSAccess.MSAConnectionString();
+        cs.PropertyDictionary["Database"] = file;
+        RenverelConnection connection = (RenverelConnection)host.CreateComponent(typeof(RenverelConnection), "renverelConnection1");
+        connection.ConnectionString = cs.ConnectionString;
+        connection.ConnectionOptions = cs.ConnectionOptions;
+        PersistenceMapperRenverel mapper = (PersistenceMapperRenverel)host.CreateComponent(typeof(PersistenceMapperRenverel), "persistenceMapperRenverel1");
+        IDesigner mapperDesigner = host.GetDesigner(mapper);
+        Console.WriteLine(mapper.Site.Name + "'s designer " + mapperDesigner.GetType().Name + ", verbs: " + string.Join(", ", mapperDesigner.Verbs.Cast<DesignerVerb>().Select(v => v.Text)));
+        foreach (string verb in new[] { "[sInterbase3Setup]", "[sANSI92Setup]" })
+        {
+            mapperDesigner.Verbs.Cast<DesignerVerb>().First(v => v.Text == verb).Invoke();
+            Console.WriteLine("verb " + verb + ": identifiers up to " + mapper.SqlDatabaseConfig.MaxDbIdentifierLength + ", System.Decimal as " +
+                mapper.SqlDatabaseConfig.PersistenceMappers.Cast<Elrevia.Eco.Persistence.Configuration.PersistenceMapperDefinition>().First(d => d.Name == "System.Decimal").Mapper.FullName);
+        }
+        RenverelConnection other = (RenverelConnection)host.CreateComponent(typeof(RenverelConnection), "renverelConnection2");
+        TypeDescriptor.GetProperties(mapper)["Connection"].SetValue(mapper, other);
+        host.DestroyComponent(other);
+        Console.WriteLine("renverelConnection2 removed: the mapper's connection " + (mapper.Connection == null ? "cleared" : "kept"));
+        TypeDescriptor.GetProperties(mapper)["Connection"].SetValue(mapper, connection);
+        TypeDescriptor.GetProperties(ecoSpace)["PersistenceMapper"].SetValue(ecoSpace, mapper);
+
+        // The object space's designer puts this form's panel in its tray (Mono's ComponentDocumentDesigner, its base,
+        // is not implemented, so the designer is not made: the IDE's part makes the form as the designer does).
+        EcoSpaceDesignerForm spaceForm = new EcoSpaceDesignerForm(ecoSpace, null, (ITypeResolutionService)surface.GetService(typeof(ITypeResolutionService)));
+        spaceForm.Show();
+        Panel panel = spaceForm.MainPanel();
+        foreach (Button button in panel.Controls.OfType<Button>().Reverse())
+        {
+            Console.WriteLine("object space designer: " + button.Text + " clicked");
+            button.PerformClick();
+            Messages(messages);
+        }
+        Console.WriteLine("tables in " + file + ": " + string.Join(", ", Tables(connection)));
+
+        ReferenceHandle root = (ReferenceHandle)host.CreateComponent(typeof(ReferenceHandle), "rhRoot");
+        Context typeContext = new Context(root, "EcoSpaceType");
+        TypeConverter converter = typeContext.PropertyDescriptor.Converter;
+        Console.WriteLine(root.Site.Name + ".EcoSpaceType offered by " + converter.GetType().Name + ": " + string.Join(", ", converter.GetStandardValues(typeContext).Cast<Type>().Select(t => t.FullName)));
+        typeContext.PropertyDescriptor.SetValue(root, converter.ConvertFrom(typeContext, null, "ShopEcoSpace"));
+        Context nameContext = new Context(root, "StaticValueTypeName");
+        User<TypeNameSelector>(selector =>
+        {
+            Console.WriteLine("type name selector offers: " + string.Join(", ", selector.Names.Items.Cast<string>()));
+            selector.Names.SelectedItem = "Customer";
+        });
+        ((UITypeEditor)nameContext.PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(nameContext, nameContext, root.StaticValueTypeName);
+        Console.WriteLine(root.Site.Name + ".StaticValueTypeName: " + root.StaticValueTypeName);
+
+        ExpressionHandle orders = (ExpressionHandle)host.CreateComponent(typeof(ExpressionHandle), "ehOrders");
+        TypeDescriptor.GetProperties(orders)["RootHandle"].SetValue(orders, root);
+        Context expressionContext = new Context(orders, "Expression");
+        User<OclEditor>(editor =>
+        {
+            Console.WriteLine("expression editor, members of Customer: " + string.Join(", ", editor.Members.Items.Cast<string>()));
+            editor.Expression.Text = "orders->select(code <> 'O1'";
+            Console.WriteLine("typed " + editor.Expression.Text + ": " + editor.ExpressionType.Text);
+            editor.Expression.Text = "orders->select(code <> 'O1')";
+            Console.WriteLine("typed " + editor.Expression.Text + ": " + editor.ExpressionType.Text);
+        });
+        ((UITypeEditor)expressionContext.PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(expressionContext, expressionContext, orders.Expression);
+        Console.WriteLine(orders.Site.Name + ".Expression: " + orders.Expression);
+
+        host.DestroyComponent(root);
+        Console.WriteLine("rhRoot removed: ehOrders.RootHandle " + (orders.RootHandle == null ? "cleared" : "kept"));
+
+        ide.Notify(OTAFileNotification.fnFileClosing, project.FileName);
+        Console.WriteLine("project closed: ECO message group " + (messages.GetGroup("ECO") == null ? "removed" : "kept"));
+        return 0;
+    }
+
+    static string[] Tables(RenverelConnection connection)
+    {
+        connection.Open();
+        try
+        {
+            System.Data.DataTable tables = connection.GetMetaData().GetTables("", Elrevia.Data.Schema.TableType.Table);
+            return tables.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["TableName"]).OrderBy(n => n).ToArray();
+        }
+        finally
+        {
+            connection.Close();
+        }
+    }
+}

@@ -1,0 +1,240 @@
+using System;
+using System.CodeDom;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing.Design;
+using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using Elrevia.Data.Provider;
+using Elrevia.Eco.Handles;
+using Elrevia.Eco.Handles.Design;
+using Elrevia.Eco.Persistence;
+using Elrevia.Eco.Services;
+using Elrevia.Eco.UmlCodeAttributes;
+using Elrevia.Studio.ToolsAPI;
+using Elrevia.Studio.ToolsAPI.StandIn;
+using Microsoft.Win32;
+using Xunit;
+
+[EcoSpace("Shop")]
+[EcoSpacePackage(typeof(ShopPackage))]
+public class DesignedShopSpace : DefaultEcoSpace
+{
+    static ITypeSystemService service;
+    public static ITypeSystemService GetTypeSystemService() => service ?? (service = MakeTypeService(typeof(DesignedShopSpace)));
+}
+
+// A space type without the GetTypeSystemService method the designers look for.
+public class PlainSpace : DefaultEcoSpace { }
+
+namespace Elrevia.Eco.Handles.Design.Tests
+{
+    // The IDE's part: its services, a C# project whose files declare the space classes, and a design surface whose
+    // type resolution finds this assembly's types; the property grid's context; the user at the dialogs.
+    public class DesignersTests
+    {
+        class Service : IOTAService
+        {
+            public string BaseRegistryKey => @"Software\Elrevia\BDS\Tests";
+            public string BinDirectory => "";
+            public event FileNotificationHandler FileNotification;
+            public void Notify(OTAFileNotification code, string file) => FileNotification(this, new FileNotificationEventArgs(code, file));
+        }
+
+        class TypeResolution : ITypeResolutionService
+        {
+            public Type GetType(string name) => GetType(name, false, false);
+            public Type GetType(string name, bool throwOnError) => GetType(name, throwOnError, false);
+            public Type GetType(string name, bool throwOnError, bool ignoreCase) => typeof(DesignersTests).Assembly.GetType(name, throwOnError, ignoreCase) ?? Type.GetType(name, throwOnError, ignoreCase);
+            public System.Reflection.Assembly GetAssembly(System.Reflection.AssemblyName name) => null;
+            public System.Reflection.Assembly GetAssembly(System.Reflection.AssemblyName name, bool throwOnError) => null;
+            public string GetPathOfAssembly(System.Reflection.AssemblyName name) => null;
+            public void ReferenceAssembly(System.Reflection.AssemblyName name) { }
+        }
+
+        class Context : ITypeDescriptorContext, IWindowsFormsEditorService
+        {
+            readonly IComponent component;
+            public Context(IComponent component, string property) { this.component = component; PropertyDescriptor = TypeDescriptor.GetProperties(component)[property]; }
+            public IContainer Container => component.Site.Container;
+            public object Instance => component;
+            public PropertyDescriptor PropertyDescriptor { get; }
+            public bool OnComponentChanging() => true;
+            public void OnComponentChanged() => Changed++;
+            public int Changed;
+            public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : component.Site.GetService(serviceType);
+            public void CloseDropDown() { }
+            public void DropDownControl(Control control) { }
+            public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
+            public object Edit(object value) => ((UITypeEditor)PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(this, this, value);
+        }
+
+        static void User<T>(Action<T> act, bool ok = true) where T : Form
+        {
+            EventHandler idle = null;
+            idle = delegate
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (form == null || !form.Visible) return;
+                Application.Idle -= idle;
+                act(form);
+                (ok ? form.AcceptButton : form.CancelButton).PerformClick();
+            };
+            Application.Idle += idle;
+        }
+
+        readonly Service ide = new Service();
+        readonly ModuleServices modules = new ModuleServices();
+        readonly MessageService messages = new MessageService();
+        readonly Project project = new Project("/nowhere/Shop" + Guid.NewGuid().ToString("N") + ".bdsproj", OTAIDEPersonalities.sCSharpPersonality);
+        readonly IDesignerHost host;
+
+        public DesignersTests()
+        {
+            ElreviaIDE.AddService(typeof(IOTAService), ide);
+            ElreviaIDE.AddService(typeof(IOTAModuleServices), modules);
+            ElreviaIDE.AddService(typeof(IOTAMessageService), messages);
+            using (RegistryKey options = Registry.CurrentUser.CreateSubKey(ide.BaseRegistryKey + @"\ECO\General"))
+                options.SetValue("AutoCompile", "False");
+            modules.Group.Projects.Add(project);
+            foreach (string type in new[] { "DesignedShopSpace", "PlainSpace", "Customer" })
+            {
+                CodeNamespace ns = new CodeNamespace("");
+                ns.Types.Add(new CodeTypeDeclaration(type));
+                CodeCompileUnit unit = new CodeCompileUnit();
+                unit.Namespaces.Add(ns);
+                project.AddFile("/nowhere/" + type + ".cs", unit);
+            }
+            modules.OpenModule("/nowhere/DesignedShopSpace.cs");
+            ServiceContainer services = new ServiceContainer();
+            services.AddService(typeof(ITypeResolutionService), new TypeResolution());
+            services.AddService(typeof(IOTAProject), project);
+            DesignSurface surface = new DesignSurface(services);
+            surface.BeginLoad(typeof(Form));
+            host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+        }
+
+        string[] Messages() => messages.GetGroup("ECO") == null ? new string[0] : ((MessageGroup)messages.GetGroup("ECO")).Lines.ToArray();
+
+        static RenverelConnection Connection(RenverelConnection connection, string file)
+        {
+            var cs = new Elrevia.Data.MSAccess.MSAConnectionString();
+            cs.PropertyDictionary["Database"] = file;
+            connection.ConnectionString = cs.ConnectionString;
+            connection.ConnectionOptions = cs.ConnectionOptions;
+            return connection;
+        }
+
+        [Fact]
+        public void PersistenceMapperDesignersSetTheEngineAndLetGoOfARemovedConnection()
+        {
+            PersistenceMapperRenverel mapper = (PersistenceMapperRenverel)host.CreateComponent(typeof(PersistenceMapperRenverel), "mapper");
+            IDesigner designer = host.GetDesigner(mapper);
+            Assert.IsType<Elrevia.Eco.Persistence.Design.RenverelPersistenceHandleDesigner>(designer);
+            Assert.Equal(9, designer.Verbs.Count);
+            designer.Verbs.Cast<DesignerVerb>().First(v => v.Text == "[sOracleSetup]").Invoke();
+            Assert.Equal(30, mapper.SqlDatabaseConfig.MaxDbIdentifierLength);
+            designer.Verbs.Cast<DesignerVerb>().First(v => v.Text == "[sInterbase3Setup]").Invoke();
+            Assert.Equal(31, mapper.SqlDatabaseConfig.MaxDbIdentifierLength);
+            Assert.Equal("ALTER TABLE <TableName> DROP <ColumnName>", mapper.SqlDatabaseConfig.DropColumnTemplate);
+
+            RenverelConnection kept = (RenverelConnection)host.CreateComponent(typeof(RenverelConnection), "kept");
+            RenverelConnection used = (RenverelConnection)host.CreateComponent(typeof(RenverelConnection), "used");
+            mapper.Connection = used;
+            host.DestroyComponent(kept);
+            Assert.Same(used, mapper.Connection);
+            host.DestroyComponent(used);
+            Assert.Null(mapper.Connection);
+
+            PersistenceMapperSqlServer sqlServer = (PersistenceMapperSqlServer)host.CreateComponent(typeof(PersistenceMapperSqlServer), "sqlServer");
+            Assert.Equal(new[] { "[sSqlServerSetup]", "[sSqlServerMBCSSetup]" }, host.GetDesigner(sqlServer).Verbs.Cast<DesignerVerb>().Select(v => v.Text));
+        }
+
+        [Fact]
+        public void EcoSpaceDesignerFormValidatesTheModelAndCreatesTheSchema()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            System.IO.File.WriteAllBytes(file, new byte[0]);
+            DesignedShopSpace space = (DesignedShopSpace)host.CreateComponent(typeof(DesignedShopSpace), "space");
+            Form form = new EcoSpaceDesignerForm(space, null, new TypeResolution());
+            form.Show();
+            Button[] buttons = ((EcoSpaceDesignerForm)form).MainPanel().Controls.OfType<Button>().Reverse().ToArray();
+            buttons[1].PerformClick();
+            Assert.Equal(new[] { "sNoDatabasePersistenceMapper" }, Messages());
+
+            PersistenceMapperRenverel mapper = (PersistenceMapperRenverel)host.CreateComponent(typeof(PersistenceMapperRenverel), "mapper");
+            host.GetDesigner(mapper).Verbs.Cast<DesignerVerb>().First(v => v.Text == "[sANSI92Setup]").Invoke();
+            mapper.Connection = Connection((RenverelConnection)host.CreateComponent(typeof(RenverelConnection), "connection"), file);
+            space.PersistenceMapper = mapper;
+            buttons[0].PerformClick();
+            // The project's files changed since it was built: the IDE's options say not to build it, so building is recommended.
+            Assert.Equal(new[] { "sNoDatabasePersistenceMapper", "sAutoCompileRecommended", "sModelValid" }, Messages());
+            buttons[1].PerformClick();
+            Assert.Equal("sSchemaCreated", Messages().Last());
+            RenverelConnection check = Connection(new RenverelConnection(), file);
+            check.Open();
+            Assert.Contains("ECO_Order", check.GetMetaData().GetTables("", Elrevia.Data.Schema.TableType.Table).Rows.Cast<System.Data.DataRow>().Select(r => (string)r["TableName"]));
+            check.Close();
+
+            // A space type without GetTypeSystemService is reported, not validated.
+            Form plain = new EcoSpaceDesignerForm((PlainSpace)host.CreateComponent(typeof(PlainSpace), "plain"), null, new TypeResolution());
+            plain.Show();
+            ((EcoSpaceDesignerForm)plain).MainPanel().Controls.OfType<Button>().Last().PerformClick();
+            Assert.Equal("sCannotFindMethod", Messages().Last());
+
+            // Closing the project takes the object framework's messages away.
+            ide.Notify(OTAFileNotification.fnFileOpened, project.FileName);
+            Assert.Empty(Messages());
+            Assert.NotNull(messages.GetGroup("ECO"));
+            ide.Notify(OTAFileNotification.fnFileClosing, project.FileName);
+            Assert.Null(messages.GetGroup("ECO"));
+        }
+
+        [Fact]
+        public void HandlesAreTypedThroughTheirConvertersAndEditors()
+        {
+            ReferenceHandle root = (ReferenceHandle)host.CreateComponent(typeof(ReferenceHandle), "root");
+            Context spaceType = new Context(root, "EcoSpaceType");
+            TypeConverter converter = spaceType.PropertyDescriptor.Converter;
+            Assert.Equal(new[] { typeof(DesignedShopSpace) }, converter.GetStandardValues(spaceType).Cast<Type>());
+            Assert.Null(converter.ConvertFrom(spaceType, null, ""));
+            root.EcoSpaceType = (Type)converter.ConvertFrom(spaceType, null, "DesignedShopSpace");
+            Assert.Equal("DesignedShopSpace", converter.ConvertTo(spaceType, null, root.EcoSpaceType, typeof(string)));
+
+            Context typeName = new Context(root, "StaticValueTypeName");
+            string[] offered = null;
+            User<TypeNameSelector>(selector => { offered = selector.Names.Items.Cast<string>().ToArray(); selector.Names.SelectedItem = "Order"; }, ok: false);
+            typeName.Edit("");
+            Assert.Equal("", root.StaticValueTypeName);
+            Assert.Contains("Customer", offered);
+            Assert.Contains("System.Int32", offered);
+            User<TypeNameSelector>(selector => selector.Names.SelectedItem = "Customer");
+            typeName.Edit("");
+            Assert.Equal("Customer", root.StaticValueTypeName);
+            Assert.Equal(1, typeName.Changed);
+
+            ExpressionHandle names = (ExpressionHandle)host.CreateComponent(typeof(ExpressionHandle), "names");
+            names.RootHandle = root;
+            Context expression = new Context(names, "Expression");
+            string shown = null;
+            User<OclEditor>(editor => { editor.Expression.Text = "orders.code"; shown = editor.ExpressionType.Text; });
+            expression.Edit("");
+            Assert.Equal("orders.code", names.Expression);
+            Assert.Contains("String", shown);
+            User<OclEditor>(editor => { editor.Expression.Text = "orders.nothing"; shown = editor.ExpressionType.Text; });
+            expression.Edit("");
+            Assert.Contains("nothing", shown);
+            // A type name editor on anything but a root handle is refused.
+            Assert.ThrowsAny<Exception>(() => new TypeNameSelectorWakeup().EditValue(expression, expression, ""));
+
+            // Removing the handles a handle stands on clears the links.
+            OclVariables variables = (OclVariables)host.CreateComponent(typeof(OclVariables), "variables");
+            names.Variables = variables;
+            host.DestroyComponent(variables);
+            Assert.Null(names.Variables);
+            host.DestroyComponent(root);
+            Assert.Null(names.RootHandle);
+        }
+    }
+}
