@@ -66,7 +66,12 @@ static class Design
             if (form == null || !form.Visible) return;
             Application.Idle -= idle;
             act(form);
-            form.AcceptButton.PerformClick();
+            // Mono disables a form in its own modal loop when it was shown and hidden before (as the evolution form
+            // is): there the user's OK gives the form the button's result, as the click would.
+            if (((Control)form.AcceptButton).CanSelect)
+                form.AcceptButton.PerformClick();
+            else
+                form.DialogResult = form.AcceptButton.DialogResult;
         };
         Application.Idle += idle;
     }
@@ -143,12 +148,28 @@ static class Design
         EcoSpaceDesignerForm spaceForm = new EcoSpaceDesignerForm(ecoSpace, null, (ITypeResolutionService)surface.GetService(typeof(ITypeResolutionService)));
         spaceForm.Show();
         Panel panel = spaceForm.MainPanel();
-        foreach (Button button in panel.Controls.OfType<Button>().Reverse())
+        foreach (Button button in panel.Controls.OfType<Button>().Reverse().Take(2))
         {
             Console.WriteLine("object space designer: " + button.Text + " clicked");
             button.PerformClick();
             Messages(messages);
         }
+        Console.WriteLine("tables in " + file + ": " + string.Join(", ", Tables(connection)));
+
+        // The model grows: a second object space with a supplier class, on the same mapper, evolves the database in
+        // the evolution form, where the user reviews the script and executes it.
+        GrownShopEcoSpace grown = (GrownShopEcoSpace)host.CreateComponent(typeof(GrownShopEcoSpace), "grownShopEcoSpace");
+        TypeDescriptor.GetProperties(grown)["PersistenceMapper"].SetValue(grown, mapper);
+        User<DBEvolutionForm>(evolution =>
+        {
+            foreach (TabPage page in evolution.Controls.OfType<TabControl>().Single().TabPages)
+                Console.WriteLine("evolution form, " + page.Name + ": " + string.Join(" / ", page.Controls.OfType<TextBox>().Single().Lines.Where(l => l != "")));
+        });
+        Button evolve = new EcoSpaceDesignerForm(grown, null, (ITypeResolutionService)surface.GetService(typeof(ITypeResolutionService))).MainPanel().Controls.OfType<Button>().First();
+        evolve.FindForm().Show();
+        Console.WriteLine("object space designer: " + evolve.Text + " clicked");
+        evolve.PerformClick();
+        Messages(messages);
         Console.WriteLine("tables in " + file + ": " + string.Join(", ", Tables(connection)));
 
         ReferenceHandle root = (ReferenceHandle)host.CreateComponent(typeof(ReferenceHandle), "rhRoot");

@@ -25,6 +25,19 @@ public class DesignedShopSpace : DefaultEcoSpace
     public static ITypeSystemService GetTypeSystemService() => service ?? (service = MakeTypeService(typeof(DesignedShopSpace)));
 }
 
+[UmlMetaAttribute("ownedElement", typeof(Rack))]
+public class RackPackage { }
+
+[UmlElement]
+public class Rack : ShopObject
+{
+    public Rack(Elrevia.Eco.ObjectRepresentation.IEcoServiceProvider space) : base(space) { }
+}
+
+[EcoSpacePackage(typeof(ShopPackage))]
+[EcoSpacePackage(typeof(RackPackage))]
+public class GrownShopSpace : DefaultEcoSpace { }
+
 // A space type without the GetTypeSystemService method the designers look for.
 public class PlainSpace : DefaultEcoSpace { }
 
@@ -79,7 +92,12 @@ namespace Elrevia.Eco.Handles.Design.Tests
                 if (form == null || !form.Visible) return;
                 Application.Idle -= idle;
                 act(form);
-                (ok ? form.AcceptButton : form.CancelButton).PerformClick();
+                IButtonControl button = ok ? form.AcceptButton : form.CancelButton;
+                // Mono disables a form in its own modal loop when it was shown and hidden before (the evolution form).
+                if (((Control)button).CanSelect)
+                    button.PerformClick();
+                else
+                    form.DialogResult = button.DialogResult;
             };
             Application.Idle += idle;
         }
@@ -126,6 +144,20 @@ namespace Elrevia.Eco.Handles.Design.Tests
             return connection;
         }
 
+        static string[] Tables(string file)
+        {
+            RenverelConnection check = Connection(new RenverelConnection(), file);
+            check.Open();
+            try
+            {
+                return check.GetMetaData().GetTables("", Elrevia.Data.Schema.TableType.Table).Rows.Cast<System.Data.DataRow>().Select(r => (string)r["TableName"]).ToArray();
+            }
+            finally
+            {
+                check.Close();
+            }
+        }
+
         [Fact]
         public void PersistenceMapperDesignersSetTheEngineAndLetGoOfARemovedConnection()
         {
@@ -152,7 +184,7 @@ namespace Elrevia.Eco.Handles.Design.Tests
         }
 
         [Fact]
-        public void EcoSpaceDesignerFormValidatesTheModelAndCreatesTheSchema()
+        public void EcoSpaceDesignerFormValidatesTheModelCreatesTheSchemaAndEvolvesIt()
         {
             string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
             System.IO.File.WriteAllBytes(file, new byte[0]);
@@ -172,10 +204,22 @@ namespace Elrevia.Eco.Handles.Design.Tests
             Assert.Equal(new[] { "sNoDatabasePersistenceMapper", "sAutoCompileRecommended", "sModelValid" }, Messages());
             buttons[1].PerformClick();
             Assert.Equal("sSchemaCreated", Messages().Last());
-            RenverelConnection check = Connection(new RenverelConnection(), file);
-            check.Open();
-            Assert.Contains("ECO_Order", check.GetMetaData().GetTables("", Elrevia.Data.Schema.TableType.Table).Rows.Cast<System.Data.DataRow>().Select(r => (string)r["TableName"]));
-            check.Close();
+            Assert.Contains("ECO_Order", Tables(file));
+
+            // The model grows: the evolution form shows the script, the user executes it.
+            GrownShopSpace grown = (GrownShopSpace)host.CreateComponent(typeof(GrownShopSpace), "grown");
+            grown.PersistenceMapper = mapper;
+            Form grownForm = new EcoSpaceDesignerForm(grown, null, new TypeResolution());
+            grownForm.Show();
+            Button evolve = ((EcoSpaceDesignerForm)grownForm).MainPanel().Controls.OfType<Button>().First();
+            string[] script = null;
+            User<DBEvolutionForm>(form => script = form.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().First(p => p.Name == "tabPageSQLScript").Controls[0].Text.Split('\n'));
+            evolve.PerformClick();
+            Assert.StartsWith("CREATE TABLE Rack", script[0]);
+            Assert.Equal("[sDatabaseUpgradeSuccessful]", Messages().Last());
+            Assert.Contains("Rack", Tables(file));
+            evolve.PerformClick();
+            Assert.Equal("[sNoUpdateNeeded]", Messages().Last());
 
             // A space type without GetTypeSystemService is reported, not validated.
             Form plain = new EcoSpaceDesignerForm((PlainSpace)host.CreateComponent(typeof(PlainSpace), "plain"), null, new TypeResolution());
