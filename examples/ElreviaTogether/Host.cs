@@ -54,6 +54,8 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 
 	public string getDirectory(PluginConfigDirectory enKind)
 	{
+		if (enKind == PluginConfigDirectory.PLUGIN_DESIGN_PATTERNS_DIR)
+			return m_pluginDir + "\\Patterns";
 		return enKind == PluginConfigDirectory.PLUGIN_DIR ? m_pluginDir : m_pluginDir + "\\Config";
 	}
 

@@ -5,7 +5,7 @@
 // (default, project, diagram or module), "save" writes every level's file, "restart" starts the options
 // anew from the files, "page <code> <option> <value>" shows an option page in a form, enters the value
 // and accepts the page, "bitmap <metaclass> <16|32>" looks up an element's image by metaclass and size,
-// "string <key>" a core resource string; the diagram jobs are in Diagrams.cs.
+// "string <key>" a core resource string; the diagram jobs are in Diagrams.cs, the pattern jobs in Patterns.cs.
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -21,6 +21,7 @@ public static class Program
 {
 	static Host host;
 	static Diagrams diagrams;
+	static Patterns patterns;
 
 	public static int Main(string[] args)
 	{
@@ -30,6 +31,7 @@ public static class Program
 		}
 		host = new Host(args[0]);
 		diagrams = new Diagrams(host);
+		patterns = new Patterns(host);
 		// The IDE starts the ECO diagrams in its project's code directory; they wait for the edition,
 		// which the installer sets.
 		diagrams.StartIde(Path.Combine(args[0], "Code"));
@@ -38,6 +40,7 @@ public static class Program
 		ConfigInitializer.Startup();
 		host.LoadModules();
 		diagrams.Start();
+		patterns.Start();
 		foreach (string line in File.ReadAllLines(args[1])) {
 			if (line.Trim().Length == 0)
 				continue;
@@ -80,7 +83,7 @@ public static class Program
 				return ResourcesAccess.ResManager.CoreResourceProvider().GetString(job[1]);
 		}
 		string[] words = line.Split(' ');
-		return diagrams.RunEco(words) ?? diagrams.Run(words);
+		return diagrams.RunEco(words) ?? patterns.Run(words) ?? diagrams.Run(words);
 	}
 
 	static IConfigLevel Level(string name)

@@ -12,6 +12,11 @@ namespace Elrevia.Globalization
 
         public string GetString(string key) => key;
 
+        /// <summary>Sets the thread's language to the IDE's: there are no texts to choose among here.</summary>
+        public static void InitLocale()
+        {
+        }
+
         public string GetString(string key, string p1) => string.Format(key, p1);
     }
 }

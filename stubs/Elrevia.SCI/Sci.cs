@@ -23,11 +23,11 @@ namespace Elrevia.SCI
     public enum SciDeltaObjectKind { sdoTop }
 
     /// <summary>OperationKind is a constructor; SCI_ET_ARRAY a type with an indexer.</summary>
-    public enum SciElementKind { SCI_ET_CLASS, SCI_ET_ARRAY, SCI_EK_FIELD, SCI_EK_PROPERTY, SCI_EK_INDEXEDPROPERTY, SCI_EK_METHOD, OperationKind, CONSTRUCTOR = OperationKind }
+    public enum SciElementKind { SCI_ET_CLASS, SCI_ET_ARRAY, SCI_EK_FIELD, SCI_EK_PROPERTY, SCI_EK_INDEXEDPROPERTY, SCI_EK_METHOD, OperationKind, CONSTRUCTOR = OperationKind, CLASS = SCI_ET_CLASS, INTERFACE, FUNCTION_SCI_PROPERTY_GET, FUNCTION_SCI_PROPERTY_SET }
 
     /// <summary>Access flags, then the scope flags: ABSTRACT, FINAL (sealed), OVERRIDE, VIRTUAL (none
     /// of the others) and INSTANCE, under which the element is kept static.</summary>
-    public enum SciProperty { PUBLIC, PROTECTED, PACKAGE, INTERNAL, PRIVATE, sp_IsFinalClass, ABSTRACT, FINAL, OVERRIDE, VIRTUAL, INSTANCE }
+    public enum SciProperty { PUBLIC, PROTECTED, PACKAGE, INTERNAL, PRIVATE, sp_IsFinalClass, ABSTRACT, FINAL, OVERRIDE, VIRTUAL, INSTANCE, OVERRIDE_MODIFIER = OVERRIDE }
 
     public static class SciModelAccess
     {
@@ -51,6 +51,53 @@ namespace Elrevia.SCI
                     p.pending = new SciDelta();
                 }
             if (updates.Count > 0) Changed?.Invoke(updates);
+        }
+
+        public IEnumerable Projects() => projects;
+
+        /// <summary>The projects this one references: none here, as projects are not linked.</summary>
+        public IEnumerable GetDependencies(SciProject project) => new SciProject[0];
+
+        /// <summary>The factory that makes code objects from text: none, as no source text is parsed here.</summary>
+        public SciGenericFactory GetGenericFactory(string language) => null;
+    }
+
+    /// <summary>Makes code objects from source text in a language; GetGenericFactory gives none here.</summary>
+    public abstract class SciGenericFactory
+    {
+        public abstract SciCodeBlock NewCodeBlock(string text);
+        public abstract SciAccessor NewAccessor(string text);
+        public abstract SciClass NewClass(string text);
+        public abstract SciMember NewMember(string text, SciClass container);
+    }
+
+    /// <summary>An element that takes pasted code objects (a namespace or class).</summary>
+    public interface SciContainer
+    {
+        SciObject Paste(SciObject element, SciObject before, bool cut);
+    }
+
+    /// <summary>The statements of a method's or accessor's body.</summary>
+    public class SciCodeBlock : SciObject
+    {
+        internal readonly CodeStatementCollection statements;
+        internal SciCodeBlock(CodeStatementCollection statements) { this.statements = statements; }
+        public override string GetText() => string.Join("\n", statements.OfType<CodeSnippetStatement>().Select(st => st.Value));
+    }
+
+    /// <summary>A property's get or set accessor.</summary>
+    public class SciAccessor : SciObject
+    {
+        readonly CodeStatementCollection statements;
+        readonly SciProject project;
+        internal SciAccessor(SciElementKind kind, CodeStatementCollection statements, SciProject project) { Kind = kind; this.statements = statements; this.project = project; }
+        public SciElementKind Kind { get; }
+        public override string GetText() => Body.GetText();
+
+        public SciCodeBlock Body
+        {
+            get => new SciCodeBlock(statements);
+            set { SciMethod.Replace(statements, value); project.Synchronize(); }
         }
     }
 
@@ -77,6 +124,7 @@ namespace Elrevia.SCI
         Hashtable userData;
         public Hashtable UserData => userData ?? (userData = new Hashtable());
         public bool IsDeleted { get; internal set; }
+        public SciProject Project { get; internal set; }
         public string Text { get => GetText(); set => SetText(value); }
         public virtual string GetText() => "";
         public virtual void SetText(string text) => throw new NotSupportedException();
@@ -102,7 +150,6 @@ namespace Elrevia.SCI
         internal SciElement parent;
         internal string name, signature;
 
-        public SciProject Project { get; internal set; }
         public SciProject SciProject => Project;
         public SciFile ContainingFile { get; internal set; }
         public SciProperties SciProperties => new SciProperties(this);
@@ -137,8 +184,11 @@ namespace Elrevia.SCI
         public IEnumerable Classes => classes;
     }
 
-    public class SciClass : SciElement
+    public class SciClass : SciElement, SciContainer
     {
+        /// <summary>No code object can be made from text here (no factory), so there is none to paste.</summary>
+        public SciObject Paste(SciObject element, SciObject before, bool cut) => throw new NotSupportedException();
+
         internal readonly List<SciClass> classes = new List<SciClass>();
         internal readonly List<SciMember> members = new List<SciMember>();
         internal readonly List<SciInheritance> inheritances = new List<SciInheritance>();
@@ -184,16 +234,45 @@ namespace Elrevia.SCI
         public SciReference Type => new SciReference(this, () =>
             code is CodeMemberProperty p ? p.Type : code is CodeMemberField f ? f.Type : code is CodeMemberMethod m ? m.ReturnType : new CodeTypeReference(snippetType),
             t => { if (code is CodeMemberProperty p) p.Type = t; else if (code is CodeMemberField f) f.Type = t; else ((CodeMemberMethod)code).ReturnType = t; });
+
+        /// <summary>A property's get and set accessors (none for other members).</summary>
+        public IEnumerable Accessors => code is CodeMemberProperty p
+            ? new[] { p.HasGet ? new SciAccessor(SciElementKind.FUNCTION_SCI_PROPERTY_GET, p.GetStatements, Project) : null, p.HasSet ? new SciAccessor(SciElementKind.FUNCTION_SCI_PROPERTY_SET, p.SetStatements, Project) : null }.Where(a => a != null).ToList()
+            : new List<SciAccessor>();
     }
 
     public class SciFunction : SciCompoundMember
     {
-        public SciParameterList ParameterList => new SciParameterList(this);
+        public SciFunctionParameterList ParameterList => new SciFunctionParameterList(this);
+    }
+
+    public class SciFunctionParameterList : SciParameterList
+    {
+        internal SciFunctionParameterList(SciFunction function) : base(function) { }
+    }
+
+    /// <summary>A field: a member with a type and no body.</summary>
+    public class SciField : SciCompoundMember
+    {
     }
 
     public class SciMethod : SciFunction
     {
         public SciReference ReturnType => Type;
+
+        /// <summary>The method's statements; a new body is kept as the text of its statements.</summary>
+        public SciCodeBlock Body
+        {
+            get => new SciCodeBlock(((CodeMemberMethod)code).Statements);
+            set { Replace(((CodeMemberMethod)code).Statements, value); Project.Synchronize(); }
+        }
+
+        internal static void Replace(CodeStatementCollection statements, SciCodeBlock body)
+        {
+            var kept = new CodeStatementCollection(body.statements);
+            statements.Clear();
+            statements.AddRange(kept);
+        }
     }
 
     /// <summary>Its text is what stands between the parentheses: "int a, string b", or "a: Integer; b: string" in Delphi.</summary>
@@ -526,7 +605,7 @@ namespace Elrevia.SCI
             }
             else if (m is CodeMemberMethod && !(m is CodeTypeConstructor)) { kind = SciElementKind.SCI_EK_METHOD; create = () => new SciMethod(); }
             else if (m is CodeMemberProperty p) kind = p.Parameters.Count > 0 ? SciElementKind.SCI_EK_INDEXEDPROPERTY : SciElementKind.SCI_EK_PROPERTY;
-            else if (m is CodeMemberField) kind = SciElementKind.SCI_EK_FIELD;
+            else if (m is CodeMemberField) { kind = SciElementKind.SCI_EK_FIELD; create = () => new SciField(); }
             else if (m is CodeSnippetTypeMember s && Indexer.IsMatch(s.Text))
             {
                 kind = SciElementKind.SCI_EK_INDEXEDPROPERTY;

@@ -24,6 +24,8 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		CLICK,
 		GRIP,
 		OPEN,
+		WIZARD,
+		DYNAMIC_SUBMENU,
 	}
 
 	public enum ActionUseArea
@@ -41,6 +43,9 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		TEXT_EDITOR,
 		DIAGRAM_WINDOW,
 		OBJECT_TREE,
+		TOOLBAR,
+		MODELTREE,
+		DIAGRAM_AREA,
 	}
 
 	public enum ActionUIResource
@@ -57,6 +62,9 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		ON_DIAGRAM_ICON,
 		ON_DIAGRAM_TEXT,
 		TOOLBAR_TEXT,
+		PROP_TEXT,
+		TOOLTIP_TEXT,
+		TOOLBAR_ICON_NAME,
 	}
 
 	public interface IActionGroup
@@ -121,6 +129,21 @@ namespace Elrevia.Together.OpenAPI3.Actions
 
 		protected AbstractAction()
 		{
+			FillInitializer(m_initializer);
+		}
+
+		/// <summary>An action made without an initializer fills the one it has.</summary>
+		protected virtual void FillInitializer(ActionInitializer objInitializer)
+		{
+		}
+
+		/// <summary>Asked for a text or icon of the action; null leaves the initializer's.</summary>
+		public event OnGetUIResourceHandler OnGetUIResource;
+
+		public object GetUIResource(ActionUIResource enResource)
+		{
+			object value = OnGetUIResource == null ? null : OnGetUIResource(this, enResource);
+			return value ?? m_initializer.UIDescriptor[enResource];
 		}
 
 		protected AbstractAction(ActionInitializer objInitializer)
@@ -189,6 +212,14 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		{
 			return m_sToolbarGroupName == null ? null : ActionsAccess.ActionRegistry.GetGroup(m_sToolbarGroupName);
 		}
+	}
+
+	public delegate object OnGetUIResourceHandler(IAction objAction, ActionUIResource enResource);
+
+	/// <summary>An action whose submenu holds the actions it gives for the context.</summary>
+	public interface IDynamicAction
+	{
+		IAction[] Actions(IActionContext objContext);
 	}
 
 	public interface IActionRegistry

@@ -263,6 +263,11 @@ namespace Elrevia.Together.ModelBasics.BasicPerformers
 
 		/// <summary>"True" in any case is true; anything else false.</summary>
 		public bool Str2Bool(string sValue) { return bool.TrueString.Equals(sValue, StringComparison.OrdinalIgnoreCase); }
+
+		/// <summary>A visibility as the model keeps it and as templets write it: its keyword, in
+		/// this stand-in's model both ways.</summary>
+		public string Str2Access(string sVisibility) { return sVisibility; }
+		public string Access2Str(string sAccess) { return sAccess; }
 	}
 
 	/// <summary>A reference's design-model element: its properties are the reference's own.</summary>

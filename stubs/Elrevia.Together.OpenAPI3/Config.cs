@@ -59,6 +59,12 @@ namespace Elrevia.Together.OpenAPI3.Config
 		PLUGIN_CONFIG_HOME,
 		/// <summary>The options' directory (032's TgNet.config) is the plug-in's Config directory.</summary>
 		CONFIG = PLUGIN_CONFIG_HOME,
+		/// <summary>The design patterns' directory: the registries, the templets, the code
+		/// templates; the other names are its names in the design-patterns plug-in (031).</summary>
+		PLUGIN_DESIGN_PATTERNS_DIR,
+		UserHome = PLUGIN_DESIGN_PATTERNS_DIR,
+		userConfig = PLUGIN_DESIGN_PATTERNS_DIR,
+		PLUGIN_FOLDER = PLUGIN_DESIGN_PATTERNS_DIR,
 	}
 
 	public interface IPluginConfig

@@ -580,6 +580,9 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 
 	public interface IElementLinkShape : IElementShape, ILinkShape
 	{
+		/// <summary>Whether the link's start (end) may be dragged to another node.</summary>
+		bool StartReroutable { set; }
+		bool EndReroutable { set; }
 	}
 
 	public interface IHandle

@@ -70,18 +70,30 @@ namespace Elrevia.Together.OpenAPI3.SCI
 
 	public class SciHelperAccess
 	{
-		private static readonly ISciHelper s_helper = new ProjectUins();
+		private static readonly SciHelper s_helper = new SciHelper();
 
-		public static ISciHelper SciHelper { get { return s_helper; } }
+		public static SciHelper SciHelper { get { return s_helper; } }
+	}
 
-		private class ProjectUins : ISciHelper
+	/// <summary>Finds the code element of a model element and back: the source object a performer
+	/// made the element for.</summary>
+	public class SciHelper : ISciHelper
+	{
+		public string getUin(SciProject objProject)
 		{
-			public string getUin(SciProject objProject)
-			{
-				IIdeProject project = ((IdeProjectGroup)IdeCoreAccess.ProjectGroup).FindProject(objProject);
-				Element element = project == null ? null : ((Model.MemoryModel)ModelAccess.getInstance()).findChild(null, project.Name);
-				return element == null ? null : element.getUniqueName().getUin();
-			}
+			IIdeProject project = ((IdeProjectGroup)IdeCoreAccess.ProjectGroup).FindProject(objProject);
+			Element element = project == null ? null : ((Model.MemoryModel)ModelAccess.getInstance()).findChild(null, project.Name);
+			return element == null ? null : element.getUniqueName().getUin();
+		}
+
+		public SciElement FindSciElement(Entity objEntity)
+		{
+			return ((Model.MemoryModel)ModelAccess.getInstance()).getSourceObject(objEntity) as SciElement;
+		}
+
+		public Element FindModelElement(SciObject objSci)
+		{
+			return ((Model.MemoryModel)ModelAccess.getInstance()).findMadeFor(objSci);
 		}
 	}
 }

@@ -24,7 +24,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>Null for a property the element does not have; "$metaclass" and "$name" are
 		/// the element's metaclass and name.</summary>
 		string getPropertyValue(string sName);
-		void setPropertyValue(string sName, string sValue);
+		/// <summary>The property as set (null when the element refuses it).</summary>
+		Property setPropertyValue(string sName, string sValue);
 	}
 
 	public interface UniqueName
@@ -54,8 +55,19 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		void delete();
 	}
 
-	public interface Entity : Element
+	/// <summary>An element that holds entities: they are made below it from a template that
+	/// carries their properties (a link's "Client" and "Supplier" by element id).</summary>
+	public interface Container
 	{
+		EntityEnumeration childEntities();
+		bool canCreateChildEntity(string sMetaclass, Entity objTemplate);
+		Entity createChildEntity(string sMetaclass, Entity objTemplate);
+	}
+
+	public interface Entity : Element, Container
+	{
+		/// <summary>The element's properties, its metaclass and name among them.</summary>
+		PropertyEnumeration properties();
 		bool isDeleted();
 		bool canSetPropertyValue(string sName, string sValue);
 		object getObjectPropertyValue(string sName);
@@ -87,7 +99,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		void setParticipant(string sRole, Element objOld, Element objNew);
 	}
 
-	public interface Reference : Element
+	public interface Reference : Element, ReferenceContainer
 	{
 		Entity getEntity();
 		Reference getParentReference();
@@ -236,6 +248,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		/// <summary>A detached entity that carries properties for the element an action creates.</summary>
 		Entity createEntityTemplate();
 		Entity createReferenceCollectionTemplate();
+		/// <summary>A detached reference that carries properties for the reference to add.</summary>
+		Reference createReferenceTemplate();
 	}
 
 	public class ModelAccess
@@ -375,6 +389,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 		public IModelClipboard getModelClipboard() { return m_clipboard; }
 		public Entity createEntityTemplate() { return new MemoryEntity(this, null, "Template", null); }
 		public Entity createReferenceCollectionTemplate() { return new MemoryEntity(this, null, "Template", null); }
+		public Reference createReferenceTemplate() { return new MemoryReference(this, null, new MemoryEntity(this, null, "Template", null), null, "Template"); }
 		public IFQNHelper getFQNHelper() { return m_fqnHelper; }
 
 		public void ProcessExternalChanges(int nID)
@@ -450,6 +465,9 @@ namespace Elrevia.Together.OpenAPI3.Model
 			objPerformer.afterPerform(entity, entity.getID());
 			return entity;
 		}
+
+		/// <summary>The element a performer made for the source object (null when none).</summary>
+		public Element findMadeFor(object objSource) { return madeFor(objSource); }
 
 		/// <summary>The live entity made before for the source object (under another unique name when
 		/// the source was renamed since).</summary>
@@ -582,10 +600,32 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			public virtual string getPropertyValue(string sName) { return m_properties[sName] as string; }
 
-			public virtual void setPropertyValue(string sName, string sValue)
+			public virtual Property setPropertyValue(string sName, string sValue)
 			{
 				m_properties[sName] = sValue;
 				m_model.noteChanged(this, sName);
+				return new MemoryProperty(sName, getPropertyValue(sName));
+			}
+
+			public PropertyEnumeration properties()
+			{
+				ArrayList properties = new ArrayList();
+				foreach (DictionaryEntry entry in m_properties)
+					if (entry.Value is string)
+						properties.Add(new MemoryProperty((string)entry.Key, getPropertyValue((string)entry.Key)));
+				return new PropertyEnumeration(properties);
+			}
+
+			/// <summary>The template's properties, but its metaclass, on this element.</summary>
+			internal void copyFrom(Element objTemplate)
+			{
+				PropertyEnumeration properties = objTemplate == null ? new PropertyEnumeration(new ArrayList()) : ((MemoryElement)objTemplate).properties();
+				while (properties.hasMoreElements())
+				{
+					Property property = properties.next();
+					if (property.getName() != "$metaclass")
+						setPropertyValue(property.getName(), property.getValue());
+				}
 			}
 
 			public object getObjectPropertyValue(string sName) { return m_properties[sName]; }
@@ -667,7 +707,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 				return value ?? base.getPropertyValue(sName);
 			}
 
-			public override void setPropertyValue(string sName, string sValue)
+			public override Property setPropertyValue(string sName, string sValue)
 			{
 				Performer performer = PerformerHost.FindForProperty(getMetaclass(), sName);
 				if (performer == null)
@@ -675,9 +715,37 @@ namespace Elrevia.Together.OpenAPI3.Model
 				else if (true.Equals(PerformerHost.Perform(performer, PerformerMap.PERFORM_SET, PropertyInput(sName, sValue))))
 					m_model.noteChanged(this, sName);
 				else
-					return;
+					return null;
 				foreach (MemoryReference reference in m_references)
 					m_model.noteChanged(reference, sName);
+				return new MemoryProperty(sName, getPropertyValue(sName));
+			}
+
+			public bool canCreateChildEntity(string sMetaclass, Entity objTemplate) { return !isDeleted(); }
+
+			/// <summary>A new entity of the metaclass below this one with the template's properties;
+			/// a link's participants are the elements whose ids its "Client" and "Supplier" give.</summary>
+			public Entity createChildEntity(string sMetaclass, Entity objTemplate)
+			{
+				m_model.BeginTransaction();
+				try
+				{
+					string sName = objTemplate == null ? null : objTemplate.getPropertyValue("$name");
+					MemoryEntity entity = new MemoryEntity(m_model, this, sMetaclass, sName ?? sMetaclass);
+					foreach (string role in new string[] { "Client", "Supplier" })
+					{
+						string id = objTemplate == null ? null : objTemplate.getPropertyValue(role);
+						int nId;
+						if (id != null && int.TryParse(id, out nId) && m_model.findElement(nId) != null)
+							entity.m_participants.Add(new MemoryParticipant(role, m_model.findElement(nId)));
+					}
+					entity.copyFrom(objTemplate);
+					return entity;
+				}
+				finally
+				{
+					m_model.EndTransaction();
+				}
 			}
 
 			public override bool canDelete()
@@ -838,7 +906,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 				objEntity.m_references.Add(this);
 			}
 
-			protected MemoryReference(MemoryModel objModel, MemoryReference objParent, MemoryEntity objEntity, Entity objContainer, string sMetaclass)
+			internal MemoryReference(MemoryModel objModel, MemoryReference objParent, MemoryEntity objEntity, Entity objContainer, string sMetaclass)
 				: base(objModel, objContainer, sMetaclass, objEntity.getPropertyValue("$name"))
 			{
 				m_entity = objEntity;
@@ -860,6 +928,22 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public bool IsCut() { return false; }
 
 			public ReferenceEnumeration references() { return new ReferenceEnumeration(new ArrayList(m_references)); }
+
+			/// <summary>Shows the entity below this reference, with the template's properties.</summary>
+			public Reference addReference(Entity objEntity, Reference objTemplate)
+			{
+				m_model.BeginTransaction();
+				try
+				{
+					MemoryReference reference = new MemoryReference(m_model, this, (MemoryEntity)objEntity);
+					reference.copyFrom(objTemplate);
+					return reference;
+				}
+				finally
+				{
+					m_model.EndTransaction();
+				}
+			}
 
 			public override void delete()
 			{
@@ -891,6 +975,9 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public ReferenceCollectionEnumeration childReferenceCollections() { return new ReferenceCollectionEnumeration(new ArrayList()); }
 			public EntityEnumeration children() { return new EntityEnumeration(new ArrayList()); }
 			public EntityEnumeration childEntities() { return children(); }
+			public bool canCreateChildEntity(string sMetaclass, Entity objTemplate) { return ((MemoryEntity)getEntity()).canCreateChildEntity(sMetaclass, objTemplate); }
+			/// <summary>An entity made in a diagram goes to the diagram's entity (its package).</summary>
+			public Entity createChildEntity(string sMetaclass, Entity objTemplate) { return ((MemoryEntity)getEntity()).createChildEntity(sMetaclass, objTemplate); }
 			public ElementEnumeration participants(string sRole) { return new ElementEnumeration(new ArrayList()); }
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return false; }
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate) { return null; }
@@ -911,6 +998,20 @@ namespace Elrevia.Together.OpenAPI3.Model
 							found.Add(reference);
 				return new ReferenceEnumeration(found);
 			}
+		}
+
+		private class MemoryProperty : Property
+		{
+			private readonly string m_name, m_value;
+
+			internal MemoryProperty(string sName, string sValue)
+			{
+				m_name = sName;
+				m_value = sValue;
+			}
+
+			public string getName() { return m_name; }
+			public string getValue() { return m_value; }
 		}
 
 		/// <summary>What one transaction changed.</summary>

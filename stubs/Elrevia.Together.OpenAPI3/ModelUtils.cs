@@ -18,6 +18,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils.Batch
 		FAILURE,
 		ERROR,
 		STOP_BATCH,
+		BAR_OK = SUCCESS,
+		BAR_FAILED = FAILURE,
 	}
 
 	/// <summary>Processes the elements of a batch one at a time.</summary>
@@ -225,6 +227,19 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 			while (reference != null && !(reference is ReferenceCollection))
 				reference = reference.getParentReference();
 			return reference as ReferenceCollection;
+		}
+
+		/// <summary>The diagram the entity is in: the first diagram of the nearest entity above it
+		/// that has one (null when none has).</summary>
+		public static ReferenceCollection FindDiagramForEntity(Entity objEntity)
+		{
+			for (Entity entity = objEntity == null ? null : objEntity.getParent(); entity != null; entity = entity.getParent())
+			{
+				ReferenceCollectionEnumeration diagrams = entity.childReferenceCollections();
+				if (diagrams.hasMoreElements())
+					return diagrams.next();
+			}
+			return null;
 		}
 
 		/// <summary>The nearest element above this one (a reference's entity's) of the metaclass.</summary>

@@ -29,6 +29,9 @@ namespace Elrevia.Together.OpenAPI3.Notify
 	{
 		void SubscribeToNotifications(int nCategory, EventListener objListener);
 		void SendNotification(TgEvent objEvent);
+		void SubscribeToCommands(int nCategory, CommandListener objListener);
+		/// <summary>Hands the command to the listeners of its category (Commands.cs).</summary>
+		void SendCommand(TgCommand objCommand);
 	}
 
 	public class NotificationControllerAccess
@@ -61,6 +64,23 @@ namespace Elrevia.Together.OpenAPI3.Notify
 					return;
 				foreach (EventListener listener in listeners.ToArray())
 					listener.Notify(objEvent);
+			}
+
+			private readonly Hashtable m_commandListeners = new Hashtable();
+
+			public void SubscribeToCommands(int nCategory, CommandListener objListener)
+			{
+				ArrayList listeners = m_commandListeners[nCategory] as ArrayList;
+				if (listeners == null)
+					m_commandListeners[nCategory] = listeners = new ArrayList();
+				listeners.Add(objListener);
+			}
+
+			public void SendCommand(TgCommand objCommand)
+			{
+				ArrayList listeners = m_commandListeners[objCommand.Category] as ArrayList;
+				foreach (CommandListener listener in listeners == null ? new object[0] : listeners.ToArray())
+					listener.Execute(objCommand);
 			}
 		}
 	}

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 namespace Elrevia.Together.Core.UI.PropertySheet
 {
 	public delegate void SaveEventHandler(ITgPropertyGrid objSender, IPropertySheetItems objItems);
+	public delegate void PropertyChangedEventHandler(ITgPropertyGrid objSender, IPropertySheetItem objItem);
 
 	public interface IPropertySheetItem
 	{
@@ -30,11 +31,18 @@ namespace Elrevia.Together.Core.UI.PropertySheet
 		Control PropertyGridControl { get; }
 		IPropertySheetItems Items { get; }
 		event SaveEventHandler OnSaveData;
+		/// <summary>Raised when a value is entered in the grid.</summary>
+		event PropertyChangedEventHandler OnPropertyChanged;
 	}
 
 	public class PropertySheetItem : IPropertySheetItem
 	{
 		private readonly object m_initialValue;
+
+		public PropertySheetItem(string sName, Type objType, object objValue, string sDisplayName, string sCategory, string sDescription)
+			: this(sName, objType, objValue, sDisplayName, sCategory, sDescription, false, null)
+		{
+		}
 
 		public PropertySheetItem(string sName, Type objType, object objValue, string sDisplayName, string sCategory, string sDescription, bool bReadOnly, object objDefaultValue)
 		{
@@ -79,6 +87,13 @@ namespace Elrevia.Together.Core.UI.PropertySheet
 			public Control PropertyGridControl { get { return m_control; } }
 			public IPropertySheetItems Items { get { return this; } }
 			public event SaveEventHandler OnSaveData;
+			public event PropertyChangedEventHandler OnPropertyChanged;
+
+			internal void Changed(IPropertySheetItem objItem)
+			{
+				if (OnPropertyChanged != null)
+					OnPropertyChanged(this, objItem);
+			}
 
 			public int Count { get { return m_items.Count; } }
 			public IPropertySheetItem this[int nIndex] { get { return (IPropertySheetItem)m_items[nIndex]; } }
@@ -122,6 +137,7 @@ namespace Elrevia.Together.Core.UI.PropertySheet
 			{
 				m_item.Value = value;
 				OnValueChanged(component, EventArgs.Empty);
+				((Grid)component).Changed(m_item);
 			}
 
 			public override bool CanResetValue(object component) { return m_item.DefaultValue != null && !IsReadOnly; }

@@ -37,6 +37,8 @@ namespace Elrevia.Together.OpenAPI3.Resources
 		Size16BitTrans,
 		Size32Bit,
 		ICON,
+		BIG = Size32Bit,
+		SMALL = Size16Bit,
 	}
 
 	public enum ResourceType

@@ -22,9 +22,21 @@ namespace Elrevia.Together.Core.Util.XmlUtil
 			Root = new XDocNode(m_document.DocumentElement);
 		}
 
+		/// <summary>An XML file that must be there.</summary>
+		public XDocument(string sFileName) : this(sFileName, null)
+		{
+		}
+
 		public XDocNode Root { get; private set; }
 
-		public void Save() { m_document.Save(m_fileName); }
+		public bool Save()
+		{
+			m_document.Save(m_fileName);
+			return true;
+		}
+
+		/// <summary>Leaves the root element only, empty.</summary>
+		public void Clear() { Root.Clear(); }
 	}
 
 	public class XDocNode
@@ -32,6 +44,22 @@ namespace Elrevia.Together.Core.Util.XmlUtil
 		public XDocNode(XmlElement objElement) { NodeApi = objElement; }
 
 		public XmlElement NodeApi { get; private set; }
+
+		public string Name { get { return NodeApi.Name; } }
+
+		/// <summary>The elements directly below the node.</summary>
+		public XDocNodes GetChilds() { return new XDocNodes(NodeApi.SelectNodes("*")); }
+
+		/// <summary>Removes everything below the node and its attributes.</summary>
+		public void Clear() { NodeApi.RemoveAll(); }
+
+		/// <summary>Puts each element directly below the node in the table: its name, and the value
+		/// of its attribute of this name.</summary>
+		public void CollectProperties(string sAttribute, Hashtable objTable)
+		{
+			foreach (XmlElement child in NodeApi.SelectNodes("*"))
+				objTable[child.Name] = child.GetAttribute(sAttribute);
+		}
 
 		/// <summary>Every element of this name below the node, at any depth, in document order.</summary>
 		public XDocNodes GetChilds(string sName) { return new XDocNodes(NodeApi.GetElementsByTagName(sName)); }
@@ -65,6 +93,14 @@ namespace Elrevia.Together.Core.Util.XmlUtil
 		}
 
 		public int Count { get { return m_nodes.Count; } }
+
+		/// <summary>On, keeps only the elements directly below the parent.</summary>
+		public void SetParentFilter(XDocNode objParent, bool bOn)
+		{
+			for (int i = m_nodes.Count - 1; bOn && i >= 0; i--)
+				if (((XmlElement)m_nodes[i]).ParentNode != objParent.NodeApi)
+					m_nodes.RemoveAt(i);
+		}
 
 		public XDocNode this[int nIndex] { get { return new XDocNode((XmlElement)m_nodes[nIndex]); } }
 	}

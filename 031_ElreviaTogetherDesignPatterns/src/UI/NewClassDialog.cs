@@ -5,7 +5,6 @@ using Elrevia.Together.DesignPatterns.InternalAPI;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 using Elrevia.Together.DesignPatterns.Core;
 using Elrevia.Together.DesignPatterns.Core.Globalization;
-using Elrevia.Together.DesignPatterns.InternalAPI.IO;
 
 namespace Elrevia.Together.DesignPatterns.UI
 {

@@ -7,9 +7,7 @@ using Elrevia.Globalization;
 
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Registry;
 using Elrevia.Together.OpenAPI3.Actions;
-using Elrevia.Together.OpenAPI3.Diagram.Registry;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
 
 using Elrevia.Together.DesignPatterns;

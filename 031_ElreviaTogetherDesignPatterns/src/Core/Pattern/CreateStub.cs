@@ -37,13 +37,13 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 				// Registered only after the base preparation succeeds, so a failed base step
 				// leaves no parameters behind and Apply is not reached with a half-built
 				// processor.
-				this.GetTempletProcessor().AddInputParameter(new TempletInputParameter(INTERFACE,
+				this.Params.AddInputParameter(new TempletInputParameter(INTERFACE,
 					TempletVariableType.TVT_ModelElement, INTERFACE,
 					DPResources.GetString("Templet.ImplementedInterface_Description"), null, null));
-				this.GetTempletProcessor().AddInputParameter(new TempletInputParameter(COMMENT,
+				this.Params.AddInputParameter(new TempletInputParameter(COMMENT,
 					TempletVariableType.TVT_String, COMMENT,
 					DPResources.GetString("Templet.OperationComment_Description"), null, null));
-				TempletParametersGrid grid = new TempletParametersGrid(this.GetTempletProcessor());
+				TempletParametersGrid grid = new TempletParametersGrid(this.Params);
 				// The grid built over the processor's parameters is exposed under "$ui" so the
 				// caller can show it for input.
 				this.GetProperties()["$ui"] = grid.UI;
@@ -65,7 +65,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 					ArrayList implementList = this.getImplementList(this.Container);
 					if (implementList.Count == 0)
 					{
-						this.ReportError(TempletErrorType.Executor, DPResources.GetString("$error_proxy_interface", INTERFACE), "Apply");
+						this.addError(TempletErrorType.Executor, DPResources.GetString("$error_proxy_interface", INTERFACE), "Apply");
 						return false;
 					}
 					bool done = true;
@@ -82,7 +82,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 					// A named element must be abstract to be stubbed.
 					if (!this.IsAbstract(interf))
 					{
-						this.ReportError(TempletErrorType.Executor, DPResources.GetString("$error_proxy_abstract", INTERFACE), "Apply");
+						this.addError(TempletErrorType.Executor, DPResources.GetString("$error_proxy_abstract", INTERFACE), "Apply");
 						return false;
 					}
 					return this.ProcessInterface(interf, null, comment);

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 
 using Elrevia.Together.OpenAPI3.DesignPatterns;
-using Elrevia.Together.OpenAPI3.Documentation;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Serialization = Elrevia.Together.ModelBasics.Serialization;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 using Elrevia.Together.DesignPatterns.Core.Globalization;
 

@@ -2,10 +2,7 @@ using System;
 
 using Elrevia.Together.DesignPatterns.Core.Code;
 using Elrevia.Together.DesignPatterns.InternalAPI.Templet;
-using Elrevia.Together.OpenAPI3.AccessModule;
-using Elrevia.Together.OpenAPI3.Instantiation;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.ModuleAccess;
 using Elrevia.SCI;
 
 
@@ -41,7 +38,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
                     SciObject sciObjectl = containerl.Paste(sciClassl, null, false);
                     if (sciObjectl == null)
                     {
-                        SetError(TempletErrorType.Executor, DPResources.GetString("$error_template_class_create", bodyTextl), "Apply");
+                        addError(TempletErrorType.Executor, DPResources.GetString("$error_template_class_create", bodyTextl), "Apply");
                         return false;
                     }
 				
@@ -55,14 +52,14 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
                     createdl = Container.createChildEntity(metaclassl, null);
                     if (createdl == null)
                     {
-                        SetError(TempletErrorType.Executor, DPResources.GetString("$error_template_class_create_model", metaclassl, Container.getUniqueName().getMetaclass()), "Apply");
+                        addError(TempletErrorType.Executor, DPResources.GetString("$error_template_class_create_model", metaclassl, Container.getUniqueName().getMetaclass()), "Apply");
                         return false;
                     }
 
                     // A negative return from SetPropertyValue means the Body could not be set.
                     if (PropertyFactory.SetPropertyValue(createdl, "Body", bodyTextl) < 0)
                     {
-                        SetError(TempletErrorType.Executor, DPResources.GetString("$error_template_class_set_property", "Body", metaclassl, bodyTextl), "Apply");
+                        addError(TempletErrorType.Executor, DPResources.GetString("$error_template_class_set_property", "Body", metaclassl, bodyTextl), "Apply");
                         return false;
                     }
                 }
@@ -72,7 +69,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
             }
             catch (Exception exl)
             {
-                SetError(TempletErrorType.Executor, exl.Message, "Apply");
+                addError(TempletErrorType.Executor, exl.Message, "Apply");
                 return false;
             }			
 

@@ -113,14 +113,14 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				for(int i=0; i<lstMacros.Count; i++)
 				{
 					string sMacroName = lstMacros[i] as string;
-					string sMacroValue = (this._getParameters().getInputParameter(sMacroName).Value) as string;
+					string sMacroValue = (this.Params.getInputParameter(sMacroName).Value) as string;
 					sTempletText = StringUtil.replaceMacro(sTempletText, sMacroName, sMacroValue);
 				}
 
 				if (sTempletText.IndexOf(NAME_MACRO) >= 0)
 				{
 					string sMacroName = NAME_MACRO;
-					string sMacroValue = (this._getParameters().getInputParameter(sMacroName).Value) as string;
+					string sMacroValue = (this.Params.getInputParameter(sMacroName).Value) as string;
 					sTempletText = StringUtil.replaceMacro(sTempletText, sMacroName, sMacroValue);
 				}
 
@@ -139,7 +139,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 						if (sTempletText.IndexOf(TYPE_MACRO) >= 0)
 						{
 							String sMacroName = TYPE_MACRO;
-							string sMacroValue = (this._getParameters().getInputParameter(sMacroName).Value) as string;
+							string sMacroValue = (this.Params.getInputParameter(sMacroName).Value) as string;
 							sTempletText = StringUtil.replaceMacro(sTempletText, sMacroName, sMacroValue);
 						}
 						break;
@@ -161,7 +161,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 						{
 							if (sTempletText.IndexOf(sMacroName) >= 0)
 							{
-								string sMacroValue = (this._getParameters().getInputParameter(sMacroName).Value) as string;
+								string sMacroValue = (this.Params.getInputParameter(sMacroName).Value) as string;
 								sTempletText = StringUtil.replaceMacro(sTempletText, sMacroName, sMacroValue);
 							}
 						}
@@ -204,7 +204,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				{
 					sMacroDescription = m_pHeader.GetProperty(sDescriptionAttrName);
 				}
-				this._getParameters().AddInputParameter(new TempletInputParameter(sMacroName, TempletVariableType.TVT_String, sMacroDisplayName, sMacroDescription, sMacroDefaultValue, null));
+				this.Params.AddInputParameter(new TempletInputParameter(sMacroName, TempletVariableType.TVT_String, sMacroDisplayName, sMacroDescription, sMacroDefaultValue, null));
 			}
 		}
 
@@ -223,7 +223,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				String sMacroDisplayName = DPResources.Resources.GetString("$template_ui_name");
 				String sMacroDescription = DPResources.Resources.GetString("$template_ui_name_description");
 
-				this._getParameters().AddInputParameter(new TempletInputParameter(sMacroName, TempletVariableType.TVT_String, sMacroDisplayName, sMacroDescription, sMacroDefaultValue, null));
+				this.Params.AddInputParameter(new TempletInputParameter(sMacroName, TempletVariableType.TVT_String, sMacroDisplayName, sMacroDescription, sMacroDefaultValue, null));
 			}
 		}
 
@@ -242,7 +242,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				String sMacroDisplayName = DPResources.Resources.GetString("$template_ui_type");
 				String sMacroDescription = DPResources.Resources.GetString("$template_ui_type_description");
 
-				this._getParameters().AddInputParameter(new TempletInputParameter(sMacroName, TempletVariableType.TVT_String, sMacroDisplayName, sMacroDescription, sMacroDefaultValue, null));
+				this.Params.AddInputParameter(new TempletInputParameter(sMacroName, TempletVariableType.TVT_String, sMacroDisplayName, sMacroDescription, sMacroDefaultValue, null));
 			}
 		}
 
@@ -261,7 +261,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				String sMacroDisplayName = DPResources.Resources.GetString("$template_ui_supplier");
 				String sMacroDescription = DPResources.Resources.GetString("$template_ui_supplier_description");
 
-				this._getParameters().AddInputParameter(new TempletInputParameter(sMacroName, TempletVariableType.TVT_String, sMacroDisplayName, sMacroDescription, sMacroDefaultValue, null));
+				this.Params.AddInputParameter(new TempletInputParameter(sMacroName, TempletVariableType.TVT_String, sMacroDisplayName, sMacroDescription, sMacroDefaultValue, null));
 			}
 		}
 
@@ -297,7 +297,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				}
 				// User macros are added last, after the name, type and destination parameters.
 				_userDefinedParameters();
-				TempletParametersGrid objParamGrid = new TempletParametersGrid(this._getParameters());
+				TempletParametersGrid objParamGrid = new TempletParametersGrid(this.Params);
 				this.GetProperties()["$ui"] = objParamGrid.UI;
                 return true;
             }
@@ -316,29 +316,29 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				bool bChecked = true;
 				if (Text.IndexOf(TYPE_MACRO) >= 0)
 				{
-					string sTypeValue = (_getParameters().getInputParameter(TYPE_MACRO).Value) as string;
+					string sTypeValue = (Params.getInputParameter(TYPE_MACRO).Value) as string;
 					if (sTypeValue == null || sTypeValue.Length == 0)
 					{
-						this._raiseError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_type_is_null"), "CanApply");
+						this.addError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_type_is_null"), "CanApply");
 						bChecked = false;
 					}
 					else if (!NameUtil.checkType(sTypeValue))
 					{
-						this._raiseError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_type_bad_id", sTypeValue), "CanApply");
+						this.addError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_type_bad_id", sTypeValue), "CanApply");
 						bChecked = false;
 					}
 				}
 				if (Text.IndexOf(NAME_MACRO) >= 0)
 				{
-					string sNameValue = (_getParameters().getInputParameter(NAME_MACRO).Value) as string;
+					string sNameValue = (Params.getInputParameter(NAME_MACRO).Value) as string;
 					if (sNameValue == null || sNameValue.Length == 0)
 					{
-						this._raiseError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_name_is_null"), "CanApply");
+						this.addError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_name_is_null"), "CanApply");
 						bChecked = false;
 					}
 					else if (!NameUtil.checkName(sNameValue))
 					{
-						this._raiseError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_name_bad_id", sNameValue), "CanApply");
+						this.addError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_name_bad_id", sNameValue), "CanApply");
 						bChecked = false;
 					}
 				}
@@ -346,15 +346,15 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				{
 					// The destination is checked as an input parameter whenever the macro appears,
 					// although for links with a supplier Prepare does not register that parameter.
-					string sDstValue = (_getParameters().getInputParameter(LINK_DESTINATION_MACRO).Value) as string;
+					string sDstValue = (Params.getInputParameter(LINK_DESTINATION_MACRO).Value) as string;
 					if (sDstValue == null || sDstValue.Length == 0)
 					{
-						this._raiseError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_destination_is_null"), "CanApply");
+						this.addError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_destination_is_null"), "CanApply");
 						bChecked = false;
 					}
 					else if (!NameUtil.checkType(sDstValue))
 					{
-						this._raiseError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_destination_bad_id", sDstValue), "CanApply");
+						this.addError(TempletErrorType.Executor, DPResources.Resources.GetString("$error_pattern_destination_bad_id", sDstValue), "CanApply");
 						bChecked = false;
 					}
 				}

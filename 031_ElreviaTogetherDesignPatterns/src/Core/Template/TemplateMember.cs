@@ -1,11 +1,8 @@
 using System;
 using Elrevia.Together.DesignPatterns.Core.Code;
 using Elrevia.Together.DesignPatterns.InternalAPI.Templet;
-using Elrevia.Together.OpenAPI3.AccessModule;
-using Elrevia.Together.OpenAPI3.Instantiation;
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.ModuleAccess;
 using Elrevia.SCI;
 
 
@@ -46,7 +43,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
                         SciObject sciMemberObjectl = classl.Paste(sciMemberl, null, false);
                         if (sciMemberObjectl == null)
                         {
-                            SetError(TempletErrorType.Executor, DPResources.GetString("$error_template_member_create", membertextl), "Apply");
+                            addError(TempletErrorType.Executor, DPResources.GetString("$error_template_member_create", membertextl), "Apply");
                             bResult = false;
                         }
 
@@ -67,7 +64,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
                         Entity createEntityl = Container.createChildEntity(shapetypel, null);
                         if (mtl.SetProperty(createEntityl, membertextl) == false)
                         {
-                            SetError(TempletErrorType.Executor, DPResources.GetString("$error_template_class_set_property", "text", shapetypel, membertextl), "Apply");
+                            addError(TempletErrorType.Executor, DPResources.GetString("$error_template_class_set_property", "text", shapetypel, membertextl), "Apply");
                             bResult = false;
                         }
                     }
@@ -75,7 +72,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
             }
             catch (Exception exl)
             {
-                SetError(TempletErrorType.Executor, exl.Message, "Apply");
+                addError(TempletErrorType.Executor, exl.Message, "Apply");
                 bResult = false;
             }
 

@@ -3,7 +3,6 @@ using System.Collections;
 using Elrevia.Together.DesignPatterns.Core.Templet.Engine;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.ModuleAccess;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 using Elrevia.Together.DesignPatterns.InternalAPI.Templet;
 using Elrevia.Together.DesignPatterns.Core.Templet.UI;

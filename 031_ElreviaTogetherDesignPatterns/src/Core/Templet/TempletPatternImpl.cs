@@ -6,7 +6,6 @@ using Elrevia.Together.DesignPatterns.Core.Templet.UI;
 using Elrevia.Together.DesignPatterns.InternalAPI.Templet;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.ModuleAccess;
 
 namespace Elrevia.Together.DesignPatterns.Core.Templet
 {

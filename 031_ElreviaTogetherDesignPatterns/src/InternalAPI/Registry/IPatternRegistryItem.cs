@@ -28,6 +28,10 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry
 		/// Unused is 0 and is the default when no category is given.
 		/// </summary>
 		Unused = 0,
+		/// <summary>
+		/// No category given: the wizard lists the patterns of every category.
+		/// </summary>
+		ALL = Unused,
 		Class,
 		Link,
 		Member

@@ -14,8 +14,23 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry
 		/// <summary>
 		/// Folder item.
 		/// </summary>
-		Folder
+		Folder,
+		/// <summary>
+		/// A shortcut to a pattern, under the names the views and dialogs use.
+		/// </summary>
+		Pattern = Shortcut,
+		PATTERN = Shortcut,
+		PatternTemplet = Shortcut
 	} //	End of enum ShortcutItemType
+
+	/// <summary>
+	/// Item types the registry views show besides the shortcut types; no registry file holds a
+	/// separator, so no item has that type.
+	/// </summary>
+	internal class PatternShortcutItemTypes
+	{
+		internal const PatternShortcutType EnumSeparator = (PatternShortcutType)2;
+	}
 
 
 

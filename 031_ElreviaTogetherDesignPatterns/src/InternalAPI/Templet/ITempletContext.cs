@@ -1,7 +1,6 @@
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 using System.Drawing;
-using Elrevia.Together.OpenAPI3.Model.Diagram;
 
 namespace Elrevia.Together.DesignPatterns.InternalAPI.Templet
 {

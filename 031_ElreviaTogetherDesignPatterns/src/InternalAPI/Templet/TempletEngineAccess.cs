@@ -1,5 +1,4 @@
 using Elrevia.Together.DesignPatterns.Core.Templet.Engine;
-using Elrevia.Together.DesignPatterns.Core.Model.TempletReader;
 
 namespace Elrevia.Together.DesignPatterns.InternalAPI.Templet
 {

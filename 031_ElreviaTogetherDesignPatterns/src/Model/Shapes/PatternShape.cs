@@ -5,7 +5,6 @@ using Elrevia.Together.DiagramBasics.Shapes.Common;
 using Elrevia.Together.DiagramBasics.Shapes.Node;
 using Elrevia.Together.DiagramBasics.Shapes.Node.Figure;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
-using Elrevia.Together.OpenAPI3.Diagram.Shape.Node;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 

@@ -3,7 +3,6 @@ using Elrevia.Together.DesignPatterns.Model.Utils;
 using Elrevia.Together.DiagramBasics.Viewmap;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
-using Elrevia.Together.OpenAPI3.Diagram.Shape.Link;
 
 namespace Elrevia.Together.DesignPatterns.Model.ViewMaps
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.DesignPatterns.InternalAPI.Templet;
 using Elrevia.Together.DesignPatterns.Core.Templet.Compiler;
-using Elrevia.Together.OpenAPI3.Utils.Shared;
 
 namespace Elrevia.Together.DesignPatterns.UI.Templet
 {

@@ -6,7 +6,6 @@ using System.Collections;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
-using Elrevia.Together.OpenAPI3.Utils.Shared;
 using Elrevia.Together.DesignPatterns.InternalAPI.Templet;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 using Elrevia.Together.DesignPatterns.Model.Utils;
@@ -269,7 +268,7 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
         for (int i = 0; i < cklbData.Items.Count; i++)
         {
           MetaclassItem item = cklbData.Items[i] as MetaclassItem;
-          if (htDiagram.ContainsKey(item.GetMetaclass()))
+          if (htDiagram.ContainsKey(item.Metaclass))
             cklbData.SetItemChecked(i, true);
         }
         
@@ -277,7 +276,7 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
         for (int i = 0; i < cklbData.Items.Count; i++)
         {
           MetaclassItem item = cklbData.Items[i] as MetaclassItem;
-          if (htShapetype.ContainsKey(item.GetMetaclass()))
+          if (htShapetype.ContainsKey(item.Metaclass))
             cklbData.SetItemChecked(i, true);
         }
       }
@@ -354,7 +353,7 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
           if (cklbData.GetItemChecked(i))
           {
             MetaclassItem item = cklbData.Items[i] as MetaclassItem;
-            htDiagram.Add(item.GetMetaclass(), "");
+            htDiagram.Add(item.Metaclass, "");
           }
         }
         
@@ -365,7 +364,7 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
           if (cklbData.GetItemChecked(i))
           {
             MetaclassItem item = cklbData.Items[i] as MetaclassItem;
-            htShapetype.Add(item.GetMetaclass(), "");
+            htShapetype.Add(item.Metaclass, "");
           }
         }        
       }

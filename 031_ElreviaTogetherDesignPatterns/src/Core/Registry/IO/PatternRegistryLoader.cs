@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using Serialization = Elrevia.Together.ModelBasics.Serialization;
 using Elrevia.Together.OpenAPI3.Config;
 using Elrevia.Together.Core.Util.XmlUtil;
-using Elrevia.Together.Core.Util.Traversal;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 
 namespace Elrevia.Together.DesignPatterns.Core.Registry.IO

@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 
 using Elrevia.Together.DesignPatterns.InternalAPI.Templet;
 using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
-using Elrevia.Together.DesignPatterns.InternalAPI.ExceptionHandling;
 
 namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Resources;
 
-using Elrevia.Together.DesignPatterns.InternalAPI.ExceptionHandling;
 
 namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 {
@@ -148,7 +147,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 					expToken = new Compiler.Tokens.VariableToken(m_expression, tokenValue, vTempletVariable);
 				}
 				else
-					m_expression.Templet.Compiler.Message(DPResources.GetString("$error_variable_not_found", tokenValue), "", tokenValue);
+					m_expression.Owner.Compiler.ReportErrorMessage(DPResources.GetString("$error_variable_not_found", tokenValue), "", tokenValue);
 			}
 				// for operations we check if the statement is ok
 			else if ('#'.Equals(first))
@@ -194,21 +193,21 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 
 			// It can not be less than two characters due to '@' character presence.
 			if(sVariableName.Length < 2)
-				m_expression.Templet.Compiler.Message(DPResources.GetString("$error_variable_invalid_name", sVariableName), "", sVariableName);
+				m_expression.Owner.Compiler.ReportErrorMessage(DPResources.GetString("$error_variable_invalid_name", sVariableName), "", sVariableName);
 			else
 			{
 				// Cut out '@' symbol.
 				string sAdjustedVariableName = sVariableName.Remove(0, 1);
 
 				// Tries to resolve the statement.
-				result = ((InternalAPI.Templet.IInputParameters)m_expression.Templet.Templet).getInputParameter(sAdjustedVariableName);
+				result = ((InternalAPI.Templet.IInputParameters)m_expression.Owner.Templet).getInputParameter(sAdjustedVariableName);
 
 				// We can allso find templet variable by its output name.
 				if (result == null)
-					result = m_expression.Templet.Templet.getOutputParameter(sAdjustedVariableName);
+					result = m_expression.Owner.Templet.getOutputParameter(sAdjustedVariableName);
 
 				if (result == null)
-						result = m_expression.Templet.Templet.getVariable(sAdjustedVariableName);
+						result = m_expression.Owner.Templet.getVariable(sAdjustedVariableName);
 			}
  
 			return result;
@@ -226,7 +225,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 
 			// A lone "#" has no function name and is reported as invalid.
 			if(sRightValue.Length < 2)
-				m_expression.Templet.Compiler.Message(DPResources.GetString("$error_function_invalid_name", sRightValue), "", sRightValue);
+				m_expression.Owner.Compiler.ReportErrorMessage(DPResources.GetString("$error_function_invalid_name", sRightValue), "", sRightValue);
 			else
 			{
 				// Cuts '#' symbol.
@@ -244,7 +243,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 					objFunctionCorrect = true;
 				}
 				else
-					m_expression.Templet.Compiler.Message(DPResources.GetString("$error_function_not_found", sRightValue), "", sRightValue);
+					m_expression.Owner.Compiler.ReportErrorMessage(DPResources.GetString("$error_function_not_found", sRightValue), "", sRightValue);
 			}
 
 			return objFunctionCorrect;

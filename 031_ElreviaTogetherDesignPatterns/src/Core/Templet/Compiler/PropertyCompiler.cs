@@ -1,7 +1,6 @@
 using System;
 using System.Resources;
 
-using Elrevia.Together.DesignPatterns.InternalAPI.ExceptionHandling;
 
 namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 {
@@ -53,7 +52,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 						if (CheckRightValueType(type, objExpression) && CheckValueProperty(type, objExpression))
 						{
 							// Adds right value expression to the operation.
-							objOperation.SetValueExpression(objExpression);
+							objOperation.setExpression(objExpression);
 
 							// Adds the operation to the chain of operations.
 							m_Prop.SetOperation(objOperation);
@@ -76,8 +75,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 			// an output property of Ifdef, which is never changed from it.
 			Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletOperationType type = Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletOperationType.CallInput;
 
-			bool isInput = m_Prop.Kind == TempletPropertyKind.In;
-			switch(m_Prop.Statement.Action)
+			bool isInput = m_Prop.Kind == InternalAPI.Templet.TempletStatementPropertyKind.In;
+			switch(m_Prop.Owner.Action)
 			{
 				case Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletStatementAction.Create:
 				case Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletStatementAction.Modify:
@@ -127,7 +126,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 					// "In" and "Current" for Foreach.
 					if(!"Result".Equals(m_Prop.Name))
 					{
-						m_Prop.Templet.Compiler.Message(DPResources.GetString("$error_out_invalid_name", m_Prop.Name),
+						m_Prop.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_out_invalid_name", m_Prop.Name),
 							"", m_Prop.Name);
 						result = false;
 					}
@@ -135,7 +134,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 				case Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletOperationType.ForeachEnumeration:
 					if(!"In".Equals(m_Prop.Name))
 					{
-						m_Prop.Templet.Compiler.Message(DPResources.GetString("$error_out_invalid_name", m_Prop.Name),
+						m_Prop.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_out_invalid_name", m_Prop.Name),
 							"", m_Prop.Name);
 						result = false;
 					}
@@ -143,7 +142,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 				case Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletOperationType.ForeachCurrent:
 					if(!"Current".Equals(m_Prop.Name))
 					{
-						m_Prop.Templet.Compiler.Message(DPResources.GetString("$error_out_invalid_name", m_Prop.Name),
+						m_Prop.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_out_invalid_name", m_Prop.Name),
 							"", m_Prop.Name);
 						result = false;
 					}
@@ -205,7 +204,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 			// CheckValueProperty.
 			if (!result)
 			{				
-				m_Prop.Templet.Compiler.Message(
+				m_Prop.Context.Compiler.ReportErrorMessage(
 					DPResources.GetString("$error_bad_type", m_Prop.Value), 
 					m_Prop.Value, 
 					m_Prop.Name);
@@ -234,7 +233,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 							// metaclasses that may be created; either missing fails.
 							result = executableValue != null && PatternConstants.CreatedMetaclasses.Contains(executableValue);
 							if(!result)
-								m_Prop.Templet.Compiler.Message(
+								m_Prop.Context.Compiler.ReportErrorMessage(
 									DPResources.GetString("$error_bad_shapetype", m_Prop.Value), 
 									m_Prop.Name, 
 									m_Prop.Value
@@ -250,7 +249,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 							// is checked.
 							result = InternalAPI.Registry.PatternRegistryAccess.PatternRegistry.FindItem(sampleValueStr) != null;
 							if(!result)
-								m_Prop.Templet.Compiler.Message(
+								m_Prop.Context.Compiler.ReportErrorMessage(
 									DPResources.GetString("$error_bad_call_upid", m_Prop.Value), 
 									m_Prop.Name, 
 									m_Prop.Value

@@ -1,7 +1,7 @@
 using System.Resources;
+using System.Collections.Specialized;
 
 using Elrevia.Together.DesignPatterns.InternalAPI.Templet;
-using Elrevia.Together.DesignPatterns.InternalAPI.ExceptionHandling;
 
 namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 {
@@ -57,7 +57,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 				case Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletStatementAction.CreateDeepSource:
 					// CreateDeepSource is always rejected; any action not listed in the switch
 					// also returns false, but without a message.
-					m_statement.Templet.Compiler.Message("Action not supported yet.",	"",	m_statement.Action.ToString());
+					m_statement.Context.Compiler.ReportErrorMessage("Action not supported yet.",	"",	m_statement.Action.ToString());
 					result = false;
 					break;
 			}
@@ -116,7 +116,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 			// equal.
 			if (m_statement.InPropertyCount != 1 || m_statement.OutPropertyCount != 1)
 			{
-				m_statement.Templet.Compiler.Message(DPResources.GetString("$error_in_required"), 
+				m_statement.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_in_required"), 
 					m_statement.Number.ToString(), "");
 			}
 			else if (CheckIns() && CheckOuts())
@@ -127,7 +127,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 				// to each property.
 				if (objInProperty.Operation.Value.ValueType != objOutProperty.Operation.Value.ValueType)
 				{
-					m_statement.Templet.Compiler.Message(DPResources.GetString("$error_bad_let", m_statement.Number.ToString()),
+					m_statement.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_bad_let", m_statement.Number.ToString()),
 						"", "" + objInProperty.Operation.Value.ValueType + "!=" + objOutProperty.Operation.Value.ValueType);
 				}
 				else
@@ -141,7 +141,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 		{
 			if (m_statement.InPropertyCount != 1 || m_statement.OutPropertyCount != 1)
 			{
-				m_statement.Templet.Compiler.Message(DPResources.GetString("$error_in_required"), 
+				m_statement.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_in_required"), 
 					m_statement.Number.ToString(), "");
 				return false;
 			}
@@ -159,7 +159,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 			if(!objInProperty.Operation.Type.Equals(Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletOperationType.ForeachEnumeration) ||
 				!objOutProperty.Operation.Type.Equals(Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletOperationType.ForeachCurrent))
 			{
-				m_statement.Templet.Compiler.Message(DPResources.GetString("$error_bad_foreach", m_statement.Number.ToString()),
+				m_statement.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_bad_foreach", m_statement.Number.ToString()),
 					"", 
 					DPResources.GetString("$error_bad_foreach_detail", 
 					objInProperty.Operation.Type.ToString(), objOutProperty.Operation.Type.ToString()));
@@ -174,7 +174,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 		{
 			if (m_statement.InPropertyCount > 0 || m_statement.OutPropertyCount > 0)
 			{
-				m_statement.Templet.Compiler.Message(DPResources.GetString("$error_bad_endforeach", m_statement.Number.ToString()),
+				m_statement.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_bad_endforeach", m_statement.Number.ToString()),
 					"", m_statement.Number.ToString());
 				return false;
 			}
@@ -186,7 +186,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 		{
 			if (m_statement.InPropertyCount != 1 || m_statement.OutPropertyCount != 0)
 			{
-				m_statement.Templet.Compiler.Message(DPResources.GetString("$error_in_required"), 
+				m_statement.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_in_required"), 
 					m_statement.Number.ToString(), "");
 				return false;
 			}
@@ -197,7 +197,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 			TempletStatementProperty objInProperty = m_statement.getInProperty(0) as TempletStatementProperty;
 			if(!objInProperty.Operation.Type.Equals(Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletOperationType.IfdefValue))
 			{
-				m_statement.Templet.Compiler.Message(DPResources.GetString("$error_bad_ifdef", m_statement.Number.ToString()),
+				m_statement.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_bad_ifdef", m_statement.Number.ToString()),
 					m_statement.Number.ToString(),
 					DPResources.GetString("$error_bad_ifdef_detail", objInProperty.Operation.Type.ToString()));
 				return false;
@@ -211,7 +211,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 		{
 			if (m_statement.InPropertyCount > 0 || m_statement.OutPropertyCount > 0)
 			{
-				m_statement.Templet.Compiler.Message(DPResources.GetString("$error_bad_endifdef", m_statement.Number.ToString()),
+				m_statement.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_bad_endifdef", m_statement.Number.ToString()),
 					"", m_statement.Number.ToString());
 				return false;
 			}
@@ -229,7 +229,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 				string currentName = parNames.Current;
 				if (m_statement.getInProperty(currentName) == null)
 				{
-					m_statement.Templet.Compiler.Message(DPResources.GetString("$error_in_required"), 
+					m_statement.Context.Compiler.ReportErrorMessage(DPResources.GetString("$error_in_required"), 
 						m_statement.Number.ToString(), currentName);
 					result = false;
 					break;

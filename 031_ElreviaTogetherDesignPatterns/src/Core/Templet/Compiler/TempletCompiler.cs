@@ -64,7 +64,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
         {
             // Every compiler message is reported under the Compiler error type, whatever its
             // source.
-            this.context.ReportError(Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletErrorType.Compiler,
+            this.context.appendError(Elrevia.Together.DesignPatterns.InternalAPI.Templet.TempletErrorType.Compiler,
                 sMessage, sSubMessage, sSource);
         }
         

@@ -78,7 +78,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 						// whole line null.
 						if (strValue == null)
 						{
-							this.Owner.ReportError(TempletErrorType.Executor, DPResources.GetString("$error_null_concat"),token.SourceText, this.SourceText);
+							this.Owner.appendError(TempletErrorType.Executor, DPResources.GetString("$error_null_concat"),token.SourceText, this.SourceText);
 							strRet=null;
 							break;
 						}
@@ -99,7 +99,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
                             String strValue = token.Value as String;
                             if (strValue == null)
                             {
-                                this.Owner.ReportError(TempletErrorType.Executor, DPResources.GetString("$error_null_concat"),token.SourceText, this.SourceText);
+                                this.Owner.appendError(TempletErrorType.Executor, DPResources.GetString("$error_null_concat"),token.SourceText, this.SourceText);
                                 concat = null;
                                 break;
                             }
@@ -121,7 +121,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
                 if (this.CanSetValue(value))
                     this.Token.Value = value;
                 else
-                    this.Owner.ReportError(TempletErrorType.Executor, DPResources.GetString("$error_bad_set_value"), "" + value, this.SourceText);
+                    this.Owner.appendError(TempletErrorType.Executor, DPResources.GetString("$error_bad_set_value"), "" + value, this.SourceText);
             }
         }
 
@@ -216,6 +216,30 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 		{
 			this.tokens.Add(objToken);
 			this.macroTable.Add(macroTableFlag,objToken);
+		}
+
+		/// <summary>
+		/// Marks the expression as a line of user macros, whose value is always text.
+		/// </summary>
+		internal void InvalidateMacroEnvironment(bool bMacroLine)
+		{
+			this.isMacroLine = bMacroLine;
+		}
+
+		/// <summary>
+		/// The last token, which decides whether a value is a constant string.
+		/// </summary>
+		internal AbstractExpressionToken LastToken
+		{
+			get { return this.TokenCount > 0 ? this[this.TokenCount - 1] : null; }
+		}
+
+		/// <summary>
+		/// Whether the tokens resolve to one value type.
+		/// </summary>
+		internal bool IsValueResolved()
+		{
+			return this.TokenCount > 0 && this.Compile();
 		}
 
 		internal bool IsMacroLine

@@ -59,7 +59,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
         /// </summary>
         internal TempletContext Owner
         {
-            get { return this.statement.Owner; }
+            get { return this.statement.Context; }
         }
         /// <summary>
         /// The statement this operation belongs to.

@@ -39,7 +39,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine
             {
                 // An exception is reported through the executor that raised it and turns into a
                 // failed stage.
-                _executors[stage].reportException(ex);
+                _executors[stage].appendError(ex);
             }
 
 			return BatchActionResult.BAR_FAILED;

@@ -21,7 +21,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine
             {
                 // Every stage calls the same Result check, and any exception it throws is silently
                 // turned into BAR_FAILED.
-                if (this.context.Result())
+                if (this.context.execute())
                     return BatchActionResult.BAR_OK;
             }
             catch (Exception)

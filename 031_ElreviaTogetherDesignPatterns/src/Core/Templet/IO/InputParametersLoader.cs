@@ -34,14 +34,14 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
       // An empty name also covers a missing attribute, since LoadValues stores "".
       if (sName.Length == 0)
       {
-        ContextRef.AddError(TempletErrorType.Loader,
+        ContextRef.appendError(TempletErrorType.Loader,
           DPResources.GetString("$error_parameter_name", sName),
           DPResources.GetString("$error_detail_input"),
           "");
       }
-      else if (TempletRef.MethodFromVariableName(sName))
+      else if (TempletRef.IsIdentifierExist(sName))
       {
-        ContextRef.AddError(TempletErrorType.Loader,
+        ContextRef.appendError(TempletErrorType.Loader,
           DPResources.GetString("$error_parameter_dubname", sName),
           DPResources.GetString("$error_detail_input"), sName);
       }
@@ -51,7 +51,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
         string sType = Values["type"];
         if (!TempletDataConverter.IsValidVariableType(sType))
         {
-          ContextRef.AddError(TempletErrorType.Loader,
+          ContextRef.appendError(TempletErrorType.Loader,
             DPResources.GetString("$error_parameter_type", sType),
             DPResources.GetString("$error_detail_input"), sType);
         }

@@ -26,14 +26,14 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
       string sName = Values["name"];
       if (sName.Length == 0)
       {
-        ContextRef.AddError(TempletErrorType.Loader,
+        ContextRef.appendError(TempletErrorType.Loader,
           DPResources.GetString("$error_variable_name", sName),
           DPResources.GetString("$error_detail_local"),
           "");
       }
-      else if (TempletRef.MethodFromVariableName(sName))
+      else if (TempletRef.IsIdentifierExist(sName))
       {
-        ContextRef.AddError(TempletErrorType.Loader,
+        ContextRef.appendError(TempletErrorType.Loader,
           DPResources.GetString("$error_variable_dupname", sName),
           DPResources.GetString("$error_detail_local"),
           sName);
@@ -44,7 +44,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
         string sType = Values["type"];
         if (!TempletDataConverter.IsValidVariableType(sType))
         {
-          ContextRef.AddError(TempletErrorType.Loader,
+          ContextRef.appendError(TempletErrorType.Loader,
             DPResources.GetString("$error_variable_type", sType),
             DPResources.GetString("$error_detail_local"),
             sType);
@@ -68,7 +68,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
       string sType = Values["type"];
       TempletVariableType enType = TempletDataConverter.Str2VariableType(sType);
       TempletVariable objVariable = new TempletVariable(sName, enType);
-      TempletRef.AddLocalVarible(objVariable);
+      TempletRef.AddVariable(objVariable);
     }
   }
 }

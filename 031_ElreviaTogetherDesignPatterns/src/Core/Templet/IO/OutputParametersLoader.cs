@@ -27,14 +27,14 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
       string sName = Values["name"];
       if (sName.Length == 0)
       {
-        ContextRef.AddError(TempletErrorType.Loader,
+        ContextRef.appendError(TempletErrorType.Loader,
           DPResources.GetString("$error_parameter_name", sName),
           DPResources.GetString("$error_detail_output"),
           "");
       }
-      else if (TempletRef.MethodFromVariableName(sName))
+      else if (TempletRef.IsIdentifierExist(sName))
       {
-        ContextRef.AddError(TempletErrorType.Loader,
+        ContextRef.appendError(TempletErrorType.Loader,
           DPResources.GetString("$error_parameter_dubname", sName),
           DPResources.GetString("$error_detail_output"), sName);
       }
@@ -43,7 +43,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
         string sType = Values["type"];
         if (!TempletDataConverter.IsValidVariableType(sType))
         {
-          ContextRef.AddError(TempletErrorType.Loader,
+          ContextRef.appendError(TempletErrorType.Loader,
             DPResources.GetString("$error_parameter_type", sType),
             DPResources.GetString("$error_detail_output"), sType);
         }

@@ -57,7 +57,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
       string sAction = nodeItem.GetAttribute("action", "");
       if (!TempletDataConverter.IsValidAction(sAction))
       {
-        m_objContext.AddError(TempletErrorType.Loader,
+        m_objContext.appendError(TempletErrorType.Loader,
           DPResources.GetString("$error_statement_action", sAction),
           "",
           sAction);
@@ -69,9 +69,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
         // A missing number is read as "", so a second statement without a number counts as a
         // duplicate.
         string sNumber = nodeItem.GetAttribute("number", "");
-        if (m_objTemplet.MethodFromStatementNumber(sNumber))
+        if (m_objTemplet.IsStatementExist(sNumber))
         {
-          m_objContext.AddError(TempletErrorType.Loader,
+          m_objContext.appendError(TempletErrorType.Loader,
               DPResources.GetString("$error_statement_dupnumber", sNumber),
               "",
               sNumber);
@@ -83,7 +83,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
           string sUseExistent = nodeItem.GetAttribute("useExistent", "false");
           if (!TempletDataConverter.IsValidUseExistent(sUseExistent))
           {
-            m_objContext.AddError(TempletErrorType.Loader,
+            m_objContext.appendError(TempletErrorType.Loader,
               DPResources.GetString("$error_statement_use_existent", sUseExistent),
               "",
               sUseExistent);
@@ -124,7 +124,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
 
         if (sName.Length == 0)
         {
-          m_objContext.AddError(TempletErrorType.Loader,
+          m_objContext.appendError(TempletErrorType.Loader,
             DPResources.GetString("$error_stmtprop_name", sName),
             DPResources.GetString("$error_detail_in"), sName);
           bSuccess = false;
@@ -132,7 +132,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
         }
         if (objStmt.getInProperty(sName) != null)
         {
-          m_objContext.AddError(TempletErrorType.Loader,
+          m_objContext.appendError(TempletErrorType.Loader,
             DPResources.GetString("$error_stmtprop_dupname", sName),
             DPResources.GetString("$error_detail_in"), sName);
           bSuccess = false;
@@ -189,7 +189,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
 
         if (sName.Length == 0)
         {
-          m_objContext.AddError(TempletErrorType.Loader,
+          m_objContext.appendError(TempletErrorType.Loader,
             DPResources.GetString("$error_stmtprop_name", sName),
             DPResources.GetString("$error_detail_out"),
             sName);
@@ -198,7 +198,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
         }
         if (objStmt.getOutProperty(sName) != null)
         {
-          m_objContext.AddError(TempletErrorType.Loader,
+          m_objContext.appendError(TempletErrorType.Loader,
             DPResources.GetString("$error_stmtprop_dupname", sName),
             DPResources.GetString("$error_detail_out"),
             sName);

@@ -32,7 +32,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
       string sFileName = m_objTemplet.RegistryItem.Path;
       if (!File.Exists(sFileName))
       {
-        m_objContext.AddError(TempletErrorType.Loader, 
+        m_objContext.appendError(TempletErrorType.Loader, 
           DPResources.GetString("$error_bad_file", sFileName), "", sFileName);
       }
       else
@@ -48,7 +48,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
         XDocNodes col= xml.Root.GetChilds("templet");
         if (col.Count == 0)
         {
-          m_objContext.AddError(TempletErrorType.Loader, 
+          m_objContext.appendError(TempletErrorType.Loader, 
             DPResources.GetString("$error_bad_file_format", sFileName), DPResources.GetString("$error_bad_file_format_root_tag"), sFileName);
         }
         else

@@ -1,5 +1,5 @@
 using System;
-using Elrevia.Together.DesignPatterns.Core.Registration;
+using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 
 using Elrevia.Together.DesignPatterns.Core.Registry;
 using Elrevia.Together.DesignPatterns.Core;
@@ -70,7 +70,7 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry.Filters {
 										// an entry for this pattern's UPID, matching the boolean
 										// given.
 										case "connect":
-												IPatternShortcutItem objItem = DesignPatterns.Core.Registration.PatternRegistryAccess.ShortcutRegistry.Find(objPatternItem.UPID);
+												IPatternShortcutItem objItem = DesignPatterns.InternalAPI.Registry.PatternRegistryAccess.ShortcutRegistry.Find(objPatternItem.UPID);
 												bolAccept = (objItem != null) == (bool) objConditionValue;
 												break;
                     case "new":

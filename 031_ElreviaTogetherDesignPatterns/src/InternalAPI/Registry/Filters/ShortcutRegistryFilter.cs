@@ -1,5 +1,5 @@
 using System;
-using Elrevia.Together.DesignPatterns.Core.Registration;
+using Elrevia.Together.DesignPatterns.InternalAPI.Registry;
 
 using Elrevia.Together.DesignPatterns.Core.Registry;
 using Elrevia.Together.DesignPatterns.Core;

@@ -131,7 +131,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler.Tokens
                 ArrayList list = StringUtil.parseSample("Get(0,1)", this.functionName);
                 // Only the name parameter is used. The "from" parameter is parsed but ignored.
                 String name = list[0] as String;
-                Entity baseEntity = this.Owner.getEntityByName(name);
+                Entity baseEntity = this.Owner.getNamedElement(name);
                 if (baseEntity != null)
                 {
                     return new object[]{baseEntity};

@@ -81,7 +81,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler.Tokens
             if (this.CanSetValue(objValue))
                 this.variable.Value = objValue;
             else
-                Expression.Owner.ReportError(TempletErrorType.Executor, DPResources.GetString("$error_bad_assign_type"),
+                Expression.Owner.appendError(TempletErrorType.Executor, DPResources.GetString("$error_bad_assign_type"),
                     "", this.SourceText);
         }
 

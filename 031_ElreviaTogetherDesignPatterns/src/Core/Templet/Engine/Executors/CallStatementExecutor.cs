@@ -268,9 +268,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 					{
 						Entity objEntity = objInputParam.Operation.Value.Value as Entity;
 						objPattern.GetProperties()[sName] = objEntity.getUniqueName().getID();
-						if(objPattern.getInputParameters().getInputParameter(sName) != null)
+						if(objPattern.Params.getInputParameter(sName) != null)
 						{
-							objPattern.getInputParameters().getInputParameter(sName).Value = objEntity.getUniqueName().getID();
+							objPattern.Params.getInputParameter(sName).Value = objEntity.getUniqueName().getID();
 						}
 					}
 					else
@@ -278,9 +278,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 						// A value that is neither an Entity nor a string becomes null through the
 						// as-cast.
 						objPattern.GetProperties()[sName] = objInputParam.Operation.Value.Value as string;
-						if(objPattern.getInputParameters().getInputParameter(sName) != null)
+						if(objPattern.Params.getInputParameter(sName) != null)
 						{
-							objPattern.getInputParameters().getInputParameter(sName).Value = objInputParam.Operation.Value.Value as string;
+							objPattern.Params.getInputParameter(sName).Value = objInputParam.Operation.Value.Value as string;
 						}
 					}
 				}

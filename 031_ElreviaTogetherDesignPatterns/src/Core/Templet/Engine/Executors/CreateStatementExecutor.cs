@@ -43,21 +43,21 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			ITempletStatementProperty parentProp = this.Statement.getInProperty("parent");
 			if (parentProp == null)
 			{
-				this.Statement.a().a(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "parent", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "parent", this.Statement.Number);
 				return isExecSucc;
 			}
 
 			this.parent = parentProp.Operation.Value.Value as Entity;
 			if (this.parent == null)
 			{
-				this.Statement.a().a(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "parent", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "parent", this.Statement.Number);
 				return isExecSucc;
 			}
 
 			ITempletStatementProperty shapeTypeProp = this.Statement.getInProperty("shapetype");
 			if (shapeTypeProp == null)
 			{
-				this.Statement.a().a(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "shapetype", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "shapetype", this.Statement.Number);
 				return isExecSucc;
 			}
 
@@ -105,7 +105,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			if (this.createdElement == null)
 			{
 				string strStatement = ((Element) this.parent).getUniqueName().getMetaclass() + ".createChildEntity(" + shapeType + ")";
-				this.Statement.a().a(TempletErrorType.Executor, DPResources.a("$error_create_failed", this.shapeType), 
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_create_failed", this.shapeType), 
 					strStatement, this.Statement.Number.ToString());
 				return isExecSucc;
 			}
@@ -122,7 +122,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 				ITempletStatementProperty inProp = this.Statement.getInProperty(idx);
 				// These names were consumed above or while creating the link, so they are not
 				// element properties.
-				if (inProp.Kind != TempletProperty.Kind.Property
+				if (inProp.Kind != TempletStatementPropertyKind.In
 					|| "shapetype".Equals(inProp.Name) || "parent".Equals(inProp.Name)
 					|| "client".Equals(inProp.Name) || "supplier".Equals(inProp.Name))
 				{
@@ -183,8 +183,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 
 
             
-            this.Statement.a().CreatedElement = this.createdElement;
-			this.Statement.a().a(this.Statement.Number, this.createdElement);
+            this.Statement.Context.CreatedElement = this.createdElement;
+			this.Statement.Context.setNamedElement(this.Statement.Number, this.createdElement);
 
 			Reference refObj = null;
 			bool isDiagramRef = false;
@@ -192,17 +192,17 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			
 			// Elements created under a package or project are shown on the invocation diagram; on
 			// a class diagram they are added as shortcuts.
-			if (this.Statement.a().ClassDiagram != null)
+			if (this.Statement.Context.ClassDiagram != null)
 			{
 				if ("Package".Equals(metaclass) || "Project".Equals(metaclass))
 				{
 					Reference refTemplate = null;
-					if ("Class Diagram".Equals(this.Statement.a().ClassDiagram.getUniqueName().getMetaclass()))
+					if ("Class Diagram".Equals(((ReferenceCollection)this.Statement.Context.ClassDiagram).getUniqueName().getMetaclass()))
 						{
 							refTemplate = ModelAccess.getInstance().createReferenceTemplate();
 							refTemplate.setPropertyValue("Shortcut", bool.TrueString);
 						}
-                    refObj = this.Statement.a().ClassDiagram.addReference(this.createdElement, refTemplate);
+                    refObj = ((ReferenceCollection)this.Statement.Context.ClassDiagram).addReference(this.createdElement, refTemplate);
 					isDiagramRef = true;
 							
 				}
@@ -367,8 +367,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 						// with the rectangle at (100,50) gives Left 110 and Top 70.
 						if (refObj.getParent() is ReferenceCollection)
 						{
-							x += Statement.a().InvocationRectangle.Left;
-							y += Statement.a().InvocationRectangle.Top;
+							x += Statement.Context.InvocationRectangle.Left;
+							y += Statement.Context.InvocationRectangle.Top;
 						}
 
 						refObj.setPropertyValue("Left", x.ToString());
@@ -400,7 +400,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			for (int idx = 0; idx < Statement.InPropertyCount; idx++)
 			{
 				ITempletStatementProperty inProp = Statement.getInProperty(idx);
-				if (inProp.Kind != TempletProperty.Kind.Property
+				if (inProp.Kind != TempletStatementPropertyKind.In
 					|| inProp.Name.Equals("shapetype") || inProp.Name.Equals("parent")
 					|| inProp.Name.Equals("client") || inProp.Name.Equals("supplier"))
 				{
@@ -443,7 +443,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 				for (int idx = 0; idx < this.Statement.InPropertyCount; idx++)
 				{
 					ITempletStatementProperty inProp = this.Statement.getInProperty(idx);
-					if (inProp.Kind == TempletProperty.Kind.Property
+					if (inProp.Kind == TempletStatementPropertyKind.In
 						&& inProp.Name.Equals("params"))
 					{
 						paramsType = inProp.Operation.Value.Value as string;
@@ -592,14 +592,14 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			Entity client = GetAttEntity("client", this.parent);
 			if (client == null)
 			{
-				this.Statement.a().a(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "client", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "client", this.Statement.Number);
 				return entity;
 			}
 
 			Entity supplier = GetAttEntity("supplier", this.parent);
 			if (supplier == null)
 			{
-				this.Statement.a().a(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "supplier", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "supplier", this.Statement.Number);
 				return entity;
 			}
 
@@ -627,7 +627,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			for (int idx = 0; idx < Statement.InPropertyCount; idx++)
 			{
 				ITempletStatementProperty inProp = Statement.getInProperty(idx);
-				if (inProp.Kind == TempletProperty.Kind.Property)
+				if (inProp.Kind == TempletStatementPropertyKind.In)
 				{
 					if (inProp.Name.Equals("name"))
 					{

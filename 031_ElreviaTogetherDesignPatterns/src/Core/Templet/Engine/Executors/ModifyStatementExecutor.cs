@@ -32,7 +32,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
         ITempletStatementProperty objParent = Statement.getInProperty("parent");
         if (objParent == null)
         {
-          Statement.ContextRef.AddError(TempletErrorType.Executor,
+          Statement.Context.appendError(TempletErrorType.Executor,
             DPResources.GetString("$error_bad_value"),
             "parent",
             Statement.Number);
@@ -43,7 +43,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
         m_objEntity = objParent.Operation.Value.Value as Entity;
         if (m_objEntity == null)
         {
-          Statement.ContextRef.AddError(TempletErrorType.Executor,
+          Statement.Context.appendError(TempletErrorType.Executor,
             DPResources.GetString("$error_bad_value"),
             "parent",
             Statement.Number);
@@ -101,7 +101,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 
         // The modified element is exposed as the context's created element, as if it had been
         // created by this statement.
-        Statement.ContextRef.CreatedElement = m_objEntity;
+        Statement.Context.CreatedElement = m_objEntity;
         bSuccess = true;
 
         break;

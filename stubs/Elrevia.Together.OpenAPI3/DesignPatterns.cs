@@ -1,0 +1,73 @@
+// Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), design-patterns namespace: the
+// pattern manager is implemented by the design-patterns plug-in (031's PatternManager), which the platform
+// (048) publishes in PatternManagerAccess; this holds its interfaces, the pattern and its errors, and the
+// holder only.
+using System.Collections;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
+
+namespace Elrevia.Together.OpenAPI3.DesignPatterns
+{
+	/// <summary>A pattern: its properties ("$container", its parameters, "$out_errors") are set
+	/// between Prepare and CanApply; Apply makes its elements.</summary>
+	public interface IPattern
+	{
+		Hashtable GetProperties();
+		bool Prepare();
+		bool CanApply();
+		bool Apply();
+	}
+
+	public interface IPatternManager
+	{
+		IPattern GetPattern(string UniquePatternID);
+		bool CanApplyPatternToLink(IPattern pattern, Entity container, Element source, Element destination);
+		Element CreateLinkByPattern(IPattern pattern, Element source, Element destination);
+		Element ApplyPatternToLink(IPattern pattern, Entity container, Element source, Element destination);
+		bool CanApplyPatternToNode(IPattern pattern, Entity container);
+		bool CanCreateLinkByPattern(IPattern pattern, Element source, Element destination);
+		Element ApplyPatternToNode(IPattern pattern, Entity container);
+		bool CanCreateNodeByPattern(IPattern pattern, Entity container);
+		bool CreateNodeByPattern(IPattern pattern, Entity parent);
+	}
+
+	public class PatternManagerAccess
+	{
+		public static IPatternManager Manager { get; set; }
+	}
+
+	/// <summary>Where a pattern failed: loading it, preparing (compiling) it, or executing it. The
+	/// other names are the same stages under their other versions' names.</summary>
+	public enum PatternErrorStage
+	{
+		Load,
+		Prepare,
+		Execute,
+		Evaluation = Load,
+		Compilance = Prepare,
+		Builder = Execute,
+		STAGE_LOAD = Load,
+		STAGE_PREPARE = Prepare,
+		STAGE_EXECUTE = Execute,
+	}
+
+	public interface IPatternError
+	{
+		string UPID { get; }
+		PatternErrorStage Stage { get; }
+		string Message { get; }
+		string Source { get; }
+		string Detail { get; }
+	}
+}
+
+namespace Elrevia.Together.OpenAPI3.Model.Elements
+{
+	/// <summary>An element that holds references: a diagram, or a reference with nested ones.</summary>
+	public interface ReferenceContainer
+	{
+		ReferenceEnumeration references();
+		/// <summary>Adds a reference to the entity below this one (the template carries its properties).</summary>
+		Reference addReference(Entity objEntity, Reference objTemplate);
+	}
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+using Elrevia.Together.OpenAPI3.DesignPatterns;
+using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.ResManager;
+using Xunit;
+
+/// <summary>The example's host with 008's and 031's modules loaded and its pattern manager started, as
+/// the platform starts them, once for all tests (the registries are the plug-in's, read once); a
+/// pattern whose statement is no action is installed with the shipped ones.</summary>
+public class PatternHost : IDisposable
+{
+	public readonly string Dir = Path.Combine(Path.GetTempPath(), "tgdp-" + Guid.NewGuid().ToString("N"));
+	public readonly Host Host;
+	public readonly Diagrams Diagrams;
+	public readonly Patterns Patterns;
+
+	public PatternHost()
+	{
+		new ResManagerImpl();
+		Host = new Host(Dir);
+		Diagrams = new Diagrams(Host);
+		Patterns = new Patterns(Host);
+		File.WriteAllText(Path.Combine(Dir, "Patterns", "templets", "Unloadable.xml"),
+			"<tgroot><patternheader><upid value='{Test-Unloadable}'/><name value='Unloadable'/></patternheader>"
+			+ "<templet><body><stmt action='frobnicate' number='1'/></body></templet></tgroot>");
+		Host.LoadModules();
+		Diagrams.Start();
+		Patterns.Start();
+		Diagrams.Run(new[] { "open" });
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(Dir, true);
+	}
+}
+
+public class PatternTests : IClassFixture<PatternHost>
+{
+	private readonly PatternHost fixture;
+
+	public PatternTests(PatternHost objFixture)
+	{
+		fixture = objFixture;
+	}
+
+	private string Run(string job) { return fixture.Patterns.Run(job.Split(' ')); }
+
+	[Fact]
+	public void PatternListedFromTheRegistryIsAppliedToTheDiagramMakingItsParticipants()
+	{
+		Assert.Contains("Observer {GoF-Observer} (DesignTemplate)", Run("patterns"));
+		string made = Run("pattern Observer");
+		Assert.StartsWith("wizard listed Gang of Four [Observer", made);
+		Assert.Matches(@"3 elements made: Class Subject\d* \(shown\), Class Observer\d* \(shown\), Association Link Association Link from Subject\d* to Observer\d* \(shown\)$", made);
+	}
+
+	[Fact]
+	public void PatternWhoseTemplateHasAnErrorIsReportedWithItAndMakesNothing()
+	{
+		Assert.Equal("Gang of Four [Observer, Broken]", Run("organize Broken"));
+		string reported = Run("pattern Broken");
+		Assert.Contains("errors: ", reported);
+		Assert.Contains("$error_pattern_stage_prepare", reported);
+		Assert.Contains("$error_bad_shapetype", reported);
+		Assert.EndsWith("Klass", reported);
+	}
+
+	/// <summary>The names the user enters in the pattern's parameter grid name its participants, when
+	/// applied as the wizard applies it (the element made last, the link, leads to them); a name a class
+	/// of the container has already is numbered.</summary>
+	[Fact]
+	public void ParticipantsTakeTheNamesEnteredAndATakenNameIsNumbered()
+	{
+		Entity container = (Entity)fixture.Host.Diagram;
+		Assert.Equal("Publisher", Create(container, "Publisher"));
+		Assert.Equal("Publisher1", Create(container, "Publisher"));
+	}
+
+	private static string Create(Entity container, string subject)
+	{
+		IPattern pattern = PatternManagerAccess.Manager.GetPattern("{GoF-Observer}");
+		Assert.True(pattern.Prepare());
+		PropertyGrid grid = (PropertyGrid)pattern.GetProperties()["$ui"];
+		TypeDescriptor.GetProperties(grid.SelectedObject)["Subject"].SetValue(grid.SelectedObject, subject);
+		pattern.GetProperties()["$container"] = container.getUniqueName().getID();
+		Assert.True(pattern.CanApply() && pattern.Apply());
+		Entity link = (Entity)ModelAccess.getInstance().findElement((int)pattern.GetProperties()["$out_element"]);
+		return link.participants("Client").next().getPropertyValue("$name");
+	}
+
+	[Fact]
+	public void TemplateThatCannotBeLoadedIsReportedWhenPrepared()
+	{
+		IPattern pattern = PatternManagerAccess.Manager.GetPattern("{Test-Unloadable}");
+		Assert.False(pattern.Prepare());
+		IPatternError error = (IPatternError)((ArrayList)pattern.GetProperties()["$out_errors"])[0];
+		Assert.Equal(PatternErrorStage.Load, error.Stage);
+		Assert.Contains("$error_statement_action", error.Message);
+		Assert.Equal("frobnicate", error.Detail);
+	}
+}
