@@ -206,14 +206,14 @@ namespace Elrevia.Together.EcoPerformers
       EcoClass scmSupplier = EcoUtil.FindCMElementByTemplateID("Supplier", this.Template) as EcoClass;
       if (scmSupplier != null)
       {
-        // The new association is owned by the supplier's owner, with the supplier as its first
+        // The new association is owned by the supplier's owner, with the client as its first
         // end; the participants below follow the same order.
-        EcoAssociation scmAssociation = scmSupplier.Owner.AddNewAssociation(scmSupplier, clientClass);
+        EcoAssociation scmAssociation = scmSupplier.Owner.AddNewAssociation(clientClass, scmSupplier);
         objUNDesc = EcoUtil.CreateUNDescriptor(scmAssociation);
 
         // The result of setting the participants is ignored, so the descriptor is returned even if
         // they could not be set.
-        SetLinkParticipants(objUNDesc, scmSupplier, clientClass);
+        SetLinkParticipants(objUNDesc, clientClass, scmSupplier);
       }
 
       return objUNDesc;

@@ -264,10 +264,11 @@ namespace Elrevia.Together.ModelBasics.BasicPerformers
 		/// <summary>"True" in any case is true; anything else false.</summary>
 		public bool Str2Bool(string sValue) { return bool.TrueString.Equals(sValue, StringComparison.OrdinalIgnoreCase); }
 
-		/// <summary>A visibility as the model keeps it and as templets write it: its keyword, in
-		/// this stand-in's model both ways.</summary>
-		public string Str2Access(string sVisibility) { return sVisibility; }
-		public string Access2Str(string sAccess) { return sAccess; }
+		/// <summary>An access name ("public", "protected internal"...) as the model keeps it.</summary>
+		public string Access2Str(string sAccess) { return sAccess == null ? null : sAccess.ToLowerInvariant(); }
+
+		/// <summary>The access name of the model's text; a missing one is public.</summary>
+		public string Str2Access(string sValue) { return sValue == null || sValue.Length == 0 ? "public" : sValue; }
 	}
 
 	/// <summary>A reference's design-model element: its properties are the reference's own.</summary>

@@ -4,7 +4,6 @@
 // holder only.
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Elements;
-using Elrevia.Together.OpenAPI3.Model.Enums;
 
 namespace Elrevia.Together.OpenAPI3.DesignPatterns
 {
@@ -58,16 +57,5 @@ namespace Elrevia.Together.OpenAPI3.DesignPatterns
 		string Message { get; }
 		string Source { get; }
 		string Detail { get; }
-	}
-}
-
-namespace Elrevia.Together.OpenAPI3.Model.Elements
-{
-	/// <summary>An element that holds references: a diagram, or a reference with nested ones.</summary>
-	public interface ReferenceContainer
-	{
-		ReferenceEnumeration references();
-		/// <summary>Adds a reference to the entity below this one (the template carries its properties).</summary>
-		Reference addReference(Entity objEntity, Reference objTemplate);
 	}
 }
