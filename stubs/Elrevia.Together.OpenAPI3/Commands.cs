@@ -5,6 +5,7 @@ namespace Elrevia.Together.OpenAPI3.Notify
 {
 	public interface CommandListener
 	{
+		/// <summary>Non-zero when the command was carried out.</summary>
 		int Execute(TgCommand objCommand);
 		string GetCommandListenerID();
 		int GetCommandListenerKind();

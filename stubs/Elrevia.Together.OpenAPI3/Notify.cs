@@ -1,5 +1,6 @@
 // Stand-in for the modelling host's open API (Elrevia.Together.OpenAPI3), notification namespace: the
-// host's notification controller, which hands each event to the listeners subscribed to its category.
+// host's notification controller, which hands each event (and each command, Commands.cs) to the listeners
+// subscribed to its category.
 using System.Collections;
 
 namespace Elrevia.Together.OpenAPI3.Notify
@@ -30,7 +31,7 @@ namespace Elrevia.Together.OpenAPI3.Notify
 		void SubscribeToNotifications(int nCategory, EventListener objListener);
 		void SendNotification(TgEvent objEvent);
 		void SubscribeToCommands(int nCategory, CommandListener objListener);
-		/// <summary>Hands the command to the listeners of its category (Commands.cs).</summary>
+		/// <summary>The command goes to the listeners of its category, in the order they subscribed.</summary>
 		void SendCommand(TgCommand objCommand);
 	}
 
@@ -43,6 +44,7 @@ namespace Elrevia.Together.OpenAPI3.Notify
 		private class NotificationController : INotificationController2
 		{
 			private readonly Hashtable m_listeners = new Hashtable();
+			private readonly Hashtable m_commandListeners = new Hashtable();
 
 			public void SubscribeToNotifications(int nCategory, EventListener objListener)
 			{
@@ -66,8 +68,6 @@ namespace Elrevia.Together.OpenAPI3.Notify
 					listener.Notify(objEvent);
 			}
 
-			private readonly Hashtable m_commandListeners = new Hashtable();
-
 			public void SubscribeToCommands(int nCategory, CommandListener objListener)
 			{
 				ArrayList listeners = m_commandListeners[nCategory] as ArrayList;
@@ -79,8 +79,9 @@ namespace Elrevia.Together.OpenAPI3.Notify
 			public void SendCommand(TgCommand objCommand)
 			{
 				ArrayList listeners = m_commandListeners[objCommand.Category] as ArrayList;
-				foreach (CommandListener listener in listeners == null ? new object[0] : listeners.ToArray())
-					listener.Execute(objCommand);
+				if (listeners != null)
+					foreach (CommandListener listener in listeners.ToArray())
+						listener.Execute(objCommand);
 			}
 		}
 	}
