@@ -24,6 +24,8 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		CLICK,
 		GRIP,
 		OPEN,
+		WIZARD,
+		DYNAMIC_SUBMENU,
 	}
 
 	public enum ActionUseArea
@@ -41,6 +43,9 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		TEXT_EDITOR,
 		DIAGRAM_WINDOW,
 		OBJECT_TREE,
+		TOOLBAR,
+		MODELTREE,
+		DIAGRAM_AREA,
 	}
 
 	/// <summary>An action's texts and icons: resource ids by kind.</summary>
@@ -63,6 +68,9 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		ON_DIAGRAM_ICON,
 		ON_DIAGRAM_TEXT,
 		TOOLBAR_TEXT,
+		PROP_TEXT,
+		TOOLTIP_TEXT,
+		TOOLBAR_ICON_NAME,
 	}
 
 	public interface IActionGroup
@@ -138,6 +146,21 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 
 		protected AbstractAction()
 		{
+			FillInitializer(m_initializer);
+		}
+
+		/// <summary>An action made without an initializer fills the one it has.</summary>
+		protected virtual void FillInitializer(ActionInitializer objInitializer)
+		{
+		}
+
+		/// <summary>Asked for a text or icon of the action; null leaves the initializer's.</summary>
+		public event OnGetUIResourceHandler OnGetUIResource;
+
+		public object GetUIResource(ActionUIResource enResource)
+		{
+			object value = OnGetUIResource == null ? null : OnGetUIResource(this, enResource);
+			return value ?? m_initializer.UIDescriptor[enResource];
 		}
 
 		protected AbstractAction(ActionInitializer objInitializer)
@@ -211,6 +234,14 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 
 namespace Elrevia.Together.OpenAPI3.Actions
 {
+
+	public delegate object OnGetUIResourceHandler(IAction objAction, ActionUIResource enResource);
+
+	/// <summary>An action whose submenu holds the actions it gives for the context.</summary>
+	public interface IDynamicAction
+	{
+		IAction[] Actions(IActionContext objContext);
+	}
 
 	public interface IActionRegistry
 	{
@@ -309,7 +340,7 @@ namespace Elrevia.Together.OpenAPI3.Actions
 		{
 			ArrayList subjects = new ArrayList();
 			Element selection = ModelAccess.getInstance() == null ? null : ModelAccess.getInstance().findElement(ModelView.ModelViewAccess.SelectedElementId);
-			if (enArea > ActionUseArea.PALETTE && enArea != ActionUseArea.DiagramPopupMenu && selection != null)
+			if (enArea > ActionUseArea.PALETTE && enArea != ActionUseArea.DiagramPopupMenu && enArea != ActionUseArea.DIAGRAM_AREA && selection != null)
 				return new ActionContext(enArea, new ArrayList { selection }, null);
 			IDiagram diagram = DiagramManagerAccess.Manager == null ? null : DiagramManagerAccess.Manager.ActiveDiagram;
 			IEnumerator selected = diagram == null ? null : diagram.DiagramSelection.SelectedEnumerator;

@@ -1,8 +1,9 @@
 // Stand-ins for the modelling host's own modules that the platform plug-in (048's TgNETPlatform) creates
 // and starts: modules that register no extension providers here (model basics, class diagrams, diagram
-// extensions, hyperlinks, XML export, the model view), the model view's starter, the selection controller
-// and window pool, the model-support listener, the design model's synchronizer, and the add-in's state in
-// the IDE (Extensibility), which unloads the modules the module manager loaded when the add-in is unloaded.
+// extensions, hyperlinks, XML export, the model view), the model view's starter, the selection module's
+// window pool (its controller is in Selection.cs), the model-support listener, the design model's
+// synchronizer, and the add-in's state in the IDE (Extensibility), which unloads the modules the module
+// manager loaded when the add-in is unloaded.
 using System.Collections;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ModuleManager;
@@ -83,10 +84,6 @@ namespace Elrevia.Together.ModelView
 
 namespace Elrevia.Together.Core.Selection
 {
-	public class SelectionControllerImpl
-	{
-	}
-
 	public class WindowPool
 	{
 	}

@@ -109,6 +109,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	{
 		/// <summary>The references directly below this one.</summary>
 		ReferenceEnumeration references();
+		/// <summary>Shows the entity below this one (the template carries the reference's properties).</summary>
+		Reference addReference(Entity objEntity, Reference objTemplate);
 	}
 
 	public interface Reference : ReferenceContainer
@@ -420,7 +422,8 @@ namespace Elrevia.Together.OpenAPI3.Model
 		public ModelDelta getModelDelta() { return m_lastDelta; }
 		public IModelClipboard getModelClipboard() { return m_clipboard; }
 		public UniqueName getUniqueName() { return m_root.getUniqueName(); }
-		public Reference createReferenceTemplate() { return null; }
+		/// <summary>A detached reference (to a detached entity) that carries properties for the reference to add.</summary>
+		public Reference createReferenceTemplate() { return new MemoryReference(this, null, new MemoryEntity(this, null, "Template", null), null, "Template"); }
 		public Entity createEntityTemplate() { return new MemoryEntity(this, null, "Template", null); }
 		public Entity createReferenceCollectionTemplate() { return new MemoryEntity(this, null, "Template", null); }
 		public IFQNHelper getFQNHelper() { return m_fqnHelper; }
@@ -522,6 +525,9 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 		/// <summary>The live entity made before for the source object (under another unique name when
 		/// the source was renamed since).</summary>
+		/// <summary>The element a performer made for the source object (null when none).</summary>
+		public Element findMadeFor(object objSource) { return madeFor(objSource); }
+
 		private MemoryEntity madeFor(object objSource)
 		{
 			foreach (DictionaryEntry entry in m_sources)
@@ -988,7 +994,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 				objEntity.m_references.Add(this);
 			}
 
-			protected MemoryReference(MemoryModel objModel, MemoryReference objParent, MemoryEntity objEntity, Entity objContainer, string sMetaclass)
+			internal MemoryReference(MemoryModel objModel, MemoryReference objParent, MemoryEntity objEntity, Entity objContainer, string sMetaclass)
 				: base(objModel, objContainer, sMetaclass, objEntity.getPropertyValue("$name"))
 			{
 				m_entity = objEntity;
@@ -1010,6 +1016,18 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public bool IsCut() { return false; }
 
 			public ReferenceEnumeration references() { return new ReferenceEnumeration(new ArrayList(m_references)); }
+
+			public Reference addReference(Entity objEntity, Reference objTemplate)
+			{
+				Reference reference = m_model.addReference(Collection, this is MemoryCollection ? null : this, objEntity);
+				PropertyEnumeration properties = objTemplate == null ? null : objTemplate.properties();
+				while (properties != null && properties.hasMoreElements())
+				{
+					Property property = properties.next();
+					reference.setPropertyValue(property.getName(), property.getValue());
+				}
+				return reference;
+			}
 
 			public override void delete()
 			{
@@ -1046,7 +1064,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return false; }
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate) { return null; }
 
-			public Reference addReference(Entity objEntity, Reference objTemplate) { return m_model.addReference(this, null, objEntity); }
+			public new Reference addReference(Entity objEntity, Reference objTemplate) { return base.addReference(objEntity, objTemplate); }
 
 			public Reference FindReferenceForOrigin(Entity objEntity)
 			{
