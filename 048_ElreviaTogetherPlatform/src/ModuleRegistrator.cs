@@ -25,6 +25,7 @@ namespace Elrevia.Together.Platform
 			list.Add(new Elrevia.Together.XMIExchange.XMIModule());			
 			list.Add(new Elrevia.Together.XMLExport.XMLExportModule());
 			list.Add(new Elrevia.Together.ModelView.ModelViewModule());
+			list.Add(new Elrevia.Together.DesignPatterns.PatternModule());
 			return list;
 		}
 	}
@@ -47,6 +48,7 @@ namespace Elrevia.Together.Platform
 			list.Add(objActionsModule);
 			list.Add(new Elrevia.Together.DiagramBasics.DiagramBasicsModule(true));
 			list.Add(new Elrevia.Together.DiagramClass.DiagramModule(true));			
+			list.Add(new Elrevia.Together.DesignPatterns.PatternModule(true));
 
 			return list;
 		}

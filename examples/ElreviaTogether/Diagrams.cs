@@ -1,5 +1,6 @@
-// The example's diagrams (008, with 037's layout converter): the host's part for them (008's module loaded
-// with the others, the action registry, context creator and toolbox, the diagram manager), then the jobs,
+// The example's diagrams (008, with 037's layout converter): the host's part for them (the toolbox; without
+// the platform also 008's module loaded with the others, the action registry, context creator and the
+// diagram manager, which the platform makes), then the jobs,
 // which work the open diagram as a user does: the mouse on its view's shapes and handles, the in-place
 // editor, the diagram's actions. Jobs: "show <metaclass> <name> <x> <y> [shortcut]" puts an element on
 // the diagram, "link <kind> <name> <client> <supplier>" a link of that kind ("Note" for a "Note Link"),
@@ -29,25 +30,31 @@ public partial class Diagrams : IToolboxManager
 	private readonly Hashtable entities = new Hashtable();
 	private DiagramManager manager;
 
-	/// <summary>008's module is loaded with the host's modules.</summary>
+	/// <summary>Without the platform, 008's module is loaded with the host's modules.</summary>
 	public Diagrams(Host objHost)
 	{
 		host = objHost;
-		host.Modules.Add(new DiagramBasicsModule());
+		if (!host.Platform)
+			host.Modules.Add(new DiagramBasicsModule());
 	}
 
-	/// <summary>Once the modules are loaded: their actions in the registry, the contexts made from the
-	/// active diagram, a toolbox with no action chosen, the diagram manager with their facilities.</summary>
+	/// <summary>Once the modules are loaded: a toolbox with no action chosen; without the platform also
+	/// their actions in the registry, the contexts made from the active diagram, the diagram manager
+	/// with their facilities.</summary>
 	public void Start()
 	{
-		ActionRegistry registry = new ActionRegistry();
-		IEnumerator providers = host.GetLoadedProviders("Module.ExtType.Action");
-		while (providers.MoveNext())
-			registry.Register((ActionExtensionProvider)providers.Current);
-		ActionsAccess.ActionRegistry = registry;
-		ActionsAccess.ContextCreator = new ActionContextCreator();
+		if (!host.Platform)
+		{
+			ActionRegistry registry = new ActionRegistry();
+			IEnumerator providers = host.GetLoadedProviders("Module.ExtType.Action");
+			while (providers.MoveNext())
+				registry.Register((ActionExtensionProvider)providers.Current);
+			ActionsAccess.ActionRegistry = registry;
+			ActionsAccess.ContextCreator = new ActionContextCreator();
+			DiagramManagerAccess.Manager = new DiagramManager();
+		}
 		ActionsAccess.ToolboxManager = this;
-		DiagramManagerAccess.Manager = manager = new DiagramManager();
+		manager = (DiagramManager)DiagramManagerAccess.Manager;
 	}
 
 	public IAction SelectedAction { get { return null; } }

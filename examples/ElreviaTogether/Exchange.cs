@@ -1,7 +1,7 @@
-// The example's XMI exchange (012): its module loaded with the others, the host's project (with its
-// class diagram) built by the jobs, exported and imported as a user does it: the project selected in
-// the model tree, the action applied in a context made from that selection, its dialog given the file
-// name and accepted. Jobs: "entity <metaclass> <name> [<parent>] [<property>=<value>...]" makes an
+// The example's XMI exchange (012): its module loaded with the others (by the platform, or by the host
+// without it), the host's project (with its class diagram) built by the jobs, exported and imported as a
+// user does it: the project selected in the model tree, the action applied in a context made from that
+// selection, its dialog given the file name and accepted. Jobs: "entity <metaclass> <name> [<parent>] [<property>=<value>...]" makes an
 // entity below its parent (the project when none is named) as the model makes a child, through the
 // performers a module registered for its metaclass, and names it; "relate <kind> <client> <supplier>
 // [<property>=<value>...]" makes a link of the kind ("<kind> Link") below its client so; "export <file>
@@ -34,7 +34,8 @@ public class Exchange
 	{
 		host = objHost;
 		openProject = objOpenProject;
-		host.Modules.Add(new XMIModule());
+		if (!host.Platform)
+			host.Modules.Add(new XMIModule());
 		project = (Entity)host.Project;
 		entities[Host.ProjectName] = project;
 	}

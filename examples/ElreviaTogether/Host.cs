@@ -1,13 +1,18 @@
-// The modelling host's part in the example: the plug-in's directories (as 048's PluginConfig gives them),
-// a model with one project and one diagram, and a module manager holding the modules it is given, and a
-// module of its own that registers the Note images by size (as 008's module does, for the parts run
-// without it), which tells its listeners, as 048's ModuleManagerImpl does, that the modules are loaded.
+// The modelling host's part in the example: the plug-in installed in a directory, the platform (048's
+// TgNETPlatform) started as the IDE starts the add-in, and a project with one diagram opened in the model
+// the platform made. The parts' tests start without the platform: the host then gives the plug-in's
+// directories itself (as 048's PluginConfig gives them), makes the model, and is a module manager holding
+// the modules it is given, with a module of its own that registers the Note images by size (as 008's
+// module does, for the parts run without it), which tells its listeners, as 048's ModuleManagerImpl does,
+// that the modules are loaded.
+using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
 using Elrevia.Together.CoreResources;
 using Elrevia.Together.DesignModel.DSModel.TgSupport;
 using Elrevia.Together.OpenAPI3.Config;
+using Elrevia.Together.OpenAPI3.Extensibility;
 using Elrevia.Together.OpenAPI3.Model;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ModuleManager;
@@ -21,9 +26,15 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 	private readonly string m_pluginDir;
 	private readonly ArrayList m_modules = new ArrayList();
 
+	/// <summary>Without the platform: the host gives the directories, the model and the module manager.</summary>
+	public Host(string sPluginDir) : this(sPluginDir, null)
+	{
+	}
+
 	/// <summary>Installs the default options in the plug-in directory's Config folder when they are
-	/// not there yet, and opens a project whose model files are in the directory's Model folder.</summary>
-	public Host(string sPluginDir)
+	/// not there yet, starts the platform (as the IDE does once the add-in is loaded), and opens a
+	/// project whose model files are in the directory's Model folder.</summary>
+	public Host(string sPluginDir, Action startPlatform)
 	{
 		m_pluginDir = sPluginDir;
 		string configDir = Path.Combine(sPluginDir, "Config"), modelDir = Path.Combine(sPluginDir, "Model");
@@ -32,16 +43,29 @@ public class Host : IPluginConfig, IModuleManager, IResourceExtensionProvider
 		string config = Path.Combine(configDir, "TgNet.config");
 		if (!File.Exists(config))
 			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "Config", "TgNet.config"), config);
-		PluginConfigAccess.setInstance(this);
+		Platform = startPlatform != null;
+		if (Platform)
+		{
+			PluginConfigAccess.InstallationDirectory = sPluginDir;
+			Extensibility.IsLoaded = true;
+			startPlatform();
+		}
+		else
+		{
+			PluginConfigAccess.setInstance(this);
+			ModelAccess.setInstance(new MemoryModel());
+			ModuleManagerAccess.Manager = this;
+		}
 
-		Model = new MemoryModel();
+		Model = (MemoryModel)ModelAccess.getInstance();
 		Project = Model.addElement(null, "Project", ProjectName);
 		DiagramCollection = Model.addDiagram(Project, "Class Diagram", "Orders");
 		Diagram = DiagramCollection.getEntity();
-		ModelAccess.setInstance(Model);
 		TgSupportData.getInstance().setModelPath(ProjectName, modelDir);
-		ModuleManagerAccess.Manager = this;
 	}
+
+	/// <summary>Whether the platform was started (else the host plays it).</summary>
+	public bool Platform { get; private set; }
 
 	public MemoryModel Model { get; private set; }
 	public Element Project { get; private set; }

@@ -1,7 +1,8 @@
-// The example's design patterns (031): the host's part for them (031's module loaded with the others, its
-// pattern registry, shortcut registry and patterns installed in the plug-in directory's Patterns folder
-// when not there yet, with the example's Broken.xml, a pattern whose template has an error; its pattern
-// manager made and published once the modules are loaded, as the platform does), then the jobs, each
+// The example's design patterns (031): the host's part for them (its pattern registry, shortcut registry
+// and patterns installed in the plug-in directory's Patterns folder when not there yet, with the example's
+// Broken.xml, a pattern whose template has an error; without the platform also 031's module loaded with
+// the others and its pattern manager made and published once the modules are loaded, as the platform
+// does), then the jobs, each
 // worked as a user does through the host's menu command or the diagram's action: "patterns" lists the
 // patterns of the registry dialog, "organize <name>" adds the pattern to the first folder of the
 // shortcut registry in the organizer, "pattern <name>" applies the pattern to the diagram: the
@@ -28,14 +29,22 @@ public class Patterns
 	public Patterns(Host objHost)
 	{
 		host = objHost;
-		string patternsDir = Path.Combine(host.getDirectory(PluginConfigDirectory.PLUGIN_DIR), "Patterns");
+		Install(host.getDirectory(PluginConfigDirectory.PLUGIN_DIR));
+		if (!host.Platform)
+			host.Modules.Add(new PatternModule(false));
+	}
+
+	/// <summary>The patterns installed in the plug-in directory (before the platform starts, which reads
+	/// them).</summary>
+	public static void Install(string sPluginDir)
+	{
+		string patternsDir = Path.Combine(sPluginDir, "Patterns");
 		if (!Directory.Exists(patternsDir))
 		{
 			string shipped = Path.GetDirectoryName(typeof(Patterns).Assembly.Location);
 			Copy(Path.Combine(shipped, "Patterns"), patternsDir);
 			File.Copy(Path.Combine(shipped, "Broken.xml"), Path.Combine(patternsDir, "templets", "Broken.xml"));
 		}
-		host.Modules.Add(new PatternModule(false));
 	}
 
 	private static void Copy(string from, string to)
@@ -47,10 +56,12 @@ public class Patterns
 			Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
 	}
 
-	/// <summary>Once the modules are loaded, the pattern manager reads the registries.</summary>
+	/// <summary>Once the modules are loaded, the pattern manager reads the registries (the platform
+	/// makes it when it is started).</summary>
 	public void Start()
 	{
-		PatternManagerAccess.Manager = new PatternManager();
+		if (!host.Platform)
+			PatternManagerAccess.Manager = new PatternManager();
 	}
 
 	public string Run(string[] job)

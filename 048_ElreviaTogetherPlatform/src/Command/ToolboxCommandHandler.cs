@@ -154,8 +154,8 @@ namespace Elrevia.Together.Platform.Command
 		}//end CreateClass
 
 		/// <summary>
-		/// Returns null when no model instance exists. As written, objContainer stays null, so this
-		/// method always returns null and nothing is created.
+		/// Returns null when no model instance exists, or when the command's diagram UIN names no
+		/// diagram.
 		/// </summary>
 		private Entity MakeSureContianerIsValid(CommandParamParser objParMap)
 		{
@@ -167,7 +167,7 @@ namespace Elrevia.Together.Platform.Command
 			}
 
 			//Find diagram & container of new element
-			Element objContainer   =  null;
+			Element objContainer   =  objModel.findElement(objParMap.DiagramUIN);
 
 			Entity objParent = null;
 
