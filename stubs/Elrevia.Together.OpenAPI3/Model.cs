@@ -279,6 +279,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 		void ProcessExternalChanges(int nID);
 		/// <summary>Everything may have changed outside the model: the diagrams are built anew.</summary>
 		void ForceTotalUpdate();
+		/// <summary>The model's projects and all below them are dropped (the solution closes).</summary>
+		void ClearContent();
 		/// <summary>A detached entity that carries properties for the element an action creates.</summary>
 		Entity createEntityTemplate();
 		Entity createReferenceCollectionTemplate();
@@ -443,6 +445,20 @@ namespace Elrevia.Together.OpenAPI3.Model
 			finally
 			{
 				EndTransaction();
+			}
+		}
+
+		public void ClearContent()
+		{
+			m_dropping++;
+			try
+			{
+				foreach (MemoryElement child in new ArrayList(((MemoryElement)m_root).m_children))
+					child.delete();
+			}
+			finally
+			{
+				m_dropping--;
 			}
 		}
 

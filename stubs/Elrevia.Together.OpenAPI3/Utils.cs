@@ -122,6 +122,8 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 	public interface IModelView
 	{
 		void SelectElement(int nElementId, bool bShow);
+		/// <summary>The tree is built anew from the model (nothing is selected).</summary>
+		void RebuildTree();
 	}
 
 	/// <summary>The host's model tree: it holds the element selected last.</summary>
@@ -139,6 +141,7 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 		private class ModelView : IModelView
 		{
 			public void SelectElement(int nElementId, bool bShow) { SelectedElementId = nElementId; }
+			public void RebuildTree() { SelectedElementId = 0; }
 
 			internal int SelectedElementId { get; private set; }
 		}
