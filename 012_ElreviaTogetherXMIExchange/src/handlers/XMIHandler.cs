@@ -37,7 +37,8 @@ namespace Elrevia.Together.XMIExchange.handlers
             // Remembers the latest nested element name. Handlers such as the classifier-role
             // handler use it to read later attributes in context.
             myCurrentElement = localName;
-            return this;
+            XMLParserHandler handler = createHandler(localName);
+            return handler != null ? handler : this;
         }
 
         public virtual void endElement(String uri, String localName, String qName)
