@@ -71,6 +71,13 @@ namespace Elrevia.Eco.Handles.Tests
             Assert.Equal(2, rows.Count);
             Assert.Equal(1, columns["orders"].GetValue(rows.List[0]));
 
+            // With the default properties, a column for each attribute, each read from its own member.
+            IList plain = ((IListSource)new ExpressionHandle { RootHandle = customers.RootHandle, Expression = "Customer.allInstances" }).GetList();
+            PropertyDescriptorCollection attributes = ((ITypedList)plain).GetItemProperties(null);
+            Assert.Equal(new[] { "Code", "Name", "Age", "displayTitle", "NumberOfOrders" }, attributes.Cast<PropertyDescriptor>().Select(c => c.Name));
+            Assert.Equal(1, attributes["NumberOfOrders"].GetValue(plain[0]));
+            Assert.Equal("Ann (31)", attributes["displayTitle"].GetValue(plain[0]));
+
             // The current row's orders, through a currency manager handle on the form's binding context.
             ExpressionHandle orders = new ExpressionHandle { RootHandle = new CurrencyManagerHandle { RootHandle = customers, BindingContext = form }, Expression = "orders.code" };
             Assert.Equal(new[] { "O1" }, Strings(orders));

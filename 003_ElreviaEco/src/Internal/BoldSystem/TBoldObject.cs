@@ -162,9 +162,19 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		public object GetObjectInterface() { return FLoopBackObject != null ? (object)FLoopBackObject : fBoldObjectLocator; }
 
-		/// <summary>The value of the member at the index, as the object's .NET object reads it.</summary>
-		public object GetMemberByIndex(int index) { return get_BoldMembers(index).get_AsObject(); }
-		public void SetMemberByIndex(int index, object value) { get_BoldMembers(index).set_AsObject(value); }
+		/// <summary>The value of the member at the index, as the object's .NET object reads it: the index is the
+		/// member's loop-back index (its UmlElement index), which need not be its index among the class's members.</summary>
+		public object GetMemberByIndex(int index) { return get_BoldMembers(MemberIndexOfLoopback(index)).get_AsObject(); }
+		public void SetMemberByIndex(int index, object value) { get_BoldMembers(MemberIndexOfLoopback(index)).set_AsObject(value); }
+
+		/// <summary>A model whose members have no loop-back index is read by the members' own indexes.</summary>
+		int MemberIndexOfLoopback(int loopbackIndex)
+		{
+			TBoldMemberRTInfoList members = BoldClassTypeInfo.AllMembers;
+			for (int i = 0; i < members.Count; i++)
+				if (members[i].LoopbackIndex == loopbackIndex) return i;
+			return loopbackIndex;
+		}
 
 		public bool CanUpdate() { return !BoldObjectIsDeleted || BoldPersistent; }
 		public bool WriteUnloadRestrictions() { return !BoldDirty; }
