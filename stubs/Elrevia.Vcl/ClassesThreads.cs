@@ -26,7 +26,6 @@ namespace Elrevia.Vcl.Classes
         public bool FreeOnTerminate;
         public int ReturnValue;
         protected internal bool Disposed_;
-        public event TNotifyEvent OnTerminate;
 
         protected TThread(bool CreateSuspended)
         {
@@ -42,7 +41,6 @@ namespace Elrevia.Vcl.Classes
             finally
             {
                 finished = true;
-                OnTerminate?.Invoke(this);
                 if (FreeOnTerminate) Destroy();
             }
         }

@@ -59,9 +59,6 @@ namespace Elrevia.Vcl.IniFiles
             return -1;
         }
 
-        public bool SectionExists(string Section) => GetSection(Section, false) != null;
-        public bool ValueExists(string Section, string Ident) { Section s = GetSection(Section, false); return s != null && IndexOfKey(s, Ident) >= 0; }
-
         public string ReadString(string Section, string Ident, string Default)
         {
             Section s = GetSection(Section, false);
@@ -80,8 +77,6 @@ namespace Elrevia.Vcl.IniFiles
         public int ReadInteger(string Section, string Ident, int Default) =>
             int.TryParse(ReadString(Section, Ident, ""), out int v) ? v : Default;
         public void WriteInteger(string Section, string Ident, int Value) => WriteString(Section, Ident, Value.ToString());
-        public bool ReadBool(string Section, string Ident, bool Default) => ReadInteger(Section, Ident, Default ? 1 : 0) != 0;
-        public void WriteBool(string Section, string Ident, bool Value) => WriteString(Section, Ident, Value ? "1" : "0");
 
         /// <summary>The key names of a section into Strings (cleared first).</summary>
         public void ReadSection(string Section, TStrings Strings)
@@ -126,13 +121,6 @@ namespace Elrevia.Vcl.IniFiles
             if (s != null) sections.Remove(s);
         }
 
-        public virtual void DeleteKey(string Section, string Ident)
-        {
-            Section s = GetSection(Section, false);
-            int i = s == null ? -1 : IndexOfKey(s, Ident);
-            if (i >= 0) s.Values.RemoveAt(i);
-        }
-
         /// <summary>Writes the sections back to the file.</summary>
         public virtual void UpdateFile()
         {
@@ -162,6 +150,5 @@ namespace Elrevia.Vcl.IniFiles
         public TIniFile(string FileName) : base(FileName) { }
         public override void WriteString(string Section, string Ident, string Value) { base.WriteString(Section, Ident, Value); UpdateFile(); }
         public override void EraseSection(string Section) { base.EraseSection(Section); UpdateFile(); }
-        public override void DeleteKey(string Section, string Ident) { base.DeleteKey(Section, Ident); UpdateFile(); }
     }
 }

@@ -25,24 +25,17 @@ namespace Elrevia.Vcl.Registry
             }
         }
 
-        bool Open(string Key, bool writable, bool CanCreate)
+        public bool OpenKeyReadOnly(string Key)
         {
-            string path = (Key ?? "").Trim('\\');
-            RegistryKey key = writable ? (CanCreate ? Root().CreateSubKey(path) : Root().OpenSubKey(path, true)) : Root().OpenSubKey(path, false);
+            RegistryKey key = Root().OpenSubKey((Key ?? "").Trim('\\'), false);
             if (key == null) return false;
             CloseKey();
             current = key;
             return true;
         }
 
-        public bool OpenKey(string Key, bool CanCreate) => Open(Key, true, CanCreate);
-        public bool OpenKeyReadOnly(string Key) => Open(Key, false, false);
-        public bool KeyExists(string Key) { using (RegistryKey k = Root().OpenSubKey((Key ?? "").Trim('\\'))) return k != null; }
-        public bool ValueExists(string Name) => current?.GetValue(Name) != null;
-
         /// <summary>The value as text; "" when the value is missing.</summary>
         public string ReadString(string Name) => current?.GetValue(Name) is object v ? Convert.ToString(v) : "";
-        public void WriteString(string Name, string Value) => current.SetValue(Name, Value ?? "");
 
         public void CloseKey()
         {

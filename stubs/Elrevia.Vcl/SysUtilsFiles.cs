@@ -24,7 +24,6 @@ namespace Elrevia.Vcl.SysUtils
 
     public partial class Unit
     {
-        public const char PathDelim = '\\';
         public static string HexDisplayPrefix = "$";
 
         // File names take either slash as the path delimiter.

@@ -239,7 +239,6 @@ int ISQLDriver_getSQLConnection(driver *d, conn **pc)
 }
 
 int ISQLDriver_SetOption(driver *d, int opt, int value) { (void)d; (void)opt; (void)value; return OK; }
-int ISQLDriver_GetOption(driver *d, int opt, void *value, short max, short *len) { (void)d; (void)opt; (void)value; (void)max; *len = 0; return E_NOTSUPPORTED; }
 int ISQLDriver_release(driver *d) { free(d); return OK; }
 
 /* ---- connection ---- */
@@ -350,13 +349,6 @@ int ISQLCommand_SetOption(command *m, int opt, intptr_t value)
   if (!m) return E_INVALIDHNDL;
   if (opt == COMM_STOREDPROC) m->storedproc = (int)value;
   return OK;
-}
-
-int ISQLCommand_GetOption(command *m, int opt, void *value, short max, short *len)
-{
-  (void)m; (void)opt; (void)value; (void)max;
-  *len = 0;
-  return E_NOTSUPPORTED;
 }
 
 /* Takes a copy of the value: the caller frees its buffer when the call returns. The value goes to the core as
@@ -478,7 +470,6 @@ int ISQLCommand_getErrorMessageLen(command *m, short *len) { return error_len(m 
 #define CHECKCOL(cur, n) do { if (!(cur)) return E_INVALIDHNDL; \
   if ((n) < 1 || (n) > (cur)->st->ncols) { sq_seterr((cur)->c->sq, "Column number out of range"); return E_SQL; } } while (0)
 
-int ISQLCursor_SetOption(cursor *cur, int opt, int value) { (void)cur; (void)opt; (void)value; return OK; }
 int ISQLCursor_GetOption(cursor *cur, int opt, void *value, short max, short *len) { (void)cur; (void)opt; (void)value; (void)max; *len = 0; return E_NOTSUPPORTED; }
 int ISQLCursor_getErrorMessage(cursor *cur, char *buf) { return error_text(cur ? cur->c : NULL, buf); }
 int ISQLCursor_getErrorMessageLen(cursor *cur, short *len) { return error_len(cur ? cur->c : NULL, len); }
@@ -510,10 +501,7 @@ int ISQLCursor_getColumnLength(cursor *cur, unsigned short n, unsigned *len) { C
 int ISQLCursor_getColumnPrecision(cursor *cur, unsigned short n, short *prec) { CHECKCOL(cur, n); *prec = (short)COL(cur, n)->prec; return OK; }
 int ISQLCursor_getColumnScale(cursor *cur, unsigned short n, short *scale) { CHECKCOL(cur, n); *scale = (short)COL(cur, n)->scale; return OK; }
 int ISQLCursor_isNullable(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = COL(cur, n)->nullable ? 1 : 0; return OK; }
-int ISQLCursor_isAutoIncrement(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = 0; return OK; }
 int ISQLCursor_isReadOnly(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = 0; return OK; }
-int ISQLCursor_isSearchable(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = 1; return OK; }
-int ISQLCursor_isBlobSizeExact(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = 1; return OK; }
 
 int ISQLCursor_next(cursor *cur)
 {
