@@ -88,9 +88,6 @@ namespace Elrevia.Vcl.IB
         /// <summary>The error code of the status vector (its second entry); 0 when the call succeeded.</summary>
         public static int CheckStatusVector() => (int)StatusVectorArray(1);
 
-        public static TIBDataBaseErrorMessages GetIBDataBaseErrorMessages() => DataBaseErrorMessages;
-        public static void SetIBDataBaseErrorMessages(TIBDataBaseErrorMessages Value) => DataBaseErrorMessages = Value;
-
         /// <summary>Raises the client error ErrMess, its message formatted with Args.</summary>
         public static void IBError(TIBClientError ErrMess, object[] Args)
         {

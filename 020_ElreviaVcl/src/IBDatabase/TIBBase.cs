@@ -15,8 +15,6 @@ namespace Elrevia.Vcl.IBDatabase
         internal object FOwner;
         internal TIBDatabase FDatabase;
         internal TIBTransaction FTransaction;
-        internal int FIndexInDatabase = -1;
-        internal int FIndexInTransaction = -1;
 
         public TNotifyEvent BeforeDatabaseDisconnect;
         public TNotifyEvent AfterDatabaseDisconnect;

@@ -240,11 +240,6 @@ namespace Elrevia.Vcl.IBDatabase
 
         public int FindTransaction(TIBTransaction TR) => FTransactions.IndexOf(TR);
 
-        public void RemoveTransactions()
-        {
-            foreach (TIBTransaction tr in FTransactions.ToArray()) tr.RemoveDatabase(tr.FindDatabase(this));
-        }
-
         internal int AddSQLObject(TIBBase ds)
         {
             FSQLObjects.Add(ds);

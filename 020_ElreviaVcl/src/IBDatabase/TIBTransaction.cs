@@ -148,7 +148,6 @@ namespace Elrevia.Vcl.IBDatabase
         public void Commit() => EndTransaction(TTransactionAction.TACommit);
         public void CommitRetaining() => EndTransaction(TTransactionAction.TACommitRetaining);
         public void Rollback() => EndTransaction(TTransactionAction.TARollback);
-        public void RollbackRetaining() => EndTransaction(TTransactionAction.TARollbackRetaining);
 
         public int AddDatabase(TIBDatabase db)
         {
@@ -204,7 +203,6 @@ namespace Elrevia.Vcl.IBDatabase
         public TIBDatabase DefaultDatabase { get => FDefaultDatabase; set => SetDefaultDatabase(value); }
         public TTransactionAction DefaultAction { get => FDefaultAction; set => FDefaultAction = value; }
         [Browsable(false)] public int DatabaseCount => FDatabases.Count;
-        [Browsable(false)] public TIBDatabase get_Databases(int Index) => FDatabases[Index];
 
         static TIBTransaction()
         {

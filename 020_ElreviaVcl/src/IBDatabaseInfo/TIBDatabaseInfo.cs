@@ -95,22 +95,9 @@ namespace Elrevia.Vcl.IBDatabaseInfo
         [Browsable(false)] public int PageSize => GetLongDatabaseInfo(14);
         [Browsable(false)] public string Version => GetCountedString(12, 0);
         [Browsable(false)] public string DBFileName => GetCountedString(4, 0);
-        [Browsable(false)] public string DBSiteName => GetCountedString(4, 1);
         [Browsable(false)] public int DBSQLDialect => GetLongDatabaseInfo(62);
         [Browsable(false)] public int ODSMajorVersion => GetLongDatabaseInfo(32);
         [Browsable(false)] public int ODSMinorVersion => GetLongDatabaseInfo(33);
-        [Browsable(false)] public int Allocation => GetLongDatabaseInfo(21);
-        [Browsable(false)] public int NumBuffers => GetLongDatabaseInfo(15);
-        [Browsable(false)] public int CurrentMemory => GetLongDatabaseInfo(17);
-        [Browsable(false)] public int MaxMemory => GetLongDatabaseInfo(18);
-        [Browsable(false)] public int SweepInterval => GetLongDatabaseInfo(31);
-        [Browsable(false)] public int ForcedWrites => GetLongDatabaseInfo(52);
-        [Browsable(false)] public int NoReserve => GetLongDatabaseInfo(34);
-        [Browsable(false)] public int ReadOnly => GetLongDatabaseInfo(63);
-        [Browsable(false)] public int Reads => GetLongDatabaseInfo(5);
-        [Browsable(false)] public int Writes => GetLongDatabaseInfo(6);
-        [Browsable(false)] public int Fetches => GetLongDatabaseInfo(7);
-        [Browsable(false)] public int Marks => GetLongDatabaseInfo(8);
         [Browsable(false)] public TStrings UserNames => GetUserNames();
 
         static TIBDatabaseInfo()

@@ -344,12 +344,6 @@ namespace Elrevia.Vcl.IBSQL
             FSQLRecord.Count = 0;
         }
 
-        public void Unprepare()
-        {
-            CheckClosed();
-            FreeHandle();
-        }
-
         /// <summary>The rows the last execution inserted, updated or deleted (selected, for a query).</summary>
         public int RowsAffected
         {

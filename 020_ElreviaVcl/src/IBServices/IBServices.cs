@@ -41,12 +41,6 @@ namespace Elrevia.Vcl.IBServices
             FStartParams.AddRange(BitConverter.GetBytes(Value));
         }
 
-        protected internal void AddByteItem(byte Item, byte Value)
-        {
-            FStartParams.Add(Item);
-            FStartParams.Add(Value);
-        }
-
         /// <summary>Starts the task on the service manager.</summary>
         public void ServiceStart()
         {
@@ -79,7 +73,7 @@ namespace Elrevia.Vcl.IBServices
         }
     }
 
-    /// <summary>A started task whose text output is read line by line (or whole) until Eof.</summary>
+    /// <summary>A started task whose text output is read line by line until Eof.</summary>
     public abstract class TIBControlAndQueryService : TIBControlService
     {
         internal bool FEof;
@@ -99,9 +93,6 @@ namespace Elrevia.Vcl.IBServices
 
         /// <summary>The next line of the task's output; an empty one with Eof at its end.</summary>
         public string GetNextLine() => NextText(62); // isc_info_svc_line
-
-        /// <summary>As much of the task's output as the buffer holds.</summary>
-        public string GetNextChunk() => NextText(63); // isc_info_svc_to_eof
 
         protected internal override void SetServiceStartOptions()
         {
@@ -249,22 +240,13 @@ namespace Elrevia.Vcl.IBServices
         }
     }
 
-    /// <summary>One user of the security database.</summary>
-    public class TUserInfo
-    {
-        public string UserName = "", FirstName = "", MiddleName = "", LastName = "";
-        public int GroupID, UserID;
-        public void Free() => Elrevia.Delphi.System.TObjectHelper.Free(this);
-    }
-
-    /// <summary>The users of the security database: listed, added, changed and deleted.</summary>
+    /// <summary>A task on the users of the security database: the action SecurityAction names, with the user's values.</summary>
     public class TIBSecurityService : TIBControlAndQueryService
     {
         internal TSecurityAction FSecurityAction;
         internal TSecurityModifyParams FModifyParams;
         internal string FUserName = "", FPassword = "", FFirstName = "", FMiddleName = "", FLastName = "", FSQLRole = "";
         internal int FUserID, FGroupID;
-        internal readonly List<TUserInfo> FUserInfo = new List<TUserInfo>();
 
         public TIBSecurityService(Component AOwner) : base(AOwner) { }
 
@@ -299,54 +281,6 @@ namespace Elrevia.Vcl.IBServices
             if (FSQLRole != "") AddString(60, FSQLRole); // isc_spb_sql_role_name
         }
 
-        void Run(TSecurityAction Action)
-        {
-            FSecurityAction = Action;
-            ServiceStart();
-            FModifyParams = 0;
-        }
-
-        public void AddUser() => Run(TSecurityAction.ActionAddUser);
-        public void DeleteUser() => Run(TSecurityAction.ActionDeleteUser);
-        public void ModifyUser() => Run(TSecurityAction.ActionModifyUser);
-
-        /// <summary>Reads every user (or the one named UserName) into UserInfo.</summary>
-        public void DisplayUsers()
-        {
-            Run(TSecurityAction.ActionDisplayUser);
-            FUserInfo.Clear();
-            FQueryParams = new byte[] { 68 }; // isc_info_svc_get_users
-            InternalServiceQuery();
-            if (OutputByte(0) != 68) Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeOutputParsingError, new object[] { OutputByte(0) });
-            int pos = 1;
-            int end = 3 + FGDSLibrary.isc_vax_integer(FOutputBuffer + pos, 2);
-            pos = 3;
-            TUserInfo user = null;
-            while (pos < end && OutputByte(pos) != isc_info_end)
-            {
-                byte item = OutputByte(pos++);
-                switch (item)
-                {
-                    case 7: user = new TUserInfo { UserName = ParseString(ref pos) }; FUserInfo.Add(user); break;
-                    case 10: user.FirstName = ParseString(ref pos); break;
-                    case 11: user.MiddleName = ParseString(ref pos); break;
-                    case 12: user.LastName = ParseString(ref pos); break;
-                    case 5: user.UserID = ParseInteger(ref pos); break;
-                    case 6: user.GroupID = ParseInteger(ref pos); break;
-                    case 13: ParseInteger(ref pos); break;
-                    default: Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeOutputParsingError, new object[] { item }); break;
-                }
-            }
-        }
-
-        public void DisplayUser(string UserName)
-        {
-            FUserName = UserName;
-            DisplayUsers();
-        }
-
-        [Browsable(false)] public int UserInfoCount => FUserInfo.Count;
-        [Browsable(false)] public TUserInfo get_UserInfo(int Index) => FUserInfo[Index];
         public string UserName { get => FUserName; set => FUserName = value ?? ""; }
         public string Password { get => FPassword; set { FPassword = value ?? ""; FModifyParams |= TSecurityModifyParams.ModifyPassword; } }
         public string FirstName { get => FFirstName; set { FFirstName = value ?? ""; FModifyParams |= TSecurityModifyParams.ModifyFirstName; } }
@@ -358,11 +292,10 @@ namespace Elrevia.Vcl.IBServices
         public TSecurityAction SecurityAction => FSecurityAction;
     }
 
-    /// <summary>Changes the properties of DatabaseName: sweep interval, dialect, buffers, shutdown and online, modes.</summary>
+    /// <summary>A task on the properties of DatabaseName.</summary>
     public class TIBConfigService : TIBControlService
     {
         internal string FDatabaseName = "";
-        Action FProperty;
 
         public TIBConfigService(Component AOwner) : base(AOwner) { }
 
@@ -371,28 +304,7 @@ namespace Elrevia.Vcl.IBServices
             if (string.IsNullOrEmpty(FDatabaseName)) Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeStartParamsError, null);
             AddAction(8); // isc_action_svc_properties
             AddString(106, FDatabaseName);
-            FProperty?.Invoke();
         }
-
-        void Start(Action Property)
-        {
-            FProperty = Property;
-            try { ServiceStart(); }
-            finally { FProperty = null; }
-        }
-
-        public void SetSweepInterval(int Value) => Start(() => AddInteger(6, Value)); // isc_spb_prp_sweep_interval
-        public void SetDBSqlDialect(int Value) => Start(() => AddInteger(14, Value)); // isc_spb_prp_set_sql_dialect
-        public void SetPageBuffers(int Value) => Start(() => AddInteger(5, Value)); // isc_spb_prp_page_buffers
-        public void ActivateShadow() => Start(() => AddInteger(108, 0x0100)); // isc_spb_options: isc_spb_prp_activate
-        public void BringDatabaseOnline() => Start(() => AddInteger(108, 0x0200)); // isc_spb_options: isc_spb_prp_db_online
-        public void SetReserveSpace(bool Value) => Start(() => AddByteItem(11, Value ? (byte)36 : (byte)35)); // isc_spb_prp_reserve_space
-        public void SetAsyncMode(bool Value) => Start(() => AddByteItem(12, Value ? (byte)37 : (byte)38)); // isc_spb_prp_write_mode
-        public void SetReadOnly(bool Value) => Start(() => AddByteItem(13, Value ? (byte)39 : (byte)40)); // isc_spb_prp_access_mode
-
-        /// <summary>Shuts the database down: forced, or refusing new transactions or attachments, after Wait seconds.</summary>
-        public void ShutdownDatabase(TShutdownMode Options, int Wait) =>
-            Start(() => AddInteger(Options == TShutdownMode.Forced ? (byte)7 : Options == TShutdownMode.DenyTransaction ? (byte)10 : (byte)9, Wait));
 
         public string DatabaseName { get => FDatabaseName; set => FDatabaseName = value ?? ""; }
     }
