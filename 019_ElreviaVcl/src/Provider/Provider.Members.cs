@@ -161,7 +161,6 @@ namespace Elrevia.Vcl.Provider
         public TProviderOptions Options;
 
         public void set_OnGetParams(TGetParamsEvent Value) => onGetParams = Value;
-        public TGetParamsEvent get_OnGetParams() => onGetParams;
 
         public void Reset() { if (writer != null) writer.Reset(); }
         public void Dispose() { writer = null; }

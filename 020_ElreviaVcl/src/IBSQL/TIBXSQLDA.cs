@@ -143,17 +143,8 @@ namespace Elrevia.Vcl.IBSQL
             return result;
         }
 
-        public bool GetModified()
-        {
-            for (int i = 0; i < FCount; i++)
-                if (FXSQLVARs[i].Modified) return true;
-            return false;
-        }
-
         [Browsable(false)] public IntPtr AsXSQLDA => FCount == 0 ? IntPtr.Zero : FXSQLDA;
         [Browsable(false)] public int Count { get => FCount; set => SetCount(value); }
-        [Browsable(false)] public bool Modified => GetModified();
-        [Browsable(false)] public string Names => FNames.Text;
         [Browsable(false)] public string UniqueRelationName => FUniqueRelationName;
         [Browsable(false)] public int RecordSize => FSize;
 
