@@ -15,8 +15,8 @@ namespace Elrevia.Vcl.DBClient.Tests
     {
         static SqlResolverTests() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
 
-        [Fact]
-        public void ChangesAppliedAsSqlStatements()
+        /// <summary>A new database file with the GOODS table and its rows, connected through the dbExpress driver.</summary>
+        static TSQLConnection Goods(string rows)
         {
             string file = Path.Combine(Path.GetTempPath(), "goods" + Guid.NewGuid().ToString("N") + ".db");
             File.WriteAllBytes(file, new byte[0]);
@@ -25,7 +25,14 @@ namespace Elrevia.Vcl.DBClient.Tests
             connection.Params.set_Values("Database", file);
             connection.Connected = true;
             connection.ExecuteDirect("CREATE TABLE GOODS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE)");
-            connection.ExecuteDirect("INSERT INTO GOODS VALUES (1, 'pear', 2.5), (2, 'apple', 1.5)");
+            connection.ExecuteDirect("INSERT INTO GOODS VALUES " + rows);
+            return connection;
+        }
+
+        [Fact]
+        public void ChangesAppliedAsSqlStatements()
+        {
+            var connection = Goods("(1, 'pear', 2.5), (2, 'apple', 1.5)");
             var owner = new Owner();
             var query = new TSQLQuery(owner) { SQLConnection = connection };
             query.SQL.Text = "SELECT ID, NAME, PRICE FROM GOODS";
@@ -51,14 +58,7 @@ namespace Elrevia.Vcl.DBClient.Tests
         [Fact]
         public void ParametersGoToTheProvidersQuery()
         {
-            string file = Path.Combine(Path.GetTempPath(), "goods" + Guid.NewGuid().ToString("N") + ".db");
-            File.WriteAllBytes(file, new byte[0]);
-            string home = Path.GetDirectoryName(typeof(SqlResolverTests).Assembly.Location);
-            var connection = new TSQLConnection(null) { DriverName = "SQLite", LibraryName = Path.Combine(home, "DbxIntf.dll"), VendorLib = "libsqlite3.so.0", LoginPrompt = false };
-            connection.Params.set_Values("Database", file);
-            connection.Connected = true;
-            connection.ExecuteDirect("CREATE TABLE GOODS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE)");
-            connection.ExecuteDirect("INSERT INTO GOODS VALUES (1, 'pear', 2.5), (2, 'apple', 1.5), (3, 'melon', 12)");
+            var connection = Goods("(1, 'pear', 2.5), (2, 'apple', 1.5), (3, 'melon', 12)");
             var owner = new Owner();
             var query = new TSQLQuery(owner) { SQLConnection = connection };
             query.SQL.Text = "SELECT ID, NAME, PRICE FROM GOODS WHERE PRICE >= :MINIMUM";
