@@ -474,12 +474,7 @@ namespace Elrevia.Vcl.MidasLib
         public ushort Reserved2(IntPtr Input) => ErrNotSupported;
         public ushort Reserved3(IntPtr Input) => ErrNotSupported;
 
-        public ushort Refresh(IntPtr NewPacket, uint iClientData, pfDSReconcile pfReconcile)
-        {
-            Records.Clear();
-            Log.Clear();
-            return AppendData(NewPacket, true);
-        }
+        public ushort Refresh(IntPtr NewPacket, uint iClientData, pfDSReconcile pfReconcile) => ErrNotSupported;
 
         public ushort Reset()
         {

@@ -138,13 +138,7 @@ namespace Elrevia.Vcl.MidasLib
             return 0;
         }
 
-        public ushort GetRecordBlock(ref uint piRecs, IntPtr pRecBuf)
-        {
-            uint n = 0;
-            while (n < piRecs && OnRecord) { Fill(pRecBuf + (int)n * b.RecordSize, view[pos]); n++; Position(pos + 1); }
-            piRecs = n;
-            return 0;
-        }
+        public ushort GetRecordBlock(ref uint piRecs, IntPtr pRecBuf) => DSBase.ErrNotSupported;
 
         public ushort GetCurrentBookMark(IntPtr pBookMark)
         {
@@ -196,12 +190,7 @@ namespace Elrevia.Vcl.MidasLib
             return 0;
         }
 
-        public ushort ExtractKey(IntPtr pRecBuf, IntPtr pKeyBuf)
-        {
-            byte[] image = Image(pRecBuf);
-            Marshal.Copy(image, 0, pKeyBuf, image.Length);
-            return 0;
-        }
+        public ushort ExtractKey(IntPtr pRecBuf, IntPtr pKeyBuf) => DSBase.ErrNotSupported;
 
         public ushort GetRecordForKey(uint iFields, uint iPartLen, IntPtr pKey, IntPtr pRecBuf)
         {
@@ -458,15 +447,7 @@ namespace Elrevia.Vcl.MidasLib
             return 0;
         }
 
-        public ushort MoveToNextSubGroup(uint iFields)
-        {
-            var v = View();
-            if (!OnRecord) return D.DBERR_EOF;
-            byte[] key = v[pos].Data;
-            int p = pos;
-            while (p < v.Count && CompareKeys(v[p].Data, key, (int)iFields, 0) == 0) p++;
-            return Position(p);
-        }
+        public ushort MoveToNextSubGroup(uint iFields) => DSBase.ErrNotSupported;
 
         public ushort GetSubGroupState(uint iFields, ref GROUPSTATE iSubGroupState)
         {

@@ -17,11 +17,7 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort Init_Sequential(uint Version, ushort Columns) { Reset(); return 0; }
 
-        public ushort Init(uint Version, ushort Columns, ref TDSDataPacketFldDesc FieldDesc)
-        {
-            Reset();
-            return AddColumnDesc(ref FieldDesc);
-        }
+        public ushort Init(uint Version, ushort Columns, ref TDSDataPacketFldDesc FieldDesc) => DSBase.ErrNotSupported;
 
         /// <summary>A packet column as an engine field: its type code from the dsfld type and size.</summary>
         public ushort AddColumnDesc(ref TDSDataPacketFldDesc FldDes)
@@ -98,16 +94,12 @@ namespace Elrevia.Vcl.MidasLib
             return packet.StreamDS(out SA);
         }
 
-        public ushort GetSize(ref uint DataPacketSize)
-        {
-            DataPacketSize = (uint)Packet.Write(packet, mode != 0).Length;
-            return 0;
-        }
+        public ushort GetSize(ref uint DataPacketSize) => DSBase.ErrNotSupported;
 
         public ushort Reset() { packet = new DSBase(); row = null; column = 0; return 0; }
-        public ushort GetColumnCount(ref uint Count) { Count = (uint)packet.Fields.Count; return 0; }
+        public ushort GetColumnCount(ref uint Count) => DSBase.ErrNotSupported;
 
-        public ushort GetColumnDescs(IntPtr FieldDes) => packet.GetFieldDescs(FieldDes);
+        public ushort GetColumnDescs(IntPtr FieldDes) => DSBase.ErrNotSupported;
         public ushort GetErrorString(ushort iErrCode, IntPtr pString) => packet.GetErrorString(iErrCode, pString);
         public ushort EndOfNestedRows() => 0;
         public ushort SetXMLMode(int iMode) { mode = iMode; return 0; }
