@@ -563,7 +563,9 @@ int ISQLMetaData_GetOption(meta *md, int opt, void *value, short max, short *len
   }
 }
 
-static int catalog(meta *md, const char *sql, const char *a, const char *b, cursor **pcur)
+/* a catalog query (sq_catalog's SQL with two names, or sq_tables' head with a table and type) on a cursor that
+   owns its statement */
+static int catalog_query(meta *md, const char *sql, const char *a, const char *b, int type, cursor **pcur)
 {
   sq_stmt *s;
   short ncols;
@@ -572,7 +574,7 @@ static int catalog(meta *md, const char *sql, const char *a, const char *b, curs
   if (!md) return E_INVALIDHNDL;
   if (sq_alloc_stmt(md->c->sq, (void **)&s) != SQ_OK) return fail(md->c);
   s->kind = kind; s->describe = describe;
-  if (sq_catalog(s, sql, a, b, &ncols) != SQ_OK) {
+  if ((type < 0 ? sq_catalog(s, sql, a, b, &ncols) : sq_tables(s, sql, a, type, &ncols)) != SQ_OK) {
     sq_free_stmt(s, 1);
     return fail(md->c);
   }
@@ -582,24 +584,18 @@ static int catalog(meta *md, const char *sql, const char *a, const char *b, curs
   return OK;
 }
 
+static int catalog(meta *md, const char *sql, const char *a, const char *b, cursor **pcur)
+{
+  return catalog_query(md, sql, a, b, -1, pcur);
+}
+
 int ISQLMetaData_getObjectList(meta *md, int type, cursor **pcur) { (void)md; (void)type; *pcur = NULL; return E_NOTSUPPORTED; }
 
 int ISQLMetaData_getTables(meta *md, const char *table, unsigned type, cursor **pcur)
 {
-  sq_stmt *s;
-  short ncols;
-  cursor *cur;
-  *pcur = NULL;
-  if (!md) return E_INVALIDHNDL;
-  if (sq_alloc_stmt(md->c->sq, (void **)&s) != SQ_OK) return fail(md->c);
-  s->kind = kind; s->describe = describe;
-  if (sq_tables(s, "SELECT NULL AS CATALOG_NAME, NULL AS SCHEMA_NAME, TABLE_NAME, "
-                "CASE TABLE_TYPE WHEN 'TABLE' THEN 1 WHEN 'VIEW' THEN 2 ELSE 4 END AS TABLE_TYPE",
-                table, (int)type, &ncols) != SQ_OK) { sq_free_stmt(s, 1); return fail(md->c); }
-  cur = calloc(1, sizeof *cur);
-  cur->c = md->c; cur->st = s; cur->owns = 1;
-  *pcur = cur;
-  return OK;
+  return catalog_query(md, "SELECT NULL AS CATALOG_NAME, NULL AS SCHEMA_NAME, TABLE_NAME, "
+                       "CASE TABLE_TYPE WHEN 'TABLE' THEN 1 WHEN 'VIEW' THEN 2 ELSE 4 END AS TABLE_TYPE",
+                       table, NULL, (int)type, pcur);
 }
 
 int ISQLMetaData_getColumns(meta *md, const char *table, const char *column, unsigned type, cursor **pcur)
