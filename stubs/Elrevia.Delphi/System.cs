@@ -44,9 +44,8 @@ namespace Elrevia.Delphi.System
         /// <summary>The exception a handler is dealing with, as the handler sets it.</summary>
         public static object ExceptionContext;
 
-        // Assert: a failed assertion raises, naming the source file and line the compiler put in.
-        public static void __na9e2653a6652c9751c5e0669(string message, string file, int line) =>
-            throw new InvalidOperationException(message + " (" + file + ", line " + line + ")");
+        // The compiler's assertion call: a failed assertion raises, naming the source file and line the compiler put in.
+        public static void __na9e2653a6652c9751c5e0669(string message, string file, int line) => AssertFailure(message, file, line);
         public static void Assert(bool condition, string message) { if (!condition) throw new InvalidOperationException(message); }
 
         // Ordinal string comparison; null is the empty string.
