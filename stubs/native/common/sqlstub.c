@@ -558,3 +558,29 @@ int sq_tables(sq_stmt *s, const char *head, const char *table, int type, short *
     "OR (CAST(?2 AS INTEGER) & 4 AND TABLE_TYPE = 'SYSTEM TABLE')");
   return sq_catalog(s, sql, table, t, ncols);
 }
+
+/* day numbers: 0001-01-01 is day 1 */
+long sq_day_number(int y, int m, int d)
+{
+  long era; unsigned yoe, doy, doe;
+  y -= m <= 2;
+  era = (y >= 0 ? y : y - 399) / 400;
+  yoe = (unsigned)(y - era * 400);
+  doy = (153 * (m + (m > 2 ? -3 : 9)) + 2) / 5 + d - 1;
+  doe = yoe * 365 + yoe / 4 - yoe / 100 + doy;
+  return era * 146097 + (long)doe - 719468 + 719163; /* 1970-01-01 is day 719163 */
+}
+void sq_civil_date(long z, int *y, int *m, int *d)
+{
+  long era; unsigned doe, yoe, doy, mp;
+  z -= 719163; z += 719468;
+  era = (z >= 0 ? z : z - 146096) / 146097;
+  doe = (unsigned)(z - era * 146097);
+  yoe = (doe - doe / 1460 + doe / 36524 - doe / 146096) / 365;
+  *y = (int)(yoe + era * 400);
+  doy = doe - (365 * yoe + yoe / 4 - yoe / 100);
+  mp = (5 * doy + 2) / 153;
+  *d = (int)(doy - (153 * mp + 2) / 5 + 1);
+  *m = (int)(mp < 10 ? mp + 3 : mp - 9);
+  *y += *m <= 2;
+}

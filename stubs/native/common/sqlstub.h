@@ -92,4 +92,7 @@ int sq_decl_is(const char *decl, const char *word);
 enum { C_VARCHAR = 1, C_CHAR, C_TEXT, C_BLOB, C_BINARY, C_VARBINARY, C_TINY, C_SMALL, C_INT, C_BIG, C_BIT,
        C_REAL, C_DOUBLE, C_DEC, C_DATE, C_TIME, C_TS, C_GUID };
 int sq_class(const char *decl, int stype, int *len, int *prec, int *scale);
+/* the day number of a date, 0001-01-01 being day 1 (the BDE's and dbExpress's dates), and back */
+long sq_day_number(int y, int m, int d);
+void sq_civil_date(long day, int *y, int *m, int *d);
 #endif

@@ -131,40 +131,10 @@ static void f_dbxtype(sqlite3_context *cx, int n, sqlite3_value **v)
   }
 }
 
-/* ---- day numbers ---- */
-static long days_from_civil(long y, unsigned m, unsigned d)
-{
-  long era;
-  unsigned yoe, doy, doe;
-  y -= m <= 2;
-  era = (y >= 0 ? y : y - 399) / 400;
-  yoe = (unsigned)(y - era * 400);
-  doy = (153 * (m + (m > 2 ? -3 : 9)) + 2) / 5 + d - 1;
-  doe = yoe * 365 + yoe / 4 - yoe / 100 + doy;
-  return era * 146097 + (long)doe - 719468;
-}
-
-static void civil_from_days(long z, int *y, int *m, int *d)
-{
-  long era;
-  unsigned doe, yoe, doy, mp;
-  z += 719468;
-  era = (z >= 0 ? z : z - 146096) / 146097;
-  doe = (unsigned)(z - era * 146097);
-  yoe = (doe - doe / 1460 + doe / 36524 - doe / 146096) / 365;
-  doy = doe - (365 * yoe + yoe / 4 - yoe / 100);
-  mp = (5 * doy + 2) / 153;
-  *d = doy - (153 * mp + 2) / 5 + 1;
-  *m = mp < 10 ? mp + 3 : mp - 9;
-  *y = (int)(yoe + era * 400) + (*m <= 2);
-}
-
-#define DAY1 days_from_civil(1, 1, 1)
-
 static void day_text(int day, char *out)
 {
   int y, m, d;
-  civil_from_days(day - 1 + DAY1, &y, &m, &d);
+  sq_civil_date(day, &y, &m, &d);
   sprintf(out, "%04d-%02d-%02d", y, m, d);
 }
 
@@ -205,7 +175,7 @@ static int put_value(sq_stmt *s, int col, int isparam, int type, void *dest, int
   if (type == fDATE || type == fTIME || type == fTIMESTAMP) {
     rc = isparam ? sq_copy_param(s, col, k, &ts, sizeof ts, &ind) : sq_copy(s, col, k, &ts, sizeof ts, &ind);
     if (rc == SQ_OK && ind != -1) {
-      int day = (int)(days_from_civil(ts.year, ts.month, ts.day) - DAY1 + 1);
+      int day = (int)sq_day_number(ts.year, ts.month, ts.day);
       int ms = ((ts.hour * 60 + ts.minute) * 60 + ts.second) * 1000 + (int)ts.fraction;
       if (type == fDATE) memcpy(dest, &day, 4);
       else if (type == fTIME) memcpy(dest, &ms, 4);

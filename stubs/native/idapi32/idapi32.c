@@ -410,30 +410,6 @@ static const char *decl_of(int type, int sub, int units1, int units2, char *buf)
 }
 
 /* dates: day 1 is 0001-01-01; times: milliseconds since midnight; timestamps: day * 86400000 + ms */
-static long days_from_civil(int y, int m, int d)
-{
-  long era; unsigned yoe, doy, doe;
-  y -= m <= 2;
-  era = (y >= 0 ? y : y - 399) / 400;
-  yoe = (unsigned)(y - era * 400);
-  doy = (153 * (m + (m > 2 ? -3 : 9)) + 2) / 5 + d - 1;
-  doe = yoe * 365 + yoe / 4 - yoe / 100 + doy;
-  return era * 146097 + (long)doe - 719468 + 719163; /* 1970-01-01 is day 719163 */
-}
-static void civil_from_days(long z, int *y, int *m, int *d)
-{
-  long era; unsigned doe, yoe, doy, mp;
-  z -= 719163; z += 719468;
-  era = (z >= 0 ? z : z - 146096) / 146097;
-  doe = (unsigned)(z - era * 146097);
-  yoe = (doe - doe / 1460 + doe / 36524 - doe / 146096) / 365;
-  *y = (int)(yoe + era * 400);
-  doy = doe - (365 * yoe + yoe / 4 - yoe / 100);
-  mp = (5 * doy + 2) / 153;
-  *d = (int)(doy - (153 * mp + 2) / 5 + 1);
-  *m = (int)(mp < 10 ? mp + 3 : mp - 9);
-  *y += *m <= 2;
-}
 
 /* writes v into dest in the field's record form; returns 1 for NULL */
 static int to_record(const fld_t *f, sqlite3_value *v, unsigned char *dest)
@@ -451,9 +427,9 @@ static int to_record(const fld_t *f, sqlite3_value *v, unsigned char *dest)
     t = (const char *)sqlite3_value_text(v);
     if (strchr(t, '-')) sscanf(t, "%d-%d-%d%*[ T]%d:%d:%lf", &Y, &M, &D, &h, &mi, &s);
     else sscanf(t, "%d:%d:%lf", &h, &mi, &s);
-    if (f->type == fDATE) { int x = (int)days_from_civil(Y, M, D); memcpy(dest, &x, 4); }
+    if (f->type == fDATE) { int x = (int)sq_day_number(Y, M, D); memcpy(dest, &x, 4); }
     else if (f->type == fTIME) { int x = (int)((h * 3600 + mi * 60) * 1000 + s * 1000 + 0.5); memcpy(dest, &x, 4); }
-    else { double x = (double)days_from_civil(Y, M, D) * 86400000.0 + (double)(long)((h * 3600 + mi * 60) * 1000 + s * 1000 + 0.5); memcpy(dest, &x, 8); }
+    else { double x = (double)sq_day_number(Y, M, D) * 86400000.0 + (double)(long)((h * 3600 + mi * 60) * 1000 + s * 1000 + 0.5); memcpy(dest, &x, 8); }
     break;
   case fZSTRING:
     t = (const char *)sqlite3_value_text(v);
@@ -473,12 +449,12 @@ static void bind_record(sqlite3_stmt *st, int i, const fld_t *f, const unsigned 
   case fINT32: case fUINT16: { int x; memcpy(&x, src, 4); sqlite3_bind_int(st, i, x); break; }
   case fINT64: { long long x; memcpy(&x, src, 8); sqlite3_bind_int64(st, i, x); break; }
   case fFLOAT: { double x; memcpy(&x, src, 8); sqlite3_bind_double(st, i, x); break; }
-  case fDATE: { int x; memcpy(&x, src, 4); civil_from_days(x, &y, &m, &d); sprintf(buf, "%04d-%02d-%02d", y, m, d); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
+  case fDATE: { int x; memcpy(&x, src, 4); sq_civil_date(x, &y, &m, &d); sprintf(buf, "%04d-%02d-%02d", y, m, d); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
   case fTIME: { int x; memcpy(&x, src, 4); sprintf(buf, "%02d:%02d:%02d", x / 3600000, x / 60000 % 60, x / 1000 % 60); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
   case fTIMESTAMP: {
     double x; long ms; memcpy(&x, src, 8);
     ms = (long)((long long)x % 86400000LL);
-    civil_from_days((long)(x / 86400000.0), &y, &m, &d);
+    sq_civil_date((long)(x / 86400000.0), &y, &m, &d);
     sprintf(buf, "%04d-%02d-%02d %02ld:%02ld:%02ld", y, m, d, ms / 3600000, ms / 60000 % 60, ms / 1000 % 60);
     sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
   case fZSTRING: sqlite3_bind_text(st, i, (const char *)src, -1, SQLITE_TRANSIENT); break;
