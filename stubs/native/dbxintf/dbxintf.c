@@ -131,40 +131,10 @@ static void f_dbxtype(sqlite3_context *cx, int n, sqlite3_value **v)
   }
 }
 
-/* ---- day numbers ---- */
-static long days_from_civil(long y, unsigned m, unsigned d)
-{
-  long era;
-  unsigned yoe, doy, doe;
-  y -= m <= 2;
-  era = (y >= 0 ? y : y - 399) / 400;
-  yoe = (unsigned)(y - era * 400);
-  doy = (153 * (m + (m > 2 ? -3 : 9)) + 2) / 5 + d - 1;
-  doe = yoe * 365 + yoe / 4 - yoe / 100 + doy;
-  return era * 146097 + (long)doe - 719468;
-}
-
-static void civil_from_days(long z, int *y, int *m, int *d)
-{
-  long era;
-  unsigned doe, yoe, doy, mp;
-  z += 719468;
-  era = (z >= 0 ? z : z - 146096) / 146097;
-  doe = (unsigned)(z - era * 146097);
-  yoe = (doe - doe / 1460 + doe / 36524 - doe / 146096) / 365;
-  doy = doe - (365 * yoe + yoe / 4 - yoe / 100);
-  mp = (5 * doy + 2) / 153;
-  *d = doy - (153 * mp + 2) / 5 + 1;
-  *m = mp < 10 ? mp + 3 : mp - 9;
-  *y = (int)(yoe + era * 400) + (*m <= 2);
-}
-
-#define DAY1 days_from_civil(1, 1, 1)
-
 static void day_text(int day, char *out)
 {
   int y, m, d;
-  civil_from_days(day - 1 + DAY1, &y, &m, &d);
+  sq_civil_date(day, &y, &m, &d);
   sprintf(out, "%04d-%02d-%02d", y, m, d);
 }
 
@@ -205,7 +175,7 @@ static int put_value(sq_stmt *s, int col, int isparam, int type, void *dest, int
   if (type == fDATE || type == fTIME || type == fTIMESTAMP) {
     rc = isparam ? sq_copy_param(s, col, k, &ts, sizeof ts, &ind) : sq_copy(s, col, k, &ts, sizeof ts, &ind);
     if (rc == SQ_OK && ind != -1) {
-      int day = (int)(days_from_civil(ts.year, ts.month, ts.day) - DAY1 + 1);
+      int day = (int)sq_day_number(ts.year, ts.month, ts.day);
       int ms = ((ts.hour * 60 + ts.minute) * 60 + ts.second) * 1000 + (int)ts.fraction;
       if (type == fDATE) memcpy(dest, &day, 4);
       else if (type == fTIME) memcpy(dest, &ms, 4);
@@ -239,7 +209,6 @@ int ISQLDriver_getSQLConnection(driver *d, conn **pc)
 }
 
 int ISQLDriver_SetOption(driver *d, int opt, int value) { (void)d; (void)opt; (void)value; return OK; }
-int ISQLDriver_GetOption(driver *d, int opt, void *value, short max, short *len) { (void)d; (void)opt; (void)value; (void)max; *len = 0; return E_NOTSUPPORTED; }
 int ISQLDriver_release(driver *d) { free(d); return OK; }
 
 /* ---- connection ---- */
@@ -350,13 +319,6 @@ int ISQLCommand_SetOption(command *m, int opt, intptr_t value)
   if (!m) return E_INVALIDHNDL;
   if (opt == COMM_STOREDPROC) m->storedproc = (int)value;
   return OK;
-}
-
-int ISQLCommand_GetOption(command *m, int opt, void *value, short max, short *len)
-{
-  (void)m; (void)opt; (void)value; (void)max;
-  *len = 0;
-  return E_NOTSUPPORTED;
 }
 
 /* Takes a copy of the value: the caller frees its buffer when the call returns. The value goes to the core as
@@ -478,7 +440,6 @@ int ISQLCommand_getErrorMessageLen(command *m, short *len) { return error_len(m 
 #define CHECKCOL(cur, n) do { if (!(cur)) return E_INVALIDHNDL; \
   if ((n) < 1 || (n) > (cur)->st->ncols) { sq_seterr((cur)->c->sq, "Column number out of range"); return E_SQL; } } while (0)
 
-int ISQLCursor_SetOption(cursor *cur, int opt, int value) { (void)cur; (void)opt; (void)value; return OK; }
 int ISQLCursor_GetOption(cursor *cur, int opt, void *value, short max, short *len) { (void)cur; (void)opt; (void)value; (void)max; *len = 0; return E_NOTSUPPORTED; }
 int ISQLCursor_getErrorMessage(cursor *cur, char *buf) { return error_text(cur ? cur->c : NULL, buf); }
 int ISQLCursor_getErrorMessageLen(cursor *cur, short *len) { return error_len(cur ? cur->c : NULL, len); }
@@ -510,10 +471,7 @@ int ISQLCursor_getColumnLength(cursor *cur, unsigned short n, unsigned *len) { C
 int ISQLCursor_getColumnPrecision(cursor *cur, unsigned short n, short *prec) { CHECKCOL(cur, n); *prec = (short)COL(cur, n)->prec; return OK; }
 int ISQLCursor_getColumnScale(cursor *cur, unsigned short n, short *scale) { CHECKCOL(cur, n); *scale = (short)COL(cur, n)->scale; return OK; }
 int ISQLCursor_isNullable(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = COL(cur, n)->nullable ? 1 : 0; return OK; }
-int ISQLCursor_isAutoIncrement(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = 0; return OK; }
 int ISQLCursor_isReadOnly(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = 0; return OK; }
-int ISQLCursor_isSearchable(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = 1; return OK; }
-int ISQLCursor_isBlobSizeExact(cursor *cur, unsigned short n, int *b) { CHECKCOL(cur, n); *b = 1; return OK; }
 
 int ISQLCursor_next(cursor *cur)
 {
@@ -575,7 +533,9 @@ int ISQLMetaData_GetOption(meta *md, int opt, void *value, short max, short *len
   }
 }
 
-static int catalog(meta *md, const char *sql, const char *a, const char *b, cursor **pcur)
+/* a catalog query (sq_catalog's SQL with two names, or sq_tables' head with a table and type) on a cursor that
+   owns its statement */
+static int catalog_query(meta *md, const char *sql, const char *a, const char *b, int type, cursor **pcur)
 {
   sq_stmt *s;
   short ncols;
@@ -584,7 +544,7 @@ static int catalog(meta *md, const char *sql, const char *a, const char *b, curs
   if (!md) return E_INVALIDHNDL;
   if (sq_alloc_stmt(md->c->sq, (void **)&s) != SQ_OK) return fail(md->c);
   s->kind = kind; s->describe = describe;
-  if (sq_catalog(s, sql, a, b, &ncols) != SQ_OK) {
+  if ((type < 0 ? sq_catalog(s, sql, a, b, &ncols) : sq_tables(s, sql, a, type, &ncols)) != SQ_OK) {
     sq_free_stmt(s, 1);
     return fail(md->c);
   }
@@ -594,24 +554,18 @@ static int catalog(meta *md, const char *sql, const char *a, const char *b, curs
   return OK;
 }
 
+static int catalog(meta *md, const char *sql, const char *a, const char *b, cursor **pcur)
+{
+  return catalog_query(md, sql, a, b, -1, pcur);
+}
+
 int ISQLMetaData_getObjectList(meta *md, int type, cursor **pcur) { (void)md; (void)type; *pcur = NULL; return E_NOTSUPPORTED; }
 
 int ISQLMetaData_getTables(meta *md, const char *table, unsigned type, cursor **pcur)
 {
-  sq_stmt *s;
-  short ncols;
-  cursor *cur;
-  *pcur = NULL;
-  if (!md) return E_INVALIDHNDL;
-  if (sq_alloc_stmt(md->c->sq, (void **)&s) != SQ_OK) return fail(md->c);
-  s->kind = kind; s->describe = describe;
-  if (sq_tables(s, "SELECT NULL AS CATALOG_NAME, NULL AS SCHEMA_NAME, TABLE_NAME, "
-                "CASE TABLE_TYPE WHEN 'TABLE' THEN 1 WHEN 'VIEW' THEN 2 ELSE 4 END AS TABLE_TYPE",
-                table, (int)type, &ncols) != SQ_OK) { sq_free_stmt(s, 1); return fail(md->c); }
-  cur = calloc(1, sizeof *cur);
-  cur->c = md->c; cur->st = s; cur->owns = 1;
-  *pcur = cur;
-  return OK;
+  return catalog_query(md, "SELECT NULL AS CATALOG_NAME, NULL AS SCHEMA_NAME, TABLE_NAME, "
+                       "CASE TABLE_TYPE WHEN 'TABLE' THEN 1 WHEN 'VIEW' THEN 2 ELSE 4 END AS TABLE_TYPE",
+                       table, NULL, (int)type, pcur);
 }
 
 int ISQLMetaData_getColumns(meta *md, const char *table, const char *column, unsigned type, cursor **pcur)
