@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Elrevia.Vcl.Classes;
-using Elrevia.Vcl.ComCtrls;
 using Elrevia.Vcl.Db;
 using Elrevia.Vcl.DBTables;
 using Elrevia.Vcl.ExtCtrls;
@@ -18,8 +17,6 @@ namespace Elrevia.Vcl.Design.Updsqled
 	/// </summary>
 	public partial class TUpdateSQLEditForm
 	{
-		public TPageControl PageControl;
-		public TTabSheet FieldsPage, SQLPage;
 		public TComboBox UpdateTableName;
 		public TListBox KeyFieldList, UpdateFieldList;
 		public TButton GetTableFieldsButton, DefaultButton, PrimaryKeyButton, GenerateButton, OkButton, CancelButton;
