@@ -22,6 +22,8 @@ namespace Elrevia.Delphi.System
 
         /// <summary>The exception being handled, as the last handler recorded it.</summary>
         public static object ExceptObject() => CurrentExceptObject ?? CurrentException ?? __n27183e02080b4dd4d85181a9;
+        /// <summary>Records the exception a handler is handling (null when it is done with it).</summary>
+        public static void __SetExceptObject(object E) => CurrentExceptObject = E;
 
         public static Encoding AnsiEncoding = Encoding.Default;
 

@@ -171,7 +171,7 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
 			else ((TStoredProc)Component).ExecProc();
 		}
 
-		public override string GetVerb(int Index) => Index < base.GetVerbCount() ? base.GetVerb(Index) : "Execute";
+		public override string GetVerb(int Index) => Index < base.GetVerbCount() ? base.GetVerb(Index) : Elrevia.Delphi.System.Unit.LoadResString(typeof(DsnDBCst.Unit), DsnDBCst.Unit.SExecute);
 		public override int GetVerbCount() => base.GetVerbCount() + 1;
 	}
 
@@ -185,7 +185,7 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
 			if (DbEdit.Unit.EditDatabase((TDatabase)Component)) Designer.Modified();
 		}
 
-		public override string GetVerb(int Index) => "Database Editor...";
+		public override string GetVerb(int Index) => Elrevia.Delphi.System.Unit.LoadResString(typeof(BDEConst.Unit), BDEConst.Unit.SDatabaseEditor);
 		public override int GetVerbCount() => 1;
 	}
 
@@ -195,7 +195,7 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
 		public TBatchMoveEditor(Component AComponent, IDesigner ADesigner) : base(AComponent, ADesigner) { }
 
 		public override void ExecuteVerb(int Index) => ((TBatchMove)Component).Execute();
-		public override string GetVerb(int Index) => "Execute";
+		public override string GetVerb(int Index) => Elrevia.Delphi.System.Unit.LoadResString(typeof(DsnDBCst.Unit), DsnDBCst.Unit.SExecute);
 		public override int GetVerbCount() => 1;
 	}
 

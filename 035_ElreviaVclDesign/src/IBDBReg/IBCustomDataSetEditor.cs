@@ -51,7 +51,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
             switch (Index)
             {
                 case 0:
-                    return "UpdateSQL Editor...";
+                    return DsnDBCst.Unit.SIBUpdateSQLEditor;
                 default:
                     // Indexes other than 0 give an empty caption; with a single verb they are not
                     // expected.

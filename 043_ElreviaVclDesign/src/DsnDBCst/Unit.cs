@@ -129,6 +129,8 @@ namespace Elrevia.Vcl.Design.DsnDBCst
 		[Delphi.System.TResourceKeyString]
 		public const string SFetchParams = "Elrevia.Vcl.Design.DsnDBCst:SFetchParams";
 		[Delphi.System.TResourceKeyString]
+		public const string SIBUpdateSQLEditor = "Elrevia.Vcl.Design.DsnDBCst:SIBUpdateSQLEditor";
+		[Delphi.System.TResourceKeyString]
 		public const string SExecute = "Elrevia.Vcl.Design.DsnDBCst:SExecute";
 		[Delphi.System.TResourceKeyString]
 		public const string SControlInRemoteDataModule = "Elrevia.Vcl.Design.DsnDBCst:SControlInRemoteDataModule";
