@@ -27,7 +27,6 @@ namespace Elrevia.Vcl.Classes
     {
         internal readonly List<TBasicActionLink> FClients = new List<TBasicActionLink>();
         public TNotifyEvent OnExecute, OnUpdate;
-        public Component ActionComponent;
         internal void RegisterLink(TBasicActionLink Link) { if (!FClients.Contains(Link)) FClients.Add(Link); }
         internal void UnRegisterLink(TBasicActionLink Link) => FClients.Remove(Link);
         protected internal virtual void Change() { foreach (TBasicActionLink l in FClients.ToArray()) l.Change(); }
@@ -118,10 +117,7 @@ namespace Elrevia.Vcl.ActnList
         internal readonly List<TContainedAction> FActions = new List<TContainedAction>();
         public ImgList.TCustomImageList Images;
         public TCustomActionList(Component AOwner) { TComponentHelper.Create(this, AOwner); }
-        public int ActionCount => FActions.Count;
-        public TContainedAction get_Actions(int Index) => FActions[Index];
         /// <summary>Updates every action, as the application does when it is idle.</summary>
-        public void UpdateActions() { foreach (TContainedAction a in FActions.ToArray()) a.Update(); }
         void IComponentDesignHooks.Loaded() => TComponentHelper.Loaded(this);
         void IComponentDesignHooks.Notification(Component AComponent, TOperation Operation)
         {

@@ -18,8 +18,8 @@ namespace Elrevia.Vcl.Buttons
     {
         protected internal TButtonState FState;
         internal TBitmap FGlyph = new TBitmap();
-        internal int FNumGlyphs = 1, FGroupIndex, FSpacing = 4, FMargin = -1;
-        internal bool FDown, FFlat, FAllowAllUp, FTransparent;
+        internal int FNumGlyphs = 1;
+        internal bool FDown, FFlat, FTransparent;
         internal TButtonLayout FLayout;
         public TSpeedButton(Component AOwner) : base(AOwner)
         {
@@ -30,11 +30,7 @@ namespace Elrevia.Vcl.Buttons
         public TNumGlyphs NumGlyphs { get => (TNumGlyphs)FNumGlyphs; set => FNumGlyphs = global::System.Math.Max(1, (int)value); }
         public bool Down { get => FDown; set { FDown = value; FState = value ? TButtonState.bsExclusive : TButtonState.bsUp; } }
         public bool Flat { get => FFlat; set => FFlat = value; }
-        public bool AllowAllUp { get => FAllowAllUp; set => FAllowAllUp = value; }
-        public int GroupIndex { get => FGroupIndex; set => FGroupIndex = value; }
         public TButtonLayout Layout { get => FLayout; set => FLayout = value; }
-        public int Spacing { get => FSpacing; set => FSpacing = value; }
-        public int Margin { get => FMargin; set => FMargin = value; }
         public bool Transparent { get => FTransparent; set => FTransparent = value; }
         protected internal override void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)
         {

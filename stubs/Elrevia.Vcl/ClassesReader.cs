@@ -66,19 +66,6 @@ namespace Elrevia.Vcl.Classes
             }
         }
         public int ReadInteger() => (int)ReadInt64Value(ReadValue());
-        public string ReadIdent()
-        {
-            TValueType t = ReadValue();
-            switch (t)
-            {
-                case TValueType.vaIdent: return ReadStr();
-                case TValueType.vaFalse: return "False";
-                case TValueType.vaTrue: return "True";
-                case TValueType.vaNil: return "nil";
-                case TValueType.vaNull: return "Null";
-                default: throw new EReadError("Invalid property value");
-            }
-        }
 
         /// <summary>One value of any type: integers, floats, strings, identifiers (as TIdent), sets (string arrays), lists, collections, binary data.</summary>
         public object ReadVariant() => ReadAnyValue(ReadValue());

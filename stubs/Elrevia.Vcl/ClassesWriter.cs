@@ -149,7 +149,6 @@ namespace Elrevia.Vcl.Classes
             WriteSignature();
             WriteComponent(Root);
         }
-        public void WriteDescendent(Component Root, Component AAncestor) => WriteRootComponent(Root);
         /// <summary>A component: its class and name, its properties, then the controls it is the parent of.</summary>
         public void WriteComponent(Component Component)
         {

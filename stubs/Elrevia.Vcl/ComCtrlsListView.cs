@@ -8,7 +8,6 @@ using Elrevia.Vcl.Controls;
 
 namespace Elrevia.Vcl.ComCtrls
 {
-    public enum TViewStyle : byte { vsIcon, vsSmallIcon, vsList, vsReport }
 
     public class TListItem : MarshalByRefObject
     {
@@ -35,7 +34,6 @@ namespace Elrevia.Vcl.ComCtrls
     {
         public readonly TListItems Items = new TListItems();
         public bool MultiSelect, ReadOnly, RowSelect, HideSelection;
-        public TViewStyle ViewStyle;
         public TNotifyEvent OnChange;
         public TListView(Component AOwner) : base(AOwner) { }
         public int ItemHeight = 17;
@@ -45,7 +43,6 @@ namespace Elrevia.Vcl.ComCtrls
             set { foreach (TListItem i in Items.FItems) i.Selected = i == value; }
         }
         public int SelCount { get { int n = 0; foreach (TListItem i in Items.FItems) if (i.Selected) n++; return n; } }
-        public TListItem ItemFocused { get { foreach (TListItem i in Items.FItems) if (i.Focused) return i; return null; } set { foreach (TListItem i in Items.FItems) i.Focused = i == value; } }
         /// <summary>The item whose row holds Y, rows ItemHeight high from the top; null below the last.</summary>
         public TListItem GetItemAt(int X, int Y)
         {
@@ -57,7 +54,7 @@ namespace Elrevia.Vcl.ComCtrls
 
     public partial class TToolBar : TWinControl
     {
-        public bool Flat, ShowCaptions;
+        public bool Flat;
         public ImgList.TCustomImageList Images;
         public TToolBar(Component AOwner) : base(AOwner) { }
     }

@@ -72,7 +72,6 @@ namespace Elrevia.Vcl.Controls
     public delegate void TEndDragEvent(object Sender, object Target, int X, int Y);
     public delegate void TStartDockEvent(object Sender, ref TDragDockObject DragObject);
     public delegate void TContextPopupEvent(object Sender, TPoint MousePos, ref bool Handled);
-    public delegate void TCanResizeEvent(object Sender, ref int NewWidth, ref int NewHeight, ref bool Resize);
 
     public partial class TDragObject { }
     public class TDragDockObject : TDragObject { }
@@ -164,7 +163,6 @@ namespace Elrevia.Vcl.Controls
         public TEndDragEvent OnEndDrag, OnEndDock;
         public TStartDockEvent OnStartDock;
         public TContextPopupEvent OnContextPopup;
-        public TCanResizeEvent OnCanResize;
 
         public TControl(Component AOwner)
         {
@@ -180,7 +178,6 @@ namespace Elrevia.Vcl.Controls
         public Component Owner => TComponentHelper.get_Owner(this);
         public object Tag { get => TComponentHelper.GetTag(this); set => TComponentHelper.SetTag(this, value); }
         public TComponentState ComponentState => TComponentHelper.get_ComponentState(this);
-        public int ComponentCount => TComponentHelper.GetSiteObject(this).Components?.Count ?? 0;
         public Component get_Components(int Index) => TComponentHelper.GetSiteObject(this).Components[Index];
         public Component FindComponent(string AName) => TComponentHelper.FindComponent(this, AName);
         public void FreeNotification(Component AComponent) => TComponentHelper.FreeNotification(this, AComponent);
@@ -414,7 +411,6 @@ namespace Elrevia.Vcl.Controls
             FText = Value;
             Perform(M.CM_TEXTCHANGED, 0, 0);
         }
-        public int GetTextLen() => GetText().Length;
 
         public TColor Color { get => FColor; set { if (FColor != value) { FColor = value; FParentColor = false; Perform(M.CM_COLORCHANGED, 0, 0); } } }
         public bool stored_Color() => !FParentColor;
@@ -435,9 +431,7 @@ namespace Elrevia.Vcl.Controls
         public TCursor DragCursor { get => FDragCursor; set => FDragCursor = value; }
         public TDragMode DragMode { get => FDragMode; set => FDragMode = value; }
         public TDragKind DragKind { get => FDragKind; set => FDragKind = value; }
-        public bool Dragging() => false;
         public void BeginDrag(bool Immediate, int Threshold = -1) { }
-        public void EndDrag(bool Drop) { }
         public bool IsControl { get => FIsControl; set => FIsControl = value; }
         public object HelpContext { get => FHelpContext; set => FHelpContext = value; }
 
@@ -448,8 +442,6 @@ namespace Elrevia.Vcl.Controls
         public virtual bool UseRightToLeftAlignment() => SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode == TBiDiMode.bdRightToLeft;
         public bool UseRightToLeftReading() => SysUtils.Unit.SysLocale.MiddleEast && FBiDiMode != TBiDiMode.bdLeftToRight;
         public bool UseRightToLeftScrollBar() => SysUtils.Unit.SysLocale.MiddleEast && (FBiDiMode == TBiDiMode.bdRightToLeft || FBiDiMode == TBiDiMode.bdRightToLeftNoAlign);
-        public TAlignment DrawTextBiDiModeFlags(TAlignment a) => a;
-        public int DrawTextBiDiModeFlagsReadingOnly() => 0;
 
         public bool MouseCapture
         {
@@ -487,7 +479,6 @@ namespace Elrevia.Vcl.Controls
         public void Refresh() => Repaint();
         protected internal virtual uint GetPalette() => 0;
         public void BringToFront() => FParent?.SetZOrder(this, true);
-        public void SendToBack() => FParent?.SetZOrder(this, false);
 
         // Mouse.
         protected internal virtual void Click()
@@ -501,8 +492,6 @@ namespace Elrevia.Vcl.Controls
         protected internal virtual void MouseMove(TShiftState Shift, int X, int Y) => OnMouseMove?.Invoke(this, Shift, X, Y);
         protected internal virtual void Resize() => OnResize?.Invoke(this);
         protected internal virtual void Changed() => Perform(M.CM_CHANGED, 0, 0);
-        protected internal virtual bool CanAutoSize(ref int NewWidth, ref int NewHeight) => true;
-        protected internal virtual void RequestAlign() => FParent?.Realign();
 
         void DoMouseDown(TWMMouse Message, TMouseButton Button, TShiftState Shift)
         {
@@ -618,7 +607,6 @@ namespace Elrevia.Vcl.Controls
             finally { G.Restore(state); }
         }
 
-        protected internal virtual void DoContextPopup(TPoint MousePos, ref bool Handled) => OnContextPopup?.Invoke(this, MousePos, ref Handled);
     }
 
     public partial class TControl
@@ -695,7 +683,6 @@ namespace Elrevia.Vcl.Controls
     {
         public static bool NewStyleControls = true;
         public const int CM_CHILDKEY = M.CM_CHILDKEY, CM_COLORCHANGED = M.CM_COLORCHANGED;
-        public static TControl CaptureControl { get => CaptureState.Control; set => CaptureState.Control = value; }
 
         public static void ChangeBiDiModeAlignment(ref TAlignment Alignment)
         {
@@ -725,7 +712,7 @@ namespace Elrevia.Vcl.Controls
         internal readonly List<TControl> FControls = new List<TControl>();
         internal readonly List<TWinControl> FTabList = new List<TWinControl>();
         internal uint FHandle;
-        internal bool FTabStop, FCtl3D = true, FParentCtl3D = true, FDoubleBuffered, FDockSite, FAlignDisabledFlag;
+        internal bool FTabStop, FCtl3D = true, FParentCtl3D = true, FDoubleBuffered;
         internal int FAlignLevel;
         internal TBevelCut FBevelInner = TBevelCut.bvRaised, FBevelOuter = TBevelCut.bvLowered;
         internal TBevelEdges FBevelEdges = TBevelEdges.beLeft | TBevelEdges.beTop | TBevelEdges.beRight | TBevelEdges.beBottom;
@@ -734,7 +721,6 @@ namespace Elrevia.Vcl.Controls
         internal TImeMode FImeMode = TImeMode.imDontCare;
         internal string FImeName = "";
         internal TBrush FBrush;
-        internal uint FParentWindow;
         public TNotifyEvent OnEnter, OnExit;
         public TKeyEvent OnKeyDown, OnKeyUp;
         public TKeyPressEvent OnKeyPress;
@@ -743,13 +729,6 @@ namespace Elrevia.Vcl.Controls
         {
             FBrush = new TBrush();
             FBrush.Color = FColor;
-        }
-
-        public static TWinControl CreateParented(uint ParentWindow)
-        {
-            var control = new TWinControl(null);
-            control.FParentWindow = ParentWindow;
-            return control;
         }
 
         public override void Destroy()
@@ -764,7 +743,6 @@ namespace Elrevia.Vcl.Controls
 
         // Window handle.
         public uint Handle { get { HandleNeeded(); return FHandle; } }
-        public uint WindowHandle { get => FHandle; set => FHandle = value; }
         public bool HandleAllocated() => FHandle != 0;
         public void HandleNeeded() { if (FHandle == 0) { FParent?.HandleNeeded(); CreateHandle(); } }
         /// <summary>Makes the window, then the windows of the visible children, as showing a window does.</summary>
@@ -779,7 +757,7 @@ namespace Elrevia.Vcl.Controls
             Params.Caption = FText;
             Params.Style = 0x40000000 | 0x02000000;
             Params.X = FLeft; Params.Y = FTop; Params.Width = FWidth; Params.Height = FHeight;
-            Params.WndParent = FParent?.FHandle ?? FParentWindow;
+            Params.WndParent = FParent?.FHandle ?? 0;
             Params.WinClassName = GetType().Name;
         }
         void IWinControl.CreateParams(ref TCreateParams Params) => CreateParams(ref Params);
@@ -806,7 +784,6 @@ namespace Elrevia.Vcl.Controls
             DestroyHandle();
             HandleNeeded();
         }
-        public uint ParentWindow { get => FParentWindow; set => FParentWindow = value; }
 
         /// <summary>The class reference of a windowed control class.</summary>
         public class TWinControlClass : TComponentClassRef { }
@@ -824,7 +801,6 @@ namespace Elrevia.Vcl.Controls
         // Children.
         public int ControlCount => FControls.Count;
         public TControl get_Controls(int Index) => FControls[Index];
-        public List<TControl> ControlList => FControls;
         public void InsertControl(TControl AControl)
         {
             AControl.ValidateContainer(this);
@@ -860,19 +836,8 @@ namespace Elrevia.Vcl.Controls
             for (TControl c = Control; c != null; c = c.FParent) if (c == this) return true;
             return false;
         }
-        public TControl ControlAtPos(TPoint Pos, bool AllowDisabled, bool AllowWinControls = false)
-        {
-            for (int i = FControls.Count - 1; i >= 0; i--)
-            {
-                TControl c = FControls[i];
-                if ((AllowWinControls || !(c is TWinControl)) && c.Visible && (AllowDisabled || c.Enabled) && Types.Unit.PtInRect(c.BoundsRect, Pos)) return c;
-            }
-            return null;
-        }
 
         // Alignment of the children: top, bottom, left and right take their edge, client takes what is left.
-        public void DisableAlign() => FAlignLevel++;
-        public void EnableAlign() { if (--FAlignLevel == 0) Realign(); }
         public void Realign() { if (FAlignLevel == 0) AlignControls(null, ClientRect); }
         protected internal virtual void AlignControls(TControl AControl, TRect Rect)
         {
@@ -926,7 +891,6 @@ namespace Elrevia.Vcl.Controls
         public bool stored_Ctl3D() => !FParentCtl3D;
         public bool ParentCtl3D { get => FParentCtl3D; set => FParentCtl3D = value; }
         public bool DoubleBuffered { get => FDoubleBuffered; set => FDoubleBuffered = value; }
-        public bool DockSite { get => FDockSite; set => FDockSite = value; }
         public TBevelCut BevelInner { get => FBevelInner; set => FBevelInner = value; }
         public TBevelCut BevelOuter { get => FBevelOuter; set => FBevelOuter = value; }
         public TBevelEdges BevelEdges { get => FBevelEdges; set => FBevelEdges = value; }
@@ -1170,7 +1134,6 @@ namespace Elrevia.Vcl.Controls
             return bitmap;
         }
         public override void Invalidate() { }
-        public void UpdateControlState() { }
         /// <summary>Adds the right-to-left extended styles that the control's bidirectional mode asks for.</summary>
         protected internal void AddBiDiModeExStyle(ref uint ExStyle)
         {

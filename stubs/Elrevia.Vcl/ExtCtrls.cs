@@ -25,7 +25,7 @@ namespace Elrevia.Vcl.ExtCtrls
     {
         internal TAlignment FAlignment = TAlignment.taCenter;
         internal Forms.TBorderStyle FBorderStyle;
-        internal bool FFullRepaint = true, FLocked, FParentBackground;
+        internal bool FFullRepaint = true, FLocked;
         public TCustomPanel(Component AOwner) : base(AOwner)
         {
             FWidth = 185; FHeight = 41;
@@ -37,7 +37,6 @@ namespace Elrevia.Vcl.ExtCtrls
         public Forms.TBorderStyle BorderStyle { get => FBorderStyle; set => FBorderStyle = value; }
         public bool FullRepaint { get => FFullRepaint; set => FFullRepaint = value; }
         public bool Locked { get => FLocked; set => FLocked = value; }
-        public bool ParentBackground { get => FParentBackground; set => FParentBackground = value; }
         public override TRect GetClientRect()
         {
             TRect r = base.GetClientRect();

@@ -24,7 +24,6 @@ namespace Elrevia.Vcl.Forms
     public enum TPosition : byte { poDesigned, poDefault, poDefaultPosOnly, poDefaultSizeOnly, poScreenCenter, poDesktopCenter, poMainFormCenter, poOwnerFormCenter }
     public enum TFormStyle : byte { fsNormal, fsMDIChild, fsMDIForm, fsStayOnTop }
     public enum TCloseAction : byte { caNone, caHide, caFree, caMinimize }
-    public enum TWindowState : byte { wsNormal, wsMinimized, wsMaximized }
     /// <summary>How a form is made: 0 reads no form file (CreateNew).</summary>
     public enum __n5282dcb73b7e25acd120ba7d : byte { at }
     public delegate void TCloseEvent(object Sender, ref TCloseAction Action);
@@ -77,7 +76,6 @@ namespace Elrevia.Vcl.Forms
         public TBorderIcons BorderIcons = TBorderIcons.biSystemMenu | TBorderIcons.biMinimize | TBorderIcons.biMaximize;
         public TPosition Position;
         public TFormStyle FormStyle;
-        public TWindowState WindowState;
         public int PixelsPerInch = 96, TextHeight = 13;
         public bool Scaled = true, OldCreateOrder;
         public TNotifyEvent OnShow, OnHide, OnCreate, OnDestroy, OnActivate, OnDeactivate, OnPaint;
@@ -191,7 +189,6 @@ namespace Elrevia.Vcl.Forms
             foreach (TWinControl c in entered) c.Perform(M.CM_ENTER, 0, 0);
             return true;
         }
-        public TWinControl FocusedControl => FFocusedControl;
         internal void ControlRemoved(TControl Control)
         {
             if (Control is TWinControl w && (w.ContainsControl(FActiveControl) || w == FActiveControl)) FActiveControl = null;
@@ -379,7 +376,6 @@ namespace Elrevia.Vcl.Forms
         public int FormCount => FForms.Count;
         public TCustomForm get_Forms(int Index) => FForms[Index];
         public TCustomForm ActiveForm => FActiveForm;
-        public TCustomForm ActiveCustomForm => FActiveForm;
         public TWinControl ActiveControl => FActiveForm?.FFocusedControl;
     }
 

@@ -29,7 +29,6 @@ namespace Elrevia.Vcl.Graphics
 
     [Flags] public enum TFontStyles : byte { fsBold = 1, fsItalic = 2, fsUnderline = 4, fsStrikeOut = 8 }
     public enum TFontStyle : byte { fsBold, fsItalic, fsUnderline, fsStrikeOut }
-    public enum TFontPitch : byte { fpDefault, fpVariable, fpFixed }
     public enum TBrushStyle : byte { bsSolid, bsClear, bsHorizontal, bsVertical, bsFDiagonal, bsBDiagonal, bsCross, bsDiagCross }
     public enum TPenStyle : byte { psSolid, psDash, psDot, psDashDot, psDashDotDot, psClear, psInsideFrame }
     public enum TPenMode : byte { pmBlack, pmWhite, pmNop, pmNot, pmCopy, pmNotCopy, pmMergePenNot, pmMaskPenNot, pmMergeNotPen, pmMaskNotPen, pmMerge, pmNotMerge, pmMask, pmNotMask, pmXor, pmNotXor }
@@ -55,8 +54,6 @@ namespace Elrevia.Vcl.Graphics
         int FSize = 8;
         TColor FColor = TColor.clWindowText;
         TFontStyles FStyle;
-        TFontPitch FPitch;
-        byte FCharset = 1;
         uint FHandle;
         public int PixelsPerInch = 96;
         public string Name { get => FName; set { FName = value; Changed(); } }
@@ -64,14 +61,12 @@ namespace Elrevia.Vcl.Graphics
         public int Height { get => -W.MulDiv(FSize, PixelsPerInch, 72); set { FSize = -W.MulDiv(value, 72, PixelsPerInch); Changed(); } }
         public TColor Color { get => FColor; set { FColor = value; Changed(); } }
         public TFontStyles Style { get => FStyle; set { FStyle = value; Changed(); } }
-        public TFontPitch Pitch { get => FPitch; set { FPitch = value; Changed(); } }
-        public byte Charset { get => FCharset; set { FCharset = value; Changed(); } }
         protected internal override void Changed() { if (FHandle != 0) { W.DeleteObject(FHandle); FHandle = 0; } base.Changed(); }
         public override void Assign(MarshalByRefObject Source)
         {
             if (Source is TFont f)
             {
-                FName = f.FName; FSize = f.FSize; FColor = f.FColor; FStyle = f.FStyle; FPitch = f.FPitch; FCharset = f.FCharset;
+                FName = f.FName; FSize = f.FSize; FColor = f.FColor; FStyle = f.FStyle;
                 Changed();
             }
             else base.Assign(Source);
@@ -160,11 +155,9 @@ namespace Elrevia.Vcl.Graphics
         public TFont Font { get => FFont; set => FFont.Assign(value); }
         public TBrush Brush { get => FBrush; set => FBrush.Assign(value); }
         public TPen Pen { get => FPen; set => FPen.Assign(value); }
-        public TPoint PenPos { get => FPenPos; set => FPenPos = value; }
         public TCanvasOrientation CanvasOrientation => TCanvasOrientation.coLeftToRight;
         public void Lock() => FLockCount++;
         public void Unlock() => FLockCount--;
-        public bool TryLock() { Lock(); return true; }
         void Changing() => OnChanging?.Invoke(this);
         void Changed() => OnChange?.Invoke(this);
 
@@ -192,10 +185,6 @@ namespace Elrevia.Vcl.Graphics
         {
             using (Pen p = FPen.ToPen()) G.DrawLine(p, FPenPos.X, FPenPos.Y, X, Y);
             FPenPos = new TPoint(X, Y);
-        }
-        public void Polyline(TPoint[] Points)
-        {
-            for (int i = 1; i < Points.Length; i++) { MoveTo(Points[i - 1].X, Points[i - 1].Y); LineTo(Points[i].X, Points[i].Y); }
         }
         public void TextOut(int X, int Y, string Text)
         {
@@ -238,7 +227,6 @@ namespace Elrevia.Vcl.Graphics
             if (dc?.Bitmap != null) G.DrawImage(dc.Bitmap, R(Dest), R(Source), GraphicsUnit.Pixel);
         }
         public void set_Pixels(int X, int Y, TColor Value) => W.DeviceContextOf(Handle)?.Bitmap?.SetPixel(X, Y, Unit.ToColor(Value));
-        public Color get_Pixels(int X, int Y) => W.DeviceContextOf(Handle)?.Bitmap?.GetPixel(X, Y) ?? System.Drawing.Color.Empty;
         void IPersistentHooks.AssignTo(MarshalByRefObject Dest) => TPersistentHelper.AssignTo(this, Dest);
         void IPersistentHooks.DefineProperties(TFiler Filer) { }
         MarshalByRefObject IPersistentHooks.GetOwner() => null;

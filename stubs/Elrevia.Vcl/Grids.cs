@@ -96,7 +96,6 @@ namespace Elrevia.Vcl.Grids
             SetBounds(Loc.Left, Loc.Top, Loc.Right - Loc.Left, Loc.Bottom - Loc.Top);
             FVisible = true;
         }
-        protected internal virtual void BoundsChanged() { }
         /// <summary>Keys that move between cells go to the grid.</summary>
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
@@ -236,7 +235,6 @@ namespace Elrevia.Vcl.Grids
             get => new TGridRect { Left = global::System.Math.Min(FCurrent.X, FAnchor.X), Top = global::System.Math.Min(FCurrent.Y, FAnchor.Y), Right = global::System.Math.Max(FCurrent.X, FAnchor.X), Bottom = global::System.Math.Max(FCurrent.Y, FAnchor.Y) };
             set { FAnchor = value.TopLeft; MoveCurrent(value.Right, value.Bottom, false, true); }
         }
-        public int VisibleColCount { get { var info = new TGridDrawInfo(); CalcDrawInfo(ref info); return info.Horz.GridCellCount; } }
         public int VisibleRowCount { get { var info = new TGridDrawInfo(); CalcDrawInfo(ref info); return info.Vert.GridCellCount; } }
 
         protected internal virtual bool SelectCell(int ACol, int ARow)
@@ -284,24 +282,8 @@ namespace Elrevia.Vcl.Grids
             InvalidateGrid();
         }
         protected internal virtual void TopLeftChanged() { UpdateEdit(); OnTopLeftChanged?.Invoke(this); }
-        protected internal void MoveColumn(int FromIndex, int ToIndex)
-        {
-            if (FromIndex == ToIndex) return;
-            int w = FColWidths[FromIndex];
-            FColWidths.RemoveAt(FromIndex); FColWidths.Insert(ToIndex, w);
-            ColumnMoved(FromIndex, ToIndex);
-            InvalidateGrid();
-        }
         protected internal virtual void ColumnMoved(int FromIndex, int ToIndex) => OnColumnMoved?.Invoke(this, FromIndex, ToIndex);
-        protected internal void MoveRow(int FromIndex, int ToIndex)
-        {
-            int h = FRowHeights[FromIndex];
-            FRowHeights.RemoveAt(FromIndex); FRowHeights.Insert(ToIndex, h);
-            RowMoved(FromIndex, ToIndex);
-        }
         protected internal virtual void RowMoved(int FromIndex, int ToIndex) => OnRowMoved?.Invoke(this, FromIndex, ToIndex);
-        protected internal void DeleteColumn(int ACol) { MoveColumn(ACol, FColCount - 1); ColCount = FColCount - 1; }
-        protected internal void DeleteRow(int ARow) { MoveRow(ARow, FRowCount - 1); RowCount = FRowCount - 1; }
         protected internal virtual void TimedScroll(TGridScrollDirection Direction)
         {
             if (Direction == TGridScrollDirection.gsdUp && FCurrent.Y > FFixedRows) MoveColRow(FCurrent.X, FCurrent.Y - 1, true, true);
@@ -384,7 +366,6 @@ namespace Elrevia.Vcl.Grids
             for (int i = a.FirstGridCell; i < count; i++) { start += a.GetExtent(i) + a.EffectiveLineWidth; if (pos < start) return i; }
             return -1;
         }
-        public void MouseToCell(int X, int Y, ref int ACol, ref int ARow) { TGridCoord c = MouseCoord(X, Y); ACol = c.X; ARow = c.Y; }
         protected internal bool Sizing(int X, int Y)
         {
             TGridState state = TGridState.gsNormal;

@@ -23,7 +23,6 @@ namespace Elrevia.Vcl.ImgList
             FImages.Add(b);
             return FImages.Count - 1;
         }
-        public int AddMasked(TBitmap Image, TColor MaskColor) => Add(Image, null);
         public void Draw(TCanvas Canvas, int X, int Y, int Index, bool Enabled = true)
         {
             if (Index < 0 || Index >= FImages.Count) return;

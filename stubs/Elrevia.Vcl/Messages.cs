@@ -23,10 +23,6 @@ namespace Elrevia.Vcl.Messages
         public TMessageParam LParam;
         public TMessage() { }
         public TMessage(uint Msg, int WParam, int LParam) { this.Msg = Msg; this.WParam = WParam; this.LParam = LParam; }
-        public int WParamLo => (short)(WParam & 0xFFFF);
-        public int WParamHi => (short)(WParam >> 16);
-        public int LParamLo => (short)(LParam & 0xFFFF);
-        public int LParamHi => (short)(LParam >> 16);
     }
 
     /// <summary>A typed view of one message: reads and writes go to the message it wraps.</summary>
@@ -64,9 +60,6 @@ namespace Elrevia.Vcl.Messages
     public class TWMSetCursor : TWMBase
     {
         public TWMSetCursor(TMessage M) : base(M) { }
-        public uint CursorWnd => (uint)W;
-        public short HitTest => (short)(L & 0xFFFF);
-        public short MouseMsg => (short)(L >> 16);
     }
     public class TWMPaint : TWMBase
     {
@@ -77,7 +70,6 @@ namespace Elrevia.Vcl.Messages
     public class TWMSize : TWMBase
     {
         public TWMSize(TMessage M) : base(M) { }
-        public int SizeType => W;
         public short Width => (short)(L & 0xFFFF);
         public short Height => (short)(L >> 16);
     }
@@ -86,7 +78,6 @@ namespace Elrevia.Vcl.Messages
         public TWMScroll(TMessage M) : base(M) { }
         public short ScrollCode { get => (short)(W & 0xFFFF); set => W = (W & ~0xFFFF) | (ushort)value; }
         public short Pos { get => (short)(W >> 16); set => W = (W & 0xFFFF) | (value << 16); }
-        public uint ScrollBar => (uint)L;
     }
     public class TWMSetFocus : TWMBase
     {
@@ -102,9 +93,7 @@ namespace Elrevia.Vcl.Messages
     public class TWMCommand : TWMBase
     {
         public TWMCommand(TMessage M) : base(M) { }
-        public ushort ItemID => (ushort)(W & 0xFFFF);
         public ushort NotifyCode => (ushort)(W >> 16);
-        public uint Ctl => (uint)L;
     }
     public class TWMGetDlgCode : TWMBase { public TWMGetDlgCode(TMessage M) : base(M) { } }
     /// <summary>A window's new place: LParam names a record kept in the window table.</summary>
@@ -134,7 +123,6 @@ namespace Elrevia.Vcl.Messages
     public class TCMParentFontChanged : TWMBase
     {
         public TCMParentFontChanged(TMessage M) : base(M) { }
-        public bool WParamBool => W != 0;
         public object Font => Elrevia.Vcl.Windows.Unit.ObjectOf(L);
     }
     public class TCMFocusChanged : TWMBase
@@ -147,7 +135,7 @@ namespace Elrevia.Vcl.Messages
 
     public partial class Unit
     {
-        public const int WM_NULL = 0, WM_SIZE = 5, WM_SETFOCUS = 7, WM_KILLFOCUS = 8, WM_SETTEXT = 12, WM_GETTEXT = 13,
+        public const int WM_SIZE = 5, WM_SETFOCUS = 7, WM_KILLFOCUS = 8, WM_SETTEXT = 12, WM_GETTEXT = 13,
             WM_GETTEXTLENGTH = 14, WM_PAINT = 15, WM_CLOSE = 16, WM_ERASEBKGND = 20, WM_CANCELMODE = 31, WM_SETCURSOR = 32,
             WM_WINDOWPOSCHANGING = 70, WM_WINDOWPOSCHANGED = 71, WM_GETDLGCODE = 135, WM_KEYDOWN = 256, WM_KEYUP = 257,
             WM_CHAR = 258, WM_SYSKEYDOWN = 260, WM_IME_STARTCOMPOSITION = 269, WM_COMMAND = 273, WM_TIMER = 275,

@@ -54,7 +54,7 @@ namespace Elrevia.Vcl.StdCtrls
     public class TCustomEdit : TWinControl
     {
         internal int FMaxLength, FSelStart, FSelLength;
-        internal bool FReadOnly, FModified, FAutoSelect = true, FHideSelection = true, FOEMConvert;
+        internal bool FReadOnly, FModified, FAutoSelect = true, FHideSelection = true;
         internal TEditCharCase FCharCase;
         internal char FPasswordChar;
         internal Forms.TBorderStyle FBorderStyle = Forms.TBorderStyle.bsSingle;
@@ -71,7 +71,6 @@ namespace Elrevia.Vcl.StdCtrls
         public bool Modified { get => FModified; set => FModified = value; }
         public bool AutoSelect { get => FAutoSelect; set => FAutoSelect = value; }
         public bool HideSelection { get => FHideSelection; set => FHideSelection = value; }
-        public bool OEMConvert { get => FOEMConvert; set => FOEMConvert = value; }
         public TEditCharCase CharCase { get => FCharCase; set { FCharCase = value; SetTextKeepingSel(ApplyCase(FText)); } }
         public char PasswordChar { get => FPasswordChar; set => FPasswordChar = value; }
         public Forms.TBorderStyle BorderStyle { get => FBorderStyle; set => FBorderStyle = value; }
@@ -85,7 +84,6 @@ namespace Elrevia.Vcl.StdCtrls
         public void CutToClipboard() => Perform(M.WM_CUT, 0, 0);
         public void PasteFromClipboard() => Perform(M.WM_PASTE, 0, 0);
         public void Undo() => Perform(M.WM_UNDO, 0, 0);
-        public bool CanUndo => FUndoText != null;
         string ApplyCase(string s) => FCharCase == TEditCharCase.ecUpperCase ? s.ToUpper() : FCharCase == TEditCharCase.ecLowerCase ? s.ToLower() : s;
         protected internal virtual void Change() { FModified = true; OnChange?.Invoke(this); }
 
@@ -268,7 +266,6 @@ namespace Elrevia.Vcl.StdCtrls
         public TEditCharCase CharCase { get => FCharCase; set => FCharCase = value; }
         public int MaxLength { get => FMaxLength; set => FMaxLength = value; }
         public uint EditHandle { get { HandleNeeded(); return FEditHandle; } }
-        public uint ListHandle { get { HandleNeeded(); return FListHandle; } }
         public bool DroppedDown
         {
             get => FDroppedDown;

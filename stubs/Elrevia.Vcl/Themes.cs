@@ -7,7 +7,6 @@ namespace Elrevia.Vcl.Themes
     public class TThemeServices
     {
         public bool ThemesEnabled => false;
-        public bool ThemesAvailable => false;
         public TThemedElementDetails GetElementDetails(TThemedComboBox Detail) => new TThemedElementDetails { Part = (int)Detail };
         public void DrawElement(uint DC, TThemedElementDetails Details, Elrevia.Vcl.Types.TRect R) { }
     }

@@ -38,6 +38,5 @@ namespace Elrevia.Vcl.Types
             Rect.Left += DX; Rect.Right += DX; Rect.Top += DY; Rect.Bottom += DY;
             return true;
         }
-        public static bool IsRectEmpty(TRect Rect) => Rect.Right <= Rect.Left || Rect.Bottom <= Rect.Top;
     }
 }

@@ -229,7 +229,6 @@ namespace Elrevia.Vcl.Windows
         public static uint GetWindow(uint hWnd, uint uCmd) => 0;
         public static bool IsChild(uint hWndParent, uint hWnd) =>
             ObjectOf((int)hWndParent) is TWinControl parent && ObjectOf((int)hWnd) is TControl child && child != parent && parent.ContainsControl(child);
-        public static bool IsWindowVisible(uint hWnd) => ObjectOf((int)hWnd) is TControl c && c.Showing;
         public static bool SetWindowPos(uint hWnd, uint hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags)
         {
             if (ObjectOf((int)hWnd) is TControl c)
@@ -257,7 +256,6 @@ namespace Elrevia.Vcl.Windows
         public static bool ValidateRect(uint hWnd, ref TRect lpRect) => true;
         public static bool ValidateRect(uint hWnd, IntPtr lpRect) => true;
         public static bool RedrawWindow(uint hWnd, IntPtr lprcUpdate, uint hrgnUpdate, uint flags) => true;
-        public static bool UpdateWindow(uint hWnd) => true;
         public static int ScrollWindowEx(uint hWnd, int dx, int dy, ref TRect prcScroll, ref TRect prcClip, uint hrgnUpdate, IntPtr prcUpdate, uint flags) => 1;
         public static bool ScreenToClient(uint hWnd, ref TPoint lpPoint)
         {
@@ -306,7 +304,6 @@ namespace Elrevia.Vcl.Windows
             return old;
         }
         public static uint GetCapture() => capture;
-        public static uint SetCapture(uint hWnd) { uint old = capture; capture = hWnd; return old; }
         public static bool ReleaseCapture() { capture = 0; return true; }
         public static uint GetForegroundWindow() => foreground;
         public static bool SetForegroundWindow(uint hWnd) { foreground = hWnd; return true; }
@@ -377,11 +374,6 @@ namespace Elrevia.Vcl.Windows
             var info = new tagSCROLLINFO { fMask = SIF_RANGE, nMin = nMinPos, nMax = nMaxPos };
             SetScrollInfo(hWnd, nBar, ref info, bRedraw);
             return true;
-        }
-        public static int SetScrollPos(uint hWnd, int nBar, int nPos, bool bRedraw)
-        {
-            var info = new tagSCROLLINFO { fMask = SIF_POS, nPos = nPos };
-            return SetScrollInfo(hWnd, nBar, ref info, bRedraw);
         }
 
         // Menus of windows: the system menu is a list of items kept per window.
