@@ -88,7 +88,8 @@ namespace Elrevia.Vcl.Windows
         public const int DFC_SCROLL = 3, DFCS_SCROLLCOMBOBOX = 5, DFCS_INACTIVE = 0x100, DFCS_PUSHED = 0x200, DFCS_FLAT = 0x4000;
         public const uint BDR_RAISEDINNER = 4, BF_RECT = 15, RDW_INVALIDATE = 1, RDW_ERASE = 4, RDW_FRAME = 0x400, RDW_ALLCHILDREN = 0x80;
         public const int DLGC_WANTARROWS = 1, DLGC_WANTTAB = 2, DLGC_WANTALLKEYS = 4, DLGC_WANTCHARS = 0x80;
-        public const int SB_HORZ = 0, SB_VERT = 1, SB_LINEUP = 0, SB_LINEDOWN = 1, SB_PAGEUP = 2, SB_PAGEDOWN = 3, SB_THUMBPOSITION = 4, SB_THUMBTRACK = 5, SB_TOP = 6, SB_BOTTOM = 7;
+        public const int SB_HORZ = 0, SB_VERT = 1, SB_LINEUP = 0, SB_LINEDOWN = 1, SB_PAGEUP = 2, SB_PAGEDOWN = 3,
+            SB_THUMBPOSITION = 4, SB_TOP = 6, SB_BOTTOM = 7;
         public const uint SIF_RANGE = 1, SIF_PAGE = 2, SIF_POS = 4, SIF_ALL = 23;
         public const int SM_CXVSCROLL = 2, SM_CYHSCROLL = 3;
         public const int BM_SETCHECK = 241;
