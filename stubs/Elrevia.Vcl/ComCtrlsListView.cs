@@ -33,7 +33,7 @@ namespace Elrevia.Vcl.ComCtrls
     public partial class TListView : TWinControl
     {
         public readonly TListItems Items = new TListItems();
-        public bool MultiSelect, ReadOnly, RowSelect, HideSelection;
+        public bool MultiSelect, ReadOnly, HideSelection;
         public TNotifyEvent OnChange;
         public TListView(Component AOwner) : base(AOwner) { }
         public int ItemHeight = 17;

@@ -21,7 +21,6 @@ namespace Elrevia.Vcl.Controls
 {
     public enum TAlign : byte { alNone, alTop, alBottom, alLeft, alRight, alClient, alCustom }
     [Flags] public enum TAnchors : byte { akLeft = 1, akTop = 2, akRight = 4, akBottom = 8 }
-    public enum TAnchorKind : byte { akLeft, akTop, akRight, akBottom }
     public enum TBevelCut : byte { bvNone, bvLowered, bvRaised, bvSpace }
     [Flags] public enum TBevelEdges : byte { beLeft = 1, beTop = 2, beRight = 4, beBottom = 8 }
     public enum TBevelKind : byte { bkNone, bkTile, bkSoft, bkFlat }
@@ -38,7 +37,6 @@ namespace Elrevia.Vcl.Controls
     }
     public enum TTabOrder : short { }
     public enum TBevelWidth : int { }
-    public enum TBorderWidth : int { }
 
     [Flags]
     public enum TControlState : int

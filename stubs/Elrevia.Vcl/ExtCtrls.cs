@@ -18,7 +18,6 @@ namespace Elrevia.Vcl.ExtCtrls
 {
     public enum TBevelShape : byte { bsBox, bsFrame, bsTopLine, bsBottomLine, bsLeftLine, bsRightLine, bsSpacer }
     public enum TBevelStyle : byte { bsLowered, bsRaised }
-    public enum TPanelBevel : byte { bvNone, bvLowered, bvRaised, bvSpace }
 
     /// <summary>A panel: its bevels, a caption in the middle, children inside its border.</summary>
     public class TCustomPanel : TCustomControl
@@ -160,7 +159,7 @@ namespace Elrevia.Vcl.ExtCtrls
     public partial class TImage : TGraphicControl
     {
         public readonly TPicture Picture = new TPicture();
-        public bool Stretch, Center, Proportional, Transparent;
+        public bool Stretch, Center, Transparent;
         public TImage(Component AOwner) : base(AOwner) { FWidth = 105; FHeight = 105; }
         protected internal override void Paint()
         {

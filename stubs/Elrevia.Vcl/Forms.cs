@@ -77,8 +77,8 @@ namespace Elrevia.Vcl.Forms
         public TPosition Position;
         public TFormStyle FormStyle;
         public int PixelsPerInch = 96, TextHeight = 13;
-        public bool Scaled = true, OldCreateOrder;
-        public TNotifyEvent OnShow, OnHide, OnCreate, OnDestroy, OnActivate, OnDeactivate, OnPaint;
+        public bool Scaled = true;
+        public TNotifyEvent OnShow, OnHide, OnCreate, OnDestroy, OnActivate, OnPaint;
         public TCloseEvent OnClose;
         public TCloseQueryEvent OnCloseQuery;
 

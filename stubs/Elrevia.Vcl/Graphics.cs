@@ -28,13 +28,10 @@ namespace Elrevia.Vcl.Graphics
     }
 
     [Flags] public enum TFontStyles : byte { fsBold = 1, fsItalic = 2, fsUnderline = 4, fsStrikeOut = 8 }
-    public enum TFontStyle : byte { fsBold, fsItalic, fsUnderline, fsStrikeOut }
     public enum TBrushStyle : byte { bsSolid, bsClear, bsHorizontal, bsVertical, bsFDiagonal, bsBDiagonal, bsCross, bsDiagCross }
     public enum TPenStyle : byte { psSolid, psDash, psDot, psDashDot, psDashDotDot, psClear, psInsideFrame }
     public enum TPenMode : byte { pmBlack, pmWhite, pmNop, pmNot, pmCopy, pmNotCopy, pmMergePenNot, pmMaskPenNot, pmMergeNotPen, pmMaskNotPen, pmMerge, pmNotMerge, pmMask, pmNotMask, pmXor, pmNotXor }
     public enum TCanvasOrientation : byte { coLeftToRight, coRightToLeft }
-    public enum TFontCharset : byte { }
-    [Flags] public enum TCanvasState : byte { csHandleValid = 1, csFontValid = 2, csPenValid = 4, csBrushValid = 8 }
 
     /// <summary>Base of fonts, brushes and pens: a change is told to OnChange.</summary>
     public class TGraphicsObject : MarshalByRefObject, IPersistentHooks

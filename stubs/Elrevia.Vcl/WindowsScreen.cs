@@ -31,12 +31,12 @@ namespace Elrevia.Vcl.Windows
 
     public struct tagTEXTMETRIC
     {
-        public int tmOverhang, tmHeight, tmAscent, tmDescent, tmInternalLeading, tmExternalLeading, tmAveCharWidth, tmMaxCharWidth, tmWeight;
+        public int tmOverhang, tmHeight, tmAscent, tmDescent, tmAveCharWidth, tmMaxCharWidth, tmWeight;
     }
 
     public struct tagWINDOWPOS
     {
-        public uint hwnd, hwndInsertAfter;
+        public uint hwnd;
         public int x, y, cx, cy;
         public uint flags;
     }
