@@ -151,7 +151,7 @@ namespace Elrevia.Vcl.Grids
         internal int FUpdateCount;
         public TSelectCellEvent OnSelectCell;
         public TDrawCellEvent OnDrawCell;
-        public TMovedEvent OnColumnMoved, OnRowMoved;
+        public TMovedEvent OnColumnMoved;
         public TNotifyEvent OnTopLeftChanged;
 
         public TCustomGrid(Component AOwner) : base(AOwner)
@@ -283,7 +283,6 @@ namespace Elrevia.Vcl.Grids
         }
         protected internal virtual void TopLeftChanged() { UpdateEdit(); OnTopLeftChanged?.Invoke(this); }
         protected internal virtual void ColumnMoved(int FromIndex, int ToIndex) => OnColumnMoved?.Invoke(this, FromIndex, ToIndex);
-        protected internal virtual void RowMoved(int FromIndex, int ToIndex) => OnRowMoved?.Invoke(this, FromIndex, ToIndex);
         protected internal virtual void TimedScroll(TGridScrollDirection Direction)
         {
             if (Direction == TGridScrollDirection.gsdUp && FCurrent.Y > FFixedRows) MoveColRow(FCurrent.X, FCurrent.Y - 1, true, true);

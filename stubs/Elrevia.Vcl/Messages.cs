@@ -151,7 +151,6 @@ namespace Elrevia.Vcl.Messages
             CM_RELEASE = CM_BASE + 33, CM_TABSTOPCHANGED = CM_BASE + 40, CM_CHILDKEY = CM_BASE + 46,
             CM_RECREATEWND = CM_BASE + 51, CM_CONTROLCHANGE = CM_BASE + 54, CM_CHANGED = CM_BASE + 55,
             CM_BIDIMODECHANGED = CM_BASE + 60, CM_CONTROLLISTCHANGING = CM_BASE + 76;
-        public const int CN_BASE = 0xBC00;
 
         /// <summary>The message itself, also when a typed view of it was handed on.</summary>
         public static TMessage UnwrapMessage(object Msg) => Msg as TMessage ?? (Msg as TWMBase)?.OriginalMessage ?? new TMessage();

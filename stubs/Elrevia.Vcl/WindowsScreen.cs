@@ -24,7 +24,6 @@ namespace Elrevia.Vcl.Windows
     public struct tagPAINTSTRUCT
     {
         public uint hdc;
-        public bool fErase;
         public TRect rcPaint;
         public void __Initialize__() { }
     }
