@@ -18,14 +18,13 @@ namespace Elrevia.Vcl.ExtCtrls
 {
     public enum TBevelShape : byte { bsBox, bsFrame, bsTopLine, bsBottomLine, bsLeftLine, bsRightLine, bsSpacer }
     public enum TBevelStyle : byte { bsLowered, bsRaised }
-    public enum TPanelBevel : byte { bvNone, bvLowered, bvRaised, bvSpace }
 
     /// <summary>A panel: its bevels, a caption in the middle, children inside its border.</summary>
     public class TCustomPanel : TCustomControl
     {
         internal TAlignment FAlignment = TAlignment.taCenter;
         internal Forms.TBorderStyle FBorderStyle;
-        internal bool FFullRepaint = true, FLocked, FParentBackground;
+        internal bool FFullRepaint = true, FLocked;
         public TCustomPanel(Component AOwner) : base(AOwner)
         {
             FWidth = 185; FHeight = 41;
@@ -37,7 +36,6 @@ namespace Elrevia.Vcl.ExtCtrls
         public Forms.TBorderStyle BorderStyle { get => FBorderStyle; set => FBorderStyle = value; }
         public bool FullRepaint { get => FFullRepaint; set => FFullRepaint = value; }
         public bool Locked { get => FLocked; set => FLocked = value; }
-        public bool ParentBackground { get => FParentBackground; set => FParentBackground = value; }
         public override TRect GetClientRect()
         {
             TRect r = base.GetClientRect();
@@ -161,7 +159,7 @@ namespace Elrevia.Vcl.ExtCtrls
     public partial class TImage : TGraphicControl
     {
         public readonly TPicture Picture = new TPicture();
-        public bool Stretch, Center, Proportional, Transparent;
+        public bool Stretch, Center, Transparent;
         public TImage(Component AOwner) : base(AOwner) { FWidth = 105; FHeight = 105; }
         protected internal override void Paint()
         {
