@@ -24,19 +24,18 @@ namespace Elrevia.Vcl.Windows
     public struct tagPAINTSTRUCT
     {
         public uint hdc;
-        public bool fErase;
         public TRect rcPaint;
         public void __Initialize__() { }
     }
 
     public struct tagTEXTMETRIC
     {
-        public int tmOverhang, tmHeight, tmAscent, tmDescent, tmInternalLeading, tmExternalLeading, tmAveCharWidth, tmMaxCharWidth, tmWeight;
+        public int tmOverhang, tmHeight, tmAscent, tmDescent, tmAveCharWidth, tmMaxCharWidth, tmWeight;
     }
 
     public struct tagWINDOWPOS
     {
-        public uint hwnd, hwndInsertAfter;
+        public uint hwnd;
         public int x, y, cx, cy;
         public uint flags;
     }
@@ -88,7 +87,8 @@ namespace Elrevia.Vcl.Windows
         public const int DFC_SCROLL = 3, DFCS_SCROLLCOMBOBOX = 5, DFCS_INACTIVE = 0x100, DFCS_PUSHED = 0x200, DFCS_FLAT = 0x4000;
         public const uint BDR_RAISEDINNER = 4, BF_RECT = 15, RDW_INVALIDATE = 1, RDW_ERASE = 4, RDW_FRAME = 0x400, RDW_ALLCHILDREN = 0x80;
         public const int DLGC_WANTARROWS = 1, DLGC_WANTTAB = 2, DLGC_WANTALLKEYS = 4, DLGC_WANTCHARS = 0x80;
-        public const int SB_HORZ = 0, SB_VERT = 1, SB_LINEUP = 0, SB_LINEDOWN = 1, SB_PAGEUP = 2, SB_PAGEDOWN = 3, SB_THUMBPOSITION = 4, SB_THUMBTRACK = 5, SB_TOP = 6, SB_BOTTOM = 7;
+        public const int SB_HORZ = 0, SB_VERT = 1, SB_LINEUP = 0, SB_LINEDOWN = 1, SB_PAGEUP = 2, SB_PAGEDOWN = 3,
+            SB_THUMBPOSITION = 4, SB_TOP = 6, SB_BOTTOM = 7;
         public const uint SIF_RANGE = 1, SIF_PAGE = 2, SIF_POS = 4, SIF_ALL = 23;
         public const int SM_CXVSCROLL = 2, SM_CYHSCROLL = 3;
         public const int BM_SETCHECK = 241;
@@ -229,7 +229,6 @@ namespace Elrevia.Vcl.Windows
         public static uint GetWindow(uint hWnd, uint uCmd) => 0;
         public static bool IsChild(uint hWndParent, uint hWnd) =>
             ObjectOf((int)hWndParent) is TWinControl parent && ObjectOf((int)hWnd) is TControl child && child != parent && parent.ContainsControl(child);
-        public static bool IsWindowVisible(uint hWnd) => ObjectOf((int)hWnd) is TControl c && c.Showing;
         public static bool SetWindowPos(uint hWnd, uint hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags)
         {
             if (ObjectOf((int)hWnd) is TControl c)
@@ -257,7 +256,6 @@ namespace Elrevia.Vcl.Windows
         public static bool ValidateRect(uint hWnd, ref TRect lpRect) => true;
         public static bool ValidateRect(uint hWnd, IntPtr lpRect) => true;
         public static bool RedrawWindow(uint hWnd, IntPtr lprcUpdate, uint hrgnUpdate, uint flags) => true;
-        public static bool UpdateWindow(uint hWnd) => true;
         public static int ScrollWindowEx(uint hWnd, int dx, int dy, ref TRect prcScroll, ref TRect prcClip, uint hrgnUpdate, IntPtr prcUpdate, uint flags) => 1;
         public static bool ScreenToClient(uint hWnd, ref TPoint lpPoint)
         {
@@ -306,7 +304,6 @@ namespace Elrevia.Vcl.Windows
             return old;
         }
         public static uint GetCapture() => capture;
-        public static uint SetCapture(uint hWnd) { uint old = capture; capture = hWnd; return old; }
         public static bool ReleaseCapture() { capture = 0; return true; }
         public static uint GetForegroundWindow() => foreground;
         public static bool SetForegroundWindow(uint hWnd) { foreground = hWnd; return true; }
@@ -377,11 +374,6 @@ namespace Elrevia.Vcl.Windows
             var info = new tagSCROLLINFO { fMask = SIF_RANGE, nMin = nMinPos, nMax = nMaxPos };
             SetScrollInfo(hWnd, nBar, ref info, bRedraw);
             return true;
-        }
-        public static int SetScrollPos(uint hWnd, int nBar, int nPos, bool bRedraw)
-        {
-            var info = new tagSCROLLINFO { fMask = SIF_POS, nPos = nPos };
-            return SetScrollInfo(hWnd, nBar, ref info, bRedraw);
         }
 
         // Menus of windows: the system menu is a list of items kept per window.
