@@ -15,7 +15,6 @@ namespace Elrevia.Eco.Handles.Design
 	public class EcoSpaceDesignerForm : Form
 	{
 		readonly DefaultEcoSpace ecoSpace;
-		readonly EcoSpaceDesigner designer;
 		readonly ITypeResolutionService typeResolutionService;
 		readonly Panel mainPanel = new Panel { Dock = DockStyle.Top, Height = 32 };
 		readonly Button validate = new Button { Text = HandlesDesignResources.GetString("sValidateModel"), Dock = DockStyle.Left, Width = 120 };
@@ -25,7 +24,6 @@ namespace Elrevia.Eco.Handles.Design
 		public EcoSpaceDesignerForm(DefaultEcoSpace ecoSpace, EcoSpaceDesigner designer, ITypeResolutionService typeResolutionService)
 		{
 			this.ecoSpace = ecoSpace;
-			this.designer = designer;
 			this.typeResolutionService = typeResolutionService;
 			mainPanel.Controls.Add(evolveSchema);
 			mainPanel.Controls.Add(createSchema);

@@ -8,13 +8,12 @@ namespace Elrevia.Eco.Handles.Design
 {
 	/// <summary>
 	/// The expression editor: the expression of a handle (or anything with an editable expression) edited against its
-	/// static context, which lists the members of the context's type and types the expression as it is typed.
+	/// static context, which types the expression as it is typed.
 	/// </summary>
 	public class OclEditor : Form
 	{
 		readonly IHasEditableExpression root;
 		readonly TextBox expression = new TextBox { Multiline = true, Dock = DockStyle.Fill };
-		readonly ListBox members = new ListBox { Dock = DockStyle.Right, Width = 160 };
 		readonly Label type = new Label { Dock = DockStyle.Bottom, Height = 20 };
 		readonly Button ok = new Button { Text = HandlesDesignResources.GetString("sOK"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
 		readonly Button cancel = new Button { Text = HandlesDesignResources.GetString("sCancel"), DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
@@ -24,25 +23,11 @@ namespace Elrevia.Eco.Handles.Design
 			this.root = root;
 			Text = HandlesDesignResources.GetString("sOclEditor");
 			Size = new Size(480, 300);
-			Controls.AddRange(new Control[] { expression, members, type, ok, cancel });
+			Controls.AddRange(new Control[] { expression, type, ok, cancel });
 			AcceptButton = ok;
 			CancelButton = cancel;
-			IClassifier context = root.StaticContext.StaticUmlType;
-			if (context is IClass)
-			{
-				IStructuralFeatureCollection features = ((IClass)context).EcoClass.AllStructuralFeatures;
-				for (int i = 0; i < features.Count; i++)
-					members.Items.Add(features[i].Name);
-			}
-			members.DoubleClick += delegate { if (members.SelectedItem != null) expression.AppendText((string)members.SelectedItem); };
 			expression.TextChanged += delegate { ShowType(); };
 			expression.Text = root.Expression;
-		}
-
-		/// <summary>The member names of the context's type.</summary>
-		public ListBox Members
-		{
-			get { return members; }
 		}
 
 		public TextBox Expression

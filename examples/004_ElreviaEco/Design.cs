@@ -191,7 +191,6 @@ static class Design
         Context expressionContext = new Context(orders, "Expression");
         User<OclEditor>(editor =>
         {
-            Console.WriteLine("expression editor, members of Customer: " + string.Join(", ", editor.Members.Items.Cast<string>()));
             editor.Expression.Text = "orders->select(code <> 'O1'";
             Console.WriteLine("typed " + editor.Expression.Text + ": " + editor.ExpressionType.Text);
             editor.Expression.Text = "orders->select(code <> 'O1')";
