@@ -48,7 +48,7 @@ namespace Elrevia.Delphi.System
 
         // The compiler's assertion call: a failed assertion raises, naming the source file and line the compiler put in.
         public static void __na9e2653a6652c9751c5e0669(string message, string file, int line) => AssertFailure(message, file, line);
-        public static void Assert(bool condition, string message) { if (!condition) throw new InvalidOperationException(message); }
+        public static void Assert(bool condition, string message) { if (!condition) throw new EAssertionFailed(message); }
 
         // Ordinal string comparison; null is the empty string.
         public static int CompareStrings(string a, string b) => string.CompareOrdinal(a ?? "", b ?? "");

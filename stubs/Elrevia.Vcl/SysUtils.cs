@@ -28,7 +28,8 @@ namespace Elrevia.Vcl.SysUtils
 
     public class EAbort : Exception { public EAbort(string msg) : base(msg) { } }
     public class EOutOfResources : Exception { public EOutOfResources(string msg) : base(msg) { } }
-    public class EAssertionFailed : Exception { public EAssertionFailed(string msg) : base(msg) { } }
+    /// <summary>The runtime's failed assertion, under the name the SysUtils unit gives it.</summary>
+    public class EAssertionFailed : Elrevia.Delphi.System.EAssertionFailed { public EAssertionFailed(string msg) : base(msg) { } }
 
     public static class ExceptionHelper
     {
