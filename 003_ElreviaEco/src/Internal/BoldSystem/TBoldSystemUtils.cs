@@ -57,7 +57,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
                 }
                 if (locator == null)
                 {
-                    string @string = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldCoreConsts.Unit), "Elrevia.Eco.Internal.BoldCoreConsts:sDoesNotReferToObject");
+                    string @string = Elrevia.Delphi.System.Unit.GetString(typeof(Elrevia.Eco.Internal.BoldCoreConsts.Unit), "Elrevia.Eco.Internal.BoldCoreConsts:sDoesNotReferToObject");
                     throw new ArgumentException(@string);
                 }
             }
