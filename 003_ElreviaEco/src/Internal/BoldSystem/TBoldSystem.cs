@@ -738,8 +738,8 @@ namespace Elrevia.Eco.Internal.BoldSystem
 					if (!TmpFTransactionAllFail)
 					{
 						// Undo records are built from the transaction's freestanding state only
-						// when no undo is available. Otherwise that state is freed without being
-						// recorded.
+						// in the undo handler's normal state (not while it undoes or redoes).
+						// Otherwise that state is freed without being recorded.
 						if ((UndoHandler as TBoldUndoHandler).UndoState == TBoldUndoState.busNormal)
 							HandleFreeStandingObjects(this);
 						tempObject = FApplyStateFreeStanding as object; 
