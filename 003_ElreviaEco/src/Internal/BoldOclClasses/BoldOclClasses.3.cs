@@ -645,7 +645,7 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
       {
         int LINDEX  = 0;
         for (int LTO = this.Count() - 1; LINDEX <= LTO; LINDEX++) {
-          if (this[LINDEX] != null) this[LINDEX].ClearReferencedValues();
+          this[LINDEX].ClearReferencedValues();
         }
       }
     }
