@@ -65,12 +65,6 @@ namespace Elrevia.Eco.Ocl.ParserCore
 		SSLexLexeme Next()
 		{
 			while (pos < source.Length && char.IsWhiteSpace(source[pos])) pos++;
-			if (pos < source.Length - 1 && source[pos] == '-' && source[pos + 1] == '-')
-			{
-				// A comment runs to the end of the line.
-				while (pos < source.Length && source[pos] != '\n') pos++;
-				return Next();
-			}
 			int start = pos;
 			if (pos >= source.Length) return new SSLexLexeme(SSTokenKind.Eof, "", pos);
 			char c = source[pos];
@@ -155,7 +149,7 @@ namespace Elrevia.Eco.Ocl.ParserCore
 		{
 			"and", "or", "xor", "implies", "not", "div", "mod", "if", "then", "else", "endif", "Set", "Bag", "Sequence", "Collection"
 		};
-		static readonly string[] symbols = { "->", "..", "::", "<>", "<=", ">=", "(", ")", "{", "}", "[", "]", ",", ".", ":", "|", "=", "<", ">", "+", "-", "*", "/", "@", ";" };
+		static readonly string[] symbols = { "->", "..", "::", "<>", "<=", ">=", "(", ")", "{", "}", "[", "]", ",", ".", ":", "|", "=", "<", ">", "+", "-", "*", "/", "@" };
 
 		public override bool IsKeyword(string word) => keywords.Contains(word);
 
