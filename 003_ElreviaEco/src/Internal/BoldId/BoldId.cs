@@ -147,11 +147,6 @@ namespace Elrevia.Eco.Internal.BoldId
 		/// <summary>Each id the translation list gives an exact one for is replaced by it.</summary>
 		public void ExactifyIds(TBoldIDTranslationList TranslationList) => TBoldBoxedAssociationEnd.TranslateList(this, TranslationList);
 
-		public void AddIfNotInList(TBoldObjectId ObjectId)
-		{
-			if (!get_IdInList(ObjectId)) Add(ObjectId);
-		}
-
 		public void AddList(TBoldObjectIdList List)
 		{
 			for (int i = 0; i < List.Count; i++) Add(List.get_ObjectIds(i));
@@ -205,12 +200,6 @@ namespace Elrevia.Eco.Internal.BoldId
 		}
 
 		public TBoldObjectId this[TBoldObjectId OldId] => get_TranslateToNewId(OldId);
-
-		public TBoldObjectId get_TranslateToOldId(TBoldObjectId NewId)
-		{
-			int index = NewId == null ? -1 : newIds.FindIndex(id => id != null && id[NewId]);
-			return index == -1 ? NewId : oldIds.get_ObjectIds(index);
-		}
 
 		public void Free() => TObjectHelper.Free(this);
 	}

@@ -60,7 +60,6 @@ namespace Elrevia.Eco.Internal.BoldPMappers
 			}
 		}
 
-		public TBoldPreparePSParams get_OnPreparePSParams() => fOnPreparePSParams;
 		public void set_OnPreparePSParams(TBoldPreparePSParams Value) => fOnPreparePSParams = Value;
 		public GetTimeEvent get_OnGetCurrentTime() => fOnGetCurrentTime;
 		public void set_OnGetCurrentTime(GetTimeEvent Value) => fOnGetCurrentTime = Value;

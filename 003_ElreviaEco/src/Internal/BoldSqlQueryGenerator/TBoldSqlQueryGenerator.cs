@@ -78,14 +78,6 @@ namespace Elrevia.Eco.Internal.BoldSqlQueryGenerator
 			}
 		}
 
-		/// <summary>A query over all objects of the class (its table holds a row for each of them and those of its subclasses).</summary>
-		public TBoldSQLQuery ClassQuery(int TopSortedIndex)
-		{
-			TBoldSQLQuery query = new TBoldSQLQuery(nameSpace) { TopSortedIndex = TopSortedIndex };
-			query.AddTable(((TBoldObjectDefaultMapper)mapper.ObjectPersistenceMappers[TopSortedIndex]).Table.SQLName);
-			return query;
-		}
-
 		void ResolveMember(TBoldSqlMember Member)
 		{
 			TBoldSqlNode owner = Member.MemberOf;

@@ -56,7 +56,6 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		public TBoldObject OwningObject { get { return GetElementFlag(BoldElements.Unit.befOwnedByObject) ? fOwningElement as TBoldObject : null; } }
 		public TBoldMemberRTInfo BoldMemberRTInfo { get { return fBoldMemberRTInfo; } }
-		public bool OwnedByObject { get { return GetElementFlag(BoldElements.Unit.befOwnedByObject); } }
 		public bool Derived { get { return fBoldMemberRTInfo != null && fBoldMemberRTInfo.IsDerived; } }
 
 

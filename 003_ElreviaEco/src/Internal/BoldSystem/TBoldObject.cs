@@ -147,8 +147,6 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		public IObject AsIObject() { return fBoldObjectLocator; }
 
-		public IBoldObjectContents AsIBoldObjectContents(TBoldDomainElementProxyMode Mode) { return get_AsIBoldObjectContents(Mode); }
-
 		public IBoldObjectContents get_AsIBoldObjectContents(TBoldDomainElementProxyMode Mode)
 		{
 			return new TBoldObject_Proxy(this, Mode);

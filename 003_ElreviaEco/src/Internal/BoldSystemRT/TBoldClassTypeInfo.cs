@@ -44,8 +44,6 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 			fDefaultStringRepresentation = MoldClass[TaggedValues.TAG_DEFAULTSTRINGREPRESENTATION];
 			SetElementFlag(BoldElements.Unit.befClassPersistent, MoldClass.Persistent);
 			SetElementFlag(BoldElements.Unit.befIsAbstract, MoldClass.IsAbstract);
-			SetElementFlag(BoldElements.Unit.befHasSubclasses, MoldClass.SubClasses.Count > 0);
-			SetElementFlag(BoldElements.Unit.befIsLinkClass, MoldClass.Association != null);
 			SetElementFlag(BoldElements.Unit.befVersioned, MoldClass.Versioned);
 			fTopSortedIndex = SystemTypeInfo.TopSortedClasses.Count;
 			SystemTypeInfo.TopSortedClasses.Add(this);
@@ -97,11 +95,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		[Browsable(false)]
 		public bool IsAbstract { get { return GetElementFlag(BoldElements.Unit.befIsAbstract); } }
 		[Browsable(false)]
-		public bool IsLinkClass { get { return GetElementFlag(BoldElements.Unit.befIsLinkClass); } }
-		[Browsable(false)]
 		public bool Versioned { get { return GetElementFlag(BoldElements.Unit.befVersioned); } }
-		[Browsable(false)]
-		public bool HasSubClasses { get { return fSubClasses.Count > 0; } }
 		[Browsable(false)]
 		public string DelphiName { get { return fDelphiName; } }
 

@@ -72,11 +72,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		[Browsable(false)]
 		public bool IsSingleRole { get { return GetElementFlag(BoldElements.Unit.befIsSingleRole); } }
 		[Browsable(false)]
-		public bool IsAttribute { get { return this is TBoldAttributeRTInfo; } }
-		[Browsable(false)]
 		public bool IsRole { get { return this is TBoldRoleRTInfo; } }
-		[Browsable(false)]
-		public bool EncouragesOptimisticLockingOnDeletedOnly { get { return GetEncouragesOptimisticLockingOnDeletedOnly(); } }
 		[Browsable(false)]
 		public bool CanHaveOldValue { get { return GetCanHaveOldValue(); } }
 		[Browsable(false)]
