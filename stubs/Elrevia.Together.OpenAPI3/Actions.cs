@@ -154,14 +154,9 @@ namespace Elrevia.Together.OpenAPI3.Actions.Utils
 		{
 		}
 
-		/// <summary>Asked for a text or icon of the action; null leaves the initializer's.</summary>
+		/// <summary>Asked for a text or icon of the action by the host's menus, which this stand-in
+		/// does not build.</summary>
 		public event OnGetUIResourceHandler OnGetUIResource;
-
-		public object GetUIResource(ActionUIResource enResource)
-		{
-			object value = OnGetUIResource == null ? null : OnGetUIResource(this, enResource);
-			return value ?? m_initializer.UIDescriptor[enResource];
-		}
 
 		protected AbstractAction(ActionInitializer objInitializer)
 		{

@@ -177,8 +177,9 @@ namespace Elrevia.Together.ModelBasics.BasicPerformers
 		protected virtual bool DoDelete(Element objElement) { return true; }
 	}
 
-	/// <summary>A link's participants: one replaced by another (PERFORM_SET), or removed (PERFORM_REMOVE);
-	/// the role is the input's name, the old participant its element's, the new one its new element.</summary>
+	/// <summary>A link's participants: one replaced by another (PERFORM_SET); the role is the input's
+	/// name, the old participant its element's, the new one its new element. (The model removes no
+	/// participant: DoDeleteParticipant is for the modules to override.)</summary>
 	public abstract class BasicLinkPerformer : BasicPerformer
 	{
 		protected Link TheLink { get { return (Link)PerformerInput.getData(PerformerMap.DATA_PARENT); } }
@@ -202,7 +203,7 @@ namespace Elrevia.Together.ModelBasics.BasicPerformers
 
 		protected override void DoPerform(int nAction)
 		{
-			PerformerOutput.AsObject = nAction == PerformerMap.PERFORM_SET ? DoReplaceParticipant(Role, Participant, NewParticipant) : DoDeleteParticipant(Role, Participant);
+			PerformerOutput.AsObject = DoReplaceParticipant(Role, Participant, NewParticipant);
 		}
 
 		protected virtual bool DoDeleteParticipant(string sRole, Element objParticipant) { return true; }

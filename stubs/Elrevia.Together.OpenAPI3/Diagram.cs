@@ -73,38 +73,27 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 	public interface IDiagramGraphics
 	{
 		int Mode { get; }
-		float DpiX { get; }
 		float DpiY { get; }
 		Rectangle GetClip();
 		void SetClip(Rectangle rect);
 		void IntersectClip(Rectangle rect);
 		/// <summary>The text's size in whole pixels, rounded up.</summary>
 		Size MeasureString(string text, Font font);
-		Size MeasureString(string text, Font font, int width);
 		void DrawString(string s, Font font, Brush brush, float x, float y);
-		void DrawString(string s, Font font, Brush brush, PointF point);
-		void DrawString(string s, Font font, Brush brush, RectangleF layoutRectangle);
 		void DrawString(string s, Font font, Brush brush, RectangleF layoutRectangle, StringFormat format);
-		void DrawString(string s, Font font, Brush brush, float x, float y, StringFormat format);
 		void DrawLine(Pen pen, int x1, int y1, int x2, int y2);
 		void DrawLine(Pen pen, float x1, float y1, float x2, float y2);
-		void DrawLine(Pen pen, Point p1, Point p2);
-		void DrawLine(Pen pen, PointF p1, PointF p2);
 		void DrawLines(Pen pen, Point[] points);
-		void DrawLines(Pen pen, PointF[] points);
 		void DrawRectangle(Pen pen, Rectangle rect);
 		void DrawRectangle(Pen pen, RectangleF rect);
 		void DrawRectangle(Pen pen, int x, int y, int width, int height);
-		void DrawRectangle(Pen pen, float x, float y, float width, float height);
 		void DrawEllipse(Pen pen, Rectangle rect);
 		void DrawEllipse(Pen pen, RectangleF rect);
-		void DrawEllipse(Pen pen, int x, int y, int width, int height);
 		void DrawEllipse(Pen pen, float x, float y, float width, float height);
 		void DrawPolygon(Pen pen, Point[] points);
 		void DrawPolygon(Pen pen, PointF[] points);
 		void DrawPath(Pen pen, GraphicsPath path);
 		void DrawImage(Image image, int x, int y);
-		void DrawImage(Image image, Rectangle rect);
 		void FillRectangle(Brush brush, Rectangle rect);
 		void FillRectangle(Brush brush, RectangleF rect);
 		void FillRectangle(Brush brush, int x, int y, int width, int height);
@@ -112,7 +101,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 		void FillEllipse(Brush brush, Rectangle rect);
 		void FillEllipse(Brush brush, RectangleF rect);
 		void FillEllipse(Brush brush, int x, int y, int width, int height);
-		void FillEllipse(Brush brush, float x, float y, float width, float height);
 		void FillPolygon(Brush brush, Point[] points);
 		void FillPolygon(Brush brush, PointF[] points);
 		void FillPath(Brush brush, GraphicsPath path);
@@ -408,14 +396,12 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 	public class ShapeInplaceEditTypes
 	{
 		public const string TEXT_FIELD = "TextField";
-		public const string TEXT_AREA = "TextArea";
 	}
 
 	/// <summary>Modes of IShape.getBounds: what the bounds include.</summary>
 	public class ShapeBoundsType
 	{
 		public const int NODE_PAINT_BOX = 0;
-		public const int NODE_DISPLAY_BOX = 1;
 		public const int NODE_SHADOW_BOX = 2;
 		public const int NODE_SELECT_BOX = 3;
 		public const int NODE_ICON_BOX = 4;

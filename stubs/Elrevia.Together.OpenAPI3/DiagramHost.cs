@@ -1005,37 +1005,26 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 			}
 
 			public int Mode { get { return 0; } }
-			public float DpiX { get { return g.DpiX; } }
 			public float DpiY { get { return g.DpiY; } }
 			public Rectangle GetClip() { return Rectangle.Round(g.ClipBounds); }
 			public void SetClip(Rectangle rect) { g.SetClip(rect); }
 			public void IntersectClip(Rectangle rect) { g.IntersectClip(rect); }
 			public Size MeasureString(string text, Font font) { return Size.Ceiling(g.MeasureString(text, font)); }
-			public Size MeasureString(string text, Font font, int width) { return Size.Ceiling(g.MeasureString(text, font, width)); }
 			public void DrawString(string s, Font font, Brush brush, float x, float y) { g.DrawString(s, font, brush, x, y); }
-			public void DrawString(string s, Font font, Brush brush, PointF point) { g.DrawString(s, font, brush, point); }
-			public void DrawString(string s, Font font, Brush brush, RectangleF layoutRectangle) { g.DrawString(s, font, brush, layoutRectangle); }
 			public void DrawString(string s, Font font, Brush brush, RectangleF layoutRectangle, StringFormat format) { g.DrawString(s, font, brush, layoutRectangle, format); }
-			public void DrawString(string s, Font font, Brush brush, float x, float y, StringFormat format) { g.DrawString(s, font, brush, x, y, format); }
 			public void DrawLine(Pen pen, int x1, int y1, int x2, int y2) { g.DrawLine(pen, x1, y1, x2, y2); }
 			public void DrawLine(Pen pen, float x1, float y1, float x2, float y2) { g.DrawLine(pen, x1, y1, x2, y2); }
-			public void DrawLine(Pen pen, Point p1, Point p2) { g.DrawLine(pen, p1, p2); }
-			public void DrawLine(Pen pen, PointF p1, PointF p2) { g.DrawLine(pen, p1, p2); }
 			public void DrawLines(Pen pen, Point[] points) { g.DrawLines(pen, points); }
-			public void DrawLines(Pen pen, PointF[] points) { g.DrawLines(pen, points); }
 			public void DrawRectangle(Pen pen, Rectangle rect) { g.DrawRectangle(pen, rect); }
 			public void DrawRectangle(Pen pen, RectangleF rect) { g.DrawRectangle(pen, rect.X, rect.Y, rect.Width, rect.Height); }
 			public void DrawRectangle(Pen pen, int x, int y, int width, int height) { g.DrawRectangle(pen, x, y, width, height); }
-			public void DrawRectangle(Pen pen, float x, float y, float width, float height) { g.DrawRectangle(pen, x, y, width, height); }
 			public void DrawEllipse(Pen pen, Rectangle rect) { g.DrawEllipse(pen, rect); }
 			public void DrawEllipse(Pen pen, RectangleF rect) { g.DrawEllipse(pen, rect); }
-			public void DrawEllipse(Pen pen, int x, int y, int width, int height) { g.DrawEllipse(pen, x, y, width, height); }
 			public void DrawEllipse(Pen pen, float x, float y, float width, float height) { g.DrawEllipse(pen, x, y, width, height); }
 			public void DrawPolygon(Pen pen, Point[] points) { g.DrawPolygon(pen, points); }
 			public void DrawPolygon(Pen pen, PointF[] points) { g.DrawPolygon(pen, points); }
 			public void DrawPath(Pen pen, GraphicsPath path) { g.DrawPath(pen, path); }
 			public void DrawImage(Image image, int x, int y) { g.DrawImage(image, x, y); }
-			public void DrawImage(Image image, Rectangle rect) { g.DrawImage(image, rect); }
 			public void FillRectangle(Brush brush, Rectangle rect) { g.FillRectangle(brush, rect); }
 			public void FillRectangle(Brush brush, RectangleF rect) { g.FillRectangle(brush, rect); }
 			public void FillRectangle(Brush brush, int x, int y, int width, int height) { g.FillRectangle(brush, x, y, width, height); }
@@ -1043,7 +1032,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 			public void FillEllipse(Brush brush, Rectangle rect) { g.FillEllipse(brush, rect); }
 			public void FillEllipse(Brush brush, RectangleF rect) { g.FillEllipse(brush, rect); }
 			public void FillEllipse(Brush brush, int x, int y, int width, int height) { g.FillEllipse(brush, x, y, width, height); }
-			public void FillEllipse(Brush brush, float x, float y, float width, float height) { g.FillEllipse(brush, x, y, width, height); }
 			public void FillPolygon(Brush brush, Point[] points) { g.FillPolygon(brush, points); }
 			public void FillPolygon(Brush brush, PointF[] points) { g.FillPolygon(brush, points); }
 			public void FillPath(Brush brush, GraphicsPath path) { g.FillPath(brush, path); }

@@ -83,12 +83,6 @@ namespace Elrevia.Together.OpenAPI3.IDECore.Project
 
 namespace Elrevia.Together.OpenAPI3.SCI
 {
-	public interface ISciHelper
-	{
-		/// <summary>The unique name of the project's model element; null for a project the group lacks.</summary>
-		string getUin(SciProject objProject);
-	}
-
 	public class SciHelperAccess
 	{
 		private static readonly SciHelper s_helper = new SciHelper();
@@ -98,8 +92,9 @@ namespace Elrevia.Together.OpenAPI3.SCI
 
 	/// <summary>Finds the code element of a model element and back: the source object a performer
 	/// made the element for.</summary>
-	public class SciHelper : ISciHelper
+	public class SciHelper
 	{
+		/// <summary>The unique name of the project's model element; null for a project the group lacks.</summary>
 		public string getUin(SciProject objProject)
 		{
 			IIdeProject project = ((IdeProjectGroup)IdeCoreAccess.ProjectGroup).FindProject(objProject);

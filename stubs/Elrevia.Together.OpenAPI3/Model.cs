@@ -314,7 +314,6 @@ namespace Elrevia.Together.OpenAPI3.Model.Enums
 	public enum ElementDeltaDetailType
 	{
 		PropertiesChanged,
-		ChildrenChanged,
 	}
 }
 

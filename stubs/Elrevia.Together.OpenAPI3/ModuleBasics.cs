@@ -211,25 +211,23 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 		}
 	}
 
-	/// <summary>What a metaclass is in the model: the children it may hold, the links that may go out
-	/// of it (by link metaclass, to the metaclasses given), and its properties.</summary>
+	/// <summary>What a metaclass is in the model: its properties (its category, the children it may
+	/// hold and the links that may go out of it are for the host's model tree and palette, which this
+	/// stand-in does not build).</summary>
 	public class MetaData
 	{
-		private readonly ArrayList m_children = new ArrayList(), m_selfLinks = new ArrayList();
-		private readonly Hashtable m_outgoing = new Hashtable(), m_properties = new Hashtable();
+		private readonly Hashtable m_properties = new Hashtable();
 
 		public MetaData(string sMetaclass, string sCategory)
 		{
 			Metaclass = sMetaclass;
-			Category = sCategory;
 		}
 
 		public string Metaclass { get; private set; }
-		public string Category { get; private set; }
 
-		public void addChild(string sMetaclass) { m_children.Add(sMetaclass); }
-		public void addOutgoing(string sLinkMetaclass, string[] targets) { m_outgoing[sLinkMetaclass] = targets; }
-		public void addSelfLink(string sLinkMetaclass) { m_selfLinks.Add(sLinkMetaclass); }
+		public void addChild(string sMetaclass) { }
+		public void addOutgoing(string sLinkMetaclass, string[] targets) { }
+		public void addSelfLink(string sLinkMetaclass) { }
 		/// <summary>A property, read-only or not.</summary>
 		public void addProperty(string sName, bool bReadOnly) { m_properties[sName] = bReadOnly; }
 		public bool HasProperty(string sName) { return m_properties.ContainsKey(sName); }

@@ -44,8 +44,6 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 		public const int PERFORM_GET = 1;
 		/// <summary>Change: a property set, an element created or deleted, a link's participant replaced.</summary>
 		public const int PERFORM_SET = 2;
-		/// <summary>A link's participant removed.</summary>
-		public const int PERFORM_REMOVE = 3;
 
 		public const int DATA_ELEMENT = 0;
 		public const int DATA_PARENT = 1;

@@ -133,8 +133,6 @@ namespace Elrevia.Together.OpenAPI3.ModelView
 
 		public static IModelView GetInstance() { return s_view; }
 
-		public static void SetInstance(IModelView objView) { s_view = objView; }
-
 		/// <summary>The id of the element selected last in the model tree.</summary>
 		internal static int SelectedElementId { get { return s_view is ModelView ? ((ModelView)s_view).SelectedElementId : 0; } }
 
