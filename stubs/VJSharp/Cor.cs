@@ -75,15 +75,11 @@ namespace com.ms.vjsharp.lang
         public static int length(string s) { return s.Length; }
         public static string substring(string s, int begin) { return s.Substring(begin); }
         public static string substring(string s, int begin, int end) { return s.Substring(begin, end - begin); }
-        public static int indexOf(string s, string t) { return s.IndexOf(t, StringComparison.Ordinal); }
         public static int indexOf(string s, string t, int from) { return s.IndexOf(t, from, StringComparison.Ordinal); }
         public static int indexOf(string s, int c) { return s.IndexOf((char)c); }
 
         /// <summary>new String(text): the same text.</summary>
         public static string createString(string s) { return s; }
-
-        /// <summary>new String(bytes), in the default encoding (UTF-8).</summary>
-        public static string createString(sbyte[] bytes) { return createString(bytes, "UTF-8"); }
 
         /// <summary>new String(bytes, encoding); an encoding .NET does not know is unsupported.</summary>
         public static string createString(sbyte[] bytes, string encodingName)

@@ -511,7 +511,6 @@ namespace java.util
     {
         public virtual string getProperty(string key) { return get(key) as string; }
         public virtual string getProperty(string key, string defaultValue) { return getProperty(key) ?? defaultValue; }
-        public virtual object setProperty(string key, string value) { return put(key, value); }
     }
 
     /// <summary>An enumeration over a snapshot of elements.</summary>
@@ -540,7 +539,6 @@ namespace java.util
         private readonly bool returnDelimiters;
         private int position;
 
-        public StringTokenizer(string text) : this(text, " \t\n\r\f", false) { }
         public StringTokenizer(string text, string delimiters) : this(text, delimiters, false) { }
 
         public StringTokenizer(string text, string delimiters, bool returnDelimiters)
@@ -569,14 +567,6 @@ namespace java.util
             else
                 while (position < text.Length && delimiters.IndexOf(text[position]) < 0) position++;
             return text.Substring(start, position - start);
-        }
-
-        public virtual int countTokens()
-        {
-            int saved = position, count = 0;
-            while (hasMoreTokens()) { nextToken(); count++; }
-            position = saved;
-            return count;
         }
 
         public bool hasMoreElements() { return hasMoreTokens(); }
