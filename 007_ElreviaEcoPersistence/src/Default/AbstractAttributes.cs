@@ -1,4 +1,5 @@
 using System;
+using Elrevia.Eco.PersistenceMapping;
 
 namespace Elrevia.Eco.Persistence.Default
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using Elrevia.Eco.PersistenceMapping;
 
 namespace Elrevia.Eco.Persistence.Default
 {

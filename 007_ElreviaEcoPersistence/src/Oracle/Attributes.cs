@@ -4,6 +4,7 @@ using System.Data;
 namespace Elrevia.Eco.Persistence.Oracle
 {
 	using Elrevia.Data.Common;
+	using Elrevia.Eco.PersistenceMapping;
 	using Elrevia.Eco.Persistence.Default;
 
     

@@ -5,6 +5,7 @@ using System.Data.SqlTypes;
 namespace Elrevia.Eco.Persistence.SqlServer
 {
 	using Elrevia.Data.Common;
+	using Elrevia.Eco.PersistenceMapping;
 	using Elrevia.Eco.Persistence.Default;
 
 	public class DateTimeAsDateTime : AbstractSingleColumnAttribute, ISingleColumnAttributemapping
