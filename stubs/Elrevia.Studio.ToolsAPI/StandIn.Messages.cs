@@ -14,8 +14,6 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
     public class MessageService : IOTAMessageService
     {
         public List<MessageGroup> Groups { get; } = new List<MessageGroup>();
-        /// <summary>The group the message view shows.</summary>
-        public MessageGroup Shown { get; private set; }
 
         public IOTAMessageGroup GetGroup(string groupName) => Groups.FirstOrDefault(g => g.Name == groupName);
 
@@ -26,14 +24,11 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
             return group;
         }
 
-        public void ShowMessageView(IOTAMessageGroup group) => Shown = (MessageGroup)group;
+        /// <summary>No message view is shown.</summary>
+        public void ShowMessageView(IOTAMessageGroup group) { }
         public void AddTitleMessage(string messageStr, IOTAMessageGroup group) => ((MessageGroup)group).Lines.Add(messageStr);
         public void ClearMessageGroup(IOTAMessageGroup group) => ((MessageGroup)group).Lines.Clear();
 
-        public void RemoveMessageGroup(IOTAMessageGroup group)
-        {
-            Groups.Remove((MessageGroup)group);
-            if (Shown == group) Shown = null;
-        }
+        public void RemoveMessageGroup(IOTAMessageGroup group) => Groups.Remove((MessageGroup)group);
     }
 }
