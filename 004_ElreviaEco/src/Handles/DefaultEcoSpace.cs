@@ -37,13 +37,10 @@ namespace Elrevia.Eco.Handles
 			MethodInfo method = ecoSpaceType.GetMethod("GetTypeSystemService", BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
 			if (method != null)
 				return (ITypeSystemService)method.Invoke(null, null);
-			lock (typeServices)
-			{
-				ITypeSystemService service;
-				if (!typeServices.TryGetValue(ecoSpaceType, out service))
-					typeServices[ecoSpaceType] = service = MakeTypeService(ecoSpaceType);
-				return service;
-			}
+			ITypeSystemService service;
+			if (!typeServices.TryGetValue(ecoSpaceType, out service))
+				typeServices[ecoSpaceType] = service = MakeTypeService(ecoSpaceType);
+			return service;
 		}
 
 		ITypeSystemService TypeSystemService
