@@ -9,10 +9,6 @@ namespace Elrevia.Eco.Handles
 		string name = "";
 		string expression = "";
 
-		public Column()
-		{
-		}
-
 		public string Name
 		{
 			get { return name; }
