@@ -30,17 +30,6 @@ namespace Elrevia.Eco.Handles.Design
 			expression.Text = root.Expression;
 		}
 
-		public TextBox Expression
-		{
-			get { return expression; }
-		}
-
-		/// <summary>The type of the expression, or why it has none.</summary>
-		public Label ExpressionType
-		{
-			get { return type; }
-		}
-
 		void ShowType()
 		{
 			IStaticContext context = root.StaticContext;

@@ -29,12 +29,6 @@ namespace Elrevia.Eco.Handles.Design
 			names.SelectedItem = current;
 		}
 
-		/// <summary>The names offered.</summary>
-		public ListBox Names
-		{
-			get { return names; }
-		}
-
 		/// <summary>The name picked by the last Select that was answered with OK.</summary>
 		public static string SelectedTypeName
 		{

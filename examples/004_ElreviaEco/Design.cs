@@ -180,8 +180,9 @@ static class Design
         Context nameContext = new Context(root, "StaticValueTypeName");
         User<TypeNameSelector>(selector =>
         {
-            Console.WriteLine("type name selector offers: " + string.Join(", ", selector.Names.Items.Cast<string>()));
-            selector.Names.SelectedItem = "Customer";
+            ListBox names = selector.Controls.OfType<ListBox>().Single();
+            Console.WriteLine("type name selector offers: " + string.Join(", ", names.Items.Cast<string>()));
+            names.SelectedItem = "Customer";
         });
         ((UITypeEditor)nameContext.PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(nameContext, nameContext, root.StaticValueTypeName);
         Console.WriteLine(root.Site.Name + ".StaticValueTypeName: " + root.StaticValueTypeName);
@@ -191,10 +192,12 @@ static class Design
         Context expressionContext = new Context(orders, "Expression");
         User<OclEditor>(editor =>
         {
-            editor.Expression.Text = "orders->select(code <> 'O1'";
-            Console.WriteLine("typed " + editor.Expression.Text + ": " + editor.ExpressionType.Text);
-            editor.Expression.Text = "orders->select(code <> 'O1')";
-            Console.WriteLine("typed " + editor.Expression.Text + ": " + editor.ExpressionType.Text);
+            TextBox expression = editor.Controls.OfType<TextBox>().Single();
+            Label type = editor.Controls.OfType<Label>().Single();
+            expression.Text = "orders->select(code <> 'O1'";
+            Console.WriteLine("typed " + expression.Text + ": " + type.Text);
+            expression.Text = "orders->select(code <> 'O1')";
+            Console.WriteLine("typed " + expression.Text + ": " + type.Text);
         });
         ((UITypeEditor)expressionContext.PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(expressionContext, expressionContext, orders.Expression);
         Console.WriteLine(orders.Site.Name + ".Expression: " + orders.Expression);

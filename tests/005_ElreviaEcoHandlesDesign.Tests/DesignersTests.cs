@@ -248,12 +248,12 @@ namespace Elrevia.Eco.Handles.Design.Tests
 
             Context typeName = new Context(root, "StaticValueTypeName");
             string[] offered = null;
-            User<TypeNameSelector>(selector => { offered = selector.Names.Items.Cast<string>().ToArray(); selector.Names.SelectedItem = "Order"; }, ok: false);
+            User<TypeNameSelector>(selector => { ListBox names = selector.Controls.OfType<ListBox>().Single(); offered = names.Items.Cast<string>().ToArray(); names.SelectedItem = "Order"; }, ok: false);
             typeName.Edit("");
             Assert.Equal("", root.StaticValueTypeName);
             Assert.Contains("Customer", offered);
             Assert.Contains("System.Int32", offered);
-            User<TypeNameSelector>(selector => selector.Names.SelectedItem = "Customer");
+            User<TypeNameSelector>(selector => selector.Controls.OfType<ListBox>().Single().SelectedItem = "Customer");
             typeName.Edit("");
             Assert.Equal("Customer", root.StaticValueTypeName);
             Assert.Equal(1, typeName.Changed);
@@ -262,11 +262,11 @@ namespace Elrevia.Eco.Handles.Design.Tests
             names.RootHandle = root;
             Context expression = new Context(names, "Expression");
             string shown = null;
-            User<OclEditor>(editor => { editor.Expression.Text = "orders.code"; shown = editor.ExpressionType.Text; });
+            User<OclEditor>(editor => { editor.Controls.OfType<TextBox>().Single().Text = "orders.code"; shown = editor.Controls.OfType<Label>().Single().Text; });
             expression.Edit("");
             Assert.Equal("orders.code", names.Expression);
             Assert.Contains("String", shown);
-            User<OclEditor>(editor => { editor.Expression.Text = "orders.nothing"; shown = editor.ExpressionType.Text; });
+            User<OclEditor>(editor => { editor.Controls.OfType<TextBox>().Single().Text = "orders.nothing"; shown = editor.Controls.OfType<Label>().Single().Text; });
             expression.Edit("");
             Assert.Contains("nothing", shown);
             // A type name editor on anything but a root handle is refused.
