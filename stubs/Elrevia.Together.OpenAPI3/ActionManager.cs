@@ -44,9 +44,6 @@ namespace Elrevia.Together.Actions
 					PrepareToolboxPages();
 				return 1;
 			}
-
-			public string GetEventListenerID() { return GetType().FullName; }
-			public int GetEventListenerKind() { return 0; }
 		}
 	}
 

@@ -232,10 +232,10 @@ namespace Elrevia.Together.OpenAPI3.Actions
 
 	public delegate object OnGetUIResourceHandler(IAction objAction, ActionUIResource enResource);
 
-	/// <summary>An action whose submenu holds the actions it gives for the context.</summary>
+	/// <summary>An action whose submenu holds the actions it gives for the context; the host here
+	/// builds no submenus, so it asks for none.</summary>
 	public interface IDynamicAction
 	{
-		IAction[] Actions(IActionContext objContext);
 	}
 
 	public interface IActionRegistry

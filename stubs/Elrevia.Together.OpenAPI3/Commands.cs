@@ -9,8 +9,6 @@ namespace Elrevia.Together.OpenAPI3.Notify
 	{
 		/// <summary>Non-zero when the command was carried out.</summary>
 		int Execute(TgCommand objCommand);
-		string GetCommandListenerID();
-		int GetCommandListenerKind();
 	}
 
 	public class TgCommand

@@ -3,7 +3,6 @@
 // (048) publishes in PatternManagerAccess; this holds its interfaces, the pattern and its errors, and the
 // holder only.
 using System.Collections;
-using Elrevia.Together.OpenAPI3.Model.Elements;
 
 namespace Elrevia.Together.OpenAPI3.DesignPatterns
 {
@@ -20,14 +19,6 @@ namespace Elrevia.Together.OpenAPI3.DesignPatterns
 	public interface IPatternManager
 	{
 		IPattern GetPattern(string UniquePatternID);
-		bool CanApplyPatternToLink(IPattern pattern, Entity container, Element source, Element destination);
-		Element CreateLinkByPattern(IPattern pattern, Element source, Element destination);
-		Element ApplyPatternToLink(IPattern pattern, Entity container, Element source, Element destination);
-		bool CanApplyPatternToNode(IPattern pattern, Entity container);
-		bool CanCreateLinkByPattern(IPattern pattern, Element source, Element destination);
-		Element ApplyPatternToNode(IPattern pattern, Entity container);
-		bool CanCreateNodeByPattern(IPattern pattern, Entity container);
-		bool CreateNodeByPattern(IPattern pattern, Entity parent);
 	}
 
 	public class PatternManagerAccess
@@ -52,7 +43,6 @@ namespace Elrevia.Together.OpenAPI3.DesignPatterns
 
 	public interface IPatternError
 	{
-		string UPID { get; }
 		PatternErrorStage Stage { get; }
 		string Message { get; }
 		string Source { get; }

@@ -284,7 +284,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 		IViewmap getViewmap(string sMetaclass, string sDiagramMetaclass);
 		INodeUpdater getNodeUpdater(string sMetaclass, IDiagram objDiagram);
 		ILinkUpdater getLinkUpdater(string sMetaclass, IDiagram objDiagram);
-		IDiagramUpdater getDiagramUpdater(string sDiagramMetaclass);
 		IToolFactory getToolFactory(string sDiagramMetaclass);
 		IInplaceEditor getInplaceEditor(string sType);
 	}
@@ -471,7 +470,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Shape
 		INodeShape Shape { get; set; }
 		string Type { get; }
 		string Text { get; }
-		string PropertyName { get; }
 		Rectangle Bounds { get; }
 		Font Font { get; }
 		Reference Reference { get; set; }

@@ -57,9 +57,6 @@ namespace Elrevia.Together.DiagramCore
 			return 1;
 		}
 
-		public string GetEventListenerID() { return GetType().FullName; }
-		public int GetEventListenerKind() { return 0; }
-
 		public void closeAllDiagrams()
 		{
 			m_diagrams.Clear();

@@ -153,8 +153,5 @@ namespace Elrevia.Together.OpenAPI3.Extensibility
 				s_modules.Remove(objEvent.Parameters);
 			return 1;
 		}
-
-		public string GetEventListenerID() { return GetType().FullName; }
-		public int GetEventListenerKind() { return 0; }
 	}
 }

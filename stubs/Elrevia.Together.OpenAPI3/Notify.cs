@@ -8,8 +8,6 @@ namespace Elrevia.Together.OpenAPI3.Notify
 	public interface EventListener
 	{
 		int Notify(TgEvent objEvent);
-		string GetEventListenerID();
-		int GetEventListenerKind();
 	}
 
 	public class TgEvent

@@ -81,16 +81,14 @@ namespace Elrevia.Together.OpenAPI3.IDECore
 
 	public class IdeCoreAccess
 	{
-		private static IIdeHelper s_helper = new HostIdeHelper();
-
-		public static IIdeHelper IdeHelper { get { return s_helper; } set { s_helper = value; } }
+		public static IIdeHelper IdeHelper { get; } = new HostIdeHelper();
 
 		/// <summary>The IDE's project group (IDEProjects.cs).</summary>
 		public static Project.IIdeProjectGroup ProjectGroup { get; } = new Project.IdeProjectGroup();
 
 		/// <summary>The IDE's output window: its default pane keeps the lines written to it
 		/// (Lines) and shows them on the console.</summary>
-		public static IIdeOutput IdeOutput { get; set; } = new HostOutput();
+		public static IIdeOutput IdeOutput { get; } = new HostOutput();
 
 		private class HostOutput : IIdeOutput, IIdeOutputPane
 		{
