@@ -44,7 +44,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 			if (m_divisionResult.Count > 0)
 			{
 				// analyzes if user defined macros are well formed
-				m_expression.InvalidateMacroEnvironment(true);
+				m_expression.IsMacroLine = true;
 
 				// for each user defined macro builds its token
 				IDictionaryEnumerator myEnumerator = m_divisionResult.GetEnumerator();

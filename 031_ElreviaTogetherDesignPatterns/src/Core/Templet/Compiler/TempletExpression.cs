@@ -219,14 +219,6 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
 		}
 
 		/// <summary>
-		/// Marks the expression as a line of user macros, whose value is always text.
-		/// </summary>
-		internal void InvalidateMacroEnvironment(bool bMacroLine)
-		{
-			this.isMacroLine = bMacroLine;
-		}
-
-		/// <summary>
 		/// The last token, which decides whether a value is a constant string.
 		/// </summary>
 		internal AbstractExpressionToken LastToken
