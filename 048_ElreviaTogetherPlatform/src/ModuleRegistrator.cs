@@ -36,7 +36,7 @@ namespace Elrevia.Together.Platform
 	public class StartupModuleRegistrator
 	{		
 		/// <summary>
-		/// Setup mode uses only three modules, each built with the true flag, and
+		/// Setup mode uses only four modules, each built with the true flag, and
 		/// RegisterModuleActions walks this list rather than the full one.
 		/// </summary>
 		static internal IList GetModules() {
