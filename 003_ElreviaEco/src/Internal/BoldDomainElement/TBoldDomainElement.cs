@@ -73,8 +73,6 @@ namespace Elrevia.Eco.Internal.BoldDomainElement
 				Publisher.AddSubscription(Subscriber);
 		}
 
-		public bool HasSubscribers { get { return fPublisher != null && fPublisher.HasSubscribers(); } }
-
 		/// <summary>Tells the subscribers that the element changed.</summary>
 		public virtual void SendChanged()
 		{

@@ -146,17 +146,6 @@ namespace Elrevia.Eco.Internal.BoldLockRegions
 				AddRegion(region);
 		}
 
-		/// <summary>The regions whose root is the object.</summary>
-		public IList<TBoldRegion> RegionsOfRoot(TBoldObjectLocator Root)
-		{
-			ArrayList found = new ArrayList();
-			((TRegionRootIndex)GetIndex(Unit.SecondIndexSlot)).FindAllByObject(Root, found);
-			List<TBoldRegion> result = new List<TBoldRegion>();
-			foreach (TBoldRegion region in found)
-				result.Add(region);
-			return result;
-		}
-
 		public IEnumerable<TBoldRegion> Regions
 		{
 			get
