@@ -22,6 +22,7 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
 
         static TBoldOclCondition()
         {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Eco.Internal.BoldOclLightWeightNodes.Unit).TypeHandle);
         }
 
         /// <summary>
