@@ -12,7 +12,7 @@ namespace Elrevia.Eco.Internal.BoldNameExpander
 		public const string NAMETAG = "<Name>";
 
 		static string Replace(string Value, string Tag, string Replacement) =>
-			Regex.Replace(Value ?? "", Regex.Escape(Tag), (Replacement ?? "").Replace("$", "$$"), RegexOptions.IgnoreCase);
+			Elrevia.Eco.Internal.BoldUtils.Unit.StringReplace(Value ?? "", Tag, Replacement, Elrevia.Eco.Internal.BoldUtils.TReplaceFlags.rfReplaceAll | Elrevia.Eco.Internal.BoldUtils.TReplaceFlags.rfIgnoreCase);
 
 		/// <summary>Puts Name in for its tag; a MaxLength above 0 cuts the result to that length.</summary>
 		public static string BoldExpandName(string Value, string Name, TExpansionType ExpansionType, int MaxLength)
