@@ -157,7 +157,7 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public TMoldClass(TMoldModel Model, string Name) : base(Name)
 		{
 			model = Model;
-			Model?.Classes.Add(this);
+			Model.Classes.Add(this);
 		}
 
 		public override TMoldModel Model => model;
@@ -268,7 +268,7 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public TMoldQualifier(TMoldRole Role, string Name) : base(Name)
 		{
 			this.Role = Role;
-			Role?.Qualifiers.Add(this);
+			Role.Qualifiers.Add(this);
 		}
 
 		public override TMoldModel Model => Role?.Model;
@@ -342,7 +342,7 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public TMoldAssociation(TMoldModel Model, string Name) : base(Name)
 		{
 			model = Model;
-			Model?.Associations.Add(this);
+			Model.Associations.Add(this);
 		}
 
 		public override TMoldModel Model => model;
