@@ -1,9 +1,16 @@
 using Elrevia.Delphi;
 using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
+using Elrevia.Eco.Internal.BoldMemberExpressionTranslation;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Eco.Internal.BoldPMappers;
+using Elrevia.Eco.Internal.BoldRootObjectHandles;
+using Elrevia.Eco.Internal.BoldStreamManager;
+using Elrevia.Eco.IOCL;
+using Elrevia.Eco.Internal.BoldExprParser;
+using Elrevia.Eco.Internal.BoldSortSupport;
 using Elrevia.Eco.Internal.BoldUpdatePrecondition;
+using Elrevia.Eco.Internal.BoldOclLightWeightNodes;
 using Elrevia.Eco.Internal.BoldDBInterfaces;
 
 namespace Elrevia.Eco.Internal.BoldPMappersDefault
@@ -51,4 +58,10 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
         public TBoldObjectIdList IdList;
     }
 
+    #region Delegate Types
+    /// <summary>
+    /// Returns a new external id string on each call.
+    /// </summary>
+    public delegate string TExternalIdGenerator();
+    #endregion
 }

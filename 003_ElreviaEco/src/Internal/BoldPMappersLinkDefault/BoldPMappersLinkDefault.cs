@@ -2,6 +2,8 @@ using Elrevia.Delphi;
 using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldPMappers;
 using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
+using Elrevia.Eco.Internal.BoldTimestamping;
+using Elrevia.Eco.Internal.BoldSortSupport;
 using Elrevia.Eco.Internal.BoldSQLQuery;
 using Elrevia.Eco.Condition.Temporal;
 

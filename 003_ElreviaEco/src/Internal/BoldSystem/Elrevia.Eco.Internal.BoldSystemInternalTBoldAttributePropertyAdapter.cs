@@ -5,10 +5,22 @@ namespace Elrevia.Eco.Internal.BoldSystem {
 
 
 	using Elrevia.Eco.UmlRt;
+	using Elrevia.Eco.UmlRtOclAccess;
 	using Elrevia.Eco.ObjectRepresentation;
+	using Elrevia.Eco.ObjectAccess;
+	using Elrevia.Eco.ObjectAccessInternal;
 	using Elrevia.Eco.Persistence;
+	using Elrevia.Eco.PersistenceAccess;
+	using Elrevia.Eco.PersistenceExtended;
+	using Elrevia.Eco.PersistenceMapper;
+	using Elrevia.Eco.PersistenceXMLSchema;
+	using Elrevia.Eco.Server;
+	using Elrevia.Eco.EcoObjects;
+	using Elrevia.Eco.EcoObjectsInternal;
 	using Elrevia.Eco;
+	using Elrevia.Eco.UmlOclAccess;
 	using Elrevia.Eco.Internal.BoldSystemRT;
+	using Elrevia.Eco.Collections;
 
 	/// <summary>
 	/// Exposes one attribute value as a primitive element. Compare and assign work on AsObject,

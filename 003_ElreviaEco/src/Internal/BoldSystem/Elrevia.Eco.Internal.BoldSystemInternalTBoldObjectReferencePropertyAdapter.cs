@@ -5,10 +5,22 @@ namespace Elrevia.Eco.Internal.BoldSystem {
 
 
 	using Elrevia.Eco.UmlRt;
+	using Elrevia.Eco.UmlRtOclAccess;
 	using Elrevia.Eco.ObjectRepresentation;
+	using Elrevia.Eco.ObjectAccess;
+	using Elrevia.Eco.ObjectAccessInternal;
 	using Elrevia.Eco.Persistence;
+	using Elrevia.Eco.PersistenceAccess;
+	using Elrevia.Eco.PersistenceExtended;
+	using Elrevia.Eco.PersistenceMapper;
+	using Elrevia.Eco.PersistenceXMLSchema;
+	using Elrevia.Eco.Server;
+	using Elrevia.Eco.EcoObjects;
+	using Elrevia.Eco.EcoObjectsInternal;
 	using Elrevia.Eco;
+	using Elrevia.Eco.UmlOclAccess;
 	using Elrevia.Eco.Internal.BoldSystemRT;
+	using Elrevia.Eco.Collections;
 
 	/// <summary>
 	/// Exposes a single-object reference as both an element and an object. Every object operation
@@ -60,7 +72,7 @@ namespace Elrevia.Eco.Internal.BoldSystem {
 			if (this.get_Count() == 0) {
 				//*ts* result:= (BoldSystemRT.SystemType.CreateVariable(StructuralFeature.Type_.CollectionType.QocType)) as IBoldElementCollection
 				Result = ((this.ayy.BoldType.SystemTypeInfo as Elrevia.Eco.Internal.BoldSystemRT.TBoldSystemTypeInfo).CreateVariable(
-					this.get_StructuralFeature().Type.CollectionType)) as Elrevia.Eco.ObjectRepresentation.IElementCollection;
+					this.get_StructuralFeature().Type_.CollectionType)) as Elrevia.Eco.ObjectRepresentation.IElementCollection;
 			}
 			//*ts* else
 			else {

@@ -7,6 +7,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
   using Elrevia.Eco;
   using Elrevia.Eco.ObjectRepresentation;
   using Elrevia.Eco.UmlRt;
+  using Elrevia.Eco.Utils;
   using Elrevia.Eco.Internal.BoldDefs;
   using Elrevia.Eco.Internal.BoldDomainElement;
   using Elrevia.Eco.Internal.BoldValueInterfaces;
@@ -16,7 +17,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
   using Elrevia.Eco.Internal.BORepresentationConst;
   using Elrevia.Eco.Internal.BoldUtils;
   using Elrevia.Eco.Internal.BoldValueSpaceInterfaces;
+  using Elrevia.Eco.Internal.BoldPropagation;
   using Elrevia.Eco.Internal.BoldBase;
+  using Elrevia.Eco.Internal.BoldValueTypes;
   using Elrevia.Eco.Internal.BoldSystemRT;
   using Elrevia.Eco.Internal.BoldLinks;
   using Elrevia.Eco.Subscription;

@@ -50,13 +50,13 @@ namespace Elrevia.Eco.Internal.CleanPSConfigForm
         }
         public void Free() { Elrevia.Delphi.System.TObjectHelper.Free(this); }
         [return: Elrevia.Delphi.System.TAliasType(typeof(Elrevia.Delphi.System.TClass))]
-        public __na21253d601aa31a4612b438b ClassType() { return Elrevia.Delphi.System.TObjectHelper.ClassType(this); }
+        public Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassType() { return Elrevia.Delphi.System.TObjectHelper.ClassType(this); }
         public static string ClassName(ji Self) { return Elrevia.Delphi.System.TObjectHelper.ClassName(Self); }
         public static bool ClassNameIs(ji Self, [System.Runtime.InteropServices.In()] string Name) { return Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name); }
         [return: Elrevia.Delphi.System.TAliasType(typeof(Elrevia.Delphi.System.TClass))]
-        public static __na21253d601aa31a4612b438b ClassParent(ji Self) { return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self); }
+        public static Elrevia.Delphi.System.__na21253d601aa31a4612b438b ClassParent(ji Self) { return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self); }
         public static System.Type ClassInfo(ji Self) { return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self); }
-        public static bool InheritsFrom(ji Self, __na21253d601aa31a4612b438b AClass) { return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass); }
+        public static bool InheritsFrom(ji Self, Elrevia.Delphi.System.__na21253d601aa31a4612b438b AClass) { return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass); }
         public static System.Reflection.MemberInfo MethodAddress(ji Self, [System.Runtime.InteropServices.In()] string AName) { return Elrevia.Delphi.System.TObjectHelper.MethodAddress(Self, AName); }
         public static string MethodName(ji Self, System.Reflection.MemberInfo ACode) { return Elrevia.Delphi.System.TObjectHelper.MethodName(Self, ACode); }
         public Object FieldAddress([System.Runtime.InteropServices.In()] string AName) { return Elrevia.Delphi.System.TObjectHelper.FieldAddress(this, AName); }
