@@ -97,7 +97,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
     #region TBoldAttribute delegations
     /// <summary>
-    /// Interface version of this.get_UMLType().
+    /// Interface version of this.UMLType.
     /// </summary>
     IDataType IPrimitive.UmlDataType
     {
