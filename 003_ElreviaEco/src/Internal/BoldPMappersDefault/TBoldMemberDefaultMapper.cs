@@ -120,13 +120,7 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 			{
 				query.AssignSQLText("SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + " FROM " + other.Table.SQLName + " WHERE " + column + " = :Owner ORDER BY " + TBoldSystemDefaultMapper.IDCOLUMN);
 				query.ParamByName("Owner", DbType.Int32).Value = ((TBoldDefaultID)ObjectId).AsInteger;
-				query.Open();
-				while (!query.Eof)
-				{
-					ids.Add(system.IdFromFields(query.FieldByName(TBoldSystemDefaultMapper.IDCOLUMN), query.FieldByName(TBoldSystemDefaultMapper.TYPECOLUMN)));
-					query.Next();
-				}
-				query.Close();
+				system.ReadIds(query, ids);
 			}
 			finally
 			{

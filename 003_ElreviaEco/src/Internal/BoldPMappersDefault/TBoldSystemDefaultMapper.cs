@@ -195,13 +195,7 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 			{
 				query.AssignSQLText(sqlQuery.GenerateSQL(sqlQuery.MainTable.Column(IDCOLUMN) + ", " + sqlQuery.MainTable.Column(TYPECOLUMN)));
 				generator.NameSpace.SetParams((IBoldParameterized)query);
-				query.Open();
-				while (!query.Eof)
-				{
-					ObjectIDList.Add(IdFromFields(query[0], query[1]));
-					query.Next();
-				}
-				query.Close();
+				ReadIds(query, ObjectIDList);
 			}
 			finally
 			{
@@ -212,6 +206,18 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 		/// <summary>The id of a row: its BOLD_ID, with the class that its BOLD_TYPE numbers.</summary>
 		internal TBoldObjectId IdFromFields(IBoldField IdField, IBoldField TypeField) =>
 			new TBoldDefaultID(TopSortedIndexForBoldDbType(Convert.ToInt32(TypeField.Value)), true, IdField.AsInt32);
+
+		/// <summary>Runs the query, whose first two columns are BOLD_ID and BOLD_TYPE, and adds the id of each row.</summary>
+		internal void ReadIds(IBoldQuery Query, TBoldObjectIdList Ids)
+		{
+			Query.Open();
+			while (!Query.Eof)
+			{
+				Ids.Add(IdFromFields(Query[0], Query[1]));
+				Query.Next();
+			}
+			Query.Close();
+		}
 	}
 
 	public class TBoldObjectDefaultMapper : TBoldObjectSQLMapper
@@ -350,13 +356,7 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 			try
 			{
 				query.AssignSQLText("SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + " FROM " + Table.SQLName + " ORDER BY " + TBoldSystemDefaultMapper.IDCOLUMN);
-				query.Open();
-				while (!query.Eof)
-				{
-					ObjectIdList.Add(SystemMapper.IdFromFields(query.FieldByName(TBoldSystemDefaultMapper.IDCOLUMN), query.FieldByName(TBoldSystemDefaultMapper.TYPECOLUMN)));
-					query.Next();
-				}
-				query.Close();
+				SystemMapper.ReadIds(query, ObjectIdList);
 			}
 			finally
 			{
