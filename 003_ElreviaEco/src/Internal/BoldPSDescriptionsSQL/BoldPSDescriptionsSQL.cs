@@ -15,6 +15,7 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
   /// when compared to the standard version. Is used to keep the rest of the code SQL vendor independent.
   /// It holds the tables; making the storage creates each table the database has not got yet.
   ///</summary>
+
   public class TBoldSQLSystemDescription: TBoldPSSystemDescription, IDisposable
   {
     public readonly TBoldSQLTableDescriptionList SQLTablesList;
@@ -50,10 +51,14 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
   /// A SQL specific implementation of TBoldPSDescriptionList. Is almost identical to the general version, but acts
   /// as a type safe collection.
   ///</summary>
+
   public class TBoldSQLDescriptionList : TBoldIndexableList
   {
     internal TBoldStringHashIndex fDefaultIndex;
 
+    /// <summary>
+    /// The system description argument is accepted but not kept.
+    /// </summary>
     public TBoldSQLDescriptionList(TBoldSQLSystemDescription SystemDescription) : base()
     {
     }
@@ -87,8 +92,10 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
   /// A SQL specific extension of TBoldSQLDescriptionList. The main reason for this is to create an index with the
   /// proper case sensitiveness (at the moment database identifiers are always case insensitive).
   ///</summary>
+
   public class TBoldSQLTableDescriptionList : TBoldSQLDescriptionList
   {
+
     public TBoldSQLTableDescriptionList(TBoldSQLSystemDescription SystemDescription):base(SystemDescription)
     {
       // Table names are looked up through a case-insensitive index, so two names differing only in
@@ -106,6 +113,7 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
   {
     public TBoldSQLDescriptionElement(TBoldPSDescriptionElement aOwner):base(aOwner)
     {
+
     }
 
     public string SQLName => Name;
@@ -114,6 +122,7 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
   ///<summary>
   /// Hash index for persistence descriptions in form of an indexable list. The index will always be case insensitive.
   ///</summary>
+
   class TSQLDescriptorSQLNameIndex: TBoldStringHashIndex
   {
     public TSQLDescriptorSQLNameIndex() : base()
@@ -216,6 +225,7 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
   /// <summary>
   /// Hash index for indexdescriptions over their field lists.
   /// </summary>
+
   class TSQLIndexFieldsIndex: TBoldStringHashIndex
   {
     public TSQLIndexFieldsIndex() : base()
