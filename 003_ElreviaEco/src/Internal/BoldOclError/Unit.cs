@@ -122,7 +122,6 @@ namespace Elrevia.Eco.Internal.BoldOclError
 		public string OCL;
 		public int fPosition = -1;
 		public bool ErrorFixed;
-		public Kind ErrorKind;
 
 		public EBoldOCLError(string Msg) : this(Msg, null, null) { }
 
@@ -132,7 +131,6 @@ namespace Elrevia.Eco.Internal.BoldOclError
 		{
 			format = Msg;
 			args = Args ?? new object[0];
-			if (Marker is Kind kind) ErrorKind = kind;
 			if (args.Length > 0 && args[0] is IConvertible && !(args[0] is string))
 				fPosition = Convert.ToInt32(args[0]);
 		}

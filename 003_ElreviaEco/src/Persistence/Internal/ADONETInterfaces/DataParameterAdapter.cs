@@ -11,13 +11,11 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces
 	public class DataParameterAdapter : IDataParameter
 	{
 		readonly IDataParameter parameter;
-		readonly AbstractDbCommandAdapter commandAdapter;
 		readonly AbstractDbConnectionAdapter connectionAdapter;
 
 		public DataParameterAdapter(IDataParameter Parameter, AbstractDbCommandAdapter CommandAdapter, AbstractDbConnectionAdapter ConnectionAdapter)
 		{
 			parameter = Parameter;
-			commandAdapter = CommandAdapter;
 			connectionAdapter = ConnectionAdapter;
 		}
 
