@@ -440,7 +440,6 @@ namespace Elrevia.Together.DiagramBasics.Shapes
 		// Change categories (bits of the event category).
 		public const int SHAPE_CHANGED_LOCATION = 1;
 		public const int SHAPE_CHANGED_SIZE = 2;
-		public const int SHAPE_CHANGED_APPEARANCE = 4;
 		public const int SHAPE_CHANGED_SHAPES = 16;
 		public const int SHAPE_CHANGED_NEED_LAYOUT = 32;
 		public const int SHAPE_CHANGED_NEED_NOTIFY_USERS = 256;
