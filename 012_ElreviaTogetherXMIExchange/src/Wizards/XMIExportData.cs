@@ -13,17 +13,17 @@ namespace Elrevia.Together.XMIExchange.Wizards
         private System.String fileName;
         private System.String encoding_Renamed_Field; // default encoding
         private static readonly System.String[] appSupportedEncodings = {
-            "ISO-8859-1", "ISO8859_1", "Western European",
-            "ISO-8859-2", "ISO8859_2", "Central European",
-            "ISO-8859-5", "ISO8859_5", "Cyrillic",
-            "ISO-8859-7", "ISO8859_7", "Greek",
-            "windows-1250", "Cp1250", "Central European (Windows)",
-            "windows-1251", "Cp1251", "Cyrillic (Windows)",
-            "windows-1252", "Cp1252", "Western European (Windows)",
-            "Shift_JIS", "SJIS", "Japanese",
-            "UTF-16", "UTF-16", "Unicode",
-            "UTF-8", "UTF8", "Unicode",
-            "US-ASCII", "ASCII", "US-ASCII" };
+            "ISO-8859-1", "ISO8859_1", "",
+            "ISO-8859-2", "ISO8859_2", "",
+            "ISO-8859-5", "ISO8859_5", "",
+            "ISO-8859-7", "ISO8859_7", "",
+            "windows-1250", "Cp1250", "",
+            "windows-1251", "Cp1251", "",
+            "windows-1252", "Cp1252", "",
+            "Shift_JIS", "SJIS", "",
+            "UTF-16", "UTF-16", "",
+            "UTF-8", "UTF8", "",
+            "US-ASCII", "ASCII", "" };
         
         public virtual bool isExportedPackage(Elrevia.Together.OpenAPI3.Model.Elements.Entity aPackage)
         {
