@@ -19,7 +19,6 @@ namespace Elrevia.Together.XMIExchange.Wizards
         private Button cancelButton;
         private Label titleLabel;
         private TextBox fileNameTextBox;
-        private Button browseButton;
         private XMIImportData importData;
 
         public XMIImportDialog(Entity project)
@@ -37,61 +36,33 @@ namespace Elrevia.Together.XMIExchange.Wizards
         {
             this.titleLabel = new Label();
             this.fileNameTextBox = new TextBox();
-            this.browseButton = new Button();
             this.importButton = new Button();
             this.cancelButton = new Button();
             base.SuspendLayout();
             this.titleLabel.Location = new Point(8, 8);
             this.titleLabel.Size = new Size(376, 24);
-            this.titleLabel.Name = "label";
             this.fileNameTextBox.Location = new Point(8, 40);
-            this.fileNameTextBox.Size = new Size(288, 20);
+            this.fileNameTextBox.Size = new Size(376, 20);
             this.fileNameTextBox.Name = "fileName";
             this.fileNameTextBox.TabIndex = 0;
             this.fileNameTextBox.TextChanged += new EventHandler(this.Input_TextChanged);
-            this.browseButton.Location = new Point(304, 38);
-            this.browseButton.Size = new Size(80, 24);
-            this.browseButton.Name = "browse";
-            this.browseButton.TabIndex = 1;
-            this.browseButton.Click += new EventHandler(this.BrowseButton_Click);
             this.importButton.Location = new Point(224, 72);
             this.importButton.Size = new Size(75, 24);
             this.importButton.Name = "import";
-            this.importButton.TabIndex = 2;
+            this.importButton.TabIndex = 1;
             this.importButton.Click += new EventHandler(this.ImportButton_Click);
             this.cancelButton.Location = new Point(309, 72);
             this.cancelButton.Size = new Size(75, 24);
-            this.cancelButton.Name = "cancel";
-            this.cancelButton.TabIndex = 3;
+            this.cancelButton.TabIndex = 2;
             this.cancelButton.DialogResult = DialogResult.Cancel;
             this.AcceptButton = this.importButton;
             this.CancelButton = this.cancelButton;
             this.ClientSize = new Size(392, 104);
             this.Controls.Add(this.titleLabel);
             this.Controls.Add(this.fileNameTextBox);
-            this.Controls.Add(this.browseButton);
             this.Controls.Add(this.importButton);
             this.Controls.Add(this.cancelButton);
-            this.ControlBox = false;
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "XMIImportDialog";
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
             base.ResumeLayout(false);
-        }
-
-        private void BrowseButton_Click(object sender, EventArgs e)
-        {
-            OpenFileDialog dialog = new OpenFileDialog();
-            dialog.Filter = XMIInterchangeMessages.getString("Import.FileFilter");
-            dialog.FilterIndex = 1;
-            dialog.RestoreDirectory = true;
-            if (dialog.ShowDialog().Equals(DialogResult.OK))
-            {
-                this.fileNameTextBox.Text = dialog.FileName;
-            }
         }
 
         private void Input_TextChanged(object sender, EventArgs e)
