@@ -9,8 +9,8 @@ namespace Elrevia.Together.XMIExchange.handlers
     /// Reads an XML document with .NET's XML reader and hands it to a tree of handlers: the root
     /// handler gets the document element, and each handler the elements that the handler above it
     /// answers it for (see XMLParserHandler). A handler's XMIException is reported to its error
-    /// handler and the reading goes on; an error of the reader is reported as a fatal error and
-    /// ends the reading: the reader's XmlException, with its message, goes on to the caller.
+    /// handler and the reading goes on; an error of the reader ends the reading: the reader's
+    /// XmlException, with its message, goes on to the caller.
     /// </summary>
     public class XMLParser
     {
@@ -54,18 +54,6 @@ namespace Elrevia.Together.XMIExchange.handlers
                         current = end(handlers, current, reader);
                     }
                 }
-            }
-            catch (XmlException exc)
-            {
-                XMLParserError error = new XMLParserError(exc.Message, exc.LineNumber, exc.LinePosition);
-                XMIException xmiException = new XMIException("xmi.import.error.parser", exc.Message);
-                XMLParserErrorHandler errorHandler = root.getErrorHandler();
-                if (errorHandler != null)
-                {
-                    errorHandler.fatalError(xmiException);
-                    errorHandler.isCritical(error);
-                }
-                throw;
             }
             finally
             {

@@ -4,14 +4,11 @@ using Elrevia.Together.XMIExchange.util;
 namespace Elrevia.Together.XMIExchange.handlers
 {
     /// <summary>
-    /// Receives what goes wrong while a document is read: the handlers' warnings and errors, and
-    /// the parser's own errors; isCritical tells the parser whether an error stops the reading.
+    /// Receives what goes wrong while a document is read: the parser reports each handler's error
+    /// (XMIErrorHandler).
     /// </summary>
     public interface XMLParserErrorHandler
     {
-        void warning(XMIException exc);
         void error(XMIException exc);
-        void fatalError(XMIException exc);
-        bool isCritical(XMLParserError error);
     }
 }
