@@ -1,6 +1,6 @@
 // Namespaces that using directives of this part name and that hold no type it uses: the host's
 // Elrevia.Globalization, Core.Configuration, Core.Element, UI.Events, Actions.ToolBox, the diagram's
-// Events, Handle and View and the model's C6, Configuration, Diagrams, Element and Utils.Enums
+// Events, Handle and View and the model's C6, Configuration, Diagrams and Element
 // namespaces, and this part's own Utils, Shape, Configuration, Shapes.Edge,
 // Shapes.Handle.UI and Shapes.Handle.Behaviours. A namespace with no type is not
 // carried across assemblies, so they stand here, empty.
@@ -33,10 +33,6 @@ namespace Elrevia.Together.OpenAPI3.Diagram.Handle
 }
 
 namespace Elrevia.Together.OpenAPI3.Diagram.View
-{
-}
-
-namespace Elrevia.Together.OpenAPI3.Model.Utils.Enums
 {
 }
 
