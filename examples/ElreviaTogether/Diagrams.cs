@@ -78,9 +78,6 @@ public partial class Diagrams : IToolboxManager
 			case "click":
 				Click(job.Length > 1 ? Center(Element(job[1]).Shape.DisplayBox) : new Point(View.DiagramBounds.Right + 20, View.DiagramBounds.Bottom + 20), 1);
 				return Diagram.DiagramSelection.SelectedCount + " selected";
-			case "layout":
-				Diagram.layout();
-				return "laid out";
 			case "move": return Move(Element(job[1]), int.Parse(job[2]), int.Parse(job[3]));
 			case "resize": return Resize(Element(job[1]), int.Parse(job[2]), int.Parse(job[3]));
 			case "reroute": return Reroute((IDiagramLink)Element(job[1]), Element(job[2]));
