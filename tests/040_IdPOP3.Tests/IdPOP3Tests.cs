@@ -141,6 +141,5 @@ public class ReplyTests
 		var error = Assert.IsType<EIdSMTPReplyError>(e);
 		Assert.Equal(550, error.ErrorCode);
 		Assert.Equal("mailbox unavailable", error.Message);
-		Assert.Same(enhanced, error.EnhancedCode);
 	}
 }

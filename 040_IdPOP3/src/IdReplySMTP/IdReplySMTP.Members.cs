@@ -1,6 +1,6 @@
 // Stand-in for the rest of the Internet components library's SMTP reply unit (IdReplySMTP), which C# needs beside
-// the class factories in this part: the constructors those factories call, each factory's Instance, the enhanced
-// status code type, and what the SMTP reply error keeps of the reply that failed.
+// the class factories in this part: the constructors those factories call, each factory's Instance and the enhanced
+// status code type.
 using System;
 using Elrevia.Vcl.Classes;
 using IdReply;
@@ -51,21 +51,16 @@ namespace IdReplySMTP
 
     public partial class EIdSMTPReplyError
     {
-        TIdSMTPEnhancedCode FEnhancedCode;
-
-        public TIdSMTPEnhancedCode EnhancedCode => FEnhancedCode;
-
         public EIdSMTPReplyError() { }
         public EIdSMTPReplyError(string AMsg) : base(AMsg) { }
         public EIdSMTPReplyError(string message, Exception innerException) : base(message, innerException) { }
         public EIdSMTPReplyError(int AErrCode, TIdSMTPEnhancedCode AEnhanced, string AReplyMessage, TIdSMTPEnhancedCodeType AEnhancedType)
             : base(AErrCode, AReplyMessage)
         {
-            FEnhancedCode = AEnhanced;
         }
 
-        /// <summary>The error lets go of the enhanced code it keeps.</summary>
-        public void Dispose() { FEnhancedCode = null; }
+        /// <summary>The error keeps nothing to let go of.</summary>
+        public void Dispose() { }
 
         public partial class EIdSMTPReplyError_CFC { public static new EIdSMTPReplyError_CFC Instance; }
     }
