@@ -1,6 +1,6 @@
-// Stand-in for the Internet components library's replies (IdReply, IdReplyRFC): a reply is an item of a collection
-// that may keep the table of reply texts; its class reference creates it and decides which line ends a reply that
-// spans several lines. The reply errors keep the code of the reply that failed.
+// Stand-in for the Internet components library's replies (IdReply, IdReplyRFC): a reply is an item of a collection;
+// its class reference creates it and decides which line ends a reply that spans several lines. The reply errors keep
+// the code of the reply that failed.
 using System;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.Classes;
@@ -10,10 +10,9 @@ namespace IdReply
 {
     public class TIdReply : TCollectionItem
     {
-        protected TIdReplies FReplyTexts;
-
         public TIdReply(TCollection Collection) : base(Collection) { }
-        public TIdReply(TCollection Collection, TIdReplies AReplyTexts) : this(Collection) { FReplyTexts = AReplyTexts; }
+        /// <summary>A reply given the table of reply texts, which nothing in the parts reads.</summary>
+        public TIdReply(TCollection Collection, TIdReplies AReplyTexts) : this(Collection) { }
 
         /// <summary>The one-based position of the blank or '-' that ends the code at the start of a reply line (the
         /// code is at least one character, so a leading '-' belongs to it); 0 when the line has none.</summary>
