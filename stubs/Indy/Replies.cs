@@ -1,6 +1,6 @@
 // Stand-in for the Internet components library's replies (IdReply, IdReplyRFC): a reply is an item of a collection;
-// its class reference creates it and decides which line ends a reply that spans several lines. The reply errors keep
-// the code of the reply that failed.
+// its class reference creates it and decides whether a line ends it (a reply of this class is one line). The reply
+// errors keep the code of the reply that failed.
 using System;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.Classes;
@@ -83,13 +83,6 @@ namespace IdReplyRFC
                 FClassParent = TIdReply_CFC.Instance;
             }
             static TIdReplyRFC_CFC() { Instance = new TIdReplyRFC_CFC(); }
-
-            /// <summary>A line ends the reply unless a '-' follows its code ("250-" goes on, "250 " and "250" end).</summary>
-            public override bool IsEndMarker(string ALine)
-            {
-                int i = FindCodeTextDelin(this, ALine);
-                return i == 0 || ALine[i - 1] != '-';
-            }
         }
     }
 

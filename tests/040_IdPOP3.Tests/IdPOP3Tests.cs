@@ -113,15 +113,6 @@ public class ReplyTests
 		Assert.Equal(ends, TIdReplyPOP3.TIdReplyPOP3_CFC.Instance.IsEndMarker(line));
 	}
 
-	[Theory]
-	[InlineData("250-mail.example.org", false)]
-	[InlineData("250 HELP", true)]
-	[InlineData("250", true)]
-	public void SMTPReplyEndsAtALineWhoseCodeIsNotFollowedByAHyphen(string line, bool ends)
-	{
-		Assert.Equal(ends, TIdReplySMTP.TIdReplySMTP_CFC.Instance.IsEndMarker(line));
-	}
-
 	[Fact]
 	public void POP3ErrorReplyRaisesTheReplyErrorWithItsCode()
 	{
