@@ -356,7 +356,6 @@ namespace Elrevia.Vcl.DBClient
             IntPtr recBuf = IntPtr.Zero;
             if (!dataSet.TryGetActiveBuffer(ref recBuf)) return;
             buffer = recBuf;
-            if (Mode != TBlobStreamMode.bmRead && !field.Modified && dataSet.State != TDataSetState.dsSetKey) { }
             if (Mode == TBlobStreamMode.bmWrite) { modified = true; return; }
             uint length = 0;
             dataSet.Check(dataSet.DSCursor.GetBlobLen(buffer, (uint)field.FieldNo, ref length));

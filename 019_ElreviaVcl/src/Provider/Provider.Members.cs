@@ -107,7 +107,6 @@ namespace Elrevia.Vcl.Provider
         {
             object data = null;
             RecsOut = Count;
-            if ((options & TProviderOptions.poIncFieldProps) != 0) { }
             CreateDataPacket(Options, options, ref RecsOut, ref data);
             DoOnGetData(ref data);
             return data;
