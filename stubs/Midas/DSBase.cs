@@ -58,7 +58,7 @@ namespace Elrevia.Vcl.MidasLib
             IsDelta = delta;
         }
 
-        void AddFieldDesc(Field f)
+        public void AddFieldDesc(Field f)
         {
             f.Offset = RecordSize;
             f.Size = Field.DataSize(f.Type, f.Units1);
@@ -495,25 +495,16 @@ namespace Elrevia.Vcl.MidasLib
         public ushort RefreshRecords(IntPtr NewDataPacket, uint iRecNo, uint iClientData, pfDSReconcile pfReconcile) => ErrNotSupported;
         public ushort ReleaseBlobs(uint iBlobId) => 0;
 
-        /// <summary>A copy of this base: 0 its delta, 2 the error packet of that delta (the error columns first), else its data.</summary>
+        /// <summary>A copy of this base: 0 its delta, 2 the error packet of that delta (the error columns first); 019 asks for no other.</summary>
         public ushort Clone(uint iPType, LongBool bRecurse, LongBool bCloneOptParams, ref IDSBase DataSet)
         {
             if (iPType == 0) return GetDelta(out DataSet);
-            DSBase copy;
-            if (iPType == 2)
-            {
-                copy = new DSBase();
-                foreach (var e in new[] { "ERROR_RECORDNO", "ERROR_RESPONSE", "ERROR_MESSAGE", "ERROR_CONTEXT", "ERROR_CATEGORY", "ERROR_CODE" })
-                    copy.AddFieldDesc(new Field { Name = e, Type = e == "ERROR_MESSAGE" || e == "ERROR_CONTEXT" ? D.fldZSTRING : D.fldINT32, Units1 = 255 });
-                foreach (Field f in Fields) copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2 });
-                copy.props[DSProp.dspropLOGCHANGES] = 0;
-            }
-            else
-            {
-                copy = CopyStructure();
-                foreach (Record r in Records) copy.Records.Add(copy.NewRecord((byte[])r.Data.Clone(), r.Attr));
-                copy.IsDelta = IsDelta;
-            }
+            if (iPType != 2) return ErrNotSupported;
+            var copy = new DSBase();
+            foreach (var e in new[] { "ERROR_RECORDNO", "ERROR_RESPONSE", "ERROR_MESSAGE", "ERROR_CONTEXT", "ERROR_CATEGORY", "ERROR_CODE" })
+                copy.AddFieldDesc(new Field { Name = e, Type = e == "ERROR_MESSAGE" || e == "ERROR_CONTEXT" ? D.fldZSTRING : D.fldINT32, Units1 = 255 });
+            foreach (Field f in Fields) copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2 });
+            copy.props[DSProp.dspropLOGCHANGES] = 0;
             DataSet = copy;
             return 0;
         }

@@ -45,11 +45,7 @@ namespace Elrevia.Vcl.MidasLib
                     break;
                 default: return DSBase.ErrNotSupported;
             }
-            packet.Define(new System.Collections.Generic.List<Field>(), new System.Collections.Generic.List<Param>(), false);
-            var fields = new System.Collections.Generic.List<Field>(packet.Fields) { f };
-            var fresh = new DSBase();
-            fresh.Define(fields, packet.Params, false);
-            packet = fresh;
+            packet.AddFieldDesc(f);
             return 0;
         }
 
