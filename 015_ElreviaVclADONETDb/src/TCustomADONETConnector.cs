@@ -141,14 +141,19 @@ namespace Elrevia.Vcl.ADONETDb
       return Convert.ToString(value, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>Sets the view's sort and filter, then goes to the first record.</summary>
-    void RefreshView()
+    /// <summary>The view's filter: Filter when Filtered, and the master's condition.</summary>
+    string ViewFilter()
     {
       string filter = Filtered && !string.IsNullOrEmpty(Filter) ? "(" + Filter + ")" : "";
       string master = MasterFilter();
-      if (master != "") filter = filter == "" ? master : filter + " AND " + master;
+      return master == "" ? filter : filter == "" ? master : filter + " AND " + master;
+    }
+
+    /// <summary>Sets the view's sort and filter, then goes to the first record.</summary>
+    void RefreshView()
+    {
       dataView.Sort = indexFieldNames;
-      dataView.RowFilter = filter;
+      dataView.RowFilter = ViewFilter();
       First();
     }
 
@@ -179,10 +184,8 @@ namespace Elrevia.Vcl.ADONETDb
       BindFields(true);
       BookmarkSize = 4;
       dataView = new DataView(dataTable);
-      string filter = Filtered && !string.IsNullOrEmpty(Filter) ? "(" + Filter + ")" : "";
-      string master = MasterFilter();
       dataView.Sort = indexFieldNames;
-      dataView.RowFilter = master == "" ? filter : filter == "" ? master : filter + " AND " + master;
+      dataView.RowFilter = ViewFilter();
       current = -1;
     }
 
