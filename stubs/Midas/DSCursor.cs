@@ -384,7 +384,14 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort VerifyField(uint iFieldNo, IntPtr pFldBuf) => 0;
 
-        public ushort GetProp(CURProp eProp, IntPtr piPropValue) { Marshal.WriteInt32(piPropValue, 0); return 0; }
+        /// <summary>The one property 019 reads: the current record's buffer as it was before its changes (GETORG_RECBUF).</summary>
+        public ushort GetProp(CURProp eProp, IntPtr piPropValue)
+        {
+            if (eProp != CURProp.curpropGETORG_RECBUF) return DSBase.ErrNotSupported;
+            if (!OnRecord) return pos < 0 ? D.DBERR_BOF : D.DBERR_EOF;
+            Marshal.Copy(view[pos].Original ?? view[pos].Data, 0, piPropValue, b.RecordSize);
+            return 0;
+        }
 
         public ushort RevertRecord()
         {
