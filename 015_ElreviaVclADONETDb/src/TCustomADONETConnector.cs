@@ -110,20 +110,25 @@ namespace Elrevia.Vcl.ADONETDb
       RefreshView();
     }
 
+    /// <summary>Each index field with the value of the master field at its place.</summary>
+    List<KeyValuePair<string, object>> MasterValues()
+    {
+      var values = new List<KeyValuePair<string, object>>();
+      string names = Unit.NormalizeFieldNames(indexFieldNames);
+      int index = 1;
+      for (int i = 0; i < masterLink.Fields.Count; i++)
+        values.Add(new KeyValuePair<string, object>(Unit.ReadNextItem(names, ref index), ((TField)masterLink.Fields.get_Items(i)).Value));
+      return values;
+    }
+
     /// <summary>The detail's condition: each index field equals the value of the master field at its place.</summary>
     string MasterFilter()
     {
       if (!masterLink.Active || masterLink.Fields.Count == 0) return "";
-      string names = Unit.NormalizeFieldNames(indexFieldNames);
       string filter = "";
-      int index = 1;
-      for (int i = 0; i < masterLink.Fields.Count; i++)
-      {
-        string name = Unit.ReadNextItem(names, ref index);
-        object value = ((TField)masterLink.Fields.get_Items(i)).Value;
-        filter += (filter == "" ? "" : " AND ") + Unit.QuoteIdentifier(name)
-          + (value == null || value is DBNull ? " IS NULL" : " = " + Literal(value));
-      }
+      foreach (KeyValuePair<string, object> item in MasterValues())
+        filter += (filter == "" ? "" : " AND ") + Unit.QuoteIdentifier(item.Key)
+          + (item.Value == null || item.Value is DBNull ? " IS NULL" : " = " + Literal(item.Value));
       return filter;
     }
 
@@ -442,16 +447,8 @@ namespace Elrevia.Vcl.ADONETDb
       info.CalcBuffer = new TCalcValue[info.CalcBuffer.Length];
       // A new detail record belongs to the master record.
       if (masterLink.Active && masterLink.Fields.Count > 0)
-      {
-        string names = Unit.NormalizeFieldNames(indexFieldNames);
-        int index = 1;
-        for (int i = 0; i < masterLink.Fields.Count; i++)
-        {
-          string name = Unit.ReadNextItem(names, ref index);
-          object value = ((TField)masterLink.Fields.get_Items(i)).Value;
-          info.FieldBuffer[name] = value ?? DBNull.Value;
-        }
-      }
+        foreach (KeyValuePair<string, object> item in MasterValues())
+          info.FieldBuffer[item.Key] = item.Value ?? DBNull.Value;
       SetInfo(Buffer, info);
     }
 
