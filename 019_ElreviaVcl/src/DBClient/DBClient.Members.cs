@@ -96,9 +96,9 @@ namespace Elrevia.Vcl.DBClient
     /// <summary>A summary kept by the engine over the records (or over each group of an index).</summary>
     public class TAggregate : TCollectionItem
     {
-        string expression = "", indexName = "", aggregateName = "";
+        string expression = "", indexName = "";
         int groupingLevel;
-        bool active, visible = true;
+        bool active;
         TCustomClientDataSet dataSet;
         TFieldType dataType;
         int dataSize;
@@ -123,11 +123,9 @@ namespace Elrevia.Vcl.DBClient
             get => inUse;
             internal set { inUse = value; if (value && active) Activate(); }
         }
-        public string AggregateName { get => aggregateName; set => aggregateName = value; }
         public string Expression { get => expression; set { expression = value; Active = active; } }
         public int GroupingLevel { get => groupingLevel; set => groupingLevel = value; }
         public string IndexName { get => indexName; set => indexName = value; }
-        public bool Visible { get => visible; set => visible = value; }
         public TFieldType DataType => dataType;
         public int DataSize => dataSize;
         public TAggUpdateEvent get_OnUpdate() => onUpdate;
@@ -210,8 +208,6 @@ namespace Elrevia.Vcl.DBClient
                 expression = field.Expression;
                 groupingLevel = field.GroupingLevel;
                 indexName = field.IndexName;
-                visible = field.Visible;
-                aggregateName = field.FieldName;
                 Active = field.Active;
             }
             else if (Source is TAggregate aggregate)
@@ -220,8 +216,6 @@ namespace Elrevia.Vcl.DBClient
                 expression = aggregate.expression;
                 groupingLevel = aggregate.groupingLevel;
                 indexName = aggregate.indexName;
-                visible = aggregate.visible;
-                aggregateName = aggregate.aggregateName;
                 onUpdate = aggregate.onUpdate;
                 Active = aggregate.active;
             }

@@ -163,7 +163,6 @@ namespace Elrevia.Vcl.Provider
 
         public void Reset() { if (writer != null) writer.Reset(); }
         public void Dispose() { writer = null; }
-        public void Free() => Dispose();
 
         static int ColumnType(TField Field)
         {
