@@ -67,26 +67,12 @@ namespace Elrevia.Vcl.MidasLib
         object Constant(int node)
         {
             int type = Arg(node, 0), size = Arg(node, 1), offset = data + Arg(node, 2);
-            switch (type)
-            {
-                case D.fldZSTRING: return Text(Arg(node, 2));
-                case D.fldINT16: return (long)BitConverter.ToInt16(block, offset);
-                case D.fldUINT16: return (long)BitConverter.ToUInt16(block, offset);
-                case D.fldINT32: return (long)BitConverter.ToInt32(block, offset);
-                case D.fldINT64: return BitConverter.ToInt64(block, offset);
-                case D.fldFLOAT: return BitConverter.ToDouble(block, offset);
-                case D.fldBOOL: return BitConverter.ToInt16(block, offset) != 0;
-                case D.fldDATE: return new DateTime(1, 1, 1).AddDays(BitConverter.ToInt32(block, offset) - 1);
-                case D.fldTIME: return new DateTime(1, 1, 1).AddMilliseconds(BitConverter.ToInt32(block, offset));
-                case D.fldTIMESTAMP: return new DateTime(1, 1, 1).AddMilliseconds(BitConverter.ToInt64(block, offset) - 86400000.0);
-                default:
-                {
-                    var f = new Field { Type = type, Size = size, Offset = 0 };
-                    byte[] image = new byte[size + 1];
-                    Array.Copy(block, offset, image, 1, size);
-                    return Values.Get(f, image, dataSet.Blobs);
-                }
-            }
+            // A date-time constant is whole milliseconds (8 bytes), where a record holds a double; any other reads as a record's value.
+            if (type == D.fldTIMESTAMP) return new DateTime(1, 1, 1).AddMilliseconds(BitConverter.ToInt64(block, offset) - 86400000.0);
+            var f = new Field { Type = type, Size = size, Offset = 0 };
+            byte[] image = new byte[size + 1];
+            Array.Copy(block, offset, image, 1, size);
+            return Values.Get(f, image, dataSet.Blobs);
         }
 
         object Evaluate(int node, byte[] record, List<Record> group)
