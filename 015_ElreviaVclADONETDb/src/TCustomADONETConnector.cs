@@ -110,20 +110,25 @@ namespace Elrevia.Vcl.ADONETDb
       RefreshView();
     }
 
+    /// <summary>Each index field with the value of the master field at its place.</summary>
+    List<KeyValuePair<string, object>> MasterValues()
+    {
+      var values = new List<KeyValuePair<string, object>>();
+      string names = Unit.NormalizeFieldNames(indexFieldNames);
+      int index = 1;
+      for (int i = 0; i < masterLink.Fields.Count; i++)
+        values.Add(new KeyValuePair<string, object>(Unit.ReadNextItem(names, ref index), ((TField)masterLink.Fields.get_Items(i)).Value));
+      return values;
+    }
+
     /// <summary>The detail's condition: each index field equals the value of the master field at its place.</summary>
     string MasterFilter()
     {
       if (!masterLink.Active || masterLink.Fields.Count == 0) return "";
-      string names = Unit.NormalizeFieldNames(indexFieldNames);
       string filter = "";
-      int index = 1;
-      for (int i = 0; i < masterLink.Fields.Count; i++)
-      {
-        string name = Unit.ReadNextItem(names, ref index);
-        object value = ((TField)masterLink.Fields.get_Items(i)).Value;
-        filter += (filter == "" ? "" : " AND ") + Unit.QuoteIdentifier(name)
-          + (value == null || value is DBNull ? " IS NULL" : " = " + Literal(value));
-      }
+      foreach (KeyValuePair<string, object> item in MasterValues())
+        filter += (filter == "" ? "" : " AND ") + Unit.QuoteIdentifier(item.Key)
+          + (item.Value == null || item.Value is DBNull ? " IS NULL" : " = " + Literal(item.Value));
       return filter;
     }
 
@@ -141,14 +146,19 @@ namespace Elrevia.Vcl.ADONETDb
       return Convert.ToString(value, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>Sets the view's sort and filter, then goes to the first record.</summary>
-    void RefreshView()
+    /// <summary>The view's filter: Filter when Filtered, and the master's condition.</summary>
+    string ViewFilter()
     {
       string filter = Filtered && !string.IsNullOrEmpty(Filter) ? "(" + Filter + ")" : "";
       string master = MasterFilter();
-      if (master != "") filter = filter == "" ? master : filter + " AND " + master;
+      return master == "" ? filter : filter == "" ? master : filter + " AND " + master;
+    }
+
+    /// <summary>Sets the view's sort and filter, then goes to the first record.</summary>
+    void RefreshView()
+    {
       dataView.Sort = indexFieldNames;
-      dataView.RowFilter = filter;
+      dataView.RowFilter = ViewFilter();
       First();
     }
 
@@ -179,10 +189,8 @@ namespace Elrevia.Vcl.ADONETDb
       BindFields(true);
       BookmarkSize = 4;
       dataView = new DataView(dataTable);
-      string filter = Filtered && !string.IsNullOrEmpty(Filter) ? "(" + Filter + ")" : "";
-      string master = MasterFilter();
       dataView.Sort = indexFieldNames;
-      dataView.RowFilter = master == "" ? filter : filter == "" ? master : filter + " AND " + master;
+      dataView.RowFilter = ViewFilter();
       current = -1;
     }
 
@@ -439,16 +447,8 @@ namespace Elrevia.Vcl.ADONETDb
       info.CalcBuffer = new TCalcValue[info.CalcBuffer.Length];
       // A new detail record belongs to the master record.
       if (masterLink.Active && masterLink.Fields.Count > 0)
-      {
-        string names = Unit.NormalizeFieldNames(indexFieldNames);
-        int index = 1;
-        for (int i = 0; i < masterLink.Fields.Count; i++)
-        {
-          string name = Unit.ReadNextItem(names, ref index);
-          object value = ((TField)masterLink.Fields.get_Items(i)).Value;
-          info.FieldBuffer[name] = value ?? DBNull.Value;
-        }
-      }
+        foreach (KeyValuePair<string, object> item in MasterValues())
+          info.FieldBuffer[item.Key] = item.Value ?? DBNull.Value;
       SetInfo(Buffer, info);
     }
 

@@ -107,7 +107,6 @@ namespace Elrevia.Vcl.Provider
         {
             object data = null;
             RecsOut = Count;
-            if ((options & TProviderOptions.poIncFieldProps) != 0) { }
             CreateDataPacket(Options, options, ref RecsOut, ref data);
             DoOnGetData(ref data);
             return data;
@@ -164,7 +163,6 @@ namespace Elrevia.Vcl.Provider
 
         public void Reset() { if (writer != null) writer.Reset(); }
         public void Dispose() { writer = null; }
-        public void Free() => Dispose();
 
         static int ColumnType(TField Field)
         {
