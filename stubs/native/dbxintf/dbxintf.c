@@ -169,7 +169,6 @@ static int put_value(sq_stmt *s, int col, int isparam, int type, void *dest, int
   case fFLOAT: k = K_F64; len = 8; break;
   case fDATETIME: k = K_TS; break;
   case fDATE: case fTIME: case fTIMESTAMP: k = K_TS; break;
-  case fBCD: case fFMTBCD: k = K_STR; break;
   default: k = K_BYTES; break;
   }
   if (type == fDATE || type == fTIME || type == fTIMESTAMP) {

@@ -38,7 +38,7 @@ typedef uint32_t u32;
 /* logical field types and subtypes */
 enum { fZSTRING = 1, fDATE, fBLOB, fBOOL, fINT16, fINT32, fFLOAT, fBCD, fBYTES, fTIME, fTIMESTAMP, fUINT16,
        fUINT32, fFLOATIEEE, fVARBYTES, fLOCKINFO, fCURSOR, fINT64 };
-enum { stMONEY = 21, stMEMO = 22, stBINARY = 23, stAUTOINC = 29 };
+enum { stMEMO = 22, stBINARY = 23 };
 
 #pragma pack(push, 1)
 typedef struct { u16 iFldNum; char szName[32]; u16 iFldType, iSubType; short iUnits1, iUnits2; u16 iOffset, iLen, iNullOffset;
@@ -124,17 +124,15 @@ u16 DbiGetErrorEntry(u16 entry, int *native, char *buf)
 typedef struct { char name[32], driver[32]; char *params; } alias_t;
 static alias_t *aliases;
 static int naliases;
-static int inited;
-static char privdir[261];
 
-u16 DbiInitFn(u16 ver, void *env) { (void)ver; (void)env; inited = 1; return 0; }
-u16 DbiExit(void) { inited = 0; return 0; }
+u16 DbiInitFn(u16 ver, void *env) { (void)ver; (void)env; return 0; }
+u16 DbiExit(void) { return 0; }
 static char session_obj[1];
 u16 DbiStartSession(const char *name, void **h, const char *netdir) { (void)name; (void)netdir; *h = session_obj; return 0; }
 u16 DbiGetCurrSession(void **h) { *h = session_obj; return 0; }
 u16 DbiSetCurrSession(void *h) { (void)h; return 0; }
 u16 DbiCloseSession(void *h) { (void)h; return 0; }
-u16 DbiSetPrivateDir(const char *dir) { snprintf(privdir, sizeof privdir, "%s", dir ? dir : ""); return 0; }
+u16 DbiSetPrivateDir(const char *dir) { (void)dir; return 0; }
 u16 DbiGetObjFromName(u32 type, const char *name, void **h) { (void)type; (void)name; *h = session_obj; return 0; }
 u16 DbiGetObjFromObj(void *h, u32 type, void **out) { (void)type; *out = h; return 0; }
 u16 DbiRegisterCallBack(void *cur, u32 type, int client, u16 len, void *buf, callback_fn fn);
@@ -181,10 +179,9 @@ u16 DbiAddAlias(void *cfg, const char *name, const char *driver, const char *par
   return 0;
 }
 
-u16 DbiDeleteAlias(void *cfg, const char *name)
+static u16 delete_alias(const char *name)
 {
   alias_t *a = find_alias(name);
-  (void)cfg;
   if (!a) return fail(E_OBJNOTFOUND, name, 0);
   free(a->params);
   *a = aliases[--naliases];
@@ -395,7 +392,7 @@ static const char *decl_of(int type, int sub, int units1, int units2, char *buf)
 {
   switch (type) {
   case fINT16: return "SMALLINT";
-  case fINT32: case fUINT16: return sub == stAUTOINC ? "INTEGER" : "INTEGER";
+  case fINT32: case fUINT16: return "INTEGER";
   case fINT64: return "BIGINT";
   case fBOOL: return "BOOLEAN";
   case fFLOAT: case fBCD: if (units1 > 0) { sprintf(buf, "DECIMAL(%d,%d)", units1, units2); return buf; } return "DOUBLE";
@@ -1833,7 +1830,6 @@ u16 DbiSetProp(void *h, int prop, intptr_t value)
 {
   cur_t *c = curh(h);
   if (prop == 131084) cfgmode = (int)value;
-  if (c && prop == 327700 && value && !c->crack) { c->crack = 1; }            /* curMAKECRACK: stand before the row */
   if (c && prop == 84213764) c->oldrecs = (int)value != 0;                    /* read rows as they were */
   return 0;
 }
@@ -2048,8 +2044,6 @@ u16 DbiQSetProcParams(void *h, u16 n, SPParamDesc *d, unsigned char *rec)
   return 0;
 }
 
-u16 DbiQGetBaseDescs(void *h, void *cur) { (void)h; (void)cur; return fail(E_NOTSUPPORTED, "Not supported", 0); }
-
 /* ---- tables ---- */
 u16 DbiCreateTable(db_t *d, int overwrite, CRTblDesc *t)
 {
@@ -2225,7 +2219,7 @@ u16 DbiCfgDropRecord(void *cfg, const char *path)
 {
   char name[64];
   (void)cfg;
-  if (sscanf(path, "\\DATABASES\\%63[^\\]", name) == 1) return DbiDeleteAlias(NULL, name);
+  if (sscanf(path, "\\DATABASES\\%63[^\\]", name) == 1) return delete_alias(name);
   return 0;
 }
 u16 DbiFormFullName(db_t *d, const char *t, const char *drv, char *full) { (void)drv; snprintf(full, 261, "%s", t); (void)d; return 0; }
