@@ -584,3 +584,21 @@ void sq_civil_date(long z, int *y, int *m, int *d)
   *m = (int)(mp < 10 ? mp + 3 : mp - 9);
   *y += *m <= 2;
 }
+/* a day number, milliseconds of the day, and milliseconds from day 0 as SQL text */
+void sq_day_text(long day, char *out)
+{
+  int y, m, d;
+  sq_civil_date(day, &y, &m, &d);
+  sprintf(out, "%04d-%02d-%02d", y, m, d);
+}
+void sq_time_text(long ms, char *out)
+{
+  sprintf(out, "%02ld:%02ld:%02ld", ms / 3600000, ms / 60000 % 60, ms / 1000 % 60);
+}
+void sq_stamp_text(double ms, char *out)
+{
+  long day = (long)(ms / 86400000.0);
+  sq_day_text(day, out);
+  out[10] = ' ';
+  sq_time_text((long)(ms - (double)day * 86400000.0), out + 11);
+}

@@ -95,4 +95,8 @@ int sq_class(const char *decl, int stype, int *len, int *prec, int *scale);
 /* the day number of a date, 0001-01-01 being day 1 (the BDE's and dbExpress's dates), and back */
 long sq_day_number(int y, int m, int d);
 void sq_civil_date(long day, int *y, int *m, int *d);
+/* dates, times and date-times (milliseconds from day 0) as SQL text */
+void sq_day_text(long day, char *out);
+void sq_time_text(long ms, char *out);
+void sq_stamp_text(double ms, char *out);
 #endif

@@ -131,18 +131,6 @@ static void f_dbxtype(sqlite3_context *cx, int n, sqlite3_value **v)
   }
 }
 
-static void day_text(int day, char *out)
-{
-  int y, m, d;
-  sq_civil_date(day, &y, &m, &d);
-  sprintf(out, "%04d-%02d-%02d", y, m, d);
-}
-
-static void time_text(int ms, char *out)
-{
-  sprintf(out, "%02d:%02d:%02d", ms / 3600000, ms / 60000 % 60, ms / 1000 % 60);
-}
-
 /* a packed decimal (digit count, scale and sign, two digits a byte) as text */
 static void bcd_text(const unsigned char *b, char *out)
 {
@@ -347,14 +335,10 @@ int ISQLCommand_setParameter(command *m, unsigned short n, unsigned short child,
   default: k = K_BYTES; break;
   }
   if (data && !isnull) {
-    if (type == fDATE) day_text(*(const int *)data, b);
-    else if (type == fTIME) time_text(*(const int *)data, b);
-    else if (type == fTIMESTAMP) {
-      double v = *(const double *)data;
-      int day = (int)(v / 86400000.0);
-      day_text(day, b); b[10] = ' ';
-      time_text((int)(v - (double)day * 86400000.0), b + 11);
-    } else if (type == fBCD || type == fFMTBCD) bcd_text(data, b);
+    if (type == fDATE) sq_day_text(*(const int *)data, b);
+    else if (type == fTIME) sq_time_text(*(const int *)data, b);
+    else if (type == fTIMESTAMP) sq_stamp_text(*(const double *)data, b);
+    else if (type == fBCD || type == fFMTBCD) bcd_text(data, b);
     else if (k == K_LBIN) { memcpy(b, &len, 4); memcpy(b + 4, data, len); }
     else if (k != K_STR) memcpy(b, data, len);
     if (k == K_STR) len = (int)strlen(b);

@@ -439,21 +439,15 @@ static int to_record(const fld_t *f, sqlite3_value *v, unsigned char *dest)
 static void bind_record(sqlite3_stmt *st, int i, const fld_t *f, const unsigned char *src, int isnull)
 {
   char buf[64];
-  int y, m, d;
   if (isnull) { sqlite3_bind_null(st, i); return; }
   switch (f->type) {
   case fINT16: case fBOOL: { short x; memcpy(&x, src, 2); sqlite3_bind_int(st, i, x); break; }
   case fINT32: case fUINT16: { int x; memcpy(&x, src, 4); sqlite3_bind_int(st, i, x); break; }
   case fINT64: { long long x; memcpy(&x, src, 8); sqlite3_bind_int64(st, i, x); break; }
   case fFLOAT: { double x; memcpy(&x, src, 8); sqlite3_bind_double(st, i, x); break; }
-  case fDATE: { int x; memcpy(&x, src, 4); sq_civil_date(x, &y, &m, &d); sprintf(buf, "%04d-%02d-%02d", y, m, d); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
-  case fTIME: { int x; memcpy(&x, src, 4); sprintf(buf, "%02d:%02d:%02d", x / 3600000, x / 60000 % 60, x / 1000 % 60); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
-  case fTIMESTAMP: {
-    double x; long ms; memcpy(&x, src, 8);
-    ms = (long)((long long)x % 86400000LL);
-    sq_civil_date((long)(x / 86400000.0), &y, &m, &d);
-    sprintf(buf, "%04d-%02d-%02d %02ld:%02ld:%02ld", y, m, d, ms / 3600000, ms / 60000 % 60, ms / 1000 % 60);
-    sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
+  case fDATE: { int x; memcpy(&x, src, 4); sq_day_text(x, buf); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
+  case fTIME: { int x; memcpy(&x, src, 4); sq_time_text(x, buf); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
+  case fTIMESTAMP: { double x; memcpy(&x, src, 8); sq_stamp_text(x, buf); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
   case fZSTRING: sqlite3_bind_text(st, i, (const char *)src, -1, SQLITE_TRANSIENT); break;
   default: sqlite3_bind_null(st, i);
   }
