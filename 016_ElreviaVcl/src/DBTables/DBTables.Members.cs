@@ -116,23 +116,10 @@ namespace Elrevia.Vcl.DBTables
 
     public partial class TUpdateSQL
     {
-        /// <summary>
-        /// Fills the parameters of the kind's statement from the dataset's fields: a parameter
-        /// named OLD_X takes the old value of field X, any other the new value of its field.
-        /// </summary>
+        /// <summary>Fills the parameters of the kind's statement from the dataset's fields (OLD_X: the old value of X).</summary>
         public void SetParams(TUpdateKind UpdateKind)
         {
-            TParams Params = GetQuery(UpdateKind).Params;
-            for (int I = 0; I < Params.Count; I++)
-            {
-                TParam Param = Params[I];
-                string Name = Param.Name;
-                bool Old = Elrevia.Vcl.SysUtils.Unit.CompareText(Elrevia.Delphi.System.Unit.Copy(Name, 1, 4), "OLD_") == 0;
-                if (Old) Name = Elrevia.Delphi.System.Unit.Copy(Name, 5, int.MaxValue);
-                TField Field = FDataSet.FindField(Name);
-                if (Field == null) continue;
-                Param.AssignFieldValue(Field, Old ? Field.OldValue : Field.Value);
-            }
+            TDBDataSet.AssignParamsFromFields(FDataSet, GetQuery(UpdateKind).Params);
         }
 
         /// <summary>Runs the kind's statement; one row must be affected.</summary>

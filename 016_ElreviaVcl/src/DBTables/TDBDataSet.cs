@@ -495,7 +495,7 @@ namespace Elrevia.Vcl.DBTables
             lock( this ) { base.set_OnFilterRecord(Value); }
         }
 
-        private static void AssignParamsFromFields(TDataSet i, TParams j)
+        internal static void AssignParamsFromFields(TDataSet i, TParams j)
         {
             System.Int32 @do;
             TField k;
