@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.SqlExpr
     /// them to FileName after each message.
     /// </summary>
     [RootDesignerSerializer("", "", false)]
-    public class TSQLMonitor : Component, IDisposable, IComponentDesignHooks, IPersistentHooks
+    public class TSQLMonitor : Component, IDisposable, __nf5c2e5201f92e8f1eee2e061, __n25f2fd84ce619450d147d096
     {
         /// <summary>
         /// Bit masks tested against the integer value of the component state; each constant selects
@@ -448,7 +448,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.SetName(this, NewName);
         }
-        void IComponentDesignHooks.SetName(string NewName)
+        void __nf5c2e5201f92e8f1eee2e061.SetName(string NewName)
         {
             this.SetName(NewName);
         }
@@ -492,7 +492,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.DefineProperties(this, Filer);
         }
-        void IPersistentHooks.DefineProperties(TFiler Filer)
+        void __n25f2fd84ce619450d147d096.DefineProperties(TFiler Filer)
         {
             this.DefineProperties(Filer);
         }
@@ -500,7 +500,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.GetChildren(this, Proc, Root);
         }
-        void IComponentDesignHooks.GetChildren(TGetChildProc Proc, Component Root)
+        void __nf5c2e5201f92e8f1eee2e061.GetChildren(TGetChildProc Proc, Component Root)
         {
             this.GetChildren(Proc, Root);
         }
@@ -508,7 +508,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             return TComponentHelper.GetChildOwner(this);
         }
-        Component IComponentDesignHooks.GetChildOwner()
+        Component __nf5c2e5201f92e8f1eee2e061.GetChildOwner()
         {
             return this.GetChildOwner();
         }
@@ -516,7 +516,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             return TComponentHelper.GetChildParent(this);
         }
-        Component IComponentDesignHooks.GetChildParent()
+        Component __nf5c2e5201f92e8f1eee2e061.GetChildParent()
         {
             return this.GetChildParent();
         }
@@ -524,7 +524,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             return TComponentHelper.GetOwner(this);
         }
-        MarshalByRefObject IPersistentHooks.GetOwner()
+        MarshalByRefObject __n25f2fd84ce619450d147d096.GetOwner()
         {
             return this.GetOwner();
         }
@@ -540,7 +540,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.Loaded(this);
         }
-        void IComponentDesignHooks.Loaded()
+        void __nf5c2e5201f92e8f1eee2e061.Loaded()
         {
             this.Loaded();
         }
@@ -548,7 +548,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.Notification(this, AComponent, Operation);
         }
-        void IComponentDesignHooks.Notification(Component AComponent, TOperation Operation)
+        void __nf5c2e5201f92e8f1eee2e061.Notification(Component AComponent, TOperation Operation)
         {
             this.Notification(AComponent, Operation);
         }
@@ -556,7 +556,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.PaletteCreated(this);
         }
-        void IComponentDesignHooks.PaletteCreated()
+        void __nf5c2e5201f92e8f1eee2e061.PaletteCreated()
         {
             this.PaletteCreated();
         }
@@ -564,7 +564,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.ReadState(this, Reader);
         }
-        void IComponentDesignHooks.ReadState(TReader Reader)
+        void __nf5c2e5201f92e8f1eee2e061.ReadState(TReader Reader)
         {
             this.ReadState(Reader);
         }
@@ -588,7 +588,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.SetChildOrder(this, Child, Order);
         }
-        void IComponentDesignHooks.SetChildOrder(Component Child, int Order)
+        void __nf5c2e5201f92e8f1eee2e061.SetChildOrder(Component Child, int Order)
         {
             this.SetChildOrder(Child, Order);
         }
@@ -596,7 +596,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.Updating(this);
         }
-        void IComponentDesignHooks.Updating()
+        void __nf5c2e5201f92e8f1eee2e061.Updating()
         {
             this.Updating();
         }
@@ -604,7 +604,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.Updated(this);
         }
-        void IComponentDesignHooks.Updated()
+        void __nf5c2e5201f92e8f1eee2e061.Updated()
         {
             this.Updated();
         }
@@ -612,7 +612,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
         }
-        void IComponentDesignHooks.ValidateRename(Component AComponent, string CurName, string NewName)
+        void __nf5c2e5201f92e8f1eee2e061.ValidateRename(Component AComponent, string CurName, string NewName)
         {
             this.ValidateRename(AComponent, CurName, NewName);
         }
@@ -620,7 +620,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.ValidateContainer(this, AComponent);
         }
-        void IComponentDesignHooks.ValidateContainer(Component AComponent)
+        void __nf5c2e5201f92e8f1eee2e061.ValidateContainer(Component AComponent)
         {
             this.ValidateContainer(AComponent);
         }
@@ -628,7 +628,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.ValidateInsert(this, AComponent);
         }
-        void IComponentDesignHooks.ValidateInsert(Component AComponent)
+        void __nf5c2e5201f92e8f1eee2e061.ValidateInsert(Component AComponent)
         {
             this.ValidateInsert(AComponent);
         }
@@ -636,7 +636,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TComponentHelper.WriteState(this, Writer);
         }
-        void IComponentDesignHooks.WriteState(TWriter Writer)
+        void __nf5c2e5201f92e8f1eee2e061.WriteState(TWriter Writer)
         {
             this.WriteState(Writer);
         }
@@ -716,7 +716,7 @@ namespace Elrevia.Vcl.SqlExpr
         {
             TPersistentHelper.AssignTo((MarshalByRefObject)this, Dest);
         }
-        void IPersistentHooks.AssignTo(MarshalByRefObject Dest)
+        void __n25f2fd84ce619450d147d096.AssignTo(MarshalByRefObject Dest)
         {
             this.AssignTo(Dest);
         }
@@ -733,38 +733,38 @@ namespace Elrevia.Vcl.SqlExpr
             TObjectHelper.Free((object)this);
         }
         [return: TAliasType(typeof(TClass))]
-        public ClassReference ClassType()
+        public __na21253d601aa31a4612b438b ClassType()
         {
             return TObjectHelper.ClassType((object)this);
         }
         public static string ClassName(TSQLMonitor.MetaTSQLMonitor Self)
         {
-            return TObjectHelper.ClassName((ClassReference)Self);
+            return TObjectHelper.ClassName((__na21253d601aa31a4612b438b)Self);
         }
         public static bool ClassNameIs(TSQLMonitor.MetaTSQLMonitor Self, [In] string Name)
         {
-            return TObjectHelper.ClassNameIs((ClassReference)Self, Name);
+            return TObjectHelper.ClassNameIs((__na21253d601aa31a4612b438b)Self, Name);
         }
         [return: TAliasType(typeof(TClass))]
-        public static ClassReference ClassParent(TSQLMonitor.MetaTSQLMonitor Self)
+        public static __na21253d601aa31a4612b438b ClassParent(TSQLMonitor.MetaTSQLMonitor Self)
         {
-            return TObjectHelper.ClassParent((ClassReference)Self);
+            return TObjectHelper.ClassParent((__na21253d601aa31a4612b438b)Self);
         }
         public static Type ClassInfo(TSQLMonitor.MetaTSQLMonitor Self)
         {
-            return TObjectHelper.ClassInfo((ClassReference)Self);
+            return TObjectHelper.ClassInfo((__na21253d601aa31a4612b438b)Self);
         }
-        public static bool InheritsFrom(TSQLMonitor.MetaTSQLMonitor Self, ClassReference AClass)
+        public static bool InheritsFrom(TSQLMonitor.MetaTSQLMonitor Self, __na21253d601aa31a4612b438b AClass)
         {
-            return TObjectHelper.InheritsFrom((ClassReference)Self, AClass);
+            return TObjectHelper.InheritsFrom((__na21253d601aa31a4612b438b)Self, AClass);
         }
         public static MemberInfo MethodAddress(TSQLMonitor.MetaTSQLMonitor Self, [In] string AName)
         {
-            return TObjectHelper.MethodAddress((ClassReference)Self, AName);
+            return TObjectHelper.MethodAddress((__na21253d601aa31a4612b438b)Self, AName);
         }
         public static string MethodName(TSQLMonitor.MetaTSQLMonitor Self, MemberInfo ACode)
         {
-            return TObjectHelper.MethodName((ClassReference)Self, ACode);
+            return TObjectHelper.MethodName((__na21253d601aa31a4612b438b)Self, ACode);
         }
         public object FieldAddress([In] string AName)
         {
@@ -780,7 +780,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaTSQLMonitor : ClassReference
+        public class MetaTSQLMonitor : __na21253d601aa31a4612b438b
         {
             internal static MetaTSQLMonitor Instance;
 
@@ -794,7 +794,7 @@ namespace Elrevia.Vcl.SqlExpr
             }
             protected internal virtual void UpdateRegistry(bool Register, [In] string ClassID, [In] string ProgID)
             {
-                TComponentHelper.UpdateRegistry((ClassReference)this, Register, ClassID, ProgID);
+                TComponentHelper.UpdateRegistry((__na21253d601aa31a4612b438b)this, Register, ClassID, ProgID);
             }
             /// <summary>
             /// Creates the shared Instance and then makes sure TSQLMonitor's static constructor has
