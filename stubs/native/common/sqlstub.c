@@ -358,20 +358,27 @@ static int proc_name(const char *sql, char *name, int size)
   return n > 0;
 }
 
+/* the body of a stored procedure, its row of SYS_PROCEDURES (the caller frees it), or NULL */
+char *sq_proc_body(sqlite3 *db, const char *name)
+{
+  sqlite3_stmt *q;
+  char *body = NULL;
+  sqlite3_prepare_v2(db, "SELECT PROC_BODY FROM SYS_PROCEDURES WHERE UPPER(PROC_NAME) = UPPER(?1)", -1, &q, NULL);
+  sqlite3_bind_text(q, 1, name, -1, SQLITE_TRANSIENT);
+  if (sqlite3_step(q) == SQLITE_ROW) body = sq_strdup((const char *)sqlite3_column_text(q, 0));
+  sqlite3_finalize(q);
+  return body;
+}
+
 int sq_execute(sq_stmt *s, short *ncols)
 {
   char name[128];
   *ncols = 0;
   if (!s->sql) { sq_seterr(s->c, "No statement prepared"); return SQ_ERR; }
   if (proc_name(s->sql, name, sizeof name)) {
-    sqlite3_stmt *q;
     int rc;
-    char *body = NULL;
     const char *dot = strrchr(name, '.');
-    sqlite3_prepare_v2(s->c->db, "SELECT PROC_BODY FROM SYS_PROCEDURES WHERE UPPER(PROC_NAME) = UPPER(?1)", -1, &q, NULL);
-    sqlite3_bind_text(q, 1, dot ? dot + 1 : name, -1, SQLITE_TRANSIENT);
-    if (sqlite3_step(q) == SQLITE_ROW) body = sq_strdup((const char *)sqlite3_column_text(q, 0));
-    sqlite3_finalize(q);
+    char *body = sq_proc_body(s->c->db, dot ? dot + 1 : name);
     if (!body) { snprintf(s->c->err, sizeof s->c->err, "Procedure '%s' not found", name); return SQ_ERR; }
     rc = run(s, body, 1, ncols);
     free(body);

@@ -99,4 +99,5 @@ void sq_civil_date(long day, int *y, int *m, int *d);
 void sq_day_text(long day, char *out);
 void sq_time_text(long ms, char *out);
 void sq_stamp_text(double ms, char *out);
+char *sq_proc_body(sqlite3 *db, const char *name);
 #endif

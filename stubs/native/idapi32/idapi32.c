@@ -2001,16 +2001,12 @@ u16 DbiQExecDirect(db_t *d, u32 lang, const char *sql, void **cur)
 /* a stored procedure: its SYS_PROCEDURES body, ?N standing for parameter N */
 u16 DbiQPrepareProc(db_t *d, const char *name, u16 n, SPParamDesc *descs, unsigned char *rec, void **h)
 {
-  sqlite3_stmt *q;
   stmt_t *s;
-  char *body = NULL;
+  char *body;
   u16 r;
   if ((r = DbiQAlloc(d, 0, h))) return r;
   s = *h;
-  sqlite3_prepare_v2(dbh(d), "SELECT PROC_BODY FROM SYS_PROCEDURES WHERE UPPER(PROC_NAME) = UPPER(?1)", -1, &q, NULL);
-  sqlite3_bind_text(q, 1, name, -1, SQLITE_TRANSIENT);
-  if (sqlite3_step(q) == SQLITE_ROW) body = sq_strdup((const char *)sqlite3_column_text(q, 0));
-  sqlite3_finalize(q);
+  body = sq_proc_body(dbh(d), name);
   if (!body) { char m[300]; DbiQFree(h); snprintf(m, sizeof m, "Stored procedure not found: %s", name); return fail(E_OBJNOTFOUND, m, 0); }
   s->sql = body; s->isproc = 1;
   s->pdesc = malloc((n + 1) * sizeof *descs); memcpy(s->pdesc, descs, n * sizeof *descs); s->npdesc = n;
@@ -2156,7 +2152,7 @@ u16 DbiBatchMove(void *sdesc, void *src, void *ddesc, void *dst, u32 mode, u16 n
   *nprob = *nkeyv = *nchanged = 0;
   if (!s || !d) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0);
   rec = malloc(d->recsize);
-  for (t = s->crack ? s->pos : s->pos; t < s->n && moved < *nmove; t++) {
+  for (t = s->pos; t < s->n && moved < *nmove; t++) {
     unsigned char *sr = s->rows[t].rec;
     init_rec(d, rec);
     for (i = 0; i < d->nf; i++) {
