@@ -1,5 +1,8 @@
 using Elrevia.Delphi.System;
+using Elrevia.Vcl.Controls;
 using Elrevia.Vcl.DBXpress;
+using Elrevia.Vcl.Dialogs;
+using Elrevia.Vcl.Graphics;
 using Elrevia.Vcl.SysUtils;
 using System;
 using System.Runtime.CompilerServices;
@@ -17,7 +20,7 @@ namespace Elrevia.Vcl.DBConnAdmin
         /// </summary>
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class MetaTConnectionAdmin : ClassReference
+        public class MetaTConnectionAdmin : __na21253d601aa31a4612b438b
         {
             internal static MetaTConnectionAdmin Instance;
 

@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaSPParamDesc : ClassReference
+        public class MetaSPParamDesc : __na21253d601aa31a4612b438b
         {
             internal static MetaSPParamDesc Instance;
 

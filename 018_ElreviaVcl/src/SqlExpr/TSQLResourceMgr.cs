@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         [ComVisible(false)]
         [CLSCompliant(false)]
-        protected internal class MetaTSQLResourceMgr : ClassReference
+        protected internal class MetaTSQLResourceMgr : __na21253d601aa31a4612b438b
         {
             internal static MetaTSQLResourceMgr Instance;
 
