@@ -1500,8 +1500,8 @@ u16 DbiCloneCursor(void *h, int ro, int unidir, void **out)
 
 /* ---- filters: the expression block (header, node area, literal area) evaluated on a record ---- */
 enum { nUNARY = 1, nBINARY, nCOMPARE, nFIELD, nCONST, nFUNC = 10, nLISTELEM };
-enum { oISBLANK = 1, oNOTBLANK, oEQ, oNE, oGT, oLT, oGE, oLE, oNOT, oAND, oOR, oMINUS = 15, oADD, oSUB, oMUL, oDIV,
-       oLIKE = 30, oIN, oUPPER = 33, oLOWER };
+enum { oISBLANK = 1, oNOTBLANK, oEQ, oNE, oGT, oLT, oGE, oLE, oNOT, oAND, oOR, oADD = 16, oSUB, oMUL, oDIV,
+       oLIKE = 30, oIN };
 typedef struct { int t; double d; char s[512]; } val_t; /* t: 0 null, 1 number, 2 string */
 
 typedef struct { const unsigned char *blk; cur_t *c; unsigned char *rec; } ectx;
@@ -1586,8 +1586,6 @@ static void eval_node(ectx *e, int off, val_t *v)
     if (op == oISBLANK) v->d = a.t == 0;
     else if (op == oNOTBLANK) v->d = a.t != 0;
     else if (op == oNOT) { if (a.t == 0) v->t = 0; else v->d = a.d == 0; }
-    else if (op == oMINUS) { if (a.t == 0) v->t = 0; else v->d = -a.d; }
-    else if (op == oUPPER || op == oLOWER) { int i; *v = a; for (i = 0; v->s[i]; i++) v->s[i] = op == oUPPER ? toupper((unsigned char)v->s[i]) : tolower((unsigned char)v->s[i]); }
     return;
   case nCOMPARE:
     eval_node(e, w16(args + 4), &a);
