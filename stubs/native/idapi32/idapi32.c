@@ -457,7 +457,7 @@ static void bind_record(sqlite3_stmt *st, int i, const fld_t *f, const unsigned 
 /* record: the fields at their offsets, one null byte per field, then the row's rowid (8 bytes);
    a blob field holds the number of its entry in the cursor's blob table */
 typedef struct { long long rowid; int fld, used, dirty, len; unsigned char *data; } blob_t;
-typedef struct filter_t { u32 tag; struct cur_t *cur; unsigned char *expr; filter_fn fn; int client, active, prio; } filter_t;
+typedef struct filter_t { u32 tag; unsigned char *expr; filter_fn fn; int client, active; } filter_t;
 typedef struct { int op; long long rowid; unsigned char *rec, *old; int applied; } logent_t; /* op: 1 modify, 2 insert, 3 delete */
 typedef struct { unsigned char *rec; int status; } row_t;
 typedef struct { char name[261]; int primary, unique, desc, nocase, n; int flds[16]; } index_t;
@@ -476,8 +476,6 @@ typedef struct cur_t {
   blob_t *blobs; int nblobs;
   int delayed; logent_t *log; int nlog; long long tempid; int oldrecs;
   callback_fn cb; int cb_client; DELAYUPDCbDesc *cb_buf; u16 cb_len;
-  int insertmode;
-  struct cur_t *source;
 } cur_t;
 
 static cur_t *curh(void *h) { cur_t *c = h; return c && c->tag == T_CUR ? c : NULL; }
@@ -1659,9 +1657,9 @@ u16 DbiAddFilter(void *h, int client, u16 prio, int canabort, const unsigned cha
 {
   filter_t *f;
   CUR(h);
-  (void)canabort;
+  (void)prio; (void)canabort;
   f = calloc(1, sizeof *f);
-  f->tag = T_FILTER; f->cur = c; f->fn = fn; f->client = client; f->prio = prio;
+  f->tag = T_FILTER; f->fn = fn; f->client = client;
   if (expr) { int size = w16(expr + 2); f->expr = malloc(size); memcpy(f->expr, expr, size); }
   c->filters = realloc(c->filters, (c->nfilters + 1) * sizeof *c->filters);
   c->filters[c->nfilters++] = f;
