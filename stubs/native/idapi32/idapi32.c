@@ -968,7 +968,7 @@ u16 DbiOpenSPParamList(db_t *d, const char *name, int phy, u16 overload, void **
     map_type(&f, (const char *)sqlite3_column_text(st, 3), SQLITE_TEXT);
     p->uParamNum = (u16)sqlite3_column_int(st, 1);
     snprintf(p->szName, sizeof p->szName, "%s", sqlite3_column_text(st, 0));
-    p->eParamType = !strcmp(dir, "OUT") ? 2 : !strcmp(dir, "INOUT") ? 3 : !strcmp(dir, "RESULT") ? 4 : 1;
+    p->eParamType = !strcmp(dir, "OUT") ? 2 : !strcmp(dir, "INOUT") ? 3 : !strcmp(dir, "RETURN") ? 4 : 1;
     p->uFldType = (u16)f.type; p->uSubType = (u16)f.sub; p->iUnits1 = (short)f.units1; p->uLen = (u16)f.len;
   }
   sqlite3_finalize(st);
