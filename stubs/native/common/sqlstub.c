@@ -358,20 +358,27 @@ static int proc_name(const char *sql, char *name, int size)
   return n > 0;
 }
 
+/* the body of a stored procedure, its row of SYS_PROCEDURES (the caller frees it), or NULL */
+char *sq_proc_body(sqlite3 *db, const char *name)
+{
+  sqlite3_stmt *q;
+  char *body = NULL;
+  sqlite3_prepare_v2(db, "SELECT PROC_BODY FROM SYS_PROCEDURES WHERE UPPER(PROC_NAME) = UPPER(?1)", -1, &q, NULL);
+  sqlite3_bind_text(q, 1, name, -1, SQLITE_TRANSIENT);
+  if (sqlite3_step(q) == SQLITE_ROW) body = sq_strdup((const char *)sqlite3_column_text(q, 0));
+  sqlite3_finalize(q);
+  return body;
+}
+
 int sq_execute(sq_stmt *s, short *ncols)
 {
   char name[128];
   *ncols = 0;
   if (!s->sql) { sq_seterr(s->c, "No statement prepared"); return SQ_ERR; }
   if (proc_name(s->sql, name, sizeof name)) {
-    sqlite3_stmt *q;
     int rc;
-    char *body = NULL;
     const char *dot = strrchr(name, '.');
-    sqlite3_prepare_v2(s->c->db, "SELECT PROC_BODY FROM SYS_PROCEDURES WHERE UPPER(PROC_NAME) = UPPER(?1)", -1, &q, NULL);
-    sqlite3_bind_text(q, 1, dot ? dot + 1 : name, -1, SQLITE_TRANSIENT);
-    if (sqlite3_step(q) == SQLITE_ROW) body = sq_strdup((const char *)sqlite3_column_text(q, 0));
-    sqlite3_finalize(q);
+    char *body = sq_proc_body(s->c->db, dot ? dot + 1 : name);
     if (!body) { snprintf(s->c->err, sizeof s->c->err, "Procedure '%s' not found", name); return SQ_ERR; }
     rc = run(s, body, 1, ncols);
     free(body);
@@ -583,4 +590,22 @@ void sq_civil_date(long z, int *y, int *m, int *d)
   *d = (int)(doy - (153 * mp + 2) / 5 + 1);
   *m = (int)(mp < 10 ? mp + 3 : mp - 9);
   *y += *m <= 2;
+}
+/* a day number, milliseconds of the day, and milliseconds from day 0 as SQL text */
+void sq_day_text(long day, char *out)
+{
+  int y, m, d;
+  sq_civil_date(day, &y, &m, &d);
+  sprintf(out, "%04d-%02d-%02d", y, m, d);
+}
+void sq_time_text(long ms, char *out)
+{
+  sprintf(out, "%02ld:%02ld:%02ld", ms / 3600000, ms / 60000 % 60, ms / 1000 % 60);
+}
+void sq_stamp_text(double ms, char *out)
+{
+  long day = (long)(ms / 86400000.0);
+  sq_day_text(day, out);
+  out[10] = ' ';
+  sq_time_text((long)(ms - (double)day * 86400000.0), out + 11);
 }

@@ -38,7 +38,7 @@ typedef uint32_t u32;
 /* logical field types and subtypes */
 enum { fZSTRING = 1, fDATE, fBLOB, fBOOL, fINT16, fINT32, fFLOAT, fBCD, fBYTES, fTIME, fTIMESTAMP, fUINT16,
        fUINT32, fFLOATIEEE, fVARBYTES, fLOCKINFO, fCURSOR, fINT64 };
-enum { stMONEY = 21, stMEMO = 22, stBINARY = 23, stAUTOINC = 29 };
+enum { stMEMO = 22, stBINARY = 23 };
 
 #pragma pack(push, 1)
 typedef struct { u16 iFldNum; char szName[32]; u16 iFldType, iSubType; short iUnits1, iUnits2; u16 iOffset, iLen, iNullOffset;
@@ -124,17 +124,15 @@ u16 DbiGetErrorEntry(u16 entry, int *native, char *buf)
 typedef struct { char name[32], driver[32]; char *params; } alias_t;
 static alias_t *aliases;
 static int naliases;
-static int inited;
-static char privdir[261];
 
-u16 DbiInitFn(u16 ver, void *env) { (void)ver; (void)env; inited = 1; return 0; }
-u16 DbiExit(void) { inited = 0; return 0; }
+u16 DbiInitFn(u16 ver, void *env) { (void)ver; (void)env; return 0; }
+u16 DbiExit(void) { return 0; }
 static char session_obj[1];
 u16 DbiStartSession(const char *name, void **h, const char *netdir) { (void)name; (void)netdir; *h = session_obj; return 0; }
 u16 DbiGetCurrSession(void **h) { *h = session_obj; return 0; }
 u16 DbiSetCurrSession(void *h) { (void)h; return 0; }
 u16 DbiCloseSession(void *h) { (void)h; return 0; }
-u16 DbiSetPrivateDir(const char *dir) { snprintf(privdir, sizeof privdir, "%s", dir ? dir : ""); return 0; }
+u16 DbiSetPrivateDir(const char *dir) { (void)dir; return 0; }
 u16 DbiGetObjFromName(u32 type, const char *name, void **h) { (void)type; (void)name; *h = session_obj; return 0; }
 u16 DbiGetObjFromObj(void *h, u32 type, void **out) { (void)type; *out = h; return 0; }
 u16 DbiRegisterCallBack(void *cur, u32 type, int client, u16 len, void *buf, callback_fn fn);
@@ -181,10 +179,9 @@ u16 DbiAddAlias(void *cfg, const char *name, const char *driver, const char *par
   return 0;
 }
 
-u16 DbiDeleteAlias(void *cfg, const char *name)
+static u16 delete_alias(const char *name)
 {
   alias_t *a = find_alias(name);
-  (void)cfg;
   if (!a) return fail(E_OBJNOTFOUND, name, 0);
   free(a->params);
   *a = aliases[--naliases];
@@ -395,7 +392,7 @@ static const char *decl_of(int type, int sub, int units1, int units2, char *buf)
 {
   switch (type) {
   case fINT16: return "SMALLINT";
-  case fINT32: case fUINT16: return sub == stAUTOINC ? "INTEGER" : "INTEGER";
+  case fINT32: case fUINT16: return "INTEGER";
   case fINT64: return "BIGINT";
   case fBOOL: return "BOOLEAN";
   case fFLOAT: case fBCD: if (units1 > 0) { sprintf(buf, "DECIMAL(%d,%d)", units1, units2); return buf; } return "DOUBLE";
@@ -442,21 +439,15 @@ static int to_record(const fld_t *f, sqlite3_value *v, unsigned char *dest)
 static void bind_record(sqlite3_stmt *st, int i, const fld_t *f, const unsigned char *src, int isnull)
 {
   char buf[64];
-  int y, m, d;
   if (isnull) { sqlite3_bind_null(st, i); return; }
   switch (f->type) {
   case fINT16: case fBOOL: { short x; memcpy(&x, src, 2); sqlite3_bind_int(st, i, x); break; }
   case fINT32: case fUINT16: { int x; memcpy(&x, src, 4); sqlite3_bind_int(st, i, x); break; }
   case fINT64: { long long x; memcpy(&x, src, 8); sqlite3_bind_int64(st, i, x); break; }
   case fFLOAT: { double x; memcpy(&x, src, 8); sqlite3_bind_double(st, i, x); break; }
-  case fDATE: { int x; memcpy(&x, src, 4); sq_civil_date(x, &y, &m, &d); sprintf(buf, "%04d-%02d-%02d", y, m, d); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
-  case fTIME: { int x; memcpy(&x, src, 4); sprintf(buf, "%02d:%02d:%02d", x / 3600000, x / 60000 % 60, x / 1000 % 60); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
-  case fTIMESTAMP: {
-    double x; long ms; memcpy(&x, src, 8);
-    ms = (long)((long long)x % 86400000LL);
-    sq_civil_date((long)(x / 86400000.0), &y, &m, &d);
-    sprintf(buf, "%04d-%02d-%02d %02ld:%02ld:%02ld", y, m, d, ms / 3600000, ms / 60000 % 60, ms / 1000 % 60);
-    sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
+  case fDATE: { int x; memcpy(&x, src, 4); sq_day_text(x, buf); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
+  case fTIME: { int x; memcpy(&x, src, 4); sq_time_text(x, buf); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
+  case fTIMESTAMP: { double x; memcpy(&x, src, 8); sq_stamp_text(x, buf); sqlite3_bind_text(st, i, buf, -1, SQLITE_TRANSIENT); break; }
   case fZSTRING: sqlite3_bind_text(st, i, (const char *)src, -1, SQLITE_TRANSIENT); break;
   default: sqlite3_bind_null(st, i);
   }
@@ -466,7 +457,7 @@ static void bind_record(sqlite3_stmt *st, int i, const fld_t *f, const unsigned 
 /* record: the fields at their offsets, one null byte per field, then the row's rowid (8 bytes);
    a blob field holds the number of its entry in the cursor's blob table */
 typedef struct { long long rowid; int fld, used, dirty, len; unsigned char *data; } blob_t;
-typedef struct filter_t { u32 tag; struct cur_t *cur; unsigned char *expr; filter_fn fn; int client, active, prio; } filter_t;
+typedef struct filter_t { u32 tag; unsigned char *expr; filter_fn fn; int client, active; } filter_t;
 typedef struct { int op; long long rowid; unsigned char *rec, *old; int applied; } logent_t; /* op: 1 modify, 2 insert, 3 delete */
 typedef struct { unsigned char *rec; int status; } row_t;
 typedef struct { char name[261]; int primary, unique, desc, nocase, n; int flds[16]; } index_t;
@@ -485,8 +476,6 @@ typedef struct cur_t {
   blob_t *blobs; int nblobs;
   int delayed; logent_t *log; int nlog; long long tempid; int oldrecs;
   callback_fn cb; int cb_client; DELAYUPDCbDesc *cb_buf; u16 cb_len;
-  int insertmode;
-  struct cur_t *source;
 } cur_t;
 
 static cur_t *curh(void *h) { cur_t *c = h; return c && c->tag == T_CUR ? c : NULL; }
@@ -979,7 +968,7 @@ u16 DbiOpenSPParamList(db_t *d, const char *name, int phy, u16 overload, void **
     map_type(&f, (const char *)sqlite3_column_text(st, 3), SQLITE_TEXT);
     p->uParamNum = (u16)sqlite3_column_int(st, 1);
     snprintf(p->szName, sizeof p->szName, "%s", sqlite3_column_text(st, 0));
-    p->eParamType = !strcmp(dir, "OUT") ? 2 : !strcmp(dir, "INOUT") ? 3 : !strcmp(dir, "RESULT") ? 4 : 1;
+    p->eParamType = !strcmp(dir, "OUT") ? 2 : !strcmp(dir, "INOUT") ? 3 : !strcmp(dir, "RETURN") ? 4 : 1;
     p->uFldType = (u16)f.type; p->uSubType = (u16)f.sub; p->iUnits1 = (short)f.units1; p->uLen = (u16)f.len;
   }
   sqlite3_finalize(st);
@@ -1509,8 +1498,8 @@ u16 DbiCloneCursor(void *h, int ro, int unidir, void **out)
 
 /* ---- filters: the expression block (header, node area, literal area) evaluated on a record ---- */
 enum { nUNARY = 1, nBINARY, nCOMPARE, nFIELD, nCONST, nFUNC = 10, nLISTELEM };
-enum { oISBLANK = 1, oNOTBLANK, oEQ, oNE, oGT, oLT, oGE, oLE, oNOT, oAND, oOR, oMINUS = 15, oADD, oSUB, oMUL, oDIV,
-       oLIKE = 30, oIN, oUPPER = 33, oLOWER };
+enum { oISBLANK = 1, oNOTBLANK, oEQ, oNE, oGT, oLT, oGE, oLE, oNOT, oAND, oOR, oADD = 16, oSUB, oMUL, oDIV,
+       oLIKE = 30, oIN };
 typedef struct { int t; double d; char s[512]; } val_t; /* t: 0 null, 1 number, 2 string */
 
 typedef struct { const unsigned char *blk; cur_t *c; unsigned char *rec; } ectx;
@@ -1595,8 +1584,6 @@ static void eval_node(ectx *e, int off, val_t *v)
     if (op == oISBLANK) v->d = a.t == 0;
     else if (op == oNOTBLANK) v->d = a.t != 0;
     else if (op == oNOT) { if (a.t == 0) v->t = 0; else v->d = a.d == 0; }
-    else if (op == oMINUS) { if (a.t == 0) v->t = 0; else v->d = -a.d; }
-    else if (op == oUPPER || op == oLOWER) { int i; *v = a; for (i = 0; v->s[i]; i++) v->s[i] = op == oUPPER ? toupper((unsigned char)v->s[i]) : tolower((unsigned char)v->s[i]); }
     return;
   case nCOMPARE:
     eval_node(e, w16(args + 4), &a);
@@ -1670,9 +1657,9 @@ u16 DbiAddFilter(void *h, int client, u16 prio, int canabort, const unsigned cha
 {
   filter_t *f;
   CUR(h);
-  (void)canabort;
+  (void)prio; (void)canabort;
   f = calloc(1, sizeof *f);
-  f->tag = T_FILTER; f->cur = c; f->fn = fn; f->client = client; f->prio = prio;
+  f->tag = T_FILTER; f->fn = fn; f->client = client;
   if (expr) { int size = w16(expr + 2); f->expr = malloc(size); memcpy(f->expr, expr, size); }
   c->filters = realloc(c->filters, (c->nfilters + 1) * sizeof *c->filters);
   c->filters[c->nfilters++] = f;
@@ -1833,7 +1820,6 @@ u16 DbiSetProp(void *h, int prop, intptr_t value)
 {
   cur_t *c = curh(h);
   if (prop == 131084) cfgmode = (int)value;
-  if (c && prop == 327700 && value && !c->crack) { c->crack = 1; }            /* curMAKECRACK: stand before the row */
   if (c && prop == 84213764) c->oldrecs = (int)value != 0;                    /* read rows as they were */
   return 0;
 }
@@ -2011,16 +1997,12 @@ u16 DbiQExecDirect(db_t *d, u32 lang, const char *sql, void **cur)
 /* a stored procedure: its SYS_PROCEDURES body, ?N standing for parameter N */
 u16 DbiQPrepareProc(db_t *d, const char *name, u16 n, SPParamDesc *descs, unsigned char *rec, void **h)
 {
-  sqlite3_stmt *q;
   stmt_t *s;
-  char *body = NULL;
+  char *body;
   u16 r;
   if ((r = DbiQAlloc(d, 0, h))) return r;
   s = *h;
-  sqlite3_prepare_v2(dbh(d), "SELECT PROC_BODY FROM SYS_PROCEDURES WHERE UPPER(PROC_NAME) = UPPER(?1)", -1, &q, NULL);
-  sqlite3_bind_text(q, 1, name, -1, SQLITE_TRANSIENT);
-  if (sqlite3_step(q) == SQLITE_ROW) body = sq_strdup((const char *)sqlite3_column_text(q, 0));
-  sqlite3_finalize(q);
+  body = sq_proc_body(dbh(d), name);
   if (!body) { char m[300]; DbiQFree(h); snprintf(m, sizeof m, "Stored procedure not found: %s", name); return fail(E_OBJNOTFOUND, m, 0); }
   s->sql = body; s->isproc = 1;
   s->pdesc = malloc((n + 1) * sizeof *descs); memcpy(s->pdesc, descs, n * sizeof *descs); s->npdesc = n;
@@ -2047,8 +2029,6 @@ u16 DbiQSetProcParams(void *h, u16 n, SPParamDesc *d, unsigned char *rec)
   }
   return 0;
 }
-
-u16 DbiQGetBaseDescs(void *h, void *cur) { (void)h; (void)cur; return fail(E_NOTSUPPORTED, "Not supported", 0); }
 
 /* ---- tables ---- */
 u16 DbiCreateTable(db_t *d, int overwrite, CRTblDesc *t)
@@ -2168,7 +2148,7 @@ u16 DbiBatchMove(void *sdesc, void *src, void *ddesc, void *dst, u32 mode, u16 n
   *nprob = *nkeyv = *nchanged = 0;
   if (!s || !d) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0);
   rec = malloc(d->recsize);
-  for (t = s->crack ? s->pos : s->pos; t < s->n && moved < *nmove; t++) {
+  for (t = s->pos; t < s->n && moved < *nmove; t++) {
     unsigned char *sr = s->rows[t].rec;
     init_rec(d, rec);
     for (i = 0; i < d->nf; i++) {
@@ -2225,7 +2205,7 @@ u16 DbiCfgDropRecord(void *cfg, const char *path)
 {
   char name[64];
   (void)cfg;
-  if (sscanf(path, "\\DATABASES\\%63[^\\]", name) == 1) return DbiDeleteAlias(NULL, name);
+  if (sscanf(path, "\\DATABASES\\%63[^\\]", name) == 1) return delete_alias(name);
   return 0;
 }
 u16 DbiFormFullName(db_t *d, const char *t, const char *drv, char *full) { (void)drv; snprintf(full, 261, "%s", t); (void)d; return 0; }
