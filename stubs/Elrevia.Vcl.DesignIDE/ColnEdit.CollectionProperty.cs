@@ -1,13 +1,9 @@
 // Stand-in for the IDE's design API, unit ColnEdit: the property editor of a collection-typed property, which opens
 // the collection editor (ColnEdit.cs) on the collection of the first selected component.
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.Design.DesignEditors;
 using Elrevia.Vcl.Design.DesignIntf;
-
-[assembly: InternalsVisibleTo("Elrevia.Vcl.Design.BdeRtl")]
-[assembly: InternalsVisibleTo("Elrevia.Vcl.Design.IBXpress")]
 
 namespace Elrevia.Vcl.Design.ColnEdit
 {

@@ -44,7 +44,6 @@ namespace Elrevia.Vcl.Design.DesignIntf
     public interface IDesignerSelections
     {
         int Add(MarshalByRefObject Item);
-        bool Equals(IDesignerSelections List);
         MarshalByRefObject Get(int Index);
         int GetCount();
     }
@@ -54,16 +53,8 @@ namespace Elrevia.Vcl.Design.DesignIntf
         readonly List<MarshalByRefObject> items = new List<MarshalByRefObject>();
 
         public int Add(MarshalByRefObject Item) { items.Add(Item); return items.Count - 1; }
-        public bool Equals(IDesignerSelections List)
-        {
-            if (List == null || List.GetCount() != items.Count) return false;
-            for (int i = 0; i < items.Count; i++) if (!ReferenceEquals(items[i], List.Get(i))) return false;
-            return true;
-        }
         public MarshalByRefObject Get(int Index) => items[Index];
         public int GetCount() => items.Count;
-        public MarshalByRefObject this[int Index] => items[Index];
-        public int Count => items.Count;
     }
 
     /// <summary>The designer of one form or data module (its root), as the IDE hands it to the editors.</summary>
@@ -78,7 +69,6 @@ namespace Elrevia.Vcl.Design.DesignIntf
         bool IsComponentLinkable(Component Component);
         void MakeComponentLinkable(Component Component);
         void SetSelections(IDesignerSelections List);
-        void SelectComponent(MarshalByRefObject Instance);
         string UniqueName(string BaseName);
     }
 

@@ -132,13 +132,6 @@ namespace Elrevia.Vcl.Design.StandIn
             foreach (IDesignNotification n in DesignIntf.Unit.DesignNotifications.ToArray()) n.SelectionChanged(this, selections);
         }
 
-        public void SelectComponent(MarshalByRefObject Instance)
-        {
-            var list = new TDesignerSelections();
-            if (Instance != null) list.Add(Instance);
-            SetSelections(list);
-        }
-
         /// <summary>The base name (a leading T dropped) with the first number that no component of the root has.</summary>
         public string UniqueName(string BaseName)
         {
