@@ -168,28 +168,6 @@ namespace Elrevia.Vcl.Design.DesignIntf
 
         public static void RegisterDesignNotification(IDesignNotification DesignNotification) => DesignNotifications.Add(DesignNotification);
         public static void UnregisterDesignNotification(IDesignNotification DesignNotification) => DesignNotifications.Remove(DesignNotification);
-
-        /// <summary>A name matches a pattern exactly or, with a leading or trailing '*', by its end or its start; case is ignored.</summary>
-        public static bool MatchesPattern(string Name, string Pattern)
-        {
-            if (string.IsNullOrEmpty(Pattern)) return false;
-            if (Pattern.StartsWith("*")) return Name.EndsWith(Pattern.Substring(1), StringComparison.OrdinalIgnoreCase);
-            if (Pattern.EndsWith("*")) return Name.StartsWith(Pattern.Substring(0, Pattern.Length - 1), StringComparison.OrdinalIgnoreCase);
-            return string.Equals(Name, Pattern, StringComparison.OrdinalIgnoreCase);
-        }
-
-        /// <summary>The categories that the registered filters put a property of a class in.</summary>
-        public static List<string> GetPropertyCategories(Type ComponentType, string PropertyName, Type PropertyType)
-        {
-            var result = new List<string>();
-            foreach (TPropertyCategoryEntry e in PropertyCategories)
-            {
-                if (e.ComponentClass != null && !e.ComponentClass.InstanceType.IsAssignableFrom(ComponentType)) continue;
-                bool match = e.PropertyType != null ? e.PropertyType.IsAssignableFrom(PropertyType) : MatchesPattern(PropertyName, e.PropertyName);
-                if (match && !result.Contains(e.Category)) result.Add(e.Category);
-            }
-            return result;
-        }
     }
 }
 

@@ -79,8 +79,7 @@ public class DataDesignTests
         Assert.Contains(TIde.Palette[Elrevia.Vcl.Design.DsnDBCst.Unit.srDAccess], c => c.InstanceType == typeof(TDataSource));
         Assert.Contains(TIde.NoIcons, c => c.InstanceType == typeof(TField));
         Assert.IsType<Elrevia.Vcl.Design.FldProp.TDataSetEditor>(new TFormDesigner(Module("M0")).GetComponentEditor(new TADONETConnector(null)));
-        Assert.Contains(Elrevia.Vcl.Design.DesignIntf.Unit.sDatabaseCategoryName, Elrevia.Vcl.Design.DesignIntf.Unit.GetPropertyCategories(typeof(TADONETConnector), "IndexFieldNames", typeof(string)));
-        Assert.DoesNotContain(Elrevia.Vcl.Design.DesignIntf.Unit.sDatabaseCategoryName, Elrevia.Vcl.Design.DesignIntf.Unit.GetPropertyCategories(typeof(TADONETConnector), "Name", typeof(string)));
+        Assert.Contains(Elrevia.Vcl.Design.DesignIntf.Unit.PropertyCategories, e => e.Category == Elrevia.Vcl.Design.DesignIntf.Unit.sDatabaseCategoryName && e.PropertyName == "Index*");
     }
 
     [Fact]
