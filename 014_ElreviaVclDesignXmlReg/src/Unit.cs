@@ -42,7 +42,6 @@ namespace Elrevia.Vcl.Design.XmlReg
 		{
 			public static Factory ClassValue = new Factory();
 			public Factory() { FInstanceTypeHandle = typeof(TXMLDocumentDOMVendorProperty).TypeHandle; }
-			public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TXMLDocumentDOMVendorProperty(ADesigner, APropCount);
 		}
 	}
 
@@ -52,7 +51,6 @@ namespace Elrevia.Vcl.Design.XmlReg
 		{
 			public static Factory ClassValue = new Factory();
 			public Factory() { FInstanceTypeHandle = typeof(TXMLDocumentFileProperty).TypeHandle; }
-			public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TXMLDocumentFileProperty(ADesigner, APropCount);
 		}
 	}
 
@@ -62,7 +60,6 @@ namespace Elrevia.Vcl.Design.XmlReg
 		{
 			public static Factory ClassValue = new Factory();
 			public Factory() { FInstanceTypeHandle = typeof(TXMLNodeIndentStrProperty).TypeHandle; }
-			public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TXMLNodeIndentStrProperty(ADesigner, APropCount);
 		}
 	}
 
@@ -72,7 +69,6 @@ namespace Elrevia.Vcl.Design.XmlReg
 		{
 			public static Factory ClassValue = new Factory();
 			public Factory() { FInstanceTypeHandle = typeof(TXMLProperty).TypeHandle; }
-			public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TXMLProperty(ADesigner, APropCount);
 		}
 	}
 }

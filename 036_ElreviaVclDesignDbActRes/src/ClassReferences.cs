@@ -12,7 +12,6 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
         {
             public static b g = new b();
             public b() { FInstanceTypeHandle = typeof(TDBGridColumnsProperty).TypeHandle; FClassParent = TClassProperty.ClassPropertyClassRef.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TDBGridColumnsProperty(ADesigner, APropCount);
         }
     }
 
@@ -22,7 +21,6 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
         {
             public static c h = new c();
             public c() { FInstanceTypeHandle = typeof(TColumnDataFieldProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TColumnDataFieldProperty(ADesigner, APropCount);
         }
     }
 
@@ -32,7 +30,6 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
         {
             public static d i = new d();
             public d() { FInstanceTypeHandle = typeof(TDBImageEditor).TypeHandle; FClassParent = TDefaultEditor.DefaultEditorClassRef.ClassValue; }
-            public override object CreateInstance(Component AComponent, IDesigner ADesigner) => new TDBImageEditor(AComponent, ADesigner);
         }
     }
 
@@ -42,7 +39,6 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
         {
             public static e j = new e();
             public e() { FInstanceTypeHandle = typeof(TDBGridEditor).TypeHandle; FClassParent = TComponentEditor.ComponentEditorClassRef.ClassValue; }
-            public override object CreateInstance(Component AComponent, IDesigner ADesigner) => new TDBGridEditor(AComponent, ADesigner);
         }
     }
 }

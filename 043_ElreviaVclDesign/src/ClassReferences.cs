@@ -14,7 +14,6 @@ namespace Elrevia.Vcl.Design.FldProp
         {
             public static DBStringPropertyFactory ClassValue = new DBStringPropertyFactory();
             public DBStringPropertyFactory() { FInstanceTypeHandle = typeof(TDBStringProperty).TypeHandle; FClassParent = TStringProperty.StringPropertyClassRef.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TDBStringProperty(ADesigner, APropCount);
         }
     }
 }
@@ -27,7 +26,6 @@ namespace Elrevia.Vcl.Design.FldProp
         {
             public static DataFieldPropertyFactory ClassValue = new DataFieldPropertyFactory();
             public DataFieldPropertyFactory() { FInstanceTypeHandle = typeof(TDataFieldProperty).TypeHandle; FClassParent = TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TDataFieldProperty(ADesigner, APropCount);
         }
     }
 }
@@ -40,7 +38,6 @@ namespace Elrevia.Vcl.Design.FldProp
         {
             public static DataFieldAggPropertyFactory ClassValue = new DataFieldAggPropertyFactory();
             public DataFieldAggPropertyFactory() { FInstanceTypeHandle = typeof(TDataFieldAggProperty).TypeHandle; FClassParent = TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TDataFieldAggProperty(ADesigner, APropCount);
         }
     }
 }
@@ -53,7 +50,6 @@ namespace Elrevia.Vcl.Design.FldProp
         {
             public static ListFieldPropertyFactory ClassValue = new ListFieldPropertyFactory();
             public ListFieldPropertyFactory() { FInstanceTypeHandle = typeof(TListFieldProperty).TypeHandle; FClassParent = TDataFieldProperty.DataFieldPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TListFieldProperty(ADesigner, APropCount);
         }
     }
 }
@@ -66,7 +62,6 @@ namespace Elrevia.Vcl.Design.FldProp
         {
             public static IndexNamePropertyFactory ClassValue = new IndexNamePropertyFactory();
             public IndexNamePropertyFactory() { FInstanceTypeHandle = typeof(TIndexNameProperty).TypeHandle; FClassParent = TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TIndexNameProperty(ADesigner, APropCount);
         }
     }
 }
@@ -79,7 +74,6 @@ namespace Elrevia.Vcl.Design.FldProp
         {
             public static IndexFieldNamesPropertyFactory ClassValue = new IndexFieldNamesPropertyFactory();
             public IndexFieldNamesPropertyFactory() { FInstanceTypeHandle = typeof(TIndexFieldNamesProperty).TypeHandle; FClassParent = TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TIndexFieldNamesProperty(ADesigner, APropCount);
         }
     }
 }
@@ -92,7 +86,6 @@ namespace Elrevia.Vcl.Design.DbRtlReg
         {
             public static DataSetPropertyFactory ClassValue = new DataSetPropertyFactory();
             public DataSetPropertyFactory() { FInstanceTypeHandle = typeof(TDataSetProperty).TypeHandle; FClassParent = TComponentProperty.ComponentPropertyClassRef.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TDataSetProperty(ADesigner, APropCount);
         }
     }
 }
@@ -105,7 +98,6 @@ namespace Elrevia.Vcl.Design.DbRtlReg
         {
             public static NestedDataSetPropertyFactory ClassValue = new NestedDataSetPropertyFactory();
             public NestedDataSetPropertyFactory() { FInstanceTypeHandle = typeof(TNestedDataSetProperty).TypeHandle; FClassParent = TComponentProperty.ComponentPropertyClassRef.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TNestedDataSetProperty(ADesigner, APropCount);
         }
     }
 }
@@ -118,7 +110,6 @@ namespace Elrevia.Vcl.Design.DbRtlReg
         {
             public static DataSourcePropertyFactory ClassValue = new DataSourcePropertyFactory();
             public DataSourcePropertyFactory() { FInstanceTypeHandle = typeof(TDataSourceProperty).TypeHandle; FClassParent = TComponentProperty.ComponentPropertyClassRef.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TDataSourceProperty(ADesigner, APropCount);
         }
     }
 }
@@ -131,7 +122,6 @@ namespace Elrevia.Vcl.Design.DbRtlReg
         {
             public static LookupSourcePropertyFactory ClassValue = new LookupSourcePropertyFactory();
             public LookupSourcePropertyFactory() { FInstanceTypeHandle = typeof(TLookupSourceProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TLookupSourceProperty(ADesigner, APropCount);
         }
     }
 }
@@ -144,7 +134,6 @@ namespace Elrevia.Vcl.Design.DbRtlReg
         {
             public static LookupDestPropertyFactory ClassValue = new LookupDestPropertyFactory();
             public LookupDestPropertyFactory() { FInstanceTypeHandle = typeof(TLookupDestProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TLookupDestProperty(ADesigner, APropCount);
         }
     }
 }
@@ -157,7 +146,6 @@ namespace Elrevia.Vcl.Design.DbRtlReg
         {
             public static LookupFieldPropertyFactory ClassValue = new LookupFieldPropertyFactory();
             public LookupFieldPropertyFactory() { FInstanceTypeHandle = typeof(TLookupFieldProperty).TypeHandle; FClassParent = FldProp.TDataFieldProperty.DataFieldPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TLookupFieldProperty(ADesigner, APropCount);
         }
     }
 }
@@ -170,7 +158,6 @@ namespace Elrevia.Vcl.Design.DbRtlReg
         {
             public static LookupIndexPropertyFactory ClassValue = new LookupIndexPropertyFactory();
             public LookupIndexPropertyFactory() { FInstanceTypeHandle = typeof(TLookupIndexProperty).TypeHandle; FClassParent = TLookupFieldProperty.LookupFieldPropertyFactory.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TLookupIndexProperty(ADesigner, APropCount);
         }
     }
 }
@@ -195,7 +182,6 @@ namespace Elrevia.Vcl.Design.FldProp
         {
             public static new DataSetEditorFactory ClassValue = new DataSetEditorFactory();
             public DataSetEditorFactory() { FInstanceTypeHandle = typeof(TDataSetEditor).TypeHandle; FClassParent = TComponentEditor.ComponentEditorClassRef.ClassValue; }
-            public override object CreateInstance(Component AComponent, IDesigner ADesigner) => new TDataSetEditor(AComponent, ADesigner);
         }
     }
 }

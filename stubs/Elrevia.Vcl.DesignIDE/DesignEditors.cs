@@ -73,7 +73,6 @@ namespace Elrevia.Vcl.Design.DesignEditors
         {
             public static StringPropertyClassRef ClassValue = new StringPropertyClassRef();
             public StringPropertyClassRef() { FInstanceTypeHandle = typeof(TStringProperty).TypeHandle; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TStringProperty(ADesigner, APropCount);
         }
     }
 
@@ -108,7 +107,6 @@ namespace Elrevia.Vcl.Design.DesignEditors
         {
             public static ClassPropertyClassRef ClassValue = new ClassPropertyClassRef();
             public ClassPropertyClassRef() { FInstanceTypeHandle = typeof(TClassProperty).TypeHandle; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TClassProperty(ADesigner, APropCount);
         }
     }
 
@@ -142,7 +140,6 @@ namespace Elrevia.Vcl.Design.DesignEditors
         {
             public static ComponentPropertyClassRef ClassValue = new ComponentPropertyClassRef();
             public ComponentPropertyClassRef() { FInstanceTypeHandle = typeof(TComponentProperty).TypeHandle; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TComponentProperty(ADesigner, APropCount);
         }
     }
 

@@ -13,7 +13,6 @@ namespace Elrevia.Vcl.Design.MaskProp
         {
             public static new MaskPropertyClassRef ClassValue = new MaskPropertyClassRef();
             public MaskPropertyClassRef() { FInstanceTypeHandle = typeof(TMaskProperty).TypeHandle; FClassParent = StringPropertyClassRef.ClassValue; }
-            public override object CreateInstance(IDesigner ADesigner, int APropCount) => new TMaskProperty(ADesigner, APropCount);
         }
     }
 
