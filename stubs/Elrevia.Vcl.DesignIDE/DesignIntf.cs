@@ -44,7 +44,6 @@ namespace Elrevia.Vcl.Design.DesignIntf
     public interface IDesignerSelections
     {
         int Add(MarshalByRefObject Item);
-        bool Equals(IDesignerSelections List);
         MarshalByRefObject Get(int Index);
         int GetCount();
     }
@@ -54,16 +53,8 @@ namespace Elrevia.Vcl.Design.DesignIntf
         readonly List<MarshalByRefObject> items = new List<MarshalByRefObject>();
 
         public int Add(MarshalByRefObject Item) { items.Add(Item); return items.Count - 1; }
-        public bool Equals(IDesignerSelections List)
-        {
-            if (List == null || List.GetCount() != items.Count) return false;
-            for (int i = 0; i < items.Count; i++) if (!ReferenceEquals(items[i], List.Get(i))) return false;
-            return true;
-        }
         public MarshalByRefObject Get(int Index) => items[Index];
         public int GetCount() => items.Count;
-        public MarshalByRefObject this[int Index] => items[Index];
-        public int Count => items.Count;
     }
 
     /// <summary>The designer of one form or data module (its root), as the IDE hands it to the editors.</summary>
@@ -78,7 +69,6 @@ namespace Elrevia.Vcl.Design.DesignIntf
         bool IsComponentLinkable(Component Component);
         void MakeComponentLinkable(Component Component);
         void SetSelections(IDesignerSelections List);
-        void SelectComponent(MarshalByRefObject Instance);
         string UniqueName(string BaseName);
     }
 
@@ -178,28 +168,6 @@ namespace Elrevia.Vcl.Design.DesignIntf
 
         public static void RegisterDesignNotification(IDesignNotification DesignNotification) => DesignNotifications.Add(DesignNotification);
         public static void UnregisterDesignNotification(IDesignNotification DesignNotification) => DesignNotifications.Remove(DesignNotification);
-
-        /// <summary>A name matches a pattern exactly or, with a leading or trailing '*', by its end or its start; case is ignored.</summary>
-        public static bool MatchesPattern(string Name, string Pattern)
-        {
-            if (string.IsNullOrEmpty(Pattern)) return false;
-            if (Pattern.StartsWith("*")) return Name.EndsWith(Pattern.Substring(1), StringComparison.OrdinalIgnoreCase);
-            if (Pattern.EndsWith("*")) return Name.StartsWith(Pattern.Substring(0, Pattern.Length - 1), StringComparison.OrdinalIgnoreCase);
-            return string.Equals(Name, Pattern, StringComparison.OrdinalIgnoreCase);
-        }
-
-        /// <summary>The categories that the registered filters put a property of a class in.</summary>
-        public static List<string> GetPropertyCategories(Type ComponentType, string PropertyName, Type PropertyType)
-        {
-            var result = new List<string>();
-            foreach (TPropertyCategoryEntry e in PropertyCategories)
-            {
-                if (e.ComponentClass != null && !e.ComponentClass.InstanceType.IsAssignableFrom(ComponentType)) continue;
-                bool match = e.PropertyType != null ? e.PropertyType.IsAssignableFrom(PropertyType) : MatchesPattern(PropertyName, e.PropertyName);
-                if (match && !result.Contains(e.Category)) result.Add(e.Category);
-            }
-            return result;
-        }
     }
 }
 
