@@ -79,8 +79,6 @@ namespace Elrevia.Vcl.Controls
         public string Caption;
         public uint Style, ExStyle;
         public int X, Y, Width, Height;
-        public uint WndParent;
-        public string WinClassName;
         public Windows.TWndClassInfo WindowClass;
     }
 
@@ -572,8 +570,6 @@ namespace Elrevia.Vcl.Controls
         }
         [MessageMethod((int)M.CM_BIDIMODECHANGED)]
         public virtual void CMBiDiModeChanged(ref TMessage Message) => Invalidate();
-        [MessageMethod((int)M.CM_HITTEST)]
-        public virtual void CMHitTest(ref TMessage Message) => Message.Result = 1;
         [MessageMethod((int)M.CM_DESIGNHITTEST)]
         public virtual void CMDesignHitTest(ref TWMMouse Message) => Message.Result = 0;
         [MessageMethod((int)M.WM_WINDOWPOSCHANGING)]
@@ -755,8 +751,6 @@ namespace Elrevia.Vcl.Controls
             Params.Caption = FText;
             Params.Style = 0x40000000 | 0x02000000;
             Params.X = FLeft; Params.Y = FTop; Params.Width = FWidth; Params.Height = FHeight;
-            Params.WndParent = FParent?.FHandle ?? 0;
-            Params.WinClassName = GetType().Name;
         }
         void IWinControl.CreateParams(ref TCreateParams Params) => CreateParams(ref Params);
         protected internal virtual void CreateWnd()

@@ -255,7 +255,6 @@ namespace Elrevia.Vcl.Forms
                 W.ProcessPostedMessages();
                 if (FModalResult == 0) FModalResult = 2;
                 if (!CloseQuery()) FModalResult = 0;
-                Unit.Application.OnModalEnd?.Invoke(this);
             }
             finally
             {
@@ -320,7 +319,7 @@ namespace Elrevia.Vcl.Forms
     {
         public string Title = "";
         public TCustomForm MainForm;
-        public TNotifyEvent OnModalBegin, OnModalEnd;
+        public TNotifyEvent OnModalBegin;
         public TApplication() { TComponentHelper.Create(this, null); }
         public uint Handle => 0;
         public void ProcessMessages() => W.ProcessPostedMessages();

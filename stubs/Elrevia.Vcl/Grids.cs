@@ -28,9 +28,7 @@ namespace Elrevia.Vcl.Grids
     public enum TGridScrollDirection : byte { gsdUp, gsdDown, gsdLeft, gsdRight }
     public enum TEditStyle : byte { esSimple, esEllipsis, esPickList }
     public delegate void TMovedEvent(object Sender, int FromIndex, int ToIndex);
-    public delegate void TSelectCellEvent(object Sender, int ACol, int ARow, ref bool CanSelect);
     public delegate void TSetEditEvent(object Sender, int ACol, int ARow, string Value);
-    public delegate void TDrawCellEvent(object Sender, int ACol, int ARow, TRect Rect, TGridDrawState State);
 
     public struct TGridCoord { public int X, Y; }
     public struct TGridRect
@@ -149,10 +147,7 @@ namespace Elrevia.Vcl.Grids
         internal StdCtrls.TScrollStyle FScrollBars = StdCtrls.TScrollStyle.ssBoth;
         internal Forms.TBorderStyle FBorderStyle = Forms.TBorderStyle.bsSingle;
         internal int FUpdateCount;
-        public TSelectCellEvent OnSelectCell;
-        public TDrawCellEvent OnDrawCell;
         public TMovedEvent OnColumnMoved;
-        public TNotifyEvent OnTopLeftChanged;
 
         public TCustomGrid(Component AOwner) : base(AOwner)
         {
@@ -237,12 +232,6 @@ namespace Elrevia.Vcl.Grids
         }
         public int VisibleRowCount { get { var info = new TGridDrawInfo(); CalcDrawInfo(ref info); return info.Vert.GridCellCount; } }
 
-        protected internal virtual bool SelectCell(int ACol, int ARow)
-        {
-            bool result = true;
-            OnSelectCell?.Invoke(this, ACol, ARow, ref result);
-            return result;
-        }
         protected internal void FocusCell(int ACol, int ARow, bool MoveAnchor)
         {
             MoveCurrent(ACol, ARow, MoveAnchor, true);
@@ -258,7 +247,6 @@ namespace Elrevia.Vcl.Grids
         void MoveCurrent(int ACol, int ARow, bool MoveAnchor, bool Show)
         {
             if (ACol < 0 || ARow < 0 || ACol >= FColCount || ARow >= FRowCount) throw new EInvalidGridOperation("Grid index out of range");
-            if (!SelectCell(ACol, ARow)) return;
             FCurrent = new TGridCoord { X = ACol, Y = ARow };
             if (MoveAnchor || (FOptions & TGridOptions.goRangeSelect) == 0) FAnchor = FCurrent;
             if ((FOptions & TGridOptions.goRowSelect) != 0) FCurrent.X = FFixedCols;
@@ -281,7 +269,7 @@ namespace Elrevia.Vcl.Grids
             TopLeftChanged();
             InvalidateGrid();
         }
-        protected internal virtual void TopLeftChanged() { UpdateEdit(); OnTopLeftChanged?.Invoke(this); }
+        protected internal virtual void TopLeftChanged() => UpdateEdit();
         protected internal virtual void ColumnMoved(int FromIndex, int ToIndex) => OnColumnMoved?.Invoke(this, FromIndex, ToIndex);
         protected internal virtual void TimedScroll(TGridScrollDirection Direction)
         {
@@ -519,7 +507,7 @@ namespace Elrevia.Vcl.Grids
         }
 
         // Painting.
-        protected internal virtual void DrawCell(int ACol, int ARow, TRect ARect, TGridDrawState AState) => OnDrawCell?.Invoke(this, ACol, ARow, ARect, AState);
+        protected internal virtual void DrawCell(int ACol, int ARow, TRect ARect, TGridDrawState AState) { }
         protected internal override void Paint()
         {
             var info = new TGridDrawInfo();

@@ -238,7 +238,7 @@ namespace Elrevia.Vcl.StdCtrls
         internal bool FSorted, FDroppedDown, FAutoComplete = true, FAutoDropDown;
         internal TEditCharCase FCharCase;
         internal uint FEditHandle, FListHandle;
-        public TNotifyEvent OnChange, OnDropDown, OnCloseUp, OnSelect;
+        public TNotifyEvent OnChange, OnDropDown, OnCloseUp;
         public TDrawItemEvent OnDrawItem;
         public TMeasureItemEvent OnMeasureItem;
         public TCustomComboBox(Component AOwner) : base(AOwner)
@@ -278,7 +278,7 @@ namespace Elrevia.Vcl.StdCtrls
         protected internal virtual void Change() => OnChange?.Invoke(this);
         protected internal virtual void DropDown() => OnDropDown?.Invoke(this);
         protected internal virtual void CloseUp() => OnCloseUp?.Invoke(this);
-        protected internal virtual void Select() { if (OnSelect != null) OnSelect(this); else Change(); }
+        protected internal virtual void Select() => Change();
         protected internal virtual void ComboWndProc(ref TMessage Message, uint ComboWnd, nint ComboProc) => CallDefault(Message);
         /// <summary>The edit part and the list part are windows of their own; their messages reach ComboWndProc.</summary>
         protected internal override void CreateWnd()
