@@ -17,19 +17,16 @@ namespace Elrevia.Vcl.ComObj
     {
         const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154), CO_E_CLASSSTRING = unchecked((int)0x800401F3);
 
-        static RegistryKey Root(uint RootKey) =>
-            RootKey == Windows.Unit.HKEY_LOCAL_MACHINE ? Microsoft.Win32.Registry.LocalMachine : RootKey == Windows.Unit.HKEY_CURRENT_USER ? Microsoft.Win32.Registry.CurrentUser : Microsoft.Win32.Registry.ClassesRoot;
-
         /// <summary>Sets ValueName (the default value when empty) of Key under RootKey, creating the key.</summary>
         public static void CreateRegKey(string Key, string ValueName, string Value, uint RootKey = Windows.Unit.HKEY_CLASSES_ROOT)
         {
-            using (RegistryKey key = Root(RootKey).CreateSubKey(Key))
+            using (RegistryKey key = Windows.Unit.RegKey(RootKey).CreateSubKey(Key))
                 key.SetValue(ValueName ?? "", Value ?? "");
         }
 
         public static string GetRegStringValue(string KeyName, string ValueName, uint RootKey = Windows.Unit.HKEY_CLASSES_ROOT)
         {
-            using (RegistryKey key = Root(RootKey).OpenSubKey(KeyName))
+            using (RegistryKey key = Windows.Unit.RegKey(RootKey).OpenSubKey(KeyName))
                 return key?.GetValue(ValueName ?? "") is object v ? Convert.ToString(v) : "";
         }
 

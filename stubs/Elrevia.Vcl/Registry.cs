@@ -15,19 +15,9 @@ namespace Elrevia.Vcl.Registry
         /// <summary>One of the Windows unit's HKEY_* roots; HKEY_CURRENT_USER by default.</summary>
         public uint RootKey = Windows.Unit.HKEY_CURRENT_USER;
 
-        RegistryKey Root()
-        {
-            switch (RootKey)
-            {
-                case Windows.Unit.HKEY_CLASSES_ROOT: return Microsoft.Win32.Registry.ClassesRoot;
-                case Windows.Unit.HKEY_LOCAL_MACHINE: return Microsoft.Win32.Registry.LocalMachine;
-                default: return Microsoft.Win32.Registry.CurrentUser;
-            }
-        }
-
         public bool OpenKeyReadOnly(string Key)
         {
-            RegistryKey key = Root().OpenSubKey((Key ?? "").Trim('\\'), false);
+            RegistryKey key = Windows.Unit.RegKey(RootKey).OpenSubKey((Key ?? "").Trim('\\'), false);
             if (key == null) return false;
             CloseKey();
             current = key;

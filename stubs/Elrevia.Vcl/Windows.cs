@@ -239,7 +239,7 @@ namespace Elrevia.Vcl.Windows
         public static bool CharToOemA(string lpszSrc, StringBuilder lpszDst) => OemToCharA(lpszSrc, lpszDst);
 
         // Registry keys: the predefined roots and the keys opened under them.
-        static RegistryKey RegKey(uint hKey)
+        internal static RegistryKey RegKey(uint hKey)
         {
             switch (hKey)
             {
