@@ -78,7 +78,7 @@ namespace Elrevia.Vcl.DBCtrls
         }
         
         [return: TAliasType(typeof(TClass))]
-        public ClassReference ClassType()
+        public __na21253d601aa31a4612b438b ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
@@ -88,38 +88,38 @@ namespace Elrevia.Vcl.DBCtrls
         /// </summary>
         public static string ClassName(ac Self)
         {
-            return TObjectHelper.ClassName((ClassReference) Self);
+            return TObjectHelper.ClassName((__na21253d601aa31a4612b438b) Self);
         }
 
         public static bool ClassNameIs(ac Self, [In] string Name)
         {
-            return TObjectHelper.ClassNameIs((ClassReference) Self, Name);
+            return TObjectHelper.ClassNameIs((__na21253d601aa31a4612b438b) Self, Name);
         }
 
         [return: TAliasType(typeof(TClass))]
-        public static ClassReference ClassParent(ac Self)
+        public static __na21253d601aa31a4612b438b ClassParent(ac Self)
         {
-            return TObjectHelper.ClassParent((ClassReference) Self);
+            return TObjectHelper.ClassParent((__na21253d601aa31a4612b438b) Self);
         }
 
         public static Type ClassInfo(ac Self)
         {
-            return TObjectHelper.ClassInfo((ClassReference) Self);
+            return TObjectHelper.ClassInfo((__na21253d601aa31a4612b438b) Self);
         }
 
-        public static bool InheritsFrom(ac Self, ClassReference AClass)
+        public static bool InheritsFrom(ac Self, __na21253d601aa31a4612b438b AClass)
         {
-            return TObjectHelper.InheritsFrom((ClassReference) Self, AClass);
+            return TObjectHelper.InheritsFrom((__na21253d601aa31a4612b438b) Self, AClass);
         }
 
         public static System.Reflection.MemberInfo MethodAddress(ac Self, [In] string AName)
         {
-            return TObjectHelper.MethodAddress((ClassReference) Self, AName);
+            return TObjectHelper.MethodAddress((__na21253d601aa31a4612b438b) Self, AName);
         }
 
         public static string MethodName(ac Self, System.Reflection.MemberInfo ACode)
         {
-            return TObjectHelper.MethodName((ClassReference) Self, ACode);
+            return TObjectHelper.MethodName((__na21253d601aa31a4612b438b) Self, ACode);
         }
         
         public object FieldAddress([In] string AName)
@@ -664,45 +664,45 @@ namespace Elrevia.Vcl.DBCtrls
         }
         
         [return: TAliasType(typeof(TClass))]
-        public ClassReference ClassType()
+        public __na21253d601aa31a4612b438b ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
 
         public static string ClassName(ae Self)
         {
-            return TObjectHelper.ClassName((ClassReference) Self);
+            return TObjectHelper.ClassName((__na21253d601aa31a4612b438b) Self);
         }
 
         public static bool ClassNameIs(ae Self, [In] string Name)
         {
-            return TObjectHelper.ClassNameIs((ClassReference) Self, Name);
+            return TObjectHelper.ClassNameIs((__na21253d601aa31a4612b438b) Self, Name);
         }
 
         [return: TAliasType(typeof(TClass))]
-        public static ClassReference ClassParent(ae Self)
+        public static __na21253d601aa31a4612b438b ClassParent(ae Self)
         {
-            return TObjectHelper.ClassParent((ClassReference) Self);
+            return TObjectHelper.ClassParent((__na21253d601aa31a4612b438b) Self);
         }
 
         public static Type ClassInfo(ae Self)
         {
-            return TObjectHelper.ClassInfo((ClassReference) Self);
+            return TObjectHelper.ClassInfo((__na21253d601aa31a4612b438b) Self);
         }
 
-        public static bool InheritsFrom(ae Self, ClassReference AClass)
+        public static bool InheritsFrom(ae Self, __na21253d601aa31a4612b438b AClass)
         {
-            return TObjectHelper.InheritsFrom((ClassReference) Self, AClass);
+            return TObjectHelper.InheritsFrom((__na21253d601aa31a4612b438b) Self, AClass);
         }
 
         public static System.Reflection.MemberInfo MethodAddress(ae Self, [In] string AName)
         {
-            return TObjectHelper.MethodAddress((ClassReference) Self, AName);
+            return TObjectHelper.MethodAddress((__na21253d601aa31a4612b438b) Self, AName);
         }
 
         public static string MethodName(ae Self, System.Reflection.MemberInfo ACode)
         {
-            return TObjectHelper.MethodName((ClassReference) Self, ACode);
+            return TObjectHelper.MethodName((__na21253d601aa31a4612b438b) Self, ACode);
         }
         
         public object FieldAddress([In] string AName)
