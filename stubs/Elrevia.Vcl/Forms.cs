@@ -390,7 +390,7 @@ namespace Elrevia.Vcl.Forms
         }
         public static TCustomForm ValidParentForm(TControl Control, bool TopForm = true) =>
             GetParentForm(Control, TopForm) ?? throw new EInvalidOperation(SysUtils.Unit.Format("Control '{0}' has no parent window", new object[] { Control?.Name }));
-        /// <summary>The shift state of a key message's data: bit 29 for Alt; Shift and Ctrl come with the key state, which is empty here.</summary>
+        /// <summary>The shift state of a key message's data: bit 29 for Alt; Shift and Ctrl come with the key state.</summary>
         public static TShiftState KeyDataToShiftState(int KeyData)
         {
             TShiftState result = 0;
@@ -410,17 +410,14 @@ namespace Elrevia.Vcl.Forms
             if ((Keys & 16) != 0) result |= TShiftState.ssMiddle;
             return result;
         }
-        public static TShiftState KeyboardStateToShiftState(byte[] KeyboardState)
+        /// <summary>The shift state of the keys held down on the keyboard.</summary>
+        public static TShiftState KeyboardStateToShiftState()
         {
             TShiftState result = 0;
-            if (KeyboardState != null && KeyboardState.Length > 18)
-            {
-                if ((KeyboardState[16] & 0x80) != 0) result |= TShiftState.ssShift;
-                if ((KeyboardState[17] & 0x80) != 0) result |= TShiftState.ssCtrl;
-                if ((KeyboardState[18] & 0x80) != 0) result |= TShiftState.ssAlt;
-            }
+            if (W.GetKeyState(W.VK_SHIFT) < 0) result |= TShiftState.ssShift;
+            if (W.GetKeyState(W.VK_CONTROL) < 0) result |= TShiftState.ssCtrl;
+            if (W.GetKeyState(W.VK_MENU) < 0) result |= TShiftState.ssAlt;
             return result;
         }
-        public static TShiftState KeyboardStateToShiftState() => 0;
     }
 }

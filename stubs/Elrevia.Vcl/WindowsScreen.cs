@@ -307,8 +307,9 @@ namespace Elrevia.Vcl.Windows
         public static bool ReleaseCapture() { capture = 0; return true; }
         public static uint GetForegroundWindow() => foreground;
         public static bool SetForegroundWindow(uint hWnd) { foreground = hWnd; return true; }
-        /// <summary>No key is held down: key states come with the messages.</summary>
-        public static short GetKeyState(int nVirtKey) => 0;
+        /// <summary>A key that keybd_event pressed and has not released yet is down (a negative state).</summary>
+        public static short GetKeyState(int nVirtKey) => (short)(nVirtKey >= 0 && nVirtKey < keysDown.Length && keysDown[nVirtKey] ? -128 : 0);
+        static readonly bool[] keysDown = new bool[256];
         public static uint ActivateKeyboardLayout(uint hkl, uint Flags) => hkl;
         public static bool MessageBeep(uint uType) => true;
         /// <summary>
@@ -319,6 +320,7 @@ namespace Elrevia.Vcl.Windows
         public static void keybd_event(byte bVk, byte bScan, uint dwFlags, UIntPtr dwExtraInfo)
         {
             uint window = focus;
+            keysDown[bVk] = (dwFlags & 2) == 0;
             if ((dwFlags & 2) != 0) { SendMessage(window, Messages.Unit.WM_KEYUP, bVk, unchecked((int)0xC0000001)); return; }
             if (SendMessage(window, Messages.Unit.WM_KEYDOWN, bVk, 1) != 0) return;
             char ch = bVk == VK_BACK || bVk == VK_TAB || bVk == VK_RETURN || bVk == VK_ESCAPE || bVk == VK_SPACE ? (char)bVk
@@ -487,7 +489,6 @@ namespace Elrevia.Vcl.Windows
         public static int SelectClipRgn(uint hdc, uint hrgn) { if (hrgn == 0) CanvasOf(hdc).ResetClip(); return 1; }
         public static bool GetWindowOrgEx(uint hdc, out TPoint lppt) { lppt = default; return true; }
         public static bool SetWindowOrgEx(uint hdc, int X, int Y, IntPtr lpPoint) { CanvasOf(hdc).TranslateTransform(-X, -Y); return true; }
-        public static bool SetWindowOrgEx(uint hdc, int X, int Y, out TPoint lpPoint) { lpPoint = default; CanvasOf(hdc).TranslateTransform(-X, -Y); return true; }
         public static int SetBkMode(uint hdc, int mode) { TDeviceContext dc = DeviceContextOf(hdc); int old = dc?.BkMode ?? 0; if (dc != null) dc.BkMode = mode; return old; }
         public static uint SetBkColor(uint hdc, uint color) { TDeviceContext dc = DeviceContextOf(hdc); uint old = dc?.BkColor ?? 0; if (dc != null) dc.BkColor = color; return old; }
         public static uint GetNearestColor(uint hdc, uint color) => color;
