@@ -6,12 +6,11 @@ namespace Elrevia.Vcl.Clipbrd
 {
     public class TClipboard : MarshalByRefObject
     {
-        public const ushort CF_TEXT = 1, CF_BITMAP = 2, CF_PICTURE = 0xFF03;
+        public const ushort CF_TEXT = 1, CF_BITMAP = 2;
         string FText;
         TBitmap FBitmap;
         public string AsText { get => FText ?? ""; set { FText = value; FBitmap = null; } }
         public bool HasFormat(ushort Format) => Format == CF_TEXT ? FText != null : FBitmap != null;
-        public void Clear() { FText = null; FBitmap = null; }
         /// <summary>Copies a picture or graphic onto the clipboard.</summary>
         public void Assign(MarshalByRefObject Source)
         {
@@ -30,6 +29,5 @@ namespace Elrevia.Vcl.Clipbrd
     {
         static readonly TClipboard clipboard = new TClipboard();
         public static TClipboard Clipboard() => clipboard;
-        public static ushort CF_PICTURE = TClipboard.CF_PICTURE;
     }
 }
