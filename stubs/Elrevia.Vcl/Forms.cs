@@ -314,11 +314,10 @@ namespace Elrevia.Vcl.Forms
 
     public class EResNotFound : Exception { public EResNotFound(string Msg) : base(Msg) { } }
 
-    /// <summary>The application: the owner of the forms it makes, its title and the modal hooks.</summary>
+    /// <summary>The application: an owner of forms, its title and the modal hook.</summary>
     public partial class TApplication : Component
     {
         public string Title = "";
-        public TCustomForm MainForm;
         public TNotifyEvent OnModalBegin;
         public TApplication() { TComponentHelper.Create(this, null); }
         public uint Handle => 0;
@@ -351,13 +350,6 @@ namespace Elrevia.Vcl.Forms
             }
             return false;
         }
-        public void HandleException(object Sender) { }
-        public int MessageBox(string Text, string Caption, int Flags) => 1;
-        public void CreateForm(Type InstanceClass, ref object Reference)
-        {
-            Reference = Activator.CreateInstance(InstanceClass, this);
-            if (MainForm == null) MainForm = Reference as TCustomForm;
-        }
     }
 
     /// <summary>The screen: the forms, the active form and control, the cursor.</summary>
@@ -368,7 +360,7 @@ namespace Elrevia.Vcl.Forms
         public TCursor Cursor;
         public string DefaultIme = "";
         public uint DefaultKbLayout;
-        public int Width = 1024, Height = 768, PixelsPerInch = 96;
+        public int Width = 1024, Height = 768;
         public TScreen() { TComponentHelper.Create(this, null); }
         internal void AddForm(TCustomForm Form) { lock (FForms) FForms.Add(Form); }
         internal void RemoveForm(TCustomForm Form) { lock (FForms) FForms.Remove(Form); if (FActiveForm == Form) FActiveForm = null; }
