@@ -8,8 +8,8 @@ using Elrevia.Vcl.Controls;
 
 namespace Elrevia.Vcl.Dialogs
 {
-    public enum TMsgDlgType : byte { mtWarning, mtError, mtInformation, mtConfirmation, mtCustom }
-    [Flags] public enum TMsgDlgButtons : ushort { mbYes = 1, mbNo = 2, mbOK = 4, mbCancel = 8, mbAbort = 16, mbRetry = 32, mbIgnore = 64, mbAll = 128, mbNoToAll = 256, mbYesToAll = 512, mbHelp = 1024 }
+    public enum TMsgDlgType : byte { mtWarning, mtError, mtInformation, mtConfirmation }
+    [Flags] public enum TMsgDlgButtons : ushort { mbYes = 1, mbNo = 2, mbOK = 4, mbCancel = 8 }
     public enum TMsgDlgBtn : byte { mbYes, mbNo, mbOK, mbCancel, mbAbort, mbRetry, mbIgnore, mbAll, mbNoToAll, mbYesToAll, mbHelp }
     public delegate int TMessageDlgAnswer(string Msg, TMsgDlgType DlgType, TMsgDlgButtons Buttons);
 
@@ -34,7 +34,7 @@ namespace Elrevia.Vcl.Dialogs
 
     public partial class Unit
     {
-        public const int mrNone = 0, mrOk = 1, mrCancel = 2, mrAbort = 3, mrRetry = 4, mrIgnore = 5, mrYes = 6, mrNo = 7;
+        public const int mrNone = 0, mrOk = 1, mrCancel = 2, mrYes = 6, mrNo = 7;
         /// <summary>Plays the user who answers a message box; null when no one is at the screen.</summary>
         public static TMessageDlgAnswer OnMessageDlg;
 
