@@ -33,7 +33,7 @@ namespace Elrevia.Vcl.ActiveX
 
     public class Unit
     {
-        const int S_OK = 0, E_INVALIDARG = unchecked((int)0x80070057), E_OUTOFMEMORY = unchecked((int)0x8007000E),
+        const int S_OK = 0, E_INVALIDARG = unchecked((int)0x80070057),
             DISP_E_BADINDEX = unchecked((int)0x8002000B), REGDB_E_CLASSNOTREG = unchecked((int)0x80040154), CO_E_CLASSSTRING = unchecked((int)0x800401F3);
 
         // SAFEARRAY: cDims (2), fFeatures (2), cbElements (4), cLocks (4), pvData (pointer), then per dimension

@@ -6,7 +6,7 @@ namespace Elrevia.Vcl.Clipbrd
 {
     public class TClipboard : MarshalByRefObject
     {
-        public const ushort CF_TEXT = 1, CF_BITMAP = 2;
+        public const ushort CF_TEXT = 1;
         string FText;
         TBitmap FBitmap;
         public string AsText { get => FText ?? ""; set { FText = value; FBitmap = null; } }

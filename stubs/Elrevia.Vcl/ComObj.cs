@@ -15,7 +15,7 @@ namespace Elrevia.Vcl.ComObj
 
     public class Unit
     {
-        const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154), CO_E_CLASSSTRING = unchecked((int)0x800401F3);
+        const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
 
         /// <summary>Sets ValueName (the default value when empty) of Key under RootKey, creating the key.</summary>
         public static void CreateRegKey(string Key, string ValueName, string Value, uint RootKey = Windows.Unit.HKEY_CLASSES_ROOT)

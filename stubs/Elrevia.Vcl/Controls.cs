@@ -41,18 +41,15 @@ namespace Elrevia.Vcl.Controls
     [Flags]
     public enum TControlState : int
     {
-        csLButtonDown = 1, csClicked = 2, csPalette = 4, csReadingState = 8, csAlignmentNeeded = 16, csFocusing = 32,
-        csCreating = 64, csPaintCopy = 128, csCustomPaint = 256, csDestroyingHandle = 512, csDocking = 1024
+        csLButtonDown = 1, csClicked = 2, csCreating = 64, csPaintCopy = 128
     }
 
     [Flags]
     public enum TControlStyle : int
     {
-        csAcceptsControls = 1, csCaptureMouse = 2, csDesignInteractive = 4, csClickEvents = 8, csFramed = 16,
-        csSetCaption = 32, csOpaque = 64, csDoubleClicks = 128, csFixedWidth = 256, csFixedHeight = 512,
-        csNoDesignVisible = 1024, csReplicatable = 2048, csNoStdEvents = 4096, csDisplayDragImage = 8192,
-        csReflector = 16384, csActionClient = 32768, csMenuEvents = 65536, csNeedsBorderPaint = 131072,
-        csParentBackground = 262144
+        csAcceptsControls = 1, csCaptureMouse = 2, csClickEvents = 8, csFramed = 16,
+        csSetCaption = 32, csOpaque = 64, csDoubleClicks = 128, csFixedHeight = 512,
+        csNoDesignVisible = 1024, csReplicatable = 2048, csNoStdEvents = 4096, csNeedsBorderPaint = 131072
     }
 
     /// <summary>Marks a string that names an input method editor.</summary>
