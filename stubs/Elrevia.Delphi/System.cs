@@ -161,7 +161,7 @@ namespace Elrevia.Delphi.System
         }
 
         /// <summary>The class reference of the type with this handle.</summary>
-        public static ClassReference __nd4cd7ea24a2e75b168225417(RuntimeTypeHandle handle) => TObjectHelper.ClassOf(Type.GetTypeFromHandle(handle));
+        public static ClassReference __nd4cd7ea24a2e75b168225417(RuntimeTypeHandle handle) => GetClassReference(handle);
 
         public static ClassReference GetClassOf(object obj) => TObjectHelper.ClassType(obj);
         public static ClassReference __nef0726f7190bd53527b35cfc(object obj) => TObjectHelper.ClassType(obj);
