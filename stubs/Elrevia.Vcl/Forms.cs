@@ -285,8 +285,6 @@ namespace Elrevia.Vcl.Forms
         public new void Hide() { Visible = false; }
     }
 
-    public class TCustomActiveForm : TCustomForm { public TCustomActiveForm(Component AOwner) : base(AOwner) { } }
-
     public partial class TForm : TCustomForm
     {
         public TForm(Component AOwner) : base(AOwner) { }

@@ -43,8 +43,6 @@ namespace Elrevia.Vcl.Messages
         public ushort CharCode { get => (ushort)W; set => W = value; }
         public int KeyData { get => L; set => L = value; }
     }
-    public class TWMKeyDown : TWMKey { public TWMKeyDown(TMessage M) : base(M) { } }
-    public class TWMChar : TWMKey { public TWMChar(TMessage M) : base(M) { } }
     public class TWMPosition : TWMBase
     {
         public TWMPosition(TMessage M) : base(M) { }
@@ -54,9 +52,6 @@ namespace Elrevia.Vcl.Messages
         public TSmallPoint Pos { get => new TSmallPoint { x = XPos, y = YPos }; set { XPos = value.x; YPos = value.y; } }
     }
     public class TWMMouse : TWMPosition { public TWMMouse(TMessage M) : base(M) { } }
-    public class TWMLButtonDown : TWMMouse { public TWMLButtonDown(TMessage M) : base(M) { } }
-    public class TWMNCHitTest : TWMPosition { public TWMNCHitTest(TMessage M) : base(M) { } }
-    public class TCMDesignHitTest : TWMPosition { public TCMDesignHitTest(TMessage M) : base(M) { } }
     public class TWMSetCursor : TWMBase
     {
         public TWMSetCursor(TMessage M) : base(M) { }
@@ -95,7 +90,6 @@ namespace Elrevia.Vcl.Messages
         public TWMCommand(TMessage M) : base(M) { }
         public ushort NotifyCode => (ushort)(W >> 16);
     }
-    public class TWMGetDlgCode : TWMBase { public TWMGetDlgCode(TMessage M) : base(M) { } }
     /// <summary>A window's new place: LParam names a record kept in the window table.</summary>
     public class TWMWindowPosMsg : TWMBase
     {
@@ -106,8 +100,6 @@ namespace Elrevia.Vcl.Messages
             set => Elrevia.Vcl.Windows.Unit.SetWindowPosOf(L, value);
         }
     }
-    public class TWMWindowPosChanging : TWMWindowPosMsg { public TWMWindowPosChanging(TMessage M) : base(M) { } }
-    public class TWMIMEStartComp : TWMBase { public TWMIMEStartComp(TMessage M) : base(M) { } }
     /// <summary>CM_ messages whose LParam names a control: the control is kept in the window table.</summary>
     public class TCMCancelMode : TWMBase
     {
@@ -130,8 +122,6 @@ namespace Elrevia.Vcl.Messages
         public TCMFocusChanged(TMessage M) : base(M) { }
         public object Sender => Elrevia.Vcl.Windows.Unit.ObjectOf(L);
     }
-    public class TCMHintShow : TWMBase { public TCMHintShow(TMessage M) : base(M) { } }
-    public class TCMExit : TWMNoParams { public TCMExit(TMessage M) : base(M) { } }
 
     public partial class Unit
     {
