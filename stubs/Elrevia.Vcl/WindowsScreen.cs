@@ -24,18 +24,16 @@ namespace Elrevia.Vcl.Windows
     public struct tagPAINTSTRUCT
     {
         public uint hdc;
-        public TRect rcPaint;
         public void __Initialize__() { }
     }
 
     public struct tagTEXTMETRIC
     {
-        public int tmOverhang, tmHeight, tmAscent, tmDescent, tmAveCharWidth, tmMaxCharWidth, tmWeight;
+        public int tmOverhang, tmHeight;
     }
 
     public struct tagWINDOWPOS
     {
-        public uint hwnd;
         public int x, y, cx, cy;
         public uint flags;
     }
@@ -417,7 +415,6 @@ namespace Elrevia.Vcl.Windows
         public static uint BeginPaint(uint hWnd, out tagPAINTSTRUCT lpPaint)
         {
             lpPaint = new tagPAINTSTRUCT { hdc = GetDC(hWnd) };
-            if (ObjectOf((int)hWnd) is TControl c) lpPaint.rcPaint = c.ClientRect;
             return lpPaint.hdc;
         }
         public static bool EndPaint(uint hWnd, ref tagPAINTSTRUCT lpPaint) { DeleteDC(lpPaint.hdc); return true; }
@@ -458,8 +455,7 @@ namespace Elrevia.Vcl.Windows
             TDeviceContext dc = DeviceContextOf(hdc);
             Font font = FontOf(dc?.Font ?? 0);
             int height = (int)System.Math.Ceiling(font.GetHeight(96));
-            int ascent = (int)System.Math.Round(height * 0.8);
-            lptm = new tagTEXTMETRIC { tmHeight = height, tmAscent = ascent, tmDescent = height - ascent, tmAveCharWidth = System.Math.Max(1, height / 2), tmMaxCharWidth = height, tmWeight = font.Bold ? 700 : 400 };
+            lptm = new tagTEXTMETRIC { tmHeight = height };
             return true;
         }
         public static int SaveDC(uint hdc)
