@@ -75,7 +75,6 @@ namespace Elrevia.Vcl.StdCtrls
         public char PasswordChar { get => FPasswordChar; set => FPasswordChar = value; }
         public Forms.TBorderStyle BorderStyle { get => FBorderStyle; set => FBorderStyle = value; }
         public int SelStart { get => FSelStart; set { FSelStart = global::System.Math.Max(0, global::System.Math.Min(value, FText.Length)); FSelLength = 0; } }
-        public int SelLength { get => FSelLength; set => FSelLength = global::System.Math.Max(0, global::System.Math.Min(value, FText.Length - FSelStart)); }
         public string SelText { get => FText.Substring(FSelStart, FSelLength); set => ReplaceSel(value ?? ""); }
         public void SelectAll() { FSelStart = 0; FSelLength = FText.Length; }
         public void Clear() => SetText("");
@@ -272,7 +271,6 @@ namespace Elrevia.Vcl.StdCtrls
             set { if (FDroppedDown == value) return; FDroppedDown = value; if (value) DropDown(); else CloseUp(); }
         }
         public int SelStart, SelLength;
-        public string SelText = "";
         public void SelectAll() { SelStart = 0; SelLength = FText.Length; }
         public void Clear() { FItems.Clear(); SetText(""); }
         protected internal virtual void Change() => OnChange?.Invoke(this);
