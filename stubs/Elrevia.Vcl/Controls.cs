@@ -41,18 +41,15 @@ namespace Elrevia.Vcl.Controls
     [Flags]
     public enum TControlState : int
     {
-        csLButtonDown = 1, csClicked = 2, csPalette = 4, csReadingState = 8, csAlignmentNeeded = 16, csFocusing = 32,
-        csCreating = 64, csPaintCopy = 128, csCustomPaint = 256, csDestroyingHandle = 512, csDocking = 1024
+        csLButtonDown = 1, csClicked = 2, csCreating = 64, csPaintCopy = 128
     }
 
     [Flags]
     public enum TControlStyle : int
     {
-        csAcceptsControls = 1, csCaptureMouse = 2, csDesignInteractive = 4, csClickEvents = 8, csFramed = 16,
-        csSetCaption = 32, csOpaque = 64, csDoubleClicks = 128, csFixedWidth = 256, csFixedHeight = 512,
-        csNoDesignVisible = 1024, csReplicatable = 2048, csNoStdEvents = 4096, csDisplayDragImage = 8192,
-        csReflector = 16384, csActionClient = 32768, csMenuEvents = 65536, csNeedsBorderPaint = 131072,
-        csParentBackground = 262144
+        csAcceptsControls = 1, csCaptureMouse = 2, csClickEvents = 8, csFramed = 16,
+        csSetCaption = 32, csOpaque = 64, csDoubleClicks = 128, csFixedHeight = 512,
+        csNoDesignVisible = 1024, csReplicatable = 2048, csNoStdEvents = 4096, csNeedsBorderPaint = 131072
     }
 
     /// <summary>Marks a string that names an input method editor.</summary>
@@ -79,8 +76,6 @@ namespace Elrevia.Vcl.Controls
         public string Caption;
         public uint Style, ExStyle;
         public int X, Y, Width, Height;
-        public uint WndParent;
-        public string WinClassName;
         public Windows.TWndClassInfo WindowClass;
     }
 
@@ -572,8 +567,6 @@ namespace Elrevia.Vcl.Controls
         }
         [MessageMethod((int)M.CM_BIDIMODECHANGED)]
         public virtual void CMBiDiModeChanged(ref TMessage Message) => Invalidate();
-        [MessageMethod((int)M.CM_HITTEST)]
-        public virtual void CMHitTest(ref TMessage Message) => Message.Result = 1;
         [MessageMethod((int)M.CM_DESIGNHITTEST)]
         public virtual void CMDesignHitTest(ref TWMMouse Message) => Message.Result = 0;
         [MessageMethod((int)M.WM_WINDOWPOSCHANGING)]
@@ -755,8 +748,6 @@ namespace Elrevia.Vcl.Controls
             Params.Caption = FText;
             Params.Style = 0x40000000 | 0x02000000;
             Params.X = FLeft; Params.Y = FTop; Params.Width = FWidth; Params.Height = FHeight;
-            Params.WndParent = FParent?.FHandle ?? 0;
-            Params.WinClassName = GetType().Name;
         }
         void IWinControl.CreateParams(ref TCreateParams Params) => CreateParams(ref Params);
         protected internal virtual void CreateWnd()

@@ -255,7 +255,6 @@ namespace Elrevia.Vcl.Forms
                 W.ProcessPostedMessages();
                 if (FModalResult == 0) FModalResult = 2;
                 if (!CloseQuery()) FModalResult = 0;
-                Unit.Application.OnModalEnd?.Invoke(this);
             }
             finally
             {
@@ -286,8 +285,6 @@ namespace Elrevia.Vcl.Forms
         public new void Hide() { Visible = false; }
     }
 
-    public class TCustomActiveForm : TCustomForm { public TCustomActiveForm(Component AOwner) : base(AOwner) { } }
-
     public partial class TForm : TCustomForm
     {
         public TForm(Component AOwner) : base(AOwner) { }
@@ -315,12 +312,11 @@ namespace Elrevia.Vcl.Forms
 
     public class EResNotFound : Exception { public EResNotFound(string Msg) : base(Msg) { } }
 
-    /// <summary>The application: the owner of the forms it makes, its title and the modal hooks.</summary>
+    /// <summary>The application: an owner of forms, its title and the modal hook.</summary>
     public partial class TApplication : Component
     {
         public string Title = "";
-        public TCustomForm MainForm;
-        public TNotifyEvent OnModalBegin, OnModalEnd;
+        public TNotifyEvent OnModalBegin;
         public TApplication() { TComponentHelper.Create(this, null); }
         public uint Handle => 0;
         public void ProcessMessages() => W.ProcessPostedMessages();
@@ -352,13 +348,6 @@ namespace Elrevia.Vcl.Forms
             }
             return false;
         }
-        public void HandleException(object Sender) { }
-        public int MessageBox(string Text, string Caption, int Flags) => 1;
-        public void CreateForm(Type InstanceClass, ref object Reference)
-        {
-            Reference = Activator.CreateInstance(InstanceClass, this);
-            if (MainForm == null) MainForm = Reference as TCustomForm;
-        }
     }
 
     /// <summary>The screen: the forms, the active form and control, the cursor.</summary>
@@ -369,7 +358,7 @@ namespace Elrevia.Vcl.Forms
         public TCursor Cursor;
         public string DefaultIme = "";
         public uint DefaultKbLayout;
-        public int Width = 1024, Height = 768, PixelsPerInch = 96;
+        public int Width = 1024, Height = 768;
         public TScreen() { TComponentHelper.Create(this, null); }
         internal void AddForm(TCustomForm Form) { lock (FForms) FForms.Add(Form); }
         internal void RemoveForm(TCustomForm Form) { lock (FForms) FForms.Remove(Form); if (FActiveForm == Form) FActiveForm = null; }
@@ -391,7 +380,7 @@ namespace Elrevia.Vcl.Forms
         }
         public static TCustomForm ValidParentForm(TControl Control, bool TopForm = true) =>
             GetParentForm(Control, TopForm) ?? throw new EInvalidOperation(SysUtils.Unit.Format("Control '{0}' has no parent window", new object[] { Control?.Name }));
-        /// <summary>The shift state of a key message's data: bit 29 for Alt; Shift and Ctrl come with the key state, which is empty here.</summary>
+        /// <summary>The shift state of a key message's data: bit 29 for Alt; Shift and Ctrl come with the key state.</summary>
         public static TShiftState KeyDataToShiftState(int KeyData)
         {
             TShiftState result = 0;
@@ -411,17 +400,14 @@ namespace Elrevia.Vcl.Forms
             if ((Keys & 16) != 0) result |= TShiftState.ssMiddle;
             return result;
         }
-        public static TShiftState KeyboardStateToShiftState(byte[] KeyboardState)
+        /// <summary>The shift state of the keys held down on the keyboard.</summary>
+        public static TShiftState KeyboardStateToShiftState()
         {
             TShiftState result = 0;
-            if (KeyboardState != null && KeyboardState.Length > 18)
-            {
-                if ((KeyboardState[16] & 0x80) != 0) result |= TShiftState.ssShift;
-                if ((KeyboardState[17] & 0x80) != 0) result |= TShiftState.ssCtrl;
-                if ((KeyboardState[18] & 0x80) != 0) result |= TShiftState.ssAlt;
-            }
+            if (W.GetKeyState(W.VK_SHIFT) < 0) result |= TShiftState.ssShift;
+            if (W.GetKeyState(W.VK_CONTROL) < 0) result |= TShiftState.ssCtrl;
+            if (W.GetKeyState(W.VK_MENU) < 0) result |= TShiftState.ssAlt;
             return result;
         }
-        public static TShiftState KeyboardStateToShiftState() => 0;
     }
 }

@@ -43,8 +43,6 @@ namespace Elrevia.Vcl.Messages
         public ushort CharCode { get => (ushort)W; set => W = value; }
         public int KeyData { get => L; set => L = value; }
     }
-    public class TWMKeyDown : TWMKey { public TWMKeyDown(TMessage M) : base(M) { } }
-    public class TWMChar : TWMKey { public TWMChar(TMessage M) : base(M) { } }
     public class TWMPosition : TWMBase
     {
         public TWMPosition(TMessage M) : base(M) { }
@@ -54,9 +52,6 @@ namespace Elrevia.Vcl.Messages
         public TSmallPoint Pos { get => new TSmallPoint { x = XPos, y = YPos }; set { XPos = value.x; YPos = value.y; } }
     }
     public class TWMMouse : TWMPosition { public TWMMouse(TMessage M) : base(M) { } }
-    public class TWMLButtonDown : TWMMouse { public TWMLButtonDown(TMessage M) : base(M) { } }
-    public class TWMNCHitTest : TWMPosition { public TWMNCHitTest(TMessage M) : base(M) { } }
-    public class TCMDesignHitTest : TWMPosition { public TCMDesignHitTest(TMessage M) : base(M) { } }
     public class TWMSetCursor : TWMBase
     {
         public TWMSetCursor(TMessage M) : base(M) { }
@@ -95,7 +90,6 @@ namespace Elrevia.Vcl.Messages
         public TWMCommand(TMessage M) : base(M) { }
         public ushort NotifyCode => (ushort)(W >> 16);
     }
-    public class TWMGetDlgCode : TWMBase { public TWMGetDlgCode(TMessage M) : base(M) { } }
     /// <summary>A window's new place: LParam names a record kept in the window table.</summary>
     public class TWMWindowPosMsg : TWMBase
     {
@@ -106,8 +100,6 @@ namespace Elrevia.Vcl.Messages
             set => Elrevia.Vcl.Windows.Unit.SetWindowPosOf(L, value);
         }
     }
-    public class TWMWindowPosChanging : TWMWindowPosMsg { public TWMWindowPosChanging(TMessage M) : base(M) { } }
-    public class TWMIMEStartComp : TWMBase { public TWMIMEStartComp(TMessage M) : base(M) { } }
     /// <summary>CM_ messages whose LParam names a control: the control is kept in the window table.</summary>
     public class TCMCancelMode : TWMBase
     {
@@ -130,20 +122,18 @@ namespace Elrevia.Vcl.Messages
         public TCMFocusChanged(TMessage M) : base(M) { }
         public object Sender => Elrevia.Vcl.Windows.Unit.ObjectOf(L);
     }
-    public class TCMHintShow : TWMBase { public TCMHintShow(TMessage M) : base(M) { } }
-    public class TCMExit : TWMNoParams { public TCMExit(TMessage M) : base(M) { } }
 
     public partial class Unit
     {
         public const int WM_SIZE = 5, WM_SETFOCUS = 7, WM_KILLFOCUS = 8, WM_SETTEXT = 12, WM_GETTEXTLENGTH = 14,
             WM_PAINT = 15, WM_ERASEBKGND = 20, WM_CANCELMODE = 31, WM_SETCURSOR = 32, WM_WINDOWPOSCHANGING = 70,
             WM_WINDOWPOSCHANGED = 71, WM_GETDLGCODE = 135, WM_KEYDOWN = 256, WM_KEYUP = 257, WM_CHAR = 258,
-            WM_IME_STARTCOMPOSITION = 269, WM_COMMAND = 273, WM_TIMER = 275, WM_HSCROLL = 276, WM_VSCROLL = 277,
+            WM_IME_STARTCOMPOSITION = 269, WM_TIMER = 275, WM_HSCROLL = 276, WM_VSCROLL = 277,
             WM_MOUSEMOVE = 512, WM_LBUTTONDOWN = 513, WM_LBUTTONUP = 514, WM_LBUTTONDBLCLK = 515, WM_RBUTTONDOWN = 516,
             WM_RBUTTONUP = 517, WM_MBUTTONUP = 520, WM_CUT = 768, WM_COPY = 769, WM_PASTE = 770, WM_CLEAR = 771,
             WM_UNDO = 772;
         public const int CM_BASE = 0xB000, CM_CANCELMODE = CM_BASE + 4, CM_DIALOGKEY = CM_BASE + 5,
-            CM_PARENTFONTCHANGED = CM_BASE + 8, CM_PARENTCOLORCHANGED = CM_BASE + 9, CM_HITTEST = CM_BASE + 10,
+            CM_PARENTFONTCHANGED = CM_BASE + 8, CM_PARENTCOLORCHANGED = CM_BASE + 9,
             CM_VISIBLECHANGED = CM_BASE + 11, CM_ENABLEDCHANGED = CM_BASE + 12, CM_COLORCHANGED = CM_BASE + 13,
             CM_FONTCHANGED = CM_BASE + 14, CM_CTL3DCHANGED = CM_BASE + 16, CM_PARENTCTL3DCHANGED = CM_BASE + 17,
             CM_TEXTCHANGED = CM_BASE + 18, CM_MOUSEENTER = CM_BASE + 19, CM_MOUSELEAVE = CM_BASE + 20,

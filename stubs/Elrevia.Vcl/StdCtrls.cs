@@ -75,7 +75,6 @@ namespace Elrevia.Vcl.StdCtrls
         public char PasswordChar { get => FPasswordChar; set => FPasswordChar = value; }
         public Forms.TBorderStyle BorderStyle { get => FBorderStyle; set => FBorderStyle = value; }
         public int SelStart { get => FSelStart; set { FSelStart = global::System.Math.Max(0, global::System.Math.Min(value, FText.Length)); FSelLength = 0; } }
-        public int SelLength { get => FSelLength; set => FSelLength = global::System.Math.Max(0, global::System.Math.Min(value, FText.Length - FSelStart)); }
         public string SelText { get => FText.Substring(FSelStart, FSelLength); set => ReplaceSel(value ?? ""); }
         public void SelectAll() { FSelStart = 0; FSelLength = FText.Length; }
         public void Clear() => SetText("");
@@ -238,7 +237,7 @@ namespace Elrevia.Vcl.StdCtrls
         internal bool FSorted, FDroppedDown, FAutoComplete = true, FAutoDropDown;
         internal TEditCharCase FCharCase;
         internal uint FEditHandle, FListHandle;
-        public TNotifyEvent OnChange, OnDropDown, OnCloseUp, OnSelect;
+        public TNotifyEvent OnChange, OnDropDown, OnCloseUp;
         public TDrawItemEvent OnDrawItem;
         public TMeasureItemEvent OnMeasureItem;
         public TCustomComboBox(Component AOwner) : base(AOwner)
@@ -272,13 +271,12 @@ namespace Elrevia.Vcl.StdCtrls
             set { if (FDroppedDown == value) return; FDroppedDown = value; if (value) DropDown(); else CloseUp(); }
         }
         public int SelStart, SelLength;
-        public string SelText = "";
         public void SelectAll() { SelStart = 0; SelLength = FText.Length; }
         public void Clear() { FItems.Clear(); SetText(""); }
         protected internal virtual void Change() => OnChange?.Invoke(this);
         protected internal virtual void DropDown() => OnDropDown?.Invoke(this);
         protected internal virtual void CloseUp() => OnCloseUp?.Invoke(this);
-        protected internal virtual void Select() { if (OnSelect != null) OnSelect(this); else Change(); }
+        protected internal virtual void Select() => Change();
         protected internal virtual void ComboWndProc(ref TMessage Message, uint ComboWnd, nint ComboProc) => CallDefault(Message);
         /// <summary>The edit part and the list part are windows of their own; their messages reach ComboWndProc.</summary>
         protected internal override void CreateWnd()

@@ -24,18 +24,16 @@ namespace Elrevia.Vcl.Windows
     public struct tagPAINTSTRUCT
     {
         public uint hdc;
-        public TRect rcPaint;
         public void __Initialize__() { }
     }
 
     public struct tagTEXTMETRIC
     {
-        public int tmOverhang, tmHeight, tmAscent, tmDescent, tmAveCharWidth, tmMaxCharWidth, tmWeight;
+        public int tmOverhang, tmHeight;
     }
 
     public struct tagWINDOWPOS
     {
-        public uint hwnd;
         public int x, y, cx, cy;
         public uint flags;
     }
@@ -97,7 +95,7 @@ namespace Elrevia.Vcl.Windows
         public const int HS_BDIAGONAL = 3;
         public const ushort VK_BACK = 8, VK_TAB = 9, VK_RETURN = 13, VK_SPACE = 32, VK_SHIFT = 16, VK_CONTROL = 17, VK_MENU = 18, VK_ESCAPE = 27,
             VK_PRIOR = 33, VK_NEXT = 34, VK_END = 35, VK_HOME = 36, VK_LEFT = 37, VK_UP = 38, VK_RIGHT = 39, VK_DOWN = 40,
-            VK_INSERT = 45, VK_DELETE = 46, VK_F2 = 113, VK_F4 = 115;
+            VK_INSERT = 45, VK_DELETE = 46, VK_F2 = 113;
 
         static readonly Dictionary<int, object> screenObjects = new Dictionary<int, object>();
         static readonly Dictionary<int, tagWINDOWPOS> windowPositions = new Dictionary<int, tagWINDOWPOS>();
@@ -307,8 +305,9 @@ namespace Elrevia.Vcl.Windows
         public static bool ReleaseCapture() { capture = 0; return true; }
         public static uint GetForegroundWindow() => foreground;
         public static bool SetForegroundWindow(uint hWnd) { foreground = hWnd; return true; }
-        /// <summary>No key is held down: key states come with the messages.</summary>
-        public static short GetKeyState(int nVirtKey) => 0;
+        /// <summary>A key that keybd_event pressed and has not released yet is down (a negative state).</summary>
+        public static short GetKeyState(int nVirtKey) => (short)(nVirtKey >= 0 && nVirtKey < keysDown.Length && keysDown[nVirtKey] ? -128 : 0);
+        static readonly bool[] keysDown = new bool[256];
         public static uint ActivateKeyboardLayout(uint hkl, uint Flags) => hkl;
         public static bool MessageBeep(uint uType) => true;
         /// <summary>
@@ -319,6 +318,7 @@ namespace Elrevia.Vcl.Windows
         public static void keybd_event(byte bVk, byte bScan, uint dwFlags, UIntPtr dwExtraInfo)
         {
             uint window = focus;
+            keysDown[bVk] = (dwFlags & 2) == 0;
             if ((dwFlags & 2) != 0) { SendMessage(window, Messages.Unit.WM_KEYUP, bVk, unchecked((int)0xC0000001)); return; }
             if (SendMessage(window, Messages.Unit.WM_KEYDOWN, bVk, 1) != 0) return;
             char ch = bVk == VK_BACK || bVk == VK_TAB || bVk == VK_RETURN || bVk == VK_ESCAPE || bVk == VK_SPACE ? (char)bVk
@@ -415,7 +415,6 @@ namespace Elrevia.Vcl.Windows
         public static uint BeginPaint(uint hWnd, out tagPAINTSTRUCT lpPaint)
         {
             lpPaint = new tagPAINTSTRUCT { hdc = GetDC(hWnd) };
-            if (ObjectOf((int)hWnd) is TControl c) lpPaint.rcPaint = c.ClientRect;
             return lpPaint.hdc;
         }
         public static bool EndPaint(uint hWnd, ref tagPAINTSTRUCT lpPaint) { DeleteDC(lpPaint.hdc); return true; }
@@ -456,8 +455,7 @@ namespace Elrevia.Vcl.Windows
             TDeviceContext dc = DeviceContextOf(hdc);
             Font font = FontOf(dc?.Font ?? 0);
             int height = (int)System.Math.Ceiling(font.GetHeight(96));
-            int ascent = (int)System.Math.Round(height * 0.8);
-            lptm = new tagTEXTMETRIC { tmHeight = height, tmAscent = ascent, tmDescent = height - ascent, tmAveCharWidth = System.Math.Max(1, height / 2), tmMaxCharWidth = height, tmWeight = font.Bold ? 700 : 400 };
+            lptm = new tagTEXTMETRIC { tmHeight = height };
             return true;
         }
         public static int SaveDC(uint hdc)
@@ -487,7 +485,6 @@ namespace Elrevia.Vcl.Windows
         public static int SelectClipRgn(uint hdc, uint hrgn) { if (hrgn == 0) CanvasOf(hdc).ResetClip(); return 1; }
         public static bool GetWindowOrgEx(uint hdc, out TPoint lppt) { lppt = default; return true; }
         public static bool SetWindowOrgEx(uint hdc, int X, int Y, IntPtr lpPoint) { CanvasOf(hdc).TranslateTransform(-X, -Y); return true; }
-        public static bool SetWindowOrgEx(uint hdc, int X, int Y, out TPoint lpPoint) { lpPoint = default; CanvasOf(hdc).TranslateTransform(-X, -Y); return true; }
         public static int SetBkMode(uint hdc, int mode) { TDeviceContext dc = DeviceContextOf(hdc); int old = dc?.BkMode ?? 0; if (dc != null) dc.BkMode = mode; return old; }
         public static uint SetBkColor(uint hdc, uint color) { TDeviceContext dc = DeviceContextOf(hdc); uint old = dc?.BkColor ?? 0; if (dc != null) dc.BkColor = color; return old; }
         public static uint GetNearestColor(uint hdc, uint color) => color;
