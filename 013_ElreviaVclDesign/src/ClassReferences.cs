@@ -55,10 +55,10 @@ namespace Elrevia.Vcl.Design.CnColEdt
     {
         public TConstraintEditor(System.ComponentModel.Component AOwner) : base(AOwner) { }
 
-        public class ConstraintEditorClassRef : CollectionEditorClassRef
+        public class ConstraintEditorClassRef : __n9fbb0441a8cfade813169120
         {
             public static new ConstraintEditorClassRef ClassValue = new ConstraintEditorClassRef();
-            public ConstraintEditorClassRef() { FInstanceTypeHandle = typeof(TConstraintEditor).TypeHandle; FClassParent = CollectionEditorClassRef.ClassValue; }
+            public ConstraintEditorClassRef() { FInstanceTypeHandle = typeof(TConstraintEditor).TypeHandle; FClassParent = __n9fbb0441a8cfade813169120.__nb235c1e93c71e7796b98d39c; }
         }
     }
 
@@ -67,12 +67,12 @@ namespace Elrevia.Vcl.Design.CnColEdt
     {
         public TCheckConstraintsProperty(IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
 
-        public override TConstraintEditor.CollectionEditorClassRef GetEditorClass() => TConstraintEditor.ConstraintEditorClassRef.ClassValue;
+        public override TConstraintEditor.__n9fbb0441a8cfade813169120 GetEditorClass() => TConstraintEditor.ConstraintEditorClassRef.ClassValue;
 
-        public class CheckConstraintsPropertyClassRef : CollectionPropertyClassRef
+        public class CheckConstraintsPropertyClassRef : __n352c07fc216ea53c0f43e29b
         {
-            public static new CheckConstraintsPropertyClassRef ClassValue = new CheckConstraintsPropertyClassRef();
-            public CheckConstraintsPropertyClassRef() { FInstanceTypeHandle = typeof(TCheckConstraintsProperty).TypeHandle; FClassParent = CollectionPropertyClassRef.ClassValue; }
+            public static CheckConstraintsPropertyClassRef ClassValue = new CheckConstraintsPropertyClassRef();
+            public CheckConstraintsPropertyClassRef() { FInstanceTypeHandle = typeof(TCheckConstraintsProperty).TypeHandle; FClassParent = __n352c07fc216ea53c0f43e29b.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }

@@ -17,28 +17,28 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
 
     internal partial class TColumnDataFieldProperty
     {
-        public class c : FldProp.TDBStringProperty.DBStringPropertyFactory
+        public class c : FldProp.TDBStringProperty.__na871c5002a6046fdd953b105
         {
             public static c h = new c();
-            public c() { FInstanceTypeHandle = typeof(TColumnDataFieldProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
+            public c() { FInstanceTypeHandle = typeof(TColumnDataFieldProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
         }
     }
 
     internal partial class TDBImageEditor
     {
-        public class d : TDefaultEditor.DefaultEditorClassRef
+        public class d : TDefaultEditor.__nf1fa68e3a089feab30addd2b
         {
             public static d i = new d();
-            public d() { FInstanceTypeHandle = typeof(TDBImageEditor).TypeHandle; FClassParent = TDefaultEditor.DefaultEditorClassRef.ClassValue; }
+            public d() { FInstanceTypeHandle = typeof(TDBImageEditor).TypeHandle; FClassParent = TDefaultEditor.__nf1fa68e3a089feab30addd2b.__nb235c1e93c71e7796b98d39c; }
         }
     }
 
     internal partial class TDBGridEditor
     {
-        public class e : TComponentEditor.ComponentEditorClassRef
+        public class e : TComponentEditor.__nfce92e2b12d353066a465689
         {
             public static e j = new e();
-            public e() { FInstanceTypeHandle = typeof(TDBGridEditor).TypeHandle; FClassParent = TComponentEditor.ComponentEditorClassRef.ClassValue; }
+            public e() { FInstanceTypeHandle = typeof(TDBGridEditor).TypeHandle; FClassParent = TComponentEditor.__nfce92e2b12d353066a465689.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }

@@ -194,11 +194,11 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
                 // The empty property name is not tied to one name. The editor covers
                 // TDBGridColumns-typed properties of TCustomDBGrid and its descendants.
                 DesignIntf.Unit.RegisterPropertyEditor(typeof(dbg.TDBGridColumns), s.Unit.GetClassReference(typeof(dbg.TCustomDBGrid).TypeHandle), "", TDBGridColumnsProperty.b.g);
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBText).TypeHandle), "DataField", fp.TDataFieldAggProperty.DataFieldAggPropertyFactory.ClassValue);
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBEdit).TypeHandle), "DataField", fp.TDataFieldAggProperty.DataFieldAggPropertyFactory.ClassValue);
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBLookupControl).TypeHandle), "KeyField", fp.TListFieldProperty.ListFieldPropertyFactory.ClassValue);
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBLookupControl).TypeHandle), "ListField", fp.TListFieldProperty.ListFieldPropertyFactory.ClassValue);
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(Elrevia.Vcl.Db.TField).TypeHandle), "EditMask", Elrevia.Vcl.Design.MaskProp.TMaskProperty.MaskPropertyClassRef.ClassValue);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBText).TypeHandle), "DataField", fp.TDataFieldAggProperty.__n6287c43fca1da2754632d599.__nb235c1e93c71e7796b98d39c);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBEdit).TypeHandle), "DataField", fp.TDataFieldAggProperty.__n6287c43fca1da2754632d599.__nb235c1e93c71e7796b98d39c);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBLookupControl).TypeHandle), "KeyField", fp.TListFieldProperty.__ne337c8afff9249cc9035c32b.__nb235c1e93c71e7796b98d39c);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBLookupControl).TypeHandle), "ListField", fp.TListFieldProperty.__ne337c8afff9249cc9035c32b.__nb235c1e93c71e7796b98d39c);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(Elrevia.Vcl.Db.TField).TypeHandle), "EditMask", Elrevia.Vcl.Design.MaskProp.TMaskProperty.__nd61b2cc429f35048cdd39bb4.__nb235c1e93c71e7796b98d39c);
                 DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbg.TColumn).TypeHandle), "FieldName", TColumnDataFieldProperty.c.h);
             }
             {
@@ -249,7 +249,7 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
             // An "as" cast yields null for a component that is not a
             // System.ComponentModel.Component. The options let the user add, delete and reorder
             // columns.
-            Elrevia.Vcl.Design.ColnEdit.Unit.ShowCollectionEditorClass(Designer, Elrevia.Vcl.Design.DbColnEd.TDBGridColumnsEditor.DBGridColumnsEditorRegistration.ClassValue, GetComponent(0) as System.ComponentModel.Component, GetObjValue() as dbg.TDBGridColumns, GetName(), Elrevia.Vcl.Design.ColnEdit.TColOptions.coAdd|Elrevia.Vcl.Design.ColnEdit.TColOptions.coDelete|Elrevia.Vcl.Design.ColnEdit.TColOptions.coMove);
+            Elrevia.Vcl.Design.ColnEdit.Unit.ShowCollectionEditorClass(Designer, (Elrevia.Vcl.Design.ColnEdit.TCollectionEditor.__n9fbb0441a8cfade813169120)Elrevia.Vcl.Design.DbColnEd.TDBGridColumnsEditor.__n0b375f306d9446b32a122e9f.__nb235c1e93c71e7796b98d39c, GetComponent(0) as System.ComponentModel.Component, GetObjValue() as dbg.TDBGridColumns, GetName(), Elrevia.Vcl.Design.ColnEdit.TColOptions.coAdd|Elrevia.Vcl.Design.ColnEdit.TColOptions.coDelete|Elrevia.Vcl.Design.ColnEdit.TColOptions.coMove);
         }
 
         public override DesignIntf.TPropertyAttributes GetAttributes()
@@ -339,7 +339,7 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
             // Index is ignored because GetVerbCount reports a single verb, so every call opens the
             // Columns collection editor. The hard cast throws if this editor is ever attached to
             // something other than a TDBGrid.
-            Elrevia.Vcl.Design.ColnEdit.Unit.ShowCollectionEditorClass(Designer, Elrevia.Vcl.Design.DbColnEd.TDBGridColumnsEditor.DBGridColumnsEditorRegistration.ClassValue, Component, ((dbg.TDBGrid)Component).get_Columns(), "Columns", Elrevia.Vcl.Design.ColnEdit.TColOptions.coAdd|Elrevia.Vcl.Design.ColnEdit.TColOptions.coDelete|Elrevia.Vcl.Design.ColnEdit.TColOptions.coMove);
+            Elrevia.Vcl.Design.ColnEdit.Unit.ShowCollectionEditorClass(Designer, (Elrevia.Vcl.Design.ColnEdit.TCollectionEditor.__n9fbb0441a8cfade813169120)Elrevia.Vcl.Design.DbColnEd.TDBGridColumnsEditor.__n0b375f306d9446b32a122e9f.__nb235c1e93c71e7796b98d39c, Component, ((dbg.TDBGrid)Component).get_Columns(), "Columns", Elrevia.Vcl.Design.ColnEdit.TColOptions.coAdd|Elrevia.Vcl.Design.ColnEdit.TColOptions.coDelete|Elrevia.Vcl.Design.ColnEdit.TColOptions.coMove);
         }
 
         public override System.String GetVerb(System.Int32 Index)

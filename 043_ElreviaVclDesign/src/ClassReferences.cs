@@ -1,6 +1,6 @@
 global using ClassReference = Elrevia.Delphi.System.ClassReference;
 // The class references of the package's editors, which its registrations and the packages built on it name:
-// each creates its editor for the IDE; ClassValue is its one instance.
+// each creates its editor for the IDE; its static field is its one instance.
 global using ClassRef = Elrevia.Delphi.System.ClassReference;
 using System.ComponentModel;
 using Elrevia.Vcl.Design.DesignEditors;
@@ -10,10 +10,10 @@ namespace Elrevia.Vcl.Design.FldProp
 {
     public partial class TDBStringProperty
     {
-        public class DBStringPropertyFactory : TStringProperty.StringPropertyClassRef
+        public class __na871c5002a6046fdd953b105 : TStringProperty.__n6641fd3fad43f804001c9f63
         {
-            public static DBStringPropertyFactory ClassValue = new DBStringPropertyFactory();
-            public DBStringPropertyFactory() { FInstanceTypeHandle = typeof(TDBStringProperty).TypeHandle; FClassParent = TStringProperty.StringPropertyClassRef.ClassValue; }
+            public static __na871c5002a6046fdd953b105 __nb235c1e93c71e7796b98d39c = new __na871c5002a6046fdd953b105();
+            public __na871c5002a6046fdd953b105() { FInstanceTypeHandle = typeof(TDBStringProperty).TypeHandle; FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -22,10 +22,10 @@ namespace Elrevia.Vcl.Design.FldProp
 {
     public partial class TDataFieldProperty
     {
-        public class DataFieldPropertyFactory : TDBStringProperty.DBStringPropertyFactory
+        public class DataFieldPropertyFactory : TDBStringProperty.__na871c5002a6046fdd953b105
         {
             public static DataFieldPropertyFactory ClassValue = new DataFieldPropertyFactory();
-            public DataFieldPropertyFactory() { FInstanceTypeHandle = typeof(TDataFieldProperty).TypeHandle; FClassParent = TDBStringProperty.DBStringPropertyFactory.ClassValue; }
+            public DataFieldPropertyFactory() { FInstanceTypeHandle = typeof(TDataFieldProperty).TypeHandle; FClassParent = TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -34,10 +34,10 @@ namespace Elrevia.Vcl.Design.FldProp
 {
     public partial class TDataFieldAggProperty
     {
-        public class DataFieldAggPropertyFactory : TDBStringProperty.DBStringPropertyFactory
+        public class __n6287c43fca1da2754632d599 : TDBStringProperty.__na871c5002a6046fdd953b105
         {
-            public static DataFieldAggPropertyFactory ClassValue = new DataFieldAggPropertyFactory();
-            public DataFieldAggPropertyFactory() { FInstanceTypeHandle = typeof(TDataFieldAggProperty).TypeHandle; FClassParent = TDBStringProperty.DBStringPropertyFactory.ClassValue; }
+            public static __n6287c43fca1da2754632d599 __nb235c1e93c71e7796b98d39c = new __n6287c43fca1da2754632d599();
+            public __n6287c43fca1da2754632d599() { FInstanceTypeHandle = typeof(TDataFieldAggProperty).TypeHandle; FClassParent = TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -46,10 +46,10 @@ namespace Elrevia.Vcl.Design.FldProp
 {
     public partial class TListFieldProperty
     {
-        public class ListFieldPropertyFactory : TDataFieldProperty.DataFieldPropertyFactory
+        public class __ne337c8afff9249cc9035c32b : TDataFieldProperty.DataFieldPropertyFactory
         {
-            public static ListFieldPropertyFactory ClassValue = new ListFieldPropertyFactory();
-            public ListFieldPropertyFactory() { FInstanceTypeHandle = typeof(TListFieldProperty).TypeHandle; FClassParent = TDataFieldProperty.DataFieldPropertyFactory.ClassValue; }
+            public static __ne337c8afff9249cc9035c32b __nb235c1e93c71e7796b98d39c = new __ne337c8afff9249cc9035c32b();
+            public __ne337c8afff9249cc9035c32b() { FInstanceTypeHandle = typeof(TListFieldProperty).TypeHandle; FClassParent = TDataFieldProperty.DataFieldPropertyFactory.ClassValue; }
         }
     }
 }
@@ -58,10 +58,10 @@ namespace Elrevia.Vcl.Design.FldProp
 {
     public partial class TIndexNameProperty
     {
-        public class IndexNamePropertyFactory : TDBStringProperty.DBStringPropertyFactory
+        public class __n19d08590bd0a9dd8f247098f : TDBStringProperty.__na871c5002a6046fdd953b105
         {
-            public static IndexNamePropertyFactory ClassValue = new IndexNamePropertyFactory();
-            public IndexNamePropertyFactory() { FInstanceTypeHandle = typeof(TIndexNameProperty).TypeHandle; FClassParent = TDBStringProperty.DBStringPropertyFactory.ClassValue; }
+            public static __n19d08590bd0a9dd8f247098f __nb235c1e93c71e7796b98d39c = new __n19d08590bd0a9dd8f247098f();
+            public __n19d08590bd0a9dd8f247098f() { FInstanceTypeHandle = typeof(TIndexNameProperty).TypeHandle; FClassParent = TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -70,10 +70,10 @@ namespace Elrevia.Vcl.Design.FldProp
 {
     public partial class TIndexFieldNamesProperty
     {
-        public class IndexFieldNamesPropertyFactory : TDBStringProperty.DBStringPropertyFactory
+        public class __n73d84f20d76440dedcf08f3a : TDBStringProperty.__na871c5002a6046fdd953b105
         {
-            public static IndexFieldNamesPropertyFactory ClassValue = new IndexFieldNamesPropertyFactory();
-            public IndexFieldNamesPropertyFactory() { FInstanceTypeHandle = typeof(TIndexFieldNamesProperty).TypeHandle; FClassParent = TDBStringProperty.DBStringPropertyFactory.ClassValue; }
+            public static __n73d84f20d76440dedcf08f3a __nb235c1e93c71e7796b98d39c = new __n73d84f20d76440dedcf08f3a();
+            public __n73d84f20d76440dedcf08f3a() { FInstanceTypeHandle = typeof(TIndexFieldNamesProperty).TypeHandle; FClassParent = TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -82,10 +82,10 @@ namespace Elrevia.Vcl.Design.DbRtlReg
 {
     internal partial class TDataSetProperty
     {
-        public class DataSetPropertyFactory : TComponentProperty.ComponentPropertyClassRef
+        public class DataSetPropertyFactory : TComponentProperty.__ncc4651bb5b82fe1977a8be62
         {
             public static DataSetPropertyFactory ClassValue = new DataSetPropertyFactory();
-            public DataSetPropertyFactory() { FInstanceTypeHandle = typeof(TDataSetProperty).TypeHandle; FClassParent = TComponentProperty.ComponentPropertyClassRef.ClassValue; }
+            public DataSetPropertyFactory() { FInstanceTypeHandle = typeof(TDataSetProperty).TypeHandle; FClassParent = TComponentProperty.__ncc4651bb5b82fe1977a8be62.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -94,10 +94,10 @@ namespace Elrevia.Vcl.Design.DbRtlReg
 {
     internal partial class TNestedDataSetProperty
     {
-        public class NestedDataSetPropertyFactory : TComponentProperty.ComponentPropertyClassRef
+        public class NestedDataSetPropertyFactory : TComponentProperty.__ncc4651bb5b82fe1977a8be62
         {
             public static NestedDataSetPropertyFactory ClassValue = new NestedDataSetPropertyFactory();
-            public NestedDataSetPropertyFactory() { FInstanceTypeHandle = typeof(TNestedDataSetProperty).TypeHandle; FClassParent = TComponentProperty.ComponentPropertyClassRef.ClassValue; }
+            public NestedDataSetPropertyFactory() { FInstanceTypeHandle = typeof(TNestedDataSetProperty).TypeHandle; FClassParent = TComponentProperty.__ncc4651bb5b82fe1977a8be62.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -106,10 +106,10 @@ namespace Elrevia.Vcl.Design.DbRtlReg
 {
     internal partial class TDataSourceProperty
     {
-        public class DataSourcePropertyFactory : TComponentProperty.ComponentPropertyClassRef
+        public class DataSourcePropertyFactory : TComponentProperty.__ncc4651bb5b82fe1977a8be62
         {
             public static DataSourcePropertyFactory ClassValue = new DataSourcePropertyFactory();
-            public DataSourcePropertyFactory() { FInstanceTypeHandle = typeof(TDataSourceProperty).TypeHandle; FClassParent = TComponentProperty.ComponentPropertyClassRef.ClassValue; }
+            public DataSourcePropertyFactory() { FInstanceTypeHandle = typeof(TDataSourceProperty).TypeHandle; FClassParent = TComponentProperty.__ncc4651bb5b82fe1977a8be62.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -118,10 +118,10 @@ namespace Elrevia.Vcl.Design.DbRtlReg
 {
     internal partial class TLookupSourceProperty
     {
-        public class LookupSourcePropertyFactory : FldProp.TDBStringProperty.DBStringPropertyFactory
+        public class LookupSourcePropertyFactory : FldProp.TDBStringProperty.__na871c5002a6046fdd953b105
         {
             public static LookupSourcePropertyFactory ClassValue = new LookupSourcePropertyFactory();
-            public LookupSourcePropertyFactory() { FInstanceTypeHandle = typeof(TLookupSourceProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
+            public LookupSourcePropertyFactory() { FInstanceTypeHandle = typeof(TLookupSourceProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -130,10 +130,10 @@ namespace Elrevia.Vcl.Design.DbRtlReg
 {
     internal partial class TLookupDestProperty
     {
-        public class LookupDestPropertyFactory : FldProp.TDBStringProperty.DBStringPropertyFactory
+        public class LookupDestPropertyFactory : FldProp.TDBStringProperty.__na871c5002a6046fdd953b105
         {
             public static LookupDestPropertyFactory ClassValue = new LookupDestPropertyFactory();
-            public LookupDestPropertyFactory() { FInstanceTypeHandle = typeof(TLookupDestProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
+            public LookupDestPropertyFactory() { FInstanceTypeHandle = typeof(TLookupDestProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -166,10 +166,10 @@ namespace Elrevia.Vcl.Design.FldLinks
 {
     public abstract partial class TFieldLinkProperty
     {
-        public class FieldLinkPropertyFactory : TStringProperty.StringPropertyClassRef
+        public class __nc8c93008ff64d880f0d706cc : TStringProperty.__n6641fd3fad43f804001c9f63
         {
-            public static FieldLinkPropertyFactory ClassValue = new FieldLinkPropertyFactory();
-            public FieldLinkPropertyFactory() { FInstanceTypeHandle = typeof(TFieldLinkProperty).TypeHandle; FClassParent = TStringProperty.StringPropertyClassRef.ClassValue; }
+            public static __nc8c93008ff64d880f0d706cc __nb235c1e93c71e7796b98d39c = new __nc8c93008ff64d880f0d706cc();
+            public __nc8c93008ff64d880f0d706cc() { FInstanceTypeHandle = typeof(TFieldLinkProperty).TypeHandle; FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -178,10 +178,10 @@ namespace Elrevia.Vcl.Design.FldProp
 {
     public partial class TDataSetEditor
     {
-        public class DataSetEditorFactory : TComponentEditor.ComponentEditorClassRef
+        public class DataSetEditorFactory : TComponentEditor.__nfce92e2b12d353066a465689
         {
-            public static new DataSetEditorFactory ClassValue = new DataSetEditorFactory();
-            public DataSetEditorFactory() { FInstanceTypeHandle = typeof(TDataSetEditor).TypeHandle; FClassParent = TComponentEditor.ComponentEditorClassRef.ClassValue; }
+            public static DataSetEditorFactory ClassValue = new DataSetEditorFactory();
+            public DataSetEditorFactory() { FInstanceTypeHandle = typeof(TDataSetEditor).TypeHandle; FClassParent = TComponentEditor.__nfce92e2b12d353066a465689.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -233,10 +233,10 @@ namespace Elrevia.Vcl.Design.DbColnEd
 {
     public partial class TDBGridColumnsEditor
     {
-        public class DBGridColumnsEditorRegistration : ColnEdit.TCollectionEditor.CollectionEditorClassRef
+        public class __n0b375f306d9446b32a122e9f : ColnEdit.TCollectionEditor.__n9fbb0441a8cfade813169120
         {
-            public static new DBGridColumnsEditorRegistration ClassValue = new DBGridColumnsEditorRegistration();
-            public DBGridColumnsEditorRegistration() { FInstanceTypeHandle = typeof(TDBGridColumnsEditor).TypeHandle; FClassParent = ColnEdit.TCollectionEditor.CollectionEditorClassRef.ClassValue; }
+            public static new __n0b375f306d9446b32a122e9f __nb235c1e93c71e7796b98d39c = new __n0b375f306d9446b32a122e9f();
+            public __n0b375f306d9446b32a122e9f() { FInstanceTypeHandle = typeof(TDBGridColumnsEditor).TypeHandle; FClassParent = ColnEdit.TCollectionEditor.__n9fbb0441a8cfade813169120.__nb235c1e93c71e7796b98d39c; }
             public override object CreateInstance(Component AOwner) => new TDBGridColumnsEditor(AOwner);
         }
     }

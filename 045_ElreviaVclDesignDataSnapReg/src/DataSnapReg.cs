@@ -25,14 +25,14 @@ namespace Elrevia.Vcl.Design.DataSnapReg
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal class ClassRef : TStringProperty.StringPropertyClassRef
+        protected internal class ClassRef : TStringProperty.__n6641fd3fad43f804001c9f63
         {
             public static TComputerNameProperty.ClassRef Instance;
 
             public ClassRef() : base()
             {
                 FInstanceTypeHandle = typeof(TComputerNameProperty).TypeHandle;
-                FClassParent = TStringProperty.StringPropertyClassRef.ClassValue;
+                FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c;
             }
             
             /// <summary>
@@ -48,7 +48,7 @@ namespace Elrevia.Vcl.Design.DataSnapReg
             /// <summary>
             /// This returns a new editor bound to the given designer and property count.
             /// </summary>
-            public override object CreateInstance(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
+            public override object __n44d8890f883820620ec58307(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
             {
                 return new TComputerNameProperty(ADesigner, APropCount);
             }
@@ -136,14 +136,14 @@ namespace Elrevia.Vcl.Design.DataSnapReg
     {
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal class ClassRef : TStringProperty.StringPropertyClassRef
+        protected internal class ClassRef : TStringProperty.__n6641fd3fad43f804001c9f63
         {
             public static TServerNameProperty.ClassRef Instance;
 
             public ClassRef() : base()
             {
                 FInstanceTypeHandle = typeof(TServerNameProperty).TypeHandle;
-                FClassParent = TStringProperty.StringPropertyClassRef.ClassValue;
+                FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c;
             }
             
             static ClassRef()
@@ -152,7 +152,7 @@ namespace Elrevia.Vcl.Design.DataSnapReg
                 global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TServerNameProperty).TypeHandle);
             }
             
-            public override object CreateInstance(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
+            public override object __n44d8890f883820620ec58307(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
             {
                 return new TServerNameProperty(ADesigner, APropCount);
             }
@@ -226,14 +226,14 @@ namespace Elrevia.Vcl.Design.DataSnapReg
 
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        protected internal class ClassRef : TComponentProperty.ComponentPropertyClassRef
+        protected internal class ClassRef : TComponentProperty.__ncc4651bb5b82fe1977a8be62
         {
             public static TUniqueProperty.ClassRef Instance;
 
             public ClassRef() : base()
             {
                 FInstanceTypeHandle = typeof(TUniqueProperty).TypeHandle;
-                FClassParent = TComponentProperty.ComponentPropertyClassRef.ClassValue;
+                FClassParent = TComponentProperty.__ncc4651bb5b82fe1977a8be62.__nb235c1e93c71e7796b98d39c;
             }
             
             static ClassRef()
@@ -242,7 +242,7 @@ namespace Elrevia.Vcl.Design.DataSnapReg
                 global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TUniqueProperty).TypeHandle);
             }
             
-            public override object CreateInstance(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
+            public override object __n44d8890f883820620ec58307(Elrevia.Vcl.Design.DesignIntf.IDesigner ADesigner, int APropCount)
             {
                 return new TUniqueProperty(ADesigner, APropCount);
             }

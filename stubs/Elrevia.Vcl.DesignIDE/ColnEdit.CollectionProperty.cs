@@ -14,15 +14,15 @@ namespace Elrevia.Vcl.Design.ColnEdit
         public override TPropertyAttributes GetAttributes() => TPropertyAttributes.paDialog | TPropertyAttributes.paReadOnly;
 
         /// <summary>The class of the editor window; a package's collection property may name its own.</summary>
-        public virtual TCollectionEditor.CollectionEditorClassRef GetEditorClass() => TCollectionEditor.CollectionEditorClassRef.ClassValue;
+        public virtual TCollectionEditor.__n9fbb0441a8cfade813169120 GetEditorClass() => TCollectionEditor.__n9fbb0441a8cfade813169120.__nb235c1e93c71e7796b98d39c;
 
         public override void Edit() =>
             Unit.ShowCollectionEditorClass(Designer, GetEditorClass(), (Component)GetComponent(0), (TCollection)GetObjValue(), GetName());
 
-        public class CollectionPropertyClassRef : TPropertyEditorClass
+        public class __n352c07fc216ea53c0f43e29b : TPropertyEditorClass
         {
-            public static CollectionPropertyClassRef ClassValue = new CollectionPropertyClassRef();
-            public CollectionPropertyClassRef() { FInstanceTypeHandle = typeof(TCollectionProperty).TypeHandle; FClassParent = TClassProperty.ClassPropertyClassRef.ClassValue; }
+            public static __n352c07fc216ea53c0f43e29b __nb235c1e93c71e7796b98d39c = new __n352c07fc216ea53c0f43e29b();
+            public __n352c07fc216ea53c0f43e29b() { FInstanceTypeHandle = typeof(TCollectionProperty).TypeHandle; FClassParent = TClassProperty.ClassPropertyClassRef.ClassValue; }
         }
     }
 }

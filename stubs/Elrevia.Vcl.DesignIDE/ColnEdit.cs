@@ -141,10 +141,10 @@ namespace Elrevia.Vcl.Design.ColnEdit
 
         public override void ItemsModified(IDesigner ADesigner) => UpdateListbox();
 
-        public class CollectionEditorClassRef : DesignWindowClassRef
+        public class __n9fbb0441a8cfade813169120 : DesignWindowClassRef
         {
-            public static new CollectionEditorClassRef ClassValue = new CollectionEditorClassRef();
-            public CollectionEditorClassRef() { FInstanceTypeHandle = typeof(TCollectionEditor).TypeHandle; FClassParent = DesignWindowClassRef.ClassValue; }
+            public static new __n9fbb0441a8cfade813169120 __nb235c1e93c71e7796b98d39c = new __n9fbb0441a8cfade813169120();
+            public __n9fbb0441a8cfade813169120() { FInstanceTypeHandle = typeof(TCollectionEditor).TypeHandle; FClassParent = DesignWindowClassRef.ClassValue; }
             public override object CreateInstance(Component AOwner) => Activator.CreateInstance(InstanceType, AOwner);
         }
     }
@@ -154,7 +154,7 @@ namespace Elrevia.Vcl.Design.ColnEdit
         static readonly List<TCollectionEditor> editors = new List<TCollectionEditor>();
 
         /// <summary>Shows the editor of the collection: the one already open for it, else a new one of the given class.</summary>
-        public static TCollectionEditor ShowCollectionEditorClass(IDesigner ADesigner, TCollectionEditor.CollectionEditorClassRef CollectionEditorClass,
+        public static TCollectionEditor ShowCollectionEditorClass(IDesigner ADesigner, TCollectionEditor.__n9fbb0441a8cfade813169120 CollectionEditorClass,
             Component AComponent, TCollection ACollection, string PropertyName, TColOptions ColOptions = TColOptions.coAdd | TColOptions.coDelete | TColOptions.coMove)
         {
             editors.RemoveAll(e => e.Disposed_);

@@ -60,6 +60,12 @@ namespace Elrevia.Vcl.Design.DesignEditors
         public void SetStrValue(string Value) => SetPropValue(Value);
         public void SetOrdValue(int Value) => SetPropValue(Value);
         public void SetObjValue(object Value) => SetPropValue(Value);
+
+        public class __n669fd21aba9707c2e809415d : TPropertyEditorClass
+        {
+            public static __n669fd21aba9707c2e809415d __nb235c1e93c71e7796b98d39c = new __n669fd21aba9707c2e809415d();
+            public __n669fd21aba9707c2e809415d() { FInstanceTypeHandle = typeof(TPropertyEditor).TypeHandle; }
+        }
     }
 
     public class TStringProperty : TPropertyEditor
@@ -69,10 +75,10 @@ namespace Elrevia.Vcl.Design.DesignEditors
         public override string GetValue() => GetStrValue();
         public override void SetValue(string Value) => SetStrValue(Value);
 
-        public class StringPropertyClassRef : TPropertyEditorClass
+        public class __n6641fd3fad43f804001c9f63 : TPropertyEditorClass
         {
-            public static StringPropertyClassRef ClassValue = new StringPropertyClassRef();
-            public StringPropertyClassRef() { FInstanceTypeHandle = typeof(TStringProperty).TypeHandle; }
+            public static __n6641fd3fad43f804001c9f63 __nb235c1e93c71e7796b98d39c = new __n6641fd3fad43f804001c9f63();
+            public __n6641fd3fad43f804001c9f63() { FInstanceTypeHandle = typeof(TStringProperty).TypeHandle; }
         }
     }
 
@@ -136,10 +142,10 @@ namespace Elrevia.Vcl.Design.DesignEditors
             SetObjValue(component);
         }
 
-        public class ComponentPropertyClassRef : TPropertyEditorClass
+        public class __ncc4651bb5b82fe1977a8be62 : TPropertyEditorClass
         {
-            public static ComponentPropertyClassRef ClassValue = new ComponentPropertyClassRef();
-            public ComponentPropertyClassRef() { FInstanceTypeHandle = typeof(TComponentProperty).TypeHandle; }
+            public static __ncc4651bb5b82fe1977a8be62 __nb235c1e93c71e7796b98d39c = new __ncc4651bb5b82fe1977a8be62();
+            public __ncc4651bb5b82fe1977a8be62() { FInstanceTypeHandle = typeof(TComponentProperty).TypeHandle; }
         }
     }
 
@@ -168,10 +174,10 @@ namespace Elrevia.Vcl.Design.DesignEditors
         public virtual int GetVerbCount() => 0;
         public virtual void Copy() { }
 
-        public class ComponentEditorClassRef : TComponentEditorClass
+        public class __nfce92e2b12d353066a465689 : TComponentEditorClass
         {
-            public static ComponentEditorClassRef ClassValue = new ComponentEditorClassRef();
-            public ComponentEditorClassRef() { FInstanceTypeHandle = typeof(TComponentEditor).TypeHandle; }
+            public static __nfce92e2b12d353066a465689 __nb235c1e93c71e7796b98d39c = new __nfce92e2b12d353066a465689();
+            public __nfce92e2b12d353066a465689() { FInstanceTypeHandle = typeof(TComponentEditor).TypeHandle; }
         }
     }
 
@@ -180,10 +186,10 @@ namespace Elrevia.Vcl.Design.DesignEditors
     {
         public TDefaultEditor(Component AComponent, IDesigner ADesigner) : base(AComponent, ADesigner) { }
 
-        public class DefaultEditorClassRef : TComponentEditorClass
+        public class __nf1fa68e3a089feab30addd2b : TComponentEditorClass
         {
-            public static DefaultEditorClassRef ClassValue = new DefaultEditorClassRef();
-            public DefaultEditorClassRef() { FInstanceTypeHandle = typeof(TDefaultEditor).TypeHandle; }
+            public static __nf1fa68e3a089feab30addd2b __nb235c1e93c71e7796b98d39c = new __nf1fa68e3a089feab30addd2b();
+            public __nf1fa68e3a089feab30addd2b() { FInstanceTypeHandle = typeof(TDefaultEditor).TypeHandle; }
         }
     }
 

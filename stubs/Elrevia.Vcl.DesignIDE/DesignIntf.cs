@@ -90,7 +90,7 @@ namespace Elrevia.Vcl.Design.DesignIntf
         public class TPropertyEditorClass : ClassReference
         {
             public TPropertyEditorClass() { FInstanceTypeHandle = typeof(TBasePropertyEditor).TypeHandle; }
-            public virtual object CreateInstance(IDesigner ADesigner, int APropCount) =>
+            public virtual object __n44d8890f883820620ec58307(IDesigner ADesigner, int APropCount) =>
                 Activator.CreateInstance(InstanceType, ADesigner, APropCount);
         }
     }
@@ -103,7 +103,7 @@ namespace Elrevia.Vcl.Design.DesignIntf
         public class TComponentEditorClass : ClassReference
         {
             public TComponentEditorClass() { FInstanceTypeHandle = typeof(TBaseComponentEditor).TypeHandle; }
-            public virtual object CreateInstance(Component AComponent, IDesigner ADesigner) =>
+            public virtual object __n44d8890f883820620ec58307(Component AComponent, IDesigner ADesigner) =>
                 Activator.CreateInstance(InstanceType, AComponent, ADesigner);
         }
     }

@@ -9,10 +9,10 @@ namespace Elrevia.Vcl.Design.MaskProp
     {
         public TMaskProperty(IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
 
-        public class MaskPropertyClassRef : StringPropertyClassRef
+        public class __nd61b2cc429f35048cdd39bb4 : __n6641fd3fad43f804001c9f63
         {
-            public static new MaskPropertyClassRef ClassValue = new MaskPropertyClassRef();
-            public MaskPropertyClassRef() { FInstanceTypeHandle = typeof(TMaskProperty).TypeHandle; FClassParent = StringPropertyClassRef.ClassValue; }
+            public static new __nd61b2cc429f35048cdd39bb4 __nb235c1e93c71e7796b98d39c = new __nd61b2cc429f35048cdd39bb4();
+            public __nd61b2cc429f35048cdd39bb4() { FInstanceTypeHandle = typeof(TMaskProperty).TypeHandle; FClassParent = __n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c; }
         }
     }
 

@@ -147,7 +147,7 @@ namespace Elrevia.Vcl.Design.StandIn
             PropertyInfo prop = componentType.GetProperty(PropertyName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
             if (prop == null) return null;
             TBasePropertyEditor.TPropertyEditorClass editorClass = FindPropertyEditorClass(prop.PropertyType, componentType, prop.Name);
-            var editor = editorClass != null ? (TPropertyEditor)editorClass.CreateInstance(this, Components.Length)
+            var editor = editorClass != null ? (TPropertyEditor)editorClass.__n44d8890f883820620ec58307(this, Components.Length)
                 : prop.PropertyType == typeof(string) ? new TStringProperty(this, Components.Length)
                 : prop.PropertyType == typeof(int) ? new TIntegerProperty(this, Components.Length)
                 : typeof(Component).IsAssignableFrom(prop.PropertyType) ? new TComponentProperty(this, Components.Length)
@@ -192,7 +192,7 @@ namespace Elrevia.Vcl.Design.StandIn
                 int d = Depth(e.ComponentClass.InstanceType);
                 if (d >= bestDepth) { best = e.EditorClass; bestDepth = d; }
             }
-            return (TComponentEditor)(best ?? TDefaultEditor.DefaultEditorClassRef.ClassValue).CreateInstance(Component, this);
+            return (TComponentEditor)(best ?? TDefaultEditor.__nf1fa68e3a089feab30addd2b.__nb235c1e93c71e7796b98d39c).__n44d8890f883820620ec58307(Component, this);
         }
     }
 }

@@ -14,7 +14,7 @@ using Elrevia.Vcl.Design.TreeIntf;
 public partial class TTableFieldLinkProperty : TFieldLinkProperty {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	public partial class MetaTTableFieldLinkProperty : TFieldLinkProperty.FieldLinkPropertyFactory {
+	public partial class MetaTTableFieldLinkProperty : TFieldLinkProperty.__nc8c93008ff64d880f0d706cc {
 		/// <summary>
 		/// Fills cg first, then runs TTableFieldLinkProperty's static constructor, so code in that
 		/// constructor that reads cg finds it already set.
@@ -27,12 +27,12 @@ public partial class TTableFieldLinkProperty : TFieldLinkProperty {
 		/// The parent link points at the TFieldLinkProperty metaclass, so class-level lookups fall
 		/// back to the field link editor.
 		/// </summary>
-		public MetaTTableFieldLinkProperty () { FInstanceTypeHandle = typeof(TTableFieldLinkProperty).TypeHandle; FClassParent = TFieldLinkProperty.FieldLinkPropertyFactory.ClassValue; }
+		public MetaTTableFieldLinkProperty () { FInstanceTypeHandle = typeof(TTableFieldLinkProperty).TypeHandle; FClassParent = TFieldLinkProperty.__nc8c93008ff64d880f0d706cc.__nb235c1e93c71e7796b98d39c; }
 		/// <summary>
 		/// Builds the property editor for one designer. APropCount is passed through without
 		/// checks.
 		/// </summary>
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TTableFieldLinkProperty(ADesigner, APropCount); }
 	}
 }
@@ -216,7 +216,7 @@ public partial class TUpdateSQLSprig : TComponentSprig {
 internal partial class TAliasNameProperty : FldProp.TDBStringProperty {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTAliasNameProperty : FldProp.TDBStringProperty.DBStringPropertyFactory {
+	protected internal partial class MetaTAliasNameProperty : FldProp.TDBStringProperty.__na871c5002a6046fdd953b105 {
 		/// <summary>
 		/// Each string property editor metaclass stores its instance and then initialises its
 		/// editor class. The same pattern repeats for every property editor below.
@@ -228,15 +228,15 @@ internal partial class TAliasNameProperty : FldProp.TDBStringProperty {
 		/// <summary>
 		/// Alias name editing inherits from the database string property metaclass.
 		/// </summary>
-		public MetaTAliasNameProperty () { FInstanceTypeHandle = typeof(TAliasNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public MetaTAliasNameProperty () { FInstanceTypeHandle = typeof(TAliasNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TAliasNameProperty(ADesigner, APropCount); }
 	}
 }
 internal partial class TDriverNameProperty : FldProp.TDBStringProperty {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTDriverNameProperty : FldProp.TDBStringProperty.DBStringPropertyFactory {
+	protected internal partial class MetaTDriverNameProperty : FldProp.TDBStringProperty.__na871c5002a6046fdd953b105 {
 		/// <summary>
 		/// cp is published before TDriverNameProperty's static constructor runs.
 		/// </summary>
@@ -244,15 +244,15 @@ internal partial class TDriverNameProperty : FldProp.TDBStringProperty {
 			cp = new TDriverNameProperty.MetaTDriverNameProperty();
 			RuntimeHelpers.RunClassConstructor(typeof(TDriverNameProperty).TypeHandle);
 		}
-		public MetaTDriverNameProperty () { FInstanceTypeHandle = typeof(TDriverNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public MetaTDriverNameProperty () { FInstanceTypeHandle = typeof(TDriverNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TDriverNameProperty(ADesigner, APropCount); }
 	}
 }
 internal partial class TSessionNameProperty : FldProp.TDBStringProperty {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTSessionNameProperty : FldProp.TDBStringProperty.DBStringPropertyFactory {
+	protected internal partial class MetaTSessionNameProperty : FldProp.TDBStringProperty.__na871c5002a6046fdd953b105 {
 		/// <summary>
 		/// cq is published before TSessionNameProperty's static constructor runs.
 		/// </summary>
@@ -260,15 +260,15 @@ internal partial class TSessionNameProperty : FldProp.TDBStringProperty {
 			cq = new TSessionNameProperty.MetaTSessionNameProperty();
 			RuntimeHelpers.RunClassConstructor(typeof(TSessionNameProperty).TypeHandle);
 		}
-		public MetaTSessionNameProperty () { FInstanceTypeHandle = typeof(TSessionNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public MetaTSessionNameProperty () { FInstanceTypeHandle = typeof(TSessionNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TSessionNameProperty(ADesigner, APropCount); }
 	}
 }
 internal partial class TDatabaseNameProperty : FldProp.TDBStringProperty {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTDatabaseNameProperty : FldProp.TDBStringProperty.DBStringPropertyFactory {
+	protected internal partial class MetaTDatabaseNameProperty : FldProp.TDBStringProperty.__na871c5002a6046fdd953b105 {
 		/// <summary>
 		/// cr is published before TDatabaseNameProperty's static constructor runs.
 		/// </summary>
@@ -276,15 +276,15 @@ internal partial class TDatabaseNameProperty : FldProp.TDBStringProperty {
 			cr = new TDatabaseNameProperty.MetaTDatabaseNameProperty();
 			RuntimeHelpers.RunClassConstructor(typeof(TDatabaseNameProperty).TypeHandle);
 		}
-		public MetaTDatabaseNameProperty () { FInstanceTypeHandle = typeof(TDatabaseNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public MetaTDatabaseNameProperty () { FInstanceTypeHandle = typeof(TDatabaseNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TDatabaseNameProperty(ADesigner, APropCount); }
 	}
 }
 internal partial class TTableNameProperty : FldProp.TDBStringProperty {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTTableNameProperty : FldProp.TDBStringProperty.DBStringPropertyFactory {
+	protected internal partial class MetaTTableNameProperty : FldProp.TDBStringProperty.__na871c5002a6046fdd953b105 {
 		/// <summary>
 		/// cs is published before TTableNameProperty's static constructor runs.
 		/// </summary>
@@ -292,15 +292,15 @@ internal partial class TTableNameProperty : FldProp.TDBStringProperty {
 			cs = new TTableNameProperty.MetaTTableNameProperty();
 			RuntimeHelpers.RunClassConstructor(typeof(TTableNameProperty).TypeHandle);
 		}
-		public MetaTTableNameProperty () { FInstanceTypeHandle = typeof(TTableNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public MetaTTableNameProperty () { FInstanceTypeHandle = typeof(TTableNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TTableNameProperty(ADesigner, APropCount); }
 	}
 }
 internal partial class TProcedureNameProperty : FldProp.TDBStringProperty {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTProcedureNameProperty : FldProp.TDBStringProperty.DBStringPropertyFactory {
+	protected internal partial class MetaTProcedureNameProperty : FldProp.TDBStringProperty.__na871c5002a6046fdd953b105 {
 		/// <summary>
 		/// ct is published before TProcedureNameProperty's static constructor runs.
 		/// </summary>
@@ -308,15 +308,15 @@ internal partial class TProcedureNameProperty : FldProp.TDBStringProperty {
 			ct = new TProcedureNameProperty.MetaTProcedureNameProperty();
 			RuntimeHelpers.RunClassConstructor(typeof(TProcedureNameProperty).TypeHandle);
 		}
-		public MetaTProcedureNameProperty () { FInstanceTypeHandle = typeof(TProcedureNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.DBStringPropertyFactory.ClassValue; }
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public MetaTProcedureNameProperty () { FInstanceTypeHandle = typeof(TProcedureNameProperty).TypeHandle; FClassParent = FldProp.TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TProcedureNameProperty(ADesigner, APropCount); }
 	}
 }
 internal partial class TQueryParamsProperty : ColnEdit.TCollectionProperty {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTQueryParamsProperty : ColnEdit.TCollectionProperty.CollectionPropertyClassRef {
+	protected internal partial class MetaTQueryParamsProperty : ColnEdit.TCollectionProperty.__n352c07fc216ea53c0f43e29b {
 		/// <summary>
 		/// Query parameter editing links to the collection property metaclass rather than the
 		/// string one.
@@ -325,15 +325,15 @@ internal partial class TQueryParamsProperty : ColnEdit.TCollectionProperty {
 			cu = new TQueryParamsProperty.MetaTQueryParamsProperty();
 			RuntimeHelpers.RunClassConstructor(typeof(TQueryParamsProperty).TypeHandle);
 		}
-		public MetaTQueryParamsProperty () { FInstanceTypeHandle = typeof(TQueryParamsProperty).TypeHandle; FClassParent = ColnEdit.TCollectionProperty.CollectionPropertyClassRef.ClassValue; }
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public MetaTQueryParamsProperty () { FInstanceTypeHandle = typeof(TQueryParamsProperty).TypeHandle; FClassParent = ColnEdit.TCollectionProperty.__n352c07fc216ea53c0f43e29b.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TQueryParamsProperty(ADesigner, APropCount); }
 	}
 }
 internal partial class TStoredProcParamsProperty : ColnEdit.TCollectionProperty {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTStoredProcParamsProperty : ColnEdit.TCollectionProperty.CollectionPropertyClassRef {
+	protected internal partial class MetaTStoredProcParamsProperty : ColnEdit.TCollectionProperty.__n352c07fc216ea53c0f43e29b {
 		/// <summary>
 		/// Stored procedure parameters use the same collection property parent as query parameters.
 		/// </summary>
@@ -341,15 +341,15 @@ internal partial class TStoredProcParamsProperty : ColnEdit.TCollectionProperty 
 			cv = new TStoredProcParamsProperty.MetaTStoredProcParamsProperty();
 			RuntimeHelpers.RunClassConstructor(typeof(TStoredProcParamsProperty).TypeHandle);
 		}
-		public MetaTStoredProcParamsProperty () { FInstanceTypeHandle = typeof(TStoredProcParamsProperty).TypeHandle; FClassParent = ColnEdit.TCollectionProperty.CollectionPropertyClassRef.ClassValue; }
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public MetaTStoredProcParamsProperty () { FInstanceTypeHandle = typeof(TStoredProcParamsProperty).TypeHandle; FClassParent = ColnEdit.TCollectionProperty.__n352c07fc216ea53c0f43e29b.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TStoredProcParamsProperty(ADesigner, APropCount); }
 	}
 }
 internal partial class TIndexFilesProperty : DesignEditors.TPropertyEditor {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTIndexFilesProperty : TBasePropertyEditor.TPropertyEditorClass {
+	protected internal partial class MetaTIndexFilesProperty : DesignEditors.TPropertyEditor.__n669fd21aba9707c2e809415d {
 		/// <summary>
 		/// Index file editing derives straight from the base property editor metaclass.
 		/// </summary>
@@ -357,8 +357,8 @@ internal partial class TIndexFilesProperty : DesignEditors.TPropertyEditor {
 			cw = new TIndexFilesProperty.MetaTIndexFilesProperty();
 			RuntimeHelpers.RunClassConstructor(typeof(TIndexFilesProperty).TypeHandle);
 		}
-		public MetaTIndexFilesProperty () { FInstanceTypeHandle = typeof(TIndexFilesProperty).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(DesignEditors.TPropertyEditor)); }
-		public override Object CreateInstance ([In] IDesigner ADesigner, Int32 APropCount)
+		public MetaTIndexFilesProperty () { FInstanceTypeHandle = typeof(TIndexFilesProperty).TypeHandle; FClassParent = DesignEditors.TPropertyEditor.__n669fd21aba9707c2e809415d.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 ([In] IDesigner ADesigner, Int32 APropCount)
 		{ return new TIndexFilesProperty(ADesigner, APropCount); }
 	}
 }
@@ -381,7 +381,7 @@ internal partial class TDBDataSetEditor : FldProp.TDataSetEditor {
 		/// <summary>
 		/// Passes the component and designer through unchanged to the editor constructor.
 		/// </summary>
-		public override Object CreateInstance (Component AComponent, IDesigner ADesigner)
+		public override Object __n44d8890f883820620ec58307 (Component AComponent, IDesigner ADesigner)
 		{ return new TDBDataSetEditor(AComponent, ADesigner); }
 	}
 }
@@ -418,14 +418,14 @@ internal partial class TTableEditor : TDBDataSetEditor {
 		/// unset.
 		/// </summary>
 		public MetaTTableEditor () { FInstanceTypeHandle = typeof(TTableEditor).TypeHandle; FClassParent = TDBDataSetEditor.MetaTDBDataSetEditor.cx; }
-		public override Object CreateInstance (Component AComponent, IDesigner ADesigner)
+		public override Object __n44d8890f883820620ec58307 (Component AComponent, IDesigner ADesigner)
 		{ return new TTableEditor(AComponent, ADesigner); }
 	}
 }
 internal partial class TDatabaseEditor : DesignEditors.TComponentEditor {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTDatabaseEditor : DesignEditors.TComponentEditor.ComponentEditorClassRef {
+	protected internal partial class MetaTDatabaseEditor : DesignEditors.TComponentEditor.__nfce92e2b12d353066a465689 {
 		/// <summary>
 		/// da is set before TDatabaseEditor is initialised.
 		/// </summary>
@@ -433,15 +433,15 @@ internal partial class TDatabaseEditor : DesignEditors.TComponentEditor {
 			da = new TDatabaseEditor.MetaTDatabaseEditor();
 			RuntimeHelpers.RunClassConstructor(typeof(TDatabaseEditor).TypeHandle);
 		}
-		public MetaTDatabaseEditor () { FInstanceTypeHandle = typeof(TDatabaseEditor).TypeHandle; FClassParent = DesignEditors.TComponentEditor.ComponentEditorClassRef.ClassValue; }
-		public override Object CreateInstance (Component AComponent, IDesigner ADesigner)
+		public MetaTDatabaseEditor () { FInstanceTypeHandle = typeof(TDatabaseEditor).TypeHandle; FClassParent = DesignEditors.TComponentEditor.__nfce92e2b12d353066a465689.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 (Component AComponent, IDesigner ADesigner)
 		{ return new TDatabaseEditor(AComponent, ADesigner); }
 	}
 }
 internal partial class TBatchMoveEditor : DesignEditors.TDefaultEditor {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTBatchMoveEditor : DesignEditors.TDefaultEditor.DefaultEditorClassRef {
+	protected internal partial class MetaTBatchMoveEditor : DesignEditors.TDefaultEditor.__nf1fa68e3a089feab30addd2b {
 		/// <summary>
 		/// db is set before TBatchMoveEditor is initialised.
 		/// </summary>
@@ -453,8 +453,8 @@ internal partial class TBatchMoveEditor : DesignEditors.TDefaultEditor {
 		/// Batch move editing links to the default editor metaclass, unlike the database and update
 		/// statement editors, which link to the component editor metaclass.
 		/// </summary>
-		public MetaTBatchMoveEditor () { FInstanceTypeHandle = typeof(TBatchMoveEditor).TypeHandle; FClassParent = DesignEditors.TDefaultEditor.DefaultEditorClassRef.ClassValue; }
-		public override Object CreateInstance (Component AComponent, IDesigner ADesigner)
+		public MetaTBatchMoveEditor () { FInstanceTypeHandle = typeof(TBatchMoveEditor).TypeHandle; FClassParent = DesignEditors.TDefaultEditor.__nf1fa68e3a089feab30addd2b.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 (Component AComponent, IDesigner ADesigner)
 		{ return new TBatchMoveEditor(AComponent, ADesigner); }
 	}
 }
@@ -470,7 +470,7 @@ internal partial class TQueryEditor : TDBDataSetEditor {
 		/// Query editing shares the cx parent with table and stored procedure editing.
 		/// </summary>
 		public MetaTQueryEditor () { FInstanceTypeHandle = typeof(TQueryEditor).TypeHandle; FClassParent = TDBDataSetEditor.MetaTDBDataSetEditor.cx; }
-		public override Object CreateInstance (Component AComponent, IDesigner ADesigner)
+		public override Object __n44d8890f883820620ec58307 (Component AComponent, IDesigner ADesigner)
 		{ return new TQueryEditor(AComponent, ADesigner); }
 	}
 }
@@ -486,14 +486,14 @@ internal partial class TStoredProcEditor : TDBDataSetEditor {
 		/// Stored procedure editing shares the cx parent with table and query editing.
 		/// </summary>
 		public MetaTStoredProcEditor () { FInstanceTypeHandle = typeof(TStoredProcEditor).TypeHandle; FClassParent = TDBDataSetEditor.MetaTDBDataSetEditor.cx; }
-		public override Object CreateInstance (Component AComponent, IDesigner ADesigner)
+		public override Object __n44d8890f883820620ec58307 (Component AComponent, IDesigner ADesigner)
 		{ return new TStoredProcEditor(AComponent, ADesigner); }
 	}
 }
 internal partial class TUpdateSQLEditor : DesignEditors.TComponentEditor {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	protected internal partial class MetaTUpdateSQLEditor : DesignEditors.TComponentEditor.ComponentEditorClassRef {
+	protected internal partial class MetaTUpdateSQLEditor : DesignEditors.TComponentEditor.__nfce92e2b12d353066a465689 {
 		/// <summary>
 		/// de is set before TUpdateSQLEditor is initialised.
 		/// </summary>
@@ -501,8 +501,8 @@ internal partial class TUpdateSQLEditor : DesignEditors.TComponentEditor {
 			de = new TUpdateSQLEditor.MetaTUpdateSQLEditor();
 			RuntimeHelpers.RunClassConstructor(typeof(TUpdateSQLEditor).TypeHandle);
 		}
-		public MetaTUpdateSQLEditor () { FInstanceTypeHandle = typeof(TUpdateSQLEditor).TypeHandle; FClassParent = DesignEditors.TComponentEditor.ComponentEditorClassRef.ClassValue; }
-		public override Object CreateInstance (Component AComponent, IDesigner ADesigner)
+		public MetaTUpdateSQLEditor () { FInstanceTypeHandle = typeof(TUpdateSQLEditor).TypeHandle; FClassParent = DesignEditors.TComponentEditor.__nfce92e2b12d353066a465689.__nb235c1e93c71e7796b98d39c; }
+		public override Object __n44d8890f883820620ec58307 (Component AComponent, IDesigner ADesigner)
 		{ return new TUpdateSQLEditor(AComponent, ADesigner); }
 	}
 }

@@ -63,10 +63,10 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
             // own SessionName editor.
             DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TDBDataSet)), "SessionName", TSessionNameProperty.MetaTSessionNameProperty.cq);
             DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TDBDataSet)), "DatabaseName", TDatabaseNameProperty.MetaTDatabaseNameProperty.cr);
-            DsgnIntf.RegisterPropertyEditor(typeof(TDataSetUpdateObject), new TComponentClassOf(typeof(TDataSet)), "UpdateObject", TComponentProperty.ComponentPropertyClassRef.ClassValue);
+            DsgnIntf.RegisterPropertyEditor(typeof(TDataSetUpdateObject), new TComponentClassOf(typeof(TDataSet)), "UpdateObject", TComponentProperty.__ncc4651bb5b82fe1977a8be62.__nb235c1e93c71e7796b98d39c);
             DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "TableName", TTableNameProperty.MetaTTableNameProperty.cs);
-            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "IndexName", TIndexNameProperty.IndexNamePropertyFactory.ClassValue);
-            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "IndexFieldNames", TIndexFieldNamesProperty.IndexFieldNamesPropertyFactory.ClassValue);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "IndexName", TIndexNameProperty.__n19d08590bd0a9dd8f247098f.__nb235c1e93c71e7796b98d39c);
+            DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "IndexFieldNames", TIndexFieldNamesProperty.__n73d84f20d76440dedcf08f3a.__nb235c1e93c71e7796b98d39c);
             DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TTable)), "MasterFields", TTableFieldLinkProperty.MetaTTableFieldLinkProperty.cg);
             DsgnIntf.RegisterPropertyEditor(typeof(string), new TComponentClassOf(typeof(TStoredProc)), "StoredProcName", TProcedureNameProperty.MetaTProcedureNameProperty.ct);
             DsgnIntf.RegisterPropertyEditor(typeof(TParams), new TComponentClassOf(typeof(TQuery)), "Params", TQueryParamsProperty.MetaTQueryParamsProperty.cu);

@@ -60,7 +60,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
   {
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public partial class TIBFileNamePropertyClass : TStringProperty.StringPropertyClassRef
+    public partial class TIBFileNamePropertyClass : TStringProperty.__n6641fd3fad43f804001c9f63
     {
       /// <summary>
       /// Class reference for the file-name property editor, linked to the string property class
@@ -69,7 +69,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       public TIBFileNamePropertyClass()
       {
         FInstanceTypeHandle = typeof(TIBFileNameProperty).TypeHandle;
-        FClassParent = TStringProperty.StringPropertyClassRef.ClassValue;
+        FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c;
       }
 
       static TIBFileNamePropertyClass()
@@ -83,7 +83,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// Property editors are built from the designer and the count of properties being edited at
       /// once.
       /// </summary>
-      public override object CreateInstance([In] IDesigner ADesigner, Int32 APropCount)
+      public override object __n44d8890f883820620ec58307([In] IDesigner ADesigner, Int32 APropCount)
       {
         return new TIBFileNameProperty(ADesigner, APropCount);
       }
@@ -96,7 +96,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
   {
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public partial class TIBNamePropertyClass : TStringProperty.StringPropertyClassRef
+    public partial class TIBNamePropertyClass : TStringProperty.__n6641fd3fad43f804001c9f63
     {
       /// <summary>
       /// Base class reference for the name property editors. The stored-procedure and table
@@ -105,7 +105,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       public TIBNamePropertyClass()
       {
         FInstanceTypeHandle = typeof(TIBNameProperty).TypeHandle;
-        FClassParent = TStringProperty.StringPropertyClassRef.ClassValue;
+        FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c;
       }
 
       static TIBNamePropertyClass()
@@ -119,7 +119,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Takes the designer and the count of properties being edited at once.
       /// </summary>
-      public override object CreateInstance([In] IDesigner ADesigner, Int32 APropCount)
+      public override object __n44d8890f883820620ec58307([In] IDesigner ADesigner, Int32 APropCount)
       {
         return new TIBNameProperty(ADesigner, APropCount);
       }
@@ -154,7 +154,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Creates the stored-procedure name editor from the designer and the property count.
       /// </summary>
-      public override object CreateInstance([In] IDesigner ADesigner, Int32 APropCount)
+      public override object __n44d8890f883820620ec58307([In] IDesigner ADesigner, Int32 APropCount)
       {
         return new TIBStoredProcNameProperty(ADesigner, APropCount);
       }
@@ -189,7 +189,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Creates the table name editor from the designer and the property count.
       /// </summary>
-      public override object CreateInstance([In] IDesigner ADesigner, Int32 APropCount)
+      public override object __n44d8890f883820620ec58307([In] IDesigner ADesigner, Int32 APropCount)
       {
         return new TIBTableNameProperty(ADesigner, APropCount);
       }
@@ -202,7 +202,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
   {
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public partial class TDBStringPropertyClass : TStringProperty.StringPropertyClassRef
+    public partial class TDBStringPropertyClass : TStringProperty.__n6641fd3fad43f804001c9f63
     {
       /// <summary>
       /// Base class reference for the two index property editors below; they use cz as their
@@ -211,7 +211,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       public TDBStringPropertyClass()
       {
         FInstanceTypeHandle = typeof(TDBStringProperty).TypeHandle;
-        FClassParent = TStringProperty.StringPropertyClassRef.ClassValue;
+        FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c;
       }
 
       static TDBStringPropertyClass()
@@ -225,7 +225,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Takes the designer and the count of properties being edited at once.
       /// </summary>
-      public override object CreateInstance([In] IDesigner ADesigner, Int32 APropCount)
+      public override object __n44d8890f883820620ec58307([In] IDesigner ADesigner, Int32 APropCount)
       {
         return new TDBStringProperty(ADesigner, APropCount);
       }
@@ -259,7 +259,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Creates the index field names editor from the designer and the property count.
       /// </summary>
-      public override object CreateInstance([In] IDesigner ADesigner, Int32 APropCount)
+      public override object __n44d8890f883820620ec58307([In] IDesigner ADesigner, Int32 APropCount)
       {
         return new TIBIndexFieldNamesProperty(ADesigner, APropCount);
       }
@@ -293,7 +293,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Creates the index name editor from the designer and the property count.
       /// </summary>
-      public override object CreateInstance([In] IDesigner ADesigner, Int32 APropCount)
+      public override object __n44d8890f883820620ec58307([In] IDesigner ADesigner, Int32 APropCount)
       {
         return new TIBIndexNameProperty(ADesigner, APropCount);
       }
@@ -306,7 +306,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
   {
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public partial class TIBDatabaseEditorClass : TComponentEditor.ComponentEditorClassRef
+    public partial class TIBDatabaseEditorClass : TComponentEditor.__nfce92e2b12d353066a465689
     {
       /// <summary>
       /// Class reference for the database component editor, linked to the component editor class
@@ -315,7 +315,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       public TIBDatabaseEditorClass()
       {
         FInstanceTypeHandle = typeof(TIBDatabaseEditor).TypeHandle;
-        FClassParent = TComponentEditor.ComponentEditorClassRef.ClassValue;
+        FClassParent = TComponentEditor.__nfce92e2b12d353066a465689.__nb235c1e93c71e7796b98d39c;
       }
 
       static TIBDatabaseEditorClass()
@@ -328,7 +328,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// A component editor is bound to one component and the designer that hosts it.
       /// </summary>
-      public override object CreateInstance(Component AComponent, IDesigner ADesigner)
+      public override object __n44d8890f883820620ec58307(Component AComponent, IDesigner ADesigner)
       {
         return new TIBDatabaseEditor(AComponent, ADesigner);
       }
@@ -341,7 +341,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
   {
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public partial class TIBTransactionEditorClass : TComponentEditor.ComponentEditorClassRef
+    public partial class TIBTransactionEditorClass : TComponentEditor.__nfce92e2b12d353066a465689
     {
       /// <summary>
       /// Class reference for the transaction component editor.
@@ -349,7 +349,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       public TIBTransactionEditorClass()
       {
         FInstanceTypeHandle = typeof(TIBTransactionEditor).TypeHandle;
-        FClassParent = TComponentEditor.ComponentEditorClassRef.ClassValue;
+        FClassParent = TComponentEditor.__nfce92e2b12d353066a465689.__nb235c1e93c71e7796b98d39c;
       }
 
       static TIBTransactionEditorClass()
@@ -362,7 +362,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Binds the editor to AComponent within ADesigner.
       /// </summary>
-      public override object CreateInstance(Component AComponent, IDesigner ADesigner)
+      public override object __n44d8890f883820620ec58307(Component AComponent, IDesigner ADesigner)
       {
         return new TIBTransactionEditor(AComponent, ADesigner);
       }
@@ -375,7 +375,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
   {
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public partial class TIBServiceEditorClass : TComponentEditor.ComponentEditorClassRef
+    public partial class TIBServiceEditorClass : TComponentEditor.__nfce92e2b12d353066a465689
     {
       /// <summary>
       /// Base class reference for the service editors; TIBSecurityEditor uses de as its parent.
@@ -383,7 +383,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       public TIBServiceEditorClass()
       {
         FInstanceTypeHandle = typeof(TIBServiceEditor).TypeHandle;
-        FClassParent = TComponentEditor.ComponentEditorClassRef.ClassValue;
+        FClassParent = TComponentEditor.__nfce92e2b12d353066a465689.__nb235c1e93c71e7796b98d39c;
       }
 
       static TIBServiceEditorClass()
@@ -397,7 +397,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Binds the editor to AComponent within ADesigner.
       /// </summary>
-      public override object CreateInstance(Component AComponent, IDesigner ADesigner)
+      public override object __n44d8890f883820620ec58307(Component AComponent, IDesigner ADesigner)
       {
         return new TIBServiceEditor(AComponent, ADesigner);
       }
@@ -432,7 +432,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Returns a security editor, not a general service editor.
       /// </summary>
-      public override object CreateInstance(Component AComponent, IDesigner ADesigner)
+      public override object __n44d8890f883820620ec58307(Component AComponent, IDesigner ADesigner)
       {
         return new TIBSecurityEditor(AComponent, ADesigner);
       }
@@ -468,7 +468,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Binds the editor to AComponent within ADesigner.
       /// </summary>
-      public override object CreateInstance(Component AComponent, IDesigner ADesigner)
+      public override object __n44d8890f883820620ec58307(Component AComponent, IDesigner ADesigner)
       {
         return new TIBDataSetBaseEditor(AComponent, ADesigner);
       }
@@ -502,7 +502,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Creates the query editor for AComponent.
       /// </summary>
-      public override object CreateInstance(Component AComponent, IDesigner ADesigner)
+      public override object __n44d8890f883820620ec58307(Component AComponent, IDesigner ADesigner)
       {
         return new TIBQueryEditor(AComponent, ADesigner);
       }
@@ -536,7 +536,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
       /// <summary>
       /// Creates the stored-procedure editor for AComponent.
       /// </summary>
-      public override object CreateInstance(Component AComponent, IDesigner ADesigner)
+      public override object __n44d8890f883820620ec58307(Component AComponent, IDesigner ADesigner)
       {
         return new TIBStoredProcEditor(AComponent, ADesigner);
       }

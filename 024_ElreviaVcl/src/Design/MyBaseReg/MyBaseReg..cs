@@ -66,9 +66,9 @@ namespace Elrevia.Vcl.Design.MyBaseReg
       
       // IndexName and IndexFieldNames get separate editors because one names an index and the
       // other lists fields.
-      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "IndexName", (TBasePropertyEditor.TPropertyEditorClass)TIndexNameProperty.IndexNamePropertyFactory.ClassValue);
+      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "IndexName", (TBasePropertyEditor.TPropertyEditorClass)TIndexNameProperty.__n19d08590bd0a9dd8f247098f.__nb235c1e93c71e7796b98d39c);
       
-      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "IndexFieldNames", (TBasePropertyEditor.TPropertyEditorClass)TIndexFieldNamesProperty.IndexFieldNamesPropertyFactory.ClassValue);
+      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "IndexFieldNames", (TBasePropertyEditor.TPropertyEditorClass)TIndexFieldNamesProperty.__n73d84f20d76440dedcf08f3a.__nb235c1e93c71e7796b98d39c);
       
       // The MasterFields editor is limited to client datasets by the TCustomClientDataSet class
       // passed here.

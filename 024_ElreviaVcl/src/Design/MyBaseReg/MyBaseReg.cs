@@ -16,7 +16,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
       
       [CLSCompliantAttribute(false)]
       [ComVisibleAttribute(false)]
-      public class MetaTCDSFieldLinkProperty : TFieldLinkProperty.FieldLinkPropertyFactory
+      public class MetaTCDSFieldLinkProperty : TFieldLinkProperty.__nc8c93008ff64d880f0d706cc
       {
         /// <summary>
         /// C# runs static field initialisers before the static constructor body, so this Instance
@@ -35,13 +35,13 @@ namespace Elrevia.Vcl.Design.MyBaseReg
         /// Links this metaclass to its instance type and its parent metaclass. The parent link must
         /// be the TFieldLinkProperty metaclass to match the declared base class.
         /// </summary>
-        public MetaTCDSFieldLinkProperty() {FInstanceTypeHandle = typeof(TCDSFieldLinkProperty).TypeHandle; FClassParent = TFieldLinkProperty.FieldLinkPropertyFactory.ClassValue;}
+        public MetaTCDSFieldLinkProperty() {FInstanceTypeHandle = typeof(TCDSFieldLinkProperty).TypeHandle; FClassParent = TFieldLinkProperty.__nc8c93008ff64d880f0d706cc.__nb235c1e93c71e7796b98d39c;}
         
         /// <summary>
         /// Factory used through the metaclass. It returns a new editor for the given designer and
         /// property count, with no caching.
         /// </summary>
-        public override System.Object /* TObject */ CreateInstance([In] IDesigner ADesigner, System.Int32 APropCount)
+        public override System.Object /* TObject */ __n44d8890f883820620ec58307([In] IDesigner ADesigner, System.Int32 APropCount)
         {
           return new TCDSFieldLinkProperty(ADesigner, APropCount);
         }
@@ -59,7 +59,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
       
       [ComVisibleAttribute(false)]
       [CLSCompliantAttribute(false)]
-      protected internal class MetaTCDSFilenameProperty : TStringProperty.StringPropertyClassRef
+      protected internal class MetaTCDSFilenameProperty : TStringProperty.__n6641fd3fad43f804001c9f63
       {
         /// <summary>
         /// Same pattern as above: the singleton is created before the static constructor runs.
@@ -75,9 +75,9 @@ namespace Elrevia.Vcl.Design.MyBaseReg
         /// <summary>
         /// The parent is the TStringProperty metaclass, matching the class's declared base.
         /// </summary>
-        public MetaTCDSFilenameProperty() {FInstanceTypeHandle = typeof(TCDSFilenameProperty).TypeHandle; FClassParent = TStringProperty.StringPropertyClassRef.ClassValue;}
+        public MetaTCDSFilenameProperty() {FInstanceTypeHandle = typeof(TCDSFilenameProperty).TypeHandle; FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c;}
         
-        public override System.Object /* TObject */ CreateInstance([In] IDesigner ADesigner, System.Int32 APropCount)
+        public override System.Object /* TObject */ __n44d8890f883820620ec58307([In] IDesigner ADesigner, System.Int32 APropCount)
         {
           return new TCDSFilenameProperty(ADesigner, APropCount);
         }
@@ -94,7 +94,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
       
       [ComVisibleAttribute(false)]
       [CLSCompliantAttribute(false)]
-      protected internal class MetaTProviderNameProperty : TStringProperty.StringPropertyClassRef
+      protected internal class MetaTProviderNameProperty : TStringProperty.__n6641fd3fad43f804001c9f63
       {
         /// <summary>
         /// Registration uses this singleton for both ProviderName and OutProviderName.
@@ -106,9 +106,9 @@ namespace Elrevia.Vcl.Design.MyBaseReg
           RuntimeHelpers.RunClassConstructor(typeof(TProviderNameProperty).TypeHandle);
         }
         
-        public MetaTProviderNameProperty() {FInstanceTypeHandle = typeof(TProviderNameProperty).TypeHandle; FClassParent = TStringProperty.StringPropertyClassRef.ClassValue;}
+        public MetaTProviderNameProperty() {FInstanceTypeHandle = typeof(TProviderNameProperty).TypeHandle; FClassParent = TStringProperty.__n6641fd3fad43f804001c9f63.__nb235c1e93c71e7796b98d39c;}
         
-        public override System.Object /* TObject */ CreateInstance([In] IDesigner ADesigner, System.Int32 APropCount)
+        public override System.Object /* TObject */ __n44d8890f883820620ec58307([In] IDesigner ADesigner, System.Int32 APropCount)
         {
           return new TProviderNameProperty(ADesigner, APropCount);
         }
@@ -125,7 +125,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
       
       [CLSCompliantAttribute(false)]
       [ComVisibleAttribute(false)]
-      protected internal class MetaTLookupAggIndexProperty : TDBStringProperty.DBStringPropertyFactory
+      protected internal class MetaTLookupAggIndexProperty : TDBStringProperty.__na871c5002a6046fdd953b105
       {
         /// <summary>
         /// Registration uses this Instance for IndexName on TAggregateField.
@@ -141,9 +141,9 @@ namespace Elrevia.Vcl.Design.MyBaseReg
         /// The parent is the TDBStringProperty metaclass, not the TStringProperty one, because the
         /// base class differs.
         /// </summary>
-        public MetaTLookupAggIndexProperty() {FInstanceTypeHandle = typeof(TLookupAggIndexProperty).TypeHandle; FClassParent = TDBStringProperty.DBStringPropertyFactory.ClassValue;}
+        public MetaTLookupAggIndexProperty() {FInstanceTypeHandle = typeof(TLookupAggIndexProperty).TypeHandle; FClassParent = TDBStringProperty.__na871c5002a6046fdd953b105.__nb235c1e93c71e7796b98d39c;}
         
-        public override System.Object /* TObject */ CreateInstance([In] IDesigner ADesigner, System.Int32 APropCount)
+        public override System.Object /* TObject */ __n44d8890f883820620ec58307([In] IDesigner ADesigner, System.Int32 APropCount)
         {
           return new TLookupAggIndexProperty(ADesigner, APropCount);
         }
@@ -178,7 +178,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
         /// Unlike the property editors, this factory takes the component first and then the
         /// designer.
         /// </summary>
-        public override System.Object /* TObject */ CreateInstance(System.ComponentModel.Component /* TComponent */ AComponent, IDesigner ADesigner)
+        public override System.Object /* TObject */ __n44d8890f883820620ec58307(System.ComponentModel.Component /* TComponent */ AComponent, IDesigner ADesigner)
         {
           return new TClientDataSetEditor(AComponent, ADesigner);
         }
