@@ -350,8 +350,6 @@ namespace Elrevia.Vcl.IBBlob
         // with Count 4 on a 10-byte value gives 12 bytes.
         if (CurrentPos + Count > Size)
           SetSize((long) (CurrentPos + Count));
-        // The address is computed as a 32-bit int, so this assumes DataBuffer + CurrentPos fits in
-        // 32 bits.
         Marshal.Copy(Buffer, Offset, DataBuffer + CurrentPos, Count);
         CurrentPos += Count;
         IsModified = true;
