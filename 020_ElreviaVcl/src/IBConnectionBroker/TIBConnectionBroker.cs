@@ -106,7 +106,6 @@ namespace Elrevia.Vcl.IBConnectionBroker
         public TStrings Params { get => FParams; set => FParams.Assign(value); }
         public int InitConnections { get => FInitConnections; set => FInitConnections = value; }
         public int MaxConnections { get => FMaxConnections; set => FMaxConnections = value; }
-        [Browsable(false)] public int AllocatedConnections => FPool.Count;
         [Browsable(false)] public int AvailableConnections => FPool.Count - FBusy.Count;
         public TIBConnectionBrokerLogEvent OnLog { get => FOnLog; set => FOnLog = value; }
 

@@ -747,7 +747,6 @@ namespace Elrevia.Vcl.IBCustomDataSet
 
         [Browsable(false)] public TIBDataLink MasterLink { get => FDataLink; set => FDataLink = value; }
         [Browsable(false)] public TIBBase Base => FBase;
-        [Browsable(false)] public TIBSQL QSelect => FQSelect;
         public TIBDatabase Database { get => FBase.Database; set => SetDatabase(value); }
         public TIBTransaction Transaction { get => FBase.Transaction; set => SetTransaction(value); }
         public bool CachedUpdates { get => FCachedUpdates; set => SetCachedUpdates(value); }

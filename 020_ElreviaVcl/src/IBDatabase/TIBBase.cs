@@ -17,11 +17,8 @@ namespace Elrevia.Vcl.IBDatabase
         internal TIBTransaction FTransaction;
 
         public TNotifyEvent BeforeDatabaseDisconnect;
-        public TNotifyEvent AfterDatabaseDisconnect;
         public TNotifyEvent OnDatabaseFree;
         public TNotifyEvent BeforeTransactionEnd;
-        public TNotifyEvent AfterTransactionEnd;
-        public TNotifyEvent OnTransactionFree;
 
         public TIBBase(object AOwner)
         {
@@ -71,19 +68,13 @@ namespace Elrevia.Vcl.IBDatabase
         }
 
         protected internal virtual void DoBeforeDatabaseDisconnect() => BeforeDatabaseDisconnect?.Invoke(this);
-        protected internal virtual void DoAfterDatabaseDisconnect() => AfterDatabaseDisconnect?.Invoke(this);
         protected internal virtual void DoDatabaseFree()
         {
             OnDatabaseFree?.Invoke(this);
             SetDatabase(null);
         }
         protected internal virtual void DoBeforeTransactionEnd() => BeforeTransactionEnd?.Invoke(this);
-        protected internal virtual void DoAfterTransactionEnd() => AfterTransactionEnd?.Invoke(this);
-        protected internal virtual void DoTransactionFree()
-        {
-            OnTransactionFree?.Invoke(this);
-            SetTransaction(null);
-        }
+        protected internal virtual void DoTransactionFree() => SetTransaction(null);
 
         public object Owner => FOwner;
         public TIBDatabase Database { get => FDatabase; set => SetDatabase(value); }

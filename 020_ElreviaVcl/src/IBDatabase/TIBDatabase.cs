@@ -102,7 +102,6 @@ namespace Elrevia.Vcl.IBDatabase
             Call(FGDSLibrary.isc_detach_database(Elrevia.Vcl.IB.Unit.StatusVector(), FHandle), true);
             Marshal.WriteIntPtr(FHandle, IntPtr.Zero);
             Elrevia.Vcl.IBSQLMonitor.Unit.MonitorHook()?.DBDisconnect(this);
-            foreach (TIBBase obj in FSQLObjects.ToArray()) obj.DoAfterDatabaseDisconnect();
         }
 
         /// <summary>

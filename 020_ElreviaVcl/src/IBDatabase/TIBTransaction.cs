@@ -139,10 +139,7 @@ namespace Elrevia.Vcl.IBDatabase
                     break;
             }
             if (!retaining)
-            {
                 Marshal.WriteIntPtr(FHandle, IntPtr.Zero);
-                foreach (TIBBase obj in FSQLObjects.ToArray()) obj.DoAfterTransactionEnd();
-            }
         }
 
         public void Commit() => EndTransaction(TTransactionAction.TACommit);

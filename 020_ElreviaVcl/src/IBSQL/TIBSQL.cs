@@ -35,7 +35,6 @@ namespace Elrevia.Vcl.IBSQL
         internal bool FParamCheck = true;
         internal string FProcessedSQL = "";
         internal List<string> FParamNames = new List<string>();
-        internal TNotifyEvent FOnSQLChanging;
         internal IGDSLibrary FGDSLibrary;
         internal bool FDisposed;
 
@@ -96,7 +95,6 @@ namespace Elrevia.Vcl.IBSQL
 
         void SQLChanging(object Sender)
         {
-            FOnSQLChanging?.Invoke(this);
             if (Marshal.ReadIntPtr(FHandle) != IntPtr.Zero) FreeHandle();
         }
 
@@ -458,7 +456,6 @@ namespace Elrevia.Vcl.IBSQL
         [Browsable(false)] public string UniqueRelationName => FPrepared && FSQLType == TIBSQLTypes.SQLSelect ? FSQLRecord.UniqueRelationName : null;
         public bool GoToFirstRecordOnExecute { get => FGoToFirstRecordOnExecute; set => FGoToFirstRecordOnExecute = value; }
         public bool ParamCheck { get => FParamCheck; set => FParamCheck = value; }
-        public TNotifyEvent OnSQLChanging { get => FOnSQLChanging; set => FOnSQLChanging = value; }
 
         static TIBSQL()
         {
