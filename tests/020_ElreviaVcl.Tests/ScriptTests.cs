@@ -110,9 +110,6 @@ SET TERM ; ^
             Assert.Equal(8192, info.PageSize % 8192 == 0 ? 8192 : info.PageSize);
             Assert.True(info.PageSize >= 4096);
             Assert.Contains("Firebird", info.Version);
-            Assert.Equal(3, info.DBSQLDialect);
-            Assert.Equal(file.Path, info.DBFileName);
-            Assert.Contains("SYSDBA", info.UserNames.Text);
             file.Db.Close();
             Assert.Throws<EIBClientError>(() => info.PageSize);
         }

@@ -16,7 +16,6 @@ namespace Elrevia.Vcl.IBDatabaseInfo
         internal IGDSLibrary FGDSLibrary;
         internal IntPtr FDatabaseInfoCommand;
         internal IntPtr FDatabaseInfoResponse;
-        internal readonly TStrings FUserNames = new TStringList();
         const int ResponseSize = 32000;
 
         public TIBDatabaseInfo(Component AOwner)
@@ -34,7 +33,6 @@ namespace Elrevia.Vcl.IBDatabaseInfo
                 Marshal.FreeHGlobal(FDatabaseInfoCommand);
                 Marshal.FreeHGlobal(FDatabaseInfoResponse);
                 FDatabaseInfoCommand = IntPtr.Zero;
-                FUserNames.Free();
             }
             base.Dispose(disposing);
         }
@@ -76,29 +74,11 @@ namespace Elrevia.Vcl.IBDatabaseInfo
             return "";
         }
 
-        /// <summary>The names of the users attached (one item each).</summary>
-        internal TStrings GetUserNames()
-        {
-            AskFor(53); // isc_info_user_names
-            FUserNames.Clear();
-            int pos = 0;
-            while (Marshal.ReadByte(FDatabaseInfoResponse, pos) == 53)
-            {
-                int len = FGDSLibrary.isc_vax_integer(FDatabaseInfoResponse + pos + 1, 2);
-                FUserNames.Add(Marshal.PtrToStringAnsi(FDatabaseInfoResponse + pos + 4, Marshal.ReadByte(FDatabaseInfoResponse, pos + 3)));
-                pos += 3 + len;
-            }
-            return FUserNames;
-        }
-
         public TIBDatabase Database { get => FDatabase; set => FDatabase = value; }
         [Browsable(false)] public int PageSize => GetLongDatabaseInfo(14);
         [Browsable(false)] public string Version => GetCountedString(12, 0);
-        [Browsable(false)] public string DBFileName => GetCountedString(4, 0);
-        [Browsable(false)] public int DBSQLDialect => GetLongDatabaseInfo(62);
         [Browsable(false)] public int ODSMajorVersion => GetLongDatabaseInfo(32);
         [Browsable(false)] public int ODSMinorVersion => GetLongDatabaseInfo(33);
-        [Browsable(false)] public TStrings UserNames => GetUserNames();
 
         static TIBDatabaseInfo()
         {
