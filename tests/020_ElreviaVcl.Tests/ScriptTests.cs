@@ -37,8 +37,6 @@ SET TERM ; ^
             TIBScript script = new TIBScript(null) { Database = file.Db, Transaction = tr };
             script.Script.Text = Script;
             script.OnParse = (s, kind, text) => kinds.Add(kind);
-            Assert.True(script.ValidateScript());
-            kinds.Clear();
             script.ExecuteScript();
             Assert.Equal(new[] { TIBParseKind.stmtDDL, TIBParseKind.stmtDDL, TIBParseKind.stmtDML, TIBParseKind.stmtDML, TIBParseKind.stmtCOMMIT,
                 TIBParseKind.stmtTERM, TIBParseKind.stmtDDL, TIBParseKind.stmtTERM }, kinds.ToArray());
@@ -100,7 +98,7 @@ SET TERM ; ^
             Assert.Throws<EIBInterBaseError>(() => script.ExecuteScript());
             tr.Rollback();
             script.Script.Text = "SELECT 'unterminated FROM RDB$DATABASE;";
-            Assert.False(script.ValidateScript());
+            Assert.Throws<EIBClientError>(() => script.ExecuteScript());
         }
 
         [Fact]

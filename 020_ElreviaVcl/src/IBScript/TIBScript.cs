@@ -18,8 +18,6 @@ namespace Elrevia.Vcl.IBScript
         internal readonly TStrings FScript = new TStringList();
         internal string FTerminator = ";";
         internal TIBSQLParseStmt FOnParse;
-        internal TIBSQLParseError FOnError;
-        internal bool FPaused;
         internal int FLineIndex;
 
         public TIBSQLParser(Component AOwner)
@@ -75,8 +73,7 @@ namespace Elrevia.Vcl.IBScript
             StringBuilder stmt = new StringBuilder();
             int line = 0, stmtLine = -1;
             int i = 0;
-            FPaused = false;
-            while (i < text.Length && !FPaused)
+            while (i < text.Length)
             {
                 char c = text[i];
                 if (c == '\n') line++;
@@ -119,7 +116,7 @@ namespace Elrevia.Vcl.IBScript
                 stmt.Append(c);
                 i++;
             }
-            if (!FPaused && stmt.ToString().Trim().Length > 0) Statement(stmt.ToString(), stmtLine);
+            if (stmt.ToString().Trim().Length > 0) Statement(stmt.ToString(), stmtLine);
         }
 
         void Statement(string SQLText, int Line)
@@ -139,15 +136,11 @@ namespace Elrevia.Vcl.IBScript
 
         void Error(string Message, string SQLText, int Line)
         {
-            if (FOnError == null) throw new EIBClientError((int)TIBClientError.ibxeSQLParseError, Message);
-            FOnError(this, Message, SQLText, Line);
+            throw new EIBClientError((int)TIBClientError.ibxeSQLParseError, Message);
         }
 
         public TStrings Script { get => FScript; set => FScript.Assign(value); }
-        public string Terminator { get => FTerminator; set => FTerminator = value; }
         public TIBSQLParseStmt OnParse { get => FOnParse; set => FOnParse = value; }
-        public TIBSQLParseError OnError { get => FOnError; set => FOnError = value; }
-        [Browsable(false)] public bool Paused { get => FPaused; set => FPaused = value; }
         [Browsable(false)] public int CurrentLine => FLineIndex;
     }
 
@@ -162,10 +155,7 @@ namespace Elrevia.Vcl.IBScript
         internal readonly TIBSQLParser FParser;
         internal readonly TIBSQL FQuery;
         internal bool FAutoDDL = true;
-        internal bool FValidating;
-        internal bool FErrors;
         internal TIBSQLExecuteError FOnExecuteError;
-        internal TIBSQLParseError FOnParseError;
         internal TIBSQLParseStmt FOnParse;
 
         public TIBScript(Component AOwner)
@@ -174,43 +164,17 @@ namespace Elrevia.Vcl.IBScript
             FBase = new TIBBase(this);
             FParser = new TIBSQLParser(this);
             FParser.OnParse = ParserParse;
-            FParser.OnError = ParserError;
             FQuery = new TIBSQL(this) { ParamCheck = false };
-        }
-
-        void ParserError(object Sender, string Error, string SQLText, int LineIndex)
-        {
-            FErrors = true;
-            if (FOnParseError != null) FOnParseError(this, Error, SQLText, LineIndex);
-            else if (!FValidating) throw new EIBClientError((int)TIBClientError.ibxeSQLParseError, Error);
-        }
-
-        /// <summary>Parses the script without running it; false when it holds a parse error.</summary>
-        public bool ValidateScript()
-        {
-            FValidating = true;
-            FErrors = false;
-            try
-            {
-                FParser.Parse();
-            }
-            finally
-            {
-                FValidating = false;
-            }
-            return !FErrors;
         }
 
         public void ExecuteScript()
         {
-            FErrors = false;
             FParser.Parse();
         }
 
         void ParserParse(object Sender, TIBParseKind AKind, string SQLText)
         {
             FOnParse?.Invoke(this, AKind, SQLText);
-            if (FValidating) return;
             try
             {
                 Execute(AKind, SQLText);
@@ -309,11 +273,7 @@ namespace Elrevia.Vcl.IBScript
         public TIBDatabase Database { get => FBase.Database; set => FBase.Database = value; }
         public TIBTransaction Transaction { get => FBase.Transaction; set => FBase.Transaction = value; }
         public TStrings Script { get => FParser.Script; set => FParser.Script = value; }
-        public string Terminator { get => FParser.Terminator; set => FParser.Terminator = value; }
-        public bool AutoDDL { get => FAutoDDL; set => FAutoDDL = value; }
-        [Browsable(false)] public bool Paused { get => FParser.Paused; set => FParser.Paused = value; }
         public TIBSQLExecuteError OnExecuteError { get => FOnExecuteError; set => FOnExecuteError = value; }
-        public TIBSQLParseError OnParseError { get => FOnParseError; set => FOnParseError = value; }
         public TIBSQLParseStmt OnParse { get => FOnParse; set => FOnParse = value; }
 
         static TIBScript()
