@@ -115,7 +115,6 @@ namespace Elrevia.Vcl.IBServices
         internal string FDatabaseName = "";
         internal readonly TStrings FBackupFile = new TStringList();
         internal TBackupOptions FOptions;
-        internal int FBlockingFactor;
 
         public TIBBackupService(Component AOwner) : base(AOwner) { }
 
@@ -133,7 +132,6 @@ namespace Elrevia.Vcl.IBServices
                 AddString(5, eq < 0 ? line : line.Substring(0, eq)); // isc_spb_bkp_file
                 if (eq >= 0) AddInteger(7, int.Parse(line.Substring(eq + 1))); // isc_spb_bkp_length
             }
-            if (FBlockingFactor > 0) AddInteger(6, FBlockingFactor); // isc_spb_bkp_factor
             if (FVerbose) FStartParams.Add(107); // isc_spb_verbose
             AddInteger(108, (int)FOptions); // isc_spb_options: the flags in the order of TBackupOption
         }
@@ -141,7 +139,6 @@ namespace Elrevia.Vcl.IBServices
         public string DatabaseName { get => FDatabaseName; set => FDatabaseName = value ?? ""; }
         public TStrings BackupFile { get => FBackupFile; set => FBackupFile.Assign(value); }
         public TBackupOptions Options { get => FOptions; set => FOptions = value; }
-        public int BlockingFactor { get => FBlockingFactor; set => FBlockingFactor = value; }
     }
 
     /// <summary>Restores the files of BackupFile into the files of DatabaseName.</summary>
@@ -151,7 +148,6 @@ namespace Elrevia.Vcl.IBServices
         internal readonly TStrings FBackupFile = new TStringList();
         internal TRestoreOptions FOptions = TRestoreOptions.CreateNewDB;
         internal int FPageSize;
-        internal int FPageBuffers;
 
         public TIBRestoreService(Component AOwner) : base(AOwner) { }
 
@@ -169,7 +165,6 @@ namespace Elrevia.Vcl.IBServices
                 if (eq >= 0) AddInteger(11, int.Parse(line.Substring(eq + 1))); // isc_spb_res_length
             }
             if (FPageSize > 0) AddInteger(10, FPageSize); // isc_spb_res_page_size
-            if (FPageBuffers > 0) AddInteger(9, FPageBuffers); // isc_spb_res_buffers
             if (FVerbose) FStartParams.Add(107);
             AddInteger(108, (int)FOptions << 8); // isc_spb_options: isc_spb_res_deactivate_idx (0x100) and up, in the order of TRestoreOption
         }
@@ -178,7 +173,6 @@ namespace Elrevia.Vcl.IBServices
         public TStrings BackupFile { get => FBackupFile; set => FBackupFile.Assign(value); }
         public TRestoreOptions Options { get => FOptions; set => FOptions = value; }
         public int PageSize { get => FPageSize; set => FPageSize = value; }
-        public int PageBuffers { get => FPageBuffers; set => FPageBuffers = value; }
     }
 
     /// <summary>Validates (and on request repairs or sweeps) DatabaseName.</summary>
@@ -240,56 +234,24 @@ namespace Elrevia.Vcl.IBServices
         }
     }
 
-    /// <summary>A task on the users of the security database: the action SecurityAction names, with the user's values.</summary>
+    /// <summary>A task on the users of the security database: adds the user UserName with its password.</summary>
     public class TIBSecurityService : TIBControlAndQueryService
     {
-        internal TSecurityAction FSecurityAction;
-        internal TSecurityModifyParams FModifyParams;
-        internal string FUserName = "", FPassword = "", FFirstName = "", FMiddleName = "", FLastName = "", FSQLRole = "";
-        internal int FUserID, FGroupID;
+        internal string FUserName = "", FPassword = "";
 
         public TIBSecurityService(Component AOwner) : base(AOwner) { }
 
         protected internal override void SetServiceStartOptions()
         {
             base.SetServiceStartOptions();
-            switch (FSecurityAction)
-            {
-                case TSecurityAction.ActionDisplayUser:
-                    AddAction(7); // isc_action_svc_display_user
-                    if (FUserName != "") AddString(7, FUserName);
-                    break;
-                case TSecurityAction.ActionAddUser:
-                case TSecurityAction.ActionModifyUser:
-                    if (FUserName == "") Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeStartParamsError, null);
-                    bool add = FSecurityAction == TSecurityAction.ActionAddUser;
-                    AddAction(add ? (byte)4 : (byte)6); // isc_action_svc_add_user / modify_user
-                    AddString(7, FUserName); // isc_spb_sec_username
-                    if (add || (FModifyParams & TSecurityModifyParams.ModifyUserId) != 0) if (FUserID != 0) AddInteger(5, FUserID);
-                    if (add || (FModifyParams & TSecurityModifyParams.ModifyGroupId) != 0) if (FGroupID != 0) AddInteger(6, FGroupID);
-                    if (add || (FModifyParams & TSecurityModifyParams.ModifyPassword) != 0) AddString(8, FPassword);
-                    if ((add && FFirstName != "") || (FModifyParams & TSecurityModifyParams.ModifyFirstName) != 0) AddString(10, FFirstName);
-                    if ((add && FMiddleName != "") || (FModifyParams & TSecurityModifyParams.ModifyMiddleName) != 0) AddString(11, FMiddleName);
-                    if ((add && FLastName != "") || (FModifyParams & TSecurityModifyParams.ModifyLastName) != 0) AddString(12, FLastName);
-                    break;
-                case TSecurityAction.ActionDeleteUser:
-                    if (FUserName == "") Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeStartParamsError, null);
-                    AddAction(5); // isc_action_svc_delete_user
-                    AddString(7, FUserName);
-                    break;
-            }
-            if (FSQLRole != "") AddString(60, FSQLRole); // isc_spb_sql_role_name
+            if (FUserName == "") Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeStartParamsError, null);
+            AddAction(4); // isc_action_svc_add_user
+            AddString(7, FUserName); // isc_spb_sec_username
+            AddString(8, FPassword); // isc_spb_sec_password
         }
 
         public string UserName { get => FUserName; set => FUserName = value ?? ""; }
-        public string Password { get => FPassword; set { FPassword = value ?? ""; FModifyParams |= TSecurityModifyParams.ModifyPassword; } }
-        public string FirstName { get => FFirstName; set { FFirstName = value ?? ""; FModifyParams |= TSecurityModifyParams.ModifyFirstName; } }
-        public string MiddleName { get => FMiddleName; set { FMiddleName = value ?? ""; FModifyParams |= TSecurityModifyParams.ModifyMiddleName; } }
-        public string LastName { get => FLastName; set { FLastName = value ?? ""; FModifyParams |= TSecurityModifyParams.ModifyLastName; } }
-        public int UserID { get => FUserID; set { FUserID = value; FModifyParams |= TSecurityModifyParams.ModifyUserId; } }
-        public int GroupID { get => FGroupID; set { FGroupID = value; FModifyParams |= TSecurityModifyParams.ModifyGroupId; } }
-        public string SQLRole { get => FSQLRole; set => FSQLRole = value ?? ""; }
-        public TSecurityAction SecurityAction => FSecurityAction;
+        public string Password { get => FPassword; set => FPassword = value ?? ""; }
     }
 
     /// <summary>A task on the properties of DatabaseName.</summary>
@@ -321,18 +283,12 @@ namespace Elrevia.Vcl.IBServices
         public int ServiceVersion;
     }
 
-    public class TConfigParams
-    {
-        public string BaseLocation = "", LockFileLocation = "", MessageFileLocation = "", SecurityDatabaseLocation = "";
-    }
-
-    /// <summary>What the server tells of itself: its databases, its version, its locations.</summary>
+    /// <summary>What the server tells of itself: its databases and its version.</summary>
     public class TIBServerProperties : TIBCustomService
     {
         internal TPropertyOptions FOptions = TPropertyOptions.Database | TPropertyOptions.Version;
         internal readonly TDatabaseInfo FDatabaseInfo = new TDatabaseInfo();
         internal readonly TVersionInfo FVersionInfo = new TVersionInfo();
-        internal readonly TConfigParams FConfigParams = new TConfigParams();
 
         public TIBServerProperties(Component AOwner) : base(AOwner) { }
 
@@ -342,7 +298,6 @@ namespace Elrevia.Vcl.IBServices
             var items = new List<byte>();
             if ((FOptions & TPropertyOptions.Database) != 0) items.Add(50); // isc_info_svc_svr_db_info
             if ((FOptions & TPropertyOptions.Version) != 0) items.AddRange(new byte[] { 55, 56, 54 }); // server_version, implementation, version
-            if ((FOptions & TPropertyOptions.ConfigParameters) != 0) items.AddRange(new byte[] { 59, 60, 61, 58 }); // get_env, get_env_lock, get_env_msg, user_dbpath
             if (items.Count == 0) Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeQueryParamsError, null);
             FQueryParams = items.ToArray();
             InternalServiceQuery();
@@ -368,10 +323,6 @@ namespace Elrevia.Vcl.IBServices
                     case 55: FVersionInfo.ServerVersion = ParseString(ref pos); break;
                     case 56: FVersionInfo.ServerImplementation = ParseString(ref pos); break;
                     case 54: FVersionInfo.ServiceVersion = ParseInteger(ref pos); break;
-                    case 59: FConfigParams.BaseLocation = ParseString(ref pos); break;
-                    case 60: FConfigParams.LockFileLocation = ParseString(ref pos); break;
-                    case 61: FConfigParams.MessageFileLocation = ParseString(ref pos); break;
-                    case 58: FConfigParams.SecurityDatabaseLocation = ParseString(ref pos); break;
                     default: Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeOutputParsingError, new object[] { item }); break;
                 }
             }
@@ -380,6 +331,5 @@ namespace Elrevia.Vcl.IBServices
         public TPropertyOptions Options { get => FOptions; set => FOptions = value; }
         [Browsable(false)] public TDatabaseInfo DatabaseInfo => FDatabaseInfo;
         [Browsable(false)] public TVersionInfo VersionInfo => FVersionInfo;
-        [Browsable(false)] public TConfigParams ConfigParams => FConfigParams;
     }
 }
