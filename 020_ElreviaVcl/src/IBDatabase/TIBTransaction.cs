@@ -198,8 +198,6 @@ namespace Elrevia.Vcl.IBDatabase
         public bool Active { get => InTransaction; set => SetActive(value); }
         public TStrings Params { get => FTRParams; set => FTRParams.Assign(value); }
         public TIBDatabase DefaultDatabase { get => FDefaultDatabase; set => SetDefaultDatabase(value); }
-        public TTransactionAction DefaultAction { get => FDefaultAction; set => FDefaultAction = value; }
-        [Browsable(false)] public int DatabaseCount => FDatabases.Count;
 
         static TIBTransaction()
         {
