@@ -746,7 +746,6 @@ namespace Elrevia.Vcl.IBCustomDataSet
         }
 
         [Browsable(false)] public TIBDataLink MasterLink { get => FDataLink; set => FDataLink = value; }
-        [Browsable(false)] public TIBBase Base => FBase;
         public TIBDatabase Database { get => FBase.Database; set => SetDatabase(value); }
         public TIBTransaction Transaction { get => FBase.Transaction; set => SetTransaction(value); }
         public bool CachedUpdates { get => FCachedUpdates; set => SetCachedUpdates(value); }

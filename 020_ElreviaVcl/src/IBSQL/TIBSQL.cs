@@ -415,12 +415,6 @@ namespace Elrevia.Vcl.IBSQL
 
         public TIBXSQLVAR FieldByName(string FieldName) => FSQLRecord.ByName(FieldName);
 
-        public int FieldIndex(string FieldName)
-        {
-            TIBXSQLVAR v = FSQLRecord.GetXSQLVARByName(FieldName);
-            return v == null ? -1 : v.Index;
-        }
-
         public TIBXSQLVAR ParamByName(string Idx)
         {
             if (!FPrepared) Prepare();
@@ -438,7 +432,6 @@ namespace Elrevia.Vcl.IBSQL
             if (!string.Equals(FSQL.Text, Value.Text, StringComparison.Ordinal)) FSQL.Assign(Value);
         }
 
-        [Browsable(false)] public TIBBase Base => FBase;
         public TIBDatabase Database { get => FBase.Database; set => FBase.Database = value; }
         public TIBTransaction Transaction { get => FBase.Transaction; set => FBase.Transaction = value; }
         [Browsable(false)] public IntPtr DBHandle => FBase.DBHandle;

@@ -173,7 +173,6 @@ namespace Elrevia.Vcl.IBServices
 
         [Browsable(false)] public bool Active => FHandle != IntPtr.Zero && Marshal.ReadIntPtr(FHandle) != IntPtr.Zero;
         [Browsable(false)] public IntPtr Handle => FHandle;
-        [Browsable(false)] public IntPtr OutputBuffer => FOutputBuffer;
         public string Name { get => TComponentHelper.get_Name(this); set => TComponentHelper.SetName(this, value); }
         public TTraceFlags TraceFlags { get => FTraceFlags; set => FTraceFlags = value; }
         public string ServerName { get => FServerName; set { CheckInactive(); FServerName = value ?? ""; } }
