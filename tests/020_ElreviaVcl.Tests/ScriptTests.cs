@@ -62,25 +62,6 @@ SET TERM ; ^
             Assert.Contains("RETURNS (N INTEGER)", proc);
             Assert.Contains("SELECT COUNT(*) FROM ORDERS", proc);
             tr.Commit();
-
-            // the extracted DDL makes the same objects in a new database
-            using (IBFile other = new IBFile())
-            {
-                extract.Items.Clear();
-                tr.StartTransaction();
-                extract.ExtractObject(TExtractObjectTypes.eoDatabase);
-                tr.Commit();
-                TIBTransaction tr2 = other.NewTransaction();
-                TIBScript copy = new TIBScript(null) { Database = other.Db, Transaction = tr2 };
-                copy.Script.Text = extract.Items.Text.Replace("CREATE TABLE ITEMS", "CREATE TABLE ITEMS_COPY");
-                copy.ExecuteScript();
-                tr2.StartTransaction();
-                other.Exec(tr2, "INSERT INTO ORDERS (ID, QTY) VALUES (5, 1)");
-                var q = other.Sql(tr2, "EXECUTE PROCEDURE ORDER_COUNT 1");
-                q.ExecQuery();
-                Assert.Equal(1, q.get_Fields(0).AsInteger);
-                tr2.Commit();
-            }
         }
 
         [Fact]

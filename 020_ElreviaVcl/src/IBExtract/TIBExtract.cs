@@ -11,9 +11,9 @@ using Elrevia.Vcl.IBSQL;
 namespace Elrevia.Vcl.IBExtract
 {
     /// <summary>
-    /// Writes the metadata of a database, or of one of its objects, as the DDL that makes it again,
-    /// read from the system tables into Items: generators, tables (columns, defaults, not null,
-    /// primary key), views, procedures (between SET TERM lines), exceptions, roles.
+    /// Writes the metadata of one object of a database as the DDL that makes it again, read from
+    /// the system tables into Items: a table (columns, defaults, not null, primary key) or a
+    /// procedure (between SET TERM lines).
     /// </summary>
     public class TIBExtract : Component
     {
@@ -87,12 +87,6 @@ namespace Elrevia.Vcl.IBExtract
 
         const string FieldColumns = "F.RDB$FIELD_TYPE, F.RDB$FIELD_SUB_TYPE, F.RDB$FIELD_LENGTH, F.RDB$FIELD_PRECISION, F.RDB$FIELD_SCALE, F.RDB$CHARACTER_LENGTH, F.RDB$SEGMENT_LENGTH";
 
-        void ExtractGenerators(string Only)
-        {
-            foreach (object[] g in Rows("SELECT RDB$GENERATOR_NAME FROM RDB$GENERATORS WHERE (RDB$SYSTEM_FLAG IS NULL OR RDB$SYSTEM_FLAG = 0) AND (? = '' OR RDB$GENERATOR_NAME = ?) ORDER BY 1", Only, Only))
-                FItems.Add("CREATE GENERATOR " + Name((string)g[0]) + ";");
-        }
-
         void ExtractTable(string Table)
         {
             var columns = Rows("SELECT R.RDB$FIELD_NAME, R.RDB$FIELD_SOURCE, R.RDB$NULL_FLAG, COALESCE(R.RDB$DEFAULT_SOURCE, F.RDB$DEFAULT_SOURCE), F.RDB$COMPUTED_SOURCE, " + FieldColumns +
@@ -126,16 +120,6 @@ namespace Elrevia.Vcl.IBExtract
             FItems.Add(");");
         }
 
-        void ExtractView(string View)
-        {
-            var view = Rows("SELECT RDB$VIEW_SOURCE FROM RDB$RELATIONS WHERE RDB$RELATION_NAME = ? AND RDB$VIEW_BLR IS NOT NULL", View);
-            if (view.Count == 0) return;
-            var names = new List<string>();
-            foreach (object[] c in Rows("SELECT RDB$FIELD_NAME FROM RDB$RELATION_FIELDS WHERE RDB$RELATION_NAME = ? ORDER BY RDB$FIELD_POSITION", View)) names.Add(Name((string)c[0]));
-            FItems.Add("CREATE VIEW " + Name(View) + " (" + string.Join(", ", names) + ") AS");
-            FItems.Add(((string)view[0][0]).Trim() + ";");
-        }
-
         string ParameterList(string Proc, int Kind)
         {
             var list = new List<string>();
@@ -158,47 +142,16 @@ namespace Elrevia.Vcl.IBExtract
             FItems.Add("SET TERM ; " + Term);
         }
 
-        void ExtractAll(string Select, Action<string> Extract)
-        {
-            foreach (object[] r in Rows(Select)) Extract((string)r[0]);
-        }
-
-        /// <summary>Appends to Items the DDL of the object (all objects of its kind when ObjectName is empty).</summary>
+        /// <summary>Appends to Items the DDL of the table or procedure ObjectName.</summary>
         public void ExtractObject(TExtractObjectTypes ObjectType, string ObjectName = "", TExtractTypes ExtractTypes = 0)
         {
-            ObjectName = ObjectName ?? "";
             switch (ObjectType)
             {
-                case TExtractObjectTypes.eoDatabase:
-                    ExtractObject(TExtractObjectTypes.eoGenerator);
-                    ExtractObject(TExtractObjectTypes.eoException);
-                    ExtractObject(TExtractObjectTypes.eoTable);
-                    ExtractObject(TExtractObjectTypes.eoView);
-                    ExtractObject(TExtractObjectTypes.eoProcedure);
-                    ExtractObject(TExtractObjectTypes.eoRole);
-                    break;
-                case TExtractObjectTypes.eoGenerator:
-                    ExtractGenerators(ObjectName);
-                    break;
                 case TExtractObjectTypes.eoTable:
-                    if (ObjectName != "") ExtractTable(ObjectName);
-                    else ExtractAll("SELECT RDB$RELATION_NAME FROM RDB$RELATIONS WHERE (RDB$SYSTEM_FLAG IS NULL OR RDB$SYSTEM_FLAG = 0) AND RDB$VIEW_BLR IS NULL ORDER BY 1", ExtractTable);
-                    break;
-                case TExtractObjectTypes.eoView:
-                    if (ObjectName != "") ExtractView(ObjectName);
-                    else ExtractAll("SELECT RDB$RELATION_NAME FROM RDB$RELATIONS WHERE (RDB$SYSTEM_FLAG IS NULL OR RDB$SYSTEM_FLAG = 0) AND RDB$VIEW_BLR IS NOT NULL ORDER BY 1", ExtractView);
+                    ExtractTable(ObjectName);
                     break;
                 case TExtractObjectTypes.eoProcedure:
-                    if (ObjectName != "") ExtractProcedure(ObjectName);
-                    else ExtractAll("SELECT RDB$PROCEDURE_NAME FROM RDB$PROCEDURES WHERE RDB$SYSTEM_FLAG IS NULL OR RDB$SYSTEM_FLAG = 0 ORDER BY 1", ExtractProcedure);
-                    break;
-                case TExtractObjectTypes.eoException:
-                    foreach (object[] e in Rows("SELECT RDB$EXCEPTION_NAME, RDB$MESSAGE FROM RDB$EXCEPTIONS WHERE (RDB$SYSTEM_FLAG IS NULL OR RDB$SYSTEM_FLAG = 0) AND (? = '' OR RDB$EXCEPTION_NAME = ?) ORDER BY 1", ObjectName, ObjectName))
-                        FItems.Add("CREATE EXCEPTION " + Name((string)e[0]) + " '" + ((string)e[1]).Replace("'", "''") + "';");
-                    break;
-                case TExtractObjectTypes.eoRole:
-                    foreach (object[] r in Rows("SELECT RDB$ROLE_NAME FROM RDB$ROLES WHERE (RDB$SYSTEM_FLAG IS NULL OR RDB$SYSTEM_FLAG = 0) AND (? = '' OR RDB$ROLE_NAME = ?) ORDER BY 1", ObjectName, ObjectName))
-                        FItems.Add("CREATE ROLE " + Name((string)r[0]) + ";");
+                    ExtractProcedure(ObjectName);
                     break;
                 default:
                     Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeNotSupported, null);
