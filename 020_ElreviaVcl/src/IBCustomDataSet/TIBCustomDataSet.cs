@@ -51,7 +51,6 @@ namespace Elrevia.Vcl.IBCustomDataSet
         internal readonly Dictionary<nint, TBuffer> FBuffers = new Dictionary<nint, TBuffer>();
         internal int FCurrent = -1;
         internal int FNextId;
-        internal TIBUpdateRecordEvent FOnUpdateRecord;
         internal TIBUpdateErrorEvent FOnUpdateError;
 
         protected TIBCustomDataSet(Component AOwner) : base(AOwner)
@@ -561,19 +560,13 @@ namespace Elrevia.Vcl.IBCustomDataSet
 
         internal TRow FApplyRow;
 
-        /// <summary>Writes one change to the database: through OnUpdateRecord, the update object, or the data set's statement.</summary>
+        /// <summary>Writes one change to the database: through the update object, or the data set's statement.</summary>
         internal void ApplyRow(TUpdateKind UpdateKind, TRow Row)
         {
             ActivateConnection();
             FApplyRow = Row;
             try
             {
-                TIBUpdateAction action = TIBUpdateAction.uaFail;
-                if (FOnUpdateRecord != null)
-                {
-                    FOnUpdateRecord(this, UpdateKind, ref action);
-                    if (action == TIBUpdateAction.uaApplied || action == TIBUpdateAction.uaSkip) return;
-                }
                 if (FUpdateObject != null) FUpdateObject.Apply(UpdateKind);
                 else ExecUpdateSQL(GetUpdateSQL(UpdateKind), UpdateKind);
             }
@@ -751,7 +744,6 @@ namespace Elrevia.Vcl.IBCustomDataSet
         public bool CachedUpdates { get => FCachedUpdates; set => SetCachedUpdates(value); }
         public TIBDataSetUpdateObject UpdateObject { get => FUpdateObject; set => SetUpdateObject(value); }
         public TIBGeneratorField GeneratorField { get => FGeneratorField; set => FGeneratorField.Assign(value); }
-        public TIBUpdateRecordEvent OnUpdateRecord { get => FOnUpdateRecord; set => FOnUpdateRecord = value; }
         public TIBUpdateErrorEvent OnUpdateError { get => FOnUpdateError; set => FOnUpdateError = value; }
 
         static TIBCustomDataSet()
