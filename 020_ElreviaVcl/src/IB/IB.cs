@@ -113,8 +113,6 @@ namespace Elrevia.Vcl.IB
             state.local_buffer = Marshal.AllocHGlobal(512);
             try
             {
-                if ((state.IBDataBaseErrorMessages & TIBDataBaseErrorMessages.ShowSQLCode) != 0)
-                    state.usr_msg = "SQL error code = " + state.sqlcode;
                 if ((state.IBDataBaseErrorMessages & TIBDataBaseErrorMessages.ShowSQLMessage) != 0)
                 {
                     gds.isc_sql_interprete((short)state.sqlcode, state.local_buffer, 512);
