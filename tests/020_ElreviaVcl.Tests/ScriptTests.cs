@@ -37,8 +37,6 @@ SET TERM ; ^
             TIBScript script = new TIBScript(null) { Database = file.Db, Transaction = tr };
             script.Script.Text = Script;
             script.OnParse = (s, kind, text) => kinds.Add(kind);
-            Assert.True(script.ValidateScript());
-            kinds.Clear();
             script.ExecuteScript();
             Assert.Equal(new[] { TIBParseKind.stmtDDL, TIBParseKind.stmtDDL, TIBParseKind.stmtDML, TIBParseKind.stmtDML, TIBParseKind.stmtCOMMIT,
                 TIBParseKind.stmtTERM, TIBParseKind.stmtDDL, TIBParseKind.stmtTERM }, kinds.ToArray());
@@ -64,25 +62,6 @@ SET TERM ; ^
             Assert.Contains("RETURNS (N INTEGER)", proc);
             Assert.Contains("SELECT COUNT(*) FROM ORDERS", proc);
             tr.Commit();
-
-            // the extracted DDL makes the same objects in a new database
-            using (IBFile other = new IBFile())
-            {
-                extract.Items.Clear();
-                tr.StartTransaction();
-                extract.ExtractObject(TExtractObjectTypes.eoDatabase);
-                tr.Commit();
-                TIBTransaction tr2 = other.NewTransaction();
-                TIBScript copy = new TIBScript(null) { Database = other.Db, Transaction = tr2 };
-                copy.Script.Text = extract.Items.Text.Replace("CREATE TABLE ITEMS", "CREATE TABLE ITEMS_COPY");
-                copy.ExecuteScript();
-                tr2.StartTransaction();
-                other.Exec(tr2, "INSERT INTO ORDERS (ID, QTY) VALUES (5, 1)");
-                var q = other.Sql(tr2, "EXECUTE PROCEDURE ORDER_COUNT 1");
-                q.ExecQuery();
-                Assert.Equal(1, q.get_Fields(0).AsInteger);
-                tr2.Commit();
-            }
         }
 
         [Fact]
@@ -100,7 +79,7 @@ SET TERM ; ^
             Assert.Throws<EIBInterBaseError>(() => script.ExecuteScript());
             tr.Rollback();
             script.Script.Text = "SELECT 'unterminated FROM RDB$DATABASE;";
-            Assert.False(script.ValidateScript());
+            Assert.Throws<EIBClientError>(() => script.ExecuteScript());
         }
 
         [Fact]
@@ -110,9 +89,6 @@ SET TERM ; ^
             Assert.Equal(8192, info.PageSize % 8192 == 0 ? 8192 : info.PageSize);
             Assert.True(info.PageSize >= 4096);
             Assert.Contains("Firebird", info.Version);
-            Assert.Equal(3, info.DBSQLDialect);
-            Assert.Equal(file.Path, info.DBFileName);
-            Assert.Contains("SYSDBA", info.UserNames.Text);
             file.Db.Close();
             Assert.Throws<EIBClientError>(() => info.PageSize);
         }

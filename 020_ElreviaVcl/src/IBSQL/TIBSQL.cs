@@ -35,7 +35,6 @@ namespace Elrevia.Vcl.IBSQL
         internal bool FParamCheck = true;
         internal string FProcessedSQL = "";
         internal List<string> FParamNames = new List<string>();
-        internal TNotifyEvent FOnSQLChanging;
         internal IGDSLibrary FGDSLibrary;
         internal bool FDisposed;
 
@@ -96,7 +95,6 @@ namespace Elrevia.Vcl.IBSQL
 
         void SQLChanging(object Sender)
         {
-            FOnSQLChanging?.Invoke(this);
             if (Marshal.ReadIntPtr(FHandle) != IntPtr.Zero) FreeHandle();
         }
 
@@ -417,12 +415,6 @@ namespace Elrevia.Vcl.IBSQL
 
         public TIBXSQLVAR FieldByName(string FieldName) => FSQLRecord.ByName(FieldName);
 
-        public int FieldIndex(string FieldName)
-        {
-            TIBXSQLVAR v = FSQLRecord.GetXSQLVARByName(FieldName);
-            return v == null ? -1 : v.Index;
-        }
-
         public TIBXSQLVAR ParamByName(string Idx)
         {
             if (!FPrepared) Prepare();
@@ -440,7 +432,6 @@ namespace Elrevia.Vcl.IBSQL
             if (!string.Equals(FSQL.Text, Value.Text, StringComparison.Ordinal)) FSQL.Assign(Value);
         }
 
-        [Browsable(false)] public TIBBase Base => FBase;
         public TIBDatabase Database { get => FBase.Database; set => FBase.Database = value; }
         public TIBTransaction Transaction { get => FBase.Transaction; set => FBase.Transaction = value; }
         [Browsable(false)] public IntPtr DBHandle => FBase.DBHandle;
@@ -458,7 +449,6 @@ namespace Elrevia.Vcl.IBSQL
         [Browsable(false)] public string UniqueRelationName => FPrepared && FSQLType == TIBSQLTypes.SQLSelect ? FSQLRecord.UniqueRelationName : null;
         public bool GoToFirstRecordOnExecute { get => FGoToFirstRecordOnExecute; set => FGoToFirstRecordOnExecute = value; }
         public bool ParamCheck { get => FParamCheck; set => FParamCheck = value; }
-        public TNotifyEvent OnSQLChanging { get => FOnSQLChanging; set => FOnSQLChanging = value; }
 
         static TIBSQL()
         {
