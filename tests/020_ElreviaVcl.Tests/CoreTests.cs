@@ -254,7 +254,13 @@ namespace Elrevia.Vcl.IB.Tests
         {
             TIBTransaction tr = file.NewTransaction();
             tr.StartTransaction();
-            for (int i = 1; i <= 4; i++) file.Exec(tr, "INSERT INTO ITEMS (ID, PRICE) VALUES (" + i + ", " + i + ")");
+            TIBSQL insert = file.Sql(tr, "INSERT INTO ITEMS (ID, PRICE) VALUES (:ID, :PRICE)");
+            for (int i = 1; i <= 4; i++)
+            {
+                insert.ParamByName("ID").AsInteger = i;
+                insert.ParamByName("PRICE").AsInteger = i;
+                insert.ExecQuery();
+            }
             TIBSQL update = file.Sql(tr, "UPDATE ITEMS SET PRICE = :P WHERE ID > :P");
             Assert.Equal(2, update.Params.Count);
             update.ParamByName("P").AsInteger = 2;

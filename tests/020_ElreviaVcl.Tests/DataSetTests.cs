@@ -4,6 +4,7 @@ using Elrevia.Vcl.IB;
 using Elrevia.Vcl.IBCustomDataSet;
 using Elrevia.Vcl.IBDatabase;
 using Elrevia.Vcl.IBQuery;
+using Elrevia.Vcl.IBSQL;
 using Elrevia.Vcl.IBStoredProc;
 using Elrevia.Vcl.IBTable;
 using Elrevia.Vcl.IBUpdateSQL;
@@ -24,7 +25,14 @@ namespace Elrevia.Vcl.IB.Tests
             file.Exec(tr, "CREATE PROCEDURE TOTAL (FROM_ID INTEGER, FACTOR NUMERIC(6,2)) RETURNS (ITEMS INTEGER, AMOUNT NUMERIC(12,2)) AS BEGIN SELECT COUNT(*), SUM(PRICE) * :FACTOR FROM ITEMS WHERE ID >= :FROM_ID INTO :ITEMS, :AMOUNT; END", false);
             tr.Commit();
             tr.StartTransaction();
-            for (int i = 1; i <= 3; i++) file.Exec(tr, "INSERT INTO ITEMS (ID, NAME, PRICE) VALUES (" + i + ", 'item " + i + "', " + i + ".5)");
+            TIBSQL insert = file.Sql(tr, "INSERT INTO ITEMS (ID, NAME, PRICE) VALUES (:ID, :NAME, :PRICE)");
+            for (int i = 1; i <= 3; i++)
+            {
+                insert.ParamByName("ID").AsInteger = i;
+                insert.ParamByName("NAME").AsString = "item " + i;
+                insert.ParamByName("PRICE").AsCurrency = i + 0.5m;
+                insert.ExecQuery();
+            }
             tr.Commit();
         }
 
