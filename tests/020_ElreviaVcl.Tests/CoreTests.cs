@@ -335,7 +335,8 @@ namespace Elrevia.Vcl.IB.Tests
                 tr.Commit();
                 for (int i = 0; i < 100 && seen.Count < 2; i++) Thread.Sleep(50);
                 Thread.Sleep(200);
-                string all = string.Join("\n", seen);
+                string all;
+                lock (seen) all = string.Join("\n", seen);
                 Assert.Contains("Work: [Start transaction]", all);
                 Assert.Contains("AddItem: [Execute] INSERT INTO ITEMS", all);
                 Assert.Contains("NAME = traced", all);
