@@ -43,7 +43,8 @@ namespace Elrevia.Delphi.System
                     if (!typeof(ClassReference).IsAssignableFrom(nested) || nested.IsAbstract || nested.ContainsGenericParameters) continue;
                     ConstructorInfo ctor = nested.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
                     if (ctor == null) continue;
-                    var candidate = (ClassReference)ctor.Invoke(null);
+                    // The class reference the code names (its static instance) is the one handed back, so both compare equal.
+                    var candidate = nested.GetField("__nb235c1e93c71e7796b98d39c", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as ClassReference ?? (ClassReference)ctor.Invoke(null);
                     if (candidate.InstanceType == type) { result = candidate; break; }
                 }
                 if (result == null && type.BaseType != null && type.BaseType != typeof(object))
