@@ -27,6 +27,13 @@ namespace Elrevia.Vcl.Classes
         public int ReturnValue;
         protected internal bool Disposed_;
 
+        /// <summary>The class reference of the thread classes.</summary>
+        public class __n91075248e8f09c5a3bfe1d5a : Elrevia.Delphi.System.ClassReference
+        {
+            public static __n91075248e8f09c5a3bfe1d5a __nb235c1e93c71e7796b98d39c = new __n91075248e8f09c5a3bfe1d5a();
+            public __n91075248e8f09c5a3bfe1d5a() { FInstanceTypeHandle = typeof(TThread).TypeHandle; }
+        }
+
         protected TThread(bool CreateSuspended)
         {
             thread = new Thread(Run) { IsBackground = true };

@@ -32,7 +32,7 @@ namespace Elrevia.Vcl.Design.IBSqlEdit
   {
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public partial class TPopulateThreadClass : ClassReference
+    public partial class TPopulateThreadClass : TThread.__n91075248e8f09c5a3bfe1d5a
     {
       /// <summary>
       /// Class-reference object for TPopulateThread: records the instance type and links to the
@@ -42,7 +42,7 @@ namespace Elrevia.Vcl.Design.IBSqlEdit
       {
         // Must name TPopulateThread itself; the instances this object creates are of that type.
         FInstanceTypeHandle = typeof(TPopulateThread).TypeHandle;
-        FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TThread));
+        FClassParent = TThread.__n91075248e8f09c5a3bfe1d5a.__nb235c1e93c71e7796b98d39c;
       }
 
       /// <summary>
