@@ -180,34 +180,34 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
                 string category = s.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.Design.DsnDBCst.Unit), "Elrevia.Vcl.Design.DsnDBCst:srDControls");
                 // The array size must equal the number of initializers, or C# rejects the
                 // declaration.
-                s.ClassReference[] componentClasses = new s.ClassReference[13] {s.Unit.GetClassReference(typeof(dbg.TDBGrid).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBNavigator).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBText).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBEdit).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBMemo).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBImage).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBListBox).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBComboBox).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBCheckBox).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBRadioGroup).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBLookupListBox).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBLookupComboBox).TypeHandle), s.Unit.GetClassReference(typeof(dbc.TDBRichEdit).TypeHandle)};
+                s.ClassReference[] componentClasses = new s.ClassReference[13] {dbg.TDBGrid.__n41cd478a75ed3a80308c98d9.__nb235c1e93c71e7796b98d39c, dbc.TDBNavigator.__ndc3a037685dae0ff12e253df.__nb235c1e93c71e7796b98d39c, dbc.TDBText.__nc68374dc9ff6222fe48aa2bd.__nb235c1e93c71e7796b98d39c, dbc.TDBEdit.__n87f1e056d8a5142d36044729.__nb235c1e93c71e7796b98d39c, dbc.TDBMemo.__nb4114ed77bcae196ca2e253b.__nb235c1e93c71e7796b98d39c, dbc.TDBImage.__n615650e30e088a6ce55677a3.__nb235c1e93c71e7796b98d39c, dbc.TDBListBox.__n17dfc3d0bcfe919e5461e7f8.__nb235c1e93c71e7796b98d39c, dbc.TDBComboBox.__nac9c5332ae8d6fb917082239.__nb235c1e93c71e7796b98d39c, dbc.TDBCheckBox.__n46f7eeced1fa32cafe4c9078.__nb235c1e93c71e7796b98d39c, dbc.TDBRadioGroup.__ndc8c52b535a2b4b216025d2f.__nb235c1e93c71e7796b98d39c, dbc.TDBLookupListBox.__nb82cba3976e0f1da9ff2acd8.__nb235c1e93c71e7796b98d39c, dbc.TDBLookupComboBox.__nbe42a1a06b7cda000ec0340f.__nb235c1e93c71e7796b98d39c, dbc.TDBRichEdit.__nd0d0e4bd8dab1471bda36f79.__nb235c1e93c71e7796b98d39c};
                 cl.Unit.RegisterComponents(category, componentClasses);
             }
             {
                 // This uses the same category key as the block above, so TDBCtrlGrid lands on the
                 // same palette page as the other data controls.
                 string category = s.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.Design.DsnDBCst.Unit), "Elrevia.Vcl.Design.DsnDBCst:srDControls");
-                s.ClassReference[] componentClasses = new s.ClassReference[1] {s.Unit.GetClassReference(typeof(dbcg.TDBCtrlGrid).TypeHandle)};
+                s.ClassReference[] componentClasses = new s.ClassReference[1] {dbcg.TDBCtrlGrid.__n6886ca57f838f438dbb2fd70.__nb235c1e93c71e7796b98d39c};
                 cl.Unit.RegisterComponents(category, componentClasses);
             }
             {
                 // The empty property name is not tied to one name. The editor covers
                 // TDBGridColumns-typed properties of TCustomDBGrid and its descendants.
                 DesignIntf.Unit.RegisterPropertyEditor(typeof(dbg.TDBGridColumns), s.Unit.GetClassReference(typeof(dbg.TCustomDBGrid).TypeHandle), "", TDBGridColumnsProperty.b.g);
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBText).TypeHandle), "DataField", fp.TDataFieldAggProperty.__n6287c43fca1da2754632d599.__nb235c1e93c71e7796b98d39c);
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBEdit).TypeHandle), "DataField", fp.TDataFieldAggProperty.__n6287c43fca1da2754632d599.__nb235c1e93c71e7796b98d39c);
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBLookupControl).TypeHandle), "KeyField", fp.TListFieldProperty.__ne337c8afff9249cc9035c32b.__nb235c1e93c71e7796b98d39c);
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbc.TDBLookupControl).TypeHandle), "ListField", fp.TListFieldProperty.__ne337c8afff9249cc9035c32b.__nb235c1e93c71e7796b98d39c);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), dbc.TDBText.__nc68374dc9ff6222fe48aa2bd.__nb235c1e93c71e7796b98d39c, "DataField", fp.TDataFieldAggProperty.__n6287c43fca1da2754632d599.__nb235c1e93c71e7796b98d39c);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), dbc.TDBEdit.__n87f1e056d8a5142d36044729.__nb235c1e93c71e7796b98d39c, "DataField", fp.TDataFieldAggProperty.__n6287c43fca1da2754632d599.__nb235c1e93c71e7796b98d39c);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), dbc.TDBLookupControl.__n19f1aa82261550a0a2ea91c9.__nb235c1e93c71e7796b98d39c, "KeyField", fp.TListFieldProperty.__ne337c8afff9249cc9035c32b.__nb235c1e93c71e7796b98d39c);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), dbc.TDBLookupControl.__n19f1aa82261550a0a2ea91c9.__nb235c1e93c71e7796b98d39c, "ListField", fp.TListFieldProperty.__ne337c8afff9249cc9035c32b.__nb235c1e93c71e7796b98d39c);
                 DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(Elrevia.Vcl.Db.TField).TypeHandle), "EditMask", Elrevia.Vcl.Design.MaskProp.TMaskProperty.__nd61b2cc429f35048cdd39bb4.__nb235c1e93c71e7796b98d39c);
                 DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), s.Unit.GetClassReference(typeof(dbg.TColumn).TypeHandle), "FieldName", TColumnDataFieldProperty.c.h);
             }
             {
-                DesignIntf.Unit.RegisterComponentEditor(s.Unit.GetClassReference(typeof(dbc.TDBImage).TypeHandle), TDBImageEditor.d.i);
-                DesignIntf.Unit.RegisterComponentEditor(s.Unit.GetClassReference(typeof(dbg.TDBGrid).TypeHandle), TDBGridEditor.e.j);
+                DesignIntf.Unit.RegisterComponentEditor(dbc.TDBImage.__n615650e30e088a6ce55677a3.__nb235c1e93c71e7796b98d39c, TDBImageEditor.d.i);
+                DesignIntf.Unit.RegisterComponentEditor(dbg.TDBGrid.__n41cd478a75ed3a80308c98d9.__nb235c1e93c71e7796b98d39c, TDBGridEditor.e.j);
             }
             {
                 string category = s.Unit.__n1ed976cf218efd4876055e6d(typeof(Unit), sDataset);
-                s.ClassReference[] actionClasses = new s.ClassReference[10] {s.Unit.GetClassReference(typeof(da.TDataSetFirst).TypeHandle), s.Unit.GetClassReference(typeof(da.TDataSetPrior).TypeHandle), s.Unit.GetClassReference(typeof(da.TDataSetNext).TypeHandle), s.Unit.GetClassReference(typeof(da.TDataSetLast).TypeHandle), s.Unit.GetClassReference(typeof(da.TDataSetInsert).TypeHandle), s.Unit.GetClassReference(typeof(da.TDataSetDelete).TypeHandle), s.Unit.GetClassReference(typeof(da.TDataSetEdit).TypeHandle), s.Unit.GetClassReference(typeof(da.TDataSetPost).TypeHandle), s.Unit.GetClassReference(typeof(da.TDataSetCancel).TypeHandle), s.Unit.GetClassReference(typeof(da.TDataSetRefresh).TypeHandle)};
+                cl.TBasicAction.__nfdebea2152116c89e6d8a893[] actionClasses = new cl.TBasicAction.__nfdebea2152116c89e6d8a893[10] {da.TDataSetFirst.__nf7e7b2c758a690839da0ef3d.__nb235c1e93c71e7796b98d39c, da.TDataSetPrior.__n68c3b7cfb403ebe9fdc71dc6.__nb235c1e93c71e7796b98d39c, da.TDataSetNext.__n14f0f94e23888acbe5f4bbe5.__nb235c1e93c71e7796b98d39c, da.TDataSetLast.__nb0ac9a83426cd261063229ca.__nb235c1e93c71e7796b98d39c, da.TDataSetInsert.__na575d03f541c79944c65d722.__nb235c1e93c71e7796b98d39c, da.TDataSetDelete.__nb0043db40f88b246c1d63226.__nb235c1e93c71e7796b98d39c, da.TDataSetEdit.__n4f6b355a87b178810c874cf1.__nb235c1e93c71e7796b98d39c, da.TDataSetPost.__n4aaafc40a7be544de3328884.__nb235c1e93c71e7796b98d39c, da.TDataSetCancel.__n892748cfa297de52b30644cb.__nb235c1e93c71e7796b98d39c, da.TDataSetRefresh.__nd4959f8515b9c6935b0370fd.__nb235c1e93c71e7796b98d39c};
                 // Reading Meta.Instance triggers Meta's static constructor, which creates the
                 // instance before RegisterActions receives it. The actions are listed in
                 // navigation order: first, prior, next, last, then editing, then refresh.
@@ -224,10 +224,10 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
                 DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sDatabaseCategoryName"), s.Unit.GetClassReference(typeof(co.TWinControl).TypeHandle), new string[] {"LookupField", "LookupDisplay"});
                 // These wildcards cover KeyField, ListField, DataField and their *FieldIndex
                 // counterparts on lookup controls.
-                DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sDatabaseCategoryName"), s.Unit.GetClassReference(typeof(dbc.TDBLookupControl).TypeHandle), new string[] {"*Field", "*FieldIndex"});
+                DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sDatabaseCategoryName"), dbc.TDBLookupControl.__n19f1aa82261550a0a2ea91c9.__nb235c1e93c71e7796b98d39c, new string[] {"*Field", "*FieldIndex"});
                 DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sLocalizableCategoryName"), s.Unit.GetClassReference(typeof(Elrevia.Vcl.Db.TField).TypeHandle), new string[] {"DisplayFormat", "DisplayLabel", "DisplayValues", "EditFormat", "ConstraintErrorMessage"});
-                DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sLocalizableCategoryName"), s.Unit.GetClassReference(typeof(dbc.TDBRadioGroup).TypeHandle), new string[] {"Columns"});
-                DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sLocalizableCategoryName"), s.Unit.GetClassReference(typeof(dbc.TDBCheckBox).TypeHandle), new string[] {"ValueChecked", "ValueUnchecked"});
+                DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sLocalizableCategoryName"), dbc.TDBRadioGroup.__ndc8c52b535a2b4b216025d2f.__nb235c1e93c71e7796b98d39c, new string[] {"Columns"});
+                DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sLocalizableCategoryName"), dbc.TDBCheckBox.__n46f7eeced1fa32cafe4c9078.__nb235c1e93c71e7796b98d39c, new string[] {"ValueChecked", "ValueUnchecked"});
                 DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sLocalizableCategoryName"), s.Unit.GetClassReference(typeof(dbg.TColumn).TypeHandle), new string[] {"Picklist"});
                 DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sLocalizableCategoryName"), new object[] {typeof(Elrevia.Vcl.Db.TCheckConstraints), typeof(Elrevia.Vcl.DBGrids.TColumnTitle)});
             }

@@ -371,6 +371,12 @@ namespace Elrevia.Vcl.Classes
     /// <summary>An action a component can carry out; what it does comes from the descendant.</summary>
     public partial class TBasicAction : Component
     {
+        /// <summary>The class reference of the action classes.</summary>
+        public class __nfdebea2152116c89e6d8a893 : ClassReference
+        {
+            public static __nfdebea2152116c89e6d8a893 __nb235c1e93c71e7796b98d39c = new __nfdebea2152116c89e6d8a893();
+            public __nfdebea2152116c89e6d8a893() { FInstanceTypeHandle = typeof(TBasicAction).TypeHandle; FClassParent = TObjectHelper.ClassOf(typeof(Component)); }
+        }
         public virtual bool HandlesTarget(object Target) => false;
         public virtual void ExecuteTarget(object Target) { }
         public virtual void UpdateTarget(object Target) { }

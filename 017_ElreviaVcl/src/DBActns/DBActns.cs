@@ -94,7 +94,7 @@ namespace Elrevia.Vcl.DBActns
         {
         }
     }
-    public class TDataSetFirst : TDataSetAction
+    public partial class TDataSetFirst : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {
@@ -143,7 +143,7 @@ namespace Elrevia.Vcl.DBActns
 
     }
 
-    public class TDataSetPrior : TDataSetAction
+    public partial class TDataSetPrior : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {
@@ -191,7 +191,7 @@ namespace Elrevia.Vcl.DBActns
 
     }
 
-    public class TDataSetNext : TDataSetAction
+    public partial class TDataSetNext : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {
@@ -239,7 +239,7 @@ namespace Elrevia.Vcl.DBActns
 
     }
 
-    public class TDataSetLast : TDataSetAction
+    public partial class TDataSetLast : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {
@@ -286,7 +286,7 @@ namespace Elrevia.Vcl.DBActns
 
     }
 
-    public class TDataSetInsert : TDataSetAction
+    public partial class TDataSetInsert : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {
@@ -333,7 +333,7 @@ namespace Elrevia.Vcl.DBActns
 
     }
 
-    public class TDataSetDelete : TDataSetAction
+    public partial class TDataSetDelete : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {
@@ -380,7 +380,7 @@ namespace Elrevia.Vcl.DBActns
         }
 
     }
-    public class TDataSetEdit : TDataSetAction
+    public partial class TDataSetEdit : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {
@@ -428,7 +428,7 @@ namespace Elrevia.Vcl.DBActns
 
     }
 
-    public class TDataSetPost : TDataSetAction
+    public partial class TDataSetPost : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {
@@ -476,7 +476,7 @@ namespace Elrevia.Vcl.DBActns
 
     }
 
-    public class TDataSetCancel : TDataSetAction
+    public partial class TDataSetCancel : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {
@@ -523,7 +523,7 @@ namespace Elrevia.Vcl.DBActns
         }
 
     }
-    public class TDataSetRefresh : TDataSetAction
+    public partial class TDataSetRefresh : TDataSetAction
     {
         public override void ExecuteTarget(object Target)
         {

@@ -30,7 +30,7 @@ namespace Elrevia.Vcl.DBCGrids
 	/// control: it sits over the cell of the active record (FPanelIndex). Every other cell is a
 	/// bitmap of that panel, painted with the data link pointed at that cell's record.
 	/// </summary>
-	public class TDBCtrlGrid : TWinControl {
+	public partial class TDBCtrlGrid : TWinControl {
 		/// <summary>
 		/// These values are tested as bit masks against ComponentState, ControlStyle and the shift
 		/// state, which are cast to int for the test.

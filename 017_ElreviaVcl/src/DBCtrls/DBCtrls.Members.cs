@@ -70,7 +70,7 @@ namespace Elrevia.Vcl.DBActns
     /// <summary>The class reference of a dataset action class: its constructor made virtual.</summary>
     public partial class TDataSetAction
     {
-        public class __n2bd18979d5b0297d6caef719 : ClassReference
+        public class __n2bd18979d5b0297d6caef719 : Elrevia.Vcl.Classes.TBasicAction.__nfdebea2152116c89e6d8a893
         {
             public static __n2bd18979d5b0297d6caef719 __nb235c1e93c71e7796b98d39c = new __n2bd18979d5b0297d6caef719();
             public __n2bd18979d5b0297d6caef719() { FInstanceTypeHandle = typeof(TDataSetAction).TypeHandle; }

@@ -19,7 +19,7 @@ namespace Elrevia.Vcl.DBCtrls
 	/// Radio group bound to one dataset field. The selected option follows the field value, and a
 	/// user pick writes that option's stored value back to the field.
 	/// </summary>
-	public class TDBRadioGroup : TCustomRadioGroup, IDataControl
+	public partial class TDBRadioGroup : TCustomRadioGroup, IDataControl
 	{
 		internal TFieldDataLink FDataLink;
 		

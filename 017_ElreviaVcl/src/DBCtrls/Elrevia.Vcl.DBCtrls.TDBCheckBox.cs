@@ -20,7 +20,7 @@ namespace Elrevia.Vcl.DBCtrls {
   /// Check box bound to one field through a TFieldDataLink. It reads the field into State and
   /// writes State back when the link requests an update.
   /// </summary>
-  public class TDBCheckBox : TCustomCheckBox, IDataControl {
+  public partial class TDBCheckBox : TCustomCheckBox, IDataControl {
     
     internal TFieldDataLink dataLink;
     

@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.DBCtrls
   using Elrevia.Vcl.StdCtrls;
   using Elrevia.Vcl.Windows;
   
-  public class TDBComboBox : TCustomComboBox, IDataControl
+  public partial class TDBComboBox : TCustomComboBox, IDataControl
   {
     [BrowsableAttribute(true)]
     public TDataSource DataSource

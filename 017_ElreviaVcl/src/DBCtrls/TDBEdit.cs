@@ -4,7 +4,7 @@ namespace Elrevia.Vcl.DBCtrls {
 	/// An edit box bound to one dataset field. It starts editing on input, writes back on exit and
 	/// paints its own copy for grids.
 	/// </summary>
-	public class TDBEdit : Elrevia.Vcl.Mask.TCustomMaskEdit, IDataControl {
+	public partial class TDBEdit : Elrevia.Vcl.Mask.TCustomMaskEdit, IDataControl {
 		
 		internal TFieldDataLink dataLink;
 		internal Elrevia.Vcl.Controls.TControlCanvas paintCanvas;

@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.DBCtrls
     /// writes edits back through FDataLink. It loads the field into FPicture only once per record,
     /// and FPictureLoaded records whether that has happened.
     /// </summary>
-    public class TDBImage : TCustomControl
+    public partial class TDBImage : TCustomControl
     {
 
         internal TFieldDataLink FDataLink;

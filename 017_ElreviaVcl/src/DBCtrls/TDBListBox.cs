@@ -17,7 +17,7 @@ using System.Runtime.CompilerServices;
 /// text, and picking an entry writes that text back. Editing is gated on the link entering edit
 /// mode, so a read-only link or dataset leaves the list inert.
 /// </summary>
-public class TDBListBox : TCustomListBox, IDataControl
+public partial class TDBListBox : TCustomListBox, IDataControl
 {
   internal TFieldDataLink db;
   

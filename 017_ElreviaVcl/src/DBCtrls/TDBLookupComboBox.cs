@@ -19,7 +19,7 @@ using System.Runtime.CompilerServices;
 using Elrevia.Vcl.Consts;
 namespace Elrevia.Vcl.DBCtrls
 {
-    public class TDBLookupComboBox : TDBLookupControl
+    public partial class TDBLookupComboBox : TDBLookupControl
     {
         internal TPopupDataList FDataList;
         internal int FButtonWidth;

@@ -6,7 +6,7 @@ namespace Elrevia.Vcl.DBCtrls {
     using Elrevia.Delphi;
     using Elrevia.Vcl;      
     
-    public class TDBLookupListBox : TDBLookupControl {
+    public partial class TDBLookupListBox : TDBLookupControl {
         internal int FRecordIndex;
         internal int FRecordCount;
         internal int FRowCount;

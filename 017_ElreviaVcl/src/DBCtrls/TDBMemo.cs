@@ -15,7 +15,7 @@ using Elrevia.Vcl.Windows;
 
 namespace Elrevia.Vcl.DBCtrls
 {
-  public class TDBMemo : TCustomMemo, IDataControl
+  public partial class TDBMemo : TCustomMemo, IDataControl
 	{
 		private const int WM_CREATE = 0x0001;
 		private const int WM_SETTEXT = 0x000C;

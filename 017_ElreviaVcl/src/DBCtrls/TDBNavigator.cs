@@ -18,7 +18,7 @@ namespace Elrevia.Vcl.DBCtrls
     /// Panel that hosts ten TNavButton children and drives a dataset through dataLink. Each
     /// button's state follows the dataset through ActiveChanged, DataChanged and EditingChanged.
     /// </summary>
-    public class TDBNavigator : TCustomPanel
+    public partial class TDBNavigator : TCustomPanel
     {
         
         internal TNavDataLink dataLink;

@@ -19,7 +19,7 @@ namespace Elrevia.Vcl.DBCtrls
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    public class TDBRichEdit : TCustomRichEdit, IDataControl
+    public partial class TDBRichEdit : TCustomRichEdit, IDataControl
     {
         /// <summary>
         /// Bit values tested against ComponentState and TShiftState.

@@ -40,7 +40,7 @@ internal struct TextFlagTable {
 /// caption on each data change; most members below only re-expose inherited label properties and
 /// events.
 /// </summary>
-public class TDBText : Elrevia.Vcl.StdCtrls.TCustomLabel, IDataControl {
+public partial class TDBText : Elrevia.Vcl.StdCtrls.TCustomLabel, IDataControl {
   internal Elrevia.Vcl.DBCtrls.TFieldDataLink FDataLink;
   /// <summary>
   /// Called by the link on each data change; it is also called directly by Loaded.

@@ -236,7 +236,7 @@ namespace Elrevia.Vcl.DBCtrls
 		}
 	}
 
-	public class TDBLookupControl : TCustomControl, IDataControl
+	public partial class TDBLookupControl : TCustomControl, IDataControl
 	{
 		internal TDataSource lookupSource;
 

@@ -15,7 +15,7 @@ using Elrevia.Vcl.Menus;
 /// every member forwards straight to the base, so behaviour changes belong in TCustomDBGrid, not
 /// here.
 /// </summary>
-public class TDBGrid : TCustomDBGrid {
+public partial class TDBGrid : TCustomDBGrid {
 	/// <summary>
 	/// Hidden from the property browser because it only matters at run time.
 	/// </summary>
