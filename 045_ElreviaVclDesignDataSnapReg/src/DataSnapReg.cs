@@ -316,20 +316,20 @@ namespace Elrevia.Vcl.Design.DataSnapReg
         public static void Register()
         {
             // Each of these four connection classes is grouped with TControl.
-            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TDCOMConnection).TypeHandle), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.Controls.TControl).TypeHandle));
-            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.TConnect.TLocalConnection).TypeHandle), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.Controls.TControl).TypeHandle));
-            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBClient.TConnectionBroker).TypeHandle), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.Controls.TControl).TypeHandle));
-            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TCustomObjectBroker).TypeHandle), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.Controls.TControl).TypeHandle));
+            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TDCOMConnection).TypeHandle), Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255.__nb235c1e93c71e7796b98d39c);
+            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.TConnect.TLocalConnection).TypeHandle), Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255.__nb235c1e93c71e7796b98d39c);
+            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Vcl.DBClient.TConnectionBroker.__n1358f27e6ba0d07040c24e8f.__nb235c1e93c71e7796b98d39c, Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255.__nb235c1e93c71e7796b98d39c);
+            Elrevia.Vcl.Classes.Unit.GroupDescendentsWith(Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TCustomObjectBroker).TypeHandle), Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255.__nb235c1e93c71e7796b98d39c);
             // All components registered below go on the palette page named by srMidas.
             string rtPalette = Elrevia.Vcl.Design.DsnDBCst.Unit.srMidas;
             Elrevia.Vcl.Classes.Unit.RegisterComponents(rtPalette, new Elrevia.Delphi.System.ClassReference[] { Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TDCOMConnection).TypeHandle) });
             // The same ComputerName editor is registered for TDispatchConnection and, below, for
             // TServerItem.
             Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TDispatchConnection).TypeHandle), "ComputerName", TComputerNameProperty.ClassRef.Instance);
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBClient.TCustomRemoteServer).TypeHandle), "ServerName", TServerNameProperty.ClassRef.Instance);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Vcl.DBClient.TCustomRemoteServer.__n160d4c74e5497ec96cc07b88.__nb235c1e93c71e7796b98d39c, "ServerName", TServerNameProperty.ClassRef.Instance);
             Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.ObjBrkr.TServerItem).TypeHandle), "ComputerName", TComputerNameProperty.ClassRef.Instance);
             // On TConnectionBroker, the Connection list is filtered by TUniqueProperty.
-            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.MConnect.TDispatchConnection), Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.DBClient.TConnectionBroker).TypeHandle), "Connection", TUniqueProperty.ClassRef.Instance);
+            Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(Elrevia.Vcl.MConnect.TDispatchConnection), Elrevia.Vcl.DBClient.TConnectionBroker.__n1358f27e6ba0d07040c24e8f.__nb235c1e93c71e7796b98d39c, "Connection", TUniqueProperty.ClassRef.Instance);
             string Category = Elrevia.Vcl.Design.DsnDBCst.Unit.SMidasCategoryName;
             // This category gets the same string as the two category registrations below.
             Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertiesInCategory(Category, Elrevia.Delphi.System.Unit.GetClassReference(typeof(Elrevia.Vcl.MConnect.TDispatchConnection).TypeHandle), new string[] { "ComputerName", "Host", "BrokerName", "ServerName", "ServerGUID" });

@@ -275,7 +275,7 @@ namespace Elrevia.Vcl.DBClient
     }
 
     /// <summary>Lets client datasets share one connection, which can be swapped for another.</summary>
-    public class TConnectionBroker : TCustomRemoteServer
+    public partial class TConnectionBroker : TCustomRemoteServer
     {
         TCustomRemoteServer connection;
 

@@ -10,7 +10,7 @@ namespace Elrevia.Vcl.DBClient
 {
     // unit DBClient
 
-    public class TClientDataSet : TCustomClientDataSet
+    public partial class TClientDataSet : TCustomClientDataSet
     {
         /// <summary>
         /// Every member below is declared with "new", so it hides the base member instead of

@@ -52,36 +52,36 @@ namespace Elrevia.Vcl.Design.MyBaseReg
       
       // Both components go on the same palette page. The array order sets the order in which they
       // are added.
-      Elrevia.Vcl.Classes.Unit.RegisterComponents(category, new Elrevia.Delphi.System.ClassReference[] {Elrevia.Delphi.System.Unit.GetClassReference(typeof(TClientDataSet).TypeHandle), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TDataSetProvider).TypeHandle)} );
+      Elrevia.Vcl.Classes.Unit.RegisterComponents(category, new Elrevia.Delphi.System.ClassReference[] {TClientDataSet.__n8cd2ae813dc21f9c4b5fc607.__nb235c1e93c71e7796b98d39c, Elrevia.Delphi.System.Unit.GetClassReference(typeof(TDataSetProvider).TypeHandle)} );
       
       /* property editors */
-      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "ProviderName", (TBasePropertyEditor.TPropertyEditorClass)TProviderNameProperty.MetaTProviderNameProperty.Instance);
+      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), TCustomClientDataSet.__n6141dcc4ae5f752665c5e65f.__nb235c1e93c71e7796b98d39c, "ProviderName", (TBasePropertyEditor.TPropertyEditorClass)TProviderNameProperty.MetaTProviderNameProperty.Instance);
       
       // OutProviderName shares the ProviderName editor, so both string properties offer the same
       // editing behaviour.
-      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "OutProviderName", (TBasePropertyEditor.TPropertyEditorClass)TProviderNameProperty.MetaTProviderNameProperty.Instance);
+      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), TCustomClientDataSet.__n6141dcc4ae5f752665c5e65f.__nb235c1e93c71e7796b98d39c, "OutProviderName", (TBasePropertyEditor.TPropertyEditorClass)TProviderNameProperty.MetaTProviderNameProperty.Instance);
       
       /* action list registration */
-      Elrevia.Vcl.ActnList.Unit.RegisterActions("Dataset", new Elrevia.Delphi.System.ClassReference [] {TClientDataSetApply.MetaTClientDataSetApply.Instance, TClientDataSetRevert.MetaTClientDataSetRevert.Instance, TClientDataSetUndo.MetaTClientDataSetUndo.Instance}, (Elrevia.Delphi.System.ClassReference)TClientDatasetActions.MetaTClientDatasetActions.Instance);
+      Elrevia.Vcl.ActnList.Unit.RegisterActions("Dataset", new Elrevia.Vcl.Classes.TBasicAction.__nfdebea2152116c89e6d8a893 [] {TClientDataSetApply.MetaTClientDataSetApply.Instance, TClientDataSetRevert.MetaTClientDataSetRevert.Instance, TClientDataSetUndo.MetaTClientDataSetUndo.Instance}, (Elrevia.Delphi.System.ClassReference)TClientDatasetActions.MetaTClientDatasetActions.Instance);
       
       // IndexName and IndexFieldNames get separate editors because one names an index and the
       // other lists fields.
-      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "IndexName", (TBasePropertyEditor.TPropertyEditorClass)TIndexNameProperty.__n19d08590bd0a9dd8f247098f.__nb235c1e93c71e7796b98d39c);
+      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), TCustomClientDataSet.__n6141dcc4ae5f752665c5e65f.__nb235c1e93c71e7796b98d39c, "IndexName", (TBasePropertyEditor.TPropertyEditorClass)TIndexNameProperty.__n19d08590bd0a9dd8f247098f.__nb235c1e93c71e7796b98d39c);
       
-      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "IndexFieldNames", (TBasePropertyEditor.TPropertyEditorClass)TIndexFieldNamesProperty.__n73d84f20d76440dedcf08f3a.__nb235c1e93c71e7796b98d39c);
+      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), TCustomClientDataSet.__n6141dcc4ae5f752665c5e65f.__nb235c1e93c71e7796b98d39c, "IndexFieldNames", (TBasePropertyEditor.TPropertyEditorClass)TIndexFieldNamesProperty.__n73d84f20d76440dedcf08f3a.__nb235c1e93c71e7796b98d39c);
       
       // The MasterFields editor is limited to client datasets by the TCustomClientDataSet class
       // passed here.
-      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "MasterFields", (TBasePropertyEditor.TPropertyEditorClass)TCDSFieldLinkProperty.MetaTCDSFieldLinkProperty.Instance);
+      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), TCustomClientDataSet.__n6141dcc4ae5f752665c5e65f.__nb235c1e93c71e7796b98d39c, "MasterFields", (TBasePropertyEditor.TPropertyEditorClass)TCDSFieldLinkProperty.MetaTCDSFieldLinkProperty.Instance);
       
-      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), "FileName", (TBasePropertyEditor.TPropertyEditorClass)TCDSFilenameProperty.MetaTCDSFilenameProperty.Instance);
+      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), TCustomClientDataSet.__n6141dcc4ae5f752665c5e65f.__nb235c1e93c71e7796b98d39c, "FileName", (TBasePropertyEditor.TPropertyEditorClass)TCDSFilenameProperty.MetaTCDSFilenameProperty.Instance);
       
       // This editor applies only to IndexName on aggregate fields. It does not replace the client
       // dataset IndexName editor registered above.
       Elrevia.Vcl.Design.DesignIntf.Unit.RegisterPropertyEditor(typeof(string), Elrevia.Delphi.System.Unit.GetClassReference(typeof(TAggregateField).TypeHandle), "IndexName", (TBasePropertyEditor.TPropertyEditorClass)TLookupAggIndexProperty.MetaTLookupAggIndexProperty.Instance);
       
       // Registered on TCustomClientDataSet, so descendants of it also get this component editor.
-      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(Elrevia.Delphi.System.Unit.GetClassReference(typeof(TCustomClientDataSet).TypeHandle), (TBaseComponentEditor.TComponentEditorClass)TClientDataSetEditor.MetaTClientDataSetEditor.Instance);
+      Elrevia.Vcl.Design.DesignIntf.Unit.RegisterComponentEditor(TCustomClientDataSet.__n6141dcc4ae5f752665c5e65f.__nb235c1e93c71e7796b98d39c, (TBaseComponentEditor.TComponentEditorClass)TClientDataSetEditor.MetaTClientDataSetEditor.Instance);
       }
       
       /// <summary>
