@@ -6,12 +6,20 @@ global using __na21253d601aa31a4612b438b = Elrevia.Delphi.System.ClassReference;
 
 namespace Elrevia.Vcl.DBGrids
 {
+    public partial class TCustomDBGrid
+    {
+        public class __n52750580a5ebd5a018771f00 : TCustomDBGridClass
+        {
+            public static __n52750580a5ebd5a018771f00 __nb235c1e93c71e7796b98d39c = new __n52750580a5ebd5a018771f00();
+            public __n52750580a5ebd5a018771f00() { FInstanceTypeHandle = typeof(TCustomDBGrid).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TCustomDBGrid).BaseType); }
+        }
+    }
     public partial class TDBGrid
     {
-        public class __n41cd478a75ed3a80308c98d9 : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __n41cd478a75ed3a80308c98d9 : TCustomDBGrid.__n52750580a5ebd5a018771f00
         {
             public static __n41cd478a75ed3a80308c98d9 __nb235c1e93c71e7796b98d39c = new __n41cd478a75ed3a80308c98d9();
-            public __n41cd478a75ed3a80308c98d9() { FInstanceTypeHandle = typeof(TDBGrid).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBGrid).BaseType); }
+            public __n41cd478a75ed3a80308c98d9() { FInstanceTypeHandle = typeof(TDBGrid).TypeHandle; FClassParent = TCustomDBGrid.__n52750580a5ebd5a018771f00.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }
@@ -20,7 +28,7 @@ namespace Elrevia.Vcl.DBCtrls
 {
     public partial class TDBNavigator
     {
-        public class __ndc3a037685dae0ff12e253df : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __ndc3a037685dae0ff12e253df : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __ndc3a037685dae0ff12e253df __nb235c1e93c71e7796b98d39c = new __ndc3a037685dae0ff12e253df();
             public __ndc3a037685dae0ff12e253df() { FInstanceTypeHandle = typeof(TDBNavigator).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBNavigator).BaseType); }
@@ -36,7 +44,7 @@ namespace Elrevia.Vcl.DBCtrls
     }
     public partial class TDBEdit
     {
-        public class __n87f1e056d8a5142d36044729 : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __n87f1e056d8a5142d36044729 : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __n87f1e056d8a5142d36044729 __nb235c1e93c71e7796b98d39c = new __n87f1e056d8a5142d36044729();
             public __n87f1e056d8a5142d36044729() { FInstanceTypeHandle = typeof(TDBEdit).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBEdit).BaseType); }
@@ -44,7 +52,7 @@ namespace Elrevia.Vcl.DBCtrls
     }
     public partial class TDBMemo
     {
-        public class __nb4114ed77bcae196ca2e253b : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __nb4114ed77bcae196ca2e253b : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __nb4114ed77bcae196ca2e253b __nb235c1e93c71e7796b98d39c = new __nb4114ed77bcae196ca2e253b();
             public __nb4114ed77bcae196ca2e253b() { FInstanceTypeHandle = typeof(TDBMemo).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBMemo).BaseType); }
@@ -52,7 +60,7 @@ namespace Elrevia.Vcl.DBCtrls
     }
     public partial class TDBImage
     {
-        public class __n615650e30e088a6ce55677a3 : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __n615650e30e088a6ce55677a3 : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __n615650e30e088a6ce55677a3 __nb235c1e93c71e7796b98d39c = new __n615650e30e088a6ce55677a3();
             public __n615650e30e088a6ce55677a3() { FInstanceTypeHandle = typeof(TDBImage).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBImage).BaseType); }
@@ -60,7 +68,7 @@ namespace Elrevia.Vcl.DBCtrls
     }
     public partial class TDBListBox
     {
-        public class __n17dfc3d0bcfe919e5461e7f8 : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __n17dfc3d0bcfe919e5461e7f8 : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __n17dfc3d0bcfe919e5461e7f8 __nb235c1e93c71e7796b98d39c = new __n17dfc3d0bcfe919e5461e7f8();
             public __n17dfc3d0bcfe919e5461e7f8() { FInstanceTypeHandle = typeof(TDBListBox).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBListBox).BaseType); }
@@ -68,7 +76,7 @@ namespace Elrevia.Vcl.DBCtrls
     }
     public partial class TDBComboBox
     {
-        public class __nac9c5332ae8d6fb917082239 : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __nac9c5332ae8d6fb917082239 : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __nac9c5332ae8d6fb917082239 __nb235c1e93c71e7796b98d39c = new __nac9c5332ae8d6fb917082239();
             public __nac9c5332ae8d6fb917082239() { FInstanceTypeHandle = typeof(TDBComboBox).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBComboBox).BaseType); }
@@ -76,7 +84,7 @@ namespace Elrevia.Vcl.DBCtrls
     }
     public partial class TDBCheckBox
     {
-        public class __n46f7eeced1fa32cafe4c9078 : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __n46f7eeced1fa32cafe4c9078 : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __n46f7eeced1fa32cafe4c9078 __nb235c1e93c71e7796b98d39c = new __n46f7eeced1fa32cafe4c9078();
             public __n46f7eeced1fa32cafe4c9078() { FInstanceTypeHandle = typeof(TDBCheckBox).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBCheckBox).BaseType); }
@@ -84,7 +92,7 @@ namespace Elrevia.Vcl.DBCtrls
     }
     public partial class TDBRadioGroup
     {
-        public class __ndc8c52b535a2b4b216025d2f : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __ndc8c52b535a2b4b216025d2f : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __ndc8c52b535a2b4b216025d2f __nb235c1e93c71e7796b98d39c = new __ndc8c52b535a2b4b216025d2f();
             public __ndc8c52b535a2b4b216025d2f() { FInstanceTypeHandle = typeof(TDBRadioGroup).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBRadioGroup).BaseType); }
@@ -92,7 +100,7 @@ namespace Elrevia.Vcl.DBCtrls
     }
     public partial class TDBLookupControl
     {
-        public class __n19f1aa82261550a0a2ea91c9 : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __n19f1aa82261550a0a2ea91c9 : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __n19f1aa82261550a0a2ea91c9 __nb235c1e93c71e7796b98d39c = new __n19f1aa82261550a0a2ea91c9();
             public __n19f1aa82261550a0a2ea91c9() { FInstanceTypeHandle = typeof(TDBLookupControl).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBLookupControl).BaseType); }
@@ -116,7 +124,7 @@ namespace Elrevia.Vcl.DBCtrls
     }
     public partial class TDBRichEdit
     {
-        public class __nd0d0e4bd8dab1471bda36f79 : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __nd0d0e4bd8dab1471bda36f79 : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __nd0d0e4bd8dab1471bda36f79 __nb235c1e93c71e7796b98d39c = new __nd0d0e4bd8dab1471bda36f79();
             public __nd0d0e4bd8dab1471bda36f79() { FInstanceTypeHandle = typeof(TDBRichEdit).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBRichEdit).BaseType); }
@@ -128,10 +136,10 @@ namespace Elrevia.Vcl.DBCGrids
 {
     public partial class TDBCtrlGrid
     {
-        public class __n6886ca57f838f438dbb2fd70 : Elrevia.Vcl.Controls.TControl.__n4ca8c4fc9c8d6b046098b255
+        public class __n6886ca57f838f438dbb2fd70 : Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a
         {
             public static __n6886ca57f838f438dbb2fd70 __nb235c1e93c71e7796b98d39c = new __n6886ca57f838f438dbb2fd70();
-            public __n6886ca57f838f438dbb2fd70() { FInstanceTypeHandle = typeof(TDBCtrlGrid).TypeHandle; FClassParent = Elrevia.Delphi.System.TObjectHelper.ClassOf(typeof(TDBCtrlGrid).BaseType); }
+            public __n6886ca57f838f438dbb2fd70() { FInstanceTypeHandle = typeof(TDBCtrlGrid).TypeHandle; FClassParent = Elrevia.Vcl.Controls.TWinControl.__n5ba6374a88a2a02f3be7817a.__nb235c1e93c71e7796b98d39c; }
         }
     }
 }

@@ -193,7 +193,7 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
             {
                 // The empty property name is not tied to one name. The editor covers
                 // TDBGridColumns-typed properties of TCustomDBGrid and its descendants.
-                DesignIntf.Unit.RegisterPropertyEditor(typeof(dbg.TDBGridColumns), s.Unit.GetClassReference(typeof(dbg.TCustomDBGrid).TypeHandle), "", TDBGridColumnsProperty.b.g);
+                DesignIntf.Unit.RegisterPropertyEditor(typeof(dbg.TDBGridColumns), dbg.TCustomDBGrid.__n52750580a5ebd5a018771f00.__nb235c1e93c71e7796b98d39c, "", TDBGridColumnsProperty.b.g);
                 DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), dbc.TDBText.__nc68374dc9ff6222fe48aa2bd.__nb235c1e93c71e7796b98d39c, "DataField", fp.TDataFieldAggProperty.__n6287c43fca1da2754632d599.__nb235c1e93c71e7796b98d39c);
                 DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), dbc.TDBEdit.__n87f1e056d8a5142d36044729.__nb235c1e93c71e7796b98d39c, "DataField", fp.TDataFieldAggProperty.__n6287c43fca1da2754632d599.__nb235c1e93c71e7796b98d39c);
                 DesignIntf.Unit.RegisterPropertyEditor(typeof(System.String), dbc.TDBLookupControl.__n19f1aa82261550a0a2ea91c9.__nb235c1e93c71e7796b98d39c, "KeyField", fp.TListFieldProperty.__ne337c8afff9249cc9035c32b.__nb235c1e93c71e7796b98d39c);
@@ -221,7 +221,7 @@ namespace Elrevia.Vcl.Design.DbCtrlsReg
                 DesignIntf.Unit.RegisterPropertyInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sDatabaseCategoryName"), s.Unit.GetClassReference(typeof(dbg.TColumn).TypeHandle), "FieldName");
                 // Registering against TWinControl puts LookupField and LookupDisplay into the
                 // database category on every windowed control, not only on data controls.
-                DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sDatabaseCategoryName"), s.Unit.GetClassReference(typeof(co.TWinControl).TypeHandle), new string[] {"LookupField", "LookupDisplay"});
+                DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sDatabaseCategoryName"), co.TWinControl.__n5ba6374a88a2a02f3be7817a.__nb235c1e93c71e7796b98d39c, new string[] {"LookupField", "LookupDisplay"});
                 // These wildcards cover KeyField, ListField, DataField and their *FieldIndex
                 // counterparts on lookup controls.
                 DesignIntf.Unit.RegisterPropertiesInCategory(s.Unit.__n1ed976cf218efd4876055e6d(typeof(DesignIntf.Unit), "Elrevia.Vcl.Design.DesignIntf:sDatabaseCategoryName"), dbc.TDBLookupControl.__n19f1aa82261550a0a2ea91c9.__nb235c1e93c71e7796b98d39c, new string[] {"*Field", "*FieldIndex"});

@@ -775,7 +775,13 @@ namespace Elrevia.Vcl.Controls
         }
 
         /// <summary>The class reference of a windowed control class.</summary>
-        public class TWinControlClass : TComponentClassRef { }
+        public class TWinControlClass : TControl.__n4ca8c4fc9c8d6b046098b255 { }
+        /// <summary>TWinControl's own class reference.</summary>
+        public class __n5ba6374a88a2a02f3be7817a : TWinControlClass
+        {
+            public static __n5ba6374a88a2a02f3be7817a __nb235c1e93c71e7796b98d39c = new __n5ba6374a88a2a02f3be7817a();
+            public __n5ba6374a88a2a02f3be7817a() { FInstanceTypeHandle = typeof(TWinControl).TypeHandle; FClassParent = TControl.__n4ca8c4fc9c8d6b046098b255.__nb235c1e93c71e7796b98d39c; }
+        }
         /// <summary>The class of the window a floated control is put in.</summary>
         public TWinControlClass FloatingDockSiteClass;
         /// <summary>Floats the control: it is put in a new window of FloatingDockSiteClass at the screen rectangle given.</summary>
