@@ -13,7 +13,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
       
       [CLSCompliantAttribute(false)]
       [ComVisibleAttribute(false)]
-      public class MetaTClientDataForm : TForm.FormClassRef
+      public class MetaTClientDataForm : TForm.__n5b1e0a34e8ae09a62a0eb5a3
       {
         /// <summary>
         /// Singleton metaclass. It is created before the static constructor below forces
@@ -21,7 +21,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
         /// </summary>
         public static MetaTClientDataForm Instance = new MetaTClientDataForm();
         
-        public override System.Object /* TObject */ CreateInstance(System.ComponentModel.Component /* TComponent */ AOwner)
+        public override System.Object /* TObject */ __n44d8890f883820620ec58307(System.ComponentModel.Component /* TComponent */ AOwner)
         {
           return new TClientDataForm(AOwner);
         }
@@ -30,14 +30,14 @@ namespace Elrevia.Vcl.Design.CDSEdit
         /// This overload forwards Dummy and BorderStyle unchanged. It exists alongside the
         /// owner-only factory above.
         /// </summary>
-        public override System.Object /* TObject */ CreateInstance(System.ComponentModel.Component /* TComponent */ AOwner, [DefaultParameterValue(0)] System.Int32 Dummy, [In] [DefaultParameterValue(Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d.at)] Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d BorderStyle)
+        public override System.Object /* TObject */ __n031d950c2947446590b0e203(System.ComponentModel.Component /* TComponent */ AOwner, [DefaultParameterValue(0)] System.Int32 Dummy, [In] [DefaultParameterValue(Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d.at)] Elrevia.Vcl.Forms.__n5282dcb73b7e25acd120ba7d BorderStyle)
         {
           return new TClientDataForm(AOwner, Dummy, BorderStyle);
         }
         
         public MetaTClientDataForm() {
           FInstanceTypeHandle = typeof(TClientDataForm).TypeHandle;
-          FClassParent = TForm.FormClassRef.ClassValue;
+          FClassParent = TForm.__n5b1e0a34e8ae09a62a0eb5a3.__nb235c1e93c71e7796b98d39c;
         }
         
         /// <summary>
