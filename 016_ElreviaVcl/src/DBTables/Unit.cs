@@ -61,7 +61,7 @@ namespace Elrevia.Vcl.DBTables
 
         // Indexed by TTableType.
         public static readonly AnsiString[] DriverNames = {
-            Ansi(BDE.Unit.szPARADOX), Ansi(BDE.Unit.szPARADOX), Ansi(BDE.Unit.szDBASE), Ansi(BDE.Unit.szFOXPRO), Ansi(BDE.Unit.szASCII) };
+            (AnsiString)BDE.Unit.szPARADOX, (AnsiString)BDE.Unit.szPARADOX, (AnsiString)BDE.Unit.szDBASE, (AnsiString)BDE.Unit.szFOXPRO, (AnsiString)BDE.Unit.szASCII };
         public static readonly string[] TableExtensions = { "", ".DB", ".DBF", ".DBF", ".TXT" };
 
         // [read-only], [exclusive], [commit], [live], [auto-generated value kind]
@@ -72,8 +72,6 @@ namespace Elrevia.Vcl.DBTables
         public static readonly int[] StatusCodes = { 0, (int)BDE.Unit.curFIELDISAUTOINCR, (int)BDE.Unit.curFIELDISDEFAULT };
         // [first bookmark missing, second bookmark missing]: 2 asks the engine to compare.
         public static readonly int[,] ConversionTable = { { 2, 1 }, { -1, 0 } };
-
-        static AnsiString Ansi(string s) => new AnsiString { Data = Elrevia.Delphi.System.Unit.BytesOf(s) };
 
         static Unit()
         {
