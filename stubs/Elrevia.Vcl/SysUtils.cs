@@ -371,7 +371,7 @@ namespace Elrevia.Vcl.SysUtils
         public static bool SameText(string S1, string S2) => CompareText(S1, S2) == 0;
         public static int AnsiCompareStr(string S1, string S2) => string.Compare(S1 ?? "", S2 ?? "", StringComparison.CurrentCulture);
         public static int AnsiCompareText(string S1, string S2) => string.Compare(S1 ?? "", S2 ?? "", StringComparison.CurrentCultureIgnoreCase);
-        public static int AnsiCompareText(Elrevia.Delphi.System.AnsiString S1, Elrevia.Delphi.System.AnsiString S2) => AnsiCompareText(S1.ToString(), S2.ToString());
+        public static int AnsiCompareText(Elrevia.Delphi.System.AnsiString S1, Elrevia.Delphi.System.AnsiString S2) => AnsiCompareText(Elrevia.Delphi.System.Unit.StringOf(S1.Data), Elrevia.Delphi.System.Unit.StringOf(S2.Data));
         public static int WideCompareText(string S1, string S2) => AnsiCompareText(S1, S2);
 
         /// <summary>Removes the quotes around S and undoubles the quotes inside; S without a leading quote is returned as is.</summary>
