@@ -407,11 +407,9 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 			while (selected.MoveNext())
 			{
 				IShape shape = ((IDiagramElement)selected.Current).Shape;
-				IList handles = shape == null ? null : shape.getOuterHandles();
-				if (handles != null)
-					foreach (IHandle handle in handles)
-						if (handle.containsPoint(x, y))
-							return handle;
+				IHandle handle = shape == null ? null : handleAt(shape.getOuterHandles(), x, y);
+				if (handle != null)
+					return handle;
 			}
 			return null;
 		}
@@ -421,12 +419,16 @@ namespace Elrevia.Together.OpenAPI3.Diagram
 			IHandle found = findOuterHandle(x, y);
 			IDiagramElement element = found == null ? findElement(x, y, true) : null;
 			INodeShape shape = element == null ? null : element.Shape as INodeShape;
-			IList inner = shape == null ? null : shape.getInnerHandles();
-			if (inner != null)
-				foreach (IHandle handle in inner)
+			return (shape == null ? null : handleAt(shape.getInnerHandles(), x, y)) ?? found;
+		}
+
+		private static IHandle handleAt(IList handles, int x, int y)
+		{
+			if (handles != null)
+				foreach (IHandle handle in handles)
 					if (handle.containsPoint(x, y))
 						return handle;
-			return found;
+			return null;
 		}
 
 		/// <summary>The grid is "Diagram.GridWidth" by "Diagram.GridHeight" (10 each when not set).</summary>

@@ -47,11 +47,7 @@ namespace Elrevia.Together.OpenAPI3.ModuleManager.Basics
 		/// <summary>An image of the metaclass at this size, under this key in the core resources.</summary>
 		protected void registerResource(string sMetaclass, BitmapType enSize, string sID, ResourceExtensionProvider objProvider)
 		{
-			ResourceKey key = new ResourceKey();
-			key.Type = ResourceType.BITMAP;
-			key.Metaclass = sMetaclass;
-			key.Size = enSize;
-			objProvider.AddResource(new ResourceInfo(key, new ResourcePath(typeof(AssemblyDetector).Assembly, sID)));
+			registerResource(sMetaclass, null, null, null, enSize, sID, objProvider);
 		}
 
 		/// <summary>An image of the metaclass with this stereotype, orientation and shortcut value.</summary>

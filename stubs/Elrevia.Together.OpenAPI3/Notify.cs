@@ -46,12 +46,14 @@ namespace Elrevia.Together.OpenAPI3.Notify
 
 			public void SubscribeToNotifications(int nCategory, EventListener objListener)
 			{
-				ArrayList listeners = m_listeners[nCategory] as ArrayList;
+				subscribe(m_listeners, nCategory, objListener);
+			}
+
+			private static void subscribe(Hashtable listenersByCategory, int nCategory, object objListener)
+			{
+				ArrayList listeners = listenersByCategory[nCategory] as ArrayList;
 				if (listeners == null)
-				{
-					listeners = new ArrayList();
-					m_listeners[nCategory] = listeners;
-				}
+					listenersByCategory[nCategory] = listeners = new ArrayList();
 				listeners.Add(objListener);
 			}
 
@@ -68,10 +70,7 @@ namespace Elrevia.Together.OpenAPI3.Notify
 
 			public void SubscribeToCommands(int nCategory, CommandListener objListener)
 			{
-				ArrayList listeners = m_commandListeners[nCategory] as ArrayList;
-				if (listeners == null)
-					m_commandListeners[nCategory] = listeners = new ArrayList();
-				listeners.Add(objListener);
+				subscribe(m_commandListeners, nCategory, objListener);
 			}
 
 			public void SendCommand(TgCommand objCommand)
