@@ -70,32 +70,26 @@ protected GridBagLayoutInfo getLayoutInfo(IContainerNodeShape parent, int sizefl
             if (child == null || !child.Visible)
                 continue;
             GridBagConstraints c = lookupConstraints(child);
-            if ((pass == 0) != (c.tempWidth == 1))
-                continue;
-            int last = c.tempX + c.tempWidth - 1;
-            int needed = c.minWidth + c.ipadx + c.insets.left + c.insets.right;
-            for (int i = c.tempX; i < last; i++)
-                needed -= info.minWidth[i];
-            info.minWidth[last] = Math.Max(info.minWidth[last], needed);
-            info.weightX[last] = Math.Max(info.weightX[last], c.weightx);
-        }
-        foreach (object shape in parent.Shapes)
-        {
-            INodeShapeEx child = shape as INodeShapeEx;
-            if (child == null || !child.Visible)
-                continue;
-            GridBagConstraints c = lookupConstraints(child);
-            if ((pass == 0) != (c.tempHeight == 1))
-                continue;
-            int last = c.tempY + c.tempHeight - 1;
-            int needed = c.minHeight + c.ipady + c.insets.top + c.insets.bottom;
-            for (int i = c.tempY; i < last; i++)
-                needed -= info.minHeight[i];
-            info.minHeight[last] = Math.Max(info.minHeight[last], needed);
-            info.weightY[last] = Math.Max(info.weightY[last], c.weighty);
+            if ((pass == 0) == (c.tempWidth == 1))
+                widen(info.minWidth, info.weightX, c.tempX, c.tempWidth, c.minWidth + c.ipadx + c.insets.left + c.insets.right, c.weightx);
+            if ((pass == 0) == (c.tempHeight == 1))
+                widen(info.minHeight, info.weightY, c.tempY, c.tempHeight, c.minHeight + c.ipady + c.insets.top + c.insets.bottom, c.weighty);
         }
     }
     return info;
+}
+
+/// <summary>
+/// The last of the span cells of a child grows to what the child needs beyond the cells before
+/// it, and weighs at least as the child.
+/// </summary>
+private static void widen(int[] sizes, double[] weights, int start, int span, int needed, double weight)
+{
+    int last = start + span - 1;
+    for (int i = start; i < last; i++)
+        needed -= sizes[i];
+    sizes[last] = Math.Max(sizes[last], needed);
+    weights[last] = Math.Max(weights[last], weight);
 }
 
 /// <summary>
