@@ -478,7 +478,6 @@ namespace java.util
         internal override object[] Keys() { return order.ToArray(); }
     }
 
-    /// <summary>Map sorted by its keys, through the keys' Comparable.</summary>
     /// <summary>java.util.Hashtable: the map LayoutConverter keeps its mirrors in (the engine's
     /// ids and boxed diagram ids as keys, never null).</summary>
     public class Hashtable : HashMap
@@ -488,13 +487,7 @@ namespace java.util
         public virtual bool isEmpty() { return size() == 0; }
         public virtual Enumeration keys() { return new ArrayEnumeration(Keys()); }
 
-        public virtual Enumeration elements()
-        {
-            object[] keys = Keys();
-            object[] values = new object[keys.Length];
-            for (int i = 0; i < keys.Length; i++) values[i] = get(keys[i]);
-            return new ArrayEnumeration(values);
-        }
+        public virtual Enumeration elements() { return new ArrayEnumeration(values().toArray()); }
     }
 
     /// <summary>java.util.Date: a moment, in milliseconds since 1970.</summary>
@@ -573,6 +566,7 @@ namespace java.util
         public object nextElement() { return nextToken(); }
     }
 
+    /// <summary>Map sorted by its keys, through the keys' Comparable.</summary>
     public class TreeMap : AbstractMap
     {
         private readonly List<object> keys = new List<object>();
