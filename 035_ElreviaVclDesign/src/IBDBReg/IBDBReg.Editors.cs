@@ -62,14 +62,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     public override void GetValues(TGetStrProc Proc)
     {
       var proc = (TIBStoredProc)GetComponent(0);
-      if (proc.Database == null) return;
-      var list = new TStringList();
-      try
-      {
-        Unit.GetProcedureNames(proc.Database, list);
-        for (int i = 0; i < list.Count; i++) Proc(list.get_Strings(i));
-      }
-      finally { list.Free(); }
+      if (proc.Database != null) Unit.EachName(list => Unit.GetProcedureNames(proc.Database, list), Proc);
     }
   }
 
@@ -81,14 +74,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     public override void GetValues(TGetStrProc Proc)
     {
       var table = (TIBTable)GetComponent(0);
-      if (table.Database == null) return;
-      var list = new TStringList();
-      try
-      {
-        Unit.GetTableNames(table.Database, list, false);
-        for (int i = 0; i < list.Count; i++) Proc(list.get_Strings(i));
-      }
-      finally { list.Free(); }
+      if (table.Database != null) Unit.EachName(list => Unit.GetTableNames(table.Database, list, false), Proc);
     }
   }
 
@@ -101,16 +87,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
 
     public virtual void GetValueList(TStrings List) { }
 
-    public override void GetValues(TGetStrProc Proc)
-    {
-      var values = new TStringList();
-      try
-      {
-        GetValueList(values);
-        for (int i = 0; i < values.Count; i++) Proc(values.get_Strings(i));
-      }
-      finally { values.Free(); }
-    }
+    public override void GetValues(TGetStrProc Proc) => Unit.EachName(GetValueList, Proc);
   }
 
   /// <summary>The field lists of the data set's indexes.</summary>

@@ -175,6 +175,21 @@ else
         }
 
         /// <summary>
+        /// Hands each name that fill puts into a new string list to Proc (the name editors' and the
+        /// generator editor's value lists).
+        /// </summary>
+        internal static void EachName(System.Action<Elrevia.Vcl.Classes.TStrings> fill, Elrevia.Vcl.Classes.TGetStrProc Proc) {
+            Elrevia.Vcl.Classes.TStringList list = new Elrevia.Vcl.Classes.TStringList();
+            try {
+                fill(list);
+                for (int i = 0; i < list.Count; i++)
+                    Proc(list.get_Strings(i));
+            } finally {
+                list.Free();
+            }
+        }
+
+        /// <summary>
         /// Registers palette components, field classes, property editors and component editors with
         /// the designer; the two InterBase calls add to the same palette page.
         /// </summary>

@@ -31,13 +31,7 @@ namespace Elrevia.Vcl.Design.IBGeneratorEditor
     /// <summary>The names of the database's own generators.</summary>
     public static void GetGeneratorNames(TIBDatabase Database, TGetStrProc Proc)
     {
-      var list = new TStringList();
-      try
-      {
-        Elrevia.Vcl.Design.IBDBReg.Unit.ReadNames(Database, "Select RDB$GENERATOR_NAME from RDB$GENERATORS where RDB$SYSTEM_FLAG is null or RDB$SYSTEM_FLAG = 0 ORDER BY RDB$GENERATOR_NAME", null, list);
-        for (int i = 0; i < list.Count; i++) Proc(list.get_Strings(i));
-      }
-      finally { list.Free(); }
+      Elrevia.Vcl.Design.IBDBReg.Unit.EachName(list => Elrevia.Vcl.Design.IBDBReg.Unit.ReadNames(Database, "Select RDB$GENERATOR_NAME from RDB$GENERATORS where RDB$SYSTEM_FLAG is null or RDB$SYSTEM_FLAG = 0 ORDER BY RDB$GENERATOR_NAME", null, list), Proc);
     }
 
     /// <summary>Shows the generator field of the data set; true when OK changed it.</summary>
