@@ -18,8 +18,6 @@ namespace Elrevia.Vcl.Design.Example
 	{
 		public static int Run(string[] args)
 		{
-			TIde.Start();
-			Dialogs.Unit.OnMessageDlg = (msg, type, buttons) => { Console.WriteLine("  message: " + msg); return Dialogs.Unit.mrOk; };
 			switch (args[0])
 			{
 				case "ib": return Interbase(args[1]);
@@ -28,13 +26,13 @@ namespace Elrevia.Vcl.Design.Example
 			}
 		}
 
-		static T Named<T>(T component, string name) where T : Component { TComponentHelper.SetName(component, name); return component; }
+		internal static T Named<T>(T component, string name) where T : Component { TComponentHelper.SetName(component, name); return component; }
 
-		static void Modal<T>(Action<T> user) where T : TForm => Forms.Unit.Application.OnModalBegin = form => user((T)form);
+		internal static void Modal<T>(Action<T> user) where T : TForm => Forms.Unit.Application.OnModalBegin = form => user((T)form);
 
-		static void Press(StdCtrls.TButton button) => button.Perform(Messages.Unit.CM_DIALOGKEY, 13, 0);
+		internal static void Press(StdCtrls.TButton button) => button.Perform(Messages.Unit.CM_DIALOGKEY, 13, 0);
 
-		static string Values(TPropertyEditor editor)
+		internal static string Values(TPropertyEditor editor)
 		{
 			var values = new List<string>();
 			editor.GetValues(s => values.Add(s));

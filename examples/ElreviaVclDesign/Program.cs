@@ -9,6 +9,7 @@ using Elrevia.Vcl.Design.DesignEditors;
 using Elrevia.Vcl.Design.DesignIntf;
 using Elrevia.Vcl.Design.StandIn;
 using Elrevia.Vcl.Forms;
+using static Elrevia.Vcl.Design.Example.DatabaseDesignJobs;
 
 namespace Elrevia.Vcl.Design.Example
 {
@@ -18,21 +19,11 @@ namespace Elrevia.Vcl.Design.Example
 	/// </summary>
 	public static class Program
 	{
-		static TADONETConnector NewConnector(Component owner, string name, DataTable table)
-		{
-			var ds = new TADONETConnector(owner);
-			TComponentHelper.SetName(ds, name);
-			ds.DataTable = table;
-			return ds;
-		}
-
 		static void ShowEditor(TFormDesigner designer, string prop, MarshalByRefObject component)
 		{
 			TPropertyEditor editor = designer.GetPropertyEditor(prop, component);
-			var values = new System.Collections.Generic.List<string>();
-			editor.GetValues(s => values.Add(s));
 			Console.WriteLine("  " + TComponentHelper.get_Name((Component)component) + "." + prop + ": " + editor.GetType().Name
-				+ " [" + editor.GetAttributes() + "] values: " + string.Join(", ", values));
+				+ " [" + editor.GetAttributes() + "] values: " + Values(editor));
 		}
 
 		/// <summary>Loads a package as the IDE does (its Register), then prints what the package added to the IDE's registries.</summary>
@@ -62,11 +53,11 @@ namespace Elrevia.Vcl.Design.Example
 
 		public static int Main(string[] args)
 		{
+			TIde.Start();
+			Dialogs.Unit.OnMessageDlg = (msg, type, buttons) => { Console.WriteLine("  message: " + msg); return Dialogs.Unit.mrOk; };
 			if (args.Length > 0) return DatabaseDesignJobs.Run(args);
 			// The application links the client-dataset engine in, as MidasLib does.
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
-			TIde.Start();
-			Dialogs.Unit.OnMessageDlg = (msg, type, buttons) => { Console.WriteLine("  message: " + msg); return Dialogs.Unit.mrOk; };
 			Load("043 (data design core)", Elrevia.Vcl.Design.DbRtlReg.Unit.Register);
 			Load("028 (ADO.NET connector)", Elrevia.Vcl.Design.AdoNetReg.Unit.Register);
 			Load("042 (compatibility)", Elrevia.Vcl.Design.CompatReg.Unit.Register);
@@ -77,10 +68,8 @@ namespace Elrevia.Vcl.Design.Example
 			foreach (var category in TIde.Actions)
 				Console.WriteLine("  actions " + category.Key + ": " + string.Join(", ", category.Value.ConvertAll(c => c.InstanceType.Name)) + " (defaults in " + TIde.ActionResources[category.Key].InstanceType.Name + ")");
 
-			var module = new TDataModule(null);
-			TComponentHelper.SetName(module, "DataModule1");
-			var ordersSet = new TClientDataSet(module);
-			TComponentHelper.SetName(ordersSet, "Orders");
+			var module = Named(new TDataModule(null), "DataModule1");
+			var ordersSet = Named(new TClientDataSet(module), "Orders");
 			ordersSet.FieldDefs.Add("ID", TFieldType.ftInteger, 0, true);
 			ordersSet.FieldDefs.Add("CUSTOMER", TFieldType.ftString, 20);
 			ordersSet.FieldDefs.Add("AMOUNT", TFieldType.ftFloat);
@@ -89,9 +78,9 @@ namespace Elrevia.Vcl.Design.Example
 			ordersSet.AppendRecord(new object[] { 2, "Brian", 80.0 });
 			var customers = new DataTable("CUSTOMERS");
 			customers.Columns.Add("NAME", typeof(string));
-			TADONETConnector customersSet = NewConnector(module, "Customers", customers);
-			var source = new TDataSource(module);
-			TComponentHelper.SetName(source, "OrdersSource");
+			var customersSet = Named(new TADONETConnector(module), "Customers");
+			customersSet.DataTable = customers;
+			var source = Named(new TDataSource(module), "OrdersSource");
 			var designer = new TFormDesigner(module);
 
 			Console.WriteLine("Property editors");
@@ -112,67 +101,57 @@ namespace Elrevia.Vcl.Design.Example
 			fieldsEditor.DoAddFields(true);
 			Console.WriteLine("  persistent fields: " + string.Join(", ", Fields(ordersSet)));
 
-			Forms.Unit.Application.OnModalBegin = form =>
+			Modal<Elrevia.Vcl.Design.DSDefine.TDefineField>(dialog =>
 			{
-				var dialog = (Elrevia.Vcl.Design.DSDefine.TDefineField)form;
 				dialog.FieldNameEdit.Text = "Total";
 				dialog.FieldTypeList.Text = "Float";
 				dialog.FieldKind.ItemIndex = 1;
-				dialog.OkBtn.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
-			};
+				Press(dialog.OkBtn);
+			});
 			fieldsEditor.DoNewField();
-			Forms.Unit.Application.OnModalBegin = null;
 			Console.WriteLine("  after the new calculated field: " + string.Join(", ", Fields(ordersSet)));
 			ShowEditor(designer, "KeyFields", ordersSet.FieldByName("Total"));
 
 			Console.WriteLine("Client data set editor's verbs");
-			var archive = new TClientDataSet(module);
-			TComponentHelper.SetName(archive, "Archive");
+			var archive = Named(new TClientDataSet(module), "Archive");
 			TComponentEditor archiveEditor = designer.GetComponentEditor(archive);
 			for (int i = 0; i < archiveEditor.GetVerbCount(); i++)
 				if (archiveEditor.GetVerb(i) == Elrevia.Vcl.Design.DsnDBCst.Unit.SClientDSAssignData)
 				{
-					Forms.Unit.Application.OnModalBegin = form =>
+					Modal<Elrevia.Vcl.Design.CDSEdit.TClientDataForm>(dialog =>
 					{
-						var dialog = (Elrevia.Vcl.Design.CDSEdit.TClientDataForm)form;
 						dialog.DataSetList.ItemIndex = dialog.DataSetList.Items.IndexOf("Orders");
-						dialog.OkBtn.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
-					};
+						Press(dialog.OkBtn);
+					});
 					archiveEditor.ExecuteVerb(i);
-					Forms.Unit.Application.OnModalBegin = null;
 				}
 			Console.WriteLine("  Archive after \"" + Elrevia.Vcl.Design.DsnDBCst.Unit.SClientDSAssignData + "\" from Orders: " + archive.RecordCount + " records");
 			ordersSet.AddIndex("ByCustomer", "CUSTOMER", 0, "", "", 0);
 			ShowEditor(designer, "IndexName", ordersSet);
 
 			Console.WriteLine("Field links");
-			var items = new TClientDataSet(module);
-			TComponentHelper.SetName(items, "Items");
+			var items = Named(new TClientDataSet(module), "Items");
 			items.FieldDefs.Add("ORDER_ID", TFieldType.ftInteger);
 			items.FieldDefs.Add("ITEM", TFieldType.ftString, 20);
 			items.CreateDataSet();
 			items.MasterSource = source;
-			Forms.Unit.Application.OnModalBegin = form =>
+			Modal<Elrevia.Vcl.Design.FldLinks.TLinkFields>(dialog =>
 			{
-				var dialog = (Elrevia.Vcl.Design.FldLinks.TLinkFields)form;
 				dialog.DetailList.ItemIndex = dialog.DetailList.Items.IndexOf("ORDER_ID");
 				dialog.MasterList.ItemIndex = dialog.MasterList.Items.IndexOf("ID");
 				dialog.BindingListClick(dialog.DetailList);
 				dialog.AddButtonClick(dialog.AddButton);
-				dialog.Button1.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
-			};
+				Press(dialog.Button1);
+			});
 			designer.GetPropertyEditor("MasterFields", items).Edit();
-			Forms.Unit.Application.OnModalBegin = null;
 			Console.WriteLine("  Items.MasterFields = " + items.MasterFields + ", IndexFieldNames = " + items.IndexFieldNames);
 
 			Console.WriteLine("Form with a grid");
-			var form1 = new TForm(null, 0, 0);
-			TComponentHelper.SetName(form1, "Form1");
+			var form1 = Named(new TForm(null, 0, 0), "Form1");
 			var formDesigner = new TFormDesigner(form1);
 			designer.MakeComponentLinkable(module);
 			formDesigner.MakeComponentLinkable(module);
-			var grid = new Elrevia.Vcl.DBGrids.TDBGrid(form1) { Parent = form1 };
-			TComponentHelper.SetName(grid, "DBGrid1");
+			var grid = Named(new Elrevia.Vcl.DBGrids.TDBGrid(form1) { Parent = form1 }, "DBGrid1");
 			ShowEditor(formDesigner, "DataSource", grid);
 			formDesigner.GetPropertyEditor("DataSource", grid).SetValue("DataModule1.OrdersSource");
 			TComponentEditor gridEditor = formDesigner.GetComponentEditor(grid);
@@ -200,19 +179,16 @@ namespace Elrevia.Vcl.Design.Example
 			}
 
 			Console.WriteLine("XML document");
-			var document = new Elrevia.Vcl.XmlDoc.TXMLDocument(module);
-			TComponentHelper.SetName(document, "XMLDocument1");
+			var document = Named(new Elrevia.Vcl.XmlDoc.TXMLDocument(module), "XMLDocument1");
 			ShowEditor(designer, "DOMVendor", document);
 			TPropertyEditor xmlEditor = designer.GetPropertyEditor("XML", document);
-			Forms.Unit.Application.OnModalBegin = form =>
+			Modal<Elrevia.Vcl.Design.StrEdit.TStrEditDlg>(dialog =>
 			{
-				var dialog = (Elrevia.Vcl.Design.StrEdit.TStrEditDlg)form;
 				dialog.Memo.Lines.Add("<orders count=\"2\"/>");
-				dialog.OKButton.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
-			};
+				Press(dialog.OKButton);
+			});
 			Console.WriteLine("  XML before " + xmlEditor.GetValue());
 			xmlEditor.Edit();
-			Forms.Unit.Application.OnModalBegin = null;
 			Console.WriteLine("  XML after the string list dialog " + xmlEditor.GetValue() + ": " + document.XML.get_Strings(0));
 			return 0;
 		}
