@@ -90,7 +90,7 @@ public class IBDesignTests : IDisposable
     static void Modal<T>(Action<T> user) where T : TForm =>
         Elrevia.Vcl.Forms.Unit.Application.OnModalBegin = form => user((T)form);
 
-    static void Press(Elrevia.Vcl.StdCtrls.TButton button) => button.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 13, 0);
+    static void Press(Elrevia.Vcl.StdCtrls.TButton button, int key = 13) => button.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, key, 0);
 
     [Fact]
     public void RegisterPutsTheComponentsOnThePaletteAndTheEditorsInTheInspector()
@@ -157,7 +157,7 @@ public class IBDesignTests : IDisposable
         Assert.Equal("concurrency\r\nnowait\r\n", transaction.Params.Text.Replace("\r\n", "\n").Replace("\n", "\r\n"));
 
         transaction.Params.Text = "nowait\nsomething_else";
-        Modal<TIBTransactionEditForm>(form => { Assert.Equal(-1, form.TransactionGroup.ItemIndex); form.CancelBtn.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 27, 0); });
+        Modal<TIBTransactionEditForm>(form => { Assert.Equal(-1, form.TransactionGroup.ItemIndex); Press(form.CancelBtn, 27); });
         designer.GetComponentEditor(transaction).ExecuteVerb(0);
         Assert.Equal(2, transaction.Params.Count);
     }
@@ -203,7 +203,7 @@ public class IBDesignTests : IDisposable
             form.GetTableFieldsButtonClick(null);
             for (int i = 0; i < form.KeyFieldList.Items.Count; i++) form.KeyFieldList.set_Selected(i, false);
             refused = Record.Exception(() => form.GenerateButtonClick(null));
-            form.CancelButton.Perform(Elrevia.Vcl.Messages.Unit.CM_DIALOGKEY, 27, 0);
+            Press(form.CancelButton, 27);
         });
         designer.GetComponentEditor(update).ExecuteVerb(0);
         Assert.Contains("SSQLGenSelect", refused.Message);
