@@ -1,6 +1,6 @@
 namespace Elrevia.Vcl.Design.FldLinks
 {
-    using Elrevia.Vcl.Classes;
+    using System.Collections.Generic;
 
     public partial class TLinkFields
     {
@@ -11,31 +11,16 @@ namespace Elrevia.Vcl.Design.FldLinks
         /// </summary>
         public void Button1Click(object Sender)
         {
-            var details = new TStringList();
-            var masters = new TStringList();
-            try
+            var details = new List<string>();
+            var masters = new List<string>();
+            for (int i = 0; i < this.BindList.Items.Count; i++)
             {
-                for (int i = 0; i < this.BindList.Items.Count; i++)
-                {
-                    details.Add(Unit.LinkSourceName(this.BindList.Items.get_Strings(i)));
-                    masters.Add(Unit.LinkTargetName(this.BindList.Items.get_Strings(i)));
-                }
-                this.indexFieldNames = string.Join(";", ToArray(details));
-                this.masterFields = string.Join(";", ToArray(masters));
-                this.indexName = this.DataSetProxy.IndexBased ? this.IndexList.Text : "";
+                details.Add(Unit.LinkSourceName(this.BindList.Items.get_Strings(i)));
+                masters.Add(Unit.LinkTargetName(this.BindList.Items.get_Strings(i)));
             }
-            finally
-            {
-                details.Free();
-                masters.Free();
-            }
-        }
-
-        static string[] ToArray(TStrings List)
-        {
-            var result = new string[List.Count];
-            for (int i = 0; i < result.Length; i++) result[i] = List.get_Strings(i);
-            return result;
+            this.indexFieldNames = string.Join(";", details);
+            this.masterFields = string.Join(";", masters);
+            this.indexName = this.DataSetProxy.IndexBased ? this.IndexList.Text : "";
         }
     }
 }
