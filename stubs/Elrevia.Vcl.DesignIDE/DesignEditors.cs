@@ -71,7 +71,6 @@ namespace Elrevia.Vcl.Design.DesignEditors
     public class TStringProperty : TPropertyEditor
     {
         public TStringProperty(IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
-        public override TPropertyAttributes GetAttributes() => TPropertyAttributes.paMultiSelect | TPropertyAttributes.paRevertable;
         public override string GetValue() => GetStrValue();
         public override void SetValue(string Value) => SetStrValue(Value);
 
