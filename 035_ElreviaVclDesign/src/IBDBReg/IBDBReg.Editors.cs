@@ -7,7 +7,6 @@ using Elrevia.Vcl.Design.DesignEditors;
 using Elrevia.Vcl.Design.DesignIntf;
 using Elrevia.Vcl.Design.DSDesign;
 using Elrevia.Vcl.Design.FldProp;
-using Elrevia.Vcl.Dialogs;
 using Elrevia.Vcl.IBCustomDataSet;
 using Elrevia.Vcl.IBDatabase;
 using Elrevia.Vcl.IBQuery;
@@ -35,14 +34,8 @@ namespace Elrevia.Vcl.Design.IBDBReg
 
     public override void Edit()
     {
-      var dialog = new TOpenDialog(null);
-      try
-      {
-        dialog.FileName = GetValue();
-        dialog.Filter = "Database Files|*.fdb;*.gdb|All files|*.*";
-        if (dialog.Execute()) SetValue(dialog.FileName);
-      }
-      finally { Elrevia.Delphi.System.TObjectHelper.Free(dialog); }
+      string fileName = GetValue();
+      if (IBDatabaseEdit.TIBDatabaseEditForm.BrowseDatabaseFile(ref fileName)) SetValue(fileName);
     }
   }
 

@@ -72,12 +72,21 @@ namespace Elrevia.Vcl.Design.IBDatabaseEdit
 
     public void BrowseClick(object Sender)
     {
+      string fileName = DatabaseName.Text;
+      if (BrowseDatabaseFile(ref fileName)) DatabaseName.Text = fileName;
+    }
+
+    /// <summary>An open dialog for a database file that starts at FileName; true with the file chosen in FileName.</summary>
+    internal static bool BrowseDatabaseFile(ref string FileName)
+    {
       var dialog = new TOpenDialog(null);
       try
       {
-        dialog.FileName = DatabaseName.Text;
+        dialog.FileName = FileName;
         dialog.Filter = "Database Files|*.fdb;*.gdb|All files|*.*";
-        if (dialog.Execute()) DatabaseName.Text = dialog.FileName;
+        if (!dialog.Execute()) return false;
+        FileName = dialog.FileName;
+        return true;
       }
       finally { Elrevia.Delphi.System.TObjectHelper.Free(dialog); }
     }
