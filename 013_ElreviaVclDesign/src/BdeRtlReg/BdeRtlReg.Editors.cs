@@ -34,28 +34,18 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
 		public TUpdateSQLSprig(MarshalByRefObject AItem, TSprig AOwner) : base(AItem, AOwner) { }
 	}
 
-	/// <summary>The session of the component: its own for a database or data set, else the default session.</summary>
-	internal static class EditedSession
-	{
-		internal static TSession Of(MarshalByRefObject AComponent)
-		{
-			string name = AComponent is TDatabase database ? database.SessionName : AComponent is TDBDataSet dataSet ? dataSet.SessionName : "";
-			return DBTables.Unit.Sessions.FindSession(name) ?? DBTables.Unit.Session;
-		}
-	}
-
 	/// <summary>The aliases the session knows.</summary>
 	internal partial class TAliasNameProperty
 	{
 		public TAliasNameProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
-		public override void GetValueList(TStrings List) => EditedSession.Of(GetComponent(0)).GetAliasNames(List);
+		public override void GetValueList(TStrings List) => ((TDatabase)GetComponent(0)).Session.GetAliasNames(List);
 	}
 
 	/// <summary>The drivers the session's engine offers.</summary>
 	internal partial class TDriverNameProperty
 	{
 		public TDriverNameProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
-		public override void GetValueList(TStrings List) => EditedSession.Of(GetComponent(0)).GetDriverNames(List);
+		public override void GetValueList(TStrings List) => ((TDatabase)GetComponent(0)).Session.GetDriverNames(List);
 	}
 
 	/// <summary>The names of the sessions, the default one's among them.</summary>
@@ -69,7 +59,7 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
 	internal partial class TDatabaseNameProperty
 	{
 		public TDatabaseNameProperty([In] IDesigner ADesigner, int APropCount) : base(ADesigner, APropCount) { }
-		public override void GetValueList(TStrings List) => EditedSession.Of(GetComponent(0)).GetDatabaseNames(List);
+		public override void GetValueList(TStrings List) => ((TDBDataSet)GetComponent(0)).DBSession.GetDatabaseNames(List);
 	}
 
 	/// <summary>The tables of the table's database.</summary>
@@ -79,7 +69,7 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
 		public override void GetValueList(TStrings List)
 		{
 			var table = (TTable)GetComponent(0);
-			EditedSession.Of(table).GetTableNames(table.DatabaseName, "", true, false, List);
+			table.DBSession.GetTableNames(table.DatabaseName, "", true, false, List);
 		}
 	}
 
@@ -90,7 +80,7 @@ namespace Elrevia.Vcl.Design.BdeRtlReg
 		public override void GetValueList(TStrings List)
 		{
 			var proc = (TStoredProc)GetComponent(0);
-			EditedSession.Of(proc).GetStoredProcNames(proc.DatabaseName, List);
+			proc.DBSession.GetStoredProcNames(proc.DatabaseName, List);
 		}
 	}
 
