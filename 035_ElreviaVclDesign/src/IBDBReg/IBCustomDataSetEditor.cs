@@ -133,8 +133,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
             // The SQL editor lists the tables of the component's database and the fields of the
             // table chosen; the designer is told when the statement was changed.
             TIBDatabase Database = (TIBDatabase)Elrevia.Vcl.Design.IBDBReg.Unit.GetObjectProperty(this.GetComponent(0), "Database");
-            if (IBSqlEdit.Unit.IBEditSQL((TStrings)GetObjValue(), (List, Schema, SystemTables) => Elrevia.Vcl.Design.IBDBReg.Unit.GetTableNames(Database, List, SystemTables),
-                (TableName, List) => Elrevia.Vcl.Design.IBDBReg.Unit.GetFieldNames(Database, TableName, List), "", Database != null && Database.SQLDialect >= 3 ? "\"" : "", null))
+            if (Elrevia.Vcl.Design.IBDBReg.Unit.EditSQL((TStrings)GetObjValue(), Database))
                 Modified();
         }
 

@@ -183,9 +183,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     {
       if (Index < base.GetVerbCount()) { base.ExecuteVerb(Index); return; }
       var query = (TIBQuery)Component;
-      if (IBSqlEdit.Unit.IBEditSQL(query.SQL, (List, Schema, SystemTables) => Unit.GetTableNames(query.Database, List, SystemTables),
-          (TableName, List) => Unit.GetFieldNames(query.Database, TableName, List), "", query.Database.SQLDialect >= 3 ? "\"" : "", null))
-        Designer.Modified();
+      if (Unit.EditSQL(query.SQL, query.Database)) Designer.Modified();
     }
 
     public override string GetVerb(int Index) => Index < base.GetVerbCount() ? base.GetVerb(Index) : "Edit SQL";

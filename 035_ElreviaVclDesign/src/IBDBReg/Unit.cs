@@ -142,6 +142,15 @@ else
         }
 
         /// <summary>
+        /// The SQL editor on the statement, listing the database's tables and the fields of the table
+        /// chosen (names quoted from dialect 3 on); true when the statement was changed.
+        /// </summary>
+        internal static bool EditSQL(Elrevia.Vcl.Classes.TStrings SQL, Elrevia.Vcl.IBDatabase.TIBDatabase database) {
+            return Elrevia.Vcl.Design.IBSqlEdit.Unit.IBEditSQL(SQL, (List, Schema, SystemTables) => GetTableNames(database, List, SystemTables),
+                (TableName, List) => GetFieldNames(database, TableName, List), "", database != null && database.SQLDialect >= 3 ? "\"" : "", null);
+        }
+
+        /// <summary>
         /// The first column of each row the query gives (its parameter NAME set when name is not
         /// null), read through the internal transaction as GetTableNames does.
         /// </summary>
