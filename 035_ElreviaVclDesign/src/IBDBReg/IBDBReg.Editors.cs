@@ -7,7 +7,6 @@ using Elrevia.Vcl.Design.DesignEditors;
 using Elrevia.Vcl.Design.DesignIntf;
 using Elrevia.Vcl.Design.DSDesign;
 using Elrevia.Vcl.Design.FldProp;
-using Elrevia.Vcl.Dialogs;
 using Elrevia.Vcl.IBCustomDataSet;
 using Elrevia.Vcl.IBDatabase;
 using Elrevia.Vcl.IBQuery;
@@ -35,14 +34,8 @@ namespace Elrevia.Vcl.Design.IBDBReg
 
     public override void Edit()
     {
-      var dialog = new TOpenDialog(null);
-      try
-      {
-        dialog.FileName = GetValue();
-        dialog.Filter = "Database Files|*.fdb;*.gdb|All files|*.*";
-        if (dialog.Execute()) SetValue(dialog.FileName);
-      }
-      finally { Elrevia.Delphi.System.TObjectHelper.Free(dialog); }
+      string fileName = GetValue();
+      if (IBDatabaseEdit.TIBDatabaseEditForm.BrowseDatabaseFile(ref fileName)) SetValue(fileName);
     }
   }
 
@@ -62,14 +55,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     public override void GetValues(TGetStrProc Proc)
     {
       var proc = (TIBStoredProc)GetComponent(0);
-      if (proc.Database == null) return;
-      var list = new TStringList();
-      try
-      {
-        Unit.GetProcedureNames(proc.Database, list);
-        for (int i = 0; i < list.Count; i++) Proc(list.get_Strings(i));
-      }
-      finally { list.Free(); }
+      if (proc.Database != null) Unit.EachName(list => Unit.GetProcedureNames(proc.Database, list), Proc);
     }
   }
 
@@ -81,14 +67,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     public override void GetValues(TGetStrProc Proc)
     {
       var table = (TIBTable)GetComponent(0);
-      if (table.Database == null) return;
-      var list = new TStringList();
-      try
-      {
-        Unit.GetTableNames(table.Database, list, false);
-        for (int i = 0; i < list.Count; i++) Proc(list.get_Strings(i));
-      }
-      finally { list.Free(); }
+      if (table.Database != null) Unit.EachName(list => Unit.GetTableNames(table.Database, list, false), Proc);
     }
   }
 
@@ -101,16 +80,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
 
     public virtual void GetValueList(TStrings List) { }
 
-    public override void GetValues(TGetStrProc Proc)
-    {
-      var values = new TStringList();
-      try
-      {
-        GetValueList(values);
-        for (int i = 0; i < values.Count; i++) Proc(values.get_Strings(i));
-      }
-      finally { values.Free(); }
-    }
+    public override void GetValues(TGetStrProc Proc) => Unit.EachName(GetValueList, Proc);
   }
 
   /// <summary>The field lists of the data set's indexes.</summary>
@@ -213,9 +183,7 @@ namespace Elrevia.Vcl.Design.IBDBReg
     {
       if (Index < base.GetVerbCount()) { base.ExecuteVerb(Index); return; }
       var query = (TIBQuery)Component;
-      if (IBSqlEdit.Unit.IBEditSQL(query.SQL, (List, Schema, SystemTables) => Unit.GetTableNames(query.Database, List, SystemTables),
-          (TableName, List) => Unit.GetFieldNames(query.Database, TableName, List), "", query.Database.SQLDialect >= 3 ? "\"" : "", null))
-        Designer.Modified();
+      if (Unit.EditSQL(query.SQL, query.Database)) Designer.Modified();
     }
 
     public override string GetVerb(int Index) => Index < base.GetVerbCount() ? base.GetVerb(Index) : "Edit SQL";

@@ -142,6 +142,15 @@ else
         }
 
         /// <summary>
+        /// The SQL editor on the statement, listing the database's tables and the fields of the table
+        /// chosen (names quoted from dialect 3 on); true when the statement was changed.
+        /// </summary>
+        internal static bool EditSQL(Elrevia.Vcl.Classes.TStrings SQL, Elrevia.Vcl.IBDatabase.TIBDatabase database) {
+            return Elrevia.Vcl.Design.IBSqlEdit.Unit.IBEditSQL(SQL, (List, Schema, SystemTables) => GetTableNames(database, List, SystemTables),
+                (TableName, List) => GetFieldNames(database, TableName, List), "", database != null && database.SQLDialect >= 3 ? "\"" : "", null);
+        }
+
+        /// <summary>
         /// The first column of each row the query gives (its parameter NAME set when name is not
         /// null), read through the internal transaction as GetTableNames does.
         /// </summary>
@@ -171,6 +180,21 @@ else
             } finally {
                 query.Free();
                 database.InternalTransaction.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Hands each name that fill puts into a new string list to Proc (the name editors' and the
+        /// generator editor's value lists).
+        /// </summary>
+        internal static void EachName(System.Action<Elrevia.Vcl.Classes.TStrings> fill, Elrevia.Vcl.Classes.TGetStrProc Proc) {
+            Elrevia.Vcl.Classes.TStringList list = new Elrevia.Vcl.Classes.TStringList();
+            try {
+                fill(list);
+                for (int i = 0; i < list.Count; i++)
+                    Proc(list.get_Strings(i));
+            } finally {
+                list.Free();
             }
         }
 
