@@ -91,7 +91,8 @@ namespace Elrevia.Eco.Tests
 
     public class ModelTests
     {
-        static TMoldModel Read(System.Type package)
+        // The package's attributed classes read into a model, made ready as the eco space makes it; the other tests read theirs here too.
+        internal static TMoldModel Read(System.Type package)
         {
             TMoldModel model = new TMoldModel(null, package.Name);
             new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(package, model);

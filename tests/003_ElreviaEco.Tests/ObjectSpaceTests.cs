@@ -39,20 +39,15 @@ namespace Elrevia.Eco.Tests
 
     public class ObjectSpaceTests
     {
-        class Counted : ISubscriber
+        // A subscriber that counts what it is told (the start-up tests use it too).
+        internal class Counted : ISubscriber
         {
             public int Count;
             public bool Receive(object sender, EventArgs e) { Count++; return true; }
             public bool IsAlive() => true;
         }
 
-        static TBoldSystemTypeInfo TypeSystem(Type package)
-        {
-            TMoldModel model = new TMoldModel(null, package.Name);
-            new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(package, model);
-            model.Boldify();
-            return new TBoldSystemTypeInfo(model);
-        }
+        static TBoldSystemTypeInfo TypeSystem(Type package) => new TBoldSystemTypeInfo(ModelTests.Read(package));
 
         static TBoldSystem Space() => new TBoldSystem(null, TypeSystem(typeof(LibraryPackage)), null, null);
 

@@ -31,14 +31,6 @@ namespace Elrevia.Eco.Tests
     [Collection("XML streamers")]
     public class OclTests
     {
-        static TMoldModel Model(Type package)
-        {
-            TMoldModel model = new TMoldModel(null, package.Name);
-            new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(package, model);
-            model.Boldify();
-            return model;
-        }
-
         // The start-up registers the OCL evaluator's factory; the object space asks it for its evaluator.
         static TBoldSystem Space(TMoldModel model)
         {
@@ -78,7 +70,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void ExpressionsAreEvaluatedOnTheObjects()
         {
-            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            TBoldSystem space = Space(ModelTests.Read(typeof(LibraryPackage)));
             TBoldObject city = Library(space, "City");
             Book(space, "Emma", city);
             Book(space, "Persuasion", city);
@@ -101,7 +93,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void CollectionOperationsAndOrderingsKeepTheirRules()
         {
-            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            TBoldSystem space = Space(ModelTests.Read(typeof(LibraryPackage)));
             TBoldObject city = Library(space, "City");
             Book(space, "Persuasion", city);
             Book(space, "Emma", city);
@@ -123,7 +115,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void OclDerivedAttributeIsKeptCurrent()
         {
-            TBoldSystem space = Space(Model(typeof(JournalPackage)));
+            TBoldSystem space = Space(ModelTests.Read(typeof(JournalPackage)));
             TBoldObject journal = space.CreateNewObjectByExpressionName("Journal", true);
             journal.get_BoldMemberByExpressionName("Pages").set_AsObject(10);
             TBoldMember doubled = journal.get_BoldMemberByExpressionName("Doubled");
@@ -135,7 +127,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void ExpressionTypeIsFoundFromTheModel()
         {
-            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            TBoldSystem space = Space(ModelTests.Read(typeof(LibraryPackage)));
             IOclTypeService types = (IOclTypeService)Ocl(space);
             IClass library = space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Library");
             Assert.Equal("Collection(Book)", ((IModelElement)types.ExpressionType("books", library, true)).Name);
@@ -146,7 +138,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void SyntaxErrorsAndUnknownMembersAreReportedWithTheirPosition()
         {
-            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            TBoldSystem space = Space(ModelTests.Read(typeof(LibraryPackage)));
             IElement root = Library(space, "City").AsIObject();
             var syntax = Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "books->size +", null, null));
             Assert.StartsWith("Elrevia.Eco.Internal.BoldOclConst:sOclSyntaxError", syntax.Message);
@@ -161,7 +153,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void ParserRefusesWhatTheActionsDoNotBuild()
         {
-            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            TBoldSystem space = Space(ModelTests.Read(typeof(LibraryPackage)));
             IElement root = Library(space, "City").AsIObject();
             Assert.StartsWith("Elrevia.Eco.Internal.BoldOclError:boeExplicitTypesNotAllowed",
                 Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "books->select(b : Book | b.title = '')", null, null)).Message);
@@ -175,7 +167,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void RetrieveConditionCarriesTheExpressionAsLightWeightNodes()
         {
-            TBoldSystem space = Space(Model(typeof(LibraryPackage)));
+            TBoldSystem space = Space(ModelTests.Read(typeof(LibraryPackage)));
             var condition = (Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOclCondition)Ocl(space).CreateRetrieveCondition(null, null, "Book.allInstances->select(b | b.title = 'Emma')");
             var select = Assert.IsType<Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration>(condition.RootNode);
             Assert.Equal("select", select.OperationName);
@@ -198,7 +190,7 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void ModelValidatorChecksTheModelsOcl()
         {
-            TMoldModel model = Model(typeof(LibraryPackage));
+            TMoldModel model = ModelTests.Read(typeof(LibraryPackage));
             TBoldSystem space = Space(model);
             var checker = new Elrevia.Eco.ModelValidatorOcl.OCLValidityChecker(model, null);
             checker.ValidateModel(space.BoldSystemTypeInfo, Ocl(space));

@@ -33,13 +33,7 @@ namespace Elrevia.Eco.Tests
             public TMoldModel MoldModel { get; set; }
         }
 
-        static TMoldModel Model()
-        {
-            TMoldModel model = new TMoldModel(null, nameof(LibraryPackage));
-            new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(typeof(LibraryPackage), model);
-            model.Boldify();
-            return model;
-        }
+        static TMoldModel Model() => ModelTests.Read(typeof(LibraryPackage));
 
         // As the eco space starts: the handle made active, its controller given to a new object space.
         static TBoldSystem Space(TMoldModel model, Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle handle)
@@ -110,6 +104,18 @@ namespace Elrevia.Eco.Tests
             return handle;
         }
 
+        // A new SQLite database with the model's schema, holding one saved object whose member has the value.
+        static string DatabaseWith(TMoldModel model, string className, string memberName, object value)
+        {
+            string file = NewDatabase("msaccess");
+            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            Member(space.CreateNewObjectByExpressionName(className, true), memberName).set_AsObject(value);
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            return file;
+        }
+
         [Theory]
         [InlineData("msaccess")]
         [InlineData("interbase")]
@@ -158,13 +164,8 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void AStaleUpdateIsRefusedByOptimisticLocking()
         {
-            string file = NewDatabase("msaccess");
             TMoldModel model = Model();
-            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
-            handle.CreateDataBaseSchema();
-            TBoldSystem space = Space(model, handle);
-            Member(space.CreateNewObjectByExpressionName("Library", true), "Name").set_AsObject("City");
-            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            string file = DatabaseWith(model, "Library", "Name", "City");
 
             TBoldSystem first = Space(model, DatabaseHandle(file, model));
             TBoldSystem second = Space(model, DatabaseHandle(file, model));
@@ -184,13 +185,8 @@ namespace Elrevia.Eco.Tests
         [Fact]
         public void TheSchemaIsEvolvedAfterAModelChangeAndValidated()
         {
-            string file = NewDatabase("msaccess");
             TMoldModel model = Model();
-            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
-            handle.CreateDataBaseSchema();
-            TBoldSystem space = Space(model, handle);
-            Member(space.CreateNewObjectByExpressionName("Book", true), "Title").set_AsObject("Emma");
-            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            string file = DatabaseWith(model, "Book", "Title", "Emma");
 
             // The model changes: a book gets its pages.
             TMoldModel changed = Model();

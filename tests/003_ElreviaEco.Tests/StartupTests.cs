@@ -61,13 +61,6 @@ namespace Elrevia.Eco.Tests
 
     public class StartupTests
     {
-        class Counted : ISubscriber
-        {
-            public int Count;
-            public bool Receive(object sender, EventArgs e) { Count++; return true; }
-            public bool IsAlive() => true;
-        }
-
         static IObject Create(IDefaultEcoSpaceImpl space, ITypeSystemService types, string className) =>
             ((IObjectFactoryService)space.GetEcoService(typeof(IObjectFactoryService), types)).CreateNewObject((IClass)types.GetTypeSystem().GetClassifierByName(className));
 
@@ -85,7 +78,7 @@ namespace Elrevia.Eco.Tests
             Assert.NotNull(space.GetEcoService(typeof(IOclService), types));
             Assert.Null(space.GetEcoService(typeof(IObjectFactoryService), types));
 
-            Counted told = new Counted();
+            ObjectSpaceTests.Counted told = new ObjectSpaceTests.Counted();
             space.SubscribeToActive(told);
             space.SetActive(true, types);
             space.SetActive(true, types);
