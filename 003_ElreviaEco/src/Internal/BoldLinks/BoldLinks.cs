@@ -27,6 +27,18 @@ namespace Elrevia.Eco.Internal.BoldLinks
 				return null;
 			return Locator.EnsuredBoldObject.get_BoldMembers(role.IndexOfOtherEnd).GetController();
 		}
+
+		/// <summary>A single end moved from one object to another: the old object's far end lets the member's object go, the new one's takes it.</summary>
+		internal static void MoveFarEnds(TBoldMember Member, TBoldObjectLocator OldLocator, TBoldObjectLocator NewLocator, bool UpdateOrderNo, TBoldLinkUnlinkMode Mode)
+		{
+			TBoldObjectLocator ownLocator = Member.OwningObject.BoldObjectLocator;
+			TBoldAbstractController oldEnd = OtherEndController(Member, OldLocator);
+			if (oldEnd != null)
+				oldEnd.Unlink(ownLocator, Mode);
+			TBoldAbstractController newEnd = OtherEndController(Member, NewLocator);
+			if (newEnd != null)
+				newEnd.LinkTo(ownLocator, UpdateOrderNo, Mode);
+		}
 	}
 
 	/// <summary>A single end: the locator of the object at the far end, and its place among that object's links.</summary>
@@ -55,13 +67,7 @@ namespace Elrevia.Eco.Internal.BoldLinks
 				TBoldObjectLocator oldLocator = avw;
 				PreChange();
 				avw = NewLocator;
-				TBoldObjectLocator ownLocator = OwningReference.OwningObject.BoldObjectLocator;
-				TBoldAbstractController oldEnd = LinkEnds.OtherEndController(OwningReference, oldLocator);
-				if (oldEnd != null)
-					oldEnd.Unlink(ownLocator, TBoldLinkUnlinkMode.blulMarkModified);
-				TBoldAbstractController newEnd = LinkEnds.OtherEndController(OwningReference, NewLocator);
-				if (newEnd != null)
-					newEnd.LinkTo(ownLocator, true, TBoldLinkUnlinkMode.blulMarkModified);
+				LinkEnds.MoveFarEnds(OwningReference, oldLocator, NewLocator, true, TBoldLinkUnlinkMode.blulMarkModified);
 				Changed();
 			}
 			finally
@@ -110,13 +116,7 @@ namespace Elrevia.Eco.Internal.BoldLinks
 			{
 				TBoldObjectLocator oldLocator = avw;
 				avw = newLocator;
-				TBoldObjectLocator ownLocator = OwningReference.OwningObject.BoldObjectLocator;
-				TBoldAbstractController oldEnd = LinkEnds.OtherEndController(OwningReference, oldLocator);
-				if (oldEnd != null)
-					oldEnd.Unlink(ownLocator, TBoldLinkUnlinkMode.blulNone);
-				TBoldAbstractController newEnd = LinkEnds.OtherEndController(OwningReference, newLocator);
-				if (newEnd != null)
-					newEnd.LinkTo(ownLocator, false, TBoldLinkUnlinkMode.blulNone);
+				LinkEnds.MoveFarEnds(OwningReference, oldLocator, newLocator, false, TBoldLinkUnlinkMode.blulNone);
 			}
 			else
 				avw = newLocator;

@@ -31,6 +31,14 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 				for (int i = 0; i < Source.Count; i++) Target.Add(Source[i]);
 		}
 
+		/// <summary>A new result list: the source's elements, then the element (append, including).</summary>
+		internal static void NewListAppending(TBoldOclSymbolHelp Help, TBoldOclNode Result, IElementCollection Source, IElement Element)
+		{
+			IElementCollection result = NewResultList(Help, Result);
+			AddAll(result, Source);
+			if (Element != null) result.Add(Element);
+		}
+
 		/// <summary>Whether the result of a numeric operation is an integer.</summary>
 		internal static bool IsInteger(TBoldOclSymbolHelp Help, TBoldOclNode Result) =>
 			Result.OCLType.HasUMLType() && Result.OCLType.ConformsTo(Help.IntegerType);
@@ -319,12 +327,8 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	{
 		public TBOS_Including(TBoldOclSymbolHelp Help) : base(Help) { }
 		protected internal override void Init() => InternalInit("including", new TOclType[] { Help.ListType, null }, TBoldOclDeduceMethod.tbodLCC, null, true, 0, false);
-		public override void Evaluate(TBoldOclSymbolParameters Params)
-		{
-			IElementCollection result = SymbolLists.NewResultList(Help, Params.Result);
-			SymbolLists.AddAll(result, XList(Params.Nodes[0].Element));
-			if (Params.Nodes[1].Element != null) result.Add(Params.Nodes[1].Element);
-		}
+		public override void Evaluate(TBoldOclSymbolParameters Params) =>
+			SymbolLists.NewListAppending(Help, Params.Result, XList(Params.Nodes[0].Element), Params.Nodes[1].Element);
 	}
 
 	internal partial class TBOS_excluding
@@ -412,12 +416,8 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	{
 		public TBOS_Append(TBoldOclSymbolHelp Help) : base(Help) { }
 		protected internal override void Init() => InternalInit("append", new TOclType[] { Help.ListType, null }, TBoldOclDeduceMethod.tbodLCC, null, true, 0, false);
-		public override void Evaluate(TBoldOclSymbolParameters Params)
-		{
-			IElementCollection result = SymbolLists.NewResultList(Help, Params.Result);
-			SymbolLists.AddAll(result, XList(Params.Nodes[0].Element));
-			if (Params.Nodes[1].Element != null) result.Add(Params.Nodes[1].Element);
-		}
+		public override void Evaluate(TBoldOclSymbolParameters Params) =>
+			SymbolLists.NewListAppending(Help, Params.Result, XList(Params.Nodes[0].Element), Params.Nodes[1].Element);
 	}
 
 	internal partial class TBOS_Prepend
