@@ -33,9 +33,7 @@ static class Objects
 
     public static int Run()
     {
-        TMoldModel model = new TMoldModel(null, nameof(ShopPackage));
-        new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(typeof(ShopPackage), model);
-        model.Boldify();
+        TMoldModel model = Program.Read(typeof(ShopPackage));
         TBoldSystem space = new TBoldSystem(null, new TBoldSystemTypeInfo(model), null, null);
         IExtentService extent = (IExtentService)space.GetEcoService(typeof(IExtentService));
         IUndoService undo = (IUndoService)space.GetEcoService(typeof(IUndoService));

@@ -34,9 +34,7 @@ static class Ocl
     {
         // The start-up (Initialize) registers the OCL evaluator's factory; the object space asks it for its evaluator.
         Elrevia.Eco.Initialize.EcoInitialization.Initialize(Elrevia.Eco.Initialize.EcoInitialization.aem.cgs);
-        TMoldModel model = new TMoldModel(null, nameof(ShopPackage));
-        new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(typeof(ShopPackage), model);
-        model.Boldify();
+        TMoldModel model = Program.Read(typeof(ShopPackage));
         TBoldSystemTypeInfo typeSystem = new TBoldSystemTypeInfo(model);
         TBoldSystem space = new TBoldSystem(null, typeSystem, null, null);
         IOclService ocl = (IOclService)space.GetEcoService(typeof(IOclService));

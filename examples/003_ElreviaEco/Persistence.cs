@@ -22,13 +22,7 @@ static class Persistence
         public TMoldModel MoldModel { get; set; }
     }
 
-    static TMoldModel Model()
-    {
-        TMoldModel model = new TMoldModel(null, nameof(ShopPackage));
-        new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(typeof(ShopPackage), model);
-        model.Boldify();
-        return model;
-    }
+    static TMoldModel Model() => Program.Read(typeof(ShopPackage));
 
     // As the eco space starts: the handle made active, its controller given to a new object space.
     static TBoldSystem Space(TMoldModel model, TBoldPersistenceHandle handle)
@@ -76,7 +70,7 @@ static class Persistence
         orders.Add(first.AsIObject());
         orders.Add(second.AsIObject());
         Console.WriteLine("dirty: " + ((IObjectContainer)space.DirtyListService.AllDirtyObjects()).Count + " objects");
-        space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+        Save(space);
         Console.WriteLine("saved to " + path + ", dirty: " + space.DirtyListService.HasDirtyObjects());
 
         TBoldSystem loaded = Space(model, new PersistenceHandleFileXML { FileName = path, BoldModel = new ModelProvider { MoldModel = model } });

@@ -34,9 +34,7 @@ class Program
         Type package = typeof(Program).Assembly.GetType(args[0], true);
         SqlDatabaseConfig config = args.Length > 1 && args[1] == "sql" ? new SqlDatabaseConfig() : null;
 
-        TMoldModel model = new TMoldModel(null, package.Name);
-        new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(package, model);
-        model.Boldify();
+        TMoldModel model = Read(package);
 
         Console.WriteLine("model " + model.name + ", region definitions: " + model.RegionDefinitions);
         foreach (TMoldClass moldClass in model.Classes)
@@ -69,14 +67,20 @@ class Program
         return validator.Violations.Count == 0 ? 0 : 1;
     }
 
-    // The runtime type system built from the package's model: each class with its superclass and its members, each
-    // association end with its multiplicity and the class at its other end.
-    static int Types(Type package)
+    // The package's attributed classes read into a model, made ready as the eco space makes it (each step reads its model here).
+    internal static TMoldModel Read(Type package)
     {
         TMoldModel model = new TMoldModel(null, package.Name);
         new Elrevia.Eco.ReflectionReader.ReflectionReader().ReadPackage(package, model);
         model.Boldify();
-        var typeSystem = new Elrevia.Eco.Internal.BoldSystemRT.TBoldSystemTypeInfo(model);
+        return model;
+    }
+
+    // The runtime type system built from the package's model: each class with its superclass and its members, each
+    // association end with its multiplicity and the class at its other end.
+    static int Types(Type package)
+    {
+        var typeSystem = new Elrevia.Eco.Internal.BoldSystemRT.TBoldSystemTypeInfo(Read(package));
         Console.WriteLine("type system " + typeSystem.ExpressionName + (typeSystem.SystemIsRunnable ? ", runnable" : ", not runnable: " + typeSystem.InitializationLog.Text));
         for (int i = 0; i < typeSystem.TopSortedClasses.Count; i++)
         {
