@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.Data;
 using Elrevia.Eco.Internal.BoldDBInterfaces;
 using Elrevia.Eco.Internal.BoldPSDescriptionsSQL;
 using Elrevia.Eco.Persistence.Configuration;
@@ -97,18 +96,7 @@ namespace Elrevia.Eco.Internal.BoldDbEvolutorScript
 				foreach (TBoldScriptOperation operation in fOperations)
 				{
 					string sql = StatementFor(operation, Config);
-					IBoldExecQuery query = Database.GetExecQuery();
-					try
-					{
-						query.AssignSQLText(sql);
-						if (sql.Contains(":BoldType"))
-							query.ParamByName("BoldType", DbType.Int32).Value = operation.DbType;
-						query.ExecSQL();
-					}
-					finally
-					{
-						Database.ReleaseExecQuery(ref query);
-					}
+					TBoldSQLTableDescription.ExecSQL(Database, sql, sql.Contains(":BoldType") ? new object[] { "BoldType", operation.DbType } : new object[0]);
 					InternalLog.Add(sql);
 				}
 				Database.Commit();

@@ -125,21 +125,7 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 				}
 		}
 
-		internal void ExecSQL(string SQL, string ParamName, object Value)
-		{
-			IBoldExecQuery query = GetExecQuery();
-			try
-			{
-				query.AssignSQLText(SQL);
-				if (ParamName != null)
-					query.ParamByName(ParamName, Value is int ? DbType.Int32 : DbType.String).Value = Value;
-				query.ExecSQL();
-			}
-			finally
-			{
-				ReleaseExecQuery(ref query);
-			}
-		}
+		internal void ExecSQL(string SQL, string ParamName, object Value) => TBoldSQLTableDescription.ExecSQL(Database, SQL, ParamName, Value);
 
 		/// <summary>Adds Count to the counter in the table's column and gives its new value.</summary>
 		internal int IncrementCounter(TBoldSQLTableDescription Table, string Column, int Count)

@@ -183,12 +183,15 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
 
     public string SQLForAddColumn(TBoldSQLColumnDescription Column) => "ALTER TABLE " + SQLName + " ADD " + Column.SQLForColumn();
 
-    internal static void ExecSQL(IBoldDataBase Database, string SQL)
+    /// <summary>Runs one statement; its parameters come as name, value pairs (an int as Int32, a short as Int16, else a string).</summary>
+    internal static void ExecSQL(IBoldDataBase Database, string SQL, params object[] NamesAndValues)
     {
       IBoldExecQuery query = Database.GetExecQuery();
       try
       {
         query.AssignSQLText(SQL);
+        for (int i = 0; i < NamesAndValues.Length; i += 2)
+          query.ParamByName((string)NamesAndValues[i], NamesAndValues[i + 1] is int ? System.Data.DbType.Int32 : NamesAndValues[i + 1] is short ? System.Data.DbType.Int16 : System.Data.DbType.String).Value = NamesAndValues[i + 1];
         query.ExecSQL();
       }
       finally

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.Data;
 using Elrevia.Eco.Internal.BoldDBInterfaces;
 using Elrevia.Eco.Internal.BoldPMappersSQL;
 using Elrevia.Eco.Internal.BoldPSDescriptionsSQL;
@@ -193,22 +192,6 @@ namespace Elrevia.Eco.Internal.BoldSQLMappingInfo
 			}
 		}
 
-		static void Exec(IBoldDataBase Database, string SQL, params object[] NamesAndValues)
-		{
-			IBoldExecQuery query = Database.GetExecQuery();
-			try
-			{
-				query.AssignSQLText(SQL);
-				for (int i = 0; i < NamesAndValues.Length; i += 2)
-					query.ParamByName((string)NamesAndValues[i], NamesAndValues[i + 1] is int ? DbType.Int32 : NamesAndValues[i + 1] is short ? DbType.Int16 : DbType.String).Value = NamesAndValues[i + 1];
-				query.ExecSQL();
-			}
-			finally
-			{
-				Database.ReleaseExecQuery(ref query);
-			}
-		}
-
 		static string Insert(string Table, params string[] Columns) =>
 			"INSERT INTO " + Table + " (" + string.Join(", ", Columns) + ") VALUES (:" + string.Join(", :", Columns) + ")";
 
@@ -218,17 +201,17 @@ namespace Elrevia.Eco.Internal.BoldSQLMappingInfo
 			string types = SystemTable(PMDefs.TYPETABLE_NAME), members = SystemTable(PMDefs.MemberMappingTable_NAME);
 			string allInstances = SystemTable(PMDefs.AllInstancesMappingTable_NAME), storage = SystemTable(PMDefs.ObjectStorageMappingTable_NAME);
 			foreach (string table in new[] { types, members, allInstances, storage })
-				Exec(Database, "DELETE FROM " + table);
+				TBoldSQLTableDescription.ExecSQL(Database, "DELETE FROM " + table);
 			foreach (TBoldDbTypeMappingInfo mapping in DbTypeMappings)
-				Exec(Database, Insert(types, PMDefs.TYPECOLUMN_NAME, PMDefs.CLASSNAMECOLUMN_NAME), PMDefs.TYPECOLUMN_NAME, (short)mapping.DbType, PMDefs.CLASSNAMECOLUMN_NAME, mapping.ClassExpressionName);
+				TBoldSQLTableDescription.ExecSQL(Database, Insert(types, PMDefs.TYPECOLUMN_NAME, PMDefs.CLASSNAMECOLUMN_NAME), PMDefs.TYPECOLUMN_NAME, (short)mapping.DbType, PMDefs.CLASSNAMECOLUMN_NAME, mapping.ClassExpressionName);
 			foreach (TBoldMemberMappingInfo mapping in MemberMappings)
-				Exec(Database, Insert(members, PMDefs.MMT_CLASSNAME_COLUMN, PMDefs.MMT_MEMBERNAME_COLUMN, PMDefs.MMT_TABLENAME_COLUMN, PMDefs.MMT_COLUMNS_COLUMN, PMDefs.MMT_MAPPERNAME_COLUMN),
+				TBoldSQLTableDescription.ExecSQL(Database, Insert(members, PMDefs.MMT_CLASSNAME_COLUMN, PMDefs.MMT_MEMBERNAME_COLUMN, PMDefs.MMT_TABLENAME_COLUMN, PMDefs.MMT_COLUMNS_COLUMN, PMDefs.MMT_MAPPERNAME_COLUMN),
 					PMDefs.MMT_CLASSNAME_COLUMN, mapping.ClassExpressionName, PMDefs.MMT_MEMBERNAME_COLUMN, mapping.MemberName, PMDefs.MMT_TABLENAME_COLUMN, mapping.TableName, PMDefs.MMT_COLUMNS_COLUMN, mapping.Columns, PMDefs.MMT_MAPPERNAME_COLUMN, mapping.MapperName);
 			foreach (TBoldAllInstancesMappingInfo mapping in AllInstancesMappings)
-				Exec(Database, Insert(allInstances, PMDefs.AID_CLASSNAME_COLUMN, PMDefs.AID_TABLENAME_COLUMN, PMDefs.AID_CLASSIDREQUIRED_COLUMN),
+				TBoldSQLTableDescription.ExecSQL(Database, Insert(allInstances, PMDefs.AID_CLASSNAME_COLUMN, PMDefs.AID_TABLENAME_COLUMN, PMDefs.AID_CLASSIDREQUIRED_COLUMN),
 					PMDefs.AID_CLASSNAME_COLUMN, mapping.ClassExpressionName, PMDefs.AID_TABLENAME_COLUMN, mapping.TableName, PMDefs.AID_CLASSIDREQUIRED_COLUMN, mapping.ClassIdRequired ? 1 : 0);
 			foreach (TBoldObjectStorageMappingInfo mapping in ObjectStorageMappings)
-				Exec(Database, Insert(storage, PMDefs.ST_CLASSNAME_COLUMN, PMDefs.ST_TABLENAME_COLUMN), PMDefs.ST_CLASSNAME_COLUMN, mapping.ClassExpressionName, PMDefs.ST_TABLENAME_COLUMN, mapping.TableName);
+				TBoldSQLTableDescription.ExecSQL(Database, Insert(storage, PMDefs.ST_CLASSNAME_COLUMN, PMDefs.ST_TABLENAME_COLUMN), PMDefs.ST_CLASSNAME_COLUMN, mapping.ClassExpressionName, PMDefs.ST_TABLENAME_COLUMN, mapping.TableName);
 		}
 
 		/// <summary>The rows of the classes' numbers, as a script would insert them.</summary>
