@@ -40,23 +40,11 @@ namespace Elrevia.Eco.Internal.BoldDbDataValidator
 		List<string> Ids(string SQL, List<string> Types)
 		{
 			List<string> ids = new List<string>();
-			IBoldQuery query = DataBase.GetQuery();
-			try
+			Elrevia.Eco.Internal.BoldPSDescriptionsSQL.TBoldSQLTableDescription.ReadRows(DataBase, SQL, row =>
 			{
-				query.AssignSQLText(SQL);
-				query.Open();
-				while (!query.Eof)
-				{
-					ids.Add(query[0].AsInt32.ToString());
-					Types?.Add(System.Convert.ToInt32(query[1].Value).ToString());
-					query.Next();
-				}
-				query.Close();
-			}
-			finally
-			{
-				DataBase.ReleaseQuery(ref query);
-			}
+				ids.Add(row[0].AsInt32.ToString());
+				Types?.Add(System.Convert.ToInt32(row[1].Value).ToString());
+			});
 			return ids;
 		}
 	}

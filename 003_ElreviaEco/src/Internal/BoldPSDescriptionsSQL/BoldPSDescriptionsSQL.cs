@@ -199,6 +199,27 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
         Database.ReleaseExecQuery(ref query);
       }
     }
+
+    /// <summary>Runs one query and hands each row it gives to the reader.</summary>
+    internal static void ReadRows(IBoldDataBase Database, string SQL, Action<IBoldDataSet> Reader)
+    {
+      IBoldQuery query = Database.GetQuery();
+      try
+      {
+        query.AssignSQLText(SQL);
+        query.Open();
+        while (!query.Eof)
+        {
+          Reader(query);
+          query.Next();
+        }
+        query.Close();
+      }
+      finally
+      {
+        Database.ReleaseQuery(ref query);
+      }
+    }
   }
 
   public class TBoldSQLIndexDescriptionList : TBoldIndexableList

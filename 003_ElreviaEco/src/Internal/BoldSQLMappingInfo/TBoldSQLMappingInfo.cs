@@ -147,28 +147,10 @@ namespace Elrevia.Eco.Internal.BoldSQLMappingInfo
 			storage.EnsureColumn(PMDefs.ST_TABLENAME_COLUMN, "VARCHAR(100)", true, false);
 		}
 
-		delegate void RowReader(IBoldDataSet Row);
-
-		static void ReadRows(IBoldDataBase Database, string Table, RowReader Reader)
+		static void ReadRows(IBoldDataBase Database, string Table, System.Action<IBoldDataSet> Reader)
 		{
-			if (!Database.TableExists(Table))
-				return;
-			IBoldQuery query = Database.GetQuery();
-			try
-			{
-				query.AssignSQLText("SELECT * FROM " + Table);
-				query.Open();
-				while (!query.Eof)
-				{
-					Reader(query);
-					query.Next();
-				}
-				query.Close();
-			}
-			finally
-			{
-				Database.ReleaseQuery(ref query);
-			}
+			if (Database.TableExists(Table))
+				TBoldSQLTableDescription.ReadRows(Database, "SELECT * FROM " + Table, Reader);
 		}
 
 		static string Text(IBoldDataSet Row, string Column) => Row.FieldByName(Column).IsNull ? "" : Row.FieldByName(Column).Value.ToString();
