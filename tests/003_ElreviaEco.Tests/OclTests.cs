@@ -11,9 +11,13 @@ using Xunit;
 
 namespace Elrevia.Eco.Tests
 {
-    // A class with an attribute derived by OCL.
+    // A class with an attribute derived by OCL, a decimal, a Boolean, and an association with itself.
     [UmlMetaAttribute("ownedElement", typeof(Journal))]
-    public class JournalPackage { }
+    public class JournalPackage
+    {
+        [UmlElement("Association")]
+        public class JournalSeries { }
+    }
 
     [UmlElement]
     public class Journal
@@ -25,6 +29,23 @@ namespace Elrevia.Eco.Tests
         [UmlTaggedValue("derived", "True")]
         [UmlTaggedValue("DerivationOCL", "pages * 2")]
         public int Doubled => 0;
+
+        [UmlElement(Index = 2)]
+        public decimal Price { get; set; }
+
+        [UmlElement(Index = 3)]
+        public bool Open { get; set; }
+
+        [UmlElement("AssociationEnd", Index = 4)]
+        [UmlCollection(typeof(Journal))]
+        [UmlMetaAttribute("association", typeof(JournalPackage.JournalSeries), Index = 0)]
+        [UmlMetaAttribute("multiplicity", "0..*")]
+        public System.Collections.IList Issues { get; } = new System.Collections.ArrayList();
+
+        [UmlElement("AssociationEnd", Index = 5)]
+        [UmlMetaAttribute("association", typeof(JournalPackage.JournalSeries), Index = 1)]
+        [UmlMetaAttribute("multiplicity", "0..1")]
+        public Journal Series { get; set; }
     }
 
     // One collection with the value tests: the start-up fills the streamer registry.
@@ -110,6 +131,21 @@ namespace Elrevia.Eco.Tests
             Assert.Equal("False", Text(ocl.EvaluateAndSubscribe(root, "books->forAll(b | b.title.length > 4)", null, null)));
             Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "books->exists(b | b.title = 'Emma')", null, null)));
             Assert.Equal("Library", Text(ocl.EvaluateAndSubscribe(root, "Library.typeName", null, null)));
+        }
+
+        [Fact]
+        public void DecimalsConformWithNumbers()
+        {
+            TBoldSystem space = Space(ModelTests.Read(typeof(JournalPackage)));
+            TBoldObject journal = space.CreateNewObjectByExpressionName("Journal", true);
+            journal.get_BoldMemberByExpressionName("Price").set_AsObject(12.5m);
+            space.CreateNewObjectByExpressionName("Journal", true).get_BoldMemberByExpressionName("Price").set_AsObject(3m);
+            IOclService ocl = Ocl(space);
+            IElement root = journal.AsIObject();
+            Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "price > 10 and price < 12.75", null, null)));
+            Assert.Equal("25", Text(ocl.EvaluateAndSubscribe(root, "price * 2", null, null)));
+            Assert.Equal("[15.5,12.5,7.75]", Text(ocl.EvaluateAndSubscribe(root, "Sequence{Journal.allInstances.price->sum, Journal.allInstances.price->maxValue, Journal.allInstances.price->average}", null, null)));
+            ocl.CreateRetrieveCondition(null, null, "Journal.allInstances->select(price > 10)");
         }
 
         [Fact]

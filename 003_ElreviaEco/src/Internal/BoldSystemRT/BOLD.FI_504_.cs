@@ -165,6 +165,8 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		internal void InstallDefaultConverters()
 		{
 			InstallConverter("System.Int32", "System.Double", new ElementConverter(Unit.IntegerElementToFloat));
+			InstallConverter("System.Int32", "System.Decimal", new ElementConverter(Unit.NumberElementTo));
+			InstallConverter("System.Decimal", "System.Double", new ElementConverter(Unit.NumberElementTo));
 		}
 		/// <summary>
 		/// Created on first use and cached until ReleaseEvaluator or Dispose; throws if no

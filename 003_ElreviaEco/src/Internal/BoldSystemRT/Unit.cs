@@ -46,6 +46,12 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
             return Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.Box(Elrevia.Eco.Internal.BoldPortTemp.TBoxedFloat.ct.bfg, value);
         }
 
+        /// <summary>
+        /// Widens a number element to the type it converts to: an integer to a decimal, a decimal to a float.
+        /// </summary>
+        internal static object NumberElementTo(Elrevia.Eco.UmlRt.IClassifier classifier, Elrevia.Eco.ObjectRepresentation.IElement element) =>
+            System.Convert.ChangeType(element.AsObject, ((TBoldAttributeTypeInfo)classifier).BoxedContentType);
+
         public static void cmt()
         {
         }
