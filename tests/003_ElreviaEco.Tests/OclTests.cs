@@ -122,7 +122,7 @@ namespace Elrevia.Eco.Tests
             IElement root = city.AsIObject();
             Assert.Equal("[Emma,Persuasion]", Text(ocl.EvaluateAndSubscribe(root, "books->orderby(title).title", null, null)));
             Assert.Equal("[Persuasion,Emma]", Text(ocl.EvaluateAndSubscribe(root, "books->orderDescending(b | b.title.length).title", null, null)));
-            Assert.Equal("[Persuasion,Emma,Persuasion,Emma]", Text(ocl.EvaluateAndSubscribe(root, "books->union(books).title", null, null)));
+            Assert.Equal("[Persuasion,Emma,Persuasion,Emma]", Text(ocl.EvaluateAndSubscribe(root, "books->asSequence->union(books).title", null, null)));
             Assert.Equal("[Persuasion,Emma]", Text(ocl.EvaluateAndSubscribe(root, "books->union(books)->asSet.title", null, null)));
             Assert.Equal("[Emma]", Text(ocl.EvaluateAndSubscribe(root, "books->excluding(books->first).title", null, null)));
             Assert.Equal("Emma", Text(ocl.EvaluateAndSubscribe(root, "books->at(2).title", null, null)));
@@ -131,6 +131,8 @@ namespace Elrevia.Eco.Tests
             Assert.Equal("False", Text(ocl.EvaluateAndSubscribe(root, "books->forAll(b | b.title.length > 4)", null, null)));
             Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "books->exists(b | b.title = 'Emma')", null, null)));
             Assert.Equal("Library", Text(ocl.EvaluateAndSubscribe(root, "Library.typeName", null, null)));
+            Assert.Equal("3", Text(ocl.EvaluateAndSubscribe(root, "Set{1,2,2,3}->size", null, null)));
+            Assert.Equal("3", Text(ocl.EvaluateAndSubscribe(root, "Set{1,2}->union(Set{2,3})->size", null, null)));
         }
 
         [Fact]

@@ -468,7 +468,12 @@ N.SetOwnedElement(CreateElement(FHelp.IntegerType, TBoxedInteger.Box(TBoxedInteg
         public override void  VisitTBoldOclCollectionLiteral(TBoldOClCollectionLiteral N)
         {
             if (!N.OwnsValue)
+            {
                 N.SetOwnedElement(CreateElement(N.OCLType, null, false));
+                // A bag or a sequence keeps repeated elements; a set holds each once.
+                if (N.CollectionKind != TBOCollectionKind.OCLSet)
+                    Elrevia.Eco.Internal.BoldOclTricks.Unit.SetAllowDuplicates(N.Element as IElementCollection);
+            }
             int index, rangeLimit, elementLimit;
             IElementCollection collection = N.Element as IElementCollection;
             collection.Clear();
@@ -509,8 +514,9 @@ N.SetOwnedElement(CreateElement(FHelp.IntegerType, TBoxedInteger.Box(TBoxedInteg
                     {
                         N.Elements[index].AcceptVisitor(this);
                         // Each element is added as it is, so a null element value is added as
-                        // null.
-                        collection.Add(N.Elements[index].Element);
+                        // null; a set leaves out one equal to an element it holds.
+                        if (N.CollectionKind != TBOCollectionKind.OCLSet || !Elrevia.Eco.Internal.BoldOclSymbolImplementations.SymbolLists.Contains(collection, N.Elements[index].Element))
+                            collection.Add(N.Elements[index].Element);
                         index = index + 1;
                     }
                     while (!(index == elementLimit));

@@ -9,11 +9,12 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 {
 	internal static class SymbolLists
 	{
-		/// <summary>A new list of the result's type, owned by the result node.</summary>
-		internal static IElementCollection NewResultList(TBoldOclSymbolHelp Help, TBoldOclNode Result)
+		/// <summary>A new list of the result's type, owned by the result node; one that allows repeats unless it is a set.</summary>
+		internal static IElementCollection NewResultList(TBoldOclSymbolHelp Help, TBoldOclNode Result, bool Set = false)
 		{
 			IElementCollection list = Help.CreateNewElement(Result.OCLType, null, false) as IElementCollection;
-			Elrevia.Eco.Internal.BoldOclTricks.Unit.SetAllowDuplicates(list);
+			if (!Set)
+				Elrevia.Eco.Internal.BoldOclTricks.Unit.SetAllowDuplicates(list);
 			Result.SetOwnedElement(list);
 			return list;
 		}
@@ -24,6 +25,10 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 				if (List[i] == null ? Element == null : List[i].IsEqual(Element)) return true;
 			return false;
 		}
+
+		/// <summary>Whether the list holds each element once (a set, the objects of an end), not repeats (a bag, a sequence).</summary>
+		internal static bool IsSet(IElementCollection List) =>
+			List != null && ((Elrevia.Eco.Internal.BoldSystem.TBoldList)(List as Elrevia.Eco.Internal.BoldElements.IInternalElementAccess).GetInternalElement()).DuplicateMode != Elrevia.Eco.Internal.BoldSystem.TBoldListDupMode.bldmAllow;
 
 		internal static void AddAll(IElementCollection Target, IElementCollection Source)
 		{
@@ -279,9 +284,12 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		protected internal override void Init() => InternalInit("union", new TOclType[] { Help.ListType, Help.ListType }, TBoldOclDeduceMethod.tbodLCC, null, true, 0, false);
 		public override void Evaluate(TBoldOclSymbolParameters Params)
 		{
-			IElementCollection result = SymbolLists.NewResultList(Help, Params.Result);
-			SymbolLists.AddAll(result, XList(Params.Nodes[0].Element));
-			SymbolLists.AddAll(result, XList(Params.Nodes[1].Element));
+			IElementCollection left = XList(Params.Nodes[0].Element), right = XList(Params.Nodes[1].Element);
+			bool set = SymbolLists.IsSet(left) && SymbolLists.IsSet(right);
+			IElementCollection result = SymbolLists.NewResultList(Help, Params.Result, set);
+			SymbolLists.AddAll(result, left);
+			for (int i = 0; right != null && i < right.Count; i++)
+				if (!set || !SymbolLists.Contains(result, right[i])) result.Add(right[i]);
 		}
 	}
 
@@ -387,7 +395,7 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		protected internal virtual bool Unique => false;
 		public override void Evaluate(TBoldOclSymbolParameters Params)
 		{
-			IElementCollection result = SymbolLists.NewResultList(Help, Params.Result), source = XList(Params.Nodes[0].Element);
+			IElementCollection result = SymbolLists.NewResultList(Help, Params.Result, Unique), source = XList(Params.Nodes[0].Element);
 			for (int i = 0; source != null && i < source.Count; i++)
 				if (!Unique || !SymbolLists.Contains(result, source[i])) result.Add(source[i]);
 		}
