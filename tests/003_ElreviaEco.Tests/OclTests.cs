@@ -34,7 +34,7 @@ namespace Elrevia.Eco.Tests
         public decimal Price { get; set; }
 
         [UmlElement(Index = 3)]
-        public bool Open { get; set; }
+        public bool Monthly { get; set; }
 
         [UmlElement("AssociationEnd", Index = 4)]
         [UmlCollection(typeof(Journal))]

@@ -161,6 +161,36 @@ namespace Elrevia.Eco.Tests
             Assert.Throws<Elrevia.Eco.Internal.BoldOclError.EBoldOCLError>(() => queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Book.allInstances->select(title.length > 3)")));
         }
     
+        [Theory]
+        [InlineData("msaccess")]
+        [InlineData("interbase")]
+        public void ConditionsAreTurnedIntoSqlEachDriverRuns(string driver)
+        {
+            string file = NewDatabase(driver);
+            TMoldModel model = ModelTests.Read(typeof(JournalPackage));
+            TBoldPersistenceHandleDB handle = DatabaseHandle(file, model);
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            TBoldObject series = space.CreateNewObjectByExpressionName("Journal", true), issue = space.CreateNewObjectByExpressionName("Journal", true);
+            foreach (var (journal, pages, price, monthly) in new[] { (series, 10, 12.5m, true), (issue, 3, 30m, false) })
+            {
+                Member(journal, "Pages").set_AsObject(pages);
+                Member(journal, "Price").set_AsObject(price);
+                Member(journal, "Monthly").set_AsObject(monthly);
+            }
+            ((TBoldObjectReference)Member(issue, "Series")).Locator = series.BoldObjectLocator;
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+
+            Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
+            TBoldSystem queried = Space(model, DatabaseHandle(file, model));
+            IOclService ocl = (IOclService)queried.GetEcoService(typeof(IOclService));
+            foreach (var (condition, pages) in new[] { ("monthly", 10), ("pages * 2 > 12", 10), ("price > 20", 3), ("price > 10 xor monthly", 3), ("series->isEmpty", 10), ("series->notEmpty", 3) })
+            {
+                IObjectList found = queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Journal.allInstances->select(" + condition + ")"));
+                Assert.Equal(new object[] { pages }, Enumerable.Range(0, Count(found)).Select(i => Member(Obj(found[i]), "Pages").get_AsObject()));
+            }
+        }
+
         [Fact]
         public void AStaleUpdateIsRefusedByOptimisticLocking()
         {

@@ -69,14 +69,14 @@ namespace Elrevia.Eco.Internal.BoldSQLQuery
 		public override string SQL => Table.Column(ColumnName);
 	}
 
-	/// <summary>A value, taken as a parameter.</summary>
+	/// <summary>A value, taken as a parameter (cast to an SQL type when one is given).</summary>
 	public class TBoldSQLWCFParameter : TBoldSQLWCF
 	{
 		readonly string name;
 
-		public TBoldSQLWCFParameter(TBoldSQLNameSpace NameSpace, object Value)
+		public TBoldSQLWCFParameter(TBoldSQLNameSpace NameSpace, object Value, string CastAs = null)
 		{
-			name = NameSpace.AddParam(Value);
+			name = CastAs == null ? NameSpace.AddParam(Value) : "CAST(" + NameSpace.AddParam(Value) + " AS " + CastAs + ")";
 		}
 
 		public override string SQL => name;

@@ -39,7 +39,10 @@ namespace Elrevia.Eco.Internal.BoldSqlNodes
 		public TBoldSQLWCF WCF;
 		public TBoldSQLQuery Query;
 		/// <summary>For a node that stands for one object: the row it is read from and its class.</summary>
-		public TBoldSQLTableReference Table;
+		public TBoldSQLTableReference Table { get => table ?? (table = Join?.Invoke()); set => table = value; }
+		TBoldSQLTableReference table;
+		/// <summary>An end's row, joined to the query when the row is first asked for (a test of the end's column alone needs none).</summary>
+		public System.Func<TBoldSQLTableReference> Join;
 		public TBoldSQLQuery RowQuery;
 		public int TopSortedIndex = -1;
 		public readonly int Position;

@@ -73,7 +73,8 @@ namespace Elrevia.Eco.Internal.BoldSqlQueryGenerator
 							type.DbTypes.Add(sub.BoldDbType);
 					break;
 				case TBoldSqlLiteral literal:
-					literal.WCF = new TBoldSQLWCFParameter(nameSpace, literal.Value);
+					// A number's parameter is cast to its type: an engine can't tell an untyped parameter's type in arithmetic.
+					literal.WCF = new TBoldSQLWCFParameter(nameSpace, literal.Value, literal.Value is int ? "INTEGER" : literal.Value is double ? "DOUBLE PRECISION" : null);
 					break;
 			}
 		}
@@ -89,12 +90,15 @@ namespace Elrevia.Eco.Internal.BoldSqlQueryGenerator
 			TBoldSQLTableReference table = tableName == owner.Table.TableName ? owner.Table : owner.RowQuery.JoinTable(tableName, owner.Table, TBoldSystemDefaultMapper.IDCOLUMN);
 			string column = memberMapper.ColumnDescriptions[0].SQLName;
 			Member.WCF = new TBoldSQLWCFColumnRef(table, column);
+			// A Boolean stored as another type is a test of its true value, which every engine takes as a condition.
+			if (memberMapper.BooleanTrueString != "")
+				Member.WCF = new TBoldSQLWCFUnary("(", Member.WCF, " = " + memberMapper.BooleanTrueString + ")");
 			if (memberMapper is TBoldEmbeddedSingleLinkDefaultMapper link)
 			{
 				// The end leads to the object it holds: its row is the other class's, joined by the column.
 				Member.TopSortedIndex = link.OtherClassIndex;
 				Member.RowQuery = owner.RowQuery;
-				Member.Table = owner.RowQuery.JoinTable(((TBoldObjectDefaultMapper)mapper.ObjectPersistenceMappers[link.OtherClassIndex]).Table.SQLName, table, column);
+				Member.Join = () => owner.RowQuery.JoinTable(((TBoldObjectDefaultMapper)mapper.ObjectPersistenceMappers[link.OtherClassIndex]).Table.SQLName, table, column);
 			}
 		}
 	}

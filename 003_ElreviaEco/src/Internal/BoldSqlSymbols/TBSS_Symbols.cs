@@ -21,16 +21,8 @@ namespace Elrevia.Eco.Internal.BoldSqlSymbols
 	public class TBSS_and : TBSS_BinarySymbol { public override string get_Name() => "and"; public override string SQLName => "AND"; }
 	public class TBSS_SQLLike : TBSS_BinarySymbol { public override string get_Name() => "sqlLike"; public override string SQLName => "LIKE"; }
 
-	/// <summary>Exactly one of the two holds.</summary>
-	public class TBSS_xor : TBSS_Symbol
-	{
-		public override string get_Name() => "xor";
-		public override void BuildWCFOrQuery(TBoldSqlOperation OperationNode, TBoldSQLNameSpace NameSpace)
-		{
-			TBoldSQLWCF a = OperationNode.Args[0].RelinquishWCF(), b = OperationNode.Args[1].RelinquishWCF();
-			OperationNode.WCF = new TBoldSQLWCFBinaryInfix(new TBoldSQLWCFBinaryInfix(a, b, "OR"), new TBoldSQLWCFUnary("NOT ", new TBoldSQLWCFBinaryInfix(a, b, "AND"), ""), "AND");
-		}
-	}
+	/// <summary>Exactly one of the two holds: the two tests differ (each written once, so its parameters are too).</summary>
+	public class TBSS_xor : TBSS_BinarySymbol { public override string get_Name() => "xor"; public override string SQLName => "<>"; }
 
 	/// <summary>The first does not hold, or the second does.</summary>
 	public class TBSS_implies : TBSS_Symbol
@@ -169,6 +161,12 @@ namespace Elrevia.Eco.Internal.BoldSqlSymbols
 		protected virtual TBoldSQLWCF Condition(TBoldSqlOperation OperationNode) => OperationNode.Args.Count > 1 ? OperationNode.Args[1].RelinquishWCF() : null;
 		public override void BuildWCFOrQuery(TBoldSqlOperation OperationNode, TBoldSQLNameSpace NameSpace)
 		{
+			// A single end (no query of its own) is empty when its column holds no object.
+			if (!OperationNode.Args[0].HasQuery)
+			{
+				OperationNode.WCF = new TBoldSQLWCFUnary("", OperationNode.Args[0].RelinquishWCF(), Negated ? " IS NULL" : " IS NOT NULL");
+				return;
+			}
 			TBoldSQLQuery query = OperationNode.Args[0].RelinquishQuery();
 			query.AddWCF(Condition(OperationNode));
 			TBoldSQLWCF exists = new TBoldSQLWCFExists(query, query.MainTable);
