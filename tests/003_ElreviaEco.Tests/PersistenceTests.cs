@@ -184,7 +184,7 @@ namespace Elrevia.Eco.Tests
             Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
             TBoldSystem queried = Space(model, DatabaseHandle(file, model));
             IOclService ocl = (IOclService)queried.GetEcoService(typeof(IOclService));
-            foreach (var (condition, pages) in new[] { ("monthly", 10), ("pages * 2 > 12", 10), ("price > 20", 3), ("price > 10 xor monthly", 3), ("series->isEmpty", 10), ("series->notEmpty", 3) })
+            foreach (var (condition, pages) in new[] { ("monthly", 10), ("pages * 2 > 12", 10), ("price > 20", 3), ("price > 10 xor monthly", 3), ("price > 10 xor series->isEmpty", 3), ("series->isEmpty", 10), ("series->notEmpty", 3) })
             {
                 IObjectList found = queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Journal.allInstances->select(" + condition + ")"));
                 Assert.Equal(new object[] { pages }, Enumerable.Range(0, Count(found)).Select(i => Member(Obj(found[i]), "Pages").get_AsObject()));

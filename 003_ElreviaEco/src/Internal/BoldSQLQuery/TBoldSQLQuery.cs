@@ -98,7 +98,7 @@ namespace Elrevia.Eco.Internal.BoldSQLQuery
 		public override string SQL => "(" + left.SQL + " " + op + " " + right.SQL + ")";
 	}
 
-	/// <summary>An operator or function before a fragment ("NOT a", "UPPER(a)"), or a test after it ("a IS NULL").</summary>
+	/// <summary>An operator or function before a fragment ("NOT a", "UPPER(a)"), or a test after it ("a IS NULL"); whole in parentheses, as an infix is.</summary>
 	public class TBoldSQLWCFUnary : TBoldSQLWCF
 	{
 		readonly TBoldSQLWCF arg;
@@ -111,7 +111,7 @@ namespace Elrevia.Eco.Internal.BoldSQLQuery
 			after = After;
 		}
 
-		public override string SQL => before + "(" + arg.SQL + ")" + after;
+		public override string SQL => "(" + before + "(" + arg.SQL + ")" + after + ")";
 	}
 
 	/// <summary>A value a sub-query gives (a count).</summary>

@@ -92,7 +92,7 @@ namespace Elrevia.Eco.Internal.BoldSqlQueryGenerator
 			Member.WCF = new TBoldSQLWCFColumnRef(table, column);
 			// A Boolean stored as another type is a test of its true value, which every engine takes as a condition.
 			if (memberMapper.BooleanTrueString != "")
-				Member.WCF = new TBoldSQLWCFUnary("(", Member.WCF, " = " + memberMapper.BooleanTrueString + ")");
+				Member.WCF = new TBoldSQLWCFUnary("", Member.WCF, " = " + memberMapper.BooleanTrueString);
 			if (memberMapper is TBoldEmbeddedSingleLinkDefaultMapper link)
 			{
 				// The end leads to the object it holds: its row is the other class's, joined by the column.
