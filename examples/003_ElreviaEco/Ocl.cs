@@ -49,7 +49,8 @@ static class Ocl
             "name", "self.name.toUpper + '!'", "orders->size", "Customer.allInstances.age->sum", "Customer.allInstances->size",
             "Customer.allInstances->select(c | c.age > 35).name", "Customer.allInstances->collect(name.length)",
             "if age < 35 then 'young' else 'old' endif", "age * 2 + 1", "name.subString(1, 2).concat('-') = 'An-'",
-            "Order.allInstances->select(code <> 'O1')->first.code", "Sequence{1..4}->sum", "orders->isEmpty", "#2024-05-01 < #2024-06-01" })
+            "Order.allInstances->select(code <> 'O1')->first.code", "Sequence{1..4}->sum", "orders->isEmpty", "#2024-05-01 < #2024-06-01",
+            "orders.total->sum", "orders->select(o | o.total > 10).code", "Set{1,2,2,3}->size", "Set{1,2}->union(Set{2,3})->size" })
             Console.WriteLine("evaluate: " + expression + " = " + Text(ocl.EvaluateAndSubscribe(ann.AsIObject(), expression, null, null)));
 
         TBoldMember orderCount = TBoldSystemUtils.BoldObjectForIObject(ann.AsIObject()).get_BoldMemberByExpressionName("numberOfOrders");

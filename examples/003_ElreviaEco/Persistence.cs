@@ -141,7 +141,8 @@ static class Persistence
         Elrevia.Eco.Internal.BoldElements.Unit.EvaluatorFactory = new Elrevia.Eco.Internal.BoldOcl.TBoldOclEvaluatorFactory();
         TBoldSystem queried = Space(model, DatabaseHandle(driver, path, model));
         IOclService ocl = (IOclService)queried.GetEcoService(typeof(IOclService));
-        foreach (string condition in new[] { "Customer.allInstances->select(c | c.age > 30 and c.name <> 'Bob')", "Order.allInstances->select(o | o.customer.name.sqlLike('A%'))->orderDescending(o | o.code)", "ShopObject.allInstances->select(oclIsKindOf(Customer))" })
+        foreach (string condition in new[] { "Customer.allInstances->select(c | c.age > 30 and c.name <> 'Bob')", "Order.allInstances->select(o | o.customer.name.sqlLike('A%'))->orderDescending(o | o.code)", "ShopObject.allInstances->select(oclIsKindOf(Customer))",
+            "Order.allInstances->select(o | o.total * 2 > 10 xor o.customer->isEmpty)" })
         {
             IObjectList found = queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, condition));
             string codes = "";
