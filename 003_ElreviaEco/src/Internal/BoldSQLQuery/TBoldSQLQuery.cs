@@ -69,14 +69,14 @@ namespace Elrevia.Eco.Internal.BoldSQLQuery
 		public override string SQL => Table.Column(ColumnName);
 	}
 
-	/// <summary>A value, taken as a parameter.</summary>
+	/// <summary>A value, taken as a parameter (cast to an SQL type when one is given).</summary>
 	public class TBoldSQLWCFParameter : TBoldSQLWCF
 	{
 		readonly string name;
 
-		public TBoldSQLWCFParameter(TBoldSQLNameSpace NameSpace, object Value)
+		public TBoldSQLWCFParameter(TBoldSQLNameSpace NameSpace, object Value, string CastAs = null)
 		{
-			name = NameSpace.AddParam(Value);
+			name = CastAs == null ? NameSpace.AddParam(Value) : "CAST(" + NameSpace.AddParam(Value) + " AS " + CastAs + ")";
 		}
 
 		public override string SQL => name;
@@ -98,7 +98,7 @@ namespace Elrevia.Eco.Internal.BoldSQLQuery
 		public override string SQL => "(" + left.SQL + " " + op + " " + right.SQL + ")";
 	}
 
-	/// <summary>An operator or function before a fragment ("NOT a", "UPPER(a)"), or a test after it ("a IS NULL").</summary>
+	/// <summary>An operator or function before a fragment ("NOT a", "UPPER(a)"), or a test after it ("a IS NULL"); whole in parentheses, as an infix is.</summary>
 	public class TBoldSQLWCFUnary : TBoldSQLWCF
 	{
 		readonly TBoldSQLWCF arg;
@@ -111,7 +111,7 @@ namespace Elrevia.Eco.Internal.BoldSQLQuery
 			after = After;
 		}
 
-		public override string SQL => before + "(" + arg.SQL + ")" + after;
+		public override string SQL => "(" + before + "(" + arg.SQL + ")" + after + ")";
 	}
 
 	/// <summary>A value a sub-query gives (a count).</summary>
