@@ -347,13 +347,17 @@ namespace Elrevia.Together.OpenAPI3.Model
 		/// <summary>Raised when a transaction has ended, with the model's delta holding its changes.</summary>
 		public event EventHandler TransactionEnded;
 
-		/// <summary>Adds an entity under the given parent (the root when null).</summary>
+		/// <summary>Adds an entity under the given parent (the root when null); a project with its
+		/// package diagram.</summary>
 		public Element addElement(Element objParent, string sMetaclass, string sName)
 		{
 			BeginTransaction();
 			try
 			{
-				return new MemoryEntity(this, objParent ?? m_root, sMetaclass, sName);
+				MemoryEntity entity = new MemoryEntity(this, objParent ?? m_root, sMetaclass, sName);
+				if ("Project".Equals(sMetaclass))
+					entity.createChildReferenceCollection("Package Diagram", null);
+				return entity;
 			}
 			finally
 			{
@@ -1044,8 +1048,9 @@ namespace Elrevia.Together.OpenAPI3.Model
 		}
 
 		/// <summary>A diagram's reference collection: it stands below its entity, has no parent
-		/// reference, and is an entity too (holding no diagrams of its own).</summary>
-		private class MemoryCollection : MemoryReference, ReferenceCollection
+		/// reference, and is an entity too (holding no diagrams of its own; a child made in it is
+		/// its entity's).</summary>
+		private class MemoryCollection : MemoryReference, ReferenceCollection, Container
 		{
 			internal MemoryCollection(MemoryModel objModel, MemoryEntity objEntity, string sMetaclass)
 				: base(objModel, null, objEntity, objEntity, sMetaclass)
@@ -1057,8 +1062,8 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public ReferenceCollectionEnumeration childReferenceCollections() { return new ReferenceCollectionEnumeration(new ArrayList()); }
 			public EntityEnumeration children() { return new EntityEnumeration(new ArrayList()); }
 			public EntityEnumeration childEntities() { return children(); }
-			public bool canCreateChildEntity(string sMetaclass, Entity objTemplate) { return false; }
-			public Entity createChildEntity(string sMetaclass, Entity objTemplate) { return null; }
+			public bool canCreateChildEntity(string sMetaclass, Entity objTemplate) { return getEntity().canCreateChildEntity(sMetaclass, objTemplate); }
+			public Entity createChildEntity(string sMetaclass, Entity objTemplate) { return getEntity().createChildEntity(sMetaclass, objTemplate); }
 			public ElementEnumeration participants(string sRole) { return new ElementEnumeration(new ArrayList()); }
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return false; }
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate) { return null; }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Elrevia.Eco.IDEUtils;
 using Elrevia.Together.Config;
@@ -8,6 +10,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.ResManager;
+using Elrevia.Together.XMIExchange.elements;
 using Xunit;
 
 /// <summary>The host and IDE of the example (Host.cs, Diagrams.cs, EcoDiagrams.cs) started as 009's
@@ -136,6 +139,26 @@ public class ExchangeTests : IDisposable
 	}
 
 	[Fact]
+	public void TaggedValuesAreImportedInASessionWithNoExportYet()
+	{
+		Run("export " + File("catalog.xml"));
+		// The tag tables as a session starts, before an export has made them.
+		foreach (string table in new[] { "propertyToTag", "tagToProperty" })
+			typeof(XMITaggedValue).GetField(table, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Run("import " + File("catalog.xml"));
+		Assert.Equal("Ann", Child(Child(exchange.Imported, "EcoPackage", "Sales"), "EcoClass", "Customer").getPropertyValue("[TV]@author"));
+	}
+
+	[Fact]
+	public void NoteIsExportedAndImportedWithItsText()
+	{
+		Run("entity Note Remember $note_text=Friday");
+		Run("export " + File("catalog.xml"));
+		Run("import " + File("catalog.xml"));
+		Assert.Equal("Friday", Child(exchange.Imported, "Note", null).getPropertyValue("$note_text"));
+	}
+
+	[Fact]
 	public void ExportIsWrittenInTheEncodingChosenInTheDialog()
 	{
 		Run("entity EcoClass Bücher Sales");
@@ -206,7 +229,9 @@ public class ExchangeTests : IDisposable
 			// The installer's registration sets its edition, where the ECO performers are not registered.
 			Host capHost;
 			Exchange capExchange = Start(other, out capHost, Register.IDERegister);
-			Assert.Contains("output: ", capExchange.Run(("import " + File("catalog.xml")).Split(' ')));
+			// Each element is refused in turn and reported: the package, the classes and their members
+			// (the operation with its parameter too), seven in all.
+			Assert.Equal(7, Regex.Matches(capExchange.Run(("import " + File("catalog.xml")).Split(' ')), "output: ").Count);
 			Assert.Equal(0, Count(capExchange.Imported));
 		}
 		finally

@@ -122,6 +122,10 @@ namespace Elrevia.Together.XMIExchange.handlers
                     handler = createInOrder(new XMIOperation());
                     break;
                 case "Parameter":
+                    // The parameters of an operation the model refused stay with the enclosing
+                    // handler, unread.
+                    if (!(myXMIElement is XMIOperation))
+                        break;
                     handler = new XMIContentHandler(myRwiElement);
                     handler.myXMIElement = new XMIParameter((XMIOperation)myXMIElement);
                     if (XMI11Import.getPass() == 2)
@@ -190,7 +194,7 @@ namespace Elrevia.Together.XMIExchange.handlers
             else
             {
                 handler.myXMIElement = (XMIElement)XMI11Import.getXMIElementInOrder();
-                handler.myRwiElement = handler.myXMIElement.createRwiElement(findParent(myRwiElement));
+                handler.myRwiElement = handler.myXMIElement.createRwiElement(handler.findParent(myRwiElement));
             }
             return handler;
         }

@@ -13,14 +13,15 @@ namespace Elrevia.Together.XMIExchange.util
 	public partial class XMI11Import
 	{
 		/// <summary>
-		/// Imports the XMI file into the project: the stores are emptied, then the file is read in
-		/// two passes, each one batch of the model's transaction helper (the second also runs
-		/// afterImport and afterImport2). A file the parser refuses ends the import with the
-		/// parser's exception.
+		/// Imports the XMI file into the project: the stores are emptied and the tag tables made (as
+		/// the export makes them), then the file is read in two passes, each one batch of the model's
+		/// transaction helper (the second also runs afterImport and afterImport2). A file the parser
+		/// refuses ends the import with the parser's exception.
 		/// </summary>
 		public static void import(System.String fileName, Entity project)
 		{
 			startImport();
+			XMITaggedValue.initTables();
 			XMLParser parser = new XMLParser();
 			InputSource source = new InputSource(fileName);
 			XMIErrorHandler errorHandler = new XMIErrorHandler();
