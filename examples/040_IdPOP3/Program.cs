@@ -2,7 +2,8 @@
 // owner), hash and exception class through its class factory, then reads the server replies in the file given on
 // the command line: a line "pop3" or "smtp" starts a reply of that protocol, created through its factory in a reply
 // collection, which takes lines until its class says that one ends the reply. A reply whose code is an error (POP3
-// "-ERR", SMTP 400 and up) is raised as the protocol's reply error, made by that error's factory.
+// "-ERR", SMTP 400 and up) is raised as the protocol's reply error, made by that error's factory; an SMTP code that is
+// no number is reported.
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -59,8 +60,11 @@ public static class Program
 			try {
 				if (protocol == "pop3" && code == "-ERR")
 					throw (Exception)EIdReplyPOP3Error.EIdReplyPOP3Error_CFC.Instance.CreateError(code, text, "", TIdPOP3EnhancedCodeType.ectOther);
-				if (protocol == "smtp" && int.Parse(code) >= 400)
-					throw (Exception)EIdSMTPReplyError.EIdSMTPReplyError_CFC.Instance.CreateError(int.Parse(code), new TIdSMTPEnhancedCode(), text,
+				int number = 0;
+				if (protocol == "smtp" && !int.TryParse(code, out number))
+					Console.WriteLine("  code {0} is no number", code);
+				else if (protocol == "smtp" && number >= 400)
+					throw (Exception)EIdSMTPReplyError.EIdSMTPReplyError_CFC.Instance.CreateError(number, new TIdSMTPEnhancedCode(), text,
 						TIdSMTPEnhancedCodeType.ectOther);
 			}
 			catch (IdReplyRFC.EIdReplyRFCError e) {

@@ -1,6 +1,6 @@
 // Stand-in for the Internet components library's replies (IdReply, IdReplyRFC): a reply is an item of a collection;
-// its class reference creates it and decides whether a line ends it (a reply of this class is one line). The reply
-// errors keep the code of the reply that failed.
+// its class reference creates it and decides whether a line ends it (a reply of this class is one line, an RFC reply
+// ends on the line whose code is followed by a blank). The reply errors keep the code of the reply that failed.
 using System;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.Classes;
@@ -83,6 +83,13 @@ namespace IdReplyRFC
                 FClassParent = TIdReply_CFC.Instance;
             }
             static TIdReplyRFC_CFC() { Instance = new TIdReplyRFC_CFC(); }
+            /// <summary>Whether ALine is the last line of a reply: its code is followed by a blank (or by nothing), where
+            /// a '-' after it says more lines follow.</summary>
+            public override bool IsEndMarker(string ALine)
+            {
+                int i = FindCodeTextDelin(this, ALine);
+                return i == 0 || ALine[i - 1] == ' ';
+            }
         }
     }
 

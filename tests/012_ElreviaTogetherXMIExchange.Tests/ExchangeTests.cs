@@ -229,8 +229,8 @@ public class ExchangeTests : IDisposable
 			// The installer's registration sets its edition, where the ECO performers are not registered.
 			Host capHost;
 			Exchange capExchange = Start(other, out capHost, Register.IDERegister);
-			// Each element is refused in turn and reported: the package, the classes and their members
-			// (the operation with its parameter too), seven in all.
+			// Each element is refused in turn and reported, seven in all: the package, the classes and
+			// their attributes and operation (whose parameter is left unread).
 			Assert.Equal(7, Regex.Matches(capExchange.Run(("import " + File("catalog.xml")).Split(' ')), "output: ").Count);
 			Assert.Equal(0, Count(capExchange.Imported));
 		}

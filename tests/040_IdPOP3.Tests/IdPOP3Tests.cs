@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.Classes;
 using IdBaseComponent;
@@ -111,6 +112,27 @@ public class ReplyTests
 	public void POP3ReplyEndsAtALineWhoseCodeIsNotFollowedByAHyphen(string line, bool ends)
 	{
 		Assert.Equal(ends, TIdReplyPOP3.TIdReplyPOP3_CFC.Instance.IsEndMarker(line));
+	}
+
+	[Fact]
+	public void ExampleReadsAMultiLineSMTPReplyAsOneAndReportsACodeThatIsNoNumber()
+	{
+		string file = Path.GetTempFileName();
+		File.WriteAllLines(file, new[] { "smtp", "250-mail.example.org greets you", "250-SIZE 10240000", "250 HELP",
+			"smtp", "OK mailbox ready", "smtp", "550 mailbox unavailable" });
+		var output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try {
+			Assert.Equal(0, Program.Main(new[] { file }));
+		}
+		finally {
+			Console.SetOut(console);
+			File.Delete(file);
+		}
+		Assert.Contains("smtp reply of 3 line(s) ends with code 250: HELP", output.ToString());
+		Assert.Contains("code OK is no number", output.ToString());
+		Assert.Contains("raised EIdSMTPReplyError, code 550: mailbox unavailable", output.ToString());
 	}
 
 	[Fact]
