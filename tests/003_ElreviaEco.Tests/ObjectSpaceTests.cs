@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using Elrevia.Eco.Internal.BoldMeta;
 using Elrevia.Eco.Internal.BoldSystem;
@@ -35,6 +36,74 @@ namespace Elrevia.Eco.Tests
         public IObject AsIObject() => content.AsIObject();
         public object get_MemberByIndex(int index) => content.get_MemberByIndex(index);
         public void set_MemberByIndex(int index, object value) => content.set_MemberByIndex(index, value);
+    }
+
+    // A school: students take courses (many to many, through enrollments, each with its grade) and may have a tutor
+    // (through a tutoring).
+    [UmlMetaAttribute("ownedElement", typeof(Student))]
+    [UmlMetaAttribute("ownedElement", typeof(Course))]
+    [UmlMetaAttribute("ownedElement", typeof(Teacher))]
+    public class SchoolPackage { }
+
+    [UmlElement]
+    public abstract class SchoolObject { }
+
+    [UmlElement]
+    public class Student : SchoolObject
+    {
+        [UmlElement(Index = 0)]
+        public string Name { get; set; }
+
+        [UmlElement("AssociationEnd", Index = 1)]
+        [UmlCollection(typeof(Course))]
+        [UmlMetaAttribute("association", typeof(Enrollment), Index = 0)]
+        [UmlMetaAttribute("multiplicity", "0..*")]
+        public IList Courses { get; } = new ArrayList();
+
+        [UmlElement("AssociationEnd", Index = 2)]
+        [UmlMetaAttribute("association", typeof(Tutoring), Index = 0)]
+        [UmlMetaAttribute("multiplicity", "0..1")]
+        public Teacher Tutor { get; set; }
+    }
+
+    [UmlElement]
+    public class Course : SchoolObject
+    {
+        [UmlElement(Index = 0)]
+        public string Title { get; set; }
+
+        [UmlElement("AssociationEnd", Index = 1)]
+        [UmlCollection(typeof(Student))]
+        [UmlMetaAttribute("association", typeof(Enrollment), Index = 1)]
+        [UmlMetaAttribute("multiplicity", "0..*")]
+        public IList Students { get; } = new ArrayList();
+    }
+
+    [UmlElement]
+    public class Teacher : SchoolObject
+    {
+        [UmlElement(Index = 0)]
+        public string Name { get; set; }
+
+        [UmlElement("AssociationEnd", Index = 1)]
+        [UmlCollection(typeof(Student))]
+        [UmlMetaAttribute("association", typeof(Tutoring), Index = 1)]
+        [UmlMetaAttribute("multiplicity", "0..*")]
+        public IList Tutees { get; } = new ArrayList();
+    }
+
+    [UmlElement("AssociationClass")]
+    public class Enrollment : SchoolObject
+    {
+        [UmlElement(Index = 0)]
+        public int Grade { get; set; }
+    }
+
+    [UmlElement("AssociationClass")]
+    public class Tutoring : SchoolObject
+    {
+        [UmlElement(Index = 0)]
+        public int Since { get; set; }
     }
 
     public class ObjectSpaceTests
@@ -137,6 +206,64 @@ namespace Elrevia.Eco.Tests
             Assert.True(Books(town).LocatorInList(emma.BoldObjectLocator));
             Books(town).RemoveAt(0);
             Assert.Null(Owner(emma).Locator);
+        }
+
+        internal static TBoldObjectList List(TBoldObject obj, string name) => (TBoldObjectList)Member(obj, name);
+        internal static TBoldObjectLocator[] Locators(TBoldObjectList list) => Enumerable.Range(0, list.Count).Select(i => list.get_Locators(i)).ToArray();
+        internal static TBoldObjectLocator Locator(TBoldObject obj, string name) => ((TBoldObjectReference)Member(obj, name)).Locator;
+
+        [Fact]
+        public void LinksThroughAnAssociationClassAreLinkObjectsMadeAndDeletedFromEitherEnd()
+        {
+            TBoldSystem space = new TBoldSystem(null, TypeSystem(typeof(SchoolPackage)), null, null);
+            TBoldObject ann = space.CreateNewObjectByExpressionName("Student", true), bob = space.CreateNewObjectByExpressionName("Student", true);
+            TBoldObject math = space.CreateNewObjectByExpressionName("Course", true), art = space.CreateNewObjectByExpressionName("Course", true);
+            List(ann, "Courses").AddLocator(math.BoldObjectLocator);
+            List(art, "Students").AddLocator(ann.BoldObjectLocator);
+            List(math, "Students").AddLocator(bob.BoldObjectLocator);
+            Assert.Equal(new[] { math.BoldObjectLocator, art.BoldObjectLocator }, Locators(List(ann, "Courses")));
+            Assert.Equal(new[] { ann.BoldObjectLocator, bob.BoldObjectLocator }, Locators(List(math, "Students")));
+            // Each link is a link object of its own, with its own attributes, listed at both ends.
+            TBoldObject annInMath = List(ann, "Enrollment").get_Locators(0).EnsuredBoldObject;
+            Assert.Equal(2, List(ann, "Enrollment").Count);
+            Assert.Same(ann.BoldObjectLocator, Locator(annInMath, "Students"));
+            Assert.Same(math.BoldObjectLocator, Locator(annInMath, "Courses"));
+            Assert.Same(annInMath.BoldObjectLocator, List(math, "Enrollment").get_Locators(0));
+            Member(annInMath, "Grade").set_AsObject(5);
+            Assert.Equal(5, Member(List(math, "Enrollment").get_Locators(0).EnsuredBoldObject, "Grade").get_AsObject());
+            Assert.Throws<Elrevia.Eco.Internal.BoldDefs.EcoException>(() => List(ann, "Enrollment").AddLocator(List(bob, "Enrollment").get_Locators(0)));
+            Assert.Throws<Elrevia.Eco.Internal.BoldDefs.EcoException>(() => ((TBoldObjectReference)Member(annInMath, "Courses")).Locator = art.BoldObjectLocator);
+            // Unlinking from either end, or deleting a linked object or the link object, deletes the link at both ends.
+            List(math, "Students").RemoveAt(0);
+            Assert.True(annInMath.BoldObjectIsDeleted);
+            Assert.Equal(new[] { art.BoldObjectLocator }, Locators(List(ann, "Courses")));
+            art.Delete();
+            Assert.Equal(0, List(ann, "Courses").Count + List(ann, "Enrollment").Count);
+            List(math, "Enrollment").get_Locators(0).EnsuredBoldObject.Delete();
+            Assert.Equal(0, List(bob, "Courses").Count + List(math, "Students").Count);
+            // A link undone and redone comes back at both ends.
+            IUndoService undo = (IUndoService)space.GetEcoService(typeof(IUndoService));
+            undo.StartUndoBlock("enrol");
+            List(bob, "Courses").AddLocator(math.BoldObjectLocator);
+            undo.UndoLatest();
+            Assert.Equal(0, List(math, "Students").Count);
+            undo.RedoLatest();
+            Assert.Equal(new[] { bob.BoldObjectLocator }, Locators(List(math, "Students")));
+            Assert.Equal(new[] { math.BoldObjectLocator }, Locators(List(bob, "Courses")));
+            // A single end keeps one link object: a new tutor replaces the old one's.
+            TBoldObject kim = space.CreateNewObjectByExpressionName("Teacher", true), lee = space.CreateNewObjectByExpressionName("Teacher", true);
+            ((TBoldObjectReference)Member(ann, "Tutor")).Locator = kim.BoldObjectLocator;
+            TBoldObject kimsTutoring = Locator(ann, "Tutoring").EnsuredBoldObject;
+            Member(kimsTutoring, "Since").set_AsObject(2020);
+            Assert.Same(kimsTutoring.BoldObjectLocator, List(kim, "Tutoring").get_Locators(0));
+            List(lee, "Tutees").AddLocator(ann.BoldObjectLocator);
+            Assert.Same(lee.BoldObjectLocator, Locator(ann, "Tutor"));
+            Assert.True(kimsTutoring.BoldObjectIsDeleted);
+            Assert.Equal(0, List(kim, "Tutees").Count);
+            Assert.Throws<Elrevia.Eco.Internal.BoldDefs.EcoException>(() => ((TBoldObjectReference)Member(ann, "Tutoring")).Locator = null);
+            ((TBoldObjectReference)Member(ann, "Tutor")).Locator = null;
+            Assert.Equal(0, List(lee, "Tutees").Count);
+            Assert.Null(Locator(ann, "Tutoring"));
         }
 
         [Fact]

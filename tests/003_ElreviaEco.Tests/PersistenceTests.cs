@@ -161,6 +161,47 @@ namespace Elrevia.Eco.Tests
             Assert.Throws<Elrevia.Eco.Internal.BoldOclError.EBoldOCLError>(() => queried.GetAllWithCondition(ocl.CreateRetrieveCondition(null, null, "Book.allInstances->select(title.length > 3)")));
         }
     
+        [Theory]
+        [InlineData("xml")]
+        [InlineData("msaccess")]
+        [InlineData("interbase")]
+        public void LinksThroughAnAssociationClassAreSavedAndReadBack(string store)
+        {
+            TMoldModel model = ModelTests.Read(typeof(SchoolPackage));
+            string file = store == "xml" ? Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".xml") : NewDatabase(store);
+            Func<Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle> handle = () => store == "xml"
+                ? new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } }
+                : (Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle)DatabaseHandle(file, model);
+            if (store != "xml")
+                ((TBoldPersistenceHandleDB)handle()).CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle());
+            TBoldObject ann = space.CreateNewObjectByExpressionName("Student", true), bob = space.CreateNewObjectByExpressionName("Student", true);
+            TBoldObject math = space.CreateNewObjectByExpressionName("Course", true), art = space.CreateNewObjectByExpressionName("Course", true);
+            TBoldObject kim = space.CreateNewObjectByExpressionName("Teacher", true);
+            Member(ann, "Name").set_AsObject("Ann");
+            Member(math, "Title").set_AsObject("Math");
+            Member(art, "Title").set_AsObject("Art");
+            ObjectSpaceTests.List(ann, "Courses").AddLocator(math.BoldObjectLocator);
+            ObjectSpaceTests.List(art, "Students").AddLocator(ann.BoldObjectLocator);
+            ObjectSpaceTests.List(bob, "Courses").AddLocator(art.BoldObjectLocator);
+            Member(ObjectSpaceTests.List(ann, "Enrollment").get_Locators(1).EnsuredBoldObject, "Grade").set_AsObject(4);
+            ((TBoldObjectReference)Member(ann, "Tutor")).Locator = kim.BoldObjectLocator;
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            ObjectSpaceTests.List(bob, "Courses").RemoveAt(0);
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+
+            TBoldSystem loaded = Space(model, handle());
+            TBoldObject student = Enumerable.Range(0, 2).Select(i => Obj(All(loaded, "Student")[i])).Single(s => (string)Member(s, "Name").get_AsObject() == "Ann");
+            TBoldObjectList courses = ObjectSpaceTests.List(student, "Courses");
+            Assert.Equal(new[] { "Math", "Art" }, ObjectSpaceTests.Locators(courses).Select(course => Member(course.EnsuredBoldObject, "Title").get_AsObject()));
+            TBoldObject artOfAnn = ObjectSpaceTests.List(student, "Enrollment").get_Locators(1).EnsuredBoldObject;
+            Assert.Equal(4, Member(artOfAnn, "Grade").get_AsObject());
+            Assert.Equal(new[] { student.BoldObjectLocator }, ObjectSpaceTests.Locators(ObjectSpaceTests.List(courses.get_Locators(1).EnsuredBoldObject, "Students")));
+            Assert.Equal(2, Count(All(loaded, "Enrollment")));
+            TBoldObject tutor = ObjectSpaceTests.Locator(student, "Tutor").EnsuredBoldObject;
+            Assert.Same(ObjectSpaceTests.Locator(student, "Tutoring"), ObjectSpaceTests.List(tutor, "Tutoring").get_Locators(0));
+        }
+
         [Fact]
         public void AStaleUpdateIsRefusedByOptimisticLocking()
         {

@@ -87,6 +87,11 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceLists
 				SetLocator(index, value);
 			}
 		}
+		/// <summary>The locator's place in the list, -1 when it is not in it.</summary>
+		public int cpj(TBoldObjectLocator Locator)
+		{
+			return IndexOf(Locator);
+		}
 		[SpecialName]
 		public bool get_LocatorInList(TBoldObjectLocator Locator)
 		{

@@ -2,35 +2,19 @@ using System;
 using Elrevia.Delphi;
 using Elrevia.Delphi.System;
 using Elrevia.Eco.Internal.BoldBase;
-using Elrevia.Eco.Internal.BoldBehaviour;
-using Elrevia.Eco.Internal.BoldCollections;
 using Elrevia.Eco.Internal.BoldDefs;
 using Elrevia.Eco.Internal.BoldDomainElement;
 using Elrevia.Eco.Internal.BoldEcoSpaceLists;
 using Elrevia.Eco.Internal.BoldElements;
-using Elrevia.Eco.Internal.BoldEventsDefs;
-using Elrevia.Eco.Internal.BoldLocks;
-using Elrevia.Eco.Internal.BoldStringFormat;
-using Elrevia.Eco.Internal.BoldSubscription;
-using Elrevia.Eco.Internal.BoldSystemBroker;
-using Elrevia.Eco.Internal.BoldSystemBroker.Db;
 using Elrevia.Eco.Internal.BoldSystemRT;
 using Elrevia.Eco.Internal.BoldValueInterfaces;
 using Elrevia.Eco.ObjectRepresentation;
 using Elrevia.Eco.Persistence;
 using Elrevia.Eco.Subscription;
-using Elrevia.Eco.TypeManager.SystemTypeInfo;
 using Elrevia.Eco.UmlRt;
-using Elrevia.Eco.Internal.Eco.BoldSystem;
 using System.Collections.Generic;
-using Elrevia.Eco.Internal.BoldCollections;
-using Elrevia.Eco.Internal.BoldDateTimeUtils;
 using Elrevia.Eco.Internal.BoldEnvironment;
-using Elrevia.Eco.Internal.BoldExternalize;
-using Elrevia.Eco.Internal.BoldMetaElements;
 using Elrevia.Eco.Internal.BoldSystem;
-using Elrevia.Eco.Internal.BoldSystemBroker.Db;
-using Elrevia.Eco.Internal.SystemBroker;
 using System.Windows.Forms;
 namespace Elrevia.Eco.Internal.BoldLinks
 {
@@ -131,7 +115,7 @@ namespace Elrevia.Eco.Internal.BoldLinks
     /// <summary>
     /// Qualified lookup is not supported on link object lists and always throws.
     /// </summary>
-    public override IObject GetLocatorByQualifiersAndSubscribe(Elrevia.Eco.ObjectRepresentation.IElement[] MemberList, SubscriberPair SubscriberBlock)
+    public override TBoldObjectLocator GetLocatorByQualifiersAndSubscribe(Elrevia.Eco.ObjectRepresentation.IElement[] MemberList, SubscriberPair SubscriberBlock)
     {
       throw new EBoldFeatureNotImplementedYet("%s.GetLocatorByQualifiersAndSubscribe", (object[])(new Object[]{TBoldAbstractController.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as Elrevia.Eco.Internal.BoldLinks.TBoldLinkObjectListController.rs)}), 0);
     }

@@ -117,11 +117,13 @@ namespace Elrevia.Eco.Internal.BoldMeta
 
 		/// <summary>
 		/// Completes a model that was read: an association end declared without its class takes the class the other
-		/// end refers to, and every end whose embedding was not given is embedded when it is single.
+		/// end refers to, and every end whose embedding was not given is embedded when it is single. An association
+		/// with a link class gets its link roles.
 		/// </summary>
 		public void Boldify()
 		{
 			foreach (TMoldAssociation association in Associations)
+			{
 				foreach (TMoldRole role in association.Roles)
 				{
 					if (role.MoldClass == null && role.OtherEnd?.ReferredClass != null)
@@ -129,6 +131,37 @@ namespace Elrevia.Eco.Internal.BoldMeta
 					if (!role.HasTaggedValue(TaggedValues.TAG_EMBED))
 						role[TaggedValues.TAG_EMBED] = role.Multi ? TaggedValues.TV_FALSE : TaggedValues.TV_TRUE;
 				}
+				if (association.LinkClass != null && association.Roles.Count == 2 && association.Roles.TrueForAll(role => role.MoldClass != null))
+					AddLinkRoles(association);
+			}
+		}
+
+		/// <summary>
+		/// A link object links one object of each end: the link class gets an inner link role for each end (single,
+		/// embedded, under the end's name, leading where the end leads), and each end a link role beside it that leads
+		/// from its class to its link objects (named after the link class, and after the end too when both ends are of
+		/// one class). A link role and the inner link role that leads back to its class are each other's other end.
+		/// </summary>
+		static void AddLinkRoles(TMoldAssociation association)
+		{
+			TMoldRole[] inner = new TMoldRole[2];
+			for (int i = 0; i < 2; i++)
+			{
+				TMoldRole end = association.Roles[i];
+				inner[i] = new TMoldRole(null, end.name) { RoleType = TBoldRoleType.rtInnerLinkRole, Multiplicity = "1", MoldClass = association.LinkClass };
+				inner[i][TaggedValues.TAG_EXPRESSIONNAME] = end[TaggedValues.TAG_EXPRESSIONNAME];
+				inner[i][TaggedValues.TAG_COLUMNNAME] = end[TaggedValues.TAG_COLUMNNAME];
+				inner[i][TaggedValues.TAG_EMBED] = TaggedValues.TV_TRUE;
+			}
+			for (int i = 0; i < 2; i++)
+			{
+				TMoldRole end = association.Roles[i];
+				string name = end.MoldClass == end.OtherEnd.MoldClass ? association.LinkClass.name + "_" + end.name : association.LinkClass.name;
+				end.LinkRole = new TMoldRole(null, name) { RoleType = TBoldRoleType.rtLinkRole, Multiplicity = end.Multiplicity, Ordered = end.Ordered, Navigable = end.Navigable, MoldClass = end.MoldClass };
+				end.LinkRole[TaggedValues.TAG_EMBED] = TaggedValues.TV_FALSE;
+				end.LinkRole.SetLinkAssociation(association, inner[1 - i]);
+				inner[1 - i].SetLinkAssociation(association, end.LinkRole);
+			}
 		}
 	}
 
@@ -142,6 +175,8 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public readonly TMoldElementList<TMoldClass> SubClasses = new TMoldElementList<TMoldClass>();
 		public readonly TMoldElementList<TMoldAttribute> Attributes = new TMoldElementList<TMoldAttribute>();
 		public readonly TMoldElementList<TMoldRole> Roles = new TMoldElementList<TMoldRole>();
+		/// <summary>The roles that associations with a link class add to the class (link roles, and inner link roles of a link class); they are not ends of an association.</summary>
+		public readonly TMoldElementList<TMoldRole> LinkRoles = new TMoldElementList<TMoldRole>();
 		public readonly TMoldElementList<TMoldMethod> Methods = new TMoldElementList<TMoldMethod>();
 
 		/// <summary>True for the class itself and for each class below it.</summary>
@@ -173,14 +208,20 @@ namespace Elrevia.Eco.Internal.BoldMeta
 			}
 		}
 
-		/// <summary>The members of the class and of its superclasses, the superclasses' first.</summary>
+		/// <summary>The members of the class and of its superclasses, the superclasses' first: its attributes, its roles (each followed by its link role), its inner link roles.</summary>
 		public List<TMoldMember> AllBoldMembers
 		{
 			get
 			{
 				List<TMoldMember> members = SuperClass?.AllBoldMembers ?? new List<TMoldMember>();
 				members.AddRange(Attributes);
-				members.AddRange(Roles);
+				foreach (TMoldRole role in Roles)
+				{
+					members.Add(role);
+					if (role.HasLinkRole)
+						members.Add(role.LinkRole);
+				}
+				members.AddRange(LinkRoles.FindAll(role => role.RoleType == TBoldRoleType.rtInnerLinkRole));
 				return members;
 			}
 		}
@@ -289,17 +330,25 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		public TChangeableKind Changeability;
 		public Type BoxedType;
 		public TBoldRoleType RoleType = TBoldRoleType.rtRole;
-		/// <summary>The role of the association's link class that stands for this end; none without a link class.</summary>
+		/// <summary>The role beside this end that leads from its class to the link objects of the association's link class; none without a link class.</summary>
 		public TMoldRole LinkRole;
+		TMoldRole linkOtherEnd;
 		public TDeleteAction DeleteAction;
 		public TBoldAssociationEndDefaultRegionMode DefaultRegionMode;
 		public readonly TMoldElementList<TMoldQualifier> Qualifiers = new TMoldElementList<TMoldQualifier>();
 
 		public TMoldRole(TMoldClass MoldClass, string Name) : base(MoldClass, Name) { }
 
-		protected override System.Collections.IList MembersOf(TMoldClass MoldClass) => MoldClass.Roles;
+		protected override System.Collections.IList MembersOf(TMoldClass MoldClass) => RoleType == TBoldRoleType.rtRole ? MoldClass.Roles : MoldClass.LinkRoles;
 
 		public TMoldAssociation Association => association;
+
+		/// <summary>Makes a link role or inner link role part of the association (not one of its ends), with the given other end.</summary>
+		internal void SetLinkAssociation(TMoldAssociation Association, TMoldRole OtherEnd)
+		{
+			association = Association;
+			linkOtherEnd = OtherEnd;
+		}
 
 		/// <summary>Puts the role at its end (0 or 1) of the association.</summary>
 		public void SetAssociation(TMoldAssociation Association, int EndIndex)
@@ -310,7 +359,7 @@ namespace Elrevia.Eco.Internal.BoldMeta
 		}
 
 		public TMoldRole OtherEnd =>
-			association == null || association.Roles.Count != 2 ? null : association.Roles[association.Roles[0] == this ? 1 : 0];
+			linkOtherEnd ?? (association == null || association.Roles.Count != 2 ? null : association.Roles[association.Roles[0] == this ? 1 : 0]);
 
 		public bool Multi => Elrevia.Eco.Internal.BoldUtils.Unit.GetUpperLimitForMultiplicity(Multiplicity) > 1;
 		public bool Mandatory => Elrevia.Eco.Internal.BoldUtils.Unit.GetLowerLimitForMultiplicity(Multiplicity) > 0;

@@ -109,11 +109,17 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 
 		protected internal override bool CompareFields(IBoldObjectContents ObjectContent, IBoldField[] Fields, IBoldValueSpace ValueSpace, TBoldIDTranslationList TranslationList) => true;
 
-		internal void FetchLinks(TBoldObjectId ObjectId, IBoldObjectContents ObjectContent)
+		internal TBoldSystemDefaultMapper SystemMapper => (TBoldSystemDefaultMapper)SystemPersistenceMapper;
+
+		/// <summary>The column of an embedded single end in its class's table.</summary>
+		internal string ColumnOf(TMoldRole EmbeddedRole) =>
+			Elrevia.Eco.Internal.BoldNameExpander.Unit.BoldExpandSqlName(EmbeddedRole.ColumnName, EmbeddedRole.name, SystemMapper.SQLDataBaseConfig.MaxDbIdentifierLength);
+
+		internal virtual void FetchLinks(TBoldObjectId ObjectId, IBoldObjectContents ObjectContent)
 		{
-			TBoldSystemDefaultMapper system = (TBoldSystemDefaultMapper)SystemPersistenceMapper;
+			TBoldSystemDefaultMapper system = SystemMapper;
 			TBoldObjectDefaultMapper other = (TBoldObjectDefaultMapper)system.ObjectPersistenceMappers[system.MoldModel.Classes.IndexOf(Role.OtherEnd.MoldClass)];
-			string column = Elrevia.Eco.Internal.BoldNameExpander.Unit.BoldExpandSqlName(Role.OtherEnd.ColumnName, Role.OtherEnd.name, system.SQLDataBaseConfig.MaxDbIdentifierLength);
+			string column = ColumnOf(Role.OtherEnd);
 			TBoldObjectIdList ids = new TBoldObjectIdList();
 			IBoldQuery query = system.GetQuery();
 			try
@@ -127,6 +133,48 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 				system.ReleaseQuery(ref query);
 			}
 			GetEnsuredValue(ObjectContent).BoxedContent = new TBoldIdListContents(ids);
+		}
+	}
+
+	/// <summary>
+	/// An association end through a link class: the link objects whose inner link role leading to this object holds
+	/// its id (in the link class's table), and the objects their other inner link role holds, as id pairs.
+	/// </summary>
+	public class TBoldIndirectLinkDefaultMapper : TBoldDirectMultiLinkDefaultMapper
+	{
+		public TBoldIndirectLinkDefaultMapper(TMoldMember moldMember, TMoldClass moldClass, TBoldObjectPersistenceMapper Owner, int MemberIndex)
+			: base(moldMember, moldClass, Owner, MemberIndex)
+		{
+		}
+
+		protected internal override Type ContentType => Role.Multi ? typeof(TBoldIdListPairContents) : typeof(TBoldIdPairContents);
+
+		internal override void FetchLinks(TBoldObjectId ObjectId, IBoldObjectContents ObjectContent)
+		{
+			TBoldSystemDefaultMapper system = SystemMapper;
+			TMoldRole own = Role.LinkRole.OtherEnd, other = Role.OtherEnd.LinkRole.OtherEnd;
+			TBoldObjectDefaultMapper linkClass = (TBoldObjectDefaultMapper)system.ObjectPersistenceMappers[system.MoldModel.Classes.IndexOf(own.MoldClass)];
+			TBoldIdListPairContents pairs = new TBoldIdListPairContents();
+			IBoldQuery query = system.GetQuery();
+			try
+			{
+				query.AssignSQLText("SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + ", " + ColumnOf(other) + " FROM " + linkClass.Table.SQLName + " WHERE " + ColumnOf(own) + " = :Owner ORDER BY " + TBoldSystemDefaultMapper.IDCOLUMN);
+				query.ParamByName("Owner", DbType.Int32).Value = ((TBoldDefaultID)ObjectId).AsInteger;
+				query.Open();
+				while (!query.Eof)
+				{
+					pairs.List1.Add(system.IdFromFields(query[0], query[1]));
+					pairs.List2.Add(query[2].IsNull ? null : new TBoldDefaultID(OtherClassIndex, Role.OtherEnd.MoldClass.SubClasses.Count == 0, query[2].AsInt32));
+					query.Next();
+				}
+				query.Close();
+			}
+			finally
+			{
+				system.ReleaseQuery(ref query);
+			}
+			GetEnsuredValue(ObjectContent).BoxedContent = Role.Multi ? (object)pairs
+				: new TBoldIdPairContents(pairs.List1.Count > 0 ? pairs.List1.get_ObjectIds(0) : null, pairs.List2.Count > 0 ? pairs.List2.get_ObjectIds(0) : null);
 		}
 	}
 }

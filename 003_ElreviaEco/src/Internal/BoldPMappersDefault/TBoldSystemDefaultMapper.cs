@@ -20,7 +20,7 @@ using Elrevia.Eco.Persistence.Configuration;
 // (BOLD_ID), the number of its class (BOLD_TYPE) and a column for each member the class declares; an object has a
 // row in the table of its class and of each class above it. The root table keeps the stamp of the object's last
 // update when stamps are used. A single association end that is embedded is a column holding the other object's
-// id; a multi end is read from the column of its other end. The system tables (with the configuration's prefix):
+// id; a multi end is read from the column of its other end; an end through a link class from the link class's table. The system tables (with the configuration's prefix):
 // _ID holds the last id given, _TYPE each class's number (the mapping info), _TIMESTAMP the last stamp.
 namespace Elrevia.Eco.Internal.BoldPMappersDefault
 {
@@ -83,8 +83,10 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 				return new TBoldGenericSingleColumnAttributeMapper(MoldMember, MoldMember.MoldClass, ObjectMapper, MemberIndex, SingleColumnAttributeMapperForName(mapperName, true));
 			}
 			TMoldRole role = MoldMember as TMoldRole;
-			if (role == null || role.HasLinkRole || role.OtherEnd == null)
+			if (role == null || role.RoleType == Elrevia.Eco.Internal.BoldDefs.TBoldRoleType.rtLinkRole || role.OtherEnd == null)
 				return null;
+			if (role.HasLinkRole)
+				return new TBoldIndirectLinkDefaultMapper(MoldMember, MoldMember.MoldClass, ObjectMapper, MemberIndex);
 			if (!role.Multi && role.EffectiveEmbedded)
 				return new TBoldEmbeddedSingleLinkDefaultMapper(MoldMember, MoldMember.MoldClass, ObjectMapper, MemberIndex);
 			if (role.OtherEnd.EffectiveEmbedded && !role.OtherEnd.Multi)

@@ -5,7 +5,8 @@ namespace Elrevia.Eco.Internal.BoldPMappersLinkDefault
 {
 	/// <summary>
 	/// Installs the default link mappers (a single end embedded in its object's row, a multi end read from the other
-	/// end's column) in the environment's registry of member mappers, once; the start-up calls it.
+	/// end's column, an end through a link class read from the link class's table) in the environment's registry of
+	/// member mappers, once; the start-up calls it.
 	/// </summary>
 	public class TBoldLinkMapperInitialization
 	{
@@ -23,6 +24,7 @@ namespace Elrevia.Eco.Internal.BoldPMappersLinkDefault
 				return;
 			BoldPMapperLists.Unit.BoldMemberPersistenceMappers().Add(new TBoldPersistenceMapperDescriptor(nameof(TBoldEmbeddedSingleLinkDefaultMapper)));
 			BoldPMapperLists.Unit.BoldMemberPersistenceMappers().Add(new TBoldPersistenceMapperDescriptor(nameof(TBoldDirectMultiLinkDefaultMapper)));
+			BoldPMapperLists.Unit.BoldMemberPersistenceMappers().Add(new TBoldPersistenceMapperDescriptor(nameof(TBoldIndirectLinkDefaultMapper)));
 			registered = true;
 		}
 	}

@@ -1,7 +1,8 @@
 using Elrevia.Eco.ObjectRepresentation;
 
-// The class references (metaclasses) that the object space's helper methods name but whose classes leave out, and
-// the locals record of TBoldAbstractSystemPersistenceHandler.StartUpdateForAll.
+// The class references (metaclasses) that the object space's helper methods name but whose classes leave out (or
+// whose static instance they set without declaring it), and the locals record of
+// TBoldAbstractSystemPersistenceHandler.StartUpdateForAll.
 namespace Elrevia.Eco.Internal.BoldSystem
 {
 	public partial class TBoldTimeStampHolder
@@ -64,7 +65,10 @@ namespace Elrevia.Eco.Internal.BoldSystem
 	{
 		public class qn : TBoldAbstractController.qg
 		{
+			public static qn bsu = new qn();
 			public qn() { FInstanceTypeHandle = typeof(TBoldAbstractObjectListController).TypeHandle; }
+			/// <summary>A controller of the class for the list; each controller's class reference makes its own.</summary>
+			public virtual object __n44d8890f883820620ec58307(TBoldList OwningList) { return null; }
 		}
 	}
 
@@ -119,6 +123,17 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers
 		public class rn : TBoldObjectListController.ra
 		{
 			public rn() { FInstanceTypeHandle = typeof(TBoldClassListController).TypeHandle; }
+		}
+	}
+}
+
+namespace Elrevia.Eco.Internal.BoldLinks
+{
+	public partial class TBoldLinkObjectListController
+	{
+		public partial class rs
+		{
+			public static rs btz;
 		}
 	}
 }

@@ -196,7 +196,8 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		/// <summary>
 		/// Deletes the object: an end whose delete action prohibits it refuses while it has links, an end that
-		/// cascades deletes the objects at its far end, and every link of the object is removed.
+		/// cascades deletes the objects at its far end, and every link of the object is removed (an end through a link
+		/// class deletes its link objects; a link object's own ends let go of it). Link roles follow their ends.
 		/// </summary>
 		public void Delete()
 		{
@@ -207,7 +208,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			for (int i = 0; i < BoldMemberCount; i++)
 			{
 				TBoldRoleRTInfo role = fBoldClassTypeInfo.AllMembers[i] as TBoldRoleRTInfo;
-				if (role == null || role.IsDerived || role.RoleType != TBoldRoleType.rtRole)
+				if (role == null || role.IsDerived || role.RoleType == TBoldRoleType.rtLinkRole)
 					continue;
 				TBoldMember member = get_BoldMembers(i);
 				bool linked = member is TBoldObjectList ? ((TBoldObjectList)member).Count > 0 : member is TBoldObjectReference && ((TBoldObjectReference)member).Locator != null;
@@ -238,7 +239,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			for (int i = 0; i < BoldMemberCount; i++)
 			{
 				TBoldRoleRTInfo role = fBoldClassTypeInfo.AllMembers[i] as TBoldRoleRTInfo;
-				if (role == null || role.IsDerived || role.RoleType != TBoldRoleType.rtRole)
+				if (role == null || role.IsDerived || role.RoleType == TBoldRoleType.rtLinkRole)
 					continue;
 				TBoldMember member = get_BoldMembers(i);
 				if (member is TBoldObjectList)

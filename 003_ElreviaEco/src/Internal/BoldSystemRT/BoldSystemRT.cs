@@ -171,8 +171,10 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 			fDeleteAction = MoldRole.EffectiveDeleteAction;
 			fChangeability = MoldRole.Changeability;
 			fAssociationStereotype = MoldRole.Association.Stereotype;
-			// A role's value is the ids of the objects it leads to: a list of them for a multi end.
-			fBoxedContentType = MoldRole.BoxedType ?? (IsMultiRole ? typeof(Elrevia.Eco.Internal.BoldId.TBoldIdListContents) : typeof(Elrevia.Eco.Internal.BoldId.TBoldIdContents));
+			// A role's value is the ids of the objects it leads to: a list of them for a multi end; an end through a link
+			// class has the link objects' ids beside them.
+			fBoxedContentType = MoldRole.BoxedType ?? (IsIndirect ? (IsMultiRole ? typeof(Elrevia.Eco.Internal.BoldId.TBoldIdListPairContents) : typeof(Elrevia.Eco.Internal.BoldId.TBoldIdPairContents))
+				: IsMultiRole ? typeof(Elrevia.Eco.Internal.BoldId.TBoldIdListContents) : typeof(Elrevia.Eco.Internal.BoldId.TBoldIdContents));
 		}
 
 		/// <summary>

@@ -67,9 +67,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 					TMoldRole role = (TMoldRole)member;
 					if (role.OtherEnd == null || role.OtherEnd.MoldClass == null)
 						continue;
-					fAllMembers.Add(new TBoldRoleRTInfo(this, role));
-					if (role.Association.LinkClass != null && role.RoleType == TBoldRoleType.rtRole)
-						fAllMembers.Add(new TBoldRoleRTInfo(this, role, (short)0));
+					fAllMembers.Add(role.RoleType == TBoldRoleType.rtInnerLinkRole ? new TBoldRoleRTInfo(this, role, (short)0) : new TBoldRoleRTInfo(this, role));
 				}
 			}
 		}
