@@ -4,10 +4,12 @@ using Elrevia.Eco.ObjectRepresentation;
 using Elrevia.Eco.UmlCodeAttributes;
 using Elrevia.Eco.UmlRt;
 
-// The example's own model, written as attributed classes: a shop whose customers place orders. An object made in
-// an object space keeps its attributes there: its properties read and write them through its content.
+// The example's own model, written as attributed classes: a shop whose customers place orders, each order's lines
+// linking it to products (an association class). An object made in an object space keeps its attributes there: its
+// properties read and write them through its content.
 [UmlMetaAttribute("ownedElement", typeof(Customer))]
 [UmlMetaAttribute("ownedElement", typeof(Order))]
+[UmlMetaAttribute("ownedElement", typeof(Product))]
 [UmlTaggedValue("RegionDefinitions", "OrderData: Order(Code, Total); CustomerData: Customer(Name, Age, Orders, Orders.OrderData);")]
 public class ShopPackage
 {
@@ -80,6 +82,36 @@ public class Order : ShopObject
     [UmlMetaAttribute("association", typeof(ShopPackage.CustomerOrders), Index = 1)]
     [UmlMetaAttribute("multiplicity", "1")]
     public Customer Customer { get; set; }
+
+    [UmlElement("AssociationEnd", Index = 3)]
+    [UmlCollection(typeof(Product))]
+    [UmlMetaAttribute("association", typeof(OrderLine), Index = 0)]
+    [UmlMetaAttribute("multiplicity", "0..*")]
+    public IList Products { get; } = new ArrayList();
+}
+
+[UmlElement]
+[UmlTaggedValue("TableName", "<Prefix>_<Name>")]
+public class Product : ShopObject
+{
+    public Product(IEcoServiceProvider space) : base(space) { }
+
+    [UmlElement("AssociationEnd", Index = 1)]
+    [UmlCollection(typeof(Order))]
+    [UmlMetaAttribute("association", typeof(OrderLine), Index = 1)]
+    [UmlMetaAttribute("multiplicity", "0..*")]
+    public IList Orders { get; } = new ArrayList();
+}
+
+// The association class of orders and products: each link of an order to a product is an order line, with its quantity.
+[UmlElement("AssociationClass")]
+[UmlTaggedValue("TableName", "<Prefix>_<Name>")]
+public class OrderLine : ShopObject
+{
+    public OrderLine(IEcoServiceProvider space) : base(space) { }
+
+    [UmlElement(Index = 1)]
+    public int Quantity { get => (int)content.get_MemberByIndex(1); set => content.set_MemberByIndex(1, value); }
 }
 
 // A model with faults: two classes whose names differ only in case, and an association end that leads to no class.

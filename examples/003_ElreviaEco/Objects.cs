@@ -8,7 +8,8 @@ using Elrevia.Eco.Subscription;
 using Elrevia.Eco.UmlRt;
 
 // The jobs of the object space, on the example's model: an object space made over the runtime type system holds the
-// shop's customers and orders, made as .NET objects whose attributes live in the space.
+// shop's customers, orders and products, made as .NET objects whose attributes live in the space; an order's link to a
+// product is an order line, an object of the association class.
 static class Objects
 {
     class Printer : ISubscriber
@@ -22,6 +23,7 @@ static class Objects
     static TBoldObject Bold(ShopObject obj) => TBoldSystemUtils.BoldObjectForIObject(obj.AsIObject());
     static TBoldObjectList Orders(Customer customer) => (TBoldObjectList)Bold(customer).get_BoldMemberByExpressionName("Orders");
     static TBoldObjectReference CustomerOf(Order order) => (TBoldObjectReference)Bold(order).get_BoldMemberByExpressionName("Customer");
+    static TBoldObjectList Lines(ShopObject obj) => (TBoldObjectList)Bold(obj).get_BoldMemberByExpressionName("OrderLine");
     static string Title(Customer customer) => (string)Bold(customer).get_BoldMemberByExpressionName("displayTitle").get_AsObject();
     static string Codes(IObjectList list)
     {
@@ -90,6 +92,21 @@ static class Objects
         Console.WriteLine("deleted Bob with his orders (a composite): shop objects " + Codes(extent.AllInstances(shopObject)) + ", O1 deleted " + Bold(first).BoldObjectIsDeleted);
         undo.UndoLatest();
         Console.WriteLine("deletion undone: shop objects " + Codes(extent.AllInstances(shopObject)) + ", Bob's orders " + Codes(Orders(bob)));
+
+        // Orders and products, many to many through the association class: each link is an order line of its own.
+        Product pen = new Product(space) { Code = "P1" }, ink = new Product(space) { Code = "P2" };
+        IObjectList products = (IObjectList)first.AsIObject().Properties["Products"];
+        products.Add(pen.AsIObject());
+        ((IObjectList)ink.AsIObject().Properties["Orders"]).Add(first.AsIObject());
+        ((IObjectList)second.AsIObject().Properties["Products"]).Add(pen.AsIObject());
+        Console.WriteLine("order lines: O1's products " + Codes(products) + ", P1's orders " + Codes((IObjectList)pen.AsIObject().Properties["Orders"]) + ", O1's lines " + Lines(first).Count + ", P1's " + Lines(pen).Count);
+        TBoldObject line = Lines(first).get_Locators(0).EnsuredBoldObject;
+        line.get_BoldMemberByExpressionName("Quantity").set_AsObject(3);
+        Console.WriteLine("O1's line of P1: quantity " + line.get_BoldMemberByExpressionName("Quantity").get_AsObject() + ", the same line at P1: " + (Lines(pen).get_Locators(0) == line.BoldObjectLocator));
+        products.Remove(pen.AsIObject());
+        Console.WriteLine("P1 taken from O1: O1's products " + Codes(products) + ", P1's orders " + Codes((IObjectList)pen.AsIObject().Properties["Orders"]) + ", its line deleted " + line.BoldObjectIsDeleted);
+        Bold(ink).Delete();
+        Console.WriteLine("P2 deleted: O1's products " + Codes(products) + ", O1's lines " + Lines(first).Count);
         return 0;
     }
 }
