@@ -3,7 +3,7 @@
 // stand-in (stubs/native/idapi32): a table opened over the alias, navigated, a range set, a key found and a
 // record edited; a query with a parameter; a stored procedure with input and output parameters; a filter;
 // cached updates applied through TUpdateSQL; a batch move into a new table; a blob written and read; and
-// an unknown table ending in the engine's error.
+// an unknown table, an unknown procedure and a mistyped alias ending in the engine's errors.
 using System;
 using System.IO;
 using Elrevia.Vcl.Classes;
@@ -105,14 +105,22 @@ public static class Program
 		Console.WriteLine("blob: " + table.FieldByName("NOTES").AsString);
 		table.Close();
 
-		try {
-			new TTable(null) { DatabaseName = "ShopDb", TableName = "NO_SUCH_TABLE" }.Open();
-		}
-		catch (EDBEngineError e) {
-			Console.WriteLine("unknown table: " + e.GetType().Name + " " + e[0].ErrorCode + ": " + e.Message.Replace('\n', ' '));
-		}
+		Refused("unknown table", () => new TTable(null) { DatabaseName = "ShopDb", TableName = "NO_SUCH_TABLE" }.Open());
+		Refused("unknown procedure", () => new TStoredProc(null) { DatabaseName = "ShopDb", StoredProcName = "NO_SUCH_PROC" }.ExecProc());
+		Refused("mistyped alias", () => new TDatabase(null) { DatabaseName = "ShopDb2", AliasName = "SHOPP", LoginPrompt = false }.Open());
+		Console.WriteLine("file ShopDb2 made: " + File.Exists("ShopDb2"));
 		db.Close();
 		return 0;
+	}
+
+	static void Refused(string what, Action job)
+	{
+		try {
+			job();
+		}
+		catch (EDBEngineError e) {
+			Console.WriteLine(what + ": " + e.GetType().Name + " " + e[0].ErrorCode + ": " + e.Message.Replace('\n', ' '));
+		}
 	}
 
 	static string Rows(TDataSet ds)

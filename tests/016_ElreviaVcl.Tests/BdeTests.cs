@@ -274,6 +274,13 @@ public class BdeJobTests
 			t.FieldByName("NAME").AsString = "Again";
 			e = Assert.Throws<EDBEngineError>(() => t.Post());
 			Assert.Equal(9729, e[0].ErrorCode);
+			var proc = new TStoredProc(null) { DatabaseName = db.Name, StoredProcName = "NO_SUCH_PROC" };
+			e = Assert.Throws<EDBEngineError>(() => proc.ExecProc());
+			Assert.Equal(8712, e[0].ErrorCode);
+			var mistyped = new TDatabase(null) { DatabaseName = "X" + db.Name, AliasName = "NO_SUCH_ALIAS", LoginPrompt = false };
+			e = Assert.Throws<EDBEngineError>(() => mistyped.Open());
+			Assert.Equal(10242, e[0].ErrorCode);
+			Assert.False(File.Exists(mistyped.DatabaseName));
 		}
 	}
 }

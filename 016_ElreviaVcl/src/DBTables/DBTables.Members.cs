@@ -284,7 +284,7 @@ namespace Elrevia.Vcl.DBTables
         internal void PrepareStatement()
         {
             IntPtr Handle;
-            Unit.Check(BDE.Unit.DbiQPrepareProc(DBHandle, Unit.AnsiToNative(DBLocale, StoredProcName, 64), (ushort)paramDescs.Length, paramDescs, resultBuffer, out Handle));
+            Unit.Check(BDE.Unit.DbiQPrepareProc(DBHandle, Unit.AnsiToNative(DBLocale, StoredProcName, 64), (ushort)(paramDescs == null ? 0 : paramDescs.Length), paramDescs, resultBuffer, out Handle));
             StmtHandle = Handle;
         }
 

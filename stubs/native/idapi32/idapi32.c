@@ -290,7 +290,7 @@ static u16 db_connect(db_t *d, const char *file)
   return 0;
 }
 
-/* an alias gives the file; a name that is no alias is the file itself; an empty name waits for DbiSetDirectory */
+/* an alias gives the file; a name that is no alias is an existing file itself, else an unknown database; an empty name waits for DbiSetDirectory */
 u16 DbiOpenDatabase(const char *name, const char *type, u32 mode, u32 share, const char *pwd, u16 nopt, void *optdesc,
                     void *optparams, void **h)
 {
@@ -305,7 +305,8 @@ u16 DbiOpenDatabase(const char *name, const char *type, u32 mode, u32 share, con
   if (name && *name) {
     if ((a = find_alias(name))) {
       if (!alias_file(a, file, sizeof file)) { free(d); return fail(E_UNKNOWNDB, "The alias names no database file", 0); }
-    } else snprintf(file, sizeof file, "%s", name);
+    } else if (access(name, F_OK)) { free(d); return fail(E_UNKNOWNDB, name, 0); }
+    else snprintf(file, sizeof file, "%s", name);
     if ((r = db_connect(d, file))) { free(d); return r; }
   }
   *h = d;
