@@ -106,10 +106,10 @@ namespace Elrevia.Vcl.IBScript
                 }
                 if (string.CompareOrdinal(text, i, FTerminator, 0, FTerminator.Length) == 0)
                 {
+                    i += FTerminator.Length;
                     Statement(stmt.ToString(), stmtLine < 0 ? line : stmtLine);
                     stmt.Clear();
                     stmtLine = -1;
-                    i += FTerminator.Length;
                     continue;
                 }
                 if (stmtLine < 0 && !char.IsWhiteSpace(c)) stmtLine = line;
