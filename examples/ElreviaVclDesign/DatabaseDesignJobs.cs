@@ -145,7 +145,7 @@ namespace Elrevia.Vcl.Design.Example
 				Press(form.btnOk);
 			});
 			generator.Edit();
-			Console.WriteLine("  DataSet1.GeneratorField := " + generator.GetValue() + " (the increment 'ten' refused, 1 kept)");
+			Console.WriteLine("  DataSet1.GeneratorField := " + generator.GetValue() + " (the increment 'ten' is no number: 1 kept)");
 			Console.WriteLine("Database editor");
 			editor = designer.GetComponentEditor(database);
 			Verbs(editor, database);
