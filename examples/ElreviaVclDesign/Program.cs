@@ -73,9 +73,10 @@ namespace Elrevia.Vcl.Design.Example
 			ordersSet.FieldDefs.Add("ID", TFieldType.ftInteger, 0, true);
 			ordersSet.FieldDefs.Add("CUSTOMER", TFieldType.ftString, 20);
 			ordersSet.FieldDefs.Add("AMOUNT", TFieldType.ftFloat);
+			ordersSet.FieldDefs.Add("PAID", TFieldType.ftBoolean);
 			ordersSet.CreateDataSet();
-			ordersSet.AppendRecord(new object[] { 1, "Ada", 120.5 });
-			ordersSet.AppendRecord(new object[] { 2, "Brian", 80.0 });
+			ordersSet.AppendRecord(new object[] { 1, "Ada", 120.5, true });
+			ordersSet.AppendRecord(new object[] { 2, "Brian", 80.0, false });
 			var customers = new DataTable("CUSTOMERS");
 			customers.Columns.Add("NAME", typeof(string));
 			var customersSet = Named(new TADONETConnector(module), "Customers");
@@ -166,7 +167,7 @@ namespace Elrevia.Vcl.Design.Example
 
 			// Fields dragged from the fields editor of Orders and dropped on the form become data controls there.
 			var fieldList = fieldsEditor.FieldListBox;
-			for (int i = 0; i < fieldList.Items.Count; i++) fieldList.set_Selected(i, fieldList.Items.get_Strings(i) == "CUSTOMER" || fieldList.Items.get_Strings(i) == "AMOUNT");
+			for (int i = 0; i < fieldList.Items.Count; i++) fieldList.set_Selected(i, Array.IndexOf(new[] { "CUSTOMER", "AMOUNT", "PAID" }, fieldList.Items.get_Strings(i)) >= 0);
 			Elrevia.Vcl.Controls.TDragObject drag = null;
 			fieldsEditor.FieldListBoxStartDrag(fieldList, ref drag);
 			var target = (TDragTarget)((TDragTarget.DragTargetClassRef)DesignIntf.Unit.DragTargets[Elrevia.Vcl.Controls.TDragObject.ClassName(Elrevia.Delphi.System.TObjectHelper.ClassType(drag))]).CreateInstance(formDesigner);
@@ -175,7 +176,8 @@ namespace Elrevia.Vcl.Design.Example
 			{
 				var c = TComponentHelper.get_Components(form1, i);
 				if (c is Elrevia.Vcl.StdCtrls.TLabel label) Console.WriteLine("  dropped: label " + label.Caption + " at " + label.Left + "," + label.Top);
-				else if (c is Elrevia.Vcl.DBCtrls.TDBEdit edit) Console.WriteLine("  dropped: " + TComponentHelper.get_Name(edit) + " on " + TComponentHelper.get_Name(edit.DataSource) + "." + edit.DataField + " at " + edit.Left + "," + edit.Top);
+				else if (c is Elrevia.Vcl.DBCtrls.TDBEdit edit) Console.WriteLine("  dropped: " + TComponentHelper.get_Name(edit) + " on " + TComponentHelper.get_Name(edit.DataSource) + "." + edit.DataField + " at " + edit.Left + "," + edit.Top + ", text '" + edit.Text + "'");
+				else if (c is Elrevia.Vcl.DBCtrls.TDBCheckBox check) Console.WriteLine("  dropped: " + TComponentHelper.get_Name(check) + " on " + TComponentHelper.get_Name(check.DataSource) + "." + check.DataField + " at " + check.Left + "," + check.Top + ", caption '" + check.Caption + "'");
 			}
 
 			Console.WriteLine("XML document");

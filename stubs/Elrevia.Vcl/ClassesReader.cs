@@ -377,7 +377,7 @@ namespace Elrevia.Vcl.Classes
         /// <summary>Registers the classes that form files name.</summary>
         public static void RegisterClasses(ClassReference[] AClasses) { foreach (ClassReference c in AClasses) TReader.Register(c.InstanceType); }
         public static void RegisterClass(ClassReference AClass) => TReader.Register(AClass.InstanceType);
-        /// <summary>A registered class, else a component class of that name in a loaded assembly.</summary>
+        /// <summary>A registered class, else a component class of that name (without regard to case) in a loaded assembly.</summary>
         public static Type GetClassType(string ClassName)
         {
             lock (classLock)
@@ -389,7 +389,7 @@ namespace Elrevia.Vcl.Classes
                     Type[] types;
                     try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
                     foreach (Type t in types)
-                        if (t != null && t.Name == ClassName && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) { found = t; break; }
+                        if (t != null && string.Equals(t.Name, ClassName, StringComparison.OrdinalIgnoreCase) && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) { found = t; break; }
                     if (found != null) break;
                 }
                 return found;

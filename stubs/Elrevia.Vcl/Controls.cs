@@ -392,7 +392,7 @@ namespace Elrevia.Vcl.Controls
         public void Show() => Visible = true;
         public void Hide() => Visible = false;
 
-        public string Caption { get => GetText(); set => SetText(value); }
+        [Browsable(false)] public string Caption { get => GetText(); set => SetText(value); }
         public string Text { get => GetText(); set => SetText(value); }
         public bool stored_Caption() => FActionLink == null;
         public bool stored_OnClick() => FActionLink == null;

@@ -240,8 +240,15 @@ namespace Elrevia.Vcl.TypInfo
     {
         public const string DotSep = ".";
 
-        public static MemberInfo GetPropInfo(Type TypeInfo, string PropName) =>
-            TypeInfo?.GetProperty(PropName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+        /// <summary>
+        /// The published property of that name, without case; one marked [Browsable(false)] (public, not published)
+        /// only where a class declares its getter again, as one that publishes it does.
+        /// </summary>
+        public static MemberInfo GetPropInfo(Type TypeInfo, string PropName)
+        {
+            PropertyInfo p = TypeInfo?.GetProperty(PropName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            return p == null || p.GetCustomAttribute<BrowsableAttribute>(true)?.Browsable != false || TypeInfo.GetMethod("get_" + p.Name, Type.EmptyTypes) != p.GetGetMethod() ? p : null;
+        }
 
         public static TTypeKind KindOf(Type TypeInfo) =>
             TypeInfo == typeof(string) ? TTypeKind.tkWString : TypeInfo == typeof(char) ? TTypeKind.tkWChar

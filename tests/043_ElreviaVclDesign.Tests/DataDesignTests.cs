@@ -21,6 +21,7 @@ public class DataDesignTests
 {
     static DataDesignTests()
     {
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
         TIde.Start();
         Elrevia.Vcl.Design.DbRtlReg.Unit.Register();
     }
@@ -198,7 +199,13 @@ public class DataDesignTests
     public void FieldsDroppedOnAFormBecomeDataControlsOnOneDataSource()
     {
         TDataModule module = Module("M6");
-        TADONETConnector orders = Connector(module, "Orders");
+        var orders = new Elrevia.Vcl.DBClient.TClientDataSet(module);
+        TComponentHelper.SetName(orders, "Orders");
+        orders.FieldDefs.Add("ID", TFieldType.ftInteger);
+        orders.FieldDefs.Add("NAME", TFieldType.ftString, 20);
+        orders.FieldDefs.Add("1ST", TFieldType.ftFloat);
+        orders.FieldDefs.Add("PAID", TFieldType.ftBoolean);
+        orders.CreateDataSet();
         var moduleDesigner = new TFormDesigner(module);
         TFieldsEditor editor = OpenFieldsEditor(moduleDesigner, orders);
         editor.DoAddFields(true);
@@ -219,10 +226,23 @@ public class DataDesignTests
         Assert.Single(answers);
         Assert.True(formDesigner.IsComponentLinkable(module));
         var edits = new List<Elrevia.Vcl.DBCtrls.TDBEdit>();
+        var labels = new List<Elrevia.Vcl.StdCtrls.TLabel>();
+        var checks = new List<Elrevia.Vcl.DBCtrls.TDBCheckBox>();
         for (int i = 0; i < TComponentHelper.get_ComponentCount(form); i++)
-            if (TComponentHelper.get_Components(form, i) is Elrevia.Vcl.DBCtrls.TDBEdit e) edits.Add(e);
+        {
+            var c = TComponentHelper.get_Components(form, i);
+            if (c is Elrevia.Vcl.DBCtrls.TDBEdit e) edits.Add(e);
+            if (c is Elrevia.Vcl.StdCtrls.TLabel l) labels.Add(l);
+            if (c is Elrevia.Vcl.DBCtrls.TDBCheckBox b) checks.Add(b);
+        }
         Assert.Equal(new[] { "NAME", "1ST" }, edits.ConvertAll(e => e.DataField));
+        Assert.Equal(new[] { "", "" }, edits.ConvertAll(e => e.Text));
+        Assert.Equal(new[] { "NAME", "1ST" }, labels.ConvertAll(l => l.Caption));
+        Assert.Equal(new object[] { edits[0], edits[1] }, labels.ConvertAll(l => (object)l.FocusControl));
+        Assert.Equal("PAID", Assert.Single(checks).DataField);
+        Assert.Equal("PAID", checks[0].Caption);
         Assert.Same(edits[0].DataSource, edits[1].DataSource);
+        Assert.Same(edits[0].DataSource, checks[0].DataSource);
         Assert.Same(orders, edits[0].DataSource.DataSet);
         Assert.True(edits[1].Top > edits[0].Top + edits[0].Height);
     }
