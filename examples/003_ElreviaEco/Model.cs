@@ -5,7 +5,8 @@ using Elrevia.Eco.UmlCodeAttributes;
 using Elrevia.Eco.UmlRt;
 
 // The example's own model, written as attributed classes: a shop whose customers place orders. An object made in
-// an object space keeps its attributes there: its properties read and write them through its content.
+// an object space keeps its attributes there: its properties read and write them through its content. An object
+// read back from a store is made around its content, through the content constructor.
 [UmlMetaAttribute("ownedElement", typeof(Customer))]
 [UmlMetaAttribute("ownedElement", typeof(Order))]
 [UmlTaggedValue("RegionDefinitions", "OrderData: Order(Code, Total); CustomerData: Customer(Name, Age, Orders, Orders.OrderData);")]
@@ -25,6 +26,8 @@ public abstract class ShopObject : ILoopBack
     protected ShopObject(IEcoServiceProvider space) =>
         content = ((IInternalObjectContentFactory)space.GetEcoService(typeof(IInternalObjectContentFactory))).CreateContent(this);
 
+    protected ShopObject(IContent content) => this.content = content;
+
     [UmlElement(Index = 0)]
     public string Code { get => (string)content.get_MemberByIndex(0); set => content.set_MemberByIndex(0, value); }
 
@@ -38,6 +41,7 @@ public abstract class ShopObject : ILoopBack
 public class Customer : ShopObject
 {
     public Customer(IEcoServiceProvider space) : base(space) { }
+    public Customer(IContent content) : base(content) { }
 
     [UmlElement(Index = 1)]
     [UmlTaggedValue("ColumnName", "CUST_<Name>")]
@@ -72,6 +76,7 @@ public class Customer : ShopObject
 public class Order : ShopObject
 {
     public Order(IEcoServiceProvider space) : base(space) { }
+    public Order(IContent content) : base(content) { }
 
     [UmlElement(Index = 1)]
     public decimal Total { get => (decimal)content.get_MemberByIndex(1); set => content.set_MemberByIndex(1, value); }

@@ -29,6 +29,7 @@ public class SupplierPackage { }
 public class Supplier : ShopObject
 {
     public Supplier(IEcoServiceProvider space) : base(space) { }
+    public Supplier(Elrevia.Eco.ObjectImplementation.IContent content) : base(content) { }
 
     [UmlElement(Index = 1)]
     public string Name { get => (string)content.get_MemberByIndex(1); set => content.set_MemberByIndex(1, value); }
@@ -44,8 +45,9 @@ public class GrownShopEcoSpace : DefaultEcoSpace
 }
 
 // The application's part: an object space with a persistence mapper, handles on it, and a form whose grids are bound
-// to the handles. Jobs: `xml FILE` (the objects kept in an XML file), `db interbase|msaccess FILE` (in a database
-// through RenverelConnection), `design FILE` (Design.cs: the designers on a design surface, the database a SQLite file).
+// to the handles. Jobs: `xml FILE [read]` (the objects kept in an XML file; with read, those a run before wrote there
+// are read back), `db interbase|msaccess FILE` (in a database through RenverelConnection), `design FILE` (Design.cs:
+// the designers on a design surface, the database a SQLite file).
 static class Program
 {
     static void Grid(string what, DataGridView grid)
@@ -74,21 +76,26 @@ static class Program
         return grid;
     }
 
-    static int Xml(string file)
+    // With readBack the objects are those the file holds (written by a run before), read back, not made.
+    static int Xml(string file, bool readBack)
     {
-        if (System.IO.File.Exists(file))
+        if (!readBack && System.IO.File.Exists(file))
             System.IO.File.Delete(file);
         ShopEcoSpace space = new ShopEcoSpace { PersistenceMapper = new PersistenceMapperXml { FileName = file } };
         space.Active = true;
         Console.WriteLine("space active: " + space.Active + ", type system " + space.TypeSystem.Name);
-        Customer ann = new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
-        Customer bob = new Customer(space) { Code = "C2", Name = "Bob", Age = 40 };
-        Link(ann, new Order(space) { Code = "O1", Total = 12.5m }, new Order(space) { Code = "O2", Total = 3m });
-        Link(bob, new Order(space) { Code = "O3", Total = 7m });
+        Customer ann = null;
+        if (!readBack)
+        {
+            ann = new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
+            Customer bob = new Customer(space) { Code = "C2", Name = "Bob", Age = 40 };
+            Link(ann, new Order(space) { Code = "O1", Total = 12.5m }, new Order(space) { Code = "O2", Total = 3m });
+            Link(bob, new Order(space) { Code = "O3", Total = 7m });
+        }
 
         ReferenceHandle root = new ReferenceHandle { EcoSpace = space, StaticValueTypeName = "Customer" };
         ExpressionHandle customers = new ExpressionHandle { RootHandle = root, Expression = "Customer.allInstances", AddDefaultProperties = false };
-        foreach (string column in new[] { "code", "name", "age" })
+        foreach (string column in new[] { "code", "name", "age", "displayTitle" })
             customers.Columns.Add(new Column { Name = column, Expression = column });
         customers.Columns.Add(new Column { Name = "orders", Expression = "orders->size" });
         CurrencyManagerHandle current = new CurrencyManagerHandle { RootHandle = customers };
@@ -106,7 +113,8 @@ static class Program
 
         new Customer(space) { Code = "C3", Name = "Cid", Age = 25 };
         Grid("a customer added", customerGrid);
-        customerGrid.Rows[0].Cells["age"].Value = 32;
+        ann = ann ?? (Customer)customers.Element.GetAsCollection()[0].AsObject;
+        customerGrid.Rows[0].Cells["age"].Value = ann.Age + 1;
         Console.WriteLine("Ann's age edited in the grid: " + ann.Age);
 
         ReferenceHandle annHandle = new ReferenceHandle { EcoSpace = space, StaticValueTypeName = "Customer" };
@@ -216,11 +224,11 @@ static class Program
     {
         switch (args.Length > 0 ? args[0] : "")
         {
-            case "xml": return Xml(args[1]);
+            case "xml": return Xml(args[1], args.Length > 2 && args[2] == "read");
             case "db": return Db(args[1], args[2]);
             case "design": return Design.Run(args[1]);
             default:
-                Console.WriteLine("usage: xml FILE | db interbase|msaccess FILE | design FILE");
+                Console.WriteLine("usage: xml FILE [read] | db interbase|msaccess FILE | design FILE");
                 return 2;
         }
     }

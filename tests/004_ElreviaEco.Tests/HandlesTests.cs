@@ -29,6 +29,7 @@ public class ShelfPackage { }
 public class Shelf2 : ShopObject
 {
     public Shelf2(IEcoServiceProvider space) : base(space) { }
+    public Shelf2(Elrevia.Eco.ObjectImplementation.IContent content) : base(content) { }
 }
 
 [EcoSpacePackage(typeof(ShopPackage))]
@@ -97,6 +98,24 @@ namespace Elrevia.Eco.Handles.Tests
             ((IPersistenceService)space.GetEcoService(typeof(IPersistenceService))).UpdateDatabaseWithList(dirty.AllDirtyObjects());
             space.Active = false;
             Assert.Equal(0, rows.Count);
+        }
+
+        [Fact]
+        public void ObjectsReadBackFillAMasterDetailWithTheirCodeDerivedMembers()
+        {
+            string file = Temp(".xml");
+            TestShopSpace space = XmlSpace(file);
+            Link(new Customer(space) { Code = "C1", Name = "Ann", Age = 31 }, new Order(space) { Code = "O1", Total = 2m });
+            new EcoActionExtender { RootHandle = new ReferenceHandle { EcoSpace = space } }.Perform(EcoAction.UpdateDatabase);
+
+            ExpressionHandle customers = new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = XmlSpace(file) }, Expression = "Customer.allInstances" };
+            Form form = new Form();
+            ExpressionHandle orders = new ExpressionHandle { RootHandle = new CurrencyManagerHandle { RootHandle = customers, BindingContext = form }, Expression = "orders" };
+            CurrencyManager customerRows = (CurrencyManager)form.BindingContext[customers];
+            CurrencyManager orderRows = (CurrencyManager)form.BindingContext[orders];
+            Assert.Equal(1, orderRows.Count);
+            Assert.Equal("O1", orderRows.GetItemProperties()["Code"].GetValue(orderRows.List[0]));
+            Assert.Equal("Ann (31)", customerRows.GetItemProperties()["displayTitle"].GetValue(customerRows.List[0]));
         }
 
         [Fact]

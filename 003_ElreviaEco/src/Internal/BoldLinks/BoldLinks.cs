@@ -146,6 +146,9 @@ namespace Elrevia.Eco.Internal.BoldLinks
 
 		public override void set_BoxedContent(object Value)
 		{
+			// Persistence writes the stored list: the end is current before its change is sent.
+			if (Mode == TBoldDomainElementProxyMode.bdepPMIn)
+				ProxedMember.SetBoldPersistenceState(BoldValueInterfaces.TBoldValuePersistenceState.bvpsCurrent);
 			Controller.SetFromIdList(((TBoldIdListContents)Value).List);
 		}
 

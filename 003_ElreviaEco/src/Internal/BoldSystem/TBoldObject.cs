@@ -63,6 +63,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			result.SetElementFlag(BoldElements.Unit.befPersistent, ClassTypeInfo.Persistent && Locator.BoldSystem.BoldPersistent);
 			result.DirectSetExistenceState(TBoldExistenceState.besExisting);
 			result.DirectSetPersistenceState(TBoldValuePersistenceState.bvpsCurrent);
+			// Its .NET object, made around its content through the class's content constructor.
+			if (typeof(ILoopBack).IsAssignableFrom(ClassTypeInfo.get_ObjectType()))
+				result.FLoopBackObject = (ILoopBack)Unit.CreateWithContent(ClassTypeInfo.get_ObjectType(), Locator);
 			return result;
 		}
 
