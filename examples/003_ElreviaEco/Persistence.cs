@@ -171,10 +171,11 @@ static class Persistence
         }
         Show("stored", Space(model, DatabaseHandle(driver, path, model)));
 
-        // The model changes: a customer gets an e-mail address. The database is validated against it, evolved,
-        // and validated again.
+        // The model changes: a customer gets an e-mail address, and the shop a supplier class. The database is
+        // validated against it, evolved, and validated again.
         TMoldModel changed = Model();
         new TMoldAttribute(changed.Classes.get_ItemsByName("Customer"), "Email") { BoxedType = typeof(string), BoldType = "String" };
+        new TMoldClass(changed, "Supplier") { SuperClass = changed.Classes.get_ItemsByName("ShopObject") };
         TBoldPersistenceHandleDB evolved = DatabaseHandle(driver, path, changed);
         var structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = evolved };
         Console.WriteLine("valid for the changed model: " + structure.Execute() + ", remedy: " + string.Join("; ", System.Linq.Enumerable.Cast<string>(structure.Remedy)));

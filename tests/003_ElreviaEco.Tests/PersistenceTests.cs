@@ -188,13 +188,15 @@ namespace Elrevia.Eco.Tests
             TMoldModel model = Model();
             string file = DatabaseWith(model, "Book", "Title", "Emma");
 
-            // The model changes: a book gets its pages.
+            // The model changes: a book gets its pages, and a library its shelves (a class whose table is missing).
             TMoldModel changed = Model();
             new TMoldAttribute(changed.Classes.get_ItemsByName("Book"), "Pages") { BoxedType = typeof(int), BoldType = "Integer" };
+            new TMoldClass(changed, "Shelf") { SuperClass = changed.Classes.get_ItemsByName("Library") };
             TBoldPersistenceHandleDB evolved = DatabaseHandle(file, changed);
             var structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = evolved };
             Assert.False(structure.Execute());
             Assert.Contains(structure.Remedy.Cast<string>(), remedy => remedy.Contains("Pages"));
+            Assert.Contains(structure.Remedy.Cast<string>(), remedy => remedy.StartsWith("CREATE TABLE Shelf"));
 
             var evolutor = new Elrevia.Eco.Internal.BoldDbEvolutor.TBoldDataBaseEvolutor(evolved);
             evolutor.CalculateScript();

@@ -24,7 +24,7 @@ namespace Elrevia.Eco.Internal.BoldDbStructureValidator
 					{
 						query.Open();
 					}
-					catch (Elrevia.Eco.Internal.BoldDefs.EcoException)
+					catch (System.Exception)
 					{
 						Remedy.Add(table.SQLForCreateTable());
 						continue;
