@@ -162,6 +162,31 @@ namespace Elrevia.Eco.Tests
         }
     
         [Fact]
+        public void AStringSavedWithTheMultibyteSettingIsReadBackAsSaved()
+        {
+            TMoldModel model = Model();
+            string file = NewDatabase("interbase");
+            Func<TBoldPersistenceHandleDB> multibyte = () =>
+            {
+                TBoldPersistenceHandleDB db = DatabaseHandle(file, model);
+                DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeInterbaseSQLDialect3MBCS, db.SqlDatabaseConfig);
+                return db;
+            };
+            TBoldPersistenceHandleDB handle = multibyte();
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            Member(space.CreateNewObjectByExpressionName("Library", true), "Name").set_AsObject("Città");
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            Assert.Equal("Città", Member(Obj(All(Space(model, multibyte()), "Library")[0]), "Name").get_AsObject());
+            // Optimistic locking compares the stored value with the one read: no conflict.
+            TBoldSystem locking = Space(model, multibyte());
+            locking.OptimisticLocking = true;
+            Member(Obj(All(locking, "Library")[0]), "Name").set_AsObject("Town");
+            locking.UpdateDatabaseWithList(locking.DirtyListService.AllDirtyObjects());
+            Assert.False(locking.DirtyListService.HasDirtyObjects());
+        }
+
+        [Fact]
         public void AStaleUpdateIsRefusedByOptimisticLocking()
         {
             TMoldModel model = Model();

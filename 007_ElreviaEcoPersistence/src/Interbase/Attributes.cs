@@ -92,14 +92,18 @@ namespace Elrevia.Eco.Persistence.Interbase
 			parameter.Value = value;
 		}
 
+		/// <summary>
+		/// The fixed-width column comes back padded with blanks to its width in bytes; the value (and
+		/// what optimistic locking compares) is the string that was saved.
+		/// </summary>
 		public object ColumnToValue( object columnValue ) 
 		{
-			return columnValue;
+			return columnValue is string ? ((string)columnValue).TrimEnd( ' ' ) : columnValue;
 		}
 
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( value, ColumnToValue( columnValue ) );
 		}
 	}
 
