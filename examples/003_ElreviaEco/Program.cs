@@ -17,21 +17,28 @@ class Program
 {
     static int Main(string[] args)
     {
-        if (args[0] == "values")
+        string job = args.Length > 0 ? args[0] : "";
+        if (job == "values" && args.Length == 2)
             return Values.Run(args[1]);
-        if (args[0] == "objects")
+        if (job == "objects")
             return Objects.Run();
-        if (args[0] == "file")
+        if (job == "file" && args.Length == 2)
             return Persistence.File(args[1]);
-        if (args[0] == "db")
+        if (job == "db" && args.Length == 3 && (args[1] == "msaccess" || args[1] == "interbase"))
             return Persistence.Database(args[1], args[2]);
-        if (args[0] == "ocl")
+        if (job == "ocl")
             return Ocl.Run();
-        if (args[0] == "space")
+        if (job == "space")
             return Space.Run(args.Length > 1 ? args[1] : null);
-        if (args[0] == "types")
-            return Types(typeof(Program).Assembly.GetType(args[1], true));
-        Type package = typeof(Program).Assembly.GetType(args[0], true);
+        // Any other job is a package of the example's classes (with types, the package is the second argument).
+        Type package = job == "" ? null : typeof(Program).Assembly.GetType(job == "types" && args.Length == 2 ? args[1] : job);
+        if (package == null)
+        {
+            Console.WriteLine("usage: Elrevia.Eco.Example.exe ShopPackage|FaultyPackage [sql] | types ShopPackage | values FILE | objects | ocl | space [FILE] | file FILE | db msaccess|interbase FILE");
+            return 1;
+        }
+        if (job == "types")
+            return Types(package);
         SqlDatabaseConfig config = args.Length > 1 && args[1] == "sql" ? new SqlDatabaseConfig() : null;
 
         TMoldModel model = Read(package);

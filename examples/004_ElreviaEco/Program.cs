@@ -224,12 +224,12 @@ static class Program
     {
         switch (args.Length > 0 ? args[0] : "")
         {
-            case "xml": return Xml(args[1], args.Length > 2 && args[2] == "read");
-            case "db": return Db(args[1], args[2]);
-            case "design": return Design.Run(args[1]);
+            case "xml" when args.Length == 2 || args.Length == 3 && args[2] == "read": return Xml(args[1], args.Length == 3);
+            case "db" when args.Length == 3 && (args[1] == "interbase" || args[1] == "msaccess"): return Db(args[1], args[2]);
+            case "design" when args.Length == 2: return Design.Run(args[1]);
             default:
                 Console.WriteLine("usage: xml FILE [read] | db interbase|msaccess FILE | design FILE");
-                return 2;
+                return 1;
         }
     }
 }
