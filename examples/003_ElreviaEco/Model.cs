@@ -6,7 +6,8 @@ using Elrevia.Eco.UmlRt;
 
 // The example's own model, written as attributed classes: a shop whose customers place orders, each order's lines
 // linking it to products (an association class). An object made in an object space keeps its attributes there: its
-// properties read and write them through its content.
+// properties read and write them through its content. An object read back from a store is made around its content,
+// through the content constructor.
 [UmlMetaAttribute("ownedElement", typeof(Customer))]
 [UmlMetaAttribute("ownedElement", typeof(Order))]
 [UmlMetaAttribute("ownedElement", typeof(Product))]
@@ -27,6 +28,8 @@ public abstract class ShopObject : ILoopBack
     protected ShopObject(IEcoServiceProvider space) =>
         content = ((IInternalObjectContentFactory)space.GetEcoService(typeof(IInternalObjectContentFactory))).CreateContent(this);
 
+    protected ShopObject(IContent content) => this.content = content;
+
     [UmlElement(Index = 0)]
     public string Code { get => (string)content.get_MemberByIndex(0); set => content.set_MemberByIndex(0, value); }
 
@@ -40,6 +43,7 @@ public abstract class ShopObject : ILoopBack
 public class Customer : ShopObject
 {
     public Customer(IEcoServiceProvider space) : base(space) { }
+    public Customer(IContent content) : base(content) { }
 
     [UmlElement(Index = 1)]
     [UmlTaggedValue("ColumnName", "CUST_<Name>")]
@@ -74,6 +78,7 @@ public class Customer : ShopObject
 public class Order : ShopObject
 {
     public Order(IEcoServiceProvider space) : base(space) { }
+    public Order(IContent content) : base(content) { }
 
     [UmlElement(Index = 1)]
     public decimal Total { get => (decimal)content.get_MemberByIndex(1); set => content.set_MemberByIndex(1, value); }
@@ -95,6 +100,7 @@ public class Order : ShopObject
 public class Product : ShopObject
 {
     public Product(IEcoServiceProvider space) : base(space) { }
+    public Product(IContent content) : base(content) { }
 
     [UmlElement("AssociationEnd", Index = 1)]
     [UmlCollection(typeof(Order))]
@@ -109,6 +115,7 @@ public class Product : ShopObject
 public class OrderLine : ShopObject
 {
     public OrderLine(IEcoServiceProvider space) : base(space) { }
+    public OrderLine(IContent content) : base(content) { }
 
     [UmlElement(Index = 1)]
     public int Quantity { get => (int)content.get_MemberByIndex(1); set => content.set_MemberByIndex(1, value); }

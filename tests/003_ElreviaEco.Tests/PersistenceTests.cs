@@ -233,6 +233,31 @@ namespace Elrevia.Eco.Tests
         }
 
         [Fact]
+        public void AStringSavedWithTheMultibyteSettingIsReadBackAsSaved()
+        {
+            TMoldModel model = Model();
+            string file = NewDatabase("interbase");
+            Func<TBoldPersistenceHandleDB> multibyte = () =>
+            {
+                TBoldPersistenceHandleDB db = DatabaseHandle(file, model);
+                DatabaseEngineInitializer.InitializeDbEngineSettings(DataBaseEngine.dbeInterbaseSQLDialect3MBCS, db.SqlDatabaseConfig);
+                return db;
+            };
+            TBoldPersistenceHandleDB handle = multibyte();
+            handle.CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle);
+            Member(space.CreateNewObjectByExpressionName("Library", true), "Name").set_AsObject("Città");
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            Assert.Equal("Città", Member(Obj(All(Space(model, multibyte()), "Library")[0]), "Name").get_AsObject());
+            // Optimistic locking compares the stored value with the one read: no conflict.
+            TBoldSystem locking = Space(model, multibyte());
+            locking.OptimisticLocking = true;
+            Member(Obj(All(locking, "Library")[0]), "Name").set_AsObject("Town");
+            locking.UpdateDatabaseWithList(locking.DirtyListService.AllDirtyObjects());
+            Assert.False(locking.DirtyListService.HasDirtyObjects());
+        }
+
+        [Fact]
         public void AStaleUpdateIsRefusedByOptimisticLocking()
         {
             TMoldModel model = Model();
@@ -259,13 +284,15 @@ namespace Elrevia.Eco.Tests
             TMoldModel model = Model();
             string file = DatabaseWith(model, "Book", "Title", "Emma");
 
-            // The model changes: a book gets its pages.
+            // The model changes: a book gets its pages, and a library its shelves (a class whose table is missing).
             TMoldModel changed = Model();
             new TMoldAttribute(changed.Classes.get_ItemsByName("Book"), "Pages") { BoxedType = typeof(int), BoldType = "Integer" };
+            new TMoldClass(changed, "Shelf") { SuperClass = changed.Classes.get_ItemsByName("Library") };
             TBoldPersistenceHandleDB evolved = DatabaseHandle(file, changed);
             var structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = evolved };
             Assert.False(structure.Execute());
             Assert.Contains(structure.Remedy.Cast<string>(), remedy => remedy.Contains("Pages"));
+            Assert.Contains(structure.Remedy.Cast<string>(), remedy => remedy.StartsWith("CREATE TABLE Shelf"));
 
             var evolutor = new Elrevia.Eco.Internal.BoldDbEvolutor.TBoldDataBaseEvolutor(evolved);
             evolutor.CalculateScript();
