@@ -187,6 +187,12 @@ namespace Elrevia.Vcl.ADONETDb
       InternalInitFieldDefs();
       if (DefaultFields) CreateFields();
       BindFields(true);
+      // The table's primary key is the key a provider finds a record by.
+      foreach (DataColumn column in dataTable.PrimaryKey)
+      {
+        TField key = FindField(column.ColumnName);
+        if (key != null) key.ProviderFlags |= TProviderFlags.pfInKey;
+      }
       BookmarkSize = 4;
       dataView = new DataView(dataTable);
       dataView.Sort = indexFieldNames;

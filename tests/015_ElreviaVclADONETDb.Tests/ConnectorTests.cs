@@ -81,6 +81,15 @@ public class ConnectorTests
 	}
 
 	[Fact]
+	public void KeyFields_AreThePrimaryKeyOfTheTable()
+	{
+		DataTable emps = Emps();
+		Assert.Null(((IProviderSupport)Open(emps)).PSGetKeyFields());
+		emps.PrimaryKey = new[] { emps.Columns["ID"] };
+		Assert.Equal("ID", ((IProviderSupport)Open(emps)).PSGetKeyFields());
+	}
+
+	[Fact]
 	public void SortAndFilter_OrderAndNarrowTheRecords()
 	{
 		TADONETConnector c = Open(Emps(), "NAME DESC");
