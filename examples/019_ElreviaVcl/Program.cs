@@ -59,6 +59,8 @@ namespace Elrevia.Vcl.DBClient.Example
 			return s;
 		}
 
+		static string Value(object value) => Elrevia.Vcl.Variants.Unit.VarIsClear(value) ? "-" : Convert.ToString(value);
+
 		public static int Main(string[] args)
 		{
 			// Linking the engine in, as a program that uses MidasLib does.
@@ -121,10 +123,15 @@ namespace Elrevia.Vcl.DBClient.Example
 			client.Post();
 			client.set_OnReconcileError((TCustomClientDataSet ds, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) =>
 			{
-				Console.WriteLine("reconcile error: " + kind + " of " + ds.FieldByName("NAME").AsString + ": " + e.Message + "; cancelled");
-				action = TReconcileAction.raCancel;
+				// Each field's new, current (the server's, found by the key) and old value; clear when unchanged.
+				string values = "";
+				for (int i = 0; i < ds.FieldCount; i++)
+					values += " " + ds.Fields[i].FieldName + " " + Value(ds.Fields[i].NewValue) + "/" + Value(ds.Fields[i].CurValue) + "/" + Value(ds.Fields[i].OldValue);
+				Console.WriteLine("reconcile error: " + kind + " of " + ds.FieldByName("NAME").AsString + ": " + e.Message + "; new/current/old:" + values + "; merged");
+				action = TReconcileAction.raMerge;
 			});
-			Console.WriteLine("apply a change made on both sides: " + client.ApplyUpdates(-1) + " error, " + client.ChangeCount + " changes left");
+			Console.WriteLine("apply a change made on both sides: " + client.ApplyUpdates(-1) + " error, " + client.ChangeCount + " change left: " + Rows(client));
+			Console.WriteLine("apply the merged change: " + client.ApplyUpdates(-1) + " errors; source: " + Rows(source));
 
 			foreach (var format in new[] { TDataPacketFormat.dfBinary, TDataPacketFormat.dfXML })
 			{

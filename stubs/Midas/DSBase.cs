@@ -445,8 +445,8 @@ namespace Elrevia.Vcl.MidasLib
                     switch (action)
                     {
                         case 2: aborted = true; break;
-                        case 3: keep.Remove(rec); break;
-                        case 4: Marshal.Copy(upd, rec.Data, 0, RecordSize); break;
+                        case 3:
+                        case 4: Resolve(rec, upd, conflict, action == 4); break;
                         case 5: Revert(rec); keep.Remove(rec); break;
                         case 6: Revert(rec); TakeValues(errors, e, rec); keep.Remove(rec); break;
                     }
@@ -459,6 +459,25 @@ namespace Elrevia.Vcl.MidasLib
             foreach (var row in delta) if (!keep.Contains(row.Key) && Records.Contains(row.Key)) Accept(row.Key);
             foreach (DSCursor c in Cursors.ToArray()) c.Notify();
             return 0;
+        }
+
+        /// <summary>
+        /// Merge (3) and correct (4) keep the change pending over the server's current values, which become its
+        /// original: a merge takes them for the fields the update leaves unchanged, a correction takes the fields the
+        /// update record carries (the handler's corrections among them); the other fields keep their values.
+        /// </summary>
+        void Resolve(Record rec, IntPtr upd, byte[] conflict, bool correct)
+        {
+            // The change log may hold the original as the record's earlier data: it gets a copy of its own.
+            if (rec.Original != null) rec.Original = (byte[])rec.Original.Clone();
+            foreach (Field f in Fields)
+            {
+                bool changed = Marshal.ReadByte(upd, f.Offset) != D.BLANK_NOTCHANGED;
+                if (correct && changed) Marshal.Copy(upd + f.Offset, rec.Data, f.Offset, f.Size + 1);
+                if (conflict[f.Offset] == D.BLANK_NOTCHANGED || rec.Original == null) continue;
+                Array.Copy(conflict, f.Offset, rec.Original, f.Offset, f.Size + 1);
+                if (!correct && !changed) Array.Copy(conflict, f.Offset, rec.Data, f.Offset, f.Size + 1);
+            }
         }
 
         void TakeValues(DSBase errors, Record e, Record rec)

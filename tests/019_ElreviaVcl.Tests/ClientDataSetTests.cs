@@ -122,6 +122,41 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(10, source.FieldByName("QTY").AsInteger);
         }
 
+        /// <summary>
+        /// The source's key finds the server's record, whose values come back as the conflict: a correction (QTY 12
+        /// set by the handler) keeps the fields the user did not change, a merge takes the server's values for them;
+        /// either change stays pending and the next apply sends it over the server's record.
+        /// </summary>
+        [Theory]
+        [InlineData(TReconcileAction.raCorrect, "pear", 12)]
+        [InlineData(TReconcileAction.raMerge, "pears", 11)]
+        public void ACorrectedOrMergedChangeStaysPendingOverTheServersValues(TReconcileAction answer, string name, int quantity)
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out TDataSet source);
+            source.Edit();
+            source.FieldByName("NAME").AsString = "pears";
+            source.Post();
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 11;
+            client.Post();
+            client.set_OnReconcileError((TCustomClientDataSet dataSet, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) =>
+            {
+                Assert.Equal("pears", dataSet.FieldByName("NAME").CurValue);
+                if (answer == TReconcileAction.raCorrect) dataSet.FieldByName("QTY").NewValue = 12;
+                action = answer;
+            });
+            Assert.Equal(1, client.ApplyUpdates(-1));
+            Assert.Equal(1, client.ChangeCount);
+            Assert.Equal(1, client.FieldByName("ID").AsInteger);
+            Assert.Equal(name, client.FieldByName("NAME").AsString);
+            Assert.Equal(quantity, client.FieldByName("QTY").AsInteger);
+            Assert.Equal(0, client.ApplyUpdates(-1));
+            Assert.True(source.Locate("ID", 1, default(TLocateOptions)));
+            Assert.Equal(name, source.FieldByName("NAME").AsString);
+            Assert.Equal(quantity, source.FieldByName("QTY").AsInteger);
+        }
+
         [Fact]
         public void KeysRangesAndFilterExpressions()
         {
