@@ -2,9 +2,11 @@
 // a provider over a table of goods (019); a form shows its names in an edit. The program plays the user: it changes
 // quantities, lets the undo and revert actions take changes back, then has the apply action send a change that
 // another user's edit conflicts with; the reconcile dialog shows it, and the answer given on the command line
-// (Skip, Cancel, Correct...) is picked in its action group and confirmed with OK.
+// (Skip, Cancel, Correct...) is picked in its action group and confirmed with OK (with Correct, a new quantity typed
+// into the dialog's grid first); a corrected or merged change is applied again.
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.DBClient;
@@ -15,6 +17,7 @@ using Elrevia.Vcl.Forms;
 using Elrevia.Vcl.Provider;
 using Elrevia.Vcl.recerror;
 using M = Elrevia.Vcl.Messages.Unit;
+using W = Elrevia.Vcl.Windows.Unit;
 
 static class Program
 {
@@ -33,6 +36,7 @@ static class Program
         goods.AppendRecord(new object[] { 1, "pear", 10 });
         goods.AppendRecord(new object[] { 2, "apple", 20 });
         goods.MergeChangeLog();
+        goods.FieldByName("ID").ProviderFlags |= TProviderFlags.pfInKey;
         var provider = new TDataSetProvider(owner) { DataSet = goods, ResolveToDataSet = true };
         TComponentHelper.SetName(provider, "GoodsProvider");
         var client = new TClientDataSet(owner) { ProviderName = "GoodsProvider" };
@@ -68,6 +72,17 @@ static class Program
         {
             var dialog = (TReconcileErrorForm)s;
             Console.WriteLine($"reconcile dialog: '{dialog.Caption}', update {dialog.UpdateType.Caption}, error '{dialog.ErrorMsg.Text.Trim()}'; actions {dialog.ActionGroup.Items.CommaText}");
+            var grid = dialog.UpdateData;
+            for (int row = 0; row < grid.RowCount; row++)
+                Console.WriteLine("  " + string.Join(" | ", Enumerable.Range(0, grid.ColCount).Select(col => grid.get_Cells(col, row))));
+            if (answer == "Correct")
+            {
+                // The user types a quantity into the QTY row's new value.
+                grid.SetFocus();
+                grid.Row = Enumerable.Range(1, grid.RowCount - 1).First(row => grid.get_Cells(0, row) == "QTY");
+                foreach (char ch in "16") W.SendMessage(W.GetFocus(), (uint)M.WM_CHAR, ch, 0);
+                Console.WriteLine("  typed 16 as QTY's new value");
+            }
             int i = 0;
             while (i < dialog.ActionGroup.Items.Count && !dialog.ActionGroup.Items.get_Strings(i).EndsWith(answer)) i++;
             dialog.ActionGroup.ItemIndex = i < dialog.ActionGroup.Items.Count ? i : 0;
@@ -78,6 +93,12 @@ static class Program
         };
         apply.Execute();
         Show("applied");
+        if (answer == "Correct" || answer == "Merge")
+        {
+            // The corrected or merged change is still pending: the next apply sends it over the server's record.
+            apply.Execute();
+            Show("applied again");
+        }
         goods.Locate("ID", 1, default(TLocateOptions));
         Console.WriteLine($"server: {goods.FieldByName("NAME").AsString} qty {goods.FieldByName("QTY").AsInteger}");
         return 0;

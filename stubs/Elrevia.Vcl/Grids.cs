@@ -1,7 +1,7 @@
 // Stand-in for the component library's Grids unit: a grid of cells with fixed rows and columns, column widths
-// and row heights, a current cell moved by the arrow keys and the mouse, the top-left visible cell, and an
-// in-place editor (a mask edit placed over the current cell) that takes the cell's text from GetEditText and
-// hands each change to SetEditText. Painting draws each visible cell through DrawCell with its state.
+// and row heights, a current cell moved by the arrow keys and the mouse (each move offered to SelectCell first), the
+// top-left visible cell, and an in-place editor (a mask edit placed over the current cell) that takes the cell's
+// text from GetEditText and hands each change to SetEditText. Painting draws each visible cell through DrawCell with its state.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -29,6 +29,7 @@ namespace Elrevia.Vcl.Grids
     public enum TEditStyle : byte { esSimple, esEllipsis, esPickList }
     public delegate void TMovedEvent(object Sender, int FromIndex, int ToIndex);
     public delegate void TSetEditEvent(object Sender, int ACol, int ARow, string Value);
+    public delegate void TSelectCellEvent(object Sender, int ACol, int ARow, ref bool CanSelect);
 
     public struct TGridCoord { public int X, Y; }
     public struct TGridRect
@@ -232,14 +233,17 @@ namespace Elrevia.Vcl.Grids
         }
         public int VisibleRowCount { get { var info = new TGridDrawInfo(); CalcDrawInfo(ref info); return info.Vert.GridCellCount; } }
 
+        protected internal virtual bool SelectCell(int ACol, int ARow) => true;
         protected internal void FocusCell(int ACol, int ARow, bool MoveAnchor)
         {
+            if (!SelectCell(ACol, ARow)) return;
             MoveCurrent(ACol, ARow, MoveAnchor, true);
             UpdateEdit();
             Click();
         }
         protected internal void MoveColRow(int ACol, int ARow, bool MoveAnchor, bool Show)
         {
+            if (!SelectCell(ACol, ARow)) return;
             MoveCurrent(ACol, ARow, MoveAnchor, Show);
             UpdateEdit();
             Click();
@@ -556,7 +560,9 @@ namespace Elrevia.Vcl.Grids
     public partial class TDrawGrid : TCustomGrid
     {
         public TSetEditEvent OnSetEditText;
+        public TSelectCellEvent OnSelectCell;
         public TDrawGrid(Component AOwner) : base(AOwner) { }
+        protected internal override bool SelectCell(int ACol, int ARow) { bool can = true; OnSelectCell?.Invoke(this, ACol, ARow, ref can); return can; }
         protected internal override void SetEditText(int ACol, int ARow, string Value) => OnSetEditText?.Invoke(this, ACol, ARow, Value);
     }
 

@@ -112,4 +112,60 @@ public class ClientDataSetActionTests
         Assert.Equal(0, client.ChangeCount);
         Assert.Equal(10, client.FieldByName("QTY").AsInteger);
     }
+
+    /// <summary>
+    /// With the source's key flagged the dialog's grid holds a row per field (name, new value, conflict, original),
+    /// the changed-only box narrows it, only the new value takes typing, and a typed value is the correction.
+    /// </summary>
+    [Fact]
+    public void TheDialogsGridShowsTheFieldsAndATypedNewValueIsTheCorrection()
+    {
+        TClientDataSet client = Client(new Owner(), out TClientDataSet source);
+        source.FieldByName("ID").ProviderFlags |= TProviderFlags.pfInKey;
+        TDBEdit name = Form(client);
+        source.Edit();
+        source.FieldByName("NAME").AsString = "pears";
+        source.Post();
+        source.MergeChangeLog();
+        client.Edit();
+        client.FieldByName("QTY").AsInteger = 11;
+        client.Post();
+
+        var apply = new TClientDataSetApply(name.Owner) { DisplayErrorDlg = true, MaxErrors = -1 };
+        string all = null, changed = null;
+        bool conflictEditable = true;
+        Elrevia.Vcl.Forms.Unit.Application.OnModalBegin = s =>
+        {
+            var dialog = (TReconcileErrorForm)s;
+            var grid = dialog.UpdateData;
+            string Rows()
+            {
+                string rows = "";
+                for (int row = 1; row < grid.RowCount; row++)
+                    rows += (rows == "" ? "" : ";") + grid.get_Cells(0, row) + " " + grid.get_Cells(1, row) + " " + grid.get_Cells(2, row) + " " + grid.get_Cells(3, row);
+                return rows;
+            }
+            all = Rows();
+            dialog.ChangedOnly.Checked = true;
+            changed = Rows();
+            grid.SetFocus();
+            grid.Col = 2;
+            conflictEditable = (grid.Options & Elrevia.Vcl.Grids.TGridOptions.goEditing) != 0;
+            grid.Col = 1;
+            foreach (char ch in "12") W.SendMessage(W.GetFocus(), (uint)M.WM_CHAR, ch, 0);
+            dialog.ActionGroup.ItemIndex = dialog.ActionGroup.Items.IndexOf(Elrevia.Vcl.DBConsts.Unit.SCorrect);
+            int at = (dialog.OKBtn.Width / 2) | ((dialog.OKBtn.Height / 2) << 16);
+            dialog.OKBtn.Perform(M.WM_LBUTTONDOWN, 1, at);
+            dialog.OKBtn.Perform(M.WM_LBUTTONUP, 0, at);
+        };
+        try { apply.Execute(); }
+        finally { Elrevia.Vcl.Forms.Unit.Application.OnModalBegin = null; }
+        string unchanged = Elrevia.Vcl.DBConsts.Unit.SUnchanged;
+        Assert.Equal($"ID {unchanged} 1 1;NAME {unchanged} pears pear;QTY 11 10 10", all);
+        Assert.Equal("QTY 11 10 10", changed);
+        Assert.False(conflictEditable);
+        Assert.Equal(12, client.FieldByName("QTY").AsInteger);
+        Assert.Equal("pear", client.FieldByName("NAME").AsString);
+        Assert.Equal(1, client.ChangeCount);
+    }
 }

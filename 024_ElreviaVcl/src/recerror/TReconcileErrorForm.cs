@@ -64,7 +64,51 @@ namespace Elrevia.Vcl.recerror
 				// Row height follows the canvas font. The sample text covers both cap height and
 				// descenders, plus 7 pixels of padding.
 				this.UpdateData.DefaultRowHeight = this.UpdateData.Canvas.TextHeight("SWgjp") + 7;
+				this.DisplayFieldValues(this);
+				// The current cell starts in the first value column: editable only when that is the new value.
+				System.Boolean CanSelect = true;
+				this.UpdateDataSelectCell(this.UpdateData, this.UpdateData.Col, this.UpdateData.Row, ref CanSelect);
 			}
+		}
+		
+		/// <summary>
+		/// Fills a row per field, as ConflictsOnly and ChangedOnly say: only the fields with a current value, or
+		/// with a new value. Each row's new value cell holds the field's index into FDataFields.
+		/// </summary>
+		public void DisplayFieldValues(System.Object Sender)
+		{
+			TFieldData D = default(TFieldData);
+			System.Int32 Row = 1;
+			System.Int32 LastIndex = this.FDataFields.Count - 1;
+			this.UpdateData.RowCount = this.FDataFields.Count + 1;
+			for (System.Int32 I = 0; I <= LastIndex; I++)
+			{
+				D = (TFieldData)this.FDataFields.get_Items(I);
+				if((this.ConflictsOnly.Checked && Elrevia.Vcl.Variants.Unit.VarIsClear(D.Field.CurValue))
+					|| (this.ChangedOnly.Checked && Elrevia.Vcl.Variants.Unit.VarIsClear(D.Field.NewValue)))
+					continue;
+				this.UpdateData.set_Cells(0, Row, D.Field.DisplayName);
+				if(this.FNewColIdx > 0)
+				{
+					this.UpdateData.set_Cells(this.FNewColIdx, Row, D.Edited ? D.EditValue : D.NewValue);
+					this.UpdateData.set_Objects(this.FNewColIdx, Row, (System.Object)I);
+				}
+				if(this.FCurColIdx > 0)
+					this.UpdateData.set_Cells(this.FCurColIdx, Row, D.CurValue);
+				if(this.FOldColIdx > 0)
+					this.UpdateData.set_Cells(this.FOldColIdx, Row, D.OldValue);
+				Row++;
+			}
+			this.UpdateData.RowCount = Row;
+		}
+		
+		/// <summary>Only the new value column takes typing.</summary>
+		public void UpdateDataSelectCell(System.Object Sender, System.Int32 ACol, System.Int32 ARow, ref System.Boolean CanSelect)
+		{
+			if(ACol == this.FNewColIdx)
+				this.UpdateData.Options = this.UpdateData.Options | Elrevia.Vcl.Grids.TGridOptions.goEditing;
+			else
+				this.UpdateData.Options = this.UpdateData.Options & ~Elrevia.Vcl.Grids.TGridOptions.goEditing;
 		}
 		
 		public void FormDestroy(System.Object Sender)

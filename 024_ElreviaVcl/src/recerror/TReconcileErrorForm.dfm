@@ -7,13 +7,16 @@ object ReconcileErrorForm: TReconcileErrorForm
     ReadOnly = True
   end
   object UpdateData: TStringGrid
+    OnSelectCell = UpdateDataSelectCell
     OnSetEditText = UpdateDataSetEditText
   end
   object ActionGroup: TRadioGroup
   end
   object ConflictsOnly: TCheckBox
+    OnClick = DisplayFieldValues
   end
   object ChangedOnly: TCheckBox
+    OnClick = DisplayFieldValues
   end
   object OKBtn: TButton
     Default = True
