@@ -8,5 +8,4 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Elrevia.Vcl.SqlExpr")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.DBClient")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.IB")]
-[assembly: InternalsVisibleTo("Elrevia.Vcl.MConnect")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.DBClientActns")]

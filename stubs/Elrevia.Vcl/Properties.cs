@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Elrevia.Vcl.SqlExpr")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.DBClient")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.IB")]
-[assembly: InternalsVisibleTo("Elrevia.Vcl.MConnect")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.DBClientActns")]
 [assembly: InternalsVisibleTo("ITEDotNetNFMFormType")]
 [assembly: InternalsVisibleTo("Elrevia.Vcl.DesignIDE")]

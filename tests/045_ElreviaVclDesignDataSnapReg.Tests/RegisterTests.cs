@@ -22,4 +22,24 @@ public class RegisterTests
         Exception e = Assert.ThrowsAny<Exception>(() => editor.Edit());
         Assert.Equal(Elrevia.Vcl.Design.DsnDBCst.Unit.SComputerNameDialogNotSupported, e.Message);
     }
+
+    /// <summary>A connection broker's Connection is edited by the unique-connection editor: the dispatch connections, never the broker itself.</summary>
+    [Fact]
+    public void TheBrokersConnectionOffersTheDispatchConnectionsAlone()
+    {
+        TIde.Start();
+        Elrevia.Vcl.Design.DataSnapReg.Unit.Register();
+        var module = new TDataModule(null);
+        var connection = new TDCOMConnection(module);
+        TComponentHelper.SetName(connection, "Goods");
+        var broker = new Elrevia.Vcl.DBClient.TConnectionBroker(module);
+        TComponentHelper.SetName(broker, "Broker");
+        TPropertyEditor editor = new TFormDesigner(module).GetPropertyEditor("Connection", broker);
+        Assert.Equal("TUniqueProperty", editor.GetType().Name);
+        string values = "";
+        editor.GetValues(name => values += name + ";");
+        Assert.Equal("Goods;", values);
+        editor.SetValue("Goods");
+        Assert.Same(connection, broker.Connection);
+    }
 }

@@ -277,11 +277,11 @@ namespace Elrevia.Vcl.DBClient
     /// <summary>Lets client datasets share one connection, which can be swapped for another.</summary>
     public partial class TConnectionBroker : TCustomRemoteServer
     {
-        TCustomRemoteServer connection;
+        Elrevia.Vcl.MConnect.TDispatchConnection connection;
 
         public TConnectionBroker(Component AOwner) : base(AOwner) { }
 
-        public TCustomRemoteServer Connection
+        public Elrevia.Vcl.MConnect.TDispatchConnection Connection
         {
             get => connection;
             set
