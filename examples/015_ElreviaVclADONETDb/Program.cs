@@ -154,8 +154,10 @@ namespace Elrevia.Vcl.ADONETDb.Example
 			}
 			else
 			{
+				empSet.Locate("NAME", "Emil", 0);
 				Console.WriteLine("applied: " + new RenverelCommand("SELECT COUNT(*) FROM EMPS", conn).ExecuteScalar() + " employees in the database, "
-					+ "Dora's salary " + new RenverelCommand("SELECT SALARY FROM EMPS WHERE ID = 13", conn).ExecuteScalar());
+					+ "Dora's salary " + new RenverelCommand("SELECT SALARY FROM EMPS WHERE ID = 13", conn).ExecuteScalar()
+					+ ", Emil's key " + new RenverelCommand("SELECT ID FROM EMPS WHERE NAME = 'Emil'", conn).ExecuteScalar() + " (read back: " + empSet.FieldByName("ID").AsInteger + ")");
 				// A change the database refuses: the row was deleted there meanwhile, so the update finds nothing.
 				new RenverelCommand("DELETE FROM EMPS WHERE ID = 13", conn).ExecuteNonQuery();
 				empSet.Locate("NAME", "Dora", 0);

@@ -208,6 +208,8 @@ public class ConnectorTests
 			int before = 0, after = 0;
 			c.BeforeApplyUpdates += ds => before++;
 			c.AfterApplyUpdates += ds => after++;
+			// Another user's row takes the key the table would give next: the database's key is read back.
+			new RenverelCommand("INSERT INTO T VALUES (3, 'tres')", conn).ExecuteNonQuery();
 			c.Append();
 			c.FieldByName("NAME").AsString = "three";
 			c.Post();
@@ -219,7 +221,9 @@ public class ConnectorTests
 			Assert.Equal(1, before);
 			Assert.Equal(1, after);
 			Assert.Equal("uno", new RenverelCommand("SELECT NAME FROM T WHERE ID = 1", conn).ExecuteScalar());
-			Assert.Equal(3, Convert.ToInt32(new RenverelCommand("SELECT COUNT(*) FROM T", conn).ExecuteScalar()));
+			Assert.Equal(4, Convert.ToInt32(new RenverelCommand("SELECT COUNT(*) FROM T", conn).ExecuteScalar()));
+			Assert.True(c.Locate("NAME", "three", 0));
+			Assert.Equal(4, c.FieldByName("ID").AsInteger);
 			Assert.Null(t.GetChanges());
 
 			// The database lost row 2 meanwhile: the update finds nothing.

@@ -141,7 +141,20 @@ int SQLFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == 1); 
 /* statement options change nothing in SQLite */
 int SQLSetStatementOption(sq_stmt *s, int opt, int val) { (void)s; (void)opt; (void)val; return SQ_OK; }
 
-int SQLPrepare(sq_stmt *s, const char *sql, int nparams) { (void)nparams; return sq_prepare(s, sql); }
+/* @@IDENTITY, the counter value the connection's last insert made, is SQLite's last_insert_rowid() */
+int SQLPrepare(sq_stmt *s, const char *sql, int nparams)
+{
+  const char *at = sql;
+  char *text;
+  int rc;
+  (void)nparams;
+  while (at && *at && sqlite3_strnicmp(at, "@@IDENTITY", 10)) at++;
+  if (!at || !*at) return sq_prepare(s, sql);
+  text = sqlite3_mprintf("%.*slast_insert_rowid()%s", (int)(at - sql), sql, at + 10);
+  rc = sq_prepare(s, text);
+  sqlite3_free(text);
+  return rc;
+}
 int SQLExecute(sq_stmt *s, short *ncols) { return sq_execute(s, ncols); }
 int SQLRowsAffected(sq_stmt *s, int *n) { *n = s->changes; return SQ_OK; }
 int SQLGetNextCursor(sq_stmt *s, short *ncols) { (void)s; *ncols = 0; return SQ_NODATA; }
