@@ -81,12 +81,14 @@ public class EcoHelperImpl {
 				return "0";
 			case VisibilityKind.PACKAGE:
 				return "2";
-			case VisibilityKind.PRIVATE:
+			case VisibilityKind.Friend:
 				return "3";
+			case VisibilityKind.PRIVATE:
+				return "4";
 			case VisibilityKind.PROTECTED:
 				return "1";
 			case VisibilityKind.PUBLIC:
-				return "4";
+				return "0";
 			default:
 				return "0";
 		}
@@ -128,19 +130,19 @@ public class EcoHelperImpl {
 	/// <param name="sAccess">access modifier</param>
 	/// <returns>ecoVisibility</returns>
 	public static VisibilityKind AccessToVisibility(string sAccess) {
-		// Null, empty or unknown text falls back to NONE, the same as "0", so bad input cannot be
-		// told apart from an explicit "0".
+		// Null, empty or unknown text falls back to NONE, which the source model writes as public,
+		// as "0", so bad input cannot be told apart from an explicit "0".
 		switch(sAccess) {
 			case "0":
-				return VisibilityKind.NONE;
+				return VisibilityKind.PUBLIC;
 			case "2":
 				return VisibilityKind.PACKAGE;
 			case "3":
-				return VisibilityKind.PRIVATE;
+				return VisibilityKind.Friend;
 			case "1":
 				return VisibilityKind.PROTECTED;
 			case "4":
-				return VisibilityKind.PUBLIC;
+				return VisibilityKind.PRIVATE;
 			default:
 				return VisibilityKind.NONE;
 		}

@@ -260,16 +260,32 @@ namespace Elrevia.Together.ModelBasics.BasicPerformers
 
 		public static PropConverter getInstance() { return s_instance; }
 
-		public string Bool2Str(bool bValue) { return bValue ? bool.TrueString : bool.FalseString; }
+		/// <summary>"1" or "0", the form the plug-ins write and compare.</summary>
+		public string Bool2Str(bool bValue) { return bValue ? "1" : "0"; }
 
-		/// <summary>"True" in any case is true; anything else false.</summary>
-		public bool Str2Bool(string sValue) { return bool.TrueString.Equals(sValue, StringComparison.OrdinalIgnoreCase); }
+		/// <summary>"1", or "True" in any case (as a template may carry it), is true; anything else false.</summary>
+		public bool Str2Bool(string sValue) { return "1".Equals(sValue) || bool.TrueString.Equals(sValue, StringComparison.OrdinalIgnoreCase); }
 
-		/// <summary>An access name ("public", "protected internal"...) as the model keeps it.</summary>
-		public string Access2Str(string sAccess) { return sAccess == null ? null : sAccess.ToLowerInvariant(); }
+		/// <summary>The access names by the codes the model keeps them as ("0" public ... "4" private), the
+		/// codes 008's signs (+ # -) and 010's visibility kinds read.</summary>
+		private static readonly string[] s_access = { "public", "protected", "protected internal", "internal", "private" };
 
-		/// <summary>The access name of the model's text; a missing one is public.</summary>
-		public string Str2Access(string sValue) { return sValue == null || sValue.Length == 0 ? "public" : sValue; }
+		/// <summary>An access name ("public", "protected internal"...) as the model keeps it: its code; any
+		/// other text as it is.</summary>
+		public string Access2Str(string sAccess)
+		{
+			int nCode = sAccess == null ? -1 : Array.IndexOf(s_access, sAccess.ToLowerInvariant());
+			return nCode < 0 ? sAccess : nCode.ToString();
+		}
+
+		/// <summary>The access name of the model's code; a missing one is public, any other text as it is.</summary>
+		public string Str2Access(string sValue)
+		{
+			int nCode;
+			if (sValue == null || sValue.Length == 0)
+				return "public";
+			return int.TryParse(sValue, out nCode) && nCode >= 0 && nCode < s_access.Length ? s_access[nCode] : sValue;
+		}
 	}
 
 	/// <summary>A reference's design-model element: its properties are the reference's own.</summary>

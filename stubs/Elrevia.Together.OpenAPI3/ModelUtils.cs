@@ -142,7 +142,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 		}
 
 		/// <summary>A new entity below the parent, shown on the diagram (the diagram entity's reference
-		/// collection), below the parent's reference when the parent is one on that diagram.</summary>
+		/// collection), below the parent's reference on that diagram (the parent, or the parent entity's).</summary>
 		public static Entity Create(int nParentId, string sMetaclass, int nDiagramId, Entity objTemplate)
 		{
 			Element parent = Model.findElement(nParentId);
@@ -151,7 +151,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 			{
 				Entity entity = Create(parent, sMetaclass, objTemplate);
 				if (entity != null)
-					Show(entity, parent as Reference, nDiagramId);
+					Show(entity, parent, nDiagramId);
 				return entity;
 			}
 			finally
@@ -186,14 +186,16 @@ namespace Elrevia.Together.OpenAPI3.Model.Utils
 			}
 		}
 
-		private static void Show(Entity objEntity, Reference objParent, int nDiagramId)
+		private static void Show(Entity objEntity, Element objParent, int nDiagramId)
 		{
 			Entity diagramEntity = EntityOf(Model.findElement(nDiagramId));
 			ReferenceCollectionEnumeration diagrams = diagramEntity == null ? null : diagramEntity.childReferenceCollections();
 			if (diagrams == null || !diagrams.hasMoreElements())
 				return;
 			ReferenceCollection diagram = diagrams.next();
-			Reference parent = objParent != null && ModelSearchHelper.FindDiagramForReference(objParent) == diagram ? objParent : null;
+			Reference parent = objParent as Reference ?? (objParent is Entity ? diagram.FindReferenceForOrigin((Entity)objParent) : null);
+			if (parent != null && ModelSearchHelper.FindDiagramForReference(parent) != diagram)
+				parent = null;
 			Model.addReference(diagram, parent, objEntity);
 		}
 

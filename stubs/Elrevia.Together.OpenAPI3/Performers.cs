@@ -109,7 +109,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 			return null;
 		}
 
-		/// <summary>The property performer of the metaclass for a property its metadata declares.</summary>
+		/// <summary>The property performer of the metaclass for a property its metadata declares, and for
+		/// the name of every element the metadata describes.</summary>
 		public static Performer FindForProperty(string sMetaclass, string sProperty)
 		{
 			IEnumerator providers = ModuleManagerAccess.Manager == null ? null : ModuleManagerAccess.Manager.GetLoadedProviders("Module.ExtType.Model");
@@ -117,7 +118,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 			{
 				ModelExtensionProvider provider = providers.Current as ModelExtensionProvider;
 				MetaData metaData = provider == null ? null : provider.FindMetaData(sMetaclass);
-				if (metaData != null && metaData.HasProperty(sProperty))
+				if (metaData != null && (metaData.HasProperty(sProperty) || sProperty == "$name"))
 					return Find(PerformerMap.ACTION_PROPERTIES, sMetaclass, null);
 			}
 			return null;

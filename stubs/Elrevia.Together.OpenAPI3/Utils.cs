@@ -45,10 +45,10 @@ namespace Elrevia.Together.OpenAPI3.Properties
 			public const string SUPPORTS = "supports";
 		}
 
-		/// <summary>Visibility values: the access codes the model keeps ("4" public).</summary>
+		/// <summary>Visibility values: the access codes the model keeps ("0" public).</summary>
 		public class VisibilityType
 		{
-			public const string PUBLIC = "4";
+			public const string PUBLIC = "0";
 		}
 
 		public class ForkJoinOrientation

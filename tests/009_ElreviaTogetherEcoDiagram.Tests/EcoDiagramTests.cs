@@ -78,9 +78,11 @@ public class EcoDiagramTests : IDisposable
 		string unit = File.ReadAllText(diagrams.IdeProject.GetModuleInfo(0).FileName);
 		Assert.Contains("class Class_1", unit);
 		Assert.Contains("Attribute_1", unit);
-		// Insert on the attribute (its shape in its class's shape) adds one beside it.
+		// Insert on the attribute (its shape in its class's shape) adds one beside it, in its class.
 		Assert.EndsWith("made EcoAttribute Attribute_2", Run("eco $diagram.class.add_attribute Attribute_1"));
 		Assert.Contains("Attribute_2: int", Code());
+		Reference added = host.DiagramCollection.FindReferenceForOrigin(diagrams.FindEntity("Attribute_2"));
+		Assert.Same(diagrams.FindEntity("Class_1"), added.getParentReference().getEntity());
 	}
 
 	[Fact]
@@ -114,18 +116,18 @@ public class EcoDiagramTests : IDisposable
 		Run("eco $create_attribute Class_1");
 		Entity attribute = diagrams.FindEntity("Attribute_1");
 		Assert.Equal("int", Run("property Attribute_1 TypeName"));
-		Assert.Equal("False", Run("property Class_1 $abstract"));
+		Assert.Equal("0", Run("property Class_1 $abstract"));
 		attribute.setPropertyValue("TypeName", "decimal");
 		Assert.Equal("decimal", attribute.getPropertyValue("TypeName"));
 		// The attribute performer refuses a keyword as a type, and the code keeps its type.
 		Assert.False(attribute.canSetPropertyValue("TypeName", "class"));
 		attribute.setPropertyValue("TypeName", "class");
 		Assert.Contains("Attribute_1: decimal;", Code());
-		// Visibility goes by the model's access codes: "3" is private.
-		attribute.setPropertyValue("Visibility", "3");
-		Assert.Equal("3", attribute.getPropertyValue("Visibility"));
-		diagrams.FindEntity("Class_1").setPropertyValue("$abstract", "True");
-		Assert.Equal("True", Run("property Class_1 $abstract"));
+		// Visibility goes by the model's access codes: "4" is private.
+		attribute.setPropertyValue("Visibility", "4");
+		Assert.Equal("4", attribute.getPropertyValue("Visibility"));
+		diagrams.FindEntity("Class_1").setPropertyValue("$abstract", "1");
+		Assert.Equal("1", Run("property Class_1 $abstract"));
 	}
 
 	[Fact]

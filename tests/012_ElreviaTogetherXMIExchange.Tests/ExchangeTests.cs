@@ -3,6 +3,8 @@ using System.IO;
 using System.Xml;
 using Elrevia.Eco.IDEUtils;
 using Elrevia.Together.Config;
+using Elrevia.Together.EcoPerformers;
+using Elrevia.Together.EcoSourceModel;
 using Elrevia.Together.OpenAPI3.IDECore;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
@@ -133,6 +135,28 @@ public class ExchangeTests : IDisposable
 		Assert.Same(rush, generalization.participants("Client").next());
 		Assert.Same(order, generalization.participants("Supplier").next());
 		Assert.Equal(Count(Child((Entity)host.Project, "EcoPackage", "Sales")), Count(sales));
+	}
+
+	[Fact]
+	public void NavigabilityVisibilityAndNamesKeptThroughExportAndImport()
+	{
+		exchange.Entity("EcoAssociation Order").setPropertyValue("SupplierNavigable", "0");
+		exchange.Entity("number").setPropertyValue("Visibility", "4");
+		Run("export " + File("catalog.xml"));
+		XmlDocument document = new XmlDocument();
+		document.Load(File("catalog.xml"));
+		XmlNamespaceManager ns = new XmlNamespaceManager(document.NameTable);
+		ns.AddNamespace("UML", "href://org.omg/UML/1.3");
+		Assert.Equal("private", ((XmlElement)document.SelectSingleNode("//UML:Attribute[@name='number']", ns)).GetAttribute("visibility"));
+		Assert.Equal("true", ((XmlElement)document.SelectSingleNode("//UML:AssociationEnd[@name='buyer']", ns)).GetAttribute("isNavigable"));
+		Assert.Equal("false", ((XmlElement)document.SelectSingleNode("//UML:AssociationEnd[@name='orders']", ns)).GetAttribute("isNavigable"));
+		Run("import " + File("catalog.xml"));
+		Entity order = Child(Child(exchange.Imported, "EcoPackage", "Sales"), "EcoClass", "Order");
+		Link association = (Link)Child(order, "EcoAssociation Link", null);
+		Assert.Equal("1", association.getPropertyValue("ClientNavigable"));
+		Assert.Equal("0", association.getPropertyValue("SupplierNavigable"));
+		Assert.Equal(VisibilityKind.Private, ((EcoFeature)EcoHelperImpl.FindEcoElement(Child(order, "EcoAttribute", "number"))).Visibility);
+		Assert.Equal("total", EcoHelperImpl.FindEcoElement(Child(order, "EcoOperation", "total")).GetSciElement().Name);
 	}
 
 	[Fact]
