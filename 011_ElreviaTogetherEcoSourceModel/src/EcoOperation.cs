@@ -130,12 +130,12 @@ namespace Elrevia.Together.EcoSourceModel
                                 if (first) first = false;
                                 else sb.Append(", ");
                                 string[] nameTypeList = name_type_pair.Split(new char[] { ':' });
-                                string name = nameTypeList[0];
+                                string name = nameTypeList[0].Trim();
                                 // A pair without ':' gets type int. "x" becomes "int x", and
-                                // "a:string" becomes "string a".
+                                // "a: string" becomes "string a".
                                 string type = "int";
                                 if (nameTypeList.Length > 1)
-                                    type = nameTypeList[1];
+                                    type = nameTypeList[1].Trim();
                                 sb.Append(type);
                                 sb.Append(" ");
                                 if(gen != null)

@@ -96,7 +96,9 @@ namespace Elrevia.Together.EcoSourceModel
 
 			if (m_el != null && m_el.Name != m_name)
 			{
+				string oldname = m_name;
 				m_name = m_el.Name;
+				NameChanged(oldname);
 				changes.Add(this);
 				return true;
 			}

@@ -309,7 +309,7 @@ namespace Elrevia.SCI
                     name = part.Substring(blank + 1);
                 }
                 var words = name.Split(' ');
-                var p = new CodeParameterDeclarationExpression(type, words[words.Length - 1]);
+                var p = new CodeParameterDeclarationExpression(SciReference.TypeOf(type, function.Project), words[words.Length - 1]);
                 string modifier = words.Length > 1 ? words[0].ToLowerInvariant() : "";
                 if (modifier == "var" || modifier == "ref") p.Direction = FieldDirection.Ref;
                 else if (modifier == "out") p.Direction = FieldDirection.Out;
@@ -348,12 +348,33 @@ namespace Elrevia.SCI
         internal static string TextOf(CodeTypeReference t) =>
             t.ArrayRank > 0 ? TextOf(t.ArrayElementType) + "[" + new string(',', t.ArrayRank - 1) + "]" : t.BaseType;
 
-        public override string GetText() => TextOf(get());
+        /// <summary>C#'s type keywords and the types they name: "int" and "System.Int32".</summary>
+        static readonly Dictionary<string, string> Keywords = new[] { typeof(bool), typeof(byte), typeof(sbyte), typeof(char), typeof(decimal),
+            typeof(double), typeof(float), typeof(int), typeof(uint), typeof(long), typeof(ulong), typeof(short), typeof(ushort), typeof(object),
+            typeof(string), typeof(void) }.ToDictionary(t => new CSharpCodeProvider().GetTypeOutput(new CodeTypeReference(t)), t => t.FullName);
+
+        /// <summary>The type a text names: in C#, a keyword's type (the code then reads "int", not "@int").</summary>
+        internal static CodeTypeReference TypeOf(string text, SciProject project)
+        {
+            var t = new CodeTypeReference(text);
+            if (project.Language != "delphi")
+                for (var e = t; e != null; e = e.ArrayElementType)
+                    if (Keywords.TryGetValue(e.BaseType, out string full)) e.BaseType = full;
+            return t;
+        }
+
+        /// <summary>The type as the source writes it: in C#, a keyword's type by the keyword.</summary>
+        public override string GetText()
+        {
+            string text = TextOf(get());
+            return Project.Language == "delphi" ? text : Keywords.FirstOrDefault(k => k.Value == text).Key ?? text;
+        }
+
         public string CanonicalText => GetText();
 
         public override void SetText(string text)
         {
-            set(new CodeTypeReference(text));
+            set(TypeOf(text, Project));
             Project.Synchronize();
         }
 

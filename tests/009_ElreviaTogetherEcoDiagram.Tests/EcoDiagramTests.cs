@@ -1,5 +1,9 @@
 using System;
+using System.CodeDom.Compiler;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Elrevia.Eco.ObjectImplementation;
 using Elrevia.Eco.IDEUtils;
 using Elrevia.Together.Config;
 using Elrevia.Together.EcoDiagram.Viewmap;
@@ -9,6 +13,7 @@ using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.ResManager;
+using Microsoft.CSharp;
 using Xunit;
 
 /// <summary>The example's host and IDE (Host.cs, Diagrams.cs, EcoDiagrams.cs) with the ECO class diagrams
@@ -83,6 +88,34 @@ public class EcoDiagramTests : IDisposable
 		Assert.Contains("Attribute_2: int", Code());
 		Reference added = host.DiagramCollection.FindReferenceForOrigin(diagrams.FindEntity("Attribute_2"));
 		Assert.Same(diagrams.FindEntity("Class_1"), added.getParentReference().getEntity());
+	}
+
+	/// <summary>The unit as the IDE holds it: its code written by the C# code provider.</summary>
+	private string Unit()
+	{
+		StringWriter unit = new StringWriter();
+		new CSharpCodeProvider().GenerateCodeFromCompileUnit(diagrams.IdeProject.Sci.FindFile(diagrams.IdeProject.GetModuleInfo(0).FileName).Dom, unit, new CodeGeneratorOptions());
+		return unit.ToString();
+	}
+
+	[Fact]
+	public void MembersEditedInPlaceReachTheCodeWhichCompiles()
+	{
+		Run("eco $create_attribute Class_1");
+		Run("eco $create_operation Class_1");
+		Run("rename Attribute_1 -secret: int");
+		Run("rename Operation_1 +Lend(count: int, label: string)");
+		string unit = Unit();
+		Assert.Contains("private int secret {", unit);
+		Assert.Contains("public void Lend(int count, string label) {", unit);
+		// The region markers' texts are resource strings the first commit does not hold: their keys stand alone.
+		CompilerParameters parameters = new CompilerParameters(new[] { "System.dll", typeof(ILoopBack).Assembly.Location });
+		CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, Regex.Replace(unit, @"^(sBeginECORegion|sEndECORegion)$", "", RegexOptions.Multiline));
+		Assert.Empty(results.Errors.Cast<CompilerError>().Where(e => !e.IsWarning).Select(e => e.Line + ": " + e.ErrorText));
+		// The parameters read as they were typed, and are taken back in that form.
+		Assert.Equal("count: int, label: string", Run("property Lend Params"));
+		Run("rename Lend +Lend(" + Run("property Lend Params") + "): bool");
+		Assert.Contains("public bool Lend(int count, string label) {", Unit());
 	}
 
 	[Fact]

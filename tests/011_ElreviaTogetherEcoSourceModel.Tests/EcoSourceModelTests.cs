@@ -176,6 +176,20 @@ namespace Elrevia.Together.EcoSourceModel.Tests
         }
 
         [Fact]
+        public void AMadeAttributeRenamedInTheCodeKeepsItsAccessorsInStep()
+        {
+            EcoClass order = ShopModel().Packages.Cast<EcoPackage>().Single().AddNewClass();
+            order.AddNewAttribute().Name = "Total";
+            SciModelAccess.Model.NotifyChanges();
+            CodeOf(project.Sci, "Shop." + order.Name, "Total").Name = "Sum";
+            project.Sci.Synchronize();
+            SciModelAccess.Model.NotifyChanges();
+            var getter = ((CodeMemberProperty)CodeOf(project.Sci, "Shop." + order.Name, "Sum")).GetStatements.OfType<CodeMethodReturnStatement>().Single();
+            Assert.Equal("_Sum", ((CodePropertyReferenceExpression)getter.Expression).PropertyName);
+            Assert.NotNull(CodeOf(project.Sci, "Shop." + order.Name, "_Sum"));
+        }
+
+        [Fact]
         public void ANameClashIsGivenAnUnusedName()
         {
             EcoModel model = ShopModel();

@@ -160,9 +160,9 @@ namespace Elrevia.Eco.UmlCodeAttributes
 
 	#region UmlCollectionAttribute
 	/// <summary>
-	/// Element type attribute for collection properties.
+	/// Element type attribute for collection properties, and for the list interfaces 011 writes.
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Property)]
+	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Interface)]
 	public sealed class UmlCollectionAttribute : Attribute
 	{
 		private Type elementType;
