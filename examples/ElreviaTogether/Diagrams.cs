@@ -1,6 +1,6 @@
 // The example's diagrams (008, with 037's layout converter): the host's part for them (the toolbox; without
-// the platform also 008's module loaded with the others, the action registry, context creator and the
-// diagram manager, which the platform makes), then the jobs,
+// the platform also 008's module and the host's class diagram module loaded with the others, the action
+// registry, context creator and the diagram manager, which the platform makes), then the jobs,
 // which work the open diagram as a user does: the mouse on its view's shapes and handles, the in-place
 // editor, the diagram's actions. Jobs: "show <metaclass> <name> <x> <y> [shortcut]" puts an element on
 // the diagram, "link <kind> <name> <client> <supplier>" a link of that kind ("Note" for a "Note Link"),
@@ -30,12 +30,16 @@ public partial class Diagrams : IToolboxManager
 	private readonly Hashtable entities = new Hashtable();
 	private DiagramManager manager;
 
-	/// <summary>Without the platform, 008's module is loaded with the host's modules.</summary>
+	/// <summary>Without the platform, 008's module and the host's class diagram module are loaded with
+	/// the host's modules.</summary>
 	public Diagrams(Host objHost)
 	{
 		host = objHost;
 		if (!host.Platform)
+		{
 			host.Modules.Add(new DiagramBasicsModule());
+			host.Modules.Add(new Elrevia.Together.DiagramClass.DiagramModule());
+		}
 	}
 
 	/// <summary>Once the modules are loaded: a toolbox with no action chosen; without the platform also

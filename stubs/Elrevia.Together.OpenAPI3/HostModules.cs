@@ -1,10 +1,13 @@
 // Stand-ins for the modelling host's own modules that the platform plug-in (048's TgNETPlatform) creates
-// and starts: modules that register no extension providers here (model basics, class diagrams, diagram
-// extensions, hyperlinks, XML export, the model view), the model view's starter, the selection module's
+// and starts: modules that register no extension providers here (model basics, diagram
+// extensions, hyperlinks, XML export, the model view), the class diagrams' module (classes, interfaces
+// and packages drawn through 008's object viewmap), the model view's starter, the selection module's
 // window pool (its controller is in Selection.cs), the model-support listener, the design model's
 // synchronizer, and the add-in's state in the IDE (Extensibility), which unloads the modules the module
 // manager loaded when the add-in is unloaded.
+using System;
 using System.Collections;
+using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.ModuleManager;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
@@ -22,6 +25,9 @@ namespace Elrevia.Together.ModelBasics
 
 namespace Elrevia.Together.DiagramClass
 {
+	/// <summary>The host's class diagrams draw classes, interfaces and packages in the plainest shape,
+	/// through 008's object viewmap (the diagram module beside it, loaded by name), so that links
+	/// between them are drawn too.</summary>
 	public class DiagramModule : BaseModule
 	{
 		public DiagramModule() : this(false)
@@ -30,6 +36,13 @@ namespace Elrevia.Together.DiagramClass
 
 		public DiagramModule(bool blnSetupMode) : base("Module.Diagram.Class")
 		{
+			if (blnSetupMode)
+				return;
+			DiagramExtensionProvider provider = new DiagramExtensionProvider();
+			registerExtensionProvider("Module.ExtType.Diagram", provider);
+			IViewmap viewmap = (IViewmap)Activator.CreateInstance(Type.GetType("Elrevia.Together.DiagramBasics.Viewmap.ObjectViewmap, Elrevia.Together.DiagramBasics", true));
+			foreach (string metaclass in new[] { "Class", "Interface", "Package" })
+				provider.addViewmap(new DiagramFacilityDescription(metaclass, new[] { "Class Diagram" }), viewmap);
 		}
 	}
 }

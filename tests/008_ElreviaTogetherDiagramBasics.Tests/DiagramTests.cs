@@ -55,7 +55,9 @@ public class DiagramTests : IDisposable
 		Assert.Equal("Note", createNote.ElementMetaclass);
 		Assert.IsType<NoteViewmap>(DiagramManagerAccess.Manager.Facilities.getViewmap("Note", "Class Diagram"));
 		Assert.IsType<ObjectViewmap>(DiagramManagerAccess.Manager.Facilities.getViewmap("Object", "Use Case Diagram"));
-		Assert.Null(DiagramManagerAccess.Manager.Facilities.getViewmap("Class", "Class Diagram"));
+		// Classes are the host's class diagrams', drawn through the object viewmap.
+		Assert.IsType<ObjectViewmap>(DiagramManagerAccess.Manager.Facilities.getViewmap("Class", "Class Diagram"));
+		Assert.Null(DiagramManagerAccess.Manager.Facilities.getViewmap("Class", "Use Case Diagram"));
 		Assert.Equal("TextArea", DiagramManagerAccess.Manager.Facilities.getInplaceEditor("TextArea").Type);
 	}
 

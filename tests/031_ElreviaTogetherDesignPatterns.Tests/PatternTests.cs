@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
+using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.ResManager;
 using Xunit;
@@ -27,6 +28,13 @@ public class PatternHost : IDisposable
 		File.WriteAllText(Path.Combine(Dir, "Patterns", "templets", "Unloadable.xml"),
 			"<tgroot><patternheader><upid value='{Test-Unloadable}'/><name value='Unloadable'/></patternheader>"
 			+ "<templet><body><stmt action='frobnicate' number='1'/></body></templet></tgroot>");
+		File.WriteAllText(Path.Combine(Dir, "Patterns", "templets", "Bridge.xml"),
+			"<tgroot><patternheader><upid value='{Test-Bridge}'/><name value='Bridge'/></patternheader><templet>"
+			+ "<locals><local name='abstraction' type='element'/><local name='implementor' type='element'/></locals><body>"
+			+ "<stmt action='create' number='1'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Class'/><in name='name' value='Abstraction'/><out name='Result' value='@abstraction'/></stmt>"
+			+ "<stmt action='create' number='2'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Class'/><in name='name' value='Implementor'/><out name='Result' value='@implementor'/></stmt>"
+			+ "<stmt action='create' number='3'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Dependency Link'/><in name='client' value='@abstraction'/><in name='supplier' value='@implementor'/></stmt>"
+			+ "</body></templet></tgroot>");
 		Host.LoadModules();
 		Diagrams.Start();
 		Patterns.Start();
@@ -91,6 +99,31 @@ public class PatternTests : IClassFixture<PatternHost>
 		Assert.True(pattern.CanApply() && pattern.Apply());
 		Entity link = (Entity)ModelAccess.getInstance().findElement((int)pattern.GetProperties()["$out_element"]);
 		return link.participants("Client").next().getPropertyValue("$name");
+	}
+
+	/// <summary>The host's class diagram draws the classes a pattern makes, and the dependency between
+	/// them from one's shape to the other's.</summary>
+	[Fact]
+	public void ClassesAndTheDependencyBetweenThemAreDrawn()
+	{
+		IPattern pattern = PatternManagerAccess.Manager.GetPattern("{Test-Bridge}");
+		Assert.True(pattern.Prepare());
+		pattern.GetProperties()["$container"] = fixture.Host.Diagram.getUniqueName().getID();
+		pattern.GetProperties()["$class_diagram"] = fixture.Host.DiagramCollection.getUniqueName().getID();
+		Assert.True(pattern.CanApply() && pattern.Apply());
+		Link link = (Link)ModelAccess.getInstance().findElement((int)pattern.GetProperties()["$out_element"]);
+		IDiagramLink drawn = (IDiagramLink)Drawn(link);
+		Assert.Same(Drawn(link.participants("Client").next()).Shape, drawn.LinkShape.SourceShape);
+		Assert.Same(Drawn(link.participants("Supplier").next()).Shape, drawn.LinkShape.DestinationShape);
+		Assert.Contains("pixels drawn", fixture.Diagrams.Run(new[] { "draw", Path.Combine(fixture.Dir, "bridge.png") }));
+		// A click on the background: the shapes just made are selected no more.
+		fixture.Diagrams.Run(new[] { "click" });
+	}
+
+	private IDiagramElement Drawn(Element element)
+	{
+		Reference reference = fixture.Host.DiagramCollection.FindReferenceForOrigin((Entity)element);
+		return fixture.Diagrams.Diagram.findDiagramElement(reference.getUniqueName().getID());
 	}
 
 	[Fact]
