@@ -1,8 +1,12 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using Elrevia.Together.CoreResources;
+using Elrevia.Together.DesignPatterns;
+using Elrevia.Together.DiagramBasics;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.ModuleManager.ExtensionProvider;
 using Elrevia.Together.OpenAPI3.Resources;
 using Elrevia.Together.ResManager;
 using Xunit;
@@ -52,6 +56,20 @@ public class ResManagerTests : IDisposable
 		Assert.Equal(new Size(16, 16), Manager.GetBitmap(note, BitmapType.Size16Bit).Size);
 		Assert.Null(Manager.GetBitmap(note, BitmapType.Size16BitTrans));
 		Assert.Null(Manager.GetBitmap(Add("Class"), BitmapType.Size32Bit));
+	}
+
+	/// <summary>Each image 008's and 031's modules register is in the core resources.</summary>
+	[Fact]
+	public void EveryImageTheModulesRegisterIsHandedOut()
+	{
+		host.Modules.Add(new DiagramBasicsModule());
+		host.Modules.Add(new PatternModule(false));
+		host.LoadModules();
+		IEnumerator providers = host.GetLoadedProviders("Module.ExtType.Resource");
+		while (providers.MoveNext())
+			foreach (ResourceInfo info in ((IResourceExtensionProvider)providers.Current).Resources)
+				if (info.Key.Type == ResourceType.BITMAP)
+					Assert.True(Manager.GetObject(info.Key) is Bitmap, info.Location.ID);
 	}
 
 	[Fact]
