@@ -11,7 +11,8 @@ using Xunit;
 
 /// <summary>The example's host with 008's and 031's modules loaded and its pattern manager started, as
 /// the platform starts them, once for all tests (the registries are the plug-in's, read once); a
-/// pattern whose statement is no action is installed with the shipped ones.</summary>
+/// pattern whose statement is no action and one linking two classes by a dependency are installed with
+/// the shipped ones, and the registry names a pattern whose file is gone.</summary>
 public class PatternHost : IDisposable
 {
 	public readonly string Dir = Path.Combine(Path.GetTempPath(), "tgdp-" + Guid.NewGuid().ToString("N"));
@@ -35,6 +36,9 @@ public class PatternHost : IDisposable
 			+ "<stmt action='create' number='2'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Class'/><in name='name' value='Implementor'/><out name='Result' value='@implementor'/></stmt>"
 			+ "<stmt action='create' number='3'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Dependency Link'/><in name='client' value='@abstraction'/><in name='supplier' value='@implementor'/></stmt>"
 			+ "</body></templet></tgroot>");
+		string registry = Path.Combine(Dir, "Patterns", "PatternRegistry.xml");
+		File.WriteAllText(registry, File.ReadAllText(registry).Replace("</patterns>",
+			"<pattern><upid value='{Test-Gone}'/><name value='Gone'/><type value='Design Template'/><path value='templets\\Gone.xml'/></pattern></patterns>"));
 		Host.LoadModules();
 		Diagrams.Start();
 		Patterns.Start();
@@ -65,6 +69,15 @@ public class PatternTests : IClassFixture<PatternHost>
 		string made = Run("pattern Observer");
 		Assert.StartsWith("wizard listed Gang of Four [Observer", made);
 		Assert.Matches(@"3 elements made: Class Subject\d* \(shown\), Class Observer\d* \(shown\), Association Link Association Link from Subject\d* to Observer\d* \(shown\)$", made);
+	}
+
+	/// <summary>A registered pattern whose file is gone is listed neither in the registry dialog nor
+	/// among the organizer's patterns.</summary>
+	[Fact]
+	public void RemovedPatternIsNotOffered()
+	{
+		Assert.DoesNotContain("Gone", Run("patterns"));
+		Assert.DoesNotContain("Gone", Run("organize Gone"));
 	}
 
 	[Fact]

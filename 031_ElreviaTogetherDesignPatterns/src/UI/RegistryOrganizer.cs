@@ -7,8 +7,9 @@ namespace Elrevia.Together.DesignPatterns.UI
 {
 	/// <summary>
 	/// Organizes the shortcut registry: its tree of folders and patterns, and the registry's
-	/// patterns that no shortcut leads to yet; Add puts the pattern chosen in the list into the
-	/// folder chosen in the tree (the root when none is). OK saves the shortcut registry.
+	/// patterns (not removed) that no shortcut leads to yet; Add puts the pattern chosen in the
+	/// list into the folder chosen in the tree (the root when none is). OK saves the shortcut
+	/// registry.
 	/// </summary>
 	internal class RegistryOrganizer : Form
 	{
@@ -40,6 +41,7 @@ namespace Elrevia.Together.DesignPatterns.UI
 			trvShortcuts.ExpandAll();
 			PatternRegistryFilter filter = new PatternRegistryFilter();
 			filter.SetCondition("connect", false);
+			filter.SetCondition("removed", false);
 			IPatternRegistryItems items = PatternRegistryAccess.PatternRegistry.getFilteredItems(filter);
 			lbxPatterns.Items.Clear();
 			for (int i = 0; i < items.Count; i++)
