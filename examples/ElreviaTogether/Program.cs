@@ -125,14 +125,16 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>The toolbox's create-element command on the open diagram: the element made below the
-	/// diagram, read through the platform's getPropertyValue.</summary>
+	/// <summary>The toolbox's create-element command on the open diagram: the element the command made
+	/// below the diagram (in the model's delta of its transaction), read through the platform's
+	/// getPropertyValue.</summary>
 	static string Toolbox(string type)
 	{
 		string uin = host.DiagramCollection.getUniqueName().getUin();
+		var before = host.Model.getModelDelta();
 		NotificationControllerAccess.GetInstance().SendCommand(new TgCommand(2, 3, uin + ";" + (int)Enum.Parse(typeof(DIAGRAM_CREATEELEMENT_TYPE), type) + ";40;40"));
 		var created = host.Model.getModelDelta().getNewElements();
-		if (!created.hasMoreElements())
+		if (host.Model.getModelDelta() == before || !created.hasMoreElements())
 			return "nothing created";
 		string id = created.next().ToString();
 		Element element = host.Model.findElement(int.Parse(id));
@@ -166,7 +168,7 @@ public static class Program
 		switch (name) {
 			case "default": return config.getDefaultLevel();
 			case "project": return config.getProjectLevel(Host.ProjectName);
-			case "diagram": return config.getDiagramLevel(host.Diagram.getUniqueName().ToString());
+			case "diagram": return config.getDiagramLevel(host.DiagramCollection.getUniqueName().getUin());
 			default: return config.getExModuleLevel(name);
 		}
 	}
