@@ -6,8 +6,9 @@
 // the diagram, "link <kind> <name> <client> <supplier>" a link of that kind ("Note" for a "Note Link"),
 // "open" opens the diagram, "draw <file>" saves its view as a PNG, "bounds <name>", "move <name> <dx>
 // <dy>", "resize <name> <dx> <dy>" (by the lower right handle), "reroute <link> <node>" (drags the
-// link's supplier end onto the node), "edit <name> <text>" (double click, type, apply), "click <name>",
-// "click" (on no shape), "action <id>", "overlaps".
+// link's supplier end onto the node), "drag <name> <node>" (drags the node onto another), "edit <name>
+// <text>" (double click, type, apply), "click <name>", "click" (on no shape), "action <id>", "shortcut
+// <name>" (cuts the element in the model tree and pastes a shortcut on the diagram), "overlaps".
 using System;
 using System.Collections;
 using System.Drawing;
@@ -85,6 +86,8 @@ public partial class Diagrams : IToolboxManager
 			case "move": return Move(Element(job[1]), int.Parse(job[2]), int.Parse(job[3]));
 			case "resize": return Resize(Element(job[1]), int.Parse(job[2]), int.Parse(job[3]));
 			case "reroute": return Reroute((IDiagramLink)Element(job[1]), Element(job[2]));
+			case "drag": return DragInto(Element(job[1]), Element(job[2]));
+			case "shortcut": return PasteShortcut(Entity(job[1]));
 			case "edit": return Edit(Element(job[1]), string.Join(" ", job, 2, job.Length - 2));
 			case "action": return Apply(job[1]);
 			case "overlaps": return Overlaps();
@@ -207,6 +210,30 @@ public partial class Diagrams : IToolboxManager
 		Drag(shape.getPointAt(shape.pointCount() - 1), Center(node.Shape.DisplayBox));
 		ElementEnumeration suppliers = ((Link)Entity(link.ElementEntity.getPropertyValue("$name"))).participants("Supplier");
 		return "supplier " + suppliers.next().getPropertyValue("$name");
+	}
+
+	/// <summary>The node dragged onto another, which the model moves its element below.</summary>
+	private string DragInto(IDiagramElement element, IDiagramElement target)
+	{
+		Drag(Center(element.Shape.DisplayBox), Center(target.Shape.DisplayBox));
+		return element.ElementEntity.getPropertyValue("$name") + " in " + element.ElementEntity.getParent().getPropertyValue("$name");
+	}
+
+	/// <summary>The element cut in the model tree, then pasted as a shortcut on the diagram's background
+	/// (the diagram action, right of the diagram's shapes).</summary>
+	private string PasteShortcut(Entity entity)
+	{
+		host.Model.getModelClipboard().Cut(entity);
+		string applied = Apply("$paste_shortcut");
+		int shortcuts = 0;
+		ReferenceEnumeration references = host.DiagramCollection.FindReferencesForOrigin(entity);
+		while (references.hasMoreElements())
+		{
+			IElementNodeShape shape = Diagram.findDiagramElement(references.next().getUniqueName().getID()).Shape as IElementNodeShape;
+			if (shape != null && shape.Shortcut)
+				shortcuts++;
+		}
+		return applied + "; " + shortcuts + " shortcut to " + entity.getPropertyValue("$name");
 	}
 
 	/// <summary>A double click opens the in-place editor; the text is typed and applied.</summary>

@@ -341,7 +341,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 		public MemoryModel()
 		{
 			m_root = new MemoryEntity(this, null, "Model", "Model");
-			m_clipboard = new MemoryClipboard();
+			m_clipboard = new MemoryClipboard(this);
 		}
 
 		/// <summary>Raised when a transaction has ended, with the model's delta holding its changes.</summary>
@@ -645,7 +645,7 @@ namespace Elrevia.Together.OpenAPI3.Model
 			protected readonly MemoryModel m_model;
 			private readonly Hashtable m_properties = new Hashtable();
 			private readonly Hashtable m_added = new Hashtable();
-			private readonly Entity m_parent;
+			private Entity m_parent;
 			private readonly int m_id;
 			private readonly string m_text;
 			internal readonly ArrayList m_children = new ArrayList();
@@ -761,6 +761,14 @@ namespace Elrevia.Together.OpenAPI3.Model
 
 			/// <summary>The unique name's text, which findElement takes.</summary>
 			public override string ToString() { return m_text; }
+
+			/// <summary>The element goes below another parent.</summary>
+			internal void moveTo(Entity objParent)
+			{
+				((MemoryElement)m_parent).m_children.Remove(this);
+				((MemoryElement)objParent).m_children.Add(this);
+				m_parent = objParent;
+			}
 		}
 
 		private class MemoryEntity : MemoryElement, Link, Container
@@ -1125,20 +1133,96 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public ElementDeltaDetailEnumeration getChangedElementsDetail() { return new ElementDeltaDetailEnumeration(m_details); }
 		}
 
-		/// <summary>The model's clipboard: nothing can be cut or pasted in this stand-in.</summary>
+		/// <summary>The model's clipboard: a cut holds the elements (a reference stands for its entity);
+		/// a paste moves them below the target entity (a diagram's, for a diagram), once; a shortcut paste
+		/// shows them on the target diagram or reference as shortcuts, at the template's "Location".</summary>
 		private class MemoryClipboard : IModelClipboard
 		{
-			public bool IsEmpty { get { return true; } }
-			public bool CanCut(Element objElement) { return false; }
-			public bool CanCut(Element[] elements) { return false; }
-			public void Cut(Element objElement) { }
-			public void Cut(Element[] elements) { }
-			public bool CanPaste(Entity objTarget, Entity objTemplate) { return false; }
-			public bool CanPaste(Entity objTarget, Element objElement, Entity objTemplate) { return false; }
-			public bool Paste(Entity objTarget, Entity objTemplate) { return false; }
-			public bool CanPasteShortcut(Element objTarget, Entity objTemplate) { return false; }
-			public bool PasteShortcut(Element objTarget, Entity objTemplate) { return false; }
-			public void Clear() { }
+			private readonly MemoryModel m_model;
+			private readonly ArrayList m_elements = new ArrayList();
+
+			internal MemoryClipboard(MemoryModel objModel) { m_model = objModel; }
+
+			public bool IsEmpty { get { return m_elements.Count == 0; } }
+			public bool CanCut(Element objElement) { return objElement != null && !objElement.isDeleted(); }
+			public bool CanCut(Element[] elements) { return Array.TrueForAll(elements, CanCut); }
+			public void Cut(Element objElement) { Cut(new Element[] { objElement }); }
+
+			public void Cut(Element[] elements)
+			{
+				m_elements.Clear();
+				m_elements.AddRange(elements);
+			}
+
+			public bool CanPaste(Entity objTarget, Entity objTemplate)
+			{
+				foreach (Element element in m_elements)
+					if (!CanPaste(objTarget, element, objTemplate))
+						return false;
+				return !IsEmpty;
+			}
+
+			public bool CanPaste(Entity objTarget, Element objElement, Entity objTemplate) { return objTarget != null && Target(objTarget) != EntityOf(objElement); }
+
+			public bool Paste(Entity objTarget, Entity objTemplate)
+			{
+				if (!CanPaste(objTarget, objTemplate))
+					return false;
+				m_model.BeginTransaction();
+				try
+				{
+					foreach (Element element in m_elements)
+						((MemoryElement)EntityOf(element)).moveTo(Target(objTarget));
+				}
+				finally
+				{
+					m_model.EndTransaction();
+				}
+				Clear();
+				return true;
+			}
+
+			public bool CanPasteShortcut(Element objTarget, Entity objTemplate) { return !IsEmpty && objTarget is Reference; }
+
+			public bool PasteShortcut(Element objTarget, Entity objTemplate)
+			{
+				if (!CanPasteShortcut(objTarget, objTemplate))
+					return false;
+				object location = objTemplate == null ? null : objTemplate.getObjectPropertyValue("Location");
+				m_model.BeginTransaction();
+				try
+				{
+					foreach (Element element in m_elements)
+					{
+						Reference reference = ((Reference)objTarget).addReference(EntityOf(element), null);
+						reference.setPropertyValue("Shortcut", bool.TrueString);
+						if (location is System.Drawing.Point)
+						{
+							reference.setPropertyValue("Left", ((System.Drawing.Point)location).X.ToString());
+							reference.setPropertyValue("Top", ((System.Drawing.Point)location).Y.ToString());
+						}
+					}
+				}
+				finally
+				{
+					m_model.EndTransaction();
+				}
+				return true;
+			}
+
+			public void Clear() { m_elements.Clear(); }
+
+			private static Entity EntityOf(Element objElement)
+			{
+				Reference reference = objElement as Reference;
+				return reference != null && !(reference is ReferenceCollection) ? reference.getEntity() : (Entity)objElement;
+			}
+
+			private static Entity Target(Entity objTarget)
+			{
+				ReferenceCollection diagram = objTarget as ReferenceCollection;
+				return diagram != null ? diagram.getEntity() : objTarget;
+			}
 		}
 	}
 }

@@ -300,7 +300,7 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.ModelClipboard
 		void Clear();
 	}
 
-	/// <summary>An element on the clipboard (this stand-in's clipboard holds none).</summary>
+	/// <summary>An element on the clipboard (this stand-in's clipboard holds the elements themselves).</summary>
 	public interface IModelClipboardItem
 	{
 	}

@@ -111,6 +111,27 @@ public class DiagramTests : IDisposable
 		Assert.True(OnBorder(dependency.LinkShape.DestinationPoint, Box("customer2")));
 	}
 
+	/// <summary>The model's clipboard carries the drop: the element is cut and pasted below the package.</summary>
+	[Fact]
+	public void NodeDraggedOntoAPackageMovesIntoIt()
+	{
+		Run("show Package Shipping 420 260");
+		Run("open");
+		Assert.Equal("customer2 in Shipping", Run("drag customer2 Shipping"));
+	}
+
+	/// <summary>An element cut in the model tree, pasted as a shortcut where the diagram was clicked.</summary>
+	[Fact]
+	public void ShortcutIsPastedOnTheDiagram()
+	{
+		Run("open");
+		Run("click");
+		Rectangle all = diagrams.View.DiagramBounds;
+		Assert.Equal("5 nodes, 2 links, 1 selected, zoom 1; 1 shortcut to customer2", Run("shortcut customer2"));
+		IDiagramElement shortcut = diagrams.Diagram.DiagramSelection.getSelectedElement(0);
+		Assert.Equal(new Point(all.Right + 40, all.Top), shortcut.Shape.DisplayBox.Location);
+	}
+
 	[Fact]
 	public void NoteTextIsEditedInPlace()
 	{
