@@ -117,6 +117,8 @@ static class Persistence
             System.IO.File.WriteAllBytes(path, new byte[0]);
         TMoldModel model = Model();
         TBoldPersistenceHandleDB handle = DatabaseHandle(driver, path, model);
+        var empty = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = handle };
+        Console.WriteLine("valid while empty: " + empty.Execute() + ", remedy: " + string.Join("; ", System.Linq.Enumerable.Cast<string>(empty.Remedy)));
         handle.CreateDataBaseSchema();
         Console.WriteLine("schema created in " + path);
 

@@ -309,5 +309,14 @@ namespace Elrevia.Eco.Tests
             later.UpdateDatabaseWithList(later.DirtyListService.AllDirtyObjects());
             Assert.Equal(474, Member(Obj(All(Space(changed, DatabaseHandle(file, changed)), "Book")[0]), "Pages").get_AsObject());
         }
+
+        [Fact]
+        public void AnEmptyDatabaseIsValidatedWithTheTablesToCreate()
+        {
+            var structure = new Elrevia.Eco.Internal.BoldDbStructureValidator.TBoldDbStructureValidator { PersistenceHandle = DatabaseHandle(NewDatabase("msaccess"), Model()) };
+            Assert.False(structure.Execute());
+            Assert.Contains(structure.Remedy.Cast<string>(), remedy => remedy.StartsWith("CREATE TABLE ECO_TYPE"));
+            Assert.Contains(structure.Remedy.Cast<string>(), remedy => remedy.StartsWith("CREATE TABLE Book"));
+        }
     }
 }

@@ -43,6 +43,8 @@ namespace Elrevia.Eco.Internal.BoldDbValidator
 		internal void PreInitializeBoldDbType(TBoldSystemSQLMapper systemMapper)
 		{
 			TBoldObjectSQLMapper objectMapper;
+			// A new database has no type table yet: no numbers to copy, and the structure validator reports it missing.
+			if ( !systemMapper.Database.TableExists(TypeTableName()) ) return;
 			IBoldQuery query = systemMapper.GetQuery();
 			IBoldExecQuery execQuery = systemMapper.GetExecQuery();
 			query.AssignSQLText(Elrevia.Vcl.SysUtils.Unit.Format("SELECT * FROM %s", new object[1] {TypeTableName()}));
