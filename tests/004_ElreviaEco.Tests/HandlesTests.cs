@@ -220,5 +220,14 @@ namespace Elrevia.Eco.Handles.Tests
             Assert.Equal("Elrevia.Eco.Persistence.SqlServer.DateTimeAsDateTime", mapper("System.DateTime"));
             Assert.DoesNotContain(config.PersistenceMappers.Cast<PersistenceMapperDefinition>(), d => d.Name == "StringAsBlob");
         }
+
+        // The 003 and 004 examples' start: an unknown driver or a missing file name gives the usage and exit code 1.
+        [Fact]
+        public void TheExamplesRefuseAnUnknownDriverOrAMissingFile()
+        {
+            foreach (string example in new[] { "Elrevia.Eco.Example", "Elrevia.Eco.Handles.Example" })
+                foreach (string[] args in new[] { new[] { "db", "sqlite", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db") }, new[] { "db", "msaccess" } })
+                    Assert.Equal(1, System.Reflection.Assembly.Load(example).EntryPoint.Invoke(null, new object[] { args }));
+        }
     }
 }
