@@ -129,7 +129,12 @@ namespace Elrevia.Studio.ToolsAPI.StandIn
 
         public IOTACodeDomFile GetDomFile(IOTAModule module) => new CodeDomFile(Sci.FindFile(((Module)module).FileName), this);
 
-        public void SynchronizeModel() => Sci.Synchronize();
+        /// <summary>The code-insight model reads the project's code again and tells its handlers what changed.</summary>
+        public void SynchronizeModel()
+        {
+            Sci.Synchronize();
+            SciModelAccess.Model.NotifyChanges();
+        }
 
         public SciProject GetSciProject() => Sci;
     }

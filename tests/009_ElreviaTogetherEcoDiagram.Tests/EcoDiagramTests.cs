@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.IO;
 using System.Linq;
@@ -105,23 +106,32 @@ public class EcoDiagramTests : IDisposable
 		Run("eco $create_operation Class_1");
 		Run("rename Attribute_1 -secret: int");
 		Run("rename Operation_1 +Lend(count: int, label: string)");
+		Assert.Contains("private int secret {", Unit());
+		Assert.Contains("public void Lend(int count, string label) {", Unit());
+		// The parameters read as they were typed, and are taken back in that form.
+		Assert.Equal("count: int, label: string", Run("property Lend Params"));
+		Run("rename Lend +Lend(" + Run("property Lend Params") + "): bool");
+		// An association made through the performers as the model makes a link (as 012's import does), its
+		// code read before a job's end tells what changed: the source model took in the code it wrote.
+		Entity template = host.Model.createEntityTemplate();
+		template.setPropertyValue("Client", diagrams.FindEntity("Class_1").getUniqueName().getID().ToString());
+		template.setPropertyValue("Supplier", diagrams.FindEntity("Class_2").getUniqueName().getID().ToString());
+		diagrams.FindEntity("Class_1").createChildEntity("EcoAssociation Link", template);
+		// A made operation's body is empty; the user writes what Lend returns.
+		diagrams.IdeProject.Sci.FindFile(diagrams.IdeProject.GetModuleInfo(0).FileName).Dom.Namespaces[0].Types.Cast<CodeTypeDeclaration>().Single(t => t.Name == "Class_1")
+			.Members.OfType<CodeMemberMethod>().Single(m => m.Name == "Lend").Statements.Add(new CodeMethodReturnStatement(new CodePrimitiveExpression(true)));
 		string unit = Unit();
-		Assert.Contains("private int secret {", unit);
-		Assert.Contains("public void Lend(int count, string label) {", unit);
+		Assert.Contains("public bool Lend(int count, string label) {", unit);
 		// The region markers' texts are resource strings the first commit does not hold: their keys stand alone.
 		CompilerParameters parameters = new CompilerParameters(new[] { "System.dll", typeof(ILoopBack).Assembly.Location });
 		CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, Regex.Replace(unit, @"^(sBeginECORegion|sEndECORegion)$", "", RegexOptions.Multiline));
 		Assert.Empty(results.Errors.Cast<CompilerError>().Where(e => !e.IsWarning).Select(e => e.Line + ": " + e.ErrorText));
-		// The parameters read as they were typed, and are taken back in that form.
-		Assert.Equal("count: int, label: string", Run("property Lend Params"));
-		Run("rename Lend +Lend(" + Run("property Lend Params") + "): bool");
-		Assert.Contains("public bool Lend(int count, string label) {", Unit());
 	}
 
 	[Fact]
 	public void AssociationAndGeneralizationDrawnBetweenClasses()
 	{
-		Assert.Equal("2 nodes, 1 links; made EcoAssociation Link Association_1", Run("grip diagram.class.tbx.create_association_link Class_1 Class_2"));
+		Assert.Equal("2 nodes, 1 links; made EcoAssociationEnd Class_2, EcoAssociation Link Association_1, EcoAssociationEnd Class_1", Run("grip diagram.class.tbx.create_association_link Class_1 Class_2"));
 		Assert.StartsWith("2 nodes, 2 links; made EcoGeneralization Link", Run("grip diagram.class.tbx.create_generalization_link Class_2 Class_1"));
 		Assert.Equal("package Package_1 { class Class_1 { end Class_2; } class Class_2 : Class_1 { end Class_1; } association Association_1; }", Code());
 	}

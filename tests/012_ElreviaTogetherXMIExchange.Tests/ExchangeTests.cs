@@ -204,7 +204,7 @@ public class ExchangeTests : IDisposable
 		exchange.Entity("EcoAssociation Order").delete();
 		Run("export " + File("without-association.xml"));
 		Run("import " + File("without-association.xml"));
-		Assert.Equal(3, Count(order));
+		Assert.Equal(4, Count(order));
 		Assert.Null(Child(Child(Child(exchange.Imported, "EcoPackage", "Sales"), "EcoClass", "Order"), "EcoAssociation Link", null));
 	}
 
