@@ -38,6 +38,17 @@ namespace Elrevia.Vcl.DBClient.Tests
             return goods;
         }
 
+        /// <summary>A change made on both sides: the source's pear renamed, the client's quantity set.</summary>
+        static void Conflict(TClientDataSet client, TDataSet source)
+        {
+            source.Edit();
+            source.FieldByName("NAME").AsString = "pears";
+            source.Post();
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 11;
+            client.Post();
+        }
+
         internal static TClientDataSet Client(Component owner, out TDataSet source)
         {
             source = Goods(owner);
@@ -102,12 +113,7 @@ namespace Elrevia.Vcl.DBClient.Tests
         {
             var owner = new Owner();
             TClientDataSet client = Client(owner, out TDataSet source);
-            source.Edit();
-            source.FieldByName("NAME").AsString = "pears";
-            source.Post();
-            client.Edit();
-            client.FieldByName("QTY").AsInteger = 11;
-            client.Post();
+            Conflict(client, source);
             string reported = null;
             client.set_OnReconcileError((TCustomClientDataSet dataSet, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) =>
             {
@@ -134,12 +140,7 @@ namespace Elrevia.Vcl.DBClient.Tests
         {
             var owner = new Owner();
             TClientDataSet client = Client(owner, out TDataSet source);
-            source.Edit();
-            source.FieldByName("NAME").AsString = "pears";
-            source.Post();
-            client.Edit();
-            client.FieldByName("QTY").AsInteger = 11;
-            client.Post();
+            Conflict(client, source);
             client.set_OnReconcileError((TCustomClientDataSet dataSet, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) =>
             {
                 Assert.Equal("pears", dataSet.FieldByName("NAME").CurValue);

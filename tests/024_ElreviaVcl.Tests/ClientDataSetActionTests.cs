@@ -22,6 +22,18 @@ public class ClientDataSetActionTests
 
     class Owner : Component { }
 
+    /// <summary>A change made on both sides: the source's pear renamed (and merged), the client's quantity set.</summary>
+    static void Conflict(TClientDataSet client, TClientDataSet source)
+    {
+        source.Edit();
+        source.FieldByName("NAME").AsString = "pears";
+        source.Post();
+        source.MergeChangeLog();
+        client.Edit();
+        client.FieldByName("QTY").AsInteger = 11;
+        client.Post();
+    }
+
     /// <summary>A client dataset served by a provider over a table of goods held by another client dataset.</summary>
     static TClientDataSet Client(Component owner, out TClientDataSet source)
     {
@@ -85,13 +97,7 @@ public class ClientDataSetActionTests
     {
         TClientDataSet client = Client(new Owner(), out TClientDataSet source);
         TDBEdit name = Form(client);
-        source.Edit();
-        source.FieldByName("NAME").AsString = "pears";
-        source.Post();
-        source.MergeChangeLog();
-        client.Edit();
-        client.FieldByName("QTY").AsInteger = 11;
-        client.Post();
+        Conflict(client, source);
 
         var apply = new TClientDataSetApply(name.Owner) { DisplayErrorDlg = true, MaxErrors = -1 };
         TReconcileErrorForm shown = null;
@@ -123,13 +129,7 @@ public class ClientDataSetActionTests
         TClientDataSet client = Client(new Owner(), out TClientDataSet source);
         source.FieldByName("ID").ProviderFlags |= TProviderFlags.pfInKey;
         TDBEdit name = Form(client);
-        source.Edit();
-        source.FieldByName("NAME").AsString = "pears";
-        source.Post();
-        source.MergeChangeLog();
-        client.Edit();
-        client.FieldByName("QTY").AsInteger = 11;
-        client.Post();
+        Conflict(client, source);
 
         var apply = new TClientDataSetApply(name.Owner) { DisplayErrorDlg = true, MaxErrors = -1 };
         string all = null, changed = null;
