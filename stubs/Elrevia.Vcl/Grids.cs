@@ -234,13 +234,7 @@ namespace Elrevia.Vcl.Grids
         public int VisibleRowCount { get { var info = new TGridDrawInfo(); CalcDrawInfo(ref info); return info.Vert.GridCellCount; } }
 
         protected internal virtual bool SelectCell(int ACol, int ARow) => true;
-        protected internal void FocusCell(int ACol, int ARow, bool MoveAnchor)
-        {
-            if (!SelectCell(ACol, ARow)) return;
-            MoveCurrent(ACol, ARow, MoveAnchor, true);
-            UpdateEdit();
-            Click();
-        }
+        protected internal void FocusCell(int ACol, int ARow, bool MoveAnchor) => MoveColRow(ACol, ARow, MoveAnchor, true);
         protected internal void MoveColRow(int ACol, int ARow, bool MoveAnchor, bool Show)
         {
             if (!SelectCell(ACol, ARow)) return;
