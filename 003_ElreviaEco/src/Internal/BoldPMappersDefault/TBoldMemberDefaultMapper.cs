@@ -53,6 +53,10 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 
 		internal TMoldRole Role => (TMoldRole)MoldMember;
 		internal int OtherClassIndex => ObjectPersistenceMapper.SystemPersistenceMapper.MoldModel.Classes.IndexOf(Role.OtherEnd.MoldClass);
+
+		/// <summary>The id an embedded single end's column holds: an object of the class at the end's far side.</summary>
+		internal TBoldObjectId IdFromField(IBoldField Field) =>
+			Field.IsNull ? null : new TBoldDefaultID(OtherClassIndex, Role.OtherEnd.MoldClass.SubClasses.Count == 0, Field.AsInt32);
 	}
 
 	/// <summary>A single association end embedded in its object's row: a column with the other object's id.</summary>
@@ -68,9 +72,6 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 		protected internal override int GetColumnCount() => 1;
 		protected internal override string GetColumnTypeAsSQL(int ColumnIndex) => "INTEGER";
 		protected internal override DbType GetColumnBDEFieldType(int ColumnIndex) => DbType.Int32;
-
-		TBoldObjectId IdFromField(IBoldField Field) =>
-			Field.IsNull ? null : new TBoldDefaultID(OtherClassIndex, Role.OtherEnd.MoldClass.SubClasses.Count == 0, Field.AsInt32);
 
 		public override void ValueFromFields(TBoldObjectId OwningObjectId, IBoldObjectContents ObjectContent, IBoldValueSpace ValueSpace, TBoldIDTranslationList TranslationList, params IBoldField[] Fields)
 		{
@@ -118,20 +119,11 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 		internal virtual void FetchLinks(TBoldObjectId ObjectId, IBoldObjectContents ObjectContent)
 		{
 			TBoldSystemDefaultMapper system = SystemMapper;
-			TBoldObjectDefaultMapper other = (TBoldObjectDefaultMapper)system.ObjectPersistenceMappers[system.MoldModel.Classes.IndexOf(Role.OtherEnd.MoldClass)];
+			TBoldObjectDefaultMapper other = (TBoldObjectDefaultMapper)system.ObjectPersistenceMappers[OtherClassIndex];
 			string column = ColumnOf(Role.OtherEnd);
 			TBoldObjectIdList ids = new TBoldObjectIdList();
-			IBoldQuery query = system.GetQuery();
-			try
-			{
-				query.AssignSQLText("SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + " FROM " + other.Table.SQLName + " WHERE " + column + " = :Owner ORDER BY " + TBoldSystemDefaultMapper.IDCOLUMN);
-				query.ParamByName("Owner", DbType.Int32).Value = ((TBoldDefaultID)ObjectId).AsInteger;
-				system.ReadIds(query, ids);
-			}
-			finally
-			{
-				system.ReleaseQuery(ref query);
-			}
+			TBoldSQLTableDescription.ReadRows(system.Database, "SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + " FROM " + other.Table.SQLName + " WHERE " + column + " = :Owner ORDER BY " + TBoldSystemDefaultMapper.IDCOLUMN,
+				row => ids.Add(system.IdFromFields(row[0], row[1])), "Owner", ((TBoldDefaultID)ObjectId).AsInteger);
 			GetEnsuredValue(ObjectContent).BoxedContent = new TBoldIdListContents(ids);
 		}
 	}
@@ -155,24 +147,11 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 			TMoldRole own = Role.LinkRole.OtherEnd, other = Role.OtherEnd.LinkRole.OtherEnd;
 			TBoldObjectDefaultMapper linkClass = (TBoldObjectDefaultMapper)system.ObjectPersistenceMappers[system.MoldModel.Classes.IndexOf(own.MoldClass)];
 			TBoldIdListPairContents pairs = new TBoldIdListPairContents();
-			IBoldQuery query = system.GetQuery();
-			try
+			TBoldSQLTableDescription.ReadRows(system.Database, "SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + ", " + ColumnOf(other) + " FROM " + linkClass.Table.SQLName + " WHERE " + ColumnOf(own) + " = :Owner ORDER BY " + TBoldSystemDefaultMapper.IDCOLUMN, row =>
 			{
-				query.AssignSQLText("SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + ", " + ColumnOf(other) + " FROM " + linkClass.Table.SQLName + " WHERE " + ColumnOf(own) + " = :Owner ORDER BY " + TBoldSystemDefaultMapper.IDCOLUMN);
-				query.ParamByName("Owner", DbType.Int32).Value = ((TBoldDefaultID)ObjectId).AsInteger;
-				query.Open();
-				while (!query.Eof)
-				{
-					pairs.List1.Add(system.IdFromFields(query[0], query[1]));
-					pairs.List2.Add(query[2].IsNull ? null : new TBoldDefaultID(OtherClassIndex, Role.OtherEnd.MoldClass.SubClasses.Count == 0, query[2].AsInt32));
-					query.Next();
-				}
-				query.Close();
-			}
-			finally
-			{
-				system.ReleaseQuery(ref query);
-			}
+				pairs.List1.Add(system.IdFromFields(row[0], row[1]));
+				pairs.List2.Add(IdFromField(row[2]));
+			}, "Owner", ((TBoldDefaultID)ObjectId).AsInteger);
 			GetEnsuredValue(ObjectContent).BoxedContent = Role.Multi ? (object)pairs
 				: new TBoldIdPairContents(pairs.List1.Count > 0 ? pairs.List1.get_ObjectIds(0) : null, pairs.List2.Count > 0 ? pairs.List2.get_ObjectIds(0) : null);
 		}

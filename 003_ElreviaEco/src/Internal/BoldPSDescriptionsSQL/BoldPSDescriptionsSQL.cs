@@ -190,8 +190,7 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
       try
       {
         query.AssignSQLText(SQL);
-        for (int i = 0; i < NamesAndValues.Length; i += 2)
-          query.ParamByName((string)NamesAndValues[i], NamesAndValues[i + 1] is int ? System.Data.DbType.Int32 : NamesAndValues[i + 1] is short ? System.Data.DbType.Int16 : System.Data.DbType.String).Value = NamesAndValues[i + 1];
+        SetParams(query.ParamByName, NamesAndValues);
         query.ExecSQL();
       }
       finally
@@ -200,13 +199,20 @@ namespace Elrevia.Eco.Internal.BoldPSDescriptionsSQL
       }
     }
 
-    /// <summary>Runs one query and hands each row it gives to the reader.</summary>
-    internal static void ReadRows(IBoldDataBase Database, string SQL, Action<IBoldDataSet> Reader)
+    static void SetParams(Func<string, System.Data.DbType, System.Data.IDataParameter> ParamByName, object[] NamesAndValues)
+    {
+      for (int i = 0; i < NamesAndValues.Length; i += 2)
+        ParamByName((string)NamesAndValues[i], NamesAndValues[i + 1] is int ? System.Data.DbType.Int32 : NamesAndValues[i + 1] is short ? System.Data.DbType.Int16 : System.Data.DbType.String).Value = NamesAndValues[i + 1];
+    }
+
+    /// <summary>Runs one query, its parameters given as ExecSQL's are, and hands each row it gives to the reader.</summary>
+    internal static void ReadRows(IBoldDataBase Database, string SQL, Action<IBoldDataSet> Reader, params object[] NamesAndValues)
     {
       IBoldQuery query = Database.GetQuery();
       try
       {
         query.AssignSQLText(SQL);
+        SetParams(query.ParamByName, NamesAndValues);
         query.Open();
         while (!query.Eof)
         {
