@@ -38,8 +38,6 @@ namespace Elrevia.Eco.Tests
     [EcoSpacePackage(typeof(UnfinishedRegions))]
     public class UnfinishedRegionSpace { }
 
-    // One collection with the value tests: the start-up fills the streamer registry.
-    [Collection("XML streamers")]
     // A model that is not sane: an association with one end.
     [UmlMetaAttribute("ownedElement", typeof(Hermit))]
     public class HermitPackage
@@ -59,6 +57,8 @@ namespace Elrevia.Eco.Tests
     [EcoSpacePackage(typeof(HermitPackage))]
     public class HermitSpace { }
 
+    // One collection with the value tests: the start-up fills the streamer registry.
+    [Collection("XML streamers")]
     public class StartupTests
     {
         static IObject Create(IDefaultEcoSpaceImpl space, ITypeSystemService types, string className) =>
