@@ -57,8 +57,8 @@ namespace java.util
         }
     }
 
-    /// <summary>Iterates a snapshot of elements; remove goes through to the owner.</summary>
-    internal sealed class SnapshotIterator : Iterator
+    /// <summary>Iterates (or enumerates) a snapshot of elements; remove goes through to the owner.</summary>
+    internal sealed class SnapshotIterator : Iterator, Enumeration
     {
         private readonly object[] items;
         private readonly Action<object> remover;
@@ -75,6 +75,9 @@ namespace java.util
             canRemove = true;
             return items[index++];
         }
+
+        public bool hasMoreElements() { return hasNext(); }
+        public object nextElement() { return next(); }
 
         public void remove()
         {
@@ -278,7 +281,7 @@ namespace java.util
         public virtual void removeElementAt(int index) { remove(index); }
         public virtual bool removeElement(object o) { return remove(o); }
         public virtual void removeAllElements() { clear(); }
-        public virtual Enumeration elements() { return new ArrayEnumeration(toArray()); }
+        public virtual Enumeration elements() { return new SnapshotIterator(toArray(), null); }
     }
 
     public class Stack : Vector
@@ -485,9 +488,9 @@ namespace java.util
         /// <summary>Hashtable.contains: whether a value is in the table.</summary>
         public virtual bool contains(object value) { return containsValue(value); }
         public virtual bool isEmpty() { return size() == 0; }
-        public virtual Enumeration keys() { return new ArrayEnumeration(Keys()); }
+        public virtual Enumeration keys() { return new SnapshotIterator(Keys(), null); }
 
-        public virtual Enumeration elements() { return new ArrayEnumeration(values().toArray()); }
+        public virtual Enumeration elements() { return new SnapshotIterator(values().toArray(), null); }
     }
 
     /// <summary>java.util.Date: a moment, in milliseconds since 1970.</summary>
@@ -504,23 +507,6 @@ namespace java.util
     {
         public virtual string getProperty(string key) { return get(key) as string; }
         public virtual string getProperty(string key, string defaultValue) { return getProperty(key) ?? defaultValue; }
-    }
-
-    /// <summary>An enumeration over a snapshot of elements.</summary>
-    internal sealed class ArrayEnumeration : Enumeration
-    {
-        private readonly object[] items;
-        private int index;
-
-        internal ArrayEnumeration(object[] items) { this.items = items; }
-
-        public bool hasMoreElements() { return index < items.Length; }
-
-        public object nextElement()
-        {
-            if (index >= items.Length) throw new NoSuchElementException();
-            return items[index++];
-        }
     }
 
     /// <summary>java.util.StringTokenizer: the tokens of a text between delimiter characters, the
