@@ -89,15 +89,14 @@ namespace Elrevia.SCI
     public class SciAccessor : SciObject
     {
         readonly CodeStatementCollection statements;
-        readonly SciProject project;
-        internal SciAccessor(SciElementKind kind, CodeStatementCollection statements, SciProject project) { Kind = kind; this.statements = statements; this.project = project; }
+        internal SciAccessor(SciElementKind kind, CodeStatementCollection statements, SciProject project) { Kind = kind; this.statements = statements; Project = project; }
         public SciElementKind Kind { get; }
         public override string GetText() => Body.GetText();
 
         public SciCodeBlock Body
         {
             get => new SciCodeBlock(statements);
-            set { SciMethod.Replace(statements, value); project.Synchronize(); }
+            set { SciMethod.Replace(statements, value); Project.Synchronize(); }
         }
     }
 
