@@ -75,7 +75,8 @@ public class EcoHelperImpl {
 	/// <returns>access modifier</returns>
 	public static string VisibilityToAccess(VisibilityKind visibility) {
 		// The numeric codes are not in enum order: PROTECTED is "1" and PACKAGE is "2".
-		// AccessToVisibility must keep the same pairs so a round trip gives back the same kind.
+		// AccessToVisibility must keep the same pairs so a round trip gives back the same kind (NONE,
+		// which the source model writes as public, comes back as PUBLIC).
 		switch(visibility) {
 			case VisibilityKind.NONE:
 				return "0";
