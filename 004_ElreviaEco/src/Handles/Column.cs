@@ -21,9 +21,4 @@ namespace Elrevia.Eco.Handles
 			set { expression = value; }
 		}
 	}
-
-	/// <summary>The arguments of a DeriveEventHandler (nothing raises one).</summary>
-	public class DeriveEventArgs : System.EventArgs
-	{
-	}
 }
