@@ -2,10 +2,8 @@ using System;
 using System.CodeDom;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using Elrevia.Data.Provider;
 using Elrevia.Eco.Handles;
 using Elrevia.Eco.Handles.Design;
@@ -17,65 +15,8 @@ using Microsoft.Win32;
 // The design job: the example plays the IDE (its services, a C# project with the object space's file open, its ECO
 // options in the registry, the property grid and the user at the dialogs) around a design surface of .NET's design
 // API, on which the object space, a connection, a persistence mapper and two handles are designed.
-static class Design
+static partial class Design
 {
-    class Service : IOTAService
-    {
-        public string BaseRegistryKey => @"Software\Elrevia\BDS\4.0";
-        public string BinDirectory => AppDomain.CurrentDomain.BaseDirectory;
-        public event FileNotificationHandler FileNotification;
-        public void Notify(OTAFileNotification code, string file) => FileNotification?.Invoke(this, new FileNotificationEventArgs(code, file));
-    }
-
-    // The IDE's type resolution: the types of the project's assembly (here, the example's).
-    class TypeResolution : ITypeResolutionService
-    {
-        public Type GetType(string name) => GetType(name, false, false);
-        public Type GetType(string name, bool throwOnError) => GetType(name, throwOnError, false);
-        public Type GetType(string name, bool throwOnError, bool ignoreCase) => typeof(Design).Assembly.GetType(name, throwOnError, ignoreCase) ?? Type.GetType(name, throwOnError, ignoreCase);
-        public System.Reflection.Assembly GetAssembly(System.Reflection.AssemblyName name) => GetAssembly(name, false);
-        public System.Reflection.Assembly GetAssembly(System.Reflection.AssemblyName name, bool throwOnError) => System.Reflection.Assembly.Load(name);
-        public string GetPathOfAssembly(System.Reflection.AssemblyName name) => GetAssembly(name).Location;
-        public void ReferenceAssembly(System.Reflection.AssemblyName name) { }
-    }
-
-    // The property grid's part: the context of a property being edited, and its editor service.
-    class Context : ITypeDescriptorContext, IWindowsFormsEditorService
-    {
-        readonly IComponent component;
-        public Context(IComponent component, string property) { this.component = component; PropertyDescriptor = TypeDescriptor.GetProperties(component)[property]; }
-        public IContainer Container => component.Site.Container;
-        public object Instance => component;
-        public PropertyDescriptor PropertyDescriptor { get; }
-        public bool OnComponentChanging() { ChangeService.OnComponentChanging(component, PropertyDescriptor); return true; }
-        public void OnComponentChanged() => ChangeService.OnComponentChanged(component, PropertyDescriptor, null, null);
-        IComponentChangeService ChangeService => (IComponentChangeService)GetService(typeof(IComponentChangeService));
-        public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : component.Site.GetService(serviceType);
-        public void CloseDropDown() { }
-        public void DropDownControl(Control control) { }
-        public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
-    }
-
-    // The user at a dialog: once it is open, acts on it and presses its OK button.
-    static void User<T>(Action<T> act) where T : Form
-    {
-        EventHandler idle = null;
-        idle = delegate
-        {
-            T form = Application.OpenForms.OfType<T>().FirstOrDefault();
-            if (form == null || !form.Visible) return;
-            Application.Idle -= idle;
-            act(form);
-            // Mono disables a form in its own modal loop when it was shown and hidden before (as the evolution form
-            // is): there the user's OK gives the form the button's result, as the click would.
-            if (((Control)form.AcceptButton).CanSelect)
-                form.AcceptButton.PerformClick();
-            else
-                form.DialogResult = form.AcceptButton.DialogResult;
-        };
-        Application.Idle += idle;
-    }
-
     static void Messages(MessageService messages)
     {
         foreach (MessageGroup group in messages.Groups)
@@ -184,7 +125,7 @@ static class Design
             Console.WriteLine("type name selector offers: " + string.Join(", ", names.Items.Cast<string>()));
             names.SelectedItem = "Customer";
         });
-        ((UITypeEditor)nameContext.PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(nameContext, nameContext, root.StaticValueTypeName);
+        nameContext.Edit(root.StaticValueTypeName);
         Console.WriteLine(root.Site.Name + ".StaticValueTypeName: " + root.StaticValueTypeName);
 
         ExpressionHandle orders = (ExpressionHandle)host.CreateComponent(typeof(ExpressionHandle), "ehOrders");
@@ -199,7 +140,7 @@ static class Design
             expression.Text = "orders->select(code <> 'O1')";
             Console.WriteLine("typed " + expression.Text + ": " + type.Text);
         });
-        ((UITypeEditor)expressionContext.PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(expressionContext, expressionContext, orders.Expression);
+        expressionContext.Edit(orders.Expression);
         Console.WriteLine(orders.Site.Name + ".Expression: " + orders.Expression);
 
         host.DestroyComponent(root);

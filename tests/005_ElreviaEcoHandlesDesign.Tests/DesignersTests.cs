@@ -2,10 +2,8 @@ using System;
 using System.CodeDom;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using Elrevia.Data.Provider;
 using Elrevia.Eco.Handles;
 using Elrevia.Eco.Handles.Design;
@@ -16,6 +14,7 @@ using Elrevia.Studio.ToolsAPI;
 using Elrevia.Studio.ToolsAPI.StandIn;
 using Microsoft.Win32;
 using Xunit;
+using static Design;
 
 [EcoSpace("Shop")]
 [EcoSpacePackage(typeof(ShopPackage))]
@@ -44,65 +43,11 @@ public class PlainSpace : DefaultEcoSpace { }
 namespace Elrevia.Eco.Handles.Design.Tests
 {
     // The IDE's part: its services, a C# project whose files declare the space classes, and a design surface whose
-    // type resolution finds this assembly's types; the property grid's context; the user at the dialogs.
+    // type resolution finds this assembly's types; the property grid's context; the user at the dialogs (Service,
+    // TypeResolution, Context and User are the 004 example's, in its Ide.cs).
     public class DesignersTests
     {
-        class Service : IOTAService
-        {
-            public string BaseRegistryKey => @"Software\Elrevia\BDS\Tests";
-            public string BinDirectory => "";
-            public event FileNotificationHandler FileNotification;
-            public void Notify(OTAFileNotification code, string file) => FileNotification(this, new FileNotificationEventArgs(code, file));
-        }
-
-        class TypeResolution : ITypeResolutionService
-        {
-            public Type GetType(string name) => GetType(name, false, false);
-            public Type GetType(string name, bool throwOnError) => GetType(name, throwOnError, false);
-            public Type GetType(string name, bool throwOnError, bool ignoreCase) => typeof(DesignersTests).Assembly.GetType(name, throwOnError, ignoreCase) ?? Type.GetType(name, throwOnError, ignoreCase);
-            public System.Reflection.Assembly GetAssembly(System.Reflection.AssemblyName name) => null;
-            public System.Reflection.Assembly GetAssembly(System.Reflection.AssemblyName name, bool throwOnError) => null;
-            public string GetPathOfAssembly(System.Reflection.AssemblyName name) => null;
-            public void ReferenceAssembly(System.Reflection.AssemblyName name) { }
-        }
-
-        class Context : ITypeDescriptorContext, IWindowsFormsEditorService
-        {
-            readonly IComponent component;
-            public Context(IComponent component, string property) { this.component = component; PropertyDescriptor = TypeDescriptor.GetProperties(component)[property]; }
-            public IContainer Container => component.Site.Container;
-            public object Instance => component;
-            public PropertyDescriptor PropertyDescriptor { get; }
-            public bool OnComponentChanging() => true;
-            public void OnComponentChanged() => Changed++;
-            public int Changed;
-            public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : component.Site.GetService(serviceType);
-            public void CloseDropDown() { }
-            public void DropDownControl(Control control) { }
-            public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
-            public object Edit(object value) => ((UITypeEditor)PropertyDescriptor.GetEditor(typeof(UITypeEditor))).EditValue(this, this, value);
-        }
-
-        static void User<T>(Action<T> act, bool ok = true) where T : Form
-        {
-            EventHandler idle = null;
-            idle = delegate
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (form == null || !form.Visible) return;
-                Application.Idle -= idle;
-                act(form);
-                IButtonControl button = ok ? form.AcceptButton : form.CancelButton;
-                // Mono disables a form in its own modal loop when it was shown and hidden before (the evolution form).
-                if (((Control)button).CanSelect)
-                    button.PerformClick();
-                else
-                    form.DialogResult = button.DialogResult;
-            };
-            Application.Idle += idle;
-        }
-
-        readonly Service ide = new Service();
+        readonly Service ide = new Service { BaseRegistryKey = @"Software\Elrevia\BDS\Tests" };
         readonly ModuleServices modules = new ModuleServices();
         readonly MessageService messages = new MessageService();
         readonly Project project = new Project("/nowhere/Shop" + Guid.NewGuid().ToString("N") + ".bdsproj", OTAIDEPersonalities.sCSharpPersonality);
