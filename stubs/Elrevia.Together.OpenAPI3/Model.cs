@@ -109,7 +109,8 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	{
 		/// <summary>The references directly below this one.</summary>
 		ReferenceEnumeration references();
-		/// <summary>Shows the entity below this one (the template carries the reference's properties).</summary>
+		/// <summary>Shows the entity below this one (on a diagram, at its top level); the template carries the
+		/// reference's properties.</summary>
 		Reference addReference(Entity objEntity, Reference objTemplate);
 	}
 
@@ -124,8 +125,6 @@ namespace Elrevia.Together.OpenAPI3.Model.Elements
 	public interface ReferenceCollection : Reference, Entity
 	{
 		Reference FindReferenceForOrigin(Entity objEntity);
-		/// <summary>Shows the entity on the diagram, at its top level.</summary>
-		Reference addReference(Entity objEntity, Reference objTemplate);
 		ReferenceEnumeration FindReferencesForOrigin(Entity objEntity);
 	}
 
@@ -526,11 +525,11 @@ namespace Elrevia.Together.OpenAPI3.Model
 			return entity;
 		}
 
-		/// <summary>The live entity made before for the source object (under another unique name when
-		/// the source was renamed since).</summary>
 		/// <summary>The element a performer made for the source object (null when none).</summary>
 		public Element findMadeFor(object objSource) { return madeFor(objSource); }
 
+		/// <summary>The live entity made before for the source object (under another unique name when
+		/// the source was renamed since).</summary>
 		private MemoryEntity madeFor(object objSource)
 		{
 			foreach (DictionaryEntry entry in m_sources)
@@ -1075,8 +1074,6 @@ namespace Elrevia.Together.OpenAPI3.Model
 			public ElementEnumeration participants(string sRole) { return new ElementEnumeration(new ArrayList()); }
 			public bool canCreateChildReferenceCollection(string sMetaclass, Entity objTemplate) { return false; }
 			public ReferenceCollection createChildReferenceCollection(string sMetaclass, Entity objTemplate) { return null; }
-
-			public new Reference addReference(Entity objEntity, Reference objTemplate) { return base.addReference(objEntity, objTemplate); }
 
 			public Reference FindReferenceForOrigin(Entity objEntity)
 			{
