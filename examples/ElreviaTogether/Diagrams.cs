@@ -15,6 +15,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Reflection;
 using System.Windows.Forms;
+using Elrevia.Together.Actions;
 using Elrevia.Together.DiagramBasics;
 using Elrevia.Together.DiagramCore;
 using Elrevia.Together.OpenAPI3.Actions;
@@ -23,7 +24,6 @@ using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Diagram.Shape;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
-using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
 
 public partial class Diagrams : IToolboxManager
 {
@@ -50,12 +50,8 @@ public partial class Diagrams : IToolboxManager
 	{
 		if (!host.Platform)
 		{
-			ActionRegistry registry = new ActionRegistry();
-			IEnumerator providers = host.GetLoadedProviders("Module.ExtType.Action");
-			while (providers.MoveNext())
-				registry.Register((ActionExtensionProvider)providers.Current);
-			ActionsAccess.ActionRegistry = registry;
-			ActionsAccess.ContextCreator = new ActionContextCreator();
+			ActionsStarter.Startup();
+			ActionsStarter.PrepareToolboxPages();
 			DiagramManagerAccess.Manager = new DiagramManager();
 		}
 		ActionsAccess.ToolboxManager = this;
