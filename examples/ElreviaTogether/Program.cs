@@ -43,9 +43,9 @@ public static class Program
 		}
 		if (args[1] == "setup")
 			return Setup();
-		// The IDE hands the platform its automation object's handle, which the platform does not read.
 		NotificationControllerAccess.GetInstance().SubscribeToNotifications(12, modules);
 		Patterns.Install(args[0]);
+		// The IDE hands the platform its automation object's handle, which the platform does not read.
 		host = new Host(args[0], () => platform.Startup(IntPtr.Zero, false));
 		diagrams = new Diagrams(host);
 		exchange = new Exchange(host, name => diagrams.OpenIdeProject(name, Path.Combine(args[0], name)));
@@ -157,9 +157,6 @@ public static class Program
 				Unloaded.Add(objEvent.Parameters);
 			return 1;
 		}
-
-		public string GetEventListenerID() { return GetType().FullName; }
-		public int GetEventListenerKind() { return 0; }
 	}
 
 	static IConfigLevel Level(string name)

@@ -52,9 +52,6 @@ public class PlatformTests : IDisposable, EventListener
 		return 1;
 	}
 
-	public string GetEventListenerID() { return GetType().FullName; }
-	public int GetEventListenerKind() { return 0; }
-
 	[Fact]
 	public void EveryModuleIsLoadedInOrderAndStarted()
 	{
