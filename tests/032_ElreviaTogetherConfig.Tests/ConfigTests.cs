@@ -34,8 +34,6 @@ public class ConfigTests : IDisposable, EventListener
 	}
 
 	public int Notify(TgEvent objEvent) { events.Add(objEvent); return 1; }
-	public string GetEventListenerID() { return GetType().FullName; }
-	public int GetEventListenerKind() { return 0; }
 
 	private static IConfig Config { get { return ConfigAccess.getInstance(); } }
 	private static IConfigLevel Project { get { return Config.getProjectLevel(Host.ProjectName); } }
