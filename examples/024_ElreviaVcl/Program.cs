@@ -2,8 +2,8 @@
 // a provider over a table of goods (019); a form shows its names in an edit. The program plays the user: it changes
 // quantities, lets the undo and revert actions take changes back, then has the apply action send a change that
 // another user's edit conflicts with; the reconcile dialog shows it, and the answer given on the command line
-// (Skip, Cancel, Correct...) is picked in its action group and confirmed with OK (with Correct, a new quantity typed
-// into the dialog's grid first); a corrected or merged change is applied again.
+// (Skip, Cancel, Correct...) is picked in its action group and confirmed with OK (with Correct, its conflicts-only box
+// unchecked and a new quantity typed into its grid first); a corrected or merged change is applied again.
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -73,11 +73,19 @@ static class Program
             var dialog = (TReconcileErrorForm)s;
             Console.WriteLine($"reconcile dialog: '{dialog.Caption}', update {dialog.UpdateType.Caption}, error '{dialog.ErrorMsg.Text.Trim()}'; actions {dialog.ActionGroup.Items.CommaText}");
             var grid = dialog.UpdateData;
-            for (int row = 0; row < grid.RowCount; row++)
-                Console.WriteLine("  " + string.Join(" | ", Enumerable.Range(0, grid.ColCount).Select(col => grid.get_Cells(col, row))));
+            void Rows()
+            {
+                for (int row = 0; row < grid.RowCount; row++)
+                    Console.WriteLine("  " + string.Join(" | ", Enumerable.Range(0, grid.ColCount).Select(col => grid.get_Cells(col, row))));
+            }
+            Rows();
             if (answer == "Correct")
             {
-                // The user types a quantity into the QTY row's new value.
+                // The dialog opens on the conflicting fields: the user unchecks "conflicts only" and types a quantity
+                // into the QTY row's new value.
+                dialog.ConflictsOnly.Checked = false;
+                Console.WriteLine("  conflicts only unchecked:");
+                Rows();
                 grid.SetFocus();
                 grid.Row = Enumerable.Range(1, grid.RowCount - 1).First(row => grid.get_Cells(0, row) == "QTY");
                 foreach (char ch in "16") W.SendMessage(W.GetFocus(), (uint)M.WM_CHAR, ch, 0);

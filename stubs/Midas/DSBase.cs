@@ -463,8 +463,8 @@ namespace Elrevia.Vcl.MidasLib
 
         /// <summary>
         /// Merge (3) and correct (4) keep the change pending over the server's current values, which become its
-        /// original: a merge takes them for the fields the update leaves unchanged, a correction takes the fields the
-        /// update record carries (the handler's corrections among them); the other fields keep their values.
+        /// original and are taken for the fields the update leaves unchanged; a correction takes the fields the
+        /// update record carries (the handler's corrections among them).
         /// </summary>
         void Resolve(Record rec, IntPtr upd, byte[] conflict, bool correct)
         {
@@ -476,7 +476,7 @@ namespace Elrevia.Vcl.MidasLib
                 if (correct && changed) Marshal.Copy(upd + f.Offset, rec.Data, f.Offset, f.Size + 1);
                 if (conflict[f.Offset] == D.BLANK_NOTCHANGED || rec.Original == null) continue;
                 Array.Copy(conflict, f.Offset, rec.Original, f.Offset, f.Size + 1);
-                if (!correct && !changed) Array.Copy(conflict, f.Offset, rec.Data, f.Offset, f.Size + 1);
+                if (!changed) Array.Copy(conflict, f.Offset, rec.Data, f.Offset, f.Size + 1);
             }
         }
 

@@ -129,25 +129,28 @@ namespace Elrevia.Vcl.DBClient.Tests
         }
 
         /// <summary>
-        /// The source's key finds the server's record, whose values come back as the conflict: a correction (QTY 12
-        /// set by the handler) keeps the fields the user did not change, a merge takes the server's values for them;
-        /// either change stays pending and the next apply sends it over the server's record.
+        /// The source's key finds the server's record, whose values that differ from the old ones come back as the
+        /// conflict: a correction (QTY 12 set by the handler) and a merge take the server's values for the fields the
+        /// user did not change; either change stays pending and the next apply sends it over the server's record.
         /// </summary>
         [Theory]
-        [InlineData(TReconcileAction.raCorrect, "pear", 12)]
+        [InlineData(TReconcileAction.raCorrect, "pears", 12)]
         [InlineData(TReconcileAction.raMerge, "pears", 11)]
         public void ACorrectedOrMergedChangeStaysPendingOverTheServersValues(TReconcileAction answer, string name, int quantity)
         {
             var owner = new Owner();
             TClientDataSet client = Client(owner, out TDataSet source);
             Conflict(client, source);
+            object unchangedOnServer = 0;
             client.set_OnReconcileError((TCustomClientDataSet dataSet, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) =>
             {
                 Assert.Equal("pears", dataSet.FieldByName("NAME").CurValue);
+                unchangedOnServer = dataSet.FieldByName("QTY").CurValue;
                 if (answer == TReconcileAction.raCorrect) dataSet.FieldByName("QTY").NewValue = 12;
                 action = answer;
             });
             Assert.Equal(1, client.ApplyUpdates(-1));
+            Assert.Null(unchangedOnServer);
             Assert.Equal(1, client.ChangeCount);
             Assert.Equal(1, client.FieldByName("ID").AsInteger);
             Assert.Equal(name, client.FieldByName("NAME").AsString);

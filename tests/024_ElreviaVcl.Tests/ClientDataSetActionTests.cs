@@ -121,7 +121,8 @@ public class ClientDataSetActionTests
 
     /// <summary>
     /// With the source's key flagged the dialog's grid holds a row per field (name, new value, conflict, original),
-    /// the changed-only box narrows it, only the new value takes typing, and a typed value is the correction.
+    /// opening on the conflicting fields, the changed-only box narrows it to the fields changed here, only the new
+    /// value takes typing, and a typed value is the correction.
     /// </summary>
     [Fact]
     public void TheDialogsGridShowsTheFieldsAndATypedNewValueIsTheCorrection()
@@ -132,7 +133,7 @@ public class ClientDataSetActionTests
         Conflict(client, source);
 
         var apply = new TClientDataSetApply(name.Owner) { DisplayErrorDlg = true, MaxErrors = -1 };
-        string all = null, changed = null;
+        string conflicts = null, changed = null;
         bool conflictEditable = true;
         Elrevia.Vcl.Forms.Unit.Application.OnModalBegin = s =>
         {
@@ -145,7 +146,8 @@ public class ClientDataSetActionTests
                     rows += (rows == "" ? "" : ";") + grid.get_Cells(0, row) + " " + grid.get_Cells(1, row) + " " + grid.get_Cells(2, row) + " " + grid.get_Cells(3, row);
                 return rows;
             }
-            all = Rows();
+            conflicts = Rows();
+            dialog.ConflictsOnly.Checked = false;
             dialog.ChangedOnly.Checked = true;
             changed = Rows();
             grid.SetFocus();
@@ -161,11 +163,11 @@ public class ClientDataSetActionTests
         try { apply.Execute(); }
         finally { Elrevia.Vcl.Forms.Unit.Application.OnModalBegin = null; }
         string unchanged = Elrevia.Vcl.DBConsts.Unit.SUnchanged;
-        Assert.Equal($"ID {unchanged} 1 1;NAME {unchanged} pears pear;QTY 11 10 10", all);
-        Assert.Equal("QTY 11 10 10", changed);
+        Assert.Equal($"NAME {unchanged} pears pear", conflicts);
+        Assert.Equal($"QTY 11 {unchanged} 10", changed);
         Assert.False(conflictEditable);
         Assert.Equal(12, client.FieldByName("QTY").AsInteger);
-        Assert.Equal("pear", client.FieldByName("NAME").AsString);
+        Assert.Equal("pears", client.FieldByName("NAME").AsString);
         Assert.Equal(1, client.ChangeCount);
     }
 }

@@ -482,7 +482,7 @@ namespace Elrevia.Vcl.Provider
 
     public partial class TPacketDataSet
     {
-        /// <summary>Takes the server's current values of the delta's fields from Source (a conflict's other side).</summary>
+        /// <summary>Takes the server's current values of the delta's fields from Source (a conflict's other side) where they differ from the old ones.</summary>
         public void AssignCurValues(TDataSet Source)
         {
             WritingCurValues = true;
@@ -491,7 +491,7 @@ namespace Elrevia.Vcl.Provider
                 for (int i = 0; i < FieldCount; i++)
                 {
                     TField source = Source.FindField(Fields[i].FieldName);
-                    if (source != null && Fields[i].DataType != TFieldType.ftDataSet) Fields[i].Assign(source);
+                    if (source != null && Fields[i].DataType != TFieldType.ftDataSet && !Equals(source.Value, Fields[i].OldValue)) Fields[i].Assign(source);
                 }
             }
             finally { writingCurValues = false; }
