@@ -90,6 +90,16 @@ namespace Elrevia.Vcl.Db.Tests
         }
 
         [Fact]
+        public void AMemoFieldShowsItsTypeAsItsText()
+        {
+            var ds = new MemDataSet();
+            var note = Add(ds, new TMemoField(ds), "Note");
+            ds.Open();
+            ds.Append();
+            Assert.Equal("(Memo)", note.DisplayText);
+        }
+
+        [Fact]
         public void HandlersReplaceTheTextAndValidateTheValue()
         {
             var ds = new MemDataSet();

@@ -18,7 +18,7 @@ public partial class Unit
 	public const TFieldTypes ftFixedSizeTypes = TFieldTypes.ftSmallint | TFieldTypes.ftInteger | TFieldTypes.ftWord | TFieldTypes.ftBoolean | TFieldTypes.ftFloat | TFieldTypes.ftCurrency | TFieldTypes.ftDate | TFieldTypes.ftTime | TFieldTypes.ftDateTime | TFieldTypes.ftAutoInc | TFieldTypes.ftLargeint | TFieldTypes.ftTimeStamp;
 	public const TDataSetStates dsEditModes = TDataSetStates.dsEdit | TDataSetStates.dsInsert | TDataSetStates.dsSetKey;
 	public const TDataSetStatesWide dsWriteModes = TDataSetStatesWide.dsEdit | TDataSetStatesWide.dsInsert | TDataSetStatesWide.dsSetKey | TDataSetStatesWide.dsCalcFields | TDataSetStatesWide.dsFilter | TDataSetStatesWide.dsNewValue | TDataSetStatesWide.dsInternalCalc;
-	public static readonly string[] FieldTypeNames;
+	public static readonly string[] FieldTypeNames = new string[] { "Unknown", "String", "Smallint", "Integer", "Word", "Boolean", "Float", "Currency", "BCD", "Date", "Time", "DateTime", "Bytes", "VarBytes", "AutoInc", "Blob", "Memo", "Graphic", "FmtMemo", "ParadoxOle", "DBaseOle", "TypedBinary", "Cursor", "FixedChar", "WideString", "Largeint", "ADT", "Array", "Reference", "DataSet", "OraBlob", "OraClob", "Variant", "Interface", "IDispatch", "Guid", "TimeStamp", "FMTBcd" };
 	public static readonly int[] FieldTypeVarMap;
 	public const TLargeFieldTypes ObjectFieldTypes = TLargeFieldTypes.ftADT | TLargeFieldTypes.ftArray | TLargeFieldTypes.ftReference | TLargeFieldTypes.ftDataSet;
 	public const ushort dsMaxStringSize = 8192;
