@@ -283,5 +283,13 @@ public class BdeJobTests
 			Assert.False(File.Exists(mistyped.DatabaseName));
 		}
 	}
+
+	[Fact]
+	public void MistypedDatabaseNameThroughTheSessionGivesTheEngineError()
+	{
+		var e = Assert.Throws<EDBEngineError>(() => Elrevia.Vcl.DBTables.Unit.Session.OpenDatabase("NO_SUCH_DB"));
+		Assert.Equal(10242, e[0].ErrorCode);
+		Assert.Null(Elrevia.Vcl.DBTables.Unit.Session.FindDatabase("NO_SUCH_DB"));
+	}
 }
 

@@ -487,7 +487,7 @@ namespace Elrevia.Vcl.DBTables
 				GC.SuppressFinalize(finalizer);
 				base.Dispose();
 				paramList.Free();
-				statementCache.Free();
+				statementCache?.Free();
 				Disposed_ = true;
 			}
 		}
