@@ -102,7 +102,7 @@ static class Objects
         Console.WriteLine("order lines: O1's products " + Codes(products) + ", P1's orders " + Codes((IObjectList)pen.AsIObject().Properties["Orders"]) + ", O1's lines " + Lines(first).Count + ", P1's " + Lines(pen).Count);
         TBoldObject line = Lines(first).get_Locators(0).EnsuredBoldObject;
         line.get_BoldMemberByExpressionName("Quantity").set_AsObject(3);
-        Console.WriteLine("O1's line of P1: quantity " + line.get_BoldMemberByExpressionName("Quantity").get_AsObject() + ", the same line at P1: " + (Lines(pen).get_Locators(0) == line.BoldObjectLocator));
+        Console.WriteLine("O1's line of P1: quantity " + ((OrderLine)line.BoldObjectLocator.AsObject).Quantity + ", the same line at P1: " + (Lines(pen).get_Locators(0) == line.BoldObjectLocator));
         products.Remove(pen.AsIObject());
         Console.WriteLine("P1 taken from O1: O1's products " + Codes(products) + ", P1's orders " + Codes((IObjectList)pen.AsIObject().Properties["Orders"]) + ", its line deleted " + line.BoldObjectIsDeleted);
         Bold(ink).Delete();

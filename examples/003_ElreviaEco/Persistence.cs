@@ -65,10 +65,10 @@ static class Persistence
         TBoldSystem space = Space(model, file);
         Customer ann = new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
         Order first = new Order(space) { Code = "O1", Total = 12.5m };
-        Order second = new Order(space) { Code = "O2", Total = 3m };
         IObjectList orders = (IObjectList)Bold(ann.AsIObject()).get_BoldMemberByExpressionName("Orders");
         orders.Add(first.AsIObject());
-        orders.Add(second.AsIObject());
+        for (int i = 2; i <= 11; i++)
+            orders.Add(new Order(space) { Code = "O" + i, Total = i }.AsIObject());
         Console.WriteLine("dirty: " + ((IObjectContainer)space.DirtyListService.AllDirtyObjects()).Count + " objects");
         Save(space);
         Console.WriteLine("saved to " + path + ", dirty: " + space.DirtyListService.HasDirtyObjects());

@@ -267,6 +267,17 @@ namespace Elrevia.Eco.Tests
         }
 
         [Fact]
+        public void ALinkObjectMadeByLinkingIsAnObjectOfItsClass()
+        {
+            TBoldSystem space = new TBoldSystem(null, TypeSystem(typeof(ShopPackage)), null, null);
+            Order order = new Order(space);
+            ((IObjectList)order.AsIObject().Properties["Products"]).Add(new Product(space).AsIObject());
+            OrderLine line = (OrderLine)List(TBoldSystemUtils.BoldObjectForIObject(order.AsIObject()), "OrderLine").get_Locators(0).AsObject;
+            line.Quantity = 3;
+            Assert.Equal(3, line.AsIObject().Properties["Quantity"].AsObject);
+        }
+
+        [Fact]
         public void DeletedObjectsLeaveTheirLinksAndTheirExtent()
         {
             TBoldSystem space = Space();

@@ -77,6 +77,25 @@ namespace Elrevia.Eco.Tests
             Assert.Equal(2, Count(All(loaded, "Library")));
             File.Delete(file);
         }
+
+        [Fact]
+        public void MoreThanTenObjectsOfAnEndAreSavedAndReadBack()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".xml");
+            TMoldModel model = Model();
+            TBoldSystem space = Space(model, new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } });
+            TBoldObject city = space.CreateNewObjectByExpressionName("Library", true);
+            for (int i = 0; i < 11; i++)
+                ObjectSpaceTests.List(city, "Books").AddLocator(space.CreateNewObjectByExpressionName("Book", true).BoldObjectLocator);
+            Assert.Equal(12, Count(space.DirtyListService.AllDirtyObjects()));
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+
+            TBoldSystem loaded = Space(model, new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } });
+            IObjectList books = All(loaded, "Book");
+            Assert.Equal(11, Count(books));
+            Assert.Equal(11, ObjectSpaceTests.List(ObjectSpaceTests.Locator(Obj(books[0]), "Owner").EnsuredBoldObject, "Books").Count);
+            File.Delete(file);
+        }
     
         // A new database file: SQLite's (the Access driver) or Firebird's (the Interbase driver).
         static string NewDatabase(string driver)

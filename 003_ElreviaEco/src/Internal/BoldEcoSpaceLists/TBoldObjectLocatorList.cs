@@ -23,7 +23,7 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceLists
 		internal TBoldLocatorHashIndex GetLocatorIndex()
 		{
 			// The locator index is created on first use, when no unordered index exists yet.
-			if (UnorderedIndexCount == 0) Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.SecondIndexSlot, AddIndex(new TBoldLocatorHashIndex())); return base[Unit.SecondIndexSlot] as TBoldLocatorHashIndex;
+			if (UnorderedIndexCount == 0) Elrevia.Eco.Internal.BoldIndexableList.Unit.SetIndexVariable(ref Unit.SecondIndexSlot, AddIndex(new TBoldLocatorHashIndex())); return GetIndex(Unit.SecondIndexSlot) as TBoldLocatorHashIndex;
 		}
 		internal TBoldObjectLocator GetLocator(int index)
 		{

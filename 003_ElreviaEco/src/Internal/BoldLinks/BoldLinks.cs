@@ -300,7 +300,9 @@ namespace Elrevia.Eco.Internal.BoldLinks
 		/// <summary>A new link object of the member's link class.</summary>
 		internal static TBoldObjectLocator NewLinkObject(TBoldMember Member)
 		{
-			return TBoldObject.CreateByTypeInfo(((TBoldRoleRTInfo)Member.BoldMemberRTInfo).LinkClassTypeInfo, Member.BoldSystem, Member.OwningObject.BoldPersistent).BoldObjectLocator;
+			TBoldObject linkObject = TBoldObject.CreateByTypeInfo(((TBoldRoleRTInfo)Member.BoldMemberRTInfo).LinkClassTypeInfo, Member.BoldSystem, Member.OwningObject.BoldPersistent);
+			linkObject.CreateLoopBackObject();
+			return linkObject.BoldObjectLocator;
 		}
 
 		/// <summary>The link object's ends set to the member's object and the other object, in that order, so that the other's end finds both.</summary>

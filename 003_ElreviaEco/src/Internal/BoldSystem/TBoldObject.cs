@@ -63,10 +63,16 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			result.SetElementFlag(BoldElements.Unit.befPersistent, ClassTypeInfo.Persistent && Locator.BoldSystem.BoldPersistent);
 			result.DirectSetExistenceState(TBoldExistenceState.besExisting);
 			result.DirectSetPersistenceState(TBoldValuePersistenceState.bvpsCurrent);
-			// Its .NET object, made around its content through the class's content constructor.
-			if (typeof(ILoopBack).IsAssignableFrom(ClassTypeInfo.get_ObjectType()))
-				result.FLoopBackObject = (ILoopBack)Unit.CreateWithContent(ClassTypeInfo.get_ObjectType(), Locator);
+			result.CreateLoopBackObject();
 			return result;
+		}
+
+		/// <summary>Its .NET object, made around its content through the class's content constructor (for an object the
+		/// space makes itself: one read back, or a link object).</summary>
+		internal void CreateLoopBackObject()
+		{
+			if (typeof(ILoopBack).IsAssignableFrom(fBoldClassTypeInfo.get_ObjectType()))
+				FLoopBackObject = (ILoopBack)Unit.CreateWithContent(fBoldClassTypeInfo.get_ObjectType(), fBoldObjectLocator);
 		}
 
 		public TBoldObjectLocator BoldObjectLocator { get { return fBoldObjectLocator; } }
