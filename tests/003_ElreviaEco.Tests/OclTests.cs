@@ -133,6 +133,7 @@ namespace Elrevia.Eco.Tests
             Assert.Equal("Library", Text(ocl.EvaluateAndSubscribe(root, "Library.typeName", null, null)));
             Assert.Equal("3", Text(ocl.EvaluateAndSubscribe(root, "Set{1,2,2,3}->size", null, null)));
             Assert.Equal("3", Text(ocl.EvaluateAndSubscribe(root, "Set{1,2}->union(Set{2,3})->size", null, null)));
+            Assert.Equal("[2,3]", Text(ocl.EvaluateAndSubscribe(root, "Sequence{Set{1,2}->including(2)->size, Sequence{1,2}->including(2)->size}", null, null)));
         }
 
         [Fact]
@@ -141,13 +142,28 @@ namespace Elrevia.Eco.Tests
             TBoldSystem space = Space(ModelTests.Read(typeof(JournalPackage)));
             TBoldObject journal = space.CreateNewObjectByExpressionName("Journal", true);
             journal.get_BoldMemberByExpressionName("Price").set_AsObject(12.5m);
+            journal.get_BoldMemberByExpressionName("Pages").set_AsObject(5);
             space.CreateNewObjectByExpressionName("Journal", true).get_BoldMemberByExpressionName("Price").set_AsObject(3m);
             IOclService ocl = Ocl(space);
             IElement root = journal.AsIObject();
             Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "price > 10 and price < 12.75", null, null)));
-            Assert.Equal("25", Text(ocl.EvaluateAndSubscribe(root, "price * 2", null, null)));
+            Assert.Equal(25m, ocl.EvaluateAndSubscribe(root, "price * 2", null, null).AsObject);
+            Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "price * 2 > 5 and price + 1 > 4 and price * pages > 50 and Journal.allInstances.price->sum > 15 and Journal.allInstances.price->maxValue > 12", null, null)));
             Assert.Equal("[15.5,12.5,7.75]", Text(ocl.EvaluateAndSubscribe(root, "Sequence{Journal.allInstances.price->sum, Journal.allInstances.price->maxValue, Journal.allInstances.price->average}", null, null)));
             ocl.CreateRetrieveCondition(null, null, "Journal.allInstances->select(price > 10)");
+        }
+
+        [Fact]
+        public void DecimalEqualsTheNumberOfItsValue()
+        {
+            TBoldSystem space = Space(ModelTests.Read(typeof(JournalPackage)));
+            TBoldObject journal = space.CreateNewObjectByExpressionName("Journal", true);
+            journal.get_BoldMemberByExpressionName("Price").set_AsObject(9.45m);
+            space.CreateNewObjectByExpressionName("Journal", true).get_BoldMemberByExpressionName("Price").set_AsObject(12m);
+            IOclService ocl = Ocl(space);
+            IElement root = journal.AsIObject();
+            Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "price = 9.45 and Journal.allInstances->select(price = 12)->size = 1", null, null)));
+            Assert.Equal("False", Text(ocl.EvaluateAndSubscribe(root, "price <> 9.45 or 12 <> Journal.allInstances->last.price", null, null)));
         }
 
         [Fact]

@@ -334,9 +334,10 @@ namespace Elrevia.Eco.Internal.BoldOclClasses {
         /// <para>Creates an IElement and assigns it to s._Element.</para>
         /// </remarks>
         public void MakeNewNumeric(TBoldOclNode El, double value) {
-            // The value is boxed and stored as a new element owned by the node. It is never
-            // created as a constant, so later steps may take it over or change it.
-            AssignReadOnly(El, RealType, TBoxedFloat.Box(TBoxedFloat.ct.bfg, value));
+            // The value is boxed and stored as a new element owned by the node, a decimal where
+            // the node's type is Decimal. It is never created as a constant, so later steps may
+            // take it over or change it.
+            AssignReadOnly(El, RealType, El.OCLType.HasUMLType() && El.OCLType.UMLType.ObjectType == typeof(decimal) ? (decimal)value : TBoxedFloat.Box(TBoxedFloat.ct.bfg, value));
         }
         /// <remarks>
         /// <para>Creates an IElement and assigns it to s._Element.</para>

@@ -36,12 +36,12 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 				for (int i = 0; i < Source.Count; i++) Target.Add(Source[i]);
 		}
 
-		/// <summary>A new result list: the source's elements, then the element (append, including).</summary>
-		internal static void NewListAppending(TBoldOclSymbolHelp Help, TBoldOclNode Result, IElementCollection Source, IElement Element)
+		/// <summary>A new result list: the source's elements, then the element (append, including), unless a set holds it.</summary>
+		internal static void NewListAppending(TBoldOclSymbolHelp Help, TBoldOclNode Result, IElementCollection Source, IElement Element, bool Set = false)
 		{
-			IElementCollection result = NewResultList(Help, Result);
+			IElementCollection result = NewResultList(Help, Result, Set);
 			AddAll(result, Source);
-			if (Element != null) result.Add(Element);
+			if (Element != null && !(Set && Contains(result, Element))) result.Add(Element);
 		}
 
 		/// <summary>Whether the result of a numeric operation is an integer.</summary>
@@ -203,12 +203,16 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 		public override void Evaluate(TBoldOclSymbolParameters Params) => Help.MakeNewBoolean(Params.Result, Unit.CompareNodeValues(Params) >= 0);
 	}
 
-	/// <summary>Equality of two values of any type (the operations the node maker looks for by name, "=" and "&lt;&gt;").</summary>
+	/// <summary>Equality of two values of any type (the operations the node maker looks for by name, "=" and "&lt;&gt;");
+	/// a value whose type converts to the other's (an integer to a decimal, a decimal to a float) is converted first.</summary>
 	internal class TBOS_Equal : TBoldOclSymbol
 	{
 		public TBOS_Equal(TBoldOclSymbolHelp Help) : base(Help) { }
 		protected internal override void Init() => InternalInit("=", new TOclType[] { null, null }, TBoldOclDeduceMethod.tbodNo, Help.BooleanType, false, 0, false);
-		internal static bool AreEqual(IElement Left, IElement Right) => Left == null || Right == null ? Left == Right : Left.IsEqual(Right);
+		internal static bool AreEqual(IElement Left, IElement Right) => Left == null || Right == null ? Left == Right :
+			Converts(Left, Right) ? Right.IsEqual(Left.ConvertTo(Right.UmlType)) : Converts(Right, Left) ? Left.IsEqual(Right.ConvertTo(Left.UmlType)) : Left.IsEqual(Right);
+		static bool Converts(IElement From, IElement To) =>
+			To.ContentType == ContentType.Primitive && From.UmlType != To.UmlType && From.UmlType.EcoClassifier.ConformsTo(To.UmlType);
 		public override void Evaluate(TBoldOclSymbolParameters Params) =>
 			Help.MakeNewBoolean(Params.Result, AreEqual(Params.Nodes[0].Element, Params.Nodes[1].Element));
 	}
@@ -335,8 +339,11 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 	{
 		public TBOS_Including(TBoldOclSymbolHelp Help) : base(Help) { }
 		protected internal override void Init() => InternalInit("including", new TOclType[] { Help.ListType, null }, TBoldOclDeduceMethod.tbodLCC, null, true, 0, false);
-		public override void Evaluate(TBoldOclSymbolParameters Params) =>
-			SymbolLists.NewListAppending(Help, Params.Result, XList(Params.Nodes[0].Element), Params.Nodes[1].Element);
+		public override void Evaluate(TBoldOclSymbolParameters Params)
+		{
+			IElementCollection source = XList(Params.Nodes[0].Element);
+			SymbolLists.NewListAppending(Help, Params.Result, source, Params.Nodes[1].Element, SymbolLists.IsSet(source));
+		}
 	}
 
 	internal partial class TBOS_excluding
