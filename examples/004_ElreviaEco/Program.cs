@@ -108,8 +108,11 @@ static class Program
         form.Show();
         Grid("customers", customerGrid);
         Grid("orders of the current customer", orderGrid);
-        customerGrid.CurrentCell = customerGrid.Rows[1].Cells[0];
-        Grid("orders of the current customer, the second row selected", orderGrid);
+        if (customerGrid.Rows.Count > 1)
+        {
+            customerGrid.CurrentCell = customerGrid.Rows[1].Cells[0];
+            Grid("orders of the current customer, the second row selected", orderGrid);
+        }
 
         new Customer(space) { Code = "C3", Name = "Cid", Age = 25 };
         Grid("a customer added", customerGrid);

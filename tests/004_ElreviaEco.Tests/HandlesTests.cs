@@ -229,5 +229,10 @@ namespace Elrevia.Eco.Handles.Tests
                 foreach (string[] args in new[] { new[] { "db", "sqlite", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".db") }, new[] { "db", "msaccess" } })
                     Assert.Equal(1, System.Reflection.Assembly.Load(example).EntryPoint.Invoke(null, new object[] { args }));
         }
+
+        // The 004 example's xml job reading a file that holds fewer than two customers (here none) shows what it holds.
+        [Fact]
+        public void TheHandlesExampleReadsAMissingFile() =>
+            Assert.Equal(0, System.Reflection.Assembly.Load("Elrevia.Eco.Handles.Example").EntryPoint.Invoke(null, new object[] { new[] { "xml", Temp(".xml"), "read" } }));
     }
 }
