@@ -115,7 +115,19 @@ public partial class Diagrams : IToolboxManager
 		return name + " linked";
 	}
 
-	private Entity Entity(string name) { return (Entity)entities[name]; }
+	/// <summary>The entity the example made by that name, else the one the diagram's reference of that
+	/// name shows (such as a class a pattern made).</summary>
+	private Entity Entity(string name)
+	{
+		ReferenceEnumeration references = host.DiagramCollection.references();
+		while (!entities.Contains(name) && references.hasMoreElements())
+		{
+			Reference reference = references.next();
+			if (reference.getPropertyValue("$name") == name)
+				return reference.getEntity();
+		}
+		return (Entity)entities[name];
+	}
 
 	public IDiagramElement Element(string name)
 	{

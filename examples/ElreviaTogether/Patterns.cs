@@ -18,6 +18,7 @@ using Elrevia.Together.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Actions;
 using Elrevia.Together.OpenAPI3.Config;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
+using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Notify;
@@ -136,6 +137,16 @@ public class Patterns
 	private string Apply(string name)
 	{
 		int before = Count((Entity)host.Project);
+		// The user right-clicks the open diagram's background, below its shapes, for its popup menu:
+		// the selection is cleared.
+		DiagramView view = DiagramManagerAccess.Manager.ActiveDiagramView as DiagramView;
+		if (view != null)
+		{
+			Rectangle all = view.DiagramBounds;
+			MouseEventArgs click = new MouseEventArgs(MouseButtons.Right, 1, (int)((all.Right + 20) * view.ZoomFactor) - view.DiagramOffset.X, (int)((all.Bottom + 20) * view.ZoomFactor) - view.DiagramOffset.Y, 0);
+			view.mouseDown(click);
+			view.mouseUp(click);
+		}
 		IAction action = ActionsAccess.ActionRegistry.GetAction("$create_by_pattern");
 		IActionContext context = ActionsAccess.ContextCreator.CreateContext(ActionUseArea.DIAGRAM_AREA);
 		Hashtable parameters = new Hashtable();

@@ -1136,8 +1136,10 @@ namespace Elrevia.Together.OpenAPI3.Model
 		}
 
 		/// <summary>The model's clipboard: a cut holds the elements (a reference stands for its entity);
-		/// a paste moves them below the target entity (a diagram's, for a diagram), once; a shortcut paste
-		/// shows them on the target diagram or reference as shortcuts, at the template's "Location".</summary>
+		/// a paste moves them below the target entity (a diagram's, for a diagram), once, when it holds
+		/// elements (a package, or what has diagrams: a project, a diagram's entity, which stands for its
+		/// package); a shortcut paste shows them on the target diagram or reference as shortcuts, at the
+		/// template's "Location".</summary>
 		private class MemoryClipboard : IModelClipboard
 		{
 			private readonly MemoryModel m_model;
@@ -1164,7 +1166,11 @@ namespace Elrevia.Together.OpenAPI3.Model
 				return !IsEmpty;
 			}
 
-			public bool CanPaste(Entity objTarget, Element objElement, Entity objTemplate) { return objTarget != null && Target(objTarget) != EntityOf(objElement); }
+			public bool CanPaste(Entity objTarget, Element objElement, Entity objTemplate)
+			{
+				Entity target = objTarget == null ? null : Target(objTarget);
+				return target != null && target != EntityOf(objElement) && (Metaclass.IsPackage(target.getUniqueName().getMetaclass()) || target.childReferenceCollections().hasMoreElements());
+			}
 
 			public bool Paste(Entity objTarget, Entity objTemplate)
 			{

@@ -120,6 +120,14 @@ public class DiagramTests : IDisposable
 		Assert.Equal("customer2 in Shipping", Run("drag customer2 Shipping"));
 	}
 
+	/// <summary>A note holds no elements: a node dropped onto it stays where it was in the model.</summary>
+	[Fact]
+	public void NodeDroppedOntoANoteStaysInItsPackage()
+	{
+		Run("open");
+		Assert.Equal("customer2 in Shop", Run("drag customer2 Remember"));
+	}
+
 	/// <summary>An element cut in the model tree, pasted as a shortcut where the diagram was clicked.</summary>
 	[Fact]
 	public void ShortcutIsPastedOnTheDiagram()

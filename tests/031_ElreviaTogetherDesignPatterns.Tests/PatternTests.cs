@@ -69,6 +69,8 @@ public class PatternTests : IClassFixture<PatternHost>
 		string made = Run("pattern Observer");
 		Assert.StartsWith("wizard listed Gang of Four [Observer", made);
 		Assert.Matches(@"3 elements made: Class Subject\d* \(shown\), Class Observer\d* \(shown\), Association Link Association Link from Subject\d* to Observer\d* \(shown\)$", made);
+		// A class the pattern made is clicked on the diagram as the example's own elements are.
+		Assert.Equal("1 selected", fixture.Diagrams.Run(new[] { "click", "Subject" }));
 	}
 
 	/// <summary>A registered pattern whose file is gone is listed neither in the registry dialog nor
@@ -80,9 +82,12 @@ public class PatternTests : IClassFixture<PatternHost>
 		Assert.DoesNotContain("Gone", Run("organize Gone"));
 	}
 
+	/// <summary>Applied after another pattern, whose participants stay selected, as the example's jobs
+	/// do: the wizard on the diagram's background lists the whole tree.</summary>
 	[Fact]
 	public void PatternWhoseTemplateHasAnErrorIsReportedWithItAndMakesNothing()
 	{
+		Run("pattern Observer");
 		Assert.Equal("Gang of Four [Observer, Broken]", Run("organize Broken"));
 		string reported = Run("pattern Broken");
 		Assert.Contains("errors: ", reported);
@@ -129,8 +134,6 @@ public class PatternTests : IClassFixture<PatternHost>
 		Assert.Same(Drawn(link.participants("Client").next()).Shape, drawn.LinkShape.SourceShape);
 		Assert.Same(Drawn(link.participants("Supplier").next()).Shape, drawn.LinkShape.DestinationShape);
 		Assert.Contains("pixels drawn", fixture.Diagrams.Run(new[] { "draw", Path.Combine(fixture.Dir, "bridge.png") }));
-		// A click on the background: the shapes just made are selected no more.
-		fixture.Diagrams.Run(new[] { "click" });
 	}
 
 	private IDiagramElement Drawn(Element element)
