@@ -113,10 +113,11 @@ class Program : IRMControlHost
 		options.Close();
 
 		Session session = tool.CaliberSession;
-		RequirementTree reqTree = ((Baseline)((Project)session.Projects[0]).Baselines[0]).RequirementTree;
+		Baseline shownBaseline = (Baseline)((Project)session.Projects[0]).Baselines[0];
+		RequirementTree reqTree = shownBaseline.RequirementTree;
 		Requirement login = (Requirement)session.get(reqTree.Root.findRequirementNode(2).AssociatedObjectID);
 		Requirement cart = (Requirement)session.get(reqTree.Root.findRequirementNode(4).AssociatedObjectID);
-		Requirement oldLogin = (Requirement)session.get(new RequirementIDFactoryClass().Create1(2, 1, 0, 1));
+		Requirement oldLogin = (Requirement)session.get(new RequirementIDFactoryClass().Create1(2, 1, 0, shownBaseline.IDNumber));
 		foreach (CommentingScheme scheme in AppSettings.GetAllCommentingSchemes())
 			Console.WriteLine("== comment on " + login.Name + " in scheme \"" + scheme.Name + "\"" + CaliberRMAddinUtil.BuildCommentTextFromRequirement(scheme, login, session, session.CaliberServer));
 

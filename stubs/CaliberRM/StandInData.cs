@@ -129,6 +129,8 @@ namespace Starbase.CaliberRM.Interop
 				Owner = (user)Users[(string)fields["Owner"]], Validation = (string)fields["Validation"], History = history };
 			foreach (Baseline b in baselines)
 				if (b.IDNumber == id.BaselineIDNumber) req.Baseline = b;
+			if (req.Baseline == null)
+				throw new Exception("com.starbase.caliber.server.ObjectDoesNotExistException: baseline " + id.BaselineIDNumber);
 			req.Status = ListValue((UDAList)Lists[STATUS_LIST], (string)fields["Status"]);
 			req.Priority = ListValue((UDAList)Lists[PRIORITY_LIST], (string)fields["Priority"]);
 			req.AttributeValues.Add(req.Status);

@@ -121,7 +121,7 @@ public class CommentTests
 	}
 
 	[Fact]
-	public void DeletedRequirementIsMissingAndAnotherServersKeyIsNeverStale()
+	public void DeletedRequirementOrBaselineIsMissingAndAnotherServersKeyIsNeverStale()
 	{
 		Requirement dropped = TestServer.Get(session, 5, 1, 0);
 		Requirement fresh = null;
@@ -132,6 +132,10 @@ public class CommentTests
 		Assert.Equal(RequirementState.OutOfDate, CaliberRMAddinUtil.GetRequirementStateFromServer(session, old, new Hashtable(), ref fresh));
 		SynchKey elsewhere = new SynchKey(old.RequirementID, old.Project, new CaliberServerFactory().Create("no-such-server.invalid"));
 		Assert.False(elsewhere.IsOutOfDate(session, new Hashtable()));
+
+		SynchKey noSuchBaseline = new SynchKey(new RequirementIDFactoryClass().Create1(2, 1, 0, 99), old.Project, session.CaliberServer);
+		Assert.False(noSuchBaseline.IsOutOfDate(session, new Hashtable()));
+		Assert.Null(noSuchBaseline.NewRequirement);
 	}
 
 	[Fact]
