@@ -706,13 +706,13 @@ static u16 refresh(cur_t *c)
   } else if ((r = read_table(c, &rows, &n))) return r;
   for (i = 0; i < c->nlog; i++) {
     logent_t *e = &c->log[i];
-    if (e->applied) continue;
+    if (e->applied && !c->isquery) continue; /* a query's rows hold its applied updates only once committed */
     k = find_row(rows, n, c, e->rowid);
     if (e->op == 2) {
       rows = realloc(rows, (n + 1) * sizeof *rows);
       rows[n].rec = dup_rec(c, e->rec); rows[n].status = 2; n++;
     } else if (k >= 0 && e->op == 1) { memcpy(rows[k].rec, e->rec, c->recsize); if (rows[k].status != 2) rows[k].status = 1; }
-    else if (k >= 0 && e->op == 3) { free(rows[k].rec); rows[k] = rows[--n]; }
+    else if (k >= 0 && e->op == 3) { free(rows[k].rec); memmove(&rows[k], &rows[k + 1], (--n - k) * sizeof *rows); } /* a query keeps its order */
   }
   for (i = 0; i < n; i++)
     if (row_visible(c, rows[i].rec)) rows[keep++] = rows[i]; else free(rows[i].rec);
@@ -1740,8 +1740,23 @@ static int ask(cur_t *c, logent_t *e, int err)
   return c->cb(25, c->cb_client, d);
 }
 
+/* a query's committed update becomes part of the rows it was opened with (an inserted row numbered after them) */
+static void to_base(cur_t *c, logent_t *e)
+{
+  int i, k = find_row(c->base, c->nbase, c, e->rowid);
+  long long id = 0;
+  if (e->op == 1 && k >= 0) memcpy(c->base[k].rec, e->rec, c->recsize);
+  else if (e->op == 3 && k >= 0) { free(c->base[k].rec); memmove(&c->base[k], &c->base[k + 1], (c->nbase - k - 1) * sizeof *c->base); c->nbase--; }
+  else if (e->op == 2) {
+    for (i = 0; i < c->nbase; i++) if (rec_rowid(c, c->base[i].rec) > id) id = rec_rowid(c, c->base[i].rec);
+    c->base = realloc(c->base, (c->nbase + 1) * sizeof *c->base);
+    c->base[c->nbase].rec = dup_rec(c, e->rec); c->base[c->nbase].status = 0;
+    set_rowid(c, c->base[c->nbase++].rec, id + 1);
+  }
+}
+
 /* prepare writes the cached updates (each one offered to the callback first, a failure offered again);
-   commit drops the written ones from the cache, cancel drops them all */
+   commit drops the written ones from the cache (a query keeping them in its rows), cancel drops them all */
 u16 DbiApplyDelayedUpdates(void *h, u32 cmd)
 {
   sqlite3 *db;
@@ -1752,7 +1767,8 @@ u16 DbiApplyDelayedUpdates(void *h, u32 cmd)
   if (cmd == 1) { clear_log(c); return refresh(c); }
   if (cmd == 0) {
     int j;
-    for (i = j = 0; i < c->nlog; i++) if (c->log[i].applied) { free(c->log[i].rec); free(c->log[i].old); } else c->log[j++] = c->log[i];
+    for (i = j = 0; i < c->nlog; i++)
+      if (c->log[i].applied) { if (c->isquery) to_base(c, &c->log[i]); free(c->log[i].rec); free(c->log[i].old); } else c->log[j++] = c->log[i];
     c->nlog = j;
     return refresh(c);
   }
@@ -1809,6 +1825,7 @@ u16 DbiGetProp(void *h, int prop, void *buf, u16 max, u16 *len)
   case -16580607: v = -1; break;                                                      /* transactions supported */
   case 393236: v = stmt_rowcount(h); break;                                           /* stmtROWCOUNT */
   case 327695: if (!c) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0); v = c->nf; break; /* maximum field id */
+  case 84213765: if (!c) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0); v = c->nlog; break; /* cached updates pending */
   case 67371015: v = 0; break;                                                        /* trace flags */
   default: return fail(E_NOTSUPPORTED, "Property not supported", 0);
   }
@@ -2149,8 +2166,9 @@ u16 DbiBatchMove(void *sdesc, void *src, void *ddesc, void *dst, u32 mode, u16 n
   *nprob = *nkeyv = *nchanged = 0;
   if (!s || !d) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0);
   rec = malloc(d->recsize);
-  for (t = s->pos; t < s->n && moved < *nmove; t++) {
+  for (t = s->pos; t < s->n && t - s->pos < *nmove; t++) {
     unsigned char *sr = s->rows[t].rec;
+    int wrote = 1;
     init_rec(d, rec);
     for (i = 0; i < d->nf; i++) {
       int sf = nmap && map ? map[i] : (i < s->nf ? i + 1 : 0);
@@ -2175,15 +2193,17 @@ u16 DbiBatchMove(void *sdesc, void *src, void *ddesc, void *dst, u32 mode, u16 n
       int k;
       for (k = 0; k < d->n; k++) if (d->cur_idx >= 0 && cmp_key(d, d->rows[k].rec, rec, 0, 0) == 0) break;
       if (k < d->n) { d->pos = k; d->crack = 0; r = DbiDeleteRecord(d, NULL); if (!r) (*nchanged)++; }
+      else wrote = 0;
     } else if (mode == 1 || mode == 2) {
       int k;
       for (k = 0; k < d->n; k++) if (d->cur_idx >= 0 && cmp_key(d, d->rows[k].rec, rec, 0, 0) == 0) break;
       if (k < d->n) { d->pos = k; d->crack = 0; r = DbiModifyRecord(d, rec, 0); if (!r) (*nchanged)++; }
       else if (mode == 2) r = DbiInsertRecord(d, 0, rec);
+      else wrote = 0;
     } else r = DbiInsertRecord(d, 0, rec);
     if (r == E_KEYVIOL) { (*nkeyv)++; if (abortkeyv) break; r = 0; }
     else if (r) break;
-    moved++;
+    else moved += wrote; /* only the rows written count */
   }
   free(rec);
   *nmove = moved;

@@ -1,0 +1,77 @@
+using System;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DBTables;
+using Xunit;
+
+/// <summary>
+/// The engine's count of a cursor's cached updates, a query's rows after its cached updates are committed,
+/// and a batch move's count of the rows it wrote.
+/// </summary>
+public class CachedUpdateTests
+{
+	[Fact]
+	public void UpdatesPendingCountsTheCursorsCachedUpdates()
+	{
+		using (var db = new ShopDb()) {
+			TTable t = db.Table();
+			t.CachedUpdates = true;
+			t.Open();
+			Assert.False(t.UpdatesPending);
+			t.Edit();
+			t.FieldByName("QTY").AsInteger = 7;
+			t.Post();
+			Assert.True(t.UpdatesPending);
+			t.CancelUpdates();
+			Assert.False(t.UpdatesPending);
+		}
+	}
+
+	[Fact]
+	public void QueryShowsItsCommittedUpdates()
+	{
+		using (var db = new ShopDb()) {
+			var update = new TUpdateSQL(null);
+			update.ModifySQL.Text = "UPDATE ITEMS SET NAME = :NAME, QTY = :QTY WHERE ID = :OLD_ID";
+			update.InsertSQL.Text = "INSERT INTO ITEMS (ID, NAME, QTY) VALUES (:ID, :NAME, :QTY)";
+			update.DeleteSQL.Text = "DELETE FROM ITEMS WHERE ID = :OLD_ID";
+			TQuery q = db.Query("SELECT ID, NAME, QTY FROM ITEMS ORDER BY ID");
+			q.CachedUpdates = true;
+			q.UpdateObject = update;
+			q.Open();
+			q.Edit();
+			q.FieldByName("NAME").AsString = "Bolt-b";
+			q.FieldByName("QTY").AsInteger = 7;
+			q.Post();
+			q.Append();
+			q.FieldByName("ID").AsInteger = 9;
+			q.FieldByName("NAME").AsString = "Gear";
+			q.FieldByName("QTY").AsInteger = 5;
+			q.Post();
+			q.Locate("ID", 3, default(TLocateOptions));
+			q.Delete();
+			q.ApplyUpdates();
+			Assert.Equal("1 Bolt-b 7, 2 Nut 250, 4 Hinge 12, 9 Gear 5", ShopDb.Rows(q));
+			q.CommitUpdates();
+			Assert.Equal("1 Bolt-b 7, 2 Nut 250, 4 Hinge 12, 9 Gear 5", ShopDb.Rows(q));
+			Assert.False(q.UpdatesPending);
+		}
+	}
+
+	[Fact]
+	public void BatchMoveCountsOnlyTheRowsWritten()
+	{
+		using (var db = new ShopDb()) {
+			TQuery source = db.Query("SELECT ID, NAME, QTY + 1 FROM ITEMS UNION ALL SELECT 7, 'Cog', 3");
+			TTable items = db.Table();
+			var move = new TBatchMove(null) { Source = source, Destination = items, Mode = TBatchMode.batUpdate, AbortOnKeyViol = false };
+			move.Execute();
+			Assert.Equal(4, move.MovedCount);
+			items.Open();
+			Assert.Equal("1 Bolt 101, 2 Nut 251, 3 Washer 41, 4 Hinge 13", ShopDb.Rows(items));
+			move.Mode = TBatchMode.batAppend;
+			move.Execute();
+			Assert.Equal(4, move.KeyViolCount);
+			Assert.Equal(1, move.MovedCount);
+		}
+	}
+}
