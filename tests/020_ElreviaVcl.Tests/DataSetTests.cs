@@ -175,5 +175,25 @@ namespace Elrevia.Vcl.IB.Tests
             Assert.Equal(TParamType.ptOutput, sp.ParamByName("AMOUNT").ParamType);
             tr.Commit();
         }
+
+        [Fact]
+        public void GeneratorOnPostFillsTheNullKeyBeforeTheRequiredFieldsAreChecked()
+        {
+            TIBDataSet ds = Items();
+            ds.GeneratorField.Field = "ID";
+            ds.GeneratorField.Generator = "GEN_ITEMS";
+            ds.GeneratorField.IncrementBy = 100;
+            ds.GeneratorField.ApplyEvent = TIBGeneratorApplyEvent.gamOnPost;
+            ds.Params.ByName("FROM_ID").AsInteger = 1;
+            ds.Open();
+            ds.Append();
+            Assert.True(ds.FieldByName("ID").IsNull);
+            ds.FieldByName("NAME").AsString = "planet";
+            ds.Post();
+            Assert.Equal(100, ds.FieldByName("ID").AsInteger);
+            Assert.Equal(1, file.Count(tr, "WHERE ID = 100 AND NAME = 'planet'"));
+            ds.Close();
+            tr.Commit();
+        }
     }
 }

@@ -490,12 +490,13 @@ namespace Elrevia.Vcl.IBCustomDataSet
 
         protected internal override void InternalPost()
         {
+            // the generator fills a null key before the required fields are checked
+            if (State == TDataSetState.dsInsert && FGeneratorField.IsConfigured() && FGeneratorField.ApplyEvent == TIBGeneratorApplyEvent.gamOnPost && FieldByName(FGeneratorField.Field).IsNull)
+                ApplyGenerator();
             base.InternalPost();
             TBuffer b = FBuffers[ActiveBuffer()];
             if (State == TDataSetState.dsInsert)
             {
-                if (FGeneratorField.IsConfigured() && FGeneratorField.ApplyEvent == TIBGeneratorApplyEvent.gamOnPost && FieldByName(FGeneratorField.Field).IsNull)
-                    ApplyGenerator();
                 TRow row = new TRow { Values = Copy(b.Values), Id = ++FNextId, Status = TCachedUpdateStatus.cusInserted };
                 if (!FCachedUpdates) ApplyRow(TUpdateKind.ukInsert, row);
                 int at = b.Flag == TBookmarkFlag.bfEOF || FCurrent < 0 ? FRows.Count : System.Math.Min(FCurrent, FRows.Count);
