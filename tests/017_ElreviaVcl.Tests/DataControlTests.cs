@@ -215,6 +215,24 @@ public class DataControlTests
         data.Post();
         Assert.Equal(5, grid.RowCount);
     }
+
+    [Fact]
+    public void GridSelectsAndDeletesRowsPastThe127th()
+    {
+        var t = new DataTable("NUMBERS");
+        t.Columns.Add("ID", typeof(int));
+        for (int i = 1; i <= 300; i++) t.Rows.Add(i);
+        var data = new TADONETConnector(null) { DataTable = t };
+        data.Open();
+        var form = new TForm(null, 0, 0);
+        var grid = new TDBGrid(form) { Parent = form, DataSource = new TDataSource(null) { DataSet = data } };
+        for (data.First(); !data.Eof; data.Next()) grid.SelectedRows.CurrentRowSelected = true;
+        Assert.Equal(300, grid.SelectedRows.Count);
+        data.MoveBy(-100);
+        Assert.True(grid.SelectedRows.CurrentRowSelected);
+        grid.SelectedRows.Delete();
+        Assert.Equal(0, data.RecordCount);
+    }
 }
 
 public class OtherDataControlTests

@@ -234,7 +234,7 @@ namespace Elrevia.Vcl.DBGrids
             if (Item1 == Item2) return 0;
             if (Item1 == null) return -1;
             if (Item2 == null) return 1;
-            IntPtr b1 = Marshal.StringToHGlobalAnsi(Item1), b2 = Marshal.StringToHGlobalAnsi(Item2);
+            IntPtr b1 = TDataSet.StrToBookmark(Item1), b2 = TDataSet.StrToBookmark(Item2);
             try { return DataSet.CompareBookmarks(b1, b2); }
             finally { Marshal.FreeHGlobal(b1); Marshal.FreeHGlobal(b2); }
         }
@@ -294,7 +294,7 @@ namespace Elrevia.Vcl.DBGrids
             bool result = false;
             for (int i = FList.Count - 1; i >= 0; i--)
             {
-                IntPtr b = Marshal.StringToHGlobalAnsi(FList[i]);
+                IntPtr b = TDataSet.StrToBookmark(FList[i]);
                 try { if (!DataSet.BookmarkValid(b)) { FList.RemoveAt(i); result = true; } }
                 finally { Marshal.FreeHGlobal(b); }
             }

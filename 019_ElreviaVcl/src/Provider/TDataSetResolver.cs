@@ -116,7 +116,7 @@ public class TDataSetResolver : TCustomResolver
 			// A null or empty bookmark means there is no saved position to restore.
 			if ((saved == null ? 0 : saved.Length) > 0) { 
 				try { 
-					buffer = Marshal.StringToHGlobalAnsi(bookmark);
+					buffer = TDataSet.StrToBookmark(bookmark);
 					// Moves back only if the saved record still exists, since deletes in this
 					// batch may have removed it.
 					if (Provider.DataSet.BookmarkValid(buffer))

@@ -1037,6 +1037,27 @@ namespace Elrevia.Vcl.Db
         }
 
         /// <summary>
+        /// A bookmark's bytes carried as a string, one byte to one character, so that every byte
+        /// comes back as it was (the ANSI conversions are UTF-8 under Mono).
+        /// </summary>
+        internal static string BookmarkToStr(nint Bookmark, int Size)
+        {
+            char[] chars = new char[Size];
+            for (int i = 0; i < Size; i++) chars[i] = (char)Marshal.ReadByte(Bookmark, i);
+            return new string(chars);
+        }
+
+        /// <summary>The bytes of a bookmark string in a new block (zero-ended), freed with FreeHGlobal.</summary>
+        internal static nint StrToBookmark(string Value)
+        {
+            if (Value == null) return 0;
+            nint Result = Marshal.AllocHGlobal(Value.Length + 1);
+            for (int i = 0; i < Value.Length; i++) Marshal.WriteByte(Result, i, (byte)Value[i]);
+            Marshal.WriteByte(Result, Value.Length, 0);
+            return Result;
+        }
+
+        /// <summary>
         /// Returns the bookmark as a string of exactly BookmarkSize characters, or an empty string
         /// when no bookmark is available. The unmanaged buffer is zeroed first and always freed.
         /// </summary>
@@ -1049,7 +1070,7 @@ namespace Elrevia.Vcl.Db
                 {
                     DBCommonUnit.InitializeBuffer(TempBookmark, BookmarkSize, 0);
                     GetBookmarkData(ActiveBuffer(), ref TempBookmark);
-                    return Marshal.PtrToStringAnsi(TempBookmark, BookmarkSize);
+                    return BookmarkToStr(TempBookmark, BookmarkSize);
                 }
                 finally
                 {
@@ -1475,7 +1496,7 @@ namespace Elrevia.Vcl.Db
             nint TempBookmark = default;
             try
             {
-                TempBookmark = Marshal.StringToHGlobalAnsi(Value);
+                TempBookmark = StrToBookmark(Value);
                 GotoBookmark(TempBookmark);
             }
             finally
@@ -2460,7 +2481,7 @@ namespace Elrevia.Vcl.Db
             {
                 try
                 {
-                    TempBookmark = Marshal.StringToHGlobalAnsi(Temp);
+                    TempBookmark = StrToBookmark(Temp);
                     SetBookmarkData(Buffer, TempBookmark);
                 }
                 finally
