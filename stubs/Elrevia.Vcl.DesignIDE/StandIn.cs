@@ -151,6 +151,7 @@ namespace Elrevia.Vcl.Design.StandIn
                 : prop.PropertyType == typeof(string) ? new TStringProperty(this, Components.Length)
                 : prop.PropertyType == typeof(int) ? new TIntegerProperty(this, Components.Length)
                 : typeof(Component).IsAssignableFrom(prop.PropertyType) ? new TComponentProperty(this, Components.Length)
+                : typeof(TCollection).IsAssignableFrom(prop.PropertyType) ? new ColnEdit.TCollectionProperty(this, Components.Length)
                 : prop.PropertyType.IsClass ? new TClassProperty(this, Components.Length)
                 : new TPropertyEditor(this, Components.Length);
             for (int i = 0; i < Components.Length; i++)

@@ -248,4 +248,25 @@ public class DataDesignTests
     }
 
     static List<string> Sorted(List<string> list) { list.Sort(StringComparer.Ordinal); return list; }
+
+    [Fact]
+    public void CollectionPropertiesOpenTheCollectionEditorOnTheirCollection()
+    {
+        TDataModule module = Module("M7");
+        var products = new Elrevia.Vcl.DBClient.TClientDataSet(module);
+        TComponentHelper.SetName(products, "Products");
+        products.FieldDefs.Add("ID", TFieldType.ftInteger);
+        products.FieldDefs.Add("NAME", TFieldType.ftString, 20);
+        products.IndexDefs.Add("BY_NAME", "NAME", default(TIndexOptions));
+        var designer = new TFormDesigner(module);
+        foreach (var (name, defs) in new (string, TCollection)[] { ("FieldDefs", products.FieldDefs), ("IndexDefs", products.IndexDefs) })
+        {
+            designer.GetPropertyEditor(name, products).Edit();
+            Elrevia.Vcl.Design.ColnEdit.TCollectionEditor editor = null;
+            for (int i = 0; i < TComponentHelper.get_ComponentCount(Forms.Unit.Application); i++)
+                if (TComponentHelper.get_Components(Forms.Unit.Application, i) is Elrevia.Vcl.Design.ColnEdit.TCollectionEditor e && e.Collection == defs) editor = e;
+            Assert.NotNull(editor);
+            Assert.Equal(defs.Count, editor.ListView1.Items.Count);
+        }
+    }
 }

@@ -116,14 +116,14 @@ namespace Elrevia.Vcl.DataBkr
             // CompareText ignores case, so "Orders" and "ORDERS" find the same provider.
             if(Elrevia.Vcl.SysUtils.Unit.CompareText(provider.get_Name(), ProviderName) == 0)
             {
-               // A name match that is not exported gives null and no exception; the search does
+               // A name match that is not exported is treated as a missing one; the search does
                // not go on to later entries with the same name.
                if(provider.Exported)
                   return provider;
-               return null;
+               break;
             }
          }
-         // Reached only when no provider name matches, and it raises the SProviderNotExported
+         // Reached when no exported provider has the name, and it raises the SProviderNotExported
          // message formatted with the requested name.
          Elrevia.Delphi.System.ClassReference exceptionClass = Elrevia.Delphi.System.Unit.GetClassReference(typeof(System.Exception).TypeHandle);
          throw Elrevia.Vcl.SysUtils.ExceptionHelper.CreateFmt(exceptionClass, Elrevia.Delphi.System.Unit.LoadResourceString(typeof(Elrevia.Vcl.MidConst.Unit), "Elrevia.Vcl.MidConst:SProviderNotExported"), new object[]{ProviderName});

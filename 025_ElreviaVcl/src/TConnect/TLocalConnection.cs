@@ -33,7 +33,7 @@ public partial class TLocalConnection : TCustomRemoteServer, IAppServer, ISuppor
         // the lookup raises SProviderNotExported.
         if (!result.Exported) 
           result = null;
-        return result;
+        break;
       }
     }
     if (result == null) 
