@@ -3,7 +3,8 @@
    with record buffers, field and index descriptors, ranges and key searches, filters (the
    expression block of DbiAddFilter), blobs, SQL statements with parameters, stored procedures in
    SYS_PROCEDURES form, cached updates (a savepoint under the edits, replayed through the
-   cached-update callback when applied), batch move and table creation. Record locks are no-ops.
+   cached-update callback when applied), the constraint layer (the dataset's field and table constraints
+   and defaults, evaluated by SQLite), batch move and table creation. Record locks are no-ops.
    Handles are pointers to the engine's own structures. */
 #define _GNU_SOURCE
 #include "../common/sqlstub.h"
@@ -34,6 +35,7 @@ typedef uint32_t u32;
 #define E_NOTSUPPORTED 15620
 #define E_SQL 13059
 #define E_ABORTED 13062
+#define E_CONSTRAINTFAILED 11950
 
 /* logical field types and subtypes */
 enum { fZSTRING = 1, fDATE, fBLOB, fBOOL, fINT16, fINT32, fFLOAT, fBCD, fBYTES, fTIME, fTIMESTAMP, fUINT16,
@@ -105,6 +107,7 @@ static const char *code_text(int code)
   case E_NOTSUPPORTED: return "Capability not supported.";
   case E_SQL: return "General SQL error.";
   case E_ABORTED: return "Operation aborted.";
+  case E_CONSTRAINTFAILED: return "Constraint failed.";
   }
   return "Engine error.";
 }
@@ -477,6 +480,7 @@ typedef struct cur_t {
   blob_t *blobs; int nblobs;
   int delayed; logent_t *log; int nlog; long long tempid; int oldrecs;
   callback_fn cb; int cb_client; DELAYUPDCbDesc *cb_buf; u16 cb_len;
+  void *cons_cb; int cons_user, cons_off; /* the constraint layer's callback; off while the dataset disables it */
 } cur_t;
 
 static cur_t *curh(void *h) { cur_t *c = h; return c && c->tag == T_CUR ? c : NULL; }
@@ -888,7 +892,8 @@ u16 DbiOpenFieldList(db_t *d, const char *table, const char *drv, int phy, void 
   u16 r;
   list_t *l;
   (void)phy;
-  if ((r = DbiOpenTable(d, table, drv, NULL, NULL, 65535, 1, 0, 0, 0, NULL, &t))) return r;
+  /* opened as a dataset opens it, so each field's rights are the table's */
+  if ((r = DbiOpenTable(d, table, drv, NULL, NULL, 65535, 0, 0, 0, 0, NULL, &t))) return r;
   c = t;
   l = new_list(sizeof(FLDDesc));
   l->recs = malloc(sizeof(FLDDesc) * (c->nf + 1));
@@ -1117,7 +1122,8 @@ u16 DbiSetToCursor(void *dst, void *src)
 }
 
 /* ---- fields ---- */
-u16 DbiInitRecord(void *h, void *rec) { CUR(h); init_rec(c, rec); return 0; }
+static u16 fill_defaults(cur_t *c, unsigned char *rec);
+u16 DbiInitRecord(void *h, void *rec) { CUR(h); init_rec(c, rec); return fill_defaults(c, rec); }
 
 u16 DbiGetField(void *h, u16 fno, unsigned char *rec, void *dest, int *blank)
 {
@@ -1343,6 +1349,8 @@ static u16 check_required(cur_t *c, unsigned char *rec)
   return 0;
 }
 
+static u16 check_constraints(cur_t *c, unsigned char *rec);
+
 static void go_to(cur_t *c, long long rowid)
 {
   int k = find_row(c->rows, c->n, c, rowid);
@@ -1356,7 +1364,7 @@ u16 DbiInsertRecord(void *h, u32 lock, unsigned char *rec)
   CUR(h);
   (void)lock;
   if (c->readonly && !c->delayed) return fail(E_NOTSUPPORTED, "The table is read only", 0);
-  if ((r = check_required(c, rec))) return r;
+  if ((r = check_required(c, rec)) || (r = check_constraints(c, rec))) return r;
   if (c->delayed) { id = c->tempid--; log_add(c, 2, id, rec, NULL); }
   else if ((r = write_row(c, 2, 0, rec, &id))) return r;
   if ((r = refresh(c))) return r;
@@ -1373,7 +1381,7 @@ u16 DbiModifyRecord(void *h, unsigned char *rec, int freelock)
   (void)freelock;
   if (c->crack || c->pos >= c->n) return fail(E_NOCURRREC, "No current record", 0);
   if (c->readonly && !c->delayed) return fail(E_NOTSUPPORTED, "The table is read only", 0);
-  if ((r = check_required(c, rec))) return r;
+  if ((r = check_required(c, rec)) || (r = check_constraints(c, rec))) return r;
   id = rec_rowid(c, c->rows[c->pos].rec);
   if (c->delayed) {
     int i;
@@ -1790,8 +1798,108 @@ u16 DbiApplyDelayedUpdates(void *h, u32 cmd)
   return refresh(c);
 }
 
-u16 DbiBeginConstraintLayer(void *db, void **h, void *cb, int user) { (void)db; (void)h; (void)cb; (void)user; return 0; }
-u16 DbiEndConstraintLayer(void **h) { (void)h; return 0; }
+/* ---- the constraint layer: the dataset's callback gives each field's domain expressions and default and
+   the table constraints; each is SQL, evaluated by SQLite over the record's values as columns of the field names ---- */
+#pragma pack(push, 1)
+typedef struct { u16 iNumElem; char szDbName[32], szTblName[261], szSourceFldName[32], szOrigFldName[32],
+                 szSQLExprImport[8193], szSQLExprCustom[8193], szErrStrImport[128], szErrStrCustom[128]; u32 bRequired; } DataSources;
+#pragma pack(pop)
+typedef u16 (*sources_fn)(int user, u32 req, DataSources *ds);
+enum { dsFieldDefault = 4, dsFieldDomainExpr, dsTblConstraint, dsNumTblConstraint };
+
+u16 DbiBeginConstraintLayer(void *db, void **h, void *cb, int user)
+{
+  cur_t *c = curh(*h);
+  (void)db;
+  if (!c) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0);
+  c->cons_cb = cb; c->cons_user = user; c->cons_off = 0;
+  return 0;
+}
+
+u16 DbiEndConstraintLayer(void **h) { cur_t *c = curh(*h); if (c) c->cons_cb = NULL; return 0; }
+
+/* asks the callback; 0 when it answered */
+static int ask_sources(cur_t *c, u32 req, int fld, int num, DataSources *ds)
+{
+  memset(ds, 0, sizeof *ds);
+  ds->iNumElem = (u16)num;
+  snprintf(ds->szTblName, sizeof ds->szTblName, "%s", c->table);
+  if (fld >= 0) snprintf(ds->szSourceFldName, sizeof ds->szSourceFldName, "%s", c->f[fld].name);
+  return ((sources_fn)c->cons_cb)(c->cons_user, req, ds);
+}
+
+/* SELECT (expr) over one row holding the record's values, stepped to that row; NULL when the SQL fails */
+static sqlite3_stmt *expr_row(cur_t *c, const char *expr, unsigned char *rec)
+{
+  size_t size = strlen(expr) + 64 + c->nf * 150;
+  char *sql = malloc(size);
+  sqlite3_stmt *st = NULL;
+  int i;
+  snprintf(sql, size, "SELECT (%s) FROM (SELECT 0", expr);
+  for (i = 0; i < c->nf; i++) sprintf(sql + strlen(sql), ", ?%d AS \"%s\"", i + 1, c->f[i].name);
+  strcat(sql, ")");
+  if (sqlite3_prepare_v2(dbh(c->db), sql, -1, &st, NULL) == SQLITE_OK) {
+    for (i = 0; i < c->nf; i++) bind_record(st, i + 1, &c->f[i], rec + c->f[i].offset, *nullp(c, rec, i));
+    if (sqlite3_step(st) != SQLITE_ROW) { sqlite3_finalize(st); st = NULL; }
+  }
+  free(sql);
+  return st;
+}
+
+/* the imported and the custom expression of ds; one that is false (not unknown) fails with its error text */
+static u16 check_exprs(cur_t *c, unsigned char *rec, DataSources *ds)
+{
+  int k, broken;
+  for (k = 0; k < 2; k++) {
+    const char *expr = k ? ds->szSQLExprCustom : ds->szSQLExprImport, *msg = k ? ds->szErrStrCustom : ds->szErrStrImport;
+    sqlite3_stmt *st;
+    if (!*expr) continue;
+    if (!(st = expr_row(c, expr, rec))) return dbfail(dbh(c->db), E_SQL);
+    broken = sqlite3_column_type(st, 0) != SQLITE_NULL && !sqlite3_column_int(st, 0);
+    sqlite3_finalize(st);
+    if (broken) return fail(E_CONSTRAINTFAILED, *msg ? msg : expr, 0);
+  }
+  return 0;
+}
+
+/* a record to be written meets each field's domain (a required field is not blank) and each table constraint */
+static u16 check_constraints(cur_t *c, unsigned char *rec)
+{
+  DataSources *ds;
+  int i, n;
+  u16 r = 0;
+  if (!c->cons_cb || c->cons_off) return 0;
+  ds = malloc(sizeof *ds);
+  for (i = 0; i < c->nf && !r; i++) {
+    if (ask_sources(c, dsFieldDomainExpr, i, 0, ds)) continue;
+    if (ds->bRequired && *nullp(c, rec, i)) { char m[200]; snprintf(m, sizeof m, "Field value required: %s", c->f[i].name); r = fail(E_REQDERR, m, 0); }
+    else r = check_exprs(c, rec, ds);
+  }
+  n = r || ask_sources(c, dsNumTblConstraint, -1, 0, ds) ? 0 : ds->iNumElem;
+  for (i = 1; i <= n && !r; i++)
+    if (!ask_sources(c, dsTblConstraint, -1, i, ds)) r = check_exprs(c, rec, ds);
+  free(ds);
+  return r;
+}
+
+/* a new record takes the value of each field's default expression */
+static u16 fill_defaults(cur_t *c, unsigned char *rec)
+{
+  DataSources *ds;
+  sqlite3_stmt *st;
+  int i;
+  u16 r = 0;
+  if (!c->cons_cb) return 0;
+  ds = malloc(sizeof *ds);
+  for (i = 0; i < c->nf && !r; i++) {
+    if (c->f[i].type == fBLOB || ask_sources(c, dsFieldDefault, i, 0, ds) || !ds->szSQLExprImport[0]) continue;
+    if (!(st = expr_row(c, ds->szSQLExprImport, rec))) { r = dbfail(dbh(c->db), E_SQL); break; }
+    *nullp(c, rec, i) = (unsigned char)to_record(&c->f[i], sqlite3_column_value(st, 0), rec + c->f[i].offset);
+    sqlite3_finalize(st);
+  }
+  free(ds);
+  return r;
+}
 
 /* ---- properties ---- */
 static int cfgmode;
@@ -1822,6 +1930,7 @@ u16 DbiSetProp(void *h, int prop, intptr_t value)
   cur_t *c = curh(h);
   if (prop == 131084) cfgmode = (int)value;
   if (c && prop == 84213764) c->oldrecs = (int)value != 0;                    /* read rows as they were */
+  if (c && prop == 67436699) c->cons_off = (int)value == 0;                    /* curCONSTSTATE */
   return 0;
 }
 
