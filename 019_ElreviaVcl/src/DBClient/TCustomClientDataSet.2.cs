@@ -56,12 +56,10 @@ namespace Elrevia.Vcl.DBClient
                 // Non-data fields live past the cursor's record data: skip KeyFieldCount2 bytes,
                 // then the field's own Offset.
                 recBuf = recBuf + KeyFieldCount2 + Field.Offset;
-                bool hasValue = false;
-                if (Buffer != IntPtr.Zero)
-                    hasValue = Marshal.ReadInt32(Buffer) != 0;
+                bool hasValue = Buffer != IntPtr.Zero;
                 // Layout per field: one flag byte (1 = has value, 0 = null), then DataSize bytes
-                // of value. A null Buffer, or one whose first Int32 is 0, stores the null flag and
-                // leaves the value bytes untouched.
+                // of value. A null Buffer (the field cleared) stores the null flag and leaves the
+                // value bytes untouched.
                 Marshal.WriteByte(recBuf, (byte)(hasValue ? 1 : 0));
                 if (hasValue)
                 {
