@@ -152,6 +152,45 @@ public class DataControlTests
         Assert.Equal("Eve", data.FieldByName("NAME").AsString);
     }
 
+    /// <summary>An edit over a phone field whose edit mask keeps its literals, the form shown.</summary>
+    internal static TDBEdit PhoneEdit(out TADONETConnector data)
+    {
+        var t = new DataTable("PARCELS");
+        t.Columns.Add("ID", typeof(int));
+        t.Columns.Add("PHONE", typeof(string));
+        t.Rows.Add(1, null);
+        t.AcceptChanges();
+        data = new TADONETConnector(null) { DataTable = t };
+        data.Open();
+        data.FieldByName("PHONE").EditMask = "000-0000;1;_";
+        var form = new TForm(null, 0, 0);
+        var phone = new TDBEdit(form) { Parent = form, DataSource = new TDataSource(null) { DataSet = data }, DataField = "PHONE" };
+        form.Show();
+        phone.SetFocus();
+        return phone;
+    }
+
+    [Fact]
+    public void MaskedEditTakesTypedCharactersOnlyWhereTheyFitTheMask()
+    {
+        TDBEdit phone = PhoneEdit(out TADONETConnector data);
+        Type(phone, "12a34567");
+        Assert.Equal("123-4567", phone.Text);
+        data.Post();
+        Assert.Equal("123-4567", data.FieldByName("PHONE").AsString);
+    }
+
+    [Fact]
+    public void MaskedTextWithABlankOrAWrongCharacterIsRefused()
+    {
+        TDBEdit phone = PhoneEdit(out TADONETConnector data);
+        Type(phone, "123");
+        Assert.Throws<Elrevia.Vcl.Mask.EDBEditError>(() => data.Post());
+        phone.EditText = "12a-4567";
+        Assert.Throws<Elrevia.Vcl.Mask.EDBEditError>(() => data.Post());
+        Assert.True(data.FieldByName("PHONE").IsNull);
+    }
+
     internal static TADONETConnector Departments()
     {
         var t = new DataTable("DEPTS");
