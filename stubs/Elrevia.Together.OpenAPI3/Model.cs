@@ -336,6 +336,8 @@ namespace Elrevia.Together.OpenAPI3.Model
 		private readonly Hashtable m_sources = new Hashtable(), m_described = new Hashtable();
 		private bool m_totalUpdate;
 		private int m_dropping;
+		// The model providers of the modules loaded, whose performers the model's elements are handed to.
+		internal readonly ModelProviders ModelProviders = new ModelProviders();
 
 		public MemoryModel()
 		{

@@ -10,6 +10,7 @@ using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.OpenAPI3.Model.Extension.Performers;
 using Elrevia.Together.OpenAPI3.ModuleManager;
 using Elrevia.Together.OpenAPI3.ModuleManager.Basics;
+using Elrevia.Together.OpenAPI3.Notify;
 
 namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 {
@@ -98,10 +99,9 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 	{
 		public static Performer Find(int nAction, string sMetaclass, string sParentMetaclass)
 		{
-			IEnumerator providers = ModuleManagerAccess.Manager == null ? null : ModuleManagerAccess.Manager.GetLoadedProviders("Module.ExtType.Model");
-			while (providers != null && providers.MoveNext())
+			foreach (object loaded in Loaded())
 			{
-				ModelExtensionProvider provider = providers.Current as ModelExtensionProvider;
+				ModelExtensionProvider provider = loaded as ModelExtensionProvider;
 				PerformerFactory factory = provider == null ? null : provider.FindPerformerFactory(nAction, sMetaclass, sParentMetaclass);
 				if (factory != null)
 					return factory.createPerformer();
@@ -113,15 +113,21 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 		/// the name of every element the metadata describes.</summary>
 		public static Performer FindForProperty(string sMetaclass, string sProperty)
 		{
-			IEnumerator providers = ModuleManagerAccess.Manager == null ? null : ModuleManagerAccess.Manager.GetLoadedProviders("Module.ExtType.Model");
-			while (providers != null && providers.MoveNext())
+			foreach (object loaded in Loaded())
 			{
-				ModelExtensionProvider provider = providers.Current as ModelExtensionProvider;
+				ModelExtensionProvider provider = loaded as ModelExtensionProvider;
 				MetaData metaData = provider == null ? null : provider.FindMetaData(sMetaclass);
 				if (metaData != null && (metaData.HasProperty(sProperty) || sProperty == "$name"))
 					return Find(PerformerMap.ACTION_PROPERTIES, sMetaclass, null);
 			}
 			return null;
+		}
+
+		/// <summary>The model providers of the modules loaded, kept by the model.</summary>
+		private static IEnumerable Loaded()
+		{
+			MemoryModel model = ModelAccess.getInstance() as MemoryModel;
+			return model == null ? new object[0] : model.ModelProviders.Loaded();
 		}
 
 		public static PerformerInput Input(Element objElement, Entity objParent, PropertyMap objTemplate)
@@ -141,6 +147,36 @@ namespace Elrevia.Together.OpenAPI3.Model.Extension.Performers
 			PerformerOutput output = new PerformerOutput();
 			objPerformer.perform(nAction, objInput, output);
 			return output.AsObject;
+		}
+	}
+
+	/// <summary>The model extension providers of the modules the module manager loaded since the model
+	/// was made: those of each load (category 12: one module, message 1, or all, message 2), as the
+	/// manager answers only the modules being loaded, and those it answers when they are asked for (a
+	/// host that answers every module's).</summary>
+	internal class ModelProviders : EventListener
+	{
+		private readonly ArrayList m_providers = new ArrayList();
+
+		public ModelProviders()
+		{
+			NotificationControllerAccess.GetInstance().SubscribeToNotifications(12, this);
+		}
+
+		public int Notify(TgEvent objEvent)
+		{
+			if (objEvent.Message == 1 || objEvent.Message == 2)
+				Loaded();
+			return 1;
+		}
+
+		public IEnumerable Loaded()
+		{
+			IEnumerator providers = ModuleManagerAccess.Manager == null ? null : ModuleManagerAccess.Manager.GetLoadedProviders("Module.ExtType.Model");
+			while (providers != null && providers.MoveNext())
+				if (!m_providers.Contains(providers.Current))
+					m_providers.Add(providers.Current);
+			return m_providers;
 		}
 	}
 }

@@ -13,6 +13,7 @@ using Elrevia.Together.OpenAPI3.Diagram;
 using Elrevia.Together.OpenAPI3.Model.Elements;
 using Elrevia.Together.OpenAPI3.Model.Utils;
 using Elrevia.Together.OpenAPI3.Resources;
+using Elrevia.Together.Platform;
 using Elrevia.Together.ResManager;
 using Microsoft.CSharp;
 using Xunit;
@@ -186,6 +187,28 @@ public class EcoDiagramTests : IDisposable
 		Run("grip diagram.class.tbx.create_generalization_link Class_2 Class_1");
 		Assert.Equal("not applicable", Run("grip diagram.class.tbx.create_generalization_link Class_1 Class_2"));
 		Assert.Equal("not applicable", Run("grip diagram.class.tbx.create_generalization_link Class_2 Class_2"));
+	}
+
+	/// <summary>Under the platform, whose module manager answers only the modules being loaded, the ECO
+	/// performers of the module the IDE's registration loads after the platform's modules are found.</summary>
+	[Fact]
+	public void EcoPerformersFoundUnderThePlatform()
+	{
+		string other = dir + "-platform";
+		try
+		{
+			// The platform starts the resource manager once a process, as the IDE starts it once.
+			ResourcesAccess.ResManager = null;
+			Diagrams platformDiagrams = new Diagrams(new Host(other, () => new TgNETPlatform().Startup(IntPtr.Zero, false)));
+			platformDiagrams.StartIde(Path.Combine(other, "Code"));
+			platformDiagrams.Start();
+			platformDiagrams.Run(new[] { "open" });
+			Assert.EndsWith("made EcoPackage Package_1", platformDiagrams.RunEco(new[] { "eco", "$create_package" }));
+		}
+		finally
+		{
+			Directory.Delete(other, true);
+		}
 	}
 
 	[Fact]
