@@ -120,6 +120,16 @@ public class DiagramTests : IDisposable
 		Assert.Equal("customer2 in Shipping", Run("drag customer2 Shipping"));
 	}
 
+	/// <summary>A class goes through the model's clipboard as an object does.</summary>
+	[Fact]
+	public void ClassDraggedOntoAPackageMovesIntoIt()
+	{
+		Run("show Class Kettle 20 260");
+		Run("show Package Kitchen 420 260");
+		Run("open");
+		Assert.Equal("Kettle in Kitchen", Run("drag Kettle Kitchen"));
+	}
+
 	/// <summary>A note holds no elements: a node dropped onto it stays where it was in the model.</summary>
 	[Fact]
 	public void NodeDroppedOntoANoteStaysInItsPackage()

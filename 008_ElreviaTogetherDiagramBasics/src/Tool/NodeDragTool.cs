@@ -200,9 +200,9 @@ namespace Elrevia.Together.DiagramBasics.Tool
       for (int i = 0; i < Elements.Count; i++)
       {
         IDiagramElement element = Elements[i] as IDiagramElement;
-        // Classes, operations and packages set a flag that blocks the clipboard move below; their
-        // locations are still saved.
-        if (Metaclass.IsClass(element.Metaclass) || Metaclass.IsOperation(element.Metaclass) ||
+        // Operations and packages set a flag that blocks the clipboard move below; their locations
+        // are still saved.
+        if (Metaclass.IsOperation(element.Metaclass) ||
           Metaclass.IsPackage(element.Metaclass))
         {
           isOperation = true;
