@@ -833,13 +833,16 @@ namespace Elrevia.Together.OpenAPI3.Model
 					drop();
 			}
 
-			/// <summary>Deletes the entity, what is below it and the references that show it, with no
-			/// performer asked.</summary>
+			/// <summary>Deletes the entity, what is below it, the links that start or end at it and the
+			/// references that show it, with no performer asked.</summary>
 			private void drop()
 			{
 				m_model.m_dropping++;
 				try
 				{
+					foreach (object element in new ArrayList(m_model.m_elements.Values))
+						if (element is MemoryEntity && !((MemoryEntity)element).m_deleted && ((MemoryEntity)element).joins(this))
+							((MemoryEntity)element).delete();
 					foreach (MemoryReference reference in m_references.ToArray())
 						if (!reference.m_deleted)
 							reference.delete();
@@ -965,6 +968,15 @@ namespace Elrevia.Together.OpenAPI3.Model
 				input.setData(PerformerMap.DATA_NAME, sRole);
 				input.setData(PerformerMap.DATA_NEW_ELEMENT, objNew);
 				return input;
+			}
+
+			/// <summary>Whether the element is one of the link's participants.</summary>
+			private bool joins(Element objElement)
+			{
+				foreach (Participant participant in m_participants)
+					if (participant.getElement() == objElement)
+						return true;
+				return false;
 			}
 
 			private int IndexOf(string sRole, Element objElement)

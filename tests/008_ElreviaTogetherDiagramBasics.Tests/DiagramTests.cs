@@ -207,6 +207,16 @@ public class DiagramTests : IDisposable
 		Assert.Null(diagrams.Element("archive"));
 	}
 
+	/// <summary>A deleted element takes the links that start or end at it out of the model.</summary>
+	[Fact]
+	public void DeletedElementTakesItsLinks()
+	{
+		Run("open");
+		Entity dependency = diagrams.Element("d1").ElementEntity;
+		diagrams.Element("customer1").ElementEntity.delete();
+		Assert.True(dependency.isDeleted());
+	}
+
 	[Fact]
 	public void SelectAllSelectsEveryElementOfTheDiagram()
 	{
