@@ -120,6 +120,16 @@ public class DiagramTests : IDisposable
 		Assert.Equal("customer2 in Shipping", Run("drag customer2 Shipping"));
 	}
 
+	/// <summary>A class goes through the model's clipboard as an object does.</summary>
+	[Fact]
+	public void ClassDraggedOntoAPackageMovesIntoIt()
+	{
+		Run("show Class Kettle 20 260");
+		Run("show Package Kitchen 420 260");
+		Run("open");
+		Assert.Equal("Kettle in Kitchen", Run("drag Kettle Kitchen"));
+	}
+
 	/// <summary>A note holds no elements: a node dropped onto it stays where it was in the model.</summary>
 	[Fact]
 	public void NodeDroppedOntoANoteStaysInItsPackage()
@@ -195,6 +205,16 @@ public class DiagramTests : IDisposable
 		Run("click archive");
 		Assert.StartsWith("4 nodes, 2 links", Run("action $delete_from_view"));
 		Assert.Null(diagrams.Element("archive"));
+	}
+
+	/// <summary>A deleted element takes the links that start or end at it out of the model.</summary>
+	[Fact]
+	public void DeletedElementTakesItsLinks()
+	{
+		Run("open");
+		Entity dependency = diagrams.Element("d1").ElementEntity;
+		diagrams.Element("customer1").ElementEntity.delete();
+		Assert.True(dependency.isDeleted());
 	}
 
 	[Fact]
