@@ -251,6 +251,58 @@ namespace Elrevia.Eco.Tests
             Assert.Same(ObjectSpaceTests.Locator(student, "Tutoring"), ObjectSpaceTests.List(tutor, "Tutoring").get_Locators(0));
         }
 
+        // Each change undone after it was saved is saved again: a name, an order moved to another customer, a
+        // product linked and unlinked through the order lines, a product deleted.
+        [Theory]
+        [InlineData("xml")]
+        [InlineData("msaccess")]
+        [InlineData("interbase")]
+        public void ChangesUndoneAfterASaveAreSavedAgain(string store)
+        {
+            TMoldModel model = ModelTests.Read(typeof(ShopPackage));
+            string file = store == "xml" ? Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".xml") : NewDatabase(store);
+            Func<Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle> handle = () => store == "xml"
+                ? new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } }
+                : (Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle)DatabaseHandle(file, model);
+            if (store != "xml")
+                ((TBoldPersistenceHandleDB)handle()).CreateDataBaseSchema();
+            TBoldSystem space = Space(model, handle());
+            TBoldObject ann = space.CreateNewObjectByExpressionName("Customer", true), bob = space.CreateNewObjectByExpressionName("Customer", true);
+            TBoldObject order = space.CreateNewObjectByExpressionName("Order", true);
+            TBoldObject tea = space.CreateNewObjectByExpressionName("Product", true), cup = space.CreateNewObjectByExpressionName("Product", true);
+            Member(ann, "Name").set_AsObject("Ann");
+            Member(bob, "Name").set_AsObject("Bob");
+            Member(tea, "Code").set_AsObject("tea");
+            ((TBoldObjectReference)Member(order, "Customer")).Locator = ann.BoldObjectLocator;
+            ObjectSpaceTests.List(order, "Products").AddLocator(tea.BoldObjectLocator);
+            space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            IUndoService undo = (IUndoService)space.GetEcoService(typeof(IUndoService));
+            foreach (Action change in new Action[] {
+                () => Member(ann, "Name").set_AsObject("Anna"),
+                () => ((TBoldObjectReference)Member(order, "Customer")).Locator = bob.BoldObjectLocator,
+                () => ObjectSpaceTests.List(order, "Products").AddLocator(cup.BoldObjectLocator),
+                () => ObjectSpaceTests.List(order, "Products").RemoveAt(0),
+                () => tea.Delete() })
+            {
+                undo.StartUndoBlock("change");
+                change();
+                space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+                undo.UndoLatest();
+                space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+                Assert.False(space.DirtyListService.HasDirtyObjects());
+            }
+
+            TBoldSystem loaded = Space(model, handle());
+            TBoldObject stored = Obj(All(loaded, "Order")[0]);
+            TBoldObject customer = ObjectSpaceTests.Locator(stored, "Customer").EnsuredBoldObject;
+            Assert.Equal("Ann", Member(customer, "Name").get_AsObject());
+            Assert.Equal(new[] { stored.BoldObjectLocator }, ObjectSpaceTests.Locators(ObjectSpaceTests.List(customer, "Orders")));
+            TBoldObjectLocator[] products = ObjectSpaceTests.Locators(ObjectSpaceTests.List(stored, "Products"));
+            Assert.Equal(new object[] { "tea" }, products.Select(product => Member(product.EnsuredBoldObject, "Code").get_AsObject()));
+            Assert.Equal(new[] { stored.BoldObjectLocator }, ObjectSpaceTests.Locators(ObjectSpaceTests.List(products[0].EnsuredBoldObject, "Orders")));
+            Assert.Equal(2, Count(All(loaded, "Product")));
+        }
+
         [Fact]
         public void AStringSavedWithTheMultibyteSettingIsReadBackAsSaved()
         {

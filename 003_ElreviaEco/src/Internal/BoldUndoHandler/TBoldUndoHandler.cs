@@ -55,8 +55,30 @@ namespace Elrevia.Eco.Internal.BoldUndoHandler
 				space.GetEnsuredFSObjectContentsByObjectId(id).BoldExistenceState = Obj.BoldExistenceState;
 		}
 
-		public override void PrepareUpdate(IObjectList ObjectList) { }
-		public override void ApplytranslationList(TBoldIDTranslationList IdTranslationList) { }
+		/// <summary>
+		/// Before a save: the store is to hold the saved objects as they are now, so the values the blocks keep for them
+		/// are no longer the stored ones, and a block that puts them back leaves them to be written.
+		/// </summary>
+		public override void PrepareUpdate(IObjectList ObjectList)
+		{
+			foreach (TBoldUndoBlockList list in new[] { fUndoList, fRedoList })
+				foreach (TBoldUndoBlock block in list)
+					for (int i = 0; i < ((IObjectContainer)ObjectList).Count; i++)
+					{
+						TBoldFreeStandingObjectContents contents = block.fValueSpace.GetFSObjectContentsByObjectId(TBoldSystemUtils.IdForIObject(ObjectList[i]));
+						for (int m = 0; contents != null && m < contents.BoldMemberCount; m++)
+							if (contents[m] != null && contents[m].BoldPersistenceState == TBoldValuePersistenceState.bvpsCurrent)
+								contents[m].BoldPersistenceState = TBoldValuePersistenceState.bvpsModified;
+					}
+		}
+
+		/// <summary>After a save: the blocks take the ids the store gave the new objects.</summary>
+		public override void ApplytranslationList(TBoldIDTranslationList IdTranslationList)
+		{
+			foreach (TBoldUndoBlockList list in new[] { fUndoList, fRedoList })
+				foreach (TBoldUndoBlock block in list)
+					block.fValueSpace.ApplytranslationList(IdTranslationList);
+		}
 
 		public string GetUniqueBlockName(string SuggestedName)
 		{
@@ -107,6 +129,21 @@ namespace Elrevia.Eco.Internal.BoldUndoHandler
 			fUndoState = State;
 			try
 			{
+				// An object whose deletion was saved has left the space: it is made again as a new object, deleted until
+				// it is brought back below, and the blocks take its new id. The next save stores it.
+				TBoldIDTranslationList madeAgain = new TBoldIDTranslationList();
+				for (int i = 0; i < ids.Count; i++)
+					if (System.Locators[ids.get_ObjectIds(i)] == null)
+					{
+						TBoldObject made = TBoldObject.CreateByTypeInfo(System.BoldSystemTypeInfo.TopSortedClasses[ids.get_ObjectIds(i).TopSortedIndex], System, true);
+						made.CreateLoopBackObject();
+						made.DirectSetExistenceState(TBoldExistenceState.besDeleted);
+						System.ExtentHandler.ObjectDeleted(made.AsIObject());
+						madeAgain.AddTranslation(ids.get_ObjectIds(i), made.BoldObjectLocator.BoldObjectID);
+					}
+				ApplytranslationList(madeAgain);
+				ids = new TBoldObjectIdList();
+				block.fValueSpace.AllObjectIds(ids, false);
 				for (int i = 0; i < ids.Count; i++)
 				{
 					TBoldObject boldObject = System.Locators.GetObjectByID(ids.get_ObjectIds(i));
@@ -129,6 +166,8 @@ namespace Elrevia.Eco.Internal.BoldUndoHandler
 							IBoldValue current = member[TBoldDomainElementProxyMode.bdepContents];
 							replaced.EnsureMemberByType(m, current.BoxedType).AssignContent(current);
 							member[TBoldDomainElementProxyMode.bdepUnDo].AssignContent(values[m]);
+							if (member.BoldDirty)
+								System.MakeObjectDirty(boldObject);
 						}
 				}
 			}
