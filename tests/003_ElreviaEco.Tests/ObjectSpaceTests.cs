@@ -278,6 +278,16 @@ namespace Elrevia.Eco.Tests
         }
 
         [Fact]
+        public void AnObjectMadeThroughTheObjectFactoryIsAnObjectOfItsClass()
+        {
+            TBoldSystem space = new TBoldSystem(null, TypeSystem(typeof(ShopPackage)), null, null);
+            IObject order = ((IObjectFactoryService)space.GetEcoService(typeof(IObjectFactoryService))).CreateNewObject(space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Order"));
+            Assert.IsType<Order>(order.AsObject);
+            ((Order)order.AsObject).Total = 9.5m;
+            Assert.Equal(9.5m, order.Properties["Total"].AsObject);
+        }
+
+        [Fact]
         public void DeletedObjectsLeaveTheirLinksAndTheirExtent()
         {
             TBoldSystem space = Space();

@@ -139,7 +139,10 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// <param name="c">Class to base object on.</param>
 		public IObject CreateNewObject(IClass c)
 		{
-			return CreateNewObjectByExpressionName(c.Name, true).AsIObject();
+			// The new object gets its .NET object, made around its content as the model's class makes it.
+			TBoldObject result = CreateNewObjectByExpressionName(c.Name, true);
+			result.CreateLoopBackObject();
+			return result.AsIObject();
 		}
 
 		/// <summary>Create a new Content object of specific class.</summary>
