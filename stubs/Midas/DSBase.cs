@@ -30,7 +30,7 @@ namespace Elrevia.Vcl.MidasLib
 
     class DSBase : IDSBase
     {
-        public const ushort ErrNotSupported = 0x3E8, ErrNoRecord = 0x2204, ErrRequired = 0x2604;
+        public const ushort ErrNotSupported = 0x3E8, ErrNoRecord = 0x2204, ErrRequired = 0x2604, ErrConstraint = 0x2EAE;
         public readonly List<Field> Fields = new List<Field>();
         public readonly List<Param> Params = new List<Param>();
         public readonly List<Record> Records = new List<Record>();
@@ -43,6 +43,7 @@ namespace Elrevia.Vcl.MidasLib
         public int RecordSize, Version;
         int nextId;
         byte[] pendingOriginal;
+        string constraintMessage;
         public pfDSCalcField CalcField;
         public uint CalcClientData;
 
@@ -172,6 +173,51 @@ namespace Elrevia.Vcl.MidasLib
             for (int i = Log.Count - 1; i >= 0; i--) if (Log[i].Rec == r) Undo(Log[i]);
         }
 
+        /// <summary>
+        /// Checks a record against the field and record constraints (BDEDOMAIN_X, BDERECORD_X), each evaluated as a
+        /// filter is, unless they are disabled or the base is a delta: the first that refuses it gives its message to GetErrorString.
+        /// </summary>
+        public ushort CheckConstraints(byte[] record)
+        {
+            if (IsDelta || Prop(DSProp.dspropCONSTRAINTS_DISABLED) != 0) return 0;
+            foreach (Param p in Params)
+            {
+                if (p.Name != D.szBDEDOMX && p.Name != D.szBDERECX) continue;
+                var constraint = new Expression(p.Value, this, out _, out string message);
+                if (constraint.Accepts(record)) continue;
+                constraintMessage = message;
+                return ErrConstraint;
+            }
+            return 0;
+        }
+
+        /// <summary>Whether the provider marks a field as part of the key (pfInKey in its PROVFLAGS).</summary>
+        public bool IsKey(Field f)
+        {
+            Param p = Params.Find(x => x.Name == D.szPROVFLAGS && x.FieldNo == Fields.IndexOf(f) + 1);
+            return p != null && (p.Value[0] & (int)Elrevia.Vcl.Db.TProviderFlags.pfInKey) != 0;
+        }
+
+        /// <summary>A packet of one row for the provider's row request: the fields with their attributes (no expressions), then the row.</summary>
+        public ushort RowPacket(byte[] row, out IntPtr Packet)
+        {
+            DSBase request = CopyStructure();
+            request.Params.RemoveAll(p => Array.IndexOf(Expression.Kinds, p.Name) >= 0);
+            request.Records.Add(request.NewRecord(row, 0));
+            return request.StreamDS(out Packet);
+        }
+
+        /// <summary>Fills a new record's fields from their default expressions (BDEDEFAULT_X).</summary>
+        public void FillDefaults(byte[] record)
+        {
+            foreach (Param p in Params)
+            {
+                if (p.Name != D.szBDEDEFX) continue;
+                var value = new Expression(p.Value, this, out int fieldNo, out _);
+                Values.Put(Fields[fieldNo - 1], record, value.Value(record, null), Blobs);
+            }
+        }
+
         static string Ansi(IntPtr p) => p == IntPtr.Zero ? null : Marshal.PtrToStringAnsi(p);
 
         public ushort Create(uint iFields, IntPtr pFldDes, string pszName)
@@ -229,7 +275,9 @@ namespace Elrevia.Vcl.MidasLib
             string name = Ansi(pszAttr);
             byte[] value = new byte[iLen];
             if (iLen > 0) Marshal.Copy(pValue, value, 0, (int)iLen);
-            Params.RemoveAll(x => x.FieldNo == iFldNo && x.Name == name);
+            // Constraint and default expressions add up, each once; any other parameter replaces its namesake.
+            if (Array.IndexOf(Expression.Kinds, name) >= 0) { if (Params.Exists(x => x.Name == name && Expression.Same(x.Value, value))) return 0; }
+            else Params.RemoveAll(x => x.FieldNo == iFldNo && x.Name == name);
             Params.Add(new Param { FieldNo = (int)iFldNo, Name = name, Type = iType, Value = value });
             return 0;
         }
@@ -350,6 +398,7 @@ namespace Elrevia.Vcl.MidasLib
                 case D.DBERR_NOSUCHINDEX: text = "Index not found"; break;
                 case ErrNoRecord: text = "Record not found"; break;
                 case ErrRequired: text = "Field value required"; break;
+                case ErrConstraint: text = constraintMessage; break;
                 case D.DBERR_NOTHINGTOUNDO: text = "Nothing to undo"; break;
                 case D.DBERR_DELTAISEMPTY: text = "Delta is empty"; break;
                 default: text = "Client dataset engine error " + iErrCode.ToString("X4"); break;

@@ -246,6 +246,8 @@ namespace Elrevia.Vcl.MidasLib
         public ushort PutBlob(IntPtr pRecBuf, uint iFieldNo, uint iOffSet, IntPtr pBuf, uint iLength)
         {
             Field f = b.Fields[(int)iFieldNo - 1];
+            // A blob left empty is blank, as a field put with no value is.
+            if (iOffSet + iLength == 0) return PutField(pRecBuf, iFieldNo, IntPtr.Zero);
             byte[] old = Marshal.ReadByte(pRecBuf, f.Offset) == 0 && b.Blobs.TryGetValue(Marshal.ReadInt32(pRecBuf, f.Offset + 1), out byte[] v) ? v : new byte[0];
             byte[] blob = new byte[iOffSet + iLength];
             Array.Copy(old, blob, System.Math.Min(old.Length, (int)iOffSet));
@@ -260,6 +262,9 @@ namespace Elrevia.Vcl.MidasLib
         {
             for (int i = 0; i < b.RecordSize; i++) Marshal.WriteByte(pRecBuf, i, 0);
             foreach (Field f in b.Fields) Marshal.WriteByte(pRecBuf, f.Offset, D.BLANK_NULL);
+            byte[] image = Image(pRecBuf);
+            b.FillDefaults(image);
+            Marshal.Copy(image, 0, pRecBuf, b.RecordSize);
             return 0;
         }
 
@@ -283,6 +288,7 @@ namespace Elrevia.Vcl.MidasLib
             Record r = view[pos];
             foreach (Field f in b.Fields)
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
+            if (b.CheckConstraints(Image(pRecBuf)) != 0) return DSBase.ErrConstraint;
             byte[] data = r.Data, original = r.Original;
             byte attr = r.Attr;
             r.Data = Image(pRecBuf);
@@ -295,6 +301,7 @@ namespace Elrevia.Vcl.MidasLib
         {
             foreach (Field f in b.Fields)
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
+            if (b.CheckConstraints(Image(pRecBuf)) != 0) return DSBase.ErrConstraint;
             Record r = b.NewRecord(Image(pRecBuf), b.IsDelta ? (byte)0 : D.dsRecNew);
             int at = OnRecord && index.Fields.Length == 0 ? b.Records.IndexOf(view[pos]) : b.Records.Count;
             b.Records.Insert(at, r);
@@ -476,12 +483,38 @@ namespace Elrevia.Vcl.MidasLib
             return 0;
         }
 
+        /// <summary>
+        /// The current record as a row request packet: its key fields only, or all of it with its blobs left blank
+        /// when all blobs are asked for (the provider fills what is blank).
+        /// </summary>
         public ushort GetRowRequestPacket(LongBool bKeysOnly, LongBool bFetchAllBlobs, LongBool bFetchAllDetails, LongBool bInclMetaData, out IntPtr Packet)
         {
             Packet = IntPtr.Zero;
-            return DSBase.ErrNotSupported;
+            if (!OnRecord) return pos < 0 ? D.DBERR_BOF : D.DBERR_EOF;
+            byte[] row = (byte[])view[pos].Data.Clone();
+            foreach (Field f in b.Fields)
+                if (bKeysOnly ? !b.IsKey(f) : bFetchAllBlobs && f.IsBlob) { Array.Clear(row, f.Offset, f.Size + 1); row[f.Offset] = D.BLANK_NULL; }
+            return b.RowPacket(row, out Packet);
         }
 
-        public ushort RefreshRecord(IntPtr Packet) => DSBase.ErrNotSupported;
+        /// <summary>Puts the values of the row the provider answered a row request with into the current record.</summary>
+        public ushort RefreshRecord(IntPtr Packet)
+        {
+            if (!OnRecord) return pos < 0 ? D.DBERR_BOF : D.DBERR_EOF;
+            var answer = new DSBase();
+            object bytes = null;
+            D.DataPacketToVariant(Packet, ref bytes);
+            MidasLib.Packet.Read(answer, (byte[])bytes);
+            if (answer.Records.Count == 0) return DSBase.ErrNoRecord;
+            Record r = view[pos], row = answer.Records[answer.Records.Count - 1];
+            foreach (Field f in b.Fields)
+            {
+                Field af = answer.Fields.Find(x => x.Name == f.Name);
+                if (af != null && row.Data[af.Offset] != D.BLANK_NOTCHANGED) Values.Put(f, r.Data, Values.Get(af, row.Data, answer.Blobs), b.Blobs);
+            }
+            b.Version++;
+            foreach (DSCursor other in b.Cursors.ToArray()) if (other != this) other.Notify();
+            return 0;
+        }
     }
 }

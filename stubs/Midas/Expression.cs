@@ -1,7 +1,8 @@
 // Stand-in for the client-dataset engine (midas.dll): evaluation of the filter block that the component library's
-// expression parser writes (filters, locates and aggregates). The block is a 10-byte header (version, length,
-// 65535, node-area start, data-area start), then nodes (class and operator as 4-byte integers, then 2-byte
-// arguments: node or data offsets), then the data (constants in the engine's native forms, zero-ended names).
+// expression parser writes (filters, locates, aggregates, constraints and default expressions). The block is a
+// 10-byte header (version, length, 65535, node-area start, data-area start), then nodes (class and operator as
+// 4-byte integers, then 2-byte arguments: node or data offsets), then the data (constants in the engine's native
+// forms, zero-ended names); a constraint or default comes after its own header and message.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -23,6 +24,29 @@ namespace Elrevia.Vcl.MidasLib
             dataSet = DataSet;
             nodes = BitConverter.ToUInt16(block, 6);
             data = BitConverter.ToUInt16(block, 8);
+        }
+
+        /// <summary>The optional parameters that hold an expression: a record constraint, a field constraint, a default.</summary>
+        public static readonly string[] Kinds = { D.szBDERECX, D.szBDEDOMX, D.szBDEDEFX };
+        static readonly int InfoSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Elrevia.Vcl.DBClient.TSQLExprInfo));
+
+        /// <summary>A constraint or default as the client writes it: a header (message length, field number, required flag), the message, then the block.</summary>
+        public Expression(byte[] Attribute, DSBase DataSet, out int FieldNo, out string Message) : this(Block(Attribute), DataSet)
+        {
+            FieldNo = BitConverter.ToInt32(Attribute, 4);
+            Message = Encoding.Default.GetString(Attribute, InfoSize, BitConverter.ToInt32(Attribute, 0)).TrimEnd('\0');
+        }
+
+        /// <summary>Whether two such parameters hold one expression: the same field, message and block.</summary>
+        public static bool Same(byte[] a, byte[] b) => BitConverter.ToInt64(a, 0) == BitConverter.ToInt64(b, 0) &&
+            System.Linq.Enumerable.SequenceEqual(System.Linq.Enumerable.Skip(a, InfoSize), System.Linq.Enumerable.Skip(b, InfoSize));
+
+        static byte[] Block(byte[] Attribute)
+        {
+            int start = InfoSize + BitConverter.ToInt32(Attribute, 0);
+            byte[] block = new byte[Attribute.Length - start];
+            Array.Copy(Attribute, start, block, 0, block.Length);
+            return block;
         }
 
         NODEClass Class(int node) => (NODEClass)BitConverter.ToInt32(block, nodes + node);

@@ -58,6 +58,16 @@ namespace Elrevia.Vcl.Db.Tests
             TDataSet ds = Orders(out _);
             Assert.Throws<EDatabaseError>(() => Parse(ds, text));
         }
+
+        [Fact]
+        public void AFieldsConstraintIsAConditionAndItsDefaultAValue()
+        {
+            TDataSet ds = Orders(out _);
+            var parser = Parse(ds, "Total > 0");
+            parser.SetExprParams("Total >= 0", 0, TParserOptions.poFieldNameGiven, "Total");
+            parser.SetExprParams("7", 0, TParserOptions.poFieldNameGiven | TParserOptions.poDefaultExpr, "Total");
+            Assert.Throws<EDatabaseError>(() => parser.SetExprParams("7", 0, TParserOptions.poFieldNameGiven, "Total"));
+        }
     }
 
     public class DataSourceTests

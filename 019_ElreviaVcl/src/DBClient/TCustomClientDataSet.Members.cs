@@ -20,6 +20,7 @@ namespace Elrevia.Vcl.DBClient
             if (CloneOrigin == null)
             {
                 RegisterFieldsWithProvider(true);
+                ValidateConstraints();
                 if (InternalCalcFields)
                 {
                     Check(DSBase.SetFieldCalculation(0u, new pfDSCalcField(CalculateFieldsSafe)));

@@ -266,6 +266,7 @@ namespace Elrevia.Vcl.Provider
                 AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szPROVFLAGS, (int)(byte)fields[i].ProviderFlags);
                 AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szORIGIN, string.IsNullOrEmpty(fields[i].Origin) ? fields[i].FieldName : fields[i].Origin);
             }
+            if (Constraints) AddConstraints(DataSet, fields, count);
             if ((Options & TProviderOptions.poReadOnly) != 0) AddAttribute(TPcktAttrArea.pcktAttrArea, Elrevia.Vcl.DSIntf.Unit.szREADONLY, true);
             if ((Options & TProviderOptions.poDisableInserts) != 0) AddAttribute(TPcktAttrArea.pcktAttrArea, Elrevia.Vcl.DSIntf.Unit.szDISABLE_INSERTS, true);
             if ((Options & TProviderOptions.poDisableEdits) != 0) AddAttribute(TPcktAttrArea.pcktAttrArea, Elrevia.Vcl.DSIntf.Unit.szDISABLE_EDITS, true);
@@ -346,6 +347,49 @@ namespace Elrevia.Vcl.Provider
                 throw new EDSWriter(Marshal.PtrToStringAnsi(p));
             }
             finally { Marshal.FreeHGlobal(p); }
+        }
+
+        /// <summary>
+        /// The dataset's record constraints and its columns' defaults and constraints as packet attributes, as a client
+        /// dataset hands its own to the engine (BDERECORD_X, BDEDEFAULT_X, BDEDOMAIN_X).
+        /// </summary>
+        void AddConstraints(TDataSet DataSet, TField[] Fields, int Count)
+        {
+            var parser = new Elrevia.Vcl.DBCommon.TExprParser(DataSet, "", default(TFilterOptions), default(Elrevia.Vcl.DBCommon.TParserOptions), "", null, Elrevia.Vcl.DSIntf.Unit.FieldTypeMap);
+            try
+            {
+                for (int i = 0; i < DataSet.Constraints.Count; i++)
+                {
+                    AddExpression(parser, DataSet.Constraints[i].ImportedConstraint, DataSet.Constraints[i].ErrorMessage, "", 0, TConstraintType.ctRecord);
+                    AddExpression(parser, DataSet.Constraints[i].CustomConstraint, DataSet.Constraints[i].ErrorMessage, "", 0, TConstraintType.ctRecord);
+                }
+                for (int i = 0; i < Count; i++)
+                {
+                    AddExpression(parser, Fields[i].DefaultExpression, "", Fields[i].FullName, i + 1, TConstraintType.ctDefault);
+                    AddExpression(parser, Fields[i].ImportedConstraint, Fields[i].ConstraintErrorMessage, Fields[i].FullName, i + 1, TConstraintType.ctField);
+                    AddExpression(parser, Fields[i].CustomConstraint, Fields[i].ConstraintErrorMessage, Fields[i].FullName, i + 1, TConstraintType.ctField);
+                }
+            }
+            finally { parser.Free(); }
+        }
+
+        void AddExpression(Elrevia.Vcl.DBCommon.TExprParser Parser, string ExprText, string ErrorMessage, string FieldName, int FieldIndex, TConstraintType ConstraintType)
+        {
+            if (string.IsNullOrEmpty(ExprText)) return;
+            int size = 8192;
+            IntPtr mem = Marshal.AllocHGlobal(size);
+            IntPtr name = Marshal.StringToHGlobalAnsi(ConstraintType == TConstraintType.ctDefault ? Elrevia.Vcl.DSIntf.Unit.szBDEDEFX
+                : ConstraintType == TConstraintType.ctField ? Elrevia.Vcl.DSIntf.Unit.szBDEDOMX : Elrevia.Vcl.DSIntf.Unit.szBDERECX);
+            try
+            {
+                Elrevia.Vcl.DBClient.Unit.AddSQLExprAttr(Parser, ExprText, ErrorMessage, FieldName, FieldIndex, ConstraintType, false, mem, ref size);
+                Check(writer.AddAttribute(TPcktAttrArea.pcktAttrArea, name, (uint)(Elrevia.Vcl.DSIntf.Unit.dsfldBYTES << 16) | Elrevia.Vcl.DSIntf.Unit.dsVaryingFldType, (uint)size, mem));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(name);
+                Marshal.FreeHGlobal(mem);
+            }
         }
     }
 

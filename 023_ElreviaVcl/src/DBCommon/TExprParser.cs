@@ -757,10 +757,10 @@ namespace Elrevia.Vcl.DBCommon
 				Db.Unit.DatabaseError(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(DBConsts.Unit), "Elrevia.Vcl.DBConsts:SExprNoAggFilter"), null);
 			}
 			
-			// In field-name mode the expression is a value for FieldName. Text is coerced to a
+			// A default expression is a value for FieldName. Text is coerced to a
 			// date or boolean field type, and the node is wrapped in an ASSIGN whose left child is
 			// the value and whose right child is the field.
-			if ((ParserOptions & TParserOptions.poFieldNameGiven) != 0)
+			if ((ParserOptions & TParserOptions.poDefaultExpr) != 0)
 			{
 				TExprNode fieldNode;
 				fieldNode = this.filterExpr.NewNode(TExprNodeKind.enField, TCANOperator.coNOTDEFINED, Variants.VariantHelper.op_Implicit(this.fieldName), null, null);
@@ -790,7 +790,7 @@ namespace Elrevia.Vcl.DBCommon
 			}
 			
 			// A plain filter must be boolean, so "Price + 1" on its own is rejected.
-			if ((this.parserOptions & TParserOptions.poAggregate) == 0 && (ParserOptions & TParserOptions.poFieldNameGiven) == 0 && root.FDataType != TFieldType.ftBoolean)
+			if ((this.parserOptions & TParserOptions.poAggregate) == 0 && (ParserOptions & TParserOptions.poDefaultExpr) == 0 && root.FDataType != TFieldType.ftBoolean)
 			{
 				Db.Unit.DatabaseError(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(DBConsts.Unit), "Elrevia.Vcl.DBConsts:SExprIncorrect"), null);
 			}

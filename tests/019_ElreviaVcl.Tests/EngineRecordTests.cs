@@ -1,0 +1,129 @@
+// Tests of the client dataset's records on the engine stand-in: empty blobs, constraints and default expressions,
+// a record refreshed from its provider.
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.Provider;
+using Xunit;
+
+namespace Elrevia.Vcl.DBClient.Tests
+{
+    [Collection("client datasets")]
+    public class EngineRecordTests
+    {
+        static EngineRecordTests() => RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
+
+        [Theory]
+        [InlineData("memos.cds", TDataPacketFormat.dfBinary)]
+        [InlineData("memos.xml", TDataPacketFormat.dfXML)]
+        public void AnEmptyMemoIsNullAfterASaveAndLoad(string name, TDataPacketFormat format)
+        {
+            var owner = new Owner();
+            var parts = new TClientDataSet(owner);
+            parts.FieldDefs.Add("ID", TFieldType.ftInteger);
+            parts.FieldDefs.Add("NOTE", TFieldType.ftMemo);
+            parts.CreateDataSet();
+            parts.AppendRecord(new object[] { 1, null });
+            parts.AppendRecord(new object[] { 2, "filled" });
+            parts.AppendRecord(new object[] { 3, "cleared" });
+            parts.Edit();
+            parts.FieldByName("NOTE").AsString = "";
+            parts.Post();
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "i53" + name);
+            parts.SaveToFile(file, format);
+            var loaded = new TClientDataSet(owner);
+            loaded.LoadFromFile(file);
+            foreach (TClientDataSet set in new[] { parts, loaded })
+            {
+                set.First();
+                Assert.True(set.FieldByName("NOTE").IsNull);
+                Assert.Equal("(Memo)", set.FieldByName("NOTE").DisplayText);
+                set.Next();
+                Assert.Equal("(MEMO)", set.FieldByName("NOTE").DisplayText);
+                set.Next();
+                Assert.True(set.FieldByName("NOTE").IsNull);
+            }
+        }
+
+        static TClientDataSet Crates(Component owner)
+        {
+            var crates = new TClientDataSet(owner);
+            crates.FieldDefs.Add("ID", TFieldType.ftInteger);
+            crates.FieldDefs.Add("QTY", TFieldType.ftInteger);
+            foreach (TFieldDef def in new[] { crates.FieldDefs[0], crates.FieldDefs[1] }) def.CreateField(crates, null, def.Name, true);
+            TField quantity = crates.FieldByName("QTY");
+            quantity.CustomConstraint = "QTY >= 0";
+            quantity.ConstraintErrorMessage = "no negative quantity";
+            quantity.DefaultExpression = "7";
+            TCheckConstraint record = crates.Constraints.Add();
+            record.CustomConstraint = "ID < 100";
+            record.ErrorMessage = "too high an ID";
+            record = crates.Constraints.Add();
+            record.CustomConstraint = "ID > 0";
+            record.ErrorMessage = "too low an ID";
+            crates.CreateDataSet();
+            return crates;
+        }
+
+        [Fact]
+        public void ConstraintsRefuseARecordAndDefaultsFillANewOne()
+        {
+            var owner = new Owner();
+            TClientDataSet crates = Crates(owner);
+            Assert.Contains("no negative quantity", Assert.ThrowsAny<Exception>(() => crates.AppendRecord(new object[] { 1, -3 })).Message);
+            crates.Cancel();
+            Assert.Contains("too high an ID", Assert.ThrowsAny<Exception>(() => crates.AppendRecord(new object[] { 500, 3 })).Message);
+            crates.Cancel();
+            Assert.Contains("too low an ID", Assert.ThrowsAny<Exception>(() => crates.AppendRecord(new object[] { 0, 3 })).Message);
+            crates.Cancel();
+            crates.AppendRecord(new object[] { 1, 3 });
+            crates.Append();
+            Assert.Equal(7, crates.FieldByName("QTY").AsInteger);
+            crates.Cancel();
+            crates.DisableConstraints();
+            crates.AppendRecord(new object[] { 2, -3 });
+            crates.EnableConstraints();
+            Assert.Equal(2, crates.RecordCount);
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = crates }, "CratesProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "CratesProvider" };
+            client.Open();
+            Assert.Contains("no negative quantity", Assert.ThrowsAny<Exception>(() => client.AppendRecord(new object[] { 3, -1 })).Message);
+        }
+
+        /// <summary>Stock served by a provider from another client dataset, ID its key: the server's memo, then its quantity, change.</summary>
+        [Fact]
+        public void BlobsFetchedAndARecordRefreshedFromTheProvider()
+        {
+            var owner = new Owner();
+            var source = new TClientDataSet(owner);
+            source.FieldDefs.Add("ID", TFieldType.ftInteger);
+            source.FieldDefs.Add("NAME", TFieldType.ftString, 20);
+            source.FieldDefs.Add("QTY", TFieldType.ftInteger);
+            source.FieldDefs.Add("NOTE", TFieldType.ftMemo);
+            source.CreateDataSet();
+            source.FieldByName("ID").ProviderFlags |= TProviderFlags.pfInKey;
+            source.AppendRecord(new object[] { 1, "nail", 900, "steel" });
+            source.AppendRecord(new object[] { 2, "rope", 5, "hemp" });
+            var provider = new TDataSetProvider(owner) { DataSet = source };
+            TComponentHelper.SetName(provider, "StockProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "StockProvider" };
+            client.Open();
+            client.Next();
+            source.Last();
+            source.Edit();
+            source.FieldByName("NOTE").AsString = "sisal";
+            source.Post();
+            client.FetchBlobs();
+            Assert.Equal("sisal", client.FieldByName("NOTE").AsString);
+            source.Edit();
+            source.FieldByName("QTY").AsInteger = 50;
+            source.Post();
+            client.RefreshRecord();
+            Assert.Equal(50, client.FieldByName("QTY").AsInteger);
+            Assert.Equal("rope", client.FieldByName("NAME").AsString);
+            Assert.Equal(0, client.ChangeCount);
+        }
+    }
+}
