@@ -384,9 +384,16 @@ namespace Elrevia.Data.Web
 			return false;
 		}
 
+		/// <summary>
+		/// BuildTable drops a refused change once, when it logs the error, so the error state
+		/// that ErrorHtml records for the next control is taken back: its ClearLastError would
+		/// drop the newest change, a good one, and put the table on row 0 while another is shown.
+		/// </summary>
 		public string GetErrorHtml(Page page, string TableName)
 		{
-			return StateManager(page).ErrorHtml(TableName);
+			string html = StateManager(page).ErrorHtml(TableName);
+			page.Session.Remove(TableName + "_ErrorState");
+			return html;
 		}
 
 		public string GetWarningHtml(Page page, string TableName)
@@ -527,8 +534,9 @@ namespace Elrevia.Data.Web
 		}
 
 		/// <summary>
-		/// Writes the session changes into the DataSet, then raises AfterPost so the page can save
-		/// it. The DataSet then accepts its changes and the session changes are cleared.
+		/// Records the values posted with Apply, as any other post's are, writes the session
+		/// changes into the DataSet, then raises AfterPost so the page can save it. The DataSet
+		/// then accepts its changes and the session changes are cleared.
 		/// </summary>
 		public void DoOnApplyChanges(Page page)
 		{
@@ -538,6 +546,12 @@ namespace Elrevia.Data.Web
 			PageStateManager psm = StateManager(page);
 			try
 			{
+				// The state manager marks the table whose Apply was posted just before this call.
+				foreach (string TableName in RelatedTables)
+				{
+					if (Convert.ToString(page.Session[TableName + "_LastButtonSelected"]) == "ApplyToServer")
+						psm.UpdateApplicationState(TableName, Convert.ToInt32(page.Session[TableName + "FirstParentRow"]));
+				}
 				if (OnBeforePost != null)
 					OnBeforePost(this, new WebControlEventArgs(dataSet));
 				foreach (string TableName in RelatedTables)

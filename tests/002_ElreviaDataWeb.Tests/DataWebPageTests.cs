@@ -1,4 +1,6 @@
+using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -135,6 +137,42 @@ public class DataWebPageTests : IClassFixture<WebSite>
 		string saved = File.ReadAllText(Path.Combine(site.Root, "saved.xml"));
 		Assert.Contains("<Name>Amy</Name>", saved);
 		Assert.DoesNotContain("<Name>Bruno</Name>", saved);
+	}
+
+	[Fact]
+	public void ApplyRecordsTheValuesPostedWithItBeforeWritingThem()
+	{
+		var page = Open();
+		page.Post("NameBox", "Vesna", "Customers:ApplyToServer", "ApplyToServer");
+		Assert.Equal("Vesna", page.Value("NameBox"));
+		Assert.Contains("<Name>Vesna</Name>", File.ReadAllText(Path.Combine(site.Root, "saved.xml")));
+	}
+
+	[Fact]
+	public void ARefusedValueIsDroppedAloneAndTheShownRowStaysCurrent()
+	{
+		// The site's data with the Name column required: its schema element without minOccurs="0".
+		string data = Path.Combine(site.Root, "data.xml"), original = File.ReadAllText(data);
+		File.WriteAllText(data, original.Replace("name=\"Name\" type=\"xs:string\" minOccurs=\"0\"", "name=\"Name\" type=\"xs:string\""));
+		try
+		{
+			var page = Open();
+			page.Post("CityBox", "Split", "Customers:Next", "Next");
+			page.Post("CityBox", "Bergen", "Customers:Next", "Next");
+			page.Post("NameBox", "", "Customers:Next", "Next");
+			Assert.Contains("Column 'Name' does not allow nulls.", page.Html);
+			Assert.Equal("Dirk", page.Value("NameBox"));
+			page.Post("Customers:First", "First");
+			page.Post("Customers:ApplyToServer", "ApplyToServer");
+		}
+		finally
+		{
+			File.WriteAllText(data, original);
+		}
+		var saved = new DataSet();
+		saved.ReadXml(Path.Combine(site.Root, "saved.xml"));
+		Assert.Equal("Ada/Split Bruno/Bergen Chloe/Paris Dirk/Bonn Elena/Madrid",
+			string.Join(" ", saved.Tables["Customers"].Rows.Cast<DataRow>().Select(r => r["Name"] + "/" + r["City"])));
 	}
 
 	[Fact]
