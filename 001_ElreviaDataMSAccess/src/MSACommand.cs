@@ -369,6 +369,8 @@ namespace Elrevia.Data.MSAccess
                     }
                     break;
                 case RenverelType.DateTime : 
+                // a date goes as the timestamp that all date kinds are read into
+                case RenverelType.Date:
                     pParam.uPhyType = PhyTimestamp;
                     if (pParam.iInd != NullIndicator || 
                         pParam.eParamType != RenverelParamType.Input)

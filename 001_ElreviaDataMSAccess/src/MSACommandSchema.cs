@@ -159,6 +159,7 @@ namespace Elrevia.Data.MSAccess
 					Value = d;
 					break;
 				case RenverelType.DateTime:
+				case RenverelType.Date:
 					RenverelTimeStamp ts = new RenverelTimeStamp();
 					ret = RenverelMSA.SQLCopyParamData(hstmt, n, p.uPhyType, &ts, sizeof(RenverelTimeStamp), &ind);
 					Value = ind == -1 ? DateTime.MinValue : ts.ToDateTime();

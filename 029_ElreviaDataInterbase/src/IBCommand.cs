@@ -252,8 +252,9 @@ public partial class IBCommand : ISQLCommand
 			  break;
 		  case RenverelType.Double:
 		  case RenverelType.BCD:
-		  // an exact number (DbType.Decimal) goes as BCD does
+		  // an exact number (DbType.Decimal, Int64) goes as BCD does
 		  case RenverelType.Decimal:
+		  case RenverelType.Int64:
 			  pParam.uPhyType = IBTypes.fldIBDOUBLE;
 			  if( pParam.iInd != -1 || pParam.eParamType == RenverelParamType.Output )
 				  ret = SetDoubleValue( ref pParam, Value, Length);

@@ -340,6 +340,8 @@ namespace Elrevia.Data.Oracle
       switch (uType)
       {
 	case RenverelType.String:
+	// the type the driver's metadata gives character columns, which the resolver hands on
+	case RenverelType.AnsiString:
 	  /* A subtype indicates a fixed length character */
 	  if (parm.uSubType == (short)RenverelType.AnsiString)
 	    parm.uPhyType = (short)RenverelParamPhyType.PhyFChar;
@@ -380,6 +382,9 @@ namespace Elrevia.Data.Oracle
 	  break;
 
 	case  RenverelType.BCD:
+	// an exact number (DbType.Decimal, Int64) goes as BCD does
+	case RenverelType.Decimal:
+	case RenverelType.Int64:
 	  parm.uPhyType = (short)RenverelParamPhyType.PhyNumber;
 	  if ((parm.iInd !=  -1) || (parm.eParamType != RenverelParamType.Input))
 	  {
@@ -424,10 +429,14 @@ namespace Elrevia.Data.Oracle
 	      break;
 
 	    case (short)RenverelType.OLELongVarBinaryBLOBLocator:
+	    // the provider's binary and text blob subtypes (a byte array, DbType.Binary; a char array)
+	    // go as a BLOB and a CLOB
+	    case (short)RenverelType.stBinary:
 	      parm.uPhyType = (short)RenverelParamPhyType.PhyLVBinaryBlobLoc;
 	      break;
 
 	    case (short)RenverelType.OLELongVarNCharCLOBLocator:
+	    case (short)RenverelType.BlobText:
 	      parm.uPhyType = (short)RenverelParamPhyType.PhyLVCharClobLoc;
 	      break;
 

@@ -86,7 +86,11 @@ namespace Elrevia.Data.Oracle
 	case RenverelType.Double:
 	  Value = Convert.ToDouble(Marshal.PtrToStringAnsi(parm.pData), System.Globalization.CultureInfo.InvariantCulture);
 	  break;
+	case RenverelType.Int64:
+	  Value = Convert.ToInt64(Marshal.PtrToStringAnsi(parm.pData));
+	  break;
 	case RenverelType.BCD:
+	case RenverelType.Decimal:
 	  Value = Convert.ToDecimal(Marshal.PtrToStringAnsi(parm.pData), System.Globalization.CultureInfo.InvariantCulture);
 	  break;
 	case RenverelType.Date:

@@ -43,12 +43,10 @@ namespace Elrevia.Data.Drivers.Example
 
 		static RenverelParameter P(object value, RenverelType type)
 		{
-			// Oracle takes exact numbers as BCD, and blobs with their kind of large object.
-			if (driver == "oracle" && type == RenverelType.Decimal) type = RenverelType.BCD;
 			RenverelParameter p = new RenverelParameter("", type);
 			p.Value = value;
 			if (type == RenverelType.Blob)
-				p.RenverelSubType = driver == "oracle" ? RenverelType.OLELongVarBinary : RenverelType.stBinary;
+				p.RenverelSubType = RenverelType.stBinary;
 			return p;
 		}
 

@@ -245,6 +245,16 @@ public class SqlTests : IClassFixture<Db>
 	}
 
 	[Fact]
+	public void A64BitIntegerGoesAsAnExactNumber()
+	{
+		using (RenverelConnection conn = db.Open())
+		{
+			Db.Exec(conn, "INSERT INTO ITEMS (ID, NAME, TOTAL) VALUES (?, ?, ?)", 103, "Pin", new RenverelParameter("", 4000000000L) { DbType = DbType.Int64 });
+			Assert.Equal(4000000000m, Db.Scalar(conn, "SELECT TOTAL FROM ITEMS WHERE ID = ?", 103));
+		}
+	}
+
+	[Fact]
 	public void NullsReadAsDbNull()
 	{
 		using (RenverelConnection conn = db.Open())

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Text;
 using Elrevia.Data.Common;
 using Elrevia.Data.Oracle;
 using Elrevia.Data.Provider;
@@ -44,7 +43,8 @@ public class OracleTests : DriverJobs
 			byte[] bin = (byte[])r.GetValue(7);
 			Assert.Equal(new byte[] { 1, 2, 3 }, new byte[] { bin[0], bin[1], bin[2] });
 			Assert.Equal(new byte[] { 9, 8, 7, 6 }, (byte[])r.GetValue(8));
-			Assert.Equal("long text", Encoding.Default.GetString((byte[])r.GetValue(9)));
+			Assert.Equal("long text", r.GetValue(9));
+			Assert.Equal(typeof(string), r.GetFieldType(9));
 			Assert.True(r.Read());
 			for (int i = 2; i < r.FieldCount; i++)
 				Assert.True(r.IsDBNull(i));
@@ -75,6 +75,24 @@ public class OracleTests : DriverJobs
 		RenverelConnection quoted = Open(path, "QuoteObjects=true");
 		Assert.StartsWith("DELETE FROM \"T\" WHERE ", quoted.GetResolver().GetDeleteSQL(quoted, new RenverelCommand("", quoted), schema, "T", RenverelUpdateMode.WhereAll));
 		quoted.Close();
+	}
+
+	[Fact]
+	public void Resolver_UpdateRunsWithTheTypesOfTheSchemaTable()
+	{
+		DataRowCollection schema = SchemaOfIdAndName();
+		DataTable t = new DataTable();
+		t.Columns.Add("ID", typeof(decimal));
+		t.Columns.Add("NAME");
+		DataRow row = t.Rows.Add(1m, "a");
+		t.AcceptChanges();
+		row["NAME"] = "b";
+		ISQLResolver res = conn.GetResolver();
+		res.Row = row;
+		RenverelCommand cmd = new RenverelCommand("", conn);
+		cmd.CommandText = res.GetUpdateSQL(conn, cmd, schema, "T", RenverelUpdateMode.WhereKey);
+		Assert.Equal(1, cmd.ExecuteNonQuery());
+		Assert.Equal("b", new RenverelCommand("SELECT NAME FROM T", conn).ExecuteScalar());
 	}
 
 	[Fact]

@@ -76,16 +76,22 @@ public abstract class DriverJobs : IDisposable
 	{
 		InsertRow(1, "a");
 		InsertRow(2, "b");
-		Exec("INSERT INTO SYS_PROCEDURES VALUES ('DOUBLEIT', 'SELECT ?1 * 2, ''got '' || ?1')");
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('DOUBLEIT', 'SELECT ?1 * 2, ''got '' || ?1, ?1 / 8.0, ?1 << 32, ''2024-02-29 00:00:00''')");
 		Exec("INSERT INTO SYS_PROCEDURES VALUES ('NAMESFROM', 'SELECT NAME FROM T WHERE ID >= ?1 ORDER BY ID')");
 		RenverelCommand cmd = new RenverelCommand("DOUBLEIT", conn);
 		cmd.CommandType = CommandType.StoredProcedure;
 		cmd.Parameters.Add(P(21, RenverelType.Int32));
 		RenverelParameter twice = cmd.Parameters.Add(new RenverelParameter("twice", RenverelType.Int32) { Direction = ParameterDirection.Output });
 		RenverelParameter text = cmd.Parameters.Add(new RenverelParameter("text", RenverelType.String) { Direction = ParameterDirection.Output, Size = 20 });
+		RenverelParameter eighth = cmd.Parameters.Add(new RenverelParameter("eighth", RenverelType.Decimal) { Direction = ParameterDirection.Output, Size = 20 });
+		RenverelParameter shifted = cmd.Parameters.Add(new RenverelParameter("shifted", RenverelType.Int64) { Direction = ParameterDirection.Output });
+		RenverelParameter day = cmd.Parameters.Add(new RenverelParameter("day", RenverelType.Date) { Direction = ParameterDirection.Output });
 		cmd.ExecuteNonQuery();
 		Assert.Equal(42, twice.Value);
 		Assert.Equal("got 21", text.Value);
+		Assert.Equal(2.625m, eighth.Value);
+		Assert.Equal(21L << 32, shifted.Value);
+		Assert.Equal(new DateTime(2024, 2, 29), day.Value);
 		text.Size = 0;
 		Assert.Throws<RenverelException>(() => cmd.ExecuteNonQuery());
 
@@ -128,6 +134,41 @@ public abstract class DriverJobs : IDisposable
 		cmd.Release();
 		c.Disconnect();
 		c.FreeConnect();
+	}
+
+	/// <summary>
+	/// A decimal, a 64-bit integer, a date and a byte array, typed by DbType or by their values,
+	/// go into the driver's columns.
+	/// </summary>
+	[Fact]
+	public void ParametersOfEveryDbTypeGoIntoTheColumns()
+	{
+		DateTime day = new DateTime(2024, 2, 29);
+		const string insert = "INSERT INTO T(ID, NAME, BIGV, AMT, WHEN_, PIC) VALUES (?,?,?,?,?,?)";
+		Exec(insert, P(1, RenverelType.Int32), P("typed", RenverelType.String), new RenverelParameter("", 1L << 40) { DbType = DbType.Int64 },
+			new RenverelParameter("", 12.34m) { DbType = DbType.Decimal }, new RenverelParameter("", day) { DbType = DbType.Date },
+			new RenverelParameter("", new byte[] { 9, 8 }) { DbType = DbType.Binary });
+		Exec(insert, P(2, RenverelType.Int32), P("untyped", RenverelType.String), new RenverelParameter("", 1L << 40),
+			new RenverelParameter("", 12.34m), new RenverelParameter("", day), new RenverelParameter("", new byte[] { 9, 8 }));
+		using (RenverelDataReader r = new RenverelCommand("SELECT BIGV, AMT, WHEN_, PIC FROM T ORDER BY ID", conn).ExecuteReader())
+			for (int i = 0; i < 2; i++)
+			{
+				Assert.True(r.Read());
+				Assert.Equal(1L << 40, Convert.ToInt64(r.GetValue(0)));
+				Assert.Equal(12.34m, r.GetDecimal(1));
+				Assert.Equal(day, r.GetDateTime(2));
+				Assert.Equal(new byte[] { 9, 8 }, (byte[])r.GetValue(3));
+			}
+	}
+
+	[Fact]
+	public void ARowWhoseParentIsMissingIsRefused()
+	{
+		Exec("CREATE TABLE CHILD(ID INTEGER NOT NULL PRIMARY KEY, T_ID INTEGER REFERENCES T(ID))");
+		InsertRow(1, "parent");
+		Exec("INSERT INTO CHILD(ID, T_ID) VALUES (?, ?)", P(1, RenverelType.Int32), P(1, RenverelType.Int32));
+		Assert.Contains("FOREIGN KEY constraint failed", Assert.Throws<RenverelException>(() =>
+			Exec("INSERT INTO CHILD(ID, T_ID) VALUES (?, ?)", P(2, RenverelType.Int32), P(77, RenverelType.Int32))).Message);
 	}
 
 	[Fact]

@@ -113,7 +113,8 @@ namespace Elrevia.Data.Provider
 
 		private static bool IsText(RenverelType subType)
 		{
-			return subType == RenverelType.BlobText || subType == RenverelType.BlobTextUnicode;
+			return subType == RenverelType.BlobText || subType == RenverelType.BlobTextUnicode
+				|| subType == RenverelType.OLELongVarNChar || subType == RenverelType.OLELongVarNCharCLOBLocator;
 		}
 
 		public Type GetFieldType(int i)

@@ -32,7 +32,9 @@ int sq_connect(sq_conn *c, const char *db, const char *user, const char *pwd)
     return SQ_ERR;
   }
   c->err[0] = 0;
-  if (sqlite3_exec(c->db, "CREATE TABLE IF NOT EXISTS SYS_PROCEDURES(PROC_NAME VARCHAR(128) PRIMARY KEY, PROC_BODY TEXT);"
+  /* the servers refuse a row whose parent is missing: SQLite does so once foreign keys are on */
+  if (sqlite3_exec(c->db, "PRAGMA foreign_keys = ON;"
+      "CREATE TABLE IF NOT EXISTS SYS_PROCEDURES(PROC_NAME VARCHAR(128) PRIMARY KEY, PROC_BODY TEXT);"
       "CREATE TABLE IF NOT EXISTS SYS_PROCEDURE_PARAMS(PROC_NAME VARCHAR(128), PARAM_NAME VARCHAR(128), "
       "POSITION INTEGER, DIRECTION VARCHAR(8), DATA_TYPE VARCHAR(32))", NULL, NULL, NULL) != SQLITE_OK)
     return dberr(c);
