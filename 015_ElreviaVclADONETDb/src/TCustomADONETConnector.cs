@@ -121,6 +121,16 @@ namespace Elrevia.Vcl.ADONETDb
       return values;
     }
 
+    /// <summary>The master's link fields and the index fields that take their values (for a provider, which writes the detail nested).</summary>
+    public override void GetDetailLinkFields(TObjectList MasterFields, TObjectList DetailFields)
+    {
+      MasterFields.Clear();
+      DetailFields.Clear();
+      if (!masterLink.Active) return;
+      for (int i = 0; i < masterLink.Fields.Count; i++) MasterFields.Add(masterLink.Fields.get_Items(i));
+      foreach (KeyValuePair<string, object> item in MasterValues()) DetailFields.Add(FieldByName(item.Key));
+    }
+
     /// <summary>The detail's condition: each index field equals the value of the master field at its place.</summary>
     string MasterFilter()
     {

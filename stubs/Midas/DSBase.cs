@@ -1,7 +1,9 @@
 // Stand-in for the client-dataset engine (midas.dll): the dataset base (IDSBase). It holds the fields, optional
 // parameters, records with their change log (each insert, change and delete, undone in reverse), indexes and blobs;
 // it streams itself as a packet, gives its change log as a delta, merges the provider's error packet back
-// (Reconcile_MD) and takes further packets (AppendData).
+// (Reconcile_MD) and takes further packets (AppendData). A nested field has a base of its own (GetEmbeddedDS), which
+// holds the detail records of every master record and shares its master's change log; the delta, the error packet
+// and the packets carry the detail records under their master's.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -26,6 +28,7 @@ namespace Elrevia.Vcl.MidasLib
         public byte[] Data, Original;
         public byte Attr;
         public bool Inserted;
+        public DSBase Base;
     }
 
     class DSBase : IDSBase
@@ -35,7 +38,12 @@ namespace Elrevia.Vcl.MidasLib
         public readonly List<Param> Params = new List<Param>();
         public readonly List<Record> Records = new List<Record>();
         public readonly Dictionary<int, byte[]> Blobs = new Dictionary<int, byte[]>();
-        public readonly List<Change> Log = new List<Change>();
+        readonly List<Change> log = new List<Change>();
+        /// <summary>The change log, one for a base and the nested bases under it (a nested base's is its master's).</summary>
+        public List<Change> Log => Parent == null ? log : Parent.Log;
+        /// <summary>For a nested base, the base of its master records; for any base, the record its cursors stand on last.</summary>
+        public DSBase Parent;
+        public Record Current;
         public readonly List<Index> Indexes = new List<Index> { new Index { Name = D.szDEFAULT_ORDER }, new Index { Name = D.szCHANGEINDEX } };
         public readonly List<DSCursor> Cursors = new List<DSCursor>();
         readonly Dictionary<DSProp, uint> props = new Dictionary<DSProp, uint> { { DSProp.dspropLOGCHANGES, 1 } };
@@ -64,27 +72,48 @@ namespace Elrevia.Vcl.MidasLib
             f.Size = Field.DataSize(f.Type, f.Units1);
             RecordSize += f.Size + 1;
             Fields.Add(f);
+            if (f.Type == D.fldTABLE) (f.Embedded = f.Embedded ?? new DSBase()).Parent = this;
         }
 
-        public Record NewRecord(byte[] image, byte attr) => new Record { Id = ++nextId, Data = image, Attr = attr };
-
-        /// <summary>Adds a packet row: a delta keeps its rows as they are; data rebuilds each change-log entry.</summary>
-        public void AddRow(byte attr, byte[] image)
+        public Record NewRecord(byte[] image, byte attr)
         {
-            if (IsDelta) { Records.Add(NewRecord(image, attr)); return; }
-            if (attr == D.dsRecOrg) { pendingOriginal = image; return; }
-            Record rec = NewRecord(image, attr);
-            if (attr == D.dsRecModified) { rec.Original = pendingOriginal ?? (byte[])image.Clone(); pendingOriginal = null; }
-            Records.Add(rec);
-            if (attr != 0) Log.Add(new Change { Rec = rec, Data = rec.Original ?? image, Attr = 0, Inserted = attr == D.dsRecNew });
+            var r = new Record { Id = ++nextId, Data = image, Attr = attr };
+            Link(image, r.Id);
+            return r;
         }
 
-        /// <summary>The rows a packet of this base carries: each record, a changed one after its original.</summary>
-        public List<KeyValuePair<byte, byte[]>> Rows()
+        /// <summary>Puts a record's id in its nested fields (read as null): the master id its detail records carry.</summary>
+        void Link(byte[] image, int id)
+        {
+            foreach (Field f in Fields)
+                if (f.Embedded != null)
+                {
+                    image[f.Offset] = D.BLANK_NULL;
+                    BitConverter.GetBytes(id).CopyTo(image, f.Offset + 1);
+                }
+        }
+
+        public static int MasterId(Field f, byte[] image) => BitConverter.ToInt32(image, f.Offset + 1);
+
+        /// <summary>Adds a packet row (and gives its record): a delta keeps its rows as they are; data rebuilds each change-log entry.</summary>
+        public Record AddRow(byte attr, byte[] image)
+        {
+            if (IsDelta) { Records.Add(NewRecord(image, attr)); return Records[Records.Count - 1]; }
+            if (attr == D.dsRecOrg) { pendingOriginal = image; return null; }
+            Record rec = NewRecord(image, attr);
+            if (attr == D.dsRecModified) { rec.Original = pendingOriginal ?? (byte[])image.Clone(); pendingOriginal = null; Link(rec.Original, rec.Id); }
+            Records.Add(rec);
+            if (attr != 0) Log.Add(new Change { Rec = rec, Data = rec.Original ?? image, Attr = 0, Inserted = attr == D.dsRecNew, Base = this });
+            return rec;
+        }
+
+        /// <summary>The rows a packet of this base carries: each record (a nested base's of one master), a changed one after its original.</summary>
+        public List<KeyValuePair<byte, byte[]>> Rows(int master = 0)
         {
             var rows = new List<KeyValuePair<byte, byte[]>>();
             foreach (Record r in Records)
             {
+                if (Parent != null && r.Master != master) continue;
                 if (IsDelta) { rows.Add(new KeyValuePair<byte, byte[]>(r.Attr, r.Data)); continue; }
                 if ((r.Attr & D.dsRecNew) != 0 && r.Deleted) continue;
                 if (r.Deleted) rows.Add(new KeyValuePair<byte, byte[]>(D.dsRecDeleted, r.Original ?? r.Data));
@@ -98,17 +127,22 @@ namespace Elrevia.Vcl.MidasLib
             return rows;
         }
 
-        /// <summary>The changed records as a delta's rows: inserted, deleted, or an original followed by its change (unchanged fields marked).</summary>
-        public List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>> DeltaRows()
+        /// <summary>
+        /// The changed records (a nested base's of one master) as a delta's rows: inserted, deleted, or an original
+        /// followed by its change (unchanged fields marked); an unchanged record whose detail records changed comes as it is.
+        /// </summary>
+        public List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>> DeltaRows(int master = 0)
         {
             var rows = new List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>>();
             var seen = new HashSet<Record>();
             foreach (Record r in Records)
             {
-                if (r.Attr == 0 || seen.Contains(r)) continue;
+                if (Parent != null && r.Master != master) continue;
+                if ((r.Attr == 0 && !Fields.Exists(f => f.Embedded != null && f.Embedded.DeltaRows(r.Id).Count > 0)) || seen.Contains(r)) continue;
                 seen.Add(r);
                 if ((r.Attr & D.dsRecNew) != 0) { if (!r.Deleted) rows.Add(Row(r, D.dsRecNew, r.Data)); }
                 else if (r.Deleted) rows.Add(Row(r, D.dsRecDeleted, r.Original ?? r.Data));
+                else if (r.Attr == 0) rows.Add(Row(r, 0, r.Data));
                 else
                 {
                     rows.Add(Row(r, D.dsRecOrg, r.Original));
@@ -131,7 +165,7 @@ namespace Elrevia.Vcl.MidasLib
         DSBase CopyStructure()
         {
             var copy = new DSBase();
-            foreach (Field f in Fields) copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2, Attr = f.Attr, Calculated = f.Calculated });
+            foreach (Field f in Fields) copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2, Attr = f.Attr, Calculated = f.Calculated, Embedded = f.Embedded?.CopyStructure() });
             copy.Params.AddRange(Params);
             foreach (var blob in Blobs) copy.Blobs[blob.Key] = blob.Value;
             return copy;
@@ -141,7 +175,7 @@ namespace Elrevia.Vcl.MidasLib
         public void Logged(Record rec, byte[] data, byte attr, byte[] original, bool inserted, DSCursor by)
         {
             Version++;
-            if (LogChanges) Log.Add(new Change { Rec = rec, Data = data, Attr = attr, Original = original, Inserted = inserted });
+            if (LogChanges) Log.Add(new Change { Rec = rec, Data = data, Attr = attr, Original = original, Inserted = inserted, Base = this });
             else { rec.Attr = IsDelta ? rec.Attr : (byte)0; rec.Original = null; if (rec.Deleted && !IsDelta) Records.Remove(rec); }
             props[DSProp.dspropDATAHASCHANGED] = 1;
             foreach (DSCursor c in Cursors.ToArray()) if (c != by) c.Notify();
@@ -153,7 +187,8 @@ namespace Elrevia.Vcl.MidasLib
             c.Rec.Data = c.Data;
             c.Rec.Attr = c.Attr;
             c.Rec.Original = c.Original;
-            if (c.Inserted) Records.Remove(c.Rec);
+            if (c.Inserted) (c.Base ?? this).Records.Remove(c.Rec);
+            (c.Base ?? this).Version++;
             Version++;
         }
 
@@ -177,7 +212,13 @@ namespace Elrevia.Vcl.MidasLib
         public ushort Create(uint iFields, IntPtr pFldDes, string pszName)
         {
             int size = Marshal.SizeOf(typeof(DSFLDDesc));
-            for (int i = 0; i < iFields; i++) AddField(pFldDes + i * size);
+            for (int i = 0; i < iFields; i++)
+            {
+                AddField(pFldDes + i * size);
+                // A nested field's descriptor is followed by its own fields' (their count in its iUnits2).
+                Field f = Fields[Fields.Count - 1];
+                if (f.Embedded != null) { f.Embedded.Create((uint)f.Units2, pFldDes + (i + 1) * size, null); i += f.Units2; }
+            }
             return 0;
         }
 
@@ -291,10 +332,23 @@ namespace Elrevia.Vcl.MidasLib
         public ushort GetDelta(out IDSBase DsDelta)
         {
             DSBase delta = CopyStructure();
-            delta.IsDelta = true;
-            foreach (var row in DeltaRows()) delta.Records.Add(delta.NewRecord((byte[])row.Value.Value.Clone(), row.Value.Key));
+            FillDelta(delta, 0, 0);
             DsDelta = delta;
             return 0;
+        }
+
+        /// <summary>Puts this base's changes (a nested base's of one master) in delta, under the delta's master record, and their details' under them.</summary>
+        void FillDelta(DSBase delta, int master, int deltaMaster)
+        {
+            delta.IsDelta = true;
+            foreach (var row in DeltaRows(master))
+            {
+                Record r = delta.NewRecord((byte[])row.Value.Value.Clone(), row.Value.Key);
+                r.Master = deltaMaster;
+                delta.Records.Add(r);
+                if (row.Value.Key == D.dsRecOrg) continue;
+                for (int i = 0; i < Fields.Count; i++) if (Fields[i].Embedded != null) Fields[i].Embedded.FillDelta(delta.Fields[i].Embedded, row.Key.Id, r.Id);
+            }
         }
 
         public ushort StreamDS(out IntPtr Packet)
@@ -307,6 +361,7 @@ namespace Elrevia.Vcl.MidasLib
         public ushort AcceptChanges()
         {
             foreach (Record r in Records.ToArray()) if (r.Attr != 0 || r.Original != null) Accept(r);
+            foreach (Field f in Fields) f.Embedded?.AcceptChanges();
             Log.Clear();
             return 0;
         }
@@ -407,14 +462,25 @@ namespace Elrevia.Vcl.MidasLib
         /// </summary>
         public ushort Reconcile_MD(IDSBase pDsRec, IntPtr pDeltaPacket, IntPtr pErrorPacket, uint iClientData, pfDSReconcile_MD pfReconcile_MD)
         {
-            var delta = DeltaRows();
-            var keep = new HashSet<Record>();
             var errors = new DSBase();
             object bytes = null;
             D.DataPacketToVariant(pErrorPacket, ref bytes);
             Packet.Read(errors, (byte[])bytes);
             bool aborted = false;
-            IntPtr upd = Marshal.AllocHGlobal(RecordSize), org = Marshal.AllocHGlobal(RecordSize), cur = Marshal.AllocHGlobal(RecordSize);
+            Reconcile(DeltaRows(), errors, iClientData, pfReconcile_MD, new int[0], ref aborted);
+            return 0;
+        }
+
+        /// <summary>
+        /// Merges the answer to delta, the changes of this base, with their error rows; then each nested base's
+        /// changes under delta's records with the error rows of the nested error field (the handler is given the
+        /// numbers of the nested fields that lead to the record).
+        /// </summary>
+        void Reconcile(List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>> delta, DSBase errors, uint iClientData, pfDSReconcile_MD pfReconcile_MD, int[] levels, ref bool aborted)
+        {
+            var keep = new HashSet<Record>();
+            IntPtr upd = Marshal.AllocHGlobal(RecordSize), org = Marshal.AllocHGlobal(RecordSize), cur = Marshal.AllocHGlobal(RecordSize), ids = Marshal.AllocHGlobal(4 * levels.Length + 4);
+            Marshal.Copy(levels, 0, ids, levels.Length);
             try
             {
                 foreach (Record e in errors.Records)
@@ -441,7 +507,7 @@ namespace Elrevia.Vcl.MidasLib
                     Marshal.Copy(rec.Original ?? rec.Data, 0, org, RecordSize);
                     Marshal.Copy(conflict, 0, cur, RecordSize);
                     int action = pfReconcile_MD((int)iClientData, 0, row.Value.Key, Convert.ToInt32(response), Convert.ToInt32(Values.Get(errors.Fields[5], e.Data, errors.Blobs) ?? 0),
-                        Convert.ToString(Values.Get(errors.Fields[2], e.Data, errors.Blobs)), Convert.ToString(Values.Get(errors.Fields[3], e.Data, errors.Blobs)), upd, org, cur, 0, IntPtr.Zero);
+                        Convert.ToString(Values.Get(errors.Fields[2], e.Data, errors.Blobs)), Convert.ToString(Values.Get(errors.Fields[3], e.Data, errors.Blobs)), upd, org, cur, levels.Length, ids);
                     switch (action)
                     {
                         case 2: aborted = true; break;
@@ -454,11 +520,19 @@ namespace Elrevia.Vcl.MidasLib
             }
             finally
             {
-                Marshal.FreeHGlobal(upd); Marshal.FreeHGlobal(org); Marshal.FreeHGlobal(cur);
+                Marshal.FreeHGlobal(upd); Marshal.FreeHGlobal(org); Marshal.FreeHGlobal(cur); Marshal.FreeHGlobal(ids);
             }
+            for (int i = 0; i < Fields.Count; i++)
+                if (Fields[i].Embedded != null)
+                {
+                    var details = new List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>>();
+                    foreach (var row in delta) if (row.Value.Key != D.dsRecOrg) details.AddRange(Fields[i].Embedded.DeltaRows(row.Key.Id));
+                    Field ef = errors.Fields.Find(x => x.Name == Fields[i].Name);
+                    var path = new List<int>(levels) { i + 1 };
+                    Fields[i].Embedded.Reconcile(details, ef?.Embedded ?? new DSBase(), iClientData, pfReconcile_MD, path.ToArray(), ref aborted);
+                }
             foreach (var row in delta) if (!keep.Contains(row.Key) && Records.Contains(row.Key)) Accept(row.Key);
             foreach (DSCursor c in Cursors.ToArray()) c.Notify();
-            return 0;
         }
 
         /// <summary>
@@ -509,7 +583,12 @@ namespace Elrevia.Vcl.MidasLib
             return 0;
         }
 
-        public ushort GetEmbeddedDS(uint iFieldID, out IDSBase DsDet) { DsDet = null; return ErrNotSupported; }
+        /// <summary>The base of a nested field: its cursors show the records of the master record this base's cursors stand on.</summary>
+        public ushort GetEmbeddedDS(uint iFieldID, out IDSBase DsDet)
+        {
+            DsDet = iFieldID >= 1 && iFieldID <= Fields.Count ? Fields[(int)iFieldID - 1].Embedded : null;
+            return DsDet == null ? ErrNotSupported : (ushort)0;
+        }
         public ushort MakeEmbedded(IDSBase DsDet, uint iFieldsLink, IntPtr piFieldsM, IntPtr piFieldsD, string pMasterFieldName, string pDetailFieldName) => ErrNotSupported;
         public ushort RefreshRecords(IntPtr NewDataPacket, uint iRecNo, uint iClientData, pfDSReconcile pfReconcile) => ErrNotSupported;
         public ushort ReleaseBlobs(uint iBlobId) => 0;
@@ -522,7 +601,13 @@ namespace Elrevia.Vcl.MidasLib
             var copy = new DSBase();
             foreach (var e in new[] { "ERROR_RECORDNO", "ERROR_RESPONSE", "ERROR_MESSAGE", "ERROR_CONTEXT", "ERROR_CATEGORY", "ERROR_CODE" })
                 copy.AddFieldDesc(new Field { Name = e, Type = e == "ERROR_MESSAGE" || e == "ERROR_CONTEXT" ? D.fldZSTRING : D.fldINT32, Units1 = 255 });
-            foreach (Field f in Fields) copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2 });
+            foreach (Field f in Fields)
+            {
+                // A nested field's error rows are the nested base's error packet, under the error row of their master.
+                IDSBase errors = null;
+                f.Embedded?.Clone(2, bRecurse, bCloneOptParams, ref errors);
+                copy.AddFieldDesc(new Field { Name = f.Name, Type = f.Type, SubType = f.SubType, Units1 = f.Units1, Units2 = f.Units2, Embedded = (DSBase)errors });
+            }
             copy.props[DSProp.dspropLOGCHANGES] = 0;
             DataSet = copy;
             return 0;

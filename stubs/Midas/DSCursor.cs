@@ -1,7 +1,8 @@
 // Stand-in for the client-dataset engine (midas.dll): a cursor (IDSCursor) over a dataset base. It shows the
 // base's records in the order of an index (or of a sort on fields), within a range, through filters (filter blocks
 // and record callbacks), moves over them, reads and writes record buffers and blobs, posts changes to the base's
-// change log and keeps aggregates over all its records or over each group of its index.
+// change log and keeps aggregates over all its records or over each group of its index. Over a nested base it shows
+// the detail records of the master record its master's cursors stand on last, and an insert belongs to that record.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -18,7 +19,7 @@ namespace Elrevia.Vcl.MidasLib
         readonly Dictionary<int, Func<Record, bool>> filters = new Dictionary<int, Func<Record, bool>>();
         readonly Dictionary<int, KeyValuePair<int, Expression>> aggregates = new Dictionary<int, KeyValuePair<int, Expression>>();
         int nextHandle, pos = -1, viewVersion = -1;
-        Record cur;
+        Record cur, viewMaster;
         List<Record> view = new List<Record>();
         byte[] rangeLow, rangeHigh;
         int rangeFields;
@@ -57,12 +58,15 @@ namespace Elrevia.Vcl.MidasLib
 
         List<Record> View()
         {
-            if (viewVersion == b.Version) return view;
+            if (viewVersion == b.Version && (b.Parent == null || viewMaster == b.Parent.Current)) return view;
             var list = new List<Record>();
             uint changeView = b.Prop(DSProp.dspropCHANGEINDEX_VIEW);
             bool changeIndex = index.Name == D.szCHANGEINDEX;
+            // A nested base's cursor shows the records of the master record its master's cursors stand on.
+            viewMaster = b.Parent?.Current;
             foreach (Record r in b.Records)
             {
+                if (b.Parent != null && r.Master != (viewMaster?.Id ?? -1)) continue;
                 if (changeIndex) { if ((r.Attr & (changeView == 0 ? 0xFF : changeView)) == 0) continue; }
                 else if (r.Deleted && !b.IsDelta) continue;
                 if (rangeFields > 0)
@@ -91,9 +95,9 @@ namespace Elrevia.Vcl.MidasLib
         {
             var v = View();
             pos = p;
-            if (pos < 0) { pos = -1; cur = null; return D.DBERR_BOF; }
-            if (pos >= v.Count) { pos = v.Count; cur = null; return D.DBERR_EOF; }
-            cur = v[pos];
+            if (pos < 0) { pos = -1; b.Current = cur = null; return D.DBERR_BOF; }
+            if (pos >= v.Count) { pos = v.Count; b.Current = cur = null; return D.DBERR_EOF; }
+            b.Current = cur = v[pos];
             return 0;
         }
 
@@ -133,7 +137,7 @@ namespace Elrevia.Vcl.MidasLib
         public ushort GetCurrentRecord(IntPtr pRecBuf)
         {
             if (!OnRecord) return pos < 0 ? D.DBERR_BOF : D.DBERR_EOF;
-            cur = view[pos];
+            b.Current = cur = view[pos];
             if (pRecBuf != IntPtr.Zero) Fill(pRecBuf, cur);
             return 0;
         }
@@ -152,8 +156,8 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort GetRecordCount(ref int iRecs) { iRecs = View().Count; return 0; }
 
-        public ushort MoveToBOF() { View(); pos = -1; cur = null; return 0; }
-        public ushort MoveToEOF() { pos = View().Count; cur = null; return 0; }
+        public ushort MoveToBOF() { View(); pos = -1; b.Current = cur = null; return 0; }
+        public ushort MoveToEOF() { pos = View().Count; b.Current = cur = null; return 0; }
         public ushort MoveRelative(int i) => Position(System.Math.Max(-1, System.Math.Min(View().Count, pos) + i));
         public ushort MoveToSeqNo(uint i) => Position((int)i - 1);
 
@@ -295,10 +299,12 @@ namespace Elrevia.Vcl.MidasLib
         {
             foreach (Field f in b.Fields)
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
+            if (b.Parent != null && b.Parent.Current == null) return D.DBERR_NOMASTERRECORD;
             Record r = b.NewRecord(Image(pRecBuf), b.IsDelta ? (byte)0 : D.dsRecNew);
+            if (b.Parent != null) r.Master = b.Parent.Current.Id;
             int at = OnRecord && index.Fields.Length == 0 ? b.Records.IndexOf(view[pos]) : b.Records.Count;
             b.Records.Insert(at, r);
-            cur = r;
+            b.Current = cur = r;
             b.Logged(r, r.Data, 0, null, true, this);
             View();
             return 0;
@@ -468,7 +474,13 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort LinkCursors(uint iFieldsM, IntPtr piFieldsM, IntPtr piFieldsD, IDSCursor hCurDet) => DSBase.ErrNotSupported;
         public ushort ResyncWithMaster() => 0;
-        public ushort SetProp(CURProp eProp, uint iPropValue) => 0;
+
+        /// <summary>A crack (an insert's place) stands on no record: the nested bases under this one show none.</summary>
+        public ushort SetProp(CURProp eProp, uint iPropValue)
+        {
+            if (eProp == CURProp.curpropSETCRACK) b.Current = null;
+            return 0;
+        }
 
         public ushort GetRecordNumber(ref uint iRecNo)
         {

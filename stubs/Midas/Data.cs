@@ -1,7 +1,8 @@
 // Stand-in for the client-dataset engine (midas.dll): its fields, records and record buffers. A record buffer holds
 // each field as a status byte (0 a value, 1 null, 2 not changed) followed by the field's native data (the form the
 // dataset's fields read: ANSI text with a terminator, 2/4/8-byte integers, a double, 4-byte days or milliseconds, a
-// 34-byte BCD, a blob's number in the base's blob table).
+// 34-byte BCD, a blob's number in the base's blob table; a nested field holds the record's id, the master id of its
+// detail records, and reads as null).
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -16,6 +17,8 @@ namespace Elrevia.Vcl.MidasLib
         public int Type, SubType, Units1, Units2, Attr;
         public bool Calculated;
         public int Offset, Size;
+        /// <summary>A nested field's own base, which holds the detail records of every record of this base.</summary>
+        public DSBase Embedded;
 
         /// <summary>Bytes of native data the field takes in a record buffer.</summary>
         public static int DataSize(int Type, int Units1)
@@ -46,6 +49,8 @@ namespace Elrevia.Vcl.MidasLib
         public byte[] Data;
         public byte Attr;
         public byte[] Original;
+        /// <summary>In a nested base, the id of the master record the record belongs to.</summary>
+        public int Master;
         public bool Deleted => (Attr & D.dsRecDeleted) != 0;
     }
 

@@ -1,6 +1,7 @@
 // TCustomClientDataSet's members that its other files call and no file holds: opening the cursor on the engine base
 // (field definitions, fields, the calculated-field callback, the record buffer layout, key buffers, the selected index,
-// filters, aggregates and the master range), and reading an engine index descriptor back into index definition terms.
+// filters, aggregates and the master range), reading an engine index descriptor back into index definition terms, and
+// the detail's link fields.
 using System;
 using System.Runtime.InteropServices;
 using Elrevia.Vcl.Db;
@@ -46,6 +47,19 @@ namespace Elrevia.Vcl.DBClient
             AllocKeyBuffers();
             if (Filtered) ActivateFilters();
             if (MasterLink.Active && MasterLink.Fields.Count > 0) { SetLinkRanges(MasterLink.Fields); SetCursorRange(); }
+        }
+
+        /// <summary>The master's link fields and the index fields that take their values (for a provider, which writes the detail nested).</summary>
+        public override void GetDetailLinkFields(Elrevia.Vcl.Contnrs.TObjectList MasterFields, Elrevia.Vcl.Contnrs.TObjectList DetailFields)
+        {
+            MasterFields.Clear();
+            DetailFields.Clear();
+            if (!MasterLink.Active) return;
+            for (int i = 0; i < MasterLink.Fields.Count; i++)
+            {
+                MasterFields.Add(MasterLink.Fields.get_Items(i));
+                DetailFields.Add(get_IndexFields(i));
+            }
         }
 
         /// <summary>The field's value read in State through the state's record buffer (TDataSet's reading, not this class's).</summary>

@@ -3,10 +3,12 @@
 // over the engine's IDSWriter, the local application server over one provider, the provider container, the
 // resolver's and update tree's own members.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Contnrs;
 using Elrevia.Vcl.Db;
 using Elrevia.Vcl.DBClient;
 using Elrevia.Vcl.DSIntf;
@@ -148,8 +150,10 @@ namespace Elrevia.Vcl.Provider
 
     /// <summary>
     /// Writes a dataset's records into a data packet through the engine's packet writer: one column a field (with
-    /// its provider flags and origin as column attributes), the provider's attributes, then the rows: from the first
-    /// record when the packet starts a stream (it carries the metadata), else from the current one.
+    /// its provider flags and origin as column attributes), a nested column (with its own columns) for each dataset
+    /// field and each detail data set linked to the dataset, the provider's attributes, then the rows, each with the
+    /// records of its nested columns: from the first record when the packet starts a stream (it carries the
+    /// metadata), else from the current one.
     /// </summary>
     public class TDataPacketWriter : IDisposable
     {
@@ -160,6 +164,88 @@ namespace Elrevia.Vcl.Provider
         public TProviderOptions Options;
 
         public void set_OnGetParams(TGetParamsEvent Value) => onGetParams = Value;
+
+        /// <summary>A column of the packet: a field, or a nested column (a dataset field's or a detail's records) with its own columns.</summary>
+        class Column
+        {
+            public string Name;
+            public TField Field;
+            public TDataSet Nested;
+            public List<Column> Columns;
+        }
+
+        /// <summary>
+        /// The columns of DataSet, less LinkFields: its data fields, a dataset field as a nested column, then a nested
+        /// column named after each open detail data set linked to it, without the detail's link fields (a record of
+        /// the detail takes them from its master).
+        /// </summary>
+        static List<Column> Columns(TDataSet DataSet, TObjectList LinkFields)
+        {
+            var columns = new List<Column>();
+            for (int i = 0; i < DataSet.FieldCount; i++)
+            {
+                TField field = DataSet.Fields[i];
+                if (field.FieldKind != TFieldKind.fkData || LinkFields != null && LinkFields.IndexOf(field) >= 0) continue;
+                if (field is TDataSetField dataSetField) columns.Add(Nested(field.FieldName, dataSetField.NestedDataSet, null));
+                else if (ColumnType(field) != 0) columns.Add(new Column { Name = field.FieldName, Field = field });
+            }
+            TObjectList details = new TObjectList(false), masterFields = new TObjectList(false), detailFields = new TObjectList(false);
+            try
+            {
+                DataSet.GetDetailDataSets(details);
+                for (int i = 0; i < details.Count; i++)
+                {
+                    TDataSet detail = (TDataSet)details.get_Items(i);
+                    if (!detail.Active) continue;
+                    detail.GetDetailLinkFields(masterFields, detailFields);
+                    columns.Add(Nested(detail.Name, detail, detailFields));
+                }
+            }
+            finally { details.Free(); masterFields.Free(); detailFields.Free(); }
+            return columns;
+        }
+
+        static Column Nested(string Name, TDataSet DataSet, TObjectList LinkFields) =>
+            new Column { Name = Name, Nested = DataSet, Columns = Columns(DataSet, LinkFields) };
+
+        /// <summary>Describes the columns to the writer: a nested column (its size the count of its columns) is followed by its own.</summary>
+        void Describe(List<Column> columns)
+        {
+            foreach (Column column in columns)
+            {
+                TDSDataPacketFldDesc desc = default(TDSDataPacketFldDesc);
+                desc.szFieldName = column.Name;
+                if (column.Nested != null)
+                {
+                    desc.iFieldType = (Elrevia.Vcl.DSIntf.Unit.dsfldEMBEDDEDTBL << 16) | column.Columns.Count;
+                    Check(writer.AddColumnDesc(ref desc));
+                    Describe(column.Columns);
+                    continue;
+                }
+                TField field = column.Field;
+                desc.iFieldType = ColumnType(field);
+                int attributes = 0;
+                if (field.ReadOnly || (Options & TProviderOptions.poReadOnly) != 0) attributes |= Elrevia.Vcl.DSIntf.Unit.fldAttrREADONLY;
+                if (field.Required) attributes |= Elrevia.Vcl.DSIntf.Unit.fldAttrREQUIRED;
+                desc.iAttributes = (short)attributes;
+                Check(writer.AddColumnDesc(ref desc));
+                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szSUBTYPE, (int)SubType(field));
+                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szPROVFLAGS, (int)(byte)field.ProviderFlags);
+                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szORIGIN, string.IsNullOrEmpty(field.Origin) ? field.FieldName : field.Origin);
+            }
+        }
+
+        /// <summary>Writes the current record's values; a nested column's value is each of its records, then the end of its rows.</summary>
+        void PutRow(List<Column> columns)
+        {
+            foreach (Column column in columns)
+            {
+                if (column.Nested == null) { PutField(column.Field); continue; }
+                Check(writer.PutField(TPcktFldStatus.fldIsChanged, 0, IntPtr.Zero));
+                for (column.Nested.First(); !column.Nested.Eof; column.Nested.Next()) PutRow(column.Columns);
+                Check(writer.EndOfNestedRows());
+            }
+        }
 
         public void Reset() { if (writer != null) writer.Reset(); }
         public void Dispose() { writer = null; }
@@ -243,29 +329,9 @@ namespace Elrevia.Vcl.Provider
             int mode = (PacketOptions & TGetRecordOptions.grXMLUTF8) != 0 ? Elrevia.Vcl.DSIntf.Unit.xmlUTF8
                 : (PacketOptions & TGetRecordOptions.grXML) != 0 ? Elrevia.Vcl.DSIntf.Unit.xmlON : 0;
             writer.SetXMLMode(mode);
-            TField[] fields = new TField[DataSet.FieldCount];
-            int count = 0;
-            for (int i = 0; i < DataSet.FieldCount; i++)
-            {
-                TField field = DataSet.Fields[i];
-                if (field.FieldKind != TFieldKind.fkData || ColumnType(field) == 0) continue;
-                fields[count++] = field;
-            }
-            Check(writer.Init_Sequential(Elrevia.Vcl.DSIntf.Unit.PACKETVERSION_3, (ushort)count));
-            for (int i = 0; i < count; i++)
-            {
-                TDSDataPacketFldDesc desc = default(TDSDataPacketFldDesc);
-                desc.szFieldName = fields[i].FieldName;
-                desc.iFieldType = ColumnType(fields[i]);
-                int attributes = 0;
-                if (fields[i].ReadOnly || (Options & TProviderOptions.poReadOnly) != 0) attributes |= Elrevia.Vcl.DSIntf.Unit.fldAttrREADONLY;
-                if (fields[i].Required) attributes |= Elrevia.Vcl.DSIntf.Unit.fldAttrREQUIRED;
-                desc.iAttributes = (short)attributes;
-                Check(writer.AddColumnDesc(ref desc));
-                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szSUBTYPE, (int)SubType(fields[i]));
-                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szPROVFLAGS, (int)(byte)fields[i].ProviderFlags);
-                AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szORIGIN, string.IsNullOrEmpty(fields[i].Origin) ? fields[i].FieldName : fields[i].Origin);
-            }
+            List<Column> columns = Columns(DataSet, null);
+            Check(writer.Init_Sequential(Elrevia.Vcl.DSIntf.Unit.PACKETVERSION_3, (ushort)columns.Count));
+            Describe(columns);
             if ((Options & TProviderOptions.poReadOnly) != 0) AddAttribute(TPcktAttrArea.pcktAttrArea, Elrevia.Vcl.DSIntf.Unit.szREADONLY, true);
             if ((Options & TProviderOptions.poDisableInserts) != 0) AddAttribute(TPcktAttrArea.pcktAttrArea, Elrevia.Vcl.DSIntf.Unit.szDISABLE_INSERTS, true);
             if ((Options & TProviderOptions.poDisableEdits) != 0) AddAttribute(TPcktAttrArea.pcktAttrArea, Elrevia.Vcl.DSIntf.Unit.szDISABLE_EDITS, true);
@@ -287,7 +353,7 @@ namespace Elrevia.Vcl.Provider
             if ((PacketOptions & TGetRecordOptions.grMetaData) != 0 && !DataSet.IsUniDirectional) DataSet.First();
             while (RecsOut != 0 && !DataSet.Eof && (RecsOut == -1 || written < RecsOut))
             {
-                for (int i = 0; i < count; i++) PutField(fields[i]);
+                PutRow(columns);
                 written++;
                 if (RecsOut == -1 || written < RecsOut) DataSet.Next();
             }

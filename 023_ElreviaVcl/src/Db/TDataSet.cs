@@ -3717,7 +3717,7 @@ namespace Elrevia.Vcl.Db
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TDataSet).TypeHandle);
             }
 
-            public virtual object CreateDataSet(System.ComponentModel.Component AOwner) => System.Activator.CreateInstance(typeof(TDataSet), new object[] { AOwner });
+            public virtual object CreateDataSet(System.ComponentModel.Component AOwner) => System.Activator.CreateInstance(InstanceType, new object[] { AOwner });
 
             protected internal virtual void UpdateRegistry(bool Register, [In] string ClassID, [In] string ProgID) => TComponentHelper.UpdateRegistry(this, Register, ClassID, ProgID);
         }

@@ -1,0 +1,180 @@
+// Tests of nested datasets: a client dataset's dataset field and a provider's master-detail, on the client-dataset engine stand-in.
+using System.Data;
+using System.Runtime.CompilerServices;
+using Elrevia.Vcl.ADONETDb;
+using Elrevia.Vcl.Classes;
+using Elrevia.Vcl.Db;
+using Elrevia.Vcl.DBClient;
+using Elrevia.Vcl.Provider;
+using Xunit;
+
+namespace Elrevia.Vcl.DBClient.Tests
+{
+    [Collection("client datasets")]
+    public class NestedDataSetTests
+    {
+        static NestedDataSetTests() => RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
+
+        /// <summary>The crates' codes in their order.</summary>
+        static string Codes(TDataSet crates)
+        {
+            string codes = "";
+            for (crates.First(); !crates.Eof; crates.Next()) codes += (codes == "" ? "" : " ") + crates.FieldByName("CODE").AsString;
+            return codes;
+        }
+
+        /// <summary>
+        /// Bays with a dataset field of crates, made by CreateDataSet and filled through the nested detail (which shows
+        /// none while its bay is inserted): each bay shows its own crates, also loaded back from a binary and an XML
+        /// file, where the bays' change log holds the crates' inserts (the last one, y1, undone).
+        /// </summary>
+        [Fact]
+        public void NestedDetailShowsEachMastersRecords()
+        {
+            var owner = new Owner();
+            var bays = new TClientDataSet(owner);
+            bays.FieldDefs.Add("BAY", TFieldType.ftInteger);
+            TFieldDef crateDefs = bays.FieldDefs.AddFieldDef();
+            crateDefs.Name = "CRATES";
+            crateDefs.DataType = TFieldType.ftDataSet;
+            crateDefs.ChildDefs.Add("CODE", TFieldType.ftString, 10);
+            bays.CreateDataSet();
+            var crates = new TClientDataSet(owner) { DataSetField = (TDataSetField)bays.FieldByName("CRATES") };
+            foreach (var bay in new[] { "1 x1 x2", "2 y1" })
+            {
+                string[] parts = bay.Split(' ');
+                bays.Append();
+                Assert.Equal(0, crates.RecordCount);
+                bays.FieldByName("BAY").AsInteger = int.Parse(parts[0]);
+                for (int i = 1; i < parts.Length; i++)
+                {
+                    crates.Append();
+                    crates.FieldByName("CODE").AsString = parts[i];
+                    crates.Post();
+                }
+            }
+            bays.Post();
+            bays.First();
+            Assert.Equal("x1 x2", Codes(crates));
+            bays.Next();
+            Assert.Equal("y1", Codes(crates));
+            foreach (var format in new[] { TDataPacketFormat.dfBinary, TDataPacketFormat.dfXML })
+            {
+                string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "yard" + format + ".cds");
+                bays.SaveToFile(file, format);
+                var loaded = new TClientDataSet(owner);
+                loaded.LoadFromFile(file);
+                TDataSet loadedCrates = ((TDataSetField)loaded.FieldByName("CRATES")).NestedDataSet;
+                Assert.Equal("x1 x2", Codes(loadedCrates));
+                loaded.Next();
+                Assert.Equal(2, loaded.FieldByName("BAY").AsInteger);
+                Assert.Equal("y1", Codes(loadedCrates));
+                loaded.First();
+                Assert.True(loaded.UndoLastChange(true));
+                loaded.Next();
+                Assert.Equal("", Codes(loadedCrates));
+            }
+        }
+
+        /// <summary>A table read by 015's connector, or by a client dataset from it through a provider of its own.</summary>
+        static TDataSet Source(Owner owner, DataTable table, bool clientDataSet)
+        {
+            var connector = new TADONETConnector(owner) { DataTable = table };
+            connector.Open();
+            if (!clientDataSet) return connector;
+            var provider = new TDataSetProvider(owner) { DataSet = connector };
+            TComponentHelper.SetName(provider, table.TableName + "Provider");
+            var client = new TClientDataSet(owner) { ProviderName = table.TableName + "Provider" };
+            client.Open();
+            return client;
+        }
+
+        /// <summary>A provider over bays 1 and 2 with their crates (x1 x2, y1) linked by MasterSource, and the client it serves.</summary>
+        static TClientDataSet Yard(Owner owner, bool clientDataSets, out TDataSet bays, out TDataSet crates)
+        {
+            var bayTable = new DataTable("BAYS");
+            bayTable.Columns.Add("BAY", typeof(int));
+            bayTable.Rows.Add(1);
+            bayTable.Rows.Add(2);
+            var crateTable = new DataTable("CRATES");
+            crateTable.Columns.Add("ID", typeof(int));
+            crateTable.Columns.Add("BAY", typeof(int));
+            crateTable.Columns.Add("CODE", typeof(string)).MaxLength = 10;
+            crateTable.PrimaryKey = new[] { crateTable.Columns[0] };
+            crateTable.Rows.Add(1, 1, "x1");
+            crateTable.Rows.Add(2, 1, "x2");
+            crateTable.Rows.Add(3, 2, "y1");
+            bays = Source(owner, bayTable, clientDataSets);
+            crates = Source(owner, crateTable, clientDataSets);
+            var baySource = new TDataSource(owner) { DataSet = bays };
+            if (crates is TClientDataSet linked) { linked.IndexFieldNames = "BAY"; linked.MasterFields = "BAY"; linked.MasterSource = baySource; }
+            else { var connector = (TADONETConnector)crates; connector.IndexFieldNames = "BAY"; connector.MasterFields = "BAY"; connector.MasterSource = baySource; }
+            TComponentHelper.SetName(crates, "CRATES");
+            var provider = new TDataSetProvider(owner) { DataSet = bays, ResolveToDataSet = true };
+            TComponentHelper.SetName(provider, "YardProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "YardProvider" };
+            client.Open();
+            return client;
+        }
+
+        /// <summary>
+        /// The client gets the crates as a nested field (without the link field, BAY); a crate edited under bay 1
+        /// (whose own edit is cancelled) and one added under bay 2 reach the server's crates.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void LinkedDetailIsServedNestedAndItsChangesApplied(bool clientDataSets)
+        {
+            TClientDataSet client = Yard(new Owner(), clientDataSets, out TDataSet bays, out TDataSet crates);
+            TDataSet clientCrates = ((TDataSetField)client.FieldByName("CRATES")).NestedDataSet;
+            Assert.Null(clientCrates.FindField("BAY"));
+            Assert.Equal("x1 x2", Codes(clientCrates));
+            clientCrates.First();
+            clientCrates.Edit();
+            clientCrates.FieldByName("CODE").AsString = "x9";
+            clientCrates.Post();
+            client.Cancel();
+            client.Next();
+            Assert.Equal("y1", Codes(clientCrates));
+            clientCrates.Append();
+            clientCrates.FieldByName("ID").AsInteger = 4;
+            clientCrates.FieldByName("CODE").AsString = "y2";
+            clientCrates.Post();
+            Assert.Equal(0, client.ApplyUpdates(-1));
+            Assert.Equal(0, client.ChangeCount);
+            Assert.Equal(TUpdateStatus.usUnmodified, clientCrates.UpdateStatus());
+            Assert.True(bays.Locate("BAY", 1, default(TLocateOptions)));
+            Assert.Equal("x9 x2", Codes(crates));
+            Assert.True(bays.Locate("BAY", 2, default(TLocateOptions)));
+            Assert.Equal("y1 y2", Codes(crates));
+        }
+
+        /// <summary>A crate changed on both sides comes back as the nested error, skipped; the bay's other change is applied.</summary>
+        [Fact]
+        public void ADetailChangeTheServerRefusesReachesOnReconcileError()
+        {
+            TClientDataSet client = Yard(new Owner(), false, out TDataSet bays, out TDataSet crates);
+            TDataSet clientCrates = ((TDataSetField)client.FieldByName("CRATES")).NestedDataSet;
+            clientCrates.Edit();
+            clientCrates.FieldByName("CODE").AsString = "x9";
+            clientCrates.Append();
+            clientCrates.FieldByName("ID").AsInteger = 4;
+            clientCrates.FieldByName("CODE").AsString = "x3";
+            clientCrates.Post();
+            crates.Edit();
+            crates.FieldByName("CODE").AsString = "x1s";
+            crates.Post();
+            string reported = null;
+            client.set_OnReconcileError((TCustomClientDataSet dataSet, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) =>
+            {
+                reported = kind + " " + dataSet.FieldByName("ID").AsInteger + " " + dataSet.FieldByName("CODE").CurValue;
+                action = TReconcileAction.raSkip;
+            });
+            Assert.Equal(1, client.ApplyUpdates(-1));
+            Assert.Equal("ukModify 1 x1s", reported);
+            Assert.Equal(1, client.ChangeCount);
+            Assert.Equal("x1s x2 x3", Codes(crates));
+        }
+    }
+}
