@@ -210,6 +210,18 @@ namespace Elrevia.Eco.Tests
             }
         }
 
+        // A new XML file or database (its schema made) of the store named, and the handles a space is given over it.
+        static Func<Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle> NewStore(string store, TMoldModel model)
+        {
+            string file = store == "xml" ? Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".xml") : NewDatabase(store);
+            Func<Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle> handle = () => store == "xml"
+                ? new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } }
+                : (Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle)DatabaseHandle(file, model);
+            if (store != "xml")
+                ((TBoldPersistenceHandleDB)handle()).CreateDataBaseSchema();
+            return handle;
+        }
+
         [Theory]
         [InlineData("xml")]
         [InlineData("msaccess")]
@@ -217,12 +229,7 @@ namespace Elrevia.Eco.Tests
         public void LinksThroughAnAssociationClassAreSavedAndReadBack(string store)
         {
             TMoldModel model = ModelTests.Read(typeof(SchoolPackage));
-            string file = store == "xml" ? Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".xml") : NewDatabase(store);
-            Func<Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle> handle = () => store == "xml"
-                ? new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } }
-                : (Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle)DatabaseHandle(file, model);
-            if (store != "xml")
-                ((TBoldPersistenceHandleDB)handle()).CreateDataBaseSchema();
+            Func<Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle> handle = NewStore(store, model);
             TBoldSystem space = Space(model, handle());
             TBoldObject ann = space.CreateNewObjectByExpressionName("Student", true), bob = space.CreateNewObjectByExpressionName("Student", true);
             TBoldObject math = space.CreateNewObjectByExpressionName("Course", true), art = space.CreateNewObjectByExpressionName("Course", true);
@@ -260,12 +267,7 @@ namespace Elrevia.Eco.Tests
         public void ChangesUndoneAfterASaveAreSavedAgain(string store)
         {
             TMoldModel model = ModelTests.Read(typeof(ShopPackage));
-            string file = store == "xml" ? Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".xml") : NewDatabase(store);
-            Func<Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle> handle = () => store == "xml"
-                ? new PersistenceHandleFileXML { FileName = file, BoldModel = new ModelProvider { MoldModel = model } }
-                : (Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle)DatabaseHandle(file, model);
-            if (store != "xml")
-                ((TBoldPersistenceHandleDB)handle()).CreateDataBaseSchema();
+            Func<Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle> handle = NewStore(store, model);
             TBoldSystem space = Space(model, handle());
             TBoldObject ann = space.CreateNewObjectByExpressionName("Customer", true), bob = space.CreateNewObjectByExpressionName("Customer", true);
             TBoldObject order = space.CreateNewObjectByExpressionName("Order", true);
