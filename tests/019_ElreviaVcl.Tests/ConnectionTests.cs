@@ -1,5 +1,5 @@
 // Tests of client datasets served through 025's connections: a local connection to the providers beside it, and a
-// DCOM connection whose server the simple object broker picks from its server list.
+// DCOM connection whose server the simple object broker picks from its server list; a provider that is not exported.
 using System;
 using System.Runtime.InteropServices;
 using Elrevia.Vcl.Classes;
@@ -21,6 +21,17 @@ namespace Elrevia.Vcl.DBClient.Tests
         {
             var provider = new TDataSetProvider(this) { DataSet = ClientDataSetTests.Goods(this), ResolveToDataSet = true };
             TComponentHelper.SetName(provider, "GoodsProvider");
+        }
+    }
+
+    /// <summary>An application server whose one provider is not exported.</summary>
+    [ComVisible(true), Guid("3C8E2F71-5A9D-4B6E-8F20-7D1C4A9B0E52")]
+    public class HiddenServer : TRemoteDataModule
+    {
+        public HiddenServer() : base(null, 0, default(ModuleCreateOptions))
+        {
+            var provider = new TDataSetProvider(this) { DataSet = ClientDataSetTests.Goods(this), Exported = false };
+            TComponentHelper.SetName(provider, "HiddenProv");
         }
     }
 
@@ -62,6 +73,22 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(5, client.RecordCount);
             Assert.True(broker.Servers[0].HasFailed);
             Assert.Equal("localhost", connection.ComputerName);
+        }
+
+        [Fact]
+        public void AProviderThatIsNotExportedIsRefusedThroughEitherConnection()
+        {
+            var owner = new Owner();
+            var provider = new TDataSetProvider(owner) { DataSet = ClientDataSetTests.Goods(owner), Exported = false };
+            TComponentHelper.SetName(provider, "HiddenProv");
+            var local = new TLocalConnection(owner);
+            var dcom = new TDCOMConnection(owner) { ServerGUID = "{3C8E2F71-5A9D-4B6E-8F20-7D1C4A9B0E52}" };
+            foreach (TCustomRemoteServer connection in new TCustomRemoteServer[] { local, dcom })
+            {
+                var client = new TClientDataSet(null) { RemoteServer = connection, ProviderName = "HiddenProv" };
+                Exception e = Assert.ThrowsAny<Exception>(() => client.Open());
+                Assert.Contains("SProviderNotExported", e.Message);
+            }
         }
     }
 }
