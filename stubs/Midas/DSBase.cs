@@ -233,11 +233,12 @@ namespace Elrevia.Vcl.MidasLib
             return p != null && (p.Value[0] & (int)Elrevia.Vcl.Db.TProviderFlags.pfInKey) != 0;
         }
 
-        /// <summary>A packet of one row for the provider's row request: the fields with their attributes (no expressions), then the row.</summary>
+        /// <summary>A packet of one row for the provider's row request: the fields with their attributes (no expressions, a nested base's neither), then the row.</summary>
         public ushort RowPacket(byte[] row, out IntPtr Packet)
         {
             DSBase request = CopyStructure();
-            request.Params.RemoveAll(p => Array.IndexOf(Expression.Kinds, p.Name) >= 0);
+            void NoExpressions(DSBase x) { x.Params.RemoveAll(p => Array.IndexOf(Expression.Kinds, p.Name) >= 0); foreach (Field f in x.Fields) if (f.Embedded != null) NoExpressions(f.Embedded); }
+            NoExpressions(request);
             request.Records.Add(request.NewRecord(row, 0));
             return request.StreamDS(out Packet);
         }

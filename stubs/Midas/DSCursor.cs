@@ -522,7 +522,7 @@ namespace Elrevia.Vcl.MidasLib
             foreach (Field f in b.Fields)
             {
                 Field af = answer.Fields.Find(x => x.Name == f.Name);
-                if (af != null && row.Data[af.Offset] != D.BLANK_NOTCHANGED) Values.Put(f, r.Data, Values.Get(af, row.Data, answer.Blobs), b.Blobs);
+                if (af != null && f.Embedded == null && row.Data[af.Offset] != D.BLANK_NOTCHANGED) Values.Put(f, r.Data, Values.Get(af, row.Data, answer.Blobs), b.Blobs);
             }
             b.Version++;
             foreach (DSCursor other in b.Cursors.ToArray()) if (other != this) other.Notify();

@@ -81,6 +81,8 @@ namespace Elrevia.Vcl.MidasLib
             string name = Marshal.PtrToStringAnsi(Attr);
             DSBase on = AttrArea == TPcktAttrArea.fldAttrArea ? described : packet;
             int fieldNo = AttrArea == TPcktAttrArea.fldAttrArea ? on.Fields.Count : 0;
+            // A nested column's attribute is its data set's.
+            if (fieldNo > 0 && on.Fields[fieldNo - 1].Embedded != null) { on = on.Fields[fieldNo - 1].Embedded; fieldNo = 0; }
             if (name == D.szSUBTYPE && fieldNo > 0) { on.Fields[fieldNo - 1].SubType = Marshal.ReadInt32(Value); return 0; }
             return on.AddOptParameter((uint)fieldNo, Attr, AttrType, Len, Value);
         }

@@ -60,8 +60,12 @@ namespace Elrevia.Vcl.MidasLib
             return Encoding.Default.GetString(block, data + offset, end - data - offset);
         }
 
-        /// <summary>The field a field node names (by number).</summary>
-        Field FieldOf(int node) => dataSet.Fields[Arg(node, 0) - 1];
+        /// <summary>The field a field node names: by its name, else by number (a provider numbers by its data set, whose link fields a nested column leaves out).</summary>
+        Field FieldOf(int node)
+        {
+            string name = Text(Arg(node, 1));
+            return dataSet.Fields.Find(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase)) ?? dataSet.Fields[Arg(node, 0) - 1];
+        }
 
         /// <summary>Whether the record passes the expression.</summary>
         public bool Accepts(byte[] record) => Evaluate(0, record, null) is bool b && b;

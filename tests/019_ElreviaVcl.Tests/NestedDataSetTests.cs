@@ -94,6 +94,7 @@ namespace Elrevia.Vcl.DBClient.Tests
         {
             var bayTable = new DataTable("BAYS");
             bayTable.Columns.Add("BAY", typeof(int));
+            bayTable.PrimaryKey = new[] { bayTable.Columns[0] };
             bayTable.Rows.Add(1);
             bayTable.Rows.Add(2);
             var crateTable = new DataTable("CRATES");
@@ -175,6 +176,49 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal("ukModify 1 x1s", reported);
             Assert.Equal(1, client.ChangeCount);
             Assert.Equal("x1s x2 x3", Codes(crates));
+        }
+
+        /// <summary>Bay 1 refreshed from the provider keeps its crates, in the client and in a file saved after.</summary>
+        [Fact]
+        public void ARefreshedMasterRecordKeepsItsNestedRecords()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Yard(owner, false, out _, out _);
+            client.RefreshRecord();
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "yardrefreshed.cds");
+            client.SaveToFile(file, TDataPacketFormat.dfBinary);
+            var loaded = new TClientDataSet(owner);
+            loaded.LoadFromFile(file);
+            Assert.Equal("x1 x2", Codes(((TDataSetField)loaded.FieldByName("CRATES")).NestedDataSet));
+        }
+
+        /// <summary>
+        /// The server's crates' constraints and default (CODE after the link field BAY there) hold in the client's
+        /// nested crates; a bay is still refreshed though a crate of the server's breaks them.
+        /// </summary>
+        [Fact]
+        public void ADetailsConstraintsHoldInTheNestedDetail()
+        {
+            TClientDataSet client = Yard(new Owner(), false, out _, out TDataSet crates);
+            crates.Append();
+            crates.FieldByName("ID").AsInteger = 5;
+            crates.FieldByName("CODE").AsString = "bad";
+            crates.Post();
+            TField code = crates.FieldByName("CODE");
+            code.CustomConstraint = "CODE <> 'bad'";
+            code.ConstraintErrorMessage = "no bad crate";
+            code.DefaultExpression = "'new'";
+            client.Close();
+            client.Open();
+            TDataSet clientCrates = ((TDataSetField)client.FieldByName("CRATES")).NestedDataSet;
+            clientCrates.Append();
+            Assert.Equal("new", clientCrates.FieldByName("CODE").AsString);
+            clientCrates.FieldByName("ID").AsInteger = 6;
+            clientCrates.FieldByName("CODE").AsString = "bad";
+            Assert.Contains("no bad crate", Assert.ThrowsAny<System.Exception>(() => clientCrates.Post()).Message);
+            clientCrates.Cancel();
+            client.RefreshRecord();
+            Assert.Equal("x1 x2 bad", Codes(clientCrates));
         }
     }
 }

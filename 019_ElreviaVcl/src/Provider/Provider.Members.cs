@@ -219,6 +219,8 @@ namespace Elrevia.Vcl.Provider
                 {
                     desc.iFieldType = (Elrevia.Vcl.DSIntf.Unit.dsfldEMBEDDEDTBL << 16) | column.Columns.Count;
                     Check(writer.AddColumnDesc(ref desc));
+                    // The nested data set's own constraints are attributes of its column, numbered by its own columns.
+                    if (Constraints) AddConstraints(column.Nested, column.Columns, TPcktAttrArea.fldAttrArea);
                     Describe(column.Columns);
                     continue;
                 }
@@ -416,32 +418,32 @@ namespace Elrevia.Vcl.Provider
         }
 
         /// <summary>
-        /// The dataset's record constraints and its columns' defaults and constraints as packet attributes, as a client
-        /// dataset hands its own to the engine (BDERECORD_X, BDEDEFAULT_X, BDEDOMAIN_X).
+        /// The dataset's record constraints and its columns' defaults and constraints as packet attributes (a nested
+        /// data set's as its column's), as a client dataset hands its own to the engine (BDERECORD_X, BDEDEFAULT_X, BDEDOMAIN_X).
         /// </summary>
-        void AddConstraints(TDataSet DataSet, List<Column> Columns)
+        void AddConstraints(TDataSet DataSet, List<Column> Columns, TPcktAttrArea Area = TPcktAttrArea.pcktAttrArea)
         {
             var parser = new Elrevia.Vcl.DBCommon.TExprParser(DataSet, "", default(TFilterOptions), default(Elrevia.Vcl.DBCommon.TParserOptions), "", null, Elrevia.Vcl.DSIntf.Unit.FieldTypeMap);
             try
             {
                 for (int i = 0; i < DataSet.Constraints.Count; i++)
                 {
-                    AddExpression(parser, DataSet.Constraints[i].ImportedConstraint, DataSet.Constraints[i].ErrorMessage, "", 0, TConstraintType.ctRecord);
-                    AddExpression(parser, DataSet.Constraints[i].CustomConstraint, DataSet.Constraints[i].ErrorMessage, "", 0, TConstraintType.ctRecord);
+                    AddExpression(parser, DataSet.Constraints[i].ImportedConstraint, DataSet.Constraints[i].ErrorMessage, "", 0, TConstraintType.ctRecord, Area);
+                    AddExpression(parser, DataSet.Constraints[i].CustomConstraint, DataSet.Constraints[i].ErrorMessage, "", 0, TConstraintType.ctRecord, Area);
                 }
                 for (int i = 0; i < Columns.Count; i++)
                 {
                     TField field = Columns[i].Field;
                     if (field == null) continue;
-                    AddExpression(parser, field.DefaultExpression, "", field.FullName, i + 1, TConstraintType.ctDefault);
-                    AddExpression(parser, field.ImportedConstraint, field.ConstraintErrorMessage, field.FullName, i + 1, TConstraintType.ctField);
-                    AddExpression(parser, field.CustomConstraint, field.ConstraintErrorMessage, field.FullName, i + 1, TConstraintType.ctField);
+                    AddExpression(parser, field.DefaultExpression, "", field.FullName, i + 1, TConstraintType.ctDefault, Area);
+                    AddExpression(parser, field.ImportedConstraint, field.ConstraintErrorMessage, field.FullName, i + 1, TConstraintType.ctField, Area);
+                    AddExpression(parser, field.CustomConstraint, field.ConstraintErrorMessage, field.FullName, i + 1, TConstraintType.ctField, Area);
                 }
             }
             finally { parser.Free(); }
         }
 
-        void AddExpression(Elrevia.Vcl.DBCommon.TExprParser Parser, string ExprText, string ErrorMessage, string FieldName, int FieldIndex, TConstraintType ConstraintType)
+        void AddExpression(Elrevia.Vcl.DBCommon.TExprParser Parser, string ExprText, string ErrorMessage, string FieldName, int FieldIndex, TConstraintType ConstraintType, TPcktAttrArea Area)
         {
             if (string.IsNullOrEmpty(ExprText)) return;
             int size = 8192;
@@ -451,7 +453,7 @@ namespace Elrevia.Vcl.Provider
             try
             {
                 Elrevia.Vcl.DBClient.Unit.AddSQLExprAttr(Parser, ExprText, ErrorMessage, FieldName, FieldIndex, ConstraintType, false, mem, ref size);
-                Check(writer.AddAttribute(TPcktAttrArea.pcktAttrArea, name, (uint)(Elrevia.Vcl.DSIntf.Unit.dsfldBYTES << 16) | Elrevia.Vcl.DSIntf.Unit.dsVaryingFldType, (uint)size, mem));
+                Check(writer.AddAttribute(Area, name, (uint)(Elrevia.Vcl.DSIntf.Unit.dsfldBYTES << 16) | Elrevia.Vcl.DSIntf.Unit.dsVaryingFldType, (uint)size, mem));
             }
             finally
             {
