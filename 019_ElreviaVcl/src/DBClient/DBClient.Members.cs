@@ -398,7 +398,17 @@ namespace Elrevia.Vcl.DBClient
         /// <summary>Writes a constraint or default expression for the engine as an optional parameter of the base.</summary>
         internal void AddExpressionConstraint(TCustomClientDataSet DataSet, TExprParser Parser, string ExprText, string ErrorMessage, string FieldName, int FieldIndex, TConstraintType ConstraintType, bool Required)
         {
-            if (string.IsNullOrEmpty(ExprText)) return;
+            Check(ExpressionAttr(Parser, ExprText, ErrorMessage, FieldName, FieldIndex, ConstraintType, Required,
+                (name, type, size, value) => DataSet.DSBase.AddOptParameter(0, name, type, size, value)));
+        }
+
+        /// <summary>
+        /// Hands a constraint or default expression, under its parameter name (BDEDEFAULT_X, BDEDOMAIN_X or
+        /// BDERECORD_X), to Add: the base's optional parameters or a packet's attributes. An empty one is not handed.
+        /// </summary>
+        internal static ushort ExpressionAttr(TExprParser Parser, string ExprText, string ErrorMessage, string FieldName, int FieldIndex, TConstraintType ConstraintType, bool Required, Func<IntPtr, uint, uint, IntPtr, ushort> Add)
+        {
+            if (string.IsNullOrEmpty(ExprText)) return 0;
             int size = 8192;
             IntPtr mem = Marshal.AllocHGlobal(size);
             IntPtr name = Marshal.StringToHGlobalAnsi(ConstraintType == TConstraintType.ctDefault ? Elrevia.Vcl.DSIntf.Unit.szBDEDEFX
@@ -406,7 +416,7 @@ namespace Elrevia.Vcl.DBClient
             try
             {
                 Unit.AddSQLExprAttr(Parser, ExprText, ErrorMessage, FieldName, FieldIndex, ConstraintType, Required, mem, ref size);
-                Check(DataSet.DSBase.AddOptParameter(0, name, (uint)(Elrevia.Vcl.DSIntf.Unit.dsfldBYTES << 16) | Elrevia.Vcl.DSIntf.Unit.dsVaryingFldType, (uint)size, mem));
+                return Add(name, (uint)(Elrevia.Vcl.DSIntf.Unit.dsfldBYTES << 16) | Elrevia.Vcl.DSIntf.Unit.dsVaryingFldType, (uint)size, mem);
             }
             finally
             {

@@ -445,21 +445,8 @@ namespace Elrevia.Vcl.Provider
 
         void AddExpression(Elrevia.Vcl.DBCommon.TExprParser Parser, string ExprText, string ErrorMessage, string FieldName, int FieldIndex, TConstraintType ConstraintType, TPcktAttrArea Area)
         {
-            if (string.IsNullOrEmpty(ExprText)) return;
-            int size = 8192;
-            IntPtr mem = Marshal.AllocHGlobal(size);
-            IntPtr name = Marshal.StringToHGlobalAnsi(ConstraintType == TConstraintType.ctDefault ? Elrevia.Vcl.DSIntf.Unit.szBDEDEFX
-                : ConstraintType == TConstraintType.ctField ? Elrevia.Vcl.DSIntf.Unit.szBDEDOMX : Elrevia.Vcl.DSIntf.Unit.szBDERECX);
-            try
-            {
-                Elrevia.Vcl.DBClient.Unit.AddSQLExprAttr(Parser, ExprText, ErrorMessage, FieldName, FieldIndex, ConstraintType, false, mem, ref size);
-                Check(writer.AddAttribute(Area, name, (uint)(Elrevia.Vcl.DSIntf.Unit.dsfldBYTES << 16) | Elrevia.Vcl.DSIntf.Unit.dsVaryingFldType, (uint)size, mem));
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(name);
-                Marshal.FreeHGlobal(mem);
-            }
+            Check(Elrevia.Vcl.DBClient.TCustomClientDataSet.ExpressionAttr(Parser, ExprText, ErrorMessage, FieldName, FieldIndex, ConstraintType, false,
+                (name, type, size, value) => writer.AddAttribute(Area, name, type, size, value)));
         }
     }
 
