@@ -36,6 +36,7 @@ namespace Elrevia.Eco.Tests
         [UmlMetaAttribute("association", typeof(LibraryPackage.LibraryBooks), Index = 0)]
         [UmlMetaAttribute("multiplicity", "0..*")]
         [UmlMetaAttribute("aggregation", AggregationKind.Aggregate)]
+        [UmlMetaAttribute("ordering", OrderingKind.Ordered)]
         public IList Books { get; } = new ArrayList();
 
         public void Close() { }

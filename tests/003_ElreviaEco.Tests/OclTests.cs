@@ -11,12 +11,21 @@ using Xunit;
 
 namespace Elrevia.Eco.Tests
 {
-    // A class with an attribute derived by OCL, a decimal, a Boolean, and an association with itself.
+    // A class with an attribute derived by OCL, a decimal, a Boolean, an association with itself, and an association
+    // end derived by OCL (its other end a package's end).
     [UmlMetaAttribute("ownedElement", typeof(Journal))]
     public class JournalPackage
     {
         [UmlElement("Association")]
         public class JournalSeries { }
+
+        [UmlElement("Association")]
+        [UmlTaggedValue("derived", "True")]
+        public class MonthlyIssues { }
+
+        [UmlElement("AssociationEnd")]
+        [UmlMetaAttribute("association", typeof(MonthlyIssues), Index = 1)]
+        public class monthlyOf { }
     }
 
     [UmlElement]
@@ -46,6 +55,13 @@ namespace Elrevia.Eco.Tests
         [UmlMetaAttribute("association", typeof(JournalPackage.JournalSeries), Index = 1)]
         [UmlMetaAttribute("multiplicity", "0..1")]
         public Journal Series { get; set; }
+
+        [UmlElement("AssociationEnd", Index = 6)]
+        [UmlCollection(typeof(Journal))]
+        [UmlMetaAttribute("association", typeof(JournalPackage.MonthlyIssues), Index = 0)]
+        [UmlMetaAttribute("multiplicity", "0..*")]
+        [UmlTaggedValue("DerivationOCL", "issues->select(monthly)")]
+        public System.Collections.IList Monthlies { get; } = new System.Collections.ArrayList();
     }
 
     // One collection with the value tests: the start-up fills the streamer registry.
@@ -176,6 +192,26 @@ namespace Elrevia.Eco.Tests
             Assert.Equal(20, doubled.get_AsObject());
             journal.get_BoldMemberByExpressionName("Pages").set_AsObject(15);
             Assert.Equal(30, doubled.get_AsObject());
+        }
+
+        [Fact]
+        public void OclDerivedAssociationEndHoldsWhatItsExpressionGivesAndIsKeptCurrent()
+        {
+            TBoldSystem space = Space(ModelTests.Read(typeof(JournalPackage)));
+            TBoldObject series = space.CreateNewObjectByExpressionName("Journal", true);
+            TBoldObject[] issues = new TBoldObject[3];
+            for (int i = 0; i < issues.Length; i++)
+            {
+                issues[i] = space.CreateNewObjectByExpressionName("Journal", true);
+                issues[i].get_BoldMemberByExpressionName("Monthly").set_AsObject(i < 2);
+                ((TBoldObjectReference)issues[i].get_BoldMemberByExpressionName("Series")).Locator = series.BoldObjectLocator;
+            }
+            TBoldObjectList monthlies = ObjectSpaceTests.List(series, "Monthlies");
+            Assert.Equal(new[] { issues[0].BoldObjectLocator, issues[1].BoldObjectLocator }, ObjectSpaceTests.Locators(monthlies));
+            issues[2].get_BoldMemberByExpressionName("Monthly").set_AsObject(true);
+            ((TBoldObjectReference)issues[0].get_BoldMemberByExpressionName("Series")).Locator = null;
+            Assert.Equal(new[] { issues[1].BoldObjectLocator, issues[2].BoldObjectLocator }, ObjectSpaceTests.Locators(monthlies));
+            Assert.Equal("2", Text(Ocl(space).EvaluateAndSubscribe(series.AsIObject(), "monthlies->size", null, null)));
         }
 
         [Fact]

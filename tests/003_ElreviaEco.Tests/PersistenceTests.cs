@@ -258,6 +258,29 @@ namespace Elrevia.Eco.Tests
             Assert.Same(ObjectSpaceTests.Locator(student, "Tutoring"), ObjectSpaceTests.List(tutor, "Tutoring").get_Locators(0));
         }
 
+        // An ordered end keeps its order through a save and a read: a book put first stays first.
+        [Theory]
+        [InlineData("xml")]
+        [InlineData("msaccess")]
+        [InlineData("interbase")]
+        public void AnOrderedEndIsReadBackInItsOrder(string store)
+        {
+            TMoldModel model = Model();
+            Func<Elrevia.Eco.Internal.BoldPersistenceHandle.TBoldPersistenceHandle> handle = NewStore(store, model);
+            TBoldSystem space = Space(model, handle());
+            TBoldObjectList books = ObjectSpaceTests.List(space.CreateNewObjectByExpressionName("Library", true), "Books");
+            foreach (string title in new[] { "Haystacks", "Water Lilies", "Poppies" })
+            {
+                TBoldObject book = space.CreateNewObjectByExpressionName("Book", true);
+                Member(book, "Title").set_AsObject(title);
+                books.InsertLocator(title == "Poppies" ? 0 : books.Count, book.BoldObjectLocator);
+                space.UpdateDatabaseWithList(space.DirtyListService.AllDirtyObjects());
+            }
+
+            TBoldObject owner = ObjectSpaceTests.Locator(Obj(All(Space(model, handle()), "Book")[0]), "Owner").EnsuredBoldObject;
+            Assert.Equal(new[] { "Poppies", "Haystacks", "Water Lilies" }, ObjectSpaceTests.Locators(ObjectSpaceTests.List(owner, "Books")).Select(book => Member(book.EnsuredBoldObject, "Title").get_AsObject()));
+        }
+
         // Each change undone after it was saved is saved again: a name, an order moved to another customer, a
         // product linked and unlinked through the order lines, a product deleted.
         [Theory]

@@ -71,6 +71,8 @@ namespace Elrevia.Eco.Handles.Tests
             Assert.Equal(typeof(string), columns["name"].PropertyType);
             Assert.Equal(2, rows.Count);
             Assert.Equal(1, columns["orders"].GetValue(rows.List[0]));
+            // A computed column is read-only, a column on an attribute is not.
+            Assert.True(columns["orders"].IsReadOnly && !columns["name"].IsReadOnly);
 
             // With the default properties, a column for each attribute, each read from its own member.
             IList plain = ((IListSource)new ExpressionHandle { RootHandle = customers.RootHandle, Expression = "Customer.allInstances" }).GetList();
@@ -78,6 +80,7 @@ namespace Elrevia.Eco.Handles.Tests
             Assert.Equal(new[] { "Code", "Name", "Age", "displayTitle", "NumberOfOrders" }, attributes.Cast<PropertyDescriptor>().Select(c => c.Name));
             Assert.Equal(1, attributes["NumberOfOrders"].GetValue(plain[0]));
             Assert.Equal("Ann (31)", attributes["displayTitle"].GetValue(plain[0]));
+            Assert.True(attributes["displayTitle"].IsReadOnly && attributes["NumberOfOrders"].IsReadOnly && !attributes["Name"].IsReadOnly);
 
             // The current row's orders, through a currency manager handle on the form's binding context.
             ExpressionHandle orders = new ExpressionHandle { RootHandle = new CurrencyManagerHandle { RootHandle = customers, BindingContext = form }, Expression = "orders.code" };
@@ -154,6 +157,10 @@ namespace Elrevia.Eco.Handles.Tests
             Assert.False(((IDirtyListService)space.GetEcoService(typeof(IDirtyListService))).HasDirtyObjects());
             actions.Perform(EcoAction.ToggleActive);
             Assert.False(space.Active);
+            // Switched on again, the space reads the saved objects with their values.
+            actions.Perform(EcoAction.ToggleActive);
+            Assert.Equal(new[] { "Ann" }, Strings(new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = space }, Expression = "Customer.allInstances.name" }));
+            space.Active = false;
 
             TestShopSpace other = XmlSpace(file);
             Assert.Equal(new[] { "Ann" }, Strings(new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = other }, Expression = "Customer.allInstances.name" }));

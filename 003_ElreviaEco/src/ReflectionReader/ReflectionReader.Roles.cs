@@ -11,7 +11,7 @@ namespace Elrevia.Eco.ReflectionReader
         /// <summary>
         /// Reads the meta attributes of an association end: "association" names its association (a type, or the
         /// path of one, whose last part is the name) and its Index the end (0 or 1); "multiplicity",
-        /// "aggregation" and "changeability" set those of the role.
+        /// "aggregation", "changeability" and "ordering" set those of the role.
         /// </summary>
         internal void a(MemberInfo e, TMoldRole role, TMoldModel model)
         {
@@ -33,6 +33,7 @@ namespace Elrevia.Eco.ReflectionReader
                     case "multiplicity": role.Multiplicity = metaAttribute.Value as string; break;
                     case "aggregation": role.Aggregation = ConvertAggregationKind((AggregationKind)metaAttribute.Value); break;
                     case "changeability": role.Changeability = ConvertChangeableKind((ChangeableKind)metaAttribute.Value); break;
+                    case "ordering": role.Ordered = (OrderingKind)metaAttribute.Value == OrderingKind.Ordered; break;
                 }
             }
         }

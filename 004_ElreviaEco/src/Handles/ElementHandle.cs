@@ -193,8 +193,10 @@ namespace Elrevia.Eco.Handles
 			readonly string expression;
 			readonly IStructuralFeature feature;
 			readonly Type type;
+			readonly bool readOnly;
 
-			/// <summary>An expression's column has the expression's type on the row's type, where the type service knows it.</summary>
+			/// <summary>An expression's column has the expression's type on the row's type, where the type service knows it;
+			/// a column whose value can not be written there (a computed expression, a derived member) is read-only.</summary>
 			public ColumnDescriptor(ElementHandle handle, string name, string expression, IStructuralFeature feature, IClassifier rowType) : base(name, null)
 			{
 				this.handle = handle;
@@ -203,6 +205,7 @@ namespace Elrevia.Eco.Handles
 				IOclTypeService types = handle.OclTypeService;
 				IClassifier valueType = feature != null ? feature.Type : types == null || rowType == null ? null : types.ExpressionType(expression, rowType, false);
 				type = valueType != null && valueType.ObjectType != null ? valueType.ObjectType : typeof(object);
+				readOnly = types != null && rowType != null && types.ExpressionIsReadOnly(expression ?? name, rowType, false);
 			}
 
 			IElement ValueElement(object row)
@@ -227,7 +230,7 @@ namespace Elrevia.Eco.Handles
 
 			public override bool IsReadOnly
 			{
-				get { return false; }
+				get { return readOnly; }
 			}
 
 			public override Type PropertyType

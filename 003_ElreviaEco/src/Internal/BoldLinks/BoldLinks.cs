@@ -135,6 +135,16 @@ namespace Elrevia.Eco.Internal.BoldLinks
 		{
 			fOrderNo = OrderNo;
 		}
+
+		/// <summary>The ordered far end moved this object to another place: a change of the end, to be stored.</summary>
+		internal void ChangeOrderNo(int OrderNo)
+		{
+			if (fOrderNo == OrderNo)
+				return;
+			PreChange();
+			fOrderNo = OrderNo;
+			Changed();
+		}
 	}
 
 	/// <summary>A multi end's value as a list of ids, set as persistence, undo or rollback give it.</summary>
@@ -198,11 +208,20 @@ namespace Elrevia.Eco.Internal.BoldLinks
 				PreChange();
 				change();
 				Changed();
+				NumberLinks();
 			}
 			finally
 			{
 				EndModify();
 			}
+		}
+
+		/// <summary>An ordered end gives each object's single end its place in the end, which a store keeps.</summary>
+		void NumberLinks()
+		{
+			if (((TBoldRoleRTInfo)OwningList.BoldMemberRTInfo).IsOrdered)
+				for (int i = 0; i < fLocators.Count; i++)
+					(LinkEnds.OtherEndController(OwningList, fLocators[i]) as TBoldDirectSingleLinkController)?.ChangeOrderNo(i);
 		}
 
 		public override void AddLocator(TBoldObjectLocator Element)
@@ -263,6 +282,8 @@ namespace Elrevia.Eco.Internal.BoldLinks
 				PreChange();
 				fLocators.Add(NewLocator);
 				Changed();
+				if (updateOrderNo)
+					NumberLinks();
 			}
 		}
 

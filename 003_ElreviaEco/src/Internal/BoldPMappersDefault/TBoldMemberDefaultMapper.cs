@@ -59,7 +59,8 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 			Field.IsNull ? null : new TBoldDefaultID(OtherClassIndex, Role.OtherEnd.MoldClass.SubClasses.Count == 0, Field.AsInt32);
 	}
 
-	/// <summary>A single association end embedded in its object's row: a column with the other object's id.</summary>
+	/// <summary>A single association end embedded in its object's row: a column with the other object's id, and where the
+	/// other end is ordered a column beside it with the object's place there.</summary>
 	public class TBoldEmbeddedSingleLinkDefaultMapper : TBoldMemberDefaultMapper
 	{
 		public TBoldEmbeddedSingleLinkDefaultMapper(TMoldMember moldMember, TMoldClass moldClass, TBoldObjectPersistenceMapper Owner, int MemberIndex)
@@ -69,22 +70,25 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 		}
 
 		protected internal override Type ContentType => typeof(TBoldIdContents);
-		protected internal override int GetColumnCount() => 1;
+		protected internal override int GetColumnCount() => Role.OtherEnd.EffectiveOrdered ? 2 : 1;
 		protected internal override string GetColumnTypeAsSQL(int ColumnIndex) => "INTEGER";
 		protected internal override DbType GetColumnBDEFieldType(int ColumnIndex) => DbType.Int32;
 
 		public override void ValueFromFields(TBoldObjectId OwningObjectId, IBoldObjectContents ObjectContent, IBoldValueSpace ValueSpace, TBoldIDTranslationList TranslationList, params IBoldField[] Fields)
 		{
-			GetEnsuredValue(ObjectContent).BoxedContent = new TBoldIdContents(IdFromField(Fields[0]), -1);
+			GetEnsuredValue(ObjectContent).BoxedContent = new TBoldIdContents(IdFromField(Fields[0]), Fields.Length > 1 && !Fields[1].IsNull ? Fields[1].AsInt32 : -1);
 		}
 
 		public override void ValueToParams(IBoldObjectContents ObjectContent, IDataParameter[] Params, TBoldIDTranslationList TranslationList)
 		{
-			TBoldObjectId id = (GetEnsuredValue(ObjectContent).BoxedContent as TBoldIdContents)?.Id;
+			TBoldIdContents link = GetEnsuredValue(ObjectContent).BoxedContent as TBoldIdContents;
+			TBoldObjectId id = link?.Id;
 			if (id != null && TranslationList != null)
 				id = TranslationList.get_TranslateToNewId(id);
 			Params[0].DbType = DbType.Int32;
 			Params[0].Value = id is TBoldDefaultID ? (object)((TBoldDefaultID)id).AsInteger : null;
+			if (Params.Length > 1)
+				Params[1].Value = link?.OrderNo ?? -1;
 		}
 
 		protected internal override bool CompareFields(IBoldObjectContents ObjectContent, IBoldField[] Fields, IBoldValueSpace ValueSpace, TBoldIDTranslationList TranslationList)
@@ -116,13 +120,14 @@ namespace Elrevia.Eco.Internal.BoldPMappersDefault
 		internal string ColumnOf(TMoldRole EmbeddedRole) =>
 			Elrevia.Eco.Internal.BoldNameExpander.Unit.BoldExpandSqlName(EmbeddedRole.ColumnName, EmbeddedRole.name, SystemMapper.SQLDataBaseConfig.MaxDbIdentifierLength);
 
+		/// <summary>The objects whose column holds this object's id; an ordered end's in the order of the column beside it.</summary>
 		internal virtual void FetchLinks(TBoldObjectId ObjectId, IBoldObjectContents ObjectContent)
 		{
 			TBoldSystemDefaultMapper system = SystemMapper;
 			TBoldObjectDefaultMapper other = (TBoldObjectDefaultMapper)system.ObjectPersistenceMappers[OtherClassIndex];
 			string column = ColumnOf(Role.OtherEnd);
 			TBoldObjectIdList ids = new TBoldObjectIdList();
-			TBoldSQLTableDescription.ReadRows(system.Database, "SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + " FROM " + other.Table.SQLName + " WHERE " + column + " = :Owner ORDER BY " + TBoldSystemDefaultMapper.IDCOLUMN,
+			TBoldSQLTableDescription.ReadRows(system.Database, "SELECT " + TBoldSystemDefaultMapper.IDCOLUMN + ", " + TBoldSystemDefaultMapper.TYPECOLUMN + " FROM " + other.Table.SQLName + " WHERE " + column + " = :Owner ORDER BY " + (Role.EffectiveOrdered ? column + "_1, " : "") + TBoldSystemDefaultMapper.IDCOLUMN,
 				row => ids.Add(system.IdFromFields(row[0], row[1])), "Owner", ((TBoldDefaultID)ObjectId).AsInteger);
 			GetEnsuredValue(ObjectContent).BoxedContent = new TBoldIdListContents(ids);
 		}

@@ -217,6 +217,9 @@ namespace Elrevia.Eco.Internal.BoldPersistenceHandleFile
             // complete when both spaces are translated below.
             ReserveNewIds(LocalValueSpace, ObjectIdList, NewIdsTranslation);
             BoldValueSpaceInterfaces.Unit.BoldApplyPartialValueSpace(LocalValueSpace, ValueSpace, ObjectIdList, null, true, TBoldValuePersistenceStateSet.bvpsInvalid | TBoldValuePersistenceStateSet.bvpsTransient);
+            // What is written to the file is current, as it is once read from the file, so a later fetch
+            // copies it.
+            MarkAllCurrent(this);
             LocalValueSpace.ApplytranslationList(NewIdsTranslation);
             // Deleted objects are dropped after translation so they are not written back to the
             // file.

@@ -84,7 +84,8 @@ namespace Elrevia.Eco.Internal.BoldSqlQueryGenerator
 			TBoldSqlNode owner = Member.MemberOf;
 			TBoldObjectDefaultMapper objectMapper = owner.TopSortedIndex < 0 ? null : mapper.ObjectPersistenceMappers[owner.TopSortedIndex] as TBoldObjectDefaultMapper;
 			TBoldMemberDefaultMapper memberMapper = objectMapper == null || owner.Table == null ? null : objectMapper.MemberPersistenceMappers[Member.MemberIndex] as TBoldMemberDefaultMapper;
-			if (memberMapper == null || memberMapper.ColumnCount != 1)
+			// An embedded end's first column holds the id it leads to (an ordered end's second its place).
+			if (memberMapper == null || memberMapper.ColumnCount != 1 && !(memberMapper is TBoldEmbeddedSingleLinkDefaultMapper))
 				throw Resolver.NotAllowed(Member.Position, Member.MemberName);
 			string tableName = objectMapper.MapperOf(memberMapper.MoldMember.MoldClass).Table.SQLName;
 			TBoldSQLTableReference table = tableName == owner.Table.TableName ? owner.Table : owner.RowQuery.JoinTable(tableName, owner.Table, TBoldSystemDefaultMapper.IDCOLUMN);

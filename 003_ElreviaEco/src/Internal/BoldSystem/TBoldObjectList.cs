@@ -214,13 +214,14 @@ namespace Elrevia.Eco.Internal.BoldSystem
         /// Each incoming item is inserted at its target position, and the leftover tail is then cut
         /// off. If duplicates are merged, an item already present is moved to that position rather
         /// than added twice. Example: [A,B,C] set to [C,A] moves C to 0 and keeps A at 1, giving
-        /// [C,A,B]; the loop then removes B.
+        /// [C,A,B]; the loop then removes B. An item is an object's .NET object, or the object itself where its class
+        /// has none.
         /// </summary>
         public override void set_AsObject(object Value) {
             int i = 0;
             IEnumerator enumerator = (Value as IEnumerable).GetEnumerator();
             while (enumerator.MoveNext()) {
-                IObjectList_Insert(i, ((IObjectProvider)(enumerator.Current as ILoopBack)).AsIObject());
+                IObjectList_Insert(i, enumerator.Current as IObject ?? ((IObjectProvider)(enumerator.Current as ILoopBack)).AsIObject());
                 i++;
             }
             while (base.Count > i)
@@ -502,7 +503,8 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
         protected internal override object ___GetBoxedValue() => new TBoldObjectListBoxedAdapter(this);
 
-        protected internal override void ___SetBoxedValue([System.Runtime.InteropServices.In] object Value) { }
+        /// <summary>A derived list takes the objects of the value its derivation gives, as a write of the list does.</summary>
+        protected internal override void ___SetBoxedValue([System.Runtime.InteropServices.In] object Value) => set_AsObject(Value);
 
         public TBoldObjectList() { }
 
