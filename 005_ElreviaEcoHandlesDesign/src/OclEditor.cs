@@ -37,7 +37,8 @@ namespace Elrevia.Eco.Handles.Design
 				return;
 			try
 			{
-				IClassifier result = context.OclTypeService.ExpressionType(expression.Text, context.StaticUmlType, true, context.VariableList);
+				// A handle's expression names the handle's own variables (its context is its root's).
+				IClassifier result = context.OclTypeService.ExpressionType(expression.Text, context.StaticUmlType, true, (root as IStaticContext ?? context).VariableList);
 				type.Text = result == null ? "" : result.Name;
 			}
 			catch (Exception e)

@@ -214,6 +214,12 @@ namespace Elrevia.Eco.Handles.Design.Tests
             User<OclEditor>(editor => { editor.Controls.OfType<TextBox>().Single().Text = "orders.nothing"; shown = editor.Controls.OfType<Label>().Single().Text; });
             expression.Edit("");
             Assert.Contains("nothing", shown);
+            // The handle's own variables type its expression.
+            names.Variables = new OclVariables();
+            names.Variables.OclVariableCollection.Add(new OclVariable("maxTotal", new VariableHandle { EcoSpaceType = typeof(DesignedShopSpace), StaticValueTypeName = "System.Decimal" }));
+            User<OclEditor>(editor => { editor.Controls.OfType<TextBox>().Single().Text = "orders->select(total < maxTotal)"; shown = editor.Controls.OfType<Label>().Single().Text; });
+            expression.Edit("");
+            Assert.Equal("Collection(Order)", shown);
             // A type name editor on anything but a root handle is refused.
             Assert.ThrowsAny<Exception>(() => new TypeNameSelectorWakeup().EditValue(expression, expression, ""));
 
