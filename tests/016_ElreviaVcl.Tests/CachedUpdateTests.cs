@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The engine's count of a cursor's cached updates, a query's rows after its cached updates are committed,
-/// and a batch move's count of the rows it wrote.
+/// and a batch move's count of the rows it wrote and its key-violation, problem and changed tables.
 /// </summary>
 public class CachedUpdateTests
 {
@@ -72,6 +72,44 @@ public class CachedUpdateTests
 			move.Execute();
 			Assert.Equal(4, move.KeyViolCount);
 			Assert.Equal(1, move.MovedCount);
+		}
+	}
+
+	[Fact]
+	public void BatchMovePutsRefusedCutAndChangedRowsInTheirTables()
+	{
+		using (var db = new ShopDb()) {
+			db.Database.Execute("CREATE TABLE BEDS (ID INTEGER PRIMARY KEY, NAME VARCHAR(5) NOT NULL, QTY SMALLINT)", null, false, IntPtr.Zero);
+			db.Database.Execute("INSERT INTO BEDS VALUES (2, 'Rose', 7)", null, false, IntPtr.Zero);
+			TTable items = db.Table(), beds = db.Table("BEDS");
+			var move = new TBatchMove(null) { Source = items, Destination = beds, Mode = TBatchMode.batAppend, AbortOnKeyViol = false };
+			var e = Assert.Throws<EDBEngineError>(() => move.Execute());
+			Assert.Equal(12812, e[0].ErrorCode);
+			beds.Open();
+			Assert.Equal("1 Bolt 100, 2 Rose 7", ShopDb.Rows(beds));
+			beds.Close();
+			db.Database.Execute("DELETE FROM BEDS WHERE ID = 1", null, false, IntPtr.Zero);
+			move.AbortOnProblem = false;
+			move.KeyViolTableName = "KV_APPEND";
+			move.ProblemTableName = "PROBLEMS";
+			move.Execute();
+			Assert.Equal(new[] { 2, 1, 1 }, new[] { move.MovedCount, move.KeyViolCount, move.ProblemCount });
+			TTable kv = db.Table("KV_APPEND"), problems = db.Table("PROBLEMS");
+			kv.Open();
+			problems.Open();
+			Assert.Equal("2 Nut 250", ShopDb.Rows(kv));
+			Assert.Equal("3 Washer 40", ShopDb.Rows(problems));
+			Assert.Equal(0.05, problems.FieldByName("PRICE").AsFloat);
+			move.Source = db.Query("SELECT ID, 'Ivy' AS NAME, 3 AS QTY FROM ITEMS WHERE ID > 1");
+			move.Mode = TBatchMode.batUpdate;
+			move.ChangedTableName = "CHANGED";
+			move.Execute();
+			TTable changed = db.Table("CHANGED");
+			changed.Open();
+			Assert.Equal("2 Rose 7, 4 Hinge 12", ShopDb.Rows(changed));
+			Assert.Equal(2, move.ChangedCount);
+			beds.Open();
+			Assert.Equal("1 Bolt 100, 2 Ivy 3, 4 Ivy 3", ShopDb.Rows(beds));
 		}
 	}
 }

@@ -195,5 +195,50 @@ namespace Elrevia.Vcl.IB.Tests
             ds.Close();
             tr.Commit();
         }
+   
+        [Fact]
+        public void LocateAndLookupFindRowsOfTablesAndQueries()
+        {
+            TIBTable t = new TIBTable(null) { Database = file.Db, Transaction = tr, TableName = "ITEMS" };
+            t.Open();
+            Assert.True(t.Locate("NAME", "ITEM 2", TLocateOptions.loCaseInsensitive));
+            t.Edit();
+            t.FieldByName("QTY").AsInteger = 70;
+            t.Post();
+            Assert.Equal(1, file.Count(tr, "WHERE ID = 2 AND QTY = 70"));
+            Assert.True(t.Locate("QTY;NAME", new object[] { DBNull.Value, "item" }, TLocateOptions.loPartialKey));
+            Assert.Equal(1, t.FieldByName("ID").AsInteger);
+            Assert.False(t.Locate("NAME", "item 9", default(TLocateOptions)));
+            Assert.Equal(1, t.FieldByName("ID").AsInteger);
+            TIBQuery q = new TIBQuery(null) { Database = file.Db, Transaction = tr };
+            q.SQL.Text = "SELECT ID, NAME FROM ITEMS ORDER BY ID";
+            q.Open();
+            Assert.True(q.Locate("ID", 3, default(TLocateOptions)));
+            Assert.Equal("item 2", q.Lookup("ID", 2, "NAME"));
+            Assert.Equal(3, q.FieldByName("ID").AsInteger);
+            Assert.IsType<DBNull>(q.Lookup("ID", 9, "NAME"));
+            tr.Commit();
+        }
+
+        [Fact]
+        public void NumericPastFourPlacesKeepsItsValue()
+        {
+            tr.StartTransaction();
+            file.Exec(tr, "CREATE TABLE GAUGES (ID INTEGER NOT NULL PRIMARY KEY, NAME VARCHAR(10), RAIN NUMERIC(15,6))");
+            tr.Commit();
+            tr.StartTransaction();
+            file.Exec(tr, "INSERT INTO GAUGES VALUES (1, 'KYIV', 1.234567)");
+            TIBTable t = new TIBTable(null) { Database = file.Db, Transaction = tr, TableName = "GAUGES" };
+            t.Open();
+            Assert.Equal(1.234567, t.FieldByName("RAIN").AsFloat, 9);
+            t.Edit();
+            t.FieldByName("NAME").AsString = "LVIV";
+            t.Post();
+            TIBSQL q = file.Sql(tr, "SELECT COUNT(*) FROM GAUGES WHERE NAME = 'LVIV' AND RAIN = 1.234567");
+            q.ExecQuery();
+            Assert.Equal(1, q.get_Fields(0).AsInteger);
+            q.Close();
+            tr.Commit();
+        }
     }
 }

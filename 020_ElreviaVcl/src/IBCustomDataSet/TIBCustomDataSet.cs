@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.Db;
+using Elrevia.Vcl.FMTBcd;
 using Elrevia.Vcl.IB;
 using Elrevia.Vcl.IBDatabase;
 using Elrevia.Vcl.IBSQL;
@@ -192,9 +193,9 @@ namespace Elrevia.Vcl.IBCustomDataSet
             {
                 case 448:
                 case 452: Size = v.Data.SqlLen; return TFieldType.ftString;
-                case 500: if (scale < 0) { Size = -scale; return TFieldType.ftBCD; } return TFieldType.ftSmallint;
-                case 496: if (scale < 0) { Size = -scale; return TFieldType.ftBCD; } return TFieldType.ftInteger;
-                case 580: if (scale < 0) { Size = -scale; return TFieldType.ftBCD; } return TFieldType.ftLargeint;
+                case 500: if (scale < 0) { Size = -scale; return scale < -4 ? TFieldType.ftFMTBcd : TFieldType.ftBCD; } return TFieldType.ftSmallint;
+                case 496: if (scale < 0) { Size = -scale; return scale < -4 ? TFieldType.ftFMTBcd : TFieldType.ftBCD; } return TFieldType.ftInteger;
+                case 580: if (scale < 0) { Size = -scale; return scale < -4 ? TFieldType.ftFMTBcd : TFieldType.ftBCD; } return TFieldType.ftLargeint;
                 case 480:
                 case 482:
                 case 530: return TFieldType.ftFloat;
@@ -232,6 +233,7 @@ namespace Elrevia.Vcl.IBCustomDataSet
                     case TFieldType.ftInteger: values[i] = BitConverter.GetBytes(v.AsInteger); break;
                     case TFieldType.ftLargeint: values[i] = BitConverter.GetBytes(v.AsInt64); break;
                     case TFieldType.ftBCD: values[i] = BitConverter.GetBytes(v.AsCurrency.ToOACurrency()); break;
+                    case TFieldType.ftFMTBcd: values[i] = TBcd.ToBytes(v.AsBcd); break;
                     case TFieldType.ftFloat: values[i] = BitConverter.GetBytes(v.AsDouble); break;
                     case TFieldType.ftBoolean: values[i] = BitConverter.GetBytes((short)(v.AsBoolean ? -1 : 0)); break;
                     case TFieldType.ftDate: values[i] = BitConverter.GetBytes(Elrevia.Vcl.SysUtils.Unit.DateTimeToTimeStamp(v.AsDateTime).Date); break;
@@ -263,6 +265,7 @@ namespace Elrevia.Vcl.IBCustomDataSet
                 case TFieldType.ftInteger: Param.AsInteger = BitConverter.ToInt32(Value, 0); break;
                 case TFieldType.ftLargeint: Param.AsInt64 = BitConverter.ToInt64(Value, 0); break;
                 case TFieldType.ftBCD: Param.AsCurrency = Currency.FromOACurrency(BitConverter.ToInt64(Value, 0)); break;
+                case TFieldType.ftFMTBcd: Param.AsBcd = TBcd.FromBytes(Value); break;
                 case TFieldType.ftFloat: Param.AsDouble = BitConverter.ToDouble(Value, 0); break;
                 case TFieldType.ftBoolean: Param.AsBoolean = BitConverter.ToInt16(Value, 0) != 0; break;
                 case TFieldType.ftDate:
@@ -395,7 +398,7 @@ namespace Elrevia.Vcl.IBCustomDataSet
             return -1;
         }
 
-        nint CurrentBuffer() => State == TDataSetState.dsCalcFields ? CalcBuffer : ActiveBuffer();
+        nint CurrentBuffer() => State == TDataSetState.dsCalcFields ? CalcBuffer : State == TDataSetState.dsFilter ? TempBuffer() : ActiveBuffer();
 
         public override bool GetFieldData(TField Field, nint Buffer)
         {
@@ -447,6 +450,87 @@ namespace Elrevia.Vcl.IBCustomDataSet
         {
             FBuffers[ActiveBuffer()].Values[Field.FieldNo - 1] = Value;
             DataEvent(TDataEvent.deFieldChange, Field);
+        }
+
+        // locating
+
+        public override bool Locate(string KeyFields, [Elrevia.Vcl.Variants.Variant] object KeyValues, TLocateOptions Options)
+        {
+            DoBeforeScroll();
+            bool Result = LocateRecord(KeyFields, KeyValues, Options, true);
+            if (Result)
+            {
+                Resync(TResyncMode.rmExact | TResyncMode.rmCenter);
+                DoAfterScroll();
+            }
+            return Result;
+        }
+
+        /// <summary>The result fields of the first record whose key fields hold KeyValues, without moving the cursor; Null when none does.</summary>
+        [return: Elrevia.Vcl.Variants.Variant]
+        public override object Lookup(string KeyFields, [Elrevia.Vcl.Variants.Variant] object KeyValues, string ResultFields)
+        {
+            object Result = Elrevia.Vcl.Variants.Unit.Null();
+            if (LocateRecord(KeyFields, KeyValues, default(TLocateOptions), false))
+            {
+                SetTempState(TDataSetState.dsCalcFields);
+                try
+                {
+                    CalculateFields(TempBuffer());
+                    Result = get_FieldValues(ResultFields);
+                }
+                finally
+                {
+                    RestoreState(TDataSetState.dsBrowse);
+                }
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// Scans the rows for the first whose key fields hold KeyValues (strings without case or as a prefix, as
+        /// Options ask; two nulls match), reading each in the scratch buffer, where the found row stays; with
+        /// SyncCursor it becomes the current row.
+        /// </summary>
+        protected internal bool LocateRecord(string KeyFields, object KeyValues, TLocateOptions Options, bool SyncCursor)
+        {
+            CheckBrowseMode();
+            Elrevia.Vcl.Contnrs.TObjectList fields = new Elrevia.Vcl.Contnrs.TObjectList(false);
+            TBuffer b = FBuffers[TempBuffer()];
+            SetTempState(TDataSetState.dsFilter);
+            try
+            {
+                GetFieldList(fields, KeyFields);
+                for (int i = 0; i < FRows.Count; i++)
+                {
+                    if (!Visible(FRows[i])) continue;
+                    b.Row = FRows[i];
+                    b.Values = FRows[i].Values;
+                    b.Calc.Clear();
+                    bool match = true;
+                    for (int f = 0; f < fields.Count && match; f++)
+                        match = Matches((TField)fields.get_Items(f), Elrevia.Vcl.Variants.Unit.VarIsArray(KeyValues) ? Elrevia.Vcl.Variants.VariantHelper.get_Items(KeyValues, new int[] { f }) : KeyValues, Options);
+                    if (!match) continue;
+                    if (SyncCursor) FCurrent = i;
+                    return true;
+                }
+                return false;
+            }
+            finally
+            {
+                RestoreState(TDataSetState.dsBrowse);
+                fields.Free();
+            }
+        }
+
+        static bool Matches(TField Field, object Key, TLocateOptions Options)
+        {
+            bool keyNull = Key == null || Elrevia.Vcl.Variants.Unit.VarIsNull(Key);
+            if (Field.IsNull || keyNull) return Field.IsNull && keyNull;
+            string text = Field.AsString, wanted = Elrevia.Vcl.Variants.Unit.VarToStr(Key);
+            if (Field.DataType != TFieldType.ftString) return Equals(Field.Value, Key) || text == wanted;
+            StringComparison comparison = (Options & TLocateOptions.loCaseInsensitive) != 0 ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
+            return (Options & TLocateOptions.loPartialKey) != 0 ? text.StartsWith(wanted, comparison) : string.Equals(text, wanted, comparison);
         }
 
         // changes

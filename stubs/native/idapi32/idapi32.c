@@ -36,6 +36,7 @@ typedef uint32_t u32;
 #define E_SQL 13059
 #define E_ABORTED 13062
 #define E_CONSTRAINTFAILED 11950
+#define E_PROBLEM 12812
 
 /* logical field types and subtypes */
 enum { fZSTRING = 1, fDATE, fBLOB, fBOOL, fINT16, fINT32, fFLOAT, fBCD, fBYTES, fTIME, fTIMESTAMP, fUINT16,
@@ -108,6 +109,7 @@ static const char *code_text(int code)
   case E_SQL: return "General SQL error.";
   case E_ABORTED: return "Operation aborted.";
   case E_CONSTRAINTFAILED: return "Constraint failed.";
+  case E_PROBLEM: return "A value does not fit its field.";
   }
   return "Engine error.";
 }
@@ -2262,22 +2264,60 @@ u16 DbiEmptyTable(db_t *d, void *h, const char *table, const char *drv)
   return c ? refresh(c) : 0;
 }
 
-/* batch move: append (or update by key, or delete by key) the source's rows from its position on */
+/* a batch move's key-violation, problem or changed table in database d: made anew with c's fields for its first row, then rec put in it */
+static u16 set_aside(db_t *d, const char *name, int *made, cur_t *c, unsigned char *rec)
+{
+  sqlite3 *db = dbh(d);
+  sqlite3_stmt *st;
+  char *sql = malloc(300 + c->nf * 3);
+  int i;
+  u16 r = 0;
+  if (!*made) {
+    CRTblDesc t;
+    memset(&t, 0, sizeof t);
+    snprintf(t.szTblName, sizeof t.szTblName, "%s", name);
+    t.iFldCount = (u16)c->nf;
+    t.pfldDesc = malloc((c->nf + 1) * sizeof(FLDDesc));
+    DbiGetFieldDescs(c, t.pfldDesc);
+    r = DbiCreateTable(d, 1, &t);
+    free(t.pfldDesc);
+    *made = !r;
+  }
+  sprintf(sql, "INSERT INTO \"%.260s\" VALUES (?", name);
+  for (i = 1; i < c->nf; i++) strcat(sql, ", ?");
+  strcat(sql, ")");
+  if (!r && sqlite3_prepare_v2(db, sql, -1, &st, NULL) != SQLITE_OK) r = dbfail(db, E_SQL);
+  free(sql);
+  if (r) return r;
+  for (i = 0; i < c->nf; i++) {
+    blob_t *b = c->f[i].type == fBLOB && !*nullp(c, rec, i) ? blob_of(c, rec, i + 1, 1) : NULL;
+    if (!b) bind_record(st, i + 1, &c->f[i], rec + c->f[i].offset, *nullp(c, rec, i));
+    else if (c->f[i].sub == stMEMO) sqlite3_bind_text(st, i + 1, (const char *)b->data, b->len, SQLITE_TRANSIENT);
+    else sqlite3_bind_blob(st, i + 1, b->data, b->len, SQLITE_TRANSIENT);
+  }
+  if (sqlite3_step(st) != SQLITE_DONE) r = dbfail(db, E_SQL);
+  sqlite3_finalize(st);
+  return r;
+}
+
+/* batch move: append (or update by key, or delete by key) the source's rows from its position on; a row refused for
+   its key goes into the key-violation table, one with a value that does not fit its field into the problem table (or
+   stops the move), the original of a row changed or deleted into the changed table */
 u16 DbiBatchMove(void *sdesc, void *src, void *ddesc, void *dst, u32 mode, u16 nmap, u16 *map, void *iname, void *itag, u16 iid,
                  const char *kv, const char *pr, const char *ch, int *nprob, int *nkeyv, int *nchanged, int abortprob, int abortkeyv,
                  int *nmove, int xlt)
 {
   cur_t *s = curh(src), *d = curh(dst);
   unsigned char *rec;
-  int moved = 0, i, t;
+  int moved = 0, i, t, made[3] = { 0, 0, 0 };
   u16 r = 0;
-  (void)sdesc; (void)ddesc; (void)iname; (void)itag; (void)iid; (void)kv; (void)pr; (void)ch; (void)abortprob; (void)xlt;
+  (void)sdesc; (void)ddesc; (void)iname; (void)itag; (void)iid; (void)xlt;
   *nprob = *nkeyv = *nchanged = 0;
   if (!s || !d) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0);
   rec = malloc(d->recsize);
   for (t = s->pos; t < s->n && t - s->pos < *nmove; t++) {
     unsigned char *sr = s->rows[t].rec;
-    int wrote = 1;
+    int wrote = 1, prob = 0;
     init_rec(d, rec);
     for (i = 0; i < d->nf; i++) {
       int sf = nmap && map ? map[i] : (i < s->nf ? i + 1 : 0);
@@ -2289,28 +2329,37 @@ u16 DbiBatchMove(void *sdesc, void *src, void *ddesc, void *dst, u32 mode, u16 n
         if (b) { blob_t *nb = blob_of(d, rec, i + 1, 1); nb->data = malloc(b->len + 1); memcpy(nb->data, b->data, b->len); nb->len = b->len; nb->dirty = 1; *nullp(d, rec, i) = 0; }
         continue;
       }
-      if (f->type == g->type) memcpy(rec + f->offset, sr + g->offset, f->len < g->len ? f->len : g->len);
-      else { val_t v; raw_value(g->type, sr + g->offset, g->len, &v);
-        if (f->type == fZSTRING) { if (v.t == 2) snprintf((char *)rec + f->offset, f->len, "%s", v.s); else snprintf((char *)rec + f->offset, f->len, "%g", v.d); }
-        else if (f->type == fFLOAT || f->type == fTIMESTAMP) memcpy(rec + f->offset, &v.d, 8);
-        else if (f->type == fINT16 || f->type == fBOOL) { short x = (short)(v.t == 2 ? atoi(v.s) : v.d); memcpy(rec + f->offset, &x, 2); }
-        else if (f->type == fINT64) { long long x = (long long)(v.t == 2 ? atoll(v.s) : v.d); memcpy(rec + f->offset, &x, 8); }
-        else { int x = (int)(v.t == 2 ? atoi(v.s) : v.d); memcpy(rec + f->offset, &x, 4); } }
+      if (f->type == fZSTRING && g->type == fZSTRING) prob |= snprintf((char *)rec + f->offset, f->len, "%s", (const char *)sr + g->offset) >= f->len;
+      else if (f->type == g->type) memcpy(rec + f->offset, sr + g->offset, f->len < g->len ? f->len : g->len);
+      else { val_t v; double n; v.d = 0; raw_value(g->type, sr + g->offset, g->len, &v); n = v.t == 2 ? atof(v.s) : v.d;
+        if (f->type == fZSTRING) prob |= snprintf((char *)rec + f->offset, f->len, "%g", n) >= f->len;
+        else if (f->type == fFLOAT || f->type == fTIMESTAMP) memcpy(rec + f->offset, &n, 8);
+        else if (f->type == fINT16 || f->type == fBOOL) { short x = (short)n; memcpy(rec + f->offset, &x, 2); prob |= x != n; }
+        else if (f->type == fINT64) { long long x = (long long)n; memcpy(rec + f->offset, &x, 8); prob |= x != n; }
+        else { int x = (int)n; memcpy(rec + f->offset, &x, 4); prob |= x != n; } }
       *nullp(d, rec, i) = 0;
     }
-    if (mode == 3) { /* subtract: delete the rows with the same key */
+    if (prob) { /* a value cut or out of range: the row stays in the source */
+      (*nprob)++;
+      if (abortprob) { r = fail(E_PROBLEM, "A value does not fit its field", 0); break; }
+      if (pr && *pr && (r = set_aside(d->db, pr, &made[1], s, sr))) break;
+      continue;
+    }
+    if (mode >= 1 && mode <= 3) { /* update (subtract: delete) the row with the same key; append update appends one that has none */
       int k;
       for (k = 0; k < d->n; k++) if (d->cur_idx >= 0 && cmp_key(d, d->rows[k].rec, rec, 0, 0) == 0) break;
-      if (k < d->n) { d->pos = k; d->crack = 0; r = DbiDeleteRecord(d, NULL); if (!r) (*nchanged)++; }
-      else wrote = 0;
-    } else if (mode == 1 || mode == 2) {
-      int k;
-      for (k = 0; k < d->n; k++) if (d->cur_idx >= 0 && cmp_key(d, d->rows[k].rec, rec, 0, 0) == 0) break;
-      if (k < d->n) { d->pos = k; d->crack = 0; r = DbiModifyRecord(d, rec, 0); if (!r) (*nchanged)++; }
+      if (k < d->n) {
+        unsigned char *old = dup_rec(d, d->rows[k].rec);
+        for (i = 0; i < d->nf; i++) if (d->f[i].type == fBLOB && !*nullp(d, old, i)) blob_of(d, old, i + 1, 1); /* its blobs, read before the change */
+        d->pos = k; d->crack = 0;
+        r = mode == 3 ? DbiDeleteRecord(d, NULL) : DbiModifyRecord(d, rec, 0);
+        if (!r) { (*nchanged)++; if (ch && *ch) r = set_aside(d->db, ch, &made[2], d, old); }
+        free(old);
+      }
       else if (mode == 2) r = DbiInsertRecord(d, 0, rec);
       else wrote = 0;
     } else r = DbiInsertRecord(d, 0, rec);
-    if (r == E_KEYVIOL) { (*nkeyv)++; if (abortkeyv) break; r = 0; }
+    if (r == E_KEYVIOL) { (*nkeyv)++; if (abortkeyv || (kv && *kv && (r = set_aside(d->db, kv, &made[0], s, sr)))) break; r = 0; }
     else if (r) break;
     else moved += wrote; /* only the rows written count */
   }
