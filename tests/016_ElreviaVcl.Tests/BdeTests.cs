@@ -291,5 +291,40 @@ public class BdeJobTests
 		Assert.Equal(10242, e[0].ErrorCode);
 		Assert.Null(Elrevia.Vcl.DBTables.Unit.Session.FindDatabase("NO_SUCH_DB"));
 	}
-}
 
+	[Fact]
+	public void MemoAndBlobParametersAreStoredAsGiven()
+	{
+		using (var db = new ShopDb()) {
+			db.Database.Execute("CREATE TABLE BEDS (ID INTEGER PRIMARY KEY, CARE TEXT, PHOTO BLOB)", null, false, IntPtr.Zero);
+			string care = "purple,\r\nfragrant" + new string('.', 300);
+			TQuery insert = db.Query("INSERT INTO BEDS VALUES (1, :CARE, :PHOTO)");
+			insert.ParamByName("CARE").AsMemo = care;
+			insert.ParamByName("PHOTO").SetBlobData(new byte[] { 0, 1, 127, 16 }, 4);
+			insert.ExecSQL();
+			TTable beds = db.Table("BEDS");
+			beds.Open();
+			Assert.Equal(care, beds.FieldByName("CARE").AsString);
+			Assert.Equal("\0\u0001\u007f\u0010", beds.FieldByName("PHOTO").AsString);
+		}
+	}
+
+	[Fact]
+	public void ModifiedAliasTakesItsNewParametersAndADeletedAliasIsNoAlias()
+	{
+		TSession session = Elrevia.Vcl.DBTables.Unit.Session;
+		string pond = "POND" + Guid.NewGuid().ToString("N").Substring(0, 8), lake = "LAKE" + pond.Substring(4);
+		var list = new TStringList();
+		list.Add("PATH=/tmp/pond.db");
+		session.AddAlias(pond, "SQLITE", list);
+		session.AddAlias(lake, "SQLITE", list);
+		list.set_Values("PATH", "/tmp/garden.db");
+		session.ModifyAlias(pond, list);
+		session.GetAliasParams(pond, list);
+		Assert.Equal("/tmp/garden.db", list.get_Values("PATH"));
+		session.DeleteAlias(lake);
+		Assert.False(session.IsAlias(lake));
+		Assert.True(session.IsAlias(pond));
+		session.DeleteAlias(pond);
+	}
+}

@@ -1954,7 +1954,7 @@ u16 DbiSetProp(void *h, int prop, intptr_t value)
 }
 
 /* ---- statements ---- */
-typedef struct { int set, isnull, type, len; unsigned char data[256]; } par_t;
+typedef struct { int set, isnull, type, sub, len; unsigned char *data; } par_t;
 typedef struct {
   u32 tag;
   db_t *db;
@@ -1993,16 +1993,19 @@ u16 DbiQPrepare(void *h, const char *sql)
 u16 DbiQFree(void **h)
 {
   stmt_t *s = stmth(*h);
-  if (s) { free(s->sql); free(s->pdesc); s->tag = 0; free(s); }
+  int i;
+  if (s) { for (i = 0; i < 128; i++) free(s->par[i].data); free(s->sql); free(s->pdesc); s->tag = 0; free(s); }
   *h = NULL;
   return 0;
 }
 
-static void set_par(par_t *p, int type, int len, const unsigned char *data, int isnull)
+/* the value is kept whole (a memo or blob at any length), zero-ended, in room for any fixed type */
+static void set_par(par_t *p, int type, int sub, int len, const unsigned char *data, int isnull)
 {
-  p->set = 1; p->type = type; p->isnull = isnull;
-  p->len = len > (int)sizeof p->data ? (int)sizeof p->data : len;
-  if (!isnull && data) memcpy(p->data, data, p->len);
+  p->set = 1; p->type = type; p->sub = sub; p->isnull = isnull; p->len = len;
+  free(p->data);
+  p->data = calloc(1, len + 9);
+  if (!isnull && data) memcpy(p->data, data, len);
 }
 
 static void bind_par(sqlite3_stmt *st, int i, par_t *p)
@@ -2010,7 +2013,11 @@ static void bind_par(sqlite3_stmt *st, int i, par_t *p)
   fld_t f;
   memset(&f, 0, sizeof f);
   f.type = p->type; f.len = p->len;
-  if (p->type == fZSTRING) { p->data[sizeof p->data - 1] = 0; }
+  if (p->type == fBLOB && !p->isnull) { /* a memo's text ends at its zero, a blob's bytes are its length */
+    if (p->sub == stMEMO) sqlite3_bind_text(st, i, (const char *)p->data, -1, SQLITE_TRANSIENT);
+    else sqlite3_bind_blob(st, i, p->data, p->len, SQLITE_TRANSIENT);
+    return;
+  }
   bind_record(st, i, &f, p->data, p->isnull);
 }
 
@@ -2023,7 +2030,7 @@ u16 DbiQSetParams(void *h, u16 n, FLDDesc *d, unsigned char *rec)
   for (i = 0; i < n && i < 128; i++) {
     short ind;
     memcpy(&ind, rec + d[i].iNullOffset, 2);
-    set_par(&s->par[i], d[i].iFldType, d[i].iLen, rec + d[i].iOffset, ind == -1);
+    set_par(&s->par[i], d[i].iFldType, d[i].iSubType, d[i].iLen, rec + d[i].iOffset, ind == -1);
   }
   s->nparams = n;
   return 0;
@@ -2153,7 +2160,7 @@ u16 DbiQSetProcParams(void *h, u16 n, SPParamDesc *d, unsigned char *rec)
     short ind;
     if (k > 128) continue;
     memcpy(&ind, rec + d[i].uNullOffset, 2);
-    set_par(&s->par[k - 1], d[i].uFldType, d[i].uLen, rec + d[i].uOffset, ind == -1 || d[i].eParamType == 2);
+    set_par(&s->par[k - 1], d[i].uFldType, d[i].uSubType, d[i].uLen, rec + d[i].uOffset, ind == -1 || d[i].eParamType == 2);
     if (k > s->nparams) s->nparams = k;
   }
   return 0;
@@ -2379,7 +2386,29 @@ u16 DbiAnsiToNative(void *ld, void *out, const void *in, int len, int *loss) { (
 u16 DbiSchemaCacheFlush(void *d, const char *t) { (void)d; (void)t; return 0; }
 u16 DbiAddPassword(const char *p) { (void)p; return 0; }
 u16 DbiDropPassword(const char *p) { (void)p; return 0; }
-u16 DbiCfgPosition(void *cfg, const char *path) { (void)cfg; (void)path; return 0; }
+/* a configuration path is there when it names an alias */
+u16 DbiCfgPosition(void *cfg, const char *path)
+{
+  char name[64];
+  (void)cfg;
+  return sscanf(path, "\\DATABASES\\%63[^\\]", name) == 1 && find_alias(name) ? 0 : fail(E_OBJNOTFOUND, path, 0);
+}
+
+/* \DATABASES\<alias>\DB INFO|DB OPEN: the record's string fields become the alias's parameters, TYPE its driver */
+u16 DbiCfgModifyRecord(void *cfg, const char *path, u16 n, FLDDesc *d, unsigned char *rec)
+{
+  char name[64], params[4096] = "";
+  alias_t *a;
+  int i;
+  (void)cfg;
+  if (sscanf(path, "\\DATABASES\\%63[^\\]", name) != 1 || !(a = find_alias(name))) return fail(E_OBJNOTFOUND, path, 0);
+  for (i = 0; i < n; i++)
+    if (!strcasecmp(d[i].szName, "TYPE")) snprintf(a->driver, sizeof a->driver, "%s", rec + d[i].iOffset);
+    else snprintf(params + strlen(params), sizeof params - strlen(params), "%s%s:%s", *params ? ";" : "", d[i].szName, rec + d[i].iOffset);
+  free(a->params);
+  a->params = sq_strdup(params);
+  return 0;
+}
 u16 DbiCfgDropRecord(void *cfg, const char *path)
 {
   char name[64];
