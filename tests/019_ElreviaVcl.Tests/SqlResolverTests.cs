@@ -1,5 +1,5 @@
-// A test of the provider's default resolver: the changes of a client dataset applied as SQL statements through a
-// dbExpress query (018) on a database file.
+// Tests of the provider's default resolver: the changes of a client dataset applied as SQL statements through a
+// dbExpress query (018) or a BDE query (016) on a database file.
 using System;
 using System.IO;
 using Elrevia.Vcl.Classes;
@@ -69,6 +69,38 @@ namespace Elrevia.Vcl.DBClient.Tests
             client.Params[0].AsFloat = 2;
             client.Open();
             Assert.Equal(2, client.RecordCount);
+        }
+
+        [Fact]
+        public void BdeQueryChangesAppliedThroughSql()
+        {
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var alias = new TStringList();
+            alias.Add("DATABASE NAME=" + Path.Combine(Path.GetTempPath(), "garden" + id + ".db"));
+            DBTables.Unit.Session.AddAlias("GARDEN" + id, "SQLITE", alias);
+            var owner = new Owner();
+            var database = new DBTables.TDatabase(owner) { DatabaseName = "G" + id, AliasName = "GARDEN" + id, LoginPrompt = false };
+            database.Open();
+            database.Execute("CREATE TABLE PLANTS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL)", null, false, IntPtr.Zero);
+            database.Execute("INSERT INTO PLANTS VALUES (1, 'fern'), (2, 'moss')", null, false, IntPtr.Zero);
+            var query = new DBTables.TQuery(owner) { DatabaseName = "G" + id };
+            query.SQL.Text = "SELECT ID, NAME FROM PLANTS";
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = query }, "PlantsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "PlantsProvider" };
+            client.Open();
+            client.Edit();
+            client.FieldByName("NAME").AsString = "ivy";
+            client.Post();
+            client.AppendRecord(new object[] { 3, "rose" });
+            client.Locate("NAME", "moss", default(TLocateOptions));
+            client.Delete();
+            Assert.Equal(0, client.ApplyUpdates(0));
+            query.SQL.Text = "SELECT ID, NAME FROM PLANTS ORDER BY ID";
+            query.Open();
+            string rows = "";
+            for (; !query.Eof; query.Next()) rows += query.FieldByName("ID").AsString + " " + query.FieldByName("NAME").AsString + ";";
+            Assert.Equal("1 ivy;3 rose;", rows);
+            Assert.False(query.CanModify);
         }
     }
 }

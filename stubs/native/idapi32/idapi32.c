@@ -838,7 +838,7 @@ u16 DbiGetFieldDescs(void *h, FLDDesc *out)
     d->iFldType = (u16)f->type; d->iSubType = (u16)f->sub;
     d->iUnits1 = (short)f->units1; d->iUnits2 = (short)f->units2;
     d->iOffset = (u16)f->offset; d->iLen = (u16)f->len; d->iNullOffset = (u16)f->nulloff;
-    d->efldrRights = c->readonly && !c->delayed ? 1 : 3;
+    d->efldrRights = c->readonly && !c->delayed && !c->isquery ? 1 : 3; /* a query's answer is read-only as a cursor, not its columns */
   }
   return 0;
 }
