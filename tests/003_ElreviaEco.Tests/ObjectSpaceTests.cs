@@ -374,6 +374,20 @@ namespace Elrevia.Eco.Tests
             undo.RedoLatest();
             Assert.True(emma.BoldObjectIsDeleted);
             Assert.Equal(0, Books(city).Count);
+            // An object made in a block goes on undo with its links and comes back with them on redo.
+            IExtentService extent = (IExtentService)space.GetEcoService(typeof(IExtentService));
+            IClass bookClass = space.BoldSystemTypeInfo.get_ClassTypeInfoByExpressionName("Book");
+            undo.StartUndoBlock("add");
+            TBoldObject persuasion = space.CreateNewObjectByExpressionName("Book", true);
+            Member(persuasion, "Title").set_AsObject("Persuasion");
+            Owner(persuasion).Locator = city.BoldObjectLocator;
+            undo.UndoLatest();
+            Assert.True(persuasion.BoldObjectIsDeleted);
+            Assert.Equal(0, Count(extent.AllInstances(bookClass)) + Books(city).Count);
+            undo.RedoLatest();
+            Assert.Equal(new[] { persuasion.BoldObjectLocator }, Locators(Books(city)));
+            Assert.Equal("Persuasion", Member(persuasion, "Title").get_AsObject());
+            Assert.Equal(1, Count(extent.AllInstances(bookClass)));
         }
 
         [Fact]

@@ -48,6 +48,19 @@ namespace Elrevia.Eco.Tests
         public Journal Series { get; set; }
     }
 
+    // A class with an enumeration attribute.
+    [UmlMetaAttribute("ownedElement", typeof(Pamphlet))]
+    public class PamphletPackage { }
+
+    [UmlElement]
+    public class Pamphlet
+    {
+        [UmlElement(Index = 0)]
+        public Cover Cover { get; set; }
+    }
+
+    public enum Cover { Paper, Cloth, Leather }
+
     // One collection with the value tests: the start-up fills the streamer registry.
     [Collection("XML streamers")]
     public class OclTests
@@ -164,6 +177,23 @@ namespace Elrevia.Eco.Tests
             IElement root = journal.AsIObject();
             Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "price = 9.45 and Journal.allInstances->select(price = 12)->size = 1", null, null)));
             Assert.Equal("False", Text(ocl.EvaluateAndSubscribe(root, "price <> 9.45 or 12 <> Journal.allInstances->last.price", null, null)));
+        }
+
+        [Fact]
+        public void EnumLiteralComparesByItsValue()
+        {
+            TBoldSystem space = Space(ModelTests.Read(typeof(PamphletPackage)));
+            TBoldObject pamphlet = space.CreateNewObjectByExpressionName("Pamphlet", true);
+            pamphlet.get_BoldMemberByExpressionName("Cover").set_AsObject(Cover.Cloth);
+            space.CreateNewObjectByExpressionName("Pamphlet", true).get_BoldMemberByExpressionName("Cover").set_AsObject(Cover.Leather);
+            space.CreateNewObjectByExpressionName("Pamphlet", true);
+            IOclService ocl = Ocl(space);
+            IElement root = pamphlet.AsIObject();
+            Assert.Equal("True", Text(ocl.EvaluateAndSubscribe(root, "cover = #Cloth and #paper <> cover and not (cover <> #cloth)", null, null)));
+            Assert.Equal("[1,2]", Text(ocl.EvaluateAndSubscribe(root, "Sequence{Pamphlet.allInstances->select(cover = #Leather)->size, Pamphlet.allInstances->select(#Leather <> cover)->size}", null, null)));
+            // An unknown literal is refused in memory as in a retrieve condition.
+            Assert.Contains("sEnumNameNotValid", Assert.ThrowsAny<EcoOclErrorException>(() => ocl.EvaluateAndSubscribe(root, "cover = #Glossy", null, null)).Message);
+            Assert.Contains("sEnumNameNotValid", Assert.ThrowsAny<Exception>(() => ocl.CreateRetrieveCondition(null, null, "Pamphlet.allInstances->select(cover = #Glossy)")).Message);
         }
 
         [Fact]

@@ -429,10 +429,21 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator
                 SubscribeToIElement(element, N.Resubscribe);
         } /* TBoldOclEvaluatorVisitor.VisitTBoldOclVariableReference */
         /// <summary>
-        /// Does nothing, so an enum literal keeps whatever element it already holds.
+        /// A literal of the enumeration the semantics gave it takes its literal's value, the name matched
+        /// regardless of case as the light-weight node maker matches it; a name the enumeration has not is refused.
         /// </summary>
         public override void  VisitTBoldOclEnumLiteral(TBoldOclEnumLiteral N)
         {
+            if (N.Element != null || !N.OCLType.isEnumType())
+                return;
+            IEnumerationLiteralCollection literals = ((IEnumerationType)N.OCLType.UMLType).Literals;
+            for (int i = 0; i < literals.Count; i++)
+                if (Elrevia.Eco.Internal.BoldUtils.Unit.AnsiSameText((Elrevia.Delphi.System.AnsiString)((IModelElement)literals[i]).Name, (Elrevia.Delphi.System.AnsiString)N.name))
+                {
+                    N.SetOwnedElement(CreateElement(N.OCLType, Enum.ToObject(N.OCLType.UMLType.ObjectType, literals[i].EcoEnumerationLiteral.IntegerValue), true));
+                    return;
+                }
+            throw new EBoldOclRunTimeError("%d:%s", new object[] {N.Position, Elrevia.Vcl.SysUtils.Unit.Format(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sEnumNameNotValid"), new object[] {N.name, N.OCLType.Name()})}, default(EBoldOCLErrorPosition));
         } /* TBoldOclEvaluatorVisitor.VisitTBoldOclEnumLiteral */
         public override void  VisitTBoldOclStrLiteral(TBoldOclStrLiteral N)
         {

@@ -897,6 +897,11 @@ namespace Elrevia.Eco.Internal.BoldOclSemantics
         // Argument 0 has already been traversed above; only the remaining arguments are traversed
         // here.
         TraverseList(N.Args, 1, (N.Args.Count() - 1));
+        // An enum literal compared with an enumeration's value takes that enumeration, as the light-weight node
+        // maker reads it from the other operand: the evaluator finds the literal's value in it.
+        for (i = 0; N.Args.Count() == 2 && i <= 1; i++)
+          if (N.Args[i] is TBoldOclEnumLiteral && N.Args[1 - i].OCLType.isEnumType())
+            N.Args[i].OCLType = N.Args[1 - i].OCLType;
         for (i = 0; i <= (N.Args.Count() - 1); i++)
         {
           N.IsConstant = (N.IsConstant && N.Args[i].IsConstant);

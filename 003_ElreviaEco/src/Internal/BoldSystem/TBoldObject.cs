@@ -46,6 +46,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			TBoldObject result = new TBoldObject(locator, ClassTypeInfo);
 			result.SetElementFlag(BoldElements.Unit.befPersistent, Persistent && ClassTypeInfo.Persistent && System.BoldPersistent);
 			result.SetElementFlag(BoldElements.Unit.befObjectWasCreatedNew, true);
+			// Its transaction keeps it as not made yet, so an undo block it is made in takes it away again.
+			System.StartTransaction(TBoldSystemTransactionMode.stmUnsafe);
+			System.LockFreeStandingObject(result);
 			result.DirectSetExistenceState(TBoldExistenceState.besExisting);
 			result.DirectSetPersistenceState(result.BoldPersistent ? TBoldValuePersistenceState.bvpsModified : TBoldValuePersistenceState.bvpsTransient);
 			for (int i = 0; i < result.BoldMemberCount; i++)
@@ -53,6 +56,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			System.MakeObjectDirty(result);
 			System.AddDirtyObject(result);
 			System.FBoldClassListsHandler.ObjectCreated(result.AsIObject());
+			System.CommitTransaction(TBoldSystemTransactionMode.stmUnsafe);
 			return result;
 		}
 

@@ -14,8 +14,8 @@ namespace Elrevia.Eco.Internal.BoldUndoHandler
 	/// The system's undo handler, made when the system is first asked for it, written from the system's calls and
 	/// the undo service it stands for. When a change's transaction is committed the system hands it each member's
 	/// value from before the transaction; the handler keeps the first one of each member in the newest undo block,
-	/// with whether the object existed. Undoing a block puts those values back (a deleted object comes back) and keeps
-	/// the values it replaces in a redo block, and the other way round.
+	/// with whether the object existed. Undoing a block puts those values back (a deleted object comes back, an object
+	/// made in it goes) and keeps the values it replaces in a redo block, and the other way round.
 	/// </summary>
 	public class TBoldUndoHandler : TBoldAbstractUndoHandler, IUndoService
 	{
@@ -150,6 +150,18 @@ namespace Elrevia.Eco.Internal.BoldUndoHandler
 					TBoldFreeStandingObjectContents values = block.fValueSpace.GetFSObjectContentsByObjectId(ids.get_ObjectIds(i));
 					TBoldFreeStandingObjectContents replaced = opposite.fValueSpace.GetEnsuredFSObjectContentsByObjectId(ids.get_ObjectIds(i));
 					replaced.BoldExistenceState = boldObject.BoldExistenceState;
+					// An object made in the block goes again with its links; the opposite block keeps its members to make it again.
+					if (values.BoldExistenceState == TBoldExistenceState.besNotCreated && !boldObject.BoldObjectIsDeleted)
+					{
+						for (int m = 0; m < boldObject.BoldMemberCount; m++)
+							if (boldObject.get_BoldMemberAssigned(m) && boldObject.get_BoldMembers(m).StoreInUndo())
+							{
+								IBoldValue current = boldObject.get_BoldMembers(m)[TBoldDomainElementProxyMode.bdepContents];
+								replaced.EnsureMemberByType(m, current.BoxedType).AssignContent(current);
+							}
+						boldObject.Delete();
+						continue;
+					}
 					// A deleted object comes back (or goes again) with its place in its class's extent.
 					if (values.BoldExistenceState != boldObject.BoldExistenceState && values.BoldExistenceState != TBoldExistenceState.besNotCreated)
 					{
