@@ -147,6 +147,7 @@ namespace Elrevia.Eco.Tests
             Assert.Equal("3", Text(ocl.EvaluateAndSubscribe(root, "Set{1,2,2,3}->size", null, null)));
             Assert.Equal("3", Text(ocl.EvaluateAndSubscribe(root, "Set{1,2}->union(Set{2,3})->size", null, null)));
             Assert.Equal("[2,3]", Text(ocl.EvaluateAndSubscribe(root, "Sequence{Set{1,2}->including(2)->size, Sequence{1,2}->including(2)->size}", null, null)));
+            Assert.Equal("[True,True,False,False]", Text(ocl.EvaluateAndSubscribe(root, "Sequence{Sequence{1,2}->includesAll(Sequence{1,2}), Set{1,2}->includesAll(Set{2}), Set{2}->includesAll(Set{1,2}), books->select(title.length > 4)->includesAll(books)}", null, null)));
         }
 
         [Fact]

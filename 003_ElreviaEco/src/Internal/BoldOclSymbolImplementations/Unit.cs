@@ -449,11 +449,11 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
 			else
 			{
 				XBoolean_local = true;
-				while ((i < List1.Count) && XBoolean_local)
+				while ((i < List2.Count) && XBoolean_local)
 				{
-					// The loop looks up each element of the first collection in the second one. It
+					// The loop looks up each element of the second collection in the first one. It
 					// stops at the first element that is not found there.
-					if (XBoolean_local && List2.Contains(List1[i]))
+					if (XBoolean_local && List1.Contains(List2[i]))
 						XBoolean_local = true;
 					else
 						XBoolean_local = false;

@@ -91,7 +91,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		public override ContentType get_ContentType() { return ContentType.Collection; }
 		protected internal override void AddElement(TBoldElement Element) { if (!fMembers.Contains(Element) || DuplicateControl()) fMembers.Add(Element); }
-		protected internal override bool IncludesElement(TBoldElement Item) { return fMembers.Contains(Item); }
+		protected internal override bool IncludesElement(TBoldElement Item) { foreach (TBoldMember member in fMembers) if (member.IsEqual((IElement)Item)) return true; return false; }
 		protected internal override int IndexOfElement(TBoldElement Item) { return fMembers.IndexOf(Item); }
 		protected internal override void InsertElement(int index, TBoldElement Element) { fMembers.Insert(index, Element); }
 		protected internal override void InternalClear() { fMembers.Clear(); }
