@@ -143,7 +143,7 @@ namespace Elrevia.Data.Web
 		}
 
 		// Posted text to a column value: TrueValues decides booleans, an empty text is null.
-		protected static object ColumnValue(DataColumn column, string value)
+		protected internal static object ColumnValue(DataColumn column, string value)
 		{
 			if (column.DataType == typeof(bool))
 				return value != "" && BdwResources.GetString("TrueValues").IndexOf(value.ToLower()) >= 0;

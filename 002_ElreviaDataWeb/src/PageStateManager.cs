@@ -1600,6 +1600,9 @@ namespace Elrevia.Data.Web
 							string sUpdateKey = ClassUtils.GenKeyName("DbxDelta", TableName, iRow, column.Ordinal, oldValue, iCurrentRow);
 							try 
 							{
+								// Converted as it is recorded, so a value the column refuses is
+								// logged before the action moves the row.
+								DBWebDataSource.ColumnValue(column, newValue);
 								m.Session[sUpdateKey] = changedValues[columnName];
 								/* Without an immediate update the dataset is marked to be
 									refreshed, otherwise the change goes to the table now. */

@@ -176,6 +176,20 @@ public class DataWebPageTests : IClassFixture<WebSite>
 	}
 
 	[Fact]
+	public void AValueItsColumnRefusesKeepsTheActionThatPostedItOnTheRow()
+	{
+		var page = Open();
+		page.Post("Customers:Last", "Last");
+		page.Post("CountryDrop", "lots", "Customers:Prev", "Prev");
+		Assert.Contains("Input string was not in a correct format", page.Html);
+		Assert.Equal("Elena", page.Value("NameBox"));
+		page.Post("CountryDrop", "2", "Customers:ApplyToServer", "ApplyToServer");
+		var saved = new DataSet();
+		saved.ReadXml(Path.Combine(site.Root, "saved.xml"));
+		Assert.Equal(2, saved.Tables["Customers"].Rows[4]["ShipCountryId"]);
+	}
+
+	[Fact]
 	public void GridPagesSelectsEditsAndDeletesRows()
 	{
 		var page = Open();
