@@ -184,6 +184,28 @@ namespace Elrevia.Vcl.ADONETDb
       if (Active && Filtered) RefreshView();
     }
 
+    protected internal override void SetOnFilterRecord([In] TFilterRecordEvent Value)
+    {
+      base.SetOnFilterRecord(Value);
+      if (Active && Filtered) RefreshView();
+    }
+
+    /// <summary>False for a row that OnFilterRecord refuses while Filtered; the handler reads the row through the temporary buffer.</summary>
+    bool Accepted(DataRow Row)
+    {
+      TFilterRecordEvent handler = get_OnFilterRecord();
+      if (!Filtered || handler == null) return true;
+      TDataRowInfo info = Info(TempBuffer());
+      info.DataRow = Row;
+      info.FieldBuffer = null;
+      SetInfo(TempBuffer(), info);
+      bool accept = true;
+      TDataSetState state = SetTempState(TDataSetState.dsFilter);
+      try { handler(this, ref accept); }
+      finally { RestoreState(state); }
+      return accept;
+    }
+
     protected internal override void SetFilterOptions(TFilterOptions Value)
     {
       if (Value != 0)
@@ -321,22 +343,30 @@ namespace Elrevia.Vcl.ADONETDb
     protected internal override TGetResult GetRecord(IntPtr Buffer, TGetMode GetMode, bool DoCheck)
     {
       int count = dataView.Count;
-      switch (GetMode)
+      // A row that OnFilterRecord refuses is passed over, or is no current record.
+      bool accepted;
+      do
       {
-        case TGetMode.gmNext:
-          if (current < count) current++;
-          if (current >= count) return TGetResult.grEOF;
-          break;
-        case TGetMode.gmPrior:
-          if (current >= 0) current--;
-          if (current < 0) return TGetResult.grBOF;
-          break;
-        default:
-          // A deleted last row leaves the cursor past the end: the record before it is current.
-          if (current >= count) current = count - 1;
-          if (current < 0) return TGetResult.grError;
-          break;
+        switch (GetMode)
+        {
+          case TGetMode.gmNext:
+            if (current < count) current++;
+            if (current >= count) return TGetResult.grEOF;
+            break;
+          case TGetMode.gmPrior:
+            if (current >= 0) current--;
+            if (current < 0) return TGetResult.grBOF;
+            break;
+          default:
+            // A deleted last row leaves the cursor past the end: the record before it is current.
+            if (current >= count) current = count - 1;
+            if (current < 0) return TGetResult.grError;
+            break;
+        }
+        accepted = Accepted(dataView[current].Row);
       }
+      while (!accepted && GetMode != TGetMode.gmCurrent);
+      if (!accepted) return TGetResult.grError;
       TDataRowInfo info = Info(Buffer);
       info.DataRow = dataView[current].Row;
       info.FieldBuffer = null;
@@ -508,6 +538,7 @@ namespace Elrevia.Vcl.ADONETDb
     nint ValueBuffer()
     {
       if (State == TDataSetState.dsCalcFields) return CalcBuffer;
+      if (State == TDataSetState.dsFilter) return TempBuffer();
       if (IsEmpty() && State != TDataSetState.dsInsert) return IntPtr.Zero;
       return ActiveBuffer();
     }
@@ -592,6 +623,41 @@ namespace Elrevia.Vcl.ADONETDb
     public override bool Locate([In] string KeyFields, [In] object KeyValues, TLocateOptions Options)
     {
       CheckBrowseMode();
+      int index = FindRow(KeyFields, KeyValues, Options);
+      if (index < 0) return false;
+      DoBeforeScroll();
+      current = index;
+      Resync(TResyncMode.rmExact | TResyncMode.rmCenter);
+      DoAfterScroll();
+      return true;
+    }
+
+    /// <summary>
+    /// The ResultFields' values (one value, or an array for several fields) of the first record
+    /// whose KeyFields hold KeyValues, read through the temporary buffer without moving the cursor;
+    /// Null when none matches.
+    /// </summary>
+    public override object Lookup([In] string KeyFields, [In] object KeyValues, [In] string ResultFields)
+    {
+      CheckBrowseMode();
+      int index = FindRow(KeyFields, KeyValues, 0);
+      if (index < 0) return Elrevia.Vcl.Variants.Unit.Null();
+      TDataRowInfo info = Info(TempBuffer());
+      info.DataRow = dataView[index].Row;
+      info.FieldBuffer = null;
+      SetInfo(TempBuffer(), info);
+      SetTempState(TDataSetState.dsCalcFields);
+      try
+      {
+        CalculateFields(TempBuffer());
+        return get_FieldValues(ResultFields);
+      }
+      finally { RestoreState(TDataSetState.dsBrowse); }
+    }
+
+    /// <summary>The view position of the first shown record whose KeyFields hold KeyValues, or -1.</summary>
+    int FindRow(string KeyFields, object KeyValues, TLocateOptions Options)
+    {
       TObjectList fields = new TObjectList(false);
       GetFieldList(fields, KeyFields);
       object[] values = fields.Count == 1 && !(KeyValues is object[]) ? new object[] { KeyValues } : (object[])KeyValues;
@@ -600,14 +666,9 @@ namespace Elrevia.Vcl.ADONETDb
         bool match = true;
         for (int f = 0; f < fields.Count && match; f++)
           match = Matches(dataView[i].Row[Column((TField)fields.get_Items(f))], values[f], Options);
-        if (!match) continue;
-        DoBeforeScroll();
-        current = i;
-        Resync(TResyncMode.rmExact | TResyncMode.rmCenter);
-        DoAfterScroll();
-        return true;
+        if (match && Accepted(dataView[i].Row)) return i;
       }
-      return false;
+      return -1;
     }
 
     static bool Matches(object value, object key, TLocateOptions Options)
@@ -621,7 +682,7 @@ namespace Elrevia.Vcl.ADONETDb
         return (Options & TLocateOptions.loPartialKey) != 0 ? text.StartsWith(wanted, comparison) : string.Equals(text, wanted, comparison);
       }
       if (key is TDateTime) key = ((TDateTime)key).ToDateTime();
-      try { return value.Equals(Convert.ChangeType(key, value.GetType(), CultureInfo.InvariantCulture)); }
+      try { return value.Equals(value is Guid && key is string ? new Guid((string)key) : Convert.ChangeType(key, value.GetType(), CultureInfo.InvariantCulture)); }
       catch (Exception) { return false; }
     }
 

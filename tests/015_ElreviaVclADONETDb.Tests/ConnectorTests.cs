@@ -81,6 +81,28 @@ public class ConnectorTests
 	}
 
 	[Fact]
+	public void Lookup_GivesTheFirstMatchsFieldsWithoutMoving_AndAGuidIsFoundByItsText()
+	{
+		TADONETConnector c = Open(Emps());
+		c.Last();
+		Assert.Equal("Ada", c.Lookup("DEPT_ID", 1, "NAME"));
+		Assert.True(c.Lookup("ID", 99, "NAME") is DBNull);
+		Assert.Equal("Chen", c.FieldByName("NAME").AsString);
+
+		DataTable tokens = new DataTable("TOKENS");
+		tokens.Columns.Add("TOKEN", typeof(Guid));
+		Guid token = Guid.NewGuid();
+		tokens.Rows.Add(Guid.NewGuid());
+		tokens.Rows.Add(token);
+		c = Open(tokens, "");
+		Assert.True(c.Locate("TOKEN", token.ToString(), 0));
+		Assert.Equal(2, c.RecNo);
+		c.First();
+		Assert.True(c.Locate("TOKEN", token.ToString("B").ToUpper(), 0));
+		Assert.Equal(2, c.RecNo);
+	}
+
+	[Fact]
 	public void KeyFields_AreThePrimaryKeyOfTheTable()
 	{
 		DataTable emps = Emps();
@@ -98,6 +120,19 @@ public class ConnectorTests
 		c.Filtered = true;
 		Assert.Equal("Chen", Names(c));
 		Assert.Throws<EDatabaseError>(() => c.FilterOptions = TFilterOptions.foCaseInsensitive);
+	}
+
+	[Fact]
+	public void OnFilterRecord_HidesTheRecordsItRefuses()
+	{
+		TADONETConnector c = Open(Emps());
+		c.Filter = "ID < 12";
+		c.Filtered = true;
+		c.OnFilterRecord = (TDataSet ds, ref bool accept) => accept = ds.FieldByName("NAME").AsString != "Brian";
+		Assert.Equal("Ada", Names(c));
+		Assert.False(c.Locate("NAME", "Brian", 0));
+		c.Filter = "";
+		Assert.Equal("Ada,Chen", Names(c));
 	}
 
 	[Fact]
