@@ -520,6 +520,9 @@ namespace Elrevia.Vcl.ADONETDb
       if (index >= 0) current = index;
     }
 
+    /// <summary>A record given whole (AppendRecord, InsertRecord) is posted as an inserted one; the view places it.</summary>
+    protected internal override void InternalAddRecord(nint Buffer, bool Append) => InternalPost();
+
     protected internal override void InternalCancel()
     {
       TDataRowInfo info = Info(ActiveBuffer());

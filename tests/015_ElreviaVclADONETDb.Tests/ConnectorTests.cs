@@ -217,6 +217,8 @@ public class ConnectorTests
 		detail.FieldByName("NAME").AsString = "Dora";
 		detail.Post();
 		Assert.Equal(3, emps.Rows[3]["DEPT_ID"]);
+		detail.AppendRecord(new object[] { 14, 3, "Eve" });
+		Assert.Equal("Dora,Eve", Names(detail));
 		depts.First();
 		Assert.Equal("Ada,Brian", Names(detail));
 	}

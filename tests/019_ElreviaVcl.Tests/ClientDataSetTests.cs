@@ -266,6 +266,35 @@ namespace Elrevia.Vcl.DBClient.Tests
         }
 
         [Fact]
+        public void AByteArrayColumnIsServedAndReadBackEqual()
+        {
+            var owner = new Owner();
+            var table = new DataTable("FILES");
+            table.Columns.Add("ID", typeof(int));
+            table.Columns.Add("DATA", typeof(byte[]));
+            table.Rows.Add(1, new byte[] { 0, 1, 2, 255 });
+            table.Rows.Add(2, new byte[300]);
+            var files = new TADONETConnector(owner) { DataTable = table };
+            files.Open();
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = files }, "FilesProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "FilesProvider" };
+            client.Open();
+            Assert.Equal(new byte[] { 0, 1, 2, 255 }, Bytes(client.FieldByName("DATA")));
+            client.Next();
+            Assert.Equal(new byte[300], Bytes(client.FieldByName("DATA")));
+        }
+
+        static byte[] Bytes(TField blob)
+        {
+            var stream = new TMemoryStream();
+            ((TBlobField)blob).SaveToStream(stream);
+            var bytes = new byte[stream.Size];
+            stream.Position = 0;
+            stream.ReadBuffer(bytes, bytes.Length);
+            return bytes;
+        }
+
+        [Fact]
         public void BlobsWrittenUndoneAndSaved()
         {
             var owner = new Owner();

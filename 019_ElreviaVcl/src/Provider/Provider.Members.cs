@@ -255,6 +255,9 @@ namespace Elrevia.Vcl.Provider
         static int ColumnType(TField Field)
         {
             int size = Field.DataSize, type;
+            // Bytes of no fixed size (a data table's byte array) go as a blob.
+            if ((Field.DataType == TFieldType.ftBytes || Field.DataType == TFieldType.ftVarBytes) && Field.Size == 0)
+                return (Elrevia.Vcl.DSIntf.Unit.dsfldBYTES << 16) | (int)Elrevia.Vcl.DSIntf.Unit.dsVaryingFldType | 4;
             switch (Field.DataType)
             {
                 case TFieldType.ftString: case TFieldType.ftFixedChar: case TFieldType.ftGuid:
