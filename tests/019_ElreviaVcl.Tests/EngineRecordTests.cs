@@ -125,5 +125,24 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal("rope", client.FieldByName("NAME").AsString);
             Assert.Equal(0, client.ChangeCount);
         }
+
+        [Fact]
+        public void BlobsFetchedOnDemandAreLeftOutOfThePacketUntilFetchBlobs()
+        {
+            var owner = new Owner();
+            var source = new TClientDataSet(owner);
+            source.FieldDefs.Add("ID", TFieldType.ftInteger);
+            source.FieldDefs.Add("CARE", TFieldType.ftMemo);
+            source.CreateDataSet();
+            source.FieldByName("ID").ProviderFlags |= TProviderFlags.pfInKey;
+            source.AppendRecord(new object[] { 1, "dry soil please" });
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = source, Options = TProviderOptions.poFetchBlobsOnDemand }, "PlantsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "PlantsProvider", FetchOnDemand = false };
+            client.Open();
+            Assert.Equal("", client.FieldByName("CARE").AsString);
+            client.FetchBlobs();
+            Assert.Equal("dry soil please", client.FieldByName("CARE").AsString);
+            Assert.Equal(0, client.ChangeCount);
+        }
     }
 }

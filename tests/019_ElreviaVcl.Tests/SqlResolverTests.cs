@@ -56,6 +56,32 @@ namespace Elrevia.Vcl.DBClient.Tests
         }
 
         [Fact]
+        public void AMemoIsNeverComparedInTheWhereClause()
+        {
+            var connection = Goods("(1, 'pear', 2.5), (2, 'apple', 1.5)");
+            connection.ExecuteDirect("ALTER TABLE GOODS ADD CARE TEXT");
+            connection.ExecuteDirect("UPDATE GOODS SET CARE = 'dry soil please' WHERE ID = 1");
+            var owner = new Owner();
+            var query = new TSQLQuery(owner) { SQLConnection = connection };
+            query.SQL.Text = "SELECT ID, NAME, PRICE, CARE FROM GOODS";
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = query }, "GoodsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "GoodsProvider" };
+            client.Open();
+            client.Edit();
+            client.FieldByName("PRICE").AsFloat = 2.75;
+            client.Post();
+            client.Next();
+            client.Edit();
+            client.FieldByName("PRICE").AsFloat = 1.25;
+            client.Post();
+            Assert.Equal(0, client.ApplyUpdates(-1));
+            var check = new TSQLQuery(null) { SQLConnection = connection };
+            check.SQL.Text = "SELECT SUM(PRICE) FROM GOODS";
+            check.Open();
+            Assert.Equal(4.0, check.Fields[0].AsFloat);
+        }
+
+        [Fact]
         public void ParametersGoToTheProvidersQuery()
         {
             var connection = Goods("(1, 'pear', 2.5), (2, 'apple', 1.5), (3, 'melon', 12)");

@@ -376,7 +376,11 @@ namespace Elrevia.Vcl.Provider
             if (Field.IsNull) { Check(writer.PutField(TPcktFldStatus.fldIsNull, 0, IntPtr.Zero)); return; }
             byte[] bytes;
             if ((Elrevia.Delphi.System.Unit.ClassRefOf(Field) as TField.FieldClass).IsBlob())
+            {
+                // With poFetchBlobsOnDemand a blob is left out of the packet: the client fetches it with a row request.
+                if ((Options & TProviderOptions.poFetchBlobsOnDemand) != 0) { Check(writer.PutField(TPcktFldStatus.fldIsUnChanged, 0, IntPtr.Zero)); return; }
                 bytes = Field.Value is string text ? Elrevia.Delphi.System.Unit.BytesOf(text) : (byte[])Field.Value ?? new byte[0];
+            }
             else if (Field.DataType == TFieldType.ftString || Field.DataType == TFieldType.ftFixedChar || Field.DataType == TFieldType.ftGuid)
                 bytes = Elrevia.Delphi.System.Unit.BytesOf(Field.AsString);
             else if (Field.DataType == TFieldType.ftWideString)
@@ -628,9 +632,13 @@ namespace Elrevia.Vcl.Provider
         protected internal bool UseFieldInUpdate(TField Field) =>
             (Field.ProviderFlags & TProviderFlags.pfInUpdate) != 0 && !Elrevia.Vcl.Variants.Unit.VarIsClear(Field.NewValue);
 
-        /// <summary>A field goes into the WHERE clause by the update mode: every where field, the changed ones, or the key.</summary>
+        /// <summary>
+        /// A field goes into the WHERE clause by the update mode: every where field, the changed ones, or the key; a blob
+        /// or memo (and a field that is not a data field) never, as GetKeyFields leaves it out.
+        /// </summary>
         protected internal bool UseFieldInWhere(TField Field, TUpdateMode Mode)
         {
+            if (Field.FieldKind != TFieldKind.fkData || (Elrevia.Delphi.System.Unit.ClassRefOf(Field) as TField.FieldClass).IsBlob()) return false;
             switch (Mode)
             {
                 case TUpdateMode.upWhereAll: return (Field.ProviderFlags & TProviderFlags.pfInWhere) != 0;
