@@ -33,7 +33,7 @@ namespace Elrevia.Vcl.MidasLib
 
     class DSBase : IDSBase
     {
-        public const ushort ErrNotSupported = 0x3E8, ErrNoRecord = 0x2204, ErrRequired = 0x2604, ErrConstraint = 0x2EAE;
+        public const ushort ErrNotSupported = 0x3E8, ErrNoRecord = 0x2204, ErrRequired = 0x2604, ErrConstraint = 0x2EAE, ErrKeyViol = 0x2601;
         public readonly List<Field> Fields = new List<Field>();
         public readonly List<Param> Params = new List<Param>();
         public readonly List<Record> Records = new List<Record>();
@@ -224,6 +224,17 @@ namespace Elrevia.Vcl.MidasLib
                 return ErrConstraint;
             }
             return 0;
+        }
+
+        /// <summary>Whether a unique index holds a record's key in another current record (a nested base's of the same master record).</summary>
+        public bool KeyViolated(byte[] record, Record self, int master) =>
+            !IsDelta && Indexes.Exists(x => x.Unique && Records.Exists(r => r != self && !r.Deleted && r.Master == master && SameKey(x, r.Data, record)));
+
+        bool SameKey(Index x, byte[] a, byte[] b)
+        {
+            for (int i = 0; i < x.Fields.Length; i++)
+                if (Values.Compare(Values.Get(Fields[x.Fields[i] - 1], a, Blobs), Values.Get(Fields[x.Fields[i] - 1], b, Blobs), x.CaseInsensitive[i]) != 0) return false;
+            return true;
         }
 
         /// <summary>Whether the provider marks a field as part of the key (pfInKey in its PROVFLAGS).</summary>
@@ -455,6 +466,7 @@ namespace Elrevia.Vcl.MidasLib
                 case ErrNoRecord: text = "Record not found"; break;
                 case ErrRequired: text = "Field value required"; break;
                 case ErrConstraint: text = constraintMessage; break;
+                case ErrKeyViol: text = "Key violation"; break;
                 case D.DBERR_NOTHINGTOUNDO: text = "Nothing to undo"; break;
                 case D.DBERR_DELTAISEMPTY: text = "Delta is empty"; break;
                 default: text = "Client dataset engine error " + iErrCode.ToString("X4"); break;
@@ -508,7 +520,8 @@ namespace Elrevia.Vcl.MidasLib
         /// <summary>
         /// Merges the provider's answer to a delta: each error row goes to the handler with the record's new, old and
         /// conflicting values, and its answer keeps the change, merges it, cancels it or takes the server's values;
-        /// every change without an error row was applied and is merged.
+        /// every change without an error row was applied and is merged, unless an error row tells of the provider's
+        /// abort (past its error limit it takes no more rows and ends its transaction without committing): then every change stays pending.
         /// </summary>
         public ushort Reconcile_MD(IDSBase pDsRec, IntPtr pDeltaPacket, IntPtr pErrorPacket, uint iClientData, pfDSReconcile_MD pfReconcile_MD)
         {
@@ -517,7 +530,7 @@ namespace Elrevia.Vcl.MidasLib
             D.DataPacketToVariant(pErrorPacket, ref bytes);
             Packet.Read(errors, (byte[])bytes);
             bool aborted = false;
-            Reconcile(DeltaRows(), errors, iClientData, pfReconcile_MD, new int[0], ref aborted);
+            Reconcile(DeltaRows(), errors, iClientData, pfReconcile_MD, new int[0], ref aborted, Aborted(errors));
             return 0;
         }
 
@@ -526,7 +539,7 @@ namespace Elrevia.Vcl.MidasLib
         /// changes under delta's records with the error rows of the nested error field (the handler is given the
         /// numbers of the nested fields that lead to the record).
         /// </summary>
-        void Reconcile(List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>> delta, DSBase errors, uint iClientData, pfDSReconcile_MD pfReconcile_MD, int[] levels, ref bool aborted)
+        void Reconcile(List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>> delta, DSBase errors, uint iClientData, pfDSReconcile_MD pfReconcile_MD, int[] levels, ref bool aborted, bool rolledBack)
         {
             var keep = new HashSet<Record>();
             IntPtr upd = Marshal.AllocHGlobal(RecordSize), org = Marshal.AllocHGlobal(RecordSize), cur = Marshal.AllocHGlobal(RecordSize), ids = Marshal.AllocHGlobal(4 * levels.Length + 4);
@@ -579,11 +592,15 @@ namespace Elrevia.Vcl.MidasLib
                     foreach (var row in delta) if (row.Value.Key != D.dsRecOrg) details.AddRange(Fields[i].Embedded.DeltaRows(row.Key.Id));
                     Field ef = errors.Fields.Find(x => x.Name == Fields[i].Name);
                     var path = new List<int>(levels) { i + 1 };
-                    Fields[i].Embedded.Reconcile(details, ef?.Embedded ?? new DSBase(), iClientData, pfReconcile_MD, path.ToArray(), ref aborted);
+                    Fields[i].Embedded.Reconcile(details, ef?.Embedded ?? new DSBase(), iClientData, pfReconcile_MD, path.ToArray(), ref aborted, rolledBack);
                 }
-            foreach (var row in delta) if (!keep.Contains(row.Key) && Records.Contains(row.Key)) Accept(row.Key);
+            foreach (var row in delta) if (!rolledBack && !keep.Contains(row.Key) && Records.Contains(row.Key)) Accept(row.Key);
             foreach (DSCursor c in Cursors.ToArray()) c.Notify();
         }
+
+        /// <summary>Whether an error row (a nested one among them) has the provider's abort response (rrAbort, written as 2).</summary>
+        static bool Aborted(DSBase errors) => errors.Records.Exists(e => Convert.ToInt32(Values.Get(errors.Fields[1], e.Data, errors.Blobs) ?? 0) == 2) ||
+            errors.Fields.Exists(f => f.Embedded != null && Aborted(f.Embedded));
 
         /// <summary>
         /// Merge (3) and correct (4) keep the change pending over the server's current values, which become its

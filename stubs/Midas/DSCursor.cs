@@ -293,6 +293,7 @@ namespace Elrevia.Vcl.MidasLib
             foreach (Field f in b.Fields)
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
             if (b.CheckConstraints(Image(pRecBuf)) != 0) return DSBase.ErrConstraint;
+            if (b.KeyViolated(Image(pRecBuf), r, r.Master)) return DSBase.ErrKeyViol;
             byte[] data = r.Data, original = r.Original;
             byte attr = r.Attr;
             r.Data = Image(pRecBuf);
@@ -307,6 +308,7 @@ namespace Elrevia.Vcl.MidasLib
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
             if (b.Parent != null && b.Parent.Current == null) return D.DBERR_NOMASTERRECORD;
             if (b.CheckConstraints(Image(pRecBuf)) != 0) return DSBase.ErrConstraint;
+            if (b.KeyViolated(Image(pRecBuf), null, b.Parent?.Current.Id ?? 0)) return DSBase.ErrKeyViol;
             Record r = b.NewRecord(Image(pRecBuf), b.IsDelta ? (byte)0 : D.dsRecNew);
             if (b.Parent != null) r.Master = b.Parent.Current.Id;
             int at = OnRecord && index.Fields.Length == 0 ? b.Records.IndexOf(view[pos]) : b.Records.Count;

@@ -129,6 +129,54 @@ namespace Elrevia.Vcl.DBClient.Tests
         }
 
         /// <summary>
+        /// Tools held by a client dataset with a unique primary index: a second record with CODE 102 is refused there,
+        /// and when a client of its provider inserts one, the key violation comes back as an update error.
+        /// </summary>
+        [Fact]
+        public void AUniqueIndexRefusesASecondRecordWithItsKey()
+        {
+            var owner = new Owner();
+            var tools = new TClientDataSet(owner);
+            tools.FieldDefs.Add("CODE", TFieldType.ftInteger);
+            tools.FieldDefs.Add("TITLE", TFieldType.ftString, 20);
+            tools.IndexDefs.Add("PK", "CODE", TIndexOptions.ixPrimary | TIndexOptions.ixUnique);
+            tools.CreateDataSet();
+            tools.AppendRecord(new object[] { 101, "saw" });
+            tools.AppendRecord(new object[] { 102, "drill" });
+            Assert.Contains("Key violation", Assert.ThrowsAny<Exception>(() => tools.AppendRecord(new object[] { 102, "plane" })).Message);
+            tools.Cancel();
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = tools, ResolveToDataSet = true }, "ToolsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "ToolsProvider" };
+            client.Open();
+            client.AppendRecord(new object[] { 102, "plane" });
+            string reported = null;
+            client.set_OnReconcileError((TCustomClientDataSet dataSet, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) => reported = kind + " " + e.Message);
+            Assert.Equal(1, client.ApplyUpdates(-1));
+            Assert.Equal("ukInsert Key violation", reported);
+            Assert.Equal(2, tools.RecordCount);
+        }
+
+        /// <summary>With MaxErrors 0 the provider stops at pear's conflict (cancelled): apple's change stays pending and goes through on the next apply.</summary>
+        [Fact]
+        public void AChangePastTheErrorLimitStaysPending()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out TDataSet source);
+            Conflict(client, source);
+            client.Next();
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 21;
+            client.Post();
+            client.set_OnReconcileError((TCustomClientDataSet dataSet, EReconcileError e, TUpdateKind kind, ref TReconcileAction action) => action = TReconcileAction.raCancel);
+            Assert.Equal(1, client.ApplyUpdates(0));
+            Assert.Equal(1, client.ChangeCount);
+            Assert.True(source.Locate("ID", 2, default(TLocateOptions)));
+            Assert.Equal(20, source.FieldByName("QTY").AsInteger);
+            Assert.Equal(0, client.ApplyUpdates(0));
+            Assert.Equal(21, source.FieldByName("QTY").AsInteger);
+        }
+
+        /// <summary>
         /// The source's key finds the server's record, whose values that differ from the old ones come back as the
         /// conflict: a correction (QTY 12 set by the handler) and a merge take the server's values for the fields the
         /// user did not change; either change stays pending and the next apply sends it over the server's record.
