@@ -226,6 +226,20 @@ namespace Elrevia.Vcl.MidasLib
             return 0;
         }
 
+        /// <summary>Numbers a new record's blank auto-increment fields, each past the highest number its field holds, unless numbering is turned off.</summary>
+        public void Number(IntPtr pRecBuf)
+        {
+            if (IsDelta || Prop(DSProp.dspropAUTOINC_DISABLED) != 0) return;
+            foreach (Field f in Fields)
+            {
+                if (f.SubType != D.fldstAUTOINC || Marshal.ReadByte(pRecBuf, f.Offset) != D.BLANK_NULL) continue;
+                long highest = 0;
+                foreach (Record r in Records) highest = System.Math.Max(highest, Convert.ToInt64(Values.Get(f, r.Data, Blobs) ?? 0L));
+                Marshal.WriteByte(pRecBuf, f.Offset, 0);
+                Marshal.WriteInt32(pRecBuf, f.Offset + 1, (int)highest + 1);
+            }
+        }
+
         /// <summary>Whether a unique index holds a record's key in another current record (a nested base's of the same master record).</summary>
         public bool KeyViolated(byte[] record, Record self, int master) =>
             !IsDelta && Indexes.Exists(x => x.Unique && Records.Exists(r => r != self && !r.Deleted && r.Master == master && SameKey(x, r.Data, record)));

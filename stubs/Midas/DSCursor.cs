@@ -144,9 +144,12 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort GetRecordBlock(ref uint piRecs, IntPtr pRecBuf) => DSBase.ErrNotSupported;
 
+        /// <summary>A bookmark holds its record's id; off a record, the position before the first record or past the last.</summary>
+        const int BeforeFirst = -1, PastEnd = -2;
+
         public ushort GetCurrentBookMark(IntPtr pBookMark)
         {
-            Marshal.WriteInt32(pBookMark, OnRecord ? view[pos].Id : 0);
+            Marshal.WriteInt32(pBookMark, OnRecord ? view[pos].Id : pos < 0 ? BeforeFirst : PastEnd);
             return 0;
         }
 
@@ -164,6 +167,8 @@ namespace Elrevia.Vcl.MidasLib
         public ushort MoveToBookMark(IntPtr pBookMark)
         {
             int id = Marshal.ReadInt32(pBookMark);
+            if (id == BeforeFirst) return MoveToBOF();
+            if (id == PastEnd) return MoveToEOF();
             int p = View().FindIndex(r => r.Id == id);
             if (p < 0) return DSBase.ErrNoRecord;
             return Position(p);
@@ -304,6 +309,7 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort InsertRecord(IntPtr pRecBuf)
         {
+            b.Number(pRecBuf);
             foreach (Field f in b.Fields)
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
             if (b.Parent != null && b.Parent.Current == null) return D.DBERR_NOMASTERRECORD;

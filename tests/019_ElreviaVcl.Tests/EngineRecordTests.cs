@@ -1,5 +1,5 @@
 // Tests of the client dataset's records on the engine stand-in: empty blobs, constraints and default expressions,
-// a record refreshed from its provider.
+// a record refreshed from its provider, finding by a filter, auto-increment fields.
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
@@ -90,6 +90,54 @@ namespace Elrevia.Vcl.DBClient.Tests
             var client = new TClientDataSet(owner) { ProviderName = "CratesProvider" };
             client.Open();
             Assert.Contains("no negative quantity", Assert.ThrowsAny<Exception>(() => client.AppendRecord(new object[] { 3, -1 })).Message);
+        }
+
+        /// <summary>Bakery products (ID numbered by the engine), the last two with no ID given.</summary>
+        static TClientDataSet Bakery(Component owner)
+        {
+            var bakery = new TClientDataSet(owner);
+            bakery.FieldDefs.Add("ID", TFieldType.ftAutoInc);
+            bakery.FieldDefs.Add("NAME", TFieldType.ftString, 20);
+            bakery.FieldDefs.Add("PRICE", TFieldType.ftFloat);
+            bakery.CreateDataSet();
+            foreach (var product in new[] { new object[] { null, "Baguette", 1.2 }, new object[] { null, "Croissant", 1.45 }, new object[] { null, "Rye loaf", 3.1 }, new object[] { null, "Eclair", null } })
+                bakery.AppendRecord(product);
+            return bakery;
+        }
+
+        /// <summary>With the filter not applied, FindNext past the last match and FindPrior before the first give false and stay on the record found last.</summary>
+        [Fact]
+        public void FindNextAndFindPriorEndAtTheLastMatch()
+        {
+            TClientDataSet bakery = Bakery(new Owner());
+            bakery.Filter = "PRICE > 1.3";
+            string found = "";
+            for (bool more = bakery.FindFirst(); more && found.Length < 100; more = bakery.FindNext()) found += bakery.FieldByName("NAME").AsString + ";";
+            Assert.Equal("Croissant;Rye loaf;", found);
+            Assert.False(bakery.Found);
+            Assert.Equal("Rye loaf", bakery.FieldByName("NAME").AsString);
+            Assert.True(bakery.FindPrior());
+            Assert.False(bakery.FindPrior());
+            Assert.Equal("Croissant", bakery.FieldByName("NAME").AsString);
+        }
+
+        /// <summary>The engine numbers the products 1 to 5, and a sixth, after a save and load, 6.</summary>
+        [Fact]
+        public void AutoIncrementFieldsAreNumbered()
+        {
+            var owner = new Owner();
+            TClientDataSet bakery = Bakery(owner);
+            bakery.Append();
+            bakery.FieldByName("NAME").AsString = "Scone";
+            bakery.Post();
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bakery.cds");
+            bakery.SaveToFile(file, TDataPacketFormat.dfBinary);
+            var loaded = new TClientDataSet(owner);
+            loaded.LoadFromFile(file);
+            loaded.AppendRecord(new object[] { null, "Bun" });
+            string ids = "";
+            for (loaded.First(); !loaded.Eof; loaded.Next()) ids += loaded.FieldByName("ID").AsString;
+            Assert.Equal("123456", ids);
         }
 
         /// <summary>Stock served by a provider from another client dataset, ID its key: the server's memo, then its quantity, change.</summary>
