@@ -33,7 +33,7 @@ namespace Elrevia.Vcl.MidasLib
 
     class DSBase : IDSBase
     {
-        public const ushort ErrNotSupported = 0x3E8, ErrNoRecord = 0x2204, ErrRequired = 0x2604, ErrConstraint = 0x2EAE, ErrKeyViol = 0x2601;
+        public const ushort ErrNotSupported = 0x3E8, ErrNoRecord = 0x2204, ErrRequired = 0x2604, ErrConstraint = 0x2EAE, ErrKeyViol = 0x2601, ErrReadOnly = 0x2A0B;
         public readonly List<Field> Fields = new List<Field>();
         public readonly List<Param> Params = new List<Param>();
         public readonly List<Record> Records = new List<Record>();
@@ -57,6 +57,8 @@ namespace Elrevia.Vcl.MidasLib
 
         public uint Prop(DSProp p) => props.TryGetValue(p, out uint v) ? v : 0;
         public bool LogChanges => Prop(DSProp.dspropLOGCHANGES) != 0 && !IsDelta;
+        /// <summary>Read-only when so set, or opened on a packet whose READONLY attribute is set (a read-only provider's).</summary>
+        public bool ReadOnly => Prop(DSProp.dspropREADONLY) != 0 || Params.Exists(p => p.FieldNo == 0 && p.Name == D.szREADONLY && Array.Exists(p.Value, x => x != 0));
 
         /// <summary>Takes fields, parameters and the delta flag from a packet when the base has no fields yet.</summary>
         public void Define(List<Field> fields, List<Param> parameters, bool delta)
@@ -481,6 +483,7 @@ namespace Elrevia.Vcl.MidasLib
                 case ErrRequired: text = "Field value required"; break;
                 case ErrConstraint: text = constraintMessage; break;
                 case ErrKeyViol: text = "Key violation"; break;
+                case ErrReadOnly: text = "Table is read only"; break;
                 case D.DBERR_NOTHINGTOUNDO: text = "Nothing to undo"; break;
                 case D.DBERR_DELTAISEMPTY: text = "Delta is empty"; break;
                 default: text = "Client dataset engine error " + iErrCode.ToString("X4"); break;
@@ -508,6 +511,7 @@ namespace Elrevia.Vcl.MidasLib
                 case DSProp.dspropGETSAVEPOINT: value = (uint)Log.Count; break;
                 case DSProp.dspropRECORDSINDS: value = (uint)Records.FindAll(r => !r.Deleted).Count; break;
                 case DSProp.dspropISDELTA: value = IsDelta ? 1u : 0u; break;
+                case DSProp.dspropREADONLY: value = ReadOnly ? 1u : 0u; break;
                 default: value = Prop(eProp); break;
             }
             Marshal.WriteInt32(piPropValue, (int)value);

@@ -280,6 +280,7 @@ namespace Elrevia.Vcl.MidasLib
         public ushort DeleteRecord()
         {
             if (!OnRecord) return D.DBERR_EOF;
+            if (b.ReadOnly) return DSBase.ErrReadOnly;
             Record r = view[pos];
             byte[] data = r.Data, original = r.Original;
             byte attr = r.Attr;
@@ -294,6 +295,7 @@ namespace Elrevia.Vcl.MidasLib
         public ushort ModifyRecord(IntPtr pRecBuf)
         {
             if (!OnRecord) return D.DBERR_EOF;
+            if (b.ReadOnly) return DSBase.ErrReadOnly;
             Record r = view[pos];
             foreach (Field f in b.Fields)
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
@@ -309,6 +311,7 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort InsertRecord(IntPtr pRecBuf)
         {
+            if (b.ReadOnly) return DSBase.ErrReadOnly;
             b.Number(pRecBuf);
             foreach (Field f in b.Fields)
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;

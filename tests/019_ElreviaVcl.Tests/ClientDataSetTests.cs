@@ -209,6 +209,24 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(quantity, source.FieldByName("QTY").AsInteger);
         }
 
+        /// <summary>A client of a read-only provider is read-only: it refuses a delete, an edit and an insert.</summary>
+        [Fact]
+        public void AReadOnlyProvidersClientRefusesChanges()
+        {
+            var owner = new Owner();
+            TDataSet source = Goods(owner);
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = source, Options = TProviderOptions.poReadOnly }, "ReadOnlyProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "ReadOnlyProvider" };
+            client.Open();
+            Assert.False(client.CanModify);
+            Assert.ThrowsAny<Exception>(() => client.Delete());
+            Assert.ThrowsAny<Exception>(() => client.Edit());
+            Assert.ThrowsAny<Exception>(() => client.Append());
+            Assert.Equal(5, client.RecordCount);
+            Assert.Equal(0, client.ChangeCount);
+            Assert.Equal(5, source.RecordCount);
+        }
+
         [Fact]
         public void KeysRangesAndFilterExpressions()
         {
