@@ -521,6 +521,8 @@ namespace Elrevia.Vcl.MidasLib
         public ushort SetProp(DSProp eProp, uint iPropValue)
         {
             props[eProp] = iPropValue;
+            // The cursors' views follow the properties (the change index's view among them).
+            Version++;
             return 0;
         }
 

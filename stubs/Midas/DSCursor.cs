@@ -67,7 +67,12 @@ namespace Elrevia.Vcl.MidasLib
             foreach (Record r in b.Records)
             {
                 if (b.Parent != null && r.Master != (viewMaster?.Id ?? -1)) continue;
-                if (changeIndex) { if ((r.Attr & (changeView == 0 ? 0xFF : changeView)) == 0) continue; }
+                // The change index shows the records whose status (deleted, inserted or modified) its view holds, or with none the unmodified ones; an insert deleted again is gone.
+                if (changeIndex)
+                {
+                    int status = r.Deleted ? D.dsRecDeleted : r.Attr;
+                    if ((r.Attr & D.dsRecNew) != 0 && r.Deleted || (changeView == 0 ? status != 0 : (status & changeView) == 0)) continue;
+                }
                 else if (r.Deleted && !b.IsDelta) continue;
                 if (rangeFields > 0)
                 {
@@ -170,6 +175,8 @@ namespace Elrevia.Vcl.MidasLib
             if (id == BeforeFirst) return MoveToBOF();
             if (id == PastEnd) return MoveToEOF();
             int p = View().FindIndex(r => r.Id == id);
+            // A nested record of another master record: the cursor stands before the first of its master's.
+            if (p < 0 && b.Parent != null && b.Records.Exists(r => r.Id == id && r.Master != (viewMaster?.Id ?? -1))) return MoveToBOF();
             if (p < 0) return DSBase.ErrNoRecord;
             return Position(p);
         }

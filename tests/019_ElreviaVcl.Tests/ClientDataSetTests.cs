@@ -278,6 +278,27 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(5, client.RecordCount);
         }
 
+        /// <summary>Pear edited, apple deleted, fig inserted: each status filter shows the records of its status, an empty one the current records.</summary>
+        [Fact]
+        public void AStatusFilterShowsTheRecordsOfItsStatus()
+        {
+            TClientDataSet client = Client(new Owner(), out _);
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 11;
+            client.Post();
+            client.Next();
+            client.Delete();
+            client.AppendRecord(new object[] { 6, "fig" });
+            string names = "";
+            foreach (TUpdateStatusSet filter in new TUpdateStatusSet[] { TUpdateStatusSet.usDeleted, TUpdateStatusSet.usInserted, TUpdateStatusSet.usModified, TUpdateStatusSet.usUnmodified, 0 })
+            {
+                client.StatusFilter = filter;
+                for (client.First(); !client.Eof; client.Next()) names += client.FieldByName("NAME").AsString + " ";
+                names += "| ";
+            }
+            Assert.Equal("apple | fig | pear | melon grape kiwi | pear melon grape kiwi fig | ", names);
+        }
+
         [Theory]
         [InlineData("goods.cds", TDataPacketFormat.dfBinary)]
         [InlineData("goods.xml", TDataPacketFormat.dfXML)]

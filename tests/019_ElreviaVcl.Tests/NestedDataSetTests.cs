@@ -76,6 +76,70 @@ namespace Elrevia.Vcl.DBClient.Tests
             }
         }
 
+        /// <summary>The values of field in each record of a data set, in its order.</summary>
+        static string Values(TDataSet dataSet, string field)
+        {
+            string values = "";
+            for (dataSet.First(); !dataSet.Eof; dataSet.Next()) values += (values == "" ? "" : " ") + dataSet.FieldByName(field).AsString;
+            return values;
+        }
+
+        /// <summary>
+        /// Orchards with trees with apples (a dataset field in a dataset field), orchard 2 with no trees: each orchard
+        /// shows its own trees and each tree its apples, none under orchard 2, also loaded back from a binary and an XML file.
+        /// </summary>
+        [Fact]
+        public void TwoLevelNestedDetailsAreBuiltSavedAndLoaded()
+        {
+            var owner = new Owner();
+            var orchards = new TClientDataSet(owner);
+            orchards.FieldDefs.Add("ORCHARD", TFieldType.ftInteger);
+            TFieldDef treeDefs = orchards.FieldDefs.AddFieldDef();
+            treeDefs.Name = "TREES";
+            treeDefs.DataType = TFieldType.ftDataSet;
+            treeDefs.ChildDefs.Add("TREE", TFieldType.ftString, 10);
+            TFieldDef appleDefs = treeDefs.ChildDefs.AddFieldDef();
+            appleDefs.Name = "APPLES";
+            appleDefs.DataType = TFieldType.ftDataSet;
+            appleDefs.ChildDefs.Add("APPLE", TFieldType.ftString, 10);
+            orchards.CreateDataSet();
+            var trees = new TClientDataSet(owner) { DataSetField = (TDataSetField)orchards.FieldByName("TREES") };
+            var apples = new TClientDataSet(owner) { DataSetField = (TDataSetField)trees.FieldByName("APPLES") };
+            foreach (var orchard in new[] { "1 t1:a1:a2 t2:a3", "2", "3 t3:a4" })
+            {
+                string[] parts = orchard.Split(' ');
+                orchards.Append();
+                orchards.FieldByName("ORCHARD").AsInteger = int.Parse(parts[0]);
+                orchards.Post();
+                for (int i = 1; i < parts.Length; i++)
+                {
+                    string[] tree = parts[i].Split(':');
+                    trees.AppendRecord(new object[] { tree[0] });
+                    for (int j = 1; j < tree.Length; j++) apples.AppendRecord(new object[] { tree[j] });
+                }
+            }
+            foreach (var format in new[] { TDataPacketFormat.dfBinary, TDataPacketFormat.dfXML })
+            {
+                string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "orchards" + format + ".cds");
+                orchards.SaveToFile(file, format);
+                var loaded = new TClientDataSet(owner);
+                loaded.LoadFromFile(file);
+                TDataSet loadedTrees = ((TDataSetField)loaded.FieldByName("TREES")).NestedDataSet;
+                TDataSet loadedApples = ((TDataSetField)loadedTrees.FieldByName("APPLES")).NestedDataSet;
+                foreach (TDataSet[] set in new[] { new[] { orchards, trees, apples }, new[] { loaded, loadedTrees, loadedApples } })
+                {
+                    string shown = "";
+                    for (set[0].First(); !set[0].Eof; set[0].Next())
+                    {
+                        shown += set[0].FieldByName("ORCHARD").AsString + ":";
+                        for (set[1].First(); !set[1].Eof; set[1].Next()) shown += set[1].FieldByName("TREE").AsString + "(" + Values(set[2], "APPLE") + ")";
+                        shown += Values(set[2], "APPLE") + ";";
+                    }
+                    Assert.Equal("1:t1(a1 a2)t2(a3)a3;2:;3:t3(a4)a4;", shown);
+                }
+            }
+        }
+
         /// <summary>A table read by 015's connector, or by a client dataset from it through a provider of its own.</summary>
         static TDataSet Source(Owner owner, DataTable table, bool clientDataSet)
         {
