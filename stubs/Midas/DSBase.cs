@@ -33,7 +33,7 @@ namespace Elrevia.Vcl.MidasLib
 
     class DSBase : IDSBase
     {
-        public const ushort ErrNotSupported = 0x3E8, ErrNoRecord = 0x2204, ErrRequired = 0x2604, ErrConstraint = 0x2EAE;
+        public const ushort ErrNotSupported = 0x3E8, ErrNoRecord = 0x2204, ErrRequired = 0x2604, ErrConstraint = 0x2EAE, ErrKeyViol = 0x2601, ErrReadOnly = 0x2A0B;
         public readonly List<Field> Fields = new List<Field>();
         public readonly List<Param> Params = new List<Param>();
         public readonly List<Record> Records = new List<Record>();
@@ -57,6 +57,8 @@ namespace Elrevia.Vcl.MidasLib
 
         public uint Prop(DSProp p) => props.TryGetValue(p, out uint v) ? v : 0;
         public bool LogChanges => Prop(DSProp.dspropLOGCHANGES) != 0 && !IsDelta;
+        /// <summary>Read-only when so set, or opened on a packet whose READONLY attribute is set (a read-only provider's).</summary>
+        public bool ReadOnly => Prop(DSProp.dspropREADONLY) != 0 || Params.Exists(p => p.FieldNo == 0 && p.Name == D.szREADONLY && Array.Exists(p.Value, x => x != 0));
 
         /// <summary>Takes fields, parameters and the delta flag from a packet when the base has no fields yet.</summary>
         public void Define(List<Field> fields, List<Param> parameters, bool delta)
@@ -224,6 +226,31 @@ namespace Elrevia.Vcl.MidasLib
                 return ErrConstraint;
             }
             return 0;
+        }
+
+        /// <summary>Numbers a new record's blank auto-increment fields, each past the highest number its field holds, unless numbering is turned off.</summary>
+        public void Number(IntPtr pRecBuf)
+        {
+            if (IsDelta || Prop(DSProp.dspropAUTOINC_DISABLED) != 0) return;
+            foreach (Field f in Fields)
+            {
+                if (f.SubType != D.fldstAUTOINC || Marshal.ReadByte(pRecBuf, f.Offset) != D.BLANK_NULL) continue;
+                long highest = 0;
+                foreach (Record r in Records) highest = System.Math.Max(highest, Convert.ToInt64(Values.Get(f, r.Data, Blobs) ?? 0L));
+                Marshal.WriteByte(pRecBuf, f.Offset, 0);
+                Marshal.WriteInt32(pRecBuf, f.Offset + 1, (int)highest + 1);
+            }
+        }
+
+        /// <summary>Whether a unique index holds a record's key in another current record (a nested base's of the same master record).</summary>
+        public bool KeyViolated(byte[] record, Record self, int master) =>
+            !IsDelta && Indexes.Exists(x => x.Unique && Records.Exists(r => r != self && !r.Deleted && r.Master == master && SameKey(x, r.Data, record)));
+
+        bool SameKey(Index x, byte[] a, byte[] b)
+        {
+            for (int i = 0; i < x.Fields.Length; i++)
+                if (Values.Compare(Values.Get(Fields[x.Fields[i] - 1], a, Blobs), Values.Get(Fields[x.Fields[i] - 1], b, Blobs), x.CaseInsensitive[i]) != 0) return false;
+            return true;
         }
 
         /// <summary>Whether the provider marks a field as part of the key (pfInKey in its PROVFLAGS).</summary>
@@ -455,6 +482,8 @@ namespace Elrevia.Vcl.MidasLib
                 case ErrNoRecord: text = "Record not found"; break;
                 case ErrRequired: text = "Field value required"; break;
                 case ErrConstraint: text = constraintMessage; break;
+                case ErrKeyViol: text = "Key violation"; break;
+                case ErrReadOnly: text = "Table is read only"; break;
                 case D.DBERR_NOTHINGTOUNDO: text = "Nothing to undo"; break;
                 case D.DBERR_DELTAISEMPTY: text = "Delta is empty"; break;
                 default: text = "Client dataset engine error " + iErrCode.ToString("X4"); break;
@@ -482,6 +511,7 @@ namespace Elrevia.Vcl.MidasLib
                 case DSProp.dspropGETSAVEPOINT: value = (uint)Log.Count; break;
                 case DSProp.dspropRECORDSINDS: value = (uint)Records.FindAll(r => !r.Deleted).Count; break;
                 case DSProp.dspropISDELTA: value = IsDelta ? 1u : 0u; break;
+                case DSProp.dspropREADONLY: value = ReadOnly ? 1u : 0u; break;
                 default: value = Prop(eProp); break;
             }
             Marshal.WriteInt32(piPropValue, (int)value);
@@ -491,6 +521,8 @@ namespace Elrevia.Vcl.MidasLib
         public ushort SetProp(DSProp eProp, uint iPropValue)
         {
             props[eProp] = iPropValue;
+            // The cursors' views follow the properties (the change index's view among them).
+            Version++;
             return 0;
         }
 
@@ -508,7 +540,8 @@ namespace Elrevia.Vcl.MidasLib
         /// <summary>
         /// Merges the provider's answer to a delta: each error row goes to the handler with the record's new, old and
         /// conflicting values, and its answer keeps the change, merges it, cancels it or takes the server's values;
-        /// every change without an error row was applied and is merged.
+        /// every change without an error row was applied and is merged, unless an error row tells of the provider's
+        /// abort (past its error limit it takes no more rows and ends its transaction without committing): then every change stays pending.
         /// </summary>
         public ushort Reconcile_MD(IDSBase pDsRec, IntPtr pDeltaPacket, IntPtr pErrorPacket, uint iClientData, pfDSReconcile_MD pfReconcile_MD)
         {
@@ -517,7 +550,7 @@ namespace Elrevia.Vcl.MidasLib
             D.DataPacketToVariant(pErrorPacket, ref bytes);
             Packet.Read(errors, (byte[])bytes);
             bool aborted = false;
-            Reconcile(DeltaRows(), errors, iClientData, pfReconcile_MD, new int[0], ref aborted);
+            Reconcile(DeltaRows(), errors, iClientData, pfReconcile_MD, new int[0], ref aborted, Aborted(errors));
             return 0;
         }
 
@@ -526,7 +559,7 @@ namespace Elrevia.Vcl.MidasLib
         /// changes under delta's records with the error rows of the nested error field (the handler is given the
         /// numbers of the nested fields that lead to the record).
         /// </summary>
-        void Reconcile(List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>> delta, DSBase errors, uint iClientData, pfDSReconcile_MD pfReconcile_MD, int[] levels, ref bool aborted)
+        void Reconcile(List<KeyValuePair<Record, KeyValuePair<byte, byte[]>>> delta, DSBase errors, uint iClientData, pfDSReconcile_MD pfReconcile_MD, int[] levels, ref bool aborted, bool rolledBack)
         {
             var keep = new HashSet<Record>();
             IntPtr upd = Marshal.AllocHGlobal(RecordSize), org = Marshal.AllocHGlobal(RecordSize), cur = Marshal.AllocHGlobal(RecordSize), ids = Marshal.AllocHGlobal(4 * levels.Length + 4);
@@ -579,11 +612,15 @@ namespace Elrevia.Vcl.MidasLib
                     foreach (var row in delta) if (row.Value.Key != D.dsRecOrg) details.AddRange(Fields[i].Embedded.DeltaRows(row.Key.Id));
                     Field ef = errors.Fields.Find(x => x.Name == Fields[i].Name);
                     var path = new List<int>(levels) { i + 1 };
-                    Fields[i].Embedded.Reconcile(details, ef?.Embedded ?? new DSBase(), iClientData, pfReconcile_MD, path.ToArray(), ref aborted);
+                    Fields[i].Embedded.Reconcile(details, ef?.Embedded ?? new DSBase(), iClientData, pfReconcile_MD, path.ToArray(), ref aborted, rolledBack);
                 }
-            foreach (var row in delta) if (!keep.Contains(row.Key) && Records.Contains(row.Key)) Accept(row.Key);
+            foreach (var row in delta) if (!rolledBack && !keep.Contains(row.Key) && Records.Contains(row.Key)) Accept(row.Key);
             foreach (DSCursor c in Cursors.ToArray()) c.Notify();
         }
+
+        /// <summary>Whether an error row (a nested one among them) has the provider's abort response (rrAbort, written as 2).</summary>
+        static bool Aborted(DSBase errors) => errors.Records.Exists(e => Convert.ToInt32(Values.Get(errors.Fields[1], e.Data, errors.Blobs) ?? 0) == 2) ||
+            errors.Fields.Exists(f => f.Embedded != null && Aborted(f.Embedded));
 
         /// <summary>
         /// Merge (3) and correct (4) keep the change pending over the server's current values, which become its

@@ -67,7 +67,12 @@ namespace Elrevia.Vcl.MidasLib
             foreach (Record r in b.Records)
             {
                 if (b.Parent != null && r.Master != (viewMaster?.Id ?? -1)) continue;
-                if (changeIndex) { if ((r.Attr & (changeView == 0 ? 0xFF : changeView)) == 0) continue; }
+                // The change index shows the records whose status (deleted, inserted or modified) its view holds, or with none the unmodified ones; an insert deleted again is gone.
+                if (changeIndex)
+                {
+                    int status = r.Deleted ? D.dsRecDeleted : r.Attr;
+                    if ((r.Attr & D.dsRecNew) != 0 && r.Deleted || (changeView == 0 ? status != 0 : (status & changeView) == 0)) continue;
+                }
                 else if (r.Deleted && !b.IsDelta) continue;
                 if (rangeFields > 0)
                 {
@@ -144,9 +149,12 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort GetRecordBlock(ref uint piRecs, IntPtr pRecBuf) => DSBase.ErrNotSupported;
 
+        /// <summary>A bookmark holds its record's id; off a record, the position before the first record or past the last.</summary>
+        const int BeforeFirst = -1, PastEnd = -2;
+
         public ushort GetCurrentBookMark(IntPtr pBookMark)
         {
-            Marshal.WriteInt32(pBookMark, OnRecord ? view[pos].Id : 0);
+            Marshal.WriteInt32(pBookMark, OnRecord ? view[pos].Id : pos < 0 ? BeforeFirst : PastEnd);
             return 0;
         }
 
@@ -164,7 +172,11 @@ namespace Elrevia.Vcl.MidasLib
         public ushort MoveToBookMark(IntPtr pBookMark)
         {
             int id = Marshal.ReadInt32(pBookMark);
+            if (id == BeforeFirst) return MoveToBOF();
+            if (id == PastEnd) return MoveToEOF();
             int p = View().FindIndex(r => r.Id == id);
+            // A nested record of another master record: the cursor stands before the first of its master's.
+            if (p < 0 && b.Parent != null && b.Records.Exists(r => r.Id == id && r.Master != (viewMaster?.Id ?? -1))) return MoveToBOF();
             if (p < 0) return DSBase.ErrNoRecord;
             return Position(p);
         }
@@ -275,6 +287,7 @@ namespace Elrevia.Vcl.MidasLib
         public ushort DeleteRecord()
         {
             if (!OnRecord) return D.DBERR_EOF;
+            if (b.ReadOnly) return DSBase.ErrReadOnly;
             Record r = view[pos];
             byte[] data = r.Data, original = r.Original;
             byte attr = r.Attr;
@@ -289,10 +302,12 @@ namespace Elrevia.Vcl.MidasLib
         public ushort ModifyRecord(IntPtr pRecBuf)
         {
             if (!OnRecord) return D.DBERR_EOF;
+            if (b.ReadOnly) return DSBase.ErrReadOnly;
             Record r = view[pos];
             foreach (Field f in b.Fields)
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
             if (b.CheckConstraints(Image(pRecBuf)) != 0) return DSBase.ErrConstraint;
+            if (b.KeyViolated(Image(pRecBuf), r, r.Master)) return DSBase.ErrKeyViol;
             byte[] data = r.Data, original = r.Original;
             byte attr = r.Attr;
             r.Data = Image(pRecBuf);
@@ -303,10 +318,13 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort InsertRecord(IntPtr pRecBuf)
         {
+            if (b.ReadOnly) return DSBase.ErrReadOnly;
+            b.Number(pRecBuf);
             foreach (Field f in b.Fields)
                 if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
             if (b.Parent != null && b.Parent.Current == null) return D.DBERR_NOMASTERRECORD;
             if (b.CheckConstraints(Image(pRecBuf)) != 0) return DSBase.ErrConstraint;
+            if (b.KeyViolated(Image(pRecBuf), null, b.Parent?.Current.Id ?? 0)) return DSBase.ErrKeyViol;
             Record r = b.NewRecord(Image(pRecBuf), b.IsDelta ? (byte)0 : D.dsRecNew);
             if (b.Parent != null) r.Master = b.Parent.Current.Id;
             int at = OnRecord && index.Fields.Length == 0 ? b.Records.IndexOf(view[pos]) : b.Records.Count;
