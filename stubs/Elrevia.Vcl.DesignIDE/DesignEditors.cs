@@ -3,6 +3,7 @@
 using System;
 using System.ComponentModel;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using Elrevia.Delphi.System;
 using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.Design.DesignIntf;
@@ -50,10 +51,11 @@ namespace Elrevia.Vcl.Design.DesignEditors
         public int GetOrdValue() => Convert.ToInt32(props[0].GetValue(instances[0], null));
         public object GetObjValue() => props[0].GetValue(instances[0], null);
 
-        /// <summary>Writes the value to the property of every selected component, then tells the designer.</summary>
+        /// <summary>Writes the value to the property of every selected component (what the setter raises reaches the caller), then tells the designer.</summary>
         protected void SetPropValue(object Value)
         {
-            for (int i = 0; i < instances.Length; i++) props[i].SetValue(instances[i], Value, null);
+            try { for (int i = 0; i < instances.Length; i++) props[i].SetValue(instances[i], Value, null); }
+            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             Modified();
         }
 

@@ -231,7 +231,7 @@ namespace Elrevia.Vcl.Graphics
     }
 
     /// <summary>Base of images: one System.Drawing image, read from and written to streams in its own format.</summary>
-    public class TGraphic : MarshalByRefObject, IPersistentHooks
+    public class TGraphic : MarshalByRefObject, IPersistentHooks, IStreamPersist
     {
         protected internal Image FImage;
         public TNotifyEvent OnChange;
@@ -313,7 +313,7 @@ namespace Elrevia.Vcl.Graphics
     }
 
     /// <summary>The picture a control shows: one graphic, made a bitmap when read as one.</summary>
-    public class TPicture : MarshalByRefObject, IPersistentHooks
+    public class TPicture : MarshalByRefObject, IPersistentHooks, IStreamPersist
     {
         TGraphic FGraphic;
         public TNotifyEvent OnChange;
@@ -340,6 +340,9 @@ namespace Elrevia.Vcl.Graphics
         }
         public void LoadFromFile(string FileName) { var b = new TBitmap(); b.LoadFromFile(FileName); Graphic = b; }
         public void SaveToFile(string FileName) => FGraphic?.SaveToFile(FileName);
+        /// <summary>Reads a bitmap from the stream; an empty stream leaves the picture empty.</summary>
+        public void LoadFromStream(TStream Stream) { var b = new TBitmap(); b.LoadFromStream(Stream); Graphic = b.Empty ? null : b; }
+        public void SaveToStream(TStream Stream) => FGraphic?.SaveToStream(Stream);
         void IPersistentHooks.AssignTo(MarshalByRefObject Dest)
         {
             if (Dest is TGraphic g) g.Assign(FGraphic); else TPersistentHelper.AssignTo(this, Dest);

@@ -359,9 +359,13 @@ namespace Elrevia.Vcl.Classes
         public TCollectionItem get_Items(int Index) => GetItem(Index);
         public void set_Items(int Index, TCollectionItem Value) => SetItem(Index, Value);
 
+        /// <summary>Makes an item at the end; the collection is told of the change once the item is made.</summary>
         public TCollectionItem Add()
         {
-            var item = (TCollectionItem)itemClass.CreateInstance(this);
+            TCollectionItem item;
+            BeginUpdate();
+            try { item = (TCollectionItem)itemClass.CreateInstance(this); }
+            finally { EndUpdate(); }
             Added(item);
             return item;
         }

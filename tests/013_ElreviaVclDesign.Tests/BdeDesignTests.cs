@@ -250,6 +250,16 @@ public class BdeDesignTests : IDisposable
         Assert.Same(update, query.UpdateObject);
     }
 
+    [Fact]
+    public void IndexNameTheTableRefusesReachesTheDesignerAsTheEnginesError()
+    {
+        var table = Named(new TTable(module), "Table3");
+        table.DatabaseName = name;
+        table.TableName = "ITEMS";
+        table.Open();
+        Assert.Throws<EDBEngineError>(() => designer.GetPropertyEditor("IndexName", table).SetValue("NO_SUCH_INDEX"));
+    }
+
     static string[] Selected(Elrevia.Vcl.StdCtrls.TListBox list)
     {
         var result = new List<string>();

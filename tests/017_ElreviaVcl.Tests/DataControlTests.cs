@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using Elrevia.Vcl.ADONETDb;
 using Elrevia.Vcl.Controls;
+using Elrevia.Vcl.DBClient;
 using Elrevia.Vcl.DBCtrls;
 using Elrevia.Vcl.Db;
 using Elrevia.Vcl.Forms;
@@ -256,6 +257,22 @@ public class DataControlTests
     }
 
     [Fact]
+    public void GridFollowsItsColumnsAndPaints()
+    {
+        TADONETConnector data = Employees();
+        var form = new TForm(null, 0, 0) { Width = 400, Height = 300 };
+        var grid = new TDBGrid(form) { Parent = form, DataSource = new TDataSource(null) { DataSet = data }, Width = 380, Height = 200 };
+        form.Show();
+        grid.get_Columns().Clear();
+        grid.get_Columns().Add().FieldName = "NAME";
+        Assert.Equal(1, grid.get_Columns().Count);
+        Assert.Equal(2, grid.ColCount);
+        form.PaintToBitmap().Dispose();
+        grid.get_Columns()[0].Free();
+        Assert.Equal(5, grid.ColCount);
+    }
+
+    [Fact]
     public void GridSelectsAndDeletesRowsPastThe127th()
     {
         var t = new DataTable("NUMBERS");
@@ -313,5 +330,38 @@ public class OtherDataControlTests
         data.Post();
         Assert.Equal("Brian", text.Caption);
         Assert.Equal("Brian", memo.Text);
+    }
+
+    [Fact]
+    public void ImageOnAGraphicFieldStoresAndShowsEachRecordsPicture()
+    {
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
+        var pets = new TClientDataSet(null);
+        pets.FieldDefs.Add("NAME", TFieldType.ftString, 20);
+        pets.FieldDefs.Add("PHOTO", TFieldType.ftGraphic);
+        pets.CreateDataSet();
+        pets.AppendRecord(new object[] { "Rex" });
+        pets.AppendRecord(new object[] { "Tom" });
+        pets.First();
+        var source = new TDataSource(null) { DataSet = pets };
+        var form = new TForm(null, 0, 0);
+        var image = new TDBImage(form) { Parent = form, DataSource = source, DataField = "PHOTO" };
+        var name = new TDBEdit(form) { Parent = form, DataSource = source, DataField = "NAME", Top = 120 };
+        form.Show();
+        Assert.Null(image.Picture.Graphic);
+
+        pets.Edit();
+        image.Picture.Assign(new Elrevia.Vcl.Graphics.TBitmap { Width = 3, Height = 2 });
+        pets.Post();
+        pets.Next();
+        Assert.Null(image.Picture.Graphic);
+        name.SetFocus();
+        DataControlTests.Type(name, "Tim");
+        image.SetFocus();
+        pets.Post();
+        Assert.Equal("Tim", pets.FieldByName("NAME").AsString);
+        pets.First();
+        Assert.Equal(3, image.Picture.Width);
+        Assert.Equal(2, image.Picture.Height);
     }
 }

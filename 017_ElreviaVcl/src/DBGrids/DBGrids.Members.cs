@@ -70,6 +70,18 @@ namespace Elrevia.Vcl.DBGrids
     {
         internal TCustomDBGrid ij;
         internal static bc ku;
+
+        /// <summary>A change of the columns lays the grid out again; a column added to default columns takes their place (the columns become customized).</summary>
+        protected internal override void Update(TCollectionItem Item)
+        {
+            if (State == TDBGridColumnsState.csDefault && Count > 0 && this[Count - 1].IsStored)
+            {
+                BeginUpdate();
+                try { while (!this[0].IsStored) this[0].Free(); }
+                finally { EndUpdate(); }
+            }
+            else ij?.LayoutChanged();
+        }
     }
 
     /// <summary>The grid's parts that the first commit does not hold: its constructor and the arrows of expandable titles.</summary>
