@@ -583,8 +583,18 @@ namespace Elrevia.Vcl.Controls
             }
         }
 
-        /// <summary>Asks the control to draw its client area onto the given device context.</summary>
-        public void PaintTo(uint DC, int X, int Y) => PaintTo(W.CanvasOf(DC), X, Y);
+        /// <summary>Asks the control to draw its client area onto the given device context; it and the controls in it paint as copies (csPaintCopy).</summary>
+        public void PaintTo(uint DC, int X, int Y)
+        {
+            SetPaintCopy(this, true);
+            try { PaintTo(W.CanvasOf(DC), X, Y); }
+            finally { SetPaintCopy(this, false); }
+        }
+        static void SetPaintCopy(TControl Control, bool On)
+        {
+            Control.FControlState = On ? Control.FControlState | TControlState.csPaintCopy : Control.FControlState & ~TControlState.csPaintCopy;
+            if (Control is TWinControl w) foreach (TControl c in w.FControls) SetPaintCopy(c, On);
+        }
         internal virtual void PaintTo(System.Drawing.Graphics G, int X, int Y)
         {
             var state = G.Save();

@@ -112,22 +112,25 @@ namespace Elrevia.Vcl.Classes
                 for (int i = 0; i < GetCount(); i++) sb.Append(Get(i)).Append("\r\n");
                 return sb.ToString();
             }
-            set
+            set => SetTextStr(value);
+        }
+
+        /// <summary>The lines of the text, split at line breaks, replace the list's.</summary>
+        protected internal virtual void SetTextStr(string Value)
+        {
+            BeginUpdate();
+            try
             {
-                BeginUpdate();
-                try
+                Clear();
+                if (!string.IsNullOrEmpty(Value))
                 {
-                    Clear();
-                    if (!string.IsNullOrEmpty(value))
-                    {
-                        string[] lines = value.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
-                        int n = lines.Length;
-                        if (lines[n - 1].Length == 0) n--;
-                        for (int i = 0; i < n; i++) Add(lines[i]);
-                    }
+                    string[] lines = Value.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
+                    int n = lines.Length;
+                    if (lines[n - 1].Length == 0) n--;
+                    for (int i = 0; i < n; i++) Add(lines[i]);
                 }
-                finally { EndUpdate(); }
             }
+            finally { EndUpdate(); }
         }
 
         /// <summary>The lines joined by commas; a line holding a blank, comma or quote, or an empty one, is quoted.

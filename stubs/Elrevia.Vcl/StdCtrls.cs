@@ -197,6 +197,14 @@ namespace Elrevia.Vcl.StdCtrls
             TMessage m = M.UnwrapMessage(Message);
             if (m.Msg == M.WM_CHAR && m.WParam == 13) { if (FWantReturns && !FReadOnly) ReplaceSel("\r\n"); return; }
             if (m.Msg == M.WM_GETDLGCODE) { m.Result = W.DLGC_WANTARROWS | W.DLGC_WANTCHARS | (FWantTabs ? W.DLGC_WANTTAB : 0) | (FWantReturns ? W.DLGC_WANTALLKEYS : 0); return; }
+            if (m.Msg == M.WM_KEYDOWN && (m.WParam == W.VK_HOME || m.WParam == W.VK_END) && W.GetKeyState(W.VK_CONTROL) >= 0)
+            {
+                // Home and End go to the start and end of the caret's line; with Ctrl, of the whole text.
+                int end = FText.IndexOf('\n', FSelStart);
+                if (m.WParam == W.VK_HOME) SelStart = FSelStart == 0 ? 0 : FText.LastIndexOf('\n', FSelStart - 1) + 1;
+                else SelStart = end < 0 ? FText.Length : end > 0 && FText[end - 1] == '\r' ? end - 1 : end;
+                return;
+            }
             base.DefaultHandler(ref Message);
         }
 
@@ -214,6 +222,8 @@ namespace Elrevia.Vcl.StdCtrls
                 memo.SetText(string.Join("\r\n", l));
             }
             public override void Clear() => memo.SetText("");
+            /// <summary>The text becomes the memo's at once: the same text leaves the caret where it is, a new one puts it at the start.</summary>
+            protected internal override void SetTextStr(string Value) { if (Value != memo.FText) memo.FSelStart = 0; memo.SetText(Value); }
             public override void Delete(int Index)
             {
                 var l = new System.Collections.Generic.List<string>(Lines());

@@ -364,4 +364,55 @@ public class OtherDataControlTests
         Assert.Equal(3, image.Picture.Width);
         Assert.Equal(2, image.Picture.Height);
     }
+
+    [Fact]
+    public void MemoTypesWhereItsCaretIsAndHomeAndEndGoWithinTheLine()
+    {
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
+        var members = new TClientDataSet(null);
+        members.FieldDefs.Add("LIKES", TFieldType.ftMemo);
+        members.CreateDataSet();
+        members.AppendRecord(new object[] { "Likes maps" });
+        var form = new TForm(null, 0, 0);
+        var memo = new TDBMemo(form) { Parent = form, DataSource = new TDataSource(null) { DataSet = members }, DataField = "LIKES" };
+        form.Show();
+        memo.SetFocus();
+        DataControlTests.KeyToFocus(W.VK_END);
+        DataControlTests.TypeToFocus("!\rshelf B");
+        DataControlTests.KeyToFocus(W.VK_HOME);
+        DataControlTests.TypeToFocus(">");
+        void CtrlKey(ushort key) { W.keybd_event((byte)W.VK_CONTROL, 0, 0, UIntPtr.Zero); DataControlTests.KeyToFocus(key); W.keybd_event((byte)W.VK_CONTROL, 0, 2, UIntPtr.Zero); }
+        CtrlKey(W.VK_HOME);
+        DataControlTests.TypeToFocus("<");
+        DataControlTests.KeyToFocus(W.VK_END);
+        DataControlTests.TypeToFocus("?");
+        CtrlKey(W.VK_END);
+        DataControlTests.TypeToFocus(".");
+        members.Post();
+        Assert.Equal("<Likes maps!?\r\n>shelf B.", members.FieldByName("LIKES").AsString);
+    }
+
+    [Fact]
+    public void ControlGridPaintsEachPanelWithItsOwnRecord()
+    {
+        var t = new DataTable("MEMBERS");
+        t.Columns.Add("NAME", typeof(string));
+        foreach (string name in new[] { "Pavel", "Quinn", "Rosa" }) t.Rows.Add(name);
+        var data = new TADONETConnector(null) { DataTable = t };
+        data.Open();
+        var form = new TForm(null, 0, 0) { Width = 300, Height = 300 };
+        var grid = new Elrevia.Vcl.DBCGrids.TDBCtrlGrid(form) { Parent = form, DataSource = new TDataSource(null) { DataSet = data } };
+        new TDBEdit(form) { Parent = (TWinControl)grid.get_Controls(0), DataSource = grid.DataSource, DataField = "NAME", Left = 10, Top = 10 };
+        form.Show();
+        using (System.Drawing.Bitmap picture = form.PaintToBitmap())
+        {
+            string Panel(int i)
+            {
+                var sb = new System.Text.StringBuilder();
+                for (int y = 10; y < 31; y++) for (int x = 10; x < 131; x++) sb.Append(picture.GetPixel(grid.Left + x, grid.Top + grid.PanelHeight * i + y).ToArgb());
+                return sb.ToString();
+            }
+            Assert.Equal(3, new System.Collections.Generic.HashSet<string> { Panel(0), Panel(1), Panel(2) }.Count);
+        }
+    }
 }
