@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using Elrevia.Vcl.ADONETDb;
 using Elrevia.Vcl.Controls;
+using Elrevia.Vcl.DBClient;
 using Elrevia.Vcl.DBCtrls;
 using Elrevia.Vcl.Db;
 using Elrevia.Vcl.Forms;
@@ -256,6 +257,22 @@ public class DataControlTests
     }
 
     [Fact]
+    public void GridFollowsItsColumnsAndPaints()
+    {
+        TADONETConnector data = Employees();
+        var form = new TForm(null, 0, 0) { Width = 400, Height = 300 };
+        var grid = new TDBGrid(form) { Parent = form, DataSource = new TDataSource(null) { DataSet = data }, Width = 380, Height = 200 };
+        form.Show();
+        grid.get_Columns().Clear();
+        grid.get_Columns().Add().FieldName = "NAME";
+        Assert.Equal(1, grid.get_Columns().Count);
+        Assert.Equal(2, grid.ColCount);
+        form.PaintToBitmap().Dispose();
+        grid.get_Columns()[0].Free();
+        Assert.Equal(5, grid.ColCount);
+    }
+
+    [Fact]
     public void GridSelectsAndDeletesRowsPastThe127th()
     {
         var t = new DataTable("NUMBERS");
@@ -313,5 +330,89 @@ public class OtherDataControlTests
         data.Post();
         Assert.Equal("Brian", text.Caption);
         Assert.Equal("Brian", memo.Text);
+    }
+
+    [Fact]
+    public void ImageOnAGraphicFieldStoresAndShowsEachRecordsPicture()
+    {
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
+        var pets = new TClientDataSet(null);
+        pets.FieldDefs.Add("NAME", TFieldType.ftString, 20);
+        pets.FieldDefs.Add("PHOTO", TFieldType.ftGraphic);
+        pets.CreateDataSet();
+        pets.AppendRecord(new object[] { "Rex" });
+        pets.AppendRecord(new object[] { "Tom" });
+        pets.First();
+        var source = new TDataSource(null) { DataSet = pets };
+        var form = new TForm(null, 0, 0);
+        var image = new TDBImage(form) { Parent = form, DataSource = source, DataField = "PHOTO" };
+        var name = new TDBEdit(form) { Parent = form, DataSource = source, DataField = "NAME", Top = 120 };
+        form.Show();
+        Assert.Null(image.Picture.Graphic);
+
+        pets.Edit();
+        image.Picture.Assign(new Elrevia.Vcl.Graphics.TBitmap { Width = 3, Height = 2 });
+        pets.Post();
+        pets.Next();
+        Assert.Null(image.Picture.Graphic);
+        name.SetFocus();
+        DataControlTests.Type(name, "Tim");
+        image.SetFocus();
+        pets.Post();
+        Assert.Equal("Tim", pets.FieldByName("NAME").AsString);
+        pets.First();
+        Assert.Equal(3, image.Picture.Width);
+        Assert.Equal(2, image.Picture.Height);
+    }
+
+    [Fact]
+    public void MemoTypesWhereItsCaretIsAndHomeAndEndGoWithinTheLine()
+    {
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
+        var members = new TClientDataSet(null);
+        members.FieldDefs.Add("LIKES", TFieldType.ftMemo);
+        members.CreateDataSet();
+        members.AppendRecord(new object[] { "Likes maps" });
+        var form = new TForm(null, 0, 0);
+        var memo = new TDBMemo(form) { Parent = form, DataSource = new TDataSource(null) { DataSet = members }, DataField = "LIKES" };
+        form.Show();
+        memo.SetFocus();
+        DataControlTests.KeyToFocus(W.VK_END);
+        DataControlTests.TypeToFocus("!\rshelf B");
+        DataControlTests.KeyToFocus(W.VK_HOME);
+        DataControlTests.TypeToFocus(">");
+        void CtrlKey(ushort key) { W.keybd_event((byte)W.VK_CONTROL, 0, 0, UIntPtr.Zero); DataControlTests.KeyToFocus(key); W.keybd_event((byte)W.VK_CONTROL, 0, 2, UIntPtr.Zero); }
+        CtrlKey(W.VK_HOME);
+        DataControlTests.TypeToFocus("<");
+        DataControlTests.KeyToFocus(W.VK_END);
+        DataControlTests.TypeToFocus("?");
+        CtrlKey(W.VK_END);
+        DataControlTests.TypeToFocus(".");
+        members.Post();
+        Assert.Equal("<Likes maps!?\r\n>shelf B.", members.FieldByName("LIKES").AsString);
+    }
+
+    [Fact]
+    public void ControlGridPaintsEachPanelWithItsOwnRecord()
+    {
+        var t = new DataTable("MEMBERS");
+        t.Columns.Add("NAME", typeof(string));
+        foreach (string name in new[] { "Pavel", "Quinn", "Rosa" }) t.Rows.Add(name);
+        var data = new TADONETConnector(null) { DataTable = t };
+        data.Open();
+        var form = new TForm(null, 0, 0) { Width = 300, Height = 300 };
+        var grid = new Elrevia.Vcl.DBCGrids.TDBCtrlGrid(form) { Parent = form, DataSource = new TDataSource(null) { DataSet = data } };
+        new TDBEdit(form) { Parent = (TWinControl)grid.get_Controls(0), DataSource = grid.DataSource, DataField = "NAME", Left = 10, Top = 10 };
+        form.Show();
+        using (System.Drawing.Bitmap picture = form.PaintToBitmap())
+        {
+            string Panel(int i)
+            {
+                var sb = new System.Text.StringBuilder();
+                for (int y = 10; y < 31; y++) for (int x = 10; x < 131; x++) sb.Append(picture.GetPixel(grid.Left + x, grid.Top + grid.PanelHeight * i + y).ToArgb());
+                return sb.ToString();
+            }
+            Assert.Equal(3, new System.Collections.Generic.HashSet<string> { Panel(0), Panel(1), Panel(2) }.Count);
+        }
     }
 }
