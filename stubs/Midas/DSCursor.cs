@@ -246,7 +246,8 @@ namespace Elrevia.Vcl.MidasLib
         {
             Field f = b.Fields[(int)iFieldNo - 1];
             iLength = Marshal.ReadByte(pRecBuf, f.Offset) != 0 ? 0 : (uint)(b.Blobs.TryGetValue(Marshal.ReadInt32(pRecBuf, f.Offset + 1), out byte[] blob) ? blob.Length : 0);
-            return 0;
+            // A blob a data packet left out (unchanged, as a provider fetching blobs on demand writes it) is not fetched yet.
+            return !b.IsDelta && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NOTCHANGED ? D.DBERR_BLOBNOTFETCHED : (ushort)0;
         }
 
         public ushort GetBlob(IntPtr pRecBuf, uint iFieldNo, uint iOffSet, IntPtr pBuf, ref uint iLength)

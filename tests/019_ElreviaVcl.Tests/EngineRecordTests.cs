@@ -175,7 +175,7 @@ namespace Elrevia.Vcl.DBClient.Tests
         }
 
         [Fact]
-        public void BlobsFetchedOnDemandAreLeftOutOfThePacketUntilFetchBlobs()
+        public void BlobsFetchedOnDemandAreLeftOutOfThePacketUntilFetchedOrRead()
         {
             var owner = new Owner();
             var source = new TClientDataSet(owner);
@@ -191,6 +191,9 @@ namespace Elrevia.Vcl.DBClient.Tests
             client.FetchBlobs();
             Assert.Equal("dry soil please", client.FieldByName("CARE").AsString);
             Assert.Equal(0, client.ChangeCount);
+            var onDemand = new TClientDataSet(owner) { ProviderName = "PlantsProvider", FetchOnDemand = true };
+            onDemand.Open();
+            Assert.Equal("dry soil please", onDemand.FieldByName("CARE").AsString);
         }
     }
 }

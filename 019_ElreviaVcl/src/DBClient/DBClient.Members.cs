@@ -352,7 +352,9 @@ namespace Elrevia.Vcl.DBClient
             buffer = recBuf;
             if (Mode == TBlobStreamMode.bmWrite) { modified = true; return; }
             uint length = 0;
-            dataSet.Check(dataSet.DSCursor.GetBlobLen(buffer, (uint)field.FieldNo, ref length));
+            ushort status = dataSet.DSCursor.GetBlobLen(buffer, (uint)field.FieldNo, ref length);
+            // A blob not fetched yet (and not fetched on demand) reads empty.
+            if (status != DSIntf.Unit.DBERR_BLOBNOTFETCHED) dataSet.Check(status);
             if (length == 0) return;
             IntPtr data = Marshal.AllocHGlobal((int)length);
             try
