@@ -181,6 +181,8 @@ public partial class IBCommand : ISQLCommand
 			    Marshal.FreeHGlobal( pParam.pData ) ;
 			    pParam.pData = System.IntPtr.Zero;
 			    }
+		    if( pParam.pInd != System.IntPtr.Zero )
+			    Marshal.FreeHGlobal( pParam.pInd ) ;
 		    }
 	    m_nParams = 0;
 	    m_pParaList.Clear();
@@ -295,10 +297,13 @@ public partial class IBCommand : ISQLCommand
 			  throw new RenverelException(RenverelResources.GetString("InvalidRenverelType"));
 		  }
 
+	  // An output's indicator is written when the procedure runs, so it stays in unmanaged memory.
+	  if( ret == 0 && pParam.eParamType == RenverelParamType.Output )
+		  pParam.pInd = Marshal.AllocHGlobal( 2 ) ;
 	  if( ret == 0) {
 		  // With no data buffer, only the type and null indicator are sent.
 		  if( pParam.pData == System.IntPtr.Zero ) {
-        // The indicator is pinned only for the duration of the call.
+        // An input's indicator is pinned only for the duration of the call.
         fixed( short* pInd = &pParam.iInd ) {
 			  ret = RenverelIB.SQLSetParameter(  m_pSQLStmt, 
                                         pParam.uParamNumber,
@@ -308,7 +313,7 @@ public partial class IBCommand : ISQLCommand
 						                                0,
 						                                (int)pParam.ulLength,
 						                                null,
-						                                pInd,
+						                                pParam.pInd != System.IntPtr.Zero ? (short*)pParam.pInd : pInd,
 						                                (int)pParam.eParamType) ;
         }
 		  }
@@ -324,7 +329,7 @@ public partial class IBCommand : ISQLCommand
 						                                0,
 						                                (int)pParam.ulLength, 
 						                                pData,
-						                                pInd,
+						                                pParam.pInd != System.IntPtr.Zero ? (short*)pParam.pInd : pInd,
 						                                (int)pParam.eParamType ) ;
           }
         }

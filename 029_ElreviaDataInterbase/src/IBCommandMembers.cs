@@ -127,7 +127,8 @@ public partial class IBCommand
     if( uParamNumber < 0 || uParamNumber >= m_pParaList.Count )
       throw new RenverelException( RenverelResources.GetString( "OutOfRange" ) ) ;
     pParam  = (Param)m_pParaList[uParamNumber] ;
-    bIsNull = ( pParam.iInd == -1 && pParam.eParamType == RenverelParamType.Input ) ;
+    bIsNull = ( pParam.iInd == -1 && pParam.eParamType == RenverelParamType.Input )
+              || ( pParam.pInd != System.IntPtr.Zero && Marshal.ReadInt16( pParam.pInd ) == -1 ) ;
     Value   = null ;
     if( bIsNull || pParam.pData == System.IntPtr.Zero )
       return ret ;
@@ -145,7 +146,13 @@ public partial class IBCommand
         Value = *(float*)pData ;
         break ;
       case IBTypes.fldIBDOUBLE:
-        Value = *(double*)pData ;
+        // an exact number (Decimal, BCD, Int64) goes as a double and comes back as its own type
+        if( pParam.uLogType == (short)RenverelType.Double )
+          Value = *(double*)pData ;
+        else if( pParam.uLogType == (short)RenverelType.Int64 )
+          Value = (long)*(double*)pData ;
+        else
+          Value = (decimal)*(double*)pData ;
         break ;
       case IBTypes.fldIBCHAR:
         Value = new string( (sbyte*)pData, 0, (int)pParam.ulLength, System.Text.Encoding.Default ) ;

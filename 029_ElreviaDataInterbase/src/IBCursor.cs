@@ -286,10 +286,18 @@ namespace Elrevia.Data.Interbase
             return Ret;
         }
 
+        /// <summary>
+        /// A 64-bit integer is kept as an exact number (the native side has no 64-bit getter), so
+        /// its value is read as the number's text.
+        /// </summary>
         public int GetInt64(short uColumn, ref long Data, ref int iInd)
         {
-            int Ret = 0;
-
+            StringBuilder sb = new StringBuilder(32);
+            int Ret = GetDecimalAsString(uColumn, sb, ref iInd);
+            if (Ret == 0 && iInd == 0)
+            {
+                Data = (long)decimal.Parse(sb.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+            }
             return Ret;
         }
 

@@ -714,6 +714,11 @@ namespace Elrevia.Data.Interbase
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				// The catalog stores scale as a negative number; a scale of -2 is reported as 2.
 				row["ColumnScale"] = Math.Abs(fscale);
+				// an integer type with a scale is an exact number, which the reader returns as a decimal
+				if (fscale < 0)
+				{
+					row["ColumnDataType"] = (int)RenverelType.Decimal;
+				}
 				iStat = CursorImpl.GetShort(13, ref fNull, ref iInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				// The column counts as nullable when the null flag is absent or 0. Only a stored

@@ -39,6 +39,11 @@ namespace Elrevia.Data.Interbase
     /// Null indicator: -1 marks a null input. Its address is pinned and passed to the native call.
     /// </summary>
     public short                 iInd ;
+    /// <summary>
+    /// An output's null indicator, in unmanaged memory: the native side writes it when the
+    /// procedure runs, after SetParameter has returned.
+    /// </summary>
+    public System.IntPtr pInd ;
     public short                 bBound;
 
     //Constructor

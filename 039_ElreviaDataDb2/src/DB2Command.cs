@@ -293,6 +293,7 @@ namespace Elrevia.Data.Db2
                     break;
 
                 case RenverelType.Decimal:
+                case RenverelType.BCD: // the schema table's type of a DECIMAL, which the resolver copies
                    pParam.uPhyType = 3;
                     if ((iRetCode == 0) && (pParam.iInd != -1 || pParam.eParamType == RenverelParamType.Output ||
                         pParam.eParamType == RenverelParamType.InputOutput))

@@ -9,6 +9,16 @@ public class MSSQLTests : MSDriverJobs
 	protected override RenverelConnectionString NewConnectionString() { return new MSSConnectionString(); }
 	protected override ISQLConnection NewDriverConnection() { return new MSSConnection(); }
 
+	/// <summary>
+	/// The SQL Server driver has no resolver: the statement is written by hand.
+	/// </summary>
+	protected override void WriteUpdate(RenverelCommand update, DataTable schema)
+	{
+		update.CommandText = "UPDATE T SET NAME = ?, AMT = ? WHERE ID = ?";
+		foreach (string column in new[] { "NAME", "AMT", "ID" })
+			update.Parameters.Add(new RenverelParameter(column, RenverelType.Unknown) { SourceColumn = column });
+	}
+
 	[Fact]
 	public void ConnectionString_EditsKeysAndOptions()
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using System.Threading;
 using Elrevia.Data.Common;
@@ -251,6 +252,11 @@ public class SqlTests : IClassFixture<Db>
 		{
 			Db.Exec(conn, "INSERT INTO ITEMS (ID, NAME, TOTAL) VALUES (?, ?, ?)", 103, "Pin", new RenverelParameter("", 4000000000L) { DbType = DbType.Int64 });
 			Assert.Equal(4000000000m, Db.Scalar(conn, "SELECT TOTAL FROM ITEMS WHERE ID = ?", 103));
+			using (RenverelDataReader r = new RenverelCommand("SELECT CAST(TOTAL AS BIGINT) * 1250 FROM ITEMS WHERE ID = 103", conn).ExecuteReader())
+			{
+				Assert.True(r.Read());
+				Assert.Equal(5000000000000L, r.GetInt64(0));
+			}
 		}
 	}
 
@@ -292,6 +298,31 @@ public class SqlTests : IClassFixture<Db>
 				Assert.Equal("Washer", name.Value);
 			}
 			Assert.Equal((short)7, Db.Scalar(conn, "SELECT QTY FROM ITEMS WHERE ID = ?", 102));
+		}
+	}
+
+	[Fact]
+	public void ExactOutputsComeBackAsTheirTypesAndNullOnesAsDbNull()
+	{
+		using (RenverelConnection conn = db.Open())
+		{
+			Db.Exec(conn, "CREATE PROCEDURE FEE_OF (ITEM_ID INTEGER) RETURNS (FEE NUMERIC(18,2), BIG BIGINT, MADE TIMESTAMP, NAME VARCHAR(40)) AS BEGIN " +
+				"SELECT TOTAL, ID * 1000000000, MADE, NAME FROM ITEMS WHERE ID = :ITEM_ID INTO :FEE, :BIG, :MADE, :NAME; END");
+			Db.Exec(conn, "INSERT INTO ITEMS (ID, NAME, TOTAL, MADE) VALUES (?, ?, ?, ?)", 104, "Clip", 12.34m, Made);
+			using (RenverelCommand proc = new RenverelCommand("FEE_OF", conn))
+			{
+				proc.CommandType = CommandType.StoredProcedure;
+				RenverelParameter id = proc.Parameters.Add(new RenverelParameter("ITEM_ID", 104));
+				RenverelParameter[] outs = { proc.Parameters.Add("FEE", RenverelType.Decimal), proc.Parameters.Add("BIG", RenverelType.Int64),
+					proc.Parameters.Add("MADE", RenverelType.DateTime), proc.Parameters.Add("NAME", RenverelType.String) };
+				foreach (RenverelParameter p in outs) p.Direction = ParameterDirection.Output;
+				outs[3].Size = 40;
+				proc.ExecuteNonQuery();
+				Assert.Equal(new object[] { 12.34m, 104000000000L, Made, "Clip" }, Array.ConvertAll(outs, p => p.Value));
+				id.Value = 999;
+				proc.ExecuteNonQuery();
+				Assert.All(outs, p => Assert.Equal(DBNull.Value, p.Value));
+			}
 		}
 	}
 
@@ -503,6 +534,40 @@ public class ResolverTests : IClassFixture<Db>
 				Assert.True(r.Read()); Assert.Equal(302, r.GetInt32(0));
 				Assert.False(r.Read());
 			}
+		}
+	}
+}
+
+public class AdapterTests : IClassFixture<Db>
+{
+	readonly Db db;
+	public AdapterTests(Db db) { this.db = db; }
+
+	class Adapter : DbDataAdapter {}
+
+	/// <summary>
+	/// An adapter over the resolver's statements (as 015's example sets its rows) fills a table
+	/// with the schema table's types and keys, and its update of a row finds the row by all its values.
+	/// </summary>
+	[Fact]
+	public void AnAdapterFillsWithTheSchemaAndUpdatesARowWithAScaledColumn()
+	{
+		using (RenverelConnection conn = db.Open())
+		{
+			Db.Exec(conn, "INSERT INTO ITEMS (ID, NAME, TOTAL) VALUES (?, ?, ?)", 400, "Hinge", 12.34m);
+			RenverelCommand select = new RenverelCommand("SELECT ID, NAME, TOTAL FROM ITEMS", conn), update = new RenverelCommand("", conn);
+			DataTable schema, items = new DataTable();
+			using (RenverelDataReader r = select.ExecuteReader())
+				schema = r.GetSchemaTable();
+			update.CommandText = conn.GetResolver().GetUpdateSQL(conn, update, schema.Rows, "ITEMS", RenverelUpdateMode.WhereAll);
+			Adapter a = new Adapter { MissingSchemaAction = MissingSchemaAction.AddWithKey };
+			((IDbDataAdapter)a).SelectCommand = select;
+			((IDbDataAdapter)a).UpdateCommand = update;
+			a.Fill(items);
+			Assert.Equal(typeof(decimal), items.Columns["TOTAL"].DataType);
+			items.Rows[0]["NAME"] = "Hook";
+			Assert.Equal(1, a.Update(items));
+			Assert.Equal("Hook", Db.Scalar(conn, "SELECT NAME FROM ITEMS WHERE ID = ?", 400));
 		}
 	}
 }

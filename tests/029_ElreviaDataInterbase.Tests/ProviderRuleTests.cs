@@ -105,6 +105,12 @@ public class ProviderRuleTests
 	}
 
 	[Fact]
+	public void ACommandKeepsItsTimeout()
+	{
+		Assert.Equal(5, new RenverelCommand { CommandTimeout = 5 }.CommandTimeout);
+	}
+
+	[Fact]
 	public void DbTypeSetsTheRenverelTypeAndSubtype()
 	{
 		RenverelParameter p = new RenverelParameter();

@@ -53,6 +53,14 @@ public class OracleTests : DriverJobs
 	}
 
 	[Fact]
+	public void ALongColumnReadsAsItsText()
+	{
+		Exec("CREATE TABLE NOTES(ID NUMBER(10), TXT LONG)");
+		Exec("INSERT INTO NOTES(ID, TXT) VALUES (?, ?)", P(1, RenverelType.Int32), P("a long-time buyer", RenverelType.String));
+		Assert.Equal("a long-time buyer", new RenverelCommand("SELECT TXT FROM NOTES", conn).ExecuteScalar());
+	}
+
+	[Fact]
 	public void ProcedureCall_PutsTheReturnValueFirstAndRefusesASecond()
 	{
 		ProcedureCallText("BEGIN :1 := P(:2,:3); END;", false);

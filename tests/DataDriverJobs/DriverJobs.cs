@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using System.Text;
 using Elrevia.Data.Common;
@@ -159,6 +160,46 @@ public abstract class DriverJobs : IDisposable
 				Assert.Equal(day, r.GetDateTime(2));
 				Assert.Equal(new byte[] { 9, 8 }, (byte[])r.GetValue(3));
 			}
+	}
+
+	[Fact]
+	public void A64BitAggregateComesBackWhole()
+	{
+		Exec("INSERT INTO T(ID, NAME, BIGV) VALUES (?,?,?)", P(1, RenverelType.Int32), P("big", RenverelType.String), new RenverelParameter("", 5000000000003L));
+		Assert.Equal(5000000000003L, Convert.ToInt64(new RenverelCommand("SELECT MAX(BIGV) FROM T", conn).ExecuteScalar()));
+	}
+
+	class Adapter : DbDataAdapter {}
+
+	/// <summary>
+	/// An adapter over the resolver's statements (as 015's example sets its rows) fills a table
+	/// with the schema table's types and keys and saves a changed row.
+	/// </summary>
+	[Fact]
+	public void AnAdapterFillsWithTheSchemaAndUpdatesARow()
+	{
+		InsertRow(1, "a");
+		RenverelCommand select = new RenverelCommand("SELECT ID, NAME, AMT FROM T", conn), update = new RenverelCommand("", conn);
+		DataTable schema, t = new DataTable();
+		using (RenverelDataReader r = select.ExecuteReader())
+			schema = r.GetSchemaTable();
+		WriteUpdate(update, schema);
+		Adapter a = new Adapter { MissingSchemaAction = MissingSchemaAction.AddWithKey };
+		((IDbDataAdapter)a).SelectCommand = select;
+		((IDbDataAdapter)a).UpdateCommand = update;
+		a.Fill(t);
+		t.Rows[0]["NAME"] = "b";
+		Assert.Equal(1, a.Update(t));
+		Assert.Equal("b", new RenverelCommand("SELECT NAME FROM T", conn).ExecuteScalar());
+	}
+
+	/// <summary>
+	/// The statement that saves a changed row of "SELECT ID, NAME, AMT FROM T": the resolver's, which
+	/// finds the row by all its values.
+	/// </summary>
+	protected virtual void WriteUpdate(RenverelCommand update, DataTable schema)
+	{
+		update.CommandText = conn.GetResolver().GetUpdateSQL(conn, update, schema.Rows, "T", RenverelUpdateMode.WhereAll);
 	}
 
 	[Fact]

@@ -23,6 +23,7 @@ namespace Elrevia.Data.Provider
 		private UpdateRowSource updatedRowSource = UpdateRowSource.Both;
 		private ISQLCommand sqlCommand;
 		private bool prepared;
+		private int commandTimeout;
 
 		public RenverelCommand() {}
 
@@ -51,8 +52,8 @@ namespace Elrevia.Data.Provider
 
 		public int CommandTimeout
 		{
-			get { return 0; }
-			set {}
+			get { return commandTimeout; }
+			set { commandTimeout = value; }
 		}
 
 		public RenverelConnection Connection

@@ -28,7 +28,7 @@ typedef struct {
   int dialect, wait, commit_retain, rollback_retain, iso;
 } Conn;
 
-typedef struct { int phy, dir, len; void *data; short ind, nullind; ISC_QUAD blob; } Param;
+typedef struct { int phy, dir, len; void *data; short ind, nullind, *outind; ISC_QUAD blob; } Param;
 typedef struct { int phy, len; char *buf; int *ind; short sqlind; } Bind;
 
 typedef struct {
@@ -293,6 +293,7 @@ int SQLSetParameter(Stmt *s, short column, const char *name, short phy, short su
   p->len = len;
   p->data = data;
   p->ind = ind ? *ind : 0;
+  p->outind = paramType == 2 ? ind : NULL; /* an output's indicator is written when the procedure runs */
   return 0;
 }
 
@@ -360,7 +361,7 @@ int SQLExecute(Stmt *s, short *resultCols)
     if (p->dir == 2) {
       if (proc && nout < s->out->sqld) {
         int len = p->phy == fldIBVARCHAR ? p->len - 2 : p->len;
-        describe_as(&s->out->sqlvar[nout], p->phy, len, p->data, &p->nullind);
+        describe_as(&s->out->sqlvar[nout], p->phy, len, p->data, p->outind ? p->outind : &p->nullind);
       }
       nout++;
       continue;

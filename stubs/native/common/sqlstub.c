@@ -291,6 +291,9 @@ static void describe_all(sq_stmt *s)
     if (t && org) sqlite3_table_column_metadata(s->c->db, NULL, t, org, NULL, NULL, &notnull, &pk, NULL);
     c->nullable = !notnull && !pk;
     c->stype = s->row ? sqlite3_column_type(s->st, i) : SQLITE_NULL;
+    /* an integer result without a declared type that needs more than 32 bits is a BIGINT */
+    if (!*c->decl && c->stype == SQLITE_INTEGER && sqlite3_column_int64(s->st, i) != (int)sqlite3_column_int64(s->st, i))
+      strcpy(c->decl, "BIGINT");
     s->describe(s, i);
   }
 }
@@ -526,7 +529,8 @@ int sq_class(const char *decl, int stype, int *len, int *prec, int *scale)
   else if (sq_decl_is(decl, "TINYINT")) cls = C_TINY;
   else if (sq_decl_is(decl, "INT")) cls = C_INT;
   else if (sq_decl_is(decl, "BIT") || sq_decl_is(decl, "BOOL") || sq_decl_is(decl, "YESNO")) cls = C_BIT;
-  else if (sq_decl_is(decl, "CLOB") || sq_decl_is(decl, "TEXT") || sq_decl_is(decl, "MEMO") || sq_decl_is(decl, "LONG VARCHAR")) cls = C_TEXT;
+  else if (sq_decl_is(decl, "CLOB") || sq_decl_is(decl, "TEXT") || sq_decl_is(decl, "MEMO")
+           || (sq_decl_is(decl, "LONG") && !sq_decl_is(decl, "RAW") && !sq_decl_is(decl, "BIN"))) cls = C_TEXT;
   else if (sq_decl_is(decl, "CHAR")) cls = (!strncasecmp(decl, "CHAR", 4) || !strncasecmp(decl, "NCHAR", 5)) ? C_CHAR : C_VARCHAR;
   else if (sq_decl_is(decl, "BLOB") || sq_decl_is(decl, "IMAGE") || sq_decl_is(decl, "LONG")) cls = C_BLOB;
   else if (sq_decl_is(decl, "VARBINARY") || sq_decl_is(decl, "RAW")) cls = C_VARBINARY;
