@@ -14,8 +14,8 @@ public class MSSQLTests : MSDriverJobs
 	/// </summary>
 	protected override void WriteUpdate(RenverelCommand update, DataTable schema)
 	{
-		update.CommandText = "UPDATE T SET NAME = ?, AMT = ? WHERE ID = ?";
-		foreach (string column in new[] { "NAME", "AMT", "ID" })
+		update.CommandText = "UPDATE T SET NAME = ?, AMT = ?, NOTE = ? WHERE ID = ?";
+		foreach (string column in new[] { "NAME", "AMT", "NOTE", "ID" })
 			update.Parameters.Add(new RenverelParameter(column, RenverelType.Unknown) { SourceColumn = column });
 	}
 

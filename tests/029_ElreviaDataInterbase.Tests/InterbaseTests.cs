@@ -547,15 +547,16 @@ public class AdapterTests : IClassFixture<Db>
 
 	/// <summary>
 	/// An adapter over the resolver's statements (as 015's example sets its rows) fills a table
-	/// with the schema table's types and keys, and its update of a row finds the row by all its values.
+	/// with the schema table's types and keys (a text blob a string, as the reader reads it), and its update of a row finds the row by all its values.
 	/// </summary>
 	[Fact]
 	public void AnAdapterFillsWithTheSchemaAndUpdatesARowWithAScaledColumn()
 	{
 		using (RenverelConnection conn = db.Open())
 		{
-			Db.Exec(conn, "INSERT INTO ITEMS (ID, NAME, TOTAL) VALUES (?, ?, ?)", 400, "Hinge", 12.34m);
-			RenverelCommand select = new RenverelCommand("SELECT ID, NAME, TOTAL FROM ITEMS", conn), update = new RenverelCommand("", conn);
+			Db.Exec(conn, "INSERT INTO ITEMS (ID, NAME, TOTAL, NOTES) VALUES (?, ?, ?, ?)", 400, "Hinge", 12.34m,
+				new RenverelParameter("", "oiled") { RenverelType = RenverelType.Blob, RenverelSubType = (RenverelType)BlobSubType.Text });
+			RenverelCommand select = new RenverelCommand("SELECT ID, NAME, TOTAL, NOTES FROM ITEMS", conn), update = new RenverelCommand("", conn);
 			DataTable schema, items = new DataTable();
 			using (RenverelDataReader r = select.ExecuteReader())
 				schema = r.GetSchemaTable();
@@ -565,9 +566,12 @@ public class AdapterTests : IClassFixture<Db>
 			((IDbDataAdapter)a).UpdateCommand = update;
 			a.Fill(items);
 			Assert.Equal(typeof(decimal), items.Columns["TOTAL"].DataType);
+			Assert.Equal("oiled", items.Rows[0]["NOTES"]);
 			items.Rows[0]["NAME"] = "Hook";
+			items.Rows[0]["NOTES"] = "greased";
 			Assert.Equal(1, a.Update(items));
 			Assert.Equal("Hook", Db.Scalar(conn, "SELECT NAME FROM ITEMS WHERE ID = ?", 400));
+			Assert.Equal("greased", Db.Scalar(conn, "SELECT NOTES FROM ITEMS WHERE ID = ?", 400));
 		}
 	}
 }

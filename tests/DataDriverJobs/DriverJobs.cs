@@ -173,13 +173,13 @@ public abstract class DriverJobs : IDisposable
 
 	/// <summary>
 	/// An adapter over the resolver's statements (as 015's example sets its rows) fills a table
-	/// with the schema table's types and keys and saves a changed row.
+	/// with the schema table's types and keys (a text blob a string, as the reader reads it) and saves a changed row.
 	/// </summary>
 	[Fact]
 	public void AnAdapterFillsWithTheSchemaAndUpdatesARow()
 	{
 		InsertRow(1, "a");
-		RenverelCommand select = new RenverelCommand("SELECT ID, NAME, AMT FROM T", conn), update = new RenverelCommand("", conn);
+		RenverelCommand select = new RenverelCommand("SELECT ID, NAME, AMT, NOTE FROM T", conn), update = new RenverelCommand("", conn);
 		DataTable schema, t = new DataTable();
 		using (RenverelDataReader r = select.ExecuteReader())
 			schema = r.GetSchemaTable();
@@ -188,13 +188,16 @@ public abstract class DriverJobs : IDisposable
 		((IDbDataAdapter)a).SelectCommand = select;
 		((IDbDataAdapter)a).UpdateCommand = update;
 		a.Fill(t);
+		Assert.Equal("long text", t.Rows[0]["NOTE"]);
 		t.Rows[0]["NAME"] = "b";
+		t.Rows[0]["NOTE"] = "a long-time buyer";
 		Assert.Equal(1, a.Update(t));
 		Assert.Equal("b", new RenverelCommand("SELECT NAME FROM T", conn).ExecuteScalar());
+		Assert.Equal("a long-time buyer", new RenverelCommand("SELECT NOTE FROM T", conn).ExecuteScalar());
 	}
 
 	/// <summary>
-	/// The statement that saves a changed row of "SELECT ID, NAME, AMT FROM T": the resolver's, which
+	/// The statement that saves a changed row of "SELECT ID, NAME, AMT, NOTE FROM T": the resolver's, which
 	/// finds the row by all its values.
 	/// </summary>
 	protected virtual void WriteUpdate(RenverelCommand update, DataTable schema)

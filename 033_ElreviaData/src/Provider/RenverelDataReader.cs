@@ -77,9 +77,17 @@ namespace Elrevia.Data.Provider
 			Close();
 		}
 
+		/// <summary>
+		/// The driver's schema table of the command's table; a text blob, which the drivers give
+		/// as a blob's byte array, has the type the reader returns for it (a string).
+		/// </summary>
 		public DataTable GetSchemaTable()
 		{
-			return command.Connection.GetMetaData().GetSchemaTable(this, command);
+			DataTable schema = command.Connection.GetMetaData().GetSchemaTable(this, command);
+			foreach (DataRow row in schema.Rows)
+				if (typeof(byte[]).Equals(row["DataType"]) && GetFieldType(GetOrdinal(row["ColumnName"].ToString())) == typeof(string))
+					row["DataType"] = typeof(string);
+			return schema;
 		}
 
 		public string GetName(int i)
