@@ -165,6 +165,31 @@ namespace Elrevia.Vcl.SqlExpr.Tests
         }
 
         [Fact]
+        public void BinaryParameterKeepsItsBytesAndMemoReadsAsWritten()
+        {
+            TSQLConnection c = db.Open();
+            TSQLQuery q = Query(c, "UPDATE ITEM SET PIC = :P, NOTE = :N WHERE ID = 2");
+            q.ParamByName("P").AsBlob = "\x01\x02\x03\xFF\x80 A";
+            q.ParamByName("N").AsMemo = new string('m', 3000);
+            Assert.Equal(1, q.ExecSQL());
+            q.SQL.Text = "SELECT PIC, NOTE FROM ITEM WHERE ID = 2";
+            q.Open();
+            var s = new TMemoryStream();
+            ((TBlobField)q.FieldByName("PIC")).SaveToStream(s);
+            Assert.Equal("01-02-03-FF-80-20-41", BitConverter.ToString(s.Memory, 0, (int)s.Size));
+            Assert.Equal(new string('m', 3000), q.FieldByName("NOTE").AsString);
+            q.Close();
+            q.SQL.Text = "UPDATE ITEM SET NOTE = :N WHERE ID = 2";
+            q.ParamByName("N").AsMemo = "short";
+            Assert.Equal(1, q.ExecSQL());
+            var d = new TSQLDataSet(null) { SQLConnection = c, CommandText = "SELECT NOTE FROM ITEM WHERE ID = 2" };
+            d.Open();
+            Assert.Equal("short", d.FieldByName("NOTE").AsString);
+            d.Close();
+            c.Connected = false;
+        }
+
+        [Fact]
         public void TableReadsInIndexOrderAndLocates()
         {
             TSQLConnection c = db.Open();

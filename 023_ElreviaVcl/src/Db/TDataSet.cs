@@ -1052,9 +1052,15 @@ namespace Elrevia.Vcl.Db
         {
             if (Value == null) return 0;
             nint Result = Marshal.AllocHGlobal(Value.Length + 1);
-            for (int i = 0; i < Value.Length; i++) Marshal.WriteByte(Result, i, (byte)Value[i]);
+            StrToBytes(Value, Result);
             Marshal.WriteByte(Result, Value.Length, 0);
             return Result;
+        }
+
+        /// <summary>A string's characters written to Dest one byte a character, as a bookmark's are carried.</summary>
+        internal static void StrToBytes(string Value, nint Dest)
+        {
+            for (int i = 0; i < Value.Length; i++) Marshal.WriteByte(Dest, i, (byte)Value[i]);
         }
 
         /// <summary>

@@ -678,7 +678,8 @@ public partial class TParam : TCollectionItem
             case TFieldType.ftTypedBinary:
             case TFieldType.ftOraBlob:
             case TFieldType.ftOraClob:
-                System.Runtime.InteropServices.Marshal.Copy(Elrevia.Delphi.System.Unit.BytesOf(this.GetAsString()), 0, Buffer, this.GetAsString()?.Length ?? 0);
+                // One byte a character, as GetDataSize counts them.
+                TDataSet.StrToBytes(this.GetAsString(), Buffer);
                 break;
             // These types carry no inline data, so nothing is written and their size is 0.
             case TFieldType.ftCursor:

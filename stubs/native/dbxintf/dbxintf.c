@@ -339,7 +339,10 @@ int ISQLCommand_setParameter(command *m, unsigned short n, unsigned short child,
     else if (type == fTIME) sq_time_text(*(const int *)data, b);
     else if (type == fTIMESTAMP) sq_stamp_text(*(const double *)data, b);
     else if (type == fBCD || type == fFMTBCD) bcd_text(data, b);
-    else if (k == K_LBIN) { memcpy(b, &len, 4); memcpy(b + 4, data, len); }
+    else if (k == K_LBIN) {
+      if (sub == stMEMO || sub == stFMTMEMO) len = (int)strnlen(data, len); /* a memo comes zero-terminated */
+      memcpy(b, &len, 4); memcpy(b + 4, data, len);
+    }
     else if (k != K_STR) memcpy(b, data, len);
     if (k == K_STR) len = (int)strlen(b);
   }
