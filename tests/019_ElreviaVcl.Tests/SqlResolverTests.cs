@@ -16,7 +16,10 @@ namespace Elrevia.Vcl.DBClient.Tests
         static SqlResolverTests() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
 
         /// <summary>A new database file with the GOODS table and its rows, connected through the dbExpress driver.</summary>
-        static TSQLConnection Goods(string rows)
+        static TSQLConnection Goods(string rows) => Database("CREATE TABLE GOODS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE)", "INSERT INTO GOODS VALUES " + rows);
+
+        /// <summary>A new database file made by the statements, connected through the dbExpress driver.</summary>
+        static TSQLConnection Database(params string[] statements)
         {
             string file = Path.Combine(Path.GetTempPath(), "goods" + Guid.NewGuid().ToString("N") + ".db");
             File.WriteAllBytes(file, new byte[0]);
@@ -24,9 +27,20 @@ namespace Elrevia.Vcl.DBClient.Tests
             var connection = new TSQLConnection(null) { DriverName = "SQLite", LibraryName = Path.Combine(home, "DbxIntf.dll"), VendorLib = "libsqlite3.so.0", LoginPrompt = false };
             connection.Params.set_Values("Database", file);
             connection.Connected = true;
-            connection.ExecuteDirect("CREATE TABLE GOODS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL, PRICE DOUBLE)");
-            connection.ExecuteDirect("INSERT INTO GOODS VALUES " + rows);
+            foreach (string sql in statements) connection.ExecuteDirect(sql);
             return connection;
+        }
+
+        static string Rows(TSQLConnection connection, string sql)
+        {
+            var check = new TSQLQuery(null) { SQLConnection = connection };
+            check.SQL.Text = sql;
+            check.Open();
+            string rows = "";
+            for (; !check.Eof; check.Next(), rows += ";")
+                for (int i = 0; i < check.FieldCount; i++) rows += (i > 0 ? " " : "") + check.Fields[i].AsString;
+            check.Close();
+            return rows;
         }
 
         [Fact]
@@ -47,12 +61,64 @@ namespace Elrevia.Vcl.DBClient.Tests
             client.Locate("NAME", "apple", default(TLocateOptions));
             client.Delete();
             Assert.Equal(0, client.ApplyUpdates(0));
-            var check = new TSQLQuery(null) { SQLConnection = connection };
-            check.SQL.Text = "SELECT NAME, PRICE FROM GOODS ORDER BY ID";
-            check.Open();
-            string rows = "";
-            while (!check.Eof) { rows += check.FieldByName("NAME").AsString + " " + check.FieldByName("PRICE").AsFloat + ";"; check.Next(); }
-            Assert.Equal("pear 2.75;plum 3;", rows);
+            Assert.Equal("pear 2.75;plum 3;", Rows(connection, "SELECT NAME, PRICE FROM GOODS ORDER BY ID"));
+        }
+
+        [Fact]
+        public void QueryOverOneTableResolvesByItsKey()
+        {
+            var connection = Database("CREATE TABLE FILMS (FILM_ID INTEGER PRIMARY KEY, TITLE VARCHAR(20), PRICE DOUBLE)",
+                "INSERT INTO FILMS VALUES (1, 'Alien', 6.75), (2, 'Brazil', 6.75), (3, 'Casablanca', 6.75), (4, 'Dune', 5)");
+            var modes = new[] { TUpdateMode.upWhereKeyOnly, TUpdateMode.upWhereChanged };
+            for (int i = 0; i < modes.Length; i++)
+            {
+                var owner = new Owner();
+                var query = new TSQLQuery(owner) { SQLConnection = connection, GetMetadata = true };
+                query.SQL.Text = "SELECT FILM_ID, TITLE, PRICE FROM FILMS F\nORDER BY FILM_ID";
+                TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = query, UpdateMode = modes[i] }, "FilmsProvider");
+                var client = new TClientDataSet(owner) { ProviderName = "FilmsProvider" };
+                client.Open();
+                client.RecNo = i + 1;
+                client.Edit();
+                client.FieldByName("PRICE").AsFloat = 7.5;
+                client.Post();
+                client.Last();
+                client.Delete();
+                Assert.Equal(0, client.ApplyUpdates(0));
+            }
+            Assert.Equal("1 7.5;2 7.5;", Rows(connection, "SELECT FILM_ID, PRICE FROM FILMS ORDER BY FILM_ID"));
+        }
+
+        /// <summary>A detail query linked to its master query by its parameter: served nested, its changes applied.</summary>
+        [Fact]
+        public void DetailQueryIsServedNestedAndItsChangesApplied()
+        {
+            var connection = Database("CREATE TABLE FILMS (FILM_ID INTEGER PRIMARY KEY, TITLE VARCHAR(20))",
+                "CREATE TABLE SHOWS (SHOW_ID INTEGER PRIMARY KEY, FILM_ID INTEGER, HALL VARCHAR(10))",
+                "INSERT INTO FILMS VALUES (1, 'Alien'), (2, 'Brazil')", "INSERT INTO SHOWS VALUES (1, 1, 'red'), (2, 1, 'blue'), (3, 2, 'green')");
+            var owner = new Owner();
+            var films = new TSQLQuery(owner) { SQLConnection = connection };
+            films.SQL.Text = "SELECT FILM_ID, TITLE FROM FILMS ORDER BY FILM_ID";
+            var shows = new TSQLQuery(owner) { SQLConnection = connection, DataSource = new TDataSource(owner) { DataSet = films } };
+            shows.SQL.Text = "SELECT SHOW_ID, HALL, FILM_ID FROM SHOWS WHERE FILM_ID = :FILM_ID ORDER BY SHOW_ID";
+            TComponentHelper.SetName(shows, "SHOWS");
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = films }, "FilmsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "FilmsProvider" };
+            client.Open();
+            TDataSet clientShows = ((TDataSetField)client.FieldByName("SHOWS")).NestedDataSet;
+            Assert.Equal(2, clientShows.RecordCount);
+            clientShows.Edit();
+            clientShows.FieldByName("HALL").AsString = "gold";
+            clientShows.Post();
+            client.Next();
+            Assert.Equal("green", clientShows.FieldByName("HALL").AsString);
+            clientShows.AppendRecord(new object[] { 4, "pink" });
+            client.Edit();
+            client.FieldByName("TITLE").AsString = "Brasil";
+            client.Post();
+            Assert.Equal(0, client.ApplyUpdates(0));
+            Assert.Equal("1 1 gold Alien;2 1 blue Alien;3 2 green Brasil;4 2 pink Brasil;",
+                Rows(connection, "SELECT SHOW_ID, S.FILM_ID, HALL, TITLE FROM SHOWS S JOIN FILMS F ON F.FILM_ID = S.FILM_ID ORDER BY SHOW_ID"));
         }
 
         [Fact]

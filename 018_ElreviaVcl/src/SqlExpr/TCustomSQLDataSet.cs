@@ -969,7 +969,7 @@ namespace Elrevia.Vcl.SqlExpr
 			if ((DefaultFields))
 				DestroyFields();
 			FreeBuffers();
-			TObjectList TempList = new TObjectList();
+			TObjectList TempList = new TObjectList(false);
 			try
 			{
 				GetDetailDataSets(TempList);

@@ -501,6 +501,8 @@ namespace Elrevia.Vcl.Provider
                   if (Delta.Fields.get_Fields(i).DataType == TFieldType.ftDataSet ) {
                     TDataSetField dataSetField = Delta.Fields.get_Fields(i) as TDataSetField;
                     TUpdateTree detail = GetDetailByName(Delta.Fields.get_Fields(i).FieldName);
+                    // A linked detail's records are no column of this source's table: no statement names them.
+                    if (detail.Source != null && detail.Source.DataSetField == null) field.ProviderFlags = 0;
                     detail.InitDelta(dataSetField.NestedDataSet as TPacketDataSet);
                   }
                 }

@@ -176,7 +176,7 @@ namespace Elrevia.Vcl.Provider
 
         /// <summary>
         /// The columns of DataSet, less LinkFields: its data fields, a dataset field as a nested column, then a nested
-        /// column named after each open detail data set linked to it, without the detail's link fields (a record of
+        /// column named after each detail data set linked to it, without the detail's link fields (a record of
         /// the detail takes them from its master).
         /// </summary>
         static List<Column> Columns(TDataSet DataSet, TObjectList LinkFields)
@@ -196,7 +196,8 @@ namespace Elrevia.Vcl.Provider
                 for (int i = 0; i < details.Count; i++)
                 {
                     TDataSet detail = (TDataSet)details.get_Items(i);
-                    if (!detail.Active) continue;
+                    // A detail that its master closed (as a dbExpress query closes its details) is opened again.
+                    if (!detail.Active) detail.Open();
                     detail.GetDetailLinkFields(masterFields, detailFields);
                     columns.Add(Nested(detail.Name, detail, detailFields));
                 }
@@ -244,6 +245,8 @@ namespace Elrevia.Vcl.Provider
             {
                 if (column.Nested == null) { PutField(column.Field); continue; }
                 Check(writer.PutField(TPcktFldStatus.fldIsChanged, 0, IntPtr.Zero));
+                // A detail that its master's move reopened has made its default fields anew: they are found by name.
+                foreach (Column inner in column.Columns) if (inner.Field != null) inner.Field = column.Nested.FieldByName(inner.Name);
                 for (column.Nested.First(); !column.Nested.Eof; column.Nested.Next()) PutRow(column.Columns);
                 Check(writer.EndOfNestedRows());
             }

@@ -129,6 +129,17 @@
           g++;
         } while (g != h);
       }
+      // A detail linked by its parameters (a query on its master's fields) takes their values, which its packet
+      // leaves out, from its master's record.
+      TParams links = f.Tree.Parent == null || f.Tree.IsNested ? null : (f.Tree.Source as IProviderSupport).PSGetParams();
+      for (g = 0; links != null && g < links.Count; g++) {
+        TField master = f.Tree.Parent.Delta.FindField(links[g].Name);
+        if (master == null || f.Tree.Delta.FindField(links[g].Name) != null) continue;
+        k = k + n.QuotedTableDot + n.QuoteChar + links[g].Name + n.QuoteChar + ", ";
+        l = l + "?, ";
+        m = master.NewValue;
+        (f.Params.Add() as TParam).AssignFieldValue(master, Elrevia.Vcl.Variants.Unit.VarIsClear(m) ? master.OldValue : m);
+      }
       // For a nested table the column list is left out and only the values list is written. The
       // trailing ", " is cut from each list before it is closed with ")".
       if (!f.Tree.IsNested)

@@ -530,9 +530,9 @@ namespace Elrevia.Vcl.DBCommon
 								break;
 							}
 
-							TSQLToken previousToken = token;
 							token = NextSQLToken(SQL, ref position, out tokenText, section);
 							if((token >= TSQLToken.stSelect) && (token < TSQLToken.stEnd)) section = token;
+							TSQLToken previousToken = token;
 							// PosEx searches the remaining text case-sensitively and needs exactly
 							// one space after "join". Any later occurrence counts, even inside a
 							// subquery or a literal.
@@ -544,7 +544,7 @@ namespace Elrevia.Vcl.DBCommon
 							token = NextSQLToken(SQL, ref position, out tokenText, section);
 							// Two name tokens in a row after the table mean a second table. A
 							// single alias alone is taken as one table.
-							if((token == TSQLToken.stTableName) || (previousToken == TSQLToken.stTableName))
+							if((token == TSQLToken.stTableName) && (previousToken == TSQLToken.stTableName))
 							{
 								break;
 							}
