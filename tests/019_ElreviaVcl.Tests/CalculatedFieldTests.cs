@@ -40,5 +40,36 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.False(heavy.IsNull);
             Assert.False(heavy.AsBoolean);
         }
+
+        /// <summary>An internal calculated field, made from its definition or by hand, holds what OnCalcFields gives and sorts by it.</summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void InternalCalculatedValuesAreStoredAndIndexed(bool fromDefinition)
+        {
+            var owner = new Owner();
+            var client = new TClientDataSet(owner);
+            if (fromDefinition)
+            {
+                client.FieldDefs.Add("KG", TFieldType.ftFloat);
+                TFieldDef negative = client.FieldDefs.AddFieldDef();
+                negative.Name = "NEG";
+                negative.DataType = TFieldType.ftFloat;
+                negative.InternalCalcField = true;
+            }
+            else
+            {
+                Add(client, new TFloatField(owner), "KG");
+                Add(client, new TFloatField(owner), "NEG", TFieldKind.fkInternalCalc);
+            }
+            client.OnCalcFields += d => d.FieldByName("NEG").AsFloat = -d.FieldByName("KG").AsFloat;
+            client.CreateDataSet();
+            foreach (double kg in new[] { 1.5, 3.0, 2.0 }) client.AppendRecord(new object[] { kg });
+            Assert.Equal(TFieldKind.fkInternalCalc, client.FieldByName("NEG").FieldKind);
+            client.IndexFieldNames = "NEG";
+            string order = "";
+            for (client.First(); !client.Eof; client.Next()) order += client.FieldByName("NEG").AsFloat + ";";
+            Assert.Equal("-3;-2;-1.5;", order);
+        }
     }
 }

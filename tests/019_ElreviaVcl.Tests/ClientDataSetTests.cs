@@ -188,6 +188,31 @@ namespace Elrevia.Vcl.DBClient.Tests
         }
 
         [Fact]
+        public void EachIndexSortsByItsOwnFieldsAndFlags()
+        {
+            var shops = new TClientDataSet(new Owner());
+            shops.FieldDefs.Add("SHOP", TFieldType.ftInteger);
+            shops.FieldDefs.Add("REGION", TFieldType.ftString, 10);
+            shops.FieldDefs.Add("SALES", TFieldType.ftInteger);
+            shops.IndexDefs.Add("bySalesDesc", "SALES", TIndexOptions.ixDescending);
+            shops.IndexDefs.Add("byRegion", "REGION;SHOP", 0);
+            shops.IndexDefs.Find("byRegion").DescFields = "SHOP";
+            shops.CreateDataSet();
+            foreach (object[] shop in new[] { new object[] { 1, "north", 40 }, new object[] { 2, "south", 5 }, new object[] { 3, "north", 12 },
+                new object[] { 4, "south", 30 }, new object[] { 5, "east", 7 }, new object[] { 6, "east", 1 } })
+                shops.AppendRecord(shop);
+            string Order(string index)
+            {
+                shops.IndexName = index;
+                string order = "";
+                for (shops.First(); !shops.Eof; shops.Next()) order += shops.FieldByName("SHOP").AsString;
+                return order;
+            }
+            Assert.Equal("653142", Order("byRegion"));
+            Assert.Equal("143526", Order("bySalesDesc"));
+        }
+
+        [Fact]
         public void ChangesRevertedOneByOneOrAllTogether()
         {
             var owner = new Owner();

@@ -737,7 +737,7 @@ namespace Elrevia.Vcl.DBClient
 			for (int i = 0; i < ASourceDefs.Count; i++)
 			{
 				TFieldDef tFieldDef = ASourceDefs.get_Items(i);
-				AClientDataSet.FillFieldDesc(ref ADestDefs[DestIndex], tFieldDef.Name, tFieldDef.DataType, tFieldDef.Size, tFieldDef.Precision, false, tFieldDef.Attributes);
+				AClientDataSet.FillFieldDesc(ref ADestDefs[DestIndex], tFieldDef.Name, tFieldDef.DataType, tFieldDef.Size, tFieldDef.Precision, tFieldDef.InternalCalcField, tFieldDef.Attributes);
 				DestIndex++;
 				if (tFieldDef.HasChildDefs())
 				{
@@ -754,10 +754,11 @@ namespace Elrevia.Vcl.DBClient
 
 		private static void BuildIndexDescs(TCustomClientDataSet AClientDataSet)
 		{
-			DSIDXDesc indexDesc = default(DSIDXDesc);
-			indexDesc.__Initialize__();
 			for (int i = 0; i < AClientDataSet.IndexDefs.Count; i++)
 			{
+				// Each index starts from an empty descriptor: FillIndexDesc adds its fields after those already there.
+				DSIDXDesc indexDesc = default(DSIDXDesc);
+				indexDesc.__Initialize__();
 				TIndexDef tIndexDef = AClientDataSet.IndexDefs.get_Items(i);
 				AClientDataSet.FillIndexDesc(ref indexDesc, tIndexDef.Name, tIndexDef.Fields, tIndexDef.DescFields, tIndexDef.CaseInsFields, tIndexDef.Options);
 				AClientDataSet.Check(AClientDataSet.DSBase.CreateIndex(ref indexDesc));

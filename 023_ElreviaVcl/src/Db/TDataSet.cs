@@ -3536,19 +3536,21 @@ namespace Elrevia.Vcl.Db
         }
 
         /// <summary>
-        /// Only stored data fields become definitions. faRequired is assigned (replacing any
-        /// attributes), then faReadonly is OR-ed in. Object fields recurse into child definitions.
+        /// Only fields stored in the record (data and internal calculated fields) become
+        /// definitions. faRequired is assigned (replacing any attributes), then faReadonly is OR-ed
+        /// in. Object fields recurse into child definitions.
         /// </summary>
         private static void AddFieldDefsFromFields(TFields Fields, TFieldDefs FieldDefs)
         {
             for (int I = 0; I < Fields.Count; I++)
             {
                 TField Field = Fields[I];
-                if (Field.FieldKind == TFieldKind.fkData)
+                if (Field.FieldKind == TFieldKind.fkData || Field.FieldKind == TFieldKind.fkInternalCalc)
                 {
                     TFieldDef FieldDef = FieldDefs.AddFieldDef();
                     FieldDef.Name = Field.FieldName;
                     FieldDef.DataType = Field.DataType;
+                    FieldDef.InternalCalcField = Field.FieldKind == TFieldKind.fkInternalCalc;
                     FieldDef.Size = Field.Size;
                     if (Field.Required) FieldDef.Attributes = TFieldAttributes.faRequired;
                     if (Field.ReadOnly) FieldDef.Attributes = FieldDef.Attributes | TFieldAttributes.faReadonly;

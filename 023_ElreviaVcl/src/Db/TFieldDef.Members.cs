@@ -88,6 +88,7 @@ namespace Elrevia.Vcl.Db
                 field.FieldName = string.IsNullOrEmpty(FieldName) ? Name : FieldName;
                 field.Required = (FAttributes & TFieldAttributes.faRequired) != 0;
                 field.ReadOnly = (FAttributes & TFieldAttributes.faReadonly) != 0;
+                if (FInternalCalcField) field.FieldKind = TFieldKind.fkInternalCalc;
                 if (field is TBCDField bcd) bcd.Precision = FPrecision;
                 else if (field is TFMTBCDField fmt) fmt.Precision = FPrecision;
                 if (ParentField != null) field.ParentField = ParentField;
