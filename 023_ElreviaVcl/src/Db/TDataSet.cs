@@ -1052,9 +1052,15 @@ namespace Elrevia.Vcl.Db
         {
             if (Value == null) return 0;
             nint Result = Marshal.AllocHGlobal(Value.Length + 1);
-            for (int i = 0; i < Value.Length; i++) Marshal.WriteByte(Result, i, (byte)Value[i]);
+            StrToBytes(Value, Result);
             Marshal.WriteByte(Result, Value.Length, 0);
             return Result;
+        }
+
+        /// <summary>A string's characters written to Dest one byte a character, as a bookmark's are carried.</summary>
+        internal static void StrToBytes(string Value, nint Dest)
+        {
+            for (int i = 0; i < Value.Length; i++) Marshal.WriteByte(Dest, i, (byte)Value[i]);
         }
 
         /// <summary>
@@ -3530,19 +3536,21 @@ namespace Elrevia.Vcl.Db
         }
 
         /// <summary>
-        /// Only stored data fields become definitions. faRequired is assigned (replacing any
-        /// attributes), then faReadonly is OR-ed in. Object fields recurse into child definitions.
+        /// Only fields stored in the record (data and internal calculated fields) become
+        /// definitions. faRequired is assigned (replacing any attributes), then faReadonly is OR-ed
+        /// in. Object fields recurse into child definitions.
         /// </summary>
         private static void AddFieldDefsFromFields(TFields Fields, TFieldDefs FieldDefs)
         {
             for (int I = 0; I < Fields.Count; I++)
             {
                 TField Field = Fields[I];
-                if (Field.FieldKind == TFieldKind.fkData)
+                if (Field.FieldKind == TFieldKind.fkData || Field.FieldKind == TFieldKind.fkInternalCalc)
                 {
                     TFieldDef FieldDef = FieldDefs.AddFieldDef();
                     FieldDef.Name = Field.FieldName;
                     FieldDef.DataType = Field.DataType;
+                    FieldDef.InternalCalcField = Field.FieldKind == TFieldKind.fkInternalCalc;
                     FieldDef.Size = Field.Size;
                     if (Field.Required) FieldDef.Attributes = TFieldAttributes.faRequired;
                     if (Field.ReadOnly) FieldDef.Attributes = FieldDef.Attributes | TFieldAttributes.faReadonly;
