@@ -210,6 +210,14 @@ namespace Elrevia.Vcl.MidasLib
             for (int i = Log.Count - 1; i >= 0; i--) if (Log[i].Rec == r) Undo(Log[i]);
         }
 
+        /// <summary>Why a record to be posted is refused (0 when it is not): a required field blank, a constraint it breaks, or its key held by another record in a unique index.</summary>
+        public ushort Refusal(byte[] record, Record self, int master)
+        {
+            if (Fields.Exists(f => (f.Attr & D.fldAttrREQUIRED) != 0 && record[f.Offset] == D.BLANK_NULL)) return ErrRequired;
+            ushort broken = CheckConstraints(record);
+            return broken != 0 ? broken : KeyViolated(record, self, master) ? ErrKeyViol : (ushort)0;
+        }
+
         /// <summary>
         /// Checks a record against the field and record constraints (BDEDOMAIN_X, BDERECORD_X), each evaluated as a
         /// filter is, unless they are disabled or the base is a delta: the first that refuses it gives its message to GetErrorString.

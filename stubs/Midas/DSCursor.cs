@@ -305,10 +305,8 @@ namespace Elrevia.Vcl.MidasLib
             if (!OnRecord) return D.DBERR_EOF;
             if (b.ReadOnly) return DSBase.ErrReadOnly;
             Record r = view[pos];
-            foreach (Field f in b.Fields)
-                if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
-            if (b.CheckConstraints(Image(pRecBuf)) != 0) return DSBase.ErrConstraint;
-            if (b.KeyViolated(Image(pRecBuf), r, r.Master)) return DSBase.ErrKeyViol;
+            ushort refused = b.Refusal(Image(pRecBuf), r, r.Master);
+            if (refused != 0) return refused;
             byte[] data = r.Data, original = r.Original;
             byte attr = r.Attr;
             r.Data = Image(pRecBuf);
@@ -321,11 +319,9 @@ namespace Elrevia.Vcl.MidasLib
         {
             if (b.ReadOnly) return DSBase.ErrReadOnly;
             b.Number(pRecBuf);
-            foreach (Field f in b.Fields)
-                if ((f.Attr & D.fldAttrREQUIRED) != 0 && Marshal.ReadByte(pRecBuf, f.Offset) == D.BLANK_NULL) return DSBase.ErrRequired;
             if (b.Parent != null && b.Parent.Current == null) return D.DBERR_NOMASTERRECORD;
-            if (b.CheckConstraints(Image(pRecBuf)) != 0) return DSBase.ErrConstraint;
-            if (b.KeyViolated(Image(pRecBuf), null, b.Parent?.Current.Id ?? 0)) return DSBase.ErrKeyViol;
+            ushort refused = b.Refusal(Image(pRecBuf), null, b.Parent?.Current.Id ?? 0);
+            if (refused != 0) return refused;
             Record r = b.NewRecord(Image(pRecBuf), b.IsDelta ? (byte)0 : D.dsRecNew);
             if (b.Parent != null) r.Master = b.Parent.Current.Id;
             int at = OnRecord && index.Fields.Length == 0 ? b.Records.IndexOf(view[pos]) : b.Records.Count;

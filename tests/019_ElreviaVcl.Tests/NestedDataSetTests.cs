@@ -15,12 +15,12 @@ namespace Elrevia.Vcl.DBClient.Tests
     {
         static NestedDataSetTests() => RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.MidasLib.Unit).TypeHandle);
 
-        /// <summary>The crates' codes in their order.</summary>
-        static string Codes(TDataSet crates)
+        /// <summary>The values of field in each record of a data set, in its order.</summary>
+        static string Values(TDataSet dataSet, string field)
         {
-            string codes = "";
-            for (crates.First(); !crates.Eof; crates.Next()) codes += (codes == "" ? "" : " ") + crates.FieldByName("CODE").AsString;
-            return codes;
+            string values = "";
+            for (dataSet.First(); !dataSet.Eof; dataSet.Next()) values += (values == "" ? "" : " ") + dataSet.FieldByName(field).AsString;
+            return values;
         }
 
         /// <summary>
@@ -55,9 +55,9 @@ namespace Elrevia.Vcl.DBClient.Tests
             }
             bays.Post();
             bays.First();
-            Assert.Equal("x1 x2", Codes(crates));
+            Assert.Equal("x1 x2", Values(crates, "CODE"));
             bays.Next();
-            Assert.Equal("y1", Codes(crates));
+            Assert.Equal("y1", Values(crates, "CODE"));
             foreach (var format in new[] { TDataPacketFormat.dfBinary, TDataPacketFormat.dfXML })
             {
                 string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "yard" + format + ".cds");
@@ -65,23 +65,15 @@ namespace Elrevia.Vcl.DBClient.Tests
                 var loaded = new TClientDataSet(owner);
                 loaded.LoadFromFile(file);
                 TDataSet loadedCrates = ((TDataSetField)loaded.FieldByName("CRATES")).NestedDataSet;
-                Assert.Equal("x1 x2", Codes(loadedCrates));
+                Assert.Equal("x1 x2", Values(loadedCrates, "CODE"));
                 loaded.Next();
                 Assert.Equal(2, loaded.FieldByName("BAY").AsInteger);
-                Assert.Equal("y1", Codes(loadedCrates));
+                Assert.Equal("y1", Values(loadedCrates, "CODE"));
                 loaded.First();
                 Assert.True(loaded.UndoLastChange(true));
                 loaded.Next();
-                Assert.Equal("", Codes(loadedCrates));
+                Assert.Equal("", Values(loadedCrates, "CODE"));
             }
-        }
-
-        /// <summary>The values of field in each record of a data set, in its order.</summary>
-        static string Values(TDataSet dataSet, string field)
-        {
-            string values = "";
-            for (dataSet.First(); !dataSet.Eof; dataSet.Next()) values += (values == "" ? "" : " ") + dataSet.FieldByName(field).AsString;
-            return values;
         }
 
         /// <summary>
@@ -194,14 +186,14 @@ namespace Elrevia.Vcl.DBClient.Tests
             TClientDataSet client = Yard(new Owner(), clientDataSets, out TDataSet bays, out TDataSet crates);
             TDataSet clientCrates = ((TDataSetField)client.FieldByName("CRATES")).NestedDataSet;
             Assert.Null(clientCrates.FindField("BAY"));
-            Assert.Equal("x1 x2", Codes(clientCrates));
+            Assert.Equal("x1 x2", Values(clientCrates, "CODE"));
             clientCrates.First();
             clientCrates.Edit();
             clientCrates.FieldByName("CODE").AsString = "x9";
             clientCrates.Post();
             client.Cancel();
             client.Next();
-            Assert.Equal("y1", Codes(clientCrates));
+            Assert.Equal("y1", Values(clientCrates, "CODE"));
             clientCrates.Append();
             clientCrates.FieldByName("ID").AsInteger = 4;
             clientCrates.FieldByName("CODE").AsString = "y2";
@@ -210,9 +202,9 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(0, client.ChangeCount);
             Assert.Equal(TUpdateStatus.usUnmodified, clientCrates.UpdateStatus());
             Assert.True(bays.Locate("BAY", 1, default(TLocateOptions)));
-            Assert.Equal("x9 x2", Codes(crates));
+            Assert.Equal("x9 x2", Values(crates, "CODE"));
             Assert.True(bays.Locate("BAY", 2, default(TLocateOptions)));
-            Assert.Equal("y1 y2", Codes(crates));
+            Assert.Equal("y1 y2", Values(crates, "CODE"));
         }
 
         /// <summary>A crate changed on both sides comes back as the nested error, skipped; the bay's other change is applied.</summary>
@@ -239,7 +231,7 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(1, client.ApplyUpdates(-1));
             Assert.Equal("ukModify 1 x1s", reported);
             Assert.Equal(1, client.ChangeCount);
-            Assert.Equal("x1s x2 x3", Codes(crates));
+            Assert.Equal("x1s x2 x3", Values(crates, "CODE"));
         }
 
         /// <summary>Bay 1 refreshed from the provider keeps its crates, in the client and in a file saved after.</summary>
@@ -253,7 +245,7 @@ namespace Elrevia.Vcl.DBClient.Tests
             client.SaveToFile(file, TDataPacketFormat.dfBinary);
             var loaded = new TClientDataSet(owner);
             loaded.LoadFromFile(file);
-            Assert.Equal("x1 x2", Codes(((TDataSetField)loaded.FieldByName("CRATES")).NestedDataSet));
+            Assert.Equal("x1 x2", Values(((TDataSetField)loaded.FieldByName("CRATES")).NestedDataSet, "CODE"));
         }
 
         /// <summary>
@@ -282,7 +274,7 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Contains("no bad crate", Assert.ThrowsAny<System.Exception>(() => clientCrates.Post()).Message);
             clientCrates.Cancel();
             client.RefreshRecord();
-            Assert.Equal("x1 x2 bad", Codes(clientCrates));
+            Assert.Equal("x1 x2 bad", Values(clientCrates, "CODE"));
         }
     }
 }

@@ -459,6 +459,13 @@ static void bind_record(sqlite3_stmt *st, int i, const fld_t *f, const unsigned 
   }
 }
 
+/* a memo's text or a blob's bytes */
+static void bind_lob(sqlite3_stmt *st, int i, int sub, const void *data, int len)
+{
+  if (sub == stMEMO) sqlite3_bind_text(st, i, data, len, SQLITE_TRANSIENT);
+  else sqlite3_bind_blob(st, i, data, len, SQLITE_TRANSIENT);
+}
+
 /* ---- cursors: a snapshot of the rows as record buffers, ordered by the active index ---- */
 /* record: the fields at their offsets, one null byte per field, then the row's rowid (8 bytes);
    a blob field holds the number of its entry in the cursor's blob table */
@@ -1311,8 +1318,7 @@ static u16 write_row(cur_t *c, int op, long long rowid, unsigned char *rec, long
         b = blob_of(c, rec, i + 1, 0);
         if (op == 2 ? (isnull || !(b && b->dirty)) : !(isnull || (b && b->dirty))) continue;
         if (isnull || !b) sqlite3_bind_null(st, ++n);
-        else if (c->f[i].sub == stMEMO) sqlite3_bind_text(st, ++n, (const char *)b->data, b->len, SQLITE_TRANSIENT);
-        else sqlite3_bind_blob(st, ++n, b->data, b->len, SQLITE_TRANSIENT);
+        else bind_lob(st, ++n, c->f[i].sub, b->data, b->len);
         continue;
       }
       if (op == 2 && isnull) continue;
@@ -2014,8 +2020,7 @@ static void bind_par(sqlite3_stmt *st, int i, par_t *p)
   memset(&f, 0, sizeof f);
   f.type = p->type; f.len = p->len;
   if (p->type == fBLOB && !p->isnull) { /* a memo's text ends at its zero, a blob's bytes are its length */
-    if (p->sub == stMEMO) sqlite3_bind_text(st, i, (const char *)p->data, -1, SQLITE_TRANSIENT);
-    else sqlite3_bind_blob(st, i, p->data, p->len, SQLITE_TRANSIENT);
+    bind_lob(st, i, p->sub, p->data, p->sub == stMEMO ? -1 : p->len);
     return;
   }
   bind_record(st, i, &f, p->data, p->isnull);
@@ -2299,8 +2304,7 @@ static u16 set_aside(db_t *d, const char *name, int *made, cur_t *c, unsigned ch
   for (i = 0; i < c->nf; i++) {
     blob_t *b = c->f[i].type == fBLOB && !*nullp(c, rec, i) ? blob_of(c, rec, i + 1, 1) : NULL;
     if (!b) bind_record(st, i + 1, &c->f[i], rec + c->f[i].offset, *nullp(c, rec, i));
-    else if (c->f[i].sub == stMEMO) sqlite3_bind_text(st, i + 1, (const char *)b->data, b->len, SQLITE_TRANSIENT);
-    else sqlite3_bind_blob(st, i + 1, b->data, b->len, SQLITE_TRANSIENT);
+    else bind_lob(st, i + 1, c->f[i].sub, b->data, b->len);
   }
   if (sqlite3_step(st) != SQLITE_DONE) r = dbfail(db, E_SQL);
   sqlite3_finalize(st);
