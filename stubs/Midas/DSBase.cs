@@ -103,6 +103,7 @@ namespace Elrevia.Vcl.MidasLib
         {
             if (IsDelta) { Records.Add(NewRecord(image, attr)); return Records[Records.Count - 1]; }
             if (attr == D.dsRecOrg) { pendingOriginal = image; return null; }
+            Calculate(image);
             Record rec = NewRecord(image, attr);
             if (attr == D.dsRecModified) { rec.Original = pendingOriginal ?? (byte[])image.Clone(); pendingOriginal = null; Link(rec.Original, rec.Id); }
             Records.Add(rec);
@@ -174,12 +175,15 @@ namespace Elrevia.Vcl.MidasLib
             return copy;
         }
 
-        /// <summary>Records one change, then tells the other cursors over this base.</summary>
+        /// <summary>
+        /// Records one change, then tells the other cursors over this base. Unlogged, a record with no logged change
+        /// is left with none (a deleted one goes), and one with a logged change keeps its status.
+        /// </summary>
         public void Logged(Record rec, byte[] data, byte attr, byte[] original, bool inserted, DSCursor by)
         {
             Version++;
             if (LogChanges) Log.Add(new Change { Rec = rec, Data = data, Attr = attr, Original = original, Inserted = inserted, Base = this });
-            else { rec.Attr = IsDelta ? rec.Attr : (byte)0; rec.Original = null; if (rec.Deleted && !IsDelta) Records.Remove(rec); }
+            else if (!IsDelta && attr == 0) { if (rec.Deleted) Records.Remove(rec); rec.Attr = 0; rec.Original = null; }
             props[DSProp.dspropDATAHASCHANGED] = 1;
             foreach (DSCursor c in Cursors.ToArray()) if (c != by) c.Notify();
         }
@@ -538,7 +542,22 @@ namespace Elrevia.Vcl.MidasLib
         {
             CalcField = pfCalc;
             CalcClientData = iClientData;
+            foreach (Record r in Records) Calculate(r.Data);
             return 0;
+        }
+
+        /// <summary>Has the client compute a record's internal calculated fields through the calculation callback, as the record is stored.</summary>
+        public void Calculate(byte[] image)
+        {
+            if (CalcField == null || !Fields.Exists(f => f.Calculated)) return;
+            IntPtr buffer = Marshal.AllocHGlobal(RecordSize);
+            try
+            {
+                Marshal.Copy(image, 0, buffer, RecordSize);
+                CalcField((int)CalcClientData, buffer);
+                Marshal.Copy(buffer, image, 0, RecordSize);
+            }
+            finally { Marshal.FreeHGlobal(buffer); }
         }
 
         public ushort Reconcile(IntPtr DeltaPacket, IntPtr ErrorPacket, uint iClientData, pfDSReconcile pfReconcile) =>

@@ -181,8 +181,12 @@ namespace Elrevia.Vcl.MidasLib
             return Position(p);
         }
 
+        /// <summary>A key's field count as the client passes it: 0 (a key typed into the fields) is every field of the index.</summary>
+        uint KeyFields(uint iFields) => iFields == 0 ? (uint)index.Fields.Length : iFields;
+
         public ushort MoveToKey(DBSearchCond SearchCond, uint iFields, uint iPartLen, IntPtr pRecBuf)
         {
+            iFields = KeyFields(iFields);
             byte[] key = Image(pRecBuf);
             var v = View();
             int p = 0;
@@ -211,6 +215,7 @@ namespace Elrevia.Vcl.MidasLib
         public ushort GetRecordForKey(uint iFields, uint iPartLen, IntPtr pKey, IntPtr pRecBuf)
         {
             byte[] key = Image(pKey);
+            iFields = KeyFields(iFields);
             int p = View().FindIndex(r => CompareKeys(r.Data, key, (int)iFields, (int)iPartLen) == 0);
             if (p < 0) return DSBase.ErrNoRecord;
             Position(p);
@@ -305,11 +310,13 @@ namespace Elrevia.Vcl.MidasLib
             if (!OnRecord) return D.DBERR_EOF;
             if (b.ReadOnly) return DSBase.ErrReadOnly;
             Record r = view[pos];
-            ushort refused = b.Refusal(Image(pRecBuf), r, r.Master);
+            byte[] image = Image(pRecBuf);
+            b.Calculate(image);
+            ushort refused = b.Refusal(image, r, r.Master);
             if (refused != 0) return refused;
             byte[] data = r.Data, original = r.Original;
             byte attr = r.Attr;
-            r.Data = Image(pRecBuf);
+            r.Data = image;
             if (!b.IsDelta && (attr & D.dsRecNew) == 0) { r.Original = r.Original ?? data; r.Attr |= D.dsRecModified; }
             b.Logged(r, data, attr, original, false, this);
             return 0;
@@ -320,9 +327,11 @@ namespace Elrevia.Vcl.MidasLib
             if (b.ReadOnly) return DSBase.ErrReadOnly;
             b.Number(pRecBuf);
             if (b.Parent != null && b.Parent.Current == null) return D.DBERR_NOMASTERRECORD;
-            ushort refused = b.Refusal(Image(pRecBuf), null, b.Parent?.Current.Id ?? 0);
+            byte[] image = Image(pRecBuf);
+            b.Calculate(image);
+            ushort refused = b.Refusal(image, null, b.Parent?.Current.Id ?? 0);
             if (refused != 0) return refused;
-            Record r = b.NewRecord(Image(pRecBuf), b.IsDelta ? (byte)0 : D.dsRecNew);
+            Record r = b.NewRecord(image, b.IsDelta ? (byte)0 : D.dsRecNew);
             if (b.Parent != null) r.Master = b.Parent.Current.Id;
             int at = OnRecord && index.Fields.Length == 0 ? b.Records.IndexOf(view[pos]) : b.Records.Count;
             b.Records.Insert(at, r);
@@ -363,7 +372,7 @@ namespace Elrevia.Vcl.MidasLib
 
         public ushort SetRange(uint iFields, IntPtr pKey1, LongBool bKey1Incl, IntPtr pKey2, LongBool bKey2Incl)
         {
-            rangeFields = (int)iFields;
+            rangeFields = (int)KeyFields(iFields);
             rangeLow = pKey1 == IntPtr.Zero ? null : Image(pKey1);
             rangeHigh = pKey2 == IntPtr.Zero ? null : Image(pKey2);
             lowIncl = bKey1Incl; highIncl = bKey2Incl;

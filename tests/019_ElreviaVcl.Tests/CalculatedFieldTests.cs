@@ -71,5 +71,43 @@ namespace Elrevia.Vcl.DBClient.Tests
             for (client.First(); !client.Eof; client.Next()) order += client.FieldByName("NEG").AsFloat + ";";
             Assert.Equal("-3;-2;-1.5;", order);
         }
+
+        /// <summary>
+        /// A store whose TOTAL is defined as internal calculated and set by OnCalcFields in the dsInternalCalc state
+        /// only: its records read from a file saved without the handler, appended from a packet, inserted and edited each store their TOTAL.
+        /// </summary>
+        [Fact]
+        public void InternalCalculatedFieldsAreComputedAsTheEngineStoresEachRecord()
+        {
+            var owner = new Owner();
+            var saved = new TClientDataSet(owner);
+            saved.FieldDefs.Add("NAME", TFieldType.ftString, 10);
+            saved.FieldDefs.Add("QTY", TFieldType.ftInteger);
+            saved.FieldDefs.Add("PRICE", TFieldType.ftFloat);
+            TFieldDef total = saved.FieldDefs.AddFieldDef();
+            total.Name = "TOTAL";
+            total.DataType = TFieldType.ftFloat;
+            total.InternalCalcField = true;
+            saved.CreateDataSet();
+            saved.AppendRecord(new object[] { "rope", 3, 4.5 });
+            saved.AppendRecord(new object[] { "tarp", 2, 10.0 });
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "store.cds");
+            saved.SaveToFile(file, TDataPacketFormat.dfBinary);
+            saved.EmptyDataSet();
+            saved.AppendRecord(new object[] { "lamp", 1, 15.5 });
+            var store = new TClientDataSet(owner);
+            store.OnCalcFields += d => { if (d.State == TDataSetState.dsInternalCalc) d.FieldByName("TOTAL").AsFloat = d.FieldByName("QTY").AsInteger * d.FieldByName("PRICE").AsFloat; };
+            store.LoadFromFile(file);
+            store.AppendData(saved.Data, true);
+            store.AppendRecord(new object[] { "pegs", 12, 0.25 });
+            store.IndexFieldNames = "TOTAL";
+            string Names() { string names = ""; for (store.First(); !store.Eof; store.Next()) names += store.FieldByName("NAME").AsString + " "; return names; }
+            Assert.Equal("pegs rope lamp tarp ", Names());
+            store.First();
+            store.Edit();
+            store.FieldByName("QTY").AsInteger = 100;
+            store.Post();
+            Assert.Equal("rope lamp tarp pegs ", Names());
+        }
     }
 }

@@ -253,6 +253,48 @@ namespace Elrevia.Vcl.DBClient.Tests
             }
         }
 
+        /// <summary>Parts in bins: a key or range typed into the fields takes every field of the index.</summary>
+        [Fact]
+        public void AKeyOrRangeTypedIntoTheFieldsTakesEveryFieldOfTheIndex()
+        {
+            var parts = new TClientDataSet(new Owner());
+            parts.FieldDefs.Add("NAME", TFieldType.ftString, 10);
+            parts.FieldDefs.Add("BIN", TFieldType.ftInteger);
+            parts.FieldDefs.Add("QTY", TFieldType.ftInteger);
+            parts.CreateDataSet();
+            foreach (object[] part in new[] { new object[] { "box", 1, 5 }, new object[] { "nut", 2, 40 }, new object[] { "washer", 2, 60 }, new object[] { "bolt", 1, 30 } })
+                parts.AppendRecord(part);
+            parts.IndexFieldNames = "NAME";
+            bool GotoKey(string name) { parts.SetKey(); parts.FieldByName("NAME").AsString = name; return parts.GotoKey(); }
+            string Names() { string names = ""; for (parts.First(); !parts.Eof; parts.Next()) names += parts.FieldByName("NAME").AsString + " "; return names; }
+            Assert.True(GotoKey("washer"));
+            Assert.Equal("washer", parts.FieldByName("NAME").AsString);
+            Assert.False(GotoKey("zzz"));
+            parts.SetKey();
+            parts.FieldByName("NAME").AsString = "brz";
+            parts.GotoNearest();
+            Assert.Equal("nut", parts.FieldByName("NAME").AsString);
+            parts.SetRangeStart();
+            parts.FieldByName("NAME").AsString = "c";
+            parts.SetRangeEnd();
+            parts.FieldByName("NAME").AsString = "o";
+            parts.ApplyRange();
+            Assert.Equal("nut ", Names());
+            parts.EditRangeEnd();
+            parts.FieldByName("NAME").AsString = "x";
+            parts.ApplyRange();
+            Assert.Equal("nut washer ", Names());
+            parts.IndexFieldNames = "BIN;QTY";
+            parts.SetRangeStart();
+            parts.FieldByName("BIN").AsInteger = 1;
+            parts.FieldByName("QTY").AsInteger = 10;
+            parts.SetRangeEnd();
+            parts.FieldByName("BIN").AsInteger = 2;
+            parts.FieldByName("QTY").AsInteger = 50;
+            parts.ApplyRange();
+            Assert.Equal("bolt nut ", Names());
+        }
+
         [Fact]
         public void EachIndexSortsByItsOwnFieldsAndFlags()
         {
@@ -301,6 +343,29 @@ namespace Elrevia.Vcl.DBClient.Tests
             client.CancelUpdates();
             Assert.Equal(0, client.ChangeCount);
             Assert.Equal(5, client.RecordCount);
+        }
+
+        /// <summary>With logging off, apple's delete takes effect unlogged, and pear, changed before, keeps its logged change with its later value.</summary>
+        [Fact]
+        public void WithLoggingOffADeleteRemovesTheRecordAndALoggedChangeStays()
+        {
+            TClientDataSet client = Client(new Owner(), out TDataSet source);
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 11;
+            client.Post();
+            client.LogChanges = false;
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 12;
+            client.Post();
+            Assert.True(client.Locate("NAME", "apple", default(TLocateOptions)));
+            client.Delete();
+            Assert.Equal(4, client.RecordCount);
+            Assert.False(client.Locate("NAME", "apple", default(TLocateOptions)));
+            Assert.Equal(1, client.ChangeCount);
+            Assert.Equal(0, client.ApplyUpdates(-1));
+            Assert.Equal(5, source.RecordCount);
+            Assert.True(source.Locate("NAME", "pear", default(TLocateOptions)));
+            Assert.Equal(12, source.FieldByName("QTY").AsInteger);
         }
 
         /// <summary>Pear edited, apple deleted, fig inserted: each status filter shows the records of its status, an empty one the current records.</summary>
@@ -375,6 +440,26 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(4, count.Value);
             Assert.Equal(28.0, quantity.Value());
             Assert.Equal(3, updates);
+        }
+
+        /// <summary>An aggregate added to an open client gives its value at once, follows an edit and a new expression, and is Null with aggregates off.</summary>
+        [Fact]
+        public void AnAggregateAddedToAnOpenDataSetGivesItsValueAtOnce()
+        {
+            TClientDataSet client = Client(new Owner(), out _);
+            TAggregate quantity = client.Aggregates.Add();
+            quantity.Expression = "SUM(QTY)";
+            client.AggregatesActive = true;
+            quantity.Active = true;
+            Assert.Equal(38.0, quantity.Value());
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 12;
+            client.Post();
+            Assert.Equal(40.0, quantity.Value());
+            quantity.Expression = "SUM(PRICE)";
+            Assert.Equal(39.0, quantity.Value());
+            client.AggregatesActive = false;
+            Assert.True(Elrevia.Vcl.Variants.Unit.VarIsNull(quantity.Value()));
         }
 
         [Fact]

@@ -123,15 +123,18 @@ namespace Elrevia.Vcl.DBClient
             get => inUse;
             internal set { inUse = value; if (value && active) Activate(); }
         }
-        public string Expression { get => expression; set { expression = value; Active = active; } }
-        public int GroupingLevel { get => groupingLevel; set => groupingLevel = value; }
-        public string IndexName { get => indexName; set => indexName = value; }
+        public string Expression { get => expression; set { expression = value; Reset(); } }
+        public int GroupingLevel { get => groupingLevel; set { groupingLevel = value; Reset(); } }
+        public string IndexName { get => indexName; set { indexName = value; Reset(); } }
         public TFieldType DataType => dataType;
         public int DataSize => dataSize;
         public TAggUpdateEvent get_OnUpdate() => onUpdate;
         public void set_OnUpdate(TAggUpdateEvent Value) => onUpdate = Value;
 
-        /// <summary>Turning an aggregate on parses its expression (its type and the fields it reads) once the dataset has a cursor.</summary>
+        /// <summary>
+        /// Turning an aggregate on parses its expression (its type and the fields it reads) once the dataset has a cursor;
+        /// one of the dataset's aggregates, on an open dataset with aggregates active, is taken into use (or out of it) at once.
+        /// </summary>
         public bool Active
         {
             get => active;
@@ -144,7 +147,17 @@ namespace Elrevia.Vcl.DBClient
                     dataSet.DSCursor.DropAggregate(AggHandle);
                     AggHandle = 0;
                 }
+                if (Collection != null && dataSet != null && dataSet.Active && dataSet.AggregatesActive) dataSet.UpdateAggregate(this, true);
             }
+        }
+
+        /// <summary>A new expression, grouping level or index: the aggregate is parsed and handed to the cursor anew.</summary>
+        void Reset()
+        {
+            filterData = null;
+            if (AggHandle != 0 && dataSet?.DSCursor != null) dataSet.DSCursor.DropAggregate(AggHandle);
+            AggHandle = 0;
+            Active = active;
         }
 
         void Parse()
@@ -184,10 +197,10 @@ namespace Elrevia.Vcl.DBClient
             dataSize = desc.iFldLen;
         }
 
-        /// <summary>The current value (of the current record's group), Null when blank.</summary>
+        /// <summary>The current value (of the current record's group), Null when blank or with the dataset's aggregates off.</summary>
         public object Value()
         {
-            if (AggHandle == 0 || dataSet?.DSCursor == null) return Elrevia.Vcl.Variants.Unit.Null();
+            if (AggHandle == 0 || dataSet?.DSCursor == null || !dataSet.AggregatesActive) return Elrevia.Vcl.Variants.Unit.Null();
             dataSet.UpdateCursorPos();
             IntPtr buffer = Marshal.AllocHGlobal(System.Math.Max(dataSize, 8) + 34);
             try
