@@ -28,6 +28,9 @@ namespace Elrevia.Data.MSAccess
 		public unsafe int GetString(Int16 uColumn, ref StringBuilder Data, ref Int32 iInd)
 		{
 			int ind = 0;
+			// the buffer takes the value's bytes, more than its characters past ASCII
+			RenverelMSA.SQLCopyData(m_MSAComm.GetHandle(), (short)(uColumn + 1), MSATypes.fldMSAVARCHAR, null, 0, &ind);
+			Data.EnsureCapacity(ind + 1);
 			int iRet = RenverelMSA.SQLCopyString(m_MSAComm.GetHandle(), (short)(uColumn + 1), MSATypes.fldMSAVARCHAR, Data, Data.Capacity, &ind);
 			iInd = (ind == -1) ? -1 : 0;
 			return iRet;

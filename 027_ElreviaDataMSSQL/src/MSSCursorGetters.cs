@@ -28,6 +28,9 @@ namespace Elrevia.Data.MSSQL
 		public unsafe int GetString(Int16 uColumn, ref StringBuilder Data, ref Int32 iInd)
 		{
 			int ind = 0;
+			// the buffer takes the value's bytes, more than its characters past ASCII
+			RenverelMSS.SQLCopyData(command.GetHandle(), (short)(uColumn + 1), MSSTypes.fldMSSVARCHAR, null, 0, &ind);
+			Data.EnsureCapacity(ind + 1);
 			int iRet = RenverelMSS.SQLCopyString(command.GetHandle(), (short)(uColumn + 1), MSSTypes.fldMSSVARCHAR, Data, Data.Capacity, &ind);
 			iInd = (ind == -1) ? -1 : 0;
 			return iRet;

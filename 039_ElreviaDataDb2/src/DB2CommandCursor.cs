@@ -104,6 +104,8 @@ namespace Elrevia.Data.Db2
 					default:
 						throw new RenverelException(RenverelResources.GetString("InvalidFieldType"));
 				}
+				if (c.uLogType == (short)RenverelType.String) // the buffer takes UTF-8's bytes, up to four a character
+					c.uLength = (short)Math.Min(uLength * 4 + 1, short.MaxValue);
 				c.uNullOffset = uOffset;
 				c.uOffset = uOffset + 4;
 				uOffset = (uint)((c.uOffset + c.uLength + 7) & ~7);

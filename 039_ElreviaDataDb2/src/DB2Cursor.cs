@@ -343,6 +343,7 @@ namespace Elrevia.Data.Db2 {
 					if (iNullInd != -1) {
 						iInd = 0;		
 
+						Data.EnsureCapacity(iNullInd + 1); // bytes, more than characters past ASCII
 						fixed (byte *pSrc = &pRecord[drColumn.uOffset]) {
 							iRet = RenverelDB2.SQLGetString( (void*)pSrc, Data, iNullInd);
 						}

@@ -36,6 +36,8 @@ namespace Elrevia.Data.Oracle
 	col.uAttribute = iNullable;
 	if (iRet == RenverelORA.RENVEREL_SUCCESS)
 	  iRet = AssignColumnString(ref col);
+	if (col.uLogType == (short)RenverelType.String) // the buffer takes UTF-8's bytes, up to four a character
+	  col.uLength = (short)Math.Min(uLength * 4 + 1, short.MaxValue);
 	col.uNullOffset = uOffset;
 	col.uOffset = uOffset + 4;
 	uOffset = (uint)((col.uOffset + col.uLength + 7) & ~7);

@@ -292,6 +292,7 @@ namespace Elrevia.Data.Oracle
                     if (iInd1 != -1)
                     {
                         iInd = 0;
+                        Data.EnsureCapacity(iInd1 + 1); // bytes, more than characters past ASCII
                         unsafe
                         {
                             fixed( byte* iRecBuffer = &pRecBuffer[col.uOffset] )

@@ -235,6 +235,33 @@ public class BdeJobTests
 		}
 	}
 
+	/// <summary>
+	/// Text past ASCII longer than its field in bytes is cut on a character boundary as a row is loaded and a field is set,
+	/// and nothing broken is written back or copied by a batch move.
+	/// </summary>
+	[Fact]
+	public void TextLongerThanItsFieldInBytesIsCutOnACharacterBoundary()
+	{
+		using (var db = new ShopDb()) {
+			db.Database.Execute("CREATE TABLE CITIES (ID INTEGER PRIMARY KEY, CITY VARCHAR(10), LAND CHAR(8))", null, false, IntPtr.Zero);
+			db.Database.Execute("INSERT INTO CITIES VALUES (1, 'Grünstraße', 'Ελλάδα')", null, false, IntPtr.Zero);
+			TTable t = db.Table("CITIES"), copy = db.Table("CITIES_COPY");
+			t.Open();
+			Assert.Equal("1 Grünstra Ελλά", ShopDb.Rows(t));
+			t.Edit();
+			t.FieldByName("LAND").AsString = "Łódź";
+			t.Post();
+			t.Insert();
+			t.FieldByName("ID").AsInteger = 2;
+			t.FieldByName("CITY").AsString = "Müller-Lüdenscheidt";
+			t.Post();
+			new TBatchMove(null) { Source = t, Destination = copy, Mode = TBatchMode.batCopy }.Execute();
+			TQuery q = db.Query("SELECT ID, CITY || '', LAND || '' FROM CITIES UNION ALL SELECT ID, CITY || '', LAND || '' FROM CITIES_COPY");
+			q.Open();
+			Assert.Equal("1 Grünstra Łódź, 2 Müller-L , 1 Grünstra Łódź, 2 Müller-L ", ShopDb.Rows(q));
+		}
+	}
+
 	[Fact]
 	public void BlobIsWrittenAndReadThroughTheBlobStream()
 	{

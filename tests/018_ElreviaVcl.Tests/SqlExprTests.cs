@@ -123,6 +123,24 @@ namespace Elrevia.Vcl.SqlExpr.Tests
             c.Connected = false;
         }
 
+        /// <summary>
+        /// Text past ASCII longer than its VARCHAR(10) in bytes reads back cut on a character boundary, text that fits whole.
+        /// </summary>
+        [Fact]
+        public void TextLongerThanItsFieldInBytesIsCutOnACharacterBoundary()
+        {
+            TSQLConnection c = db.Open();
+            c.ExecuteDirect("INSERT INTO LOG (TEXT) VALUES ('Grünstraße'), ('Łódź')");
+            var t = new TSQLTable(null) { SQLConnection = c, TableName = "LOG" };
+            t.Open();
+            Assert.Equal("Grünstra", t.FieldByName("TEXT").AsString);
+            t.Next();
+            Assert.Equal("Łódź", t.FieldByName("TEXT").AsString);
+            t.Close();
+            c.ExecuteDirect("DELETE FROM LOG");
+            c.Connected = false;
+        }
+
         [Fact]
         public void ExecuteBindsNamedParametersOutsideQuotedTextAndReportsErrors()
         {

@@ -169,6 +169,26 @@ public abstract class DriverJobs : IDisposable
 		Assert.Equal(5000000000003L, Convert.ToInt64(new RenverelCommand("SELECT MAX(BIGV) FROM T", conn).ExecuteScalar()));
 	}
 
+	/// <summary>
+	/// Text past ASCII, two bytes a character, reads back whole from a VARCHAR(10) and a CHAR(8) it fits in characters.
+	/// </summary>
+	[Fact]
+	public void TextPastAsciiReadsBackWhole()
+	{
+		Exec("CREATE TABLE CITY(V VARCHAR(10), C CHAR(8))");
+		Exec("INSERT INTO CITY(V, C) VALUES (?, ?)", P("Ελλάδα", RenverelType.String), P("Ελλάδα", RenverelType.String));
+		Exec("INSERT INTO CITY(V, C) VALUES (?, ?)", P("Grünstraße", RenverelType.String), P("Łódź", RenverelType.String));
+		using (RenverelDataReader r = new RenverelCommand("SELECT V, C FROM CITY ORDER BY V", conn).ExecuteReader())
+		{
+			Assert.True(r.Read());
+			Assert.Equal("Grünstraße", r.GetString(0));
+			Assert.Equal("Łódź", r.GetString(1));
+			Assert.True(r.Read());
+			Assert.Equal("Ελλάδα", r.GetString(0));
+			Assert.Equal("Ελλάδα", r.GetString(1));
+		}
+	}
+
 	class Adapter : DbDataAdapter {}
 
 	/// <summary>

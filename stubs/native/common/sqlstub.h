@@ -87,6 +87,8 @@ int sq_lob_length(sq_conn *c, const void *rec, int *len);
 void sq_seterr(sq_conn *c, const char *msg);
 char *sq_strdup(const char *s);
 int sq_decl_is(const char *decl, const char *word);
+/* the length of text t (longer than max bytes) cut to at most max bytes on a character boundary */
+int sq_text_cut(const char *t, int max);
 
 /* type classes of SQLite declared types, shared by the layers' type mappings */
 enum { C_VARCHAR = 1, C_CHAR, C_TEXT, C_BLOB, C_BINARY, C_VARBINARY, C_TINY, C_SMALL, C_INT, C_BIG, C_BIT,
