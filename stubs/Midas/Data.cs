@@ -117,7 +117,7 @@ namespace Elrevia.Vcl.MidasLib
             byte[] b;
             switch (f.Type)
             {
-                case D.fldZSTRING: b = Encoding.Default.GetBytes(Convert.ToString(value)); Array.Copy(b, 0, data, o, System.Math.Min(b.Length, f.Size - 1)); return;
+                case D.fldZSTRING: b = Encoding.Default.GetBytes(Convert.ToString(value)); Array.Copy(b, 0, data, o, Fit(b, f.Size - 1)); return;
                 case D.fldUNICODE:
                     b = Encoding.Unicode.GetBytes(Convert.ToString(value));
                     int n = System.Math.Min(b.Length, f.Size - 2);
@@ -165,6 +165,14 @@ namespace Elrevia.Vcl.MidasLib
                 default: b = (byte[])value; break;
             }
             Array.Copy(b, 0, data, o, System.Math.Min(b.Length, f.Size));
+        }
+
+        /// <summary>How many of a text's bytes fit in max bytes, cut on a character boundary (before a lead byte, not a UTF-8 continuation byte).</summary>
+        public static int Fit(byte[] text, int max)
+        {
+            int n = System.Math.Min(text.Length, max);
+            while (n > 0 && n < text.Length && (text[n] & 0xC0) == 0x80) n--;
+            return n;
         }
 
         /// <summary>Orders two values of one kind: blanks first, then numbers, text (optionally ignoring case), dates, bytes.</summary>

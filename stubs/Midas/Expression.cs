@@ -128,7 +128,8 @@ namespace Elrevia.Vcl.MidasLib
                     object left = Evaluate(Arg(node, 2), record, group), right = Evaluate(Arg(node, 3), record, group);
                     if (left == null || right == null) return false;
                     string l = Convert.ToString(left), r = Convert.ToString(right);
-                    if (partial > 0 && l.Length > partial) l = l.Substring(0, partial);
+                    // The partial length counts bytes, as the constant's size does.
+                    if (partial > 0) { byte[] bytes = Encoding.Default.GetBytes(l); l = Encoding.Default.GetString(bytes, 0, Values.Fit(bytes, partial)); }
                     if (Op(node) == TCANOperator.coLIKE) return Like(l, r, caseInsensitive);
                     return Compared(Op(node), string.Compare(l, r, caseInsensitive ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
                 }

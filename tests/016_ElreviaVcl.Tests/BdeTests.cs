@@ -159,6 +159,24 @@ public class BdeJobTests
 		}
 	}
 
+	/// <summary>A character past ASCII takes two to four bytes: each name is found whole, and a prefix counts its bytes.</summary>
+	[Fact]
+	public void FilterFindsTextPastAscii()
+	{
+		using (var db = new ShopDb()) {
+			db.Database.Execute("INSERT INTO ITEMS (ID, NAME) VALUES (5, 'Grünstraße'), (6, 'Łódź'), (7, 'São Paulo €5'), (8, 'Zürich')", null, false, IntPtr.Zero);
+			TTable t = db.Table();
+			t.Open();
+			t.Filtered = true;
+			string found = "";
+			foreach (string filter in new[] { "NAME = 'Grünstraße'", "NAME = 'Łódź'", "NAME = 'São Paulo €5'", "NAME = 'Zä*'", "NAME = 'Zü*'" }) {
+				t.Filter = filter;
+				found += ShopDb.Rows(t) + ";";
+			}
+			Assert.Equal("5 Grünstraße ;6 Łódź ;7 São Paulo €5 ;;8 Zürich ;", found);
+		}
+	}
+
 	[Fact]
 	public void CachedUpdatesAreAppliedThroughTheUpdateObject()
 	{

@@ -253,6 +253,26 @@ namespace Elrevia.Vcl.DBClient.Tests
             }
         }
 
+        /// <summary>A character past ASCII takes two to four bytes: Locate and filters find each name whole, a prefix counts its bytes, and a field named past ASCII is found.</summary>
+        [Fact]
+        public void LocateAndFiltersFindTextPastAscii()
+        {
+            var places = new TClientDataSet(new Owner());
+            places.FieldDefs.Add("STRAßE", TFieldType.ftString, 30);
+            places.CreateDataSet();
+            foreach (string name in new[] { "Łódź", "Grünstraße", "São Paulo €5", "Zürich", null }) places.AppendRecord(new object[] { name });
+            Assert.True(places.Locate("STRAßE", "Łódź", default(TLocateOptions)));
+            Assert.True(places.Locate("STRAßE", "Grünstraße", default(TLocateOptions)));
+            places.Filtered = true;
+            string counts = "";
+            foreach (string filter in new[] { "STRAßE = 'Łódź'", "STRAßE = 'Grünstraße'", "STRAßE = 'São Paulo €5'", "STRAßE = 'Zä*'", "STRAßE = 'Zü*'", "STRAßE IS NULL" })
+            {
+                places.Filter = filter;
+                counts += places.RecordCount;
+            }
+            Assert.Equal("111011", counts);
+        }
+
         [Fact]
         public void EachIndexSortsByItsOwnFieldsAndFlags()
         {

@@ -194,5 +194,31 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal("1 ivy;3 rose;", rows);
             Assert.False(query.CanModify);
         }
+
+        /// <summary>Grünstraße set in a client's 10-byte field of a BDE table reaches the database cut on a character boundary, as Grünstra, never a broken character.</summary>
+        [Fact]
+        public void TextLongerThanItsFieldIsAppliedCutOnACharacterBoundary()
+        {
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var alias = new TStringList();
+            alias.Add("DATABASE NAME=" + Path.Combine(Path.GetTempPath(), "streets" + id + ".db"));
+            DBTables.Unit.Session.AddAlias("STREETS" + id, "SQLITE", alias);
+            var owner = new Owner();
+            var database = new DBTables.TDatabase(owner) { DatabaseName = "S" + id, AliasName = "STREETS" + id, LoginPrompt = false };
+            database.Open();
+            database.Execute("CREATE TABLE STREETS (ID INTEGER PRIMARY KEY, STREET VARCHAR(10))", null, false, IntPtr.Zero);
+            database.Execute("INSERT INTO STREETS VALUES (1, 'Ring')", null, false, IntPtr.Zero);
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = new DBTables.TTable(owner) { DatabaseName = "S" + id, TableName = "STREETS" } }, "StreetsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "StreetsProvider" };
+            client.Open();
+            client.Edit();
+            client.FieldByName("STREET").AsString = "Grünstraße";
+            client.Post();
+            Assert.Equal(0, client.ApplyUpdates(0));
+            var query = new DBTables.TQuery(owner) { DatabaseName = "S" + id };
+            query.SQL.Text = "SELECT HEX(STREET) FROM STREETS";
+            query.Open();
+            Assert.Equal(BitConverter.ToString(System.Text.Encoding.UTF8.GetBytes("Grünstra")).Replace("-", ""), query.Fields[0].AsString);
+        }
     }
 }

@@ -174,12 +174,13 @@ namespace Elrevia.Vcl.DBCommon {
 		private int WriteString([In] string value) {
 			string text;
 			// Strings longer than 255 characters are cut to 255, so with the trailing zero at most
-			// 256 bytes are stored.
+			// 256 characters are stored.
 			if ((value?.Length ?? 0) >= 256) text = Elrevia.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(value, 1, 255); else text = value;
 			text += "\0";
 			// Converted to the engine's character set before encoding.
 			lv.Translate(text, ref text, true);
-			return WriteTypedBytes(TFieldType.ftString, Elrevia.Delphi.System.Unit.BytesOf(text), text?.Length ?? 0);
+			byte[] bytes = Elrevia.Delphi.System.Unit.BytesOf(text);
+			return WriteTypedBytes(TFieldType.ftString, bytes, bytes.Length);
 		}
 		
 		private int WriteTime([In] [Variant] object value) {
@@ -337,11 +338,11 @@ namespace Elrevia.Vcl.DBCommon {
 										if ((Options & TFilterOptions.foCaseInsensitive) != 0) caseInsensitive = 1;
 										// A trailing '*' marks a prefix match unless
 										// foNoPartialCompare is set. The star is removed and the
-										// remaining length is stored; "ab*" gives text "ab" and
-										// partial length 2. A single "*" is left as it is.
-										if (node.FPartial) partialLength = length; else if ((Options & TFilterOptions.foNoPartialCompare) == 0 && length > 1 && text[length - 1] == '*') {
+										// remaining length in bytes is stored; "ab*" gives text
+										// "ab" and partial length 2. A single "*" is left as it is.
+										if (node.FPartial) partialLength = Elrevia.Delphi.System.Unit.BytesOf(text).Length; else if ((Options & TFilterOptions.foNoPartialCompare) == 0 && length > 1 && text[length - 1] == '*') {
 											Elrevia.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref text, length, 1);
-											partialLength = length - 1;
+											partialLength = Elrevia.Delphi.System.Unit.BytesOf(text).Length;
 										}
 										
 										// A compare node is written only when a case-insensitive
@@ -382,7 +383,8 @@ namespace Elrevia.Vcl.DBCommon {
 					text = Variants.Unit.VarToStr(node.FData);
 					// The function name is stored as zero-terminated data; arguments follow as a
 					// list, the same way IN writes them, or 0 when there are none.
-					PatchWord(result, 0, AppendData(Elrevia.Delphi.System.Unit.BytesOf(text + "\0"), (text?.Length ?? 0) + 1));
+					byte[] name = Elrevia.Delphi.System.Unit.BytesOf(text + "\0");
+					PatchWord(result, 0, AppendData(name, name.Length));
 					if (node.FArgs != null) {
 						listNode = AllocateNode(NODEClass.nodeLISTELEM, TCANOperator.coLISTELEM2, 2);
 						PatchWord(result, 1, listNode);
@@ -419,7 +421,8 @@ namespace Elrevia.Vcl.DBCommon {
 			// from FieldName when poFieldNameGiven is set.
 			result = AllocateNode(NODEClass.nodeFIELD, TCANOperator.coFIELD2, 2);
 			PatchWord(result, 0, field.FieldNo);
-			PatchWord(result, 1, AppendData(Elrevia.Delphi.System.Unit.BytesOf(name), name?.Length ?? 0));
+			byte[] bytes = Elrevia.Delphi.System.Unit.BytesOf(name);
+			PatchWord(result, 1, AppendData(bytes, bytes.Length));
 			return result;
 		}
 		
