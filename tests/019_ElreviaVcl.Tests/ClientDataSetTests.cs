@@ -295,6 +295,22 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal("bolt nut ", Names());
         }
 
+        /// <summary>A value longer than its field in bytes, read from a file, is cut on a character boundary.</summary>
+        [Fact]
+        public void TextLongerThanItsFieldIsReadCutOnACharacterBoundary()
+        {
+            var streets = new TClientDataSet(new Owner());
+            streets.FieldDefs.Add("STREET", TFieldType.ftString, 20);
+            streets.CreateDataSet();
+            streets.AppendRecord(new object[] { "Grünstraße" });
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "i85streets.xml");
+            streets.SaveToFile(file, TDataPacketFormat.dfXML);
+            System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("WIDTH=\"20\"", "WIDTH=\"10\""));
+            var loaded = new TClientDataSet(new Owner());
+            loaded.LoadFromFile(file);
+            Assert.Equal("Grünstra", loaded.FieldByName("STREET").AsString);
+        }
+
         /// <summary>A character past ASCII takes two to four bytes: Locate and filters find each name whole, a prefix counts its bytes, and a field named past ASCII is found.</summary>
         [Fact]
         public void LocateAndFiltersFindTextPastAscii()
