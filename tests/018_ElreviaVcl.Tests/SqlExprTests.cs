@@ -190,6 +190,33 @@ namespace Elrevia.Vcl.SqlExpr.Tests
         }
 
         [Fact]
+        public void BlobParametersFromAStreamOrABufferKeepTheirBytesAndAFormattedMemoItsText()
+        {
+            TSQLConnection c = db.Open();
+            byte[] picture = { 0x00, 0x7F, 0x80, 0xFF, 0xC3, 0x28, 0xE2, 0x82 }, text = System.Text.Encoding.UTF8.GetBytes("Grünstraße Ελλάδα");
+            var stream = new TMemoryStream();
+            stream.Write(picture, picture.Length);
+            TSQLQuery q = Query(c, "UPDATE ITEM SET PIC = :P, NOTE = :N WHERE ID = 1");
+            q.ParamByName("P").LoadFromStream(stream, TBlobType.ftBlob);
+            stream = new TMemoryStream();
+            stream.Write(text, text.Length);
+            q.ParamByName("N").LoadFromStream(stream, TBlobType.ftFmtMemo);
+            Assert.Equal(1, q.ExecSQL());
+            TSQLQuery check = Query(c, "SELECT HEX(PIC), NOTE FROM ITEM WHERE ID = 1");
+            check.Open();
+            Assert.Equal("007F80FFC328E282", check.Fields[0].AsString);
+            Assert.Equal("Grünstraße Ελλάδα", check.Fields[1].AsString);
+            check.Close();
+            Array.Reverse(picture);
+            q.ParamByName("P").SetBlobData(picture, picture.Length);
+            Assert.Equal(1, q.ExecSQL());
+            check.Open();
+            Assert.Equal("82E228C3FF807F00", check.Fields[0].AsString);
+            check.Close();
+            c.Connected = false;
+        }
+
+        [Fact]
         public void TableReadsInIndexOrderAndLocates()
         {
             TSQLConnection c = db.Open();

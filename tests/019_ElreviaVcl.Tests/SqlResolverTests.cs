@@ -163,6 +163,38 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(2, client.RecordCount);
         }
 
+        /// <summary>A picture with bytes that are no UTF-8, served to a client and applied back, over a dbExpress query and a BDE query of one file.</summary>
+        [Fact]
+        public void APictureKeepsItsBytesThroughTheProviderBothWays()
+        {
+            var connection = Database("CREATE TABLE PICS (ID INTEGER PRIMARY KEY, PIC BLOB)", "INSERT INTO PICS VALUES (1, X'007F80FFC328E282'), (2, NULL), (3, NULL)");
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var alias = new TStringList();
+            alias.Add("DATABASE NAME=" + connection.Params.get_Values("Database"));
+            DBTables.Unit.Session.AddAlias("PICS" + id, "SQLITE", alias);
+            var owner = new Owner();
+            new DBTables.TDatabase(owner) { DatabaseName = "P" + id, AliasName = "PICS" + id, LoginPrompt = false }.Open();
+            var dbx = new TSQLQuery(owner) { SQLConnection = connection };
+            dbx.SQL.Text = "SELECT ID, PIC FROM PICS";
+            var bde = new DBTables.TQuery(owner) { DatabaseName = "P" + id };
+            bde.SQL.Text = dbx.SQL.Text;
+            var sources = new TDataSet[] { dbx, bde };
+            for (int i = 0; i < sources.Length; i++)
+            {
+                TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = sources[i] }, "PicsProvider" + i);
+                var client = new TClientDataSet(owner) { ProviderName = "PicsProvider" + i };
+                client.Open();
+                string picture = client.FieldByName("PIC").AsString;
+                Assert.Equal("\0\u007F\u0080\u00FF\u00C3(\u00E2\u0082", picture);
+                client.RecNo = i + 2;
+                client.Edit();
+                client.FieldByName("PIC").AsString = picture;
+                client.Post();
+                Assert.Equal(0, client.ApplyUpdates(0));
+            }
+            Assert.Equal("1 007F80FFC328E282;2 007F80FFC328E282;3 007F80FFC328E282;", Rows(connection, "SELECT ID, HEX(PIC) FROM PICS ORDER BY ID"));
+        }
+
         [Fact]
         public void BdeQueryChangesAppliedThroughSql()
         {

@@ -221,6 +221,28 @@ namespace Elrevia.Vcl.IB.Tests
         }
 
         [Fact]
+        public void QueryParametersStoreABlobsBytesAndAMemosText()
+        {
+            tr.StartTransaction();
+            file.Exec(tr, "ALTER TABLE ITEMS ADD PIC BLOB SUB_TYPE 0");
+            tr.Commit();
+            tr.StartTransaction();
+            TIBQuery q = new TIBQuery(null) { Database = file.Db, Transaction = tr };
+            q.SQL.Text = "UPDATE ITEMS SET NOTE = :NOTE, PIC = :PIC WHERE ID = 1";
+            q.ParamByName("NOTE").AsMemo = "Grünstraße Ελλάδα";
+            q.ParamByName("PIC").AsBlob = "\0\u007F\u0080\u00FF\u00C3(\u00E2\u0082";
+            q.ExecSQL();
+            TIBSQL check = file.Sql(tr, "SELECT NOTE, PIC FROM ITEMS WHERE ID = 1");
+            check.ExecQuery();
+            Assert.Equal("Grünstraße Ελλάδα", check.get_Fields(0).AsString);
+            var picture = new Elrevia.Vcl.Classes.TMemoryStream();
+            check.get_Fields(1).SaveToStream(picture);
+            Assert.Equal("00-7F-80-FF-C3-28-E2-82", BitConverter.ToString(picture.Memory, 0, (int)picture.Size));
+            check.Close();
+            tr.Commit();
+        }
+
+        [Fact]
         public void NumericPastFourPlacesKeepsItsValue()
         {
             tr.StartTransaction();

@@ -382,7 +382,7 @@ namespace Elrevia.Vcl.Provider
             {
                 // With poFetchBlobsOnDemand a blob is left out of the packet: the client fetches it with a row request.
                 if ((Options & TProviderOptions.poFetchBlobsOnDemand) != 0) { Check(writer.PutField(TPcktFldStatus.fldIsUnChanged, 0, IntPtr.Zero)); return; }
-                bytes = Field.Value is string text ? Elrevia.Delphi.System.Unit.BytesOf(text) : (byte[])Field.Value ?? new byte[0];
+                bytes = Field.Value is string text ? (TBlobField.IsBinary(Field.DataType) ? TDataSet.StrToBytes(text) : Elrevia.Delphi.System.Unit.BytesOf(text)) : (byte[])Field.Value ?? new byte[0];
             }
             else if (Field.DataType == TFieldType.ftString || Field.DataType == TFieldType.ftFixedChar || Field.DataType == TFieldType.ftGuid)
                 bytes = Elrevia.Delphi.System.Unit.BytesOf(Field.AsString);

@@ -31,7 +31,13 @@ namespace Elrevia.Vcl.IBQuery
                 TIBXSQLVAR v = FQSelect.Params[i];
                 TParam p = FParams.FindParam(v.Name);
                 if (p == null || (p.IsNull && GetDataSource() != null)) continue;
-                v.Value = p.IsNull ? null : p.Value;
+                if (p.IsNull || !TBlobField.IsBinary(p.DataType)) { v.Value = p.IsNull ? null : p.Value; continue; }
+                // A binary blob's string carries its bytes one a character: they go in through a blob stream, as WriteParam's do.
+                TMemoryStream blob = new TMemoryStream();
+                byte[] bytes = TDataSet.StrToBytes(p.AsString);
+                blob.Write(bytes, bytes.Length);
+                v.LoadFromStream(blob);
+                blob.Free();
             }
         }
 

@@ -162,6 +162,13 @@ namespace Elrevia.Vcl.Db
 			}
 		}
 
+		/// <summary>Whether a blob type holds bytes (carried as a string one character a byte) rather than text, as the memo types do.</summary>
+		internal static bool IsBinary(TFieldType Value)
+		{
+			return Value == TFieldType.ftBlob || Value == TFieldType.ftGraphic || Value == TFieldType.ftParadoxOle || Value == TFieldType.ftDBaseOle
+				|| Value == TFieldType.ftTypedBinary || Value == TFieldType.ftOraBlob;
+		}
+
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
 		/// <remarks><para>The BlobType of a BlobField can be anything. SetFieldType guarantees that it won't be set to something inappropriate.</para></remarks>
 		/// <param name="r">[Not supported in .NET]</param>
@@ -244,9 +251,8 @@ namespace Elrevia.Vcl.Db
 				// A negative size is treated as an empty buffer.
 				byte[] buffer = new byte[size > 0 ? size : 0];
 				r.ReadBuffer(buffer, size);
-				// The bytes are converted by StringOf, so the result depends on its
-				// byte-to-character mapping.
-				return Elrevia.Delphi.System.Unit.StringOf(buffer);
+				// A memo's bytes are its text; a binary blob's are carried one character a byte.
+				return IsBinary(DataType) ? TDataSet.BytesToStr(buffer, buffer.Length) : Elrevia.Delphi.System.Unit.StringOf(buffer);
 			}
 			finally
 			{
@@ -354,7 +360,7 @@ namespace Elrevia.Vcl.Db
 			TStream r = DataSet.CreateBlobStream(this, TBlobStreamMode.bmWrite);
 			try
 			{
-				byte[] s = Elrevia.Delphi.System.Unit.BytesOf(Value);
+				byte[] s = IsBinary(DataType) ? TDataSet.StrToBytes(Value) : Elrevia.Delphi.System.Unit.BytesOf(Value);
 				// A null byte array writes zero bytes.
 				r.WriteBuffer(s, s != null ? s.Length : 0);
 			}

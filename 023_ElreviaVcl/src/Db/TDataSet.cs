@@ -1063,6 +1063,22 @@ namespace Elrevia.Vcl.Db
             for (int i = 0; i < Value.Length; i++) Marshal.WriteByte(Dest, i, (byte)Value[i]);
         }
 
+        /// <summary>A string's characters as bytes, one byte a character (a binary blob's value as it is carried).</summary>
+        internal static byte[] StrToBytes(string Value)
+        {
+            byte[] Result = new byte[Value?.Length ?? 0];
+            for (int i = 0; i < Result.Length; i++) Result[i] = (byte)Value[i];
+            return Result;
+        }
+
+        /// <summary>The first Size bytes carried as a string, one character a byte, as BookmarkToStr carries a bookmark's.</summary>
+        internal static string BytesToStr(byte[] Bytes, int Size)
+        {
+            char[] chars = new char[Size];
+            for (int i = 0; i < Size; i++) chars[i] = (char)Bytes[i];
+            return new string(chars);
+        }
+
         /// <summary>
         /// Returns the bookmark as a string of exactly BookmarkSize characters, or an empty string
         /// when no bookmark is available. The unmanaged buffer is zeroed first and always freed.

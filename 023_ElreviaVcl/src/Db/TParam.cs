@@ -614,6 +614,8 @@ public partial class TParam : TCollectionItem
                 break;
             case TFieldType.ftString:
             case TFieldType.ftMemo:
+            case TFieldType.ftFmtMemo:
+            case TFieldType.ftOraClob:
             case TFieldType.ftFixedChar:
             case TFieldType.ftADT:
                 // A terminating zero byte is appended. This matches GetDataSize, which counts the
@@ -672,12 +674,10 @@ public partial class TParam : TCollectionItem
                 break;
             case TFieldType.ftBlob:
             case TFieldType.ftGraphic:
-            case TFieldType.ftFmtMemo:
             case TFieldType.ftParadoxOle:
             case TFieldType.ftDBaseOle:
             case TFieldType.ftTypedBinary:
             case TFieldType.ftOraBlob:
-            case TFieldType.ftOraClob:
                 // One byte a character, as GetDataSize counts them.
                 TDataSet.StrToBytes(this.GetAsString(), Buffer);
                 break;
@@ -711,6 +711,8 @@ public partial class TParam : TCollectionItem
                 break;
             case TFieldType.ftString:
             case TFieldType.ftMemo:
+            case TFieldType.ftFmtMemo:
+            case TFieldType.ftOraClob:
             case TFieldType.ftFixedChar:
             case TFieldType.ftADT:
                 // The count uses the bytes of the converted string plus one for the terminator,
@@ -757,12 +759,10 @@ public partial class TParam : TCollectionItem
                 break;
             case TFieldType.ftBlob:
             case TFieldType.ftGraphic:
-            case TFieldType.ftFmtMemo:
             case TFieldType.ftParadoxOle:
             case TFieldType.ftDBaseOle:
             case TFieldType.ftTypedBinary:
             case TFieldType.ftOraBlob:
-            case TFieldType.ftOraClob:
                 TempStr = Elrevia.Vcl.Variants.Unit.VarToStr(this.variantValue);
                 if (TempStr == null) {
                     Result = 0;
@@ -807,12 +807,12 @@ public partial class TParam : TCollectionItem
         // allocated.
         Buf = new byte[DataSize < 0 ? 0 : DataSize];
         Stream.ReadBuffer(Buf, DataSize);
-        // The bytes go through ANSI encoding into a string. Because the value is assigned after
-        // fieldType, the blob type is kept.
-        this.Value = Elrevia.Delphi.System.Unit.StringOf(Elrevia.Delphi.System.Unit.AnsiEncoding.GetBytes(Elrevia.Delphi.System.Unit.__n16eb5097114ff07bbe98cdfa(Buf)));
+        // A binary blob's bytes are carried one character a byte, a memo's go through ANSI
+        // encoding into a string. Because the value is assigned after fieldType, the blob type is kept.
+        this.Value = TBlobField.IsBinary(this.fieldType) ? TDataSet.BytesToStr(Buf, Buf.Length) : Elrevia.Delphi.System.Unit.StringOf(Elrevia.Delphi.System.Unit.AnsiEncoding.GetBytes(Elrevia.Delphi.System.Unit.__n16eb5097114ff07bbe98cdfa(Buf)));
     }
     
-    public void SetBlobData(byte[] Buffer, int Size) => this.AsBlob = System.Text.Encoding.Default.GetString(Buffer, 0, Size);
+    public void SetBlobData(byte[] Buffer, int Size) => this.AsBlob = TDataSet.BytesToStr(Buffer, Size);
     
     public void SetBlobData(IntPtr Buffer) => this.AsBlob = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(Buffer);
     
@@ -867,17 +867,16 @@ public partial class TParam : TCollectionItem
                 break;
             case TFieldType.ftBlob:
             case TFieldType.ftGraphic:
-            case TFieldType.ftFmtMemo:
             case TFieldType.ftParadoxOle:
             case TFieldType.ftDBaseOle:
             case TFieldType.ftTypedBinary:
             case TFieldType.ftOraBlob:
-            case TFieldType.ftOraClob:
-                // Every byte of the array is taken as blob data, decoded with the system default
-                // encoding.
+                // Every byte of the array is taken as blob data, one character a byte.
                 this.SetBlobData(Buffer, Buffer?.Length ?? 0);
                 break;
             case TFieldType.ftMemo:
+            case TFieldType.ftFmtMemo:
+            case TFieldType.ftOraClob:
                 this.AsMemo = Elrevia.Delphi.System.Unit.StringOf(Buffer);
                 break;
             case TFieldType.ftCursor:
