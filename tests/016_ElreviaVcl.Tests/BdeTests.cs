@@ -355,23 +355,27 @@ public class BdeJobTests
 	}
 
 	[Fact]
-	public void BlobParametersFromAStreamOrABufferKeepTheirBytes()
+	public void BlobParametersFromAStreamOrABufferKeepTheirBytesAndAFormattedMemoItsText()
 	{
 		using (var db = new ShopDb()) {
-			db.Database.Execute("CREATE TABLE BEDS (ID INTEGER PRIMARY KEY, PHOTO BLOB)", null, false, IntPtr.Zero);
+			db.Database.Execute("CREATE TABLE BEDS (ID INTEGER PRIMARY KEY, PHOTO BLOB, NOTE TEXT)", null, false, IntPtr.Zero);
 			byte[] photo = { 0x00, 0x7F, 0x80, 0xFF, 0xC3, 0x28, 0xE2, 0x82 };
 			var stream = new TMemoryStream();
 			stream.Write(photo, photo.Length);
-			TQuery insert = db.Query("INSERT INTO BEDS VALUES (:ID, :PHOTO)");
+			TQuery insert = db.Query("INSERT INTO BEDS VALUES (:ID, :PHOTO, :NOTE)");
+			var note = new TMemoryStream();
+			byte[] text = System.Text.Encoding.UTF8.GetBytes("Grünstraße Ελλάδα");
+			note.Write(text, text.Length);
+			insert.ParamByName("NOTE").LoadFromStream(note, TBlobType.ftFmtMemo);
 			insert.ParamByName("ID").AsInteger = 1;
 			insert.ParamByName("PHOTO").LoadFromStream(stream, TBlobType.ftBlob);
 			insert.ExecSQL();
 			insert.ParamByName("ID").AsInteger = 2;
 			insert.ParamByName("PHOTO").SetBlobData(photo, photo.Length);
 			insert.ExecSQL();
-			TQuery check = db.Query("SELECT ID, HEX(PHOTO) FROM BEDS ORDER BY ID");
+			TQuery check = db.Query("SELECT ID, HEX(PHOTO), TYPEOF(NOTE) || ' ' || NOTE FROM BEDS ORDER BY ID");
 			check.Open();
-			Assert.Equal("1 007F80FFC328E282, 2 007F80FFC328E282", ShopDb.Rows(check));
+			Assert.Equal("1 007F80FFC328E282 text Grünstraße Ελλάδα, 2 007F80FFC328E282 text Grünstraße Ελλάδα", ShopDb.Rows(check));
 		}
 	}
 

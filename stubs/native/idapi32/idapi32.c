@@ -41,7 +41,8 @@ typedef uint32_t u32;
 /* logical field types and subtypes */
 enum { fZSTRING = 1, fDATE, fBLOB, fBOOL, fINT16, fINT32, fFLOAT, fBCD, fBYTES, fTIME, fTIMESTAMP, fUINT16,
        fUINT32, fFLOATIEEE, fVARBYTES, fLOCKINFO, fCURSOR, fINT64 };
-enum { stMEMO = 22, stBINARY = 23 };
+enum { stMEMO = 22, stBINARY = 23, stFMTMEMO = 24, stHMEMO = 33 };
+#define IS_MEMO(sub) ((sub) == stMEMO || (sub) == stFMTMEMO || (sub) == stHMEMO)
 
 #pragma pack(push, 1)
 typedef struct { u16 iFldNum; char szName[32]; u16 iFldType, iSubType; short iUnits1, iUnits2; u16 iOffset, iLen, iNullOffset;
@@ -471,7 +472,7 @@ static void bind_record(sqlite3_stmt *st, int i, const fld_t *f, const unsigned 
 /* a memo's text or a blob's bytes */
 static void bind_lob(sqlite3_stmt *st, int i, int sub, const void *data, int len)
 {
-  if (sub == stMEMO) sqlite3_bind_text(st, i, data, len, SQLITE_TRANSIENT);
+  if (IS_MEMO(sub)) sqlite3_bind_text(st, i, data, len, SQLITE_TRANSIENT);
   else sqlite3_bind_blob(st, i, data, len, SQLITE_TRANSIENT);
 }
 
@@ -2029,7 +2030,7 @@ static void bind_par(sqlite3_stmt *st, int i, par_t *p)
   memset(&f, 0, sizeof f);
   f.type = p->type; f.len = p->len;
   if (p->type == fBLOB && !p->isnull) { /* a memo's text ends at its zero, a blob's bytes are its length */
-    bind_lob(st, i, p->sub, p->data, p->sub == stMEMO ? -1 : p->len);
+    bind_lob(st, i, p->sub, p->data, IS_MEMO(p->sub) ? -1 : p->len);
     return;
   }
   bind_record(st, i, &f, p->data, p->isnull);
