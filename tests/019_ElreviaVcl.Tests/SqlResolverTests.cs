@@ -31,6 +31,18 @@ namespace Elrevia.Vcl.DBClient.Tests
             return connection;
         }
 
+        /// <summary>A BDE database over the file, behind an alias of its own, open.</summary>
+        static DBTables.TDatabase BdeDatabase(Owner owner, string file)
+        {
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var alias = new TStringList();
+            alias.Add("DATABASE NAME=" + file);
+            DBTables.Unit.Session.AddAlias("A" + id, "SQLITE", alias);
+            var database = new DBTables.TDatabase(owner) { DatabaseName = "D" + id, AliasName = "A" + id, LoginPrompt = false };
+            database.Open();
+            return database;
+        }
+
         static string Rows(TSQLConnection connection, string sql)
         {
             var check = new TSQLQuery(null) { SQLConnection = connection };
@@ -168,15 +180,11 @@ namespace Elrevia.Vcl.DBClient.Tests
         public void APictureKeepsItsBytesThroughTheProviderBothWays()
         {
             var connection = Database("CREATE TABLE PICS (ID INTEGER PRIMARY KEY, PIC BLOB)", "INSERT INTO PICS VALUES (1, X'007F80FFC328E282'), (2, NULL), (3, NULL)");
-            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
-            var alias = new TStringList();
-            alias.Add("DATABASE NAME=" + connection.Params.get_Values("Database"));
-            DBTables.Unit.Session.AddAlias("PICS" + id, "SQLITE", alias);
             var owner = new Owner();
-            new DBTables.TDatabase(owner) { DatabaseName = "P" + id, AliasName = "PICS" + id, LoginPrompt = false }.Open();
+            var database = BdeDatabase(owner, connection.Params.get_Values("Database"));
             var dbx = new TSQLQuery(owner) { SQLConnection = connection };
             dbx.SQL.Text = "SELECT ID, PIC FROM PICS";
-            var bde = new DBTables.TQuery(owner) { DatabaseName = "P" + id };
+            var bde = new DBTables.TQuery(owner) { DatabaseName = database.DatabaseName };
             bde.SQL.Text = dbx.SQL.Text;
             var sources = new TDataSet[] { dbx, bde };
             for (int i = 0; i < sources.Length; i++)
@@ -198,16 +206,11 @@ namespace Elrevia.Vcl.DBClient.Tests
         [Fact]
         public void BdeQueryChangesAppliedThroughSql()
         {
-            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
-            var alias = new TStringList();
-            alias.Add("DATABASE NAME=" + Path.Combine(Path.GetTempPath(), "garden" + id + ".db"));
-            DBTables.Unit.Session.AddAlias("GARDEN" + id, "SQLITE", alias);
             var owner = new Owner();
-            var database = new DBTables.TDatabase(owner) { DatabaseName = "G" + id, AliasName = "GARDEN" + id, LoginPrompt = false };
-            database.Open();
+            var database = BdeDatabase(owner, Path.Combine(Path.GetTempPath(), "garden" + Guid.NewGuid().ToString("N") + ".db"));
             database.Execute("CREATE TABLE PLANTS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20) NOT NULL)", null, false, IntPtr.Zero);
             database.Execute("INSERT INTO PLANTS VALUES (1, 'fern'), (2, 'moss')", null, false, IntPtr.Zero);
-            var query = new DBTables.TQuery(owner) { DatabaseName = "G" + id };
+            var query = new DBTables.TQuery(owner) { DatabaseName = database.DatabaseName };
             query.SQL.Text = "SELECT ID, NAME FROM PLANTS";
             TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = query }, "PlantsProvider");
             var client = new TClientDataSet(owner) { ProviderName = "PlantsProvider" };
@@ -231,16 +234,11 @@ namespace Elrevia.Vcl.DBClient.Tests
         [Fact]
         public void TextLongerThanItsFieldIsAppliedCutOnACharacterBoundary()
         {
-            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
-            var alias = new TStringList();
-            alias.Add("DATABASE NAME=" + Path.Combine(Path.GetTempPath(), "streets" + id + ".db"));
-            DBTables.Unit.Session.AddAlias("STREETS" + id, "SQLITE", alias);
             var owner = new Owner();
-            var database = new DBTables.TDatabase(owner) { DatabaseName = "S" + id, AliasName = "STREETS" + id, LoginPrompt = false };
-            database.Open();
+            var database = BdeDatabase(owner, Path.Combine(Path.GetTempPath(), "streets" + Guid.NewGuid().ToString("N") + ".db"));
             database.Execute("CREATE TABLE STREETS (ID INTEGER PRIMARY KEY, STREET VARCHAR(10))", null, false, IntPtr.Zero);
             database.Execute("INSERT INTO STREETS VALUES (1, 'Ring')", null, false, IntPtr.Zero);
-            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = new DBTables.TTable(owner) { DatabaseName = "S" + id, TableName = "STREETS" } }, "StreetsProvider");
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = new DBTables.TTable(owner) { DatabaseName = database.DatabaseName, TableName = "STREETS" } }, "StreetsProvider");
             var client = new TClientDataSet(owner) { ProviderName = "StreetsProvider" };
             client.Open();
             client.Edit();
@@ -248,7 +246,7 @@ namespace Elrevia.Vcl.DBClient.Tests
             client.Post();
             Assert.Equal("Grünstra", client.FieldByName("STREET").AsString);
             Assert.Equal(0, client.ApplyUpdates(0));
-            var query = new DBTables.TQuery(owner) { DatabaseName = "S" + id };
+            var query = new DBTables.TQuery(owner) { DatabaseName = database.DatabaseName };
             query.SQL.Text = "SELECT HEX(STREET) FROM STREETS";
             query.Open();
             Assert.Equal(BitConverter.ToString(System.Text.Encoding.UTF8.GetBytes("Grünstra")).Replace("-", ""), query.Fields[0].AsString);

@@ -413,13 +413,12 @@ static const char *decl_of(int type, int sub, int units1, int units2, char *buf)
   return buf;
 }
 
-/* writes text t into a string field of size bytes, cut on a character boundary; returns 1 when cut */
-static int put_text(unsigned char *dest, int size, const char *t)
+/* writes text t into a string field of size bytes, cut on a character boundary */
+static void put_text(unsigned char *dest, int size, const char *t)
 {
-  int n = (int)strlen(t), cut = n > size - 1;
-  if (cut) n = sq_text_cut(t, size - 1);
+  int n = (int)strlen(t);
+  if (n > size - 1) n = sq_text_cut(t, size - 1);
   memcpy(dest, t, n); dest[n] = 0;
-  return cut;
 }
 
 /* dates: day 1 is 0001-01-01; times: milliseconds since midnight; timestamps: day * 86400000 + ms */
