@@ -841,6 +841,8 @@ public class Program
         String   flname;
         // The extension is compared in lower case, so ".RESX" is accepted as well.
         flname = Path.GetExtension(filename).ToLower();
+        // A letter given in the switch wins, so the extension is then not looked at.
+        if (s.IndexOfAny((okDfm ? "tfxr" : "txr").ToCharArray()) >= 0) flname = "";
         if (s.IndexOf('t') >= 0 || flname == ".txt" || flname == ".drcil")
         {
             filetype = Elrevia.Delphi.Compiler.ResourceFileFormat.Text;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Resources;
 using System.Text;
 using Elrevia.Delphi.Compiler;
@@ -130,5 +131,20 @@ public partial class ResourceConverterTests : IDisposable
 		Assert.Equal("Duplicate resource name: A", Encoding.Default.GetString(message, 0, length));
 		Assert.Equal(0, message[length]);
 		Assert.False(File.Exists(clash));
+	}
+
+	[Fact]
+	public void SwitchLettersWinOverAKnownExtension()
+	{
+		string form = FileOf("form.txt");
+		File.Copy(sample, form);
+		string resx = FileOf("form.resx");
+		Assert.Equal((0, ""), Run("-if", form, resx));
+		Assert.Single(Read(new ResXResourceReader(resx)));
+
+		string resources = FileOf("s.resx");
+		Assert.Equal((0, ""), Run("-or", FileOf("s.txt", "A = 1\n"), resources));
+		Assert.Equal(new byte[] { 0xCE, 0xCA, 0xEF, 0xBE }, File.ReadAllBytes(resources).Take(4));
+		Assert.Equal("1", Read(new ResourceReader(resources))["A"]);
 	}
 }
