@@ -262,5 +262,32 @@ namespace Elrevia.Vcl.IB.Tests
             q.Close();
             tr.Commit();
         }
+
+        [Fact]
+        public void OnFilterRecordNarrowsTablesAndQueriesWhileFiltered()
+        {
+            tr.StartTransaction();
+            file.Exec(tr, "CREATE TABLE CREW (ID INTEGER NOT NULL PRIMARY KEY, NAME VARCHAR(10), DECK INTEGER)");
+            tr.Commit();
+            tr.StartTransaction();
+            file.Exec(tr, "INSERT INTO CREW SELECT 1, 'Ann', 1 FROM RDB$DATABASE UNION ALL SELECT 2, 'Bob', 2 FROM RDB$DATABASE UNION ALL SELECT 3, 'Cid', 1 FROM RDB$DATABASE UNION ALL SELECT 4, 'Dee', 3 FROM RDB$DATABASE");
+            Func<TDataSet, string> names = ds => { string s = ""; for (ds.First(); !ds.Eof; ds.Next()) s += ds.FieldByName("NAME").AsString + " "; return s + "(" + ds.RecordCount + ")"; };
+            TIBTable t = new TIBTable(null) { Database = file.Db, Transaction = tr, TableName = "CREW", Filtered = true };
+            t.OnFilterRecord += (TDataSet ds, ref bool accept) => accept = ds.FieldByName("DECK").AsInteger == 1;
+            t.Open();
+            Assert.Equal("Ann Cid (2)", names(t));
+            Assert.False(t.Locate("NAME", "Bob", default(TLocateOptions)));
+            TIBQuery q = new TIBQuery(null) { Database = file.Db, Transaction = tr, Filtered = true };
+            q.SQL.Text = "SELECT NAME, DECK FROM CREW ORDER BY ID";
+            q.OnFilterRecord += (TDataSet ds, ref bool accept) => accept = ds.FieldByName("DECK").AsInteger != 1;
+            q.Open();
+            Assert.Equal("Bob Dee (2)", names(q));
+            Assert.False(q.Locate("NAME", "Ann", default(TLocateOptions)));
+            q.Filtered = false;
+            Assert.Equal("Ann", q.FieldByName("NAME").AsString);
+            Assert.Equal(4, q.RecordCount);
+            Assert.True(q.Locate("NAME", "Cid", default(TLocateOptions)));
+            tr.Commit();
+        }
     }
 }

@@ -326,7 +326,29 @@ namespace Elrevia.Vcl.IBCustomDataSet
 
         static byte[][] Copy(byte[][] Values) => (byte[][])Values.Clone();
 
-        internal bool Visible(TRow Row) => Row.Status != TCachedUpdateStatus.cusDeleted && Row.Status != TCachedUpdateStatus.cusUninserted;
+        internal bool Visible(TRow Row) => Row.Status != TCachedUpdateStatus.cusDeleted && Row.Status != TCachedUpdateStatus.cusUninserted && Accepted(Row);
+
+        /// <summary>False for a row that OnFilterRecord refuses while Filtered; the handler reads the row through the scratch buffer.</summary>
+        bool Accepted(TRow Row)
+        {
+            TFilterRecordEvent handler = get_OnFilterRecord();
+            if (!Filtered || handler == null) return true;
+            TBuffer b = FBuffers[TempBuffer()];
+            b.Row = Row;
+            b.Values = Row.Values;
+            b.Calc.Clear();
+            bool accept = true;
+            TDataSetState state = SetTempState(TDataSetState.dsFilter);
+            try { handler(this, ref accept); }
+            finally { RestoreState(state); }
+            return accept;
+        }
+
+        protected internal override void SetFiltered(bool Value)
+        {
+            base.SetFiltered(Value);
+            if (Active) First();
+        }
 
         protected internal override TGetResult GetRecord(IntPtr Buffer, TGetMode GetMode, bool DoCheck)
         {
