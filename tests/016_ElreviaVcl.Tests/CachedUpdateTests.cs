@@ -58,6 +58,49 @@ public class CachedUpdateTests
 	}
 
 	[Fact]
+	public void UpdateRecordTypesShowsTheChosenKindsOfCachedRecords()
+	{
+		using (var db = new ShopDb()) {
+			TTable t = db.Table();
+			t.CachedUpdates = true;
+			t.Open();
+			Assert.Equal(TUpdateRecordTypes.rtModified | TUpdateRecordTypes.rtInserted | TUpdateRecordTypes.rtUnmodified, t.UpdateRecordTypes);
+			t.Locate("ID", 3, default(TLocateOptions));
+			t.Delete();
+			t.UpdateRecordTypes = TUpdateRecordTypes.rtDeleted;
+			Assert.Equal("3 Washer 40", ShopDb.Rows(t));
+			Assert.Equal(TUpdateStatus.usDeleted, t.UpdateStatus());
+			t.UpdateRecordTypes = TUpdateRecordTypes.rtModified | TUpdateRecordTypes.rtInserted | TUpdateRecordTypes.rtUnmodified;
+			Assert.Equal("1 Bolt 100, 2 Nut 250, 4 Hinge 12", ShopDb.Rows(t));
+		}
+	}
+
+	[Fact]
+	public void RevertRecordUndoesTheCurrentRecordsCachedEdit()
+	{
+		using (var db = new ShopDb()) {
+			TTable t = db.Table();
+			t.CachedUpdates = true;
+			t.Open();
+			t.Edit();
+			t.FieldByName("QTY").AsInteger = 7;
+			t.Post();
+			t.Next();
+			t.Edit();
+			t.FieldByName("NAME").AsString = "NUT";
+			t.Post();
+			t.RevertRecord();
+			Assert.Equal("Nut", t.FieldByName("NAME").AsString);
+			Assert.Equal(TUpdateStatus.usUnmodified, t.UpdateStatus());
+			t.ApplyUpdates();
+			t.CommitUpdates();
+			TQuery q = db.Query("SELECT ID, NAME, QTY FROM ITEMS ORDER BY ID");
+			q.Open();
+			Assert.Equal("1 Bolt 7, 2 Nut 250, 3 Washer 40, 4 Hinge 12", ShopDb.Rows(q));
+		}
+	}
+
+	[Fact]
 	public void BatchMoveCountsOnlyTheRowsWritten()
 	{
 		using (var db = new ShopDb()) {

@@ -47,6 +47,28 @@ public class EngineRuleTests
 	}
 
 	[Fact]
+	public void NotNullColumnsAreRequiredFields()
+	{
+		using (var db = new ShopDb()) {
+			TTable t = db.Table();
+			t.Open();
+			Assert.Equal("NAME True QTY False", "NAME " + t.FieldByName("NAME").Required + " QTY " + t.FieldByName("QTY").Required);
+			Assert.True(t.FieldDefs.Find("NAME").Required);
+			t.Insert();
+			t.FieldByName("ID").AsInteger = 9;
+			Assert.Equal("Elrevia.Vcl.DBConsts:SFieldRequired", Assert.Throws<EDatabaseError>(() => t.Post()).Message);
+			t.Cancel();
+			t.Close();
+			TTable notes = db.Table("NOTES");
+			notes.FieldDefs.Add("ID", TFieldType.ftInteger);
+			notes.FieldDefs.Add("DESCR", TFieldType.ftString, 30, true);
+			notes.CreateTable();
+			notes.Open();
+			Assert.Equal("ID False DESCR True", "ID " + notes.FieldByName("ID").Required + " DESCR " + notes.FieldByName("DESCR").Required);
+		}
+	}
+
+	[Fact]
 	public void RolledBackTransactionLeavesTheTable()
 	{
 		using (var db = new ShopDb()) {

@@ -496,7 +496,7 @@ typedef struct cur_t {
   unsigned char *rlo, *rhi; int rlo_n, rhi_n, rlo_len, rhi_len, rlo_incl, rhi_incl;
   filter_t **filters; int nfilters;
   blob_t *blobs; int nblobs;
-  int delayed; logent_t *log; int nlog; long long tempid; int oldrecs;
+  int delayed; logent_t *log; int nlog; long long tempid; int oldrecs, display; /* display: the kinds of cached records shown */
   callback_fn cb; int cb_client; DELAYUPDCbDesc *cb_buf; u16 cb_len;
   void *cons_cb; int cons_user, cons_off; /* the constraint layer's callback; off while the dataset disables it */
 } cur_t;
@@ -734,10 +734,11 @@ static u16 refresh(cur_t *c)
       rows = realloc(rows, (n + 1) * sizeof *rows);
       rows[n].rec = dup_rec(c, e->rec); rows[n].status = 2; n++;
     } else if (k >= 0 && e->op == 1) { memcpy(rows[k].rec, e->rec, c->recsize); if (rows[k].status != 2) rows[k].status = 1; }
+    else if (k >= 0 && e->op == 3 && c->display & 4) rows[k].status = 3;
     else if (k >= 0 && e->op == 3) { free(rows[k].rec); memmove(&rows[k], &rows[k + 1], (--n - k) * sizeof *rows); } /* a query keeps its order */
   }
-  for (i = 0; i < n; i++)
-    if (row_visible(c, rows[i].rec)) rows[keep++] = rows[i]; else free(rows[i].rec);
+  for (i = 0; i < n; i++) /* a row of a kind shown: status 1, 2, 3 is bit 0, 1, 2 of the display option, unmodified bit 3 */
+    if (row_visible(c, rows[i].rec) && c->display >> (rows[i].status ? rows[i].status - 1 : 3) & 1) rows[keep++] = rows[i]; else free(rows[i].rec);
   n = keep;
   sort_cur = c;
   if (c->cur_idx >= 0 || !c->isquery) qsort(rows, n, sizeof *rows, cmp_rows);
@@ -750,6 +751,7 @@ static u16 refresh(cur_t *c)
 
 static u16 props(cur_t *c, CURProps *p)
 {
+  int i;
   memset(p, 0, sizeof *p);
   snprintf(p->szName, sizeof p->szName, "%s", c->table);
   p->iFNameSize = 261;
@@ -759,6 +761,7 @@ static u16 props(cur_t *c, CURProps *p)
   p->iRecBufSize = (u16)c->recsize;
   p->iKeySize = (u16)c->recsize;
   p->iIndexes = (u16)c->nidx;
+  for (i = 0; i < c->nf; i++) p->iValChecks += c->f[i].notnull != 0; /* one check a NOT NULL column, as DbiGetVchkDesc gives them */
   p->iBookMarkSize = 8;
   p->bBookMarkStable = 0xFFFF;
   p->eOpenMode = c->readonly ? 1 : 0;
@@ -773,7 +776,7 @@ static u16 props(cur_t *c, CURProps *p)
 static cur_t *new_cur(db_t *d)
 {
   cur_t *c = calloc(1, sizeof *c);
-  c->tag = T_CUR; c->db = d; c->cur_idx = -1; c->pos = 0; c->crack = 1; c->tempid = -1;
+  c->tag = T_CUR; c->db = d; c->cur_idx = -1; c->pos = 0; c->crack = 1; c->tempid = -1; c->display = 11; /* modified, inserted, unmodified */
   return c;
 }
 
@@ -1747,7 +1750,7 @@ u16 DbiEndDelayedUpdates(void **h)
   cur_t *c = curh(*h);
   if (!c) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0);
   clear_log(c);
-  c->delayed = 0;
+  c->delayed = 0; c->display = 11;
   return refresh(c);
 }
 
@@ -1781,7 +1784,8 @@ static void to_base(cur_t *c, logent_t *e)
 }
 
 /* prepare writes the cached updates (each one offered to the callback first, a failure offered again);
-   commit drops the written ones from the cache (a query keeping them in its rows), cancel drops them all */
+   commit drops the written ones from the cache (a query keeping them in its rows), cancel drops them all,
+   cancel current drops the current row's unwritten ones */
 u16 DbiApplyDelayedUpdates(void *h, u32 cmd)
 {
   sqlite3 *db;
@@ -1790,10 +1794,11 @@ u16 DbiApplyDelayedUpdates(void *h, u32 cmd)
   CUR(h);
   db = dbh(c->db);
   if (cmd == 1) { clear_log(c); return refresh(c); }
-  if (cmd == 0) {
+  if (cmd == 0 || cmd == 2) {
     int j;
+    long long id = cmd == 2 && !c->crack && c->pos < c->n ? rec_rowid(c, c->rows[c->pos].rec) : 0;
     for (i = j = 0; i < c->nlog; i++)
-      if (c->log[i].applied) { if (c->isquery) to_base(c, &c->log[i]); free(c->log[i].rec); free(c->log[i].old); } else c->log[j++] = c->log[i];
+      if (cmd == 0 ? c->log[i].applied : !c->log[i].applied && c->log[i].rowid == id) { if (cmd == 0 && c->isquery) to_base(c, &c->log[i]); free(c->log[i].rec); free(c->log[i].old); } else c->log[j++] = c->log[i];
     c->nlog = j;
     return refresh(c);
   }
@@ -1951,6 +1956,7 @@ u16 DbiGetProp(void *h, int prop, void *buf, u16 max, u16 *len)
   case 393236: v = stmt_rowcount(h); break;                                           /* stmtROWCOUNT */
   case 327695: if (!c) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0); v = c->nf; break; /* maximum field id */
   case 84213765: if (!c) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0); v = c->nlog; break; /* cached updates pending */
+  case 84213763: if (!c) return fail(E_INVALIDHNDL, "Invalid cursor handle", 0); v = c->display; break; /* curDELAYUPDDISPLAYOPT */
   case 67371015: v = 0; break;                                                        /* trace flags */
   default: return fail(E_NOTSUPPORTED, "Property not supported", 0);
   }
@@ -1964,6 +1970,7 @@ u16 DbiSetProp(void *h, int prop, intptr_t value)
   cur_t *c = curh(h);
   if (prop == 131084) cfgmode = (int)value;
   if (c && prop == 84213764) c->oldrecs = (int)value != 0;                    /* read rows as they were */
+  if (c && prop == 84213763) { c->display = (int)value; return refresh(c); }  /* curDELAYUPDDISPLAYOPT */
   if (c && prop == 67436699) c->cons_off = (int)value == 0;                    /* curCONSTSTATE */
   return 0;
 }
