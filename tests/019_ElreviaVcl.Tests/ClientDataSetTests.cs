@@ -557,5 +557,24 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal("first note", loaded.FieldByName("NOTE").AsString);
             Assert.Equal(3, ((TBlobField)loaded.FieldByName("PIC")).BlobSize);
         }
+
+        /// <summary>A .NET DateTime and decimal in AppendRecord and InsertRecord are stored in date, currency and BCD fields.</summary>
+        [Fact]
+        public void AppendedAndInsertedDatesAndDecimalsAreStored()
+        {
+            var stock = new TClientDataSet(new Owner());
+            stock.FieldDefs.Add("ID", TFieldType.ftInteger);
+            stock.FieldDefs.Add("WHEN", TFieldType.ftDateTime);
+            stock.FieldDefs.Add("PRICE", TFieldType.ftCurrency);
+            stock.FieldDefs.Add("AMT", TFieldType.ftBCD, 2);
+            stock.CreateDataSet();
+            stock.AppendRecord(new object[] { 1, new DateTime(2024, 5, 6), 12.5m, 3.25m });
+            stock.InsertRecord(new object[] { 2, new DateTime(2023, 1, 31), 0.75m, 10m });
+            stock.IndexFieldNames = "ID";
+            string rows = "";
+            for (stock.First(); !stock.Eof; stock.Next())
+                rows += $"{stock.FieldByName("WHEN").AsDateTime.ToDateTime():yyyy-MM-dd} {stock.FieldByName("PRICE").AsString} {stock.FieldByName("AMT").AsString};";
+            Assert.Equal("2024-05-06 12.5 3.25;2023-01-31 0.75 10;", rows);
+        }
     }
 }

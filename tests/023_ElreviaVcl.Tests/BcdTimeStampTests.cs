@@ -30,6 +30,15 @@ namespace Elrevia.Vcl.Db.Tests
             Assert.False(BcdUnit.TryStrToBcd("12x", ref bad));
         }
 
+        /// <summary>Values of different scales compare by value: trailing fractional zeros do not count.</summary>
+        [Fact]
+        public void BcdsOfDifferentScalesCompareByValue()
+        {
+            string results = $"{BcdUnit.BcdCompare(BcdUnit.StrToBcd("1.10"), BcdUnit.StrToBcd("1.1"))} {BcdUnit.BcdCompare(BcdUnit.StrToBcd("1.2"), BcdUnit.StrToBcd("1.10"))} "
+                + $"{BcdUnit.BcdCompare(BcdUnit.StrToBcd("9.5"), BcdUnit.StrToBcd("10.25"))} {BcdUnit.StrToBcd("1.5") == BcdUnit.StrToBcd("1.50")} {BcdUnit.StrToBcd("1.2") < BcdUnit.StrToBcd("1.10")}";
+            Assert.Equal("0 1 -1 True False", results);
+        }
+
         [Fact]
         public void SqlTimeStampsConvertToAndFromDatesAndText()
         {

@@ -1236,7 +1236,7 @@ namespace Elrevia.Vcl.Db
                 
                 case 7:
                 case 23:
-                    AsDateTime = (TDateTime)Value;
+                    AsDateTime = VariantHelper.op_Implicit(Value);
 
                     return;
                 
@@ -1266,7 +1266,7 @@ namespace Elrevia.Vcl.Db
                     break;
                 
                 case 14:
-                    AsBCD = (TBcd)Value;
+                    AsBCD = TBcd.op_Implicit(Value);
 
                     return;
                 

@@ -1170,27 +1170,15 @@ namespace Elrevia.Vcl.FMTBcd
         }
 
         /// <summary>
-        /// Counts integer digits after skipping leading zero bytes, two digits per zero byte. For
-        /// 0012.34 stored as 00 12 34 with an integer length of 4, the result is 2. This assumes an
-        /// even-aligned layout, as produced by AlignDigits or TryParse.
+        /// Counts integer digits after skipping leading zero digits. For 0012.34 stored as 00 12 34
+        /// with an integer length of 4, the result is 2; for 1.10 stored as 01 10 with an integer
+        /// length of 2, it is 1.
         /// </summary>
         private static ushort IntegerDigits([In] TBcd value, ushort length)
         {
             ushort remaining = length;
-            int index = 0;
-            while (remaining > 0)
-            {
-                if (value.Digits[index] != 0)
-                    break;
-                for (int step = 2; step != 0; step--)
-                {
-                    if (remaining > 0)
-                        remaining = checked((ushort)(remaining - 1));
-                }
-                if (remaining == 0)
-                    break;
-                index++;
-            }
+            while (remaining > 0 && GetNibble(value, length - remaining) == 0)
+                remaining = checked((ushort)(remaining - 1));
             return remaining;
         }
 
