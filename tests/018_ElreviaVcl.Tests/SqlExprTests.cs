@@ -354,5 +354,64 @@ namespace Elrevia.Vcl.SqlExpr.Tests
             Assert.Equal(1, admin.GetConnectionNames(list, ""));
             ((IDisposable)admin).Dispose();
         }
+
+        /// <summary>DEPT (10 yard, 20 shop, 30 none) and EMP (Ann 10, Bob 20, Cid 10), tables of the connection alone.</summary>
+        TSQLConnection Staff()
+        {
+            TSQLConnection c = db.Open();
+            c.ExecuteDirect("CREATE TEMP TABLE DEPT (DEPTNO INTEGER PRIMARY KEY, DNAME VARCHAR(10))");
+            c.ExecuteDirect("CREATE TEMP TABLE EMP (EMPNO INTEGER PRIMARY KEY, ENAME VARCHAR(10), DEPTNO INTEGER, SAL DOUBLE, BIG BIGINT)");
+            c.ExecuteDirect("INSERT INTO DEPT VALUES (10, 'yard'), (20, 'shop'), (30, 'none')");
+            c.ExecuteDirect("INSERT INTO EMP VALUES (1, 'Ann', 10, 1205.5, 5000000000), (2, 'Bob', 20, 980, -7000000001), (3, 'Cid', 10, 1500, 12)");
+            return c;
+        }
+
+        [Fact]
+        public void CalculatedFieldIsSetByOnCalcFields()
+        {
+            TSQLConnection c = Staff();
+            TSQLQuery q = Query(c, "SELECT EMPNO, ENAME, SAL FROM EMP ORDER BY EMPNO");
+            new TIntegerField(q) { FieldName = "EMPNO", DataSet = q };
+            var name = new TStringField(q) { FieldName = "ENAME", Size = 10, DataSet = q };
+            var sal = new TFloatField(q) { FieldName = "SAL", DataSet = q };
+            var tax = new TFloatField(q) { FieldName = "TAX", FieldKind = TFieldKind.fkCalculated, DataSet = q };
+            q.OnCalcFields += d => tax.AsFloat = sal.AsFloat / 10;
+            q.Open();
+            string shown = "";
+            for (; !q.Eof; q.Next()) shown += " " + name.AsString + " " + tax.AsString;
+            Assert.Equal("Ann 120.55 Bob 98 Cid 150", shown.Trim());
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void DetailTableWithoutIndexFieldNamesTakesTheMasterFieldNames()
+        {
+            TSQLConnection c = Staff();
+            TSQLQuery dept = Query(c, "SELECT DEPTNO FROM DEPT ORDER BY DEPTNO");
+            var emp = new TSQLTable(null) { SQLConnection = c, TableName = "EMP", MasterFields = "DEPTNO", MasterSource = new TDataSource(null) { DataSet = dept } };
+            dept.Open();
+            emp.Open();
+            string shown = "";
+            for (; !dept.Eof; dept.Next())
+            {
+                shown += " " + dept.FieldByName("DEPTNO").AsString + ":";
+                for (emp.First(); !emp.Eof; emp.Next()) shown += " " + emp.FieldByName("ENAME").AsString;
+            }
+            Assert.Equal("10: Ann Cid 20: Bob 30:", shown.Trim());
+            c.Connected = false;
+        }
+
+        [Fact]
+        public void BigIntReadsAsLargeintWhole()
+        {
+            TSQLConnection c = Staff();
+            TSQLQuery q = Query(c, "SELECT BIG FROM EMP ORDER BY EMPNO");
+            q.Open();
+            Assert.Equal(TFieldType.ftLargeint, q.Fields[0].DataType);
+            string shown = "";
+            for (; !q.Eof; q.Next()) shown += " " + q.Fields[0].AsString;
+            Assert.Equal("5000000000 -7000000001 12", shown.Trim());
+            c.Connected = false;
+        }
     }
 }

@@ -428,7 +428,7 @@ namespace Elrevia.Vcl.SqlExpr {
                     detailPos=1;
                     condition=1;
                     masterFields=MasterFields;
-                    detailFields=IndexFieldNames;
+                    detailFields=IndexFieldNames ?? "";
                     // Walks MasterFields and IndexFieldNames side by side. Each master field is
                     // paired with the detail field in the same position. If there are fewer detail
                     // names, the master name is used as the column name too. For example, master

@@ -165,7 +165,7 @@ namespace Elrevia.Vcl.SqlExpr
 			IntPtr Source = FCalculatedFields;
 			if (Field.FieldNo < 1)
 			{
-				Source = (System.IntPtr)(((int)(Source)) + Field.Offset);
+				Source = (System.IntPtr)(((long)(Source)) + Field.Offset);
 				if ((Marshal.ReadByte(Source) != 0))
 				{
 					L = 1;
@@ -1799,7 +1799,7 @@ namespace Elrevia.Vcl.SqlExpr
 			IntPtr Dest = FCalculatedFields;
 			if (Field.FieldNo < 1)
 			{
-				Dest = (System.IntPtr)(((int)(Dest)) + Field.Offset);
+				Dest = (System.IntPtr)(((long)(Dest)) + Field.Offset);
 				if ((Buffer != System.IntPtr.Zero))
 				{
 					Marshal.WriteByte(Dest, (byte)(1));
@@ -2341,6 +2341,7 @@ namespace Elrevia.Vcl.SqlExpr
 						break;
 					case 6:
 					case 13:
+					case 18:
 						RetCode = Elrevia.Vcl.DBXpress.Unit.ISQLCursor_getLong(FCursor, (ushort)(FieldNo), Buffer, ref Null);
 						break;
 					case 7:

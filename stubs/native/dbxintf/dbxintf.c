@@ -107,7 +107,8 @@ static void describe(sq_stmt *s, int i)
   case C_BLOB: case C_BINARY: case C_VARBINARY: c->phy = fBLOB; c->sub = stBINARY; c->len = 0; break;
   case C_TINY: case C_SMALL: c->phy = fINT16; c->len = 2; break;
   case C_BIT: c->phy = fBOOL; c->len = 2; break;
-  case C_INT: case C_BIG: c->phy = fINT32; c->len = 4; break;
+  case C_INT: c->phy = fINT32; c->len = 4; break;
+  case C_BIG: c->phy = fINT64; c->len = 8; break;
   case C_DATE: c->phy = fDATE; c->len = 4; break;
   case C_TIME: c->phy = fTIME; c->len = 4; break;
   case C_TS: c->phy = fDATETIME; c->len = sizeof(sq_ts); break;
@@ -487,7 +488,8 @@ static int get(cursor *cur, unsigned short n, int type, void *value, int len, in
 
 int ISQLCursor_getString(cursor *cur, unsigned short n, void *v, int *blank) { CHECKCOL(cur, n); return get(cur, n, fZSTRING, v, COL(cur, n)->prec + 1, blank); }
 int ISQLCursor_getShort(cursor *cur, unsigned short n, void *v, int *blank) { return get(cur, n, fINT16, v, 2, blank); }
-int ISQLCursor_getLong(cursor *cur, unsigned short n, void *v, int *blank) { return get(cur, n, fINT32, v, 4, blank); }
+/* 018 reads a BIGINT (fINT64) column through getLong too: it comes in its 8 bytes */
+int ISQLCursor_getLong(cursor *cur, unsigned short n, void *v, int *blank) { CHECKCOL(cur, n); return get(cur, n, COL(cur, n)->phy == fINT64 ? fINT64 : fINT32, v, 4, blank); }
 int ISQLCursor_getDouble(cursor *cur, unsigned short n, void *v, int *blank) { return get(cur, n, fFLOAT, v, 8, blank); }
 int ISQLCursor_getBcd(cursor *cur, unsigned short n, void *v, int *blank) { return get(cur, n, fBCD, v, 34, blank); }
 int ISQLCursor_getTimeStamp(cursor *cur, unsigned short n, void *v, int *blank) { return get(cur, n, fDATETIME, v, sizeof(sq_ts), blank); }
