@@ -87,8 +87,9 @@ namespace Elrevia.Vcl.MidasLib
                         BitConverter.ToUInt16(data, o + 6), BitConverter.ToUInt16(data, o + 8), BitConverter.ToUInt16(data, o + 10)).AddMilliseconds(BitConverter.ToUInt32(data, o + 12));
                 case D.fldBCD: case D.fldFMTBCD:
                 {
+                    // A filter's constant is the short form (18 bytes: up to 32 digits), the digits past it zero.
                     byte[] b = new byte[34];
-                    Array.Copy(data, o, b, 0, 34);
+                    Array.Copy(data, o, b, 0, f.Size);
                     return decimal.Parse(Elrevia.Vcl.FMTBcd.TBcd.FromBytes(b).ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.CultureInfo.InvariantCulture);
                 }
                 case D.fldBLOB:

@@ -2,7 +2,7 @@
 // expression parser writes (filters, locates, aggregates, constraints and default expressions). The block is a
 // 10-byte header (version, length, 65535, node-area start, data-area start), then nodes (class and operator as
 // 4-byte integers, then 2-byte arguments: node or data offsets), then the data (constants in the engine's native
-// forms, zero-ended names); a constraint or default comes after its own header and message.
+// forms, a BCD's in 18 bytes; zero-ended names); a constraint or default comes after its own header and message.
 using System;
 using System.Collections.Generic;
 using System.Text;

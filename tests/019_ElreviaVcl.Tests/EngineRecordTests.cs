@@ -195,5 +195,25 @@ namespace Elrevia.Vcl.DBClient.Tests
             onDemand.Open();
             Assert.Equal("dry soil please", onDemand.FieldByName("CARE").AsString);
         }
+
+        /// <summary>A persistent BCD field AMOUNT whose constraint says it is positive: 5 and 0.5 are taken, -1 refused, and a filter on it shows one record.</summary>
+        [Fact]
+        public void ABcdFieldsConstraintAndFilterCompareItsValue()
+        {
+            var owner = new Owner();
+            var payments = new TClientDataSet(owner);
+            new TIntegerField(owner) { FieldName = "ID", DataSet = payments };
+            var amount = new TBCDField(owner) { FieldName = "AMOUNT", Size = 2, Precision = 10, DataSet = payments };
+            amount.CustomConstraint = "AMOUNT > 0";
+            amount.ConstraintErrorMessage = "amount must be positive";
+            payments.CreateDataSet();
+            payments.AppendRecord(new object[] { 1, 5.0 });
+            payments.AppendRecord(new object[] { 2, 0.5 });
+            Assert.Contains("amount must be positive", Assert.ThrowsAny<Exception>(() => payments.AppendRecord(new object[] { 3, -1.0 })).Message);
+            payments.Cancel();
+            payments.Filter = "AMOUNT > 1";
+            payments.Filtered = true;
+            Assert.Equal(1, payments.RecordCount);
+        }
     }
 }

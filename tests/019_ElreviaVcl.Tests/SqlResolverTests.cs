@@ -251,5 +251,62 @@ namespace Elrevia.Vcl.DBClient.Tests
             query.Open();
             Assert.Equal(BitConverter.ToString(System.Text.Encoding.UTF8.GetBytes("Grünstra")).Replace("-", ""), query.Fields[0].AsString);
         }
+
+        /// <summary>The garden shop's plants, connected through the dbExpress driver.</summary>
+        static TSQLConnection Garden() => Database("CREATE TABLE PLANT (ID INTEGER PRIMARY KEY, NAME VARCHAR(20), QTY INTEGER, PRICE DOUBLE)",
+            "INSERT INTO PLANT VALUES (1, 'fern', 3, 2.5), (2, 'ivy', 5, 1.0), (3, 'moss', 1, 9.0)");
+
+        /// <summary>A served client with persistent fields, TOTAL internal calculated: it opens, sorts by TOTAL and applies an edit.</summary>
+        [Fact]
+        public void AServedClientWithAPersistentInternalCalculatedFieldOpens()
+        {
+            var connection = Garden();
+            var owner = new Owner();
+            var query = new TSQLQuery(owner) { SQLConnection = connection };
+            query.SQL.Text = "SELECT ID, NAME, QTY, PRICE FROM PLANT";
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = query }, "PlantProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "PlantProvider" };
+            new TIntegerField(owner) { FieldName = "ID", DataSet = client };
+            new TStringField(owner) { FieldName = "NAME", Size = 20, DataSet = client };
+            var qty = new TIntegerField(owner) { FieldName = "QTY", DataSet = client };
+            var price = new TFloatField(owner) { FieldName = "PRICE", DataSet = client };
+            var total = new TFloatField(owner) { FieldName = "TOTAL", FieldKind = TFieldKind.fkInternalCalc, DataSet = client };
+            client.OnCalcFields += d => { if (d.State == TDataSetState.dsInternalCalc) total.AsFloat = qty.AsInteger * price.AsFloat; };
+            client.Open();
+            client.IndexFieldNames = "TOTAL";
+            string rows = "";
+            for (client.First(); !client.Eof; client.Next()) rows += client.FieldByName("NAME").AsString + "/" + total.AsString + " ";
+            Assert.Equal("ivy/5 fern/7.5 moss/9 ", rows);
+            client.First();
+            client.Edit();
+            qty.AsInteger = 6;
+            client.Post();
+            Assert.Equal(0, client.ApplyUpdates(0));
+            Assert.Equal("fern 3;ivy 6;moss 1;", Rows(connection, "SELECT NAME, QTY FROM PLANT ORDER BY ID"));
+        }
+
+        /// <summary>The source's ID flagged hidden is no field of the client, and an edit still applies by it.</summary>
+        [Fact]
+        public void AHiddenKeyIsLeftOutOfTheClientAndStillFindsTheRecord()
+        {
+            var connection = Garden();
+            var owner = new Owner();
+            var query = new TSQLQuery(owner) { SQLConnection = connection };
+            query.SQL.Text = "SELECT ID, NAME, QTY, PRICE FROM PLANT";
+            new TIntegerField(owner) { FieldName = "ID", DataSet = query, ProviderFlags = TProviderFlags.pfInKey | TProviderFlags.pfInWhere | TProviderFlags.pfHidden };
+            new TStringField(owner) { FieldName = "NAME", Size = 20, DataSet = query };
+            new TIntegerField(owner) { FieldName = "QTY", DataSet = query };
+            new TFloatField(owner) { FieldName = "PRICE", DataSet = query };
+            TComponentHelper.SetName(new TDataSetProvider(owner) { DataSet = query, UpdateMode = TUpdateMode.upWhereKeyOnly }, "PlantProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "PlantProvider" };
+            client.Open();
+            Assert.Null(client.FindField("ID"));
+            client.Locate("NAME", "moss", default(TLocateOptions));
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 7;
+            client.Post();
+            Assert.Equal(0, client.ApplyUpdates(0));
+            Assert.Equal("fern 3;ivy 5;moss 7;", Rows(connection, "SELECT NAME, QTY FROM PLANT ORDER BY ID"));
+        }
     }
 }

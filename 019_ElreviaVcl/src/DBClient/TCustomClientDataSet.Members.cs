@@ -16,11 +16,19 @@ namespace Elrevia.Vcl.DBClient
             DSCursor = CreateCursorClone(null);
             FieldDefs.Updated = false;
             FieldDefs.Update();
+            // A base that lacks the persistent internal calculated fields (a provider's packet) gets them before the fields are bound.
+            bool lacking = false;
+            for (int i = 0; i < FieldCount; i++) lacking |= Fields[i].FieldKind == TFieldKind.fkInternalCalc && FieldDefs.IndexOf(Fields[i].FieldName) < 0;
+            if (CloneOrigin == null && lacking)
+            {
+                RegisterFieldsWithProvider(true);
+                FieldDefs.Updated = false;
+                FieldDefs.Update();
+            }
             if (DefaultFields) CreateFields();
             BindFields(true);
             if (CloneOrigin == null)
             {
-                RegisterFieldsWithProvider(true);
                 ValidateConstraints();
                 if (InternalCalcFields)
                 {

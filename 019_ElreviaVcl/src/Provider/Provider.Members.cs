@@ -230,6 +230,7 @@ namespace Elrevia.Vcl.Provider
                 int attributes = 0;
                 if (field.ReadOnly || (Options & TProviderOptions.poReadOnly) != 0) attributes |= Elrevia.Vcl.DSIntf.Unit.fldAttrREADONLY;
                 if (field.Required) attributes |= Elrevia.Vcl.DSIntf.Unit.fldAttrREQUIRED;
+                if ((field.ProviderFlags & TProviderFlags.pfHidden) != 0) attributes |= Elrevia.Vcl.DSIntf.Unit.fldAttrHIDDEN;
                 desc.iAttributes = (short)attributes;
                 Check(writer.AddColumnDesc(ref desc));
                 AddAttribute(TPcktAttrArea.fldAttrArea, Elrevia.Vcl.DSIntf.Unit.szSUBTYPE, (int)SubType(field));
@@ -631,8 +632,8 @@ namespace Elrevia.Vcl.Provider
 
     public partial class TSQLResolver
     {
-        /// <summary>A field goes into an UPDATE or INSERT when the provider lets it and it carries a new value.</summary>
-        protected internal bool UseFieldInUpdate(TField Field) =>
+        /// <summary>A data field (not a client's internal calculated one) goes into an UPDATE or INSERT when the provider lets it and it carries a new value.</summary>
+        protected internal bool UseFieldInUpdate(TField Field) => Field.FieldKind == TFieldKind.fkData &&
             (Field.ProviderFlags & TProviderFlags.pfInUpdate) != 0 && !Elrevia.Vcl.Variants.Unit.VarIsClear(Field.NewValue);
 
         /// <summary>
