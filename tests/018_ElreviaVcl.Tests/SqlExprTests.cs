@@ -411,6 +411,12 @@ namespace Elrevia.Vcl.SqlExpr.Tests
             string shown = "";
             for (; !q.Eof; q.Next()) shown += " " + q.Fields[0].AsString;
             Assert.Equal("5000000000 -7000000001 12", shown.Trim());
+            c.ExecuteDirect("INSERT INTO SYS_PROCEDURES VALUES ('TWICE', 'SELECT ?1 * 2')");
+            c.ExecuteDirect("INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('TWICE', 'N', 1, 'IN', 'BIGINT'), ('TWICE', 'R', 2, 'OUT', 'BIGINT')");
+            var p = new TSQLStoredProc(null) { SQLConnection = c, StoredProcName = "TWICE" };
+            p.ParamByName("N").Value = -7000000001L;
+            p.ExecProc();
+            Assert.Equal(-14000000002L, Convert.ToInt64(p.ParamByName("R").Value));
             c.Connected = false;
         }
     }

@@ -630,6 +630,9 @@ public partial class TParam : TCollectionItem
             case TFieldType.ftAutoInc:
                 System.Runtime.InteropServices.Marshal.WriteInt32(Buffer, this.GetAsInteger());
                 break;
+            case TFieldType.ftLargeint:
+                System.Runtime.InteropServices.Marshal.WriteInt64(Buffer, this.IsNull ? 0 : System.Convert.ToInt64(this.variantValue));
+                break;
             case TFieldType.ftWord:
                 // The value is narrowed through ushort, so the written 16 bits carry the unsigned
                 // range. For example, 65535 is written as 0xFFFF.
@@ -733,6 +736,9 @@ public partial class TParam : TCollectionItem
             case TFieldType.ftCurrency:
             case TFieldType.ftDateTime:
                 Result = sizeof(double);
+                break;
+            case TFieldType.ftLargeint:
+                Result = sizeof(long);
                 break;
             case TFieldType.ftInteger:
             case TFieldType.ftDate:
@@ -916,6 +922,9 @@ public partial class TParam : TCollectionItem
             case TFieldType.ftInteger:
             case TFieldType.ftAutoInc:
                 this.AsInteger = System.Runtime.InteropServices.Marshal.ReadInt32(Buffer);
+                break;
+            case TFieldType.ftLargeint:
+                this.Value = System.Runtime.InteropServices.Marshal.ReadInt64(Buffer);
                 break;
             case TFieldType.ftWord:
                 // The 16 bits are reinterpreted as unsigned, so a stored 0xFFFF reads back as
