@@ -9,6 +9,9 @@ using Elrevia.Vcl.IBSQL;
 using Elrevia.Vcl.IBSQLMonitor;
 using Xunit;
 
+// Firebird's embedded engine can hang when test classes attach and detach their files at once: one class at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Elrevia.Vcl.IB.Tests
 {
     /// <summary>A new database file, created and attached through TIBDatabase, with one table.</summary>
