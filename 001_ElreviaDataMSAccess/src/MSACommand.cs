@@ -337,7 +337,7 @@ namespace Elrevia.Data.MSAccess
                     }
                     break;
                 case RenverelType.Int64:
-                    pParam.uPhyType = PhyInteger;
+                    pParam.uPhyType = PhyBigInt;
                     if (pParam.iInd != NullIndicator ||
                         pParam.eParamType != RenverelParamType.Input)
                     {
@@ -436,6 +436,10 @@ namespace Elrevia.Data.MSAccess
             if( nParamCount > 0 )
             {
                 ret = MSASetParameter();
+                if (ret != 0)
+                {
+                    return ret;
+                }
             }
             fixed (short* ptr = &nResultCols)
             {
@@ -742,9 +746,9 @@ namespace Elrevia.Data.MSAccess
         {
             int ret = 0;
             if (pParam.eParamType == RenverelParamType.Input || 
-                pParam.eParamType == RenverelParamType.InputOutput )
+                (pParam.eParamType == RenverelParamType.InputOutput && val != null && val != DBNull.Value))
             {
-                // Input and InputOutput values go through the 2-byte length-prefixed writer.
+                // Input and non-null InputOutput values go through the 2-byte length-prefixed writer.
                 // Output buffers only reserve space.
                 ret = SetVarBinaryParam(ref pParam, val);
             }
@@ -827,7 +831,7 @@ namespace Elrevia.Data.MSAccess
         {
             int ret = 0;
             if (pParam.eParamType == RenverelParamType.Input || 
-                pParam.eParamType == RenverelParamType.InputOutput )
+                (pParam.eParamType == RenverelParamType.InputOutput && val != null && val != DBNull.Value))
             {
                 ret = SetLongVarBinaryParam(ref pParam, val);
             }
@@ -1151,6 +1155,10 @@ namespace Elrevia.Data.MSAccess
                             pIndPtr,
                             (Int32)pParam.eParamType);
                     }
+                }
+                if (ret != 0)
+                {
+                    break;
                 }
             }
             return ret;

@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using Elrevia.Data.Common;
 using Elrevia.Data.MSAccess;
@@ -23,6 +24,19 @@ public class MSAccessTests : MSDriverJobs
 		RenverelConnection quoted = Open(path, "QuoteObjects=true");
 		Assert.StartsWith("UPDATE [T] SET ", quoted.GetResolver().GetUpdateSQL(quoted, new RenverelCommand("", quoted), schema, "T", RenverelUpdateMode.WhereAll));
 		quoted.Close();
+	}
+
+	[Fact]
+	public void NullInOutBinaryParametersGoAndComeBackAsNull()
+	{
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('ECHO', 'SELECT ?1, ?2')");
+		RenverelCommand cmd = new RenverelCommand("ECHO", conn);
+		cmd.CommandType = CommandType.StoredProcedure;
+		RenverelParameter bin = cmd.Parameters.Add(new RenverelParameter("bin", RenverelType.VarBytes) { Direction = ParameterDirection.InputOutput, Size = 10, Value = DBNull.Value });
+		RenverelParameter pic = cmd.Parameters.Add(new RenverelParameter("pic", RenverelType.Blob) { Direction = ParameterDirection.InputOutput, Size = 10, Value = DBNull.Value });
+		cmd.ExecuteNonQuery();
+		Assert.Equal(DBNull.Value, bin.Value);
+		Assert.Equal(DBNull.Value, pic.Value);
 	}
 
 	[Fact]
