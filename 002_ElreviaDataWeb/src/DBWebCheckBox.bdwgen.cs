@@ -66,7 +66,7 @@ namespace Elrevia.Data.Web
 			if (this.Visible == true)
 			{
 				proxy.LoadPostData(postDataKey, postCollection);
-				if (postCollection[this.ID] == null)
+				if (postCollection[postDataKey] == null)
 					proxy.AddToSession(this.TableName, this.ID, "off");
 			}
 			return false;
