@@ -717,7 +717,7 @@ namespace Elrevia.Data.Web
 					DataView dv = IDS.GetTableOrView(m, dayOne.TableName, true) as DataView;
 					if (dv != null)
 						SetRowCount(dayOne.TableName, dv.Count);
-					if (dv.Count < 0)
+					if (GetRowCount(dayOne.TableName) <= 0)
 						setCurrentRow(dayOne.TableName, -1);
 					else if (DS.UsesHardDeletes(m))
 						setCurrentRow(dayOne.TableName, 0);
@@ -1579,7 +1579,7 @@ namespace Elrevia.Data.Web
 					if (aColsProcessed.IndexOf(columnName) >= 0)
 					{
 						string duplicateWarning = BdwResources.GetString("DuplicateColumn");
-						LogWarning(columnName + ": " + duplicateWarning);
+						LogWarning(HttpUtility.HtmlEncode(columnName) + ": " + duplicateWarning);
 					}
 					// Get readonly, etc. column out of actual database schema, not view
 					DataColumn column = TableMetaData.Columns[columnName];	// get the column instance from the columns collection for the table
