@@ -67,7 +67,7 @@ namespace Elrevia.Data.Web
                 DBWebDataSource thisObj = prevDataSrc as DBWebDataSource;
                 if (thisObj == ce.Component || thisObj.DataSource == ce.Component)
                 {
-                    string sMember = ce.Member.Name;
+                    string sMember = ce.Member != null ? ce.Member.Name : null;
                     if (sMember == "Name" && thisObj == ce.Component)
                     {
                         object oTableName = DU.GetPropertyValue(webControl, "TableName");
@@ -779,9 +779,21 @@ namespace Elrevia.Data.Web
                 properties.Remove("Text");
         }
 
+        public override void Initialize(IComponent component)
+        {
+            base.Initialize(component);
+
+            this.componentChangeService = (IComponentChangeService)this.GetService(typeof(IComponentChangeService));
+
+            if (this.componentChangeService != null)
+            {
+                this.componentEventHandler = new ComponentEventHandler(this.OnComponentRemoving);
+                this.componentChangeService.ComponentRemoved += this.componentEventHandler;
+            }
+        }
+
         /// <summary>
-        /// Initialize is not overridden here, so no handlers are registered and this cleanup finds
-        /// nothing to remove.
+        /// Removes the removal handler registered in Initialize.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -890,6 +902,19 @@ namespace Elrevia.Data.Web
             : base()
         {
             FDBWebControlDesigner = new DBWebDesigner();
+        }
+
+        public override void Initialize(IComponent component)
+        {
+            base.Initialize(component);
+
+            this.componentChangeService = (IComponentChangeService)this.GetService(typeof(IComponentChangeService));
+
+            if (this.componentChangeService != null)
+            {
+                this.componentEventHandler = new ComponentEventHandler(this.OnComponentRemoving);
+                this.componentChangeService.ComponentRemoved += this.componentEventHandler;
+            }
         }
 
         protected override void PreFilterProperties(IDictionary properties)
