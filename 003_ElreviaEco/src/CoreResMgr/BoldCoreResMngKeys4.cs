@@ -25,7 +25,7 @@ namespace Elrevia.Eco.CoreResMgr
       return "";
     }
   }
-  internal abstract class CoreResources
+  internal abstract partial class CoreResources
   {
   }
 }
