@@ -40,7 +40,7 @@ namespace Elrevia.Eco.Internal.BoldDbDataValidator{
       cCHILD_NOTREFERENCED_FROM_OWNER = "SELECT OWN.%s, OWN.BOLD_ID\r\n" + "FROM %s OWN\r\n" + "WHERE OWN.%0:s <> -1 AND NOT EXISTS (\r\n" + "  SELECT RELATED.BOLD_ID\r\n" + "  FROM %2:s RELATED\r\n" + "  WHERE RELATED.BOLD_ID = OWN.%0:s)";
       // Finds pairs of end values that occur two or more times in a link table. Arguments 0 and 1
       // are the two end columns and argument 2 is the link table.
-      cLINK_REFERENCED_TWICE = "SELECT LINKTABLE.BOLD_ID, LINKTABLE.%s, LINKTABLE.%s, COUNT(*)\r\n" + "FROM %s LINKTABLE\r\n" + "GROUP BY LINKTABLE.%0:s, LINKTABLE.%1:s\r\n" + "HAVING COUNT(*) >= 2\r\n" + "ORDER BY %0:s, %1:s";
+      cLINK_REFERENCED_TWICE = "SELECT MIN(LINKTABLE.BOLD_ID) AS BOLD_ID, LINKTABLE.%s, LINKTABLE.%s, COUNT(*)\r\n" + "FROM %s LINKTABLE\r\n" + "GROUP BY LINKTABLE.%0:s, LINKTABLE.%1:s\r\n" + "HAVING COUNT(*) >= 2\r\n" + "ORDER BY %0:s, %1:s";
       // Link rows where either end column holds -1, meaning that end is unset.
       cLINK_CREATE_STATEMENT = "SELECT BOLD_ID\r\n" + "FROM %s\r\n" + "WHERE %s = -1 or %s = -1";
       // Arguments: link table, target table, link column. Lists link rows whose reference matches
