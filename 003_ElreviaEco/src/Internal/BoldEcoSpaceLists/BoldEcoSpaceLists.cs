@@ -136,7 +136,7 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceLists
 		{
 			// The adapter is deactivated before clearing, so subscriptions left on removed objects
 			// no longer report to this index.
-			if (memberChangedAdapter != null) memberChangedAdapter.Deactivate(); base.Clear(DestroyObjects);
+			if (memberChangedAdapter != null) { memberChangedAdapter.Deactivate(); memberChangedAdapter = new MemberChangedAdapter(this); } base.Clear(DestroyObjects);
 		}
 		public override void Add(object Item)
 		{
