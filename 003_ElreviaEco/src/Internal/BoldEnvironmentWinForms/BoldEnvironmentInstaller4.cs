@@ -5,7 +5,7 @@ using Elrevia.Eco.Utils;
 
 namespace Elrevia.Eco.Internal.BoldEnvironmentWinForms
 {
-    public class TBoldWinFormsEnvironmentInstaller
+    public partial class TBoldWinFormsEnvironmentInstaller
     {
         public TBoldWinFormsEnvironmentInstaller()
         {
@@ -26,7 +26,7 @@ namespace Elrevia.Eco.Internal.BoldEnvironmentWinForms
     /// <summary>
     /// Queue specialisation for application events; adds no behaviour beyond the base queue here.
     /// </summary>
-    internal class TBoldAppEventQueue : TBoldQueue
+    internal partial class TBoldAppEventQueue : TBoldQueue
     {
         public TBoldAppEventQueue()
             : base()
