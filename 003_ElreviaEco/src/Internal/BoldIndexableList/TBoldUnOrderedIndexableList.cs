@@ -145,6 +145,7 @@ namespace Elrevia.Eco.Internal.BoldIndexableList
 				// A nil-capable source is preferred, since a nil-free index would not pass NIL
 				// items on to the new index.
 				var iind = FindNilIndex();
+				if (iind == BoldIndex) iind = null; // the new index itself is still empty
 				iind ??= FindAnyIndex(); // finds any old index, either nil one or nil-free one
 
 				// If every earlier slot was cleared to null, iind is null here.
@@ -377,12 +378,12 @@ namespace Elrevia.Eco.Internal.BoldIndexableList
 			get
 			{
 				// With NIL allowed, only the nil-capable index counts NIL items, so its Count is
-				// used. Otherwise slot 0 is read and must be assigned.
+				// used. Otherwise any assigned index is read.
 				if (IndexCount > 0)
 					// first checks IndexCount to check if list is assigned and we can ask for Count
 					if (SupportsNil) return FindNilIndex()
 						.Count; // uses a nil-able index if it can find one
-					else return this[0].Count; // uses any index
+					else return FindAnyIndex().Count; // uses any index
 				else
 					return 0; // result if noone is asigned
 			}
