@@ -108,8 +108,10 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator
             {
                 // The second operand is skipped when the first is true. A null first value counts
                 // as false, so the second operand is then evaluated.
+                savedSubscriberBlock = FSubscriberBlock;
                 FSubscriberBlock = new SubscriberPair(FSubscriberBlock.ResubscribeSubscriber, FSubscriberBlock.ResubscribeSubscriber);
                 N.Args[0].AcceptVisitor(this);
+                FSubscriberBlock = savedSubscriberBlock;
                 if (! ((N.Args[0].Element != null && TBoxedBoolean.UnBox(TBoxedBoolean.cn.bfa, N.Args[0].Element.AsObject))))
                     N.Args[1].AcceptVisitor(this);
             }
@@ -118,8 +120,10 @@ namespace Elrevia.Eco.Internal.BoldOclEvaluator
                 // The second operand is evaluated only when the first is true. When the first is
                 // null or false, the second is left unvisited and its node keeps whatever element
                 // it already had.
+                savedSubscriberBlock = FSubscriberBlock;
                 FSubscriberBlock = new SubscriberPair(FSubscriberBlock.ResubscribeSubscriber, FSubscriberBlock.ResubscribeSubscriber);
                 N.Args[0].AcceptVisitor(this);
+                FSubscriberBlock = savedSubscriberBlock;
                 if (N.Args[0].Element != null && TBoxedBoolean.UnBox(TBoxedBoolean.cn.bfa, N.Args[0].Element.AsObject))
                     N.Args[1].AcceptVisitor(this);
             }
