@@ -138,6 +138,7 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
                 if (oWEnumLiteral != null) {
                     if (type_.ConformsTo(fHelp.BooleanType)) {
                         SetFailure(N.Position,Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sCannotCompareBooleanToLiteral"));
+                        return;
                     }
                     bool tmp1;
                     Elrevia.Eco.UmlRt.IEnumerationLiteralCollection tmp2 = ((Elrevia.Eco.UmlRt.IEnumerationType)(type_.UMLType)).Literals;
