@@ -283,6 +283,8 @@ namespace Elrevia.Eco.Tests
             Assert.StartsWith("Elrevia.Eco.Internal.BoldOclError:boeTimeExpressionsUnIMpl",
                 Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "name@pre", null, null)).Message);
             Assert.Equal(5, Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "name $ 1", null, null)).Position);
+            Assert.StartsWith("Elrevia.Eco.Internal.BoldOclError:boeConversionError",
+                Assert.ThrowsAny<EcoOclErrorException>(() => Ocl(space).EvaluateAndSubscribe(root, "#2004-13-01", null, null)).Message);
         }
 
         [Fact]

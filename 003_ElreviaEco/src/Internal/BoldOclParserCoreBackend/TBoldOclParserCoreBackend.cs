@@ -343,7 +343,7 @@ namespace Elrevia.Eco.Internal.BoldOclParserCoreBackend
                 // type name.
                 literal.IntValue = SysUtils.Unit.StrToInt(LexemeText((SSYaccStackElement)Int));
 			}
-			catch (Elrevia.Eco.Internal.BoldUtils.EConvertError)
+			catch (Elrevia.Delphi.System.EConvertError)
             {
                 throw new BoldOclError.EBoldOCLAbort(ErrorMessage("Elrevia.Eco.Internal.BoldOclError:boeConversionError"), new object[]{ Offs, ((SSYaccStackElement)Int).lexeme().lexeme(), "integer" });
 			}
@@ -361,14 +361,14 @@ namespace Elrevia.Eco.Internal.BoldOclParserCoreBackend
 			literal = new BoldOclClasses.TBoldOCLDateLiteral();
 			// Fixed character positions. The year is read from 1-4, the month from 6-7 and the day
 			// from 9-10, so index 0 and the separators at 5 and 8 are skipped and never checked.
-			int year = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Date, 1, 4));
-			int month = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Date, 6, 2));
-			int day = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Date, 9, 2));
 			try
             {
+				int year = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Date, 1, 4));
+				int month = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Date, 6, 2));
+				int day = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Date, 9, 2));
 				literal.DateValue = new DateTime(year, month, day);
 			}
-			catch (Elrevia.Eco.Internal.BoldUtils.EConvertError)
+			catch (Exception E) when (E is Elrevia.Delphi.System.EConvertError || E is ArgumentOutOfRangeException)
             {
                 throw new BoldOclError.EBoldOCLAbort(ErrorMessage("Elrevia.Eco.Internal.BoldOclError:boeConversionError"), new object[]{ Offs, ((SSYaccStackElement)Date).lexeme().lexeme(), "Date" } );
 			}
@@ -386,19 +386,19 @@ namespace Elrevia.Eco.Internal.BoldOclParserCoreBackend
 			literal = new BoldOclClasses.TBoldOCLDateLiteral();
 			// Uses the same date positions as MakeLiteralDate, then the hour at 12-13, the minute
 			// at 15-16 and the second at 18-19.
-			int year = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 1, 4));
-			int month = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 6, 2));
-			int day = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 9, 2));
-			int hour = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 12, 2));
-			int minute = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 15, 2));
-			// Seconds are optional. A shorter lexeme makes the slice at 18 empty, and StrToIntDef
-			// turns that into 0 seconds.
-			int second = SysUtils.Unit.StrToIntDef(LexemeSlice((SSYaccStackElement)DateTime, 18, 2), 0);
 			try
 			{
+				int year = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 1, 4));
+				int month = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 6, 2));
+				int day = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 9, 2));
+				int hour = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 12, 2));
+				int minute = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)DateTime, 15, 2));
+				// Seconds are optional. A shorter lexeme makes the slice at 18 empty, and StrToIntDef
+				// turns that into 0 seconds.
+				int second = SysUtils.Unit.StrToIntDef(LexemeSlice((SSYaccStackElement)DateTime, 18, 2), 0);
 				literal.DateValue = new System.DateTime(year, month, day, hour, minute, second);
 			}
-			catch (Elrevia.Eco.Internal.BoldUtils.EConvertError)
+			catch (Exception E) when (E is Elrevia.Delphi.System.EConvertError || E is ArgumentOutOfRangeException)
             {
                 throw new BoldOclError.EBoldOCLAbort(ErrorMessage("Elrevia.Eco.Internal.BoldOclError:boeConversionError"), new object[] { Offs, ((SSYaccStackElement)DateTime).lexeme().lexeme(), "DateTime" } );
 			}
@@ -416,14 +416,14 @@ namespace Elrevia.Eco.Internal.BoldOclParserCoreBackend
 			literal = new BoldOclClasses.TBoldOCLTimeLiteral();
 			// The hour is at 1-2, the minute at 4-5 and the optional second at 7-8, which defaults
 			// to 0 when absent.
-			int hour = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Time, 1, 2));
-			int minute = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Time, 4, 2));
-			int second = SysUtils.Unit.StrToIntDef(LexemeSlice((SSYaccStackElement)Time, 7, 2), 0);
 			try
             {
+				int hour = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Time, 1, 2));
+				int minute = SysUtils.Unit.StrToInt(LexemeSlice((SSYaccStackElement)Time, 4, 2));
+				int second = SysUtils.Unit.StrToIntDef(LexemeSlice((SSYaccStackElement)Time, 7, 2), 0);
 				literal.TimeValue = new TimeSpan(hour, minute, second);
 			}
-			catch (Elrevia.Eco.Internal.BoldUtils.EConvertError)
+			catch (Exception E) when (E is Elrevia.Delphi.System.EConvertError || E is ArgumentOutOfRangeException)
             {
                 throw new BoldOclError.EBoldOCLAbort(ErrorMessage("Elrevia.Eco.Internal.BoldOclError:boeConversionError"), new object[] { Offs, ((SSYaccStackElement)Time).lexeme().lexeme(), "Time" } );
 			}
