@@ -977,7 +977,7 @@ namespace Elrevia.Eco.Internal.BoldOclSemantics
           CollType = CurrentImplictType;
         // When the implicit variable is a list of objects, its element class is searched for the
         // feature instead.
-        if ((CurrentImplictType.IsListType() && CurrentImplictType.ElementType().IsObjectListType()))
+        if ((CurrentImplictType.IsListType() && CurrentImplictType.ElementType().IsObjectType()))
           CollType = CurrentImplictType.ElementType();
         if (((CollType != null) && ((CollType.UMLType as IClass).EcoClass.AllStructuralFeatures.GetItemByName(N.typeName) != null))) {
           res = new TBoldOclMember();
