@@ -110,12 +110,12 @@ namespace Elrevia.Eco.Internal.BoldPersistenceControllerDefault
 			// The fetch runs on a clone, so the exactify and translation steps below can rewrite
 			// ids without losing the caller's list until it is updated explicitly.
 			TBoldObjectIdList idList = ObjectIdList.Clone();
+			// Records whether a transaction was already open, so only a transaction started
+			// during this fetch is committed (or, on an exception, rolled back) here and an outer
+			// caller's transaction is left alone.
+			bool wasInTransaction = PersistenceMapper.Database.InTransaction;
 			try
 			{
-				// Records whether a transaction was already open, so only a transaction started
-				// during this fetch is committed here and an outer caller's transaction is left
-				// alone.
-				bool wasInTransaction = PersistenceMapper.Database.InTransaction;
 				// Inexact ids are resolved first, and the value space and both id lists are
 				// rewritten with the result, so the SQL fetch below sees exact ids only.
 				PMExactifyIds(idList, exactifyTranslationList);
@@ -126,6 +126,12 @@ namespace Elrevia.Eco.Internal.BoldPersistenceControllerDefault
 				ValueSpace.ApplytranslationList(fetchTranslationList);
 				if (!wasInTransaction && PersistenceMapper.Database.InTransaction)
 					PersistenceMapper.Database.Commit();
+			}
+			catch
+			{
+				if (!wasInTransaction && PersistenceMapper.Database.InTransaction)
+					PersistenceMapper.Database.RollBack();
+				throw;
 			}
 			finally
 			{
@@ -146,14 +152,26 @@ namespace Elrevia.Eco.Internal.BoldPersistenceControllerDefault
 			var eventArgs = new object[]{Condition};
 			SendExtendedEvent(eventId, eventArgs);
 			TBoldIDTranslationList translationList = new TBoldIDTranslationList();
-			// Unlike PMFetch there is no finally here, so an exception skips both the commit and
-			// the end event.
+			// A transaction started by this fetch is committed on success and rolled back on an
+			// exception, and the end event is always sent.
 			bool wasInTransaction = PersistenceMapper.Database.InTransaction;
-			PersistenceMapper.PMFetchClassWithCondition(ObjectIdList, ValueSpace, Condition, FetchMode, translationList);
-			ValueSpace.ApplytranslationList(translationList);
-			if (!wasInTransaction && PersistenceMapper.Database.InTransaction)
-				PersistenceMapper.Database.Commit();
-			SendEvent(FetchWithConditionEndEvent);
+			try
+			{
+				PersistenceMapper.PMFetchClassWithCondition(ObjectIdList, ValueSpace, Condition, FetchMode, translationList);
+				ValueSpace.ApplytranslationList(translationList);
+				if (!wasInTransaction && PersistenceMapper.Database.InTransaction)
+					PersistenceMapper.Database.Commit();
+			}
+			catch
+			{
+				if (!wasInTransaction && PersistenceMapper.Database.InTransaction)
+					PersistenceMapper.Database.RollBack();
+				throw;
+			}
+			finally
+			{
+				SendEvent(FetchWithConditionEndEvent);
+			}
 		}
 		
 		public override void PMUpdate(TBoldObjectIdList ObjectIdList, IBoldValueSpace ValueSpace, IBoldValueSpace Old_Values, TBoldUpdatePrecondition Precondition, TBoldIDTranslationList TranslationList, ref int TimeStamp, int BoldClientID)
