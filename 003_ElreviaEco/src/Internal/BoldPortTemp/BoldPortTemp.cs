@@ -66,15 +66,16 @@ namespace Elrevia.Eco.Internal.BoldPortTemp
 		
 		/// <summary>
 		/// Strings are returned as they are. IFormattable values are written with an empty format
-		/// under the invariant culture, so 1234.5 becomes "1234.5" whatever the local decimal
-		/// separator. Anything else uses its own ToString, and a null value throws.
+		/// under the invariant culture when invariantCulture is true, so 1234.5 becomes "1234.5"
+		/// whatever the local decimal separator, and under the current culture otherwise.
+		/// Anything else uses its own ToString, and a null value throws.
 		/// </summary>
 		public static string BoxedAsString(object value, bool invariantCulture)
 		{
 			if (value is System.String)
 				return TBoxedString.UnBox(TBoxedString.ck.bex, value);
 			else if (value is IFormattable)
-				return ((IFormattable)value).ToString("", CultureInfo.InvariantCulture);
+				return ((IFormattable)value).ToString("", invariantCulture ? CultureInfo.InvariantCulture : CultureInfo.CurrentCulture);
 			else
 				return value.ToString();
 		}
