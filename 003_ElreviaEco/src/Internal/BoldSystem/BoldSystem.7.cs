@@ -1050,7 +1050,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers
 				AddNonPersistentObjects();
 			}
 			// The state is set even when nothing was fetched, so the list counts as filled.
-			OwningList.BoldPersistenceState = TBoldValuePersistenceState.bvpsTransient;
+			OwningList.BoldPersistenceState = (ClassTypeInfo.Persistent && OwningList.BoldSystem.BoldPersistent) ? TBoldValuePersistenceState.bvpsCurrent : TBoldValuePersistenceState.bvpsTransient;
 		}
 
 		/// <summary>

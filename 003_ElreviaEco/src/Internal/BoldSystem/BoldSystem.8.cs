@@ -628,15 +628,15 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
         }
         /// <summary>
         /// Persistent classes are filled from a current superclass list when one exists, and from
-        /// storage otherwise. Transient cases are filled from memory. In either case the list is
-        /// then marked transient, because that assignment is outside the if/else.
+        /// storage otherwise, and the list is then marked current. Transient cases are filled from
+        /// memory and the list is marked transient.
         /// </summary>
         public override void MakeDbCurrent() {
             if (this.ClassTypeInfo.Persistent && this.OwningList.BoldSystem.BoldPersistent) {
                 BoldSystem.TBoldObjectList tempList3 = null;
                 tempList3 = this.GetCurrentSuperList();
                 if (tempList3 != null) this.AddMatchingObjects(tempList3); else this.DbFetchClassForMember(this.ClassTypeInfo, this.fTime);
-            } else this.AddTransientObjects(); this.OwningList.BoldPersistenceState = BoldValueInterfaces.TBoldValuePersistenceState.bvpsTransient;
+            } else this.AddTransientObjects(); this.OwningList.BoldPersistenceState = (this.ClassTypeInfo.Persistent && this.OwningList.BoldSystem.BoldPersistent) ? BoldValueInterfaces.TBoldValuePersistenceState.bvpsCurrent : BoldValueInterfaces.TBoldValuePersistenceState.bvpsTransient;
         }
         /// <summary>
         /// Removing from a class list deletes the object itself. The locator leaves the list later
