@@ -382,8 +382,10 @@ namespace Elrevia.Eco.Internal.BoldSystem
           Elrevia.Eco.Internal.BoldSystem.Unit.BoldRaiseLastFailure(this, "SetToNull", ((string)(Elrevia.Eco.Internal.BORepresentationConst.Unit.sStartModifyPreconditionNotMet)));
         try
         {
-          // The null marker is written without PreChange or Changed, unlike value assignment.
+          // The null marker is written with PreChange and Changed, like value assignment.
+          PreChange();
           SetContentToNull();
+          Changed(false);
           EndModify();
         }
         catch
