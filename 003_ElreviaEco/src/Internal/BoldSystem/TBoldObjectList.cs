@@ -175,7 +175,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
             if (Classifier.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Collection) {
                 TBoldElementTypeInfo TempElementType;
                 TempElementType = ((TBoldListTypeInfo)Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier)).ListElementTypeInfo;
-                if (((TBoldClassTypeInfo)BoldType).BoldIsA(TempElementType)) {
+                if (((TBoldClassTypeInfo)((TBoldListTypeInfo)BoldType).ListElementTypeInfo).BoldIsA(TempElementType)) {
                     TBoldObjectList List;
                     List = new TBoldObjectList(TempElementType, 0);
                     int vHigh1 = base.Count - 1;
