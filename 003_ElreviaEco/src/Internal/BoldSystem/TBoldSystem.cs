@@ -1248,8 +1248,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 						// CreateFreestandingFromMember.
 						if (V.BoldPersistenceState == TBoldValuePersistenceState.bvpsInvalid)
 						{
-							if (V.BoxedContent is TBoldIdContents)
-								IdContents = (TBoldIdContents) V.BoxedContent;
+							IdContents = V.BoxedContent as TBoldIdContents;
 							if ((IdContents != null) && (IdContents.Id != null))
 								V = Unit.GetValueFromValueSpace(Sys.FOldValuesFreeStanding as IBoldValueSpace, ObjectIds.get_ObjectIds(index), i);
 						}
