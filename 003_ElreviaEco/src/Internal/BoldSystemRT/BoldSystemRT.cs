@@ -375,7 +375,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 				SetupRoleEnd(role1, class0, role0);
 				if (association.LinkClass != null)
 				{
-					linkClassTypeInfo = context.SystemTypeInfo.get_ClassTypeInfoByExpressionName(association.LinkClass.name);
+					linkClassTypeInfo = context.SystemTypeInfo.get_ClassTypeInfoByExpressionName(association.LinkClass.ExpandedExpressionName);
 					if (role0 != null)
 						role0.fLinkClassTypeInfo = linkClassTypeInfo;
 					if (role1 != null)
