@@ -156,10 +156,9 @@ namespace Elrevia.Eco.Internal.BoldUtils
         public static string CurrToStr(Currency Value) => CurrencyToDecimal(Value).ToString("0.####");
 
         /// <summary>
-        /// Narrows the value to float before converting it, so only about seven significant digits
-        /// are kept.
+        /// Converts the double value directly with the general format of the current culture.
         /// </summary>
-        public static string FloatToStr([Extended] double Value) => ((decimal)((float)Value)).ToString();
+        public static string FloatToStr([Extended] double Value) => Value.ToString();
 
         /// <summary>
         /// Any parse failure, including overflow and null text, is caught and returns false; value
@@ -643,8 +642,8 @@ namespace Elrevia.Eco.Internal.BoldUtils
 
         /// <summary>
         /// Produces comma text. Embedded double quotes are doubled, and an item is wrapped in
-        /// double quotes when it contains a comma, a single quote or a double quote. For example,
-        /// [a, b,c, say "hi"] gives a,"b,c","say ""hi""". Items containing spaces are not quoted.
+        /// double quotes when it contains a comma, a space, a single quote or a double quote. For example,
+        /// [a, b,c, say "hi"] gives a,"b,c","say ""hi""".
         /// </summary>
         public static string StringCollectionToCommatext(StringCollection strCollection)
         {
@@ -655,7 +654,7 @@ namespace Elrevia.Eco.Internal.BoldUtils
             for (int i = 0; i < count; i++)
             {
                 string item = strCollection[i].Replace("\"", "\"\"");
-                if ((item.IndexOf(',') > -1) || ((item.IndexOf('\'') > -1) || (item.IndexOf('"') > -1)))
+                if ((item.IndexOf(',') > -1) || (item.IndexOf(' ') > -1) || ((item.IndexOf('\'') > -1) || (item.IndexOf('"') > -1)))
                 {
                     item = "\"" + item + "\"";
                 }
