@@ -6,14 +6,11 @@ using Rendalor.Eco.ChangePoint.Implementation;
 
 namespace Elrevia.Eco.Internal.CleanPSConfigForm
 {
-  public class TWinForm4 : System.Windows.Forms.Form
+  public partial class TWinForm4 : System.Windows.Forms.Form
   {
-    public TWinForm4()
-    {
-    }
   }
 
-  public class TFormBasedConfigureCleanPS : IConfigureCleanPS
+  public partial class TFormBasedConfigureCleanPS : IConfigureCleanPS
   {
     public TFormBasedConfigureCleanPS()
     {
