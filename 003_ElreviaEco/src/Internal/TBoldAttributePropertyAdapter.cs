@@ -75,9 +75,9 @@ namespace Elrevia.Eco.Internal
 			}
 
 			public override bool IsEqual(Elrevia.Eco.ObjectRepresentation.IElement Element) {
-				// Compares boxed values with Equals; a null current value throws here instead of
-				// returning false.
-				return get_AsObject().Equals(Element.AsObject);
+				// Compares boxed values with Equals; two null values are equal, and one null
+				// value is not equal to a non-null one.
+				return System.Object.Equals(get_AsObject(), Element.AsObject);
 			}
 			
 			public override void  Assign(Elrevia.Eco.ObjectRepresentation.IElement Element) {
