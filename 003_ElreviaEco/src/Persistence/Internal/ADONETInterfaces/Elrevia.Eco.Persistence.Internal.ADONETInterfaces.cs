@@ -251,7 +251,10 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces {
         // position below.
         Result = Result.Remove(FirstPos - 1, StopPos - FirstPos);
         p = Parameters[ParamName] as IDataParameter;
-        if (((p.DbType == DbType.AnsiString) || (p.DbType == DbType.String))) {
+        if (p.Value is DBNull) {
+          ReplaceWith = "NULL";
+        }
+        else if (((p.DbType == DbType.AnsiString) || (p.DbType == DbType.String) || (p.DbType == DbType.AnsiStringFixedLength) || (p.DbType == DbType.StringFixedLength))) {
           // Embedded single quotes are doubled so the value stays one SQL string literal.
           ReplaceWith = "'" + p.Value.ToString().Replace("'", "''") + "'";
         }
