@@ -117,6 +117,7 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces
 	        {
 	            // A failed open must not leave the implicit transaction running, since Close will
 	            // never be called for a reader that did not open.
+	            if (dataReader != null) { dataReader.Close(); ReleaseReader(); }
 	            if (implicitTransaction != null) FinishImplicitTransaction();
 	            throw;
 	        }
