@@ -179,7 +179,7 @@ namespace Elrevia.Eco.Persistence.Interbase
 
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( value, columnValue is decimal ? ColumnToValue( columnValue ) : columnValue );
 		}
 	}
 

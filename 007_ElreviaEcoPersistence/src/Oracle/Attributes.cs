@@ -456,7 +456,7 @@ namespace Elrevia.Eco.Persistence.Oracle
 
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( value, columnValue is decimal ? ColumnToValue( columnValue ) : columnValue );
 		}
 	}
 
