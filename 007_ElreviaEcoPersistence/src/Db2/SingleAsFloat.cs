@@ -28,7 +28,7 @@ namespace Elrevia.Eco.Persistence.Db2
 
 		public bool IsEqual(object value, object columnValue)
 		{
-			return Elrevia.Eco.Persistence.Default.MappingUtils.SingleEquals(value, columnValue);
+			return Elrevia.Eco.Persistence.Default.MappingUtils.SingleEquals(value, columnValue is Double ? ColumnToValue(columnValue) : columnValue);
 		}
 		#endregion
 	}

@@ -29,7 +29,7 @@ namespace Elrevia.Eco.Persistence.SqlServer
 
 		public bool IsEqual(object value, object columnValue)
 		{
-			return Elrevia.Eco.Persistence.Default.MappingUtils.SingleEquals(value, columnValue);
+			return Elrevia.Eco.Persistence.Default.MappingUtils.SingleEquals(value, columnValue is Double ? ColumnToValue(columnValue) : columnValue);
 		}
 		#endregion
 	}
