@@ -198,9 +198,8 @@ namespace Elrevia.Eco.Persistence.Oracle
 
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			// Compares the model string with the raw column value, a char[], so the two differ in
-			// type.
-			return MappingUtils.SingleEquals( value, columnValue );
+			// The raw column value, a char[], is compared as the string it holds.
+			return MappingUtils.SingleEquals( value, columnValue is char[] ? ColumnToValue( columnValue ) : columnValue );
 		}
 	}
 
@@ -232,7 +231,7 @@ namespace Elrevia.Eco.Persistence.Oracle
 
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( value, columnValue is char[] ? ColumnToValue( columnValue ) : columnValue );
 		}
 	}
 

@@ -41,7 +41,7 @@ namespace Elrevia.Eco.Persistence.SqlServer
 
 		public bool IsEqual(object value, object columnValue)
 		{
-			return Elrevia.Eco.Persistence.Default.MappingUtils.SingleEquals(value, columnValue);
+			return Elrevia.Eco.Persistence.Default.MappingUtils.SingleEquals(value, columnValue is char[] ? ColumnToValue(columnValue) : columnValue);
 		}
 		#endregion
 	}
