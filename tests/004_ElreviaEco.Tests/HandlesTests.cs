@@ -36,6 +36,23 @@ public class Shelf2 : ShopObject
 [EcoSpacePackage(typeof(ShelfPackage))]
 public class GrownTestShopSpace : DefaultEcoSpace { }
 
+[UmlMetaAttribute("ownedElement", typeof(Stock))]
+public class StockPackage { }
+
+[UmlElement]
+public class Stock : ShopObject
+{
+    public Stock(IEcoServiceProvider space) : base(space) { }
+    public Stock(Elrevia.Eco.ObjectImplementation.IContent content) : base(content) { }
+
+    [UmlElement(Index = 1)]
+    public long Count { get => (long)content.get_MemberByIndex(1); set => content.set_MemberByIndex(1, value); }
+}
+
+[EcoSpacePackage(typeof(ShopPackage))]
+[EcoSpacePackage(typeof(StockPackage))]
+public class StockTestShopSpace : DefaultEcoSpace { }
+
 namespace Elrevia.Eco.Handles.Tests
 {
     public class HandlesTests
@@ -211,6 +228,25 @@ namespace Elrevia.Eco.Handles.Tests
             GrownTestShopSpace reread = new GrownTestShopSpace { PersistenceMapper = Mapper(file) };
             reread.Active = true;
             Assert.Equal(new[] { "S1" }, Strings(new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = reread }, Expression = "Shelf2.allInstances.code" }));
+        }
+
+        // A long beyond 32 bits goes into its NUMERIC(18,0) column and comes back a long.
+        [Fact]
+        public void ALongAttributeIsSavedAndReadBack()
+        {
+            string file = Temp(".db");
+            System.IO.File.WriteAllBytes(file, new byte[0]);
+            PersistenceMapperRenverel mapper = Mapper(file);
+            StockTestShopSpace space = new StockTestShopSpace { PersistenceMapper = mapper };
+            mapper.CreateDataBaseSchema();
+            space.Active = true;
+            new Stock(space) { Code = "S1", Count = 5000000000L };
+            new EcoActionExtender { RootHandle = new ReferenceHandle { EcoSpace = space } }.Perform(EcoAction.UpdateDatabase);
+
+            StockTestShopSpace other = new StockTestShopSpace { PersistenceMapper = Mapper(file) };
+            other.Active = true;
+            ExpressionHandle counts = new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = other }, Expression = "Stock.allInstances.count" };
+            Assert.Equal((object)5000000000L, counts.Element.GetAsCollection()[0].AsObject);
         }
 
         [Fact]

@@ -36,12 +36,12 @@ namespace Elrevia.Eco.Persistence.Default
 		}
 
 		/// <summary>
-		/// Compares the char directly with the raw column value, a string, so the two differ in
-		/// type.
+		/// Compares the char as a one-character string with the raw column value, a string, so
+		/// the two match in type.
 		/// </summary>
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( new string( (char)value, 1 ), columnValue );
 		}
 	}
 
@@ -71,7 +71,7 @@ namespace Elrevia.Eco.Persistence.Default
 
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( new string( (char)value, 1 ), columnValue );
 		}
 	}
 
@@ -239,20 +239,22 @@ namespace Elrevia.Eco.Persistence.Default
 
 		public void ValueToParameter( object value, IDataParameter parameter ) 
 		{
-			// The parameter is typed Int32 although the column is NUMERIC(18,0) and holds 64-bit
+			// The parameter is typed Int64 to match the NUMERIC(18,0) column, which holds 64-bit
 			// values.
-			parameter.DbType = DbType.Int32;
+			parameter.DbType = DbType.Int64;
 			parameter.Value = value;
 		}
 
 		public object ColumnToValue( object columnValue ) 
 		{
-			return columnValue;
+			if (columnValue == System.DBNull.Value)
+				return columnValue;
+			return Convert.ToInt64( columnValue );
 		}
 
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( value, this.ColumnToValue(columnValue) );
 		}
 	}
 

@@ -129,7 +129,7 @@ namespace Elrevia.Eco.Persistence.Interbase
 		}
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( new string( (char)value, 1 ), columnValue );
 		}
 	}
 
