@@ -167,7 +167,7 @@ namespace Elrevia.Eco.Persistence.Interbase
 
 		public void ValueToParameter( object value, IDataParameter parameter ) 
 		{
-			parameter.DbType = DbType.Int32;
+			parameter.DbType = DbType.Int64;
 			parameter.Value = value;
 		}
 
