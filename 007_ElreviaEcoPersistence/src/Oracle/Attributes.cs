@@ -442,7 +442,7 @@ namespace Elrevia.Eco.Persistence.Oracle
 
 		public void ValueToParameter( object value, IDataParameter parameter ) 
 		{
-			parameter.DbType = DbType.Int32;
+			parameter.DbType = DbType.Int64;
 			parameter.Value = value;
 		}
 
