@@ -91,12 +91,12 @@ namespace Elrevia.Together.DiagramBasics.Actions
                         ReferenceCollection diagramForElement = objContext.Diagram;
                         // A diagram whose "ReadOnly" property is the string "True" blocks
                         // creation; any other value, including null, allows it.
-                        if (diagramForElement != null && !Boolean.TrueString.Equals(diagramForElement.getPropertyValue("ReadOnly")))
+                        if (diagramForElement == null || !Boolean.TrueString.Equals(diagramForElement.getPropertyValue("ReadOnly")))
                         {
                             int iContextId = elt.getUniqueName().getID();
                             int iClientId =  objClient.getUniqueName().getID();
                             int iSupplierId = objSupplier.getUniqueName().getID();
-                            int iDiagramId = diagramForElement.getUniqueName().getID();
+                            int iDiagramId = diagramForElement != null ? diagramForElement.getUniqueName().getID() : -1;
 
                             // we have a well defined meta class name of the element, which shall be created
                             // => do a meta class specific execution
