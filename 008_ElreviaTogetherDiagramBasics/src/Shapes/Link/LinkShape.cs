@@ -142,7 +142,7 @@ public class LinkShape: Shape, IElementLinkShape
 			if( (myShapeToInplace.Count > 0)
 				&& (baseShape != null))
 			{
-				// The first shape ever registered stays the base even after its label is removed,
+				// A removed base shape stays the base until another inplace is registered,
 				// so this lookup can then return null.
 				baseInplace = (IShapeInplace) myShapeToInplace[baseShape];
 			}
@@ -152,8 +152,9 @@ public class LinkShape: Shape, IElementLinkShape
 
 	protected void addShapeInplace(IShape shape, IShapeInplace inplace)
 	{
-		// Only the first registered shape becomes the base; later calls never replace it.
-		if(baseShape == null)
+		// The first registered shape becomes the base; a later call replaces it only once the
+		// base shape's inplace has been removed.
+		if((baseShape == null) || !myShapeToInplace.ContainsKey(baseShape))
 		{
 			baseShape = shape;
 		}
