@@ -150,13 +150,14 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
       int toY       = target.Location.Y + target.Size.Height - insets.bottom;
       int leftX     = target.Location.X + insets.left;
       int width     = target.Size.Width - insets.left - insets.right;
-      // Gaps are counted for every child in ShapeCount, with no check of Visible.
-      int height    = target.Size.Height - insets.top - insets.bottom - (target.ShapeCount - 1)*vgap;
+      // Gaps are counted only between visible children, once they are counted below.
+      int height    = target.Size.Height - insets.top - insets.bottom;
       
       // calc prefSize/minSize/maxSize for all child nodes
       int  prefSize = 0;
       int   minSize = 0;
       int   maxSize = 0;
+      int   visibleCount = 0;
       // These three totals choose the branch below: minimum first, then maximum, then preferred,
       // then a blend between minimum and preferred.
       foreach(INodeShapeEx m in target.Shapes)
@@ -165,7 +166,9 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
         prefSize = Sum(prefSize, m.getPreferredSize(width).Height);
         minSize  = Sum(minSize,  m.getMinimumSize(width).Height);
         maxSize = Sum(maxSize, m.getMaximumSize(width).Height);
+        visibleCount++;
       }
+      if (visibleCount > 1) height -= (visibleCount - 1)*vgap;
 
       // if summary minSize of childrens bigger than container size -
       // set minSize for all children
