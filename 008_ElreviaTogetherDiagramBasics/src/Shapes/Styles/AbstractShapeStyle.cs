@@ -154,9 +154,8 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 		}
 
 		public virtual String FontName {
-			// Setting the name or size does not clear the cached font; only setFontPT, setFontPX
-			// and FontStyle do.
-			set { font_name = value; UseDefaultFont=false; fireStyleChanged();}
+			// Setting the name, size or style clears the cached font.
+			set { font_name = value; UseDefaultFont=false; font = null; fireStyleChanged();}
 			get { 
 				if( defStyle != null && UseDefaultFont )
 					return defStyle.FontName;
@@ -167,7 +166,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 		public virtual float FontSizePT {
 			set { 
 				// Points to pixels: 10pt at 96 DPI is 10/72*96, about 13.3px.
-				font_size = value/72*DEUtil.DpiY; UseDefaultFont=false; 
+				font_size = value/72*DEUtil.DpiY; UseDefaultFont=false; font = null;
 				fireStyleChanged();
 			}
 			get { 
@@ -178,7 +177,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 		}
 
 		public virtual float FontSizePX {
-			set { font_size = value; UseDefaultFont=false;fireStyleChanged();}
+			set { font_size = value; UseDefaultFont=false;font = null;fireStyleChanged();}
 			get { 
 				if( defStyle != null && UseDefaultFont )
 					return defStyle.FontSizePX + fontSizeDiffPX;
@@ -196,10 +195,10 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 		}
 
 		public virtual void updateStyle( FontStyle style, bool toAdd ) {
-			// While the style is still inherited, the given style becomes the start value, so the
+			// While the style is still inherited, the inherited style becomes the start value, so the
 			// add or remove below acts on it.
 			if( useDefaultFontStyle ) 
-				FontStyle = style;
+				FontStyle = FontStyle;
 			if( toAdd )
 				FontStyle = FontStyle | style;
 			else
@@ -352,6 +351,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 			if( defStyle != null )
 				defStyle.StyleChanged -= stylechgh;
 			defStyle = style;
+			font = null;
 			if( subscribe ){
 				// Raised right away so listeners redraw with the new inherited values.
 				defStyle.StyleChanged += stylechgh;
@@ -360,6 +360,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Styles
 		}
 		
 		private void onStyleChanged() {
+			font = null;
 			fireStyleChanged();
 		}
 
