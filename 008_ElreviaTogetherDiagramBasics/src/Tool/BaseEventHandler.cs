@@ -192,6 +192,7 @@ namespace Elrevia.Together.DiagramBasics.Tool {
 						if (! DEUtil.isTopLevelElement(diagElem))
 						{
 						doGrid(false);
+						gridEventArgs = evt;
 					}
                 }
 
