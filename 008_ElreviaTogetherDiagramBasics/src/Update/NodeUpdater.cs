@@ -99,7 +99,7 @@ namespace Elrevia.Together.DiagramBasics.Update
 					{
 						if (child is IDiagramLink)
 						{
-							Diagram.unregisterLinkReference(diagElem.ElementReference);
+							Diagram.unregisterLinkReference(childRef);
 							ILinkUpdater linkUpdater = getLinkUpdater(child.Metaclass);
 							linkUpdater.removeElement(child as IDiagramLink);
 						}
