@@ -110,9 +110,14 @@ namespace Elrevia.Together.DiagramBasics.Util
                 if (!DEUtil.isTopLevelElement(node))
                 {
                     IDiagramNode container = node.ContainerHolder;
-                    Rectangle containerBounds = container.Shape.DisplayBox;
-                    // Undoes the relative offset from SaveNode, but uses the container's outer
-                    // DisplayBox, not a content shape.
+                    IShape containerShape = container.Shape;
+                    if (containerShape is Shapes.Common.IContainerNodeShape)
+                    {
+                        containerShape = (containerShape as Shapes.Common.IContainerNodeShape).ContentShape;
+                    }
+                    Rectangle containerBounds = containerShape.DisplayBox;
+                    // Undoes the relative offset from SaveNode, using the container's content
+                    // shape when it has one, as SaveNode does.
                     bounds.Offset(containerBounds.X, containerBounds.Y);
                 }
                 nodeShape.Location = bounds.Location;
