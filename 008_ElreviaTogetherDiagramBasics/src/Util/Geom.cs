@@ -33,9 +33,9 @@ namespace Elrevia.Together.DiagramBasics.Util
             double angle = Math.Atan(slope);
             // Measures the horizontal gap between the point and the line at the point's Y, then
             // projects it by sin(angle) onto the perpendicular; the line is treated as infinite.
-            double v = Math.Abs(p.Y - lpy) / slope;
+            double v = (p.Y - lpy) * (lp2.X - lp1.X) / (lp2.Y - lp1.Y);
             double lpx = (lp1.Y < lp2.Y) ? lp1.X : lp2.X;
-            double u = Math.Abs(v - Math.Abs(p.X - lpx));
+            double u = Math.Abs(p.X - lpx - v);
             double w = u * Math.Sin(angle);
             return w;
         }
