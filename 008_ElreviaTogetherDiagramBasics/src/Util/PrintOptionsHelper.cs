@@ -388,9 +388,9 @@ namespace Elrevia.Together.DiagramBasics.Util
 					case "DATE": result.Append( DateTime.Today.ToShortDateString() ); break;
 					case "LONGDATE": result.Append( DateTime.Today.ToLongDateString() ); break;
 					case "PROJECT":
-						// The diagram must belong to a Project, or the cast and lookup fail.
+						// A diagram without a parent Project contributes nothing here.
 						Element project = ModelSearchHelper.FindParentByMetaclass(ds.DiagramReference, "Project");
-						result.Append( ((PropertyMap)project).getPropertyValue("$name") );
+						if(project != null) result.Append( ((PropertyMap)project).getPropertyValue("$name") );
 						break;
 					case "DIAGRAM": result.Append( ((PropertyMap)ds.DiagramReference).getPropertyValue("$name") ); break;
 					case "USER": result.Append( SystemInformation.UserName ); break;
