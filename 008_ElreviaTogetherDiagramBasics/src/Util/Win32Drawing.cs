@@ -111,11 +111,12 @@ namespace Elrevia.Together.DiagramBasics.Util{
 			IntPtr hDC = g.GetHdc();
 			// Pen width is truncated to int, so a width of 1.5 becomes 1.
 			IntPtr hPen=Win32Drawing.CreatePen(type, (int)pen.Width, ConvertColor( pen.Color ));
-			// The previously selected object is not restored, so the pen is deleted while still
-			// selected in the DC.
-			SelectObject(hDC, hPen);
+			// The previously selected object is restored before the pen is deleted, so the pen is
+			// no longer selected in the DC.
+			IntPtr hOldPen = SelectObject(hDC, hPen);
 			SetROP2(hDC, drawMode);
 			Rectangle(hDC, left, top, right, bottom);
+			SelectObject(hDC, hOldPen);
 			DeleteObject(hPen);
 			g.ReleaseHdc(hDC);
 		}
@@ -125,9 +126,10 @@ namespace Elrevia.Together.DiagramBasics.Util{
 			int type = (pen.DashStyle == System.Drawing.Drawing2D.DashStyle.Solid) ? solidPen : dashPen;
 			IntPtr hDC = g.GetHdc();
 			IntPtr hPen=Win32Drawing.CreatePen(type, (int)pen.Width, ConvertColor( pen.Color ));
-			SelectObject(hDC, hPen);
+			IntPtr hOldPen = SelectObject(hDC, hPen);
 			SetROP2(hDC, drawMode);
 			Ellipse(hDC, left, top, right, bottom);
+			SelectObject(hDC, hOldPen);
 			DeleteObject(hPen);
 			g.ReleaseHdc(hDC);
 		}
@@ -138,9 +140,10 @@ namespace Elrevia.Together.DiagramBasics.Util{
 			int type = (pen.DashStyle == System.Drawing.Drawing2D.DashStyle.Solid) ? solidPen : dashPen;
 			IntPtr hDC = g.GetHdc();
 			IntPtr hPen=Win32Drawing.CreatePen(type, (int)pen.Width, ConvertColor( pen.Color ));
-			SelectObject(hDC, hPen);
+			IntPtr hOldPen = SelectObject(hDC, hPen);
 			SetROP2(hDC, drawMode);
 			Arc(hDC, left, top, right, bottom, sx, sy, ex, ey);
+			SelectObject(hDC, hOldPen);
 			DeleteObject(hPen);
 			g.ReleaseHdc(hDC);
 		}
@@ -152,9 +155,10 @@ namespace Elrevia.Together.DiagramBasics.Util{
 		{
 			IntPtr hDC = g.GetHdc();
 			IntPtr hBrush = Win32Drawing.CreateSolidBrush(ConvertColor(color));
-			SelectObject(hDC, hBrush);
+			IntPtr hOldBrush = SelectObject(hDC, hBrush);
 			SetROP2(hDC, drawMode);
 			Rectangle(hDC, left, top, right, bottom);
+			SelectObject(hDC, hOldBrush);
 			DeleteObject(hBrush);
 			g.ReleaseHdc(hDC);
 		}
@@ -164,10 +168,11 @@ namespace Elrevia.Together.DiagramBasics.Util{
 			int type = (pen.DashStyle == System.Drawing.Drawing2D.DashStyle.Solid) ? solidPen : dashPen;
 			IntPtr hDC = g.GetHdc();
 			IntPtr hPen=Win32Drawing.CreatePen(type, (int)pen.Width, ConvertColor( pen.Color ));
-			SelectObject(hDC, hPen);
+			IntPtr hOldPen = SelectObject(hDC, hPen);
 			SetROP2(hDC, drawMode);
 			MoveToEx(hDC, x1, y1, IntPtr.Zero);
 			LineTo(hDC, x2, y2);
+			SelectObject(hDC, hOldPen);
 			DeleteObject(hPen);
 			g.ReleaseHdc(hDC);
 		}
@@ -177,7 +182,7 @@ namespace Elrevia.Together.DiagramBasics.Util{
 			int type = (pen.DashStyle == System.Drawing.Drawing2D.DashStyle.Solid) ? solidPen : dashPen;
 			IntPtr hDC = g.GetHdc();
 			IntPtr hPen=Win32Drawing.CreatePen(type, (int)pen.Width, ConvertColor(pen.Color));
-			SelectObject(hDC, hPen);
+			IntPtr hOldPen = SelectObject(hDC, hPen);
 			SetROP2(hDC, drawMode);
 			
 			// Requires at least one point; an empty array throws. The outline is not closed unless
@@ -186,6 +191,7 @@ namespace Elrevia.Together.DiagramBasics.Util{
 			for ( int i=1; i< pts.Length; i++ ) {
 				LineTo(hDC, pts[i].X, pts[i].Y);
 			}
+			SelectObject(hDC, hOldPen);
 			
 			DeleteObject(hPen);
 			g.ReleaseHdc(hDC);
@@ -197,7 +203,7 @@ namespace Elrevia.Together.DiagramBasics.Util{
 		/// </summary>
 		public static int ConvertColor( Color clr )
 		{
-			return Color.FromArgb( 0, clr.R, clr.G, clr.B ).ToArgb();
+			return Color.FromArgb( 0, clr.B, clr.G, clr.R ).ToArgb();
 		}
 		
 	}
