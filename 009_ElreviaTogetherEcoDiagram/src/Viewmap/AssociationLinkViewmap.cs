@@ -70,14 +70,14 @@ public class AssociationLinkViewmap : LinkViewmap {
         // Navigability is applied last, so a supplier navigable value of "0" replaces any rhomb
         // chosen above with an arrow at the end.
         value = diagel.getProperty("SupplierNavigable");
-        if (value.Equals("0")) {
+        if ("0".Equals(value)) {
             shape.setPropertyValue("linkprops_end_arrow" , "pointer_arrow");
         }
 
         // Same override at the start end: a client navigable value of "0" replaces the client
         // rhomb with an arrow.
         value = diagel.getProperty("ClientNavigable");
-        if (value.Equals("0")) {
+        if ("0".Equals(value)) {
             shape.setPropertyValue("linkprops_start_arrow" , "pointer_arrow");
         }
 
