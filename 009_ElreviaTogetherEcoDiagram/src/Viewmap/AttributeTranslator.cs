@@ -113,7 +113,21 @@ namespace Elrevia.Together.EcoDiagram.Viewmap
 		}
 
 		private static void parseAndSetDisplayString(String[] tokens, Reference reference, bool hasinitvalue) {
-			reference.setPropertyValue("$name", tokens[0]);
+			String name = tokens[0];
+			if (name.Length > 0 && name[0] == '/') {
+				name = name.Substring(1);
+				setTransientValue(reference, "derived", "true");
+			} else {
+				setTransientValue(reference, "derived", "false");
+			}
+			if (name.Length > 0) {
+				String visibility = ViewmapUtil.getVisibilityValue(name[0]);
+				if (visibility != null) {
+					reference.getEntity().setPropertyValue("Visibility", visibility);
+					name = name.Substring(1);
+				}
+			}
+			reference.setPropertyValue("$name", name);
 		}
 
 		/// <summary>
