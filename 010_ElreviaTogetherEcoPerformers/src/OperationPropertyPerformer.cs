@@ -137,7 +137,7 @@ namespace Elrevia.Together.EcoPerformers
 				}
 				case "$name":
 				{
-					bCanSet = ecoOperation.CanSetName(sType);
+					bCanSet = ecoOperation == null || ecoOperation.CanSetName(sType);
 					break;
 				}
 				case "ReturnTypeName":

@@ -404,7 +404,10 @@ namespace Elrevia.Together.EcoPerformers
                     break;
 
                 case "$name":
-                    bValid = ecoLink.CanSetName(value);
+                    if (ecoLink != null)
+                    {
+                        bValid = ecoLink.CanSetName(value);
+                    }
                     break;
 
                 case "@stereotype":
