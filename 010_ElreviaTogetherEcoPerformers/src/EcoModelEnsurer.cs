@@ -45,7 +45,10 @@ namespace Elrevia.Together.EcoPerformers
 				{
 					modelElement = this.element;
 				}
-				ModelAccess.getInstance().ProcessExternalChanges (modelElement.getUniqueName().getID());
+				if (null != modelElement)
+				{
+					ModelAccess.getInstance().ProcessExternalChanges (modelElement.getUniqueName().getID());
+				}
 			}
 
 			private static Entity GetModelElement(SciProject project)
