@@ -94,6 +94,7 @@ namespace Elrevia.Together.EcoPerformers
 			if("Supplier".Equals(sRole))
 			{
 				return objEcoGeneralization != null
+					&& objNewEcoClass != null
 					&& !objNewEcoClass.InheritsFrom(objEcoGeneralization.SubClass) 
 					&& objNewEcoClass.Association == null;
 			}
