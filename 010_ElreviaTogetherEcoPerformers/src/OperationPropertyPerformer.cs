@@ -202,6 +202,12 @@ namespace Elrevia.Together.EcoPerformers
 						bSet = true;
 						break;
 					}
+					case "Sealed":
+					{
+						ecoOperation.GetSciElement().SciProperties[SciProperty.FINAL] = PropConverter.getInstance().Str2Bool(sType);
+						bSet = true;
+						break;
+					}
 					case "@stereotype":
 					{
 						ecoOperation.Stereotype = sType;
