@@ -292,7 +292,7 @@ namespace Elrevia.Together.EcoSourceModel
 
 			set 
 			{
-				GetSciElement().Delete();  // this should virtually never happen but could when newly created processes rename other classes.  
+				// this should virtually never happen but could when newly created processes rename other classes.  
 
 				if (Navigable) 
 				{
@@ -478,7 +478,7 @@ namespace Elrevia.Together.EcoSourceModel
 					bool wasMulti = IsMulti;
 					multiplicity = value;
 					SetMetaTag("multiplicity", multiplicity);
-					if (wasMulti != IsMulti) // do not re-model when multiplicity value does not change the size
+					if (wasMulti != IsMulti && Navigable) // do not re-model when multiplicity value does not change the size
 					{
 						UpdateFromEco(true);
 					}

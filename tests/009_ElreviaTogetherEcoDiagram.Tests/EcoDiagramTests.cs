@@ -137,6 +137,16 @@ public class EcoDiagramTests : IDisposable
 		Assert.Equal("package Package_1 { class Class_1 { end Class_2; } class Class_2 : Class_1 { end Class_1; } association Association_1; }", Code());
 	}
 
+	/// <summary>An association's end dragged onto another class: the end's property moves to that class.</summary>
+	[Fact]
+	public void AssociationEndReroutedToAnotherClass()
+	{
+		Run("eco $create_class");
+		Run("grip diagram.class.tbx.create_association_link Class_1 Class_2");
+		Assert.Equal("supplier Class_3", Run("reroute Association_1 Class_3"));
+		Assert.Equal("package Package_1 { class Class_1 { end Class_2; } class Class_2 { } class Class_3 { end Class_1; } association Association_1; }", Code());
+	}
+
 	[Fact]
 	public void AttributeRenamedInPlace()
 	{

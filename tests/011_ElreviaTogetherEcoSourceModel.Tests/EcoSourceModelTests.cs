@@ -237,6 +237,19 @@ namespace Elrevia.Together.EcoSourceModel.Tests
             Assert.Equal(int.MaxValue, EcoAssociationEnd.GetUpperLimitForMultiplicity("0..many"));
         }
 
+        /// <summary>A non-navigable end has no property: its multiplicity is kept in its association element.</summary>
+        [Fact]
+        public void ANonNavigableEndTakesAnotherMultiplicity()
+        {
+            EcoPackage package = ShopModel().Packages.Cast<EcoPackage>().Single();
+            EcoAssociationEnd employees = ClassNamed(package, "Company").GetAssociationEnd(0);
+            employees.Navigable = false;
+            employees.Multiplicity = "0..1";
+            Assert.Equal("0..1", employees.Multiplicity);
+            Assert.False(employees.IsMulti);
+            Assert.DoesNotContain(TypeOf(project.Sci, "Shop.Company").Members.Cast<CodeTypeMember>(), m => m.Name == "Employees");
+        }
+
         [Fact]
         public void AnAttributeDeletedInTheCodeLeavesItsClass()
         {
