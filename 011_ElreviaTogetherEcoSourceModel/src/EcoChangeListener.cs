@@ -76,7 +76,7 @@ namespace Elrevia.Together.EcoSourceModel
 						if (scDelta != null)
 						{
 							#region Added SciObjects
-							// New namespaces or packages force a full update; new members only
+							// New namespaces, packages or classes force a full update; new members only
 							// mark their containing class.
 							foreach (SciObject scObj in scDelta.Added(SciDeltaObjectKind.sdoTop))
 							{	// need to be careful since members may have been added to classes (not a structural change)!
@@ -87,7 +87,7 @@ namespace Elrevia.Together.EcoSourceModel
 								}
 								else if (scObj is SciMember)
 									this.AddModifiedElement(modifiedEcoElements, ((SciMember)scObj).ContainingClass.UserData["ECO"] as EcoElement);
-								else if (IsSciObjectPackage(scObj, model))
+								else if (scObj is SciClass || IsSciObjectPackage(scObj, model))
 								{
 									haveAddedOrDeletedElements = true;
 									break;

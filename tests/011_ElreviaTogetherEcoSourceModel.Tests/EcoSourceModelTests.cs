@@ -262,6 +262,20 @@ namespace Elrevia.Together.EcoSourceModel.Tests
             Assert.Contains(person, changed);
         }
 
+        /// <summary>The package names a class before the class is written: once written, the class joins the package.</summary>
+        [Fact]
+        public void AClassWrittenAfterItsPackageNamesItJoinsThePackage()
+        {
+            EcoPackage package = ShopModel().Packages.Cast<EcoPackage>().Single();
+            TypeOf(project.Sci, "Shop.ShopPackage").CustomAttributes.Add(Attribute("UmlMetaAttribute", "ownedElement", new CodeTypeOfExpression("Invoice")));
+            project.Sci.Synchronize();
+            SciModelAccess.Model.NotifyChanges();
+            project.Sci.FindFile("/nowhere/ShopUnit.cs").Dom.Namespaces[0].Types.Add(Class("Invoice", "ILoopBack"));
+            project.Sci.Synchronize();
+            SciModelAccess.Model.NotifyChanges();
+            Assert.Equal(new[] { "Person", "Customer", "Company", "Invoice" }, package.Classes.Cast<EcoClass>().Select(c => c.Name));
+        }
+
         [Fact]
         public void ANewNamespaceInTheCodeUpdatesTheWholeModel()
         {
