@@ -441,7 +441,7 @@ namespace Elrevia.Together.EcoSourceModel
 
         private void RemoveMarkers(CodeTypeDeclaration decl)
         {
-            for (int i = 0; i < decl.Members.Count; i++)
+            for (int i = decl.Members.Count - 1; i >= 0; i--)
             {
                 if (decl.Members[i].Name == "___start_marker___" || decl.Members[i].Name == "___end_marker___")
                 {
