@@ -341,6 +341,8 @@ namespace Elrevia.Together.EcoSourceModel
                 }
             }
 
+            if (theProject == null)
+                return null;
             string csu_dir = Path.GetDirectoryName(theProject.FileName) + Path.DirectorySeparatorChar;
             string newFilename = null;
             if (theProject.Personality == OTAIDEPersonalities.sDelphiDotNetPersonality)

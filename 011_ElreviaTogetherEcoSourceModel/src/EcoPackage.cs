@@ -427,6 +427,8 @@ namespace Elrevia.Together.EcoSourceModel
 			try
 			{
 				retval = Model.CreateNewPackageIn(base.UniqueName(Name + "_Sub", false), this);
+				if (retval == null)
+					return null;
 				DomHelper helper = new DomHelper(this.GetSciClass(), Model.Project);
 				helper.GetType().CustomAttributes.Add(GetCreateAttribute(retval.GetSciElement().QualifiedName));
 				helper.WriteDom();
