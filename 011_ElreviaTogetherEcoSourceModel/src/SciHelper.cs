@@ -265,15 +265,15 @@ namespace Elrevia.Together.EcoSourceModel
 		}
 
 		/// <summary>
-		/// Reads a third argument, but IsUmlMetaAttribute only guarantees two, so Arguments[2]
-		/// throws on a two-argument association attribute. The primitive must box an int, or the
-		/// cast throws.
+		/// Reads a third argument when present, since IsUmlMetaAttribute only guarantees two. The
+		/// primitive must box an int, or the cast throws.
 		/// </summary>
 		static int GetMultiplicity( CodeAttributeDeclarationCollection attrs )
 		{
 			foreach( CodeAttributeDeclaration attr in attrs ) {
 				if( IsUmlMetaAttribute( attr ) && 
 					GetAttributeName(attr)=="association" &&
+					attr.Arguments.Count>=3 &&
 					(attr.Arguments[2].Value is CodePrimitiveExpression) ) {
 					return (int)((CodePrimitiveExpression)attr.Arguments[2].Value).Value;
 				}
@@ -347,9 +347,9 @@ namespace Elrevia.Together.EcoSourceModel
 				
 					IOTAProject iproj = group[i];
 					// The as-cast gives null for a project without an IProject service, and
-					// proj.GetSciProject() then throws.
+					// such a project is skipped.
 					IProject proj = ((IOTAServiceProvider)iproj).GetService(typeof( IProject)) as IProject;
-					if( proj.GetSciProject() == sciproject ) {
+					if( proj!=null && proj.GetSciProject() == sciproject ) {
 						return proj;
 					}
 				}
