@@ -262,7 +262,7 @@ public class XMIDiagramElement : XMIElementImpl
                 }
             } else if(element.getUniqueName().getMetaclass() != "Package Diagram") {
                 if(element is ReferenceCollection) Diagnostic.print("Shortcut to DIAGRAM");
-                if(XMI11Import.isElementAlreadyCreated(reference)) {
+                if(XMI11Import.isElementAlreadyCreated(element)) {
                     Diagnostic.print("This is shortcut!");
                     temp.setPropertyValue("Shortcut", bool.TrueString);
                 }

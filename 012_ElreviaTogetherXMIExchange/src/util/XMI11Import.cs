@@ -930,20 +930,19 @@ namespace Elrevia.Together.XMIExchange.util
 		/// Internal method
 		/// Returns true if element allready created, in other case - return false.
 		/// </summary>
-		/// <param name="reference">element</param>
+		/// <param name="elementEntity">element</param>
 		/// <returns>return "true" if element allready created else return "false"</returns>
-		public static bool isElementAlreadyCreated(Elrevia.Together.OpenAPI3.Model.Elements.Reference reference)
+		public static bool isElementAlreadyCreated(Elrevia.Together.OpenAPI3.Model.Elements.Entity elementEntity)
 		{
 			bool result = false;
-			if (reference != null)
+			if (elementEntity != null)
 			{
-				Elrevia.Together.OpenAPI3.Model.Elements.Entity elementEntity = reference.getEntity();
 				if (createdElements == null)
 				{
 					createdElements = new System.Collections.ArrayList();
 				}
 				// The first call for an entity records it and returns false, and later calls
-				// return true. A null reference is never recorded and gives false.
+				// return true. A null element is never recorded and gives false.
 				if (!createdElements.Contains(elementEntity))
 				{
 					createdElements.Add(elementEntity);
