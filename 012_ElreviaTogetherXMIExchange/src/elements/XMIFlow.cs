@@ -54,12 +54,12 @@ namespace Elrevia.Together.XMIExchange.elements
             ElementEnumeration participants = relationship.participants("Client");
             ElementEnumeration participants1 = relationship.participants("Supplier");
             // A link with no participant in a role passes null for that end's id.
-            source = XMI11Export.getModelID(participants.hasMoreElements() == false ? null : participants.next());
-            target = XMI11Export.getModelID(participants1.hasMoreElements() == false ? null : participants1.next());
-            // These enumerations were already advanced once above, so this call sees only a second
-            // Client or Supplier, or null when each role has one participant.
-            writeElementComments(participants.hasMoreElements() == false ? null : (Entity) participants.next(),
-                                 participants1.hasMoreElements() == false ? null : (Entity) participants1.next());
+            Entity sourceEnd = participants.hasMoreElements() == false ? null : (Entity) participants.next();
+            Entity targetEnd = participants1.hasMoreElements() == false ? null : (Entity) participants1.next();
+            source = XMI11Export.getModelID(sourceEnd);
+            target = XMI11Export.getModelID(targetEnd);
+            // The first Client and Supplier participants, or null when a role has none.
+            writeElementComments(sourceEnd, targetEnd);
 
             myWriter.writeStartTag("UML", myName);
 		

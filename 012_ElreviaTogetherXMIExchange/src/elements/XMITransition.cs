@@ -123,12 +123,13 @@ namespace Elrevia.Together.XMIExchange.elements
 			ElementEnumeration participatesFromTarget = ((Link) element).participants("Supplier");
 			// Client maps to source and Supplier to target; a link with no participant on one side
 			// gets the id for null.
-			source_ = XMI11Export.getModelID(participatesFromSource.hasMoreElements() == false?null:participatesFromSource.next());
-			target_ = XMI11Export.getModelID(participatesFromTarget.hasMoreElements() == false?null:participatesFromTarget.next());
+			Elrevia.Together.OpenAPI3.Model.Elements.Entity sourceEnd = participatesFromSource.hasMoreElements() == false?null:(Elrevia.Together.OpenAPI3.Model.Elements.Entity) participatesFromSource.next();
+			Elrevia.Together.OpenAPI3.Model.Elements.Entity targetEnd = participatesFromTarget.hasMoreElements() == false?null:(Elrevia.Together.OpenAPI3.Model.Elements.Entity) participatesFromTarget.next();
+			source_ = XMI11Export.getModelID(sourceEnd);
+			target_ = XMI11Export.getModelID(targetEnd);
 			
-			// These enumerations were already advanced once while the ids were taken, so the
-			// entities passed here are whatever comes next, or null when none is left.
-			base.writeElementComments(participatesFromSource.hasMoreElements() == false?null:(Elrevia.Together.OpenAPI3.Model.Elements.Entity) participatesFromSource.next(), participatesFromTarget.hasMoreElements() == false?null:(Elrevia.Together.OpenAPI3.Model.Elements.Entity) participatesFromTarget.next());
+			// The first Client and Supplier participants, or null when a role has none.
+			base.writeElementComments(sourceEnd, targetEnd);
 			
 			myWriter.writeStartTag("UML", myName);
 			myWriter.writeAttribute("xmi.id", myID);
