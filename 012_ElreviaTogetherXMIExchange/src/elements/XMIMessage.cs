@@ -526,7 +526,7 @@ namespace Elrevia.Together.XMIExchange.elements
 					operation = findOperation(xmiAction.getName());
 				}
 
-				if(operation != null)
+				if(operation != null && myElement != null)
 				{
 					setMessageOperation(operation);
 				}
@@ -578,7 +578,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			// For "a.B.op#int", fullName is "a.B.op", j is 3, the class is "a.B" and the operation
 			// is "op".
 			int j = fullName.LastIndexOf('.');
-			if(j +1 == fullName.Length)
+			if(j == -1 || j +1 == fullName.Length)
 			{
 				return null;
 			}
