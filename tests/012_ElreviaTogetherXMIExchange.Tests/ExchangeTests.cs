@@ -225,6 +225,21 @@ public class ExchangeTests : IDisposable
 	}
 
 	[Fact]
+	public void ReturnTypeRefusedByItsQualifiedNameIsImportedByItsSimpleName()
+	{
+		System.IO.File.WriteAllText(File("priced.xmi"), "<XMI xmi.version='1.1' xmlns:UML='href://org.omg/UML/1.3'><XMI.content>" +
+			"<UML:Model xmi.id='m' name='Other'><UML:Namespace.ownedElement><UML:Package xmi.id='p' name='Stock'><UML:Namespace.ownedElement>" +
+			"<UML:Class xmi.id='c1' name='Item'><UML:Classifier.feature><UML:Operation xmi.id='o1' name='price'><UML:BehavioralFeature.parameter>" +
+			"<UML:Parameter xmi.id='r1' name='return' kind='return' type='d1'/></UML:BehavioralFeature.parameter></UML:Operation></UML:Classifier.feature></UML:Class>" +
+			"</UML:Namespace.ownedElement></UML:Package>" +
+			"<UML:DataType xmi.id='d1' name='System.Decimal'/>" +
+			"</UML:Namespace.ownedElement></UML:Model></XMI.content></XMI>");
+		Run("import " + File("priced.xmi"));
+		Entity item = Child(Child(exchange.Imported, "EcoPackage", "Stock"), "EcoClass", "Item");
+		Assert.Equal("Decimal", Child(item, "EcoOperation", "price").getPropertyValue("ReturnTypeName"));
+	}
+
+	[Fact]
 	public void FileThatIsNotXmiIsRefusedWithTheParsersMessage()
 	{
 		System.IO.File.WriteAllText(File("notes.txt"), "Shop model, draft");

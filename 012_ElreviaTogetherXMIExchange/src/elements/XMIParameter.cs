@@ -539,14 +539,13 @@ namespace Elrevia.Together.XMIExchange.elements
 				}
 				else
 				{
-					// If the qualified name is rejected, the name from the last dot onward is
-					// tried, so for "java.lang.String" the candidate is ".String" with the dot
-					// kept.
+					// If the qualified name is rejected, the name after the last dot is
+					// tried, so for "java.lang.String" the candidate is "String".
 					int index = dataType.LastIndexOf('.');
 
-					if (index > -1 && ((PropertyMap)operationElement).canSetPropertyValue("ReturnTypeName", dataType.Substring(index)))
+					if (index > -1 && ((PropertyMap)operationElement).canSetPropertyValue("ReturnTypeName", dataType.Substring(index + 1)))
 					{
-						((PropertyMap)operationElement).setPropertyValue("ReturnTypeName", dataType.Substring(index));
+						((PropertyMap)operationElement).setPropertyValue("ReturnTypeName", dataType.Substring(index + 1));
 					}
 					else
 					{
