@@ -105,10 +105,10 @@ public class XMIState : XMIElementImpl {
 
 		if ( "State".Equals( metaclass ) ) {
 			Diagnostic.print("STATE "+ stateName + ": type State " );    
-			// A State with inner states, action states or objects becomes a CompositeState; one
-			// with only transitions, swimlanes, internal transitions or deferred events stays a
-			// SimpleState, so its swimlanes are never written.
-			if ( !( this.vertexCollector.isEmpty() && this.flowCollector.isEmpty()) ) {
+			// A State with inner states, action states, objects or swimlanes becomes a CompositeState;
+			// one with only transitions, internal transitions or deferred events stays a
+			// SimpleState.
+			if ( !( this.vertexCollector.isEmpty() && this.flowCollector.isEmpty() && this.partitions.isEmpty()) ) {
 				Diagnostic.print("STATE "+ stateName + ": has inner States of Objects ");      
 				this.myName = COMPOSITESTATE;
 				isCompositeState = true;
