@@ -11,7 +11,8 @@ namespace Elrevia.Together.XMIExchange.handlers
         {
             // Applied after the main constructor has run. The stereotype is set only where the
             // model allows it. In pass 1 myRwiElement is the parent passed in.
-            if (isInterface && myRwiElement.canSetPropertyValue("@stereotype", "interface"))
+            if (isInterface && XMI11Import.getPass() != 1
+                    && myRwiElement.canSetPropertyValue("@stereotype", "interface"))
             {
                 myRwiElement.setPropertyValue("@stereotype", "interface");
             }
