@@ -112,7 +112,7 @@ namespace Elrevia.Together.XMIExchange.util
             }
             if ((replace == 2))
             {
-                ret = element;
+                ret = rename(element, name);
             }
             else if ((replace == 1))
             {
