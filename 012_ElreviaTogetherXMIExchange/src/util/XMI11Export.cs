@@ -562,7 +562,7 @@ namespace Elrevia.Together.XMIExchange.util
             if (rwiElement == null)
                 return null;
 
-            string uniqueName = rwiElement.getPropertyValue("$uniqueName");
+            UniqueName uniqueName = rwiElement.getUniqueName();
 
             if (uniqueName == null)
                 return null;
