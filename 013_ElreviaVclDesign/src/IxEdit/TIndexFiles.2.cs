@@ -12,7 +12,7 @@ namespace Elrevia.Vcl.Design.IxEdit
     /// <summary>
     /// Form class for the TTable IndexFiles editor; it declares no members of its own.
     /// </summary>
-    public class TIndexFiles : Elrevia.Vcl.Forms.TForm
+    public partial class TIndexFiles : Elrevia.Vcl.Forms.TForm
     {
     }
 }
