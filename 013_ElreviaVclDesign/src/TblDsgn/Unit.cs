@@ -128,6 +128,7 @@ namespace Elrevia.Vcl.Design.TblDsgn
                 // that name already exists.
                 ATable.TableName = ANewName;
                 Result = !ATable.Exists;
+                ATable.TableName = OldName;
                 if (Result && ConfirmMessage(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.Design.TblDsgn.Unit), STableConfirmRename), new object[] { OldName, ANewName }))
                 {
                     // The old name must be put back before RenameTable runs, because the rename
