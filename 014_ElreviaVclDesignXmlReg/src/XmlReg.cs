@@ -52,7 +52,10 @@ namespace Elrevia.Vcl.Design.XmlReg
 			{
 				Vendor = Elrevia.Vcl.XmlDom.Unit.DOMVendors.Find(Value);
 			}
-			((Elrevia.Vcl.XmlDoc.TXMLDocument)GetComponent(0)).DOMVendor = Vendor;
+			for (int I = 0; I < PropCount; I++)
+			{
+				((Elrevia.Vcl.XmlDoc.TXMLDocument)GetComponent(I)).DOMVendor = Vendor;
+			}
             Modified();
 		}
 	}
