@@ -322,8 +322,9 @@ namespace Elrevia.Vcl.ADONETDb
           column.AllowDBNull = !field.Required;
           column.Caption = field.get_DisplayLabel();
           column.ColumnName = field.FieldName;
-          // Size goes straight into MaxLength for every field type, not only strings.
-          column.MaxLength = field.Size;
+          // Size goes into MaxLength only for string columns, which are the only ones that accept it.
+          if (column.DataType == typeof(string))
+            column.MaxLength = field.Size;
           if (field.DataType == TFieldType.ftAutoInc)
           {
             // Seed and step of 1 are set explicitly for auto-increment fields, so numbering does
