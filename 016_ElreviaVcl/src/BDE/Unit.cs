@@ -2277,7 +2277,7 @@ namespace Elrevia.Vcl.BDE
         [DllImport("idapi32.dll", EntryPoint = "DbiQSetProcParams")]
         public static extern ushort DbiQSetProcParams(nint hStmt, ushort uParamDescs, [In] SPParamDesc[] paParamDescs, nint pRecBuff);
         [DllImport("idapi32.dll", EntryPoint = "DbiQGetBaseDescs")]
-        public static extern ushort DbiQGetBaseDescs(nint hStmt, [In][Out] nint hCur);
+        public static extern ushort DbiQGetBaseDescs(nint hStmt, out nint hCur);
         [DllImport("idapi32.dll", EntryPoint = "DbiSetToBookMark")]
         public static extern ushort DbiSetToBookMark(nint hCur, nint pBookMark);
         [DllImport("idapi32.dll", EntryPoint = "DbiSetToKey")]
