@@ -198,7 +198,18 @@ namespace Elrevia.Vcl.DBTables {
             // values reflect this run only.
             this.BindParams();
             Unit.Check(Elrevia.Vcl.BDE.Unit.DbiQExec(this.StmtHandle, out k));
-            this.GetResults();
+            try
+            {
+                this.GetResults();
+            }
+            finally
+            {
+                // A cursor opened by the server but not asked for is closed here.
+                if (!i && k != System.IntPtr.Zero)
+                {
+                    Elrevia.Vcl.BDE.Unit.DbiCloseCursor(ref k);
+                }
+            }
             // A cursor handle is returned only when asked for; ExecProc passes false and gets a
             // zero handle.
             if (i)
