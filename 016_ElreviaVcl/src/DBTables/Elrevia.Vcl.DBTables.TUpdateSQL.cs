@@ -255,13 +255,20 @@ namespace Elrevia.Vcl.DBTables
         }
 
         /// <summary>
-        /// The parameterless constructor makes empty arrays but no string lists and no OnChange
+        /// The parameterless constructor makes the arrays, the string lists and their OnChange
         /// hooks. GetSQL, SetSQLStrings and Dispose need those lists to exist.
         /// </summary>
         public TUpdateSQL()
         {
             FSQLText = new Elrevia.Vcl.Classes.TStrings[3];
             FQueries = new TQuery[3];
+            Elrevia.Vcl.Db.TUpdateKind Kind = Elrevia.Vcl.Db.TUpdateKind.ukModify;
+            do
+            {
+                FSQLText[(int)Kind] = new Elrevia.Vcl.Classes.TStringList();
+                (FSQLText[(int)Kind] as Elrevia.Vcl.Classes.TStringList).OnChange = SQLChanged;
+                Kind++;
+            } while (Kind <= Elrevia.Vcl.Db.TUpdateKind.ukDelete);
         }
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
