@@ -206,11 +206,10 @@ namespace Elrevia.Vcl.DBTables
 
 		protected internal override void InternalPost()
 		{
-			base.InternalPost();
 			if(((Elrevia.Vcl.Db.TField) DataSetField).DataType == TFieldType.ftReference && State == TDataSetState.dsInsert)
 				{
 					// A new reference row needs a reference table name; it is pushed to the cursor
-					// before the post is repeated.
+					// before the post.
 					if(string.IsNullOrEmpty(((Elrevia.Vcl.Db.TReferenceField) DataSetField).ReferenceTableName))
 					Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.BDEConst.Unit.SNoReferenceTableName, new System.Object[]{((Elrevia.Vcl.Db.TField) DataSetField).DisplayName}, null);
 					DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(CursorHandle, 0x04050006, ((Elrevia.Vcl.Db.TReferenceField) DataSetField).ReferenceTableName));
