@@ -123,6 +123,19 @@ public class BdeJobTests
 	}
 
 	[Fact]
+	public void ProviderStatementHandsBackItsRows()
+	{
+		using (var db = new ShopDb()) {
+			TQuery q = db.Query("SELECT NAME FROM ITEMS");
+			var p = new TParams();
+			p.CreateParam(TFieldType.ftInteger, "ID", TParamType.ptInput).AsInteger = 2;
+			object rows = null;
+			((IProviderSupport)q).PSExecuteStatement("SELECT NAME, QTY FROM ITEMS WHERE ID = ?", p, ref rows);
+			Assert.Equal("Nut 250", ShopDb.Rows((TDataSet)rows));
+		}
+	}
+
+	[Fact]
 	public void StoredProcedureReturnsItsOutputParameters()
 	{
 		using (var db = new ShopDb()) {

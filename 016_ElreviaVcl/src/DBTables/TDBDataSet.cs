@@ -156,18 +156,25 @@ namespace Elrevia.Vcl.DBTables
             System.Int32 result;
             System.Boolean i;
             System.IntPtr k = System.IntPtr.Zero;
+            System.IntPtr p = Marshal.AllocHGlobal(System.IntPtr.Size);
             // Saves the earlier state of flag 10 and restores it afterwards, so nested calls leave
             // the outer setting intact.
             i = SetDBFlag(10, true);
             try {
-                // The cursor handle k starts at zero and is wrapped in a new ownerless dataset;
-                // SetHandle opens that dataset only when the handle is non-zero.
-                result = Database.Execute(ASQL, AParams, true, k);
+                // The cursor handle k is read back from the slot Execute fills and is wrapped in a
+                // new ownerless dataset on the same database; SetHandle opens that dataset only when
+                // the handle is non-zero.
+                Marshal.WriteIntPtr(p, System.IntPtr.Zero);
+                result = Database.Execute(ASQL, AParams, true, p);
+                k = Marshal.ReadIntPtr(p);
                 ResultSet = new TDBDataSet(null);
+                ((TDBDataSet)(ResultSet)).SessionName = SessionName;
+                ((TDBDataSet)(ResultSet)).DatabaseName = DatabaseName;
                 ((TDBDataSet)(ResultSet)).SetHandle(k);
             }	// try
             finally
             {
+                Marshal.FreeHGlobal(p);
                 SetDBFlag(10, i);
             }	//  try-finally
             return result;

@@ -569,6 +569,8 @@ namespace Elrevia.Vcl.DBTables
 			} else {
 				Unit.Check(Elrevia.Vcl.BDE.Unit.DbiQExecDirect(Handle, DBIQryLang.qrylangSQL, P.SQL, out P.Cursor));
 			}
+			// A caller that passed a slot gets the result cursor written into it.
+			if (Cursor != System.IntPtr.Zero) Marshal.WriteIntPtr(Cursor, P.Cursor);
 			ushort Size;
 			// The affected-row count is read only when no cursor came back; if that read fails, 0
 			// is returned.
