@@ -847,6 +847,7 @@ namespace Elrevia.Vcl.DBTables
 			// allocated and prepared again here.
 			if (StmtHandle == System.IntPtr.Zero) {
 				Unit.Check(Elrevia.Vcl.BDE.Unit.DbiQAlloc(DB.Handle, DBIQryLang.qrylangSQL, out StmtHandle));
+				try {
 				// This property is set only when the caller passed a non-zero cursor.
 				if (P.Cursor != System.IntPtr.Zero) Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(StmtHandle, 393249, 2));
 				// Local and SQL-based drivers get different statement properties set before the
@@ -862,6 +863,11 @@ namespace Elrevia.Vcl.DBTables
 					if (Success == 0) break;
 					if (Success == 10498 && DB.FSession.GetPassword()) continue;
 					Unit.DbiError(Success);
+				}
+				}
+				catch {
+					Elrevia.Vcl.BDE.Unit.DbiQFree(ref StmtHandle);
+					throw;
 				}
 				// The entry is written back into the list because TStmtInfo is copied out of it by
 				// value; changing Query alone would not update the cache.
