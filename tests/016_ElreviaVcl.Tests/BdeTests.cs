@@ -410,4 +410,15 @@ public class BdeJobTests
 		Assert.True(session.IsAlias(pond));
 		session.DeleteAlias(pond);
 	}
+
+	[Fact]
+	public void SessionThatFailsToStartFreesTheEngineForOtherThreads()
+	{
+		var nameless = new TSession(null);
+		Assert.Throws<EDatabaseError>(() => nameless.GetAliasNames(new TStringList()));
+		var other = new System.Threading.Thread(() => Elrevia.Vcl.DBTables.Unit.Session.IsAlias("NO_SUCH_ALIAS"));
+		other.Start();
+		Assert.True(other.Join(5000));
+		nameless.Free();
+	}
 }

@@ -470,7 +470,15 @@ namespace Elrevia.Vcl.DBTables
 			{
 				Monitor.Enter(Unit.SyncRoot);
 				SyncCount++;
-				ActivateSessionHandle();
+				try
+				{
+					ActivateSessionHandle();
+				}
+				catch (Exception)
+				{
+					LeaveSession();
+					throw;
+				}
 			}
 			else SyncCount++;
 		}
