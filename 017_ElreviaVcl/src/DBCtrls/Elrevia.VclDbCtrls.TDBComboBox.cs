@@ -1186,9 +1186,9 @@ namespace Elrevia.Vcl.DBCtrls
         }
         
         TComboBoxStyle comboBoxStyle = Style;
-        // A simple-style combo has no drop-down list, so the text is written straight into the
+        // A drop-down style combo can hold free text, so the text is written straight into the
         // paint window. The message sent with 1 is forwarded to the child window with the same DC.
-        if ((comboBoxStyle == TComboBoxStyle.@csSimple))
+        if ((comboBoxStyle == TComboBoxStyle.@csDropDown))
         {
           Elrevia.Vcl.Messages.Unit.SendTextMessage(paintControl.Handle, 12, 0, s);
           Elrevia.Vcl.Windows.Unit.SendMessage(paintControl.Handle, 15, (int)Message.DC, 0);
