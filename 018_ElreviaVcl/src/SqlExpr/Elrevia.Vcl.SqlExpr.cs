@@ -163,7 +163,7 @@ using System.Runtime.InteropServices;
             continue;
           // Tokens that hold "values(" or "values (" are not column names and are never paired
           // with a placeholder.
-          if (Elrevia.Delphi.System.Unit.Pos(SysUtils.Unit.LowerCase(S), "values(") <= 0 && Elrevia.Delphi.System.Unit.Pos(SysUtils.Unit.LowerCase(S), "values (") <= 0)
+          if (Elrevia.Delphi.System.Unit.Pos("values(", SysUtils.Unit.LowerCase(S)) <= 0 && Elrevia.Delphi.System.Unit.Pos("values (", SysUtils.Unit.LowerCase(S)) <= 0)
           {
             if (Token == TSQLToken.stFieldName)
               do
