@@ -1387,9 +1387,9 @@ namespace Elrevia.Vcl.SqlExpr
         /// <summary>
         /// Runs SQL with no parameters and no prepare step, possibly on a clone chosen by
         /// GetConnectionForStatement. The rowset size comes from the RowsetSize parameter. It
-        /// defaults to 20 when that parameter is blank or is not a number. The command is closed
-        /// here only when no cursor came back. Any nonzero status raises an error from the
-        /// command's own message.
+        /// defaults to 20 when that parameter is blank or is not a number. Any returned cursor is
+        /// released, and the command is closed and released here. Any nonzero status raises an
+        /// error from the command's own message.
         /// </summary>
         public int ExecuteDirect([In] string SQL)
         {
@@ -1419,19 +1419,27 @@ namespace Elrevia.Vcl.SqlExpr
                 }
 
                 Elrevia.Vcl.DBXpress.Unit.ISQLCommand_SetOption(command, TSQLCommandOption.eCommRowsetSize, rowsetSize);
-                status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_executeImmediate(command, SQL, ref cursor);
-
-                if (status == 0)
+                try
                 {
-                    status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_getRowsAffected(command, ref rows);
-                    rowsAffected = (int)rows;
+                    status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_executeImmediate(command, SQL, ref cursor);
 
-                    if (cursor == IntPtr.Zero)
-                        Elrevia.Vcl.DBXpress.Unit.ISQLCommand_close(command);
+                    if (status == 0)
+                    {
+                        status = Elrevia.Vcl.DBXpress.Unit.ISQLCommand_getRowsAffected(command, ref rows);
+                        rowsAffected = (int)rows;
+                    }
+
+                    if (status != 0)
+                        this.SQLError(status, TSQLExceptionType.exceptCommand, command);
                 }
+                finally
+                {
+                    if (cursor != IntPtr.Zero)
+                        Elrevia.Vcl.DBXpress.Unit.ISQLCursor_release(cursor);
 
-                if (status != 0)
-                    this.SQLError(status, TSQLExceptionType.exceptCommand, command);
+                    Elrevia.Vcl.DBXpress.Unit.ISQLCommand_close(command);
+                    Elrevia.Vcl.DBXpress.Unit.ISQLCommand_release(command);
+                }
             }
 
             return rowsAffected;
