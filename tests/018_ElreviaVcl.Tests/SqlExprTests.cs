@@ -328,6 +328,20 @@ namespace Elrevia.Vcl.SqlExpr.Tests
         }
 
         [Fact]
+        public void MonitorLogsOnlyWhatOnTraceLets()
+        {
+            TSQLConnection c = db.Open();
+            var m = new TSQLMonitor(null) { SQLConnection = c };
+            m.OnTrace += (object sender, ref SQLTRACEDesc desc, ref bool log) => log = desc.pszTrace.StartsWith("DELETE");
+            m.Active = true;
+            c.ExecuteDirect("SELECT 1");
+            c.ExecuteDirect("DELETE FROM LOG");
+            m.Active = false;
+            Assert.Equal("\"DELETE FROM LOG\"", m.get_TraceList().CommaText);
+            c.Connected = false;
+        }
+
+        [Fact]
         public void ConnectionAdminListsAndEditsConnections()
         {
             IConnectionAdmin admin = Elrevia.Vcl.DBConnAdmin.Unit.GetConnectionAdmin();

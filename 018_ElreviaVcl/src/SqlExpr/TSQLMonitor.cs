@@ -96,8 +96,8 @@ namespace Elrevia.Vcl.SqlExpr
                     traced = 1;
                 logTrace = traced != 0;
                 // OnTrace always fires, even for filtered-out messages, and gets the decision by
-                // ref. The value it writes back does not reach logTrace, though.
-                Trace(ref desc, logTrace);
+                // ref. The value it writes back is carried into logTrace.
+                Trace(ref desc, ref logTrace);
                 if (logTrace)
                 {
                     // At the limit, new messages are no longer stored, but OnLogTrace and
@@ -227,7 +227,7 @@ namespace Elrevia.Vcl.SqlExpr
         /// Virtual hook called for every callback message before filtering takes effect; it raises
         /// OnTrace.
         /// </summary>
-        protected internal virtual void Trace(ref SQLTRACEDesc Desc, bool LogTrace)
+        protected internal virtual void Trace(ref SQLTRACEDesc Desc, ref bool LogTrace)
         {
             if (this.onTrace != null)
                 this.onTrace(this, ref Desc, ref LogTrace);
