@@ -603,8 +603,8 @@ namespace Elrevia.Vcl.DBClient
             I = 0;
             while (I <= blt1lim)
             {
-                // The bookmark is copied byte by byte into the active buffer at its offset.
-                Marshal.WriteByte(ActiveBuffer(), BookmarkOffset + I, Marshal.ReadByte(Bookmark, I));
+                // The bookmark is copied byte by byte into the given buffer at its offset.
+                Marshal.WriteByte(Buffer, BookmarkOffset + I, Marshal.ReadByte(Bookmark, I));
                 I = 1 + I;
             }
         }
