@@ -331,8 +331,8 @@ namespace Elrevia.Vcl.DBClient
 					if (GroupLists.get_Items(i) != null)
 						(GroupLists.get_Items(i) as TList).Free();
 				}
+				GroupLists.Clear();
 			}
-			GroupLists.Clear();
 		}
 
 		internal void FreePacketBuffer()
@@ -664,6 +664,8 @@ namespace Elrevia.Vcl.DBClient
 			else
 				packet = IntPtr.Zero;
 			DSIntfUnit.DataPacketToVariant(packet, ref result);
+			if (Active)
+				DSIntfUnit.FreeDataPacket(ref packet);
 			return result;
 		}
 
@@ -873,6 +875,7 @@ namespace Elrevia.Vcl.DBClient
 			Check(DSCursor.GetRowRequestPacket((LongBool)((options & TFetchOptions.foRecord) != 0 ? -1 : 0), (LongBool)((options & TFetchOptions.foBlobs) != 0 ? -1 : 0), (LongBool)((options & TFetchOptions.foDetails) != 0 ? -1 : 0), unchecked((LongBool)(-1)), out packet.DataPacket));
 			object request = null;
 			DSIntfUnit.DataPacketToVariant(packet.DataPacket, ref request);
+			DSIntfUnit.FreeDataPacket(ref packet.DataPacket);
 			root = this;
 			// The row request is sent through the outermost master dataset, walking up
 			// MasterDataSet links.

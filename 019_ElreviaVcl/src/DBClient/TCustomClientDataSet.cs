@@ -792,6 +792,7 @@ namespace Elrevia.Vcl.DBClient {
 				Check(this.DSBase.StreamDS(out data));
 				object pOleVariant = null;
 				DSIntf.Unit.DataPacketToVariant(data, ref pOleVariant);
+				DSIntf.Unit.FreeDataPacket(ref data);
 				result = DSIntf.Unit.VariantArrayToString(pOleVariant);
 			}
 			return result;

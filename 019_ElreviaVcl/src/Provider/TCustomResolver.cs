@@ -352,6 +352,7 @@ namespace Elrevia.Vcl.Provider {
                 IntPtr papDS;
                 FTree.ErrorDS.Check(FTree.ErrorDS.DSBase.StreamDS(out papDS));
                 DSIntf.Unit.DataPacketToVariant(papDS, ref ResultData);
+                DSIntf.Unit.FreeDataPacket(ref papDS);
               }
             } finally {
               Marshal.FreeHGlobal(hg);
