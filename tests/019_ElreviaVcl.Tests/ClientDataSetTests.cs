@@ -478,6 +478,37 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(3, updates);
         }
 
+        /// <summary>A sum whose values have all been cleared is Null, whatever value the record's buffer held before.</summary>
+        [Fact]
+        public void ASumOfClearedValuesIsNull()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out _);
+            client.Close();
+            foreach (TFieldDef def in new[] { client.FieldDefs[0], client.FieldDefs[1], client.FieldDefs[2], client.FieldDefs[3] })
+                def.CreateField(client, null, def.Name, true);
+            var total = new TAggregateField(owner) { FieldName = "TOTAL", Expression = "SUM(PRICE)", Active = true };
+            total.DataSet = client;
+            client.AggregatesActive = true;
+            client.Open();
+            client.Edit();
+            client.FieldByName("PRICE").AsFloat = 0.1;
+            client.Post();
+            client.Last();
+            while (client.FieldByName("ID").AsInteger != 1)
+            {
+                client.Edit();
+                client.FieldByName("PRICE").Clear();
+                client.Post();
+                client.Prior();
+            }
+            Assert.Equal(0.1, total.Value);
+            client.Edit();
+            client.FieldByName("PRICE").Clear();
+            client.Post();
+            Assert.True(Elrevia.Vcl.Variants.Unit.VarIsNull(total.Value));
+        }
+
         /// <summary>An aggregate added to an open client gives its value at once, follows an edit and a new expression, and is Null with aggregates off.</summary>
         [Fact]
         public void AnAggregateAddedToAnOpenDataSetGivesItsValueAtOnce()

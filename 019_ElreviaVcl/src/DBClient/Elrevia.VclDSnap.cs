@@ -667,13 +667,13 @@ namespace Elrevia.Vcl.DBClient
                 if (TryGetActiveBuffer(ref Buffer))
                 {
                     // The aggregate value sits at aggregateOffset + RecBufOfs in the record
-                    // buffer. A leading 16-bit value of 1 means null, and the value itself starts
+                    // buffer. A leading byte of 1 means null, and the value itself starts
                     // one byte later. An aggregate that is disabled, not in use or missing yields
                     // Null.
                     Aggregate = ((object)Field as Elrevia.Vcl.Db.TAggregateField).Handle as TAggregate;
                     if (Aggregate != null)
                         if (Aggregate.InUse)
-                            if (Marshal.ReadInt16(Buffer, aggregateOffset + Aggregate.RecBufOfs) == 1)
+                            if (Marshal.ReadByte(Buffer, aggregateOffset + Aggregate.RecBufOfs) == 1)
                                 ValuePtr = Elrevia.Vcl.Variants.Unit.Null();
                             else
                                 ValuePtr = Unit.FieldValueFromPointer(Aggregate, (IntPtr)(Buffer + aggregateOffset + Aggregate.RecBufOfs + 1));
