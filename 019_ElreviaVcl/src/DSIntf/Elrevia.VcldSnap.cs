@@ -263,7 +263,7 @@ namespace Elrevia.Vcl.DSIntf
 			CLSID_DSCursor = "{9E8D2FA3-591C-11D0-BF52-0020AF32BD64}";
 			CLSID_DSWriter = "{9E8D2FA5-591C-11D0-BF52-0020AF32BD64}";
 			FieldTypeMap = new byte[] {0, 1, 5, 6, 12, 4, 7, 7, 8, 2, 10, 11, 9, 15, 6, 3, 3, 3, 3, 3, 3, 3, 17, 1, 1, 18, 20, 21, 22, 23, 3, 3, 0, 0, 0, 1, 24, 25};
-			FldSubTypeMap = new ushort[] {0, 0, 0, 0, 0, 0, 0, 21, 0, 0, 0, 0, 0, 0, 29, 23, 22, 26, 24, 25, 27, 28, 0, 31, 32, 0, 0, 0, 0, 0, 34, 33, 0, 0, 0, 38, 24, 0};
+			FldSubTypeMap = new ushort[] {0, 0, 0, 0, 0, 0, 0, 21, 0, 0, 0, 0, 0, 0, 29, 23, 22, 26, 24, 25, 27, 28, 0, 31, 32, 0, 0, 0, 0, 0, 34, 33, 0, 0, 0, 38, 0, 0};
 			DataTypeMap = new TFieldType[] {
 				TFieldType.ftUnknown, TFieldType.ftString, TFieldType.ftDate, TFieldType.ftBlob,
 				TFieldType.ftBoolean, TFieldType.ftSmallint, TFieldType.ftInteger, TFieldType.ftFloat,
@@ -319,7 +319,7 @@ namespace Elrevia.Vcl.DSIntf
 		/// </summary>
 		internal static void EnsureMidasLoaded([In]Guid CLSID)
 		{
-			if (!IsLoaded)
+			if (!IsLoaded || Volatile.Read(ref ClassFactoryProc) == null)
 			{
 				Monitor.Enter(SyncRoot);
 				try
