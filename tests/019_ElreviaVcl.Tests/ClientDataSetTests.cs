@@ -128,6 +128,24 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(10, source.FieldByName("QTY").AsInteger);
         }
 
+        /// <summary>A row request between two packets leaves the source the first packet opened open and in its place, so the next packet goes on from there.</summary>
+        [Fact]
+        public void ARowRequestBetweenPacketsKeepsTheSourcesPlace()
+        {
+            var owner = new Owner();
+            TDataSet source = Goods(owner);
+            source.Close();
+            var provider = new TDataSetProvider(owner) { DataSet = source };
+            TComponentHelper.SetName(provider, "GoodsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "GoodsProvider", PacketRecords = 2 };
+            client.Open();
+            client.RefreshRecord();
+            string names = "";
+            for (client.First(); !client.Eof; client.Next())
+                names += client.FieldByName("NAME").AsString + " ";
+            Assert.Equal("pear apple melon grape kiwi ", names);
+        }
+
         /// <summary>
         /// Tools held by a client dataset with a unique primary index: a second record with CODE 102 is refused there,
         /// and when a client of its provider inserts one, the key violation comes back as an update error.

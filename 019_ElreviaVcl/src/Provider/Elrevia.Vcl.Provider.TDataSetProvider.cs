@@ -502,11 +502,13 @@ namespace Elrevia.Vcl.Provider
 		/// <summary>
 		/// The update tree is bound to the data set only while the base class handles the row
 		/// request. A data set opened just for this call is closed again, even when the request
-		/// fails.
+		/// fails; one already open goes back to the row it stood on, where the next packet starts.
 		/// </summary>
 		protected internal override object InternalRowRequest([In] object Row, TFetchOptions Options)
 		{
 			object Result = null;
+			bool openedHere = false;
+			string place = null;
 			CheckResolver();
 			CheckDataSet();
 			Resolver.UpdateTree.InitData(DataSet);
@@ -516,13 +518,18 @@ namespace Elrevia.Vcl.Provider
 				{
 					DataSet.Open();
 					dataSetOpened = true;
+					openedHere = true;
+				}
+				else
+				{
+					place = DataSet.Bookmark;
 				}
 				Result = base.InternalRowRequest(Row, Options);
 			}
 			finally
 			{
 				Resolver.UpdateTree.InitData(null);
-				if (dataSetOpened)
+				if (openedHere)
 				{
 					if (dataPacketWriter != null)
 					{
@@ -530,6 +537,10 @@ namespace Elrevia.Vcl.Provider
 					}
 					DataSet.Close();
 					dataSetOpened = false;
+				}
+				else if (!string.IsNullOrEmpty(place))
+				{
+					DataSet.Bookmark = place;
 				}
 			}
 			return Result;
