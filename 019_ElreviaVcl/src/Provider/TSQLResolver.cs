@@ -124,7 +124,7 @@
           TFieldType s = f.Tree.Delta.Fields[g].DataType;
           // Large-object columns are counted here so that a RETURNING ... INTO tail can be added
           // after the values list. When Unit.InformixLob is set they get no such tail.
-          if ((s == TFieldType.ftOraBlob || s == TFieldType.ftOraClob) && !Unit.InformixLob)
+          if ((s == TFieldType.ftOraBlob || s == TFieldType.ftOraClob) && this.UseFieldInUpdate(f.Tree.Delta.Fields[g]) && !Unit.InformixLob)
             i++;
           g++;
         } while (g != h);
