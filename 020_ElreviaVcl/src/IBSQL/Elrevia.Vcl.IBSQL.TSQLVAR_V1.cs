@@ -131,23 +131,22 @@ namespace Elrevia.Vcl.IBSQL
         }
 
         /// <summary>
-        /// Allocates the buffer through IBAlloc starting from a zero pointer, then stores the new
-        /// pointer in sqldata. The pointer that was already in sqldata is neither read nor passed
-        /// to IBAlloc.
+        /// Resizes the buffer through IBAlloc starting from the pointer already in sqldata, then
+        /// stores the resulting pointer in sqldata.
         /// </summary>
         public override void SetDataSize(int oldsize, int newsize)
         {
-            IntPtr ptr = IntPtr.Zero;
+            IntPtr ptr = this.GetSqlData();
             Elrevia.Vcl.IB.Unit.IBAlloc(ref ptr, oldsize, newsize);
             Marshal.WriteIntPtr(this.VarAddress + (int) Marshal.OffsetOf(typeof(TXSQLVAR_V1), "sqldata"), ptr);
         }
 
         /// <summary>
-        /// Same as SetDataSize, but the new buffer pointer is stored in sqlind.
+        /// Same as SetDataSize, but the buffer pointer is read from and stored in sqlind.
         /// </summary>
         public override void SetIndSize(int oldsize, int newsize)
         {
-            IntPtr ptr = IntPtr.Zero;
+            IntPtr ptr = this.GetSqlInd();
             Elrevia.Vcl.IB.Unit.IBAlloc(ref ptr, oldsize, newsize);
             Marshal.WriteIntPtr(this.VarAddress + (int) Marshal.OffsetOf(typeof(TXSQLVAR_V1), "sqlind"), ptr);
         }
