@@ -134,12 +134,12 @@ namespace Elrevia.Vcl.IBSQL
         }
 
         /// <summary>
-        /// IBAlloc is called with a fresh zero pointer rather than the current sqldata, and the
+        /// IBAlloc is called with the current sqldata, and the
         /// pointer it returns replaces sqldata.
         /// </summary>
         public override void SetDataSize(int oldsize, int newsize)
         {
-            IntPtr ptr = IntPtr.Zero;
+            IntPtr ptr = this.GetSqlData();
             Elrevia.Vcl.IB.Unit.IBAlloc(ref ptr, oldsize, newsize);
             Marshal.WriteIntPtr(this.VarAddress + (int) Marshal.OffsetOf(typeof(TXSQLVAR), "sqldata"), ptr);
         }
@@ -149,7 +149,7 @@ namespace Elrevia.Vcl.IBSQL
         /// </summary>
         public override void SetIndSize(int oldsize, int newsize)
         {
-            IntPtr ptr = IntPtr.Zero;
+            IntPtr ptr = this.GetSqlInd();
             Elrevia.Vcl.IB.Unit.IBAlloc(ref ptr, oldsize, newsize);
             Marshal.WriteIntPtr(this.VarAddress + (int) Marshal.OffsetOf(typeof(TXSQLVAR), "sqlind"), ptr);
         }
