@@ -547,6 +547,9 @@ namespace CaliberRMAddin.Util
                 {
                     string pendingLine = lines[i];
                     int breakIndex = 0;
+                    // An indent that leaves no room for text on a wrapped line is not applied.
+                    if (hangingIndent >= length - 1)
+                        hangingIndent = 0;
                     do
                     {
                         // Looks for the last space or tab at or before index length. A match below
