@@ -138,6 +138,19 @@ namespace Elrevia.Vcl.Db.Tests
             Assert.Equal(10, qty.AsInteger);
         }
 
+        /// <summary>A BCD field with only a highest value takes any value below it.</summary>
+        [Fact]
+        public void ABcdFieldWithOnlyAMaximumTakesValuesBelowIt()
+        {
+            var ds = new MemDataSet();
+            var amount = Add(ds, new TFMTBCDField(ds) { Precision = 10, Size = 2, MaxValue = "100" }, "Amount");
+            ds.Open();
+            ds.Append();
+            amount.AsString = "-5.25";
+            Assert.Equal("-5.25", amount.AsString);
+            Assert.Throws<EDatabaseError>(() => amount.AsString = "100.5");
+        }
+
         [Fact]
         public void CalculatedFieldsAreFilledByOnCalcFields()
         {

@@ -328,9 +328,9 @@ namespace Elrevia.Vcl.Db
 		/// <param name="Value">[Not supported in .NET]</param>
 		protected internal override void SetAsBCD([In] TBcd Value)
 		{
-			// Value must lie in [MinValue, MaxValue]. Both bounds are parsed on every write, so
-			// with only one bound set the other empty string is parsed too.
-			if (kk && (TBcd.Compare(Value, TBcd.Parse(km)) > 0 || TBcd.Compare(Value, TBcd.Parse(kl)) < 0))
+			// Value must lie in [MinValue, MaxValue]. Only a nonempty bound is parsed and
+			// compared, so an empty bound leaves that side unchecked.
+			if (kk && ((Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(km, "") != 0 && TBcd.Compare(Value, TBcd.Parse(km)) > 0) || (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(kl, "") != 0 && TBcd.Compare(Value, TBcd.Parse(kl)) < 0)))
 			{
 				RaiseBcdRangeError(Value, kl, km);
 			}
