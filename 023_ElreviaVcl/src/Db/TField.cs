@@ -893,7 +893,14 @@ namespace Elrevia.Vcl.Db
             tempPtr = Marshal.AllocHGlobal(DataSize);
             try
             {
-                Marshal.Copy(Value, 0, tempPtr, Value != null ? Value.Length : 0);
+                for (int I = 0; I < DataSize; I++)
+                {
+                    Marshal.WriteByte(tempPtr, I, 0);
+                }
+                if (Value != null)
+                {
+                    Marshal.Copy(Value, 0, tempPtr, Value.Length);
+                }
                 SetData(tempPtr, false);
             }
             finally
