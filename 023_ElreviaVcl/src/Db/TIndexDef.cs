@@ -88,6 +88,8 @@ namespace Elrevia.Vcl.Db {
           Source = source.Source;
           Expression = source.Expression;
           Fields = source.Fields;
+          DescFields = source.DescFields;
+          CaseInsFields = source.CaseInsFields;
           GroupingLevel = source.GroupingLevel;
         } finally {
           if (base.Collection != null) base.Collection.EndUpdate();
