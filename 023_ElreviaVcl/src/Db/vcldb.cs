@@ -530,8 +530,9 @@ namespace Elrevia.Vcl.Db {
 						break;
 					}
 				}
-				// buf holds at least one byte here, because the last resize was to 1 byte or the
-				// data length; a zero data length would make buf empty.
+				// buf is resized to 1 byte here, because a zero data length would have left buf
+				// empty.
+				buf = ResizeBuffer(buf, 1);
 				S.ReadBuffer(buf, 1);
 				if (buf[0] != 0)
 					p.variantValue = Variants.Unit.Null();
