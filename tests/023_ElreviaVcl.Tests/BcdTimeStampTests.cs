@@ -39,6 +39,17 @@ namespace Elrevia.Vcl.Db.Tests
             Assert.Equal("0 1 -1 True False", results);
         }
 
+        /// <summary>A sum gains an integer digit, an integer quotient drops its fraction, and digits past Currency's four decimals are left out.</summary>
+        [Fact]
+        public void SumsCarryIntegerQuotientsTruncateAndLongFractionsBecomeCurrency()
+        {
+            TBcd sum = default;
+            BcdUnit.BcdAdd(BcdUnit.StrToBcd("99"), BcdUnit.StrToBcd("1"), ref sum);
+            Assert.Equal("100", BcdUnit.BcdToStr(sum));
+            Assert.Equal(2, TBcd.op_IntDivide(BcdUnit.StrToBcd("5"), BcdUnit.StrToBcd("2")));
+            Assert.Equal((Currency)1.1235, (Currency)BcdUnit.StrToBcd("1.123456789012345"));
+        }
+
         [Fact]
         public void SqlTimeStampsConvertToAndFromDatesAndText()
         {

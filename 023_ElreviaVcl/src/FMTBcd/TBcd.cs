@@ -1088,7 +1088,7 @@ namespace Elrevia.Vcl.FMTBcd
             scale = checked((ushort)MathUnit.Max((int)alignedLeft.Scale(), (int)alignedRight.Scale()));
             // Precision grows by 2, keeping it even, until both integer parts fit beside the
             // common scale. It stops at 64, the storage limit.
-            for (; precision < 64 && (precision - scale < alignedLeft.DigitCount - alignedLeft.Scale() || precision - scale < alignedRight.DigitCount - alignedRight.Scale()); precision = checked((ushort)(precision + 2)))
+            for (; precision < 64 && (precision - scale < alignedLeft.DigitCount - alignedLeft.Scale() + mode || precision - scale < alignedRight.DigitCount - alignedRight.Scale() + mode); precision = checked((ushort)(precision + 2)))
             {
             }
             normalizedLeft = alignedLeft.Normalize(precision, scale);
@@ -1145,6 +1145,8 @@ namespace Elrevia.Vcl.FMTBcd
 
         private static Currency DigitValue(byte digit, int exponent)
         {
+            if (exponent < -10)
+                return (Currency)0;
             return Unit.CurrencyTable[exponent + 10] * (Currency)(int)digit;
         }
 
@@ -2098,7 +2100,7 @@ namespace Elrevia.Vcl.FMTBcd
         [SpecialName]
         public static int op_IntDivide([In] TBcd Left, [In] TBcd Right)
         {
-            long result = ToInt64(Left / Right, false);
+            long result = ToInt64(Left / Right, true);
             return checked((int)result);
         }
 
