@@ -304,7 +304,9 @@ public partial class TDCOMConnection : TCOMConnection  {
           FComputerName = FObjectBroker.GetComputerForGUID(GetServerCLSID());
         try {
           SetAppServer(Elrevia.Vcl.ComObj.Unit.CreateRemoteComObject(ComputerName, GetServerCLSID()) as Elrevia.Vcl.Midas.IAppServer);
-          FObjectBroker.SetConnectStatus(ComputerName, true); 
+          FObjectBroker.SetConnectStatus(ComputerName, Connected); 
+          if (!Connected) 
+            FComputerName = "";
         } catch (System.Exception E) {
           FObjectBroker.SetConnectStatus(ComputerName, false); 
           // Clearing the name makes the broker be asked again on the next pass.
