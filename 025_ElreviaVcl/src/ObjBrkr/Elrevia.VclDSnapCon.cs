@@ -110,11 +110,14 @@ namespace Elrevia.Vcl.ObjBrkr
         }
 
         /// <summary>
-        /// This constructor leaves FServers null, so any member that touches Servers fails until a
-        /// collection is supplied.
+        /// This constructor builds the broker without an owner component; it still creates its own
+        /// server collection.
         /// </summary>
         public TSimpleObjectBroker()
         {
+            LoadBalanced = false;
+            // The collection is owned by this broker, which frees it in Dispose.
+            FServers = new @TServerCollection(this);
         }
 
         public virtual void Dispose()
