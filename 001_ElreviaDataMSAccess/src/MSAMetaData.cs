@@ -371,6 +371,7 @@ namespace Elrevia.Data.MSAccess
             }
             pTable.Rows.Add(dr);
           }
+          cursor.Release();
         }
         else
         {
@@ -428,6 +429,7 @@ namespace Elrevia.Data.MSAccess
             }
             pTable.Rows.Add(dr);
           }
+          cursor.Release();
         }
         else
         {
@@ -485,6 +487,7 @@ namespace Elrevia.Data.MSAccess
             }
             pTable.Rows.Add(dr);
           }
+          cursor.Release();
         }
         else
         {
@@ -541,7 +544,6 @@ namespace Elrevia.Data.MSAccess
             }
             pTable.Rows.Add(dr);
           }
-          // Only the last kind's cursor is released here.
           cursor.Release();
         }
         else
@@ -1091,7 +1093,6 @@ namespace Elrevia.Data.MSAccess
           if (nInfo == 0)
             dr["ParamLength"] = (short)nInfo2;
 
-          // The nullability read here is always overwritten by the assignment below.
           hr = cursor.GetShort(8, ref nShortInfo, ref nInfo);
           RenverelErrorCode.RenverelCheck(cursor, hr);
           if (nInfo == 0)
@@ -1103,7 +1104,8 @@ namespace Elrevia.Data.MSAccess
           }
           // No Information available for this data,
           // since blob cannot be passed as a input parameters to procedures.
-          dr["ParamNullable"] = 0;
+          if (nInfo != 0)
+            dr["ParamNullable"] = 0;
 
           pTable.Rows.Add(dr);
         }

@@ -475,6 +475,7 @@ namespace Elrevia.Data.MSSQL
 						}
 						metaDataTable.Rows.Add(row);
 					}
+					cursor.Release();
 				}
 				else
 					RenverelErrorCode.RenverelCheck(cmd, hResult);
@@ -533,6 +534,7 @@ namespace Elrevia.Data.MSSQL
 						}
 						metaDataTable.Rows.Add(row);
 					}
+					cursor.Release();
 				}
 				else
 					RenverelErrorCode.RenverelCheck(cmd, hResult);
@@ -591,6 +593,7 @@ namespace Elrevia.Data.MSSQL
 						}
 						metaDataTable.Rows.Add(row);
 					}
+					cursor.Release();
 				}
 				else
 					RenverelErrorCode.RenverelCheck(cmd, hResult);
@@ -896,7 +899,8 @@ namespace Elrevia.Data.MSSQL
 			if ( ((uIndexType & IndexType.Unique) != 0)
 				|| ((uIndexType & IndexType.NonUnique) != 0) )
 			{
-				cmd = (MSSCommand)m_Connection.GetSQLCommand();
+				if ((uIndexType & IndexType.PrimaryKey) != 0)
+					cmd = (MSSCommand)m_Connection.GetSQLCommand();
 				// Both unique and plain indexes are always requested, even when only one flag was
 				// passed. Each row is then classified from column 7.
 				hResult = cmd.GetSchema(MetaDataType.Indices, this.m_CatalogName, this.m_SchemaName, szTableName, "", (int)(IndexType.Unique | IndexType.NonUnique), out crsr);
@@ -1206,7 +1210,8 @@ namespace Elrevia.Data.MSSQL
 							row["ParamNullable"] = (Int16)0;
 					}
 					
-					row["ParamNullable"] = (Int16)0;
+					if (length != 0)
+						row["ParamNullable"] = (Int16)0;
 
 					metaDataTable.Rows.Add(row);
 				}

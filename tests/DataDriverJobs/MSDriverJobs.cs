@@ -74,5 +74,6 @@ public abstract class MSDriverJobs : DriverJobs
 		Assert.Equal((short)(int)RenverelType.String, cols.Rows[1]["ColumnDataType"]);
 		Assert.Equal((short)IndexType.Unique, idx.Rows[1]["IndexType"]);
 		Assert.Equal((short)RenverelParamType.Input, pars.Rows[0]["ParamType"]);
+		Assert.Equal((short)1, pars.Rows[0]["ParamNullable"]);
 	}
 }
