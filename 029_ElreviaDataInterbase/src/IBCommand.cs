@@ -133,6 +133,7 @@ public partial class IBCommand : ISQLCommand
     string     szProc = "EXECUTE PROCEDURE ";
     SQL.Insert( 0,  szProc );
     
+    int nInputs = 0;
     for( int i = 0; ParamList != null && i < ParamList.Count; i++ )
       {
       
@@ -140,9 +141,8 @@ public partial class IBCommand : ISQLCommand
       
       if( pParam.Direction == ParameterDirection.Input )
 	      {
-	      // Uses the list index, not a count of inputs, to place the separator. If the first entry
-	      // is Output, the first "?" gets a leading comma.
-	      if( i == 0 ) 
+	      // Uses a count of inputs, not the list index, to place the separator.
+	      if( nInputs++ == 0 ) 
 	        SQL.Insert( SQL.Length, " ?" );
 	      else
 	        SQL.Insert( SQL.Length, ", ?" );

@@ -302,6 +302,25 @@ public class SqlTests : IClassFixture<Db>
 	}
 
 	[Fact]
+	public void OutputParameterAddedBeforeTheInputsIsFilledToo()
+	{
+		using (RenverelConnection conn = db.Open())
+		{
+			Db.Exec(conn, "INSERT INTO ITEMS (ID, QTY, NAME) VALUES (?, ?, ?)", 105, (short)1, "Rivet");
+			using (RenverelCommand proc = new RenverelCommand("ADD_QTY", conn))
+			{
+				proc.CommandType = CommandType.StoredProcedure;
+				RenverelParameter qty = proc.Parameters.Add("NEW_QTY", RenverelType.Int32);
+				qty.Direction = ParameterDirection.Output;
+				proc.Parameters.Add(new RenverelParameter("ITEM_ID", 105));
+				proc.Parameters.Add(new RenverelParameter("EXTRA", (short)2));
+				proc.ExecuteNonQuery();
+				Assert.Equal(3, qty.Value);
+			}
+		}
+	}
+
+	[Fact]
 	public void ExactOutputsComeBackAsTheirTypesAndNullOnesAsDbNull()
 	{
 		using (RenverelConnection conn = db.Open())
