@@ -165,6 +165,7 @@ public partial class IBConnection : ISQLConnection
 
   //Connection ref. count
   private static short m_nInit = 0;
+  private static readonly object m_InitLock = new object();
 
   //Constructor
   public unsafe IBConnection()
@@ -172,8 +173,10 @@ public partial class IBConnection : ISQLConnection
     int ret = 0;
     SQLConnInit() ;
 
-    // The count is not locked, so creating connections on several threads at once may run the init
-    // more than once.
+    // The count is guarded by m_InitLock, so connections created on several threads at once run the
+    // init only once.
+    lock ( m_InitLock )
+    {
     if ( m_nInit == 0 )
       {
       ret = RenverelIB.SQLInit( "gds32.dll", "" ) ;
@@ -186,12 +189,15 @@ public partial class IBConnection : ISQLConnection
           
     m_nInit++ ;
     }
+    }
         
 
   //Destructor
   ~IBConnection()
     {
     // Runs on the finalizer thread. Disconnect and FreeConnect are not called here.
+    lock ( m_InitLock )
+    {
     if ( m_nInit > 0 )
       {
       m_nInit-- ;
@@ -201,6 +207,7 @@ public partial class IBConnection : ISQLConnection
       {
       RenverelIB.SQLExit() ;
       }
+    }
     }
         
   #region Public Implementation
