@@ -197,8 +197,7 @@ namespace Elrevia.Data.Interbase
 
         /// <summary>
         /// The SQLGetLong entry point is called even though an SQLGetShort entry point is declared.
-        /// The native side writes through a short pointer, so the width it writes must match a
-        /// short.
+        /// It writes a full int, so the value is received in an int and narrowed to a short.
         /// </summary>
         public unsafe int GetShort(short uColumn, ref short Data, ref int iInd)
         {
@@ -226,12 +225,12 @@ namespace Elrevia.Data.Interbase
                         //of significant digits used to represent values in a numeric column.
                         //For columns with a base data type that is not numeric, unused, or
                         //undefined, Precision does not apply. This value is greater than or equal to zero.
-                        fixed (short* OutPut = &Data)
                         {
                             // Precision and scale are passed so that the native side can scale
                             // numeric values when it converts them.
-                            Ret = RenverelIB.SQLGetLong((void*)pBuff, (void*)OutPut, pCol.iPrecision, pCol.iScale);
+                            Ret = RenverelIB.SQLGetLong((void*)pBuff, (void*)&Temp, pCol.iPrecision, pCol.iScale);
                         }
+                        Data = (short)Temp;
 
                     }
                     else
@@ -415,8 +414,7 @@ namespace Elrevia.Data.Interbase
                         {
                             fixed (byte* pBuff = &pData[pCol.uOffset])
                             {
-                                // Temp here is still the value of the null indicator, so the
-                                // length passed is whatever non -1 value the indicator held.
+                                // The native layer puts the field's length in the indicator slot.
                                 Ret = RenverelIB.SQLGetString((void*)pBuff, Data, Temp);
                             }
 
@@ -473,7 +471,8 @@ namespace Elrevia.Data.Interbase
                         iInd = 0;
                         if (pCol.uLogSubType == 51)
                         {
-                            // GetString throws if uOffset plus Temp runs past the end of pData.
+                            // The indicator holds the field's length; GetString throws if uOffset
+                            // plus that length runs past the end of pData.
                             Data = System.Text.Encoding.Default.GetString(pData, (int)pCol.uOffset, Temp);
 
                         }
