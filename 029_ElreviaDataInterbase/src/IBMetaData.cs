@@ -219,7 +219,7 @@ namespace Elrevia.Data.Interbase
 					sb.Append("ORDER BY A.RDB$RELATION_NAME");
 					break;
 				case ObjectType.Procedure:
-					sb.Append("SELECT 0, '', A.RDB$OWNER_NAME, A.RDB$PROCEDURE_NAME FROM RDB$PROCEDURES A ");
+					sb.Append("SELECT 0, '', A.RDB$OWNER_NAME, A.RDB$PROCEDURE_NAME FROM RDB$PROCEDURES A WHERE 1=1 ");
 					this.AppendWhere(sb);
 					sb.Append("ORDER BY A.RDB$PROCEDURE_NAME");
 					break;
@@ -230,7 +230,7 @@ namespace Elrevia.Data.Interbase
 					sb.Append("ORDER BY A.RDB$USER");
 					break;
 				case ObjectType.Role:
-					sb.Append("SELECT 0, '', A.RDB$OWNER_NAME, A.RDB$ROLE_NAME FROM RDB$ROLES A ");
+					sb.Append("SELECT 0, '', A.RDB$OWNER_NAME, A.RDB$ROLE_NAME FROM RDB$ROLES A WHERE 1=1 ");
 					this.AppendWhere(sb);
 					sb.Append("ORDER BY A.RDB$ROLE_NAME");
 					break;
@@ -325,14 +325,15 @@ namespace Elrevia.Data.Interbase
 			if ((eTable & TableType.View) != 0)
 			{
 				// When views are requested, the clauses added next are joined with OR. The result
-				// then becomes views OR user tables OR system tables, with no outer grouping.
-				sb.Append(" WHERE (RDB$VIEW_SOURCE IS NOT NULL) ");
+				// then becomes views OR user tables OR system tables, grouped so later filters
+				// apply to all of them.
+				sb.Append(" WHERE ((RDB$VIEW_SOURCE IS NOT NULL) ");
 			}
 			else //(else exclude matching view types)
 			{
 				// Without the view bit every clause is ANDed, for example base tables AND system
 				// flag 0.
-				sb.Append(" WHERE (RDB$VIEW_SOURCE IS NULL) ");
+				sb.Append(" WHERE ((RDB$VIEW_SOURCE IS NULL) ");
 			}
 
 			//check if user tables asked for (the default)
@@ -347,7 +348,7 @@ namespace Elrevia.Data.Interbase
 					sb.Append(" AND ");
 				}
 				fAnded = true;
-				sb.Append(" (RDB$SYSTEM_FLAG = 0)");
+				sb.Append(" ((RDB$SYSTEM_FLAG = 0)");
 			}
 
 			//check if system tables asked for
@@ -372,6 +373,7 @@ namespace Elrevia.Data.Interbase
 				}
 				sb.Append(" (RDB$SYSTEM_FLAG = 1)");
 			}
+			sb.Append(fAnded ? ")) " : ") ");
 
 			// szTableName must be non-null. An empty string skips the name filter.
 			if (szTableName.Length > 0)
@@ -889,15 +891,15 @@ namespace Elrevia.Data.Interbase
 
 			bool fAnded = false;
 
-			// When both Unique and NonUnique are set, only the unique filter is applied because
-			// fAnded is true. The result is unique indexes only, not both kinds.
-			if ((uIndexType & IndexType.Unique) != 0)
+			// When both Unique and NonUnique are set, neither filter is applied, so both kinds
+			// are returned.
+			if ((uIndexType & IndexType.Unique) != 0 && (uIndexType & IndexType.NonUnique) == 0)
 			{
 				sb.Append("AND (A.RDB$UNIQUE_FLAG = 1 AND A.RDB$UNIQUE_FLAG IS NOT NULL) ");
 				fAnded = true;
 			}
 
-			if ((uIndexType & IndexType.NonUnique) != 0 && !fAnded)
+			if ((uIndexType & IndexType.NonUnique) != 0 && (uIndexType & IndexType.Unique) == 0 && !fAnded)
 			{
 				sb.Append("AND (A.RDB$UNIQUE_FLAG = 0 OR A.RDB$UNIQUE_FLAG IS NULL) ");
 			}

@@ -444,6 +444,19 @@ public class MetaDataTests : IClassFixture<Db>
 	}
 
 	[Fact]
+	public void NameAndOwnerFiltersHoldForEveryKindAsked()
+	{
+		using (RenverelConnection conn = db.Open())
+		{
+			ISQLMetaData meta = conn.GetMetaData();
+			Assert.Equal(new[] { "ITEMS" }, Col(meta.GetTables("IT", TableType.Table | TableType.View), "TableName"));
+			meta.SetProperty(MetaDataProps.CatalogName, "sysdba");
+			Assert.Equal(new[] { "ADD_QTY" }, Col(meta.GetObjectList(ObjectType.Procedure), "ObjectName"));
+			Assert.Contains("CLERK", Col(meta.GetObjectList(ObjectType.Role), "ObjectName"));
+		}
+	}
+
+	[Fact]
 	public void ColumnsTellTypeLengthNullabilityAndKind()
 	{
 		using (RenverelConnection conn = db.Open())
