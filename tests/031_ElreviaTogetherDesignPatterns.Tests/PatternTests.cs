@@ -3,9 +3,11 @@ using System.Collections;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
+using Elrevia.Together.DesignPatterns.Core.Template;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.ResManager;
 using Xunit;
 
@@ -39,6 +41,10 @@ public class PatternHost : IDisposable
 		string registry = Path.Combine(Dir, "Patterns", "PatternRegistry.xml");
 		File.WriteAllText(registry, File.ReadAllText(registry).Replace("</patterns>",
 			"<pattern><upid value='{Test-Gone}'/><name value='Gone'/><type value='Design Template'/><path value='templets\\Gone.xml'/></pattern></patterns>"));
+		// The user's code templates: a member template.
+		string templates = Path.Combine(Dir, "Patterns", "templates", "CSHARP");
+		Directory.CreateDirectory(Path.Combine(templates, "MEMBER"));
+		File.WriteAllText(Path.Combine(templates, "MEMBER", "Index.member"), "private Dictionary<string, int> index;");
 		Host.LoadModules();
 		Diagrams.Start();
 		Patterns.Start();
@@ -151,5 +157,46 @@ public class PatternTests : IClassFixture<PatternHost>
 		Assert.Equal(PatternErrorStage.Load, error.Stage);
 		Assert.Contains("$error_statement_action", error.Message);
 		Assert.Equal("frobnicate", error.Detail);
+	}
+
+	/// <summary>A member template applied to a class makes its member with the type the template
+	/// gives, a generic type with a space after its comma too.</summary>
+	[Fact]
+	public void MemberTemplateMakesItsMemberWithTheWholeType()
+	{
+		Entity catalog = Class("Catalog");
+		IPattern member = Template("Index");
+		Assert.True(member.Prepare());
+		member.GetProperties()["$container"] = catalog.getUniqueName().getID();
+		Assert.True(member.CanApply() && member.Apply());
+		Assert.Equal("Attribute index: Dictionary<string,int>", Members(catalog));
+	}
+
+	private Entity Class(string name)
+	{
+		Entity project = (Entity)fixture.Host.Project;
+		Entity made = project.createChildEntity("Class", project.getModel().createEntityTemplate());
+		made.setPropertyValue("$name", name);
+		return made;
+	}
+
+	/// <summary>The code template of that name (its id names its folders).</summary>
+	private static IPattern Template(string name)
+	{
+		foreach (string upid in TemplateAccess.getTemplates().Keys)
+			if (upid.EndsWith("/" + name))
+				return PatternManagerAccess.Manager.GetPattern(upid);
+		return null;
+	}
+
+	private static string Members(Entity owner)
+	{
+		ArrayList texts = new ArrayList();
+		for (EntityEnumeration members = owner.childEntities(); members.hasMoreElements(); )
+		{
+			Entity member = members.next();
+			texts.Add(member.getUniqueName().getMetaclass() + " " + member.getPropertyValue("$name") + ": " + member.getPropertyValue("TypeName"));
+		}
+		return string.Join(", ", (string[])texts.ToArray(typeof(string)));
 	}
 }

@@ -377,6 +377,22 @@ public class MemberText : PropertyProvider
 		}
 		return -1;
 	}
+	private static string normalizeSpaces(string s)
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		int depth = 0;
+		foreach (char c in s)
+		{
+			if (c == '<')
+				depth++;
+			else if (c == '>')
+				depth--;
+			if (c == ' ' && (depth > 0 || (sb.Length > 0 && sb[sb.Length - 1] == ' ')))
+				continue;
+			sb.Append(c);
+		}
+		return sb.ToString();
+	}
 	private void  parseText(string text)
 	{
 		/////////////////////find the size///////////////////////////
@@ -512,7 +528,7 @@ public class MemberText : PropertyProvider
 		rest = rest.Trim();
 
 		/////////////////////////type and name///////////////// 
-		String[] max = rest.Split(new Char[]{' '});
+		String[] max = normalizeSpaces(rest).Split(new Char[]{' '});
 		if (max.Length >= 2)
 		{
 			Name = max[max.Length - 1];
