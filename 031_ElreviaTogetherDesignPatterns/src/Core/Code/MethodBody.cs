@@ -103,8 +103,8 @@ public class MethodBody : PropertyProvider
 	}
 
 	/// <summary>
-	/// Returns the contents of the first top-level brace block whose preceding non-blank text is
-	/// exactly str. For "get { return x; } set { x = value; }" with "set" it returns " x = value;
+	/// Returns the contents of the first top-level brace block whose preceding non-blank text ends
+	/// with str. For "get { return x; } set { x = value; }" with "set" it returns " x = value;
 	/// ". Returns empty when nothing matches.
 	/// </summary>
 	private String getBody(String body,String str)
@@ -127,7 +127,7 @@ public class MethodBody : PropertyProvider
                       layer--;
                       if(layer==0)
                       {
-                          if(stemp.Equals(str))
+                          if(stemp.EndsWith(str))
                           return body.Substring(mystart+1,(i)-(mystart+1));
                           else
                               stemp="";
@@ -190,10 +190,13 @@ public class MethodBody : PropertyProvider
 					while(accessors.MoveNext())
 					{
 						SciAccessor acc = (accessors.Current as SciAccessor);
-						// Accessor bodies are joined with newlines, in the order the accessors are
-						// listed.
+						// Accessor bodies are labelled with their keyword, wrapped in braces and joined
+						// with newlines, in the order the accessors are listed.
 						if (acc != null)
-							tmpbody = tmpbody+acc.Body.GetText()+"\n";						
+						{
+							String label = acc.Kind.Equals(SciElementKind.FUNCTION_SCI_PROPERTY_GET) ? "get" : (acc.Kind.Equals(SciElementKind.FUNCTION_SCI_PROPERTY_SET) ? "set" : "");
+							tmpbody = tmpbody+label+"{"+acc.Body.GetText()+"}\n";
+						}
 					}
 					return tmpbody;
 				}catch(Exception)
