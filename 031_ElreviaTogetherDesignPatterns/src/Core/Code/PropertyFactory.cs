@@ -76,7 +76,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Code
 				Property p = entity.setPropertyValue(property, val);
 				if (p != null)
 				{
-					if (val.Equals(p.getValue()))
+					if (System.Object.Equals(val, p.getValue()))
 						return 1;
 					else
 						return - 1;
