@@ -153,8 +153,8 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 										}
 									}
 								} else {
-									string nullValue = "null";
-									// Only "int" gets 0; every other non-void type returns null.
+									string nullValue = "default(" + returnTypeName + ")";
+									// Only "int" gets 0; every other non-void type returns its default value.
 									if("int".Equals(returnTypeName)) {
 										nullValue = "0";
 									}
@@ -206,7 +206,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 							}
 						}
 
-						if(supplier != null) {
+						if(supplier != null && IsAbstract(supplier)) {
 							// The &= keeps a failure from any base type while the remaining links
 							// are still processed.
 							ret &= ProcessInterface(supplier, delegateName, comment);
