@@ -327,9 +327,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Registry
 				{
 					if( this[i].Id == objAnchor.Id )
 					{
-						// The node goes in at the anchor's index, so it ends up before the anchor,
-						// not after it.
-						nPos = i;
+						// The node goes in just past the anchor's index, so it ends up after the
+						// anchor.
+						nPos = i + 1;
 						break;
 					}
 				}

@@ -163,7 +163,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Registry.View
 		}
 
 		/// <summary>
-		/// Inserts the new node before the anchor's node among the parent's children; with no
+		/// Inserts the new node after the anchor's node among the parent's children; with no
 		/// anchor, or an anchor not shown in the view, it goes to the end.
 		/// </summary>
 		public void ProcessAddedShortcut(IPatternShortcutItem objNewShortcut, IPatternShortcutItem objAnchorShortcut)
@@ -184,7 +184,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Registry.View
 							// Nodes are matched by shortcut id, not by reference.
 							if (objParentNode[i].Shortcut.Id == objNode.Shortcut.Id)
 							{
-								nLocation = i;
+								nLocation = i + 1;
 								break;
 							}
 						}
