@@ -190,6 +190,10 @@ namespace Elrevia.Together.DesignPatterns.Core.Registry.View
 						}
 					}
 					SRegistryViewNode objNewNode = new SRegistryViewNode(objParentNode, objNewShortcut as PatternShortcutItem);
+					for(int i=0; i < objNewShortcut.Count; i++)
+					{
+						this._build(objNewNode, objNewShortcut[i]);
+					}
 					objParentNode.InternalInsert(objNewNode, nLocation);
 					m_pView.InternalNotification(SRegistryView.RegistryViewNotification.NodeAdded, objNewNode);
 				}
