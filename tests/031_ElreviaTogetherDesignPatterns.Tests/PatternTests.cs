@@ -41,10 +41,12 @@ public class PatternHost : IDisposable
 		string registry = Path.Combine(Dir, "Patterns", "PatternRegistry.xml");
 		File.WriteAllText(registry, File.ReadAllText(registry).Replace("</patterns>",
 			"<pattern><upid value='{Test-Gone}'/><name value='Gone'/><type value='Design Template'/><path value='templets\\Gone.xml'/></pattern></patterns>"));
-		// The user's code templates: a member template.
+		// The user's code templates: a member template and a link template.
 		string templates = Path.Combine(Dir, "Patterns", "templates", "CSHARP");
 		Directory.CreateDirectory(Path.Combine(templates, "MEMBER"));
 		File.WriteAllText(Path.Combine(templates, "MEMBER", "Index.member"), "private Dictionary<string, int> index;");
+		Directory.CreateDirectory(Path.Combine(templates, "LINK"));
+		File.WriteAllText(Path.Combine(templates, "LINK", "Holds.link"), "private %Dst% held;");
 		Host.LoadModules();
 		Diagrams.Start();
 		Patterns.Start();
@@ -170,6 +172,21 @@ public class PatternTests : IClassFixture<PatternHost>
 		member.GetProperties()["$container"] = catalog.getUniqueName().getID();
 		Assert.True(member.CanApply() && member.Apply());
 		Assert.Equal("Attribute index: Dictionary<string,int>", Members(catalog));
+	}
+
+	/// <summary>A link template applied as the wizard applies it with two classes selected: the
+	/// second, the supplier, is the destination, and the member is made in the first.</summary>
+	[Fact]
+	public void LinkTemplateWithASupplierMakesItsMemberOfTheSuppliersType()
+	{
+		Entity shelf = Class("Shelf"), book = Class("Book");
+		IPattern link = Template("Holds");
+		Assert.True(link.Prepare());
+		link.GetProperties()["$container"] = shelf.getUniqueName().getID();
+		link.GetProperties()["$in_linkclient"] = shelf.getUniqueName().getID();
+		link.GetProperties()["$in_linksupplier"] = book.getUniqueName().getID();
+		Assert.True(link.CanApply() && link.Apply());
+		Assert.Equal("Attribute held: Book", Members(shelf));
 	}
 
 	private Entity Class(string name)

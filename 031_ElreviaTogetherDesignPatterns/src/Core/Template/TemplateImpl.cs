@@ -342,10 +342,10 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 						bChecked = false;
 					}
 				}
-				if (Text.IndexOf(LINK_DESTINATION_MACRO) >= 0)
+				if (Text.IndexOf(LINK_DESTINATION_MACRO) >= 0 && !(m_pHeader.GetProperty("category") == "Link" && Supplier != null))
 				{
 					// The destination is checked as an input parameter whenever the macro appears,
-					// although for links with a supplier Prepare does not register that parameter.
+					// except for links with a supplier, for which Prepare does not register that parameter.
 					string sDstValue = (Params.getInputParameter(LINK_DESTINATION_MACRO).Value) as string;
 					if (sDstValue == null || sDstValue.Length == 0)
 					{
