@@ -149,10 +149,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
         /// <returns>true if both chars are separators.</returns>
         private static bool isWordBoundary(char before, char after)
         {
-            // The two separator sets differ: ',' and '}' count only before the word, so "A," is
-            // not replaced while ",A" is.
+            // Both sides accept the same separators, so "A," and ",A" are both replaced.
             bool beforeOk = Char.IsWhiteSpace(before) || ",;:?.=><+-*/|&(){}".IndexOf(before) >= 0;
-            bool afterOk = Char.IsWhiteSpace(after) || ".;:?=><+-*/|&{()".IndexOf(after) >= 0;
+            bool afterOk = Char.IsWhiteSpace(after) || ",.;:?=><+-*/|&{()}".IndexOf(after) >= 0;
             return beforeOk && afterOk;
         }
 
