@@ -129,7 +129,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
         {
             get
             {
-                if (TokenCount == 1)
+                if (TokenCount == 1 && !this.isMacroLine)
                 {
                     return this.Token.Values;
                 }
