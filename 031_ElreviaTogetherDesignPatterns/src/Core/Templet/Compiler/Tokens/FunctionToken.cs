@@ -77,9 +77,10 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler.Tokens
                 Entity entity = this.Owner.ApplyFor as Entity;
                 if (entity != null)
                 {
-                    // getParent is assumed to give an Entity. A null parent throws on
-                    // getUniqueName.
+                    // getParent may give no Entity, and then no value is returned.
                     entity = entity.getParent() as Entity;
+                    if (entity == null)
+                        return new object[0];
                     String strMeta = entity.getUniqueName().getMetaclass();
                     // When the parent is a package or class diagram, one level higher is returned.
                     if (strMeta.Equals("Package Diagram") || strMeta.Equals("Class Diagram"))
