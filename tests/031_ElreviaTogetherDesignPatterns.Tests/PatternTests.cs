@@ -13,8 +13,9 @@ using Xunit;
 
 /// <summary>The example's host with 008's and 031's modules loaded and its pattern manager started, as
 /// the platform starts them, once for all tests (the registries are the plug-in's, read once); a
-/// pattern whose statement is no action and one linking two classes by a dependency are installed with
-/// the shipped ones, and the registry names a pattern whose file is gone.</summary>
+/// pattern whose statement is no action, one linking two classes by a dependency and one naming its class
+/// in a CDATA section are installed with the shipped ones, and the registry names a pattern whose file is
+/// gone.</summary>
 public class PatternHost : IDisposable
 {
 	public readonly string Dir = Path.Combine(Path.GetTempPath(), "tgdp-" + Guid.NewGuid().ToString("N"));
@@ -37,6 +38,10 @@ public class PatternHost : IDisposable
 			+ "<stmt action='create' number='1'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Class'/><in name='name' value='Abstraction'/><out name='Result' value='@abstraction'/></stmt>"
 			+ "<stmt action='create' number='2'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Class'/><in name='name' value='Implementor'/><out name='Result' value='@implementor'/></stmt>"
 			+ "<stmt action='create' number='3'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Dependency Link'/><in name='client' value='@abstraction'/><in name='supplier' value='@implementor'/></stmt>"
+			+ "</body></templet></tgroot>");
+		File.WriteAllText(Path.Combine(Dir, "Patterns", "templets", "Singleton.xml"),
+			"<tgroot><patternheader><upid value='{Test-Singleton}'/><name value='Singleton'/></patternheader><templet><body>"
+			+ "<stmt action='create' number='1'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Class'/><in name='name'><![CDATA[Singleton]]></in></stmt>"
 			+ "</body></templet></tgroot>");
 		string registry = Path.Combine(Dir, "Patterns", "PatternRegistry.xml");
 		File.WriteAllText(registry, File.ReadAllText(registry).Replace("</patterns>",
@@ -142,6 +147,19 @@ public class PatternTests : IClassFixture<PatternHost>
 		Assert.Same(Drawn(link.participants("Client").next()).Shape, drawn.LinkShape.SourceShape);
 		Assert.Same(Drawn(link.participants("Supplier").next()).Shape, drawn.LinkShape.DestinationShape);
 		Assert.Contains("pixels drawn", fixture.Diagrams.Run(new[] { "draw", Path.Combine(fixture.Dir, "bridge.png") }));
+	}
+
+	/// <summary>A statement's value given as its in-property's content, a CDATA section, is read as a
+	/// value attribute is.</summary>
+	[Fact]
+	public void ValueInACDataSectionNamesTheClassMade()
+	{
+		IPattern pattern = PatternManagerAccess.Manager.GetPattern("{Test-Singleton}");
+		Assert.True(pattern.Prepare());
+		pattern.GetProperties()["$container"] = fixture.Host.Diagram.getUniqueName().getID();
+		Assert.True(pattern.CanApply() && pattern.Apply());
+		Entity made = (Entity)ModelAccess.getInstance().findElement((int)pattern.GetProperties()["$out_element"]);
+		Assert.Equal("Singleton", made.getPropertyValue("$name"));
 	}
 
 	private IDiagramElement Drawn(Element element)

@@ -154,7 +154,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.IO
           nodeCdata = nodeProp.NodeApi.FirstChild;
           if( nodeCdata != null)
           {
-            sValue = nodeCdata.FirstChild.Value;
+            sValue = nodeCdata.FirstChild != null ? nodeCdata.FirstChild.Value : nodeCdata.Value;
           }
 
           // A node with neither a value attribute nor content gets "".
