@@ -8,6 +8,9 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry
     public const char UPID_BRACKET_RIGHT = '}';
     public const char UPID_DELIMITER = '-';
 
+    private static readonly Random s_objRandom = new Random();
+    private static readonly object s_objRandomLock = new object();
+
 
     /// <summary>
     /// Generates a new registry key.
@@ -16,10 +19,14 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry
     public static string Generate()
     {
       DateTime objDateTime = System.DateTime.Now;
-      Random objRandom = new Random();
+      Random objRandom = s_objRandom;
       int nTimeSeconds = (objDateTime.Hour * 3600) + (objDateTime.Minute * 60) + objDateTime.Second;
       // At midnight the bound is 0, and Next(0) returns 0.
-      int nRandom = objRandom.Next(nTimeSeconds);
+      int nRandom;
+      lock (s_objRandomLock)
+      {
+        nRandom = objRandom.Next(nTimeSeconds);
+      }
 
       String sKey = "";
 
