@@ -1106,11 +1106,11 @@ namespace Elrevia.Together.DesignPatterns.UI {
             pattern.GetProperties()["$class_diagram"] = diagram.getUniqueName().getID();
         }
 
-        if(linkClientContext!=null) {
+        if(linkClientContext!=null && GetEntity(linkClientContext)!=null) {
           // GetEntity resolves a selected reference, so the ID passed is always the entity's.
           pattern.GetProperties()["$in_linkclient"] = GetEntity(linkClientContext).getUniqueName().getID();
         }
-        if(linkSupplierContext!=null) {
+        if(linkSupplierContext!=null && GetEntity(linkSupplierContext)!=null) {
           pattern.GetProperties()["$in_linksupplier"] = GetEntity(linkSupplierContext).getUniqueName().getID();
         }
         // Rectangle.Empty means no "$bounds" came with the action context; only the context-menu
