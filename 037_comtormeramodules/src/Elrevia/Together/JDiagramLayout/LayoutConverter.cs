@@ -121,6 +121,8 @@ namespace Elrevia.Together.JDiagramLayout
 			System.Drawing.Point actPt, int segNo, bool isPoint)
 		{
 			EdgeInfo ei = updateEdgeInfo(link);
+			if (ei == null)
+				return null;
 			com.tormera.modules.nlayout.@event.BodyPredictionRequest rq =
 				LayoutAccess.getLayoutFactoryManager().getEventFactory().createBodyPredictionRequest(
 					ei.getId(), new java.awt.Point(actPt.X, actPt.Y), segNo, isPoint);
@@ -219,7 +221,7 @@ namespace Elrevia.Together.JDiagramLayout
 			com.tormera.modules.nlayout.@event.LayoutRequest request =
 				LayoutAccess.getLayoutFactoryManager().getEventFactory().createLayoutRequest();
 			// The algorithm chosen in doLayout(po, algName) is the one used here.
-			request.setPrintOptions(null);
+			request.setPrintOptions(printOptions);
 			request.setAlgorithmName(layoutName);
 			com.tormera.modules.nlayout.@event.LayoutResponse response = layoutManager.doLayout(request);
 			InfoStore store = LayoutAccess.getLayoutFactoryManager().getGraphElementFactory().createInfoStore();
