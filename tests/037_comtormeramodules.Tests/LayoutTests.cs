@@ -111,6 +111,16 @@ namespace Elrevia.Layout.Tests
 
             Assert.Equal("[sugiyama, spring embedder, simple orth smart, simple orth tree based, simple orth balanced, kipatkoff]", forClasses.ToString());
         }
+
+        [Fact]
+        public void UseCaseDiagramAfterAClassDiagramGetsItsOwnAlgorithms()
+        {
+            new Diagram(DiagramType.CLASS_DIAGRAM_TYPE).Manager.getAlgorithmsNames();
+
+            java.util.List forUseCases = new Diagram(DiagramType.USECASE_DIAGRAM_TYPE).Manager.getAlgorithmsNames();
+
+            Assert.Equal("[sugiyama for UC]", forUseCases.ToString());
+        }
     }
 
     public class FullLayoutTests

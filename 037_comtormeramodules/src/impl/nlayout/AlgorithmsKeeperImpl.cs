@@ -18,6 +18,7 @@ namespace com.tormera.modules.impl.nlayout
 	{
 		private List algorithmInfos;
 		private List algorithmNames;
+		private DiagramType algorithmNamesType;
 		
 		private void  loadAlgorithms()
 		{
@@ -121,15 +122,15 @@ namespace com.tormera.modules.impl.nlayout
 		}
 		
 		/// <summary>
-		/// The list is cached on first call, so later calls return names for the first diagram type
-		/// passed, whatever diagramType is now.
+		/// The list is cached for the last diagram type passed and rebuilt when diagramType changes.
 		/// </summary>
 		public virtual List getAllAlgorithmsNames(DiagramType diagramType)
 		{
 			AlgorithmsKeeperImpl keeper = this;
-			if (algorithmNames == null)
+			if (algorithmNames == null || !Equals(algorithmNamesType, diagramType))
 			{
 				algorithmNames = new ArrayList();
+				algorithmNamesType = diagramType;
 				if (algorithmInfos == null)
 				{
 					keeper.loadAlgorithms();
