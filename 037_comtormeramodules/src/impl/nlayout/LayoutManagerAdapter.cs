@@ -157,11 +157,16 @@ namespace com.tormera.modules.impl.nlayout
 			{
 				return ;
 			}
-			// Each pass calls getVerticesInfos() again, so the whole vertex list is offered once
-			// more. A vertex whose creation returned null on one pass is retried on the next. The
-			// loop ends only when a pass leaves nothing behind, that is, a null or empty list.
-			for (java.util.ArrayList nonCreatedInfos = addVerticesToGraph(infoStore.getVerticesInfos(), false, false, (com.tormera.modules.nlayout.graph.GraphSubset)null) ; !impl.nlayout.util.operation.CollectionUtil.arrayIsEmpty(nonCreatedInfos) ; nonCreatedInfos = addVerticesToGraph(infoStore.getVerticesInfos(), false, false, (com.tormera.modules.nlayout.graph.GraphSubset)null))
+			// Each later pass offers again only the infos whose creation returned null on the
+			// previous pass. The loop ends when a pass leaves nothing behind, that is, a null or
+			// empty list, or when a pass creates no further vertex.
+			for (java.util.ArrayList nonCreatedInfos = addVerticesToGraph(infoStore.getVerticesInfos(), false, false, (com.tormera.modules.nlayout.graph.GraphSubset)null), retryInfos = null ; !impl.nlayout.util.operation.CollectionUtil.arrayIsEmpty(nonCreatedInfos) ; nonCreatedInfos = retryInfos)
 			{
+				retryInfos = addVerticesToGraph(nonCreatedInfos.iterator(), false, false, (com.tormera.modules.nlayout.graph.GraphSubset)null);
+				if (retryInfos != null && retryInfos.size() == nonCreatedInfos.size())
+				{
+					break;
+				}
 			}
 			// Edges are added only after the vertex loop has finished, so every vertex that could
 			// be created is already in myGraph. Edges that cannot be created are dropped here,
