@@ -99,7 +99,7 @@ namespace com.tormera.modules.impl.nlayout
 				updatedElements.removeFrom(unpreciseVertex, 1);
 			}
 			//if there happened to be need to update neighbour elements -> compose response message
-			if (!updatedElements.isEmpty())
+			if (updatedElements != null && !updatedElements.isEmpty())
 			{
 				response = new InfoStoreImpl();
 				packInfoToSelectedGroupResponse(updatedElements, response);
@@ -182,6 +182,8 @@ namespace com.tormera.modules.impl.nlayout
 			Point actionPoint = request.getActionPoint();
 			if (actionPoint == null)
 			{
+				myGraph.deleteEdge(copiedEdge.getId());
+				myGraph.addEdge(nativeEdge);
 				return response;
 			}
 			int movedNo = request.getMovedElementNo();
@@ -639,6 +641,10 @@ namespace com.tormera.modules.impl.nlayout
 				}
 			}
 			Debug.logMe("\n\t agregateVertexShape = " + agregateVertexShape, true);
+			if (agregateVertexShape == null)
+			{
+				return doLayout(request);
+			}
 			//---------------------
 			Vertex agregateVertex = new VertexImpl(subGraph.getIdGenerator().getWhiteId());
 			agregateVertex.setPosition(agregateVertexShape.x, agregateVertexShape.y);
