@@ -71,8 +71,8 @@ public abstract class PartialLayoutUtil
           // (0,0) sized 70x100, the width grows by 10 and the height is unchanged.
           int newChildRightBottomX = curVertex.getX() + curVertex.getWidth();
           int newChildRightBottomY = curVertex.getY() + curVertex.getHeight();
-          int oldRightBottomX = parentPosition.x + parentSize.width;
-          int oldRightBottomY = parentPosition.y + parentSize.height;
+          int oldRightBottomX = parentPosition.x + parentVertex.getWidth();
+          int oldRightBottomY = parentPosition.y + parentVertex.getHeight();
 
           if(newChildRightBottomX > oldRightBottomX || newChildRightBottomY > oldRightBottomY)
           {
