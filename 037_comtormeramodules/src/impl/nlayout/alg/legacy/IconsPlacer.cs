@@ -239,8 +239,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 				}
 			}
 			// Transponation is applied to every shape involved and undone in the same set at the
-			// end. Any early return between the two blocks would leave them transponated, so none
-			// is added.
+			// end. Any early return between the two blocks must undo it in the same set first.
 			if (useTransponate && (previousIcon != null || centralIcon != null))
 			{
 				icon.transponate();
@@ -275,6 +274,21 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 				{
 					icon.setX((point.x + nextPoint.x) / 2);
 					icon.setY((point.y + nextPoint.y) / 2);
+					if (useTransponate && (previousIcon != null || centralIcon != null))
+					{
+						icon.transponate();
+						if (previousIcon != null)
+						{
+							previousIcon.transponate();
+						}
+						if (centralIcon != null)
+						{
+							centralIcon.transponate();
+						}
+						point.transponate();
+						nextPoint.transponate();
+						((Rectangle)vertex).transponate();
+					}
 					return;
 				}
 				exitSide = ((yy >= y) ? 4 : 3);
