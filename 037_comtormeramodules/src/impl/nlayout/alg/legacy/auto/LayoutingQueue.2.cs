@@ -34,6 +34,10 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 					item = current();
 					step++;
 				}
+				for (; step < count; step++)
+				{
+					advance();
+				}
 			}
 			return base.setOrder(first, second);
 		}
