@@ -381,5 +381,26 @@ namespace Elrevia.Layout.Tests
             }
             Assert.Equal(new object[] { c, a, b }, processed);
         }
+
+        [Fact]
+        public void RoutingQueuePutsTheSuccessorsOfANewlyOrderedObjectAfterIt()
+        {
+            var queue = new com.tormera.modules.impl.nlayout.alg.legacy.auto.LayoutingQueue();
+            Edge first = new Edge(), before = new Edge(), second = new Edge(), after = new Edge();
+            queue.add(first); queue.add(before);
+            queue.setOrder(before, first);
+            queue.add(after); queue.add(second);
+            queue.setOrder(second, after);
+
+            Assert.True(queue.setOrder(first, second));
+
+            var processed = new List<object>();
+            for (object next = queue.current(); next != null; next = queue.current())
+            {
+                processed.Add(next);
+                queue.process();
+            }
+            Assert.Equal(new object[] { before, first, second, after }, processed);
+        }
     }
 }

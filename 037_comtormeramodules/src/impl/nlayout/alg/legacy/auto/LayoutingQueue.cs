@@ -221,6 +221,16 @@ public sealed partial class LayoutingQueue
       // processed ones stay in the processed list.
       if (myValid == false)
       {
+        DList movedList = new DList();
+        if (toSecondAll != null)
+        {
+          InputIterator jj = myNotProcessedList.begin();
+          for ( ; !jj.atEnd(); jj.advance())
+            if (toSecondAll.count(jj.get()) != 0) movedList.pushBack(jj.get());
+          InputIterator kk = movedList.begin();
+          for ( ; !kk.atEnd(); kk.advance())
+            myNotProcessedList.remove(kk.get());
+        }
         if (!first.isProcessed())
         {
           int n = myNotProcessedList.remove(first);
@@ -236,6 +246,9 @@ public sealed partial class LayoutingQueue
         
         if (!first.isProcessed())  _this._add(first);
         if (!second.isProcessed()) _this._add(second);
+        InputIterator mm = movedList.begin();
+        for ( ; !mm.atEnd(); mm.advance())
+          _this._add(mm.get());
       }
 
       return true;
