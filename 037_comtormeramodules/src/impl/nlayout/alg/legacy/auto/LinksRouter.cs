@@ -927,7 +927,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 			// When the edges start on different levels, the first edge's source is compared with
 			// the second edge's target.
 			bool crossLevels = first.vertex1.level != second.vertex1.level;
-			int sourceOrder = compareInjections(first, true, second, crossLevels);
+			int sourceOrder = compareInjections(first, true, second, !crossLevels);
 			bool ordered;
 			if (sourceOrder != 0)
 			{
@@ -941,12 +941,12 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 				}
 				if (!ordered && options.separateNearInjections)
 				{
-					separateInjections(first, true, second, crossLevels);
+					separateInjections(first, true, second, !crossLevels);
 				}
 			}
 			// An ordering already set for the source side can make this setOrder fail; the
 			// injection is then moved apart when allowed.
-			int targetOrder = compareInjections(first, false, second, crossLevels ^ invert);
+			int targetOrder = compareInjections(first, false, second, !crossLevels ^ invert);
             if (targetOrder != 0)
             {
                 bool targetOrdered;
@@ -960,7 +960,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
                 }
                 if (!targetOrdered && options.separateNearInjections)
                 {
-                    separateInjections(first, false, second, crossLevels ^ invert);
+                    separateInjections(first, false, second, !crossLevels ^ invert);
                 }
             } // of if
 		}
