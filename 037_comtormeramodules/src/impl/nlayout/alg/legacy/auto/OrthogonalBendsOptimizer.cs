@@ -214,14 +214,14 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 								linesManager.add(new com.tormera.modules.impl.nlayout.alg.legacy.geometry.Line(before.x, before.y, corner.x, corner.y, edge));
 								linesManager.add(new com.tormera.modules.impl.nlayout.alg.legacy.geometry.Line(corner.x, corner.y, after.x, after.y, edge));
 								edge.insertPointAt(start, corner);
-								crosses[start] = firstCrossings;
-								crosses[start + 1] = secondCrossings;
-								// Shifts the cached counts left by span-2 so they follow the
+								crosses[start - 1] = -1;
+								crosses[start] = -1;
+								// Shifts the cached counts left by span so they follow the
 								// shortened point list. The two new legs replace span+2 old
-								// segments.
-								for (int m = start + 2; m < pointCount - span + 1; m++)
+								// segments and are counted again when next needed.
+								for (int m = start + 1; m < pointCount - span - 1; m++)
 								{
-									crosses[m] = crosses[m + span - 2];
+									crosses[m] = crosses[m + span];
 								}
 								// Icons before the run stay put. Icons after it move down by span.
 								// Icons on a replaced segment are set to -1 because their segment
