@@ -704,7 +704,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 				else
 				{
 					int intersectionLevel = calculateIntersectionWithVertical(xx1, yy1, xx2, yy2, x1);
-					intersectionY = intersectionLevel - Math.Min(y1, y2);
+					intersectionY = intersectionLevel - Math.Max(y1, y2);
 				}
 			}
 			else
@@ -1265,7 +1265,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 		/// <summary>
 		/// Uses the larger of the two spacings. First it tries quick separation on the bounds,
 		/// which is enough for unrotated icons. For rotated ones, each corner and edge of the icon
-		/// is tested against r. nLinesSpace is restored on every exit path.
+		/// is tested against r. nRectanglesSpace is restored on every exit path.
 		/// </summary>
 		private bool canCoexist(Rectangle r, GRectangle gr)
 		{
@@ -1283,15 +1283,15 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			if (gr.sin == 0f && gr.cos == 1f)
 				return false;
 
-			int tls = nLinesSpace;
-			nLinesSpace = minSpace;
+			int tls = nRectanglesSpace;
+			nRectanglesSpace = minSpace;
 
 			int dx1 = gr.calculateX1();
 			int dy1 = gr.calculateY1();
 			p0.set(dx1, dy1, null);
 			if (!geometer.canCoexist(p0, r))
 			{
-				nLinesSpace = tls;
+				nRectanglesSpace = tls;
 				return false;
 			}
 
@@ -1300,7 +1300,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			p0.set(dx2, dy2, null);
 			if (!geometer.canCoexist(p0, r))
 			{
-				nLinesSpace = tls;
+				nRectanglesSpace = tls;
 				return false;
 			}
 
@@ -1309,7 +1309,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			p0.set(dx3, dy3, null);
 			if (!geometer.canCoexist(p0, r))
 			{
-				nLinesSpace = tls;
+				nRectanglesSpace = tls;
 				return false;
 			}
 
@@ -1318,39 +1318,39 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.geometry
 			p0.set(dx4, dy4, null);
 			if (!geometer.canCoexist(p0, r))
 			{
-				nLinesSpace = tls;
+				nRectanglesSpace = tls;
 				return false;
 			}
 
 			l0.set(dx1, dy1, dx2, dy2, null);
 			if (!geometer.canCoexist(l0, r))
 			{
-				nLinesSpace = tls;
+				nRectanglesSpace = tls;
 				return false;
 			}
 
 			l0.set(dx2, dy2, dx3, dy3, null);
 			if (!geometer.canCoexist(l0, r))
 			{
-				nLinesSpace = tls;
+				nRectanglesSpace = tls;
 				return false;
 			}
 
 			l0.set(dx3, dy3, dx4, dy4, null);
 			if (!geometer.canCoexist(l0, r))
 			{
-				nLinesSpace = tls;
+				nRectanglesSpace = tls;
 				return false;
 			}
 
 			l0.set(dx4, dy4, dx1, dy1, null);
 			if (!geometer.canCoexist(l0, r))
 			{
-				nLinesSpace = tls;
+				nRectanglesSpace = tls;
 				return false;
 			}
 
-			nLinesSpace = tls;
+			nRectanglesSpace = tls;
 			return true;
 		}
 
