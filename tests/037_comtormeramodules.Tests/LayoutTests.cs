@@ -362,6 +362,29 @@ namespace Elrevia.Layout.Tests
             }
         }
 
+        private static Vertex Node(int x, int level, bool selected, params Vertex[] linked)
+        {
+            var v = new Vertex();
+            v.setX(x); v.setWidth(60); v.setHeight(30);
+            v.level = level;
+            v.setSelected(selected);
+            v.myLinks = new Link[linked.Length];
+            for (int i = 0; i < linked.Length; i++) v.myLinks[i] = new Link { myVertex = linked[i] };
+            return v;
+        }
+
+        [Fact]
+        public void IncrementalPlacementPutsEachSelectedNodeBesideItsNeighbour()
+        {
+            Vertex left = Node(0, 0, false), right = Node(100, 0, false), below = Node(0, 1, false);
+            Vertex first = Node(0, 0, true, left), second = Node(0, 0, true, right, below);
+
+            new com.tormera.modules.impl.nlayout.alg.legacy.increment.AbsPosAssigner().assignAbsPos(new[] { right, first, second, left, below }, new Edge[0], 2);
+
+            Assert.Equal(1, System.Math.Abs(first.absPos - left.absPos));
+            Assert.Equal(1, System.Math.Abs(second.absPos - right.absPos));
+        }
+
         [Fact]
         public void RoutingQueueKeepsTheOrdersSetAndRefusesCycles()
         {

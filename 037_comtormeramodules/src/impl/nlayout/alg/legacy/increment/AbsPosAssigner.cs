@@ -214,10 +214,10 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment {
         int bestPosition = -1;
         {
           int position = 0;
-          // Tries each slot from 0 up to and including the first selected slot. This relies on the
-          // row holding at least one selected vertex after the unselected ones, and the vertex
-          // being placed is itself still there.
-          while (position == 0 || !row[position - 1].isSelected()) {
+          // Tries each slot from 0 up to and including the first unplaced selected slot. This
+          // relies on the row holding at least one unplaced vertex after the placed ones, and the
+          // vertex being placed is itself still there.
+          while (position == 0 || row[position - 1].absPos >= 0) {
             // bestCost is passed as a limit so calculateCost can stop early once it is already
             // worse.
             int cost = self.calculateCost(vertex, position, bestCost);
@@ -233,7 +233,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment {
     }
     /// <summary>
     /// Cost of putting the vertex at position. A same-level neighbour that is not adjacent adds
-    /// distance+3. Each crossing with the links of unselected vertices in the row adds 10.
+    /// distance+3. Each crossing with the links of positioned vertices in the row adds 10.
     /// Same-level links from vertices on the left that reach past position add 1, or 4 when they
     /// land exactly on it.
     /// </summary>
@@ -260,7 +260,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment {
               }else {
                 {
                   int other = 0;
-                  while (!row[other].isSelected()) {
+                  while (row[other].absPos >= 0) {
                     Vertex otherVertex = row[other];
                     {
                       Link[] otherLinks = otherVertex.myLinks;
@@ -287,7 +287,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment {
             linkIndex += 1;
           }
         }
-        if (position > 0 && !row[position].isSelected()) {
+        if (position > 0 && row[position].absPos >= 0) {
           {
             int left = 0;
             while (left < position) {
@@ -317,8 +317,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment {
     }
     /// <summary>
     /// Takes the vertex out of the selected tail at the row's end and shifts the row right so the
-    /// vertex sits at position, renumbering absPos of the shifted vertices. The shifted vertices
-    /// include earlier-placed selected ones, which get real positions from here on.
+    /// vertex sits at position, renumbering absPos of the shifted vertices that are placed. The
+    /// shifted vertices include earlier-placed selected ones; those still to be placed keep -1.
     /// </summary>
     private void moveVertex(Vertex vertex, int position) {
       {
@@ -334,7 +334,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.increment {
           int index = current;
           while (index > position) {
             row[index] = row[index - 1];
-            row[index].absPos = index;
+            if (row[index].absPos >= 0) row[index].absPos = index;
             index += -1;
           }
         }
