@@ -99,7 +99,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure
         /// </summary>
         private static void processCurrentVertex(TreeMap l_sccMap, TreeMap vertexMap, TreeMap aViMap, Stack searchStack, Graph graph, TreeMap onStackStatusMap)
 		{
-			if (!searchStack.isEmpty())
+			while (!searchStack.isEmpty())
 			{
 				Vertex currentVertex = (Vertex) searchStack.peek();
                 GraphElementId currentVertexId = currentVertex.getId();
@@ -109,8 +109,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure
 					vertexMap.remove(currentVertexId);
 					searchStack.pop();
 					
-					processCurrentVertex(l_sccMap, vertexMap, aViMap, searchStack, graph, onStackStatusMap);
-					return ;
+					continue;
 				}
 				else
 				{
@@ -120,7 +119,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure
 					GraphElementId ssIdNiz = null;
 					
 					java.util.Iterator dato = allII.iterator();
-					while (dato.hasNext())
+					if (dato.hasNext())
 					{
 						currentVertexII = (Vertex) dato.next();
 						currentVertexIINiz = currentVertexII.getId();
@@ -180,7 +179,6 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure
 							ListUtil.remove((ArrayList) aViMap.get(currentVertexId), currentVertexII);
 						}
 						
-						processCurrentVertex(l_sccMap, vertexMap, aViMap, searchStack, graph, onStackStatusMap);
 					}
 				}
 			}
