@@ -41,11 +41,12 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 		/// </summary>
 		public override void  addAllTo(ArrayList elements, System.SByte someCase)
 		{
-			// Every element in the list is processed after the call, including any the caller had
-			// already put there, so their data is also saved and swapped.
+			// Only the elements appended by this call are processed; any the caller had
+			// already put there keep their data.
+			int start = elements.size();
 			realContent.addAllTo(elements, someCase);
 
-			for (int i = 0; i < elements.size(); i++)
+			for (int i = start; i < elements.size(); i++)
 			{
 				process((GraphElement) elements.get(i));
 			}
