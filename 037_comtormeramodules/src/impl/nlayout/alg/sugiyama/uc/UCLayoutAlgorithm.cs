@@ -9,7 +9,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 		/// <summary>
 		/// The order matters. Components are collected first, which nulls element data. Then they
 		/// are laid out, sized and packed. Only after that is the data restored and the temporary
-		/// edges deleted. Returns false as soon as a layout step fails.
+		/// edges deleted. Returns false when a layout step fails, after that cleanup.
 		/// </summary>
 		public virtual bool doLayout(com.tormera.modules.nlayout.algorithm.ManagerRequest request, com.tormera.modules.nlayout.algorithm.ManagerResponse response)
 		{
@@ -25,21 +25,20 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 				this.collectComponent((com.tormera.modules.nlayout.graph.GraphSubset) connectedComponents.get(componentIndex));
 			}
 
-			if (!this.layoutComponents(request))
-			{
-				return false;
-			}
-
-			for (int difficultIndex = 0; difficultIndex < this.difficultComponents.size(); difficultIndex++)
+			bool succeeded = this.layoutComponents(request);
+			for (int difficultIndex = 0; succeeded && difficultIndex < this.difficultComponents.size(); difficultIndex++)
 			{
 				DifficultSBContent content = (DifficultSBContent) this.difficultComponents.get(difficultIndex);
 				if (!this.layoutDifficultContent(graph, content))
 				{
-					return false;
+					succeeded = false;
 				}
 			}
 
-			this.packComponents();
+			if (succeeded)
+			{
+				this.packComponents();
+			}
 			// Data stays nulled during layout and packing. It is put back here, before the
 			// temporary edges are removed.
 			this.dataSaver.restoreData();
@@ -51,6 +50,11 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 					graph.deleteEdge(((com.tormera.modules.nlayout.graph.GraphElement) ((com.tormera.modules.nlayout.graph.SimpleEdge) this.addedEdges.get(edgeIndex))).getId());
 				}
 
+			}
+
+			if (!succeeded)
+			{
+				return false;
 			}
 
 			response.setGraph(graph);
@@ -96,8 +100,8 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 			{
 				difficultComponent = (com.tormera.modules.nlayout.graph.GraphSubset) this.difficultComponents.get(difficultIndex);
 				difficultShape = com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.getGraphElementsCumulativeShape(difficultComponent.get((sbyte) 1), difficultComponent.get((sbyte) 2));
-				origins[difficultIndex] = difficultShape.getLocation();
-				sizes[difficultIndex] = difficultShape.getSize();
+				origins[componentCount + difficultIndex] = difficultShape.getLocation();
+				sizes[componentCount + difficultIndex] = difficultShape.getSize();
 			}
 
 			// visibleAreaProportion comes from the request. Packing uses it to match the result to
@@ -111,7 +115,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 
 			for (difficultMoveIndex = componentCount; difficultMoveIndex < packedPositions.Length; difficultMoveIndex++)
 			{
-				movedDifficultComponent = (com.tormera.modules.nlayout.graph.GraphSubset) this.difficultComponents.get(difficultMoveIndex);
+				movedDifficultComponent = (com.tormera.modules.nlayout.graph.GraphSubset) this.difficultComponents.get(difficultMoveIndex - componentCount);
 				com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.applyParallelTranslation(movedDifficultComponent.get((sbyte) 1), movedDifficultComponent.get((sbyte) 2), new java.awt.Point(packedPositions[difficultMoveIndex].x - origins[difficultMoveIndex].x, packedPositions[difficultMoveIndex].y - origins[difficultMoveIndex].y));
 			}
 
@@ -241,7 +245,10 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 				succeeded = componentResult != 0;
 				// The layout result is a separate graph. Positions are copied back onto the
 				// elements of this component.
-				this.copyLayout(component, componentResponse.getGraph());
+				if (succeeded)
+				{
+					this.copyLayout(component, componentResponse.getGraph());
+				}
 			}
 
 			if (this.containerContents.size() == 0)
@@ -273,7 +280,10 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 				}
 
 				succeeded = contentResult != 0;
-				this.copyLayout(content, contentResponse.getGraph());
+				if (succeeded)
+				{
+					this.copyLayout(content, contentResponse.getGraph());
+				}
 				// Container contents are laid out after the top-level components. Sizing each
 				// container here to its content's bounding box (plus margin) fixes its final size
 				// before packing measures the components. For example, content measuring 200x120
@@ -314,9 +324,9 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 		}
 
 		/// <summary>
-		/// Every component is added to components. A component is also added to
-		/// difficultComponents, at most once, when a container's child has an edge leading outside
-		/// that container's content. Vertices without children have their data saved and nulled.
+		/// Every component is added to components. A container's content is also added to
+		/// difficultComponents, at most once per component, when a container's child has an edge
+		/// leading outside that container's content. Vertices without children have their data saved and nulled.
 		/// </summary>
 		private void collectComponent(com.tormera.modules.nlayout.graph.GraphSubset component)
 		{
@@ -377,7 +387,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 							this.dataSaver.saveAndNullData((com.tormera.modules.nlayout.graph.GraphElement) edge);
 							if (notYetDifficult)
 							{
-								this.difficultComponents.add(component);
+								this.difficultComponents.add(content);
 								notYetDifficult = false;
 							}
 						}
