@@ -42,8 +42,8 @@ namespace com.tormera.modules.impl.nlayout.@event
 		{
 			this.defaultResizePermission = true;
 			this.resizePermitions = null;
-			this.info = null;
-			// Only the default permission is set here. The info store is not created by this
+			this.info = new InfoStoreImpl();
+			// The default permission is set here. The info store is also created by this
 			// constructor.
 			this.defaultResizePermission = defaultResizePermission;
 		}
