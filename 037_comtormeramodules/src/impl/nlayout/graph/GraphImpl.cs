@@ -339,6 +339,10 @@ namespace com.tormera.modules.impl.nlayout.graph
 			{
 				// An id that is not in the graph gives a null element here.
 				GraphElement ge = getGraphElement((GraphElementId) ids.get(i));
+				if (ge == null)
+				{
+					continue;
+				} // if
 				if (result == null)
 				{
 					// The first element gives the starting box, and each later box is joined into
