@@ -388,6 +388,7 @@ namespace com.tormera.modules.impl.nlayout.graph
             if (com.tormera.modules.nlayout.geometry.ListUtil.contains(excludedSet, nativeParent))
             {
                 com.tormera.modules.nlayout.geometry.ListUtil.add(excludedSet, nativeVertex.getId());
+                com.tormera.modules.nlayout.geometry.ListUtil.remove(remainingVerts, nativeVertex);
                 return;
             }
 
