@@ -20,7 +20,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 			{
 				return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
 			}
-			private static readonly java.util.Enumeration EMPTY_ENUMERATION;
+			private static readonly java.util.Enumeration EMPTY_ENUMERATION = new EmptyEnumeration();
 			private System.Object userObject;
 			private java.util.ArrayList childNodes;
 			public Node(System.Object userObject)
