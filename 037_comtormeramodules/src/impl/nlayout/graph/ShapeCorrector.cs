@@ -49,6 +49,8 @@ namespace com.tormera.modules.impl.nlayout.graph
             // Only direct children of the graph root are obstacles, and labels are found
             // separately in getIntersectedShapes.
             ArrayList list = h.getDirectSuccessors(parentGraph.getId());
+            if (list == null)
+                list = new ArrayList();
 
             Point candidatePoint;
             if (pst != null)
