@@ -218,9 +218,12 @@ namespace com.tormera.modules.impl.nlayout.graph
 					util.calculateDefaultBody(this);
 				}
 			}
-			// myBody is used here without a null check, so a null util on a non-loop line with no
-			// body would fail at this point.
-			myBody.completeBody(bodyTemplate);
+			// myBody stays null when a non-loop line has no body and no util, so completion is
+			// skipped then.
+			if (myBody != null)
+			{
+				myBody.completeBody(bodyTemplate);
+			}
 			positionLabels();
 			updateAllIncidentSemiEdges();
 		}
