@@ -331,16 +331,20 @@ namespace com.tormera.modules.impl.nlayout.graph
                 return null;
             }
             Iterator childIds = treeStructure.getChildrenIds(parentId);
-            // Only the first id from the iterator is returned, without regard to nodeId's position
-            // among its siblings.
-            if (childIds.hasNext())
+            // Returns the id visited just after nodeId; for the last child visited this is null.
+            while (childIds.hasNext())
             {
-                return (GraphElementId) childIds.next();
+                GraphElementId peerId = (GraphElementId) childIds.next();
+                if (((java.lang.Comparable) peerId).compareTo(nodeId) == 0)
+                {
+                    if (childIds.hasNext())
+                    {
+                        return (GraphElementId) childIds.next();
+                    }
+                    return null;
+                }
             }
-            else
-            {
-                return null;
-            }
+            return null;
         }
 
         /**
