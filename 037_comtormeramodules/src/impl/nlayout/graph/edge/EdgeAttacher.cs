@@ -415,7 +415,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 					else if (segment.getMax() > rightBound)
 					{
 						segment.setMax(rightBound);
-						break;
+						continue;
 					}
 				}
 			}
