@@ -36,7 +36,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge {
         /// <summary>
         /// Splits the first line segment (type 5) found at or after segmentNo at bendPoint. The old
         /// segment's out point moves to the bend, and a new segment from the old out point to the
-        /// bend is inserted at segmentNo.
+        /// bend is inserted at the split segment's position.
         /// </summary>
         public virtual bool bend(Edge edge, Point bendPoint, int segmentNo) {
             LinearEdgeRepresentationUtil thisObj = this;
@@ -50,11 +50,13 @@ namespace com.tormera.modules.impl.nlayout.graph.edge {
             } //end if
 
             EdgeSegment actionSegment = null;
+            int actionSegmentNo = segmentNo;
             for (int illegalSegmentNo = segmentNo; illegalSegmentNo < edgeBody.getSegmentsAmount(
                 );
                     illegalSegmentNo ++) {
                 actionSegment = edgeBody.getSegmentWithNo(illegalSegmentNo);
                 if (actionSegment.getType() == 5) {
+                    actionSegmentNo = illegalSegmentNo;
                     break;
 
                 } //end if
@@ -75,7 +77,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge {
             EdgeSegmentLine newSegment = new EdgeSegmentLineImpl(new Point(oldSegment.
                  getOutPoint()), new Point(bendPoint));
             oldSegment.setOutPoint(new Point(bendPoint));
-            edgeBody.addSegment(segmentNo, newSegment);
+            edgeBody.addSegment(actionSegmentNo, newSegment);
 
             // If the changed segments are now the first or last core segment, the edge's start or
             // end is refreshed to match.
