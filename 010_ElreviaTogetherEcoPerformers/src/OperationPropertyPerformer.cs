@@ -137,7 +137,7 @@ namespace Elrevia.Together.EcoPerformers
 				}
 				case "$name":
 				{
-					bCanSet = ecoOperation.CanSetName(sType);
+					bCanSet = ecoOperation == null || ecoOperation.CanSetName(sType);
 					break;
 				}
 				case "ReturnTypeName":
@@ -199,6 +199,12 @@ namespace Elrevia.Together.EcoPerformers
 					case "Override":
 					{
 						ecoOperation.GetSciElement().SciProperties[SciProperty.OVERRIDE] = PropConverter.getInstance().Str2Bool(sType);
+						bSet = true;
+						break;
+					}
+					case "Sealed":
+					{
+						ecoOperation.GetSciElement().SciProperties[SciProperty.FINAL] = PropConverter.getInstance().Str2Bool(sType);
 						bSet = true;
 						break;
 					}

@@ -237,6 +237,19 @@ namespace Elrevia.Together.EcoSourceModel.Tests
             Assert.Equal(int.MaxValue, EcoAssociationEnd.GetUpperLimitForMultiplicity("0..many"));
         }
 
+        /// <summary>A non-navigable end has no property: its multiplicity is kept in its association element.</summary>
+        [Fact]
+        public void ANonNavigableEndTakesAnotherMultiplicity()
+        {
+            EcoPackage package = ShopModel().Packages.Cast<EcoPackage>().Single();
+            EcoAssociationEnd employees = ClassNamed(package, "Company").GetAssociationEnd(0);
+            employees.Navigable = false;
+            employees.Multiplicity = "0..1";
+            Assert.Equal("0..1", employees.Multiplicity);
+            Assert.False(employees.IsMulti);
+            Assert.DoesNotContain(TypeOf(project.Sci, "Shop.Company").Members.Cast<CodeTypeMember>(), m => m.Name == "Employees");
+        }
+
         [Fact]
         public void AnAttributeDeletedInTheCodeLeavesItsClass()
         {
@@ -247,6 +260,20 @@ namespace Elrevia.Together.EcoSourceModel.Tests
             SciModelAccess.Model.NotifyChanges();
             Assert.Equal(0, person.GetAttributeCount());
             Assert.Contains(person, changed);
+        }
+
+        /// <summary>The package names a class before the class is written: once written, the class joins the package.</summary>
+        [Fact]
+        public void AClassWrittenAfterItsPackageNamesItJoinsThePackage()
+        {
+            EcoPackage package = ShopModel().Packages.Cast<EcoPackage>().Single();
+            TypeOf(project.Sci, "Shop.ShopPackage").CustomAttributes.Add(Attribute("UmlMetaAttribute", "ownedElement", new CodeTypeOfExpression("Invoice")));
+            project.Sci.Synchronize();
+            SciModelAccess.Model.NotifyChanges();
+            project.Sci.FindFile("/nowhere/ShopUnit.cs").Dom.Namespaces[0].Types.Add(Class("Invoice", "ILoopBack"));
+            project.Sci.Synchronize();
+            SciModelAccess.Model.NotifyChanges();
+            Assert.Equal(new[] { "Person", "Customer", "Company", "Invoice" }, package.Classes.Cast<EcoClass>().Select(c => c.Name));
         }
 
         [Fact]

@@ -128,6 +128,24 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(10, source.FieldByName("QTY").AsInteger);
         }
 
+        /// <summary>A row request between two packets leaves the source the first packet opened open and in its place, so the next packet goes on from there.</summary>
+        [Fact]
+        public void ARowRequestBetweenPacketsKeepsTheSourcesPlace()
+        {
+            var owner = new Owner();
+            TDataSet source = Goods(owner);
+            source.Close();
+            var provider = new TDataSetProvider(owner) { DataSet = source };
+            TComponentHelper.SetName(provider, "GoodsProvider");
+            var client = new TClientDataSet(owner) { ProviderName = "GoodsProvider", PacketRecords = 2 };
+            client.Open();
+            client.RefreshRecord();
+            string names = "";
+            for (client.First(); !client.Eof; client.Next())
+                names += client.FieldByName("NAME").AsString + " ";
+            Assert.Equal("pear apple melon grape kiwi ", names);
+        }
+
         /// <summary>
         /// Tools held by a client dataset with a unique primary index: a second record with CODE 102 is refused there,
         /// and when a client of its provider inserts one, the key violation comes back as an update error.
@@ -476,6 +494,37 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal(4, count.Value);
             Assert.Equal(28.0, quantity.Value());
             Assert.Equal(3, updates);
+        }
+
+        /// <summary>A sum whose values have all been cleared is Null, whatever value the record's buffer held before.</summary>
+        [Fact]
+        public void ASumOfClearedValuesIsNull()
+        {
+            var owner = new Owner();
+            TClientDataSet client = Client(owner, out _);
+            client.Close();
+            foreach (TFieldDef def in new[] { client.FieldDefs[0], client.FieldDefs[1], client.FieldDefs[2], client.FieldDefs[3] })
+                def.CreateField(client, null, def.Name, true);
+            var total = new TAggregateField(owner) { FieldName = "TOTAL", Expression = "SUM(PRICE)", Active = true };
+            total.DataSet = client;
+            client.AggregatesActive = true;
+            client.Open();
+            client.Edit();
+            client.FieldByName("PRICE").AsFloat = 0.1;
+            client.Post();
+            client.Last();
+            while (client.FieldByName("ID").AsInteger != 1)
+            {
+                client.Edit();
+                client.FieldByName("PRICE").Clear();
+                client.Post();
+                client.Prior();
+            }
+            Assert.Equal(0.1, total.Value);
+            client.Edit();
+            client.FieldByName("PRICE").Clear();
+            client.Post();
+            Assert.True(Elrevia.Vcl.Variants.Unit.VarIsNull(total.Value));
         }
 
         /// <summary>An aggregate added to an open client gives its value at once, follows an edit and a new expression, and is Null with aggregates off.</summary>

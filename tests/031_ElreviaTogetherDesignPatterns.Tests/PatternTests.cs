@@ -3,16 +3,19 @@ using System.Collections;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
+using Elrevia.Together.DesignPatterns.Core.Template;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
 using Elrevia.Together.OpenAPI3.Model.Elements;
+using Elrevia.Together.OpenAPI3.Model.Enums;
 using Elrevia.Together.ResManager;
 using Xunit;
 
 /// <summary>The example's host with 008's and 031's modules loaded and its pattern manager started, as
 /// the platform starts them, once for all tests (the registries are the plug-in's, read once); a
-/// pattern whose statement is no action and one linking two classes by a dependency are installed with
-/// the shipped ones, and the registry names a pattern whose file is gone.</summary>
+/// pattern whose statement is no action, one linking two classes by a dependency and one naming its class
+/// in a CDATA section are installed with the shipped ones, and the registry names a pattern whose file is
+/// gone.</summary>
 public class PatternHost : IDisposable
 {
 	public readonly string Dir = Path.Combine(Path.GetTempPath(), "tgdp-" + Guid.NewGuid().ToString("N"));
@@ -36,9 +39,19 @@ public class PatternHost : IDisposable
 			+ "<stmt action='create' number='2'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Class'/><in name='name' value='Implementor'/><out name='Result' value='@implementor'/></stmt>"
 			+ "<stmt action='create' number='3'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Dependency Link'/><in name='client' value='@abstraction'/><in name='supplier' value='@implementor'/></stmt>"
 			+ "</body></templet></tgroot>");
+		File.WriteAllText(Path.Combine(Dir, "Patterns", "templets", "Singleton.xml"),
+			"<tgroot><patternheader><upid value='{Test-Singleton}'/><name value='Singleton'/></patternheader><templet><body>"
+			+ "<stmt action='create' number='1'><in name='parent' value='#Container.Parent'/><in name='shapetype' value='Class'/><in name='name'><![CDATA[Singleton]]></in></stmt>"
+			+ "</body></templet></tgroot>");
 		string registry = Path.Combine(Dir, "Patterns", "PatternRegistry.xml");
 		File.WriteAllText(registry, File.ReadAllText(registry).Replace("</patterns>",
 			"<pattern><upid value='{Test-Gone}'/><name value='Gone'/><type value='Design Template'/><path value='templets\\Gone.xml'/></pattern></patterns>"));
+		// The user's code templates: a member template and a link template.
+		string templates = Path.Combine(Dir, "Patterns", "templates", "CSHARP");
+		Directory.CreateDirectory(Path.Combine(templates, "MEMBER"));
+		File.WriteAllText(Path.Combine(templates, "MEMBER", "Index.member"), "private Dictionary<string, int> index;");
+		Directory.CreateDirectory(Path.Combine(templates, "LINK"));
+		File.WriteAllText(Path.Combine(templates, "LINK", "Holds.link"), "private %Dst% held;");
 		Host.LoadModules();
 		Diagrams.Start();
 		Patterns.Start();
@@ -136,6 +149,19 @@ public class PatternTests : IClassFixture<PatternHost>
 		Assert.Contains("pixels drawn", fixture.Diagrams.Run(new[] { "draw", Path.Combine(fixture.Dir, "bridge.png") }));
 	}
 
+	/// <summary>A statement's value given as its in-property's content, a CDATA section, is read as a
+	/// value attribute is.</summary>
+	[Fact]
+	public void ValueInACDataSectionNamesTheClassMade()
+	{
+		IPattern pattern = PatternManagerAccess.Manager.GetPattern("{Test-Singleton}");
+		Assert.True(pattern.Prepare());
+		pattern.GetProperties()["$container"] = fixture.Host.Diagram.getUniqueName().getID();
+		Assert.True(pattern.CanApply() && pattern.Apply());
+		Entity made = (Entity)ModelAccess.getInstance().findElement((int)pattern.GetProperties()["$out_element"]);
+		Assert.Equal("Singleton", made.getPropertyValue("$name"));
+	}
+
 	private IDiagramElement Drawn(Element element)
 	{
 		Reference reference = fixture.Host.DiagramCollection.FindReferenceForOrigin((Entity)element);
@@ -151,5 +177,61 @@ public class PatternTests : IClassFixture<PatternHost>
 		Assert.Equal(PatternErrorStage.Load, error.Stage);
 		Assert.Contains("$error_statement_action", error.Message);
 		Assert.Equal("frobnicate", error.Detail);
+	}
+
+	/// <summary>A member template applied to a class makes its member with the type the template
+	/// gives, a generic type with a space after its comma too.</summary>
+	[Fact]
+	public void MemberTemplateMakesItsMemberWithTheWholeType()
+	{
+		Entity catalog = Class("Catalog");
+		IPattern member = Template("Index");
+		Assert.True(member.Prepare());
+		member.GetProperties()["$container"] = catalog.getUniqueName().getID();
+		Assert.True(member.CanApply() && member.Apply());
+		Assert.Equal("Attribute index: Dictionary<string,int>", Members(catalog));
+	}
+
+	/// <summary>A link template applied as the wizard applies it with two classes selected: the
+	/// second, the supplier, is the destination, and the member is made in the first.</summary>
+	[Fact]
+	public void LinkTemplateWithASupplierMakesItsMemberOfTheSuppliersType()
+	{
+		Entity shelf = Class("Shelf"), book = Class("Book");
+		IPattern link = Template("Holds");
+		Assert.True(link.Prepare());
+		link.GetProperties()["$container"] = shelf.getUniqueName().getID();
+		link.GetProperties()["$in_linkclient"] = shelf.getUniqueName().getID();
+		link.GetProperties()["$in_linksupplier"] = book.getUniqueName().getID();
+		Assert.True(link.CanApply() && link.Apply());
+		Assert.Equal("Attribute held: Book", Members(shelf));
+	}
+
+	private Entity Class(string name)
+	{
+		Entity project = (Entity)fixture.Host.Project;
+		Entity made = project.createChildEntity("Class", project.getModel().createEntityTemplate());
+		made.setPropertyValue("$name", name);
+		return made;
+	}
+
+	/// <summary>The code template of that name (its id names its folders).</summary>
+	private static IPattern Template(string name)
+	{
+		foreach (string upid in TemplateAccess.getTemplates().Keys)
+			if (upid.EndsWith("/" + name))
+				return PatternManagerAccess.Manager.GetPattern(upid);
+		return null;
+	}
+
+	private static string Members(Entity owner)
+	{
+		ArrayList texts = new ArrayList();
+		for (EntityEnumeration members = owner.childEntities(); members.hasMoreElements(); )
+		{
+			Entity member = members.next();
+			texts.Add(member.getUniqueName().getMetaclass() + " " + member.getPropertyValue("$name") + ": " + member.getPropertyValue("TypeName"));
+		}
+		return string.Join(", ", (string[])texts.ToArray(typeof(string)));
 	}
 }

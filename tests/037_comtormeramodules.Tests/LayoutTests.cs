@@ -111,6 +111,16 @@ namespace Elrevia.Layout.Tests
 
             Assert.Equal("[sugiyama, spring embedder, simple orth smart, simple orth tree based, simple orth balanced, kipatkoff]", forClasses.ToString());
         }
+
+        [Fact]
+        public void UseCaseDiagramAfterAClassDiagramGetsItsOwnAlgorithms()
+        {
+            new Diagram(DiagramType.CLASS_DIAGRAM_TYPE).Manager.getAlgorithmsNames();
+
+            java.util.List forUseCases = new Diagram(DiagramType.USECASE_DIAGRAM_TYPE).Manager.getAlgorithmsNames();
+
+            Assert.Equal("[sugiyama for UC]", forUseCases.ToString());
+        }
     }
 
     public class FullLayoutTests
@@ -352,6 +362,29 @@ namespace Elrevia.Layout.Tests
             }
         }
 
+        private static Vertex Node(int x, int level, bool selected, params Vertex[] linked)
+        {
+            var v = new Vertex();
+            v.setX(x); v.setWidth(60); v.setHeight(30);
+            v.level = level;
+            v.setSelected(selected);
+            v.myLinks = new Link[linked.Length];
+            for (int i = 0; i < linked.Length; i++) v.myLinks[i] = new Link { myVertex = linked[i] };
+            return v;
+        }
+
+        [Fact]
+        public void IncrementalPlacementPutsEachSelectedNodeBesideItsNeighbour()
+        {
+            Vertex left = Node(0, 0, false), right = Node(100, 0, false), below = Node(0, 1, false);
+            Vertex first = Node(0, 0, true, left), second = Node(0, 0, true, right, below);
+
+            new com.tormera.modules.impl.nlayout.alg.legacy.increment.AbsPosAssigner().assignAbsPos(new[] { right, first, second, left, below }, new Edge[0], 2);
+
+            Assert.Equal(1, System.Math.Abs(first.absPos - left.absPos));
+            Assert.Equal(1, System.Math.Abs(second.absPos - right.absPos));
+        }
+
         [Fact]
         public void RoutingQueueKeepsTheOrdersSetAndRefusesCycles()
         {
@@ -370,6 +403,27 @@ namespace Elrevia.Layout.Tests
                 queue.process();
             }
             Assert.Equal(new object[] { c, a, b }, processed);
+        }
+
+        [Fact]
+        public void RoutingQueuePutsTheSuccessorsOfANewlyOrderedObjectAfterIt()
+        {
+            var queue = new com.tormera.modules.impl.nlayout.alg.legacy.auto.LayoutingQueue();
+            Edge first = new Edge(), before = new Edge(), second = new Edge(), after = new Edge();
+            queue.add(first); queue.add(before);
+            queue.setOrder(before, first);
+            queue.add(after); queue.add(second);
+            queue.setOrder(second, after);
+
+            Assert.True(queue.setOrder(first, second));
+
+            var processed = new List<object>();
+            for (object next = queue.current(); next != null; next = queue.current())
+            {
+                processed.Add(next);
+                queue.process();
+            }
+            Assert.Equal(new object[] { before, first, second, after }, processed);
         }
     }
 }

@@ -129,7 +129,7 @@ namespace Elrevia.Eco.Persistence.Interbase
 		}
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( new string( (char)value, 1 ), columnValue );
 		}
 	}
 
@@ -167,7 +167,7 @@ namespace Elrevia.Eco.Persistence.Interbase
 
 		public void ValueToParameter( object value, IDataParameter parameter ) 
 		{
-			parameter.DbType = DbType.Int32;
+			parameter.DbType = DbType.Int64;
 			parameter.Value = value;
 		}
 
@@ -179,7 +179,7 @@ namespace Elrevia.Eco.Persistence.Interbase
 
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( value, columnValue is decimal ? ColumnToValue( columnValue ) : columnValue );
 		}
 	}
 
