@@ -110,28 +110,19 @@ namespace Elrevia.Eco.Internal.BoldPersistenceControllerDefault
 			// The fetch runs on a clone, so the exactify and translation steps below can rewrite
 			// ids without losing the caller's list until it is updated explicitly.
 			TBoldObjectIdList idList = ObjectIdList.Clone();
-			// Records whether a transaction was already open, so only a transaction started
-			// during this fetch is committed (or, on an exception, rolled back) here and an outer
-			// caller's transaction is left alone.
-			bool wasInTransaction = PersistenceMapper.Database.InTransaction;
 			try
 			{
-				// Inexact ids are resolved first, and the value space and both id lists are
-				// rewritten with the result, so the SQL fetch below sees exact ids only.
-				PMExactifyIds(idList, exactifyTranslationList);
-				ValueSpace.ExactifyIDs(exactifyTranslationList);
-				ObjectIdList.ExactifyIds(exactifyTranslationList);
-				idList.ExactifyIds(exactifyTranslationList);
-				((TBoldSystemSQLMapper)PersistenceMapper).PMFetch(idList, ValueSpace, MemberIdList, FetchMode, fetchTranslationList);
-				ValueSpace.ApplytranslationList(fetchTranslationList);
-				if (!wasInTransaction && PersistenceMapper.Database.InTransaction)
-					PersistenceMapper.Database.Commit();
-			}
-			catch
-			{
-				if (!wasInTransaction && PersistenceMapper.Database.InTransaction)
-					PersistenceMapper.Database.RollBack();
-				throw;
+				InFetchTransaction(() =>
+				{
+					// Inexact ids are resolved first, and the value space and both id lists are
+					// rewritten with the result, so the SQL fetch below sees exact ids only.
+					PMExactifyIds(idList, exactifyTranslationList);
+					ValueSpace.ExactifyIDs(exactifyTranslationList);
+					ObjectIdList.ExactifyIds(exactifyTranslationList);
+					idList.ExactifyIds(exactifyTranslationList);
+					((TBoldSystemSQLMapper)PersistenceMapper).PMFetch(idList, ValueSpace, MemberIdList, FetchMode, fetchTranslationList);
+					ValueSpace.ApplytranslationList(fetchTranslationList);
+				});
 			}
 			finally
 			{
@@ -152,13 +143,30 @@ namespace Elrevia.Eco.Internal.BoldPersistenceControllerDefault
 			var eventArgs = new object[]{Condition};
 			SendExtendedEvent(eventId, eventArgs);
 			TBoldIDTranslationList translationList = new TBoldIDTranslationList();
-			// A transaction started by this fetch is committed on success and rolled back on an
-			// exception, and the end event is always sent.
+			try
+			{
+				InFetchTransaction(() =>
+				{
+					PersistenceMapper.PMFetchClassWithCondition(ObjectIdList, ValueSpace, Condition, FetchMode, translationList);
+					ValueSpace.ApplytranslationList(translationList);
+				});
+			}
+			finally
+			{
+				SendEvent(FetchWithConditionEndEvent);
+			}
+		}
+
+		/// <summary>
+		/// Runs a fetch. A transaction that the fetch started is committed when it succeeds and
+		/// rolled back when it throws; a transaction an outer caller already had open is left alone.
+		/// </summary>
+		void InFetchTransaction(Action fetch)
+		{
 			bool wasInTransaction = PersistenceMapper.Database.InTransaction;
 			try
 			{
-				PersistenceMapper.PMFetchClassWithCondition(ObjectIdList, ValueSpace, Condition, FetchMode, translationList);
-				ValueSpace.ApplytranslationList(translationList);
+				fetch();
 				if (!wasInTransaction && PersistenceMapper.Database.InTransaction)
 					PersistenceMapper.Database.Commit();
 			}
@@ -167,10 +175,6 @@ namespace Elrevia.Eco.Internal.BoldPersistenceControllerDefault
 				if (!wasInTransaction && PersistenceMapper.Database.InTransaction)
 					PersistenceMapper.Database.RollBack();
 				throw;
-			}
-			finally
-			{
-				SendEvent(FetchWithConditionEndEvent);
 			}
 		}
 		
