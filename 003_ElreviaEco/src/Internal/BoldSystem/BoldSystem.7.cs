@@ -1044,13 +1044,14 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers
 					FetchFromSuperList(superList);
 				else
 					DbFetchClassForMember(ClassTypeInfo as IClass, FValidAtTime);
+				// The state is set even when nothing was fetched, so the list counts as filled.
+				OwningList.BoldPersistenceState = TBoldValuePersistenceState.bvpsCurrent;
 			}
 			else
 			{
 				AddNonPersistentObjects();
+				OwningList.BoldPersistenceState = TBoldValuePersistenceState.bvpsTransient;
 			}
-			// The state is set even when nothing was fetched, so the list counts as filled.
-			OwningList.BoldPersistenceState = (ClassTypeInfo.Persistent && OwningList.BoldSystem.BoldPersistent) ? TBoldValuePersistenceState.bvpsCurrent : TBoldValuePersistenceState.bvpsTransient;
 		}
 
 		/// <summary>

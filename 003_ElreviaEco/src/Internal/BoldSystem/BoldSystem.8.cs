@@ -636,7 +636,8 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                 BoldSystem.TBoldObjectList tempList3 = null;
                 tempList3 = this.GetCurrentSuperList();
                 if (tempList3 != null) this.AddMatchingObjects(tempList3); else this.DbFetchClassForMember(this.ClassTypeInfo, this.fTime);
-            } else this.AddTransientObjects(); this.OwningList.BoldPersistenceState = (this.ClassTypeInfo.Persistent && this.OwningList.BoldSystem.BoldPersistent) ? BoldValueInterfaces.TBoldValuePersistenceState.bvpsCurrent : BoldValueInterfaces.TBoldValuePersistenceState.bvpsTransient;
+                this.OwningList.BoldPersistenceState = BoldValueInterfaces.TBoldValuePersistenceState.bvpsCurrent;
+            } else { this.AddTransientObjects(); this.OwningList.BoldPersistenceState = BoldValueInterfaces.TBoldValuePersistenceState.bvpsTransient; }
         }
         /// <summary>
         /// Removing from a class list deletes the object itself. The locator leaves the list later
