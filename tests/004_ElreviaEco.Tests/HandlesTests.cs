@@ -194,21 +194,27 @@ namespace Elrevia.Eco.Handles.Tests
             return mapper;
         }
 
+        // An active space on the database file, which gets the space's schema first when createSchema.
+        static T DbSpace<T>(string file, bool createSchema = false) where T : DefaultEcoSpace, new()
+        {
+            PersistenceMapperRenverel mapper = Mapper(file);
+            T space = new T { PersistenceMapper = mapper };
+            if (createSchema) mapper.CreateDataBaseSchema();
+            space.Active = true;
+            return space;
+        }
+
         [Fact]
         public void OclPSHandleQueriesTheDatabaseAndTheEvolutorGrowsIt()
         {
             string file = Temp(".db");
             System.IO.File.WriteAllBytes(file, new byte[0]);
-            PersistenceMapperRenverel mapper = Mapper(file);
-            TestShopSpace space = new TestShopSpace { PersistenceMapper = mapper };
-            mapper.CreateDataBaseSchema();
-            space.Active = true;
+            TestShopSpace space = DbSpace<TestShopSpace>(file, true);
             new Customer(space) { Code = "C1", Name = "Ann", Age = 31 };
             new Customer(space) { Code = "C2", Name = "Bob", Age = 40 };
             new EcoActionExtender { RootHandle = new ReferenceHandle { EcoSpace = space } }.Perform(EcoAction.UpdateDatabase);
 
-            TestShopSpace other = new TestShopSpace { PersistenceMapper = Mapper(file) };
-            other.Active = true;
+            TestShopSpace other = DbSpace<TestShopSpace>(file);
             OclPSHandle query = new OclPSHandle { RootHandle = new ReferenceHandle { EcoSpace = other }, Expression = "Customer.allInstances->select(age > 35)" };
             Assert.Null(query.Element);
             query.Execute();
@@ -225,8 +231,7 @@ namespace Elrevia.Eco.Handles.Tests
             grownSpace.Active = true;
             new Shelf2(grownSpace) { Code = "S1" };
             new EcoActionExtender { RootHandle = new ReferenceHandle { EcoSpace = grownSpace } }.Perform(EcoAction.UpdateDatabase);
-            GrownTestShopSpace reread = new GrownTestShopSpace { PersistenceMapper = Mapper(file) };
-            reread.Active = true;
+            GrownTestShopSpace reread = DbSpace<GrownTestShopSpace>(file);
             Assert.Equal(new[] { "S1" }, Strings(new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = reread }, Expression = "Shelf2.allInstances.code" }));
         }
 
@@ -236,15 +241,11 @@ namespace Elrevia.Eco.Handles.Tests
         {
             string file = Temp(".db");
             System.IO.File.WriteAllBytes(file, new byte[0]);
-            PersistenceMapperRenverel mapper = Mapper(file);
-            StockTestShopSpace space = new StockTestShopSpace { PersistenceMapper = mapper };
-            mapper.CreateDataBaseSchema();
-            space.Active = true;
+            StockTestShopSpace space = DbSpace<StockTestShopSpace>(file, true);
             new Stock(space) { Code = "S1", Count = 5000000000L };
             new EcoActionExtender { RootHandle = new ReferenceHandle { EcoSpace = space } }.Perform(EcoAction.UpdateDatabase);
 
-            StockTestShopSpace other = new StockTestShopSpace { PersistenceMapper = Mapper(file) };
-            other.Active = true;
+            StockTestShopSpace other = DbSpace<StockTestShopSpace>(file);
             ExpressionHandle counts = new ExpressionHandle { RootHandle = new ReferenceHandle { EcoSpace = other }, Expression = "Stock.allInstances.count" };
             Assert.Equal((object)5000000000L, counts.Element.GetAsCollection()[0].AsObject);
         }
