@@ -893,10 +893,7 @@ namespace Elrevia.Vcl.Db
             tempPtr = Marshal.AllocHGlobal(DataSize);
             try
             {
-                for (int I = 0; I < DataSize; I++)
-                {
-                    Marshal.WriteByte(tempPtr, I, 0);
-                }
+                Elrevia.Vcl.DBCommon.Unit.InitializeBuffer(tempPtr, DataSize, 0);
                 if (Value != null)
                 {
                     Marshal.Copy(Value, 0, tempPtr, Value.Length);
