@@ -102,6 +102,15 @@ namespace Elrevia.Vcl.DBTables
 
         public TUpdateSQL(System.ComponentModel.Component AOwner) : base(AOwner)
         {
+            CreateSQLText();
+        }
+
+        /// <summary>
+        /// Both constructors make the arrays, the string lists and their OnChange hooks. GetSQL,
+        /// SetSQLStrings and Dispose need those lists to exist.
+        /// </summary>
+        private void CreateSQLText()
+        {
             // Exactly three slots are needed, one for each value from ukModify to ukDelete.
             FQueries = new TQuery[3];
             FSQLText = new Elrevia.Vcl.Classes.TStrings[3];
@@ -254,21 +263,9 @@ namespace Elrevia.Vcl.DBTables
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
         }
 
-        /// <summary>
-        /// The parameterless constructor makes the arrays, the string lists and their OnChange
-        /// hooks. GetSQL, SetSQLStrings and Dispose need those lists to exist.
-        /// </summary>
         public TUpdateSQL()
         {
-            FSQLText = new Elrevia.Vcl.Classes.TStrings[3];
-            FQueries = new TQuery[3];
-            Elrevia.Vcl.Db.TUpdateKind Kind = Elrevia.Vcl.Db.TUpdateKind.ukModify;
-            do
-            {
-                FSQLText[(int)Kind] = new Elrevia.Vcl.Classes.TStringList();
-                (FSQLText[(int)Kind] as Elrevia.Vcl.Classes.TStringList).OnChange = SQLChanged;
-                Kind++;
-            } while (Kind <= Elrevia.Vcl.Db.TUpdateKind.ukDelete);
+            CreateSQLText();
         }
         
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
