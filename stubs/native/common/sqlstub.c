@@ -20,10 +20,13 @@ static int dberr(sq_conn *c) { sq_seterr(c, sqlite3_errmsg(c->db)); return SQ_ER
 
 int sq_decl_is(const char *decl, const char *word) { return decl && strcasestr(decl, word) != NULL; }
 
-int sq_text_cut(const char *t, int max)
+int sq_put_text(void *dest, int size, const char *t)
 {
-  while (max > 0 && ((unsigned char)t[max] & 0xC0) == 0x80) max--; /* t[max] continues a character */
-  return max;
+  int n = (int)strlen(t);
+  if (n > size - 1)
+    for (n = size - 1; n > 0 && ((unsigned char)t[n] & 0xC0) == 0x80; n--) ; /* t[n] continues a character */
+  memcpy(dest, t, n); ((char *)dest)[n] = 0;
+  return n;
 }
 
 int sq_alloc_conn(void **pp) { *pp = calloc(1, sizeof(sq_conn)); return *pp ? SQ_OK : SQ_ERR; }
@@ -188,7 +191,7 @@ static int conv_out(sq_stmt *s, sqlite3_value *v, int kind, void *dest, int len,
     else if (kind == K_DEC || sqlite3_value_type(v) == SQLITE_FLOAT) { value_text(v, tmp, sizeof tmp); t = tmp; }
     else t = (const char *)sqlite3_value_text(v);
     n = (int)strlen(t);
-    if (dest && len > 0) { if (n > len - 1) n = sq_text_cut(t, len - 1); memcpy(dest, t, n); ((char *)dest)[n] = 0; }
+    if (dest && len > 0) n = sq_put_text(dest, len, t);
     break; }
   case K_I16: { short x = (short)sqlite3_value_int64(v); n = 2; if (dest) memcpy(dest, &x, 2); break; }
   case K_I32: { int x = (int)sqlite3_value_int64(v); n = 4; if (dest) memcpy(dest, &x, 4); break; }

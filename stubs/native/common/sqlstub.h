@@ -87,8 +87,8 @@ int sq_lob_length(sq_conn *c, const void *rec, int *len);
 void sq_seterr(sq_conn *c, const char *msg);
 char *sq_strdup(const char *s);
 int sq_decl_is(const char *decl, const char *word);
-/* the length of text t (longer than max bytes) cut to at most max bytes on a character boundary */
-int sq_text_cut(const char *t, int max);
+/* writes text t into dest, a field of size bytes, cut on a character boundary and zero-ended; returns its length */
+int sq_put_text(void *dest, int size, const char *t);
 
 /* type classes of SQLite declared types, shared by the layers' type mappings */
 enum { C_VARCHAR = 1, C_CHAR, C_TEXT, C_BLOB, C_BINARY, C_VARBINARY, C_TINY, C_SMALL, C_INT, C_BIG, C_BIT,

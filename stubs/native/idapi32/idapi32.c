@@ -413,14 +413,6 @@ static const char *decl_of(int type, int sub, int units1, int units2, char *buf)
   return buf;
 }
 
-/* writes text t into a string field of size bytes, cut on a character boundary */
-static void put_text(unsigned char *dest, int size, const char *t)
-{
-  int n = (int)strlen(t);
-  if (n > size - 1) n = sq_text_cut(t, size - 1);
-  memcpy(dest, t, n); dest[n] = 0;
-}
-
 /* dates: day 1 is 0001-01-01; times: milliseconds since midnight; timestamps: day * 86400000 + ms */
 
 /* writes v into dest in the field's record form; returns 1 for NULL */
@@ -445,7 +437,7 @@ static int to_record(const fld_t *f, sqlite3_value *v, unsigned char *dest)
     break;
   case fZSTRING:
     t = (const char *)sqlite3_value_text(v);
-    put_text(dest, f->len, t ? t : "");
+    sq_put_text(dest, f->len, t ? t : "");
     break;
   }
   return 0;
@@ -1164,7 +1156,7 @@ u16 DbiPutField(void *h, u16 fno, unsigned char *rec, void *src)
   if (fno < 1 || fno > c->nf) return fail(E_OBJNOTFOUND, "Field number out of range", 0);
   f = &c->f[fno - 1];
   if (!src) { *nullp(c, rec, fno - 1) = 1; if (f->type != fBLOB) memset(rec + f->offset, 0, f->len); return 0; }
-  if (f->type == fZSTRING) put_text(rec + f->offset, f->len, src);
+  if (f->type == fZSTRING) sq_put_text(rec + f->offset, f->len, src);
   else if (f->type != fBLOB) memcpy(rec + f->offset, src, f->len);
   *nullp(c, rec, fno - 1) = 0;
   return 0;
