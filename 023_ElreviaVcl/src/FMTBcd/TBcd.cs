@@ -1086,8 +1086,8 @@ namespace Elrevia.Vcl.FMTBcd
             }
             precision = checked((ushort)MathUnit.Max((int)alignedLeft.DigitCount, (int)alignedRight.DigitCount));
             scale = checked((ushort)MathUnit.Max((int)alignedLeft.Scale(), (int)alignedRight.Scale()));
-            // Precision grows by 2, keeping it even, until both integer parts fit beside the
-            // common scale. It stops at 64, the storage limit.
+            // Precision grows by 2, keeping it even, until both integer parts, with mode digits
+            // to spare for a carry, fit beside the common scale. It stops at 64, the storage limit.
             for (; precision < 64 && (precision - scale < alignedLeft.DigitCount - alignedLeft.Scale() + mode || precision - scale < alignedRight.DigitCount - alignedRight.Scale() + mode); precision = checked((ushort)(precision + 2)))
             {
             }
