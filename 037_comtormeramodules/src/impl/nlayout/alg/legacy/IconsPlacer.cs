@@ -238,23 +238,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 					}
 				}
 			}
-			// Transponation is applied to every shape involved and undone in the same set at the
-			// end. Any early return between the two blocks must undo it in the same set first.
-			if (useTransponate && (previousIcon != null || centralIcon != null))
-			{
-				icon.transponate();
-				if (previousIcon != null)
-				{
-					previousIcon.transponate();
-				}
-				if (centralIcon != null)
-				{
-					centralIcon.transponate();
-				}
-				point.transponate();
-				nextPoint.transponate();
-				((Rectangle)vertex).transponate();
-			}
+			// Transponation is applied to every shape involved and undone by a second call at the
+			// end. Any early return between the two calls must make that second call first.
+			transponateShapes(icon, previousIcon, centralIcon, point, nextPoint, vertex);
 			icon.setSinCosForLine(point, nextPoint);
 			int x = point.x;
 			int y = point.y;
@@ -274,21 +260,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 				{
 					icon.setX((point.x + nextPoint.x) / 2);
 					icon.setY((point.y + nextPoint.y) / 2);
-					if (useTransponate && (previousIcon != null || centralIcon != null))
-					{
-						icon.transponate();
-						if (previousIcon != null)
-						{
-							previousIcon.transponate();
-						}
-						if (centralIcon != null)
-						{
-							centralIcon.transponate();
-						}
-						point.transponate();
-						nextPoint.transponate();
-						((Rectangle)vertex).transponate();
-					}
+					transponateShapes(icon, previousIcon, centralIcon, point, nextPoint, vertex);
 					return;
 				}
 				exitSide = ((yy >= y) ? 4 : 3);
@@ -632,6 +604,15 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 				default:
 					throw new java.lang.RuntimeException("ICPL004");
 			}
+			transponateShapes(icon, previousIcon, centralIcon, point, nextPoint, vertex);
+		}
+
+		/// <summary>
+		/// Transponates every shape placeAtVertex works on, or undoes it when called again, while
+		/// transponation is in use and a neighbouring icon is there.
+		/// </summary>
+		private void transponateShapes(Icon icon, Icon previousIcon, Icon centralIcon, Point point, Point nextPoint, Vertex vertex)
+		{
 			if (useTransponate && (previousIcon != null || centralIcon != null))
 			{
 				icon.transponate();
