@@ -242,7 +242,7 @@ namespace Elrevia.Vcl.MidasLib
             {
                 size = 0;
                 while (size < f.Size - 1 && Marshal.ReadByte(pFldBuf, size) != 0) size++;
-                while (size == f.Size - 1 && size > 0 && (Marshal.ReadByte(pFldBuf, size) & 0xC0) == 0x80) size--; // cut on a character boundary
+                while (size > 0 && (Marshal.ReadByte(pFldBuf, size) & 0xC0) == 0x80) size--; // cut on a character boundary
             }
             for (int i = 0; i < size; i++) Marshal.WriteByte(pRecBuf, f.Offset + 1 + i, Marshal.ReadByte(pFldBuf, i));
             return 0;

@@ -329,6 +329,17 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Equal("Grünstra", loaded.FieldByName("STREET").AsString);
         }
 
+        /// <summary>A value set longer than its field in bytes is cut on a character boundary, before a three-byte character too.</summary>
+        [Fact]
+        public void TextSetLongerThanItsFieldIsCutOnACharacterBoundary()
+        {
+            var words = new TClientDataSet(new Owner());
+            words.FieldDefs.Add("WORD", TFieldType.ftString, 10);
+            words.CreateDataSet();
+            words.AppendRecord(new object[] { "abcdefgh€x" });
+            Assert.Equal("abcdefgh", words.FieldByName("WORD").AsString);
+        }
+
         /// <summary>A character past ASCII takes two to four bytes: Locate and filters find each name whole, a prefix counts its bytes, and a field named past ASCII is found.</summary>
         [Fact]
         public void LocateAndFiltersFindTextPastAscii()
