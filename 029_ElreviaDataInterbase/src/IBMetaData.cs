@@ -889,17 +889,14 @@ namespace Elrevia.Data.Interbase
 				sb.Append("')) ");
 			}
 
-			bool fAnded = false;
-
 			// When both Unique and NonUnique are set, neither filter is applied, so both kinds
 			// are returned.
 			if ((uIndexType & IndexType.Unique) != 0 && (uIndexType & IndexType.NonUnique) == 0)
 			{
 				sb.Append("AND (A.RDB$UNIQUE_FLAG = 1 AND A.RDB$UNIQUE_FLAG IS NOT NULL) ");
-				fAnded = true;
 			}
 
-			if ((uIndexType & IndexType.NonUnique) != 0 && (uIndexType & IndexType.Unique) == 0 && !fAnded)
+			if ((uIndexType & IndexType.NonUnique) != 0 && (uIndexType & IndexType.Unique) == 0)
 			{
 				sb.Append("AND (A.RDB$UNIQUE_FLAG = 0 OR A.RDB$UNIQUE_FLAG IS NULL) ");
 			}
