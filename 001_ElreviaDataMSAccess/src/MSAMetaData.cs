@@ -1104,7 +1104,7 @@ namespace Elrevia.Data.MSAccess
           }
           // No Information available for this data,
           // since blob cannot be passed as a input parameters to procedures.
-          if (nInfo != 0)
+          else
             dr["ParamNullable"] = 0;
 
           pTable.Rows.Add(dr);
