@@ -1209,8 +1209,7 @@ namespace Elrevia.Data.MSSQL
 						else
 							row["ParamNullable"] = (Int16)0;
 					}
-					
-					if (length != 0)
+					else
 						row["ParamNullable"] = (Int16)0;
 
 					metaDataTable.Rows.Add(row);
