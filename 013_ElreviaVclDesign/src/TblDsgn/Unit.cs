@@ -128,12 +128,11 @@ namespace Elrevia.Vcl.Design.TblDsgn
                 // that name already exists.
                 ATable.TableName = ANewName;
                 Result = !ATable.Exists;
+                // The old name is put back at once: the component keeps it when the rename is
+                // refused or declined, and RenameTable acts on the table named by TableName.
                 ATable.TableName = OldName;
                 if (Result && ConfirmMessage(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.Design.TblDsgn.Unit), STableConfirmRename), new object[] { OldName, ANewName }))
                 {
-                    // The old name must be put back before RenameTable runs, because the rename
-                    // acts on the table named by TableName.
-                    ATable.TableName = OldName;
                     ATable.RenameTable(ANewName);
                 }
             }
