@@ -52,11 +52,7 @@ namespace Elrevia.Vcl.Design.XmlReg
 			{
 				Vendor = Elrevia.Vcl.XmlDom.Unit.DOMVendors.Find(Value);
 			}
-			for (int I = 0; I < PropCount; I++)
-			{
-				((Elrevia.Vcl.XmlDoc.TXMLDocument)GetComponent(I)).DOMVendor = Vendor;
-			}
-            Modified();
+			SetObjValue(Vendor);
 		}
 	}
 
