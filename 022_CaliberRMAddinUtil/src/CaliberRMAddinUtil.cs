@@ -530,6 +530,9 @@ namespace CaliberRMAddin.Util
             // Each source line is wrapped on its own; carriage returns are removed first, so
             // "\r\n" and "\n" split the same way.
             string[] lines = text.Replace("\r", "").Split('\n');
+            // An indent that leaves no room for text on a wrapped line is not applied.
+            if (hangingIndent >= length - 1)
+                hangingIndent = 0;
             
             for(int i = 0; i < lines.Length; i++)
             {
@@ -547,9 +550,6 @@ namespace CaliberRMAddin.Util
                 {
                     string pendingLine = lines[i];
                     int breakIndex = 0;
-                    // An indent that leaves no room for text on a wrapped line is not applied.
-                    if (hangingIndent >= length - 1)
-                        hangingIndent = 0;
                     do
                     {
                         // Looks for the last space or tab at or before index length. A match below
