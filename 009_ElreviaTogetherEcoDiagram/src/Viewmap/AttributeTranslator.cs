@@ -81,19 +81,7 @@ namespace Elrevia.Together.EcoDiagram.Viewmap
 		private static void parseAndSetDisplayStringUsingUMLSyntax(String display, Reference reference) {
 			// Removal runs in the reverse order of the display string: the derived slash, then
 			// visibility, then the initial value, then the type.
-			bool derived = display[0] == '/';
-			if (derived) {
-				display = display.Substring(1);
-				setTransientValue(reference, "derived", "true");
-			} else {
-				setTransientValue(reference, "derived", "false");
-			}
-
-			String visibility = ViewmapUtil.getVisibilityValue(display[0]);
-			if (visibility != null) {
-				reference.getEntity().setPropertyValue("Visibility", visibility);
-				display = display.Substring(1);
-			}
+			display = parseDerivedAndVisibility(display, reference);
 
 			// The split uses a limit of 2, so an initial value can itself contain '='; for
 			// "x:int=a=b" the initial value is "a=b".
@@ -113,21 +101,28 @@ namespace Elrevia.Together.EcoDiagram.Viewmap
 		}
 
 		private static void parseAndSetDisplayString(String[] tokens, Reference reference, bool hasinitvalue) {
-			String name = tokens[0];
-			if (name.Length > 0 && name[0] == '/') {
-				name = name.Substring(1);
+			reference.setPropertyValue("$name", parseDerivedAndVisibility(tokens[0], reference));
+		}
+
+		/// <summary>
+		/// Takes the derived slash and then the visibility sign off the front of the text, sets
+		/// them, and returns the rest.
+		/// </summary>
+		private static String parseDerivedAndVisibility(String display, Reference reference) {
+			if (display.Length > 0 && display[0] == '/') {
+				display = display.Substring(1);
 				setTransientValue(reference, "derived", "true");
 			} else {
 				setTransientValue(reference, "derived", "false");
 			}
-			if (name.Length > 0) {
-				String visibility = ViewmapUtil.getVisibilityValue(name[0]);
+			if (display.Length > 0) {
+				String visibility = ViewmapUtil.getVisibilityValue(display[0]);
 				if (visibility != null) {
 					reference.getEntity().setPropertyValue("Visibility", visibility);
-					name = name.Substring(1);
+					display = display.Substring(1);
 				}
 			}
-			reference.setPropertyValue("$name", name);
+			return display;
 		}
 
 		/// <summary>
