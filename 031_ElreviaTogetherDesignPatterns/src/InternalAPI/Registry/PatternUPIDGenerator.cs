@@ -9,7 +9,6 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry
     public const char UPID_DELIMITER = '-';
 
     private static readonly Random s_objRandom = new Random();
-    private static readonly object s_objRandomLock = new object();
 
 
     /// <summary>
@@ -19,13 +18,12 @@ namespace Elrevia.Together.DesignPatterns.InternalAPI.Registry
     public static string Generate()
     {
       DateTime objDateTime = System.DateTime.Now;
-      Random objRandom = s_objRandom;
       int nTimeSeconds = (objDateTime.Hour * 3600) + (objDateTime.Minute * 60) + objDateTime.Second;
       // At midnight the bound is 0, and Next(0) returns 0.
       int nRandom;
-      lock (s_objRandomLock)
+      lock (s_objRandom)
       {
-        nRandom = objRandom.Next(nTimeSeconds);
+        nRandom = s_objRandom.Next(nTimeSeconds);
       }
 
       String sKey = "";
