@@ -306,10 +306,8 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 							bodySegments.add(index + 1, box);
 						}
 						Debug.logMe("SimpleEdgeBodyImpl::completeBody() - myBodySegments(last box added) = \n" + bodySegments, false);
-						// Only the first box met from the end is placed at the last line. Any
-						// other box, even one directly before it in the template, falls through to
-						// the first-line branch.
-						isReverse = false;
+						// Every box of the trailing run stays on the last line. Only a non-box
+						// entry ends the run and sends later boxes to the first-line branch.
 					}
 					else
 					{
@@ -665,10 +663,11 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			double grad;
 			bool skipFlag=true;
 			// Repeats the whole pass after each merge, because removing a segment shifts the
-			// indices. The flag is cleared at the end of every pass and set again only when a
+			// indices. The flag is cleared at the start of every pass and set again only when a
 			// merge happened, so the loop ends after a pass that merges nothing.
-			for (; skipFlag; skipFlag = false)
+			for (; skipFlag; )
 			{
+				skipFlag = false;
 				grad = System.Double.NegativeInfinity;
 				prevGrad = System.Double.NegativeInfinity;
 				for (int i = 0; i < getSegmentsAmount(); i++)
@@ -691,10 +690,12 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 					{
 						// Merges the previous entry with this line. If a non-line segment sits
 						// between the two lines, mergeWithNextSegment finds a non-line pair and
-						// changes nothing, yet skipFlag is still set.
+						// changes nothing, and the pass goes on with the next line.
+						int amountBefore = getSegmentsAmount();
 						mergeWithNextSegment(i - 1);
-						skipFlag=true;
-						break;
+						skipFlag = getSegmentsAmount() < amountBefore;
+						if (skipFlag)
+							break;
 					}
 					// grad only advances on line segments, so the lines are compared across any
 					// boxes that lie between them.
