@@ -90,6 +90,20 @@ namespace com.tormera.modules.impl.nlayout.graph.structure.impl.pithy
 			return true;
 		}
 		
+		private bool hasEdgeBetween(PithyVertex a, PithyVertex b)
+		{
+			java.util.Iterator it = a.getIncidentEdges().iterator();
+			while (it.hasNext())
+			{
+				com.tormera.modules.nlayout.graph.SimpleEdge e = (com.tormera.modules.nlayout.graph.SimpleEdge) it.next();
+				PithyVertex s = getPithyVertex(((com.tormera.modules.nlayout.graph.GraphElement) e.getStartVertex()).getId());
+				PithyVertex t = getPithyVertex(((com.tormera.modules.nlayout.graph.GraphElement) e.getEndVertex()).getId());
+				if ((s == a && t == b) || (s == b && t == a))
+					return true;
+			}
+			return false;
+		}
+		
 		private PithyVertex getPithyVertex(com.tormera.modules.nlayout.identification.GraphElementId id)
 		{
 			return (PithyVertex) vertexMap.get(id);
@@ -259,6 +273,11 @@ namespace com.tormera.modules.impl.nlayout.graph.structure.impl.pithy
 			else
 			{
 				res = false;
+			}
+			if (start != null && end != null && !_gen.hasEdgeBetween(start, end))
+			{
+				start.removeIncidentVertex(end);
+				end.removeIncidentVertex(start);
 			}
 			bool src = edgeMap.remove(edgeId) != null ? true : false;
 			return res && src ? true : false;
