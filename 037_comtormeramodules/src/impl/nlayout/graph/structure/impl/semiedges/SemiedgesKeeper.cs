@@ -73,14 +73,12 @@ namespace com.tormera.modules.impl.nlayout.graph.structure.impl.semiedges
 		
 		/// <summary>
 		/// Item ends are checked before vertex ends. Returns null when nothing is registered; the
-		/// vertex map is read only if itemSemiEdges exists and has no entry for the id.
+		/// vertex map is read only if itemSemiEdges is missing or has no entry for the id.
 		/// </summary>
 		public virtual java.util.ArrayList getIncidentSemiEdge(com.tormera.modules.nlayout.identification.GraphElementId id)
 		{
-			if (itemSemiEdges == null)
-				return null;
-			java.util.ArrayList retVal = (java.util.ArrayList) itemSemiEdges.get(id);
-			if (retVal == null)
+			java.util.ArrayList retVal = itemSemiEdges != null ? (java.util.ArrayList) itemSemiEdges.get(id) : null;
+			if (retVal == null && vertexSemiEdges != null)
 				retVal = (java.util.ArrayList) vertexSemiEdges.get(id);
 			return retVal;
 		}
