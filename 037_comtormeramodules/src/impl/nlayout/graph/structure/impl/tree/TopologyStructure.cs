@@ -163,6 +163,11 @@ public class TopologyStructure : com.tormera.modules.nlayout.graph.structure.Tre
 
 		assistantRemoveSubtree(ids, node);
 
+		if (node != null)
+		{
+			node.devastateChildren();
+		}
+
 		java.util.Iterator it = ids.iterator();
 		while (it.hasNext())
 		{
