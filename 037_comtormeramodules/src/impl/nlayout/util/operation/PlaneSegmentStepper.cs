@@ -12,6 +12,8 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 	private double segmentLength;
 	private double stepLengthPercents;
 	private double startPercentageOfSegment;
+	private double stepPixels;
+	private int stepCount;
 
 	public const int DEFAULF_STEP_SIZE = 10;
 	public const double START_MOVEMENT = 0;
@@ -31,6 +33,7 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 		// Converts the pixel step into a fraction of the length, e.g. step 10 on a segment of
 		// length 141.4 gives about 0.0707 per step.
 		stepLengthPercents = stepSize / segmentLength;
+		stepPixels = stepSize;
 	}
 
 	private bool verifyPoints(){
@@ -45,20 +48,24 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 	}
 	//find the next point in increasing order by percentage
 	private void forwardPointer(){
-		startPercentageOfSegment += stepLengthPercents;
+		stepCount++;
+		startPercentageOfSegment = (stepCount * stepPixels) / segmentLength;
 	}
 
 	public virtual object next(){
 		object retval;
 		// Linear interpolation between the two end points at the current fraction, rounded to
 		// whole pixels.
+		double travelled = stepCount * stepPixels;
+		// A zero-length segment has no direction to scale, so it gives its start point.
+		double length = segmentLength > 0 ? segmentLength : 1;
 		java.awt.Point t = new java.awt.Point(
 			Utilities.doubleToInt(
-				segmentStartPoint.x * (1 - startPercentageOfSegment) + 
-				segmentStopPoint.x * startPercentageOfSegment),
+				segmentStartPoint.x + 
+				(segmentStopPoint.x - segmentStartPoint.x) * travelled / length),
 			Utilities.doubleToInt(
-				segmentStartPoint.y * (1 - startPercentageOfSegment) + 
-				segmentStopPoint.y * startPercentageOfSegment));
+				segmentStartPoint.y + 
+				(segmentStopPoint.y - segmentStartPoint.y) * travelled / length));
 
 
 		//find the next point representing a step for the next call of next method
@@ -75,6 +82,7 @@ namespace com.tormera.modules.impl.nlayout.util.operation
 	}
 	public virtual void restart(){
 		startPercentageOfSegment = START_MOVEMENT;
+		stepCount = 0;
 	}
 
 	public static void main(string[] agrv){
