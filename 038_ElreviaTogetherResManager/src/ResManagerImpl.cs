@@ -28,17 +28,19 @@ namespace Elrevia.Together.ResManager
         private const string PROP_VIEWTYPE = "ViewType";
 
         /// <summary>
-        /// Init runs only when no ResManager has been published yet. In every case the new instance
-        /// becomes the default in ResourcesAccess.
+        /// Init runs only when no ResManager has been published yet, and only then does the new
+        /// instance become the default in ResourcesAccess.
         /// </summary>
         public ResManagerImpl(Boolean blnSetupMode)
         {
 			// if this is the first ResManager instantiated
 			if (ResourcesAccess.ResManager == null)
+			{
 				Init(blnSetupMode);
 			
-			// push itself as the default ResManager
-			ResourcesAccess.ResManager = this;
+				// push itself as the default ResManager
+				ResourcesAccess.ResManager = this;
+			}
         }
         public ResManagerImpl()
             : this(false)
