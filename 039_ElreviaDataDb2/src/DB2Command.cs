@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Globalization;
 using Elrevia.Data.Common;
 
 namespace Elrevia.Data.Db2
@@ -659,7 +660,7 @@ namespace Elrevia.Data.Db2
 				// Decimals are sent as ASCII text. The buffer size comes from str.Length, which
 				// matches the ASCII byte count one to one. Unlike strings, the bound length here
 				// includes the terminator: "12.5" gives a length of 5.
-				str = Convert.ToString(Value);
+				str = Convert.ToString(Value, CultureInfo.InvariantCulture);
 				sdP.pData = Marshal.AllocHGlobal(str.Length+ 1);
 
 				Byte [] bBytes = Encoding.ASCII.GetBytes(str);
@@ -681,7 +682,7 @@ namespace Elrevia.Data.Db2
 				
 				if (sdP.eParamType == RenverelParamType.InputOutput)
 			    {
-					str = Convert.ToString(Value);
+					str = Convert.ToString(Value, CultureInfo.InvariantCulture);
 					Byte [] bBytes =Encoding.ASCII.GetBytes(str);
 					Marshal.Copy(bBytes,0,sdP.pData,bBytes.Length);
                     
@@ -729,22 +730,22 @@ namespace Elrevia.Data.Db2
 			if (Value.GetType()==typeof(System.String))
 			{
 				string sStr = Convert.ToString(Value);
+				Byte [] bBytes = Encoding.Default.GetBytes(sStr);
 				if(sdP.eParamType == RenverelParamType.Input)
 				{
-					sdP.pData = Marshal.AllocHGlobal(sStr.Length+2);
-					sdP.ulLength = (uint) (sStr.Length+2);
+					sdP.pData = Marshal.AllocHGlobal(bBytes.Length+2);
+					sdP.ulLength = (uint) (bBytes.Length+2);
 				}
 				else if(sdP.eParamType == RenverelParamType.InputOutput)
 				{
-					// For strings the size comes from the character count, while the bytes copied
-					// come from the default-code-page encoding.
-					iDataSize = (sStr.Length > sdP.lMaxPrecision)?(sStr.Length):sdP.lMaxPrecision;
+					// For strings the size and the bytes copied both come from the
+					// default-code-page encoding.
+					iDataSize = (bBytes.Length > sdP.lMaxPrecision)?(bBytes.Length):sdP.lMaxPrecision;
 					sdP.pData = Marshal.AllocHGlobal(iDataSize+2);
 					sdP.ulLength = (uint) (iDataSize+2);
 				}
 
-				Byte [] bLenBytes= BitConverter.GetBytes((short)sStr.Length) ;
-				Byte [] bBytes = Encoding.Default.GetBytes(sStr);
+				Byte [] bLenBytes= BitConverter.GetBytes((short)bBytes.Length) ;
 
 				Marshal.Copy(bLenBytes,0,sdP.pData,bLenBytes.Length) ;
 				Marshal.Copy(bBytes,0,(IntPtr)(((byte *)sdP.pData.ToPointer()) + bLenBytes.Length),bBytes.Length) ;
@@ -772,24 +773,25 @@ namespace Elrevia.Data.Db2
 			else if (Value.GetType()==typeof(System.Char[]))
 			{
 				Char [] cBytes = (Char []) Value ;
+				Byte [] bBytes = Encoding.Default.GetBytes(cBytes);
 				//We got the length. Add two bytes to it to write the lenght
 				if(sdP.eParamType == RenverelParamType.Input)
 				{
-					sdP.pData = Marshal.AllocHGlobal(cBytes.Length+2);
-					sdP.ulLength = (uint) (cBytes.Length+2);
+					sdP.pData = Marshal.AllocHGlobal(bBytes.Length+2);
+					sdP.ulLength = (uint) (bBytes.Length+2);
 				}
 				else if(sdP.eParamType == RenverelParamType.InputOutput)
 				{
-					iDataSize = (cBytes.Length > sdP.lMaxPrecision)? (cBytes.Length):sdP.lMaxPrecision;
+					iDataSize = (bBytes.Length > sdP.lMaxPrecision)? (bBytes.Length):sdP.lMaxPrecision;
 					sdP.pData = Marshal.AllocHGlobal(iDataSize+2);
 					sdP.ulLength = (uint) (iDataSize+2);
 				}
 
-				Byte [] bLenBytes = BitConverter.GetBytes((short)cBytes.Length) ;
+				Byte [] bLenBytes = BitConverter.GetBytes((short)bBytes.Length) ;
 				Marshal.Copy(bLenBytes,0,sdP.pData,bLenBytes.Length) ;
-				// Char arrays are copied through Marshal.Copy(char[]), which writes two bytes per
-				// char, while the buffer is sized at one byte per char.
-				Marshal.Copy(cBytes,0,(IntPtr)(((byte *)sdP.pData.ToPointer()) + bLenBytes.Length),cBytes.Length) ;
+				// Char arrays are encoded in the default code page, and the buffer is sized by
+				// the encoded byte count.
+				Marshal.Copy(bBytes,0,(IntPtr)(((byte *)sdP.pData.ToPointer()) + bLenBytes.Length),bBytes.Length) ;
 			}
 			return iRetCode;
 		}
