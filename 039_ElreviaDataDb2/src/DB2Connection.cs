@@ -26,6 +26,7 @@ namespace Elrevia.Data.Db2
 		/// and released when the count returns to zero in a finalizer.
 		/// </summary>
 		private static	short	m_iDriverLoaded = 0;
+		private static readonly object m_oDriverLock = new object();
 		private string			m_sQuoteObject = "";
 		private string			m_sOptions = "";
 
@@ -102,22 +103,28 @@ namespace Elrevia.Data.Db2
 			
 			// Only the first instance loads the driver; if that load fails the count is not
 			// raised.
-			if ( m_iDriverLoaded == 0)
+			lock (m_oDriverLock)
 			{
-				rc = RenverelDB2.SQLInit("db2cli.dll", "");
-				if ( rc != 0 )
-					throw new RenverelException (RenverelResources.GetString("DB2InitFailed"));
+				if ( m_iDriverLoaded == 0)
+				{
+					rc = RenverelDB2.SQLInit("db2cli.dll", "");
+					if ( rc != 0 )
+						throw new RenverelException (RenverelResources.GetString("DB2InitFailed"));
+				}
+				m_iDriverLoaded ++;
 			}
-			m_iDriverLoaded ++;
 		}
 
 		~DB2Connection()
 		{
-			if ( m_iDriverLoaded > 0)
-				m_iDriverLoaded --;
-			
-			if ( m_iDriverLoaded == 0 )
-				RenverelDB2.SQLExit();
+			lock (m_oDriverLock)
+			{
+				if ( m_iDriverLoaded > 0)
+					m_iDriverLoaded --;
+				
+				if ( m_iDriverLoaded == 0 )
+					RenverelDB2.SQLExit();
+			}
 		}
 
 		#region Interface ISQLConnection
@@ -173,7 +180,7 @@ namespace Elrevia.Data.Db2
 			return rc;
 		}
 		/// <summary>
-		/// Reconnecting reuses Connect, which allocates a fresh native handle over the current one.
+		/// Reconnecting releases the current native handle and reuses Connect, which allocates a fresh one.
 		/// </summary>
 		public int ChangeDatabase(string szDatabase, string szUser, string szPasswd,
 		                          bool bConnected)
@@ -181,7 +188,11 @@ namespace Elrevia.Data.Db2
 			int rc = 0;
 
 			if (bConnected == true)
+			{
 				rc = Disconnect();
+				if ( rc == 0 )
+					rc = FreeConnect();
+			}
 
 			if ( rc == 0 )
 				rc = Connect(szDatabase, szUser, szPasswd, "");
