@@ -498,9 +498,9 @@ namespace Elrevia.Data.Db2 {
 
 						fixed (byte *pSrc = &pRecord[drColumn.uOffset]) {
 						fixed (byte *pDest = &buffer[0]) {
-							// The copy length comes from the indicator, not from iLength. buffer
-							// must therefore hold at least as many bytes as the indicator reports.
-							iRet = RenverelDB2.SQLGetBytes( (void*)pSrc, (void*)pDest , drColumn.uPhyType ,iNullInd);
+							// The copy length comes from the indicator, capped at iLength. buffer
+							// must therefore hold at least iLength bytes.
+							iRet = RenverelDB2.SQLGetBytes( (void*)pSrc, (void*)pDest , drColumn.uPhyType ,Math.Min(iNullInd, iLength));
 						}
 						}
 					}
