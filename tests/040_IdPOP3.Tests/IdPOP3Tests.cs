@@ -108,7 +108,7 @@ public class ReplyTests
 	[InlineData("+OK-capabilities follow", false)]
 	[InlineData("+OK 2 messages", true)]
 	[InlineData("-ERR no such message", true)]
-	[InlineData("+OK", false)]
+	[InlineData("+OK", true)]
 	public void POP3ReplyEndsAtALineWhoseCodeIsNotFollowedByAHyphen(string line, bool ends)
 	{
 		Assert.Equal(ends, TIdReplyPOP3.TIdReplyPOP3_CFC.Instance.IsEndMarker(line));

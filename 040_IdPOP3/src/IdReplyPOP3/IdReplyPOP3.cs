@@ -41,8 +41,8 @@ namespace IdReplyPOP3
 				i = TIdReplyPOP3.FindCodeTextDelin(this, ALine);
 				if (i == 0)
 				{
-					// With no delimiter the line cannot end the reply, so reading continues.
-					return false;
+					// With no delimiter the line holds only the code, so it ends the reply.
+					return true;
 				}
 				else
 				{
