@@ -353,11 +353,15 @@ namespace ITEFormUtils
       ///</remarks>
       public void LoadFromFile([In] string FileName)
       {
+         cachedClassName = null;
+         cachedObjectName = null;
          rootStream.LoadFromFile(FileName);
          CheckFormat();
       }
       public void LoadFromStream(TStream Stream)
       {
+         cachedClassName = null;
+         cachedObjectName = null;
          rootStream.LoadFromStream(Stream);
          CheckFormat();
       }
