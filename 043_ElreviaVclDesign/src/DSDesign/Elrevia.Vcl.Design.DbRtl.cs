@@ -178,10 +178,11 @@ namespace Elrevia.Vcl.Design.DSDesign {
 		public void ClearAllClick(object Sender) {
 			CheckFieldDelete();
 			// Any result other than 2 (Cancel) deletes everything. SelectAllFields selects only
-			// the field list, but DeleteSelected acts on the active list.
+			// the field list, so the field list is focused and passed to DeleteSelected.
 			if (Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Delphi.System.Unit.LoadResString(typeof(Elrevia.Vcl.Design.DsnDBCst.Unit), "Elrevia.Vcl.Design.DsnDBCst:SDSConfirmDeleteAll"), Elrevia.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbOK | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) != 2) {
+				FieldListBox.SetFocus();
 				SelectAllFields();
-				DeleteSelected(GetActiveListBox());
+				DeleteSelected(FieldListBox);
 			}
 		}
 		
