@@ -125,8 +125,8 @@ namespace Elrevia.Data.Oracle
 	  }
 	  else //We reached the end of the SQL string, nothing more needs to be done.
 	  {
-	    index = szSQL.Length - szLength;
-	    szConvertedSQL += szSQL.Substring(szLength, index);
+	    index = szSQL.Length - start_index;
+	    szConvertedSQL += szSQL.Substring(start_index, index);
 	    break;
 	  }
 	}
@@ -801,8 +801,8 @@ namespace Elrevia.Data.Oracle
 
 	if (i.eParamType == RenverelParamType.InputOutput)
 	{
-	  // Input/output buffers grow to lMaxPrecision so the returned value fits. The prefix still
-	  // holds this larger length.
+	  // Input/output buffers grow to lMaxPrecision so the returned value fits. The prefix holds
+	  // the real data length.
 	  iLength = (iLength > i.lMaxPrecision ? iLength : i.lMaxPrecision);
 	}
 	/* Two bytes extra for length (little endian) */
@@ -810,7 +810,7 @@ namespace Elrevia.Data.Oracle
 	i.ulLength = (uint)iLength + 2;
 
 	/* Set up the two byte length little endian */
-	byte[] bytes = BitConverter.GetBytes((Int16)iLength);
+	byte[] bytes = BitConverter.GetBytes((Int16)tmpBytes.Length);
 
 	Marshal.Copy(bytes, 0, i.pData, bytes.Length);
 	Marshal.Copy(tmpBytes, 0, (IntPtr)((byte *)i.pData.ToPointer() + bytes.Length), tmpBytes.Length);
@@ -844,7 +844,7 @@ namespace Elrevia.Data.Oracle
 	i.ulLength = (uint)iLength + 2;
 		    
 	/* Set up the two byte length little endian */
-	byte[] bytes = BitConverter.GetBytes((Int16)iLength);
+	byte[] bytes = BitConverter.GetBytes((Int16)data.Length);
 
 	Marshal.Copy(bytes, 0, i.pData, bytes.Length);
 	Marshal.Copy(data, 0, (IntPtr)((byte *)i.pData.ToPointer() + bytes.Length), data.Length);
