@@ -21,6 +21,7 @@ using Elrevia.Data.Schema;
 		/// once and unloaded only after the last instance is finalized.
 		/// </summary>
 		static	private	Int16	nConnects = (short)0 ;
+		static	private	readonly	object	s_ConnectsLock = new object() ;
 		private	unsafe		void*	m_hConnection = null ;
 		private		System.Text.StringBuilder	m_ErrorBuff = null ;
 		private		bool		m_bBounding = false ; 
@@ -45,27 +46,33 @@ using Elrevia.Data.Schema;
    
    			// The library loads only when no other instance is alive. If loading fails the count
    			// stays unchanged, so the next construction tries again.
+   			lock( s_ConnectsLock )
+   			{
    			if( nConnects == 0 )
    			{
 	   			retcode = RenverelORA.SQLInit("oci.dll", "");
 				if(retcode != 0)
 				{
+					GC.SuppressFinalize(this);
 					throw new RenverelException(RenverelResources.GetString("ORAInitFailed"));
 				}
 		    	}
 		    	nConnects++;
+   			}
 		}
 
 		//~ORAConnection
 		~ORAConnection() 
 		{
-   			// The guard keeps the count from going negative if an instance is finalized after a
-   			// failed construction.
+   			// A failed construction is not finalized, so each finalizer ends one counted instance.
+   			lock( s_ConnectsLock )
+   			{
    			if( nConnects > 0 )
     				nConnects-- ;
 
 	    		if( nConnects == 0 )
     				RenverelORA.SQLExit() ;
+   			}
 		}
 
 		//public int SetOptions
@@ -212,7 +219,11 @@ using Elrevia.Data.Schema;
 			int retcode = 0 ;
 
 			if( bConnected == true )
+			{
 			    retcode = Disconnect();
+			    if( retcode == 0 )
+			        retcode = FreeConnect();
+			}
 			if( retcode == 0 )
 		    	retcode = Connect(szDatabase, szUser, szPasswd, "");
 
