@@ -20,13 +20,13 @@ namespace CaliberRM.RequirementTreeControl
 		}
 
 		/// <summary>
-		/// Inverse of SerializeObjectData: Base64 of ASCII text, five fields joined by '\n' in the
+		/// Inverse of SerializeObjectData: Base64 of UTF-8 text, five fields joined by '\n' in the
 		/// order owner, status, priority, responsible group, responsible user.
 		/// </summary>
 		public FilterSettings(string base64SerializedObjectData)
 		{
 			try	{
-				string strSerializedObject= System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(base64SerializedObjectData));
+				string strSerializedObject= System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(base64SerializedObjectData));
 
 				// A field value containing '\n' would split into extra fields and shift the ones
 				// after it.
@@ -74,9 +74,9 @@ namespace CaliberRM.RequirementTreeControl
 			sb.Append('\n');
 			sb.Append(responsibleUser);
 
-			// ASCII encoding turns any non-ASCII character into '?', so such values do not
-			// round-trip.
-			return Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(sb.ToString()));
+			// UTF-8 encoding keeps non-ASCII characters, and ASCII-only values give the same bytes
+			// as before.
+			return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(sb.ToString()));
 		}
 
 		/// <summary>
