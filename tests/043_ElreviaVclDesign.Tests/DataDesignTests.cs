@@ -175,6 +175,27 @@ public class DataDesignTests
     }
 
     [Fact]
+    public void ClearAllConfirmedWithTheAggregateListFocusedDeletesEveryField()
+    {
+        TDataModule module = Module("M8");
+        TADONETConnector orders = Connector(module, "Orders");
+        TFieldsEditor editor = OpenFieldsEditor(new TFormDesigner(module), orders);
+        editor.DoAddFields(true);
+        var total = new TAggregateField(module) { FieldName = "Total" };
+        TComponentHelper.SetName(total, "OrdersTotal");
+        total.DataSet = orders;
+        Assert.Equal(1, editor.AggListBox.Items.Count);
+        editor.AggListBox.SetFocus();
+        Assert.Same(editor.AggListBox, editor.ActiveControl);
+        Dialogs.Unit.OnMessageDlg = (msg, type, buttons) => Dialogs.Unit.mrOk;
+        try { editor.ClearAllClick(editor); }
+        finally { Dialogs.Unit.OnMessageDlg = null; }
+        Assert.Equal(0, orders.Fields.Count);
+        Assert.Equal(0, editor.FieldListBox.Items.Count);
+        Assert.Same(orders, total.DataSet);
+    }
+
+    [Fact]
     public void LookupPropertiesListTheFieldsOfTheirDataSets()
     {
         TDataModule module = Module("M5");
