@@ -109,7 +109,10 @@ namespace Elrevia.Data.Db2
 				{
 					rc = RenverelDB2.SQLInit("db2cli.dll", "");
 					if ( rc != 0 )
+					{
+						GC.SuppressFinalize(this);
 						throw new RenverelException (RenverelResources.GetString("DB2InitFailed"));
+					}
 				}
 				m_iDriverLoaded ++;
 			}
