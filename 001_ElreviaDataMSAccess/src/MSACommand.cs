@@ -785,9 +785,9 @@ namespace Elrevia.Data.MSAccess
                 pParam.pData = Marshal.AllocHGlobal(Len + 2);
                 pParam.ulLength = (uint)(Len + 2);
                 Byte[] LenBytes;
-                // For InputOutput, the prefix records the padded capacity rather than the value's
-                // own byte count.
-                LenBytes = BitConverter.GetBytes((Int16)Len);
+                // For InputOutput too, the prefix holds the value's own byte count, not the
+                // padded capacity.
+                LenBytes = BitConverter.GetBytes((Int16)StrBytes.Length);
                 Marshal.Copy(LenBytes, 0, pParam.pData, LenBytes.Length);
                 Marshal.Copy(StrBytes, 0, (IntPtr)((byte*)((IntPtr)pParam.pData).ToPointer()+LenBytes.Length), StrBytes.Length);
             }
@@ -817,7 +817,7 @@ namespace Elrevia.Data.MSAccess
                 pParam.pData = Marshal.AllocHGlobal(Len + 2);
                 pParam.ulLength = (uint)(Len + 2);
                 Byte[] LenBytes;
-                LenBytes = BitConverter.GetBytes((Int16)Len);
+                LenBytes = BitConverter.GetBytes((Int16)blob.Length);
                 Marshal.Copy(LenBytes, 0, pParam.pData, LenBytes.Length);
                 Marshal.Copy(blob, 0, (IntPtr)((byte*)((IntPtr)pParam.pData).ToPointer() + LenBytes.Length), blob.Length);
             }
