@@ -59,6 +59,20 @@ public class Db2Tests : DriverJobs
 		}
 	}
 
+	protected override RenverelType VarBinaryType { get { return RenverelType.VarBinary; } }
+
+	/// <summary>
+	/// A char array and a string past ASCII go into a VARBINARY as their bytes in the default code page.
+	/// </summary>
+	[Fact]
+	public void VarBinaryParametersFromTextGoInWhole()
+	{
+		Exec("INSERT INTO T(ID, NAME, BIN) VALUES (?,?,?)", P(1, RenverelType.Int32), P("chars", RenverelType.String), P("abc".ToCharArray(), RenverelType.VarBinary));
+		Exec("INSERT INTO T(ID, NAME, BIN) VALUES (?,?,?)", P(2, RenverelType.Int32), P("text", RenverelType.String), P("Grün", RenverelType.VarBinary));
+		Assert.Equal(1, new RenverelCommand("SELECT ID FROM T WHERE BIN = X'616263'", conn).ExecuteScalar());
+		Assert.Equal(2, new RenverelCommand("SELECT ID FROM T WHERE BIN = X'4772C3BC6E'", conn).ExecuteScalar());
+	}
+
 	[Fact]
 	public void ProcedureCall_PutsTheReturnValueFirstAndRefusesASecond()
 	{

@@ -60,6 +60,20 @@ public class OracleTests : DriverJobs
 		Assert.Equal("a long-time buyer", new RenverelCommand("SELECT TXT FROM NOTES", conn).ExecuteScalar());
 	}
 
+	/// <summary>
+	/// A statement given more parameters than it has marks keeps its text after the last mark.
+	/// </summary>
+	[Fact]
+	public void MoreParametersThanMarksKeepTheStatementWhole()
+	{
+		InsertRow(1, "a");
+		InsertRow(2, "b");
+		RenverelCommand cmd = new RenverelCommand("SELECT NAME FROM T WHERE ID >= ? ORDER BY ID DESC", conn);
+		cmd.Parameters.Add(P(1, RenverelType.Int32));
+		cmd.Parameters.Add(P(2, RenverelType.Int32));
+		Assert.Equal("b", cmd.ExecuteScalar());
+	}
+
 	[Fact]
 	public void ProcedureCall_PutsTheReturnValueFirstAndRefusesASecond()
 	{

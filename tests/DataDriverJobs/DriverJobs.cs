@@ -138,6 +138,27 @@ public abstract class DriverJobs : IDisposable
 	}
 
 	/// <summary>
+	/// The type a driver takes a variable binary parameter as.
+	/// </summary>
+	protected virtual RenverelType VarBinaryType { get { return RenverelType.Bytes; } }
+
+	/// <summary>
+	/// An in/out binary parameter shorter than its size goes to the procedure as its own bytes.
+	/// </summary>
+	[Fact]
+	public void AnInOutBinaryParameterGoesAtItsOwnLength()
+	{
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('ECHO', 'SELECT ?1, LENGTH(?1)')");
+		RenverelCommand cmd = new RenverelCommand("ECHO", conn);
+		cmd.CommandType = CommandType.StoredProcedure;
+		RenverelParameter bin = cmd.Parameters.Add(new RenverelParameter("bin", VarBinaryType) { Direction = ParameterDirection.InputOutput, Size = 10, Value = new byte[] { 1, 2, 3 } });
+		RenverelParameter len = cmd.Parameters.Add(new RenverelParameter("len", RenverelType.Int32) { Direction = ParameterDirection.Output });
+		cmd.ExecuteNonQuery();
+		Assert.Equal(3, len.Value);
+		Assert.Equal(new byte[] { 1, 2, 3 }, bin.Value);
+	}
+
+	/// <summary>
 	/// A decimal, a 64-bit integer, a date and a byte array, typed by DbType or by their values,
 	/// go into the driver's columns.
 	/// </summary>
