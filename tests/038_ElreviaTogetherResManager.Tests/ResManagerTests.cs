@@ -58,6 +58,16 @@ public class ResManagerTests : IDisposable
 		Assert.Null(Manager.GetBitmap(Add("Class"), BitmapType.Size32Bit));
 	}
 
+	/// <summary>A second start (the platform started again in the same process) keeps the manager
+	/// the first start made, so the modules' images still register and are found.</summary>
+	[Fact]
+	public void ModulesImagesAreFoundAfterASecondStart()
+	{
+		new ResManagerImpl();
+		host.LoadModules();
+		Assert.Equal(new Size(32, 32), Manager.GetBitmap(Add("Note"), BitmapType.Size32Bit).Size);
+	}
+
 	/// <summary>Each image 008's and 031's modules register is in the core resources.</summary>
 	[Fact]
 	public void EveryImageTheModulesRegisterIsHandedOut()
