@@ -101,6 +101,8 @@ public class RequirementTreeControlTests : IDisposable
 		Assert.True(filter.HasFilter);
 		filter.Clear();
 		Assert.False(filter.HasFilter);
+		FilterSettings accented = new FilterSettings(new FilterSettings("Jos\u00e9", "", "", "D\u00e9veloppeurs", "").SerializeObjectData());
+		Assert.Equal(new string[] { "Jos\u00e9", "D\u00e9veloppeurs" }, new string[] { accented.OwnerFilter, accented.ResponsibleGroupFilter });
 
 		string bad = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("alice\nApproved"));
 		Exception e = Assert.Throws<Exception>(() => new FilterSettings(bad));
