@@ -228,7 +228,7 @@ namespace Elrevia.Vcl.Classes
         }
         public override long Seek(long offset, System.IO.SeekOrigin origin) =>
             position = origin == System.IO.SeekOrigin.Begin ? offset : origin == System.IO.SeekOrigin.Current ? position + offset : buffer.Length + offset;
-        public override void SetLength(long value) => Array.Resize(ref buffer, (int)value);
+        public override void SetLength(long value) { Array.Resize(ref buffer, (int)value); if (position > value) position = value; }
         public override void Write(byte[] src, int offset, int count)
         {
             if (position + count > buffer.Length) Array.Resize(ref buffer, (int)(position + count));
