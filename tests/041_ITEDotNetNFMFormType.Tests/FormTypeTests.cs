@@ -77,6 +77,28 @@ public class FormTypeTests
     }
 
     [Fact]
+    public void AnotherFormLoadedIntoTheSameStreamGivesItsOwnNames()
+    {
+        string other = Path.Combine(Path.GetTempPath(), "ite" + Guid.NewGuid().ToString("N") + ".nfm");
+        try
+        {
+            File.WriteAllBytes(other, System.Text.Encoding.UTF8.GetBytes(File.ReadAllText(Sample).Replace("object OrderForm: TOrderForm", "object InvoiceForm: TInvoiceForm")));
+            var stream = new TITEFormStream(0);
+            stream.LoadFromFile(Sample);
+            Assert.Equal("TOrderForm", stream.FormClassName);
+            stream.LoadFromFile(other);
+            Assert.Equal("TInvoiceForm", stream.FormClassName);
+            Assert.Equal("InvoiceForm", stream.FormObjectName);
+            var file = new Elrevia.Vcl.Classes.TMemoryStream();
+            file.LoadFromFile(Sample);
+            stream.LoadFromStream(file);
+            Assert.Equal("TOrderForm", stream.FormClassName);
+            Assert.Equal("OrderForm", stream.FormObjectName);
+        }
+        finally { File.Delete(other); }
+    }
+
+    [Fact]
     public void DraggingAComponentOnTheShownFormMovesItOnTheGridAndTellsTheHost()
     {
         IITEDesignerForm designerForm = ((IITEFormType)new TITEFormType()).CreateForm();
