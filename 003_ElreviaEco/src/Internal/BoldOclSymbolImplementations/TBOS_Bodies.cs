@@ -2,7 +2,7 @@ using System;
 using Elrevia.Eco.Internal.BoldOclClasses;
 using Elrevia.Eco.ObjectRepresentation;
 
-// The built-in operations whose class references BoldOclSymbolImplementations.2.cs, BoldOcl_Set.cs and
+// The built-in operations whose class references BoldOclSymbolImplementations.ClassReferences.cs, BoldOcl_Set.cs and
 // BoldOcl_Sequence.cs hold but whose signatures and evaluation no file holds: arithmetic, comparison, strings,
 // collections and their iterators. Each is written from what the semantics and the evaluator hand it.
 namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations
