@@ -74,7 +74,7 @@ class Program
         return validator.Violations.Count == 0 ? 0 : 1;
     }
 
-    // The package's attributed classes read into a model, made ready as the eco space makes it (each step reads its model here).
+    // The package's attributed classes read into a model, made ready as the eco space makes it (the jobs that need a model read it here).
     internal static TMoldModel Read(Type package)
     {
         TMoldModel model = new TMoldModel(null, package.Name);

@@ -9,7 +9,7 @@ using Elrevia.Eco.Internal.BoldStringId;
 using Elrevia.Eco.Internal.BoldValueInterfaces;
 using Elrevia.Eco.Internal.BoldXMLStreaming;
 
-// Step 2's jobs: ids, a free-standing value space of the shop's objects, streamed to XML and read back.
+// The values job: ids, a free-standing value space of the shop's objects, streamed to XML and read back.
 static class Values
 {
     static void Set(TBoldFreeStandingObjectContents contents, int index, object value)
