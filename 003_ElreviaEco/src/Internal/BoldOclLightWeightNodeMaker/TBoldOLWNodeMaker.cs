@@ -47,11 +47,10 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
         // The root expression has to produce a list of objects. Any other type fails at position 0
         // before a visit starts.
         if (!OclRootNode.OCLType.IsObjectListType()) {
-            int tmp1 = 0;
             string tmp2 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sResultMustBeObjectList");
             object[] tmp3 = new object[1];
             tmp3[0] = OclRootNode.OCLType.Name();
-            SetFailure(tmp1, Elrevia.Vcl.SysUtils.Unit.Format(tmp2,tmp3));
+            SetFailure(0, Elrevia.Vcl.SysUtils.Unit.Format(tmp2,tmp3));
         }
     }
     /// <summary>
@@ -61,15 +60,14 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
     public virtual void Dispose() {
         if (!Disposed_) {
             int tmp6, tmp7;
-            object tmp1 = (object)(fVarBindings) as object;
+            object tmp1 = fVarBindings;
             Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp1);
             fVarBindings = tmp1 as System.Collections.ArrayList;
-            object tmp2 = (object)(fOLWVarBindings) as object;
+            object tmp2 = fOLWVarBindings;
             Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp2);
             fOLWVarBindings = tmp2 as System.Collections.ArrayList;
-            int tmp3 = 0;
             tmp6 = fExternalVarBindings.Count - 1;
-            tmp7 = tmp3;
+            tmp7 = 0;
             if (tmp6 >= tmp7)
             {
                 tmp6++;
@@ -78,7 +76,7 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
                     tmp7++;
                 } while( tmp7 != tmp6);
             }
-            object tmp4 = (object)(fExternalVarBindings) as object;
+            object tmp4 = fExternalVarBindings;
             Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp4);
             fExternalVarBindings = tmp4 as System.Collections.ArrayList;
             Disposed_ = true;
@@ -99,9 +97,8 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
         if (N.GetType() == typeof(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclOperation)) {
             int tmp13, tmp14;
             Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation oWOperation = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation(N.Position,N.OperationName);
-            int tmp15 = 0;
             tmp13 = N.Args.Count() - 1;
-            tmp14 = tmp15;
+            tmp14 = 0;
             if (tmp13 >= tmp14)
             {
                 tmp13++;
@@ -109,7 +106,7 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
                 // would store the previous node.
                 do {
                     N.Args[tmp14].AcceptVisitor(this);
-                    oWOperation.Args.Add((object)(RootNode));
+                    oWOperation.Args.Add(RootNode);
                     tmp14++;
                 } while( tmp14 != tmp13);
             }
@@ -143,9 +140,8 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
                     bool tmp1;
                     Elrevia.Eco.UmlRt.IEnumerationLiteralCollection tmp2 = ((Elrevia.Eco.UmlRt.IEnumerationType)(type_.UMLType)).Literals;
                     tmp1 = false;
-                    int tmp16 = 0;
                     tmp13 = tmp2.Count - 1;
-                    tmp14 = tmp16;
+                    tmp14 = 0;
                     if (tmp13 >= tmp14)
                     {
                         tmp13++;
@@ -180,18 +176,17 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
         // The loop variable is visited first so that RootNode holds its binding when the iteration
         // node is built. The arguments that refer to it then find it through
         // OLWBindingForVarBinding.
-        N.LoopVar.AcceptVisitor((Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVisitor)(this));
+        N.LoopVar.AcceptVisitor(this);
         int tmp8, tmp9;
         Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration oWIteration = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration(N.Position,N.OperationName,(Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding)(RootNode));
-        int tmp10 = 0;
         tmp8 = N.Args.Count() - 1;
-        tmp9 = tmp10;
+        tmp9 = 0;
         if (tmp8 >= tmp9)
         {
             tmp8++;
             do {
                 N.Args[tmp9].AcceptVisitor(this);
-                oWIteration.Args.Add((object)(RootNode));
+                oWIteration.Args.Add(RootNode);
                 tmp9++;
             } while( tmp9 != tmp8);
         }
@@ -215,9 +210,8 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
             SetFailure(tmp2,Elrevia.Vcl.SysUtils.Unit.Format(tmp3,tmp4));
         }
         if (N.Qualifier != null) {
-            int tmp17 = 0;
             tmp11 = N.Qualifier.Count() - 1;
-            tmp12 = tmp17;
+            tmp12 = 0;
             if (tmp11 >= tmp12)
             {
                 tmp11++;
@@ -285,8 +279,8 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
                 if (N.Element.ContentType == Elrevia.Eco.ObjectRepresentation.ContentType.Primitive) var.ExternalVarvalue = N.Element.AsObject;
             }
             // Both lists are added to together to keep the parallel indexes aligned.
-            VarBindings.Add((object)(N));
-            OLWVarBindings.Add((object)(var));
+            VarBindings.Add(N);
+            OLWVarBindings.Add(var);
             fRootNode = var;
         }
         else {
@@ -306,9 +300,9 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
         // ExternalVarBindings, which Dispose frees.
         Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding olwBinding = OLWBindingForVarBinding(N.VariableBinding);
         if ((olwBinding == null)) {
-            N.VariableBinding.AcceptVisitor((Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVisitor)(this));
+            N.VariableBinding.AcceptVisitor(this);
             olwBinding = (Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding)(RootNode);
-            ExternalVarBindings.Add((object)(olwBinding));
+            ExternalVarBindings.Add(olwBinding);
         }
         fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableReference(N.Position,olwBinding);
     }
@@ -325,7 +319,7 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
     }
     public Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding OLWBindingForVarBinding(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVariableBinding VarBinding) {
         int tmp1;
-        tmp1 = fVarBindings.IndexOf((object)(VarBinding));
+        tmp1 = fVarBindings.IndexOf(VarBinding);
         // Returns null when the binding has not been converted yet.
         if (tmp1 != (-1)) return fOLWVarBindings[tmp1] as Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding; else return null;
     }

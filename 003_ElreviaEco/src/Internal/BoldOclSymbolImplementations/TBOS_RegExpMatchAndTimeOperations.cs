@@ -6,11 +6,10 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations {
 /// </summary>
 internal class TBOS_RegExpMatch : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol {
     protected internal override void Init() {
-        string tmp1 = "regExpMatch";
         Elrevia.Eco.Internal.BoldOclClasses.TOclType[] tmp2 = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[2];
         tmp2[0] = Help.StringType;
         tmp2[1] = Help.StringType;
-        InternalInit(tmp1, tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 177, false);
+        InternalInit("regExpMatch", tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 177, false);
     }
     public override void Evaluate([System.Runtime.InteropServices.In] Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolParameters Params) {
         // The pattern is the second argument and the tested text the first; swapping the node
@@ -33,10 +32,9 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations {
 /// </summary>
 internal class TBOS_SumTime : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol {
     protected internal override void Init() {
-        string tmp1 = "sumTime";
         Elrevia.Eco.Internal.BoldOclClasses.TOclType[] tmp2 = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[1];
         tmp2[0] = Help.TimeSpanListType;
-        InternalInit(tmp1, tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.TimeSpanType, true, 189, false);
+        InternalInit("sumTime", tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.TimeSpanType, true, 189, false);
     }
     public override void Evaluate([System.Runtime.InteropServices.In] Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolParameters Params) {
         // An empty or null list yields TimeSpan.Zero, not a null result. Example: 1h30m and 45m
@@ -45,9 +43,8 @@ internal class TBOS_SumTime : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol
         System.TimeSpan Res = System.TimeSpan.Zero;
         Elrevia.Eco.ObjectRepresentation.IElementCollection tmp1 = XList(Params.Nodes[0].Element);
         if ((object)tmp1 != null) {
-            int tmp2 = 0;
             int tmp3 = tmp1.Count - 1;
-            int tmp4 = tmp2;
+            int tmp4 = 0;
             // The count is bumped after the check so the do-while runs exactly Count times; with
             // Count 0 the check fails and nothing runs.
             if (tmp3 >= tmp4)
@@ -77,12 +74,11 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations {
 /// </summary>
 internal class TBOS_InDateRange : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol {
     protected internal override void Init() {
-        string tmp1 = "inDateRange";
         Elrevia.Eco.Internal.BoldOclClasses.TOclType[] tmp2 = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[3];
         tmp2[0] = Help.DateTimeType;
         tmp2[1] = Help.DateTimeType;
         tmp2[2] = Help.DateTimeType;
-        InternalInit(tmp1, tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 178, false);
+        InternalInit("inDateRange", tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 178, false);
     }
     public override void Evaluate([System.Runtime.InteropServices.In] Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolParameters Params) {
         System.DateTime RangeMin;
@@ -90,17 +86,9 @@ internal class TBOS_InDateRange : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSy
         System.DateTime value = XDateTime(Params.Nodes[0].Element);
         RangeMin = XDateTime(Params.Nodes[1].Element);
         RangeMax = XDateTime(Params.Nodes[2].Element);
-        Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp tmp1 = Help;
-        Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNode tmp2 = Params.Result;
-        int tmp3;
         // Both bounds are inclusive, so a value equal to min or max counts as inside. If min is
         // later than max, the result is always false.
-        if (value >= RangeMin && value <= RangeMax) {
-            tmp3 = 1;
-        } else {
-            tmp3 = 0;
-        }
-        tmp1.MakeNewBoolean(tmp2, tmp3 != 0);
+        Help.MakeNewBoolean(Params.Result, value >= RangeMin && value <= RangeMax);
     }
     static TBOS_InDateRange() {
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
@@ -118,12 +106,11 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations {
 /// </summary>
 internal class TBOS_InTimeRange : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol {
     protected internal override void Init() {
-        string tmp1 = "inTimeRange";
         Elrevia.Eco.Internal.BoldOclClasses.TOclType[] tmp2 = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[3];
         tmp2[0] = Help.TimeSpanType;
         tmp2[1] = Help.TimeSpanType;
         tmp2[2] = Help.TimeSpanType;
-        InternalInit(tmp1, tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 179, false);
+        InternalInit("inTimeRange", tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 179, false);
     }
     public override void Evaluate([System.Runtime.InteropServices.In] Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolParameters Params) {
         System.TimeSpan RangeMin;
@@ -131,15 +118,7 @@ internal class TBOS_InTimeRange : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSy
         System.TimeSpan value = XTimeSpan(Params.Nodes[0].Element);
         RangeMin = XTimeSpan(Params.Nodes[1].Element);
         RangeMax = XTimeSpan(Params.Nodes[2].Element);
-        Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolHelp tmp1 = Help;
-        Elrevia.Eco.Internal.BoldOclClasses.TBoldOclNode tmp2 = Params.Result;
-        int tmp3;
-        if (value >= RangeMin && value <= RangeMax) {
-            tmp3 = 1;
-        } else {
-            tmp3 = 0;
-        }
-        tmp1.MakeNewBoolean(tmp2, tmp3 != 0);
+        Help.MakeNewBoolean(Params.Result, value >= RangeMin && value <= RangeMax);
     }
     static TBOS_InTimeRange() {
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);

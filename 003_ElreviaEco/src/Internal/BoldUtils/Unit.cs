@@ -286,26 +286,22 @@ namespace Elrevia.Eco.Internal.BoldUtils
 
         public static int MaxIntValue(int v1, int v2)
         {
-            int num = (v1 < v2) ? v2 : v1;
-            return num;
+            return (v1 < v2) ? v2 : v1;
         }
 
         public static int MinIntValue(int v1, int v2)
         {
-            int num = (v1 > v2) ? v2 : v1;
-            return num;
+            return (v1 > v2) ? v2 : v1;
         }
 
         public static double MaxValue(double v1, double v2)
         {
-            double num = Math.Max(v1, v2);
-            return num;
+            return Math.Max(v1, v2);
         }
 
         public static double MinValue(double v1, double v2)
         {
-            double num = Math.Min(v1, v2);
-            return num;
+            return Math.Min(v1, v2);
         }
 
         /// <summary>
