@@ -233,14 +233,14 @@ public abstract class TBoldSystemSQLMapper : TBoldSystemPersistenceMapper
       // A fetch can open a transaction on the database as a side effect. If none was open on entry
       // and one is open afterwards, it is committed here, even when the fetch threw. A transaction
       // the caller already held is left alone.
-      bool flag = Database.InTransaction;
+      bool wasInTransaction = Database.InTransaction;
       try
       {
         base.PMFetch(ObjectIDList, ValueSpace, MemberIdList, FetchMode, TranslationList);
       }
       finally
       {
-        if (!flag && Database.InTransaction)
+        if (!wasInTransaction && Database.InTransaction)
           Database.Commit();
       }
     }
@@ -416,10 +416,10 @@ public abstract class TBoldSystemSQLMapper : TBoldSystemPersistenceMapper
     /// </summary>
     public ISingleColumnAttributemapping SingleColumnAttributeMapperForName(string Name, bool Mandatory)
     {
-      object obj = MapperForName(Name);
-      if (obj != null && obj is ISingleColumnAttributemapping)
+      object mapper = MapperForName(Name);
+      if (mapper != null && mapper is ISingleColumnAttributemapping)
       {
-        return obj as ISingleColumnAttributemapping;
+        return mapper as ISingleColumnAttributemapping;
       }
       if (Mandatory)
       {
@@ -438,10 +438,10 @@ public abstract class TBoldSystemSQLMapper : TBoldSystemPersistenceMapper
     /// </summary>
     public IAttributemapping AttributeMapperForName(string Name)
     {
-      object obj = MapperForName(Name);
-      if (obj != null && obj is IAttributemapping)
+      object mapper = MapperForName(Name);
+      if (mapper != null && mapper is IAttributemapping)
       {
-        return obj as IAttributemapping;
+        return mapper as IAttributemapping;
       }
       throw new EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(
 				typeof(Elrevia.Eco.Internal.BoldPMConsts.Unit),

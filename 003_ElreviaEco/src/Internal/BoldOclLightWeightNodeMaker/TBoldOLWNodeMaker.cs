@@ -47,10 +47,10 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
         // The root expression has to produce a list of objects. Any other type fails at position 0
         // before a visit starts.
         if (!OclRootNode.OCLType.IsObjectListType()) {
-            string tmp2 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sResultMustBeObjectList");
-            object[] tmp3 = new object[1];
-            tmp3[0] = OclRootNode.OCLType.Name();
-            SetFailure(0, Elrevia.Vcl.SysUtils.Unit.Format(tmp2,tmp3));
+            string format = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sResultMustBeObjectList");
+            object[] args = new object[1];
+            args[0] = OclRootNode.OCLType.Name();
+            SetFailure(0, Elrevia.Vcl.SysUtils.Unit.Format(format,args));
         }
     }
     /// <summary>
@@ -59,26 +59,26 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
     /// </summary>
     public virtual void Dispose() {
         if (!Disposed_) {
-            int tmp6, tmp7;
-            object tmp1 = fVarBindings;
-            Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp1);
-            fVarBindings = tmp1 as System.Collections.ArrayList;
-            object tmp2 = fOLWVarBindings;
-            Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp2);
-            fOLWVarBindings = tmp2 as System.Collections.ArrayList;
-            tmp6 = fExternalVarBindings.Count - 1;
-            tmp7 = 0;
-            if (tmp6 >= tmp7)
+            int limit, i;
+            object varBindings = fVarBindings;
+            Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref varBindings);
+            fVarBindings = varBindings as System.Collections.ArrayList;
+            object olwVarBindings = fOLWVarBindings;
+            Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref olwVarBindings);
+            fOLWVarBindings = olwVarBindings as System.Collections.ArrayList;
+            limit = fExternalVarBindings.Count - 1;
+            i = 0;
+            if (limit >= i)
             {
-                tmp6++;
+                limit++;
                 do {
-                    Elrevia.Delphi.System.TObjectHelper.Free(fExternalVarBindings[tmp7]);
-                    tmp7++;
-                } while( tmp7 != tmp6);
+                    Elrevia.Delphi.System.TObjectHelper.Free(fExternalVarBindings[i]);
+                    i++;
+                } while( i != limit);
             }
-            object tmp4 = fExternalVarBindings;
-            Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp4);
-            fExternalVarBindings = tmp4 as System.Collections.ArrayList;
+            object externalVarBindings = fExternalVarBindings;
+            Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref externalVarBindings);
+            fExternalVarBindings = externalVarBindings as System.Collections.ArrayList;
             Disposed_ = true;
         }
     }
@@ -95,20 +95,20 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
         // Only the exact operation class is converted. Subclasses fall through and leave fRootNode
         // as set by whatever was visited last.
         if (N.GetType() == typeof(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclOperation)) {
-            int tmp13, tmp14;
+            int limit, i;
             Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation oWOperation = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWOperation(N.Position,N.OperationName);
-            tmp13 = N.Args.Count() - 1;
-            tmp14 = 0;
-            if (tmp13 >= tmp14)
+            limit = N.Args.Count() - 1;
+            i = 0;
+            if (limit >= i)
             {
-                tmp13++;
+                limit++;
                 // Each argument is visited before RootNode is read. Reading it in the other order
                 // would store the previous node.
                 do {
-                    N.Args[tmp14].AcceptVisitor(this);
+                    N.Args[i].AcceptVisitor(this);
                     oWOperation.Args.Add(RootNode);
-                    tmp14++;
-                } while( tmp14 != tmp13);
+                    i++;
+                } while( i != limit);
             }
             fRootNode = oWOperation;
             // In = or <> with exactly one enum literal, the literal's name is resolved to its
@@ -137,36 +137,36 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
                         SetFailure(N.Position,Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sCannotCompareBooleanToLiteral"));
                         return;
                     }
-                    bool tmp1;
-                    Elrevia.Eco.UmlRt.IEnumerationLiteralCollection tmp2 = ((Elrevia.Eco.UmlRt.IEnumerationType)(type_.UMLType)).Literals;
-                    tmp1 = false;
-                    tmp13 = tmp2.Count - 1;
-                    tmp14 = 0;
-                    if (tmp13 >= tmp14)
+                    bool found;
+                    Elrevia.Eco.UmlRt.IEnumerationLiteralCollection literals = ((Elrevia.Eco.UmlRt.IEnumerationType)(type_.UMLType)).Literals;
+                    found = false;
+                    limit = literals.Count - 1;
+                    i = 0;
+                    if (limit >= i)
                     {
-                        tmp13++;
+                        limit++;
                         // Names are compared ignoring case. The first literal that matches wins
                         // and its IntegerValue is stored on the OLW literal.
                         do {
                             Elrevia.Delphi.System.AnsiString literalName;
-                            literalName.Data = Elrevia.Delphi.System.Unit.__nb13b4484d67b9c3774c37499(((Elrevia.Eco.UmlRt.IModelElement)tmp2[tmp14]).Name);
+                            literalName.Data = Elrevia.Delphi.System.Unit.__nb13b4484d67b9c3774c37499(((Elrevia.Eco.UmlRt.IModelElement)literals[i]).Name);
                             Elrevia.Delphi.System.AnsiString searchName;
                             searchName.Data = Elrevia.Delphi.System.Unit.__nb13b4484d67b9c3774c37499(enumName);
                             if (Elrevia.Eco.Internal.BoldUtils.Unit.AnsiSameText(literalName,searchName)) {
-                                oWEnumLiteral.Intvalue = tmp2[tmp14].EcoEnumerationLiteral.IntegerValue;
-                                tmp1 = true;
+                                oWEnumLiteral.Intvalue = literals[i].EcoEnumerationLiteral.IntegerValue;
+                                found = true;
                                 break;
                             }
-                            tmp14++;
-                        } while( tmp14 != tmp13);
+                            i++;
+                        } while( i != limit);
                     }
-                    if (!tmp1) {
-                        int tmp3 = N.Position;
-                        string tmp4 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sEnumNameNotValid");
-                        object[] tmp5 = new object[2];
-                        tmp5[0] = enumName;
-                        tmp5[1] = type_.Name();
-                        SetFailure(tmp3,Elrevia.Vcl.SysUtils.Unit.Format(tmp4,tmp5));
+                    if (!found) {
+                        int position = N.Position;
+                        string format = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sEnumNameNotValid");
+                        object[] args = new object[2];
+                        args[0] = enumName;
+                        args[1] = type_.Name();
+                        SetFailure(position,Elrevia.Vcl.SysUtils.Unit.Format(format,args));
                     }
                 }
             }
@@ -177,51 +177,51 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
         // node is built. The arguments that refer to it then find it through
         // OLWBindingForVarBinding.
         N.LoopVar.AcceptVisitor(this);
-        int tmp8, tmp9;
+        int limit, i;
         Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration oWIteration = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWIteration(N.Position,N.OperationName,(Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding)(RootNode));
-        tmp8 = N.Args.Count() - 1;
-        tmp9 = 0;
-        if (tmp8 >= tmp9)
+        limit = N.Args.Count() - 1;
+        i = 0;
+        if (limit >= i)
         {
-            tmp8++;
+            limit++;
             do {
-                N.Args[tmp9].AcceptVisitor(this);
+                N.Args[i].AcceptVisitor(this);
                 oWIteration.Args.Add(RootNode);
-                tmp9++;
-            } while( tmp9 != tmp8);
+                i++;
+            } while( i != limit);
         }
         fRootNode = oWIteration;
     }
     public  override void VisitTBoldOclMember(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclMember N) {
         base.VisitTBoldOclMember(N);
         N.MemberOf.AcceptVisitor(this);
-        int tmp11, tmp12;
+        int limit, i;
         Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember oWMember;
         // The member node is flagged as boolean when its type conforms to Boolean.
-        bool tmp1 = N.OCLType.ConformsTo(fHelp.BooleanType);
-        oWMember = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember(N.Position,N.MemberName,N.MemberMeta,RootNode,tmp1);
+        bool isBoolean = N.OCLType.ConformsTo(fHelp.BooleanType);
+        oWMember = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWMember(N.Position,N.MemberName,N.MemberMeta,RootNode,isBoolean);
         // A member fails unless the feature itself, or its main role, is persistent. The member
         // node is still built and returned.
         if (!N.MemberMeta.EcoStructuralFeature.Persistent && !Elrevia.Eco.Internal.BoldOclPMTricks.Unit.MainRolePersistent(N.MemberMeta)) {
-            int tmp2 = N.Position;
-            string tmp3 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sPersistentMembersRequired");
-            object[] tmp4 = new object[1];
-            tmp4[0] = ((Elrevia.Eco.UmlRt.IModelElement)N.MemberMeta).Name;
-            SetFailure(tmp2,Elrevia.Vcl.SysUtils.Unit.Format(tmp3,tmp4));
+            int position = N.Position;
+            string format = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sPersistentMembersRequired");
+            object[] args = new object[1];
+            args[0] = ((Elrevia.Eco.UmlRt.IModelElement)N.MemberMeta).Name;
+            SetFailure(position,Elrevia.Vcl.SysUtils.Unit.Format(format,args));
         }
         if (N.Qualifier != null) {
-            tmp11 = N.Qualifier.Count() - 1;
-            tmp12 = 0;
-            if (tmp11 >= tmp12)
+            limit = N.Qualifier.Count() - 1;
+            i = 0;
+            if (limit >= i)
             {
-                tmp11++;
+                limit++;
                 do {
                     // Each qualifier expression is converted in order and added to the member's
                     // qualifier list.
-                    N.Qualifier[tmp12].AcceptVisitor(this);
+                    N.Qualifier[i].AcceptVisitor(this);
                     oWMember.Qualifier.Add(RootNode);
-                    tmp12++;
-                } while( tmp12 != tmp11);
+                    i++;
+                } while( i != limit);
             }
         }
         fRootNode = oWMember;
@@ -287,11 +287,11 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
             // A placeholder binding with class index -1 is still produced so the caller's cast of
             // RootNode succeeds.
             fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding(N.Position,N.VariableName,-1);
-            int tmp1 = N.Position;
-            string tmp2 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sIllegalTypeForLoopVar");
-            object[] tmp3 = new object[1];
-            tmp3[0] = N.OCLType.Name();
-            SetFailure(tmp1,Elrevia.Vcl.SysUtils.Unit.Format(tmp2,tmp3));
+            int position = N.Position;
+            string format = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sIllegalTypeForLoopVar");
+            object[] args = new object[1];
+            args[0] = N.OCLType.Name();
+            SetFailure(position,Elrevia.Vcl.SysUtils.Unit.Format(format,args));
         }
     }
     public  override void VisitTBoldOclVariableReference(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVariableReference N) {
@@ -310,18 +310,18 @@ public class TBoldOLWNodeMaker : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVis
         // Only class types map to a type node, and they carry the class's internal index. Any
         // other classifier fails.
         if (N.ClassifierValue.ClassifierType == Elrevia.Eco.UmlRt.ClassifierType.Class) fRootNode = new Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWTypeNode(N.Position,N.typeName,((Elrevia.Eco.UmlRt.IClass)(N.ClassifierValue)).EcoClass.InternalIndex); else {
-            int tmp1 = N.Position;
-            string tmp2 = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sTypeNotSupportedOnOLW");
-            object[] tmp3 = new object[1];
-            tmp3[0] = N.typeName;
-            SetFailure(tmp1,Elrevia.Vcl.SysUtils.Unit.Format(tmp2,tmp3));
+            int position = N.Position;
+            string format = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sTypeNotSupportedOnOLW");
+            object[] args = new object[1];
+            args[0] = N.typeName;
+            SetFailure(position,Elrevia.Vcl.SysUtils.Unit.Format(format,args));
         }
     }
     public Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding OLWBindingForVarBinding(Elrevia.Eco.Internal.BoldOclClasses.TBoldOclVariableBinding VarBinding) {
-        int tmp1;
-        tmp1 = fVarBindings.IndexOf(VarBinding);
+        int index;
+        index = fVarBindings.IndexOf(VarBinding);
         // Returns null when the binding has not been converted yet.
-        if (tmp1 != (-1)) return fOLWVarBindings[tmp1] as Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding; else return null;
+        if (index != (-1)) return fOLWVarBindings[index] as Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWVariableBinding; else return null;
     }
     [System.ComponentModel.BrowsableAttribute(false)]
     public Elrevia.Eco.Internal.BoldOclLightWeightNodes.TBoldOLWNode RootNode {

@@ -43,15 +43,15 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
         {
             if (!this.Disposed_)
             {
-                object obj2 = this.FContext;
-                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref obj2);
-                this.FContext = (TBoldObjectIdList) obj2;
-                object obj3 = this.FEnv;
-                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref obj3);
-                this.FEnv = (TBoldOLWNodeList) obj3;
-                object obj4 = this.FRootNode;
-                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref obj4);
-                this.FRootNode = (TBoldOLWNode) obj4;
+                object context = this.FContext;
+                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref context);
+                this.FContext = (TBoldObjectIdList) context;
+                object env = this.FEnv;
+                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref env);
+                this.FEnv = (TBoldOLWNodeList) env;
+                object rootNode = this.FRootNode;
+                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref rootNode);
+                this.FRootNode = (TBoldOLWNode) rootNode;
                 this.Disposed_ = true;
             }
         }
@@ -81,8 +81,8 @@ namespace Elrevia.Eco.Internal.BoldOclLightWeightNodes
                     IElementCollection elements = Element as IElementCollection;
                     // EnsureRange fetches every element before the loop reads them by index.
                     elements.EnsureRange(0, elements.Count - 1);
-                    int num = elements.Count - 1;
-                    for (int i = 0; i <= num; i++)
+                    int last = elements.Count - 1;
+                    for (int i = 0; i <= last; i++)
                     {
                         // Unlike the single-object branch, this one does not check for a null id
                         // before adding it.

@@ -6,10 +6,10 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations {
 /// </summary>
 internal class TBOS_RegExpMatch : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol {
     protected internal override void Init() {
-        Elrevia.Eco.Internal.BoldOclClasses.TOclType[] tmp2 = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[2];
-        tmp2[0] = Help.StringType;
-        tmp2[1] = Help.StringType;
-        InternalInit("regExpMatch", tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 177, false);
+        Elrevia.Eco.Internal.BoldOclClasses.TOclType[] argTypes = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[2];
+        argTypes[0] = Help.StringType;
+        argTypes[1] = Help.StringType;
+        InternalInit("regExpMatch", argTypes, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 177, false);
     }
     public override void Evaluate([System.Runtime.InteropServices.In] Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolParameters Params) {
         // The pattern is the second argument and the tested text the first; swapping the node
@@ -32,28 +32,28 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations {
 /// </summary>
 internal class TBOS_SumTime : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol {
     protected internal override void Init() {
-        Elrevia.Eco.Internal.BoldOclClasses.TOclType[] tmp2 = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[1];
-        tmp2[0] = Help.TimeSpanListType;
-        InternalInit("sumTime", tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.TimeSpanType, true, 189, false);
+        Elrevia.Eco.Internal.BoldOclClasses.TOclType[] argTypes = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[1];
+        argTypes[0] = Help.TimeSpanListType;
+        InternalInit("sumTime", argTypes, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.TimeSpanType, true, 189, false);
     }
     public override void Evaluate([System.Runtime.InteropServices.In] Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolParameters Params) {
         // An empty or null list yields TimeSpan.Zero, not a null result. Example: 1h30m and 45m
         // sum to 2h15m. TimeSpan.Add throws OverflowException if the total leaves the TimeSpan
         // range.
         System.TimeSpan Res = System.TimeSpan.Zero;
-        Elrevia.Eco.ObjectRepresentation.IElementCollection tmp1 = XList(Params.Nodes[0].Element);
-        if ((object)tmp1 != null) {
-            int tmp3 = tmp1.Count - 1;
-            int tmp4 = 0;
+        Elrevia.Eco.ObjectRepresentation.IElementCollection elements = XList(Params.Nodes[0].Element);
+        if ((object)elements != null) {
+            int limit = elements.Count - 1;
+            int i = 0;
             // The count is bumped after the check so the do-while runs exactly Count times; with
             // Count 0 the check fails and nothing runs.
-            if (tmp3 >= tmp4)
+            if (limit >= i)
             {
-                tmp3++;
+                limit++;
                 do {
-                    Res = Res.Add(XTimeSpan(tmp1[tmp4]));
-                    tmp4++;
-                } while( tmp4 != tmp3);
+                    Res = Res.Add(XTimeSpan(elements[i]));
+                    i++;
+                } while( i != limit);
             }
         }
         Help.MakeNewTimeSpan(Params.Result, Res);
@@ -74,11 +74,11 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations {
 /// </summary>
 internal class TBOS_InDateRange : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol {
     protected internal override void Init() {
-        Elrevia.Eco.Internal.BoldOclClasses.TOclType[] tmp2 = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[3];
-        tmp2[0] = Help.DateTimeType;
-        tmp2[1] = Help.DateTimeType;
-        tmp2[2] = Help.DateTimeType;
-        InternalInit("inDateRange", tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 178, false);
+        Elrevia.Eco.Internal.BoldOclClasses.TOclType[] argTypes = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[3];
+        argTypes[0] = Help.DateTimeType;
+        argTypes[1] = Help.DateTimeType;
+        argTypes[2] = Help.DateTimeType;
+        InternalInit("inDateRange", argTypes, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 178, false);
     }
     public override void Evaluate([System.Runtime.InteropServices.In] Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolParameters Params) {
         System.DateTime RangeMin;
@@ -106,11 +106,11 @@ namespace Elrevia.Eco.Internal.BoldOclSymbolImplementations {
 /// </summary>
 internal class TBOS_InTimeRange : Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbol {
     protected internal override void Init() {
-        Elrevia.Eco.Internal.BoldOclClasses.TOclType[] tmp2 = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[3];
-        tmp2[0] = Help.TimeSpanType;
-        tmp2[1] = Help.TimeSpanType;
-        tmp2[2] = Help.TimeSpanType;
-        InternalInit("inTimeRange", tmp2, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 179, false);
+        Elrevia.Eco.Internal.BoldOclClasses.TOclType[] argTypes = new Elrevia.Eco.Internal.BoldOclClasses.TOclType[3];
+        argTypes[0] = Help.TimeSpanType;
+        argTypes[1] = Help.TimeSpanType;
+        argTypes[2] = Help.TimeSpanType;
+        InternalInit("inTimeRange", argTypes, Elrevia.Eco.Internal.BoldOclClasses.TBoldOclDeduceMethod.tbodNo, Help.BooleanType, true, 179, false);
     }
     public override void Evaluate([System.Runtime.InteropServices.In] Elrevia.Eco.Internal.BoldOclClasses.TBoldOclSymbolParameters Params) {
         System.TimeSpan RangeMin;
