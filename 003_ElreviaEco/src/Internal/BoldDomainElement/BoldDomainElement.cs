@@ -26,7 +26,7 @@ namespace Elrevia.Eco.Internal.BoldDomainElement
 		{
 			// The error text carries the proxy class name, the operation and the numeric mode
 			// value.
-			throw new EBoldInternal(Elrevia.Eco.Internal.BORepresentationConst.Unit.sUnsupportedMode, new object[] {(object)Elrevia.Delphi.System.TObjectHelper.ClassName(Elrevia.Delphi.System.TObjectHelper.ClassType(this)), (object)Func, (object)((sbyte)(byte)Mode)}, default(afv));
+			throw new EBoldInternal(Elrevia.Eco.Internal.BORepresentationConst.Unit.sUnsupportedMode, new object[] {Elrevia.Delphi.System.TObjectHelper.ClassName(Elrevia.Delphi.System.TObjectHelper.ClassType(this)), Func, (sbyte)(byte)Mode}, default(afv));
 		}
 		public TBoldDomainElement_Proxy(TBoldDomainElement ProxedElement, TBoldDomainElementProxyMode Mode)
 		{

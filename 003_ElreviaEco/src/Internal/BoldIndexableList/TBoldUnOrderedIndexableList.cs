@@ -201,7 +201,7 @@ namespace Elrevia.Eco.Internal.BoldIndexableList
 				// The slot is set to null rather than removed, so positions of the other indexes
 				// stay the same.
 				FIndexes[FIndexes.IndexOf(BoldIndex)] = null;
-				j = BoldIndex as object; // free the index itself
+				j = BoldIndex; // free the index itself
 				BoldUtils.Unit.FreeAndNil(ref j);
 				// The caller's reference ends up as whatever FreeAndNil leaves in j.
 				BoldIndex = j as TBoldIndex;

@@ -683,8 +683,8 @@ namespace Elrevia.Eco.Internal.BoldOcl
             IPersistenceService p;
             // Evaluation in the persistence layer needs an extent service that is also a
             // persistence service; otherwise a runtime error is raised.
-            if (Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(this.symbolDictionary.help.ExtentService as object) is IPersistenceService)
-                p = Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(this.symbolDictionary.help.ExtentService as object) as IPersistenceService;
+            if (Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(this.symbolDictionary.help.ExtentService) is IPersistenceService)
+                p = Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(this.symbolDictionary.help.ExtentService) as IPersistenceService;
             else
                 throw new EBoldOclRunTimeError("%d:%s", new object[] {(byte) 0, Elrevia.Delphi.System.Unit.Format(typeof(global::Elrevia.Eco.Internal.BoldOclConst.Unit), "Elrevia.Eco.Internal.BoldOclConst:sCannotPerformPSEvalWithoutSystem")}, default(EBoldOCLErrorPosition));
             list = p.GetAllWithCondition(CreateConditionInternal(OclText, RootElement, Entry, Environment));
@@ -757,13 +757,13 @@ namespace Elrevia.Eco.Internal.BoldOcl
 			{
                 // FreeAndNil needs an object reference, so each field goes through a temporary and
                 // is cast back; after this the fields are null.
-                object tempObject = this.dictionary as object;
+                object tempObject = this.dictionary;
                 Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tempObject);
                 this.dictionary = tempObject as TBoldOClDictionary;
-                object tempObject0 = this.symbolDictionary as object;
+                object tempObject0 = this.symbolDictionary;
                 Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tempObject0);
                 this.symbolDictionary = tempObject0 as TBoldSymbolDictionary;
-                object tempObject1 = this.globalEnvironment as object;
+                object tempObject1 = this.globalEnvironment;
                 Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tempObject1);
                 this.globalEnvironment = tempObject1 as TBoldOclEnvironment;
 				Disposed_ = true;

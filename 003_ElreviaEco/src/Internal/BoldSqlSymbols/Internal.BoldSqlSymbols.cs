@@ -60,7 +60,7 @@ namespace Elrevia.Eco.Internal.BoldSqlSymbols
       {
         // A ref argument must match the parameter's type exactly, so the field goes through an
         // object local and is cast back afterwards.
-        object symbolsObject = Symbols as object;
+        object symbolsObject = Symbols;
         BoldUtils.Unit.FreeAndNil(ref symbolsObject);
         Symbols = symbolsObject as ArrayList;
       }

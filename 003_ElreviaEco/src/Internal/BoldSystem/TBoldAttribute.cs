@@ -435,7 +435,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
       TempValue = ConvertToObject(Classifier);
       // The result is a new member of the target type; this attribute is left unchanged.
       Result = TBoldMemberFactory.CreateMemberFromBoldType(TBoldMemberFactory.rp.btw, (TBoldElementTypeInfo)(Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier))) as Elrevia.Eco.ObjectRepresentation.IElement;
-      Result.AsObject = (object)(TempValue);
+      Result.AsObject = TempValue;
       return Result;
     }
 
@@ -445,9 +445,9 @@ namespace Elrevia.Eco.Internal.BoldSystem
       // Conversion is allowed only when this attribute's type conforms to the target classifier;
       // otherwise EBoldBadConvertion names both types.
       if (this.get_UMLType().EcoClassifier.ConformsTo(Classifier))
-        Result = (object)((TBoldAttributeTypeInfo)(BoldType)).ConvertElementTo(this, Classifier);
+        Result = ((TBoldAttributeTypeInfo)(BoldType)).ConvertElementTo(this, Classifier);
       else
-        throw new EBoldBadConvertion(((string)(Elrevia.Eco.Internal.BORepresentationConst.Unit.sCannotConvert)), (object[])(new Object[]{((IModelElement)(get_UMLType())).Name, ((IModelElement)(Classifier)).Name}), 0);
+        throw new EBoldBadConvertion(Elrevia.Eco.Internal.BORepresentationConst.Unit.sCannotConvert, new Object[]{((IModelElement)(get_UMLType())).Name, ((IModelElement)(Classifier)).Name}, 0);
       return Result;
     }
     #endregion

@@ -74,10 +74,10 @@ namespace Elrevia.Eco.Internal.BoldSystemPersistenceHandler {
 		}
 		public virtual void Dispose() {
 			if (!Disposed_) {
-				object timeCache = this.fTimeForTimestampCache as object;
+				object timeCache = this.fTimeForTimestampCache;
 				BoldUtils.Unit.FreeAndNil(ref timeCache);
 				this.fTimeForTimestampCache = timeCache as TBoldTimeMappingCache;
-				object timestampCache = this.fTimestampForTimeCache as object;
+				object timestampCache = this.fTimestampForTimeCache;
 				BoldUtils.Unit.FreeAndNil(ref timestampCache);
 				this.fTimestampForTimeCache = timestampCache as TBoldTimeMappingCache;
 				Disposed_ = true;
@@ -379,7 +379,7 @@ namespace Elrevia.Eco.Internal.BoldSystemPersistenceHandler {
 						// A precondition with no locks is dropped, so the update runs without an
 						// optimistic check.
 						if (!precondition.HasOptimisticLocks) {
-							object temp = precondition as object;
+							object temp = precondition;
 							BoldUtils.Unit.FreeAndNil(ref temp);
 							precondition = temp as TBoldOptimisticLockingPrecondition;
 						}

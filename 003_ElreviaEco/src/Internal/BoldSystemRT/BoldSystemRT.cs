@@ -216,7 +216,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		{
 			if (!Disposed_)
 			{
-				object tmp = fQualifiers as object;
+				object tmp = fQualifiers;
 				Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref tmp);
 				fQualifiers = tmp as TBoldMemberRTInfoList;
 				base.Dispose();

@@ -116,7 +116,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT {
             IClassifier Result = default(IClassifier);
             TBoldAttributeTypeInfo PIType = null;
             {
-                object classifierObject = Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier as object);
+                object classifierObject = Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier);
                 if (classifierObject != null && (classifierObject is TBoldAttributeTypeInfo)) {
                     PIType = (Elrevia.Eco.Internal.BoldSystemRT.TBoldAttributeTypeInfo)classifierObject;
                     if (this.BoldIsA(PIType)) Result = PIType;
@@ -134,8 +134,8 @@ namespace Elrevia.Eco.Internal.BoldSystemRT {
         /// </summary>
         public bool IsA(IClassifier Classifier) {
             bool Result = false;
-            Result = Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier as object) is TBoldAttributeTypeInfo;
-            if (Result) Result = this.BoldIsA((Elrevia.Eco.Internal.BoldSystemRT.TBoldAttributeTypeInfo)Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier as object));
+            Result = Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier) is TBoldAttributeTypeInfo;
+            if (Result) Result = this.BoldIsA((Elrevia.Eco.Internal.BoldSystemRT.TBoldAttributeTypeInfo)Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier));
             return Result;
         }
 
@@ -167,12 +167,12 @@ namespace Elrevia.Eco.Internal.BoldSystemRT {
         /// </summary>
         public object ConvertElementTo(IElement Element, IClassifier Classifier) {
             object Result = null;
-            if (object.Equals(Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier as object), this)) Result = Element.AsObject;
+            if (object.Equals(Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier), this)) Result = Element.AsObject;
             else if (Classifier.ClassifierType == ClassifierType.Collection) Result = ((Elrevia.Eco.ObjectRepresentation.IElement)Element.GetAsCollection()).AsObject;
             else {
                 {
                     Elrevia.Eco.Internal.BoldSystemRT.TConverterEntry Converter;
-                    Converter = aut[((Elrevia.Eco.Internal.BoldSystemRT.TBoldAttributeTypeInfo)Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier as object))];
+                    Converter = aut[((Elrevia.Eco.Internal.BoldSystemRT.TBoldAttributeTypeInfo)Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(Classifier))];
                     if (Converter != null) Result = Converter.Convert(Element);
                 }
             }

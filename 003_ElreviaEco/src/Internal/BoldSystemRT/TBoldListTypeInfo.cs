@@ -204,7 +204,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT {
 			/// type info and list class.
 			/// </summary>
 			protected internal override object __n44d8890f883820620ec58307(TBoldElementTypeInfo ListElementTypeInfo, TBoldSystemTypeInfo SystemTypeInfo, [TAliasType(typeof(TClass))] __na21253d601aa31a4612b438b ListClass) {
-				return new TBoldListTypeInfo(ListElementTypeInfo, SystemTypeInfo, ListClass) as object;
+				return new TBoldListTypeInfo(ListElementTypeInfo, SystemTypeInfo, ListClass);
 			}
 		}
 	}
