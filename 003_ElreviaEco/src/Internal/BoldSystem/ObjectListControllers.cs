@@ -194,10 +194,9 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
             this.PreChange();
             this.LocatorList.Clear();
             {
-                int temp4749 = 0;
                 int tempInt2 = List.Count - 1;
                 int i;
-                int tempInt5 = temp4749;
+                int tempInt5 = 0;
                 if (tempInt2 >= tempInt5) {
                     tempInt2++;
                     i = tempInt5;
@@ -232,9 +231,8 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
             BoldSystem.TBoldObjectLocator tempLocator1 = null;
             BoldSystem.TBoldSystem tempbool7 = null;
             {
-                int temp4772 = 0;
                 int tempInt8 = this.Count - 1;
-                int tempInt9 = temp4772;
+                int tempInt9 = 0;
                 if (tempInt8 >= tempInt9) {
                     tempInt8++;
                     i = tempInt9;
@@ -369,10 +367,9 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
         internal void AddMatchingObjects(BoldSystem.TBoldObjectList e)
         {
             {
-                int temp4843 = 0;
                 int tempInt10 = e.Count - 1;
                 int i;
-                int tempInt11 = temp4843;
+                int tempInt11 = 0;
                 if (tempInt10 >= tempInt11) {
                     tempInt10++;
                     i = tempInt11;
@@ -450,9 +447,8 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                     while (!(i == -1));
                 }
                 {
-                    int temp4851 = 0;
                     int tempInt13 = ((ObjectRepresentation.IObjectContainer)this.BoldSystem.DirtyListService.AllDirtyObjects()).Count - 1;
-                    int tempInt14 = temp4851;
+                    int tempInt14 = 0;
                     if (tempInt13 >= tempInt14) {
                         tempInt13++;
                         i = tempInt14;
@@ -477,9 +473,8 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                 while (!(i == -1));
             }
             {
-                int temp4855 = 0;
                 tempInt12 = tempList1.Count - 1;
-                int tempInt15 = temp4855;
+                int tempInt15 = 0;
                 if (tempInt12 >= tempInt15) {
                     tempInt12++;
                     i = tempInt15;
@@ -515,10 +510,9 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                 base.Dispose();
                 if (this.fHistoricLists != null) {
                     {
-                        int temp4856 = 0;
                         int tempInt16 = this.fHistoricLists.Count - 1;
                         int i;
-                        int tempInt17 = temp4856;
+                        int tempInt17 = 0;
                         if (tempInt16 >= tempInt17) {
                             tempInt16++;
                             i = tempInt17;
@@ -602,9 +596,8 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
             if (Time == Int32.MaxValue) tempMember1 = this.BoldSystem[((this.OwningList.BoldType as BoldSystemRT.TBoldListTypeInfo).ListElementTypeInfo as BoldSystemRT.TBoldClassTypeInfo).TopSortedIndex]; else {
                 tempMember1 = null;
                 {
-                    int temp4859 = 0;
                     int tempInt18 = this.HistoricLists.Count - 1;
-                    int tempInt19 = temp4859;
+                    int tempInt19 = 0;
                     if (tempInt18 >= tempInt19) {
                         tempInt18++;
                         i = tempInt19;
