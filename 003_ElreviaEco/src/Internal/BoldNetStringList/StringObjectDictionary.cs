@@ -31,15 +31,15 @@ namespace Elrevia.Eco.Internal.BoldNetStringList
 		/// </summary>
 		public void Move(int FromIx, int ToIx)
 		{
-			string obj;
-			Object obj2;
+			string name;
+			Object value;
 
-			obj = this[(int)(FromIx)];
-			obj2 = this.ValueList[FromIx];
+			name = this[(int)(FromIx)];
+			value = this.ValueList[FromIx];
 			this.NameList[(int)(FromIx)] = this[ToIx];
 			this.ValueList[FromIx] = this.ValueList[(int)(ToIx)];
-			this.NameList[(int)(ToIx)] = obj;
-			this.ValueList[ToIx] = obj2;
+			this.NameList[(int)(ToIx)] = name;
+			this.ValueList[ToIx] = value;
 		}
 
 		public void Add([System.Runtime.InteropServices.InAttribute()] string Name, 

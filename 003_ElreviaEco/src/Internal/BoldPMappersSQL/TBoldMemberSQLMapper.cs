@@ -167,9 +167,9 @@ namespace Elrevia.Eco.Internal.BoldPMappersSQL
             {
                 // FreeAndNil takes an object reference, so the field is passed through a local and
                 // read back after the call.
-                object obj2 = this.fColumnDescriptions;
-                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref obj2);
-                this.fColumnDescriptions = obj2 as TBoldSQLDescriptionList;
+                object columnDescriptions = this.fColumnDescriptions;
+                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref columnDescriptions);
+                this.fColumnDescriptions = columnDescriptions as TBoldSQLDescriptionList;
                 this.fInitialColumnRootName = "";
                 this.Disposed_ = true;
             }

@@ -229,7 +229,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
         public void Resubscribe() {
             int i;
             BoldSystem.TBoldObjectLocator tempLocator1 = null;
-            BoldSystem.TBoldSystem tempbool7 = null;
+            BoldSystem.TBoldSystem previousSystem = null;
             {
                 int tempInt8 = this.Count - 1;
                 int tempInt9 = 0;
@@ -238,9 +238,9 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                     i = tempInt9;
                     do {
                         tempLocator1 = this.LocatorList[i];
-                        if (!Object.Equals(tempLocator1.BoldSystem, tempbool7)) {
+                        if (!Object.Equals(tempLocator1.BoldSystem, previousSystem)) {
                             this.SubscribeToObjectDeleted(this.LocatorList[i]);
-                            tempbool7 = tempLocator1.BoldSystem;
+                            previousSystem = tempLocator1.BoldSystem;
                         }
                         i++;
                     }
@@ -264,7 +264,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
         {
             // The field is captured before the index is built. InitMembersIndex works on that same
             // list object, so the lookup on the last line sees the new index.
-            BoldEcoSpaceLists.TBoldObjectAttributeIndexList temp4775 = this.fLocatorList;
+            BoldEcoSpaceLists.TBoldObjectAttributeIndexList locatorList = this.fLocatorList;
             // The qualifier index is built lazily and only for a qualified role. Any other list
             // throws here. Contents are made current first so that the index covers the full
             // membership.
@@ -272,7 +272,7 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                 this.OwningObjectList.EnsureContentsCurrent();
                 this.LocatorList.InitMembersIndex(this.OwningObjectList, this.OwningObjectList.BoldRoleRTInfo.InternalQualifiers as Elrevia.Eco.UmlRt.IStructuralFeatureCollection);
             } else throw new BoldDefs.EcoException(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(BORepresentationConst.Unit), "Elrevia.Eco.Internal.BORepresentationConst:sRoleNotQualified"), new object[]{Elrevia.Eco.Internal.BoldSystem.TBoldAbstractController.ClassName(Elrevia.Delphi.System.Unit.__nef0726f7190bd53527b35cfc(this) as ra), "GetLocatorByQualifiersAndSubscribe"}, default(BoldDefs.afv));
-            return (BoldSystem.TBoldObjectLocator)temp4775.GetLocatorByAttributesAndSubscribe(MemberList, SubscriberBlock);
+            return (BoldSystem.TBoldObjectLocator)locatorList.GetLocatorByAttributesAndSubscribe(MemberList, SubscriberBlock);
         }
         public override bool IncludesLocator(BoldSystem.TBoldObjectLocator Locator)
         {
@@ -524,9 +524,9 @@ namespace Elrevia.Eco.Internal.BoldObjectListControllers {
                         }
                     }
                 }
-                object temp4857 = this.fHistoricLists;
-                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref temp4857);
-                this.fHistoricLists = temp4857 as ArrayList;
+                object historicLists = this.fHistoricLists;
+                Elrevia.Eco.Internal.BoldUtils.Unit.FreeAndNil(ref historicLists);
+                this.fHistoricLists = historicLists as ArrayList;
                 this.Disposed_ = true;
             }
         }
