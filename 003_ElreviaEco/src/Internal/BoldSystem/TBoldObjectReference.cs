@@ -573,8 +573,8 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		[Browsable(false)]
 		public bool HasOldValues
 		{
-			get { return GetElementFlag(1024); }
-			set { SetElementFlag(1024, value); }
+			get { return GetElementFlag(BoldElements.Unit.befHasOldValues); }
+			set { SetElementFlag(BoldElements.Unit.befHasOldValues, value); }
 		}
 
 		/// <summary>

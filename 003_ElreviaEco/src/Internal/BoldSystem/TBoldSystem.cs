@@ -531,7 +531,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 			FOldValueHandler = new TBoldOldValueHandler(this);
 			FBoldSystemTypeInfo = SystemTypeInfo;
 			// Persistent before the extents are made: a stored class's extent starts unread.
-			SetElementFlag(4, SystemTypeInfo.Persistent && (PersistenceController != null));
+			SetElementFlag(BoldElements.Unit.befSystemPersistent, SystemTypeInfo.Persistent && (PersistenceController != null));
 			FBoldClassListsHandler = new TBoldExtentHandler(this, SystemTypeInfo);
 			FPersistenceController = PersistenceController;
 			FLocators = new TBoldSystemLocatorList();

@@ -36,7 +36,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		[BrowsableAttribute(false)]
 		public bool GenerateDefaultRegions
 		{
-			get { return GetElementFlag(64); }
+			get { return GetElementFlag(BoldElementsUnit.befGenerateDefaultRegions); }
 		}
 		
 		public IClassifier GetClassifierByName(string Name)
@@ -160,7 +160,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
             InitializationLog.Add(Elrevia.Vcl.SysUtils.Unit.Format(f, g));
 			// Any logged message makes the system non-runnable; the log text then becomes
 			// NonRunnableReason.
-			SetElementFlag(8, false);
+			SetElementFlag(BoldElementsUnit.befSystemIsRunnable, false);
 		}
 		internal void InstallDefaultConverters()
 		{
@@ -188,14 +188,14 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		{
 			ata = new TBoldVariableServiceImpl() as IVariableFactoryService;
 			atk = moldModel.Stereotype;
-			// Flag 8 starts true and is cleared by every LogError call, so SystemIsRunnable turns
+			// The runnable flag starts true and is cleared by every LogError call, so SystemIsRunnable turns
 			// false as soon as one error is logged.
-			SetElementFlag(8, true);
+			SetElementFlag(BoldElementsUnit.befSystemIsRunnable, true);
 			ath = new TBoldTypeTypeInfo("MetaType", this);
 			atb = new TBoldAttributeTypeInfoList();
 			ate = new TBoldListTypeInfoList();
-			SetElementFlag(4, true);
-			SetElementFlag(64, moldModel.GenerateDefaultRegions);
+			SetElementFlag(BoldElementsUnit.befSystemPersistent, true);
+			SetElementFlag(BoldElementsUnit.befGenerateDefaultRegions, moldModel.GenerateDefaultRegions);
 			atg = new TBoldClassTypeInfoList();
 			ati = TaggedValuesUnit.TVIsTrue(moldModel[TaggedValuesUnit.TAG_GENERATEMULTIPLICITYCONSTRAINTS]);
 			atd = new TBoldPredefinedTypes(this);
@@ -383,12 +383,12 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
         [BrowsableAttribute(false)]
         public bool Persistent
         { 
-            get { return GetElementFlag(4); }
+            get { return GetElementFlag(BoldElementsUnit.befSystemPersistent); }
         }
         [BrowsableAttribute(false)]
         public bool SystemIsRunnable
         {
-            get { return GetElementFlag(8); }
+            get { return GetElementFlag(BoldElementsUnit.befSystemIsRunnable); }
         }
         [BrowsableAttribute(false)]
         public string Stereotype
