@@ -25,9 +25,7 @@ namespace Elrevia.Eco.ModelValidatorOcl {
 		internal IEcoTypeSystem ecoModel;
 		internal IOclService oclService;
 		internal IClassifier AttributeType(TMoldAttribute attribute) {
-			IClassifier classifier = null;
-			classifier = EcoModel.GetClassifierByName(attribute.BoldType);
-			return classifier;
+			return EcoModel.GetClassifierByName(attribute.BoldType);
 		}
 		internal IClassifier RoleType(TMoldRole role) {
 			IClassifier classifier = EcoModel.GetClassifierByName(role.MoldClass.ExpandedExpressionName);

@@ -964,27 +964,21 @@ namespace Elrevia.Eco.Internal.BoldOcl
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(TClass))]
         public __na21253d601aa31a4612b438b ClassType()
         {
-            __na21253d601aa31a4612b438b Result = default(__na21253d601aa31a4612b438b);
-            Result = Elrevia.Delphi.System.TObjectHelper.ClassType(this);
-            return Result;
+            return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
         }
         /// <summary>
         /// Returns the name of the actual class type of the instance on which it is called.
         /// </summary>
         public static string ClassName(TBoldOcl.MetaClass Self)
         {
-            string Result = default(string);
-            Result = TObjectHelper.ClassName(Self);
-            return Result;
+            return TObjectHelper.ClassName(Self);
         }
         /// <summary>
         /// Returns True if the name of the class type equals <c>Name</c>.
         /// </summary>
         public static bool ClassNameIs(TBoldOcl.MetaClass Self, [In] string Name)
         {
-            bool Result = default(bool);
-            Result = TObjectHelper.ClassNameIs(Self, Name);
-            return Result;
+            return TObjectHelper.ClassNameIs(Self, Name);
         }
         /// <summary>
         /// Returns the class pointer associated with the parent class of the actual class type of the instance on which it is called.
@@ -992,9 +986,7 @@ namespace Elrevia.Eco.Internal.BoldOcl
         [return: Elrevia.Delphi.System.TAliasTypeAttribute(typeof(TClass))]
         public static __na21253d601aa31a4612b438b ClassParent(TBoldOcl.MetaClass Self)
         {
-            __na21253d601aa31a4612b438b Result = default(__na21253d601aa31a4612b438b);
-            Result = TObjectHelper.ClassParent(Self);
-            return Result;
+            return TObjectHelper.ClassParent(Self);
         }
         /// <summary>
         /// Returns the metadata (RTTI) of the current class.
@@ -1012,9 +1004,7 @@ namespace Elrevia.Eco.Internal.BoldOcl
         /// <returns></returns>
         public static bool InheritsFrom(TBoldOcl.MetaClass Self, __na21253d601aa31a4612b438b AClass)
         {
-            bool Result;
-            Result = TObjectHelper.InheritsFrom(Self, AClass);
-            return Result;
+            return TObjectHelper.InheritsFrom(Self, AClass);
         }
         /// <summary>
         /// Returns the reflection class (MemberInfo) being named by the string AName, or null if the method cannot be found.

@@ -177,8 +177,7 @@ namespace Elrevia.Eco.Internal.BoldOclParserCoreBackend
 		{
 			// OpName is ignored. The operation is always named "unary-" so it cannot be confused
 			// with binary minus.
-			BoldOclStackElement Result = Make1Operation("unary-", arg1, Offs);
-			return Result;
+			return Make1Operation("unary-", arg1, Offs);
 		}
 		
 		public BoldOclStackElement MakeCollectionKind(CollectionKind Kind, int Offs)

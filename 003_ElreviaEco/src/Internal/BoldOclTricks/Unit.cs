@@ -27,9 +27,7 @@ namespace Elrevia.Eco.Internal.BoldOclTricks {
 		/// it. Role must expose IInternalElementAccess over a TBoldObjectList, or the cast throws.
 		/// </summary>
 		public static Elrevia.Eco.ObjectRepresentation.IObject GetByIndexAndSubscribe(Elrevia.Eco.ObjectRepresentation.IElement Role, Elrevia.Eco.ObjectRepresentation.IElement[] MemberList, Elrevia.Eco.Subscription.SubscriberPair SubscriberBlock) {
-			Elrevia.Eco.ObjectRepresentation.IObject result = default(Elrevia.Eco.ObjectRepresentation.IObject);
-			result = ((Elrevia.Eco.Internal.BoldSystem.TBoldObjectList)(Role as Elrevia.Eco.Internal.BoldElements.IInternalElementAccess).GetInternalElement()).GetByIndexAndSubscribe(MemberList, SubscriberBlock);
-			return result;
+			return ((Elrevia.Eco.Internal.BoldSystem.TBoldObjectList)(Role as Elrevia.Eco.Internal.BoldElements.IInternalElementAccess).GetInternalElement()).GetByIndexAndSubscribe(MemberList, SubscriberBlock);
 		}
 		/// <summary>
 		/// Lets the list behind Collection accept duplicates; the collection must wrap a TBoldList.

@@ -38,9 +38,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
     public override ContentType get_ContentType()
     {
-      ContentType Result;
-      Result = ContentType.Primitive;
-      return Result;
+      return ContentType.Primitive;
     }
     ContentType IElement.ContentType { get { return get_ContentType(); } }
 
@@ -365,9 +363,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
     public override bool IsEqualToValue(IBoldValue Value)
     {
-      bool Result = false;
-      Result = AsIElement().AsObject.Equals(Value.BoxedContent);
-      return Result;
+      return AsIElement().AsObject.Equals(Value.BoxedContent);
     }
 
     public virtual void SetToNull()

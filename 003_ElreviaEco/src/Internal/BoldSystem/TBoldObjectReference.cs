@@ -54,9 +54,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// </summary>
 		public int get_Count()
 		{
-			int result = default(int);
-			result = (Locator != null) ? 1 : 0;
-			return result;
+			return (Locator != null) ? 1 : 0;
 		}
 		int IObjectContainer.Count { get { return get_Count(); } }
 
@@ -73,9 +71,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		public bool get_Deleted()
 		{
-			bool result = default(bool);
-			result = (BoldObject != null) ? ((IObject)Locator).Deleted : false;
-			return result;
+			return (BoldObject != null) ? ((IObject)Locator).Deleted : false;
 		}
 		bool IObject.Deleted { get { return get_Deleted(); } }
 
@@ -107,9 +103,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		public override ContentType get_ContentType()
 		{
-			ContentType result = default(ContentType);
-			result = ContentType.Object;
-			return result;
+			return ContentType.Object;
 		}
 		ContentType IElement.ContentType { get { return get_ContentType(); } }
 
@@ -440,9 +434,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		protected internal override object ___GetBoxedValue()
 		{
-			object result = default(object);
-			result = (Locator != null) ? ((IElement)Locator).AsObject : null;
-			return result;
+			return (Locator != null) ? ((IElement)Locator).AsObject : null;
 		}
 
 		/// <summary>
@@ -486,9 +478,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 
 		public bool CanClear(object Subscriber)
 		{
-			bool result = default(bool);
-			result = true;
-			return result;
+			return true;
 		}
 
 		/// <summary>
@@ -496,9 +486,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// </summary>
 		public bool CanSet(TBoldObject NewObject, object Subscriber)
 		{
-			bool result = default(bool);
-			result = CanSetLocator(NewObject.BoldObjectLocator, Subscriber);
-			return result;
+			return CanSetLocator(NewObject.BoldObjectLocator, Subscriber);
 		}
 
 		/// <summary>
@@ -506,9 +494,7 @@ namespace Elrevia.Eco.Internal.BoldSystem
 		/// </summary>
 		public bool CanSetLocator(TBoldObjectLocator NewLocator, object Subscriber)
 		{
-			bool result = default(bool);
-			result = IsLocatorTypeValid(NewLocator);
-			return result;
+			return IsLocatorTypeValid(NewLocator);
 		}
 
 		/// <summary>

@@ -96,8 +96,7 @@ namespace Elrevia.Eco.Internal.BoldSystemRT
 		
 		internal TBoldAttributeTypeInfo FindAttributeType(string f)
 		{
-			TBoldAttributeTypeInfo Result = atb.get_ItemsByExpressionName(f) as TBoldAttributeTypeInfo;
-			return Result;
+			return atb.get_ItemsByExpressionName(f) as TBoldAttributeTypeInfo;
 		}
 		internal TBoldClassTypeInfo FindClassType(string f)
 		{

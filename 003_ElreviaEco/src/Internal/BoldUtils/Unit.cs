@@ -144,9 +144,7 @@ namespace Elrevia.Eco.Internal.BoldUtils
         /// </summary>
         internal static Currency DecimalToCurrency([In] decimal value)
         {
-            Currency currency;
-            currency = (Currency)((double)decimal.ToOACurrency(value) / 10000.0);
-            return currency;
+            return (Currency)((double)decimal.ToOACurrency(value) / 10000.0);
         }
 
         /// <summary>

@@ -371,22 +371,16 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces {
     
     public bool InTransaction {
       get {
-        bool Result = default(bool);
-        Result = Transaction != null;
-        return Result;
+        return Transaction != null;
       }
     }
     
     public bool get_Connected() {
-      bool Result = default(bool);
-      Result = m_DBConnection.State == ConnectionState.Open;
-      return Result;
+      return m_DBConnection.State == ConnectionState.Open;
     }
     
     public IBoldQuery GetQuery() {
-      IBoldQuery Result = default(IBoldQuery);
-      Result = CreateCommand() as IBoldQuery;
-      return Result;
+      return CreateCommand() as IBoldQuery;
     }
     public void ReleaseQuery(ref IBoldQuery Query) {
       AbstractDbCommandAdapter C = default(AbstractDbCommandAdapter);
@@ -411,9 +405,7 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces {
       FDeAllocatedQueries = FDeAllocatedQueries + 1;
     }
     public IBoldExecQuery GetExecQuery() {
-      IBoldExecQuery Result = default(IBoldExecQuery);
-      Result = GetQuery() as IBoldExecQuery;
-      return Result;
+      return GetQuery() as IBoldExecQuery;
     }
     public void ReleaseExecQuery(ref IBoldExecQuery Query) {
       IBoldQuery Q = default(IBoldQuery);
@@ -438,9 +430,7 @@ namespace Elrevia.Eco.Persistence.Internal.ADONETInterfaces {
     }
     public SqlDatabaseConfig SQLDatabaseConfig {
       get {
-        SqlDatabaseConfig Result = default(SqlDatabaseConfig);
-        Result = m_SQLDatabaseConfig;
-        return Result;
+        return m_SQLDatabaseConfig;
       }
     }
     
