@@ -32,8 +32,6 @@ namespace  Elrevia.Together.XMIExchange.Actions
         static System.Reflection.Assembly XMIActions_Class = null;
         private static OI.Actions.IAction getXMIExportAction()
         {
-            OI.Actions.IAction result = null;   
-
             OI.Actions.Utils.AbstractAction.ActionInitializer obj = new OI.Actions.Utils.AbstractAction.ActionInitializer();
             obj.Id = XMIAction.XMI_EXPORT;
             obj.Kind = 0;
@@ -46,14 +44,11 @@ namespace  Elrevia.Together.XMIExchange.Actions
             // Export accepts a project or a package; import accepts only a project.
             obj.Subjects.Add ("EcoPackage");
 
-            result = new XMIExportAction (obj, XMIActions_Class, XMIActionGroup.XMI_GROUP, null);
-            return result;
+            return new XMIExportAction (obj, XMIActions_Class, XMIActionGroup.XMI_GROUP, null);
         }
 
         private static OI.Actions.IAction getXMIImportAction()
         {
-            OI.Actions.IAction result = null;
-
             OI.Actions.Utils.AbstractAction.ActionInitializer obj = new OI.Actions.Utils.AbstractAction.ActionInitializer();
             obj.Id = XMIAction.XMI_IMPORT;
             obj.Kind = 0;
@@ -62,8 +57,7 @@ namespace  Elrevia.Together.XMIExchange.Actions
             obj.MenuPriority = 2;
             obj.Subjects.Add ("Project");
 
-            result = new XMIImportAction (obj, XMIActions_Class, XMIActionGroup.XMI_GROUP, null);
-            return result;
+            return new XMIImportAction (obj, XMIActions_Class, XMIActionGroup.XMI_GROUP, null);
         }
     }
 }

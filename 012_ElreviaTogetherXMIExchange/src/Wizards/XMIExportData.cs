@@ -27,8 +27,7 @@ namespace Elrevia.Together.XMIExchange.Wizards
         
         public virtual bool isExportedPackage(Elrevia.Together.OpenAPI3.Model.Elements.Entity aPackage)
         {
-            bool result = "EcoPackage".Equals(aPackage.getUniqueName().getMetaclass());
-            return result;
+            return "EcoPackage".Equals(aPackage.getUniqueName().getMetaclass());
         }
         
         public virtual Elrevia.Together.OpenAPI3.Model.Elements.Entity getProject()

@@ -337,8 +337,7 @@ namespace Elrevia.Together.XMIExchange.elements
             int y = Integer.parseInt(tokenizer.nextToken());
             int w = Integer.parseInt(tokenizer.nextToken());
             int h = Integer.parseInt(tokenizer.nextToken());
-            Rectangle result = new Rectangle(x, y, w, h);
-            return result;
+            return new Rectangle(x, y, w, h);
         }
 
         public static void restorePositions(System.String positions, Elrevia.Together.OpenAPI3.Model.Elements.Reference

@@ -425,8 +425,7 @@ namespace Elrevia.Together.XMIExchange.elements {
             if (parent == null) {
                 return null;
             }
-            Entity entity = null;
-            return entity;
+            return null;
         }
 
         public virtual string getClassName() {

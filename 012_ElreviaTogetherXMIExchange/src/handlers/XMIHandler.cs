@@ -138,9 +138,6 @@ namespace Elrevia.Together.XMIExchange.handlers
 
         public virtual Entity findParent(Entity parent)
         {
-            Entity result = parent;
-
-            XMIHandler myself = this;
             Entity interm = parent;
 
             // Casts the parent to Element. A parent that is not an Element throws
@@ -150,11 +147,10 @@ namespace Elrevia.Together.XMIExchange.handlers
             // found by their id.
             if (type.Equals("Project") || type.Equals("EcoPackage"))
             {
-                interm = myself.getOwnerCollection();
+                interm = getOwnerCollection();
             }
 
-            result = interm;
-            return result;
+            return interm;
         }
 
         private ReferenceCollection getOwnerCollection()

@@ -198,8 +198,7 @@ namespace Elrevia.Together.XMIExchange.util
 
         public static string getModelID(object @object)
         {
-            string result = modelElementIDManager.getID(@object);
-            return result;
+            return modelElementIDManager.getID(@object);
         }
 
         /// <summary>
@@ -231,8 +230,7 @@ namespace Elrevia.Together.XMIExchange.util
 
         public static string getElementID(object @object)
         {
-            string result = elementIDManager.getID(@object);
-            return result;
+            return elementIDManager.getID(@object);
         }
 
         public static string getDiagramElementID(object @object)

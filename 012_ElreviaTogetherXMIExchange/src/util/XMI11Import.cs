@@ -399,9 +399,7 @@ namespace Elrevia.Together.XMIExchange.util
 		static Elrevia.Together.OpenAPI3.Model.Elements.Entity findEntity(string id, Elrevia.Together.OpenAPI3.Model.Elements.Entity element)
 		{
 			// Always returns null whatever the arguments are.
-			Elrevia.Together.OpenAPI3.Model.Elements.Entity result;
-			result = null;
-			return result;
+			return null;
 		}
 		/// <summary>
 		/// Method must be tun at second import pass
@@ -568,8 +566,7 @@ namespace Elrevia.Together.XMIExchange.util
 		{
 			// Returns its argument unchanged; the indirection is kept so callers already go
 			// through a single lookup point.
-			Elrevia.Together.OpenAPI3.Model.Elements.Entity result = element;
-			return result;
+			return element;
 		}
 		/// <summary>
 		/// Internal method
