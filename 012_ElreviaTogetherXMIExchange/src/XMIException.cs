@@ -5,10 +5,10 @@ using System;using Elrevia.Together.XMIExchange.util;namespace Elrevia.Together.
     /// failure.
     /// </summary>
     public XMIException(string keyValue) : base(XMIInterchangeMessages.getString(keyValue)){}
-    public XMIException(string keyValue, string param1) : base(XMIInterchangeMessages.getFormattedString(keyValue, (object) param1)){}    
-    public XMIException(string keyValue, string param1, string param2) : base(XMIInterchangeMessages.getFormattedString(keyValue, (object) param1, (object) param2)){}    
-    public XMIException(string keyValue, string param1, string param2, string param3) : base(XMIInterchangeMessages.getFormattedString(keyValue, (object) param1, (object) param2, (object) param3)){}    
-    public XMIException(string keyValue, string param1, string param2, string param3, string param4) : base(XMIInterchangeMessages.getFormattedString(keyValue, (object) param1, (object) param2, (object) param3, (object) param4)){}    
+    public XMIException(string keyValue, string param1) : base(XMIInterchangeMessages.getFormattedString(keyValue, param1)){}    
+    public XMIException(string keyValue, string param1, string param2) : base(XMIInterchangeMessages.getFormattedString(keyValue, param1, param2)){}    
+    public XMIException(string keyValue, string param1, string param2, string param3) : base(XMIInterchangeMessages.getFormattedString(keyValue, param1, param2, param3)){}    
+    public XMIException(string keyValue, string param1, string param2, string param3, string param4) : base(XMIInterchangeMessages.getFormattedString(keyValue, param1, param2, param3, param4)){}    
     /// <summary>
     /// The array goes to MessageFormat as it is, so null entries are not turned into empty strings
     /// as in the other overloads.

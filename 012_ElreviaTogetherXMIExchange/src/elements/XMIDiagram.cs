@@ -148,7 +148,7 @@ namespace Elrevia.Together.XMIExchange.elements
         
         public virtual void addMessage(XMIMessage message)
         {
-            myMessageCollector.addXMIElement((XMIElement)message);
+            myMessageCollector.addXMIElement(message);
         }
 
         public virtual

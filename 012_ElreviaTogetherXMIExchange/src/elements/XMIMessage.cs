@@ -152,8 +152,8 @@ namespace Elrevia.Together.XMIExchange.elements
 			Entity supplier = (Entity)InterchangeUtils.findParentElement(
 				supplierLinks.hasMoreElements() ? supplierLinks.next() : null, "Object");
 
-			mySenderID = (String)XMI11Export.getModelID(client);
-			myReceiverID = (String)XMI11Export.getModelID(supplier);
+			mySenderID = XMI11Export.getModelID(client);
+			myReceiverID = XMI11Export.getModelID(supplier);
 
 			myWriter.writeStartTag("UML", myName);
 			myWriter.writeAttribute("xmi.id", myID);

@@ -307,7 +307,7 @@ namespace Elrevia.Together.XMIExchange.elements
 				myWriter.writeAttribute("type", typeRef);
 			}
 
-			((XMIElementImpl)this).writeStereotype();
+			writeStereotype();
 			// The opening tag must be closed before any nested defaultValue or type children are
 			// written.
 			myWriter.writeCloseBrasket();
@@ -604,7 +604,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			defaultValue = value;
 			// The ID is assigned last, after the name and type are set, in case
 			// getDiagramElementID reads them.
-			myID = XMI11Export.getDiagramElementID((XMIParameter)this);
+			myID = XMI11Export.getDiagramElementID(this);
 		}
 	}
 }

@@ -125,7 +125,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			myWriter.writeAttribute("visibility", "public");
 			myWriter.writeAttribute("isSpecification", "false");
 
-			((XMIElementImpl)this).writeStereotype();
+			writeStereotype();
 
 			// In the Rose dialect the children go into one attribute before the tag closes. For
 			// example, children with IDs a1 and a2 give contents="a1 a2", and no partition has

@@ -70,7 +70,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			myDiagram = diagram;
 			signalName = name;
 			// The ID is assigned after the name is set, so the ID lookup can see the name.
-			myID = XMI11Export.getModelID((XMIElement)this);
+			myID = XMI11Export.getModelID(this);
 
 			// In the Unisys dialect signals are also registered with the export, which presumably
 			// lists them separately.
@@ -88,7 +88,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		{
 			myName = SIGNAL;
 			signalName = name;
-			myID = XMI11Export.getModelID((XMIElement)this);
+			myID = XMI11Export.getModelID(this);
 
 			if (XMI11Export.isUnisysExport() == true)
 			{

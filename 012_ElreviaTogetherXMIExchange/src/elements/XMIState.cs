@@ -382,11 +382,11 @@ public class XMIState : XMIElementImpl {
                 // namespace prefix.
                 if ( XMI11Export.isUnisysExport() ) {
                     myWriter.writeStartTag( "Behavioral_Elements.State_Machines.Transition");
-                    myWriter.writeAttribute("xmi.idref", XMI11Export.getModelID((object)elements.elementAt(i)));
+                    myWriter.writeAttribute("xmi.idref", XMI11Export.getModelID(elements.elementAt(i)));
                     myWriter.writeCloseBrasket(true);
                 } else {
                     myWriter.writeStartTag( "UML", "Transition");
-                    myWriter.writeAttribute("xmi.idref", XMI11Export.getModelID((object)elements.elementAt(i)));
+                    myWriter.writeAttribute("xmi.idref", XMI11Export.getModelID(elements.elementAt(i)));
                     myWriter.writeCloseBrasket(true);
                 }
             }

@@ -38,7 +38,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		public XMITransition(Elrevia.Together.OpenAPI3.Model.Elements.Entity parent, System.String type)
 		{
             name_ = null;
-            myVisibility = (System.String) (null);
+            myVisibility = null;
             sendClause_ = null;
 			type_ = type;
 			// A plain Transition is attached to its source vertex at import time, so any passed-in
@@ -359,7 +359,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			Elrevia.Together.XMIExchange.elements.XMIEvent triggerEvent = XMI11Import.getEvent(trigger_);
 			if (triggerEvent != null)
 			{
-				System.String eventName = (System.String) triggerEvent.getName();
+				System.String eventName = triggerEvent.getName();
 				if (myElement.canSetPropertyValue("$event_name", eventName))
 				{
 					myElement.setPropertyValue("$event_name", eventName);
@@ -369,7 +369,7 @@ namespace Elrevia.Together.XMIExchange.elements
 					Diagnostic.print("Event Name cannot be Set");
 				}
 				
-				System.String eventArg = (System.String) triggerEvent.getArgument();
+				System.String eventArg = triggerEvent.getArgument();
 				
 				Diagnostic.print("Event arg = " + eventArg);
 				if (myElement.canSetPropertyValue("$event_arguments", eventArg))
@@ -480,7 +480,7 @@ namespace Elrevia.Together.XMIExchange.elements
 			}
 			else if (StringImpl.@equals("visibility", name))
 			{
-				myVisibility = (System.String) (value);
+				myVisibility = value;
 			}
 			else if (StringImpl.@equals("source", name))
 			{
@@ -508,14 +508,14 @@ namespace Elrevia.Together.XMIExchange.elements
 		//TCC-specific method
 		public virtual void  setSendClause(System.String name)
 		{
-				sendClause_ = (System.String) (name);
+				sendClause_ = name;
 		}
 		public virtual void  addAction(XMIElement action)
 		{
 			// Created lazily, so a null list means no actions were parsed.
 			if (actionSequence_ == null)
 				actionSequence_ = new System.Collections.ArrayList(5);
-			actionSequence_.Add((System.Object) action);
+			actionSequence_.Add(action);
 		}
 		public virtual Elrevia.Together.OpenAPI3.Model.Elements.Entity getTransitionParent()
 		{

@@ -19,7 +19,7 @@ namespace Elrevia.Together.XMIExchange.util
         [com.ms.vjsharp.cor.JavaThrownExceptions("1;Elrevia/Together/XMIExchange/util/XMIException;")]
         public static Element setName(Entity element, string name)
         {
-            if ((((Entity)element) == null))
+            if (element == null)
             {
                 if ((XMI11Import.getPass() == 2))
                 {
@@ -131,7 +131,7 @@ namespace Elrevia.Together.XMIExchange.util
         [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/InterruptedException;")]
         public static void renamePackageIfExists(Entity root, string shapeType, Entity element)
         {
-            if (((Entity)element) == null)
+            if (element == null)
             {
                 return;
             }
@@ -139,7 +139,7 @@ namespace Elrevia.Together.XMIExchange.util
             if (StringImpl.equals("EcoPackage", shapeType))
             {
                 Entity oldpackage = getPackage(root, name);
-                if (((Entity)oldpackage) != null)
+                if (oldpackage != null)
                 {
                     try
                     {
@@ -217,7 +217,7 @@ namespace Elrevia.Together.XMIExchange.util
         private static string checkJavaIdentifier(string name, Entity element)
         {
             if (((name == null)
-                        || ((Entity)element) == null))
+                        || element == null))
             {
                 return name;
             }

@@ -98,7 +98,7 @@ namespace Elrevia.Together.XMIExchange.util
                     {
                         // successful end of macro substitution
                         string expandedValue = substituteMacro(name, macros, stack);
-                        if (((string)expandedValue) != null)
+                        if (expandedValue != null)
                         {
                             buf.append(expandedValue);
                             index = (pos + 2);
@@ -141,7 +141,7 @@ namespace Elrevia.Together.XMIExchange.util
         private static string substituteMacro(string macroName, java.util.Properties macroValues, java.util.Stack stack)
         {
             string macroValue = macroValues.getProperty(macroName);
-            if (((string)macroValue) != null)
+            if (macroValue != null)
             {
                 stack.push(macroName);
                 macroValue = expandStringAux(macroValue, macroValues, stack);

@@ -411,7 +411,7 @@ namespace Elrevia.Together.XMIExchange.util
 			{
 				// Each key is a placeholder entity and each value is an array holding the entity
 				// that receives the property and the name of the property to write.
-				System.Collections.IEnumerator elementsEnumerator = (System.Collections.IEnumerator)uinReferences.Keys.GetEnumerator();
+				System.Collections.IEnumerator elementsEnumerator = uinReferences.Keys.GetEnumerator();
 				while (elementsEnumerator.MoveNext())
 				{
 					Elrevia.Together.OpenAPI3.Model.Elements.Entity uinElement = (Elrevia.Together.OpenAPI3.Model.Elements.Entity)elementsEnumerator.Current;
@@ -644,7 +644,7 @@ namespace Elrevia.Together.XMIExchange.util
 			}
 			// Only the first colon counts. For example, "UML:Class" gives "UML". With no colon, or
 			// with null, the result is "".
-			int separator = qName.IndexOf((System.Char) ':');
+			int separator = qName.IndexOf(':');
 			if (separator == -1)
 			{
 				return "";
@@ -663,7 +663,7 @@ namespace Elrevia.Together.XMIExchange.util
 			}
 			// Everything after the first colon is returned. For example, "UML:Class" gives
 			// "Class", and a name with no colon gives "", not the whole name.
-			int namespaceIndex = qName.IndexOf((System.Char) ':');
+			int namespaceIndex = qName.IndexOf(':');
 			if (namespaceIndex == -1)
 			{
 				return "";
@@ -1041,7 +1041,7 @@ namespace Elrevia.Together.XMIExchange.util
 			{
 				// Keys are enumerated in comparator order, so numbers are written in ascending
 				// numeric sequence.
-				System.Collections.IEnumerator enumeration = (System.Collections.IEnumerator)messageReferences.Keys.GetEnumerator();
+				System.Collections.IEnumerator enumeration = messageReferences.Keys.GetEnumerator();
 				while (enumeration.MoveNext())
 				{
 					System.String key = (System.String) enumeration.Current;
