@@ -65,13 +65,13 @@ Diagnostic.print("XMIElementCollector,WRITE");
 // writes the elements
 for (int i = 0; i < this.myElements.size(); i++)
 {
-Object obj = this.myElements.elementAt(i);
+Object element = this.myElements.elementAt(i);
 // Entries that are not XMIElement are skipped and still count in the index shown in the
 // diagnostic.
-if (obj is XMIElement)
+if (element is XMIElement)
 {
-Diagnostic.print("XMIElementCollector, element " + i + " : " + obj);
-((XMIElement) obj).writeXMI11Element();
+Diagnostic.print("XMIElementCollector, element " + i + " : " + element);
+((XMIElement) element).writeXMI11Element();
 }
 }
 }

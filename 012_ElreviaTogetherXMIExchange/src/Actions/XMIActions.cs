@@ -32,32 +32,32 @@ namespace  Elrevia.Together.XMIExchange.Actions
         static System.Reflection.Assembly XMIActions_Class = null;
         private static OI.Actions.IAction getXMIExportAction()
         {
-            OI.Actions.Utils.AbstractAction.ActionInitializer obj = new OI.Actions.Utils.AbstractAction.ActionInitializer();
-            obj.Id = XMIAction.XMI_EXPORT;
-            obj.Kind = 0;
-            obj.UIDescriptor.SetResourceID(0, XMIItemText.EXPORT_PROJECT_TO_XMI);
+            OI.Actions.Utils.AbstractAction.ActionInitializer initializer = new OI.Actions.Utils.AbstractAction.ActionInitializer();
+            initializer.Id = XMIAction.XMI_EXPORT;
+            initializer.Kind = 0;
+            initializer.UIDescriptor.SetResourceID(0, XMIItemText.EXPORT_PROJECT_TO_XMI);
             // Use area 4 and the subjects below decide where the host offers the action.
-            obj.UseAreas.Add ((OI.Actions.ActionUseArea)4);
+            initializer.UseAreas.Add ((OI.Actions.ActionUseArea)4);
             // Export is given priority 1 and import 2, which sets their order within the group.
-            obj.MenuPriority = 1;
-            obj.Subjects.Add ("Project");
+            initializer.MenuPriority = 1;
+            initializer.Subjects.Add ("Project");
             // Export accepts a project or a package; import accepts only a project.
-            obj.Subjects.Add ("EcoPackage");
+            initializer.Subjects.Add ("EcoPackage");
 
-            return new XMIExportAction (obj, XMIActions_Class, XMIActionGroup.XMI_GROUP, null);
+            return new XMIExportAction (initializer, XMIActions_Class, XMIActionGroup.XMI_GROUP, null);
         }
 
         private static OI.Actions.IAction getXMIImportAction()
         {
-            OI.Actions.Utils.AbstractAction.ActionInitializer obj = new OI.Actions.Utils.AbstractAction.ActionInitializer();
-            obj.Id = XMIAction.XMI_IMPORT;
-            obj.Kind = 0;
-            obj.UIDescriptor.SetResourceID(0, XMIItemText.IMPORT_PROJECT_FROM_XMI);
-            obj.UseAreas.Add ((OI.Actions.ActionUseArea)4);
-            obj.MenuPriority = 2;
-            obj.Subjects.Add ("Project");
+            OI.Actions.Utils.AbstractAction.ActionInitializer initializer = new OI.Actions.Utils.AbstractAction.ActionInitializer();
+            initializer.Id = XMIAction.XMI_IMPORT;
+            initializer.Kind = 0;
+            initializer.UIDescriptor.SetResourceID(0, XMIItemText.IMPORT_PROJECT_FROM_XMI);
+            initializer.UseAreas.Add ((OI.Actions.ActionUseArea)4);
+            initializer.MenuPriority = 2;
+            initializer.Subjects.Add ("Project");
 
-            return new XMIImportAction (obj, XMIActions_Class, XMIActionGroup.XMI_GROUP, null);
+            return new XMIImportAction (initializer, XMIActions_Class, XMIActionGroup.XMI_GROUP, null);
         }
     }
 }

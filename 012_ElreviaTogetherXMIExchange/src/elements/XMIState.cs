@@ -423,15 +423,15 @@ public class XMIState : XMIElementImpl {
             
             while ( enum_Renamed.hasMoreElements() ) {
                 String metaclass;
-                Entity obj, tempEnt = (Entity)enum_Renamed.nextElement();
+                Entity child, tempEnt = (Entity)enum_Renamed.nextElement();
                 // References are resolved to the entity they point at, so the metaclass tests
                 // below see the real element.
                 if ( tempEnt is Reference ) {
-                    obj = ( ( Reference ) tempEnt ).getEntity();
+                    child = ( ( Reference ) tempEnt ).getEntity();
                 } else {
-                    obj = tempEnt;
+                    child = tempEnt;
                 }
-                metaclass = obj.getUniqueName().getMetaclass();
+                metaclass = child.getUniqueName().getMetaclass();
                 Diagnostic.print("STATE " + stateName + ": collecting Elements, next Entity " + metaclass);
 
                 // for now all anonymous states are treated as
@@ -446,18 +446,18 @@ public class XMIState : XMIElementImpl {
                     ("History".Equals(metaclass)) ) {
 
                     Diagnostic.print("STATE " + stateName + ": collecting Elements, inner State found " +
-                        obj.getPropertyValue("$name"));
+                        child.getPropertyValue("$name"));
 
                     // Each inner state is built with this same constructor, so nested composite
                     // states are collected recursively to any depth.
-                    vertexCollector.addXMIElement(new XMIState(myWriter, obj, myDiagram));
+                    vertexCollector.addXMIElement(new XMIState(myWriter, child, myDiagram));
 
                 } else if ("Activity".Equals(metaclass)) {
 
                     Diagnostic.print("STATE " + stateName + ": collecting Elements, inner Action State found " +
-                        obj.getPropertyValue("$name"));
+                        child.getPropertyValue("$name"));
 
-                    vertexCollector.addXMIElement(new XMIActionState(myWriter, obj, myDiagram));
+                    vertexCollector.addXMIElement(new XMIActionState(myWriter, child, myDiagram));
 
                 } else if ("Signal Receipt".Equals(metaclass) ||
                             "Signal Sending".Equals(metaclass)) {
@@ -465,59 +465,59 @@ public class XMIState : XMIElementImpl {
                     // Signal receipt and sending elements are exported only in the TCC-specific
                     // mode; otherwise they are reported as incompatible and left out.
                     if ( !XMI11Export.isTCCSpecificExport() ) {
-                        XMI11Export.addIncompatibleElement(obj, myElement);
+                        XMI11Export.addIncompatibleElement(child, myElement);
                     } else {
                         Diagnostic.print("STATE " + stateName + ": collecting Elements, inner Action State found " +
-						    obj.getPropertyValue("$name"));
+						    child.getPropertyValue("$name"));
 
-                        vertexCollector.addXMIElement(new XMIActionState(myWriter, obj, myDiagram));
+                        vertexCollector.addXMIElement(new XMIActionState(myWriter, child, myDiagram));
                     }
                 } else if ( "Swimlane".Equals( metaclass ) ) {
                     // partition is a swimlane, the state can have contents
-                    partitions.addElement(new XMIPartition(myWriter, obj, myDiagram));
+                    partitions.addElement(new XMIPartition(myWriter, child, myDiagram));
                 } else if ( "Object".Equals( metaclass ) ) {
 
                     Diagnostic.print("STATE " + stateName + ": collecting Elements, inner Object found " +
-                        obj.getPropertyValue("$name"));
+                        child.getPropertyValue("$name"));
 
-                    flowCollector.addXMIElement(new XMIClassifierRole(myWriter, obj, myDiagram));
+                    flowCollector.addXMIElement(new XMIClassifierRole(myWriter, child, myDiagram));
                 
                 } else if ("Transition".Equals(metaclass)) {
 
                     Diagnostic.print("STATE " + stateName + ": collecting Elements, Transition found " +
-                        obj.getPropertyValue("$name"));
+                        child.getPropertyValue("$name"));
 
                     // A transition is both queued for writing elsewhere and kept here so that its
                     // ID can be listed as outgoing.
-                    XMI11Export.addTransition(new XMITransition(myWriter, obj, myDiagram));
-                    elements.addElement(obj);
+                    XMI11Export.addTransition(new XMITransition(myWriter, child, myDiagram));
+                    elements.addElement(child);
 
                 } else if ("Object Flow".Equals(metaclass)) {
                     
                     // Object flows follow the same rule as signals: written only in the
                     // TCC-specific mode, otherwise reported as incompatible.
                     if ( !XMI11Export.isTCCSpecificExport() ) {
-                        XMI11Export.addIncompatibleElement( obj, myElement );
+                        XMI11Export.addIncompatibleElement( child, myElement );
                     } else {
-                        XMI11Export.addFlow(new XMIFlow(myWriter, obj, myDiagram));
+                        XMI11Export.addFlow(new XMIFlow(myWriter, child, myDiagram));
                     }
                 } else if ("Internal Transition".Equals(metaclass)) {
 
                     Diagnostic.print("STATE " + stateName + ": collecting Elements, internal transition found " +
-                        obj.getPropertyValue("$name"));
-                    internalTransitions.addXMIElement(new XMITransition(myWriter, obj, myDiagram));
+                        child.getPropertyValue("$name"));
+                    internalTransitions.addXMIElement(new XMITransition(myWriter, child, myDiagram));
                     
                 } else if ("Deferred Event".Equals(metaclass)) {
 
                     Diagnostic.print("STATE " + stateName + ": collecting Elements, deferred event found " +
-                        obj.getPropertyValue("$name"));
+                        child.getPropertyValue("$name"));
                     // Deferred events are wrapped as transitions so they can be written through
                     // the same collector.
-                    deferredEvents.addXMIElement(new XMITransition(myWriter, obj, myDiagram));
+                    deferredEvents.addXMIElement(new XMITransition(myWriter, child, myDiagram));
                } else {
 	                // unknown internal element
                     Diagnostic.print("STATE " + stateName + ": collecting Elements, UNKNOWN found " +
-                        obj.getPropertyValue("$name"));
+                        child.getPropertyValue("$name"));
 				}
             }
     }
