@@ -61,11 +61,11 @@ string pattern = _getString(key);
 // Null is replaced by an empty string so that {0} renders as nothing rather than as "null".
 if (arg == null)
 arg = "";
-System.Object[] params_Renamed = new System.Object[]{arg};
+System.Object[] arguments = new System.Object[]{arg};
 
 // MessageFormat treats a single quote in the pattern as an escape, so a resource text needs '' to
 // show one apostrophe. Placeholders with no matching argument stay as literal text.
-return java.text.MessageFormat.format(pattern, params_Renamed);
+return java.text.MessageFormat.format(pattern, arguments);
 }
 
 
@@ -94,9 +94,9 @@ if (arg1 == null)
 arg1 = "";
 if (arg2 == null)
 arg2 = "";
-System.Object[] params_Renamed = new System.Object[]{arg1, arg2};
+System.Object[] arguments = new System.Object[]{arg1, arg2};
 
-return java.text.MessageFormat.format(pattern, params_Renamed);
+return java.text.MessageFormat.format(pattern, arguments);
 }
 
 
@@ -128,9 +128,9 @@ if (arg2 == null)
 arg2 = "";
 if (arg3 == null)
 arg3 = "";
-System.Object[] params_Renamed = new System.Object[]{arg1, arg2, arg3};
+System.Object[] arguments = new System.Object[]{arg1, arg2, arg3};
 
-return java.text.MessageFormat.format(pattern, params_Renamed);
+return java.text.MessageFormat.format(pattern, arguments);
 }
 
 
@@ -168,9 +168,9 @@ arg3 = "";
 if (arg4 == null)
 arg4 = "";
 
-System.Object[] params_Renamed = new System.Object[]{arg1, arg2, arg3, arg4};
+System.Object[] arguments = new System.Object[]{arg1, arg2, arg3, arg4};
 
-return java.text.MessageFormat.format(pattern, params_Renamed);
+return java.text.MessageFormat.format(pattern, arguments);
 }
 
 
@@ -192,9 +192,9 @@ public static string getFormattedString(string key, bool arg)
 string pattern = _getString(key);
 // The flag is passed as the literal "true" or "false", which keeps MessageFormat from applying its
 // own boolean or locale handling.
-System.Object[] params_Renamed = new System.Object[]{(arg?"true":"false")};
+System.Object[] arguments = new System.Object[]{(arg?"true":"false")};
 
-return java.text.MessageFormat.format(pattern, params_Renamed);
+return java.text.MessageFormat.format(pattern, arguments);
 }
 
 

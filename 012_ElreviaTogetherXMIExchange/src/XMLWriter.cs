@@ -11,17 +11,17 @@ prefix = "";
 }
 
 
-public virtual void  writeAttribute(string name, string value_Renamed)
+public virtual void  writeAttribute(string name, string value)
 {
-writeAttribute(name, value_Renamed, false);
+writeAttribute(name, value, false);
 }
 
 
-public virtual void  writeAttribute(string name, string value_Renamed, bool nextString)
+public virtual void  writeAttribute(string name, string value, bool nextString)
 {
 if (name == null || name.Length == 0)
 return ;
-if (value_Renamed == null)
+if (value == null)
 return ;
 
 // A true flag puts the attribute on a new line, indented four spaces plus the current nesting
@@ -34,7 +34,7 @@ if (nextString)
 write(" ");
 write(name);
 write(" = '");
-write(writeSpecialCharacters(value_Renamed));
+write(writeSpecialCharacters(value));
 write("'");
 }
 

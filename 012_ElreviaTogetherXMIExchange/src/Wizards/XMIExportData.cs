@@ -11,7 +11,7 @@ namespace Elrevia.Together.XMIExchange.Wizards
     {
         private Elrevia.Together.OpenAPI3.Model.Elements.Entity project;
         private System.String fileName;
-        private System.String encoding_Renamed_Field; // default encoding
+        private System.String encodingName; // default encoding
         private static readonly System.String[] appSupportedEncodings = {
             "ISO-8859-1", "ISO8859_1", "",
             "ISO-8859-2", "ISO8859_2", "",
@@ -88,12 +88,12 @@ namespace Elrevia.Together.XMIExchange.Wizards
         
         public virtual void setEncoding(System.String encoding)
         {
-            encoding_Renamed_Field = encoding;
+            encodingName = encoding;
         }
         
         public virtual System.String getEncoding()
         {
-            return encoding_Renamed_Field;
+            return encodingName;
         }
         
         public static System.String[] getEncodings()
@@ -133,7 +133,7 @@ namespace Elrevia.Together.XMIExchange.Wizards
         
         public virtual System.String getEncodingForJava()
         {
-            return getEncodingForJava(encoding_Renamed_Field);
+            return getEncodingForJava(encodingName);
         }
         
         /// <summary>
@@ -213,7 +213,7 @@ namespace Elrevia.Together.XMIExchange.Wizards
         {
             fileName = "";
             // fileName stays empty until a setFileName overload is called.
-            encoding_Renamed_Field = getDefaultEncoding();
+            encodingName = getDefaultEncoding();
         }
     }
 }

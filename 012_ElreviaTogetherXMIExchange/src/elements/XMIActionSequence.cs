@@ -86,10 +86,10 @@ namespace Elrevia.Together.XMIExchange.elements
 				myWriter.writeStartTag("UML", ACTIONSEQUENCE_ACTION, true);
 				{
 					XMIAction action;
-					System.Collections.IEnumerator enum_Renamed = actions.GetEnumerator();
-					while (enum_Renamed.MoveNext())
+					System.Collections.IEnumerator actionEnumerator = actions.GetEnumerator();
+					while (actionEnumerator.MoveNext())
 					{
-						action = (XMIAction) enum_Renamed.Current;
+						action = (XMIAction) actionEnumerator.Current;
 						if (action != null)
 						{
 							action.writeXMI11Element();

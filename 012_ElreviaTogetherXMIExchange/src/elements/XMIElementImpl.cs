@@ -123,23 +123,23 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// </param>
 		/// <exception cref="XMIException">
 		/// </exception>
-		public override Entity setProperty(System.String name, System.String value_Renamed)
+		public override Entity setProperty(System.String name, System.String value)
 		{
 			// Empty strings are accepted as values, but a null value or a missing name is an
 			// import error.
-			if (name == null || name.Length == 0 || value_Renamed == null)
+			if (name == null || name.Length == 0 || value == null)
 			{
-				throw new XMIException("xmi.import.error.cannot.set.property2", name, value_Renamed);
+				throw new XMIException("xmi.import.error.cannot.set.property2", name, value);
 			}
 			
 			// An empty xmi.id is ignored, so myID stays unset and a later stereotype attribute
 			// will not be queued.
-			if (name.Equals("xmi.id") && value_Renamed.Length != 0)
+			if (name.Equals("xmi.id") && value.Length != 0)
 			{
-				myID = value_Renamed;
+				myID = value;
 				// Registers the entity as it stands now, before any rename; the name branch below
 				// swaps in the new entity.
-				XMI11Import.addElement(value_Renamed, myElement);
+				XMI11Import.addElement(value, myElement);
 			}
 			
 			if (name.Equals("name"))
@@ -147,18 +147,18 @@ namespace Elrevia.Together.XMIExchange.elements
 				// setRwiName may return a different entity; the import registry is told to swap
 				// the old one for the new so ids still resolve.
 				Entity oldElement = myElement;
-				this.myElement = XMIElementImpl.setRwiName(this.myElement, value_Renamed);
+				this.myElement = XMIElementImpl.setRwiName(this.myElement, value);
 				XMI11Import.replaceElement(oldElement, myElement);
 			}
 			else if (name.Equals("isAbstract"))
 			{
-				XMIElementImpl.setAbstract(myElement, value_Renamed);
+				XMIElementImpl.setAbstract(myElement, value);
 			}
 			else if (name.Equals("stereotype") && myID != null)
 			{
 				// Stereotypes are queued by id for later resolution, so this depends on xmi.id
 				// arriving before stereotype in the attribute order.
-				XMI11Import.addStereotypeSeeks(myID, value_Renamed);
+				XMI11Import.addStereotypeSeeks(myID, value);
 			}
 			
 			return this.myElement;
@@ -262,7 +262,7 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// </param>
 		/// <exception cref="XMIException">
 		/// </exception>
-		protected internal virtual void setOwnerScope(System.String value_Renamed)
+		protected internal virtual void setOwnerScope(System.String value)
 		{
 			if (myElement == null)
 			{
@@ -271,14 +271,14 @@ namespace Elrevia.Together.XMIExchange.elements
 			// Only "classifier" changes the element, and only if the model allows Static to be
 			// set. "instance" leaves Static as it is, so an element that is already static stays
 			// static. Throws if value is null.
-			if (value_Renamed.Equals("classifier"))
+			if (value.Equals("classifier"))
 			{
 				if (this.myElement.canSetPropertyValue("Static", BooleanUtil.toPropertyValue(true)))
 				{
 					this.myElement.setPropertyValue("Static", BooleanUtil.toPropertyValue(true));
 				}
 			}
-			else if (value_Renamed.Equals("instance"))
+			else if (value.Equals("instance"))
 			{
 			}
 		}

@@ -109,23 +109,23 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// </param>
 		/// <exception cref="XMIException">
 		/// </exception>
-		public override Entity setProperty(System.String name, System.String value_Renamed)
+		public override Entity setProperty(System.String name, System.String value)
 		{
 			// A null value is rejected even though only xmi.id and name are used.
-			if (name == null || name.Length == 0 || value_Renamed == null)
+			if (name == null || name.Length == 0 || value == null)
 			{
 				throw new XMIException("xmi.import.error.cannot.set.property", name);
 			}
 			
 			if (name.Equals("xmi.id"))
 			{
-				myID = value_Renamed;
+				myID = value;
 				// Registers this event object itself, since it has no backing entity.
 				XMI11Import.addEvent(myID, this);
 			}
 			else if (name.Equals("name"))
 			{
-				this.name = value_Renamed;
+				this.name = value;
 			}
 			
 			// Events have no RWI entity, so null is always returned.

@@ -29,21 +29,21 @@ namespace Elrevia.Together.XMIExchange.elements
 		{
 			myName = name;
 		}
-		public XMIExpression(XMLWriter writer, System.String value_Renamed):base(writer)
+		public XMIExpression(XMLWriter writer, System.String value):base(writer)
 		{
-			init(null, value_Renamed, null);
+			init(null, value, null);
 		}
 		
-		public XMIExpression(XMLWriter writer, System.String value_Renamed, System.String lang):base(writer)
+		public XMIExpression(XMLWriter writer, System.String value, System.String lang):base(writer)
 		{
-			init(null, value_Renamed, lang);
+			init(null, value, lang);
 		}
 		
-		public XMIExpression(XMLWriter writer, System.String type, System.String value_Renamed, System.String lang):base(writer)
+		public XMIExpression(XMLWriter writer, System.String type, System.String value, System.String lang):base(writer)
 		{
-			init(type, value_Renamed, lang);
+			init(type, value, lang);
 		}
-		private void  init(System.String type, System.String value_Renamed, System.String lang)
+		private void  init(System.String type, System.String value, System.String lang)
 		{
 			// An unknown or null type falls back to plain "Expression", so myName is always one of
 			// the six expression tags.
@@ -57,13 +57,13 @@ namespace Elrevia.Together.XMIExchange.elements
 			}
 			// Null body and language become empty strings so both attributes are always written;
 			// the setters do not apply this rule.
-			if (value_Renamed == null)
+			if (value == null)
 			{
 				body = "";
 			}
 			else
 			{
-				body = value_Renamed;
+				body = value;
 			}
 			if (lang == null)
 			{
@@ -107,9 +107,9 @@ namespace Elrevia.Together.XMIExchange.elements
 			language = lang;
 		}
 		
-		public virtual void  setBody(System.String value_Renamed)
+		public virtual void  setBody(System.String value)
 		{
-			body = value_Renamed;
+			body = value;
 		}
 		
 		/// <summary> Method for seting entity property.
@@ -120,22 +120,22 @@ namespace Elrevia.Together.XMIExchange.elements
 		/// </param>
 		/// <exception cref="XMIException">
 		/// </exception>
-		public override OpenAPI3.Model.Elements.Entity setProperty(System.String name, System.String value_Renamed)
+		public override OpenAPI3.Model.Elements.Entity setProperty(System.String name, System.String value)
 		{
 			// Only language and body are accepted; any other attribute name throws, naming the
 			// element it came from.
-			if (name == null || name.Length == 0 || value_Renamed == null)
+			if (name == null || name.Length == 0 || value == null)
 			{
 				throw new XMIException("xmi.import.error.cannot.set.property", name);
 			}
 			
 			if (name.Equals(LANGUAGE))
 			{
-				language = value_Renamed;
+				language = value;
 			}
 			else if (name.Equals(BODY))
 			{
-				body = value_Renamed;
+				body = value;
 			}
 			else
 			{

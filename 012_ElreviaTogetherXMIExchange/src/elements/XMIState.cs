@@ -419,11 +419,11 @@ public class XMIState : XMIElementImpl {
             flowCollector = new XMIElementCollector(true);
             partitions = new Vector();
             
-            EntityEnumeration enum_Renamed = ((Container)myElement).childEntities();
+            EntityEnumeration children = ((Container)myElement).childEntities();
             
-            while ( enum_Renamed.hasMoreElements() ) {
+            while ( children.hasMoreElements() ) {
                 String metaclass;
-                Entity child, tempEnt = (Entity)enum_Renamed.nextElement();
+                Entity child, tempEnt = (Entity)children.nextElement();
                 // References are resolved to the entity they point at, so the metaclass tests
                 // below see the real element.
                 if ( tempEnt is Reference ) {
