@@ -20,8 +20,7 @@ namespace Elrevia.Eco.Persistence.Default
 		public void ValueToParameter( object value, IDataParameter parameter ) 
 		{
 			parameter.DbType = DbType.StringFixedLength;
-			string tempValue = new string( (char)value, 1 );
-			parameter.Value = tempValue;
+			parameter.Value = new string( (char)value, 1 );
 		}
 		
 		/// <summary>
@@ -31,8 +30,7 @@ namespace Elrevia.Eco.Persistence.Default
 		public object ColumnToValue( object columnValue ) 
 		{
 			// A CHAR(1) column returns a string, so index 0 rebuilds the char.
-			char tempValue = ((string)columnValue)[0];
-			return tempValue;
+			return ((string)columnValue)[0];
 		}
 
 		/// <summary>
@@ -58,15 +56,13 @@ namespace Elrevia.Eco.Persistence.Default
 		public void ValueToParameter( object value, IDataParameter parameter ) 
 		{
 			parameter.DbType = DbType.StringFixedLength;
-			string tempValue = new string( (char)value, 1 );
-			parameter.Value = tempValue;
+			parameter.Value = new string( (char)value, 1 );
 		}
 		
 		public object ColumnToValue( object columnValue ) 
 		{
 			// An empty or DBNull column value throws here instead of yielding a char.
-			char tempValue = ((string)columnValue)[0];
-			return tempValue;
+			return ((string)columnValue)[0];
 		}
 
 		public bool IsEqual( object value, object columnValue ) 

@@ -117,15 +117,13 @@ namespace Elrevia.Eco.Persistence.Interbase
 		public void ValueToParameter( object value, IDataParameter parameter ) 
 		{
 			parameter.DbType = DbType.StringFixedLength;
-			string tempValue = new string( (char)value, 1 );
-			parameter.Value = tempValue;
+			parameter.Value = new string( (char)value, 1 );
 		}
 
 		public object ColumnToValue( object columnValue ) 
 		{
 			// An empty or DBNull column value throws here.
-			char tempValue = ((string)columnValue)[0];
-			return tempValue;
+			return ((string)columnValue)[0];
 		}
 		public bool IsEqual( object value, object columnValue ) 
 		{
