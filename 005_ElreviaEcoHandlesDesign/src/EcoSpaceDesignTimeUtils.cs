@@ -41,8 +41,7 @@ namespace Elrevia.Eco.Handles.Design
 					return null;
 				}
 					
-				ITypeSystemService typeSystemService = DefaultEcoSpace.MakeTypeService(EcoSpaceType);
-				return typeSystemService;
+				return DefaultEcoSpace.MakeTypeService(EcoSpaceType);
 			}
 
 			return null;
