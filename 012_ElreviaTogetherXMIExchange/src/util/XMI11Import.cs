@@ -438,15 +438,15 @@ namespace Elrevia.Together.XMIExchange.util
 		/// Method must be ran at first pass or if import consists only one pass.
 		/// Method prepare data for creation real references between elements.
 		/// </summary>
-		/// <param name="template1">UIN element</param>
-		/// <param name="template2">Informational data</param>
-		public static void storeUINReferences(Elrevia.Together.OpenAPI3.Model.Elements.Entity template1, System.Object[] template2)
+		/// <param name="uinElement">UIN element</param>
+		/// <param name="uinData">Informational data</param>
+		public static void storeUINReferences(Elrevia.Together.OpenAPI3.Model.Elements.Entity uinElement, System.Object[] uinData)
 		{
 			if (uinReferences == null)
 			{
 				uinReferences = new Hashtable();
 			}
-			uinReferences[template1] = template2;
+			uinReferences[uinElement] = uinData;
 		}
 
 		static void updateEntityLinks(string setMethod, Elrevia.Together.OpenAPI3.Model.Elements.Entity link)
