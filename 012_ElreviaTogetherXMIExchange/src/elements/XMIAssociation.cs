@@ -139,7 +139,7 @@ namespace Elrevia.Together.XMIExchange.elements
 				// "{A-B}" gives an empty name and "owns{A-B}" gives "owns".
 				if (System.Convert.ToString(value).IndexOf("{") > - 1 && System.Convert.ToString(value).IndexOf("{") < System.Convert.ToString(value).IndexOf("}"))
 				{
-					this.name = System.Convert.ToString(value).Substring(0, (System.Convert.ToString(value).IndexOf("{")) - (0));
+					this.name = System.Convert.ToString(value).Substring(0, System.Convert.ToString(value).IndexOf("{"));
                 }
                 else
                 {

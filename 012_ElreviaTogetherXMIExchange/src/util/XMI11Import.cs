@@ -649,7 +649,7 @@ namespace Elrevia.Together.XMIExchange.util
 			{
 				return "";
 			}
-			return qName.Substring(0,(System.Math.Min(separator - 0,qName.Length - 0)) - (0));
+			return qName.Substring(0, separator);
 		}
 		/// <summary>
 		/// Method returns local name of name.

@@ -95,7 +95,7 @@ return ;
 
 // The indent is shortened before the end tag is written, so the closing tag lines up with its
 // start tag.
-this.prefix = this.prefix.Substring(0, (this.prefix.Length - 1) - (0));
+this.prefix = this.prefix.Substring(0, this.prefix.Length - 1);
 
 write("\n");
 write(this.prefix);
@@ -124,7 +124,7 @@ if (emptyElement)
 write("/>");
 // An element that closes itself ends here, so its indent is removed at once and no writeEndTag may
 // follow.
-this.prefix = this.prefix.Substring(0, (this.prefix.Length - 1) - (0));
+this.prefix = this.prefix.Substring(0, this.prefix.Length - 1);
 }
 else
 write(">");
