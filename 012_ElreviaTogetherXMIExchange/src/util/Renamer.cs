@@ -80,7 +80,7 @@ namespace Elrevia.Together.XMIExchange.util
             
             // Replacement/Renommage en cas de fichier deja existant 
             int replace = XMI11Import.getReplacementType();
-            if ((replace == 0))
+            if ((replace == XMI11Import.NONE))
             {
                 string messageText = XMIInterchangeMessages.getFormattedString("Do_you_want_to_replace_existing_file_or_rename_it__39", name);
                 RenameDlg dlg = new RenameDlg(messageText);
@@ -94,12 +94,12 @@ namespace Elrevia.Together.XMIExchange.util
                 if (choice.Equals(System.Windows.Forms.DialogResult.Yes))
                 {
                     Diagnostic.print("RenameDlg: REPLACE");
-                    replace = 1;
+                    replace = XMI11Import.REPLACE;
                 }
                 else if (choice.Equals(System.Windows.Forms.DialogResult.No))
                 {
                     Diagnostic.print("RenameDlg: RENAME");
-                    replace = 2;
+                    replace = XMI11Import.RENAME;
                 }
                 // The choice is stored only when the checkbox is ticked, so later clashes skip the
                 // dialog. A dialog result other than Yes, No or Cancel leaves replace at 0, and 0
@@ -110,11 +110,11 @@ namespace Elrevia.Together.XMIExchange.util
                     XMI11Import.setReplacementType(replace);
                 }
             }
-            if ((replace == 2))
+            if ((replace == XMI11Import.RENAME))
             {
                 ret = rename(element, name);
             }
-            else if ((replace == 1))
+            else if ((replace == XMI11Import.REPLACE))
             {
                 // For replace, the same deleted element is returned, not a new one.
                 element.delete();
