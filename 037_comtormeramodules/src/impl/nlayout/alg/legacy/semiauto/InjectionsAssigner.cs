@@ -194,8 +194,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				}
 				myInjection.offset = offset;
 				Point pB = this.getInjectionPointNear(edge, srcFlag, sideIsHorizontal);
-				bool flag = pB == null;
-				if (flag)
+				if (pB == null)
 				{
 					pB = edge.getPointAt(srcFlag ? 1 : (pointsCount - 2));
 				}
@@ -209,8 +208,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				if (vertex != orthogonalTo)
 				{
 					Point pB2 = this.getInjectionPointNear(edge, srcFlag, sideIsHorizontal);
-					bool flag = pB2 != null;
-					if (flag)
+					bool nearPointFound = pB2 != null;
+					if (nearPointFound)
 					{
 						if (sideIsHorizontal)
 						{
@@ -233,7 +232,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 					int orth = srcFlag ? edge.dstInject : edge.srcInject;
 					if ((sideIsHorizontal && (orth == 3 || orth == 4)) || (!sideIsHorizontal && (orth == 1 || orth == 2)))
 					{
-						if (!flag)
+						if (!nearPointFound)
 						{
 							x = ((orth != 1 && orth != 3) ? injCoord13 : injCoord03);
 							y = (injCoord23 + injCoord32) / 2;
@@ -251,32 +250,28 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 					}
 					else
 					{
-						if (!flag)
+						if (!nearPointFound)
 						{
 							x = (injCoord03 + injCoord13) / 2;
 							y = (injCoord23 + injCoord32) / 2;
 						}
 					}
-					bool flag2 = !sideIsHorizontal;
-					if (flag2)
+					if (!sideIsHorizontal)
 					{
 						// On left/right sides an attractor is set when a neighbour point exists or
 						// the two boxes do not overlap vertically, pulling the end toward that
 						// point's coordinate.
-						bool flag3 = flag || injCoord32 < injCoord02 || injCoord23 > injCoord22;
-						if (flag3)
+						if (nearPointFound || injCoord32 < injCoord02 || injCoord23 > injCoord22)
 						{
 							myInjection.attractorFlag = true;
 							myInjection.attractorOffset = y - injCoord02;
 						}
 					}
-					bool flag4 = !this.mypr.bOrthogonalMode;
-					if (flag4)
+					if (!this.mypr.bOrthogonalMode)
 					{
 						int avg1 = (injCoord0 + injCoord12) / 2;
 						int avg2 = (injCoord02 + injCoord22) / 2;
-						bool flag5 = x != avg1;
-						if (flag5)
+						if (x != avg1)
 						{
 							// The barycentre is where the line from the neighbour point through
 							// the box centre crosses this side, scaled by 1000 to keep three
@@ -290,8 +285,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 					{
 						myInjection.bary2 = y;
 					}
-					bool flag6 = sideIsHorizontal;
-					if (flag6)
+					if (sideIsHorizontal)
 					{
 						myInjection.prevPointX = y;
 						myInjection.prevPointY = x;
@@ -314,8 +308,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			}
 			myInjection.leftIconSpace = IconSpacing.calculateInjectionIconsSpace(edge, srcFlag, sideIsHorizontal ? 3 : 1);
 			myInjection.rightIconSpace = IconSpacing.calculateInjectionIconsSpace(edge, srcFlag, sideIsHorizontal ? 4 : 2);
-			bool flag7 = vertex.isDummy;
-			if (flag7)
+			if (vertex.isDummy)
 			{
 				// Dummy vertices are not solved, so their offset is copied from the next point's
 				// x, or from the opposite end's x when the edge has no bends.
@@ -330,16 +323,14 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			for (int i = 0; i < injectionCount; i++)
 			{
 				InjectionsAssigner.MyInjection myInjection = (InjectionsAssigner.MyInjection)this.myer.getInjection(i);
-				bool flag = myInjection.offset != -1;
-				if (flag)
+				if (myInjection.offset != -1)
 				{
 					myInjection.bary1 = myInjection.offset;
 				}
 				else
 				{
 					Edge edge = myInjection.edge;
-					bool flag2 = edge.vertex1 == edge.vertex2;
-					if (!flag2)
+					if (edge.vertex1 != edge.vertex2)
 					{
 						bool edgeSrcFlag = myInjection.srcFlag;
 						int edgeSide = edgeSrcFlag ? edge.srcInject : edge.dstInject;
@@ -351,13 +342,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 						{
 							InjectionsAssigner.MyInjection othInjection = (InjectionsAssigner.MyInjection)this.myer.getInjection(j);
 							int offsetOther = othInjection.offset;
-							bool flag3 = offsetOther != -1;
-							if (flag3)
+							if (offsetOther != -1)
 							{
 								// Only offsets larger than the best found so far can improve it,
 								// so the intersection test is skipped for the rest.
-								bool flag4 = offsetOther <= bestAmong;
-								if (!flag4)
+								if (offsetOther > bestAmong)
 								{
 									Edge otherEdge = othInjection.edge;
 									bool othSrcFlag = othInjection.srcFlag;
@@ -367,12 +356,10 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 									int otherPrevY = sideIsHorizontal ? othInjection.prevPointX : othInjection.prevPointY;
 									// A segment parallel to the measuring vertical has no single
 									// intersection, so such ends are ignored when ranking.
-									bool flag5 = otherPrevX != otherX;
-									if (flag5)
+									if (otherPrevX != otherX)
 									{
 										int avg = Geometer.calculateIntersectionWithVertical(otherPrevX, otherPrevY, otherX, otherY, ourX);
-										bool flag6 = ourY > avg;
-										if (flag6)
+										if (ourY > avg)
 										{
 											bestAmong = offsetOther;
 										}
@@ -395,8 +382,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			{
 				InjectionsAssigner.MyInjection myInjection = (InjectionsAssigner.MyInjection)this.myer.getInjection(i);
 				Edge edge = myInjection.edge;
-				bool flag = myInjection.srcFlag;
-				if (flag)
+				if (myInjection.srcFlag)
 				{
 					edge.srcOffset = myInjection.offset;
 				}
@@ -411,16 +397,13 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			for (int i = 0; i < this.edges.Length; i++)
 			{
 				Edge edge = this.edges[i];
-				bool flag = edge.isSelected();
-				if (flag)
+				if (edge.isSelected())
 				{
-					bool flag2 = edge.srcInject == -1;
-					if (flag2)
+					if (edge.srcInject == -1)
 					{
 						edge.srcInject = this.getNearestSide(edge, true);
 					}
-					bool flag3 = edge.dstInject == -1;
-					if (flag3)
+					if (edge.dstInject == -1)
 					{
 						edge.dstInject = this.getNearestSide(edge, false);
 					}
@@ -437,16 +420,14 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			}
 			else
 			{
-				bool flag = !this.mypr.bOrthogonalMode;
-				if (flag)
+				if (!this.mypr.bOrthogonalMode)
 				{
 					result = this.getDefaultNearestSide(edge, srcFlag);
 				}
 				else
 				{
 					int pointsCount = edge.getPointCount();
-					bool flag2 = pointsCount == 0;
-					if (flag2)
+					if (pointsCount == 0)
 					{
 						result = this.getDefaultNearestSide(edge, srcFlag);
 					}
@@ -487,9 +468,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			Vertex target = srcFlag ? edge.vertex1 : edge.vertex2;
 			Vertex other = srcFlag ? edge.vertex2 : edge.vertex1;
 			int otherWas = srcFlag ? edge.srcWas : edge.dstWas;
-			bool flag = target == other;
 			int result;
-			if (flag)
+			if (target == other)
 			{
 				// A self-loop leaves from the bottom and returns on the right.
 				result = (srcFlag ? 4 : 2);
@@ -499,8 +479,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				Point injectionPoint = this.getInjectionPointNear(edge, srcFlag, otherWas != 2);
 				int yTarget = (target.getTop() + target.getBottom()) / 2;
 				int xTarget = (target.getLeft() + target.getRight()) / 2;
-				bool flag2 = injectionPoint != null;
-				if (flag2)
+				if (injectionPoint != null)
 				{
 					int injectionPointKind = this.getInjectionPointKind(injectionPoint, target);
 					bool myLongSideOnly = target.myLongSideOnly;
@@ -508,11 +487,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 					{
 						// For long-side-only boxes a point straight off a side still picks the
 						// long side, choosing whichever long side faces the point.
-						bool flag3 = injectionPointKind == 2 || injectionPointKind == 3 || injectionPointKind == 4 || injectionPointKind == 1;
-						if (flag3)
+						if (injectionPointKind == 2 || injectionPointKind == 3 || injectionPointKind == 4 || injectionPointKind == 1)
 						{
-							bool flag4 = target.getWidth() > target.getHeight();
-							if (flag4)
+							if (target.getWidth() > target.getHeight())
 							{
 								result = ((yTarget <= injectionPoint.y) ? 4 : 3);
 							}
@@ -550,8 +527,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 						bool myLongSideOnly2 = target.myLongSideOnly;
 						if (myLongSideOnly2)
 						{
-							bool flag5 = target.getWidth() > target.getHeight();
-							if (flag5)
+							if (target.getWidth() > target.getHeight())
 							{
 								result = ((yTarget <= p.y) ? 4 : 3);
 							}
@@ -653,8 +629,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 					bool myLongSideOnly3 = target.myLongSideOnly;
 					if (myLongSideOnly3)
 					{
-						bool flag6 = target.getWidth() > target.getHeight();
-						if (flag6)
+						if (target.getWidth() > target.getHeight())
 						{
 							result = ((yTarget <= p2.y) ? 4 : 3);
 						}
@@ -834,20 +809,17 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 											int dLeft = px - vleft;
 											int min = dTop;
 											int minIndex = 1;
-											bool flag = dRight < min;
-											if (flag)
+											if (dRight < min)
 											{
 												min = dRight;
 												minIndex = 2;
 											}
-											bool flag2 = dBottom < min;
-											if (flag2)
+											if (dBottom < min)
 											{
 												min = dBottom;
 												minIndex = 3;
 											}
-											bool flag3 = dLeft < min;
-											if (flag3)
+											if (dLeft < min)
 											{
 												min = dLeft;
 												minIndex = 4;
@@ -907,40 +879,34 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			int minIndex = 0;
 			for (int i = 0; i < 4; i++)
 			{
-				bool flag = D[i] < D[minIndex];
-				if (flag)
+				if (D[i] < D[minIndex])
 				{
 					minIndex = i;
 				}
 			}
 			// When one box contains the other, sides closer than 15 units are skipped so the end
 			// does not run along a nearly shared edge; if all four are closer, the top is used.
-			bool flag2 = vertical && D[minIndex] < 15;
-			if (flag2)
+			if (vertical && D[minIndex] < 15)
 			{
 				minIndex = -1;
 				for (int i = 0; i < 4; i++)
 				{
-					bool flag3 = D[i] >= 15;
-					if (flag3)
+					if (D[i] >= 15)
 					{
-						bool flag4 = minIndex < 0;
-						if (flag4)
+						if (minIndex < 0)
 						{
 							minIndex = i;
 						}
 						else
 						{
-							bool flag5 = D[i] < D[minIndex];
-							if (flag5)
+							if (D[i] < D[minIndex])
 							{
 								minIndex = i;
 							}
 						}
 					}
 				}
-				bool flag6 = minIndex < 0;
-				if (flag6)
+				if (minIndex < 0)
 				{
 					minIndex = 0;
 				}
@@ -959,8 +925,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			Point result;
 			if (direct)
 			{
-				bool flag = oppositeOffset == -1;
-				if (flag)
+				if (oppositeOffset == -1)
 				{
 					result = null;
 					return result;
@@ -968,8 +933,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				Point injectionPoint = edge.getInjectionPoint(!srcFlag);
 				if (returnOwn)
 				{
-					bool flag2 = oppositeInject == 3 || oppositeInject == 4;
-					if (flag2)
+					if (oppositeInject == 3 || oppositeInject == 4)
 					{
 						result = injectionPoint;
 						return result;
@@ -977,8 +941,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				}
 				else
 				{
-					bool flag3 = oppositeInject == 1 || oppositeInject == 2;
-					if (flag3)
+					if (oppositeInject == 1 || oppositeInject == 2)
 					{
 						result = injectionPoint;
 						return result;
@@ -988,8 +951,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			}
 			else
 			{
-				bool flag4 = this.strongPreparationFlag && this.mypr.bOrthogonalMode;
-				if (flag4)
+				if (this.strongPreparationFlag && this.mypr.bOrthogonalMode)
 				{
 					Point om = null;
 					int i;
@@ -999,45 +961,39 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 					for (i = 1; i < count - 1; i++)
 					{
 						om = edge.getPointAt(srcFlag ? i : (count - 1 - i));
-						bool flag5 = om == edge.getSelectedPoint();
-						if (flag5)
+						if (om == edge.getSelectedPoint())
 						{
 							result = om;
 							return result;
 						}
 						Point em = edge.getPointAt(srcFlag ? (i + 1) : (count - 1 - i - 1));
-						bool flag6 = returnOwn && om.x == em.x;
-						if (!flag6)
+						bool requestedOrientation = returnOwn && om.x == em.x;
+						if (!requestedOrientation)
 						{
-							flag6 = (!returnOwn && om.y == em.y);
+							requestedOrientation = (!returnOwn && om.y == em.y);
 						}
-						if (flag6)
+						if (requestedOrientation)
 						{
 							break;
 						}
 					}
-					bool flag7 = i == count - 1;
-					if (flag7)
+					if (i == count - 1)
 					{
 						result = null;
 						return result;
 					}
 					// When that segment ends at the opposite end point, its coordinate comes from
 					// that end's injection if the opposite side has the matching orientation.
-					bool flag8 = i == count - 2;
-					if (flag8)
+					if (i == count - 2)
 					{
-						bool flag9 = oppositeOffset == -1;
-						if (flag9)
+						if (oppositeOffset == -1)
 						{
 							result = null;
 							return result;
 						}
-						bool flag10 = returnOwn;
-						if (flag10)
+						if (returnOwn)
 						{
-							bool flag11 = oppositeInject == 3 || oppositeInject == 4;
-							if (flag11)
+							if (oppositeInject == 3 || oppositeInject == 4)
 							{
 								result = new Point(edge.getInjectionX(!srcFlag), om.y);
 								return result;
@@ -1047,8 +1003,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 						}
 						else
 						{
-							bool flag12 = oppositeInject == 1 || oppositeInject == 2;
-							if (flag12)
+							if (oppositeInject == 1 || oppositeInject == 2)
 							{
 								result = new Point(om.x, edge.getInjectionY(!srcFlag));
 								return result;
