@@ -57,10 +57,10 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             RightBound temp_this = this;
             // The vertex counts as a vertical segment at its right edge, widened by its top and
             // bottom extensions.
-            int num = v.getRight() + v.rightExt;
-            int num2 = v.getTop() - v.topExt;
-            int num3 = v.getBottom() + v.bottomExt;
-            temp_this.addSegment(num, num2, num, num3);
+            int right = v.getRight() + v.rightExt;
+            int top = v.getTop() - v.topExt;
+            int bottom = v.getBottom() + v.bottomExt;
+            temp_this.addSegment(right, top, right, bottom);
         }
 
         public void add(Edge e)
@@ -89,28 +89,28 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             // Negative y is clamped to band 0, matching how addSegment stores it.
             y1 = Math.Max(y1, 0);
             y2 = Math.Max(y2, 0);
-            int num = Math.Min(y1, y2);
-            int num2 = Math.Max(y1, y2);
-            int num3 = num / this.step;
-            int num4 = num2 / this.step;
+            int yMin = Math.Min(y1, y2);
+            int yMax = Math.Max(y1, y2);
+            int fromBand = yMin / this.step;
+            int toBand = yMax / this.step;
 
             // A range from band 0 down to the last band (or past it) covers every cell, so the
             // running maximum answers it without a scan.
-            if (num3 == 0 && num4 >= this.cells.Count - 1)
+            if (fromBand == 0 && toBand >= this.cells.Count - 1)
             {
                 return this.maxRight;
             }
 
             // Entirely below any stored band: nothing reaches there, so only the left edge bounds
             // it.
-            if (num3 >= this.cells.Count)
+            if (fromBand >= this.cells.Count)
             {
                 return this.left;
             }
 
-            num4 = Math.Min(num4, this.cells.Count - 1);
+            toBand = Math.Min(toBand, this.cells.Count - 1);
 
-            if (this.cacheFrom == num3 && this.cacheTo == num4)
+            if (this.cacheFrom == fromBand && this.cacheTo == toBand)
             {
                 return this.cacheMax;
             }
@@ -118,66 +118,66 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             // Incremental path for ranges wider than four bands that mostly overlap the cached
             // range; for example, bands 0..9 cached and 2..11 asked overlap on 2..9, 8 bands
             // against a width of 9.
-            if (num4 - num3 > 4 && this.cacheFrom >= 0)
+            if (toBand - fromBand > 4 && this.cacheFrom >= 0)
             {
-                // If num5..num6 is empty, 2*(num6-num5) is negative and the incremental path is
-                // skipped.
-                int num5 = Math.Max(num3, this.cacheFrom);
-                int num6 = Math.Min(num4, this.cacheTo);
+                // If overlapFrom..overlapTo is empty, 2*(overlapTo-overlapFrom) is negative and the
+                // incremental path is skipped.
+                int overlapFrom = Math.Max(fromBand, this.cacheFrom);
+                int overlapTo = Math.Min(toBand, this.cacheTo);
 
-                if (2*(num6 - num5) > num4 - num3)
+                if (2*(overlapTo - overlapFrom) > toBand - fromBand)
                 {
                     // Scan only the bands outside the cached range first.
-                    int num7 = this.left;
+                    int incrementalMax = this.left;
 
-                    for (int j = num3; j < this.cacheFrom; j++)
+                    for (int j = fromBand; j < this.cacheFrom; j++)
                     {
                         MyInteger myInteger = (MyInteger) this.cells[j];
-                        num7 = Math.Max(num7, myInteger.value);
+                        incrementalMax = Math.Max(incrementalMax, myInteger.value);
                     }
 
-                    for (int k = this.cacheTo + 1; k <= num4; k++)
+                    for (int k = this.cacheTo + 1; k <= toBand; k++)
                     {
                         MyInteger myInteger2 = (MyInteger) this.cells[k];
-                        num7 = Math.Max(num7, myInteger2.value);
+                        incrementalMax = Math.Max(incrementalMax, myInteger2.value);
                     }
 
                     // If the outer bands already reach cacheMax, the overlap cannot raise it
                     // further; otherwise rescan the overlap, stopping as soon as cacheMax is met
                     // since no band in it exceeds that.
-                    if (num7 < this.cacheMax)
+                    if (incrementalMax < this.cacheMax)
                     {
-                        for (int l = num5;l <= num6; l++)
+                        for (int l = overlapFrom;l <= overlapTo; l++)
                         {
                             MyInteger myInteger3 = (MyInteger) this.cells[l];
-                            num7 = Math.Max(myInteger3.value, num7);
+                            incrementalMax = Math.Max(myInteger3.value, incrementalMax);
 
-                            if (num7 == this.cacheMax)
+                            if (incrementalMax == this.cacheMax)
                             {
                                 break;
                             }
                         }
                     }
 
-                    this.cacheFrom = num3;
-                    this.cacheTo = num4;
-                    this.cacheMax = num7;
-                    return num7;
+                    this.cacheFrom = fromBand;
+                    this.cacheTo = toBand;
+                    this.cacheMax = incrementalMax;
+                    return incrementalMax;
                 }
             }
 
-            int num8 = this.left;
+            int max = this.left;
 
-            for (int m = num3; m <= num4; m++)
+            for (int m = fromBand; m <= toBand; m++)
             {
                 MyInteger myInteger4 = (MyInteger) this.cells[m];
-                num8 = Math.Max(num8, myInteger4.value);
+                max = Math.Max(max, myInteger4.value);
             }
 
-            this.cacheFrom = num3;
-            this.cacheTo = num4;
-            this.cacheMax = num8;
-            return num8;
+            this.cacheFrom = fromBand;
+            this.cacheTo = toBand;
+            this.cacheMax = max;
+            return max;
         }
 
         /// <summary>
@@ -196,16 +196,16 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             RightBound temp_this = this;
             // An edge with fewer than two points returns int.MinValue, meaning no shift is
             // required.
-            int num = int.MinValue;
+            int shift = int.MinValue;
 
             for (int i = 0; i < e.getPointCount() - 1; i++)
             {
                 Point pointAt = e.getPointAt(i);
                 Point pointAt2 = e.getPointAt(i + 1);
-                num = Math.Max(num, temp_this.segmentShift(pointAt.x, pointAt.y, pointAt2.x, pointAt2.y));
+                shift = Math.Max(shift, temp_this.segmentShift(pointAt.x, pointAt.y, pointAt2.x, pointAt2.y));
             }
 
-            return num;
+            return shift;
         }
 
         public int calculateShift(Icon i)
@@ -235,48 +235,48 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             y1 = Math.Max(y1, 0);
             y2 = Math.Max(y2, 0);
             // Horizontal segments test their leftmost end against the band they lie in.
-            int num = Math.Min(x1, x2);
+            int leftX = Math.Min(x1, x2);
 
             if (y1 == y2)
             {
-                int num2 = y1 / temp_this.step;
-                int num3 = temp_this.cellValue(num2);
-                return num3 - num;
+                int band = y1 / temp_this.step;
+                int bound = temp_this.cellValue(band);
+                return bound - leftX;
             }
 
             // Swap ends so y1 <= y2; the x values travel with their y.
             if (y1 > y2)
             {
-                int num4;
-                num4 = y1;
+                int swap;
+                swap = y1;
                 y1 = y2;
-                y2 = num4;
-                num4 = x1;
+                y2 = swap;
+                swap = x1;
                 x1 = x2;
-                x2 = num4;
+                x2 = swap;
             }
 
-            int num5 = y1 / temp_this.step;
-            int num6 = y2 / temp_this.step;
-            int num7 = int.MinValue;
+            int fromBand = y1 / temp_this.step;
+            int toBand = y2 / temp_this.step;
+            int shift = int.MinValue;
 
-            for (int k = num5; k <= num6; k++)
+            for (int k = fromBand; k <= toBand; k++)
             {
                 // Takes the band edge where the sloped segment is furthest left: the top of the
                 // band when x grows downward, the bottom otherwise, so the shift is safe over the
                 // whole band.
-                int num8 = (x2 >= x1) ? (k * temp_this.step) : ((k + 1)* temp_this.step);
-                // Linear interpolation of x at y = num8; y2 > y1 here so the division is never by
+                int bandY = (x2 >= x1) ? (k * temp_this.step) : ((k + 1)* temp_this.step);
+                // Linear interpolation of x at y = bandY; y2 > y1 here so the division is never by
                 // zero.
-                int num9 = ((num8 - y1)* x2 + (y2 - num8)*x1)/(y2 - y1);
+                int x = ((bandY - y1)* x2 + (y2 - bandY)*x1)/(y2 - y1);
                 // Interpolation past an end is clamped so x never goes left of the segment's
                 // leftmost end.
-                num9 = Math.Max(num9, num);
-                int num10 = temp_this.cellValue(k);
-                num7 = Math.Max(num7, num10 - num9);
+                x = Math.Max(x, leftX);
+                int bound = temp_this.cellValue(k);
+                shift = Math.Max(shift, bound - x);
             }
 
-            return num7;
+            return shift;
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             temp_this.cacheFrom = - 1;
             x1 += temp_this.optioner.nComponentsSpace;
             x2 += temp_this.optioner.nComponentsSpace;
-            int num = Math.Max(x1, x2);
+            int rightX = Math.Max(x1, x2);
 
             if (y1 == y2)
             {
@@ -306,56 +306,56 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             {
                 if (y2 < y1)
                 {
-                    int num2;
-                    num2 = y1;
+                    int swap;
+                    swap = y1;
                     y1 = y2;
-                    y2 = num2;
-                    num2 = x1;
+                    y2 = swap;
+                    swap = x1;
                     x1 = x2;
-                    x2 = num2;
+                    x2 = swap;
                 }
 
                 // Extends the sloped segment by nComponentsSpace at both ends along its own line,
                 // re-deriving x at the new y values; the top is clamped at 0.
-                int num3 = Math.Max(0, y1 - temp_this.optioner.nComponentsSpace);
-                int num4 = y2 + temp_this.optioner.nComponentsSpace;
-                int num5 = ((num3 - y1)*x2 + (y2 - num3)*x1)/(y2 - y1);
-                int num6 = ((num4 - y1)*x2 + (y2 - num4)*x1)/(y2 - y1);
-                x1 = num5;
-                x2 = num6;
-                y1 = num3;
-                y2 = num4;
+                int top = Math.Max(0, y1 - temp_this.optioner.nComponentsSpace);
+                int bottom = y2 + temp_this.optioner.nComponentsSpace;
+                int newX1 = ((top - y1)*x2 + (y2 - top)*x1)/(y2 - y1);
+                int newX2 = ((bottom - y1)*x2 + (y2 - bottom)*x1)/(y2 - y1);
+                x1 = newX1;
+                x2 = newX2;
+                y1 = top;
+                y2 = bottom;
             }
 
-            int num7 = y1 / temp_this.step;
-            int num8 = y2 / temp_this.step;
+            int fromBand = y1 / temp_this.step;
+            int toBand = y2 / temp_this.step;
 
-            for (int k = num7; k <= num8; k++)
+            for (int k = fromBand; k <= toBand; k++)
             {
-                int num9;
+                int x;
 
                 if (x1 == x2)
                 {
-                    num9 = x1;
+                    x = x1;
                 }
                 else
                 {
                     // Opposite to segmentShift: picks the band edge where the segment is furthest
                     // right, so a band's bound covers the whole part inside it.
-                    int num10 = ((x2 <= x1) ? (k * temp_this.step) : ((k + 1)* temp_this.step));
-                    num9 = ((num10 - y1)* x2 + (y2 - num10)*x1)/(y2 - y1);
+                    int bandY = ((x2 <= x1) ? (k * temp_this.step) : ((k + 1)* temp_this.step));
+                    x = ((bandY - y1)* x2 + (y2 - bandY)*x1)/(y2 - y1);
                     // Clamped to the segment's rightmost end so extrapolation never overstates its
                     // reach.
-                    num9 = Math.Min(num9, num);
+                    x = Math.Min(x, rightX);
                 }
 
                 MyInteger myInteger = temp_this.getCell(k);
 
                 // Bands only ever grow; maxRight follows the largest value stored.
-                if (num9 > myInteger.value)
+                if (x > myInteger.value)
                 {
-                    myInteger.value = num9;
-                    temp_this.maxRight = Math.Max(temp_this.maxRight, num9);
+                    myInteger.value = x;
+                    temp_this.maxRight = Math.Max(temp_this.maxRight, x);
                 }
             }
         }
