@@ -54,34 +54,30 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
         public void add(Vertex v)
         {
-            RightBound temp_this = this;
             // The vertex counts as a vertical segment at its right edge, widened by its top and
             // bottom extensions.
             int right = v.getRight() + v.rightExt;
             int top = v.getTop() - v.topExt;
             int bottom = v.getBottom() + v.bottomExt;
-            temp_this.addSegment(right, top, right, bottom);
+            this.addSegment(right, top, right, bottom);
         }
 
         public void add(Edge e)
         {
-            RightBound temp_this = this;
-
             for (int i = 0; i < e.getPointCount() - 1; i++)
             {
                 Point pointAt = e.getPointAt(i);
                 Point pointAt2 = e.getPointAt(i + 1);
-                temp_this.addSegment(pointAt.x, pointAt.y, pointAt2.x, pointAt2.y);
+                this.addSegment(pointAt.x, pointAt.y, pointAt2.x, pointAt2.y);
             }
         }
 
         public void add(Icon i)
         {
-            RightBound temp_this = this;
             int right = i.getRight();
             int top = i.getTop();
             int bottom = i.getBottom();
-            temp_this.addSegment(right, top, right, bottom);
+            this.addSegment(right, top, right, bottom);
         }
 
         public int getMaxX(int y1, int y2)
@@ -193,7 +189,6 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
         public int calculateShift(Edge e)
         {
-            RightBound temp_this = this;
             // An edge with fewer than two points returns int.MinValue, meaning no shift is
             // required.
             int shift = int.MinValue;
@@ -202,7 +197,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             {
                 Point pointAt = e.getPointAt(i);
                 Point pointAt2 = e.getPointAt(i + 1);
-                shift = Math.Max(shift, temp_this.segmentShift(pointAt.x, pointAt.y, pointAt2.x, pointAt2.y));
+                shift = Math.Max(shift, this.segmentShift(pointAt.x, pointAt.y, pointAt2.x, pointAt2.y));
             }
 
             return shift;
@@ -231,7 +226,6 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
         /// </summary>
         private int segmentShift(int x1, int y1, int x2, int y2)
         {
-            RightBound temp_this = this;
             y1 = Math.Max(y1, 0);
             y2 = Math.Max(y2, 0);
             // Horizontal segments test their leftmost end against the band they lie in.
@@ -239,8 +233,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
             if (y1 == y2)
             {
-                int band = y1 / temp_this.step;
-                int bound = temp_this.cellValue(band);
+                int band = y1 / this.step;
+                int bound = this.cellValue(band);
                 return bound - leftX;
             }
 
@@ -256,8 +250,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                 x2 = swap;
             }
 
-            int fromBand = y1 / temp_this.step;
-            int toBand = y2 / temp_this.step;
+            int fromBand = y1 / this.step;
+            int toBand = y2 / this.step;
             int shift = int.MinValue;
 
             for (int k = fromBand; k <= toBand; k++)
@@ -265,14 +259,14 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                 // Takes the band edge where the sloped segment is furthest left: the top of the
                 // band when x grows downward, the bottom otherwise, so the shift is safe over the
                 // whole band.
-                int bandY = (x2 >= x1) ? (k * temp_this.step) : ((k + 1)* temp_this.step);
+                int bandY = (x2 >= x1) ? (k * this.step) : ((k + 1)* this.step);
                 // Linear interpolation of x at y = bandY; y2 > y1 here so the division is never by
                 // zero.
                 int x = ((bandY - y1)* x2 + (y2 - bandY)*x1)/(y2 - y1);
                 // Interpolation past an end is clamped so x never goes left of the segment's
                 // leftmost end.
                 x = Math.Max(x, leftX);
-                int bound = temp_this.cellValue(k);
+                int bound = this.cellValue(k);
                 shift = Math.Max(shift, bound - x);
             }
 
@@ -285,21 +279,20 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
         /// </summary>
         private void addSegment(int x1, int y1, int x2, int y2)
         {
-            RightBound temp_this = this;
             y1 = Math.Max(y1, 0);
             y2 = Math.Max(y2, 0);
             // Any added segment can raise a band, so the getMaxX cache is dropped.
-            temp_this.cacheFrom = - 1;
-            x1 += temp_this.optioner.nComponentsSpace;
-            x2 += temp_this.optioner.nComponentsSpace;
+            this.cacheFrom = - 1;
+            x1 += this.optioner.nComponentsSpace;
+            x2 += this.optioner.nComponentsSpace;
             int rightX = Math.Max(x1, x2);
 
             if (y1 == y2)
             {
                 // A horizontal segment becomes a vertical stroke at its right end, spanning the
                 // padded y range.
-                y1 = Math.Max(0, y1 - temp_this.optioner.nComponentsSpace);
-                y2 += temp_this.optioner.nComponentsSpace;
+                y1 = Math.Max(0, y1 - this.optioner.nComponentsSpace);
+                y2 += this.optioner.nComponentsSpace;
                 x1 = x2 = Math.Max(x1, x2);
             }
             else
@@ -317,8 +310,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
                 // Extends the sloped segment by nComponentsSpace at both ends along its own line,
                 // re-deriving x at the new y values; the top is clamped at 0.
-                int top = Math.Max(0, y1 - temp_this.optioner.nComponentsSpace);
-                int bottom = y2 + temp_this.optioner.nComponentsSpace;
+                int top = Math.Max(0, y1 - this.optioner.nComponentsSpace);
+                int bottom = y2 + this.optioner.nComponentsSpace;
                 int newX1 = ((top - y1)*x2 + (y2 - top)*x1)/(y2 - y1);
                 int newX2 = ((bottom - y1)*x2 + (y2 - bottom)*x1)/(y2 - y1);
                 x1 = newX1;
@@ -327,8 +320,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                 y2 = bottom;
             }
 
-            int fromBand = y1 / temp_this.step;
-            int toBand = y2 / temp_this.step;
+            int fromBand = y1 / this.step;
+            int toBand = y2 / this.step;
 
             for (int k = fromBand; k <= toBand; k++)
             {
@@ -342,20 +335,20 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                 {
                     // Opposite to segmentShift: picks the band edge where the segment is furthest
                     // right, so a band's bound covers the whole part inside it.
-                    int bandY = ((x2 <= x1) ? (k * temp_this.step) : ((k + 1)* temp_this.step));
+                    int bandY = ((x2 <= x1) ? (k * this.step) : ((k + 1)* this.step));
                     x = ((bandY - y1)* x2 + (y2 - bandY)*x1)/(y2 - y1);
                     // Clamped to the segment's rightmost end so extrapolation never overstates its
                     // reach.
                     x = Math.Min(x, rightX);
                 }
 
-                MyInteger myInteger = temp_this.getCell(k);
+                MyInteger myInteger = this.getCell(k);
 
                 // Bands only ever grow; maxRight follows the largest value stored.
                 if (x > myInteger.value)
                 {
                     myInteger.value = x;
-                    temp_this.maxRight = Math.Max(temp_this.maxRight, x);
+                    this.maxRight = Math.Max(this.maxRight, x);
                 }
             }
         }
