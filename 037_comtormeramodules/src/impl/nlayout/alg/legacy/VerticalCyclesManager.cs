@@ -7,7 +7,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
     public partial class VerticalCyclesManager
     {
         /// <summary>The vertices being ordered.</summary>
-        private Vertex[] a;
+        private Vertex[] vertices;
         private Edge[] edgeArray = null;
         private System.Collections.ArrayList reversedEdges = null;
 
@@ -17,41 +17,41 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
         /// </summary>
         public virtual void removeVerticalCycles(Vertex[] vertices, Edge[] edges)
         {
-            this.a = vertices;
+            this.vertices = vertices;
             this.edgeArray = edges;
-            Vertex[] array = new Vertex[this.a.Length];
-            // array fills from both ends: sources from num upward, sinks from num2 downward;
+            Vertex[] order = new Vertex[this.vertices.Length];
+            // order fills from both ends: sources from front upward, sinks from back downward;
             // tempInt holds each vertex's final slot.
-            int num = 0;
-            int num2 = array.Length;
+            int front = 0;
+            int back = order.Length;
 
-            for (int i = 0; i < this.a.Length; i++)
+            for (int i = 0; i < this.vertices.Length; i++)
             {
-                this.a[i].tempFlag = false;
+                this.vertices[i].tempFlag = false;
             }
 
-            bool flag = true;
+            bool changed = true;
 
-            while (flag)
+            while (changed)
             {
-                flag = false;
+                changed = false;
 
-                for (int j = 0; j < this.a.Length; j++)
+                for (int j = 0; j < this.vertices.Length; j++)
                 {
-                    if (num == num2)
+                    if (front == back)
                     {
                         return ;
                     }
 
-                    Vertex vertex = this.a[j];
+                    Vertex vertex = this.vertices[j];
 
                     // A vertex with no unplaced incoming vertical neighbour goes to the front; one
                     // with no unplaced outgoing neighbour goes to the back. Placing one can free
                     // others, so the sweep repeats until nothing changes.
                     if (!vertex.tempFlag)
                     {
-                        bool flag2 = false;
-                        bool flag3 = false;
+                        bool hasIncoming = false;
+                        bool hasOutgoing = false;
 
                         for (int k = 0; k < vertex.myLinks.Length; k++)
                         {
@@ -74,40 +74,40 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
                             if (link.iDirected > 0)
                             {
-                                flag3 = true;
+                                hasOutgoing = true;
                             }
                             else
                             {
-                                flag2 = true;
+                                hasIncoming = true;
                             }
 
                             // Both kinds seen: the vertex can be neither source nor sink now.
-                            if (flag2 && flag3 != false)
+                            if (hasIncoming && hasOutgoing)
                             {
                                 break;
                             }
                         }
 
-                        if (!flag2)
+                        if (!hasIncoming)
                         {
-                            array[num] = vertex;
+                            order[front] = vertex;
                             vertex.tempFlag = true;
-                            vertex.tempInt = num;
-                            num++;
-                            flag = true;
+                            vertex.tempInt = front;
+                            front++;
+                            changed = true;
                         }
-                        else if (!flag3)
+                        else if (!hasOutgoing)
                         {
-                            array[num2 = num2 - 1] = vertex;
+                            order[back = back - 1] = vertex;
                             vertex.tempFlag = true;
-                            vertex.tempInt = num2;
-                            flag = true;
+                            vertex.tempInt = back;
+                            changed = true;
                         }
                     }
                 }
             }
 
-            if (num == num2)
+            if (front == back)
             {
                 return ;
             }
@@ -115,36 +115,36 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             // Remaining vertices lie on cycles; each is inserted into the middle block at the
             // position that makes the fewest vertical edges to already placed vertices point the
             // wrong way.
-            int num3 = 0;
+            int middleCount = 0;
 
-            for (int m = 0; m < this.a.Length; m++)
+            for (int m = 0; m < this.vertices.Length; m++)
             {
-                Vertex vertex2 = this.a[m];
+                Vertex vertex2 = this.vertices[m];
 
                 if (vertex2.tempFlag)
                 {
                     continue;
                 }
 
-                if (num3 == 0)
+                if (middleCount == 0)
                 {
-                    array[num] = vertex2;
+                    order[front] = vertex2;
                     vertex2.tempFlag = true;
-                    vertex2.tempInt = num;
-                    num3++;
+                    vertex2.tempInt = front;
+                    middleCount++;
                     continue;
                 }
 
-                int num4 = int.MaxValue;
-                int num5 =  - 1;
+                int fewestReversed = int.MaxValue;
+                int bestSlot =  - 1;
 
-                for (int n = num; n <= num + num3; n++)
+                for (int n = front; n <= front + middleCount; n++)
                 {
-                    int num6 = 0;
+                    int reversed = 0;
 
-                    for (int num7 = 0; num7 < vertex2.myLinks.Length; num7++)
+                    for (int k = 0; k < vertex2.myLinks.Length; k++)
                     {
-                        Link link2 = vertex2.myLinks[num7];
+                        Link link2 = vertex2.myLinks[k];
 
                         if (!link2.myEdge.isVertical())
                         {
@@ -160,50 +160,50 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
                         // Counts a link as reversed when its direction disagrees with which side
                         // of slot n the neighbour lies; unplaced neighbours still hold stale or
-                        // out-of-range tempInt, and those outside num..num2 are ignored.
-                        if (num <= tempInt && tempInt < num2 && ((link2.iDirected > 0) ? 1 : 0) == ((tempInt < n) ? 1 : 0))
+                        // out-of-range tempInt, and those outside front..back are ignored.
+                        if (front <= tempInt && tempInt < back && ((link2.iDirected > 0) ? 1 : 0) == ((tempInt < n) ? 1 : 0))
                         {
-                            num6++;
+                            reversed++;
 
-                            if (num6 >= num4)
+                            if (reversed >= fewestReversed)
                             {
                                 break;
                             }
                         }
                     }
 
-                    if (num6 < num4)
+                    if (reversed < fewestReversed)
                     {
-                        num4 = num6;
-                        num5 = n;
+                        fewestReversed = reversed;
+                        bestSlot = n;
                     }
                 }
 
-                // Shifts the block right by one from slot num5, keeping tempInt equal to each
+                // Shifts the block right by one from slot bestSlot, keeping tempInt equal to each
                 // vertex's slot.
-                for (int num8 = num + num3 - 1; num8 >= num5; num8 +=  - 1)
+                for (int slot = front + middleCount - 1; slot >= bestSlot; slot +=  - 1)
                 {
-                    array[num8 + 1] = array[num8];
-                    array[num8 + 1].tempInt = num8 + 1;
+                    order[slot + 1] = order[slot];
+                    order[slot + 1].tempInt = slot + 1;
                 }
 
-                array[num5] = vertex2;
+                order[bestSlot] = vertex2;
                 vertex2.tempFlag = true;
-                vertex2.tempInt = num5;
-                num3++;
+                vertex2.tempInt = bestSlot;
+                middleCount++;
             }
 
             // The middle block must exactly fill the gap between the two ends.
-            if (num3 != num2 - num)
+            if (middleCount != back - front)
             {
                 throw new Exception("VCMG001");
             }
 
             this.reversedEdges = new System.Collections.ArrayList();
 
-            for (int num9 = 0; num9 < this.edgeArray.Length; num9++)
+            for (int i = 0; i < this.edgeArray.Length; i++)
             {
-                Edge edge = this.edgeArray[num9];
+                Edge edge = this.edgeArray[i];
 
                 if (!edge.isVertical())
                 {
@@ -245,7 +245,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
         public VerticalCyclesManager()
         {
-            this.a = null;
+            this.vertices = null;
             this.edgeArray = null;
         }
     }
