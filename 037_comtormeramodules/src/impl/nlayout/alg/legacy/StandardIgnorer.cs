@@ -10,66 +10,65 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
     {
         public bool ignoreConflict(Element e1, Element e2)
         {
-            bool result = true;
-            object obj = e1.getObject();
-            object obj2 = e2.getObject();
+            object o1 = e1.getObject();
+            object o2 = e2.getObject();
 
             // Two pieces of the same edge never conflict; pieces of different edges always do.
-            if (obj is Edge && obj2 is Edge)
+            if (o1 is Edge && o2 is Edge)
             {
-                return obj == obj2;
+                return o1 == o2;
             }
 
-            // Normalise so that any icon is in obj.
-            if (obj2 is Icon)
+            // Normalise so that any icon is in o1.
+            if (o2 is Icon)
             {
-                object obj3 = obj;
-                obj = obj2;
-                obj2 = obj3;
+                object swap = o1;
+                o1 = o2;
+                o2 = swap;
             }
 
-            if (obj is Icon)
+            if (o1 is Icon)
             {
-                Icon icon = (Icon) obj;
+                Icon icon = (Icon) o1;
 
-                if (obj2 is Edge)
+                if (o2 is Edge)
                 {
                     // An icon only tolerates touching its own edge.
-                    if (icon.getParent() != obj2)
+                    if (icon.getParent() != o2)
                     {
                         return false;
                     }
 
-                    Edge edge = (Edge) obj2;
+                    Edge edge = (Edge) o2;
                     int segment = icon.getSegment();
                     Point pointAt = edge.getPointAt(segment);
                     Point pointAt2 = edge.getPointAt(segment + 1);
                     // Picks the element that belongs to the edge, not to the icon.
-                    Element element = (e1.getObject() != obj2) ? e2 : e1;
+                    Element element = (e1.getObject() != o2) ? e2 : e1;
 
                     if (element is Line)
                     {
                         Line line = (Line) element;
-                        bool flag = line.getX1() == pointAt.x && line.getY1() == pointAt.y;
-                        bool flag2 = line.getX2() == pointAt2.x && line.getY2() == pointAt2.y;
+                        bool startAtStart = line.getX1() == pointAt.x && line.getY1() == pointAt.y;
+                        bool endAtEnd = line.getX2() == pointAt2.x && line.getY2() == pointAt2.y;
 
                         // The icon's own segment, in either direction, is always tolerated.
-                        if (flag && flag2)
+                        if (startAtStart && endAtEnd)
                         {
                             return true;
                         }
 
-                        bool flag3 = line.getX1() == pointAt2.x && line.getY1() == pointAt2.y;
-                        bool flag4 = line.getX2() == pointAt.x && line.getY2() == pointAt.y;
+                        bool startAtEnd = line.getX1() == pointAt2.x && line.getY1() == pointAt2.y;
+                        bool endAtStart = line.getX2() == pointAt.x && line.getY2() == pointAt.y;
 
-                        if (flag3 && flag4)
+                        if (startAtEnd && endAtStart)
                         {
                             return true;
                         }
 
                         // Other segments are tolerated only if they share an end with the icon's
                         // segment and do not cross the icon's rectangle.
-                        return (flag || flag3 || flag4 || flag2) && Geometer.lineCrossGRectangle(line, icon) != result;
+                        return (startAtStart || startAtEnd || endAtStart || endAtEnd) && !Geometer.lineCrossGRectangle(line, icon);
                     }
 
                     if (element is Point)
@@ -83,18 +82,18 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                 // An icon next to its source or destination end may overlap that vertex; other
                 // horizontal positions fall through to the vertex-edge test below, which fails for
                 // an icon.
-                if (obj2 is Vertex)
+                if (o2 is Vertex)
                 {
                     int horPos = icon.getHorPos();
 
                     if (horPos == 1)
                     {
-                        return icon.getParent().vertex1 == obj2;
+                        return icon.getParent().vertex1 == o2;
                     }
 
                     if (horPos == 2)
                     {
-                        return icon.getParent().vertex2 == obj2;
+                        return icon.getParent().vertex2 == o2;
                     }
                 }
                 else
@@ -106,20 +105,20 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
             Vertex vertex;
             Edge edge2;
 
-            if (obj is Vertex && obj2 is Edge)
+            if (o1 is Vertex && o2 is Edge)
             {
-                vertex = (Vertex) obj;
-                edge2 = (Edge) obj2;
+                vertex = (Vertex) o1;
+                edge2 = (Edge) o2;
             }
             else
             {
-                if (!(obj is Edge && obj2 is Vertex))
+                if (!(o1 is Edge && o2 is Vertex))
                 {
                     return false;
                 }
 
-                vertex = (Vertex) obj2;
-                edge2 = (Edge) obj;
+                vertex = (Vertex) o2;
+                edge2 = (Edge) o1;
             }
 
             // An edge may touch the vertices it connects.
