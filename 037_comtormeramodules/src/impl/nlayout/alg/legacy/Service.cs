@@ -74,24 +74,24 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
         /// </summary>
         public static void createEdgesGroups(Vertex v, int inject)
         {
-            int num = - 1;
-            ArrayList arrayList = null;
+            int firstTaken = - 1;
+            ArrayList groupEdges = null;
             // Each pass starts after the first link taken by the previous pass, so an id met
             // earlier is never reopened; the loop ends when a pass finds no candidate.
             do
             {
-                int num2 = 0;
-                arrayList = null;
+                int groupId = 0;
+                groupEdges = null;
                 Link[] myLinks = v.myLinks;
-                for (int i = num + 1; i < myLinks.Length; i++)
+                for (int i = firstTaken + 1; i < myLinks.Length; i++)
                 {
-                    Link myEdge = myLinks[i];
+                    Link link = myLinks[i];
                     // Only links with iDirected < 0 are grouped here.
-                    if (myEdge.iDirected >= 0)
+                    if (link.iDirected >= 0)
                     {
                         continue;
                     }
-                    Edge edge = myEdge.myEdge;
+                    Edge edge = link.myEdge;
                     if (!edge.isGroupable() || edge.myGroup != null)
                     {
                         continue;
@@ -101,37 +101,37 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                         continue;
                     }
                     // The first candidate of a pass sets the id this pass collects.
-                    if (num2 == 0)
+                    if (groupId == 0)
                     {
-                        num2 = edge.getGroupId();
-                        num = i;
-                        arrayList = new ArrayList();
+                        groupId = edge.getGroupId();
+                        firstTaken = i;
+                        groupEdges = new ArrayList();
                     }
-                    if (edge.getGroupId() == num2)
+                    if (edge.getGroupId() == groupId)
                     {
-                        arrayList.Add(edge);
+                        groupEdges.Add(edge);
                     }
                 }
                 // A single edge forms no group and keeps myGroup null; the pass still advances
                 // past it.
-                if (arrayList != null && arrayList.Count > 1)
+                if (groupEdges != null && groupEdges.Count > 1)
                 {
                     EdgesGroup edgesGroup = new EdgesGroup();
-                    Edge[] array = new Edge[arrayList.Count];
-                    for (int j = 0; j < arrayList.Count; j++)
+                    Edge[] edges = new Edge[groupEdges.Count];
+                    for (int j = 0; j < groupEdges.Count; j++)
                     {
-                        Edge edge2 = (Edge) arrayList[j];
-                        array[j] = edge2;
+                        Edge edge2 = (Edge) groupEdges[j];
+                        edges[j] = edge2;
                         edge2.myGroup = edgesGroup;
                     }
                     edgesGroup.dstInject = inject;
-                    edgesGroup.myEdges = array;
-                    edgesGroup.id = num2;
+                    edgesGroup.myEdges = edges;
+                    edgesGroup.id = groupId;
                     // vertex2 is taken from the first edge of the group.
-                    edgesGroup.vertex2 = array[0].vertex2;
+                    edgesGroup.vertex2 = edges[0].vertex2;
                 }
             }
-            while (arrayList != null);
+            while (groupEdges != null);
         }
 
         /// <summary>
@@ -193,12 +193,12 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                 {
                     if (keyArray[j] > keyArray[j + 1])
                     {
-                        int num = keyArray[j];
+                        int swap = keyArray[j];
                         keyArray[j] = keyArray[j + 1];
-                        keyArray[j + 1] = num;
-                        num = followArray[j];
+                        keyArray[j + 1] = swap;
+                        swap = followArray[j];
                         followArray[j] = followArray[j + 1];
-                        followArray[j + 1] = num;
+                        followArray[j + 1] = swap;
                     }
                 }
             }
@@ -290,20 +290,18 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                         for (int l = 0; l < edge.getIconCount(); l++)
                         {
                             Icon icon = edge.getIconAt(l);
-                            string text;
-                            string text2;
-                            int num3 = icon.getHorPos();
-
-                            switch (num3)
+                            string horPos;
+                            string vertPos;
+                            switch (icon.getHorPos())
                             {
                                 case 1:
-                                    text = "NearSrcPos";
+                                    horPos = "NearSrcPos";
                                     break;
                                 case 2:
-                                    text = "NearDstPos";
+                                    horPos = "NearDstPos";
                                     break;
                                 case 3:
-                                    text = "MediumPos";
+                                    horPos = "MediumPos";
                                     break;
                                 default:
                                     // Any horizontal position outside 1 to 3 aborts the dump with
@@ -311,33 +309,31 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                                     throw new Exception("SERV001");
                             }
 
-                            int num4 = icon.getVertPos();
-
-                            switch (num4)
+                            switch (icon.getVertPos())
                             {
                                 case 10:
-                                    text2 = "AboveLeftPos";
+                                    vertPos = "AboveLeftPos";
                                     break;
                                 case 12:
-                                    text2 = "AboveRightPos";
+                                    vertPos = "AboveRightPos";
                                     break;
                                 case 11:
-                                    text2 = "UnderLeftPos";
+                                    vertPos = "UnderLeftPos";
                                     break;
                                 case 13:
-                                    text2 = "UnderRightPos";
+                                    vertPos = "UnderRightPos";
                                     break;
                                 case 14:
-                                    text2 = "Aside";
+                                    vertPos = "Aside";
                                     break;
                                 case 15:
-                                    text2 = "OnPos";
+                                    vertPos = "OnPos";
                                     break;
                                 default:
                                     throw new Exception("SERV002");
                             }
 
-                            msg2 = "         icon " + l + " : w = " + icon.getWidth() + " h = " + icon.getHeight() + " directed = " + (icon.isDirected() ? "true" : "false") + " horPos = " + text + " vertPos = " + text2;
+                            msg2 = "         icon " + l + " : w = " + icon.getWidth() + " h = " + icon.getHeight() + " directed = " + (icon.isDirected() ? "true" : "false") + " horPos = " + horPos + " vertPos = " + vertPos;
 
                             if ((flags & 2) != 0)
                             {
