@@ -10,8 +10,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
     public class Service
     {
         /// <summary>
-        /// Bit flags for outputDump; outputDump tests the literal values 1, 2, 4 and 8, so these
-        /// must stay in step with it.
+        /// Bit flags for outputDump.
         /// </summary>
         public const int OutputCoords = 1;
         public const int OutputSelected = 2;
@@ -232,17 +231,17 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                     Vertex vertex = (Vertex) verticesArray[i];
                     string msg = "node " + i + " : w = " + vertex.getWidth() + " h = " + vertex.getHeight();
 
-                    if ((flags & 2) != 0)
+                    if ((flags & OutputSelected) != 0)
                     {
                         msg = msg + " selected = " + (vertex.isSelected() ? "true" : "false");
                     }
 
-                    if ((flags & 4) != 0)
+                    if ((flags & OutputReshaped) != 0)
                     {
                         msg = msg + " reshaped = " + (vertex.isReshaped() ? "true" : "false");
                     }
 
-                    if ((flags & 1) != 0)
+                    if ((flags & OutputCoords) != 0)
                     {
                         msg = msg + " x = " + vertex.getLeft() + " y = " + vertex.getTop();
                     }
@@ -268,12 +267,12 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                     int tempInt2 = edge.vertex2.tempInt;
                     string msg2 = "link " + j + " : from " + tempInt + " to " + tempInt2 + " vertical = " + (edge.isVertical() ? "true" : "false");
 
-                    if ((flags & 2) != 0)
+                    if ((flags & OutputSelected) != 0)
                     {
                         msg2 = msg2 + " selected = " + (edge.isSelected() ? "true" : "false");
                     }
 
-                    if ((flags & 1) != 0)
+                    if ((flags & OutputCoords) != 0)
                     {
                         for (int k = 0; k < edge.getPointCount(); k++)
                         {
@@ -284,8 +283,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
                     reporter.outputString(msg2);
 
-                    // Flag 8 (SkipIcons) omits icons.
-                    if ((flags & 8) == 0)
+                    if ((flags & SkipIcons) == 0)
                     {
                         for (int l = 0; l < edge.getIconCount(); l++)
                         {
@@ -335,12 +333,12 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
 
                             msg2 = "         icon " + l + " : w = " + icon.getWidth() + " h = " + icon.getHeight() + " directed = " + (icon.isDirected() ? "true" : "false") + " horPos = " + horPos + " vertPos = " + vertPos;
 
-                            if ((flags & 2) != 0)
+                            if ((flags & OutputSelected) != 0)
                             {
                                 msg2 = msg2 + " selected = " + (icon.isSelected() ? "true" : "false");
                             }
 
-                            if ((flags & 1) != 0)
+                            if ((flags & OutputCoords) != 0)
                             {
                                 msg2 = msg2 + " x = " + icon.getX() + " y = " + icon.getY() + " sin = " + icon.getSin() + " cos = " + icon.getCos();
                             }
