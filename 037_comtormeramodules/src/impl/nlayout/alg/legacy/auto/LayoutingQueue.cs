@@ -124,7 +124,6 @@ public sealed partial class LayoutingQueue
 
   public void melt()
   {
-  LayoutingQueue _this = this;
     if (!myValid) 
       throw new java.lang.RuntimeException("LAQ007");
     
@@ -136,7 +135,7 @@ public sealed partial class LayoutingQueue
     InputIterator ii = newList.begin();
     for ( ; !ii.atEnd(); ii.advance()) 
     {
-      _this._add(ii.get());
+      _add(ii.get());
     }  
     myValid = false;
   }
@@ -151,7 +150,6 @@ public sealed partial class LayoutingQueue
 
   public bool setOrder(Processible first, Processible second)
     {
-    LayoutingQueue _this = this;
       int order = getOrder(first, second);
       // An opposite order already exists; the new rule is refused instead of making a cycle.
       if (order < 0) return false;
@@ -160,11 +158,11 @@ public sealed partial class LayoutingQueue
 
       // Non-null from add means the direct link was already recorded, which contradicts order 0
       // above.
-      if ( (_this._less(first)).add(second) != null || (_this._more(second)).add(first) != null ) 
+      if ( (_less(first)).add(second) != null || (_more(second)).add(first) != null ) 
         throw new java.lang.RuntimeException("LAQ008");
       
-      HashSet toAll = _this._moreAll(first);
-      HashSet fromAllTo = _this._lessAll(second);
+      HashSet toAll = _moreAll(first);
+      HashSet fromAllTo = _lessAll(second);
       if ( toAll.add(second) != null || fromAllTo.add(first) != null )
         throw new java.lang.RuntimeException("LAQ009");
 
@@ -178,7 +176,7 @@ public sealed partial class LayoutingQueue
           object obj = ii.get();
           // Already known to be after first; its before set already holds first.
           if (toAll.add(obj) != null) continue;
-          HashSet fromAll = _this._lessAll(obj);
+          HashSet fromAll = _lessAll(obj);
           if (fromAll.add(first) != null) 
             throw new java.lang.RuntimeException("LAQ010");
         }
@@ -192,7 +190,7 @@ public sealed partial class LayoutingQueue
         for( ; !ii.atEnd(); ii.advance()) {
           object obj = ii.get();
           if (fromAllTo.add(obj) != null) continue;
-          HashSet toAll2 = _this._moreAll(obj);
+          HashSet toAll2 = _moreAll(obj);
           if (toAll2.add(second) != null) 
             throw new java.lang.RuntimeException("LAQ011");
         }
@@ -205,12 +203,12 @@ public sealed partial class LayoutingQueue
         ForwardIterator ii = fromFirstAll.begin();
         for ( ; !ii.atEnd(); ii.advance()) {
           object obj1 = ii.get();
-          HashSet toAll3 = _this._moreAll(obj1);
+          HashSet toAll3 = _moreAll(obj1);
           ForwardIterator iii = toSecondAll.begin();
           for ( ; !iii.atEnd(); iii.advance()) {
             object obj2 = iii.get();
             if (toAll3.add(obj2) != null) continue;         
-            HashSet fromAll1 = _this._lessAll(obj2);
+            HashSet fromAll1 = _lessAll(obj2);
             if (fromAll1.add(obj1) != null) 
               throw new java.lang.RuntimeException("LAQ012");
           }
@@ -244,11 +242,11 @@ public sealed partial class LayoutingQueue
             throw new java.lang.RuntimeException("LAQ014");
         }
         
-        if (!first.isProcessed())  _this._add(first);
-        if (!second.isProcessed()) _this._add(second);
+        if (!first.isProcessed())  _add(first);
+        if (!second.isProcessed()) _add(second);
         InputIterator mm = movedList.begin();
         for ( ; !mm.atEnd(); mm.advance())
-          _this._add(mm.get());
+          _add(mm.get());
       }
 
       return true;
@@ -369,14 +367,13 @@ public sealed partial class LayoutingQueue
 
   public void unprocess(Processible obj)
     {
-    LayoutingQueue _this = this;
       if (myValid) 
         throw new java.lang.RuntimeException("LAQ018");
       // Exactly one removal is required; an object not in the processed list throws.
       if (myProcessedList.remove(obj) != 1) 
         throw new java.lang.RuntimeException("LAQ019");
       obj.unprocess();
-      (_this)._add(obj);
+      _add(obj);
     }
 
 /**
@@ -387,7 +384,6 @@ public sealed partial class LayoutingQueue
 
   public void unprocessAll()
     {
-    LayoutingQueue _this = this;
       if (myValid) 
         throw new java.lang.RuntimeException("LAQ020");
       
@@ -396,7 +392,7 @@ public sealed partial class LayoutingQueue
         // Taken from the back so the most recently processed objects are placed again first.
         Processible obj = (Processible)myProcessedList.popBack();
         obj.unprocess();
-        (_this)._add(obj);
+        _add(obj);
       }
     }
 
