@@ -54,16 +54,15 @@ namespace com.tormera.modules.impl.nlayout.graph
         /// </summary>
         public override void set(java.util.ArrayList initArray, sbyte someCase)
         {
-            GraphSubsetImpl _this = this;
 
             // ensureMap runs first on purpose, so the map exists before the null-list check can
             // return.
-            if (!_this.ensureMap(someCase) || initArray == null)
+            if (!this.ensureMap(someCase) || initArray == null)
             {
                 return;
             }
 
-            _this.putElements(initArray, this.getMap(someCase));
+            this.putElements(initArray, this.getMap(someCase));
         }
 
         /// <summary>
@@ -187,9 +186,8 @@ namespace com.tormera.modules.impl.nlayout.graph
         /// </summary>
         public override void addTo(com.tormera.modules.nlayout.graph.GraphElement element, sbyte someCase)
         {
-            GraphSubsetImpl _this = this;
 
-            if ((element != null) && (_this.ensureMap(someCase)))
+            if ((element != null) && (this.ensureMap(someCase)))
             {
                 this.getMap(someCase).put(element.getId(), element);
             }
@@ -222,14 +220,13 @@ namespace com.tormera.modules.impl.nlayout.graph
 
         public override void addAllTo(java.util.ArrayList elements, sbyte someCase)
         {
-            GraphSubsetImpl _this = this;
 
-            if ((elements == null) || (!_this.ensureMap(someCase)))
+            if ((elements == null) || (!this.ensureMap(someCase)))
             {
                 return;
             }
 
-            _this.putElements(elements, this.getMap(someCase));
+            this.putElements(elements, this.getMap(someCase));
         }
 
         /// <summary>
@@ -259,7 +256,6 @@ namespace com.tormera.modules.impl.nlayout.graph
         /// </summary>
         public override void replenish(com.tormera.modules.nlayout.graph.GraphSubset replenisher)
         {
-            GraphSubsetImpl _this = this;
 
             if (replenisher == null)
             {
@@ -285,7 +281,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
                     if (hashMap2 == null)
                     {
-                        _this.ensureMap(someCase);
+                        this.ensureMap(someCase);
                         hashMap2 = this.getMap(someCase);
                     }
 
@@ -329,15 +325,14 @@ namespace com.tormera.modules.impl.nlayout.graph
 
         public override string ToString()
         {
-            GraphSubsetImpl _this = this;
 
             java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer("GraphSubset:");
             stringBuffer.append("\nvertices:\n");
-            stringBuffer.append((object)_this.mapToString(this.vertexMap));
+            stringBuffer.append((object)this.mapToString(this.vertexMap));
             stringBuffer.append("\nsimple edges:\n");
-            stringBuffer.append((object)_this.mapToString(this.simpleEdgeMap));
+            stringBuffer.append((object)this.mapToString(this.simpleEdgeMap));
             stringBuffer.append("\nsemi edges:\n");
-            stringBuffer.append((object)_this.mapToString(this.semiEdgeMap));
+            stringBuffer.append((object)this.mapToString(this.semiEdgeMap));
             return stringBuffer.ToString();
         }
 
