@@ -605,14 +605,12 @@ namespace com.tormera.modules.impl.nlayout.graph
 
         private bool bodySegmentIsAttached(com.tormera.modules.nlayout.graph.edge.SimpleEdgeBody someBody, com.tormera.modules.nlayout.graph.GraphElement endPoint, bool atStart)
         {
-            bool flag = false;
-
             // The emptiness check is made on this edge's own body, not on someBody, so a candidate
             // body passed in is rejected whenever this edge currently has no body, even if the
             // candidate itself is filled.
             if (endPoint == null || bodyIsEmpty())
             {
-                return flag;
+                return false;
             }
 
             if (endPoint is com.tormera.modules.nlayout.graph.Vertex)
@@ -638,7 +636,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
         private bool segmentsIntersectRect(com.tormera.modules.nlayout.geometry.PlaneSegment[] segments, java.awt.Rectangle rect)
         {
-            bool flag = false;
+            bool intersects = false;
 
             if (segments != null && rect != null)
             {
@@ -649,45 +647,45 @@ namespace com.tormera.modules.impl.nlayout.graph
 
                     if (planeSegment != null)
                     {
-                        // Once flag is true it stays true; the result is whether any non-null
+                        // Once intersects is true it stays true; the result is whether any non-null
                         // segment meets the rectangle bound. Null segments are skipped, and a null
                         // or empty array gives false.
-                        flag = (!flag && !planeSegment.intersectsWithRectBound(rect)) ? false : true;
+                        intersects = intersects || planeSegment.intersectsWithRectBound(rect);
                     }
                 }
             }
 
-            return flag;
+            return intersects;
         }
 
         public virtual bool bend(java.awt.Point bendPoint, int segmentNo)
         {
-            bool flag = false;
+            bool bent = false;
 
             if (myBody == null)
             {
-                return flag;
+                return bent;
             }
             com.tormera.modules.impl.nlayout.graph.edge.EdgeRepresentation representation = getEdgeRepresentationUtil();
 
             if (representation != null)
             {
-                flag = representation.bend(this, bendPoint, segmentNo);
+                bent = representation.bend(this, bendPoint, segmentNo);
             }
 
             // Labels are repositioned even when no representation applies or the bend failed.
             positionLabels();
 
-            return flag;
+            return bent;
         }
 
         public virtual bool movePoint(java.awt.Point actionPoint, int movedElementNo)
         {
-            bool flag = false;
+            bool moved = false;
 
             if (myBody == null)
             {
-                return flag;
+                return moved;
             }
 
             // Same template, separate, act, then complete order as positionAdornments; the
@@ -699,14 +697,14 @@ namespace com.tormera.modules.impl.nlayout.graph
 
             if (representation != null)
             {
-                flag = representation.movePoint(this, actionPoint, movedElementNo);
+                moved = representation.movePoint(this, actionPoint, movedElementNo);
             }
 
             myBody.completeBody(template);
 
             positionLabels();
 
-            return flag;
+            return moved;
         }
 
         public virtual java.util.ArrayList getLabels()
