@@ -96,15 +96,15 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy
                     edge.vertex1 = edge.vertex2;
                     edge.vertex2 = vertex;
                     int pointCount = edge.getPointCount();
-                    com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point[] array = new com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point[pointCount];
-                    for (int j = 0; j < array.Length; j++)
+                    com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point[] points = new com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point[pointCount];
+                    for (int j = 0; j < points.Length; j++)
                     {
-                        array[j] = edge.getPointAt(j);
+                        points[j] = edge.getPointAt(j);
                     }
                     edge.resetPoints();
-                    for (int j = array.Length - 1; j >= 0; j += -1)
+                    for (int j = points.Length - 1; j >= 0; j += -1)
                     {
-                        edge.addPoint(array[j]);
+                        edge.addPoint(points[j]);
                     }
                     for (int j = 0; j < edge.getIconCount(); j++)
                     {

@@ -677,13 +677,13 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			Rectangle startBox = EdgeRepresentationAuxiliaryUtils.getVertexBox(edge.getStart());
 			Rectangle endBox = EdgeRepresentationAuxiliaryUtils.getVertexBox(edge.getEnd());
 			
-			bool flag = true;
+			bool trimmed = true;
 			
 			// Each removal changes the indexes, so the scan restarts from the beginning after
 			// every change until a full pass finds nothing to trim.
-			while (flag)
+			while (trimmed)
 			{
-				flag = false;
+				trimmed = false;
 				
 				for (int i = 0; i < body.getSegmentsAmount(); i++)
 				{
@@ -706,7 +706,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 						
 						body.removeSegments(new LineSegment(i + 1, body.getSegmentsAmount() - 1));
 						
-						flag = true;
+						trimmed = true;
 						break;
 					}
 					
@@ -721,7 +721,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 						// removed and the segment now starts at the box border.
 						body.removeSegments(new LineSegment(i - 1, 0));
 						
-						flag = true;
+						trimmed = true;
 						break;
 					}
 					
@@ -753,11 +753,11 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 						// crossing segments joined at the crossing point.
 						body.removeSegments(new LineSegment(j - 1, i + 1));
 						
-						flag = true;
+						trimmed = true;
 						break;
 					}
 					
-					if (flag)
+					if (trimmed)
 					{
 						break;
 					}

@@ -259,16 +259,16 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto {
 			Point p1 = edge.getPointAt(!source?pointCount - 1:0);
 			Point p2 = edge.getPointAt(!source?pointCount - 2:1);
 			
-			int num;
+			int was;
 			if (p1.x != p2.x) {
-				num = 2;
+				was = 2;
 			} else {
-				num = 1;
+				was = 1;
 			}
 			if (source) {
-				edge.srcWas = num;
+				edge.srcWas = was;
 			} else {
-				edge.dstWas = num;
+				edge.dstWas = was;
 			}
 		}
 
