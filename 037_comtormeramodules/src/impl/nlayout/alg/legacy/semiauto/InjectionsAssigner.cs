@@ -53,8 +53,8 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 						edge.srcChange = edge.vertex1.isReshaped();
 						edge.dstChange = edge.vertex2.isReshaped();
 					}
-					edge.srcWas = 0;
-					edge.dstWas = 0;
+					edge.srcWas = Edge.Unknown;
+					edge.dstWas = Edge.Unknown;
 				}
 			}
 		}
@@ -476,7 +476,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			}
 			else
 			{
-				Point injectionPoint = this.getInjectionPointNear(edge, srcFlag, otherWas != 2);
+				Point injectionPoint = this.getInjectionPointNear(edge, srcFlag, otherWas != Edge.Horizontal);
 				int yTarget = (target.getTop() + target.getBottom()) / 2;
 				int xTarget = (target.getLeft() + target.getRight()) / 2;
 				if (injectionPoint != null)
@@ -660,18 +660,18 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 							result = 1;
 							break;
 						case 5:
-							// With no neighbour point, a corner choice depends on srcWas/dstWas: 2
-							// picks the left or right side, anything else picks top or bottom.
-							result = ((otherWas == 2) ? 1 : 3);
+							// With no neighbour point, a corner choice depends on srcWas/dstWas:
+							// Horizontal picks the left or right side, anything else top or bottom.
+							result = ((otherWas == Edge.Horizontal) ? 1 : 3);
 							break;
 						case 6:
-							result = ((otherWas == 2) ? 2 : 3);
+							result = ((otherWas == Edge.Horizontal) ? 2 : 3);
 							break;
 						case 7:
-							result = ((otherWas == 2) ? 2 : 4);
+							result = ((otherWas == Edge.Horizontal) ? 2 : 4);
 							break;
 						case 8:
-							result = ((otherWas == 2) ? 1 : 4);
+							result = ((otherWas == Edge.Horizontal) ? 1 : 4);
 							break;
 						default:
 							throw new java.lang.RuntimeException("SIJAS003");

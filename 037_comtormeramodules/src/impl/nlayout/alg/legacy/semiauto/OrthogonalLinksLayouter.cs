@@ -261,9 +261,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto {
 			
 			int was;
 			if (p1.x != p2.x) {
-				was = 2;
+				was = Edge.Horizontal;
 			} else {
-				was = 1;
+				was = Edge.Vertical;
 			}
 			if (source) {
 				edge.srcWas = was;
