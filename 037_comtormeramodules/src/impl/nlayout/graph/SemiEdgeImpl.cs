@@ -50,8 +50,7 @@ namespace com.tormera.modules.impl.nlayout.graph
             bool isValid = base.isValid();
             // Only edges with both ends on vertices are excluded; an edge with no vertex end at
             // all still counts as semi here.
-            bool result = isValid && !(_myStartIsVertex && _myEndIsVertex);
-            return result;
+            return isValid && !(_myStartIsVertex && _myEndIsVertex);
         }
 
 
