@@ -123,7 +123,7 @@ namespace com.tormera.modules.impl.nlayout.graph
         public override com.tormera.modules.nlayout.graph.GraphElement get(com.tormera.modules.nlayout.identification.GraphElementId elementId, sbyte someCase)
         {
             var itemDictionary = this.getMap(someCase);
-            return (GraphElement)(object)(itemDictionary != null ? itemDictionary.get(elementId) : null);
+            return (GraphElement)(itemDictionary != null ? itemDictionary.get(elementId) : null);
 
         }
 
@@ -204,15 +204,15 @@ namespace com.tormera.modules.impl.nlayout.graph
                 return;
             }
 
-            if ((object)element is com.tormera.modules.nlayout.graph.Vertex)
+            if (element is com.tormera.modules.nlayout.graph.Vertex)
             {
                 this.addTo(element, 1);
             }
-            else if ((object)element is com.tormera.modules.nlayout.graph.SimpleEdge)
+            else if (element is com.tormera.modules.nlayout.graph.SimpleEdge)
             {
                 this.addTo(element, 2);
             }
-            else if ((object)element is com.tormera.modules.nlayout.graph.SemiEdge)
+            else if (element is com.tormera.modules.nlayout.graph.SemiEdge)
             {
                 this.addTo(element, 4);
             }
@@ -268,7 +268,7 @@ namespace com.tormera.modules.impl.nlayout.graph
                 for (int i = 0; i < arrayList.size(); i += 1)
                 {
                     sbyte someCase = ((java.lang.Byte)arrayList.get(i)).byteValue();
-                    java.util.HashMap hashMap = ((GraphSubsetImpl)(object)replenisher).getMap(someCase);
+                    java.util.HashMap hashMap = ((GraphSubsetImpl)replenisher).getMap(someCase);
 
                     // Kinds missing in the replenisher are left untouched here rather than being
                     // created empty.

@@ -26,7 +26,7 @@ namespace com.tormera.modules.impl.nlayout.graph
         {
             if ((element != null) && (id != null))
             {
-                return ((java.lang.Comparable)(object)id).compareTo(element.getId()) == 0;
+                return ((java.lang.Comparable)id).compareTo(element.getId()) == 0;
             }
 
             return false;
@@ -34,22 +34,22 @@ namespace com.tormera.modules.impl.nlayout.graph
 
         public static bool isVertex(com.tormera.modules.nlayout.graph.GraphElement graphElement)
         {
-            return graphElement != null && ((object)graphElement is com.tormera.modules.nlayout.graph.Vertex);
+            return graphElement != null && (graphElement is com.tormera.modules.nlayout.graph.Vertex);
         }
 
         public static bool isEdge(com.tormera.modules.nlayout.graph.GraphElement graphElement)
         {
-            return graphElement != null && ((object)graphElement is com.tormera.modules.nlayout.graph.Edge);
+            return graphElement != null && (graphElement is com.tormera.modules.nlayout.graph.Edge);
         }
 
         public static bool isSimpleEdge(com.tormera.modules.nlayout.graph.GraphElement graphElement)
         {
-            return graphElement != null && ((object)graphElement is com.tormera.modules.nlayout.graph.SimpleEdge);
+            return graphElement != null && (graphElement is com.tormera.modules.nlayout.graph.SimpleEdge);
         }
 
         public static bool isSemiEdge(com.tormera.modules.nlayout.graph.GraphElement graphElement)
         {
-            return graphElement != null && ((object)graphElement is com.tormera.modules.nlayout.graph.SemiEdge);
+            return graphElement != null && (graphElement is com.tormera.modules.nlayout.graph.SemiEdge);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace com.tormera.modules.impl.nlayout.graph
             {
                 com.tormera.modules.nlayout.graph.GraphElement graphEement = (com.tormera.modules.nlayout.graph.GraphElement)graphEements.get(i);
 
-                if (((java.lang.Comparable)(object)graphEement.getId()).compareTo(elementId) == 0)
+                if (((java.lang.Comparable)graphEement.getId()).compareTo(elementId) == 0)
                 {
                     return true;
                 }
@@ -111,7 +111,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
                 for (com.tormera.modules.nlayout.graph.Vertex secondPar = second.getParent(); secondPar != null; secondPar = secondPar.getParent())
                 {
-                    if (((java.lang.Comparable)(object)firstPredId).compareTo(secondPar.getId()) == 0)
+                    if (((java.lang.Comparable)firstPredId).compareTo(secondPar.getId()) == 0)
                     {
                         return firstPar;
                     }
@@ -191,7 +191,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
                 while (simpleEdgeIds.hasNext())
                 {
-                    arrayList.add(owner.getSimpleEdge((com.tormera.modules.nlayout.identification.GraphElementId)(object)simpleEdgeIds.next()));
+                    arrayList.add(owner.getSimpleEdge((com.tormera.modules.nlayout.identification.GraphElementId)simpleEdgeIds.next()));
                 }
             }
 
@@ -204,7 +204,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
                 while (semiEdgesIds.hasNext())
                 {
-                    arrayList.add(owner.getSemiEdge((com.tormera.modules.nlayout.identification.GraphElementId)(object)semiEdgesIds.next()));
+                    arrayList.add(owner.getSemiEdge((com.tormera.modules.nlayout.identification.GraphElementId)semiEdgesIds.next()));
                 }
             }
 
@@ -226,7 +226,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
             while (edgeIds.hasNext())
             {
-                arrayList.add(owner.getEdge((com.tormera.modules.nlayout.identification.GraphElementId)(object)edgeIds.next()));
+                arrayList.add(owner.getEdge((com.tormera.modules.nlayout.identification.GraphElementId)edgeIds.next()));
             }
 
             return arrayList;
@@ -251,14 +251,14 @@ namespace com.tormera.modules.impl.nlayout.graph
 
             for (int generIter = 0; generIter < generativeSet.size(); generIter += 1)
             {
-                com.tormera.modules.nlayout.graph.GraphElement next = (com.tormera.modules.nlayout.graph.GraphElement)(object)generativeSet.get(generIter);
+                com.tormera.modules.nlayout.graph.GraphElement next = (com.tormera.modules.nlayout.graph.GraphElement)generativeSet.get(generIter);
 
                 if (next == null)
                 {
                     continue;
                 }
 
-                com.tormera.modules.nlayout.graph.Vertex generVert = (com.tormera.modules.nlayout.graph.Vertex)(object)next;
+                com.tormera.modules.nlayout.graph.Vertex generVert = (com.tormera.modules.nlayout.graph.Vertex)next;
 
                 var newVert = new VertexImpl(idGenerator.getWhiteId());
                 newVert.scan(generVert);
@@ -272,15 +272,15 @@ namespace com.tormera.modules.impl.nlayout.graph
 
             while (initialEdgesIt.hasNext())
             {
-                com.tormera.modules.nlayout.graph.SimpleEdge nextEdge = (com.tormera.modules.nlayout.graph.SimpleEdge)(object)initialEdgesIt.next();
-                com.tormera.modules.nlayout.identification.GraphElementId startId = (com.tormera.modules.nlayout.identification.GraphElementId)(object)idsMap.get(nextEdge.getStart().getId());
+                com.tormera.modules.nlayout.graph.SimpleEdge nextEdge = (com.tormera.modules.nlayout.graph.SimpleEdge)initialEdgesIt.next();
+                com.tormera.modules.nlayout.identification.GraphElementId startId = (com.tormera.modules.nlayout.identification.GraphElementId)idsMap.get(nextEdge.getStart().getId());
 
                 if (startId == null)
                 {
                     continue;
                 }
 
-                com.tormera.modules.nlayout.identification.GraphElementId endId = (com.tormera.modules.nlayout.identification.GraphElementId)(object)idsMap.get(nextEdge.getEnd().getId());
+                com.tormera.modules.nlayout.identification.GraphElementId endId = (com.tormera.modules.nlayout.identification.GraphElementId)idsMap.get(nextEdge.getEnd().getId());
 
                 if (endId == null)
                 {
@@ -291,7 +291,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
                 // The body's structure is copied rather than shared, so bending the new edge
                 // leaves the source graph alone.
-                var newEdge = new SimpleEdgeImpl(idGenerator.getWhiteId(), newGraph.getVertex((com.tormera.modules.nlayout.identification.GraphElementId)(object)startId), newGraph.getVertex((com.tormera.modules.nlayout.identification.GraphElementId)(object)endId), (edgeBody != null) ? edgeBody.getStructureCopy() : null);
+                var newEdge = new SimpleEdgeImpl(idGenerator.getWhiteId(), newGraph.getVertex((com.tormera.modules.nlayout.identification.GraphElementId)startId), newGraph.getVertex((com.tormera.modules.nlayout.identification.GraphElementId)endId), (edgeBody != null) ? edgeBody.getStructureCopy() : null);
                 newGraph.addSimpleEdge(newEdge);
                 idsMap.put(nextEdge.getId(), newEdge.getId());
             }
@@ -323,7 +323,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
             while (initialVertsIterator.hasNext())
             {
-                separatedGraphCreateChildHelper((com.tormera.modules.nlayout.graph.Vertex)(object)initialVertsIterator.next(), newGraph, excludedSet, idsMap, remainingVerts);
+                separatedGraphCreateChildHelper((com.tormera.modules.nlayout.graph.Vertex)initialVertsIterator.next(), newGraph, excludedSet, idsMap, remainingVerts);
             }
 
             // Vertices whose parent had not been copied yet are retried until none are left. If a
@@ -343,7 +343,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
             while (initialEdgesIterator.hasNext())
             {
-                com.tormera.modules.nlayout.graph.Edge nextEdge = (com.tormera.modules.nlayout.graph.Edge)(object)initialEdgesIterator.next();
+                com.tormera.modules.nlayout.graph.Edge nextEdge = (com.tormera.modules.nlayout.graph.Edge)initialEdgesIterator.next();
                 com.tormera.modules.nlayout.identification.GraphElementId startId = nextEdge.getStart().getId();
                 com.tormera.modules.nlayout.identification.GraphElementId endId = nextEdge.getEnd().getId();
 
@@ -362,7 +362,7 @@ namespace com.tormera.modules.impl.nlayout.graph
                     continue;
                 }
 
-                var newEdge = new SimpleEdgeImpl(idGenerator.getWhiteId(), newGraph.getVertex((com.tormera.modules.nlayout.identification.GraphElementId)(object)idsMap.get(startId)), newGraph.getVertex((com.tormera.modules.nlayout.identification.GraphElementId)(object)idsMap.get(endId)));
+                var newEdge = new SimpleEdgeImpl(idGenerator.getWhiteId(), newGraph.getVertex((com.tormera.modules.nlayout.identification.GraphElementId)idsMap.get(startId)), newGraph.getVertex((com.tormera.modules.nlayout.identification.GraphElementId)idsMap.get(endId)));
                 newGraph.addSimpleEdge(newEdge);
                 idsMap.put(nextEdge.getId(), newEdge.getId());
             }
@@ -392,7 +392,7 @@ namespace com.tormera.modules.impl.nlayout.graph
                 return;
             }
 
-            var newParentId = (com.tormera.modules.nlayout.identification.GraphElementId)(object)idsMap.get(nativeParent);
+            var newParentId = (com.tormera.modules.nlayout.identification.GraphElementId)idsMap.get(nativeParent);
 
             var newParent = newGraph.getVertex(newParentId);
 
@@ -429,7 +429,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
             while (elementsToMove.hasNext())
             {
-                com.tormera.modules.nlayout.graph.GraphElement nextToMove = (com.tormera.modules.nlayout.graph.GraphElement)(object)elementsToMove.next();
+                com.tormera.modules.nlayout.graph.GraphElement nextToMove = (com.tormera.modules.nlayout.graph.GraphElement)elementsToMove.next();
                 nextToMove.applyParallelTranslation(moveVector);
             }
         }

@@ -58,7 +58,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			java.util.Iterator sides = com.tormera.modules.nlayout.geometry.BoxInfo.getSidesIterator();
 			while (sides.hasNext())
 			{
-				java.lang.Byte side = (java.lang.Byte)(object)sides.next();
+				java.lang.Byte side = (java.lang.Byte)sides.next();
 				copiedPermissions.put((object)side, (object)copyAttachIntervals(side.byteValue()));
 			}
 			return new com.tormera.modules.impl.nlayout.graph.edge.BoxAttachPermissionImpl(copiedPermissions);
@@ -73,15 +73,15 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				return null;
 			}
-			java.util.ArrayList intervals = (java.util.ArrayList)(object)permissions.get((object)new java.lang.Byte(sideNo));
-			if ((object)intervals == null)
+			java.util.ArrayList intervals = (java.util.ArrayList)permissions.get((object)new java.lang.Byte(sideNo));
+			if (intervals == null)
 			{
 				return null;
 			}
 			java.util.ArrayList copies = new java.util.ArrayList();
 			for (int index = 0; index < intervals.size(); index++)
 			{
-				copies.add((object)((com.tormera.modules.nlayout.geometry.LineSegment)(object)intervals.get(index)).getCopy());
+				copies.add((object)((com.tormera.modules.nlayout.geometry.LineSegment)intervals.get(index)).getCopy());
 			}
 			return copies;
 		}
@@ -136,8 +136,8 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				return true;
 			}
-			java.util.ArrayList intervals = (java.util.ArrayList)(object)permissions.get((object)new java.lang.Byte(sideNo));
-			if ((object)intervals != null && intervals.size() == 0)
+			java.util.ArrayList intervals = (java.util.ArrayList)permissions.get((object)new java.lang.Byte(sideNo));
+			if (intervals != null && intervals.size() == 0)
 			{
 				return true;
 			}
@@ -154,11 +154,11 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				return false;
 			}
-			java.util.ArrayList intervals = (java.util.ArrayList)(object)permissions.get((object)new java.lang.Byte(sideNo));
+			java.util.ArrayList intervals = (java.util.ArrayList)permissions.get((object)new java.lang.Byte(sideNo));
 			// Adding to an open side first creates a list, so the side changes from wholly open to
 			// open only in this interval. Adding to a closed side reopens it for just this
 			// interval.
-			if ((object)intervals == null)
+			if (intervals == null)
 			{
 				intervals = new java.util.ArrayList();
 				permissions.put((object)new java.lang.Byte(sideNo), (object)intervals);
@@ -183,7 +183,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				return null;
 			}
-			return (java.util.ArrayList)(object)permissions.get((object)new java.lang.Byte(sideNo));
+			return (java.util.ArrayList)permissions.get((object)new java.lang.Byte(sideNo));
 		}
 		/// <summary>
 		/// Fractions scale the side's length and are truncated to whole units before offsetting.
@@ -231,7 +231,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 				java.util.Iterator iterator = ((java.util.AbstractList)intervals).iterator();
 				while (iterator.hasNext())
 				{
-					segment = getIntervalLineSegment(rect, sideNo, (com.tormera.modules.nlayout.geometry.LineSegment)(object)iterator.next());
+					segment = getIntervalLineSegment(rect, sideNo, (com.tormera.modules.nlayout.geometry.LineSegment)iterator.next());
 					if (segment != null)
 					{
 						segments.add((object)segment);
@@ -294,7 +294,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 				java.util.Iterator iterator = ((java.util.AbstractList)intervals).iterator();
 				while (iterator.hasNext())
 				{
-					segment = getIntervalPlaneSegment(rect, sideNo, (com.tormera.modules.nlayout.geometry.LineSegment)(object)iterator.next());
+					segment = getIntervalPlaneSegment(rect, sideNo, (com.tormera.modules.nlayout.geometry.LineSegment)iterator.next());
 					if (segment != null)
 					{
 						segments.add((object)segment);
@@ -311,7 +311,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			while (sides.hasNext())
 			{
 				object side = sides.next();
-				intervals = (java.util.ArrayList)(object)permissions.get(side);
+				intervals = (java.util.ArrayList)permissions.get(side);
 				// A side is listed if it is wholly open or has at least one interval; only sides
 				// closed with an empty list are left out. The order follows HashMap iteration and
 				// is not fixed.

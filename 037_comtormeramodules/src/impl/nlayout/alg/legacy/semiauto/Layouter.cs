@@ -100,7 +100,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				{
 					// A Y-link between two vertices keeps exactly 2 points and a self Y-link
 					// exactly 4; any other count marks it for relayout.
-					if ((object) edge.vertex1 != (object) edge.vertex2)
+					if (edge.vertex1 != edge.vertex2)
 					{
 						if (pointCount != 2)
 						{
@@ -166,7 +166,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 						{
 							if (selectedPoint == null)
 							{
-								selectedPoint = (com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point) (object) affected.getSelectedPoint();
+								selectedPoint = (com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point)affected.getSelectedPoint();
 								selectedPointEdge = affected;
 							}
 							else
@@ -189,7 +189,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				int oldX = selectedPoint.x;
 				int oldY = selectedPoint.y;
 				myLinksLayouter.layoutEdgeWithSelectedPoint(selectedPointEdge, wj, myAffectedEdges);
-				if ((object) selectedPointEdge.getSelectedPoint() != (object) selectedPoint)
+				if (selectedPointEdge.getSelectedPoint() != selectedPoint)
 				{
 					throw new java.lang.RuntimeException("SLAYTR002");
 				}
@@ -197,7 +197,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				int position = 0;
 				for (; position < routedCount; position++)
 				{
-					if ((object) selectedPointEdge.getPointAt(position) == (object) selectedPoint)
+					if (selectedPointEdge.getPointAt(position) == selectedPoint)
 					{
 						break;
 					}
@@ -355,7 +355,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				// Degree is counted over all edges, with a self-loop counted once. The myLinks
 				// arrays are sized from it, so they have room for every link added below.
 				source.myNumberOfLinks = source.myNumberOfLinks + 1;
-				if ((object) source != (object) target)
+				if (source != target)
 				{
 					target.myNumberOfLinks = target.myNumberOfLinks + 1;
 				}
@@ -400,9 +400,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 						outgoing.myEdge = edge;
 						// iDirected is 1 on the source side, -1 on the target side and 0 for a
 						// self-loop. A self-loop gets a single link entry.
-						outgoing.iDirected = ((object) target == (object) source) ? 0 : 1;
+						outgoing.iDirected = (target == source) ? 0 : 1;
 					}
-					if (targetIndex != -1 && (object) target != (object) source)
+					if (targetIndex != -1 && target != source)
 					{
 						Link incoming = new Link();
 						target.myLinks[target.tempInt++] = incoming;
@@ -449,11 +449,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 					Vertex target = edge.vertex2;
 					if (source != null && target != null)
 					{
-						if ((object) source.myContainingVertex == (object) target)
+						if (source.myContainingVertex == target)
 						{
 							widenContainer(source, target);
 						}
-						else if ((object) target.myContainingVertex == (object) source)
+						else if (target.myContainingVertex == source)
 						{
 							widenContainer(target, source);
 						}

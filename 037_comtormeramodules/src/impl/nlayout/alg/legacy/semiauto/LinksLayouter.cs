@@ -85,7 +85,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			{
 				return;
 			}
-			if ((object) edge.vertex1 == (object) edge.vertex2)
+			if (edge.vertex1 == edge.vertex2)
 			{
 				rerouteSelfConnect(edge);
 			}
@@ -218,7 +218,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 							{
 								for (int l = h; l < count; l++)
 								{
-									if ((object) edge.getPointAt(l) == (object) edge.getSelectedPoint())
+									if (edge.getPointAt(l) == edge.getSelectedPoint())
 									{
 										locked = true;
 										break;
@@ -262,7 +262,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 							{
 								for (int s = 0; s <= n; s++)
 								{
-									if ((object) edge.getPointAt(s) == (object) edge.getSelectedPoint())
+									if (edge.getPointAt(s) == edge.getSelectedPoint())
 									{
 										locked = true;
 										break;
@@ -305,7 +305,7 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 								{
 									for (int dt = w + 1; dt <= x; dt++)
 									{
-										if ((object) edge.getPointAt(dt) == (object) edge.getSelectedPoint())
+										if (edge.getPointAt(dt) == edge.getSelectedPoint())
 										{
 											locked = true;
 											break;

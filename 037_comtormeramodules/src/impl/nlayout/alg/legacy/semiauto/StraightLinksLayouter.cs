@@ -40,20 +40,20 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 			this.myEdges = edges;
 			// Self-links cannot be drawn as one straight segment, so they go to the right-angle
 			// router.
-			if ((object)edge.vertex1 == (object)edge.vertex2)
+			if (edge.vertex1 == edge.vertex2)
 			{
 				this.orthogonalLinksLayouter.layoutEdgeWithSelectedPoint(edge, this.myVertices, this.myEdges);
 				return;
 			}
 			this.myInjectionsAssigner.start(this.myVertices, this.myEdges);
 
-			com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point point = (com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point)(object)(edge.getSelectedPoint());
+			com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point point = (com.tormera.modules.impl.nlayout.alg.legacy.geometry.Point)(edge.getSelectedPoint());
 			int pc = edge.getPointCount();
 			int i = 0;
 			for (; i < pc; i++)
 			{
 				// point identity comparison
-				if ((object)edge.getPointAt(i) == (object)point)
+				if (edge.getPointAt(i) == point)
 					break;
 			}
 			// The selected point must be one of the edge's own points, matched by reference; a
