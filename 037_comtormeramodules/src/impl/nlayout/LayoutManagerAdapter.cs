@@ -252,9 +252,9 @@ namespace com.tormera.modules.impl.nlayout
 			while (edgeInfos.hasNext())
 			{
 				com.tormera.modules.nlayout.graph.info.EdgeInfo curInfo = (com.tormera.modules.nlayout.graph.info.EdgeInfo) edgeInfos.next();
-				Debug.logMe(new java.lang.StringBuffer("\n add edges to graph util : \n \t curEdgeInfo = ").append((object) curInfo).ToString(), false);
+				Debug.logMe(new java.lang.StringBuffer("\n add edges to graph util : \n \t curEdgeInfo = ").append(curInfo).ToString(), false);
 				com.tormera.modules.nlayout.graph.Edge createdEdge = HelperService.getEdgeHelper().createEdgeFromInfo(myGraph, curInfo);
-				Debug.logMe(new java.lang.StringBuffer("\n add edges to graph util : \n \t created Edge  = ").append((object) createdEdge).ToString(), false);
+				Debug.logMe(new java.lang.StringBuffer("\n add edges to graph util : \n \t created Edge  = ").append(createdEdge).ToString(), false);
 				if (createdEdge == null)
 				{
 					if (nonCreatedInfos == null)
@@ -322,7 +322,7 @@ namespace com.tormera.modules.impl.nlayout
 				while (vertices.hasNext())
 				{
 					com.tormera.modules.nlayout.graph.Vertex vertex = (com.tormera.modules.nlayout.graph.Vertex) vertices.next();
-					Debug.logMe(new java.lang.StringBuffer("\n\n UPDATE GETS: = ").append((object) vertex).ToString(), false);
+					Debug.logMe(new java.lang.StringBuffer("\n\n UPDATE GETS: = ").append(vertex).ToString(), false);
 					response.addVertexInfo(vertex.getInfo());
 				}
 			}
@@ -331,7 +331,7 @@ namespace com.tormera.modules.impl.nlayout
 			while (edges.hasNext())
 			{
 				com.tormera.modules.nlayout.graph.Edge edge = (com.tormera.modules.nlayout.graph.Edge) edges.next();
-				Debug.logMe(new java.lang.StringBuffer("\n\n UPDATE GETS: = ").append((object) edge).ToString(), false);
+				Debug.logMe(new java.lang.StringBuffer("\n\n UPDATE GETS: = ").append(edge).ToString(), false);
 				response.addEdgeInfo(edge.getInfo());
 			}
 		}
@@ -347,8 +347,8 @@ namespace com.tormera.modules.impl.nlayout
 		/// </summary>
 		public virtual void test()
 		{
-			Debug.logMe(new java.lang.StringBuffer("LM::graph = \n").append((object) myGraph).append("\n").ToString(), true);
-			Debug.logMe(new java.lang.StringBuffer("\n\n available alg names : ").append((object) com.tormera.modules.nlayout.LayoutAccess.getLayoutFactoryManager().getLayoutFactory().getAlgorithmsKeeper().getAllAlgorithmsNames(myDiagramType)).append("\n\n\n").ToString(), true);
+			Debug.logMe(new java.lang.StringBuffer("LM::graph = \n").append(myGraph).append("\n").ToString(), true);
+			Debug.logMe(new java.lang.StringBuffer("\n\n available alg names : ").append(com.tormera.modules.nlayout.LayoutAccess.getLayoutFactoryManager().getLayoutFactory().getAlgorithmsKeeper().getAllAlgorithmsNames(myDiagramType)).append("\n\n\n").ToString(), true);
 			Debug.logMe(new java.lang.StringBuffer("\n\n available algs : \n").append(impl.nlayout.util.operation.CollectionUtil.printIterator(com.tormera.modules.nlayout.LayoutAccess.getLayoutFactoryManager().getLayoutFactory().getAlgorithmsKeeper().getAlgorithmInfosIterator())).append("\n\n\n").ToString(), true);
 		}
 

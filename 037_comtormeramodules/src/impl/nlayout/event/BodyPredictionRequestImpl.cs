@@ -61,7 +61,7 @@ namespace com.tormera.modules.impl.nlayout.@event
 		
 		public override System.String ToString()
 		{
-			return new StringBuffer().append("BodyPredictionRequest: " + "\nedgeId = ").append((object) edgeId).append("; " + "\nactionPoint = ").append((object) actionPoint).append("; " + "\nmovedElementNo = ").append(movedElementNo).append("; " + "\nelementEssence = ").append(getText(elementEssence)).append(".").ToString();
+			return new StringBuffer().append("BodyPredictionRequest: " + "\nedgeId = ").append(edgeId).append("; " + "\nactionPoint = ").append(actionPoint).append("; " + "\nmovedElementNo = ").append(movedElementNo).append("; " + "\nelementEssence = ").append(getText(elementEssence)).append(".").ToString();
 		}
 		
 		/// <summary>

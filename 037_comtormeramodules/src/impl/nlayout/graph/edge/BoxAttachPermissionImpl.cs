@@ -42,10 +42,10 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 		/// </summary>
 		private void initSidePermissions()
 		{
-			permissions.put((object)new java.lang.Byte(SIDE_LEFT), (object)null);
-			permissions.put((object)new java.lang.Byte(SIDE_TOP), (object)null);
-			permissions.put((object)new java.lang.Byte(SIDE_RIGHT), (object)null);
-			permissions.put((object)new java.lang.Byte(SIDE_BOTTOM), (object)null);
+			permissions.put(new java.lang.Byte(SIDE_LEFT), null);
+			permissions.put(new java.lang.Byte(SIDE_TOP), null);
+			permissions.put(new java.lang.Byte(SIDE_RIGHT), null);
+			permissions.put(new java.lang.Byte(SIDE_BOTTOM), null);
 		}
 		/// <summary>
 		/// Builds the copy from BoxInfo's side list rather than from this map's keys, so every side
@@ -59,7 +59,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			while (sides.hasNext())
 			{
 				java.lang.Byte side = (java.lang.Byte)sides.next();
-				copiedPermissions.put((object)side, (object)copyAttachIntervals(side.byteValue()));
+				copiedPermissions.put(side, copyAttachIntervals(side.byteValue()));
 			}
 			return new com.tormera.modules.impl.nlayout.graph.edge.BoxAttachPermissionImpl(copiedPermissions);
 		}
@@ -73,7 +73,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				return null;
 			}
-			java.util.ArrayList intervals = (java.util.ArrayList)permissions.get((object)new java.lang.Byte(sideNo));
+			java.util.ArrayList intervals = (java.util.ArrayList)permissions.get(new java.lang.Byte(sideNo));
 			if (intervals == null)
 			{
 				return null;
@@ -81,7 +81,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			java.util.ArrayList copies = new java.util.ArrayList();
 			for (int index = 0; index < intervals.size(); index++)
 			{
-				copies.add((object)((com.tormera.modules.nlayout.geometry.LineSegment)intervals.get(index)).getCopy());
+				copies.add(((com.tormera.modules.nlayout.geometry.LineSegment)intervals.get(index)).getCopy());
 			}
 			return copies;
 		}
@@ -97,11 +97,11 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			}
 			if (available)
 			{
-				permissions.put((object)new java.lang.Byte(sideNo), (object)null);
+				permissions.put(new java.lang.Byte(sideNo), null);
 			}
 			else
 			{
-				permissions.put((object)new java.lang.Byte(sideNo), (object)new java.util.ArrayList());
+				permissions.put(new java.lang.Byte(sideNo), new java.util.ArrayList());
 			}
 			return true;
 		}
@@ -112,7 +112,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 				return false;
 			}
 			// Any list, even one holding intervals, means the side is not wholly open.
-			if ((object)permissions.get((object)new java.lang.Byte(sideNo)) != null)
+			if (permissions.get(new java.lang.Byte(sideNo)) != null)
 			{
 				return false;
 			}
@@ -136,7 +136,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				return true;
 			}
-			java.util.ArrayList intervals = (java.util.ArrayList)permissions.get((object)new java.lang.Byte(sideNo));
+			java.util.ArrayList intervals = (java.util.ArrayList)permissions.get(new java.lang.Byte(sideNo));
 			if (intervals != null && intervals.size() == 0)
 			{
 				return true;
@@ -154,16 +154,16 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				return false;
 			}
-			java.util.ArrayList intervals = (java.util.ArrayList)permissions.get((object)new java.lang.Byte(sideNo));
+			java.util.ArrayList intervals = (java.util.ArrayList)permissions.get(new java.lang.Byte(sideNo));
 			// Adding to an open side first creates a list, so the side changes from wholly open to
 			// open only in this interval. Adding to a closed side reopens it for just this
 			// interval.
 			if (intervals == null)
 			{
 				intervals = new java.util.ArrayList();
-				permissions.put((object)new java.lang.Byte(sideNo), (object)intervals);
+				permissions.put(new java.lang.Byte(sideNo), intervals);
 			}
-			return intervals.add((object)newSegment);
+			return intervals.add(newSegment);
 		}
 		private bool isRelativePosition(float position)
 		{
@@ -183,7 +183,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			{
 				return null;
 			}
-			return (java.util.ArrayList)permissions.get((object)new java.lang.Byte(sideNo));
+			return (java.util.ArrayList)permissions.get(new java.lang.Byte(sideNo));
 		}
 		/// <summary>
 		/// Fractions scale the side's length and are truncated to whole units before offsetting.
@@ -223,7 +223,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			if (intervals == null)
 			{
 				com.tormera.modules.nlayout.geometry.LineSegment wholeSide = com.tormera.modules.nlayout.geometry.BoxInfo.getSideLine(rect, sideNo);
-				segments.add((object)wholeSide);
+				segments.add(wholeSide);
 			}
 			else
 			{
@@ -234,7 +234,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 					segment = getIntervalLineSegment(rect, sideNo, (com.tormera.modules.nlayout.geometry.LineSegment)iterator.next());
 					if (segment != null)
 					{
-						segments.add((object)segment);
+						segments.add(segment);
 					}
 				}
 			}
@@ -286,7 +286,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			if (intervals == null)
 			{
 				com.tormera.modules.nlayout.geometry.PlaneSegment wholeSide = com.tormera.modules.nlayout.geometry.BoxInfo.getSide(rect, sideNo);
-				segments.add((object)wholeSide);
+				segments.add(wholeSide);
 			}
 			else
 			{
@@ -297,7 +297,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 					segment = getIntervalPlaneSegment(rect, sideNo, (com.tormera.modules.nlayout.geometry.LineSegment)iterator.next());
 					if (segment != null)
 					{
-						segments.add((object)segment);
+						segments.add(segment);
 					}
 				}
 			}
@@ -333,7 +333,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 				buffer.append(com.tormera.modules.nlayout.geometry.BoxInfo.getSideName(((java.lang.Byte)side).byteValue()));
 				buffer.append(" : ");
 				// A null entry prints as null, meaning the side is wholly open.
-				buffer.append((object)permissions.get(side));
+				buffer.append(permissions.get(side));
 			}
 			buffer.append("\n");
 			return buffer.ToString();

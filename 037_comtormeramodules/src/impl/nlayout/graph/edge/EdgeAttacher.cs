@@ -1177,19 +1177,19 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 		{
 			java.lang.StringBuffer state = new java.lang.StringBuffer("\n\n\t edge attacher state:\n");
 			state.append("\n.\t main edge = \n");
-			state.append((object) edge);
+			state.append(edge);
 			state.append("\n.\t new body sceleton = ");
-			state.append((object) edgeSceleton);
+			state.append(edgeSceleton);
 			state.append("\n.\t start box = ");
-			state.append((object) startBox);
+			state.append(startBox);
 			state.append("\n.\t end box = ");
-			state.append((object) endBox);
+			state.append(endBox);
 			state.append("\n.\t start attach segment = ");
-			state.append((object) startSide);
+			state.append(startSide);
 			state.append("\n.\t end attach segment = ");
-			state.append((object) endSide);
+			state.append(endSide);
 			state.append("\n.\t intersection = ");
-			state.append((object) intersection);
+			state.append(intersection);
 			state.append("\n.\t start attach side = ");
 			state.append(com.tormera.modules.nlayout.geometry.BoxInfo.getSideName(startSideNumber));
 			state.append("\n.\t end attach side = ");
@@ -1199,17 +1199,17 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 			state.append("\n!\t case = ");
 			state.append(getCaseName(attachCase));
 			state.append("\n.\t start inc edges (left) = \n");
-			state.append((object) startLeftIncident);
+			state.append(startLeftIncident);
 			state.append("\n.\t start inc edges (center) = \n");
-			state.append((object) startCenterIncident);
+			state.append(startCenterIncident);
 			state.append("\n.\t start inc edges (right) = \n");
-			state.append((object) startRightIncident);
+			state.append(startRightIncident);
 			state.append("\n.\t end inc edges (left) = \n");
-			state.append((object) endLeftIncident);
+			state.append(endLeftIncident);
 			state.append("\n.\t end inc edges (center) = \n");
-			state.append((object) endCenterIncident);
+			state.append(endCenterIncident);
 			state.append("\n.\t end inc edges (right) = \n");
-			state.append((object) endRightIncident);
+			state.append(endRightIncident);
 			state.append("\n.\t tg(slope ratio)  = ");
 			state.append(tg);
 			state.append("\n--------------------------------------------------------------------\n");
@@ -1404,9 +1404,9 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
             public override string ToString()
             {
                 java.lang.StringBuffer text = new java.lang.StringBuffer("\nincidence info: \n edge = ");
-                text.append((object) this.edge);
+                text.append(this.edge);
                 text.append("\n\t inc vertex id = ");
-                text.append((object) this.mainVertexId);
+                text.append(this.mainVertexId);
                 text.append("\n\t attach point = ");
                 text.append(this.attachPoint);
                 text.append("\n\t guide point = ");

@@ -304,7 +304,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
             sizeAsString = (mySize == null) ? null : "(" + mySize.width + "," + mySize.height + ")";
             return new java.lang.StringBuffer().append("EdgeSegmentRotatedBox:center=").append(centerAsString)
             .append(", size=").append(sizeAsString)
-            .append(", rotation=").append((object)rotation)
+            .append(", rotation=").append(rotation)
             .append(", defRotation=").append(default_rotation)
             .append(", affixment=").append(affixmentAsString(affixment))
             .append(".\n").ToString();
