@@ -127,7 +127,7 @@ namespace com.tormera.modules.impl.nlayout
 			// Edges attached to the moved vertex are updated and added to the result along with
 			// the vertex.
 			subset.replenish(CascadeUpdater.cascadeEdgeUpdate(graph, vertex));
-			subset.addTo(vertex, (sbyte) 1);
+			subset.addTo(vertex, GraphSubset.VERTEX_CASE);
 		}
 	}
 }

@@ -225,13 +225,12 @@ namespace com.tormera.modules.impl.nlayout
 				{
 					myGraph.addVertex(createdVertex);
 					// Only vertices the helper reports as changed by the last creation go into
-					// updatedElements, under kind 1. A null subset means nobody is tracking
-					// changes.
+					// updatedElements. A null subset means nobody is tracking changes.
 					if (HelperService.getVertexHelper().lastElementWasUpdated())
 					{
 						if (updatedElements != null)
 						{
-							updatedElements.addTo(createdVertex, (sbyte) 1);
+							updatedElements.addTo(createdVertex, com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 						}
 					}
 				}
@@ -265,12 +264,12 @@ namespace com.tormera.modules.impl.nlayout
 				}
 				else
 				{
-					// Unlike vertices, every created edge is recorded in updatedElements, under
-					// kind 2, whether or not the helper changed it.
+					// Unlike vertices, every created edge is recorded in updatedElements, whether
+					// or not the helper changed it.
 					myGraph.addEdge(createdEdge);
 					if (updatedElements != null)
 					{
-						updatedElements.addTo(createdEdge, (sbyte) 2);
+						updatedElements.addTo(createdEdge, com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE);
 					}
 				}
 			}
@@ -301,9 +300,9 @@ namespace com.tormera.modules.impl.nlayout
 				return null;
 			}
 			com.tormera.modules.nlayout.graph.info.InfoStore updatedInfo = new com.tormera.modules.impl.nlayout.graph.info.InfoStoreImpl();
-			// The kind codes match those used by addTo: 1 for vertices, and 2 and 4 read together
-			// as edges. An empty subset yields an empty store, not null.
-			scanGraphElementsToInfos(graphSubset.get((sbyte) 1), new com.tormera.modules.impl.nlayout.util.operation.Iterators(graphSubset.get((sbyte) 2), graphSubset.get((sbyte) 4)), updatedInfo);
+			// Simple and semi edges are read together as edges. An empty subset yields an empty
+			// store, not null.
+			scanGraphElementsToInfos(graphSubset.get(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE), new com.tormera.modules.impl.nlayout.util.operation.Iterators(graphSubset.get(com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE), graphSubset.get(com.tormera.modules.nlayout.graph.GraphSubset.SEMI_EDGE_CASE)), updatedInfo);
 			return updatedInfo;
 		}
 
@@ -316,7 +315,7 @@ namespace com.tormera.modules.impl.nlayout
 			{
 				return ;
 			}
-			java.util.Iterator vertices = info.get((sbyte) 1);
+			java.util.Iterator vertices = info.get(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 			if (vertices != null)
 			{
 				while (vertices.hasNext())
@@ -326,8 +325,8 @@ namespace com.tormera.modules.impl.nlayout
 					response.addVertexInfo(vertex.getInfo());
 				}
 			}
-			// Edges of kinds 2 and 4 are listed after all vertices, in that order.
-			java.util.Iterator edges = new com.tormera.modules.impl.nlayout.util.operation.Iterators(info.get((sbyte) 2), info.get((sbyte) 4));
+			// Simple, then semi edges are listed after all vertices.
+			java.util.Iterator edges = new com.tormera.modules.impl.nlayout.util.operation.Iterators(info.get(com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE), info.get(com.tormera.modules.nlayout.graph.GraphSubset.SEMI_EDGE_CASE));
 			while (edges.hasNext())
 			{
 				com.tormera.modules.nlayout.graph.Edge edge = (com.tormera.modules.nlayout.graph.Edge) edges.next();

@@ -1151,8 +1151,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 				Edge edge = (Edge) graphElement;
 				edge.calculateDefaultBody();
 				edge.positionLabels();
-				// Each edge placed here is put into the returned subset with the marker value 2.
-				updatedElements.addTo(edge, (sbyte) 2);
+				updatedElements.addTo(edge, GraphSubset.SIMPLE_EDGE_CASE);
 			} // doAction()
 			
 			public override Iterator elements()

@@ -297,9 +297,9 @@ namespace com.tormera.modules.impl.nlayout.graph
         public static java.util.ArrayList cases()
         {
             var arrayList = new java.util.ArrayList();
-            arrayList.add(new java.lang.Byte((sbyte)1));
-            arrayList.add(new java.lang.Byte((sbyte)2));
-            arrayList.add(new java.lang.Byte((sbyte)4));
+            arrayList.add(new java.lang.Byte(GraphSubset.VERTEX_CASE));
+            arrayList.add(new java.lang.Byte(GraphSubset.SIMPLE_EDGE_CASE));
+            arrayList.add(new java.lang.Byte(GraphSubset.SEMI_EDGE_CASE));
             return arrayList;
         }
 

@@ -18,9 +18,9 @@ namespace com.tormera.modules.impl.nlayout.graph
             com.tormera.modules.impl.nlayout.graph.processor.GraphElementProcessorUser.process(processor);
 
             com.tormera.modules.nlayout.graph.GraphSubset updated = (com.tormera.modules.nlayout.graph.GraphSubset)processor.getResult();
-            // The edge itself is added to its own cascade result with tag 2, while edges reached
-            // through it are tagged 4 by the traverser.
-            updated.addTo(edge, (sbyte)2);
+            // The edge itself is added to its own cascade result under SIMPLE_EDGE_CASE, while
+            // edges reached through it are added under SEMI_EDGE_CASE by the traverser.
+            updated.addTo(edge, com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE);
 
             return updated;
         }
@@ -39,9 +39,9 @@ namespace com.tormera.modules.impl.nlayout.graph
             com.tormera.modules.impl.nlayout.graph.processor.GraphElementProcessorUser.process(processor);
 
             com.tormera.modules.nlayout.graph.GraphSubset updated = (com.tormera.modules.nlayout.graph.GraphSubset)processor.getResult();
-            // The vertex itself is added to the result with tag 1; edges reached from it carry tag
-            // 4.
-            updated.addTo(vertex, (sbyte)1);
+            // The vertex itself is added to the result under VERTEX_CASE; edges reached from it are
+            // added under SEMI_EDGE_CASE.
+            updated.addTo(vertex, com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 
             return updated;
         }
@@ -132,7 +132,7 @@ namespace com.tormera.modules.impl.nlayout.graph
             public override void doAction(com.tormera.modules.nlayout.graph.GraphElement graphElement)
             {
                 GraphUtil.callAppropriateUpdate((EdgeImpl)graphElement, edge.getId());
-                result.addTo(graphElement, (sbyte)4);
+                result.addTo(graphElement, com.tormera.modules.nlayout.graph.GraphSubset.SEMI_EDGE_CASE);
             }
 
             public override object getResult()
@@ -182,7 +182,7 @@ namespace com.tormera.modules.impl.nlayout.graph
                 }
                 else
                 {
-                    result.addTo(eLement, (sbyte)4);
+                    result.addTo(eLement, com.tormera.modules.nlayout.graph.GraphSubset.SEMI_EDGE_CASE);
                 }
             }
 

@@ -1430,22 +1430,22 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.structure
 		{
 			// nGraphType is true for a whole Graph and false for a GraphSubset. The sbyte
 			// selectors 1 and 2 pick vertices and edges in a subset.
-			return nGraphType ? ((Graph) nExternalGraph).vertices() : ((NLayout.graph.GraphSubset) nExternalGraph).get((sbyte) 1);
+			return nGraphType ? ((Graph) nExternalGraph).vertices() : ((NLayout.graph.GraphSubset) nExternalGraph).get(GraphSubset.VERTEX_CASE);
 		}
 		
 		private Iterator getIterator2()
 		{
-			return nGraphType ? ((Graph) nExternalGraph).simpleEdges() : ((NLayout.graph.GraphSubset) nExternalGraph).get((sbyte) 2);
+			return nGraphType ? ((Graph) nExternalGraph).simpleEdges() : ((NLayout.graph.GraphSubset) nExternalGraph).get(GraphSubset.SIMPLE_EDGE_CASE);
 		}
 		
 		private Vertex getVertexFromExternalGraph(GraphElementId vertexId)
 		{
-			return nGraphType ? (Vertex) ((Graph) nExternalGraph).getVertex(vertexId) : (Vertex) ((NLayout.graph.GraphSubset) nExternalGraph).get(vertexId, (sbyte) 1);
+			return nGraphType ? (Vertex) ((Graph) nExternalGraph).getVertex(vertexId) : (Vertex) ((NLayout.graph.GraphSubset) nExternalGraph).get(vertexId, GraphSubset.VERTEX_CASE);
 		}
 		
 		private NLayout.graph.SimpleEdge getEdgeFromExternalGraph(GraphElementId edgeId)
 		{
-			return (NLayout.graph.SimpleEdge) (nGraphType ? (NLayout.graph.SimpleEdge) ((Graph) nExternalGraph).getEdge(edgeId) : (NLayout.graph.SimpleEdge) ((NLayout.graph.GraphSubset) nExternalGraph).get(edgeId, (sbyte) 2));
+			return (NLayout.graph.SimpleEdge) (nGraphType ? (NLayout.graph.SimpleEdge) ((Graph) nExternalGraph).getEdge(edgeId) : (NLayout.graph.SimpleEdge) ((NLayout.graph.GraphSubset) nExternalGraph).get(edgeId, GraphSubset.SIMPLE_EDGE_CASE));
 		}
 		
 		private GraphElementId getExternalId()

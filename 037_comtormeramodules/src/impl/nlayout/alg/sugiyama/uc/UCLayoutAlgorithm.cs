@@ -91,7 +91,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 			for (componentIndex = 0; componentIndex < componentCount; componentIndex++)
 			{
 				component = (com.tormera.modules.nlayout.graph.GraphSubset) this.components.get(componentIndex);
-				componentShape = com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.getGraphElementsCumulativeShape(component.get((sbyte) 1), component.get((sbyte) 2));
+				componentShape = com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.getGraphElementsCumulativeShape(component.get(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE), component.get(com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE));
 				origins[componentIndex] = componentShape.getLocation();
 				sizes[componentIndex] = componentShape.getSize();
 			}
@@ -99,7 +99,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 			for (difficultIndex = 0; difficultIndex < difficultCount; difficultIndex++)
 			{
 				difficultComponent = (com.tormera.modules.nlayout.graph.GraphSubset) this.difficultComponents.get(difficultIndex);
-				difficultShape = com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.getGraphElementsCumulativeShape(difficultComponent.get((sbyte) 1), difficultComponent.get((sbyte) 2));
+				difficultShape = com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.getGraphElementsCumulativeShape(difficultComponent.get(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE), difficultComponent.get(com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE));
 				origins[componentCount + difficultIndex] = difficultShape.getLocation();
 				sizes[componentCount + difficultIndex] = difficultShape.getSize();
 			}
@@ -110,13 +110,13 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 			for (moveIndex = 0; moveIndex < componentCount; moveIndex++)
 			{
 				movedComponent = (com.tormera.modules.nlayout.graph.GraphSubset) this.components.get(moveIndex);
-				com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.applyParallelTranslation(movedComponent.get((sbyte) 1), movedComponent.get((sbyte) 2), new java.awt.Point(packedPositions[moveIndex].x - origins[moveIndex].x, packedPositions[moveIndex].y - origins[moveIndex].y));
+				com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.applyParallelTranslation(movedComponent.get(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE), movedComponent.get(com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE), new java.awt.Point(packedPositions[moveIndex].x - origins[moveIndex].x, packedPositions[moveIndex].y - origins[moveIndex].y));
 			}
 
 			for (difficultMoveIndex = componentCount; difficultMoveIndex < packedPositions.Length; difficultMoveIndex++)
 			{
 				movedDifficultComponent = (com.tormera.modules.nlayout.graph.GraphSubset) this.difficultComponents.get(difficultMoveIndex - componentCount);
-				com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.applyParallelTranslation(movedDifficultComponent.get((sbyte) 1), movedDifficultComponent.get((sbyte) 2), new java.awt.Point(packedPositions[difficultMoveIndex].x - origins[difficultMoveIndex].x, packedPositions[difficultMoveIndex].y - origins[difficultMoveIndex].y));
+				com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.applyParallelTranslation(movedDifficultComponent.get(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE), movedDifficultComponent.get(com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE), new java.awt.Point(packedPositions[difficultMoveIndex].x - origins[difficultMoveIndex].x, packedPositions[difficultMoveIndex].y - origins[difficultMoveIndex].y));
 			}
 
 		}
@@ -145,10 +145,10 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 			for (vertexIndex = 0; vertexIndex < vertices.size(); vertexIndex++)
 			{
 				vertex = (com.tormera.modules.nlayout.graph.Vertex) vertices.get(vertexIndex);
-				subset.addTo(vertex, (sbyte) 1);
+				subset.addTo(vertex, com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 			}
 
-			java.util.Iterator edges = content.get((sbyte) 2);
+			java.util.Iterator edges = content.get(com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE);
 			while (edges.hasNext())
 			{
 				com.tormera.modules.nlayout.graph.SimpleEdge edge = (com.tormera.modules.nlayout.graph.SimpleEdge) edges.next();
@@ -158,7 +158,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 				object endData = ((com.tormera.modules.nlayout.graph.GraphElement) endVertex).getData();
 				if (startData == null)
 				{
-					subset.addTo(startVertex, (sbyte) 1);
+					subset.addTo(startVertex, com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 				}
 				else
 				{
@@ -167,7 +167,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 
 				if (endData == null)
 				{
-					subset.addTo(endVertex, (sbyte) 1);
+					subset.addTo(endVertex, com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 				}
 				else
 				{
@@ -180,7 +180,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 				}
 				else if (startData == null && endData == null)
 				{
-					subset.addTo(edge, (sbyte) 2);
+					subset.addTo(edge, com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE);
 				}
 				else
 				{
@@ -188,7 +188,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 					// after layout. addTemporaryEdge records it for that.
 					com.tormera.modules.nlayout.graph.SimpleEdge replacementEdge = factory.createSimpleEdge(idGenerator.getGrayId(), startVertex, endVertex);
 					this.addTemporaryEdge(graph, replacementEdge);
-					subset.addTo(replacementEdge, (sbyte) 2);
+					subset.addTo(replacementEdge, com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE);
 				}
 
 			}
@@ -226,7 +226,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 			{
 				component = (com.tormera.modules.nlayout.graph.GraphSubset) this.components.get(componentIndex);
 				// A component of zero or one vertex is left where it is.
-				if (component.getSize((sbyte) 1) <= 1)
+				if (component.getSize(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE) <= 1)
 				{
 					continue;
 				}
@@ -263,7 +263,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 			{
 				com.tormera.modules.nlayout.graph.Vertex container = (com.tormera.modules.nlayout.graph.Vertex) containers.next();
 				com.tormera.modules.nlayout.graph.GraphSubset content = (com.tormera.modules.nlayout.graph.GraphSubset) this.containerContents.get(container);
-				if (content.getSize((sbyte) 1) <= 1)
+				if (content.getSize(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE) <= 1)
 				{
 					continue;
 				}
@@ -288,7 +288,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 				// container here to its content's bounding box (plus margin) fixes its final size
 				// before packing measures the components. For example, content measuring 200x120
 				// gives a container of 210x130.
-				java.awt.Rectangle contentShape = com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.getGraphElementsCumulativeShape(content.get((sbyte) 1), null);
+				java.awt.Rectangle contentShape = com.tormera.modules.impl.nlayout.alg.sugiyama.uc.LayoutUtil.getGraphElementsCumulativeShape(content.get(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE), null);
 				container.setWidth(contentShape.width + margin);
 				container.setHeight(contentShape.height + margin);
 			}
@@ -303,7 +303,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 		/// </summary>
 		private void copyLayout(com.tormera.modules.nlayout.graph.GraphSubset subset, com.tormera.modules.nlayout.graph.Graph laidOutGraph)
 		{
-			java.util.Iterator vertices = subset.get((sbyte) 1);
+			java.util.Iterator vertices = subset.get(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 			com.tormera.modules.nlayout.graph.Vertex vertex;
 			com.tormera.modules.nlayout.graph.Vertex laidOutVertex;
 			while (vertices.hasNext())
@@ -313,7 +313,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 				vertex.setPosition(laidOutVertex.getX(), laidOutVertex.getY());
 			}
 
-			java.util.Iterator edges = subset.get((sbyte) 2);
+			java.util.Iterator edges = subset.get(com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE);
 			while (edges.hasNext())
 			{
 				com.tormera.modules.nlayout.graph.SimpleEdge edge = (com.tormera.modules.nlayout.graph.SimpleEdge) edges.next();
@@ -330,7 +330,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 		/// </summary>
 		private void collectComponent(com.tormera.modules.nlayout.graph.GraphSubset component)
 		{
-			java.util.Iterator vertices = component.get((sbyte) 1);
+			java.util.Iterator vertices = component.get(com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 			com.tormera.modules.nlayout.graph.Graph parentGraph = null;
 			com.tormera.modules.nlayout.graph.GraphElementFactory factory = com.tormera.modules.nlayout.LayoutAccess.getLayoutFactoryManager().getGraphElementFactory();
 			bool notYetDifficult = true;
@@ -363,7 +363,7 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 				for (int childIndex = 0; childIndex < children.size(); childIndex++)
 				{
 					com.tormera.modules.nlayout.graph.Vertex child = (com.tormera.modules.nlayout.graph.Vertex) children.get(childIndex);
-					content.addTo(child, (sbyte) 1);
+					content.addTo(child, com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 				}
 
 				// The second loop runs only after every child has been added, so contains() can
@@ -378,9 +378,9 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 						com.tormera.modules.nlayout.graph.Vertex otherEnd = (com.tormera.modules.nlayout.graph.Vertex) ((com.tormera.modules.nlayout.graph.Edge) edge).getAnotherEndPoint(((com.tormera.modules.nlayout.graph.GraphElement) child).getId());
 						// An edge between two children stays inside the content. An edge crossing
 						// the content boundary has its data saved and nulled instead.
-						if (content.contains(((com.tormera.modules.nlayout.graph.GraphElement) otherEnd).getId(), (sbyte) 1))
+						if (content.contains(((com.tormera.modules.nlayout.graph.GraphElement) otherEnd).getId(), com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE))
 						{
-							content.addTo(edge, (sbyte) 2);
+							content.addTo(edge, com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE);
 						}
 						else
 						{
