@@ -329,7 +329,7 @@ namespace com.tormera.modules.impl.nlayout.graph
             myStart = null;
             myEnd = null;
             myBody = null;
-            myRepresentation = 1;
+            myRepresentation = com.tormera.modules.nlayout.graph.info.EdgeInfo.EDGE_REPRESENTATION_LINEAR;
             myDirection = true;
             myDirected = true;
 
@@ -821,12 +821,12 @@ namespace com.tormera.modules.impl.nlayout.graph
             // bend, movePoint and reduceBody then do nothing to the body.
             switch (myRepresentation)
             {
-                case (sbyte)1:
+                case com.tormera.modules.nlayout.graph.info.EdgeInfo.EDGE_REPRESENTATION_LINEAR:
                     {
                         return com.tormera.modules.impl.nlayout.graph.edge.EdgeRepresentationManager.getLinearEdgeRepresentationUtil();
                     }
 
-                case (sbyte)2:
+                case com.tormera.modules.nlayout.graph.info.EdgeInfo.EDGE_REPRESENTATION_RECTANGULAR:
                     {
                         return com.tormera.modules.impl.nlayout.graph.edge.EdgeRepresentationManager.getOrthogonalEdgeRepresentationUtil();
                     }

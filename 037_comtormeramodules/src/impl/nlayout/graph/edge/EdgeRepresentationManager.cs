@@ -50,11 +50,11 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
 		{
             // Code 1 gives linear routing and 2 gives orthogonal routing. Any other code falls
             // back to linear.
-            if (representation == 1)
+            if (representation == com.tormera.modules.nlayout.graph.info.EdgeInfo.EDGE_REPRESENTATION_LINEAR)
             {
                 return EdgeRepresentationManager.getLinearEdgeRepresentationUtil();
             }
-            else if (representation == 2)
+            else if (representation == com.tormera.modules.nlayout.graph.info.EdgeInfo.EDGE_REPRESENTATION_RECTANGULAR)
             {
                 return EdgeRepresentationManager.getOrthogonalEdgeRepresentationUtil();
             }
