@@ -36,11 +36,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto {
 				for (int i = 0; i < this.edges.Length; i++) {
 					Edge edge = this.edges[i];
 					if (edge.isSelected() && edge.getPointCount() > 2 && edge.getSelectedPoint() == null && edge.vertex1 != edge.vertex2) {
-						int num = edge.getPointCount();
+						int pointCount = edge.getPointCount();
 						bool restart = false;
 						// Longest spans are tried first, so one merge can drop many points.
-						for (int j = num - 1; j > 1 && !restart; j--) {
-							for (int k = 0; k < num - j; k++) {
+						for (int j = pointCount - 1; j > 1 && !restart; j--) {
+							for (int k = 0; k < pointCount - j; k++) {
 								bool skip = false;
 								if (edge.getSelectedPoint() != null) {
 									for (int l = k + 1; l < k + j; l++) {
