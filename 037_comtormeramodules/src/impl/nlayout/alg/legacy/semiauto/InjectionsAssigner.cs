@@ -1021,9 +1021,9 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 		}
 		private bool isInjectionSideChanged(Edge edge, bool srcFlag)
 		{
-			int i = edge.getPointCount();
+			int pointCount = edge.getPointCount();
 			bool result;
-			if (i == 0)
+			if (pointCount == 0)
 			{
 				result = true;
 			}
@@ -1041,11 +1041,11 @@ namespace com.tormera.modules.impl.nlayout.alg.legacy.semiauto
 				{
 					if (!this.mypr.bOrthogonalMode)
 					{
-						result = (i <= 2);
+						result = (pointCount <= 2);
 					}
 					else
 					{
-						result = (i <= 4);
+						result = (pointCount <= 4);
 					}
 				}
 			}
