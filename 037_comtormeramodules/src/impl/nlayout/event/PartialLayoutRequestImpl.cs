@@ -88,10 +88,8 @@ namespace com.tormera.modules.impl.nlayout.@event
 		
 		public virtual bool isVertexFordibbenToBeResized(GraphElementId vertexId)
 		{
-			bool b = true;
-			// XOR with true negates the value. It is always the opposite of
-			// isVertexAllowedToBeResized.
-			return isVertexAllowedToBeResized(vertexId)^b;
+			// Always the opposite of isVertexAllowedToBeResized.
+			return !isVertexAllowedToBeResized(vertexId);
 		}
 		
 		public virtual InfoStore getInfoStore()
