@@ -61,8 +61,7 @@ namespace Elrevia.Vcl.DBCtrls
             this.visibleButtons = TButtonSet.nbFirst | TButtonSet.nbPrior | TButtonSet.nbNext | TButtonSet.nbLast | TButtonSet.nbInsert | TButtonSet.nbDelete | TButtonSet.nbEdit | TButtonSet.nbPost | TButtonSet.nbCancel | TButtonSet.nbRefresh;
             this.hints = new TStringList();
             // Hint edits go through HintsChanged, so button hints stay in step with the list.
-            TStringList Result = ((TStringList)(this.hints));
-            Result.OnChange = this.HintsChanged;
+            ((TStringList)(this.hints)).OnChange = this.HintsChanged;
             // Buttons must exist before InitHints, which writes to each one.
             this.InitButtons();
             this.InitHints();
@@ -190,9 +189,8 @@ namespace Elrevia.Vcl.DBCtrls
                 nav.Visible = (((int)(this.visibleButtons)) & (1 << ((int)(n3)))) != 0;
                 nav.Enabled = true;
                 nav.SetBounds(Left, 0, this.minButtonSize.X, this.minButtonSize.Y);
-                string num1 = "DBN_%s";
-                string lhs1 = Elrevia.Vcl.SysUtils.Unit.Format(num1, new object[] { Unit.ls[((int)(n3))] });
-                nav.Glyph.LoadFromResourceName(lhs1, "Elrevia.Vcl.DBCtrls", assembly, null);
+                string glyphName = Elrevia.Vcl.SysUtils.Unit.Format("DBN_%s", new object[] { Unit.ls[((int)(n3))] });
+                nav.Glyph.LoadFromResourceName(glyphName, "Elrevia.Vcl.DBCtrls", assembly, null);
                 // The glyph resource holds two images side by side.
                 nav.NumGlyphs = ((Elrevia.Vcl.Buttons.TNumGlyphs)(2));
                 nav.Enabled = false;
@@ -239,18 +237,17 @@ namespace Elrevia.Vcl.DBCtrls
             }
             while ((n2 <= TNavigateBtn.nbRefresh));
             TNavigateBtn n = TNavigateBtn.nbFirst;
-            int num = 0;
-            int num4 = (this.hints.Count - 1);
-            int num2 = num;
-            if ((num4 >= num2))
+            int hintEnd = (this.hints.Count - 1);
+            int hintIndex = 0;
+            if ((hintEnd >= hintIndex))
             {
-                num4 = num4 + 1;
+                hintEnd = hintEnd + 1;
                 do
                 {
                     // An empty custom entry keeps that button's default hint.
-                    if (!string.IsNullOrEmpty(this.hints[num2]))
+                    if (!string.IsNullOrEmpty(this.hints[hintIndex]))
                     {
-                        this.Buttons[((int)(n))].Hint = this.hints[num2];
+                        this.Buttons[((int)(n))].Hint = this.hints[hintIndex];
                     }
                     // Custom entries beyond the tenth are ignored.
                     if ((n == TNavigateBtn.nbRefresh))
@@ -258,9 +255,9 @@ namespace Elrevia.Vcl.DBCtrls
                         break;
                     }
                     n++;
-                    num2 = num2 + 1;
+                    hintIndex = hintIndex + 1;
                 }
-                while ((num2 != num4));
+                while ((hintIndex != hintEnd));
             }
         }
         
@@ -336,37 +333,37 @@ namespace Elrevia.Vcl.DBCtrls
                 {
                     i = i + 1;
                 }
-                // Worked numbers: e=241 with 10 visible gives buttonWidth 24 and num2 240. With
+                // Worked numbers: e=241 with 10 visible gives buttonWidth 24 and rowWidth 240. With
                 // Align alNone, e is cut back to 240, so no pixels are left over.
                 this.buttonWidth = (e / i);
-                int num2 = (i * this.buttonWidth);
+                int rowWidth = (i * this.buttonWidth);
                 if ((this.Align == TAlign.alNone))
                 {
-                    e = num2;
+                    e = rowWidth;
                 }
                 int k = 0;
-                // num3 is the leftover width that cannot be split evenly. It is nonzero only when
-                // Align is set, because otherwise e was just made equal to num2.
-                int num3 = (e - num2);
-                // num starts at half the visible count, so the spare pixels land near the middle
-                // of the row rather than on the first buttons.
-                int num = (i / 2);
+                // leftover is the width that cannot be split evenly. It is nonzero only when
+                // Align is set, because otherwise e was just made equal to rowWidth.
+                int leftover = (e - rowWidth);
+                // spreadCounter starts at half the visible count, so the spare pixels land near
+                // the middle of the row rather than on the first buttons.
+                int spreadCounter = (i / 2);
                 n2 = TNavigateBtn.nbFirst;
                 do
                 {
                     if (this.Buttons[((int)(n2))].Visible)
                     {
                         int m = 0;
-                        if ((num3 != 0))
+                        if ((leftover != 0))
                         {
-                            // Each visible button subtracts the remainder. When num drops below
-                            // zero it wraps by i, and that button gets one extra pixel. With i=10
-                            // and num3=1, num runs 5,4,3,2,1,0,-1, so the sixth visible button is
-                            // 25 wide.
-                            num = num - num3;
-                            if ((num < 0))
+                            // Each visible button subtracts the remainder. When spreadCounter
+                            // drops below zero it wraps by i, and that button gets one extra
+                            // pixel. With i=10 and leftover=1, spreadCounter runs
+                            // 5,4,3,2,1,0,-1, so the sixth visible button is 25 wide.
+                            spreadCounter = spreadCounter - leftover;
+                            if ((spreadCounter < 0))
                             {
-                                num = num + i;
+                                spreadCounter = spreadCounter + i;
                                 m = 1;
                             }
                         }
@@ -389,8 +386,8 @@ namespace Elrevia.Vcl.DBCtrls
         {
             // Width and height are passed by ref so ResizeButtons can adjust them. The panel is
             // resized only if they changed.
-            int num = this.Width;
-            int num2 = this.Height;
+            int width = this.Width;
+            int height = this.Height;
             this.visibleButtons = e;
             TNavigateBtn n3 = TNavigateBtn.nbFirst;
             do
@@ -399,11 +396,11 @@ namespace Elrevia.Vcl.DBCtrls
                 n3++;
             }
             while ((n3 <= TNavigateBtn.nbRefresh));
-            this.ResizeButtons(ref num, ref num2);
-            if (((num != this.Width) 
-                        || (num2 != this.Height)))
+            this.ResizeButtons(ref width, ref height);
+            if (((width != this.Width) 
+                        || (height != this.Height)))
             {
-                base.SetBounds(this.Left, this.Top, num, num2);
+                base.SetBounds(this.Left, this.Top, width, height);
             }
             this.Invalidate();
         }
@@ -413,9 +410,9 @@ namespace Elrevia.Vcl.DBCtrls
         {
             // Every size change re-lays out the buttons.
             base.WMSize(ref Message);
-            int num = this.Width;
-            int num2 = this.Height;
-            this.ResizeButtons(ref num, ref num2);
+            int width = this.Width;
+            int height = this.Height;
+            this.ResizeButtons(ref width, ref height);
         }
         
         [Elrevia.Delphi.System.MessageMethodAttribute(7)]
@@ -472,16 +469,15 @@ namespace Elrevia.Vcl.DBCtrls
         /// </summary>
         protected internal void DataChanged()
         {
-            bool num = this.Enabled && this.dataLink.Active && !this.dataLink.DataSet.Bof;
-            bool num2 = this.Enabled && this.dataLink.Active && !this.dataLink.DataSet.Eof;
-            this.Buttons[0].Enabled = num;
-            this.Buttons[1].Enabled = num;
-            this.Buttons[2].Enabled = num2;
-            this.Buttons[3].Enabled = num2;
-            TNavButton nav = this.Buttons[5];
+            bool canMoveBack = this.Enabled && this.dataLink.Active && !this.dataLink.DataSet.Bof;
+            bool canMoveForward = this.Enabled && this.dataLink.Active && !this.dataLink.DataSet.Eof;
+            this.Buttons[0].Enabled = canMoveBack;
+            this.Buttons[1].Enabled = canMoveBack;
+            this.Buttons[2].Enabled = canMoveForward;
+            this.Buttons[3].Enabled = canMoveForward;
             // Button 5 also needs a modifiable dataset that is not empty, where an empty dataset
             // is both Bof and Eof.
-            nav.Enabled = this.Enabled && this.dataLink.Active && this.dataLink.DataSet.CanModify 
+            this.Buttons[5].Enabled = this.Enabled && this.dataLink.Active && this.dataLink.DataSet.CanModify 
                         && !(this.dataLink.DataSet.Bof && this.dataLink.DataSet.Eof);
         }
 
@@ -489,15 +485,12 @@ namespace Elrevia.Vcl.DBCtrls
         {
             // Buttons 4 to 9 all require a modifiable dataset. Button 6 is enabled only when not
             // editing; buttons 7 and 8 only while editing.
-            bool num = this.Enabled && this.dataLink.Active && this.dataLink.DataSet.CanModify;
-            this.Buttons[4].Enabled = num;
-            TNavButton nav = this.Buttons[6];
-            nav.Enabled = num && !this.dataLink.Editing;
-            TNavButton nav1 = this.Buttons[7];
-            nav1.Enabled = num && this.dataLink.Editing;
-            TNavButton nav2 = this.Buttons[8];
-            nav2.Enabled = num && this.dataLink.Editing;
-            this.Buttons[9].Enabled = num;
+            bool canModify = this.Enabled && this.dataLink.Active && this.dataLink.DataSet.CanModify;
+            this.Buttons[4].Enabled = canModify;
+            this.Buttons[6].Enabled = canModify && !this.dataLink.Editing;
+            this.Buttons[7].Enabled = canModify && this.dataLink.Editing;
+            this.Buttons[8].Enabled = canModify && this.dataLink.Editing;
+            this.Buttons[9].Enabled = canModify;
         }
         
         protected internal void ActiveChanged()
@@ -528,13 +521,13 @@ namespace Elrevia.Vcl.DBCtrls
         protected internal override void Loaded()
         {
             base.Loaded();
-            int num = this.Width;
-            int num2 = this.Height;
-            this.ResizeButtons(ref num, ref num2);
-            if (((num != this.Width) 
-                        || (num2 != this.Height)))
+            int width = this.Width;
+            int height = this.Height;
+            this.ResizeButtons(ref width, ref height);
+            if (((width != this.Width) 
+                        || (height != this.Height)))
             {
-                base.SetBounds(this.Left, this.Top, num, num2);
+                base.SetBounds(this.Left, this.Top, width, height);
             }
             this.InitHints();
             this.ActiveChanged();
@@ -543,8 +536,7 @@ namespace Elrevia.Vcl.DBCtrls
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
             TNavigateBtn n3 = this.focusedButton;
-            ushort num = Key;
-            switch (num)
+            switch (Key)
             {
                 // Key 37 is the left arrow. Focus walks left, skipping hidden buttons, but the
                 // walk stops at the first button.
@@ -678,15 +670,15 @@ namespace Elrevia.Vcl.DBCtrls
         
         public override void SetBounds(int ALeft, int ATop, int AWidth, int AHeight)
         {
-            int num = AWidth;
-            int num2 = AHeight;
+            int width = AWidth;
+            int height = AHeight;
             // Before a window handle exists no WMSize arrives, so the buttons are laid out here
             // instead.
             if (!this.HandleAllocated())
             {
-                this.ResizeButtons(ref num, ref num2);
+                this.ResizeButtons(ref width, ref height);
             }
-            base.SetBounds(ALeft, ATop, num, num2);
+            base.SetBounds(ALeft, ATop, width, height);
         }
         
         public virtual void BtnClick(TNavigateBtn Index)
@@ -704,35 +696,35 @@ namespace Elrevia.Vcl.DBCtrls
                         this.beforeAction(this, Index);
                     }
                 }
-                TDataSet Result = this.DataSource.DataSet;
+                TDataSet dataSet = this.DataSource.DataSet;
                 switch (Index)
                 {
                     case TNavigateBtn.nbPrior:
-                        Result.Prior();
+                        dataSet.Prior();
                         break;
                     case TNavigateBtn.nbNext:
-                        Result.Next();
+                        dataSet.Next();
                         break;
                     case TNavigateBtn.nbFirst:
-                        Result.First();
+                        dataSet.First();
                         break;
                     case TNavigateBtn.nbLast:
-                        Result.Last();
+                        dataSet.Last();
                         break;
                     case TNavigateBtn.nbInsert:
-                        Result.Insert();
+                        dataSet.Insert();
                         break;
                     case TNavigateBtn.nbEdit:
-                        Result.Edit();
+                        dataSet.Edit();
                         break;
                     case TNavigateBtn.nbCancel:
-                        Result.Cancel();
+                        dataSet.Cancel();
                         break;
                     case TNavigateBtn.nbPost:
-                        Result.Post();
+                        dataSet.Post();
                         break;
                     case TNavigateBtn.nbRefresh:
-                        Result.Refresh();
+                        dataSet.Refresh();
                         break;
                     case TNavigateBtn.nbDelete:
                         // Deletion goes ahead when confirmation is off, or when the dialog returns
@@ -740,7 +732,7 @@ namespace Elrevia.Vcl.DBCtrls
                         if ((!this.confirmDelete 
                                     || (Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.VDBConsts.Unit.SDeleteRecordQuestion, Elrevia.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbOK | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) != 2)))
                         {
-                            Result.Delete();
+                            dataSet.Delete();
                         }
                         break;
                 }
