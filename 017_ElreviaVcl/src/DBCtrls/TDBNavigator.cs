@@ -433,7 +433,7 @@ namespace Elrevia.Vcl.DBCtrls
         {
             // A result of 1 is DLGC_WANTARROWS. The dialog manager then passes arrow keys to
             // KeyDown instead of using them to move focus.
-            Message.Result = 1;
+            Message.Result = Elrevia.Vcl.Windows.Unit.DLGC_WANTARROWS;
         }
 
         [Elrevia.Delphi.System.MessageMethodAttribute(45068)]
@@ -540,7 +540,7 @@ namespace Elrevia.Vcl.DBCtrls
             {
                 // Key 37 is the left arrow. Focus walks left, skipping hidden buttons, but the
                 // walk stops at the first button.
-                case 37:
+                case Elrevia.Vcl.Windows.Unit.VK_LEFT:
                     TNavigateBtn n6 = this.focusedButton;
                     do
                     {
@@ -562,7 +562,7 @@ namespace Elrevia.Vcl.DBCtrls
                     break;
                 // Key 32 is the space bar. It clicks the focused button, but only while that
                 // button is enabled.
-                case 32:
+                case Elrevia.Vcl.Windows.Unit.VK_SPACE:
                     if (this.Buttons[((int)(this.focusedButton))].Enabled)
                     {
                         this.Buttons[((int)(this.focusedButton))].Click();
@@ -570,7 +570,7 @@ namespace Elrevia.Vcl.DBCtrls
                     break;
                 // Key 39 is the right arrow. Focus walks right past hidden buttons. If the last
                 // button reached is hidden too, focus stays where it was.
-                case 39:
+                case Elrevia.Vcl.Windows.Unit.VK_RIGHT:
                     if (n3 < TNavigateBtn.nbRefresh)
                     {
                         TNavigateBtn n7 = n3;
@@ -730,7 +730,7 @@ namespace Elrevia.Vcl.DBCtrls
                         // Deletion goes ahead when confirmation is off, or when the dialog returns
                         // anything other than 2, which is the cancel result.
                         if ((!this.confirmDelete 
-                                    || (Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.VDBConsts.Unit.SDeleteRecordQuestion, Elrevia.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbOK | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) != 2)))
+                                    || (Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.VDBConsts.Unit.SDeleteRecordQuestion, Elrevia.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbOK | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) != Elrevia.Vcl.Dialogs.Unit.mrCancel)))
                         {
                             dataSet.Delete();
                         }
