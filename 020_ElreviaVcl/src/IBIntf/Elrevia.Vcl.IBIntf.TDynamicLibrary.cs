@@ -18,22 +18,22 @@ namespace Elrevia.Vcl.IBIntf
         public void LoadIBLibrary()
         {
             Elrevia.Vcl.IBIntf.Unit.CurrencyCache = 0m;
-            int num = Elrevia.Vcl.Windows.Unit.LoadLibrary("gds32.dll");
-            if (num > 0x20)
+            int libraryHandle = Elrevia.Vcl.Windows.Unit.LoadLibrary("gds32.dll");
+            if (libraryHandle > 0x20)
             {
                 Elrevia.Vcl.IBIntf.Unit.IsInitialized = true;
-                if (Elrevia.Vcl.Windows.Unit.GetProcAddress(num, "isc_get_client_version") != IntPtr.Zero)
+                if (Elrevia.Vcl.Windows.Unit.GetProcAddress(libraryHandle, "isc_get_client_version") != IntPtr.Zero)
                 {
-                    double num2 = Elrevia.Vcl.IBHeader.Unit._isc_get_client_major_version() + (Elrevia.Vcl.IBHeader.Unit._isc_get_client_minor_version() / 10.0);
-                    if (double.IsNaN(num2) || double.IsInfinity(num2))
+                    double version = Elrevia.Vcl.IBHeader.Unit._isc_get_client_major_version() + (Elrevia.Vcl.IBHeader.Unit._isc_get_client_minor_version() / 10.0);
+                    if (double.IsNaN(version) || double.IsInfinity(version))
                     {
                         throw new OverflowException();
                     }
-                    Elrevia.Vcl.IBIntf.Unit.CurrencyCache = (Currency)num2;
+                    Elrevia.Vcl.IBIntf.Unit.CurrencyCache = (Currency)version;
                 }
                 if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache == 0m)
                 {
-                    if (Elrevia.Vcl.Windows.Unit.GetProcAddress(num, "isc_rollback_retaining") != IntPtr.Zero)
+                    if (Elrevia.Vcl.Windows.Unit.GetProcAddress(libraryHandle, "isc_rollback_retaining") != IntPtr.Zero)
                     {
                         Elrevia.Vcl.IBIntf.Unit.CurrencyCache = 6m;
                     }
@@ -42,17 +42,17 @@ namespace Elrevia.Vcl.IBIntf
                         Elrevia.Vcl.IBIntf.Unit.CurrencyCache = 5m;
                     }
                 }
-                Elrevia.Vcl.Windows.Unit.FreeLibrary(num);
+                Elrevia.Vcl.Windows.Unit.FreeLibrary(libraryHandle);
             }
             else
             {
                 Elrevia.Vcl.IBIntf.Unit.IsInitialized = false;
             }
-            num = Elrevia.Vcl.Windows.Unit.LoadLibrary("ibxml.dll");
-            if (num > 0x20)
+            libraryHandle = Elrevia.Vcl.Windows.Unit.LoadLibrary("ibxml.dll");
+            if (libraryHandle > 0x20)
             {
                 Elrevia.Vcl.IBIntf.Unit.IsStarted = true;
-                Elrevia.Vcl.Windows.Unit.FreeLibrary(num);
+                Elrevia.Vcl.Windows.Unit.FreeLibrary(libraryHandle);
             }
             else
             {
@@ -469,16 +469,16 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_rollback_retaining(IntPtr status_vector, IntPtr tran_handle)
         {
-            int num = 0;
+            int result = 0;
             if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
             {
-                num = Elrevia.Vcl.IBHeader.Unit._isc_rollback_retaining(status_vector, tran_handle);
+                result = Elrevia.Vcl.IBHeader.Unit._isc_rollback_retaining(status_vector, tran_handle);
             }
             else
             {
                 Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeIB60feature, new object[] { "isc_rollback_retaining" });
             }
-            return num;
+            return result;
         }
 
         public int isc_rollback_savepoint(IntPtr status_vector, IntPtr tran_handle, IntPtr tran_name, ushort Option)
@@ -556,58 +556,58 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_service_attach(IntPtr status_vector, ushort isc_arg2, IntPtr isc_arg3, IntPtr service_handle, ushort isc_arg5, IntPtr isc_arg6)
         {
-            int num = 0;
+            int result = 0;
             if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
             {
-                num = Elrevia.Vcl.IBHeader.Unit._isc_service_attach(status_vector, isc_arg2, isc_arg3, service_handle, isc_arg5, isc_arg6);
+                result = Elrevia.Vcl.IBHeader.Unit._isc_service_attach(status_vector, isc_arg2, isc_arg3, service_handle, isc_arg5, isc_arg6);
             }
             else
             {
                 Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeIB60feature, new object[] { "isc_service_attach" });
             }
-            return num;
+            return result;
         }
 
         public int isc_service_detach(IntPtr status_vector, IntPtr service_handle)
         {
-            int num = 0;
+            int result = 0;
             if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
             {
-                num = Elrevia.Vcl.IBHeader.Unit._isc_service_detach(status_vector, service_handle);
+                result = Elrevia.Vcl.IBHeader.Unit._isc_service_detach(status_vector, service_handle);
             }
             else
             {
                 Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeIB60feature, new object[] { "isc_service_detach" });
             }
-            return num;
+            return result;
         }
 
         public int isc_service_query(IntPtr status_vector, IntPtr service_handle, IntPtr recv_handle, ushort isc_arg4, IntPtr isc_arg5, ushort isc_arg6, IntPtr isc_arg7, ushort isc_arg8, IntPtr isc_arg9)
         {
-            int num = 0;
+            int result = 0;
             if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
             {
-                num = Elrevia.Vcl.IBHeader.Unit._isc_service_query(status_vector, service_handle, recv_handle, isc_arg4, isc_arg5, isc_arg6, isc_arg7, isc_arg8, isc_arg9);
+                result = Elrevia.Vcl.IBHeader.Unit._isc_service_query(status_vector, service_handle, recv_handle, isc_arg4, isc_arg5, isc_arg6, isc_arg7, isc_arg8, isc_arg9);
             }
             else
             {
                 Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeIB60feature, new object[] { "isc_service_query" });
             }
-            return num;
+            return result;
         }
 
         public int isc_service_start(IntPtr status_vector, IntPtr service_handle, IntPtr recv_handle, ushort isc_arg4, IntPtr isc_arg5)
         {
-            int num = 0;
+            int result = 0;
             if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
             {
-                num = Elrevia.Vcl.IBHeader.Unit._isc_service_start(status_vector, service_handle, recv_handle, isc_arg4, isc_arg5);
+                result = Elrevia.Vcl.IBHeader.Unit._isc_service_start(status_vector, service_handle, recv_handle, isc_arg4, isc_arg5);
             }
             else
             {
                 Elrevia.Vcl.IB.Unit.IBError(TIBClientError.ibxeIB60feature, new object[] { "isc_service_start" });
             }
-            return num;
+            return result;
         }
 
         public void isc_get_client_version(IntPtr buffer)
