@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.IBIntf
     {
         public void LoadIBLibrary()
         {
-            Elrevia.Vcl.IBIntf.Unit.CurrencyCache = 0m;
+            Elrevia.Vcl.IBIntf.Unit.ClientVersion = 0m;
             int libraryHandle = Elrevia.Vcl.Windows.Unit.LoadLibrary("gds32.dll");
             if (libraryHandle > 0x20)
             {
@@ -29,17 +29,17 @@ namespace Elrevia.Vcl.IBIntf
                     {
                         throw new OverflowException();
                     }
-                    Elrevia.Vcl.IBIntf.Unit.CurrencyCache = (Currency)version;
+                    Elrevia.Vcl.IBIntf.Unit.ClientVersion = (Currency)version;
                 }
-                if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache == 0m)
+                if (Elrevia.Vcl.IBIntf.Unit.ClientVersion == 0m)
                 {
                     if (Elrevia.Vcl.Windows.Unit.GetProcAddress(libraryHandle, "isc_rollback_retaining") != IntPtr.Zero)
                     {
-                        Elrevia.Vcl.IBIntf.Unit.CurrencyCache = 6m;
+                        Elrevia.Vcl.IBIntf.Unit.ClientVersion = 6m;
                     }
                     else
                     {
-                        Elrevia.Vcl.IBIntf.Unit.CurrencyCache = 5m;
+                        Elrevia.Vcl.IBIntf.Unit.ClientVersion = 5m;
                     }
                 }
                 Elrevia.Vcl.Windows.Unit.FreeLibrary(libraryHandle);
@@ -80,7 +80,7 @@ namespace Elrevia.Vcl.IBIntf
         public Currency GetIBClientVersion()
         {
             CheckIBLoaded();
-            return Elrevia.Vcl.IBIntf.Unit.CurrencyCache;
+            return Elrevia.Vcl.IBIntf.Unit.ClientVersion;
         }
 
         public int isc_attach_database(IntPtr status_vector, short db_name_length, IntPtr db_name, IntPtr db_handle, short parm_buffer_length, IntPtr parm_buffer)
@@ -90,7 +90,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_array_gen_sdl2(IntPtr status_vector, IntPtr isc_array_desc, IntPtr isc_arg3, IntPtr isc_arg4, IntPtr isc_arg5)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_array_gen_sdl2(status_vector, isc_array_desc, isc_arg3, isc_arg4, isc_arg5);
             }
@@ -104,7 +104,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_array_get_slice2(IntPtr status_vector, IntPtr db_handle, IntPtr trans_handle, IntPtr array_id, IntPtr descriptor, IntPtr dest_array, int slice_length)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_array_get_slice2(status_vector, db_handle, trans_handle, array_id, descriptor, dest_array, slice_length);
             }
@@ -118,7 +118,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_array_lookup_bounds2(IntPtr status_vector, IntPtr db_handle, IntPtr trans_handle, IntPtr table_name, IntPtr column_name, IntPtr descriptor)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_array_lookup_bounds2(status_vector, db_handle, trans_handle, table_name, column_name, descriptor);
             }
@@ -132,7 +132,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_array_lookup_desc2(IntPtr status_vector, IntPtr db_handle, IntPtr trans_handle, IntPtr table_name, IntPtr column_name, IntPtr descriptor)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_array_lookup_desc2(status_vector, db_handle, trans_handle, table_name, column_name, descriptor);
             }
@@ -146,7 +146,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_array_set_desc2(IntPtr status_vector, IntPtr table_name, IntPtr column_name, IntPtr sql_dtype, IntPtr sql_length, IntPtr sql_dimensions, IntPtr descriptor)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_array_set_desc2(status_vector, table_name, column_name, sql_dtype, sql_length, sql_dimensions, descriptor);
             }
@@ -160,7 +160,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_array_put_slice2(IntPtr status_vector, IntPtr db_handle, IntPtr trans_handle, IntPtr array_id, IntPtr descriptor, IntPtr source_array, IntPtr slice_length)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_array_put_slice2(status_vector, db_handle, trans_handle, array_id, descriptor, source_array, slice_length);
             }
@@ -174,7 +174,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public void isc_blob_default_desc2(IntPtr descriptor, IntPtr table_name, IntPtr column_name)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 Elrevia.Vcl.IBHeader.Unit._isc_blob_default_desc2(descriptor, table_name, column_name);
             }
@@ -191,7 +191,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_blob_gen_bpb2(IntPtr status_vector, IntPtr to_descriptor, IntPtr from_descriptor, ushort bpb_buffer_length, IntPtr bpb_buffer, IntPtr bpb_length)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_blob_gen_bpb2(status_vector, to_descriptor, from_descriptor, bpb_buffer_length, bpb_buffer, bpb_length);
             }
@@ -210,7 +210,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_blob_lookup_desc2(IntPtr status_vector, IntPtr db_handle, IntPtr trans_handle, IntPtr table_name, IntPtr column_name, IntPtr descriptor, IntPtr global)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_blob_lookup_desc2(status_vector, db_handle, trans_handle, table_name, column_name, descriptor, global);
             }
@@ -224,7 +224,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_blob_set_desc2(IntPtr status_vector, IntPtr table_name, IntPtr column_name, short subtype, short charset, short segment_size, IntPtr descriptor)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_blob_set_desc2(status_vector, table_name, column_name, subtype, charset, segment_size, descriptor);
             }
@@ -273,7 +273,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public void isc_decode_sql_date(IntPtr ib_date, ref TCTimeStructure tm_date)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 Elrevia.Vcl.IBHeader.Unit._isc_decode_sql_date(ib_date, ref tm_date);
             }
@@ -285,7 +285,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public void isc_decode_sql_time(IntPtr ib_time, ref TCTimeStructure tm_date)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 Elrevia.Vcl.IBHeader.Unit._isc_decode_sql_time(ib_time, ref tm_date);
             }
@@ -297,7 +297,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public void isc_decode_timestamp(IntPtr ib_timestamp, IntPtr tm_date)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 Elrevia.Vcl.IBHeader.Unit._isc_decode_timestamp(ib_timestamp, tm_date);
             }
@@ -379,7 +379,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public void isc_encode_sql_date(ref TCTimeStructure tm_date, IntPtr ib_date)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 Elrevia.Vcl.IBHeader.Unit._isc_encode_sql_date(ref tm_date, ib_date);
             }
@@ -391,7 +391,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public void isc_encode_sql_time(ref TCTimeStructure tm_date, IntPtr ib_time)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 Elrevia.Vcl.IBHeader.Unit._isc_encode_sql_time(ref tm_date, ib_time);
             }
@@ -403,7 +403,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public void isc_encode_timestamp(IntPtr tm_date, IntPtr ib_timestamp)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 Elrevia.Vcl.IBHeader.Unit._isc_encode_timestamp(tm_date, ib_timestamp);
             }
@@ -460,7 +460,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_release_savepoint(IntPtr status_vector, IntPtr tran_handle, IntPtr tran_name)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7.1m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7.1m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_release_savepoint(status_vector, tran_handle, tran_name);
             }
@@ -470,7 +470,7 @@ namespace Elrevia.Vcl.IBIntf
         public int isc_rollback_retaining(IntPtr status_vector, IntPtr tran_handle)
         {
             int result = 0;
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 result = Elrevia.Vcl.IBHeader.Unit._isc_rollback_retaining(status_vector, tran_handle);
             }
@@ -483,7 +483,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_rollback_savepoint(IntPtr status_vector, IntPtr tran_handle, IntPtr tran_name, ushort Option)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7.1m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7.1m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_rollback_savepoint(status_vector, tran_handle, tran_name, Option);
             }
@@ -502,7 +502,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_start_savepoint(IntPtr status_vector, IntPtr tran_handle, IntPtr tran_name)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7.1m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7.1m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_start_savepoint(status_vector, tran_handle, tran_name);
             }
@@ -557,7 +557,7 @@ namespace Elrevia.Vcl.IBIntf
         public int isc_service_attach(IntPtr status_vector, ushort isc_arg2, IntPtr isc_arg3, IntPtr service_handle, ushort isc_arg5, IntPtr isc_arg6)
         {
             int result = 0;
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 result = Elrevia.Vcl.IBHeader.Unit._isc_service_attach(status_vector, isc_arg2, isc_arg3, service_handle, isc_arg5, isc_arg6);
             }
@@ -571,7 +571,7 @@ namespace Elrevia.Vcl.IBIntf
         public int isc_service_detach(IntPtr status_vector, IntPtr service_handle)
         {
             int result = 0;
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 result = Elrevia.Vcl.IBHeader.Unit._isc_service_detach(status_vector, service_handle);
             }
@@ -585,7 +585,7 @@ namespace Elrevia.Vcl.IBIntf
         public int isc_service_query(IntPtr status_vector, IntPtr service_handle, IntPtr recv_handle, ushort isc_arg4, IntPtr isc_arg5, ushort isc_arg6, IntPtr isc_arg7, ushort isc_arg8, IntPtr isc_arg9)
         {
             int result = 0;
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 result = Elrevia.Vcl.IBHeader.Unit._isc_service_query(status_vector, service_handle, recv_handle, isc_arg4, isc_arg5, isc_arg6, isc_arg7, isc_arg8, isc_arg9);
             }
@@ -599,7 +599,7 @@ namespace Elrevia.Vcl.IBIntf
         public int isc_service_start(IntPtr status_vector, IntPtr service_handle, IntPtr recv_handle, ushort isc_arg4, IntPtr isc_arg5)
         {
             int result = 0;
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 6m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 6m)
             {
                 result = Elrevia.Vcl.IBHeader.Unit._isc_service_start(status_vector, service_handle, recv_handle, isc_arg4, isc_arg5);
             }
@@ -612,7 +612,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public void isc_get_client_version(IntPtr buffer)
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 Elrevia.Vcl.IBHeader.Unit._isc_get_client_version(buffer);
             }
@@ -624,7 +624,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_get_client_major_version()
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_get_client_major_version();
             }
@@ -633,7 +633,7 @@ namespace Elrevia.Vcl.IBIntf
 
         public int isc_get_client_minor_version()
         {
-            if (Elrevia.Vcl.IBIntf.Unit.CurrencyCache >= 7m)
+            if (Elrevia.Vcl.IBIntf.Unit.ClientVersion >= 7m)
             {
                 return Elrevia.Vcl.IBHeader.Unit._isc_get_client_minor_version();
             }

@@ -20,7 +20,7 @@ namespace Elrevia.Vcl.IBIntf
 	{
 	internal static bool IsInitialized = false;
 	internal static bool IsStarted = false;
-	internal static Currency CurrencyCache;
+	internal static Currency ClientVersion;
 	internal static IGDSLibrary GdsLibrary;
 	internal static TRegisterGDSLibrary LibraryFactory;
 	/// <summary>
