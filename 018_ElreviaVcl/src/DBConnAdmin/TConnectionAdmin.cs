@@ -30,7 +30,7 @@ namespace Elrevia.Vcl.DBConnAdmin
             }
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (object)new TConnectionAdmin();
+                return new TConnectionAdmin();
             }
             /// <summary>
             /// Instance is set before TConnectionAdmin's static constructor is forced, so that code
@@ -38,8 +38,7 @@ namespace Elrevia.Vcl.DBConnAdmin
             /// </summary>
             static MetaTConnectionAdmin()
             {
-                MetaTConnectionAdmin meta = new MetaTConnectionAdmin();
-                MetaTConnectionAdmin.Instance = meta;
+                MetaTConnectionAdmin.Instance = new MetaTConnectionAdmin();
                 RuntimeHelpers.RunClassConstructor(typeof(TConnectionAdmin).TypeHandle);
             }
         }

@@ -24,15 +24,14 @@ namespace Elrevia.Vcl.SqlExpr
             }
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (object)new SPParamDesc();
+                return new SPParamDesc();
             }
             /// <summary>
             /// Publishes Instance, then forces SPParamDesc's static constructor.
             /// </summary>
             static MetaSPParamDesc()
             {
-                MetaSPParamDesc meta = new MetaSPParamDesc();
-                MetaSPParamDesc.Instance = meta;
+                MetaSPParamDesc.Instance = new MetaSPParamDesc();
                 RuntimeHelpers.RunClassConstructor(typeof(SPParamDesc).TypeHandle);
             }
         }

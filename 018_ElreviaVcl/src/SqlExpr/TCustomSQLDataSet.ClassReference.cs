@@ -31,12 +31,11 @@ namespace Elrevia.Vcl.SqlExpr
             }
             public override object CreateDataSet(Component AOwner)
             {
-                return (object)new TCustomSQLDataSet(AOwner);
+                return new TCustomSQLDataSet(AOwner);
             }
             static MetaTCustomSQLDataSet()
             {
-                MetaTCustomSQLDataSet meta = new MetaTCustomSQLDataSet();
-                MetaTCustomSQLDataSet.Instance = meta;
+                MetaTCustomSQLDataSet.Instance = new MetaTCustomSQLDataSet();
                 RuntimeHelpers.RunClassConstructor(typeof(TCustomSQLDataSet).TypeHandle);
             }
         }

@@ -30,15 +30,14 @@ namespace Elrevia.Vcl.SqlExpr
             }
             public virtual object __n44d8890f883820620ec58307(TBlobField Field, [DefaultParameterValue(TBlobStreamMode.bmRead)] TBlobStreamMode Mode)
             {
-                return (object)new TSQLBlobStream(Field, Mode);
+                return new TSQLBlobStream(Field, Mode);
             }
             /// <summary>
             /// Publishes Instance before forcing TSQLBlobStream's static constructor.
             /// </summary>
             static MetaTSQLBlobStream()
             {
-                MetaTSQLBlobStream meta = new MetaTSQLBlobStream();
-                MetaTSQLBlobStream.Instance = meta;
+                MetaTSQLBlobStream.Instance = new MetaTSQLBlobStream();
                 RuntimeHelpers.RunClassConstructor(typeof(TSQLBlobStream).TypeHandle);
             }
         }

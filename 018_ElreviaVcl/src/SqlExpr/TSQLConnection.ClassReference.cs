@@ -31,12 +31,11 @@ namespace Elrevia.Vcl.SqlExpr
             }
             public override object CreateConnection(Component AOwner)
             {
-                return (object)new TSQLConnection(AOwner);
+                return new TSQLConnection(AOwner);
             }
             static MetaTSQLConnection()
             {
-                MetaTSQLConnection meta = new MetaTSQLConnection();
-                MetaTSQLConnection.Instance = meta;
+                MetaTSQLConnection.Instance = new MetaTSQLConnection();
                 RuntimeHelpers.RunClassConstructor(typeof(TSQLConnection).TypeHandle);
             }
         }

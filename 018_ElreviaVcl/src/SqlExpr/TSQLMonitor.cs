@@ -790,7 +790,7 @@ namespace Elrevia.Vcl.SqlExpr
             }
             public virtual object __n44d8890f883820620ec58307(Component AOwner)
             {
-                return (object)new TSQLMonitor(AOwner);
+                return new TSQLMonitor(AOwner);
             }
             protected internal virtual void UpdateRegistry(bool Register, [In] string ClassID, [In] string ProgID)
             {
@@ -802,8 +802,7 @@ namespace Elrevia.Vcl.SqlExpr
             /// </summary>
             static MetaTSQLMonitor()
             {
-                MetaTSQLMonitor meta = new MetaTSQLMonitor();
-                MetaTSQLMonitor.Instance = meta;
+                MetaTSQLMonitor.Instance = new MetaTSQLMonitor();
                 RuntimeHelpers.RunClassConstructor(typeof(TSQLMonitor).TypeHandle);
             }
         }

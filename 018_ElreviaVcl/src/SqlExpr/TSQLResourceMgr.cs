@@ -27,15 +27,14 @@ namespace Elrevia.Vcl.SqlExpr
             }
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (object)new TSQLResourceMgr();
+                return new TSQLResourceMgr();
             }
             /// <summary>
             /// Instance is assigned before TSQLResourceMgr's static constructor is forced to run.
             /// </summary>
             static MetaTSQLResourceMgr()
             {
-                MetaTSQLResourceMgr meta = new MetaTSQLResourceMgr();
-                MetaTSQLResourceMgr.Instance = meta;
+                MetaTSQLResourceMgr.Instance = new MetaTSQLResourceMgr();
                 RuntimeHelpers.RunClassConstructor(typeof(TSQLResourceMgr).TypeHandle);
             }
         }
