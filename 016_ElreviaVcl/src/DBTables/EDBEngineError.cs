@@ -61,8 +61,7 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        int Result = this.GetErrorCount();
-        return Result;
+        return this.GetErrorCount();
       }
     }
 
@@ -72,8 +71,7 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        TDBError Result = this.GetError(Index);
-        return Result;
+        return this.GetError(Index);
       }
     }
 

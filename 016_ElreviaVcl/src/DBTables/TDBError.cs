@@ -54,8 +54,7 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        byte Result = this.GetCategory();
-        return Result;
+        return this.GetCategory();
       }
     }
 
@@ -64,8 +63,7 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        ushort Result = this.ErrorCodeValue;
-        return Result;
+        return this.ErrorCodeValue;
       }
     }
 
@@ -74,8 +72,7 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        byte Result = this.GetSubCode();
-        return Result;
+        return this.GetSubCode();
       }
     }
 
@@ -84,8 +81,7 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        string Result = this.MessageText;
-        return Result;
+        return this.MessageText;
       }
     }
 
@@ -94,8 +90,7 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        int Result = this.NativeErrorValue;
-        return Result;
+        return this.NativeErrorValue;
       }
     }
 
@@ -107,57 +102,48 @@ namespace Elrevia.Vcl.DBTables
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
     public Elrevia.Delphi.System.ClassReference ClassType()
     {
-      object Result = Elrevia.Delphi.System.TObjectHelper.ClassType(this);
-      return (Elrevia.Delphi.System.ClassReference)Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
     }
 
     public static string ClassName(DBErrorRef Self)
     {
-      string Result = Elrevia.Delphi.System.TObjectHelper.ClassName(Self);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassName(Self);
     }
 
     public static bool ClassNameIs(DBErrorRef Self, [In] string Name)
     {
-      bool Result = Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
     }
 
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
     public static Elrevia.Delphi.System.ClassReference ClassParent(DBErrorRef Self)
     {
-      object Result = Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
-      return (Elrevia.Delphi.System.ClassReference)Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
     }
 
     public static System.Type ClassInfo(DBErrorRef Self)
     {
-      System.Type Result = Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
     }
 
     public static bool InheritsFrom(DBErrorRef Self, Elrevia.Delphi.System.ClassReference AClass)
     {
-      bool Result = Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
     }
 
     public static System.Reflection.MemberInfo MethodAddress(DBErrorRef Self, [In] string AName)
     {
-      System.Reflection.MemberInfo Result = Elrevia.Delphi.System.TObjectHelper.MethodAddress(Self, AName);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.MethodAddress(Self, AName);
     }
 
     public static string MethodName(DBErrorRef Self, System.Reflection.MemberInfo ACode)
     {
-      string Result = Elrevia.Delphi.System.TObjectHelper.MethodName(Self, ACode);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.MethodName(Self, ACode);
     }
 
     public object FieldAddress([In] string AName)
     {
-      object Result = Elrevia.Delphi.System.TObjectHelper.FieldAddress(this, AName);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.FieldAddress(this, AName);
     }
 
     public void Dispatch(ref object Message)

@@ -27,57 +27,48 @@ namespace Elrevia.Vcl.DBTables
         [return: TAliasTypeAttribute(typeof(TClass))]
         public ClassReference ClassType()
         {
-            object Result = TObjectHelper.ClassType(this);
-            return (ClassReference)Result;
+            return TObjectHelper.ClassType(this);
         }
 
         public static string ClassName(DBErrorCodesRef Self)
         {
-            string Result = TObjectHelper.ClassName(Self);
-            return Result;
+            return TObjectHelper.ClassName(Self);
         }
 
         public static bool ClassNameIs(DBErrorCodesRef Self, [In] string Name)
         {
-            bool Result = TObjectHelper.ClassNameIs(Self, Name);
-            return Result;
+            return TObjectHelper.ClassNameIs(Self, Name);
         }
 
         [return: TAliasTypeAttribute(typeof(TClass))]
         public static ClassReference ClassParent(DBErrorCodesRef Self)
         {
-            object Result = TObjectHelper.ClassParent(Self);
-            return (ClassReference)Result;
+            return TObjectHelper.ClassParent(Self);
         }
 
         public static System.Type ClassInfo(DBErrorCodesRef Self)
         {
-            System.Type Result = TObjectHelper.ClassInfo(Self);
-            return Result;
+            return TObjectHelper.ClassInfo(Self);
         }
 
         public static bool InheritsFrom(DBErrorCodesRef Self, ClassReference AClass)
         {
-            bool Result = TObjectHelper.InheritsFrom(Self, AClass);
-            return Result;
+            return TObjectHelper.InheritsFrom(Self, AClass);
         }
 
         public static System.Reflection.MemberInfo MethodAddress(DBErrorCodesRef Self, [In] string AName)
         {
-            System.Reflection.MemberInfo Result = TObjectHelper.MethodAddress(Self, AName);
-            return Result;
+            return TObjectHelper.MethodAddress(Self, AName);
         }
 
         public static string MethodName(DBErrorCodesRef Self, System.Reflection.MemberInfo ACode)
         {
-            string Result = TObjectHelper.MethodName(Self, ACode);
-            return Result;
+            return TObjectHelper.MethodName(Self, ACode);
         }
 
         public object FieldAddress([In] string AName)
         {
-            object Result = TObjectHelper.FieldAddress(this, AName);
-            return Result;
+            return TObjectHelper.FieldAddress(this, AName);
         }
 
         public void Dispatch(ref object Message)

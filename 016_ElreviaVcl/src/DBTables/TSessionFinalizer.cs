@@ -128,57 +128,48 @@ namespace Elrevia.Vcl.DBTables
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
     public Elrevia.Delphi.System.ClassReference ClassType()
     {
-      object Result = Elrevia.Delphi.System.TObjectHelper.ClassType(this);
-      return (Elrevia.Delphi.System.ClassReference)Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
     }
 
     public static string ClassName(SessionFinalizerRef Self)
     {
-      string Result = Elrevia.Delphi.System.TObjectHelper.ClassName(Self);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassName(Self);
     }
 
     public static bool ClassNameIs(SessionFinalizerRef Self, [In] string Name)
     {
-      bool Result = Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
     }
 
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
     public static Elrevia.Delphi.System.ClassReference ClassParent(SessionFinalizerRef Self)
     {
-      object Result = Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
-      return (Elrevia.Delphi.System.ClassReference)Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
     }
 
     public static Type ClassInfo(SessionFinalizerRef Self)
     {
-      Type Result = Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
     }
 
     public static bool InheritsFrom(SessionFinalizerRef Self, Elrevia.Delphi.System.ClassReference AClass)
     {
-      bool Result = Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
     }
 
     public static MemberInfo MethodAddress(SessionFinalizerRef Self, [In] string AName)
     {
-      MemberInfo Result = Elrevia.Delphi.System.TObjectHelper.MethodAddress(Self, AName);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.MethodAddress(Self, AName);
     }
 
     public static string MethodName(SessionFinalizerRef Self, MemberInfo ACode)
     {
-      string Result = Elrevia.Delphi.System.TObjectHelper.MethodName(Self, ACode);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.MethodName(Self, ACode);
     }
 
     public object FieldAddress([In] string AName)
     {
-      object Result = Elrevia.Delphi.System.TObjectHelper.FieldAddress(this, AName);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.FieldAddress(this, AName);
     }
 
     public void Dispatch(ref object Message)

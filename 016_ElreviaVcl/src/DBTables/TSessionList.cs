@@ -164,8 +164,7 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        TSession Result = GetCurrentSession();
-        return Result;
+        return GetCurrentSession();
       }
 
       set
@@ -345,8 +344,7 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        int Result = GetSessionCount();
-        return Result;
+        return GetSessionCount();
       }
     }
 
@@ -356,16 +354,14 @@ namespace Elrevia.Vcl.DBTables
     {
       get
       {
-        TSession Result = GetSession(Index);
-        return Result;
+        return GetSession(Index);
       }
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     public TSession get_List([In] string SessionName)
     {
-      TSession Result = GetExistingSession(SessionName);
-      return Result;
+      return GetExistingSession(SessionName);
     }
 
     public void Free()
@@ -376,57 +372,48 @@ namespace Elrevia.Vcl.DBTables
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
     public Elrevia.Delphi.System.ClassReference ClassType()
     {
-      object Result = Elrevia.Delphi.System.TObjectHelper.ClassType(this);
-      return (Elrevia.Delphi.System.ClassReference)Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassType(this);
     }
 
     public static string ClassName(SessionListRef Self)
     {
-      string Result = Elrevia.Delphi.System.TObjectHelper.ClassName(Self);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassName(Self);
     }
 
     public static bool ClassNameIs(SessionListRef Self, [In] string Name)
     {
-      bool Result = Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassNameIs(Self, Name);
     }
 
     [return: TAliasTypeAttribute(typeof(Elrevia.Delphi.System.TClass))]
     public static Elrevia.Delphi.System.ClassReference ClassParent(SessionListRef Self)
     {
-      object Result = Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
-      return (Elrevia.Delphi.System.ClassReference)Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassParent(Self);
     }
 
     public static Type ClassInfo(SessionListRef Self)
     {
-      Type Result = Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.ClassInfo(Self);
     }
 
     public static bool InheritsFrom(SessionListRef Self, Elrevia.Delphi.System.ClassReference AClass)
     {
-      bool Result = Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.InheritsFrom(Self, AClass);
     }
 
     public static MemberInfo MethodAddress(SessionListRef Self, [In] string AName)
     {
-      MemberInfo Result = Elrevia.Delphi.System.TObjectHelper.MethodAddress(Self, AName);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.MethodAddress(Self, AName);
     }
 
     public static string MethodName(SessionListRef Self, MemberInfo ACode)
     {
-      string Result = Elrevia.Delphi.System.TObjectHelper.MethodName(Self, ACode);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.MethodName(Self, ACode);
     }
 
     public object FieldAddress([In] string AName)
     {
-      object Result = Elrevia.Delphi.System.TObjectHelper.FieldAddress(this, AName);
-      return Result;
+      return Elrevia.Delphi.System.TObjectHelper.FieldAddress(this, AName);
     }
 
     public void Dispatch(ref object Message)
