@@ -127,10 +127,9 @@ namespace Elrevia.Vcl.IBSQL
             int offset = (int) Marshal.OffsetOf(typeof(TXSQLVAR), Length_name);
             Marshal.WriteInt16(this.VarAddress, offset, Elrevia.Delphi.System.Unit.BytesOf(Value) == null ? ((short) 0) : ((short) Elrevia.Delphi.System.Unit.BytesOf(Value).Length));
             byte[] buffer = Elrevia.Delphi.System.Unit.BytesOf(Value);
-            int num5 = 0;
             IntPtr destination = (this.VarAddress + offset) + 2;
             byte[] bytes = Elrevia.Delphi.System.Unit.BytesOf(Value);
-            Marshal.Copy(buffer, num5, destination, bytes == null ? 0 : bytes.Length);
+            Marshal.Copy(buffer, 0, destination, bytes == null ? 0 : bytes.Length);
         }
 
         /// <summary>
