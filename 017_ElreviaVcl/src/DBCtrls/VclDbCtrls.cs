@@ -545,11 +545,11 @@ namespace Elrevia.Vcl.DBCtrls
 			bool result = false;
 			try
 			{
-				object obj = keyValue;
+				object savedKeyValue = keyValue;
 				if (!Variants.Unit.VarIsNull(keyValue) && listLink.DataSet.Active && listLink.DataSet.Locate(keyFieldName, keyValue, default(TLocateOptions)))
 				{
 					result = true;
-					keyValue = obj;
+					keyValue = savedKeyValue;
 				}
 			}
 			catch (System.Exception ex)
