@@ -168,9 +168,9 @@ namespace Elrevia.Vcl.SqlExpr
         /// </summary>
         internal void FreeSchemaTable(TCustomSQLDataSet dataSet)
         {
-            object obj = dataSet.FClonedConnection;
+            object clonedConnection = dataSet.FClonedConnection;
             dataSet.FClonedConnection = null;
-            Elrevia.Delphi.System.TObjectHelper.Free(obj);
+            Elrevia.Delphi.System.TObjectHelper.Free(clonedConnection);
             bool saveKeepConnection = this.keepConnection;
             this.keepConnection = true;
 
