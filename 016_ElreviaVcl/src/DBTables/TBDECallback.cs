@@ -186,7 +186,7 @@ namespace Elrevia.Vcl.DBTables
 			if(((Elrevia.Vcl.Db.TField) DataSetField).DataType == TFieldType.ftReference)
 				{
 					reference = new byte[256];
-					DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(CursorHandle, 0x04050007, reference, (ushort) reference.Length, out length));
+					DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(CursorHandle, (int)Elrevia.Vcl.BDE.Unit.curGETREF, reference, (ushort) reference.Length, out length));
 					if(length <= ((Elrevia.Vcl.Db.TField) DataSetField).DataSize)
 					{
 						Array.Resize(ref reference, length);
@@ -212,7 +212,7 @@ namespace Elrevia.Vcl.DBTables
 					// before the post.
 					if(string.IsNullOrEmpty(((Elrevia.Vcl.Db.TReferenceField) DataSetField).ReferenceTableName))
 					Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.BDEConst.Unit.SNoReferenceTableName, new System.Object[]{((Elrevia.Vcl.Db.TField) DataSetField).DisplayName}, null);
-					DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(CursorHandle, 0x04050006, ((Elrevia.Vcl.Db.TReferenceField) DataSetField).ReferenceTableName));
+					DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(CursorHandle, (int)Elrevia.Vcl.BDE.Unit.curREFINSERTTABLENAME, ((Elrevia.Vcl.Db.TReferenceField) DataSetField).ReferenceTableName));
 				}
 			base.InternalPost();
 		}

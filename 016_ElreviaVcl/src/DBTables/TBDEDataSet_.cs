@@ -767,7 +767,7 @@ namespace Elrevia.Vcl.DBTables
         attr.pszAttributeName = Marshal.AllocHGlobal(1025);
         try
         {
-          Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(Handle, 327696, out attr, (ushort)1025, out Len));
+          Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(Handle, (int)Elrevia.Vcl.BDE.Unit.curFIELDFULLNAME, out attr, (ushort)1025, out Len));
           string S = Marshal.PtrToStringAnsi(attr.pszAttributeName);
           Unit.NativeToAnsi(Locale, S, ref Result);
         }
@@ -968,7 +968,7 @@ namespace Elrevia.Vcl.DBTables
         {
           TObjectField DSField = Fields.get_Fields(i) as TObjectField;
           objDesc.iFldNum = (ushort)DSField.FieldNo;
-          if (Elrevia.Vcl.BDE.Unit.DbiGetProp(Handle, 327697, out objDesc, (ushort)Marshal.SizeOf(objDesc.GetType()), out ObjDescLen) == 0 && ObjDescLen > 0)
+          if (Elrevia.Vcl.BDE.Unit.DbiGetProp(Handle, (int)Elrevia.Vcl.BDE.Unit.curFIELDTYPENAME, out objDesc, (ushort)Marshal.SizeOf(objDesc.GetType()), out ObjDescLen) == 0 && ObjDescLen > 0)
             DSField.ObjectType = objDesc.szTypeName;
           if (DSField.DataType == TFieldType.ftADT || DSField.DataType == TFieldType.ftArray)
           {
@@ -1613,7 +1613,7 @@ namespace Elrevia.Vcl.DBTables
           {
             FreeBlockBuffer(this);
             UpdateCursorPos();
-            Elrevia.Vcl.BDE.Unit.DbiSetProp(CursorHandle, 327700, 0);
+            Elrevia.Vcl.BDE.Unit.DbiSetProp(CursorHandle, (int)Elrevia.Vcl.BDE.Unit.curMAKECRACK, 0);
             if (Value == int.MaxValue)
               Size = 65536;
             else
@@ -1954,7 +1954,7 @@ namespace Elrevia.Vcl.DBTables
       CheckCachedUpdateMode();
       CheckBrowseMode();
       UpdateCursorPos();
-      Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(Handle, 84213763, (int)RecordTypes));
+      Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(Handle, (int)Elrevia.Vcl.BDE.Unit.curDELAYUPDDISPLAYOPT, (int)RecordTypes));
       Resync(default(TResyncMode));
     }
 

@@ -180,7 +180,7 @@ namespace Elrevia.Vcl.DBTables
           // it before the move starts.
           if(CommitCount > 0)
             Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(Destination.DBHandle, 
-              67371014, CommitCount));
+              (int)Elrevia.Vcl.BDE.Unit.dbBATCHCOUNT, CommitCount));
           // Hand the whole move to the engine in one call. Each flag becomes -(b ? 1 : 0), so true
           // is passed as -1 and false as 0. movedCount goes in as the limit on records to move and
           // comes back holding the number actually moved. problemCount, keyViolCount and

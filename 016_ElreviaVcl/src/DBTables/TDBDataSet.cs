@@ -96,7 +96,7 @@ namespace Elrevia.Vcl.DBTables
             // The cursor property is set only for an open, modifiable cursor on an SQL-based
             // database; the mode is stored either way so OpenCursor can apply it later.
             if (CursorHandle != System.IntPtr.Zero && Database.IsSQLBased && CanModify)
-                Unit.Check(BDE.Unit.DbiSetProp(CursorHandle, 67436544, (System.Int32)(i)));
+                Unit.Check(BDE.Unit.DbiSetProp(CursorHandle, (int)BDE.Unit.curUPDLOCKMODE, (System.Int32)(i)));
             UpdateModeValue = i;
         }
 
@@ -113,7 +113,7 @@ namespace Elrevia.Vcl.DBTables
         internal void ApplyAutoGenerateValues()
         {
             System.Int32 m;
-            if (AutoRefresh) Unit.Check(BDE.Unit.DbiSetProp(CursorHandle, 327703, 1));
+            if (AutoRefresh) Unit.Check(BDE.Unit.DbiSetProp(CursorHandle, (int)BDE.Unit.curAUTOREFETCH, 1));
             m = 0;
             System.Int32 i;
             Db.TField j;
@@ -211,7 +211,7 @@ namespace Elrevia.Vcl.DBTables
                     System.UInt16 Size;
                     // Reads one character into a 2-byte buffer; a zero result means the server
                     // gave no quote character, so an empty string is returned.
-                    BDE.Unit.DbiGetProp(Database.Handle, 67371018, out Buffer, (System.UInt16)2, out Size);
+                    BDE.Unit.DbiGetProp(Database.Handle, (int)BDE.Unit.dbQUOTECHAR, out Buffer, (System.UInt16)2, out Size);
                     if (Buffer != 0) result = Buffer.ToString();
                 }
                 else

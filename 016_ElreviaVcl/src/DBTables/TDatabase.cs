@@ -257,7 +257,7 @@ namespace Elrevia.Vcl.DBTables
 			StringBuilder Buffer;
 			ushort Size;
 			Buffer = new StringBuilder(32);
-			Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(finalizer.DatabaseHandle, 262146, Buffer, (ushort) Buffer.Capacity, out Size));
+			Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(finalizer.DatabaseHandle, (int)Elrevia.Vcl.BDE.Unit.dbDATABASETYPE, Buffer, (ushort) Buffer.Capacity, out Size));
 			sqlBasedFlag = Elrevia.Vcl.SysUtils.Unit.CompareText(Buffer.ToString(), "STANDARD") != 0;
 			Elrevia.Delphi.System.LongBool SupportsTransaction;
 			bool TempSupportsTransaction;
@@ -334,7 +334,7 @@ namespace Elrevia.Vcl.DBTables
 		}
 		internal void SetTraceFlags([In] TTraceFlags Flags)
 		{
-			if (Connected && IsSQLBased) Elrevia.Vcl.BDE.Unit.DbiSetProp(finalizer.DatabaseHandle, 67371015, (int) (ushort) Flags);
+			if (Connected && IsSQLBased) Elrevia.Vcl.BDE.Unit.DbiSetProp(finalizer.DatabaseHandle, (int)Elrevia.Vcl.BDE.Unit.dbTRACEMODE, (int) (ushort) Flags);
 		}
 		internal void SetSessionName([In] string Value)
 		{
@@ -574,7 +574,7 @@ namespace Elrevia.Vcl.DBTables
 			ushort Size;
 			// The affected-row count is read only when no cursor came back; if that read fails, 0
 			// is returned.
-			if (P.Cursor == System.IntPtr.Zero && Elrevia.Vcl.BDE.Unit.DbiGetProp(StmtHandle, 393236, out Executed, (ushort) 4, out Size) != 0) Executed = 0;
+			if (P.Cursor == System.IntPtr.Zero && Elrevia.Vcl.BDE.Unit.DbiGetProp(StmtHandle, (int)Elrevia.Vcl.BDE.Unit.stmtROWCOUNT, out Executed, (ushort) 4, out Size) != 0) Executed = 0;
 			return Executed;
 		}
 		public void FlushSchemaCache([In] string TableName)
@@ -849,7 +849,7 @@ namespace Elrevia.Vcl.DBTables
 				Unit.Check(Elrevia.Vcl.BDE.Unit.DbiQAlloc(DB.Handle, DBIQryLang.qrylangSQL, out StmtHandle));
 				try {
 				// This property is set only when the caller passed a non-zero cursor.
-				if (P.Cursor != System.IntPtr.Zero) Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(StmtHandle, 393249, 2));
+				if (P.Cursor != System.IntPtr.Zero) Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(StmtHandle, (int)Elrevia.Vcl.BDE.Unit.stmtLIVENESS, 2));
 				// Local and SQL-based drivers get different statement properties set before the
 				// prepare.
 				if (DB.IsSQLBased == false) {

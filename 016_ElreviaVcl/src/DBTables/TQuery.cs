@@ -293,7 +293,7 @@ namespace Elrevia.Vcl.DBTables
                 ushort tempVar = 0;
                 // Any nonzero BDE return code is reported as -1 rather than raised, so reading
                 // RowsAffected never throws here.
-                var RetCode = Elrevia.Vcl.BDE.Unit.DbiGetProp(StmtHandle, 393236, out Result, 4, out tempVar);
+                var RetCode = Elrevia.Vcl.BDE.Unit.DbiGetProp(StmtHandle, (int)Elrevia.Vcl.BDE.Unit.stmtROWCOUNT, out Result, 4, out tempVar);
                 if (RetCode != 0)
                     Result = -1;
             }
@@ -603,7 +603,7 @@ namespace Elrevia.Vcl.DBTables
             try
             {
                 if (!SkipStatementProps)
-                    Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(StmtHandle, 393249, Unit.DefaultLevels[!RequestLive || ForceUpdateCallback() ? 0 : 1]));
+                    Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(StmtHandle, (int)Elrevia.Vcl.BDE.Unit.stmtLIVENESS, Unit.DefaultLevels[!RequestLive || ForceUpdateCallback() ? 0 : 1]));
                 if (Local)
                 {
                     Unit.SetBoolProp(StmtHandle, 393254, (Elrevia.Delphi.System.LongBool)0);

@@ -312,7 +312,7 @@ namespace Elrevia.Vcl.DBTables
 					// The 261-character buffer holds a 260-character path plus the terminator.
 					lBuffer = new StringBuilder(261);
 					ushort lLength;
-					Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(m_dbiStatus.SessionHandle, 131074, lBuffer, unchecked((ushort)lBuffer.Capacity), out lLength));
+					Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(m_dbiStatus.SessionHandle, (int)Elrevia.Vcl.BDE.Unit.sesNETFILE, lBuffer, unchecked((ushort)lBuffer.Capacity), out lLength));
 				}
 				finally
 				{
@@ -610,7 +610,7 @@ namespace Elrevia.Vcl.DBTables
 			EnterSession();
 			try
 			{
-				Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(m_dbiStatus.SessionHandle, 131084, (int)(byte)Value));
+				Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(m_dbiStatus.SessionHandle, (int)Elrevia.Vcl.BDE.Unit.sesCFGMODE2, (int)(byte)Value));
 			}
 			finally
 			{
@@ -650,7 +650,7 @@ namespace Elrevia.Vcl.DBTables
 				try
 				{
 					// Paths are converted to native text and cut to 260 characters.
-					Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(Handle, 131074, Unit.AnsiToNative(IntPtr.Zero, Value, 260)));
+					Unit.Check(Elrevia.Vcl.BDE.Unit.DbiSetProp(Handle, (int)Elrevia.Vcl.BDE.Unit.sesNETFILE, Unit.AnsiToNative(IntPtr.Zero, Value, 260)));
 				}
 				finally
 				{

@@ -80,7 +80,7 @@ public partial class TTable : TDBDataSet
         StringBuilder buffer = new StringBuilder(32);
         string driverType;
         ushort length;
-        Elrevia.Vcl.DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(this.DBHandle, 262146, buffer, (ushort)buffer.Capacity, out length));
+        Elrevia.Vcl.DBTables.Unit.Check(Elrevia.Vcl.BDE.Unit.DbiGetProp(this.DBHandle, (int)Elrevia.Vcl.BDE.Unit.dbDATABASETYPE, buffer, (ushort)buffer.Capacity, out length));
         driverType = buffer.ToString();
         if (Elrevia.Vcl.SysUtils.Unit.CompareText(driverType, "STANDARD") == 0) { driverType = this.GetTableTypeCode(); }
 
