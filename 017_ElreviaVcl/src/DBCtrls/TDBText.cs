@@ -53,21 +53,21 @@ public partial class TDBText : Elrevia.Vcl.StdCtrls.TCustomLabel, IDataControl {
   /// exist whenever they are used.
   /// </summary>
   internal System.String GetFieldName() {
-    return ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).FieldName;
+    return FDataLink.FieldName;
   }
   internal Elrevia.Vcl.Db.TDataSource GetDataSource() {
-    return ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).DataSource;
+    return FDataLink.DataSource;
   }
   internal Elrevia.Vcl.Db.TField GetField() {
-    return ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).Field;
+    return FDataLink.Field;
   }
   /// <summary>
   /// Returns the field's DisplayText when the link has resolved a field, otherwise the fallback
   /// below.
   /// </summary>
   internal System.String GetFieldText() {
-    if (((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).Field != null) {
-      return ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).Field.DisplayText;
+    if (FDataLink.Field != null) {
+      return FDataLink.Field.DisplayText;
     }
     // With no field resolved, the control's own name is shown only while the component-state flag
     // 16 is set, so a designer sees which label it is; at run time the text is empty rather than
@@ -80,13 +80,13 @@ public partial class TDBText : Elrevia.Vcl.StdCtrls.TCustomLabel, IDataControl {
     }
   }
   internal void SetFieldName([System.Runtime.InteropServices.In()] System.String Value) {
-    ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).FieldName = Value;
+    FDataLink.FieldName = Value;
   }
   internal void SetDataSource(Elrevia.Vcl.Db.TDataSource Value) {
     // The link keeps its data source when it is fixed and component-state flag 1 is set; in every
     // other case the new value is assigned, including null.
-    if (!((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).DataSourceFixed || (((System.Int32)(Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState(this))) & 1) == 0) {
-      ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).DataSource = Value;
+    if (!FDataLink.DataSourceFixed || (((System.Int32)(Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState(this))) & 1) == 0) {
+      FDataLink.DataSource = Value;
     }
     // Registering for free notification is what lets Notification clear the reference when the
     // data source is removed, so the link never points at a freed source.
@@ -131,7 +131,7 @@ public partial class TDBText : Elrevia.Vcl.StdCtrls.TCustomLabel, IDataControl {
     if (AutoSize != Value) {
       // Turning AutoSize on is refused with a database error while the link's data source is
       // fixed; turning it off, or setting the value it already has, never raises.
-      if (Value && ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).DataSourceFixed) {
+      if (Value && FDataLink.DataSourceFixed) {
         Elrevia.Vcl.Db.Unit.DatabaseError(((System.String)(Elrevia.Delphi.System.Unit.ResString(typeof(Elrevia.Vcl.VDBConsts.Unit), "Elrevia.Vcl.VDBConsts:SDataSourceFixed"))), null);
       }
       base.SetAutoSize(Value);
@@ -147,8 +147,8 @@ public partial class TDBText : Elrevia.Vcl.StdCtrls.TCustomLabel, IDataControl {
     // The link is created, then given this control and the DataChange handler, so that every data
     // change rewrites Caption from GetFieldText.
     FDataLink = new Elrevia.Vcl.DBCtrls.TFieldDataLink();
-    ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).Control = this;
-    ((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).set_OnDataChange(new Elrevia.Vcl.Classes.TNotifyEvent(DataChange));
+    FDataLink.Control = this;
+    FDataLink.set_OnDataChange(new Elrevia.Vcl.Classes.TNotifyEvent(DataChange));
   }
   public override void Destroy() {
     // Disposed_ makes Destroy run its body at most once; a second call does nothing.
@@ -156,9 +156,9 @@ public partial class TDBText : Elrevia.Vcl.StdCtrls.TCustomLabel, IDataControl {
       {
         // FreeAndNil works on an object reference, so the link goes through a local and is copied
         // back, which leaves FDataLink null once freed.
-        System.Object link = (System.Object)(FDataLink as System.Object);
+        System.Object link = FDataLink;
         Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref link);
-        FDataLink = (TFieldDataLink)(link as Elrevia.Vcl.DBCtrls.TFieldDataLink);
+        FDataLink = link as Elrevia.Vcl.DBCtrls.TFieldDataLink;
       };
       // The link is freed before the base destructor runs, and the null FDataLink it leaves behind
       // is the state the guards in Notification and the action methods rely on.
@@ -169,12 +169,12 @@ public partial class TDBText : Elrevia.Vcl.StdCtrls.TCustomLabel, IDataControl {
   public override System.Boolean ExecuteAction(Elrevia.Vcl.Classes.TBasicAction Action) {
     // The action counts as handled when the base handles it or, failing that, when a non-null link
     // does; the link is asked only if the base returns false.
-    return ((!(base.ExecuteAction(Action))) && (FDataLink == null || (!((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).ExecuteAction(Action)))) ? false : true;
+    return ((!(base.ExecuteAction(Action))) && (FDataLink == null || (!FDataLink.ExecuteAction(Action)))) ? false : true;
   }
   public override System.Boolean UpdateAction(Elrevia.Vcl.Classes.TBasicAction Action) {
     // Same rule as ExecuteAction: base first, then the link only if it exists and the base
     // declined.
-    return ((!(base.UpdateAction(Action))) && (FDataLink == null || (!((Elrevia.Vcl.DBCtrls.TFieldDataLink)(FDataLink)).UpdateAction(Action)))) ? false : true;
+    return ((!(base.UpdateAction(Action))) && (FDataLink == null || (!FDataLink.UpdateAction(Action)))) ? false : true;
   }
   public override System.Boolean UseRightToLeftAlignment() {
     // Right-to-left alignment is worked out from this control together with the bound field, which
