@@ -38,28 +38,26 @@ namespace Elrevia.Vcl.SqlExpr {
             // Only appends filters when the native command has no "?" yet. Without this check, a
             // second prepare would add the where clause twice.
             if (Elrevia.Delphi.System.Unit .Pos("?",NativeCommand)==0) {
-                Int32 i;
-                Int32 j;
-                Int32 n;
-                n=0;
-                j=((TCollection)(Params)).Count-1;
-                i=n;
-                if (j>=i) {
-                    j++;
+                Int32 paramIndex;
+                Int32 paramEnd;
+                paramEnd=((TCollection)(Params)).Count-1;
+                paramIndex=0;
+                if (paramEnd>=paramIndex) {
+                    paramEnd++;
                     do {
-                        String k;
+                        String comparison;
                         // A null parameter cannot be compared with "= ?", so it becomes "is NULL"
                         // instead. The first parameter opens the where clause and every later one
                         // is joined with "and".
-                        if (Params[i].IsNull) k="is NULL"; else k="= ?";
-                        if (i==0) {
-                            NativeCommand=Elrevia.Vcl.SysUtils.Unit .Format("%s%s(%s %s)",new Object[]{NativeCommand, " where ", Params[i].Name, k});
+                        if (Params[paramIndex].IsNull) comparison="is NULL"; else comparison="= ?";
+                        if (paramIndex==0) {
+                            NativeCommand=Elrevia.Vcl.SysUtils.Unit .Format("%s%s(%s %s)",new Object[]{NativeCommand, " where ", Params[paramIndex].Name, comparison});
                         }
                         else {
-                            NativeCommand=Elrevia.Vcl.SysUtils.Unit .Format("%s%s(%s %s)",new Object[]{NativeCommand, " and ", Params[i].Name, k});
+                            NativeCommand=Elrevia.Vcl.SysUtils.Unit .Format("%s%s(%s %s)",new Object[]{NativeCommand, " and ", Params[paramIndex].Name, comparison});
                         }
-                        i++;
-                    } while (i != j);
+                        paramIndex++;
+                    } while (paramIndex != paramEnd);
                 }
             }
         }
@@ -101,49 +99,47 @@ namespace Elrevia.Vcl.SqlExpr {
         /// refreshes again.
         /// </summary>
         internal Int32 RefreshIndexFields() {
-            TField j;
-            Int32 k;
-            Int32 l;
-            Int32 n;
-            n=0;
+            TField field;
+            Int32 defIndex;
+            Int32 defEnd;
+            Int32 count;
+            count=0;
             if (!FIndexDefsExist) AddIndexDefs(this,"");
             indexFields.Clear();
-            Int32 first;
-            first=0;
-            l=((TCollection)(IndexDefs)).Count-1;
-            k=first;
-            if (l>=k) {
-                l++;
+            defEnd=((TCollection)(IndexDefs)).Count-1;
+            defIndex=0;
+            if (defEnd>=defIndex) {
+                defEnd++;
                 do {
                     // Index names are matched case-insensitively.
-                    if (Elrevia.Vcl.SysUtils.Unit .WideCompareText(((TNamedItem)(IndexDefs[k])).Name,IndexName)==0) {
-                        Int32 o;
+                    if (Elrevia.Vcl.SysUtils.Unit .WideCompareText(((TNamedItem)(IndexDefs[defIndex])).Name,IndexName)==0) {
+                        Int32 pos;
                         String fields;
-                        fields=IndexDefs[k].Fields;
-                        o=1;
-                        while (o<=(fields==null ? 0 : fields.Length)) {
-                            j=FindField(Elrevia.Vcl.Db.Unit .ExtractFieldName(fields,ref o));
-                            if (((Object)(j))==null) {
+                        fields=IndexDefs[defIndex].Fields;
+                        pos=1;
+                        while (pos<=(fields==null ? 0 : fields.Length)) {
+                            field=FindField(Elrevia.Vcl.Db.Unit .ExtractFieldName(fields,ref pos));
+                            if (((Object)(field))==null) {
                                 break;
                             }
-                            indexFields.Add((Object)(j));
-                            n++;
+                            indexFields.Add((Object)(field));
+                            count++;
                         }
                         break;
                     }
-                    k++;
-                } while (k != l);
+                    defIndex++;
+                } while (defIndex != defEnd);
             }
-            return n;
+            return count;
         }
 
-        internal void SetIndexFieldNames(String i) {
-            if ((indexFieldNames ?? "")!=(i ?? "")) {
+        internal void SetIndexFieldNames(String Value) {
+            if ((indexFieldNames ?? "")!=(Value ?? "")) {
                 // At design time, outside loading, changing the index requires a table name. While
                 // a form is loading, properties can arrive before TableName, so the check is
                 // skipped then.
                 if ((((Int32)(TComponentHelper.get_ComponentState(this))) & csDesigning)!=0 && (((Int32)(TComponentHelper.get_ComponentState(this))) & csLoading)==0 && String.IsNullOrEmpty(TableName)) Elrevia.Vcl.Db.Unit .DatabaseError(Elrevia.Vcl.SqlConst.Unit .SNoTableName, this);
-                indexFieldNames=i;
+                indexFieldNames=Value;
                 // IndexFieldNames and IndexName are mutually exclusive. Setting one non-empty
                 // clears the other. Each setter only recurses with an empty string, so the two
                 // calls cannot loop.
@@ -153,15 +149,15 @@ namespace Elrevia.Vcl.SqlExpr {
             }
         }
 
-        internal void SetIndexName(String i) {
+        internal void SetIndexName(String Value) {
             // Unlike SetIndexFieldNames, this check runs even when the value does not change.
             if ((((Int32)(TComponentHelper.get_ComponentState(this))) & csDesigning)!=0 && (((Int32)(TComponentHelper.get_ComponentState(this))) & csLoading)==0 && String.IsNullOrEmpty(TableName)) Elrevia.Vcl.Db.Unit .DatabaseError(Elrevia.Vcl.SqlConst.Unit .SNoTableName, this);
-            if ((indexName ?? "")!=(i ?? "")) {
-                indexName=i;
+            if ((indexName ?? "")!=(Value ?? "")) {
+                indexName=Value;
                 FNativeCommand="";
-                if (((Object)(FSQLConnection))!=((Object)(null)) && !String.IsNullOrEmpty(i)) {
+                if (((Object)(FSQLConnection))!=((Object)(null)) && !String.IsNullOrEmpty(Value)) {
                     this.SetIndexFieldNames("");
-                    if ((((Int32)(TComponentHelper.get_ComponentState(this))) & csDesigning)!=0 && (((Int32)(TComponentHelper.get_ComponentState(this))) & csLoading)==0) AddIndexDefs(this,i);
+                    if ((((Int32)(TComponentHelper.get_ComponentState(this))) & csDesigning)!=0 && (((Int32)(TComponentHelper.get_ComponentState(this))) & csLoading)==0) AddIndexDefs(this,Value);
                 }
                 SetPrepared(false);
             }
@@ -170,8 +166,8 @@ namespace Elrevia.Vcl.SqlExpr {
             indexFieldCount=-1;
         }
 
-        internal void SetMasterFields(String i) {
-            masterLink.FieldNames=i;
+        internal void SetMasterFields(String Value) {
+            masterLink.FieldNames=Value;
             // During loading the dataset is not closed. Outside loading, the statement is freed
             // and FNativeCommand cleared, so the next open rebuilds the where clause from the new master
             // fields.
@@ -182,13 +178,13 @@ namespace Elrevia.Vcl.SqlExpr {
             }
         }
 
-        internal void SetTableName(String i) {
+        internal void SetTableName(String Value) {
             // Names are compared with null treated as empty, so changing between null and "" does
             // nothing.
-            if ((tableName ?? "")!=(i ?? "")) {
+            if ((tableName ?? "")!=(Value ?? "")) {
                 FNativeCommand="";
-                tableName=i;
-                SetCommandText(i);
+                tableName=Value;
+                SetCommandText(Value);
             }
         }
 
@@ -199,8 +195,8 @@ namespace Elrevia.Vcl.SqlExpr {
             return base.GetQueryFromType();
         }
 
-        internal void SetMasterSource(TDataSource i) {
-            base.SetDataSource(i);
+        internal void SetMasterSource(TDataSource Value) {
+            base.SetDataSource(Value);
         }
 
         protected internal override void OpenCursor(Boolean InfoQuery) {
@@ -409,7 +405,7 @@ namespace Elrevia.Vcl.SqlExpr {
             Int32 condition;
             Int32 masterPos;
             Int32 detailPos;
-            StringBuilder l;
+            StringBuilder sql;
             String masterField;
             String detailField;
             String masterFields;
@@ -420,9 +416,9 @@ namespace Elrevia.Vcl.SqlExpr {
             // the table, index or master fields clears FNativeCommand, which forces a rebuild here.
             if (String.IsNullOrEmpty(FNativeCommand)) {
                 quote=FSQLConnection.QuoteChar;
-                l=(new StringBuilder(" select * from ",512));
+                sql=(new StringBuilder(" select * from ",512));
                 if (((Object)(FDataLink.DataSource))!=((Object)(null)) && !String.IsNullOrEmpty(MasterFields)) {
-                    l.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),tableName,quote));
+                    sql.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),tableName,quote));
                     isDetailQuery=true;
                     masterPos=1;
                     detailPos=1;
@@ -439,14 +435,14 @@ namespace Elrevia.Vcl.SqlExpr {
                         // Stops at the first empty master name, so a trailing separator adds no
                         // empty condition.
                         if (String.IsNullOrEmpty(masterField)) break;
-                        if (condition==1) l.Append(" where "); else l.Append(" and ");
-                        if (!String.IsNullOrEmpty(detailField)) l.Append(detailField); else l.Append(masterField);
-                        l.Append(" = :");
-                        l.Append(masterField);
+                        if (condition==1) sql.Append(" where "); else sql.Append(" and ");
+                        if (!String.IsNullOrEmpty(detailField)) sql.Append(detailField); else sql.Append(masterField);
+                        sql.Append(" = :");
+                        sql.Append(masterField);
                         condition++;
                     }
                     FCommandType=TSQLCommandType.ctQuery;
-                    SetCommandText(l.ToString());
+                    SetCommandText(sql.ToString());
                 }
                 else {
                     isDetailQuery=false;
@@ -456,14 +452,14 @@ namespace Elrevia.Vcl.SqlExpr {
                     orderFields=GetTableIndexFields(this,IndexFieldNames,IndexName);
                     // Prefixes the table with FSchemaName and a dot only when FSchemaName is non-empty. Unit.AddQuoteCharToObjectName is
                     // given the quote character, so the whole name is passed through it.
-                    if (!String.IsNullOrEmpty(FSchemaName)) l.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),FSchemaName+"."+tableName,quote)); else l.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),tableName,quote));
+                    if (!String.IsNullOrEmpty(FSchemaName)) sql.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),FSchemaName+"."+tableName,quote)); else sql.Append(Unit.AddQuoteCharToObjectName((TCustomSQLDataSet)(this),tableName,quote));
                     if (!String.IsNullOrEmpty(orderFields)) {
-                        l.Append(" order by ");
+                        sql.Append(" order by ");
                         // Index field lists are semicolon-separated. SQL needs commas, so "A;B"
                         // becomes "order by A,B".
-                        l.Append(Elrevia.Vcl.SysUtils.Unit .StringReplace(orderFields,";",",",Elrevia.Vcl.SysUtils.TReplaceFlags.rfReplaceAll));
+                        sql.Append(Elrevia.Vcl.SysUtils.Unit .StringReplace(orderFields,";",",",Elrevia.Vcl.SysUtils.TReplaceFlags.rfReplaceAll));
                     }
-                    FCommandText=l.ToString();
+                    FCommandText=sql.ToString();
                 }
             }
             else if (((TCollection)(Params)).Count>0) this.AddParamsToNativeCommand();
