@@ -254,7 +254,7 @@ namespace Elrevia.Vcl.SqlExpr
 			Reg = new TRegistry();
 			try
 			{
-				Reg.RootKey = 0x80000001u; // HKEY_CURRENT_USER
+				Reg.RootKey = Windows.Unit.HKEY_CURRENT_USER;
 				if (Reg.OpenKeyReadOnly("\\Software\\Elrevia\\BDS\\dbExpress"))
 					MethodResult = Reg.ReadString(Setting);
 			}
