@@ -43,15 +43,15 @@ namespace Elrevia.Vcl.SqlExpr
 		public const string SOrderBy = " order by ";
 		public const char SParam = '?';
 
-		public const byte DefaultCursor = (byte)0;
+		public const byte DefaultCursor = 0;
 
-		public const sbyte HourGlassCursor = (sbyte)-11;
+		public const sbyte HourGlassCursor = -11;
 
-		public const sbyte DefaultMaxBlobSize = (sbyte)-1;
+		public const sbyte DefaultMaxBlobSize = -1;
 
-		public const byte DefaultRowsetSize = (byte)20;
+		public const byte DefaultRowsetSize = 20;
 
-		public const ushort TErrorMessageSize = (ushort)2048;
+		public const ushort TErrorMessageSize = 2048;
 
 		// driver field types
 		private const ushort fldUNKNOWN = 0;
