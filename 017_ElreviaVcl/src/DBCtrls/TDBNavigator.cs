@@ -79,9 +79,9 @@ namespace Elrevia.Vcl.DBCtrls
         /// <summary>
         /// Returns an empty string for a value outside the ten buttons.
         /// </summary>
-        internal string GetButtonHint(TNavigateBtn e)
+        internal string GetButtonHint(TNavigateBtn Btn)
         {
-            switch (e)
+            switch (Btn)
             {
                 case TNavigateBtn.nbFirst:
                     return Elrevia.Vcl.VDBConsts.Unit.SFirstRecord;
@@ -110,10 +110,10 @@ namespace Elrevia.Vcl.DBCtrls
         /// <summary>
         /// Records which button was pressed so keyboard focus follows the mouse.
         /// </summary>
-        internal void BtnMouseDown(object e, TMouseButton f, TShiftState g, int h, int i)
+        internal void BtnMouseDown(object Sender, TMouseButton Button, TShiftState Shift, int X, int Y)
         {
-            TNavigateBtn j = this.focusedButton;
-            this.focusedButton = ((TNavButton)(e)).Index;
+            TNavigateBtn oldFocus = this.focusedButton;
+            this.focusedButton = ((TNavButton)(Sender)).Index;
             // Taking focus repaints the focused button through WMSetFocus. If focus could not be
             // taken, nothing more is done.
             if (((this.TabStop && (Elrevia.Vcl.Windows.Unit.GetFocus() != this.Handle)) 
@@ -130,19 +130,19 @@ namespace Elrevia.Vcl.DBCtrls
                 // Already focused, so only the old and new focused buttons need repainting.
                 if ((this.TabStop && (Elrevia.Vcl.Windows.Unit.GetFocus() == this.Handle)))
                 {
-                    if ((j != this.focusedButton))
+                    if ((oldFocus != this.focusedButton))
                     {
                         // The old focused button is repainted so its focus mark is removed.
-                        this.Buttons[((int)(j))].Invalidate();
+                        this.Buttons[((int)(oldFocus))].Invalidate();
                         this.Buttons[((int)(this.focusedButton))].Invalidate();
                     }
                 }
             }
         }
         
-        internal void ClickHandler(object e)
+        internal void ClickHandler(object Sender)
         {
-            this.BtnClick(((TNavButton)(e)).Index);
+            this.BtnClick(((TNavButton)(Sender)).Index);
         }
         
         internal TDataSource GetDataSource()
@@ -167,7 +167,7 @@ namespace Elrevia.Vcl.DBCtrls
             }
         }
         
-        internal void HintsChanged(object e)
+        internal void HintsChanged(object Sender)
         {
             this.InitHints();
         }
@@ -178,18 +178,18 @@ namespace Elrevia.Vcl.DBCtrls
             // This minimum per-button size also sets the lower bound used by CalcMinSize.
             this.minButtonSize = Elrevia.Vcl.Types.Unit.Point(20, 18);
             int Left = 0;
-            TNavigateBtn n3 = TNavigateBtn.nbFirst;
+            TNavigateBtn btn = TNavigateBtn.nbFirst;
             do
             {
                 TNavButton nav = new TNavButton(this);
                 nav.Flat = this.Flat;
-                nav.Index = n3;
+                nav.Index = btn;
                 // Bit n of visibleButtons controls button n, so the enum order must match the bit
                 // order of TButtonSet.
-                nav.Visible = (((int)(this.visibleButtons)) & (1 << ((int)(n3)))) != 0;
+                nav.Visible = (((int)(this.visibleButtons)) & (1 << ((int)(btn)))) != 0;
                 nav.Enabled = true;
                 nav.SetBounds(Left, 0, this.minButtonSize.X, this.minButtonSize.Y);
-                string glyphName = Elrevia.Vcl.SysUtils.Unit.Format("DBN_%s", new object[] { Unit.ls[((int)(n3))] });
+                string glyphName = Elrevia.Vcl.SysUtils.Unit.Format("DBN_%s", new object[] { Unit.ls[((int)(btn))] });
                 nav.Glyph.LoadFromResourceName(glyphName, "Elrevia.Vcl.DBCtrls", assembly, null);
                 // The glyph resource holds two images side by side.
                 nav.NumGlyphs = ((Elrevia.Vcl.Buttons.TNumGlyphs)(2));
@@ -200,11 +200,11 @@ namespace Elrevia.Vcl.DBCtrls
                 nav.Parent = this;
                 // Buttons are stored by their enum value. Other methods index this array directly
                 // by ordinal.
-                this.Buttons[((int)(n3))] = nav;
+                this.Buttons[((int)(btn))] = nav;
                 Left = Left + this.minButtonSize.X;
-                n3++;
+                btn++;
             }
-            while ((n3 <= TNavigateBtn.nbRefresh));
+            while ((btn <= TNavigateBtn.nbRefresh));
             // Only the buttons at indexes 1 and 2 get the timer style flag.
             this.Buttons[1].NavStyle = this.Buttons[1].NavStyle | TNavButtonStyle.nsAllowTimer;
             this.Buttons[2].NavStyle = this.Buttons[2].NavStyle | TNavButtonStyle.nsAllowTimer;
@@ -212,31 +212,31 @@ namespace Elrevia.Vcl.DBCtrls
         
         internal void InitHints()
         {
-            TNavigateBtn n2;
+            TNavigateBtn btn;
             // The default list is built once and reused; Destroy frees it.
             if ((this.defaultHints == null))
             {
                 this.defaultHints = new TStringList();
-                n2 = TNavigateBtn.nbFirst;
+                btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    this.defaultHints.Add(this.GetButtonHint(n2));
-                    n2++;
+                    this.defaultHints.Add(this.GetButtonHint(btn));
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
             }
             // Defaults go on first. The custom list then overrides them per button, in button
             // order.
-            n2 = TNavigateBtn.nbFirst;
+            btn = TNavigateBtn.nbFirst;
             do
             {
-                // Indexing by (int)n2 relies on the defaults having been added in the same
+                // Indexing by (int)btn relies on the defaults having been added in the same
                 // nbFirst..nbRefresh order as the buttons.
-                this.Buttons[((int)(n2))].Hint = this.defaultHints[((int)(n2))];
-                n2++;
+                this.Buttons[((int)(btn))].Hint = this.defaultHints[((int)(btn))];
+                btn++;
             }
-            while ((n2 <= TNavigateBtn.nbRefresh));
-            TNavigateBtn n = TNavigateBtn.nbFirst;
+            while ((btn <= TNavigateBtn.nbRefresh));
+            TNavigateBtn hintBtn = TNavigateBtn.nbFirst;
             int hintEnd = (this.hints.Count - 1);
             int hintIndex = 0;
             if ((hintEnd >= hintIndex))
@@ -247,67 +247,67 @@ namespace Elrevia.Vcl.DBCtrls
                     // An empty custom entry keeps that button's default hint.
                     if (!string.IsNullOrEmpty(this.hints[hintIndex]))
                     {
-                        this.Buttons[((int)(n))].Hint = this.hints[hintIndex];
+                        this.Buttons[((int)(hintBtn))].Hint = this.hints[hintIndex];
                     }
                     // Custom entries beyond the tenth are ignored.
-                    if ((n == TNavigateBtn.nbRefresh))
+                    if ((hintBtn == TNavigateBtn.nbRefresh))
                     {
                         break;
                     }
-                    n++;
+                    hintBtn++;
                     hintIndex = hintIndex + 1;
                 }
                 while ((hintIndex != hintEnd));
             }
         }
         
-        internal void SetDataSource(TDataSource e)
+        internal void SetDataSource(TDataSource Value)
         {
-            this.dataLink.DataSource = e;
+            this.dataLink.DataSource = Value;
             // While the form is loading, button states are left alone; Loaded calls ActiveChanged
             // once streaming ends.
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0)
             {
                 this.ActiveChanged();
             }
-            if ((e != null))
+            if ((Value != null))
             {
                 // Registers for removal notice so Notification can drop the reference when the
                 // data source is freed.
-                e.FreeNotification(this);
+                Value.FreeNotification(this);
             }
         }
         
-        internal void SetFlat(bool e)
+        internal void SetFlat(bool Value)
         {
-            if ((this.flat != e))
+            if ((this.flat != Value))
             {
-                this.flat = e;
-                TNavigateBtn n2 = TNavigateBtn.nbFirst;
+                this.flat = Value;
+                TNavigateBtn btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    this.Buttons[((int)(n2))].Flat = e;
-                    n2++;
+                    this.Buttons[((int)(btn))].Flat = Value;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
             }
         }
         
-        internal void SetHints(TStrings e)
+        internal void SetHints(TStrings Value)
         {
             // A list identical to the defaults is stored as empty. Custom hints are kept only when
             // they differ, and the change handler reapplies them.
-            if ((string.CompareOrdinal(e.Text ?? "", this.defaultHints.Text ?? "") == 0))
+            if ((string.CompareOrdinal(Value.Text ?? "", this.defaultHints.Text ?? "") == 0))
             {
                 this.hints.Clear();
             }
             else
             {
-                this.hints.Assign(e);
+                this.hints.Assign(Value);
             }
         }
         
-        internal void ResizeButtons(ref int e, ref int f)
+        internal void ResizeButtons(ref int W, ref int H)
         {
             // Skipped while loading, or before the buttons exist during construction.
             if ((((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0) 
@@ -315,43 +315,43 @@ namespace Elrevia.Vcl.DBCtrls
             {
                 // The requested size is first raised to the minimum, then split among the visible
                 // buttons.
-                this.CalcMinSize(ref e, ref f);
+                this.CalcMinSize(ref W, ref H);
                 int i = 0;
-                TNavigateBtn n2 = TNavigateBtn.nbFirst;
+                TNavigateBtn btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    if (this.Buttons[((int)(n2))].Visible)
+                    if (this.Buttons[((int)(btn))].Visible)
                     {
                         i = i + 1;
                     }
-                    n2++;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
                 // With every button hidden, the count is forced to 1 so the division below never
                 // divides by zero.
                 if ((i == 0))
                 {
                     i = i + 1;
                 }
-                // Worked numbers: e=241 with 10 visible gives buttonWidth 24 and rowWidth 240. With
-                // Align alNone, e is cut back to 240, so no pixels are left over.
-                this.buttonWidth = (e / i);
+                // Worked numbers: W=241 with 10 visible gives buttonWidth 24 and rowWidth 240. With
+                // Align alNone, W is cut back to 240, so no pixels are left over.
+                this.buttonWidth = (W / i);
                 int rowWidth = (i * this.buttonWidth);
                 if ((this.Align == TAlign.alNone))
                 {
-                    e = rowWidth;
+                    W = rowWidth;
                 }
                 int k = 0;
                 // leftover is the width that cannot be split evenly. It is nonzero only when
-                // Align is set, because otherwise e was just made equal to rowWidth.
-                int leftover = (e - rowWidth);
+                // Align is set, because otherwise W was just made equal to rowWidth.
+                int leftover = (W - rowWidth);
                 // spreadCounter starts at half the visible count, so the spare pixels land near
                 // the middle of the row rather than on the first buttons.
                 int spreadCounter = (i / 2);
-                n2 = TNavigateBtn.nbFirst;
+                btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    if (this.Buttons[((int)(n2))].Visible)
+                    if (this.Buttons[((int)(btn))].Visible)
                     {
                         int m = 0;
                         if ((leftover != 0))
@@ -367,35 +367,35 @@ namespace Elrevia.Vcl.DBCtrls
                                 m = 1;
                             }
                         }
-                        this.Buttons[((int)(n2))].SetBounds(k, 0, this.buttonWidth + m, this.Height);
+                        this.Buttons[((int)(btn))].SetBounds(k, 0, this.buttonWidth + m, this.Height);
                         k = k + this.buttonWidth + m;
                     }
                     else
                     {
                         // A hidden button is parked just past the right edge, so it takes no space
                         // and cannot be clicked inside the panel.
-                        this.Buttons[((int)(n2))].SetBounds(this.Width + 1, 0, this.buttonWidth, this.Height);
+                        this.Buttons[((int)(btn))].SetBounds(this.Width + 1, 0, this.buttonWidth, this.Height);
                     }
-                    n2++;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
             }
         }
         
-        internal void SetVisibleButtons(TButtonSet e)
+        internal void SetVisibleButtons(TButtonSet Value)
         {
             // Width and height are passed by ref so ResizeButtons can adjust them. The panel is
             // resized only if they changed.
             int width = this.Width;
             int height = this.Height;
-            this.visibleButtons = e;
-            TNavigateBtn n3 = TNavigateBtn.nbFirst;
+            this.visibleButtons = Value;
+            TNavigateBtn btn = TNavigateBtn.nbFirst;
             do
             {
-                this.Buttons[((int)(n3))].Visible = (((int)(this.visibleButtons)) & (1 << ((int)(n3)))) != 0;
-                n3++;
+                this.Buttons[((int)(btn))].Visible = (((int)(this.visibleButtons)) & (1 << ((int)(btn)))) != 0;
+                btn++;
             }
-            while ((n3 <= TNavigateBtn.nbRefresh));
+            while ((btn <= TNavigateBtn.nbRefresh));
             this.ResizeButtons(ref width, ref height);
             if (((width != this.Width) 
                         || (height != this.Height)))
@@ -499,13 +499,13 @@ namespace Elrevia.Vcl.DBCtrls
             // whatever the record state.
             if ((!(this.Enabled) || !(this.dataLink.Active)))
             {
-                TNavigateBtn n2 = TNavigateBtn.nbFirst;
+                TNavigateBtn btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    this.Buttons[((int)(n2))].Enabled = false;
-                    n2++;
+                    this.Buttons[((int)(btn))].Enabled = false;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
             }
             else
             {
@@ -535,29 +535,29 @@ namespace Elrevia.Vcl.DBCtrls
 
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
-            TNavigateBtn n3 = this.focusedButton;
+            TNavigateBtn oldFocus = this.focusedButton;
             switch (Key)
             {
                 // Key 37 is the left arrow. Focus walks left, skipping hidden buttons, but the
                 // walk stops at the first button.
                 case Elrevia.Vcl.Windows.Unit.VK_LEFT:
-                    TNavigateBtn n6 = this.focusedButton;
+                    TNavigateBtn leftFocus = this.focusedButton;
                     do
                     {
-                        if (n6 > TNavigateBtn.nbFirst)
+                        if (leftFocus > TNavigateBtn.nbFirst)
                         {
-                            n6--;
+                            leftFocus--;
                         }
                     }
-                    while (((n6 != TNavigateBtn.nbFirst) 
-                                    && !this.Buttons[((int)(n6))].Visible));
+                    while (((leftFocus != TNavigateBtn.nbFirst) 
+                                    && !this.Buttons[((int)(leftFocus))].Visible));
                     // Nothing to move to, so neither button is repainted.
-                    if (n6 == this.focusedButton)
+                    if (leftFocus == this.focusedButton)
                     {
                         return;
                     }
-                    this.focusedButton = n6;
-                    this.Buttons[((int)(n3))].Invalidate();
+                    this.focusedButton = leftFocus;
+                    this.Buttons[((int)(oldFocus))].Invalidate();
                     this.Buttons[((int)(this.focusedButton))].Invalidate();
                     break;
                 // Key 32 is the space bar. It clicks the focused button, but only while that
@@ -571,20 +571,20 @@ namespace Elrevia.Vcl.DBCtrls
                 // Key 39 is the right arrow. Focus walks right past hidden buttons. If the last
                 // button reached is hidden too, focus stays where it was.
                 case Elrevia.Vcl.Windows.Unit.VK_RIGHT:
-                    if (n3 < TNavigateBtn.nbRefresh)
+                    if (oldFocus < TNavigateBtn.nbRefresh)
                     {
-                        TNavigateBtn n7 = n3;
+                        TNavigateBtn rightFocus = oldFocus;
                         do
                         {
-                            n7++;
+                            rightFocus++;
                         }
-                        while (((n7 != TNavigateBtn.nbRefresh) 
-                                        && !this.Buttons[((int)(n7))].Visible));
-                        if (this.Buttons[((int)(n7))].Visible)
+                        while (((rightFocus != TNavigateBtn.nbRefresh) 
+                                        && !this.Buttons[((int)(rightFocus))].Visible));
+                        if (this.Buttons[((int)(rightFocus))].Visible)
                         {
-                            this.focusedButton = n7;
-                            this.Buttons[((int)(n3))].Invalidate();
-                            this.Buttons[((int)(n7))].Invalidate();
+                            this.focusedButton = rightFocus;
+                            this.Buttons[((int)(oldFocus))].Invalidate();
+                            this.Buttons[((int)(rightFocus))].Invalidate();
                         }
                     }
                     break;
@@ -610,16 +610,16 @@ namespace Elrevia.Vcl.DBCtrls
                         && (this.Buttons[0] != null)))
             {
                 int i = 0;
-                TNavigateBtn n2 = TNavigateBtn.nbFirst;
+                TNavigateBtn btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    if (this.Buttons[((int)(n2))].Visible)
+                    if (this.Buttons[((int)(btn))].Visible)
                     {
                         i = i + 1;
                     }
-                    n2++;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
                 // Same guard as in ResizeButtons: no visible buttons still counts as one, so the
                 // width math stays valid.
                 if ((i == 0))
