@@ -52,22 +52,22 @@ namespace Elrevia.Together.DiagramBasics.Actions
         /// </summary>
         protected override bool DoCanApply(IActionContext objContext)
         {
-            bool flag = false;
+            bool canApply = false;
             if (base.StandardIsApplicable(objContext))
             {
                 Entity entity1 = this.GetParent(objContext);
                 if ((entity1 != null) && (entity1.getPropertyValue("$libraryImport") == null))
                 {
                     ReferenceCollection collection1 = objContext.Template as ReferenceCollection;
-                    flag = entity1.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, collection1);
+                    canApply = entity1.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, collection1);
                 }
             }
-            return flag;
+            return canApply;
         }
 
         protected override bool DoApply(IActionContext objContext)
         {
-            bool flag = false;
+            bool applied = false;
             // Rechecks availability at apply time, since the context may have changed since the
             // menu was built.
             if (base.CanApply(objContext))
@@ -78,10 +78,10 @@ namespace Elrevia.Together.DiagramBasics.Actions
                     // Opens the new diagram by its unique id; returns true only if a collection
                     // was created.
                     DiagramManagerAccess.Manager.openDiagram(collection1.getUniqueName().getID());
-                    flag = true;
+                    applied = true;
                 }
             }
-            return flag;
+            return applied;
         }
 
         protected virtual ReferenceCollection CreateReferenceCollection(IActionContext objContext)
@@ -110,28 +110,28 @@ namespace Elrevia.Together.DiagramBasics.Actions
         protected virtual Entity GetParent(IActionContext objContext)
         {
             Entity entity1 = null;
-            int num1 = -1;
-            Entity entity2 = this.GetRealSubject(objContext);
-            if (entity2 != null)
+            int parentId = -1;
+            Entity subject = this.GetRealSubject(objContext);
+            if (subject != null)
             {
-                // For elements of type 3 the diagram goes under their parent instead of the
-                // element itself.
-                if (entity2.getElementType() == 3)
+                // For a diagram (element type 3, a reference collection) the new diagram goes
+                // under the diagram's parent instead of the diagram itself.
+                if (subject.getElementType() == 3)
                 {
-                    Element element1 = entity2.getParent();
-                    if (element1 != null)
+                    Element parent = subject.getParent();
+                    if (parent != null)
                     {
-                        num1 = element1.getUniqueName().getID();
+                        parentId = parent.getUniqueName().getID();
                     }
                 }
                 else
                 {
-                    num1 = entity2.getUniqueName().getID();
+                    parentId = subject.getUniqueName().getID();
                 }
             }
             // With no subject or parent the id stays -1 and the lookup result decides the return
             // value.
-            entity1 = ModelAccess.getInstance().findElement(num1) as Entity;
+            entity1 = ModelAccess.getInstance().findElement(parentId) as Entity;
             return entity1;
         }
 
