@@ -109,7 +109,6 @@ namespace Elrevia.Together.DiagramBasics.Actions
         /// </summary>
         protected virtual Entity GetParent(IActionContext objContext)
         {
-            Entity entity1 = null;
             int parentId = -1;
             Entity subject = this.GetRealSubject(objContext);
             if (subject != null)
@@ -131,8 +130,7 @@ namespace Elrevia.Together.DiagramBasics.Actions
             }
             // With no subject or parent the id stays -1 and the lookup result decides the return
             // value.
-            entity1 = ModelAccess.getInstance().findElement(parentId) as Entity;
-            return entity1;
+            return ModelAccess.getInstance().findElement(parentId) as Entity;
         }
 
         protected string m_sDiagramMetaclassToCreate = null;
