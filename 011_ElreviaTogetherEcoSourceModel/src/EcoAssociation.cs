@@ -25,7 +25,7 @@ namespace Elrevia.Together.EcoSourceModel
 			{
 				// The link class is told about this association first, so it knows it is an
 				// association class before anything else is read.
-				linkClass.b(this);
+				linkClass.InitAssociation(this);
 				associationclass = linkClass;
 			}
 
@@ -144,12 +144,12 @@ namespace Elrevia.Together.EcoSourceModel
 				{
 					// The old link class is told before the field is replaced, so it stops acting
 					// as an association class.
-					associationclass.c((EcoAssociation)null); // tell the old class we're no longer an association class
+					associationclass.SetAssociation((EcoAssociation)null); // tell the old class we're no longer an association class
 				}
 				associationclass = value; // set the new link class
 				if (associationclass != null) 
 				{
-					associationclass.c(this);// tell the new class we're an association class
+					associationclass.SetAssociation(this);// tell the new class we're an association class
 				}
 
 				// now deal with modifying this EcoAssociation object

@@ -228,8 +228,8 @@ namespace Elrevia.Together.EcoSourceModel
 							}
 							// The property's type is the other end's class name; the full type is
 							// set later by UpdateFromEco.
-							CodeMemberProperty prop = Class.a(Name, OtherEndClass.Name, MemberAttributes.Public|MemberAttributes.Final, "AssociationEnd"); 
-							SciCompoundMember smem = Class.a(prop);
+							CodeMemberProperty prop = Class.AddAutoMaintainedProperty(Name, OtherEndClass.Name, MemberAttributes.Public|MemberAttributes.Final, "AssociationEnd"); 
+							SciCompoundMember smem = Class.FindCompoundMember(prop);
 							this.SetSciElement(smem);
 							UpdateFromEco(true);
 							Class.MaintainAutoCode();
@@ -284,7 +284,7 @@ namespace Elrevia.Together.EcoSourceModel
 				if (eclass == null && OtherAssociationEnd != null && OtherAssociationEnd.collectionClass != null) 
 				{
 					eclass = Model.EnsuredEcoClassForSciClass(OtherAssociationEnd.collectionClass, null);
-					eclass.a(this);
+					eclass.AddAssociationEnd(this);
 				}
 
 				return eclass;
@@ -326,7 +326,7 @@ namespace Elrevia.Together.EcoSourceModel
 					dh = null;
 
 					// get this from the new EcoClass
-					SciCompoundMember newsmem = value.b(Name);   
+					SciCompoundMember newsmem = value.FindCompoundMember(Name);   
 					SetSciElement(newsmem);
 				}
 				this.eclass = value;

@@ -23,7 +23,7 @@ namespace Elrevia.Together.EcoSourceModel
         private EcoPackage fvPackage;
         private SciClass fvListClass = null;
         private bool fvPossiblyHasGeneralization = false;
-        internal ArrayList aq = new ArrayList();
+        internal ArrayList fvSubClasses = new ArrayList();
         /// <summary>
         /// Creates a new instance with an underlying CLASS element and
         /// with an associated package 
@@ -120,7 +120,7 @@ namespace Elrevia.Together.EcoSourceModel
         /// Items already attached to a member through UserData["ECO"] are reused. New ones are
         /// created and, if added is not null, also reported there.
         /// </summary>
-        internal void a(IList added)
+        internal void RebuildMemberLists(IList added)
         {
             DomHelper dh = new DomHelper(GetSciClass(), Model.Project);
             Hashtable membersByName = new Hashtable();
@@ -281,14 +281,14 @@ namespace Elrevia.Together.EcoSourceModel
             {
                 return false;
             }
-            // Counts are taken before a(added) rebuilds the lists, so that removals, which never
+            // Counts are taken before RebuildMemberLists(added) rebuilds the lists, so that removals, which never
             // show up in added, are still detected.
             int attributeCount = fvAttributes.Count;
             int associationEndCount = fvAssociationEnds.Count;
             int operationCount = fvOperations.Count;
             bool changed = base.Update(changes);
             ArrayList added = new ArrayList();
-            this.a(added);
+            this.RebuildMemberLists(added);
             if (changed == false)
             {
                 if (added.Count > 0 || attributeCount != fvAttributes.Count || associationEndCount != fvAssociationEnds.Count || operationCount != fvOperations.Count)
@@ -297,7 +297,7 @@ namespace Elrevia.Together.EcoSourceModel
                     changed = true;
                 }
             }
-            // Items just created by a(added) are already current, so only the existing ones are
+            // Items just created by RebuildMemberLists(added) are already current, so only the existing ones are
             // asked to update.
             foreach (EcoAttribute attribute in fvAttributes)
             {
@@ -323,7 +323,7 @@ namespace Elrevia.Together.EcoSourceModel
             return changed;
         }
 
-        internal void a(EcoAssociationEnd associationEnd)
+        internal void AddAssociationEnd(EcoAssociationEnd associationEnd)
         {
             fvAssociationEnds.Add(associationEnd);
         }
@@ -331,7 +331,7 @@ namespace Elrevia.Together.EcoSourceModel
         /// <summary>
         /// Called on each subclass when this class is renamed. It has no body.
         /// </summary>
-        internal void a(String oldName)
+        internal void SuperClassRenamed(String oldName)
         {
         }
 
@@ -366,7 +366,7 @@ namespace Elrevia.Together.EcoSourceModel
                 // Subclasses refer to this class's MemberCount const and list adapter by name.
                 foreach (EcoClass ecoClass in SubClasses)
                 {
-                    ecoClass.a(oldname);
+                    ecoClass.SuperClassRenamed(oldname);
                     ecoClass.MaintainAutoCode();
                 }
                 if (fvAssociation != null)
@@ -911,7 +911,7 @@ namespace Elrevia.Together.EcoSourceModel
         /// Refreshes the UmlElement Index on every attribute and navigable end. For each name, the
         /// first non-empty member found is used.
         /// </summary>
-        internal void c(CodeTypeDeclaration cls)
+        internal void UpdateMemberIndexes(CodeTypeDeclaration cls)
         {
 
             Hashtable members = new Hashtable();
@@ -1475,7 +1475,7 @@ namespace Elrevia.Together.EcoSourceModel
             this.RemoveMarkers(cls);
             // Must run after the members are regenerated and before the source is written back, so
             // the UmlElement Index arguments match the indexes just assigned.
-            this.c(cls);
+            this.UpdateMemberIndexes(cls);
             dh.WriteDom();
             // After writing back, the generalization is pointed at the matching inheritance
             // element of the rewritten source.
@@ -1543,7 +1543,7 @@ namespace Elrevia.Together.EcoSourceModel
         /// Setting the generalization always regenerates the class, because base types, FirstMember
         /// and the MemberByIndex modifiers all depend on it.
         /// </summary>
-        internal void a(EcoGeneralization generalization)
+        internal void SetGeneralization(EcoGeneralization generalization)
         {
             fvGeneralization = generalization;
             MaintainAutoCode();
@@ -1569,7 +1569,7 @@ namespace Elrevia.Together.EcoSourceModel
             return fvAssociationEnds.Count;
         }
 
-        internal void b(EcoAssociation association)
+        internal void InitAssociation(EcoAssociation association)
         {
             fvAssociation = association;
         }
@@ -1577,7 +1577,7 @@ namespace Elrevia.Together.EcoSourceModel
         /// <summary>
         /// Looked up lazily and only once. If the class has several class inheritances, the last
         /// one wins. The flag is set even when none is found, so later changes must go through the
-        /// SuperClass setter or the internal a(EcoGeneralization).
+        /// SuperClass setter or the internal SetGeneralization(EcoGeneralization).
         /// </summary>
         public EcoGeneralization Generalization
         {
@@ -1628,7 +1628,7 @@ namespace Elrevia.Together.EcoSourceModel
                         if (Generalization != null)
                         {
                             Generalization.Delete();
-                            a(Generalization);
+                            SetGeneralization(Generalization);
                         }
                     }
                     else
@@ -1641,7 +1641,7 @@ namespace Elrevia.Together.EcoSourceModel
                         {
                             fvGeneralization = new EcoGeneralization(null, value, this);
                         }
-                        a(Generalization);
+                        SetGeneralization(Generalization);
                     }
                 }
                 finally
@@ -1654,7 +1654,7 @@ namespace Elrevia.Together.EcoSourceModel
         /// <summary>
         /// Gets an enumerator for the sub-classes of this class
         /// </summary>
-        public IEnumerable SubClasses => aq;
+        public IEnumerable SubClasses => fvSubClasses;
 
         /// <summary>
         /// Gets the underlying SCI class
@@ -1686,9 +1686,9 @@ namespace Elrevia.Together.EcoSourceModel
                         association.Delete();
                     }
                 }
-                for (int i = aq.Count - 1; i >= 0; i--)
+                for (int i = fvSubClasses.Count - 1; i >= 0; i--)
                 {
-                    ((EcoClass)aq[i]).Generalization.Delete();
+                    ((EcoClass)fvSubClasses[i]).Generalization.Delete();
                 }
                 if (Generalization != null)
                 {
@@ -1739,16 +1739,16 @@ namespace Elrevia.Together.EcoSourceModel
             return fvAttributes.Count;
         }
 
-        internal CodeMemberProperty a(String name, String type, MemberAttributes attributes)
+        internal CodeMemberProperty AddAutoMaintainedProperty(String name, String type, MemberAttributes attributes)
         {
-            return this.a(name, type, attributes, null);
+            return this.AddAutoMaintainedProperty(name, type, attributes, null);
         }
 
         /// <summary>
         /// Adds a property marked as auto-maintained with a UmlElement attribute (carrying
         /// elementKind when given), writes the source immediately and returns the CodeDOM property.
         /// </summary>
-        internal CodeMemberProperty a(String name, String type, MemberAttributes attributes, String elementKind)
+        internal CodeMemberProperty AddAutoMaintainedProperty(String name, String type, MemberAttributes attributes, String elementKind)
         {
             DomHelper dh = new DomHelper(GetSciClass(), Model.Project);
             CodeMemberProperty property = new CodeMemberProperty();
@@ -1768,12 +1768,12 @@ namespace Elrevia.Together.EcoSourceModel
             return property;
         }
 
-        internal SciCompoundMember a(CodeMemberProperty property)
+        internal SciCompoundMember FindCompoundMember(CodeMemberProperty property)
         {
-            return this.b(property.Name);
+            return this.FindCompoundMember(property.Name);
         }
 
-        internal SciCompoundMember b(String name)
+        internal SciCompoundMember FindCompoundMember(String name)
         {
             return (SciCompoundMember) this.FindMember(name, typeof (SciCompoundMember));
         }
@@ -1782,7 +1782,7 @@ namespace Elrevia.Together.EcoSourceModel
         /// The parameter list must match as exact text. Throws if no method matches instead of
         /// returning null.
         /// </summary>
-        internal SciMethod a(String name, String parameters)
+        internal SciMethod FindMethod(String name, String parameters)
         {
             SciMethod found = null;
             foreach (SciObject obj in GetSciClass().Members)
@@ -1803,7 +1803,7 @@ namespace Elrevia.Together.EcoSourceModel
             return found;
         }
 
-        internal SciMethod c(String sourceName)
+        internal SciMethod FindMethod(String sourceName)
         {
             return (SciMethod) this.FindMember(sourceName, typeof (SciMethod));
         }
@@ -1839,10 +1839,10 @@ namespace Elrevia.Together.EcoSourceModel
         public EcoAttribute AddNewAttribute()
         {
             // The property is written to source first and then found again as a source member. If
-            // a(IList) has already picked it up, the existing attribute is returned instead of a
-            // duplicate.
-            CodeMemberProperty property = this.a(this.UniqueNameDigits("Attribute"), "System.Int32", MemberAttributes.Public | MemberAttributes.Final);
-            SciCompoundMember member = this.a(property);
+            // RebuildMemberLists has already picked it up, the existing attribute is returned
+            // instead of a duplicate.
+            CodeMemberProperty property = this.AddAutoMaintainedProperty(this.UniqueNameDigits("Attribute"), "System.Int32", MemberAttributes.Public | MemberAttributes.Final);
+            SciCompoundMember member = this.FindCompoundMember(property);
             foreach(EcoAttribute ao in fvAttributes)
             {
                 if (ao.EffectiveSciElement() == member)
@@ -1865,7 +1865,7 @@ namespace Elrevia.Together.EcoSourceModel
             CodeMemberMethod method = this.AddMethod(dh.GetType(), -1, name, MemberAttributes.Public | MemberAttributes.Final, false);
             method.CustomAttributes.Add(new CodeAttributeDeclaration("UmlElement"));
             dh.WriteDom();
-            SciMethod sciMethod = this.c(name);
+            SciMethod sciMethod = this.FindMethod(name);
             foreach(EcoOperation ap in fvOperations)
             {
                 if (ap.EffectiveSciElement() == sciMethod)
@@ -1893,11 +1893,11 @@ namespace Elrevia.Together.EcoSourceModel
             // under that name there.
             if (this.GetSciClass().Project.Language == "delphi")
             {
-                sciMethod = this.a("Create", "");
+                sciMethod = this.FindMethod("Create", "");
             }
             else
             {
-                sciMethod = this.a(this.Name, "");
+                sciMethod = this.FindMethod(this.Name, "");
             }
             foreach(EcoOperation op in fvOperations)
             {
@@ -1953,7 +1953,7 @@ namespace Elrevia.Together.EcoSourceModel
         /// </summary>
         public EcoAssociation Association => fvAssociation;
 
-        internal void c(EcoAssociation association)
+        internal void SetAssociation(EcoAssociation association)
         {
             fvAssociation = association;
             // Becoming, or ceasing to be, a link class adds or removes the two reserved member
@@ -1965,7 +1965,7 @@ namespace Elrevia.Together.EcoSourceModel
         /// The first package assignment only records the package. A later move to a different
         /// package regenerates the class, and assigning the same package does nothing.
         /// </summary>
-        internal void a(EcoPackage pkg)
+        internal void SetPackage(EcoPackage pkg)
         {
             if (fvPackage == null)
             {

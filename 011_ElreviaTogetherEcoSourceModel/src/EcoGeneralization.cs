@@ -18,7 +18,7 @@ namespace Elrevia.Together.EcoSourceModel
             this.subclass = subclass;
             // Registers the subclass with its superclass at construction, so the superclass's
             // subclass list reflects every generalization built on it.
-            SuperClass.aq.Add(SubClass);
+            SuperClass.fvSubClasses.Add(SubClass);
         }
 
         public override void Delete()
@@ -26,7 +26,7 @@ namespace Elrevia.Together.EcoSourceModel
             // Clears the subclass's back-reference before unlinking it from the superclass, so
             // neither side still points at the removed generalization.
             SubClass.fvGeneralization = null;
-            SuperClass.aq.Remove(SubClass);
+            SuperClass.fvSubClasses.Remove(SubClass);
         }
 
         public EcoClass SuperClass
@@ -39,13 +39,13 @@ namespace Elrevia.Together.EcoSourceModel
             {
                 EcoClass subclass = SubClass;
                 if (superclass != null)
-                    superclass.aq.Remove(subclass);
+                    superclass.fvSubClasses.Remove(subclass);
                 superclass = value;
                 // Sets the subclass's back-reference even when the new superclass is null, so the
                 // subclass keeps pointing at this generalization.
                 subclass.fvGeneralization = this;
                 if (superclass != null)
-                    superclass.aq.Add(subclass);
+                    superclass.fvSubClasses.Add(subclass);
             }
         }
 
@@ -60,11 +60,11 @@ namespace Elrevia.Together.EcoSourceModel
                 EcoClass superclass = SuperClass;
                 // Uses the superclass captured above, which must be non-null here; the old
                 // subclass is unlinked before the field is replaced.
-                superclass.aq.Remove(subclass);
+                superclass.fvSubClasses.Remove(subclass);
                 subclass.fvGeneralization = null;
                 subclass = value;
                 subclass.fvGeneralization = this;
-                superclass.aq.Add(subclass);
+                superclass.fvSubClasses.Add(subclass);
             }
         }
     }

@@ -256,7 +256,7 @@ namespace Elrevia.Together.EcoSourceModel
 			}
 			foreach (EcoClass ec in m_Classes)
 			{
-				ec.a(changes);
+				ec.RebuildMemberLists(changes);
 			}
 		}
 
@@ -492,16 +492,16 @@ namespace Elrevia.Together.EcoSourceModel
 					end1type = "System.Object";
 				}
 
-				CodeMemberProperty cmp1 = end1.a(end1.UniqueName(end2name, true), end2type, MemberAttributes.Public | MemberAttributes.Final, "AssociationEnd"); 
+				CodeMemberProperty cmp1 = end1.AddAutoMaintainedProperty(end1.UniqueName(end2name, true), end2type, MemberAttributes.Public | MemberAttributes.Final, "AssociationEnd"); 
 
-				SciCompoundMember cm1 = end1.a(cmp1);				
+				SciCompoundMember cm1 = end1.FindCompoundMember(cmp1);				
 				// End numbers are 0 and 1. The end owned by end1 points to end2's type.
 				EcoAssociationEnd ae1 = new EcoAssociationEnd(cm1, cmp1, ret, end1, 0);
 				ae1.SetAssociationPointer();
 
-				CodeMemberProperty cmp2 = end2.a(end2.UniqueName(end1name, true), end1type, MemberAttributes.Public | MemberAttributes.Final, "AssociationEnd"); 
+				CodeMemberProperty cmp2 = end2.AddAutoMaintainedProperty(end2.UniqueName(end1name, true), end1type, MemberAttributes.Public | MemberAttributes.Final, "AssociationEnd"); 
 
-				SciCompoundMember cm2 = end2.a(cmp2);
+				SciCompoundMember cm2 = end2.FindCompoundMember(cmp2);
 				EcoAssociationEnd ae2 = new EcoAssociationEnd(cm2, cmp2, ret, end2, 1);
 				ae2.SetAssociationPointer();
 
