@@ -144,7 +144,7 @@ namespace Elrevia.Together.EcoSourceModel
 				{
 					// The old link class is told before the field is replaced, so it stops acting
 					// as an association class.
-					associationclass.SetAssociation((EcoAssociation)null); // tell the old class we're no longer an association class
+					associationclass.SetAssociation(null); // tell the old class we're no longer an association class
 				}
 				associationclass = value; // set the new link class
 				if (associationclass != null) 
