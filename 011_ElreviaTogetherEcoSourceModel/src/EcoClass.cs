@@ -156,31 +156,31 @@ namespace Elrevia.Together.EcoSourceModel
                             // together. Example: (Int32 a) against a constructor declared
                             // (System.Int32 a) matches, while one extra parameter on either side
                             // does not.
-                            bool flag = true;
+                            bool matches = true;
                             IEnumerator ctorParams = constr.Parameters.GetEnumerator();
                             foreach (SciParameter param in ((SciFunction)method).ParameterList.Parameters)
                             {
-                                if (flag)
+                                if (matches)
                                 {
-                                    flag = ctorParams.MoveNext();
+                                    matches = ctorParams.MoveNext();
                                 }
-                                if (flag)
+                                if (matches)
                                 {
                                     CodeParameterDeclarationExpression ctorParam = (CodeParameterDeclarationExpression)ctorParams.Current;
-                                    flag = UnqualifiedName(ctorParam.Type.BaseType) == UnqualifiedName(((SciObject)((SciVariable)param).Type).GetText());
+                                    matches = UnqualifiedName(ctorParam.Type.BaseType) == UnqualifiedName(((SciObject)((SciVariable)param).Type).GetText());
                                 }
-                                if (!flag)
+                                if (!matches)
                                 {
                                     break;
                                 }
                             }
-                            if (flag)
+                            if (matches)
                             {
                                 // All method parameters matched, so the constructor must have no
                                 // parameters left.
-                                flag = ctorParams.MoveNext() == false;
+                                matches = ctorParams.MoveNext() == false;
                             }
-                            if (flag)
+                            if (matches)
                             {
                                 typeMember = constr;
                             }
