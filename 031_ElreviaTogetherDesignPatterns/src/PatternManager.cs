@@ -125,7 +125,7 @@ namespace Elrevia.Together.DesignPatterns
         /// </summary>
         public bool CanCreateNodeByPattern(IPattern pattern, Entity container)
         {
-            bool flag = false;
+            bool canCreate = false;
             if (pattern.Prepare())
             {
                 IDictionary properties = pattern.GetProperties();
@@ -134,10 +134,10 @@ namespace Elrevia.Together.DesignPatterns
                 properties["$container"] = container.getUniqueName().getID();
                 if (pattern.CanApply())
                 {
-                    flag = true;
+                    canCreate = true;
                 }
             }
-            return flag;
+            return canCreate;
         }
 
         /// <summary>
@@ -146,17 +146,17 @@ namespace Elrevia.Together.DesignPatterns
         /// </summary>
         public bool CreateNodeByPattern(IPattern pattern, Entity parent)
         {
-            bool flag = false;
+            bool created = false;
             if (pattern.Prepare())
             {
                 IDictionary properties = pattern.GetProperties();
                 properties["$container"] = parent.getUniqueName().getID();
                 if (pattern.CanApply() && pattern.Apply())
                 {
-                    flag = true;
+                    created = true;
                 }
             }
-            return flag;
+            return created;
         }
         #endregion
 

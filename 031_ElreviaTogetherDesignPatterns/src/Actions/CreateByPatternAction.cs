@@ -42,7 +42,7 @@ namespace Elrevia.Together.DesignPatterns.Actions
 
         protected override bool DoCanApply(IActionContext objContext)
         {
-            bool flag = false;
+            bool canApply = false;
             if (base.DoCanApply(objContext))
             {
                 Element element = objContext.Subject;
@@ -50,10 +50,10 @@ namespace Elrevia.Together.DesignPatterns.Actions
                 // missing property allows it.
                 if (element != null && !bool.TrueString.Equals(element.getPropertyValue("ReadOnly")))
                 {
-                    flag = true;
+                    canApply = true;
                 }
             }
-            return flag;
+            return canApply;
         }
 
         protected override bool DoApply(IActionContext objContext)

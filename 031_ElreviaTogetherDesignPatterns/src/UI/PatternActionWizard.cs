@@ -519,17 +519,17 @@ namespace Elrevia.Together.DesignPatterns.UI
             // Removes any UI hosted by an earlier call before a new one is added.
             this.pnlPatternProperties.Controls.Clear(); // Clear the page.
 
-            IPattern obj = this.getPatternObject();
+            IPattern pattern = this.getPatternObject();
             
-            if (obj != null)
+            if (pattern != null)
             {
                 // Prepare runs before "$ui" is read and before refreshExecArea. The page therefore
                 // shows the settings control and any prepare-stage errors left in "$out_errors".
-                obj.Prepare();
+                pattern.Prepare();
                 
                 // A missing entry, or one that is not a Control, gives null, and the properties
                 // panel stays empty.
-                Control objUI = obj.GetProperties()["$ui"] as Control;
+                Control objUI = pattern.GetProperties()["$ui"] as Control;
 
                 if(objUI != null)
                 {
@@ -543,7 +543,7 @@ namespace Elrevia.Together.DesignPatterns.UI
                 // If the apply had any errors, it must be displayed, 
                 // in case it will be reopened
                
-                this.refreshExecArea(obj);
+                this.refreshExecArea(pattern);
             }
 
             // Actions if apply isn't called.
@@ -580,7 +580,7 @@ namespace Elrevia.Together.DesignPatterns.UI
         /// <summary>
         /// Updates the display area of the control for execute functions.
         /// </summary>
-        private void refreshExecArea(IPattern obj)
+        private void refreshExecArea(IPattern pattern)
         {
             // Reset first so that a refresh finding no errors reports none. In that case the tab
             // selected earlier is left as it is.
@@ -589,7 +589,7 @@ namespace Elrevia.Together.DesignPatterns.UI
 
             // No entry under "$out_errors", or anything other than an ArrayList, lists nothing and
             // leaves the box empty.
-            ArrayList errors = obj.GetProperties()["$out_errors"] as ArrayList;
+            ArrayList errors = pattern.GetProperties()["$out_errors"] as ArrayList;
                         
             if (errors != null)
             {

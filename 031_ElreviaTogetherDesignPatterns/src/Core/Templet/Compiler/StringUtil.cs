@@ -266,13 +266,13 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
             int length = text.Length;
             int currentPosition = symbolBeginPosition + 1;
             int sbBeginPos = currentPosition; //String start index
-            bool flag = true; //Process macrotable,if true
+            bool inMacro = true; //Process macrotable,if true
             while (currentPosition < length)
             {
-                if (flag) //Process macrotable
+                if (inMacro) //Process macrotable
                 {
-                    int nextIndex = text[currentPosition];
-                    if (nextIndex == MACRO) //if found the String end flag
+                    int nextChar = text[currentPosition];
+                    if (nextChar == MACRO) //if found the String end flag
                     {
                         String s = text.Substring(symbolBeginPosition, currentPosition - symbolBeginPosition + 1);
                         if (!result.Contains(s))
@@ -290,16 +290,16 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
                         symbolBeginPosition = currentPosition + 1;
                         sbBeginPos = symbolBeginPosition;
                         currentPosition = symbolBeginPosition + 1;
-                        flag = false;
+                        inMacro = false;
                     }
-                    else if (nextIndex == ' ') //If has space
+                    else if (nextChar == ' ') //If has space
                     {
                         symbolBeginPosition = text.IndexOf(MACRO, sbBeginPos);
                         if (symbolBeginPosition == -1)
                             break;
                         currentPosition = symbolBeginPosition + 1;
                         sbBeginPos = currentPosition;
-                        flag = true;
+                        inMacro = true;
                     }
                     else
                         currentPosition++;
@@ -311,7 +311,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler
                         break;
                     currentPosition = symbolBeginPosition + 1;
                     sbBeginPos = currentPosition;
-                    flag = true;
+                    inMacro = true;
                 }
             }
             return result;

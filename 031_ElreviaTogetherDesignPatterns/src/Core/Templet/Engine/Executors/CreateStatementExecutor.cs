@@ -395,7 +395,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 		/// </summary>
 		private Entity CreateEntity(Entity refEntity)
 		{
-			Entity obj = this.parent.getModel().createEntityTemplate();
+			Entity template = this.parent.getModel().createEntityTemplate();
 
 			for (int idx = 0; idx < Statement.InPropertyCount; idx++)
 			{
@@ -424,10 +424,10 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
                     this.stereoStr = strVal;
                 }
 
-                ((PropertyMap) obj).setPropertyValue(strProp, strVal);
+                ((PropertyMap) template).setPropertyValue(strProp, strVal);
 			}
 
-			return obj;
+			return template;
 		}
 
 		/// <summary>
@@ -530,18 +530,18 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			// or project go into its package diagram.
 			if (CreateInNamespace() && parentPackageDiag != null)
 			{
-				Entity obj = CreateEntity(parentPackageDiag);
-				if (parentPackageDiag.canCreateChildEntity(this.shapeType, obj))
+				Entity template = CreateEntity(parentPackageDiag);
+				if (parentPackageDiag.canCreateChildEntity(this.shapeType, template))
 				{
-					entity = parentPackageDiag.createChildEntity(this.shapeType, obj);
+					entity = parentPackageDiag.createChildEntity(this.shapeType, template);
 				}
 			}
 			else
 			{
-				Entity obj = CreateEntity(this.parent);
-				if (this.parent.canCreateChildEntity(this.shapeType, obj))
+				Entity template = CreateEntity(this.parent);
+				if (this.parent.canCreateChildEntity(this.shapeType, template))
 				{
-					entity = this.parent.createChildEntity(this.shapeType, obj);
+					entity = this.parent.createChildEntity(this.shapeType, template);
 				}
 			}
 
@@ -604,12 +604,12 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			}
 
 			// Passing null skips renaming, because links are not checked for name clashes.
-			Entity obj = CreateEntity(null);
-			((PropertyMap) obj).setPropertyValue("Client", ((Element) client).getUniqueName().getID().ToString());
-			((PropertyMap) obj).setPropertyValue("Supplier", ((Element) supplier).getUniqueName().getID().ToString());
-			if (((Container) this.parent).canCreateChildEntity(this.shapeType, obj))
+			Entity template = CreateEntity(null);
+			((PropertyMap) template).setPropertyValue("Client", ((Element) client).getUniqueName().getID().ToString());
+			((PropertyMap) template).setPropertyValue("Supplier", ((Element) supplier).getUniqueName().getID().ToString());
+			if (((Container) this.parent).canCreateChildEntity(this.shapeType, template))
 			{
-				entity = ((Container) this.parent).createChildEntity(this.shapeType, obj);
+				entity = ((Container) this.parent).createChildEntity(this.shapeType, template);
 			}
 
 			return entity;
