@@ -58,8 +58,7 @@ namespace Elrevia.Together.DesignPatterns
         #region IPatternManager 成员
         public bool CanApplyPatternToLink(IPattern pattern, Entity container, Element source, Element destination)
         {
-            bool flag = false;
-            return flag;
+            return false;
         }
 
 
