@@ -29,8 +29,7 @@ namespace Elrevia.Together.DesignPatterns
     public class PatternManager : IPatternManager, Elrevia.Together.OpenAPI3.Notify.CommandListener
     {
         /// <summary>
-        /// The category number must match the 4 used in init when subscribing, otherwise Execute
-        /// ignores every command.
+        /// The category init subscribes to; Execute ignores commands of any other category.
         /// </summary>
         private const int PluginCategory = 4;
         private const int OrganizeMessage = 1;
@@ -205,7 +204,7 @@ namespace Elrevia.Together.DesignPatterns
 
         private void init()
         {
-            NotificationControllerAccess.GetInstance().SubscribeToCommands(4, this);
+            NotificationControllerAccess.GetInstance().SubscribeToCommands(PluginCategory, this);
         }
 
         /// <summary>
