@@ -154,18 +154,18 @@ namespace Elrevia.Together.ResManager
             object o = null;
             int maxWeight = 0;
             ResourceInfo ri = null;
-            IEnumerator m_enumerator = m_allResourceInfo.GetEnumerator();
-            while (m_enumerator.MoveNext())
+            IEnumerator enumerator = m_allResourceInfo.GetEnumerator();
+            while (enumerator.MoveNext())
             {
                 int weight = 0;
-                ResourceInfo resourceInfo = m_enumerator.Current as ResourceInfo;
+                ResourceInfo resourceInfo = enumerator.Current as ResourceInfo;
                 weight = GetKeyWeight(resourceInfo.Key, key);
                 // Only a strictly higher weight replaces the current best, so earlier
                 // registrations keep priority over later ones with the same score.
                 if (weight > 0 && weight > maxWeight)
                 {
                     maxWeight = weight;
-                    ri = m_enumerator.Current as ResourceInfo;
+                    ri = enumerator.Current as ResourceInfo;
                 }
             }
 
@@ -185,9 +185,9 @@ namespace Elrevia.Together.ResManager
         /// <summary>
         /// Gets the key weight.
         /// </summary>
-        /// <param name="key1">The key1.</param>
-        /// <param name="key2">The key2.</param>
-        private int GetKeyWeight(ResourceKey key1, ResourceKey key2)
+        /// <param name="registered">The key a resource was registered under.</param>
+        /// <param name="requested">The key looked up.</param>
+        private int GetKeyWeight(ResourceKey registered, ResourceKey requested)
         {
             // Each field scores 2 for an exact match, 1 when either side is a wildcard (null or
             // ALL_SIZES), and 0 for a conflict. Any single 0 rejects the whole key. Surviving
@@ -196,37 +196,37 @@ namespace Elrevia.Together.ResManager
             // is at most 2, so a lower field can never outweigh one step of the field above it.
             int order = 0;
 
-            int typeWeight = GetTypeWeight(key1.Type, key2.Type) * 1000000;
+            int typeWeight = GetTypeWeight(registered.Type, requested.Type) * 1000000;
             if (typeWeight == 0)
                 return order;
 
-            int metaclassWeight = GetStringWeight(key1.Metaclass, key2.Metaclass) * 100000;
+            int metaclassWeight = GetStringWeight(registered.Metaclass, requested.Metaclass) * 100000;
             if (metaclassWeight == 0)
                 return order;
 
-            int stereotypeWeight = GetStringWeight(key1.Stereotype, key2.Stereotype) * 10000;
+            int stereotypeWeight = GetStringWeight(registered.Stereotype, requested.Stereotype) * 10000;
             if (stereotypeWeight == 0)
                 return order;
 
-            int sizeWeight = GetBitmapTypeWeight(key1.Size, key2.Size) * 1000;
+            int sizeWeight = GetBitmapTypeWeight(registered.Size, requested.Size) * 1000;
             if (sizeWeight == 0)
                 return order;
 
-            int orientationWeight = GetStringWeight(key1.Orientation, key2.Orientation) * 100;
+            int orientationWeight = GetStringWeight(registered.Orientation, requested.Orientation) * 100;
             if (orientationWeight == 0)
                 return order;
 
-            int shortcutWeight = GetStringWeight(key1.Shortcut, key2.Shortcut) * 10;
+            int shortcutWeight = GetStringWeight(registered.Shortcut, requested.Shortcut) * 10;
             if (shortcutWeight == 0)
                 return order;
 
-            int viewtypeWeight = GetStringWeight(key1.Viewtype, key2.Viewtype);
+            int viewtypeWeight = GetStringWeight(registered.Viewtype, requested.Viewtype);
             if (viewtypeWeight == 0)
                 return order;
 
             // Property name has the highest multiplier. This means a key for a specific property
             // always beats one that leaves the property open.
-            int propertyNameWeight = GetStringWeight(key1.PropertyName, key2.PropertyName) * 10000000;
+            int propertyNameWeight = GetStringWeight(registered.PropertyName, requested.PropertyName) * 10000000;
             if (propertyNameWeight == 0)
                 return order;
 
@@ -237,21 +237,21 @@ namespace Elrevia.Together.ResManager
             return order;
         }
 
-        private int GetTypeWeight(ResourceType obj1, ResourceType obj2)
+        private int GetTypeWeight(ResourceType registered, ResourceType requested)
         {
             int order = 0;//two key entry is not match 
-            if (obj1.Equals(obj2))
+            if (registered.Equals(requested))
                 order = 2;
             return order;
         }
-        private int GetBitmapTypeWeight(BitmapType obj1, BitmapType obj2)
+        private int GetBitmapTypeWeight(BitmapType registered, BitmapType requested)
         {
             int order = 0;
             // ALL_SIZES on either side matches any size with score 1. Two equal sizes, including
             // both ALL_SIZES, score 2. Two different specific sizes score 0 and reject the key.
-            if (obj1 == BitmapType.ALL_SIZES)
+            if (registered == BitmapType.ALL_SIZES)
             {
-                if (obj2 == BitmapType.ALL_SIZES)
+                if (requested == BitmapType.ALL_SIZES)
                     order = 2;//equal
                 else
                     order = 1;//can not find the specify size , but has such resource for all sizes
@@ -259,32 +259,32 @@ namespace Elrevia.Together.ResManager
             }
             else
             {
-                if (obj2 == BitmapType.ALL_SIZES)
+                if (requested == BitmapType.ALL_SIZES)
                     order = 1;//can not find the specify size , but has such resource for all sizes
-                else if (obj1.Equals(obj2))
+                else if (registered.Equals(requested))
                     order = 2;//equal
             }
             return order;
         }
 
-        private int GetStringWeight(String obj1, String obj2)
+        private int GetStringWeight(String registered, String requested)
         {
             int order = 0;
             // Null on either side acts as a wildcard with score 1. Two nulls or two equal strings
             // score 2. Two different non-null strings score 0. The comparison is ordinal and
             // case-sensitive through String.Equals.
-            if (obj1 == null)
+            if (registered == null)
             {
-                if (obj2 == null)
+                if (requested == null)
                     order = 2;//equal
                 else
                     order = 1;//not get the specify string , but has such resource for all the string of this kind
             }
             else
             {
-                if (obj2 == null)
+                if (requested == null)
                     order = 1;//not get the specify string , but has such resource for all the string of this kind
-                else if (obj1.Equals(obj2))
+                else if (registered.Equals(requested))
                     order = 2;//equal
             }
             return order;
@@ -526,9 +526,9 @@ namespace Elrevia.Together.ResManager
 
             if (category == CATEGORY_START)
             {
-                int sMessage = objEvent.Message;
+                int message = objEvent.Message;
 
-                switch (sMessage)
+                switch (message)
                 {
                     case MSG_START_AFTERANDINITIALISATION:
                         Do();
