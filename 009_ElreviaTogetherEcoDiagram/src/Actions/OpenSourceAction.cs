@@ -71,10 +71,10 @@ internal class OpenSourceAction: BaseDiagramAction
                                 // The file is brought forward first; the offset is applied only
                                 // when the module also offers the .NET module service.
                                 module.ShowFileName(file.QualifiedName);
-                                IOTADotNetModule module2 = module.GetService(typeof(IOTADotNetModule)) as IOTADotNetModule;
-                                if (module2 != null)
+                                IOTADotNetModule dotNetModule = module.GetService(typeof(IOTADotNetModule)) as IOTADotNetModule;
+                                if (dotNetModule != null)
                                 {
-                                    module2.ShowCodeOffset(loc);
+                                    dotNetModule.ShowCodeOffset(loc);
                                 }
                             }
                         }
