@@ -26,11 +26,11 @@ namespace Elrevia.Together.Util
 			string newIndexString = "1";
 			IList indexList = new ArrayList();
 			while (enumerator.MoveNext()) {
-				Object obj1 = enumerator.Current;
+				Object item = enumerator.Current;
 				// Null values are skipped. Names are compared by their ToString text.
-				Object obj2 = extractor==null ? obj1 : extractor.Extract(obj1);
-				if (obj2 != null) {
-					string name = obj2.ToString();
+				Object nameValue = extractor==null ? item : extractor.Extract(item);
+				if (nameValue != null) {
+					string name = nameValue.ToString();
 					if (name.StartsWith(prefix)) {
 						string suffix = name.Substring(prefix.Length);
 						if (suffix.Equals(newIndexString)) {
