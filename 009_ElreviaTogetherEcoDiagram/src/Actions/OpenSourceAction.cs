@@ -38,7 +38,6 @@ internal class OpenSourceAction: BaseDiagramAction
 
     protected override bool DoApply(IActionContext objContext)
     {
-        bool flag = false;
         if (base.CanApply(objContext))
         {
             Element objElement = objContext.Subject;
@@ -82,7 +81,7 @@ internal class OpenSourceAction: BaseDiagramAction
                 }
             }
         }
-        return flag;
+        return false;
     }
 }
 }
