@@ -37,26 +37,22 @@ namespace Elrevia.Together.Config
 
 		public IConfigLevel getDefaultLevel()
 		{
-			ConfigLevel objLevel = GetLevel("DefaultLevel", LevelKind.Default);
-			return objLevel;
+			return GetLevel("DefaultLevel", LevelKind.Default);
 		}
 
 		public IConfigLevel getProjectLevel(string sProjectName)
 		{
-			ConfigLevel objLevel = GetLevel(sProjectName, LevelKind.Project);
-			return objLevel;
+			return GetLevel(sProjectName, LevelKind.Project);
 		}
 
 		public IConfigLevel getDiagramLevel(string sDgrFQName)
 		{
-			ConfigLevel objLevel = GetLevel(sDgrFQName, LevelKind.Diagram);
-			return objLevel;
+			return GetLevel(sDgrFQName, LevelKind.Diagram);
 		}
 
 		public IConfigLevel getExModuleLevel(string sModuleName)
 		{
-			ConfigLevel objLevel = GetLevel(sModuleName, LevelKind.Module);
-			return objLevel;
+			return GetLevel(sModuleName, LevelKind.Module);
 		}
 
 		/// <summary>
@@ -69,8 +65,7 @@ namespace Elrevia.Together.Config
 			OptionsPage objOptionsPage = OptionsPage.CreateInstance(nPageCode, defLvl);
 			if (null != objOptionsPage)
 			{
-				Control objControl = objOptionsPage.Control;
-				return objControl;
+				return objOptionsPage.Control;
 			}
 
 			return null;
@@ -194,8 +189,7 @@ namespace Elrevia.Together.Config
 			{
 				get
 				{
-					string result = Utils.GetDiagramConfigFile(_diagramUin);
-					return result;
+					return Utils.GetDiagramConfigFile(_diagramUin);
 				}
 			}
 		}		

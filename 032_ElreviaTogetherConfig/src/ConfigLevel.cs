@@ -66,8 +66,7 @@ namespace Elrevia.Together.Config
             string[] keysArray = (string[]) keysArrayList.ToArray(typeof(string));
             StringCollection strCollection = new StringCollection();
             strCollection.AddRange(keysArray);
-            StringEnumerator objE = strCollection.GetEnumerator();
-			return objE;
+            return strCollection.GetEnumerator();
 		}
 
 		public ConfigLevel ParentLevel

@@ -39,8 +39,7 @@ namespace Elrevia.Together.Config
 
 		public static string GetDiagramConfigFile(string sDgrFQName)
 		{
-			string strFilePath = DSUtils.GetDiagramConfigFile(sDgrFQName);
-			return strFilePath;
+			return DSUtils.GetDiagramConfigFile(sDgrFQName);
 		}
 
 		public static string GetProjectNameFromDiagramName(string sDgrFQName)
