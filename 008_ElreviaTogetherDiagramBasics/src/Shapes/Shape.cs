@@ -527,8 +527,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes
 		{
 			get
 			{
-				IShapeInplace vals = _baseShapeInplace;
-				return vals;
+				return _baseShapeInplace;
 			}
 		}
 

@@ -34,8 +34,7 @@ namespace Elrevia.Together.DiagramBasics.Tool
         protected Point defineGluePoint(Point dragPoint)
         {
             IDiagramElement moveNode = myChangeDest ? myStartNode : myEndNode;
-            Point gluePoint = moveNode.Shape.getConnectionPoint(dragPoint);
-            return gluePoint;
+            return moveNode.Shape.getConnectionPoint(dragPoint);
         }
 
         protected IHandle myHandle;

@@ -36,8 +36,7 @@ namespace Elrevia.Together.DiagramBasics.Util
             double v = (p.Y - lpy) * (lp2.X - lp1.X) / (lp2.Y - lp1.Y);
             double lpx = (lp1.Y < lp2.Y) ? lp1.X : lp2.X;
             double u = Math.Abs(p.X - lpx - v);
-            double w = u * Math.Sin(angle);
-            return w;
+            return u * Math.Sin(angle);
         }
 
         /// <summary>
@@ -222,8 +221,7 @@ namespace Elrevia.Together.DiagramBasics.Util
 
             int vy = Math.Min(r.Y, newy);
             int ny = Math.Max(r.Y + r.Height, newy);
-            Rectangle res = new Rectangle(vx, vy, nx - vx, ny - vy);
-            return res;
+            return new Rectangle(vx, vy, nx - vx, ny - vy);
         }
 
         public static Rectangle Union(Rectangle r, Point pt)

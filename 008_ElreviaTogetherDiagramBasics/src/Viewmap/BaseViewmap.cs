@@ -23,8 +23,7 @@ namespace Elrevia.Together.DiagramBasics.Viewmap{
 		/// @see IViewmap#viewmap(IDiagramElement)
 		/// </summary>
 		public virtual IElementShape viewmap (IDiagramElement diagel) {
-			IElementShape result = doViewmap(diagel);
-			return result;
+			return doViewmap(diagel);
 		}
 		
 		

@@ -60,8 +60,7 @@ namespace Elrevia.Together.DiagramBasics.Viewmap {
             get {
                 // Convert.ToInt32 gives 0 for a null option and throws on text that is not a
                 // number.
-                int i = Convert.ToInt32(DiagramOptions.getOption("Diagram.DetailLevel"));
-                return i;
+                return Convert.ToInt32(DiagramOptions.getOption("Diagram.DetailLevel"));
             }
         }    
         
