@@ -176,8 +176,7 @@ namespace Elrevia.Together.EcoPerformers.Basics{
 		{
 			// Only "0" and "1" are keys. Any other string looks up null, and the unboxing cast
 			// then throws NullReferenceException. A null key throws ArgumentNullException.
-			bool blnValue = (bool) m_str2bool[sValue];
-			return blnValue;
+			return (bool) m_str2bool[sValue];
 		}
 
 		/// <returns> Returns the string representation of the type.</returns>
