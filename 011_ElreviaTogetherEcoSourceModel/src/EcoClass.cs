@@ -859,8 +859,7 @@ namespace Elrevia.Together.EcoSourceModel
             {
                 firstMember = new CodeTypeReferenceExpression(this.FirstMemberConstName);
             }
-            CodeBinaryOperatorExpression result = new CodeBinaryOperatorExpression(firstMember, CodeBinaryOperatorType.Add, new CodePrimitiveExpression(offset));
-            return result;
+            return new CodeBinaryOperatorExpression(firstMember, CodeBinaryOperatorType.Add, new CodePrimitiveExpression(offset));
         }
 
         private CodeMethodInvokeExpression MemberByIndexCall(String accessor, int offset)
