@@ -189,8 +189,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Pattern
 			else
 			{
 				int uidi = (int) uid;
-				Entity ent = ModelAccess.getInstance().findElement( uidi ) as Entity;
-				return ent;
+				return ModelAccess.getInstance().findElement( uidi ) as Entity;
 			}
 
 			return null;

@@ -60,8 +60,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Compiler.Tokens
             if (this.variable.Value is Object[])
             {
                 // The variable's own array is returned, not a copy.
-                Object[] ret = this.variable.Value as Object[];
-                return ret;
+                return this.variable.Value as Object[];
             }
             
             // A null scalar yields an empty array, not an array holding null.
