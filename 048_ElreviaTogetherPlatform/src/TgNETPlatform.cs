@@ -95,8 +95,7 @@ namespace Elrevia.Together.Platform
 
 		private void RegisterDesignPatterns()
 		{
-			Elrevia.Together.DesignPatterns.PatternManager objPatternManagerInstance = new Elrevia.Together.DesignPatterns.PatternManager();
-			Elrevia.Together.OpenAPI3.DesignPatterns.PatternManagerAccess.Manager = objPatternManagerInstance;
+			Elrevia.Together.OpenAPI3.DesignPatterns.PatternManagerAccess.Manager = new Elrevia.Together.DesignPatterns.PatternManager();
 		}
 
 		private void RegisterToolDirectories() 
