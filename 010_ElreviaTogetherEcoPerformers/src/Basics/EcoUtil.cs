@@ -66,42 +66,42 @@ namespace Elrevia.Together.EcoPerformers.Basics{
 
 			if (ecoObject is EcoPackage) 
             {
-				EcoPackage obj = ecoObject as EcoPackage;
-				objUN = new EcoUinDescriptorAdapter(obj);
+				EcoPackage package = ecoObject as EcoPackage;
+				objUN = new EcoUinDescriptorAdapter(package);
 			} 
             else if (ecoObject is EcoClass) 
             {
-				EcoClass obj = ecoObject as EcoClass;
-				objUN = new EcoUinDescriptorAdapter("EcoClass", obj.Name, obj.Namespace, null, obj);
+				EcoClass ecoClass = ecoObject as EcoClass;
+				objUN = new EcoUinDescriptorAdapter("EcoClass", ecoClass.Name, ecoClass.Namespace, null, ecoClass);
 			} 
             else if (ecoObject is EcoAttribute) 
             {
-				EcoAttribute obj = ecoObject as EcoAttribute;
-				objUN = new EcoUinDescriptorAdapter("EcoAttribute", obj.Name, null, null, obj);
+				EcoAttribute attribute = ecoObject as EcoAttribute;
+				objUN = new EcoUinDescriptorAdapter("EcoAttribute", attribute.Name, null, null, attribute);
 			} 
             else if (ecoObject is EcoGeneralization) 
             {
 				// The name joins both class names with an underscore, e.g. SuperClass "Shape" and
 				// SubClass "Circle" give "Shape_Circle".
-				EcoGeneralization obj = (ecoObject as EcoGeneralization);
-				objUN = new EcoUinDescriptorAdapter("EcoGeneralization Link", obj.SuperClass.Name + "_" + obj.SubClass.Name, null, null, obj);
+				EcoGeneralization generalization = (ecoObject as EcoGeneralization);
+				objUN = new EcoUinDescriptorAdapter("EcoGeneralization Link", generalization.SuperClass.Name + "_" + generalization.SubClass.Name, null, null, generalization);
 			} 
             else if (ecoObject is EcoAssociationEnd) 
             {
-				EcoAssociationEnd obj = ecoObject as EcoAssociationEnd;
-				objUN = new EcoUinDescriptorAdapter("EcoAssociationEnd", obj.Name, null, null, obj);
+				EcoAssociationEnd associationEnd = ecoObject as EcoAssociationEnd;
+				objUN = new EcoUinDescriptorAdapter("EcoAssociationEnd", associationEnd.Name, null, null, associationEnd);
 			} 
             else if (ecoObject is EcoAssociation) 
             {
-				EcoAssociation obj = ecoObject as EcoAssociation;
-				objUN = new EcoUinDescriptorAdapter("EcoAssociation Link", obj.Name, null, null, obj);
+				EcoAssociation association = ecoObject as EcoAssociation;
+				objUN = new EcoUinDescriptorAdapter("EcoAssociation Link", association.Name, null, null, association);
 			} 
             else if (ecoObject is EcoOperation) 
             {
-				EcoOperation obj = ecoObject as EcoOperation;
+				EcoOperation operation = ecoObject as EcoOperation;
 				// The signature is the parameter text followed directly by the return type, with
 				// no separator.
-				objUN = new EcoUinDescriptorAdapter("EcoOperation", obj.Name, null, obj.Parameters + obj.ReturnType, obj);
+				objUN = new EcoUinDescriptorAdapter("EcoOperation", operation.Name, null, operation.Parameters + operation.ReturnType, operation);
 			}
 
 			return objUN;
