@@ -16,8 +16,8 @@ namespace Elrevia.Together.DesignPatterns.Model.Performers
           
 			addMetaData ( new PatternLinkInfo() );
 			  
-			foreach (string obj in PatternConstants.DiagramMetaclasses)
-		      	this.addMetaData(new PatternDiagramData(obj));
+			foreach (string metaclass in PatternConstants.DiagramMetaclasses)
+		      	this.addMetaData(new PatternDiagramData(metaclass));
 		}
 		
 		/// <summary>

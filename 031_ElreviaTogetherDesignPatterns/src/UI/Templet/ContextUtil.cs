@@ -72,10 +72,10 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
 			
 			for (int i=0; i<parameters.Count; i++) {
 				TemplateUIParameter p = parameters.GetTemplateUIParameter(i);
-				Entity obj = p.Entity;
-				entityList.Add (obj);						// Add to List
-				entityAliasTable [obj] = "@" + p.Name;			// Get Alias
-				String shortName = ((obj.getPropertyValue ("Namespace")) + "." + obj.getPropertyValue ("$name"));
+				Entity entity = p.Entity;
+				entityList.Add (entity);						// Add to List
+				entityAliasTable [entity] = "@" + p.Name;			// Get Alias
+				String shortName = ((entity.getPropertyValue ("Namespace")) + "." + entity.getPropertyValue ("$name"));
 
 				// => example: $TempletScript.ModelElement$ -> $@Result_TempletScript$
 				modelTypeRefLine.Add (new System.Collections.DictionaryEntry (shortName, modelTypeRefName (p)));
@@ -83,8 +83,8 @@ namespace Elrevia.Together.DesignPatterns.UI.Templet
 
 			for (int i=0 ;i<parameters.Count; i++) {
 				TemplateUIParameter p = parameters.GetTemplateUIParameter(i);
-				Entity obj = p.Entity;
-				modelTypeRefLine.Add (new System.Collections.DictionaryEntry (obj.getPropertyValue ("$name"), modelTypeRefName (p)));
+				Entity entity = p.Entity;
+				modelTypeRefLine.Add (new System.Collections.DictionaryEntry (entity.getPropertyValue ("$name"), modelTypeRefName (p)));
 			}
 
 			// For parameter "X" this adds an input "X" and an output "Result_X", and registers
