@@ -48,21 +48,21 @@ namespace Elrevia.Together.DesignPatterns
         /// The text of the key formatted with the arguments, under the names the dialogs and
         /// executors call it by.
         /// </summary>
-        internal static string a(string key, params object[] args)
+        internal static string FormatString(string key, params object[] args)
         {
             return s_prefix + string.Format(s_provider.GetString(key), args);
         }
 
-        internal static string get(string key, params object[] args) { return a(key, args); }
-        internal static string getString(string key, params object[] args) { return a(key, args); }
-        internal static string loadString(string key, params object[] args) { return a(key, args); }
+        internal static string get(string key, params object[] args) { return FormatString(key, args); }
+        internal static string getString(string key, params object[] args) { return FormatString(key, args); }
+        internal static string loadString(string key, params object[] args) { return FormatString(key, args); }
 
         /// <summary>
         /// The same texts, reached as the class's resources.
         /// </summary>
         internal static class Resources
         {
-            internal static string GetString(string key, params object[] args) { return a(key, args); }
+            internal static string GetString(string key, params object[] args) { return FormatString(key, args); }
         }
 
     }

@@ -60,7 +60,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
     private Rectangle bounds = Rectangle.Empty;
     private bool _changed = false;
     private static String ALL_TREES_STRING = 
-      DPResources.a("$dlg_pattern_wizard_all_trees");
+      DPResources.FormatString("$dlg_pattern_wizard_all_trees");
 
     /// <summary>
     /// Initializes a new instance of the <see cref="PatternWizard"/> class for the
@@ -1003,28 +1003,28 @@ namespace Elrevia.Together.DesignPatterns.UI {
           
           rtbxErrors.SelectionFont = boldFont;
           if (error.Stage.Equals(Elrevia.Together.OpenAPI3.DesignPatterns.PatternErrorStage.STAGE_LOAD)) {
-            rtbxErrors.SelectedText = DPResources.a("$error_pattern_stage_load") + " \n";
+            rtbxErrors.SelectedText = DPResources.FormatString("$error_pattern_stage_load") + " \n";
           }
           else if (error.Stage.Equals(Elrevia.Together.OpenAPI3.DesignPatterns.PatternErrorStage.STAGE_PREPARE)) {
-            rtbxErrors.SelectedText = DPResources.a("$error_pattern_stage_prepare") + " \n";            
+            rtbxErrors.SelectedText = DPResources.FormatString("$error_pattern_stage_prepare") + " \n";            
           }
           if (error.Stage.Equals(Elrevia.Together.OpenAPI3.DesignPatterns.PatternErrorStage.STAGE_EXECUTE)) {
-            rtbxErrors.SelectedText = DPResources.a("$error_pattern_stage_execute") + " \n";            
+            rtbxErrors.SelectedText = DPResources.FormatString("$error_pattern_stage_execute") + " \n";            
           }
           rtbxErrors.SelectedText = "\n";
           rtbxErrors.SelectionFont = normalFont;
 
-          rtbxErrors.SelectedText = DPResources.a("$error_pattern_message");
+          rtbxErrors.SelectedText = DPResources.FormatString("$error_pattern_message");
           rtbxErrors.SelectionFont = nameFont;
           rtbxErrors.SelectedText = "\t" + error.Message + "\n";
           rtbxErrors.SelectionFont = normalFont;
 
-          rtbxErrors.SelectedText = DPResources.a("$error_pattern_source");
+          rtbxErrors.SelectedText = DPResources.FormatString("$error_pattern_source");
           rtbxErrors.SelectionFont = nameFont;
           rtbxErrors.SelectedText = "\t" + error.Source + "\n";
           rtbxErrors.SelectionFont = normalFont;
 
-          rtbxErrors.SelectedText = DPResources.a("$error_pattern_details");
+          rtbxErrors.SelectedText = DPResources.FormatString("$error_pattern_details");
           rtbxErrors.SelectionFont = nameFont;
           rtbxErrors.SelectedText = "\t" + error.Detail + "\n";
         }
@@ -1075,14 +1075,14 @@ namespace Elrevia.Together.DesignPatterns.UI {
     /// Initializes all strings on the dialog.
     /// </summary>
     private void InitLocale() {
-      BtnCancel.Text = DPResources.a("$dlg_pattern_wizard_cancel");
-      BtnOk.Text     = DPResources.a("$dlg_pattern_wizard_ok");
-      label1.Text    = DPResources.a("$dlg_pattern_wizard_patterns");
-      label5.Text    = DPResources.a("$dlg_pattern_wizard_trees");
-      label4.Text    = DPResources.a("$dlg_pattern_wizard_property");
-      tabpageDescription.Text = DPResources.a("$dlg_pattern_wizard_description");
-      tabpageErrors.Text = DPResources.a("$dlg_pattern_wizard_errors");
-      this.Text = DPResources.a("$dlg_pattern_wizard_title");
+      BtnCancel.Text = DPResources.FormatString("$dlg_pattern_wizard_cancel");
+      BtnOk.Text     = DPResources.FormatString("$dlg_pattern_wizard_ok");
+      label1.Text    = DPResources.FormatString("$dlg_pattern_wizard_patterns");
+      label5.Text    = DPResources.FormatString("$dlg_pattern_wizard_trees");
+      label4.Text    = DPResources.FormatString("$dlg_pattern_wizard_property");
+      tabpageDescription.Text = DPResources.FormatString("$dlg_pattern_wizard_description");
+      tabpageErrors.Text = DPResources.FormatString("$dlg_pattern_wizard_errors");
+      this.Text = DPResources.FormatString("$dlg_pattern_wizard_title");
     }
 
     #endregion

@@ -128,7 +128,7 @@ public class MemberText : PropertyProvider
 			// A result of 0 means the value was already equal and counts as success.
 			if (PropertyFactory.SetPropertyValue(entity, propertyName, val) < 0)
 			{
-				throw new Exception(DPResources.a("$error_membertext_can_not_set_property", propertyName, val));
+				throw new Exception(DPResources.FormatString("$error_membertext_can_not_set_property", propertyName, val));
 			}
 			val.Equals(PropertyFactory.GetPropertyValue(entity, propertyName));
 			return true;

@@ -84,7 +84,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Code
 			}
 			else
 			{
-				throw new System.Exception(DPResources.a("$error_entity_set_property", entity.getUniqueName().getMetaclass(), property, val));
+				throw new System.Exception(DPResources.FormatString("$error_entity_set_property", entity.getUniqueName().getMetaclass(), property, val));
 			}
 			
 			return - 1;

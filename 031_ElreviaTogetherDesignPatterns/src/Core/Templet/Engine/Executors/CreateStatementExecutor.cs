@@ -43,21 +43,21 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			ITempletStatementProperty parentProp = this.Statement.getInProperty("parent");
 			if (parentProp == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "parent", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "parent", this.Statement.Number);
 				return isExecSucc;
 			}
 
 			this.parent = parentProp.Operation.Value.Value as Entity;
 			if (this.parent == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "parent", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "parent", this.Statement.Number);
 				return isExecSucc;
 			}
 
 			ITempletStatementProperty shapeTypeProp = this.Statement.getInProperty("shapetype");
 			if (shapeTypeProp == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "shapetype", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "shapetype", this.Statement.Number);
 				return isExecSucc;
 			}
 
@@ -105,7 +105,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			if (this.createdElement == null)
 			{
 				string strStatement = ((Element) this.parent).getUniqueName().getMetaclass() + ".createChildEntity(" + shapeType + ")";
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_create_failed", this.shapeType), 
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_create_failed", this.shapeType), 
 					strStatement, this.Statement.Number.ToString());
 				return isExecSucc;
 			}
@@ -155,7 +155,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 					{
 						if (strProp == null)
 						{
-							throw new Exception(DPResources.a("$error_templet_unsupported_property", inProp.Name));
+							throw new Exception(DPResources.FormatString("$error_templet_unsupported_property", inProp.Name));
 						}
 
                         // Keeps the $name chosen by BuildNewName so that the plain template name
@@ -170,7 +170,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 
                         if (code < 0)
                         {
-                            throw new Exception(DPResources.a("$error_templet_cannot_set_property", inProp.Name, strProp, strVal));
+                            throw new Exception(DPResources.FormatString("$error_templet_cannot_set_property", inProp.Name, strProp, strVal));
                         }
 
 						strVal.Equals(PropertyFactory.GetPropertyValue(this.createdElement, strProp));
@@ -592,14 +592,14 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			Entity client = GetAttEntity("client", this.parent);
 			if (client == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "client", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "client", this.Statement.Number);
 				return entity;
 			}
 
 			Entity supplier = GetAttEntity("supplier", this.parent);
 			if (supplier == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "supplier", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "supplier", this.Statement.Number);
 				return entity;
 			}
 

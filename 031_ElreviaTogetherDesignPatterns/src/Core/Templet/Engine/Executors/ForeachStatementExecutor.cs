@@ -94,7 +94,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			++this.iterIndex;
 			if (!this.CollectSubElements())
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_enumeration"), "", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_enumeration"), "", this.Statement.Number);
 				return false;
 			}
 
@@ -107,7 +107,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			ITempletStatementProperty outProp = this.Statement.getOutProperty(0);
 			if (inProp.Operation.Value.ValueType != outProp.Operation.Value.ValueType)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_assign_type"), "", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_assign_type"), "", this.Statement.Number);
 				// Moving the index to the end makes Next report End, so the loop stops.
 				this.iterIndex = this.iterObjs.Count;
 				return false;

@@ -23,7 +23,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			ITempletStatementProperty outProp = Statement.getOutProperty(0);
 			if (inProp.Operation.Value.ValueType != outProp.Operation.Value.ValueType)
 			{
-				Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_assign_type"), "", Statement.Number);
+				Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_assign_type"), "", Statement.Number);
 				return isExecSucc;
 			}
 
