@@ -497,7 +497,7 @@ public class MemberText : PropertyProvider
 		if (text[i] == '=')
 		{
 			String initialValue = text.Substring(i + 1);
-			initialValue = initialValue.Substring(0, (System.Int32) (initialValue.LastIndexOf(";")));
+			initialValue = initialValue.Substring(0, initialValue.LastIndexOf(";"));
 			InitValue = initialValue.Trim();
 		}
 		else
@@ -507,7 +507,7 @@ public class MemberText : PropertyProvider
 			// The body is the text between the first '{' and the last '}'; an opening brace at
 			// position 0 of the remainder counts as no body.
 			if (bodyText.Length > 0 && bodyText.IndexOf("}") > 0)
-				Body = bodyText.Substring(0, (System.Int32) (bodyText.LastIndexOf("}")));
+				Body = bodyText.Substring(0, bodyText.LastIndexOf("}"));
 			else
 				Body = null;
 		}

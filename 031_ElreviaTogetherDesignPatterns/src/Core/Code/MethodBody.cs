@@ -158,7 +158,7 @@ public class MethodBody : PropertyProvider
 				if (i > 0 && j > 0)
 				{
 					//comment out the declaration
-					text = "/*" + text.Substring(0, (System.Int32) (i - 0)) + "*/" + text.Substring(i + 1, (j) - (i + 1));
+					text = "/*" + text.Substring(0, i - 0) + "*/" + text.Substring(i + 1, (j) - (i + 1));
 				}
 				else
 					text = null;

@@ -38,20 +38,20 @@ namespace Elrevia.Together.DesignPatterns.Core.Code
 			{
 				if (i < j)
 				{
-					text = text.Substring(0, (System.Int32) (i));
+					text = text.Substring(0, i);
 				}
 				else
 				{
-					text = text.Substring(0, (System.Int32) (j));
+					text = text.Substring(0, j);
 				}
 			}
 			else if (i > 0)
 			{
-				text = text.Substring(0, (System.Int32) (i));
+				text = text.Substring(0, i);
 			}
 			else if (j > 0)
 			{
-				text = text.Substring(0, (System.Int32) (j));
+				text = text.Substring(0, j);
 			}
 			
 			return text.IndexOf((CodeModifier + " ")) >= 0;

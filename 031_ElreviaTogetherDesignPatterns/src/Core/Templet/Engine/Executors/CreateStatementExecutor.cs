@@ -567,7 +567,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 		{
 			if (this.parent is ReferenceCollection)
 			{
-				return (ReferenceCollection)(this.parent as ReferenceCollection);
+				return this.parent as ReferenceCollection;
 			}
 
 			ReferenceCollectionEnumeration refCollEnum = this.parent.childReferenceCollections();
