@@ -119,7 +119,7 @@ namespace Elrevia.Together.DiagramBasics.Viewmap{
 				// set the shortcut state
 				string sc = diagel.getProperty("Shortcut");
 				// Only the exact text "True" marks a shortcut; null or any other value clears it.
-				node.Shortcut = ((bool)System.Boolean.TrueString.Equals(sc));
+				node.Shortcut = System.Boolean.TrueString.Equals(sc);
 				// if it's a shortcut, set the visibility state
 				if(node.Shortcut){
 					// Non-shortcut nodes keep their current visibility; only shortcuts follow the

@@ -492,7 +492,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node{
 		
 		private ShapeRequestHandler onChildShapeRequestedHandler;
 
-        private IList mbShapes = (IList) new ArrayList();
+        private IList mbShapes = new ArrayList();
 
 		private Common.ILayoutManager layoutMgr = null;
 
