@@ -274,7 +274,7 @@ namespace Elrevia.Together.EcoSourceModel
         {
             if (Model.InTransaction)
             {
-                Model.AddToUpdateModel((EcoElement)this);
+                Model.AddToUpdateModel(this);
                 return false;
             }
             if (Deleted)
@@ -350,7 +350,7 @@ namespace Elrevia.Together.EcoSourceModel
                     this.fvAssociation.RenameInternal(this.Name);
                 }
                 MaintainAutoCode();
-                this.fvPackage.RemoveConnection((EcoElement)this, oldname);
+                this.fvPackage.RemoveConnection(this, oldname);
                 foreach (EcoAssociationEnd eco_ae in this.fvAssociationEnds)
                 {
                     // The opposite class refers to this class by name in its generated accessors,
@@ -944,7 +944,7 @@ namespace Elrevia.Together.EcoSourceModel
         {
             if (Model.InTransaction)
             {
-                Model.AddToUpdate((EcoElement)this);
+                Model.AddToUpdate(this);
                 return;
             }
             DomHelper dh = new DomHelper(GetSciClass(), Model.Project);
