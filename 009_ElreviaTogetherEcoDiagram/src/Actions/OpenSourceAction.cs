@@ -49,7 +49,7 @@ internal class OpenSourceAction: BaseDiagramAction
                 {
                     objElement = ((Reference)(objElement)).getEntity();
                 }
-                Elrevia.Together.EcoSourceModel.EcoElement objTypedElement = (Elrevia.Together.EcoSourceModel.EcoElement)(EcoUtil.FindCodeElement(objElement));
+                Elrevia.Together.EcoSourceModel.EcoElement objTypedElement = EcoUtil.FindCodeElement(objElement);
                 if (objTypedElement != null)
                 {
                     SciElement sciElement = objTypedElement.GetSciElement();
