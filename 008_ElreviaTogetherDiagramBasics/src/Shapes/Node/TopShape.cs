@@ -191,7 +191,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
                 case Elrevia.Together.OpenAPI3.Diagram.Shape.PropertyNames.BACKGROUND_COLOR:
                     // A null or empty value leaves the colours as they are but still reports the
                     // property as handled.
-                    if (!(((System.Object) propertyValue == (System.Object) null) || propertyValue.Length == 0))
+                    if (!((propertyValue == null) || propertyValue.Length == 0))
                     {
                         Color c = ColorUtils.getColorFromString(propertyValue);
                         Style.BackgroundColor = c;
@@ -202,7 +202,7 @@ namespace Elrevia.Together.DiagramBasics.Shapes.Node
                     return true;
 
                 case Elrevia.Together.OpenAPI3.Diagram.Shape.PropertyNames.FOREGROUND_COLOR:
-                    if (!(((System.Object) propertyValue == (System.Object) null) || propertyValue.Length == 0))
+                    if (!((propertyValue == null) || propertyValue.Length == 0))
                     {
                         Color c = ColorUtils.getColorFromString(propertyValue);
                         Style.ForegroundColor = c;
