@@ -55,11 +55,11 @@ namespace Elrevia.Together.DiagramBasics.Actions
             bool canApply = false;
             if (base.StandardIsApplicable(objContext))
             {
-                Entity entity1 = this.GetParent(objContext);
-                if ((entity1 != null) && (entity1.getPropertyValue("$libraryImport") == null))
+                Entity parent = this.GetParent(objContext);
+                if ((parent != null) && (parent.getPropertyValue("$libraryImport") == null))
                 {
-                    ReferenceCollection collection1 = objContext.Template as ReferenceCollection;
-                    canApply = entity1.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, collection1);
+                    ReferenceCollection template = objContext.Template as ReferenceCollection;
+                    canApply = parent.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, template);
                 }
             }
             return canApply;
@@ -72,12 +72,12 @@ namespace Elrevia.Together.DiagramBasics.Actions
             // menu was built.
             if (base.CanApply(objContext))
             {
-                ReferenceCollection collection1 = this.CreateReferenceCollection(objContext);
-                if (collection1 != null)
+                ReferenceCollection diagram = this.CreateReferenceCollection(objContext);
+                if (diagram != null)
                 {
                     // Opens the new diagram by its unique id; returns true only if a collection
                     // was created.
-                    DiagramManagerAccess.Manager.openDiagram(collection1.getUniqueName().getID());
+                    DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
                     applied = true;
                 }
             }
@@ -86,22 +86,22 @@ namespace Elrevia.Together.DiagramBasics.Actions
 
         protected virtual ReferenceCollection CreateReferenceCollection(IActionContext objContext)
         {
-            ReferenceCollection collection1 = null;
+            ReferenceCollection diagram = null;
             if (objContext != null)
             {
-                Entity entity1 = this.GetParent(objContext);
+                Entity parent = this.GetParent(objContext);
                 // The project must be checked out for the parent before anything is created; a
                 // failed checkout yields null.
-                if ((entity1 != null) && IdeCoreAccess.IdeHelper.CheckOutProjectFor(entity1))
+                if ((parent != null) && IdeCoreAccess.IdeHelper.CheckOutProjectFor(parent))
                 {
-                    ReferenceCollection collection2 = objContext.Template as ReferenceCollection;
-                    if (entity1.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, collection2))
+                    ReferenceCollection template = objContext.Template as ReferenceCollection;
+                    if (parent.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, template))
                     {
-                        collection1 = entity1.createChildReferenceCollection(m_sDiagramMetaclassToCreate, collection2);
+                        diagram = parent.createChildReferenceCollection(m_sDiagramMetaclassToCreate, template);
                     }
                 }
             }
-            return collection1;
+            return diagram;
         }
 
         /// <summary>
