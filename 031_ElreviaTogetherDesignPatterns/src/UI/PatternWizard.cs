@@ -53,7 +53,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
     private ISRegistryView shortcutView = null;
     private String lastupid = null;
     private IPattern lastpattern = null;
-    private Together.OpenAPI3.Model.Elements.Element contextElement3;
+    private Together.OpenAPI3.Model.Elements.Element containerElement;
     private Together.OpenAPI3.Model.Elements.Element linkClientContext;
     private Together.OpenAPI3.Model.Elements.Element linkSupplierContext;
     private Element diagram;
@@ -871,7 +871,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
       if(entity==null) {
         return;
       }
-      this.contextElement3 = entity;
+      this.containerElement = entity;
       Entity parent = entity.getParent();
       diagram = PatternHelper.FindDiagramForElement(contextElement, true);
       String diagramMetaclass = null;
@@ -884,7 +884,7 @@ namespace Elrevia.Together.DesignPatterns.UI {
         } else if("Class Diagram".Equals(diagramMetaclass) ||
                   "Package Diagram".Equals(diagramMetaclass)) {
           shapeMetaclass = parent.getUniqueName().getMetaclass();
-          this.contextElement3 = parent;
+          this.containerElement = parent;
         }
       }
 
@@ -1097,9 +1097,9 @@ namespace Elrevia.Together.DesignPatterns.UI {
       IPattern pattern = getPattern();
       bool applied = false;
       if(pattern != null && contextElement!=null) {
-        // contextElement3 is the container that prepareRegistryView picked: the selected entity,
+        // containerElement is the container that prepareRegistryView picked: the selected entity,
         // or for a class or package diagram background, the diagram's parent.
-        pattern.GetProperties()["$container"] = contextElement3.getUniqueName().getID();
+        pattern.GetProperties()["$container"] = containerElement.getUniqueName().getID();
         
         // "$class_diagram" is set only when the diagram's metaclass is "Class Diagram".
         if(diagram != null && "Class Diagram".Equals(diagram.getUniqueName().getMetaclass())) {
