@@ -52,9 +52,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 						string[] strArray = value.Split(',', ';');
 						foreach (string str in strArray)
 						{
-							string str2 = str;
-							str2 = str2.Trim();
-							this.iterObjs.Add(str2);
+							this.iterObjs.Add(str.Trim());
 						}
 					}
 				}
