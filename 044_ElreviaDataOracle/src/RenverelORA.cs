@@ -6,7 +6,7 @@ namespace Elrevia.Data.Oracle
   /// <summary>
   /// The constants the driver uses, and static wrappers over the other version's client library
   /// (bdporacli91.dll); the entry points of bdpora15.dll that the driver calls are in
-  /// RenverelORA.2.cs. Each call returns the native status, which the
+  /// RenverelORA.Bdpora15Imports.cs. Each call returns the native status, which the
   /// callers compare with RENVEREL_SUCCESS (0) or RENVEREL_ERROR (-1). String arguments are copied into
   /// unmanaged UTF-16 buffers that exist only for the length of one native call.
   /// </summary>
