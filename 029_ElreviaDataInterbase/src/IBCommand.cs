@@ -576,7 +576,7 @@ public partial class IBCommand : ISQLCommand
 	else
 	     {
            // Output blobs get a fixed 18-byte buffer.
-           pParam.ulLength = (uint)18 ;
+           pParam.ulLength = 18 ;
 	     pParam.pData = Marshal.AllocHGlobal( (int)pParam.ulLength ) ;
 	     }
 	return ret;

@@ -74,7 +74,7 @@ public partial class IBConnection : ISQLConnection
   		  // option "A" gets "B" and "C" is dropped.
   		  for( int i=0; i<option.Length-1; i+=2 )
 			  {
-			  if( string.Compare( (string)option[i], m_vConnItems[0], true) == 0)
+			  if( string.Compare( option[i], m_vConnItems[0], true) == 0)
 				  m_RoleName = option[i+1];
 
 			  if( string.Compare( option[i], m_vConnItems[1], true) == 0)
@@ -89,10 +89,10 @@ public partial class IBConnection : ISQLConnection
 							  RenverelResources.GetString("InvalidDialect") ) ;			
 					  }
 				  }
-			  if( string.Compare( (string) option[i], m_vConnItems[2], true) == 0)
+			  if( string.Compare( option[i], m_vConnItems[2], true) == 0)
 				  m_CharSet = option[i+1];
 
-			  if( string.Compare( (string) option[i], m_vConnItems[3], true) == 0)
+			  if( string.Compare( option[i], m_vConnItems[3], true) == 0)
 				  {
 				  string s = option[i+1];
 				  // Any value other than a case-insensitive "True" turns the flag off, including a
@@ -103,7 +103,7 @@ public partial class IBConnection : ISQLConnection
 					  m_WaitOnLocks = false;
 				  }
 
-			  if( string.Compare( (string)option[i], m_vConnItems[4] ,true) == 0)
+			  if( string.Compare( option[i], m_vConnItems[4] ,true) == 0)
 				  {
 				  string s = option[i+1];
 				  if( string.Compare( s, "True" ,true ) == 0)
@@ -112,7 +112,7 @@ public partial class IBConnection : ISQLConnection
 					  m_CommitRetain = false;
 				  }
 
-			  if( string.Compare((string) option[i], m_vConnItems[5] , true ) == 0)
+			  if( string.Compare(option[i], m_vConnItems[5] , true ) == 0)
 				  {
 				  string s = option[i+1];
 				  if( string.Compare( s, "True" ,true ) == 0)
@@ -121,7 +121,7 @@ public partial class IBConnection : ISQLConnection
 					  m_RollBackRetain = false;
 				  }
 
-			  if( string.Compare((string) option[i], m_vConnItems[6] , true) == 0)
+			  if( string.Compare(option[i], m_vConnItems[6] , true) == 0)
 				  {
 				  string s = option[i+1];
 				  if( string.Compare( s, "ReadCommitted" , true ) == 0)

@@ -270,7 +270,7 @@ namespace Elrevia.Data.Interbase
 					row["RecNo"] = index;
 					// Column 2 holds the owner. For users it is an empty literal, which is why the
 					// User case below writes DBNull instead.
-					iStat = CursorImpl.GetString((short)2, ref Name, ref iLen);
+					iStat = CursorImpl.GetString(2, ref Name, ref iLen);
 					RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 					if (eObj == ObjectType.User)
 					{
@@ -281,7 +281,7 @@ namespace Elrevia.Data.Interbase
 						row["SchemaName"] = Name.Trim();
 					}
 					row["Category"] = DBNull.Value;
-					iStat = CursorImpl.GetString((short)3, ref Name, ref iLen);
+					iStat = CursorImpl.GetString(3, ref Name, ref iLen);
 					RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 					row["ObjectName"] = Name.Trim();
 					dt.Rows.Add(row);
@@ -414,12 +414,12 @@ namespace Elrevia.Data.Interbase
 				row = dt.NewRow();
 				row["RecNo"] = index;
 				row["CatalogName"] = DBNull.Value;
-				iStat = CursorImpl.GetString((short)1, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(1, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["SchemaName"] = Name.Trim();
 				// The relation name is read after the owner because the select list puts the name
 				// in column 0 and the owner in column 1.
-				iStat = CursorImpl.GetString((short)0, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(0, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["TableName"] = Name.Trim();
 
@@ -525,10 +525,10 @@ namespace Elrevia.Data.Interbase
 				row = dt.NewRow();
 				row["RecNo"] = index;
 				row["CatalogName"] = DBNull.Value;
-				iStat = CursorImpl.GetString((short)1, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(1, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["SchemaName"] = Name.Trim();
-				iStat = CursorImpl.GetString((short)0, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(0, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["ProcName"] = Name.Trim();
 				row["ProcType"] = (int)ProcedureType.Procedure;
@@ -647,13 +647,13 @@ namespace Elrevia.Data.Interbase
 				row = dt.NewRow();
 				row["RecNo"] = index;
 				row["CatalogName"] = DBNull.Value;
-				iStat = CursorImpl.GetString((short)15, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(15, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["SchemaName"] = Name.Trim();
-				iStat = CursorImpl.GetString((short)3, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(3, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["TableName"] = Name.Trim();
-				iStat = CursorImpl.GetString((short)4, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(4, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["ColumnName"] = Name.Trim();
 				iStat = CursorImpl.GetShort(5, ref flength, ref iLen);
@@ -803,13 +803,13 @@ namespace Elrevia.Data.Interbase
 				row = dt.NewRow();
 				row["RecNo"] = index;
 				row["CatalogName"] = DBNull.Value;
-				iStat = CursorImpl.GetString((short)8, ref Name, ref iInd);
+				iStat = CursorImpl.GetString(8, ref Name, ref iInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["SchemaName"] = Name.Trim();
-				iStat = CursorImpl.GetString((short)0, ref Name, ref iInd);
+				iStat = CursorImpl.GetString(0, ref Name, ref iInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["ProcName"] = Name.Trim();
-				iStat = CursorImpl.GetString((short)1, ref Name, ref iInd);
+				iStat = CursorImpl.GetString(1, ref Name, ref iInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["ParamName"] = Name.Trim();
 				iStat = CursorImpl.GetShort(2, ref nPos, ref iInd);
@@ -932,17 +932,17 @@ namespace Elrevia.Data.Interbase
 				row = dt.NewRow();
 				row["RecNo"] = index;
 				row["CatalogName"] = DBNull.Value;
-				iStat = CursorImpl.GetString((short)14, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(14, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				// The schema name is not trimmed here, unlike in the other methods.
 				row["SchemaName"] = Name;
-				iStat = CursorImpl.GetString((short)3, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(3, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["TableName"] = Name.Trim();
-				iStat = CursorImpl.GetString((short)4, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(4, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["IndexName"] = Name.Trim();
-				iStat = CursorImpl.GetString((short)5, ref Name, ref iLen);
+				iStat = CursorImpl.GetString(5, ref Name, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["ColumnName"] = Name.Trim();
 				iStat = CursorImpl.GetShort(6, ref colpos, ref iLen);
@@ -1045,13 +1045,13 @@ namespace Elrevia.Data.Interbase
 			while (CursorImpl.Next() == 0)
 			{
 				DataRow rootRow = dt.NewRow();
-				iStat = CursorImpl.GetString((short)0, ref Temp, ref nInd);
+				iStat = CursorImpl.GetString(0, ref Temp, ref nInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				rootRow["FieldName"] = Temp.Trim();
 				iStat = CursorImpl.GetShort(1, ref pos, ref nInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				rootRow["FieldPosition"] = pos;
-				iStat = CursorImpl.GetString((short)2, ref Temp, ref nInd);
+				iStat = CursorImpl.GetString(2, ref Temp, ref nInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				rootRow["ConstraintType"] = Temp.Trim();
 				dt.Rows.Add(rootRow);
