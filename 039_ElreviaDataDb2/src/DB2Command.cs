@@ -708,7 +708,7 @@ namespace Elrevia.Data.Db2
 			}
 			else
 			{
-				int iDataSize = (int)(sdP.lMaxPrecision + 2);
+				int iDataSize = sdP.lMaxPrecision + 2;
 				sdP.pData = Marshal.AllocHGlobal(iDataSize);
 				
 				sdP.ulLength = (uint)iDataSize;
@@ -811,7 +811,7 @@ namespace Elrevia.Data.Db2
 			}
 			else
 			{
-				int iDataSize = (int)(sdP.lMaxPrecision + 4);
+				int iDataSize = sdP.lMaxPrecision + 4;
 				sdP.pData = Marshal.AllocHGlobal(iDataSize);
 				
 				sdP.ulLength = (uint)iDataSize;

@@ -56,7 +56,7 @@ namespace Elrevia.Data.Db2
 					arrOptions = s.Split('=');
 					for(int i=0; i<arrOptions.Length-1; i+=2)
 					{
-						if (string.Compare(arrOptions[i], (string) m_aszDB2ConnOptions[0], true) == 0)
+						if (string.Compare(arrOptions[i], m_aszDB2ConnOptions[0], true) == 0)
 						{
 							string optionValue = arrOptions[i+1];
 							// Any value other than "True" turns quoting off.
@@ -66,7 +66,7 @@ namespace Elrevia.Data.Db2
 								this.m_bQuoteObjects = false;
 						}
 
-						if (string.Compare(arrOptions[i], (string) m_aszDB2ConnOptions[1], true) == 0)
+						if (string.Compare(arrOptions[i], m_aszDB2ConnOptions[1], true) == 0)
 						{
 							string optionValue = arrOptions[i+1];
 							if (string.Compare(optionValue, "ReadCommitted", true) == 0)

@@ -624,11 +624,11 @@ namespace Elrevia.Data.Db2
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);			
 						if(iLen == 0)row["TableName"]  = szName;				
 				
-						iRet = indexCursor.GetString((int)3, ref szName, ref iLen);    
+						iRet = indexCursor.GetString(3, ref szName, ref iLen);    
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);	
 						if(iLen == 0)row["ColumnName"]  = szName;
 					
-						iRet = indexCursor.GetShort((int)4, ref sTemp, ref iLen);    
+						iRet = indexCursor.GetShort(4, ref sTemp, ref iLen);    
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);		
 						if(iLen == 0)row["ColumnPosition"]  = sTemp;	
 
@@ -699,23 +699,23 @@ namespace Elrevia.Data.Db2
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);			
 						if(iLen == 0)row["ColumnName"]  = szName;				
 						
-						iRet = indexCursor.GetShort((int)7, ref sTemp, ref iLen);    
+						iRet = indexCursor.GetShort(7, ref sTemp, ref iLen);    
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);		
 						if(iLen == 0)row["ColumnPosition"]  = sTemp;
 					
-						iRet = indexCursor.GetShort((int)3, ref sOrder, ref iLen);    
+						iRet = indexCursor.GetShort(3, ref sOrder, ref iLen);    
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);		
 						// A flag value of 0 maps to eUNIQUE and 1 to eREGULAR. Any other value
 						// stores an IndexType of 0.
 						if(iLen == 0)
 						{
 							eType = 0;
-							if(sOrder == (short)0)eType |= IndexType.Unique;
-							if(sOrder == (short)1)eType |= IndexType.NonUnique;
+							if(sOrder == 0)eType |= IndexType.Unique;
+							if(sOrder == 1)eType |= IndexType.NonUnique;
 							row["IndexType"]  = (eType);
 						}
 
-						iRet = indexCursor.GetString((int)9, ref szName, ref iLen);    
+						iRet = indexCursor.GetString(9, ref szName, ref iLen);    
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);		
 						if(iLen == 0)
 						{
@@ -726,7 +726,7 @@ namespace Elrevia.Data.Db2
 								row["SortOrder"]  = "D";
 						}
 
-						iRet = indexCursor.GetString((int)12, ref szName, ref iLen);    
+						iRet = indexCursor.GetString(12, ref szName, ref iLen);    
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);		
 						if(iLen == 0)row["Filter"]  = szName;
 
@@ -780,14 +780,14 @@ namespace Elrevia.Data.Db2
 					row["RecNo"] = iCounter;
 				
 					row["CatalogName"]  = null;			
-					iRet = procCursor.GetString((int)1, ref szName, ref iLen);    
+					iRet = procCursor.GetString(1, ref szName, ref iLen);    
 					RenverelErrorCode.RenverelCheck(procCursor, iRet);				
 					if(iLen == 0)row["SchemaName"]  = szName;				
-					iRet = procCursor.GetString((int)2, ref szName, ref iLen);    
+					iRet = procCursor.GetString(2, ref szName, ref iLen);    
 					RenverelErrorCode.RenverelCheck(procCursor, iRet);		
 					if(iLen == 0)row["ProcName"]  = szName;
 
-					iRet = procCursor.GetShort((int)7, ref sProcType, ref iLen);    
+					iRet = procCursor.GetShort(7, ref sProcType, ref iLen);    
 					RenverelErrorCode.RenverelCheck(procCursor, iRet);		
 					if(iLen == 0)
 					{
