@@ -415,7 +415,7 @@ namespace Elrevia.Data.MSAccess
                 pParam.uNullOffset = ulParamBufferLen;
                 pParam.uOffset = ulParamBufferLen + 8;
                 // A failed parameter adds nothing to the layout, but it stays in ParamList.
-                ulParamBufferLen = ulParamBufferLen + 8 + (uint)pParam.ulLength; 
+                ulParamBufferLen = ulParamBufferLen + 8 + pParam.ulLength; 
             }
             return ret;
         }
@@ -563,7 +563,7 @@ namespace Elrevia.Data.MSAccess
                 pParam.ulLength = (uint)iLen;
                 // For input, the precision is replaced by the actual byte length, so it matches
                 // the data passed to the native layer.
-                pParam.lMaxPrecision = (int)iLen;
+                pParam.lMaxPrecision = iLen;
             }
             else
             {
@@ -581,7 +581,7 @@ namespace Elrevia.Data.MSAccess
                     // The InputOutput buffer takes the larger of the value's byte count and the
                     // maximum length, so a longer result still fits. For example, 3 value bytes
                     // with a maximum of 20 give a 21-byte buffer and ulLength 20.
-                    iLen = (iLen > pParam.lMaxPrecision) ? iLen : ((int)pParam.lMaxPrecision);
+                    iLen = (iLen > pParam.lMaxPrecision) ? iLen : pParam.lMaxPrecision;
                     pParam.pData = Marshal.AllocHGlobal(iLen + 1);
                     Marshal.Copy(StrBytes, 0, pParam.pData, StrBytes.Length);
                     byte* dest = (byte*)((IntPtr)pParam.pData).ToPointer();
@@ -592,7 +592,7 @@ namespace Elrevia.Data.MSAccess
                 {
                     // Output and return buffers are left uninitialised for the native layer to
                     // fill.
-                    pParam.pData = Marshal.AllocHGlobal((int)pParam.lMaxPrecision + 1);
+                    pParam.pData = Marshal.AllocHGlobal(pParam.lMaxPrecision + 1);
                     pParam.ulLength = (uint)(pParam.lMaxPrecision);
                 }
             }
@@ -725,7 +725,7 @@ namespace Elrevia.Data.MSAccess
                 {
                     pParam.lMaxPrecision = 50;
                 }
-                pParam.pData = Marshal.AllocHGlobal((int)pParam.lMaxPrecision + 1);
+                pParam.pData = Marshal.AllocHGlobal(pParam.lMaxPrecision + 1);
                 pParam.ulLength = (uint)(pParam.lMaxPrecision);
                 if (pParam.eParamType == RenverelParamType.InputOutput)
                 {
@@ -778,7 +778,7 @@ namespace Elrevia.Data.MSAccess
                 Len = System.Text.Encoding.Default.GetByteCount(str);
                 if (pParam.eParamType == RenverelParamType.InputOutput)
                 {
-                    Len = (Len > pParam.lMaxPrecision) ? Len : ((int)pParam.lMaxPrecision);
+                    Len = (Len > pParam.lMaxPrecision) ? Len : pParam.lMaxPrecision;
                 }
                 // The layout is a 2-byte length followed by the data, and ulLength includes the
                 // prefix. For example, a 5-byte array gives a 7-byte buffer with prefix 5.
@@ -812,7 +812,7 @@ namespace Elrevia.Data.MSAccess
                 }
                 if (pParam.eParamType == RenverelParamType.InputOutput)
                 {
-                    Len = (Len > pParam.lMaxPrecision) ? Len : ((int)pParam.lMaxPrecision);
+                    Len = (Len > pParam.lMaxPrecision) ? Len : pParam.lMaxPrecision;
                 }
                 pParam.pData = Marshal.AllocHGlobal(Len + 2);
                 pParam.ulLength = (uint)(Len + 2);
@@ -858,7 +858,7 @@ namespace Elrevia.Data.MSAccess
                 Len = System.Text.Encoding.Default.GetByteCount(str);
                 if (pParam.eParamType == RenverelParamType.InputOutput)
                 {
-                    Len = (Len > pParam.lMaxPrecision) ? Len : ((int)pParam.lMaxPrecision);
+                    Len = (Len > pParam.lMaxPrecision) ? Len : pParam.lMaxPrecision;
                 }
                 // The layout is a 4-byte length followed by the data.
                 pParam.pData = Marshal.AllocHGlobal(Len + 4);
@@ -891,7 +891,7 @@ namespace Elrevia.Data.MSAccess
                 }
                 if (pParam.eParamType == RenverelParamType.InputOutput)
                 {
-                    Len = (Len > pParam.lMaxPrecision) ? Len : ((int)pParam.lMaxPrecision);
+                    Len = (Len > pParam.lMaxPrecision) ? Len : pParam.lMaxPrecision;
                 }
                 pParam.pData = Marshal.AllocHGlobal(Len + 4);
                 pParam.ulLength = (uint)(Len + 4);
@@ -970,7 +970,7 @@ namespace Elrevia.Data.MSAccess
                     c.iLogScale = 0;
                     // One byte is added for the terminating zero, so a 10-character column binds
                     // 11 bytes.
-                    c.uLogLength = (UInt32)(c.uLength = (short)((short)c.uLength + 1));
+                    c.uLogLength = (UInt32)(c.uLength = (short)(c.uLength + 1));
                     c.szColTypeName	= "CHAR";
                     break;
                 case PhyVarchar:
@@ -978,7 +978,7 @@ namespace Elrevia.Data.MSAccess
                     c.uLogSubType = (Int16)RenverelSubType.NotSet;
                     c.iLogPrecision = c.uLength;
                     c.iLogScale = 0;
-                    c.uLogLength = (UInt32)(c.uLength = (short)((short)c.uLength + 1));
+                    c.uLogLength = (UInt32)(c.uLength = (short)(c.uLength + 1));
                     c.szColTypeName	= "VARCHAR";
                     break;
         

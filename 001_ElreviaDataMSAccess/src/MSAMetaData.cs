@@ -760,7 +760,7 @@ namespace Elrevia.Data.MSAccess
             if (nInfo == 0)
               dr["TableName"] = szInfo;
 
-            dr["IndexType"] = (IndexType)IndexType.PrimaryKey;
+            dr["IndexType"] = IndexType.PrimaryKey;
 
             hr = cursor.GetString(4, ref szInfo, ref nInfo);
             RenverelErrorCode.RenverelCheck(cursor, hr);
@@ -876,7 +876,7 @@ namespace Elrevia.Data.MSAccess
             if (nInfo == 0)
               dr["Filter"] = szInfo;
 
-            pTable.Rows.Add((DataRow)dr);
+            pTable.Rows.Add(dr);
           }
           cursor.Release();
         }
@@ -1049,16 +1049,16 @@ namespace Elrevia.Data.MSAccess
             // Direction codes 1 to 4 map to Input, InputOutput, Output and ReturnValue; other
             // non-null codes leave ParamType unset, while a null code marks it BadParamType.
             if (nShortInfo2 == 1)
-              dr["ParamType"] = (RenverelParamType)RenverelParamType.Input;
+              dr["ParamType"] = RenverelParamType.Input;
             if (nShortInfo2 == 2)
-              dr["ParamType"] = (RenverelParamType)RenverelParamType.InputOutput;
+              dr["ParamType"] = RenverelParamType.InputOutput;
             if (nShortInfo2 == 3)
-              dr["ParamType"] = (RenverelParamType)RenverelParamType.Output;
+              dr["ParamType"] = RenverelParamType.Output;
             if (nShortInfo2 == 4)
-              dr["ParamType"] = (RenverelParamType)RenverelParamType.ReturnValue;
+              dr["ParamType"] = RenverelParamType.ReturnValue;
           }
           else
-            dr["ParamType"] = (RenverelParamType)RenverelParamType.Unknown;
+            dr["ParamType"] = RenverelParamType.Unknown;
 
           hr = cursor.GetShort(9, ref nShortType, ref nInfo);
           RenverelErrorCode.RenverelCheck(cursor, hr);
@@ -1181,7 +1181,7 @@ namespace Elrevia.Data.MSAccess
       // Only an exact flag value of 90 (0x5A) is taken as auto-increment, not a bit test; 0x5A is
       // ISFIXEDLENGTH | MAYBENULL | WRITEUNKNOWN | MAYDEFER, so any extra or missing flag bit
       // leaves the column as a plain Column.
-      if( uiFlags == (uint)90 )
+      if( uiFlags == 90 )
         return ColumnType.AutoIncrement;
 
       return eNewType;
