@@ -864,7 +864,7 @@ namespace Elrevia.Data.MSSQL
 						if (length == 0)
 							row["TableName"] = sz;
                         
-						row["IndexType"] = (IndexType)(IndexType.PrimaryKey);
+						row["IndexType"] = IndexType.PrimaryKey;
 						
 						hResult = cursor.GetString(3, ref sz, ref length);
 						RenverelErrorCode.RenverelCheck(cursor, hResult);
