@@ -474,7 +474,7 @@ namespace Elrevia.Data.Oracle
 	  fixed (short* ptrValue = &parm.iInd)
 	  {
 	    iRet = RenverelORA.SQLSetParameter (hstmt, parm.uParamNumber, null, parm.uPhyType, parm.uSubType, parm.lMaxPrecision, 
-	      0, (int)parm.ulLength, null, (short*)ptrValue, (int)parm.eParamType);
+	      0, (int)parm.ulLength, null, ptrValue, (int)parm.eParamType);
 	  }
 	}
 	else
@@ -484,7 +484,7 @@ namespace Elrevia.Data.Oracle
 	  {
 	    iRet = RenverelORA.SQLSetParameter (hstmt, parm.uParamNumber, null, parm.uPhyType, 
 	      parm.uSubType, parm.lMaxPrecision, 
-	      0, (int)parm.ulLength, ( void *)pData, (short*)ptrValue, 
+	      0, (int)parm.ulLength, ( void *)pData, ptrValue, 
 	      (int)parm.eParamType);
 	  }
 	}

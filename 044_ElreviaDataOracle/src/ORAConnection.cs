@@ -20,7 +20,7 @@ using Elrevia.Data.Schema;
 		/// Shared by every instance. It counts live connections so the client library is loaded
 		/// once and unloaded only after the last instance is finalized.
 		/// </summary>
-		static	private	Int16	nConnects = (short)0 ;
+		static	private	Int16	nConnects = 0 ;
 		static	private	readonly	object	s_ConnectsLock = new object() ;
 		private	unsafe		void*	m_hConnection = null ;
 		private		System.Text.StringBuilder	m_ErrorBuff = null ;

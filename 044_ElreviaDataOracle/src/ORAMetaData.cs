@@ -1677,7 +1677,7 @@ namespace Elrevia.Data.Oracle
 				index = Array.IndexOf(typeNames, columnType);
 				if (index != -1)
 				{
-					renverelType = typeCodes[(int)index];
+					renverelType = typeCodes[index];
 				}
 			}
 			return renverelType;
@@ -1696,7 +1696,7 @@ namespace Elrevia.Data.Oracle
 				index = Array.IndexOf(typeNames, columnType);
 				if (index != -1)
 				{
-					renverelType = typeExtended[(int)index];
+					renverelType = typeExtended[index];
 				}
 			}
 			return renverelType;
