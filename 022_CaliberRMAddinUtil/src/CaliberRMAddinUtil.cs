@@ -644,7 +644,7 @@ namespace CaliberRMAddin.Util
                     }
                     else if (attr is UDAListValue)
                     {
-                        Starbase.CaliberRM.Interop.Attribute ar = ((AttributeValue)attr).Attribute;
+                        Starbase.CaliberRM.Interop.Attribute ar = attr.Attribute;
 
                         // Group and user lists print each selected object's Name; plain lists
                         // print each object's ToString. Each branch joins items with ", " and
@@ -970,7 +970,7 @@ namespace CaliberRMAddin.Util
                     sKey.CommentText = (docstr.Substring(CommentLocBegin, CommentLocEnd - CommentLocBegin + 1)) + "\n";
 
                     // count the number of carriage returns in the text prior to the comment...
-                    System.String subString = (System.String)docstr.Substring(0, CommentLocBegin);
+                    System.String subString = docstr.Substring(0, CommentLocBegin);
                     // The line number counts from 1 and equals the number of "\n" before the
                     // comment's start.
                     sKey.LineNumber = (subString.Length - subString.Replace("\n", "").Length) + 1;

@@ -45,7 +45,7 @@ namespace CaliberRMAddin.Util
 			majorVersion = Convert.ToInt32(values[2]);
 			minorVersion = Convert.ToInt32(values[3]);
 			projectID = Convert.ToInt32(values[4]);
-			host = (string)(values[5]);
+			host = values[5];
 			comment = "";
 			document = null;
 
