@@ -152,15 +152,12 @@ namespace Elrevia.Data.Oracle
     /// </summary>
     unsafe public int Prepare(string szSQL, short iParamCount)
     {
-      int iRetCode = 0;
       string parsedStmt = "";
 
       //Convert '?' to ':1'
       parsedStmt = ConvertQmarkToColonNbr(szSQL, iParamCount);
 
-      iRetCode = RenverelORA.SQLPrepare(hstmt, parsedStmt);
-
-      return iRetCode;
+      return RenverelORA.SQLPrepare(hstmt, parsedStmt);
     }
 
     /// <summary>
@@ -545,17 +542,13 @@ namespace Elrevia.Data.Oracle
     /// </summary>
     unsafe public int Close()
     {
-      int iRet = 0;
-
       if (rcBufPtr != IntPtr.Zero)
       {
 	Marshal.FreeHGlobal(rcBufPtr);
 	rcBufPtr = IntPtr.Zero;
       }
       
-      iRet = RenverelORA.SQLFreeStatement (hstmt, RenverelORA.BDPOPT_UNBIND);
-
-      return iRet;
+      return RenverelORA.SQLFreeStatement (hstmt, RenverelORA.BDPOPT_UNBIND);
     }
 
     unsafe public int Release()

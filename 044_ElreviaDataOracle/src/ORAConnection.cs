@@ -78,12 +78,9 @@ using Elrevia.Data.Schema;
 		//public int SetOptions
 		public int SetOptions(string ConnOptions)
 		{
-			int retcode = 0 ;
 			m_ConnnectOptions = ConnOptions;
 			
-			retcode = GetConnectOptions();
-		
-			return retcode;
+			return GetConnectOptions();
 		}
 
 		/// <summary>
@@ -198,19 +195,13 @@ using Elrevia.Data.Schema;
 		// Disconnect
 		unsafe public int Disconnect()
 		{
-			int retcode = 0 ;
-			retcode = RenverelORA.SQLDisConnect(m_hConnection);
-
-		    return retcode;
+		    return RenverelORA.SQLDisConnect(m_hConnection);
 		}
 
 		// FreeConnect
 		unsafe public int FreeConnect()
 		{
-			int retcode = 0 ;
-			retcode = RenverelORA.SQLFreeConnection(m_hConnection);
-
-		    return retcode;
+		    return RenverelORA.SQLFreeConnection(m_hConnection);
     		}
 
 		// ChangeDatabase
@@ -233,11 +224,7 @@ using Elrevia.Data.Schema;
 		//public int GetSQLCommand
 		public ISQLCommand GetSQLCommand()
 		{
-			ISQLCommand SqlComm;
-
-                        SqlComm = new ORACommand(this);
-
-                        return SqlComm;
+                        return new ORACommand(this);
 		}
 
 		public	ISQLMetaData GetMetaData()

@@ -52,9 +52,7 @@ namespace Elrevia.Data.Oracle
 
         public int GetNextResult(out ISQLCursor SQLCur, ref short nResultCols)
         {
-            int result = 0;
-            result = this.command.GetNextCursor(out SQLCur, ref nResultCols);
-            return result;
+            return this.command.GetNextCursor(out SQLCur, ref nResultCols);
         }
 
         public int Release()
