@@ -112,9 +112,7 @@ namespace Elrevia.Data.MSAccess
         /// </remarks>
         public int Prepare(string szSQL, short iParamCount)
         {
-            int ret = 0;
-            ret = RenverelMSA.SQLPrepare(hstmt, szSQL, iParamCount);
-            return ret;
+            return RenverelMSA.SQLPrepare(hstmt, szSQL, iParamCount);
         }
 
         /// <remarks>

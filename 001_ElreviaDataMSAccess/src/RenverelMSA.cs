@@ -38,10 +38,8 @@ namespace Elrevia.Data.MSAccess
 
 		public int GetNextResult(out  Elrevia.Data.Common.ISQLCursor SQLCur,  ref Int16 nResultCols)
 		{
-			int iRet = 0;
 			// The next cursor and its column count come from the same command.
-			iRet = m_MSAComm.GetNextCursor(out SQLCur, ref nResultCols);
-			return iRet;
+			return m_MSAComm.GetNextCursor(out SQLCur, ref nResultCols);
 		}
 
 		/// <summary>
