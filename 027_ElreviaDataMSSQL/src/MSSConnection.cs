@@ -127,10 +127,8 @@ namespace Elrevia.Data.MSSQL
 		//ISQLConnection Specific
 		public int SetOptions(String ConnOptions)
 		{
-			int iRet = 0;
 			m_szConnOptions = ConnOptions;
-			iRet = ParseConnectionOptions();
-			return iRet;
+			return ParseConnectionOptions();
 		}
 		
 		public unsafe int Connect(String szDatabase, String szUser, String szPasswd, String szHost)
@@ -158,16 +156,12 @@ namespace Elrevia.Data.MSSQL
 
 		public unsafe int Disconnect()
 		{
-			int iRet =0;
-			iRet = RenverelMSS.SQLDisConnect(m_hConn);
-			return iRet;
+			return RenverelMSS.SQLDisConnect(m_hConn);
 		}
 
 		public unsafe int FreeConnect()
 		{
-			int iRet;
-			iRet = RenverelMSS.SQLFreeConnection(m_hConn);
-			return iRet;
+			return RenverelMSS.SQLFreeConnection(m_hConn);
 		}
 		
 		/// <summary>

@@ -26,12 +26,10 @@ namespace Elrevia.Data.MSSQL
     }
 
     public int GetNextResult(out ISQLCursor SQLCur, ref short nResultCols) {
-      int retcode = 0;
       // Releases the current result through command.Close before asking for the next one, so the
       // previous cursor is closed by the time a new one is handed out.
       Release();
-      retcode = command.GetNextCursor(out SQLCur, ref nResultCols);
-      return retcode;
+      return command.GetNextCursor(out SQLCur, ref nResultCols);
     }
 
     public int Release() {
