@@ -83,11 +83,7 @@ namespace Elrevia.Data.Db2
 		unsafe public int Prepare(string szSQL, short iParamCount)
 		{
 			//Give it to the driver
-            int		iRetCode = 0;
-            
-            iRetCode = RenverelDB2.SQLPrepare(m_pStmtHandle, szSQL);
-			
-            return iRetCode;
+            return RenverelDB2.SQLPrepare(m_pStmtHandle, szSQL);
 		}
 
 		/// <summary>
@@ -475,8 +471,6 @@ namespace Elrevia.Data.Db2
 		/// </summary>
 		unsafe public int Close()
 		{
-			int iRetCode=0;
-			
 			//Release the record buffer if any
 			if (m_pRecord != IntPtr.Zero)
 			{
@@ -484,9 +478,7 @@ namespace Elrevia.Data.Db2
 				m_pRecord = IntPtr.Zero;
 			}
 			//Give this to the driver
-			iRetCode =	RenverelDB2.SQLFreeStatement(m_pStmtHandle, (int)RenverelDB2.freeStatementOption.SQL_CLOSE);
-		    
-			return iRetCode;
+			return RenverelDB2.SQLFreeStatement(m_pStmtHandle, (int)RenverelDB2.freeStatementOption.SQL_CLOSE);
 		}
 
 		/// <summary>

@@ -135,14 +135,10 @@ namespace Elrevia.Data.Db2
 		//This is to set the Driver Specific Connection Options
 		public int SetOptions(string ConnOptions)
 		{  
-			int rc = 0;
-
  			// Options are stored and parsed at once, so a bad isolation value throws here, before
  			// any connection exists.
  			this.m_sOptions = ConnOptions;
-			rc = this.SetConnectionOptions();					
-
-			return rc;
+			return this.SetConnectionOptions();
 		}
 
 		unsafe public int Connect (string szDatabase, string szUser, string szPasswd, string szHost)
@@ -167,20 +163,12 @@ namespace Elrevia.Data.Db2
 
 		unsafe public int Disconnect()
 		{
-			int rc = 0;
-
-			rc = RenverelDB2.SQLDisConnect(this.m_pDB2Conn);
-			
-			return rc;
+			return RenverelDB2.SQLDisConnect(this.m_pDB2Conn);
 		}
 
 		unsafe public int FreeConnect()
 		{
-			int rc = 0;
-
-			rc = RenverelDB2.SQLFreeConnection(this.m_pDB2Conn);
-
-			return rc;
+			return RenverelDB2.SQLFreeConnection(this.m_pDB2Conn);
 		}
 		/// <summary>
 		/// Reconnecting releases the current native handle and reuses Connect, which allocates a fresh one.
@@ -205,10 +193,7 @@ namespace Elrevia.Data.Db2
 
 		public ISQLCommand	GetSQLCommand()
 		{
-			ISQLCommand		oCmd;
-
-			oCmd = new DB2Command(this);
-			return oCmd;
+			return new DB2Command(this);
 		}
 	
 		public ISQLMetaData	GetMetaData()
