@@ -377,8 +377,6 @@ public partial class IBCommand : ISQLCommand
 
   public unsafe int Close() 
   {
-	int ret = 0 ;
-	
 	// Frees the row buffer before the statement is freed with option 0. The handle is kept for
 	// reuse until Release.
 	if( m_pIOBuff != System.IntPtr.Zero )
@@ -386,8 +384,7 @@ public partial class IBCommand : ISQLCommand
 		Marshal.FreeHGlobal( m_pIOBuff ) ;
 		m_pIOBuff = System.IntPtr.Zero;
 		}
-	ret = RenverelIB.SQLFreeStatement( m_pSQLStmt, 0 ) ;
-	return ret;
+	return RenverelIB.SQLFreeStatement( m_pSQLStmt, 0 ) ;
   }
 
 

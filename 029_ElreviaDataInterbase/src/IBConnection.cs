@@ -215,33 +215,24 @@ public partial class IBConnection : ISQLConnection
   //Method to Set Connection Options....
   public int SetOptions( string ConnOptions ) 
     {
-    int                ret  ;
-        
     // The stored string is parsed again in full. Fields not named in it keep their earlier values
     // and are not reset.
     m_szConnOptions      = ConnOptions;
      
-    ret = ParseConnectionInfo();
-    return ret;	
+    return ParseConnectionInfo();
     }
 
 
  //Connection Methods
   public unsafe int Disconnect() 
   {
-    int ret = 0 ;
-
-    ret = RenverelIB.SQLDisConnect(m_SQLConn) ;
-    return ret ;
+    return RenverelIB.SQLDisConnect(m_SQLConn) ;
   }
 
 
   public unsafe int FreeConnect() 
   {
-    int ret = 0 ;
-
-    ret = RenverelIB.SQLFreeConnection(m_SQLConn) ;
-    return ret ;
+    return RenverelIB.SQLFreeConnection(m_SQLConn) ;
 }
 
 
