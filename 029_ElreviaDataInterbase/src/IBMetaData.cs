@@ -825,22 +825,22 @@ namespace Elrevia.Data.Interbase
 				iStat = CursorImpl.GetShort(5, ref fsubtype, ref iInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["ParamSubtype"] = this.TranslateSubType(ftype, fsubtype);
-				IBDbType renverelType = (IBDbType) ftype;
+				IBDbType ibType = (IBDbType) ftype;
 				row["ParamTypeName"] = TranslateTypeName(ftype, fsubtype);
 				iStat = CursorImpl.GetShort(6, ref fscale, ref iInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["ParamScale"] = Math.Abs(fscale);
 				iStat = CursorImpl.GetShort(7, ref flength, ref iInd);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
-				if (renverelType == IBDbType.Date
-					|| renverelType == IBDbType.Time
-					|| renverelType == IBDbType.Timestamp)
+				if (ibType == IBDbType.Date
+					|| ibType == IBDbType.Time
+					|| ibType == IBDbType.Timestamp)
 				{
 					// Doubled for date and time types, as in GetColumns.
 					flength *= 2;
 				}
 				row["ParamPrecision"] = flength;
-				switch (renverelType)
+				switch (ibType)
 				{
 					case IBDbType.Char:
 					case IBDbType.Varchar:
@@ -923,8 +923,8 @@ namespace Elrevia.Data.Interbase
 
 			string Name = "";
 			short colpos = 0;
-			short sortType = 0;
-			short dummy = 0;
+			short uniqueFlag = 0;
+			short indexType = 0;
 			int iLen = 0;
 			while (CursorImpl.Next() == 0)
 			{
@@ -948,11 +948,11 @@ namespace Elrevia.Data.Interbase
 				iStat = CursorImpl.GetShort(6, ref colpos, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				row["ColumnPosition"] = colpos;
-				iStat = CursorImpl.GetShort(11, ref sortType, ref iLen);
+				iStat = CursorImpl.GetShort(11, ref uniqueFlag, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				// A unique flag of 1 fills PKeyName with the index name, whether or not the index
 				// backs a primary key.
-				if (sortType == 1)
+				if (uniqueFlag == 1)
 				{
 					row["PKeyName"] = row["IndexName"];
 				}
@@ -962,11 +962,11 @@ namespace Elrevia.Data.Interbase
 				}
 				// Every row is labelled NonUnique regardless of its unique flag.
 				row["IndexType"] = (int)IndexType.NonUnique;
-				iStat = CursorImpl.GetShort(9, ref dummy, ref iLen);
+				iStat = CursorImpl.GetShort(9, ref indexType, ref iLen);
 				RenverelErrorCode.RenverelCheck(CursorImpl, iStat);
 				// An index type of 1 is reported as descending. Any other value, including null,
 				// is reported as ascending.
-				if (dummy == 1)
+				if (indexType == 1)
 				{
 					row["SortOrder"] = "D";
 				}
