@@ -671,13 +671,13 @@ namespace Elrevia.Data.Web
 		protected int CalcRowCount(string TableName)
 		{
 			// Calculate the row count.
-			object obj = IDS.GetTableOrView(m, TableName, true);
-			if (obj != null)
+			object tableOrView = IDS.GetTableOrView(m, TableName, true);
+			if (tableOrView != null)
 			{
-				if (obj is DataTable)
-					return ((DataTable)obj).Rows.Count;
-				else if (obj is DataView)
-					return ((DataView)obj).Count;
+				if (tableOrView is DataTable)
+					return ((DataTable)tableOrView).Rows.Count;
+				else if (tableOrView is DataView)
+					return ((DataView)tableOrView).Count;
 			}
 			return -1;
 		}
@@ -1187,7 +1187,7 @@ namespace Elrevia.Data.Web
 			/*  Apply the posted deltas to the current row of the table.
 				If a ParentRow is passed as -1, all rows of the table are
 				refetched before the update.	*/
-			object obj = null;	// table or view
+			object tableOrView = null;
 			
 			// Find the highest change node of the tree
 			string nextMasterTableName = DS.ParentTableNameForChildTable(TableName);
@@ -1201,12 +1201,12 @@ namespace Elrevia.Data.Web
 			if (highestChangeTableName == null || ParentRow == -1)
 			{
 				// This selects all rows for the relation
-				obj = IDS.GetTableOrView(m, TableName, true);
-				ForceUpdate(obj, TableName);
+				tableOrView = IDS.GetTableOrView(m, TableName, true);
+				ForceUpdate(tableOrView, TableName);
 				// After the refetch the row index is clamped to the last row, except for an
 				// insert, whose row is not in the table yet.
-				if (clientAction != ClientAction.ecaInsert && iRowIndex >= TableFromObject(obj).Rows.Count)
-					iRowIndex = TableFromObject(obj).Rows.Count - 1;
+				if (clientAction != ClientAction.ecaInsert && iRowIndex >= TableFromObject(tableOrView).Rows.Count)
+					iRowIndex = TableFromObject(tableOrView).Rows.Count - 1;
 			}
 			else
 			{
@@ -1220,10 +1220,10 @@ namespace Elrevia.Data.Web
 				try
 				{
 					// get view with current WHERE and ORDER BY clauses
-					obj = IDS.GetTableOrView(m, TableName, true, true);
+					tableOrView = IDS.GetTableOrView(m, TableName, true, true);
 					// update the delta frame for the selected table
-					if (obj != null)
-						ForceUpdate(obj, TableName);
+					if (tableOrView != null)
+						ForceUpdate(tableOrView, TableName);
 				}
 				finally
 				{
