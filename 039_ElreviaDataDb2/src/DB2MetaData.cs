@@ -977,8 +977,7 @@ namespace Elrevia.Data.Db2
 			var dt = RenverelMetaDataHelper.CreateSchemaTable();
 			var tableName = RenverelMetaDataHelper.GetTableName(command.CommandText, command.CommandType);
 			tableName = tableName.Replace("\"", null); //remove quote identifier
-			string commandText = tableName;
-			var obj = commandText.Split('.');
+			var obj = tableName.Split('.');
 			if(obj.Length == 2)
 			{
 				m_szSchema = obj[0];
