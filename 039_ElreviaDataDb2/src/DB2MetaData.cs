@@ -977,11 +977,11 @@ namespace Elrevia.Data.Db2
 			var dt = RenverelMetaDataHelper.CreateSchemaTable();
 			var tableName = RenverelMetaDataHelper.GetTableName(command.CommandText, command.CommandType);
 			tableName = tableName.Replace("\"", null); //remove quote identifier
-			var obj = tableName.Split('.');
-			if(obj.Length == 2)
+			var nameParts = tableName.Split('.');
+			if(nameParts.Length == 2)
 			{
-				m_szSchema = obj[0];
-				tableName = obj[1];
+				m_szSchema = nameParts[0];
+				tableName = nameParts[1];
 			}
 			PopulateSchemaTable(reader, tableName, dt);
 			return dt;
