@@ -183,16 +183,14 @@ namespace Elrevia.Data.Interbase
         /// </summary>
         public int GetByte(short uColumn, ref byte Data, ref int iInd)
         {
-            int Ret = 0;
             //No Provision in Interbase for byte
-            return Ret;
+            return 0;
         }
 
         public int GetChar(short uColumn, ref char Data, ref int iInd)
         {
-            int Ret = 0;
             //No Provision in Interbase for char
-            return Ret;
+            return 0;
         }
 
         /// <summary>
@@ -302,9 +300,7 @@ namespace Elrevia.Data.Interbase
 
         public int GetGuid(short uColumn, ref Guid Data, ref int iInd)
         {
-            int Ret = 0;
-
-            return Ret;
+            return 0;
         }
 
         public unsafe int GetDouble(short uColumn, ref double Data, ref int iInd)
@@ -583,8 +579,7 @@ namespace Elrevia.Data.Interbase
 
         public int GetVarBytes(short uColumn, ref byte[] buffer, ref int iInd, int iLength)
         {
-            int Ret = 0;
-            return Ret;
+            return 0;
         }
 
         /// <summary>
