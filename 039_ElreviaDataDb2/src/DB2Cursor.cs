@@ -152,15 +152,11 @@ namespace Elrevia.Data.Db2 {
 		/// This returns 0 and leaves Data and iInd untouched.
 		/// </summary>
 		public int GetByte(short uColumn, ref byte Data, ref int iInd) {
-			int iRet = 0;
-
-			return iRet;
+			return 0;
 		}
 
 		public int GetChar(short uColumn, ref char Data, ref int iInd) {
-			int iRet = 0;
-
-			return iRet;
+			return 0;
 		}
 
 		public unsafe int GetShort(short uColumn, ref short Data, ref int iInd) {
@@ -241,9 +237,7 @@ namespace Elrevia.Data.Db2 {
 		}
 
 		public int GetGuid(short uColumn, ref Guid Data, ref int iInd) {
-			int iRet = 0;
-
-			return iRet;
+			return 0;
 		}
 
 		public unsafe int GetDouble(short uColumn, ref double Data, ref int iInd) {
