@@ -72,13 +72,12 @@ namespace Elrevia.Vcl.Design.Updsqled
         internal static void GetSelectedItems(TListBox _AListBox, TStrings _AList)
         {
             _AList.Clear();
-            int Index = 0;
-            int num2 = _AListBox.Items.Count - 1;
-            for (int iTemp = Index; iTemp < (num2 + 1); iTemp++)
+            int last = _AListBox.Items.Count - 1;
+            for (int I = 0; I <= last; I++)
             {
-                if (_AListBox.get_Selected(iTemp))
+                if (_AListBox.get_Selected(I))
                 {
-                    _AList.Add(_AListBox.Items.get_Strings(iTemp));
+                    _AList.Add(_AListBox.Items.get_Strings(I));
                 }
             }
         }
@@ -94,18 +93,17 @@ namespace Elrevia.Vcl.Design.Updsqled
             _AListBox.Items.BeginUpdate();
             try
             {
-                int index = 0;
-                int num3 = _AListBox.Items.Count - 1;
-                for (int iTemp = index; iTemp < (num3 + 1); iTemp++)
+                int last = _AListBox.Items.Count - 1;
+                for (int I = 0; I <= last; I++)
                 {
-                    if (_AList.IndexOf(_AListBox.Items.get_Strings(iTemp)) > -1)
+                    if (_AList.IndexOf(_AListBox.Items.get_Strings(I)) > -1)
                     {
-                        _AListBox.set_Selected(iTemp, true);
+                        _AListBox.set_Selected(I, true);
                         Result++;
                     }
                     else
                     {
-                        _AListBox.set_Selected(iTemp, false);
+                        _AListBox.set_Selected(I, false);
                     }
                 }
                 // Moves the focus and the scroll position back to the first item.
@@ -127,11 +125,10 @@ namespace Elrevia.Vcl.Design.Updsqled
             AListBox.Items.BeginUpdate();
             try
             {
-                int i = 0;
-                int num3 = AListBox.Items.Count - 1;
-                for (int iTemp = i; iTemp < (num3 + 1); iTemp++)
+                int last = AListBox.Items.Count - 1;
+                for (int I = 0; I <= last; I++)
                 {
-                    AListBox.set_Selected(iTemp, true);
+                    AListBox.set_Selected(I, true);
                 }
                 if (AListBox.Items.Count > 0)
                 {
@@ -160,11 +157,10 @@ namespace Elrevia.Vcl.Design.Updsqled
                 try
                 {
                     AList.Clear();
-                    int index = 0;
-                    int num3 = ADataSet.FieldDefs.Count - 1;
-                    for (int iTemp = index; iTemp < (num3 + 1); iTemp++)
+                    int last = ADataSet.FieldDefs.Count - 1;
+                    for (int I = 0; I <= last; I++)
                     {
-                        AList.Add(ADataSet.FieldDefs.get_Items(iTemp).Name);
+                        AList.Add(ADataSet.FieldDefs.get_Items(I).Name);
                     }
                 }
                 finally
