@@ -109,7 +109,7 @@ else
                     // GoToFirstRecordOnExecute is false, so the cursor starts before the first row
                     // and each Next moves onto the row read below; a null result from Next ends
                     // the loop as well as Eof.
-                    while (!query.Eof && (object)((object)query.Next()
+                    while (!query.Eof && ((object)query.Next()
 ) != null)
                         list.Add(Elrevia.Vcl.SysUtils.Unit.TrimRight(query.Current(
 )[0].AsString
@@ -281,12 +281,12 @@ object E = __exception is System.Runtime.CompilerServices.RuntimeWrappedExceptio
             System.Reflection.MemberInfo propInfo;
             System.MarshalByRefObject result = null;
             propInfo = Elrevia.Vcl.TypInfo.Unit.GetPropInfo(Elrevia.Delphi.System.TObjectHelper.ClassInfo(Elrevia.Delphi.System.TObjectHelper.ClassType(instance)), propertyName);
-            if ((object)((object)propInfo) != null
+            if ((object)propInfo != null
 &&  Elrevia.Vcl.TypInfo.Unit.KindOf(Elrevia.Vcl.TypInfo.TPropInfoHelper.PropType(
 propInfo)
 ) == Elrevia.Vcl.TypInfo.TTypeKind.tkClass
 )
-                result = (System.MarshalByRefObject)(object)Elrevia.Vcl.TypInfo.Unit.GetObjectProp(instance, propInfo);
+                result = (System.MarshalByRefObject)Elrevia.Vcl.TypInfo.Unit.GetObjectProp(instance, propInfo);
             return result;
         }
 
@@ -301,7 +301,7 @@ propInfo)
 ;
             indexDefs = (Elrevia.Vcl.Db.TIndexDefs)(GetObjectProperty(dataSet, "IndexDefs")
 );
-            if ((object)((object)indexDefs) != null
+            if ((object)indexDefs != null
 ) {
                 ((Elrevia.Vcl.Db.TDefCollection)(indexDefs
 )).Updated = false;
