@@ -63,9 +63,9 @@ namespace Elrevia.Vcl.DBClientActns
 				}
 				else
 				{
-					System.Object Link = this.FReconcileLink as System.Object;
+					System.Object Link = this.FReconcileLink;
 					Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref Link);
-					this.FReconcileLink = (TReconcileActionLink)(Link as TReconcileActionLink);
+					this.FReconcileLink = Link as TReconcileActionLink;
 				}
 			}
 		}
@@ -87,9 +87,9 @@ namespace Elrevia.Vcl.DBClientActns
         {
             if (!Disposed_)
             {
-                System.Object Link = FReconcileLink as System.Object;
+                System.Object Link = FReconcileLink;
                 Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref Link);
-                FReconcileLink = (TReconcileActionLink)(Link as TReconcileActionLink);
+                FReconcileLink = Link as TReconcileActionLink;
                 base.Destroy();
                 Disposed_ = true;
             }

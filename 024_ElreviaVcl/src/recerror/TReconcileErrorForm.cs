@@ -50,9 +50,9 @@ namespace Elrevia.Vcl.recerror
 				this.FDataFields = new Elrevia.Vcl.Classes.TList();
 				this.InitDataFields();
 				string Caption = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.DBConsts.Unit), "Elrevia.Vcl.DBConsts:SCaption");
-				this.Caption = ((string)(SysUtils.Unit.Format((string)(Caption), new System.Object[]{this.FDataSet.Name})));
-				this.UpdateType.Caption = ((string)Unit.UpdateKindStr[(int)FUpdateKind]);
-				this.ErrorMsg.Text = ((string)(((System.Exception)FError).Message));
+				this.Caption = SysUtils.Unit.Format(Caption, new System.Object[]{this.FDataSet.Name});
+				this.UpdateType.Caption = Unit.UpdateKindStr[(int)FUpdateKind];
+				this.ErrorMsg.Text = FError.Message;
 				if(!string.IsNullOrEmpty(this.FError.Context))
 					this.ErrorMsg.Lines.Add(this.FError.Context);
 				// A conflict column exists only when some field had a current value. The
@@ -115,9 +115,9 @@ namespace Elrevia.Vcl.recerror
 		{
 			if(this.FDataFields != null)
 			{
-				System.Object List = this.FDataFields as System.Object;
+				System.Object List = this.FDataFields;
 				Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref List);
-				this.FDataFields = (Elrevia.Vcl.Classes.TList)(List as Elrevia.Vcl.Classes.TList);
+				this.FDataFields = List as Elrevia.Vcl.Classes.TList;
 			}
 		}
 		

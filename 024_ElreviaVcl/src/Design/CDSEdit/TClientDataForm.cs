@@ -51,9 +51,9 @@ namespace Elrevia.Vcl.Design.CDSEdit
 						Elrevia.Vcl.StdCtrls.TListBox List = DataSetList;
 						// The list holds either "Name" or "OwnerName.Name", the same form
 						// AddDataSetName writes, so the designer can resolve either one.
-						NewData = (Elrevia.Vcl.Db.TDataSet)(object)(((Elrevia.Vcl.Design.DesignIntf.IDesigner60)FDesigner).GetComponent(List.Items.get_Strings(List.ItemIndex)));
+						NewData = (Elrevia.Vcl.Db.TDataSet)(((Elrevia.Vcl.Design.DesignIntf.IDesigner60)FDesigner).GetComponent(List.Items.get_Strings(List.ItemIndex)));
 						if (NewData is Elrevia.Vcl.DBClient.TCustomClientDataSet)
-							FDataSet.Data = (object)((Elrevia.Vcl.DBClient.TCustomClientDataSet)(NewData as Elrevia.Vcl.DBClient.TCustomClientDataSet)).Data;
+							FDataSet.Data = (NewData as Elrevia.Vcl.DBClient.TCustomClientDataSet).Data;
 						else
 						{
 							// Any other dataset is packaged through a temporary provider with no
@@ -63,7 +63,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
 							try
 							{
 								DP.DataSet = NewData;
-								FDataSet.Data = (object)((Elrevia.Vcl.Provider.TCustomProvider)DP).Data;
+								FDataSet.Data = ((Elrevia.Vcl.Provider.TCustomProvider)DP).Data;
 							}
 							finally
 							{
@@ -114,8 +114,8 @@ namespace Elrevia.Vcl.Design.CDSEdit
 		internal void AddDataSetName(System.String S)
 		{
 			Elrevia.Vcl.Db.TDataSet DS;
-			DS = (object)((Elrevia.Vcl.Design.DesignIntf.IDesigner60)FDesigner).GetComponent(S) as Elrevia.Vcl.Db.TDataSet;
-			if(!System.Object.Equals((object)Elrevia.Vcl.Classes.TComponentHelper.get_Owner(DS), (object)Elrevia.Vcl.Classes.TComponentHelper.get_Owner(FDataSet)))
+			DS = ((Elrevia.Vcl.Design.DesignIntf.IDesigner60)FDesigner).GetComponent(S) as Elrevia.Vcl.Db.TDataSet;
+			if(!System.Object.Equals(Elrevia.Vcl.Classes.TComponentHelper.get_Owner(DS), Elrevia.Vcl.Classes.TComponentHelper.get_Owner(FDataSet)))
 				DataSetList.Items.Add(Elrevia.Vcl.Classes.TComponentHelper.get_Name(Elrevia.Vcl.Classes.TComponentHelper.get_Owner(DS)) + "." + DS.Name);
 			else
 			{
