@@ -127,9 +127,9 @@ namespace Elrevia.Vcl.Design.IxEdit
                     EditForm.FindFiles();
                 }
                 EditForm.Do_Help_Setup();
-                // A modal result of 1 means OK. Any other way of closing the dialog counts as
-                // cancel and leaves List untouched.
-                bool Accepted = 1 == EditForm.ShowModal();
+                // Any way of closing the dialog other than OK counts as cancel and leaves List
+                // untouched.
+                bool Accepted = Elrevia.Vcl.Controls.Unit.mrOk == EditForm.ShowModal();
                 Result = Accepted;
                 if (Accepted)
                 {

@@ -56,12 +56,12 @@ namespace Elrevia.Vcl.Design.TblDsgn
         }
 
         /// <summary>
-        /// Shows a confirmation dialog with the formatted message. It returns true only when the
-        /// dialog result is 6, and 6 is the value MessageDlg returns for the Yes button.
+        /// Shows a Yes/No confirmation dialog with the formatted message. It returns true only when
+        /// the answer is Yes.
         /// </summary>
         internal static bool ConfirmMessage([In] string AMsg, [In] params object[] Args)
         {
-            bool Result = Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.SysUtils.Unit.Format(AMsg, Args), TMsgDlgType.mtConfirmation, (TMsgDlgButtons) 3, 0) == 6;
+            bool Result = Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.SysUtils.Unit.Format(AMsg, Args), TMsgDlgType.mtConfirmation, TMsgDlgButtons.mbYes | TMsgDlgButtons.mbNo, 0) == Elrevia.Vcl.Controls.Unit.mrYes;
             return Result;
         }
 

@@ -172,7 +172,7 @@ namespace Elrevia.Vcl.Design.Updsqled
             {
                 if (!string.IsNullOrEmpty(AErrStr))
                 {
-                    Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.SysUtils.Unit.Format(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.BDEConst.Unit), "Elrevia.Vcl.BDEConst:SSQLDataSetOpen"), new object[] { AErrStr }), TMsgDlgType.mtError, (TMsgDlgButtons) 4, 0);
+                    Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.SysUtils.Unit.Format(Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Vcl.BDEConst.Unit), "Elrevia.Vcl.BDEConst:SSQLDataSetOpen"), new object[] { AErrStr }), TMsgDlgType.mtError, TMsgDlgButtons.mbOK, 0);
                 }
             }
         }
