@@ -44,7 +44,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
 			{
 				if (DataSetList.ItemIndex >= 0)
 				{
-					Elrevia.Vcl.Forms.Unit.Screen.Cursor = (Elrevia.Vcl.Controls.TCursor)(-11);
+					Elrevia.Vcl.Forms.Unit.Screen.Cursor = Elrevia.Vcl.Controls.Unit.crHourGlass;
 					try
 					{
 						Elrevia.Vcl.Db.TDataSet NewData;
@@ -75,7 +75,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
 					{
 						// Resetting the cursor in finally means a failed copy never leaves the
 						// wait cursor showing.
-						Elrevia.Vcl.Forms.Unit.Screen.Cursor = (Elrevia.Vcl.Controls.TCursor)0;
+						Elrevia.Vcl.Forms.Unit.Screen.Cursor = Elrevia.Vcl.Controls.Unit.crDefault;
 					}
 				}
 				else
@@ -85,7 +85,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
 			{
 				// Clearing ModalResult keeps the dialog open after a failure, and the exception
 				// still propagates to the caller.
-				this.ModalResult = 0;
+				this.ModalResult = Elrevia.Vcl.Controls.Unit.mrNone;
 				throw;
 			}
 		}
@@ -141,7 +141,7 @@ namespace Elrevia.Vcl.Design.CDSEdit
 			}
 			else
 				this.ActiveControl = CancelBtn;
-			return this.ShowModal() == 1;
+			return this.ShowModal() == Elrevia.Vcl.Controls.Unit.mrOk;
 		}
 
         public TClientDataForm(System.ComponentModel.Component AOwner)
