@@ -78,7 +78,7 @@ namespace Elrevia.Vcl.Design.IBSqlEdit
 				SQLEditForm.StartTable = AStartTblName;
 				SQLEditForm.NameRequiresQuoteChar = ANeedsQuoteCharFunc;
 				SQLEditForm.SQLMemo.Lines.Text = SQL;
-				Result = (SQLEditForm.ShowModal() == 1);
+				Result = (SQLEditForm.ShowModal() == Elrevia.Vcl.Controls.Unit.mrOk);
 				if (Result)
 					SQL = SQLEditForm.SQLMemo.Lines.Text;
 			}

@@ -255,8 +255,8 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                     this.Wait(new Elrevia.Vcl.Design.IBUpdateSQLEditor.TWaitMethod(this.InitGenerateOptions));
                     this.PageControl.ActivePage = this.PageControl.get_Pages(0);
                     // The edited copies are only written back to the update component when the
-                    // dialog returns 1 (OK); on any other result the component keeps its old SQL.
-                    if (this.ShowModal() == 1) {
+                    // dialog returns mrOk; on any other result the component keeps its old SQL.
+                    if (this.ShowModal() == Elrevia.Vcl.Controls.Unit.mrOk) {
                         for (u = Elrevia.Vcl.Db.TUpdateKind.ukModify; u <= Elrevia.Vcl.Db.TUpdateKind.ukDelete; u++) {
                             this.FUpdateSQL.GetSQL(u).Assign(this.FSQL[(int)u]);
                         }
