@@ -722,8 +722,8 @@ namespace Elrevia.Vcl.Design.DSDesign {
 					columns++;
 				}
 				dialog.FieldKind.Columns = columns;
-				// A modal result of 1 (OK) accepts the new field.
-				if (dialog.ShowModal() == 1) {
+				// A modal result of mrOk accepts the new field.
+				if (dialog.ShowModal() == Elrevia.Vcl.Controls.Unit.mrOk) {
 					field = dialog.Field;
 					if (Visible) RefreshView();
 					Designer.Modified();
@@ -745,7 +745,7 @@ namespace Elrevia.Vcl.Design.DSDesign {
 				dialog.Designer = Designer;
 				dialog.Dataset = Dataset;
 				dialog.ConfigureForLookupOnly(ADataSet, AKey, ALookup, AResult, AType, ASize);
-				if (dialog.ShowModal() == 1) {
+				if (dialog.ShowModal() == Elrevia.Vcl.Controls.Unit.mrOk) {
 					field = dialog.Field;
 					if (Visible) RefreshView();
 					Designer.Modified();
@@ -787,8 +787,8 @@ namespace Elrevia.Vcl.Design.DSDesign {
 				dialog.SelectAll();
 				dialog.FieldsList.ItemIndex = 0;
 				// With All set, every listed definition is created without showing the dialog.
-				// Otherwise any modal result other than 2 (Cancel) creates the selected names.
-				if (All || dialog.ShowModal() != 2) result = CreateFieldsFromList(dialog.FieldsList);
+				// Otherwise any modal result other than mrCancel creates the selected names.
+				if (All || dialog.ShowModal() != Elrevia.Vcl.Controls.Unit.mrCancel) result = CreateFieldsFromList(dialog.FieldsList);
 			}
 			finally {
 				dialog.Release();

@@ -101,7 +101,7 @@ namespace Elrevia.Vcl.Design.FldLinks
         public bool Edit()
         {
             this.InitializeLists();
-            if (this.ShowModal() != 1)
+            if (this.ShowModal() != Elrevia.Vcl.Controls.Unit.mrOk)
             {
                 return false;
             }
