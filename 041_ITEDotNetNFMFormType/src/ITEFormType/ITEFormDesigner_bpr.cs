@@ -129,7 +129,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
             Elrevia.Vcl.Classes.Unit.SetComponentDesigning(designForm, false, false);
             Result = false;
             break;
-          case 256 : 
+          case Elrevia.Vcl.Messages.Unit.WM_KEYDOWN : 
             TITEFormDesigner.HandleKeyDown(this, new TWMKey(Message));
             break;
           case 274 : 
@@ -144,7 +144,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
               Result = false;
             break;
           // A left click on the form itself, not on a child, clears the selection.
-          case 513 : 
+          case Elrevia.Vcl.Messages.Unit.WM_LBUTTONDOWN : 
             grabHandles.Selection = null;
             break;
           default : 
@@ -162,9 +162,9 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
           wSender = wSender.Parent;
         switch (Message.Msg)
         {
-          case 513 : 
-          case 514 : 
-          case 512 : 
+          case Elrevia.Vcl.Messages.Unit.WM_LBUTTONDOWN : 
+          case Elrevia.Vcl.Messages.Unit.WM_LBUTTONUP : 
+          case Elrevia.Vcl.Messages.Unit.WM_MOUSEMOVE : 
             // The mouse position is relative to the control that got the message, so it goes
             // through screen coordinates into form client coordinates, the space the grab handles
             // use.
@@ -172,13 +172,13 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
             pt = ((TControl)designForm).ScreenToClient(pt);
             switch (Message.Msg)
             {
-              case 513 : 
+              case Elrevia.Vcl.Messages.Unit.WM_LBUTTONDOWN : 
                 grabHandles.GrabMouseDown(wSender, Elrevia.Vcl.Controls.TMouseButton.mbLeft, new Elrevia.Vcl.Classes.TShiftState(), pt.X, pt.Y);
                 break;
-              case 514 : 
+              case Elrevia.Vcl.Messages.Unit.WM_LBUTTONUP : 
                 grabHandles.GrabMouseUp(wSender, Elrevia.Vcl.Controls.TMouseButton.mbLeft, new Elrevia.Vcl.Classes.TShiftState(), pt.X, pt.Y);
                 break;
-              case 512 : 
+              case Elrevia.Vcl.Messages.Unit.WM_MOUSEMOVE : 
                 grabHandles.GrabMouseMove(wSender, new Elrevia.Vcl.Classes.TShiftState(), pt.X, pt.Y);
                 break;
             }
@@ -657,14 +657,14 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
     wCharCode = AKey.CharCode;
     switch (wCharCode)
     {
-      case 9 : 
+      case Elrevia.Vcl.Windows.Unit.VK_TAB : 
         if ((((int)Elrevia.Vcl.Forms.Unit.KeyboardStateToShiftState()) & (int)(TShiftState.ssShift)) != 0)
           TITEFormDesigner.SelectPrevious(AConstructor, AConstructor.grabHandles.Selection, false);
         else
           TITEFormDesigner.SelectNext(AConstructor, AConstructor.grabHandles.Selection, true);
         break;
       // Escape moves the selection up to its parent, and clears it once the parent is the form.
-      case 27 : 
+      case Elrevia.Vcl.Windows.Unit.VK_ESCAPE : 
         if (AConstructor.grabHandles.Selection == null)
           break;
         if (Equals(AConstructor.grabHandles.Selection.Parent, AConstructor.designForm))
@@ -672,12 +672,12 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
         else
           AConstructor.grabHandles.Selection = AConstructor.grabHandles.Selection.Parent;
         break;
-      case 37 : 
-      case 38 : 
-      case 39 : 
-      case 40 : 
+      case Elrevia.Vcl.Windows.Unit.VK_LEFT : 
+      case Elrevia.Vcl.Windows.Unit.VK_UP : 
+      case Elrevia.Vcl.Windows.Unit.VK_RIGHT : 
+      case Elrevia.Vcl.Windows.Unit.VK_DOWN : 
         if (AConstructor.grabHandles.Selection != null)
-          TITEFormDesigner.HandleArrowKey(AConstructor, AKey.CharCode - 37, Elrevia.Vcl.Forms.Unit.KeyboardStateToShiftState());
+          TITEFormDesigner.HandleArrowKey(AConstructor, AKey.CharCode - Elrevia.Vcl.Windows.Unit.VK_LEFT, Elrevia.Vcl.Forms.Unit.KeyboardStateToShiftState());
         break;
     }
   }
