@@ -132,8 +132,7 @@ namespace Elrevia.Vcl.Design.DRIntf
         /// </summary>
         public static bool IsNullID([In] object ID)
         {
-            bool Result = false;
-            return Result;
+            return false;
         }
 
         public static void DictionaryDeactivate()
@@ -145,8 +144,7 @@ namespace Elrevia.Vcl.Design.DRIntf
         /// </summary>
         public static bool DictionaryActive()
         {
-            bool Result = false;
-            return Result;
+            return false;
         }
 
         [return: TAttrID]

@@ -76,14 +76,12 @@ namespace Elrevia.Vcl.Design.GqeDelph
 
         public static bool GQELoadAttempted()
         {
-            bool Result = __hLibGQE != 0;
-            return Result;
+            return __hLibGQE != 0;
         }
 
         public static bool GQELoaded()
         {
-            bool Result = (__hLibGQE != 0) && (__hLibGQE != -1);
-            return Result;
+            return (__hLibGQE != 0) && (__hLibGQE != -1);
         }
 
         public static void UnloadGQE()

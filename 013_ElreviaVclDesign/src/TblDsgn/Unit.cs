@@ -61,8 +61,7 @@ namespace Elrevia.Vcl.Design.TblDsgn
         /// </summary>
         internal static bool ConfirmMessage([In] string AMsg, [In] params object[] Args)
         {
-            bool Result = Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.SysUtils.Unit.Format(AMsg, Args), TMsgDlgType.mtConfirmation, TMsgDlgButtons.mbYes | TMsgDlgButtons.mbNo, 0) == Elrevia.Vcl.Controls.Unit.mrYes;
-            return Result;
+            return Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.SysUtils.Unit.Format(AMsg, Args), TMsgDlgType.mtConfirmation, TMsgDlgButtons.mbYes | TMsgDlgButtons.mbNo, 0) == Elrevia.Vcl.Controls.Unit.mrYes;
         }
 
         /// <summary>
