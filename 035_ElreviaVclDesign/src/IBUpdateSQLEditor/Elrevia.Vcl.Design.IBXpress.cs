@@ -201,8 +201,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
             // With a quote character of a double quote and table ORDERS, the prefix is "ORDERS".
             // including the trailing dot.
             if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(QuoteChar, "") != 0) {
-                string result = string.Format("{0}{1}{0}.", QuoteChar, TabName);
-                return result;
+                return string.Format("{0}{1}{0}.", QuoteChar, TabName);
             } else {
                 return "";
             }
