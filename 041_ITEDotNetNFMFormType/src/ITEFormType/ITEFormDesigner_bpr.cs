@@ -245,8 +245,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
 
   protected internal string UniqueName ([In] string BaseName)
   {
-    System.String Result = null;
-    return Result;
+    return null;
   }
     
   string Elrevia.Vcl.Forms.IDesignerHook.UniqueName (string BaseName)
