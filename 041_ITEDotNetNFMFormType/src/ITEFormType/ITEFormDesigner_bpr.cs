@@ -101,8 +101,8 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
     {
       switch (Message.Msg)
       {
-        // Without the design flag the form handles its own paint message here; designing is
-        // switched off for the paint so the form draws as at run time.
+        // Message 16 is WM_CLOSE: designing is switched off so that the form closes as it would
+        // at run time.
         case 16 : 
           Elrevia.Vcl.Classes.Unit.SetComponentDesigning(designForm, false, false);
           break;
