@@ -257,8 +257,8 @@ namespace Elrevia.Vcl.Design.DataSnapReg
         {
             int i;
             
-            int loopTemp1 = PropCount - 1;
-            for (i = 0; i <= loopTemp1; ++i)
+            int last = PropCount - 1;
+            for (i = 0; i <= last; ++i)
             {
                 if (Elrevia.Vcl.Classes.TComponentHelper.get_Name((System.ComponentModel.Component)GetComponent(i)) == name)
                     return true;
