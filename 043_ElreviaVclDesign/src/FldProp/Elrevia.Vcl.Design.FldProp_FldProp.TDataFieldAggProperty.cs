@@ -30,24 +30,24 @@ namespace Elrevia.Vcl.Design.FldProp
 
         public override void GetValueList(TStrings List)
         {
-            TDataSource anObject = (TDataSource) Elrevia.Vcl.TypInfo.Unit.GetObjectProp(base.GetComponent(0), this.GetDataSourcePropName(), (ClassReference) null);
-            if ((anObject != null) && (anObject.DataSet != null))
+            TDataSource dataSource = (TDataSource) Elrevia.Vcl.TypInfo.Unit.GetObjectProp(base.GetComponent(0), this.GetDataSourcePropName(), (ClassReference) null);
+            if ((dataSource != null) && (dataSource.DataSet != null))
             {
-                anObject.DataSet.GetFieldNames(List);
+                dataSource.DataSet.GetFieldNames(List);
                 // Aggregates are collected into a temporary list and appended, so they come after
                 // the regular fields.
-                if (anObject.DataSet.AggFields.Count > 0)
+                if (dataSource.DataSet.AggFields.Count > 0)
                 {
-                    TStringList list2 = new TStringList();
+                    TStringList aggList = new TStringList();
                     try
                     {
-                        anObject.DataSet.AggFields.GetFieldNames(list2);
-                        List.AddStrings(list2);
+                        dataSource.DataSet.AggFields.GetFieldNames(aggList);
+                        List.AddStrings(aggList);
                     }
                     finally
                     {
                         // The temporary list is freed even when collecting names throws.
-                        list2.Free();
+                        aggList.Free();
                     }
                 }
             }
