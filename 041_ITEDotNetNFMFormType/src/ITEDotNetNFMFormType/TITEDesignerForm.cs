@@ -32,7 +32,7 @@ namespace ITEDotNetNFMFormType
       {
          // Tag is set only for forms opened with a designer, so the flag passed to Closed is true
          // for forms opened as originals.
-         if (notifier != null) notifier.Closed(!(((TControl)designerForm).Tag != null));
+         if (notifier != null) notifier.Closed(!(designerForm.Tag != null));
       }
       protected internal void CreateDesigner([In] string ARootName)
       {
@@ -114,7 +114,7 @@ namespace ITEDotNetNFMFormType
          {
             CreateDesigner(rootName);
             // Marks the form as a design copy; HandleFormClose reads this mark.
-            form.Tag = (object)(byte)1;
+            form.Tag = (byte)1;
          }
       }
       void IITEDesignerForm.InitForm(string AFileName, UInt32 ALCID, bool Orig)
@@ -141,11 +141,11 @@ namespace ITEDotNetNFMFormType
       }
       protected internal int get_Left()
       {
-         return ((TControl) designerForm).Left;
+         return designerForm.Left;
       }
       protected internal int get_Top()
       {
-         return ((TControl) designerForm).Top;
+         return designerForm.Top;
       }
       protected internal int get_Width()
       {
@@ -157,11 +157,11 @@ namespace ITEDotNetNFMFormType
       }
       protected internal void set_Left(int Value)
       {
-         ((TControl)designerForm).Left = Value;
+         designerForm.Left = Value;
       }
       protected internal void set_Top(int Value)
       {
-         ((TControl)designerForm).Top = Value;
+         designerForm.Top = Value;
       }
       protected internal void set_Width(int Value)
       {

@@ -169,7 +169,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
             // through screen coordinates into form client coordinates, the space the grab handles
             // use.
             pt = Sender.ClientToScreen(Elrevia.Vcl.Windows.Unit.SmallPointToPoint(new TWMMouse(Message).Pos));
-            pt = ((TControl)designForm).ScreenToClient(pt);
+            pt = designForm.ScreenToClient(pt);
             switch (Message.Msg)
             {
               case Elrevia.Vcl.Messages.Unit.WM_LBUTTONDOWN : 
@@ -212,10 +212,10 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
         w_Form = designForm;
         w_Form.Canvas.Pen.Mode = Elrevia.Vcl.Graphics.TPenMode.pmXor;
         y = GridOffset.Y;
-        while (y < ((TControl)w_Form).Height)
+        while (y < w_Form.Height)
         {
           x = GridOffset.X;
-          while (x < ((TControl)w_Form).Width)
+          while (x < w_Form.Width)
           {
             w_Form.Canvas.set_Pixels(x, y, (Elrevia.Vcl.Graphics.TColor)0xFFD8CE);
             x += this.GridSize.X;
