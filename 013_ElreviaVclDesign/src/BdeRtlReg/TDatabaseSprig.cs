@@ -63,17 +63,17 @@ public partial class TDatabaseSprig : TComponentSprig
 	public override bool DragDropTo(TSprig AItem)
 	{
 		bool Changed;
-		if ((object)AItem is TSessionSprig)
+		if (AItem is TSessionSprig)
 		{
 			Changed = !Elrevia.Vcl.SysUtils.Unit.SameText(((AItem.Item as TSession)).get_SessionName(), ((base.Item as TDatabase)).SessionName);
 			if (Changed) ((base.Item as TDatabase)).SessionName = ((AItem.Item as TSession)).get_SessionName();
 		}
-		else if ((object)AItem is TImpliedSessionSprig)
+		else if (AItem is TImpliedSessionSprig)
 		{
 			Changed = !Elrevia.Vcl.SysUtils.Unit.SameText((AItem as TImpliedSessionSprig).sessionName, ((base.Item as TDatabase)).SessionName);
 			if (Changed) ((base.Item as TDatabase)).SessionName = (AItem as TImpliedSessionSprig).sessionName;
 		}
-		else if ((object)AItem is TDefaultSessionSprig)
+		else if (AItem is TDefaultSessionSprig)
 		{
 			string SessionName = ((base.Item as TDatabase)).SessionName;
 			// Dropping on the default session counts as a change unless the name is already empty

@@ -63,7 +63,7 @@ public partial class TSQLParser
 					this.a();
 					while (this.token == TSQLToken.stSymbol)
 					{
-						List.AddObject(this.tokenString, (object)this.symbolQuoted);
+						List.AddObject(this.tokenString, this.symbolQuoted);
 						// A second symbol after a table name is taken as its alias and skipped, so
 						// "FROM A X, B" yields A and B.
 						if (this.a() == TSQLToken.stSymbol) this.a();
