@@ -86,9 +86,9 @@ namespace Elrevia.Vcl.Design.DSDefine
 				Last++;
 				do
 				{
-					if (RegisteredFieldClasses.IndexOf(FieldClasses[I] as object) == -1)
+					if (RegisteredFieldClasses.IndexOf(FieldClasses[I]) == -1)
 					{
-						RegisteredFieldClasses.Add(FieldClasses[I] as object);
+						RegisteredFieldClasses.Add(FieldClasses[I]);
 						Vcl.Classes.Unit.RegisterClass((ClassReference)FieldClasses[I]);
 					}
 					I++;
