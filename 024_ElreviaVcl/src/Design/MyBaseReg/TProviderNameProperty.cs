@@ -27,7 +27,7 @@ namespace Elrevia.Vcl.Design.MyBaseReg
 		/// </summary>
 		public override void GetValues(Elrevia.Vcl.Classes.TGetStrProc Proc)
 		{
-			Elrevia.Vcl.DBClient.TCustomClientDataSet Cds = ((object)this.GetComponent(0) as Elrevia.Vcl.DBClient.TCustomClientDataSet);
+			Elrevia.Vcl.DBClient.TCustomClientDataSet Cds = (this.GetComponent(0) as Elrevia.Vcl.DBClient.TCustomClientDataSet);
 			Elrevia.Vcl.DBClient.TCustomRemoteServer Server = Cds.RemoteServer;
 			Elrevia.Vcl.DBClient.TConnectionBroker Broker = Cds.ConnectionBroker;
 			if (Server != null)
