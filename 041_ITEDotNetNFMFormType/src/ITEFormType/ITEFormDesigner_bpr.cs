@@ -397,7 +397,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
   {
     isEnabled = true;
     designForm = AForm;
-    systemMenuHandle = Elrevia.Vcl.Windows.Unit.GetSystemMenu(designForm.Handle, System.Convert.ToBoolean(0));
+    systemMenuHandle = Elrevia.Vcl.Windows.Unit.GetSystemMenu(designForm.Handle, false);
     Elrevia.Vcl.Windows.Unit.AppendMenu(systemMenuHandle, Elrevia.Vcl.Windows.Unit.MF_SEPARATOR, 0, "-");
     Elrevia.Vcl.Windows.Unit.AppendMenu(systemMenuHandle, Elrevia.Vcl.Windows.Unit.MF_STRING, 16, Unit.SFormDesignerTestMenu);
     // Setting the design flag on and then off again leaves the form in run-time state until OnShow
@@ -406,7 +406,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
     Elrevia.Vcl.Classes.Unit.SetComponentDesigning(designForm, false, false);
     if (designForm is Elrevia.Vcl.Forms.TForm)
       (designForm as Elrevia.Vcl.Forms.TForm).OnShow = new Elrevia.Vcl.Classes.TNotifyEvent(this.HandleFormShow);
-    grabHandles = new TGrabHandles(null, this as ITEFormDesigner.IITEFormDesignerOptions, ARootName);
+    grabHandles = new TGrabHandles(null, this, ARootName);
     grabHandles.Parent = designForm;
     // The defaults go through the setters, so each one invalidates the form. grabHandles must be
     // created first, because the Enabled setter and IsDesignMsg use it.
