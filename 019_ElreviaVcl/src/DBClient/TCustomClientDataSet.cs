@@ -229,9 +229,8 @@ namespace Elrevia.Vcl.DBClient {
 			if (this.MinGroupLevel > this.GroupingDepth) {
 				this.GroupingDepth = this.MinGroupLevel;
 			}
-			int num = 1;
 			int i = this.GroupingDepth;
-			int index = num;
+			int index = 1;
 			TAggregate aggregate;
 			if (i >= index) {
 				i++;
@@ -446,8 +445,7 @@ namespace Elrevia.Vcl.DBClient {
 		}
 
 		internal void RegisterNotifyCallback() {
-			bool flag = !this.IsOpen;
-			if (flag) {
+			if (!this.IsOpen) {
 				Check(this.DSCursor.SetNotifyCallBack(0u, new Elrevia.Vcl.DSIntf.pfCHANGECallBack(this.ResyncCurrentRecord)));
 				this.IsOpen = true;
 			}
@@ -459,8 +457,7 @@ namespace Elrevia.Vcl.DBClient {
 
 		internal void SetProviderEndOfFile(bool value) {
 			this.ProviderAtEof = value;
-			bool flag = this.CloneOrigin != null;
-			if (flag) {
+			if (this.CloneOrigin != null) {
 				this.CloneOrigin.ProviderEOF = value;
 			}
 		}
@@ -480,8 +477,7 @@ namespace Elrevia.Vcl.DBClient {
 
 		internal void SetRemoteReadOnly(bool value) {
 			this.IsReadOnly = value;
-			bool flag = this.DSBase != null;
-			if (flag) {
+			if (this.DSBase != null) {
 				Check(this.DSBase.SetProp(Elrevia.Vcl.DSIntf.DSProp.dspropREADONLY, (uint)(value ? 1 : 0)));
 				this.IsWritable = !value;
 			}
@@ -754,18 +750,18 @@ namespace Elrevia.Vcl.DBClient {
 			// Each status bit adds a weight to the change-index view mask: the 2 bit adds 8, 4
 			// adds 4, 8 adds 2. Switching the index to CHANGEINDEX shows only matching records.
 			if (value != (TUpdateStatusSet)0) {
-				int num = 0;
+				int viewMask = 0;
 				if (((int)value & 2) != 0) {
-					num = 8;
+					viewMask = 8;
 				}
 				if (((int)value & 4) != 0) {
-					num += 4;
+					viewMask += 4;
 				}
 				if (((int)value & 8) != 0) {
-					num += 2;
+					viewMask += 2;
 				}
 				this.IndexName = "CHANGEINDEX";
-				Check(this.DSBase.SetProp(Elrevia.Vcl.DSIntf.DSProp.dspropCHANGEINDEX_VIEW, (uint)num));
+				Check(this.DSBase.SetProp(Elrevia.Vcl.DSIntf.DSProp.dspropCHANGEINDEX_VIEW, (uint)viewMask));
 			} else {
 				// An empty status set restores default order only if the change index was in use,
 				// keeping any other index the user chose.
@@ -810,16 +806,15 @@ namespace Elrevia.Vcl.DBClient {
 			dest.Modified = source.Modified;
 			dest.Exclusive = source.Exclusive;
 			dest.FieldCount = source.FieldCount;
-			int i = 0;
 			int index;
-			int num = this.KeyFieldCount2 - 1;
-			index = i;
-			if (num >= index) {
-				num++;
+			int limit = this.KeyFieldCount2 - 1;
+			index = 0;
+			if (limit >= index) {
+				limit++;
 				do {
 					Marshal.WriteByte(dest.Data, index, Marshal.ReadByte(source.Data, index));
 					index++;
-				} while (index != num);
+				} while (index != limit);
 			}
 		}
 
@@ -828,15 +823,13 @@ namespace Elrevia.Vcl.DBClient {
 		}
 
 		protected internal virtual void DoAfterApplyUpdates([OleVariant] ref object OwnerData) {
-			bool flag = this.AfterApplyUpdatesHandler != null;
-			if (flag) {
+			if (this.AfterApplyUpdatesHandler != null) {
 				this.AfterApplyUpdatesHandler(this, ref OwnerData);
 			}
 		}
 
 		protected internal virtual void DoBeforeApplyUpdates([OleVariant] ref object OwnerData) {
-			bool flag = this.BeforeApplyUpdatesHandler != null;
-			if (flag) {
+			if (this.BeforeApplyUpdatesHandler != null) {
 				this.BeforeApplyUpdatesHandler(this, ref OwnerData);
 			}
 		}
@@ -853,29 +846,25 @@ namespace Elrevia.Vcl.DBClient {
 		}
 
 		protected internal virtual void DoAfterGetParams([OleVariant] ref object OwnerData) {
-			bool flag = this.AfterGetParamsHandler != null;
-			if (flag) {
+			if (this.AfterGetParamsHandler != null) {
 				this.AfterGetParamsHandler(this, ref OwnerData);
 			}
 		}
 
 		protected internal virtual void DoBeforeGetParams([OleVariant] ref object OwnerData) {
-			bool flag = this.BeforeGetParamsHandler != null;
-			if (flag) {
+			if (this.BeforeGetParamsHandler != null) {
 				this.BeforeGetParamsHandler(this, ref OwnerData);
 			}
 		}
 
 		protected internal virtual void DoAfterGetRecords([OleVariant] ref object OwnerData) {
-			bool flag = this.AfterGetRecordsHandler != null;
-			if (flag) {
+			if (this.AfterGetRecordsHandler != null) {
 				this.AfterGetRecordsHandler(this, ref OwnerData);
 			}
 		}
 
 		protected internal virtual void DoBeforeGetRecords([OleVariant] ref object OwnerData) {
-			bool flag = this.BeforeGetRecordsHandler != null;
-			if (flag) {
+			if (this.BeforeGetRecordsHandler != null) {
 				this.BeforeGetRecordsHandler(this, ref OwnerData);
 			}
 		}
