@@ -747,18 +747,19 @@ namespace Elrevia.Vcl.DBClient {
 
 		internal void SetUpdateStatus([In] TUpdateStatusSet value) {
 			this.CheckBrowseMode();
-			// Each status bit adds a weight to the change-index view mask: the 2 bit adds 8, 4
-			// adds 4, 8 adds 2. Switching the index to CHANGEINDEX shows only matching records.
+			// Each status adds its record attribute to the change-index view mask: usModified
+			// dsRecModified, usInserted dsRecNew, usDeleted dsRecDeleted. Switching the index to
+			// CHANGEINDEX shows only matching records.
 			if (value != (TUpdateStatusSet)0) {
 				int viewMask = 0;
-				if (((int)value & 2) != 0) {
-					viewMask = 8;
+				if ((value & TUpdateStatusSet.usModified) != 0) {
+					viewMask = DSIntf.Unit.dsRecModified;
 				}
-				if (((int)value & 4) != 0) {
-					viewMask += 4;
+				if ((value & TUpdateStatusSet.usInserted) != 0) {
+					viewMask += DSIntf.Unit.dsRecNew;
 				}
-				if (((int)value & 8) != 0) {
-					viewMask += 2;
+				if ((value & TUpdateStatusSet.usDeleted) != 0) {
+					viewMask += DSIntf.Unit.dsRecDeleted;
 				}
 				this.IndexName = "CHANGEINDEX";
 				Check(this.DSBase.SetProp(Elrevia.Vcl.DSIntf.DSProp.dspropCHANGEINDEX_VIEW, (uint)viewMask));
