@@ -448,9 +448,9 @@ namespace Elrevia.Vcl.DBClient
 		internal void FillIndexDesc(ref DSIDXDesc desc, [In] string name, [In] string fields, [In] string descFields, [In] string caseInsFields, TIndexOptions options)
 		{
 			desc.szName = name;
-			desc.bUnique = (LongBool)((((int)options & 2) != 0) ? -1 : 0);
-			LongBool descending = (LongBool)((((int)options & 4) != 0 && string.IsNullOrEmpty(descFields)) ? -1 : 0);
-			LongBool caseInsensitive = (LongBool)((((int)options & 8) != 0 && string.IsNullOrEmpty(caseInsFields)) ? -1 : 0);
+			desc.bUnique = (LongBool)(((options & TIndexOptions.ixUnique) != 0) ? -1 : 0);
+			LongBool descending = (LongBool)(((options & TIndexOptions.ixDescending) != 0 && string.IsNullOrEmpty(descFields)) ? -1 : 0);
+			LongBool caseInsensitive = (LongBool)(((options & TIndexOptions.ixCaseInsensitive) != 0 && string.IsNullOrEmpty(caseInsFields)) ? -1 : 0);
 			int pos = 1;
 			// pos is 1-based and is advanced by ExtractFieldName, so the loop ends when the field
 			// list is used up or 16 fields are filled.

@@ -144,9 +144,9 @@ namespace Elrevia.Vcl.DBClient
             string FieldName;
             DSFLDDesc FieldDesc = FieldDescs[DescNo];
             DescNo = DescNo + 1;
-            // When attribute bit 8 is set, no definition is made, but the field id is still used,
-            // so FieldNo values stay in step with the packet.
-            if ((FieldDesc.iFldAttr & 8) != 0)
+            // A field with the link attribute (fldAttrLINK) gets no definition, but its field id is
+            // still used, so FieldNo values stay in step with the packet.
+            if ((FieldDesc.iFldAttr & Elrevia.Vcl.DSIntf.Unit.fldAttrLINK) != 0)
             {
                 FieldID = FieldID + 1;
             }

@@ -425,8 +425,8 @@ namespace Elrevia.Vcl.DBClient
 				}
 			}
 			// The mask 4095 strips the array and by-reference flags from the variant type code.
-			uint paramType = (uint)Unit.ParamTypeFromVarType(VariantUnit.VarType(Value) & 4095);
-			uint paramLength = (uint)Unit.ParamLenFromVarType(VariantUnit.VarType(Value) & 4095);
+			uint paramType = (uint)Unit.ParamTypeFromVarType(VariantUnit.VarType(Value) & VariantUnit.varTypeMask);
+			uint paramLength = (uint)Unit.ParamLenFromVarType(VariantUnit.VarType(Value) & VariantUnit.varTypeMask);
 			IntPtr valuePtr = IntPtr.Zero;
 			try
 			{
@@ -595,15 +595,15 @@ namespace Elrevia.Vcl.DBClient
 			}
 			// The status byte is read from the record info at RecInfoOffset.
 			byte attribute = ((TRecInfo)Marshal.PtrToStructure((IntPtr)(buffer + RecInfoOffset), typeof(TRecInfo))).Attribute;
-			if ((attribute & 8) != 0)
+			if ((attribute & DSIntfUnit.dsRecModified) != 0)
 			{
 				return TUpdateStatus.usModified;
 			}
-			if ((attribute & 2) != 0)
+			if ((attribute & DSIntfUnit.dsRecDeleted) != 0)
 			{
 				return TUpdateStatus.usDeleted;
 			}
-			if ((attribute & 4) != 0)
+			if ((attribute & DSIntfUnit.dsRecNew) != 0)
 			{
 				return TUpdateStatus.usInserted;
 			}
