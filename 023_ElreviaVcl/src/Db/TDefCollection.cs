@@ -107,10 +107,9 @@ namespace Elrevia.Vcl.Db
       try
       {
         List.Clear();
-        int index1 = 0;
-        int num = this.Count - 1;
-        int index2 = index1;
-        if (num < index2)
+        int last = this.Count - 1;
+        int index2 = 0;
+        if (last < index2)
           return;
         do
         {
@@ -120,7 +119,7 @@ namespace Elrevia.Vcl.Db
             List.Add(tnamedItem.Name);
           ++index2;
         }
-        while (index2 != num + 1);
+        while (index2 != last + 1);
       }
       finally
       {
@@ -130,10 +129,9 @@ namespace Elrevia.Vcl.Db
 
     public int IndexOf([In] string AName)
     {
-      int index1 = 0;
-      int num = this.Count - 1;
-      int index2 = index1;
-      if (num >= index2)
+      int last = this.Count - 1;
+      int index2 = 0;
+      if (last >= index2)
       {
         do
         {
@@ -142,7 +140,7 @@ namespace Elrevia.Vcl.Db
             return index2;
           ++index2;
         }
-        while (index2 != num + 1);
+        while (index2 != last + 1);
       }
       return -1;
     }

@@ -48,32 +48,30 @@ namespace Elrevia.Vcl.Db
     }
 
     private static void AddFieldDefs(
-      [In] TFieldDefList c,
-      [In] string d,
-      [In] TFieldDefs e)
+      [In] TFieldDefList list,
+      [In] string prefix,
+      [In] TFieldDefs fieldDefs)
     {
-      int index1 = 0;
-      int num1 = ((TCollection) e).Count - 1;
-      int index2 = index1;
-      if (num1 < index2)
+      int last = ((TCollection) fieldDefs).Count - 1;
+      int index2 = 0;
+      if (last < index2)
         return;
       do
       {
-        TFieldDef index3 = e[index2];
-        string str = d + index3.Name;
-        c.AddObject(str, (object) index3);
-        if (index3.HasChildDefs())
+        TFieldDef fieldDef = fieldDefs[index2];
+        string str = prefix + fieldDef.Name;
+        list.AddObject(str, (object) fieldDef);
+        if (fieldDef.HasChildDefs())
         {
           // Each array element gets its own entry, for example "Arr[0]", "Arr[1]" for a size of 2.
           // Every entry points to the same first child definition.
-          if (index3.DataType == TFieldType.ftArray)
+          if (fieldDef.DataType == TFieldType.ftArray)
           {
-            TFieldDef index4 = index3.ChildDefs[0];
-            int size = index3.Size;
-            int index5 = 0;
-            int num2 = size - 1;
-            int index6 = index5;
-            if (num2 >= index6)
+            TFieldDef elementDef = fieldDef.ChildDefs[0];
+            int size = fieldDef.Size;
+            int lastElement = size - 1;
+            int index6 = 0;
+            if (lastElement >= index6)
             {
               do
               {
@@ -84,24 +82,24 @@ namespace Elrevia.Vcl.Db
                   (object) index6
                 };
                 string s = Elrevia.Vcl.SysUtils.Unit.Format(format, objArray);
-                c.AddObject(s, (object) index4);
+                list.AddObject(s, (object) elementDef);
                 // Only structured element types are expanded further, with names such as
                 // "Arr[0].X".
-                if (index4.DataType == TFieldType.ftADT)
-                  TFieldDefList.AddFieldDefs(c, s + ".", index4.ChildDefs);
+                if (elementDef.DataType == TFieldType.ftADT)
+                  TFieldDefList.AddFieldDefs(list, s + ".", elementDef.ChildDefs);
                 ++index6;
               }
-              while (index6 != num2 + 1);
+              while (index6 != lastElement + 1);
             }
           }
-          else if ((index3.Attributes & TFieldAttributes.faUnNamed) != 0)
-            TFieldDefList.AddFieldDefs(c, "", index3.ChildDefs);
+          else if ((fieldDef.Attributes & TFieldAttributes.faUnNamed) != 0)
+            TFieldDefList.AddFieldDefs(list, "", fieldDef.ChildDefs);
           else
-            TFieldDefList.AddFieldDefs(c, d + index3.Name + ".", index3.ChildDefs);
+            TFieldDefList.AddFieldDefs(list, prefix + fieldDef.Name + ".", fieldDef.ChildDefs);
         }
         ++index2;
       }
-      while (index2 != num1 + 1);
+      while (index2 != last + 1);
     }
 
     [CLSCompliant(false)]

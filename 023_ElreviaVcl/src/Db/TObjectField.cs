@@ -20,9 +20,8 @@ namespace Elrevia.Vcl.Db
       // The child field list and every child field are pointed at this field's dataset, so the
       // whole structured value stays on one dataset.
       this.b.hp = this.DataSet;
-      int index1 = 0;
       int index2 = this.b.Count - 1;
-      int index3 = index1;
+      int index3 = 0;
       if (index2 >= index3)
       {
         do
@@ -55,9 +54,8 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void FreeBuffers()
     {
-      int index1 = 0;
       int index2 = this.b.Count - 1;
-      int index3 = index1;
+      int index3 = 0;
       if (index2 < index3)
         return;
       do
@@ -77,24 +75,23 @@ namespace Elrevia.Vcl.Db
     [return: Variant]
     protected internal override object GetAsVariant()
     {
-      object obj;
+      object result;
       if (this.IsNull)
       {
-        obj = Elrevia.Vcl.Variants.Unit.Null();
+        result = Elrevia.Vcl.Variants.Unit.Null();
       }
       else
       {
         // The result is a zero-based variant array with one element per child. The element type
         // code is 12.
-        obj = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[2]{ 0, this.FieldCount - 1 }, 12);
-        int index1 = 0;
+        result = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[2]{ 0, this.FieldCount - 1 }, 12);
         int index2 = this.FieldCount - 1;
-        int index3 = index1;
+        int index3 = 0;
         if (index2 >= index3)
         {
           do
           {
-            VariantHelper.set_Items(obj, new int[1]
+            VariantHelper.set_Items(result, new int[1]
             {
               index3
             }, this.GetFieldValue(index3));
@@ -103,7 +100,7 @@ namespace Elrevia.Vcl.Db
           while (index3 != index2 + 1);
         }
       }
-      return obj;
+      return result;
     }
 
     protected internal override int GetDefaultWidth()
@@ -113,9 +110,8 @@ namespace Elrevia.Vcl.Db
       int val1 = 10;
       if (this.b.Count > 0)
       {
-        int index1 = 0;
         int index2 = this.b.Count - 1;
-        int index3 = index1;
+        int index3 = 0;
         if (index2 >= index3)
         {
           do
@@ -142,9 +138,8 @@ namespace Elrevia.Vcl.Db
       bool hasConstraints = base.GetHasConstraints();
       if (!hasConstraints)
       {
-        int index1 = 0;
         int index2 = this.ig.Count - 1;
-        int index3 = index1;
+        int index3 = 0;
         if (index2 >= index3)
         {
           do
@@ -164,11 +159,11 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void SetChildOrder(Component Component, int Order)
     {
-      object obj = (object) (TField) Component;
+      TField field = (TField) Component;
       // Fields that are not children of this field are ignored.
-      if (this.ig.IndexOf(obj as TField) < 0)
+      if (this.ig.IndexOf(field) < 0)
         return;
-      (obj as TField).set_Index(Order);
+      field.set_Index(Order);
     }
 
     protected internal override void SetDataSet(TDataSet ADataSet)
@@ -193,9 +188,8 @@ namespace Elrevia.Vcl.Db
         try
         {
           this.ee = Value;
-          int index1 = 0;
           int index2 = this.ig.Count - 1;
-          int index3 = index1;
+          int index3 = 0;
           if (index2 < index3)
             return;
           do
@@ -216,9 +210,8 @@ namespace Elrevia.Vcl.Db
       {
         this.CheckInactive();
         this.ee = Value;
-        int index1 = 0;
         int index2 = this.ig.Count - 1;
-        int index3 = index1;
+        int index3 = 0;
         if (index2 < index3)
           return;
         do
@@ -248,9 +241,8 @@ namespace Elrevia.Vcl.Db
       // children as they were.
       if (index1 > this.Size)
         index1 = this.Size;
-      int index2 = 0;
       int index3 = index1 - 1;
-      int index4 = index2;
+      int index4 = 0;
       if (index3 < index4)
         return;
       do
@@ -286,10 +278,9 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void GetChildren(TGetChildProc Proc, Component Root)
     {
-      int index1 = 0;
-      int num = this.b.Count - 1;
-      int index2 = index1;
-      if (num < index2)
+      int last = this.b.Count - 1;
+      int index2 = 0;
+      if (last < index2)
         return;
       do
       {
@@ -298,7 +289,7 @@ namespace Elrevia.Vcl.Db
           Proc((Component) child);
         ++index2;
       }
-      while (index2 != num + 1);
+      while (index2 != last + 1);
     }
 
     [Browsable(false)]
@@ -336,9 +327,8 @@ namespace Elrevia.Vcl.Db
       string s1 = "";
       if (Elrevia.Vcl.Variants.Unit.VarIsArray(r))
       {
-        int num = 0;
         int highBound = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(r, 1);
-        int index = num;
+        int index = 0;
         if (highBound >= index)
         {
           string s2;

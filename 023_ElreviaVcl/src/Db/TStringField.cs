@@ -65,17 +65,17 @@ namespace Elrevia.Vcl.Db
     [return: Variant]
     protected internal override object GetAsVariant()
     {
-      object obj;
+      object result;
       string s = null;
       if (this.GetValue(ref s))
       {
-        obj = (object) VariantHelper.op_Implicit(s);
+        result = VariantHelper.op_Implicit(s);
       }
       else
       {
-        obj = Elrevia.Vcl.Variants.Unit.Null();
+        result = Elrevia.Vcl.Variants.Unit.Null();
       }
-      return obj;
+      return result;
     }
 
     /// <summary>
@@ -122,15 +122,15 @@ namespace Elrevia.Vcl.Db
       if (source != null && source.Length > 0)
         Array.Copy((Array) source, (Array) buffer, source.Length);
       // SetData reads from unmanaged memory. The block is freed even when SetData throws.
-      IntPtr num = Marshal.AllocHGlobal(buffer.Length);
-      Marshal.Copy(buffer, 0, num, buffer.Length);
+      IntPtr data = Marshal.AllocHGlobal(buffer.Length);
+      Marshal.Copy(buffer, 0, data, buffer.Length);
       try
       {
-        this.SetData(num, true);
+        this.SetData(data, true);
       }
       finally
       {
-        Marshal.FreeHGlobal(num);
+        Marshal.FreeHGlobal(data);
       }
     }
 
@@ -148,11 +148,11 @@ namespace Elrevia.Vcl.Db
 
     public override bool IsValidChar(char InputChar)
     {
-      bool flag = base.IsValidChar(InputChar);
+      bool valid = base.IsValidChar(InputChar);
       // With a Far East locale, any character above 0xFF is also accepted.
-      if (!flag && Elrevia.Vcl.SysUtils.Unit.SysLocale.FarEast)
-        flag = InputChar > '\x00FF';
-      return flag;
+      if (!valid && Elrevia.Vcl.SysUtils.Unit.SysLocale.FarEast)
+        valid = InputChar > '\x00FF';
+      return valid;
     }
 
     [Browsable(false)]
