@@ -82,9 +82,9 @@ namespace Elrevia.Vcl.Db
       }
       else
       {
-        // The result is a zero-based variant array with one element per child. The element type
-        // code is 12.
-        result = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[2]{ 0, this.FieldCount - 1 }, 12);
+        // The result is a zero-based variant array with one element per child, each a variant
+        // (varVariant).
+        result = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[2]{ 0, this.FieldCount - 1 }, Elrevia.Vcl.Variants.Unit.varVariant);
         int index2 = this.FieldCount - 1;
         int index3 = 0;
         if (index2 >= index3)
