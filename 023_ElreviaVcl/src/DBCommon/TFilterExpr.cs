@@ -100,9 +100,9 @@ namespace Elrevia.Vcl.DBCommon {
 		
 		private int WriteDate([In] [Variant] object value) {
 			TDateTime dateTime;
-			// Variant type 8 is a string, which is parsed with the current locale's date format;
+			// A string variant (varOleStr) is parsed with the current locale's date format;
 			// any other variant is converted directly.
-			if (Variants.Unit.VarType(value) == 8) {
+			if (Variants.Unit.VarType(value) == Variants.Unit.varOleStr) {
 				dateTime = SysUtils.Unit.StrToDate(Variants.Unit.VarToStr(value));
 			} else {
 				dateTime = VariantHelper.op_Implicit(value);
@@ -185,7 +185,7 @@ namespace Elrevia.Vcl.DBCommon {
 		
 		private int WriteTime([In] [Variant] object value) {
 			TDateTime dateTime;
-			if (Variants.Unit.VarType(value) == 8) {
+			if (Variants.Unit.VarType(value) == Variants.Unit.varOleStr) {
 				dateTime = SysUtils.Unit.StrToTime(Variants.Unit.VarToStr(value));
 			} else {
 				dateTime = VariantHelper.op_Implicit(value);
