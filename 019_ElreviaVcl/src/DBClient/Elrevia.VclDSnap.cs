@@ -350,7 +350,7 @@ namespace Elrevia.Vcl.DBClient
                 // A variant array with one element per master link field. Type code 12 matches a
                 // Variant element. Each element holds the index field name, the master value and
                 // the data type.
-                Params = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, MasterLink.Fields.Count - 1 }, 12);
+                Params = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, MasterLink.Fields.Count - 1 }, Elrevia.Vcl.Variants.Unit.varVariant);
                 for (i = 0; i <= MasterLink.Fields.Count - 1; i++)
                 {
                     F = MasterLink.Fields[i] as Elrevia.Vcl.Db.TField;

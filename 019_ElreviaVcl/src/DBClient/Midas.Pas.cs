@@ -98,7 +98,7 @@ namespace Elrevia.Vcl.DBClient
                 Index = 0;
                 // The array is sized from the first pass, so one element is created per selected
                 // parameter. With no selected parameters the result stays Null.
-                Result = ((object)((((object)(Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, Count - 1 }, 12))))));
+                Result = ((object)((((object)(Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, Count - 1 }, Elrevia.Vcl.Variants.Unit.varVariant))))));
                 LastIndex = ((Elrevia.Vcl.Classes.TCollection)(Params)).Count - 1;
                 for (int I = 0; I <= LastIndex; I++)
                 {

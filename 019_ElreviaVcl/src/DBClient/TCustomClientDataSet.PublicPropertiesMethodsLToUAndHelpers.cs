@@ -412,8 +412,8 @@ namespace Elrevia.Vcl.DBClient
 			TSQLTimeStamp timeStamp = default(TSQLTimeStamp);
 			CheckActive();
 			// Scalar variants must be of a type allowed by the bit mask; arrays whose element type
-			// is 17 skip this check.
-			if (!VariantUnit.VarIsArray(Value) || VariantUnit.VarArrayElementsType(Value) != 17)
+			// is varByte skip this check.
+			if (!VariantUnit.VarIsArray(Value) || VariantUnit.VarArrayElementsType(Value) != VariantUnit.varByte)
 			{
 				int varType = VariantUnit.VarType(Value);
 				// The shift is only valid for type codes below 64, so larger codes are rejected
@@ -424,7 +424,7 @@ namespace Elrevia.Vcl.DBClient
 					return;
 				}
 			}
-			// The mask 4095 strips the array and by-reference flags from the variant type code.
+			// The mask varTypeMask strips the array and by-reference flags from the variant type code.
 			uint paramType = (uint)Unit.ParamTypeFromVarType(VariantUnit.VarType(Value) & VariantUnit.varTypeMask);
 			uint paramLength = (uint)Unit.ParamLenFromVarType(VariantUnit.VarType(Value) & VariantUnit.varTypeMask);
 			IntPtr valuePtr = IntPtr.Zero;
@@ -435,7 +435,7 @@ namespace Elrevia.Vcl.DBClient
 					// Array values are stored as a 4-byte length followed by the raw bytes. For
 					// example, 3 bytes give a length field of 3 plus 3 data bytes, so paramLength
 					// is 7.
-					paramType = 11u;
+					paramType = DSIntfUnit.dsfldBYTES;
 					byte[] bytes = Value as byte[];
 					int count = bytes == null ? 0 : bytes.Length;
 					paramLength = (uint)count;
@@ -447,7 +447,7 @@ namespace Elrevia.Vcl.DBClient
 					}
 					paramLength += 4u;
 				}
-				else if (VariantUnit.VarType(Value) != 8)
+				else if (VariantUnit.VarType(Value) != VariantUnit.varOleStr)
 				{
 					valuePtr = Marshal.AllocHGlobal((int)paramLength);
 					if (!Unit.WriteVariantToPointer(Value, VariantUnit.VarType(Value), valuePtr))
@@ -457,7 +457,7 @@ namespace Elrevia.Vcl.DBClient
 				}
 				else if (TSQLTimeStamp.TryParse(Convert.ToString(Value), ref timeStamp))
 				{
-					paramType = 17u;
+					paramType = DSIntfUnit.dsfldDATETIME;
 					paramLength = (uint)Marshal.SizeOf(typeof(TSQLTimeStamp));
 					valuePtr = Marshal.AllocHGlobal((int)paramLength);
 					Marshal.StructureToPtr(timeStamp, valuePtr, false);
@@ -655,8 +655,8 @@ namespace Elrevia.Vcl.DBClient
 		private static bool GetOptionalBool(TCustomClientDataSet ACDS, string ParamName)
 		{
 			object value = ACDS.GetOptionalParam(ParamName);
-			// Only a variant of type 11 counts as a boolean; any other type gives false.
-			bool result = !VariantUnit.VarIsNull(value) && !VariantUnit.VarIsClear(value) && VariantUnit.VarType(value) == 11;
+			// Only a varBoolean variant counts as a boolean; any other type gives false.
+			bool result = !VariantUnit.VarIsNull(value) && !VariantUnit.VarIsClear(value) && VariantUnit.VarType(value) == VariantUnit.varBoolean;
 			if (result)
 			{
 				result = (bool)value;

@@ -67,7 +67,7 @@ namespace Elrevia.Vcl.Provider
 					// 0..2 and the names read "Id;Code;Rev".
 					int[] Bounds = new int[2] {0, Fields.Count - 1};
 					object KeyValues = null;
-					KeyValues = Variants.Unit.VarArrayCreate(Bounds, 12);
+					KeyValues = Variants.Unit.VarArrayCreate(Bounds, Variants.Unit.varVariant);
 					string KeyNames = "";
 					for (int i = 0; i <= Fields.Count - 1; i++)
 					{

@@ -103,7 +103,7 @@ namespace Elrevia.Vcl.Provider
       if (Strings.Count > 0)
       {
         // Bounds are inclusive: three strings give bounds 0..2.
-        Result = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] {0, Strings.Count - 1}, 8);
+        Result = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] {0, Strings.Count - 1}, Elrevia.Vcl.Variants.Unit.varOleStr);
         for (int I = 0; I < Strings.Count; I++)
           VariantHelper.set_Items(Result, new int[] {I}, VariantHelper.op_Implicit(Strings[I]));
       }
