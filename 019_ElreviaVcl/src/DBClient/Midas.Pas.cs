@@ -78,7 +78,7 @@ namespace Elrevia.Vcl.DBClient
             TParam Param;
             TParamType ParamType;
             object Value;
-            object Result = ((object)((((object)(Elrevia.Vcl.Variants.Unit.Null())))));
+            object Result = Elrevia.Vcl.Variants.Unit.Null();
             int Count = 0;
             int Index;
             int LastIndex = ((Elrevia.Vcl.Classes.TCollection)(Params)).Count - 1;
@@ -98,7 +98,7 @@ namespace Elrevia.Vcl.DBClient
                 Index = 0;
                 // The array is sized from the first pass, so one element is created per selected
                 // parameter. With no selected parameters the result stays Null.
-                Result = ((object)((((object)(Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, Count - 1 }, Elrevia.Vcl.Variants.Unit.varVariant))))));
+                Result = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, Count - 1 }, Elrevia.Vcl.Variants.Unit.varVariant);
                 LastIndex = ((Elrevia.Vcl.Classes.TCollection)(Params)).Count - 1;
                 for (int I = 0; I <= LastIndex; I++)
                 {
@@ -107,24 +107,24 @@ namespace Elrevia.Vcl.DBClient
                     if ((uint)((int)ParamType) < 8u && ((int)Types & 1 << (int)ParamType) != 0)
                     {
                         Value = Param.Value;
-                        int ValueType = Elrevia.Vcl.Variants.Unit.VarType(((object)(Param.Value)));
+                        int ValueType = Elrevia.Vcl.Variants.Unit.VarType(Param.Value);
                         // Variants of types 7 and 23 are converted to type 5 before packing, so
                         // the receiving tier sees a plain numeric value.
                         if (ValueType == 7 || ValueType == 23)
                         {
-                            Value = Elrevia.Vcl.Variants.Unit.VarAsType(((object)(Param.Value)), 5);
+                            Value = Elrevia.Vcl.Variants.Unit.VarAsType(Param.Value, 5);
                         }
                         // Each packed entry has seven slots: name, value, data type, param type,
                         // size, precision, scale. UnpackParams reads them by these positions.
                         object[] Item = new object[7];
                         Item[0] = Param.Name;
                         Item[1] = Value;
-                        Item[2] = ((object)((sbyte)((byte)Param.DataType)));
-                        Item[3] = ((object)((sbyte)((int)Param.ParamType)));
-                        Item[4] = ((object)(Param.Size));
-                        Item[5] = ((object)(Param.Precision));
-                        Item[6] = ((object)(Param.NumericScale));
-                        Elrevia.Vcl.Variants.OleVariantHelper.set_Items(Result, new int[] { Index }, ((object)((((object)(Elrevia.Vcl.Variants.Unit.VarArrayOf(Item)))))));
+                        Item[2] = (sbyte)((byte)Param.DataType);
+                        Item[3] = (sbyte)((int)Param.ParamType);
+                        Item[4] = Param.Size;
+                        Item[5] = Param.Precision;
+                        Item[6] = Param.NumericScale;
+                        Elrevia.Vcl.Variants.OleVariantHelper.set_Items(Result, new int[] { Index }, Elrevia.Vcl.Variants.Unit.VarArrayOf(Item));
                         Index = Index + 1;
                     }
                 }
@@ -134,50 +134,50 @@ namespace Elrevia.Vcl.DBClient
         
         public static void UnpackParams([System.Runtime.InteropServices.In()] [Elrevia.Vcl.Variants.OleVariant()] object Source, TParams Dest)
         {
-            if (!Elrevia.Vcl.Variants.Unit.VarIsNull(((object)((Source)))) && Elrevia.Vcl.Variants.Unit.VarIsArray(((object)((Source)))))
+            if (!Elrevia.Vcl.Variants.Unit.VarIsNull(Source) && Elrevia.Vcl.Variants.Unit.VarIsArray(Source))
             {
                 // Only an array of arrays is unpacked. A flat array, Null or a scalar leaves Dest
                 // untouched.
-                if (Elrevia.Vcl.Variants.Unit.VarIsArray(((object)((((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Source, new int[] { 0 }))))))))
+                if (Elrevia.Vcl.Variants.Unit.VarIsArray(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Source, new int[] { 0 })))
                 {
                     TParams TempParams = new TParams();
                     try
                     {
-                        int HighIndex = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(((object)((Source))), 1);
+                        int HighIndex = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(Source, 1);
                         for (int I = 0; I <= HighIndex; I++)
                         {
                             object Item = Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Source, new int[] { I });
-                            int ItemHigh = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(((object)((Item))), 1);
-                            TParam Param = ((object)(((Elrevia.Vcl.Classes.TCollection)(TempParams)).Add())) as TParam;
-                            Param.Name = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 0 }))));
+                            int ItemHigh = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(Item, 1);
+                            TParam Param = ((Elrevia.Vcl.Classes.TCollection)(TempParams)).Add() as TParam;
+                            Param.Name = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 0 }));
                             int Ordinal;
                             // Entries may be shorter than seven slots. Slots beyond the entry's
                             // upper bound keep the defaults of a new TParam. Slots 0 and 1 are
                             // always read.
                             if (ItemHigh > 1)
                             {
-                                Ordinal = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 2 }))));
+                                Ordinal = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 2 }));
                                 Param.DataType = ((TFieldType)((byte)Ordinal));
                             }
                             if (ItemHigh > 2)
                             {
-                                Ordinal = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 3 }))));
+                                Ordinal = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 3 }));
                                 Param.ParamType = ((TParamType)((int)((byte)Ordinal)));
                             }
                             if (ItemHigh > 3)
                             {
-                                Param.Size = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 4 }))));
+                                Param.Size = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 4 }));
                             }
                             if (ItemHigh > 4)
                             {
-                                Param.Precision = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 5 }))));
+                                Param.Precision = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 5 }));
                             }
                             if (ItemHigh > 5)
                             {
-                                Param.NumericScale = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 6 }))));
+                                Param.NumericScale = Elrevia.Vcl.Variants.OleVariantHelper.op_Implicit(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 6 }));
                             }
                             // The value is assigned last, after the data type is set from slot 2.
-                            Param.Value = ((object)((((object)(Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 1 }))))));
+                            Param.Value = Elrevia.Vcl.Variants.OleVariantHelper.get_Items(Item, new int[] { 1 });
                         }
                         ((Elrevia.Vcl.Classes.TCollection)(Dest)).Assign(TempParams);
                     }
@@ -302,48 +302,48 @@ namespace Elrevia.Vcl.DBClient
             {
                 case Elrevia.Vcl.Db.TFieldType.ftString:
                 case Elrevia.Vcl.Db.TFieldType.ftGuid:
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.PtrToStringAnsi(Data))));
+                    Result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.PtrToStringAnsi(Data));
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftSmallint:
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.ReadInt16(Data))));
+                    Result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.ReadInt16(Data));
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftInteger:
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.ReadInt32(Data))));
+                    Result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.ReadInt32(Data));
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftBoolean:
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.ReadInt16(Data) != 0)));
+                    Result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.ReadInt16(Data) != 0);
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftFloat:
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.BitConverter.Int64BitsToDouble(System.Runtime.InteropServices.Marshal.ReadInt64(Data)))));
+                    Result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.BitConverter.Int64BitsToDouble(System.Runtime.InteropServices.Marshal.ReadInt64(Data)));
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftBCD:
                     // BCD values are read as a fixed 34-byte block. Data must have at least 34
                     // readable bytes.
                     Bytes = new byte[34];
                     System.Runtime.InteropServices.Marshal.Copy(Data, Bytes, 0, Bytes.Length);
-                    Result = ((object)(TBcd.FromBytes(Bytes)));
+                    Result = TBcd.FromBytes(Bytes);
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftDate:
                     // Dates carry only a day count, with the time part zero.
                     TimeStamp.Time = 0;
                     TimeStamp.Date = System.Runtime.InteropServices.Marshal.ReadInt32(Data);
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Elrevia.Vcl.SysUtils.Unit.TimeStampToDateTime(TimeStamp))));
+                    Result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Elrevia.Vcl.SysUtils.Unit.TimeStampToDateTime(TimeStamp));
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftTime:
                     TimeStamp.Time = System.Runtime.InteropServices.Marshal.ReadInt32(Data);
                     // Times are paired with a fixed day number so the conversion gets a valid date
                     // part.
                     TimeStamp.Date = 693594;
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Elrevia.Vcl.SysUtils.Unit.TimeStampToDateTime(TimeStamp))));
+                    Result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Elrevia.Vcl.SysUtils.Unit.TimeStampToDateTime(TimeStamp));
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftDateTime:
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Elrevia.Vcl.SysUtils.Unit.TimeStampToDateTime(Elrevia.Vcl.SysUtils.Unit.MSecsToTimeStamp(Elrevia.Delphi.System.Unit.Round(System.BitConverter.Int64BitsToDouble(System.Runtime.InteropServices.Marshal.ReadInt64(Data))))))));
+                    Result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(Elrevia.Vcl.SysUtils.Unit.TimeStampToDateTime(Elrevia.Vcl.SysUtils.Unit.MSecsToTimeStamp(Elrevia.Delphi.System.Unit.Round(System.BitConverter.Int64BitsToDouble(System.Runtime.InteropServices.Marshal.ReadInt64(Data))))));
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftWideString:
                     Text = System.Runtime.InteropServices.Marshal.ReadIntPtr(Data);
                     // The wide-string slot holds a pointer to a 16-bit character count followed by
                     // the characters. The text starts 2 bytes past that pointer.
-                    Result = ((object)(Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.PtrToStringUni(((System.IntPtr)(Text + 2)), ((int)(System.Runtime.InteropServices.Marshal.ReadInt16(Text)))))));
+                    Result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(System.Runtime.InteropServices.Marshal.PtrToStringUni(((System.IntPtr)(Text + 2)), ((int)(System.Runtime.InteropServices.Marshal.ReadInt16(Text)))));
                     break;
                 case Elrevia.Vcl.Db.TFieldType.ftTimeStamp:
                     Result = Elrevia.Vcl.SqlTimSt.Unit.VarSQLTimeStampCreate(((Elrevia.Vcl.SqlTimSt.TSQLTimeStamp)(System.Runtime.InteropServices.Marshal.PtrToStructure(Data, typeof(Elrevia.Vcl.SqlTimSt.TSQLTimeStamp)))));
