@@ -102,15 +102,15 @@
       // key)". The parent's key parameters therefore come first in the parameter list.
       if (f.Tree.IsNested) {
         object[] q = new object[3];
-        q[0] = (object) Unit.QuoteIdentifier(f.Tree.Name, n.QuoteChar);
-        q[1] = (object) f.Tree.Parent.Data.QuotedTable;
-        q[2] = (object) 'A';
+        q[0] = Unit.QuoteIdentifier(f.Tree.Name, n.QuoteChar);
+        q[1] = f.Tree.Parent.Data.QuotedTable;
+        q[2] = 'A';
         d.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into the (select %s FROM %s %s", q));
         this.AppendWhereClause(f.Tree.Parent, d, f.Params, TUpdateMode.upWhereKeyOnly, "A");
         d.Add(")");
       }
       else d.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into %s", new object[1] {
-        (object) n.QuotedTable
+        n.QuotedTable
       }));
       k = "  (";
       l = k;
@@ -162,7 +162,7 @@
             if ((t == TFieldType.ftOraBlob || t == TFieldType.ftOraClob) && this.UseFieldInUpdate(f.Tree.Delta.Fields[g])) {
               j--;
               d.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
-                (object) f.Tree.Delta.Fields[g].FullName
+                f.Tree.Delta.Fields[g].FullName
               }));
               if (j > 0)
                 d.Add(", ");
@@ -199,19 +199,19 @@
         // whatever alias was passed in.
         f = "B";
         object[] i = new object[3];
-        i[0] = (object) Unit.QuoteIdentifier(c.Name, g.QuoteChar);
-        i[1] = (object) c.Parent.Data.QuotedTable;
-        i[2] = (object) 'A';
+        i[0] = Unit.QuoteIdentifier(c.Name, g.QuoteChar);
+        i[1] = c.Parent.Data.QuotedTable;
+        i[2] = 'A';
         d.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete the (select %s FROM %s %s", i));
         this.AppendWhereClause(c.Parent, d, e, TUpdateMode.upWhereKeyOnly, "A");
         d.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s", new object[1] {
-          (object) f
+          f
         }));
       }
       else
         d.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete from %s %s", new object[2] {
-          (object) g.QuotedTable,
-          (object) f
+          g.QuotedTable,
+          f
         }));
       // This where clause uses the provider's UpdateMode, so it may compare more than the key
       // fields. The parent's clause above always uses key fields only.
@@ -236,19 +236,19 @@
       if (g.Tree.IsNested) {
         g.Alias = "B";
         object[] q = new object[3];
-        q[0] = (object) Unit.QuoteIdentifier(g.Tree.Name, n.QuoteChar);
-        q[1] = (object) g.Tree.Parent.Data.QuotedTable;
-        q[2] = (object) 'A';
+        q[0] = Unit.QuoteIdentifier(g.Tree.Name, n.QuoteChar);
+        q[1] = g.Tree.Parent.Data.QuotedTable;
+        q[2] = 'A';
         g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update the (select %s FROM %s %s", q));
         this.AppendWhereClause(g.Tree.Parent, g.SQL, g.Params, TUpdateMode.upWhereKeyOnly, "A");
         g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s set", new object[1] {
-          (object) g.Alias
+          g.Alias
         }));
       }
       else
         g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update %s %s set", new object[2] {
-          (object) n.QuotedTable,
-          (object) g.Alias
+          n.QuotedTable,
+          g.Alias
         }));
       int @in = 0;
       i = g.Tree.Delta.FieldCount - 1;
@@ -261,7 +261,7 @@
           // EMPTY_CLOB()/EMPTY_BLOB(). Each such column needs one RETURNING target.
           if ((t == TFieldType.ftOraBlob || t == TFieldType.ftOraClob) && this.UseFieldInUpdate(g.Tree.Delta.Fields[h]) && !Unit.InformixLob)
             j++;
-          AddUpdateField(this, ref g, g.Tree.Delta.Fields[h], g.Alias == "B", (bool) false);
+          AddUpdateField(this, ref g, g.Tree.Delta.Fields[h], g.Alias == "B", false);
           h++;
         } while (h != i);
       }
@@ -284,7 +284,7 @@
             if ((u == TFieldType.ftOraBlob || u == TFieldType.ftOraClob) && this.UseFieldInUpdate(g.Tree.Delta.Fields[h])) {
               k--;
               g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
-                (object) g.Tree.Delta.Fields[h].FullName
+                g.Tree.Delta.Fields[h].FullName
               }));
               if (k > 0)
                 g.SQL.Add(", ");
@@ -348,8 +348,8 @@
       k = d[d.Count - 1];
       d[d.Count - 1] = CopyLeft(k, (k == null ? 0 : k.Length) - 1);
       d.Add(Elrevia.Vcl.SysUtils.Unit.Format(" from %s %s", new object[2] {
-        (object) l.QuotedTable,
-        (object) f
+        l.QuotedTable,
+        f
       }));
       this.AppendWhereClause(c, d, e, g, f);
     }
@@ -604,24 +604,24 @@
           j = e.OldValue;
           // A null or empty-array old value cannot match "= ?", so "is null" is used and no
           // parameter is bound.
-          if (Elrevia.Vcl.Variants.Unit.VarIsNull((object) j) || Elrevia.Vcl.Variants.Unit.VarIsArray((object) j) && (j as System.Array).Length == 0) {
+          if (Elrevia.Vcl.Variants.Unit.VarIsNull(j) || Elrevia.Vcl.Variants.Unit.VarIsArray(j) && (j as System.Array).Length == 0) {
             object[] u = new object[2];
-            u[0] = (object) d.Alias;
-            u[1] = (object) Unit.QuoteIdentifier(e.FullName, l.QuoteChar);
+            u[0] = d.Alias;
+            u[1] = Unit.QuoteIdentifier(e.FullName, l.QuoteChar);
             k = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s is null and", u);
           }
           else {
             object[] v = new object[2];
-            v[0] = (object) d.Alias;
-            v[1] = (object) Unit.QuoteIdentifier(e.FullName, l.QuoteChar);
+            v[0] = d.Alias;
+            v[1] = Unit.QuoteIdentifier(e.FullName, l.QuoteChar);
             k = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ? and", v);
-            ((d.Params.Add() as TParam)).AssignFieldValue(e, (object) j);
+            ((d.Params.Add() as TParam)).AssignFieldValue(e, j);
           }
         }
         else {
           j = e.OldValue;
           string q;
-          bool isNull = Elrevia.Vcl.Variants.Unit.VarIsNull((object) j) || Elrevia.Vcl.Variants.Unit.VarIsArray((object) j) && (j as System.Array).Length == 0;
+          bool isNull = Elrevia.Vcl.Variants.Unit.VarIsNull(j) || Elrevia.Vcl.Variants.Unit.VarIsArray(j) && (j as System.Array).Length == 0;
           // For sources that are not SQL-based, an empty old string is treated as null.
           if (!isNull && !l.IsSQLBased && e.DataType == TFieldType.ftString) {
             q = Elrevia.Vcl.Variants.Unit.VarToStr(e.OldValue);
@@ -630,19 +630,19 @@
           if (isNull) {
             object[] w = new object[3];
             m = d.Tree.Data;
-            w[0] = (object) m.QuotedTableDot;
-            w[1] = (object) l.QuoteChar;
-            w[2] = (object) e.Origin;
+            w[0] = m.QuotedTableDot;
+            w[1] = l.QuoteChar;
+            w[2] = e.Origin;
             k = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s is null and", w);
           }
           else {
             object[] z = new object[3];
             n = d.Tree.Data;
-            z[0] = (object) n.QuotedTableDot;
-            z[1] = (object) l.QuoteChar;
-            z[2] = (object) e.Origin;
+            z[0] = n.QuotedTableDot;
+            z[1] = l.QuoteChar;
+            z[2] = e.Origin;
             k = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ? and", z);
-            ((d.Params.Add() as TParam)).AssignFieldValue(e, (object) j);
+            ((d.Params.Add() as TParam)).AssignFieldValue(e, j);
           }
         }
         d.SQL.Add(k);
@@ -662,14 +662,14 @@
       // the local k and are discarded, so only the parent column is named.
       if (s == TFieldType.ftADT || s == TFieldType.ftArray) {
         object[] t = new object[4];
-        t[0] = (object) f;
-        t[1] = (object) d.Tree.Data.QuotedTableDot;
-        t[2] = (object) l.QuoteChar;
-        t[3] = (object) e.Origin;
+        t[0] = f;
+        t[1] = d.Tree.Data.QuotedTableDot;
+        t[2] = l.QuoteChar;
+        t[3] = e.Origin;
         f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", t);
         object[] u = new object[2];
-        u[0] = (object) g;
-        u[1] = (object) (e as TObjectField).ObjectType;
+        u[0] = g;
+        u[1] = (e as TObjectField).ObjectType;
         g = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(", u);
         int jq = 0;
         h = (e as TObjectField).FieldCount - 1;
@@ -687,14 +687,14 @@
       }
       else if (e.DataType == TFieldType.ftDataSet && !string.IsNullOrEmpty((e as TObjectField).ObjectType)) {
         object[] y = new object[4];
-        y[0] = (object) f;
-        y[1] = (object) d.Tree.Data.QuotedTableDot;
-        y[2] = (object) l.QuoteChar;
-        y[3] = (object) e.Origin;
+        y[0] = f;
+        y[1] = d.Tree.Data.QuotedTableDot;
+        y[2] = l.QuoteChar;
+        y[3] = e.Origin;
         f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", y);
         object[] z = new object[2];
-        z[0] = (object) g;
-        z[1] = (object) (e as TDataSetField).ObjectType;
+        z[0] = g;
+        z[1] = (e as TDataSetField).ObjectType;
         g = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(), ", z);
       }
       else {
@@ -707,45 +707,45 @@
           TFieldType parentType = ((TField) e.ParentField).DataType;
           if (parentType != TFieldType.ftADT && parentType != TFieldType.ftArray && parentType != TFieldType.ftReference)
             return;
-          if (!Elrevia.Vcl.Variants.Unit.VarIsNull((object) e.Value) && (!Elrevia.Vcl.Variants.Unit.VarIsArray((object) e.Value) || (e.Value as System.Array).Length != 0))
+          if (!Elrevia.Vcl.Variants.Unit.VarIsNull(e.Value) && (!Elrevia.Vcl.Variants.Unit.VarIsArray(e.Value) || (e.Value as System.Array).Length != 0))
             return;
         }
         // A large object is inserted as an empty locator. Its content is bound through the
         // RETURNING parameters that BuildInsertStatement adds.
         if (e.DataType == TFieldType.ftOraBlob && !Unit.InformixLob) {
           object[] aa = new object[4];
-          aa[0] = (object) f;
-          aa[1] = (object) d.Tree.Data.QuotedTableDot;
-          aa[2] = (object) l.QuoteChar;
-          aa[3] = (object) e.Origin;
+          aa[0] = f;
+          aa[1] = d.Tree.Data.QuotedTableDot;
+          aa[2] = l.QuoteChar;
+          aa[3] = e.Origin;
           f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", aa);
           g = g + "EMPTY_BLOB(), ";
         }
         else if (e.DataType == TFieldType.ftOraClob && !Unit.InformixLob) {
           object[] ab = new object[4];
-          ab[0] = (object) f;
-          ab[1] = (object) d.Tree.Data.QuotedTableDot;
-          ab[2] = (object) l.QuoteChar;
-          ab[3] = (object) e.Origin;
+          ab[0] = f;
+          ab[1] = d.Tree.Data.QuotedTableDot;
+          ab[2] = l.QuoteChar;
+          ab[3] = e.Origin;
           f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", ab);
           g = g + "EMPTY_CLOB(), ";
         }
-        else if (e.ParentField != null && (Elrevia.Vcl.Variants.Unit.VarIsNull((object) e.Value) || Elrevia.Vcl.Variants.Unit.VarIsArray((object) e.Value) && (e.Value as System.Array).
+        else if (e.ParentField != null && (Elrevia.Vcl.Variants.Unit.VarIsNull(e.Value) || Elrevia.Vcl.Variants.Unit.VarIsArray(e.Value) && (e.Value as System.Array).
         Length == 0)) {
           object[] ad = new object[4];
-          ad[0] = (object) f;
-          ad[1] = (object) d.Tree.Data.QuotedTableDot;
-          ad[2] = (object) l.QuoteChar;
-          ad[3] = (object) e.Origin;
+          ad[0] = f;
+          ad[1] = d.Tree.Data.QuotedTableDot;
+          ad[2] = l.QuoteChar;
+          ad[3] = e.Origin;
           f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", ad);
           g = g + "null, ";
         }
         else {
           object[] ac = new object[4];
-          ac[0] = (object) f;
-          ac[1] = (object) d.Tree.Data.QuotedTableDot;
-          ac[2] = (object) l.QuoteChar;
-          ac[3] = (object) e.Origin;
+          ac[0] = f;
+          ac[1] = d.Tree.Data.QuotedTableDot;
+          ac[2] = l.QuoteChar;
+          ac[3] = e.Origin;
           f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", ac);
           g = g + "?, ";
           j = e.NewValue;
@@ -772,7 +772,7 @@
       if (e.DataType == TFieldType.ftADT) {
         if (g) {
           d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s(", new object[1] {
-            (object) (e as TObjectField).ObjectType
+            (e as TObjectField).ObjectType
           }));
         }
         int by = 0;
@@ -782,7 +782,7 @@
           i++;
           do {
             TSQLResolver.AddUpdateField(c, ref d, (e as TObjectField).Fields
-            [h], (bool) true, (bool) g);
+            [h], true, g);
             h++;
           } while (h != i);
         }
@@ -794,8 +794,8 @@
       }
       else if (e.DataType == TFieldType.ftArray) {
         d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s = %s(", new object[2] {
-          (object) e.FullName,
-          (object) (e as TObjectField).ObjectType
+          e.FullName,
+          (e as TObjectField).ObjectType
         }));
         int jo = 0;
         j = (e as TObjectField).FieldCount - 1;
@@ -804,7 +804,7 @@
           j++;
           do {
             TSQLResolver.AddUpdateField(c, ref d, (e as TObjectField).Fields
-            [h], (bool) f, (bool) true);
+            [h], f, true);
             h++;
           } while (h != j);
         }
@@ -827,18 +827,18 @@
           if (f) {
             d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_CLOB()," +
             "", new object[3] {
-              (object) d.Alias,
-              (object) Unit.QuoteIdentifier(e.FullName, n.QuoteChar),
-              (object) e.FullName
+              d.Alias,
+              Unit.QuoteIdentifier(e.FullName, n.QuoteChar),
+              e.FullName
             }));
           }
           else {
             o = d.Tree.Data;
             d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_CLOB()," +
             "", new object[3] {
-              (object) o.QuotedTableDot,
-              (object) n.QuoteChar,
-              (object) e.Origin
+              o.QuotedTableDot,
+              n.QuoteChar,
+              e.Origin
             }));
           }
         }
@@ -847,34 +847,34 @@
           if (f) {
             d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_BLOB()," +
             "", new object[3] {
-              (object) d.Alias,
-              (object) Unit.QuoteIdentifier(e.FullName, n.QuoteChar),
-              (object) e.FullName
+              d.Alias,
+              Unit.QuoteIdentifier(e.FullName, n.QuoteChar),
+              e.FullName
             }));
           }
           else {
             p = d.Tree.Data;
             d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_BLOB()," +
             "", new object[3] {
-              (object) p.QuotedTableDot,
-              (object) n.QuoteChar,
-              (object) e.Origin
+              p.QuotedTableDot,
+              n.QuoteChar,
+              e.Origin
             }));
           }
         }
         else if (f) {
           object[] y = new object[3];
-          y[0] = (object) d.Alias;
-          y[1] = (object) Unit.QuoteIdentifier(e.FullName, n.QuoteChar);
-          y[2] = (object) e.FullName;
+          y[0] = d.Alias;
+          y[1] = Unit.QuoteIdentifier(e.FullName, n.QuoteChar);
+          y[2] = e.FullName;
           d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ?,", y));
         }
         else {
           object[] z = new object[3];
           q = d.Tree.Data;
-          z[0] = (object) q.QuotedTableDot;
-          z[1] = (object) n.QuoteChar;
-          z[2] = (object) e.Origin;
+          z[0] = q.QuotedTableDot;
+          z[1] = n.QuoteChar;
+          z[2] = e.Origin;
           d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ?,", z));
         }
         // EMPTY_CLOB()/EMPTY_BLOB() items take no parameter here. Their values are bound after the
