@@ -577,8 +577,7 @@ namespace Elrevia.Vcl.DBCommon {
 			constNode.FDataSize = Field.Size;
 			// Builds "Field Operator Value", with the constant carrying the field's type and size
 			// so that it is encoded as that type.
-			TExprNode result = NewNode(TExprNodeKind.enOperator, Operator, (object)Variants.Unit.Unassigned(), NewNode(TExprNodeKind.enField, TCANOperator.coNOTDEFINED, (object)VariantHelper.op_Implicit(Field.FieldName), null, null), constNode);
-			return result;
+			return NewNode(TExprNodeKind.enOperator, Operator, Variants.Unit.Unassigned(), NewNode(TExprNodeKind.enField, TCANOperator.coNOTDEFINED, VariantHelper.op_Implicit(Field.FieldName), null, null), constNode);
 		}
 		
 		public TExprNode NewNode(TExprNodeKind Kind, TCANOperator Operator, [In] [Variant] object Data, TExprNode Left, TExprNode Right) {
@@ -646,12 +645,12 @@ namespace Elrevia.Vcl.DBCommon {
 		}
 		
 		public void Free() {
-			TObjectHelper.Free((object)this);
+			TObjectHelper.Free(this);
 		}
 		
 		[return: TAliasType(typeof(TClass))]
 		public ClassReference ClassType() {
-			return TObjectHelper.ClassType((object)this);
+			return TObjectHelper.ClassType(this);
 		}
 		
 		public static string ClassName(FilterExprFactory Self) {
@@ -684,11 +683,11 @@ namespace Elrevia.Vcl.DBCommon {
 		}
 		
 		public object FieldAddress([In] string AName) {
-			return TObjectHelper.FieldAddress((object)this, AName);
+			return TObjectHelper.FieldAddress(this, AName);
 		}
 		
 		public void Dispatch(ref object Message) {
-			TObjectHelper.Dispatch((object)this, ref Message);
+			TObjectHelper.Dispatch(this, ref Message);
 		}
 		
 		private static int WriteLargeInt([In] TFilterExpr expr, TFieldType dataType, [In] [Variant] object value) {

@@ -27,7 +27,7 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void SetItemName(TCollectionItem AItem)
     {
-      TNamedItem tnamedItem = (object) AItem as TNamedItem;
+      TNamedItem tnamedItem = AItem as TNamedItem;
       // An item is left unnamed when it already has a name, or when there is no dataset to take a
       // prefix from.
       if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(tnamedItem.Name, "") != 0 || this.DataSet == null)
@@ -43,7 +43,7 @@ namespace Elrevia.Vcl.Db
         return;
       // OnUpdate starts out as DoUpdate, set in the constructor. If the handler is removed it
       // becomes null, and this call would then throw.
-      this.get_OnUpdate()((object) AItem);
+      this.get_OnUpdate()(AItem);
     }
 
     protected internal void UpdateDefs(TDefUpdateMethod AMethod)
@@ -98,7 +98,7 @@ namespace Elrevia.Vcl.Db
     public TNamedItem Find([In] string AName)
     {
       int index = this.IndexOf(AName);
-      return index < 0 ? (TNamedItem) null : (object) this.get_Items(index) as TNamedItem;
+      return index < 0 ? (TNamedItem) null : this.get_Items(index) as TNamedItem;
     }
 
     public void GetItemNames(TStrings List)
@@ -113,7 +113,7 @@ namespace Elrevia.Vcl.Db
           return;
         do
         {
-          TNamedItem tnamedItem = (object) this.get_Items(index2) as TNamedItem;
+          TNamedItem tnamedItem = this.get_Items(index2) as TNamedItem;
           // Items with empty names are skipped, so the list can be shorter than Count.
           if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(tnamedItem.Name, "") != 0)
             List.Add(tnamedItem.Name);
@@ -179,7 +179,7 @@ namespace Elrevia.Vcl.Db
         MarshalByRefObject AOwner,
         [TAliasType(typeof (TCollectionItemClass))] TCollectionItem.CollectionItemClass AClass)
       {
-        return (object) new TDefCollection(ADataSet, AOwner, AClass);
+        return new TDefCollection(ADataSet, AOwner, AClass);
       }
     }
   }

@@ -60,7 +60,7 @@ namespace Elrevia.Vcl.Db
       {
         TFieldDef fieldDef = fieldDefs[index2];
         string str = prefix + fieldDef.Name;
-        list.AddObject(str, (object) fieldDef);
+        list.AddObject(str, fieldDef);
         if (fieldDef.HasChildDefs())
         {
           // Each array element gets its own entry, for example "Arr[0]", "Arr[1]" for a size of 2.
@@ -78,11 +78,11 @@ namespace Elrevia.Vcl.Db
                 string format = "%s[%d]";
                 object[] objArray = new object[2]
                 {
-                  (object) str,
-                  (object) index6
+                  str,
+                  index6
                 };
                 string s = Elrevia.Vcl.SysUtils.Unit.Format(format, objArray);
-                list.AddObject(s, (object) elementDef);
+                list.AddObject(s, elementDef);
                 // Only structured element types are expanded further, with names such as
                 // "Arr[0].X".
                 if (elementDef.DataType == TFieldType.ftADT)
@@ -119,7 +119,7 @@ namespace Elrevia.Vcl.Db
         RuntimeHelpers.RunClassConstructor(typeof (TFieldDefList).TypeHandle);
       }
 
-      public override object CreateInstance(TDataSet ADataSet) => (object) new TFieldDefList(ADataSet);
+      public override object CreateInstance(TDataSet ADataSet) => new TFieldDefList(ADataSet);
     }
   }
 }

@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.Db
   {
     internal bool hu;
 
-    internal TFieldDef GetFieldDef(int b) => (object) base.get_Items(b) as TFieldDef;
+    internal TFieldDef GetFieldDef(int b) => base.get_Items(b) as TFieldDef;
 
     internal void SetFieldDef(int b, TFieldDef c) => base.set_Items(b, (TCollectionItem) c);
 
@@ -48,13 +48,13 @@ namespace Elrevia.Vcl.Db
     {
       // Top-level definitions are named after the dataset. Child definitions, owned by a
       // TFieldDef, are named after their parent definition.
-      if (object.Equals((object) this.GetOwner(), (object) this.DataSet))
+      if (object.Equals(this.GetOwner(), this.DataSet))
       {
         base.SetItemName(AItem);
       }
       else
       {
-        TNamedItem tnamedItem = (object) AItem as TNamedItem;
+        TNamedItem tnamedItem = AItem as TNamedItem;
         // A name that is already set is kept. Only unnamed items get a generated name.
         if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(tnamedItem.Name, "") != 0)
           return;
@@ -65,11 +65,11 @@ namespace Elrevia.Vcl.Db
       }
     }
 
-    public TFieldDef AddFieldDef() => (object) this.Add() as TFieldDef;
+    public TFieldDef AddFieldDef() => this.Add() as TFieldDef;
 
     public TFieldDef Find([In] string Name)
     {
-      TFieldDef fieldDef = (object) base.Find(Name) as TFieldDef;
+      TFieldDef fieldDef = base.Find(Name) as TFieldDef;
       // A missing name raises a database error instead of returning null, so a caller never sees
       // null from this method.
       if (fieldDef == null)
@@ -163,7 +163,7 @@ namespace Elrevia.Vcl.Db
         RuntimeHelpers.RunClassConstructor(typeof (TFieldDefs).TypeHandle);
       }
 
-      public override object CreateInstance(MarshalByRefObject AOwner) => (object) new TFieldDefs(AOwner);
+      public override object CreateInstance(MarshalByRefObject AOwner) => new TFieldDefs(AOwner);
     }
   }
 }

@@ -70,7 +70,7 @@ namespace Elrevia.Vcl.Db
     /// The child values are formatted as a list only when Fields is this field's own child list and
     /// that list is non-empty.
     /// </summary>
-    protected internal override string GetAsString() => object.Equals((object) this.ig, (object) this.b) && this.ig.Count > 0 ? TObjectField.FormatVariant(this.GetAsVariant()) : base.GetAsString();
+    protected internal override string GetAsString() => object.Equals(this.ig, this.b) && this.ig.Count > 0 ? TObjectField.FormatVariant(this.GetAsVariant()) : base.GetAsString();
 
     [return: Variant]
     protected internal override object GetAsVariant()
@@ -247,7 +247,7 @@ namespace Elrevia.Vcl.Db
         return;
       do
       {
-        this.SetFieldValue(index4, (object) VariantHelper.get_Items(Value, new int[1]
+        this.SetFieldValue(index4, VariantHelper.get_Items(Value, new int[1]
         {
           index4
         }));
@@ -285,7 +285,7 @@ namespace Elrevia.Vcl.Db
       do
       {
         TField child = this.b[index2];
-        if (object.Equals((object) TComponentHelper.get_Owner((Component) child), (object) Root))
+        if (object.Equals(TComponentHelper.get_Owner((Component) child), Root))
           Proc((Component) child);
         ++index2;
       }
@@ -381,7 +381,7 @@ namespace Elrevia.Vcl.Db
       {
       }
 
-      public override object CreateField(Component AOwner) => (object) new TObjectField(AOwner);
+      public override object CreateField(Component AOwner) => new TObjectField(AOwner);
     }
   }
 }
