@@ -267,8 +267,7 @@ namespace Elrevia.Vcl.Db
 		protected internal override object GetAsVariant()
 		{
 			// The variant always holds a string, with no Null even for an empty blob.
-			object r = (object)VariantHelper.op_Implicit(GetAsString());
-			return r;
+			return VariantHelper.op_Implicit(GetAsString());
 		}
 
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>

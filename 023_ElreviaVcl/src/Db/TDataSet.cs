@@ -2575,8 +2575,7 @@ namespace Elrevia.Vcl.Db
 
         public virtual object Lookup([In] string KeyFields, [In] object KeyValues, [In] string ResultFields)
         {
-            object Result = false;
-            return Result;
+            return false;
         }
 
         public int MoveBy(int Distance)

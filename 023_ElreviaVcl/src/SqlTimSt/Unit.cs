@@ -85,8 +85,7 @@ namespace Elrevia.Vcl.SqlTimSt
         public static TSQLTimeStamp VarToSQLTimeStamp([Elrevia.Vcl.Variants.Variant] object aValue)
         {
             // Any checking of the input happens in the variant conversion.
-            TSQLTimeStamp result = TSQLTimeStamp.op_Implicit(aValue);
-            return result;
+            return TSQLTimeStamp.op_Implicit(aValue);
         }
 
 
