@@ -41,8 +41,7 @@ namespace Elrevia.Vcl.Provider {
         protected internal virtual object InternalGetRecords(int Count, out int RecsOut, Elrevia.Vcl.Provider.TGetRecordOptions Options, [ System.Runtime.InteropServices.InAttribute()] string CommandText, [ Elrevia.Vcl.Variants.OleVariantAttribute()] ref object Params) {
             // An out parameter must be set on every path, even when no rows are produced.
             RecsOut = 0;
-            object Result = Elrevia.Vcl.Variants.Unit.Null();
-            return Result;
+            return Elrevia.Vcl.Variants.Unit.Null();
         }
         
         /// <summary>
@@ -50,8 +49,7 @@ namespace Elrevia.Vcl.Provider {
         /// </summary>
         [return: Elrevia.Vcl.Variants.OleVariant()]
         protected internal virtual object InternalRowRequest([ System.Runtime.InteropServices.InAttribute()] [ Elrevia.Vcl.Variants.OleVariantAttribute()] object Row, Elrevia.Vcl.DBClient.TFetchOptions RequestType) {
-            object Result = Elrevia.Vcl.Variants.Unit.Null();
-            return Result;
+            return Elrevia.Vcl.Variants.Unit.Null();
         }
         
         /// <summary>
@@ -68,8 +66,7 @@ namespace Elrevia.Vcl.Provider {
         /// </summary>
         [return: Elrevia.Vcl.Variants.OleVariant()]
         protected internal virtual object InternalGetParams([ System.Runtime.InteropServices.DefaultParameterValueAttribute(Elrevia.Vcl.Db.TParamTypes.ptUnknown | Elrevia.Vcl.Db.TParamTypes.ptInput | Elrevia.Vcl.Db.TParamTypes.ptOutput | Elrevia.Vcl.Db.TParamTypes.ptInputOutput | Elrevia.Vcl.Db.TParamTypes.ptResult)] Elrevia.Vcl.Db.TParamTypes Types) {
-            object Result = Elrevia.Vcl.Variants.Unit.Null();
-            return Result;
+            return Elrevia.Vcl.Variants.Unit.Null();
         }
         
         /// <summary>
