@@ -103,9 +103,9 @@ namespace Elrevia.Vcl.Db
     {
       if (!Disposed_)
       {
-        object obj = this.FFields as object;
-        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref obj);
-        this.FFields = obj as Elrevia.Vcl.Contnrs.TObjectList;
+        object fields = this.FFields;
+        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref fields);
+        this.FFields = fields as Elrevia.Vcl.Contnrs.TObjectList;
         base.Dispose();
         Disposed_ = true;
       }

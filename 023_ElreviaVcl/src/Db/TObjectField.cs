@@ -268,11 +268,11 @@ namespace Elrevia.Vcl.Db
       if (this.Disposed_)
         return;
       base.Dispose();
-      object obj = this.b as object;
+      object children = this.b;
       // FreeAndNil takes an object reference, so the child list goes through a local and the null
       // is copied back.
-      Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref obj);
-      this.b = obj as TFields;
+      Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref children);
+      this.b = children as TFields;
       this.Disposed_ = true;
     }
 
