@@ -904,13 +904,10 @@ namespace Elrevia.Vcl.ADONETDb
 		/// </summary>
 		internal void UpdateRangeFlag()
 		{
-			TADONETFloatField field = this;
-			int flag;
 			if (this.minimumValue == 0.0M && this.maximumValue == 0.0M)
-				flag = 0;
+				this.hasRange = false;
 			else
-				flag = 1;
-			field.hasRange = flag != 0;
+				this.hasRange = true;
 		}
 		
 		protected internal override Elrevia.Vcl.FMTBcd.TBcd GetAsBCD()
