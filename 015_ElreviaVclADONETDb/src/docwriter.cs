@@ -180,7 +180,7 @@ namespace Elrevia.Vcl.ADONETDb
 		
 		protected internal override void SetAsBoolean(bool Value)
 		{
-			base.SetData((object)Value);
+			base.SetData(Value);
 		}
 		
 		/// <summary>
@@ -203,10 +203,10 @@ namespace Elrevia.Vcl.ADONETDb
 					number = System.BitConverter.ToInt32(Value, 0);
 					break;
 				default:
-					Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SInvalidVarByteArray, new object[]{(object)this.DisplayName}, (System.ComponentModel.Component)null);
+					Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SInvalidVarByteArray, new object[]{this.DisplayName}, (System.ComponentModel.Component)null);
 					break;
 			}
-			base.SetData((object)(number != 0));
+			base.SetData(number != 0);
 		}
 		
 		/// <summary>
@@ -238,7 +238,7 @@ namespace Elrevia.Vcl.ADONETDb
 			else if (Elrevia.Vcl.SysUtils.Unit.SameText(Value, Elrevia.Delphi.System.Unit.Copy(this.boolTexts[(int)1], 1, length))) 
 				this.SetAsBoolean(true);
 			else
-				Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SInvalidBoolValue, new object[]{(object)Value, (object)this.DisplayName}, (System.ComponentModel.Component)null);
+				Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SInvalidBoolValue, new object[]{Value, this.DisplayName}, (System.ComponentModel.Component)null);
 		}
 		
 		protected internal override void SetVarValue([In] [Elrevia.Vcl.Variants.Variant] object Value)
@@ -365,7 +365,7 @@ namespace Elrevia.Vcl.ADONETDb
 			System.DateTime value = default;
 			if (this.TryGetDateTime(ref value))
 			{
-				result = (object)Elrevia.Vcl.Variants.VariantHelper.op_Implicit(value);
+				result = Elrevia.Vcl.Variants.VariantHelper.op_Implicit(value);
 			}
 			else
 			{
@@ -447,7 +447,7 @@ namespace Elrevia.Vcl.ADONETDb
 					this.SetAsFloat(System.BitConverter.ToDouble(Value, 0));
 					return;
 				}
-			Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SInvalidVarByteArray, new object[]{(object)this.DisplayName}, (System.ComponentModel.Component)null);
+			Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SInvalidVarByteArray, new object[]{this.DisplayName}, (System.ComponentModel.Component)null);
 		}
 		
 		protected internal override void SetAsDateTime(Elrevia.Delphi.System.TDateTime Value)
@@ -462,12 +462,12 @@ namespace Elrevia.Vcl.ADONETDb
 		/// </summary>
 		protected internal override void SetAsFloat(double Value)
 		{
-			base.SetData((object)System.DateTime.FromOADate(Value));
+			base.SetData(System.DateTime.FromOADate(Value));
 		}
 		
 		protected internal override void SetAsSQLTimeStamp([In] Elrevia.Vcl.SqlTimSt.TSQLTimeStamp Value)
 		{
-			base.SetData((object)(System.DateTime)(Value));
+			base.SetData((System.DateTime)(Value));
 		}
 		
 		/// <summary>
@@ -490,7 +490,7 @@ namespace Elrevia.Vcl.ADONETDb
 						this.SetAsDateTime(Elrevia.Vcl.SysUtils.Unit.StrToTime(Value));
 						return;
 				}
-				base.SetData((object)Value);
+				base.SetData(Value);
 			}
 		}
 		
@@ -737,12 +737,12 @@ namespace Elrevia.Vcl.ADONETDb
 		protected internal override void SetAsString([In] string Value)
 		{
 			if ((Value != null ? Value.Length : 0) <= this.Size)
-				base.SetData((object)Value);
+				base.SetData(Value);
 			else
 			{
 				string truncated;
 				truncated = Elrevia.Delphi.System.Unit.Copy(Value, 1, this.Size);
-				base.SetData((object)truncated);
+				base.SetData(truncated);
 			}
 		}
 		
@@ -1084,11 +1084,11 @@ namespace Elrevia.Vcl.ADONETDb
 				// writes must match it.
 				number = decimal.Parse(Value.ToString());
 				if (number < this.minimumValue || number > this.maximumValue)
-					Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SFieldRangeError, new object[]{(object)number, (object)this.DisplayName, (object)this.minimumValue, (object)this.maximumValue}, (System.ComponentModel.Component)null);
-				base.SetData((object)number);
+					Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SFieldRangeError, new object[]{number, this.DisplayName, this.minimumValue, this.maximumValue}, (System.ComponentModel.Component)null);
+				base.SetData(number);
 			}
 			else
-				base.SetData((object)Value);
+				base.SetData(Value);
 		}
 		
 		/// <summary>
@@ -1108,7 +1108,7 @@ namespace Elrevia.Vcl.ADONETDb
 				this.SetAsBCD(Elrevia.Vcl.FMTBcd.TBcd.FromBytes(Value));
 				return;
 			}
-			Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SInvalidVarByteArray, new object[]{(object)this.DisplayName}, (System.ComponentModel.Component)null);
+			Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SInvalidVarByteArray, new object[]{this.DisplayName}, (System.ComponentModel.Component)null);
 		}
 		
 		protected internal override void SetAsCurrency(Elrevia.Delphi.System.Currency Value)
@@ -1126,16 +1126,16 @@ namespace Elrevia.Vcl.ADONETDb
 			if (this.hasRange)
 				if (Value < this.minimumValue || Value > this.maximumValue)
 				{
-					args = new object[]{(object)Value, (object)this.DisplayName, (object)this.minimumValue, (object)this.maximumValue};
+					args = new object[]{Value, this.DisplayName, this.minimumValue, this.maximumValue};
 					Elrevia.Vcl.Db.Unit.DatabaseErrorFmt(Elrevia.Vcl.DBConsts.Unit.SFieldRangeError, args, (System.ComponentModel.Component)null);
 				}
 			Elrevia.Vcl.Db.TFieldType fieldType = this.DataType;
 			// For BCD types, Size holds the number of decimal places. decimal.Round rounds half to
 			// even, so with Size 2, 1.005 becomes 1.00 and 1.015 becomes 1.02.
 			if (fieldType == Elrevia.Vcl.Db.TFieldType.ftBCD || fieldType == Elrevia.Vcl.Db.TFieldType.ftFMTBcd)
-				base.SetData((object)decimal.Round(Value, base.Size));
+				base.SetData(decimal.Round(Value, base.Size));
 			else
-				base.SetData((object)Value);
+				base.SetData(Value);
 		}
 		
 		protected internal override void SetAsFloat(double Value)
