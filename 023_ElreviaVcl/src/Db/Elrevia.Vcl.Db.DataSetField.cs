@@ -16,7 +16,7 @@ namespace Elrevia.Vcl.Db
         /// </summary>
         internal Elrevia.Vcl.Db.TDataSet UpdateLookupValue()
         {
-            if (((System.Object)(b) == null) && (((int)Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState(DataSet) & 2) == 0))
+            if (((System.Object)(b) == null) && (((int)Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState(DataSet) & (int)Elrevia.Vcl.Classes.TComponentState.csReading) == 0))
                 b = DataSet.CreateNestedDataSet(this);
             return b;
         }

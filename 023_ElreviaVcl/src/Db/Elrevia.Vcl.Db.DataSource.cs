@@ -168,10 +168,10 @@ namespace Elrevia.Vcl.Db
                 Elrevia.Vcl.Db.TDataSetState PriorState;
                 PriorState = iz;
                 iz = Value;
-                // Links always hear about the state change, even while the component is in the
-                // state tested by flag 8. Only the user events below are held back then.
+                // Links always hear about the state change, even while the component is being
+                // destroyed (csDestroying). Only the user events below are held back then.
                 NotifyDataLinks(TDataEvent.deUpdateState, null);
-                if ((((int) Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState(this) & 8) == 0))
+                if ((((int) Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState(this) & (int)Elrevia.Vcl.Classes.TComponentState.csDestroying) == 0))
                 {
                     if ((System.Object) (ja) != null)
                         ja(this);
