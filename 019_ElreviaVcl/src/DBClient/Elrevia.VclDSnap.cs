@@ -670,7 +670,7 @@ namespace Elrevia.Vcl.DBClient
                     // buffer. A leading byte of 1 means null, and the value itself starts
                     // one byte later. An aggregate that is disabled, not in use or missing yields
                     // Null.
-                    Aggregate = ((object)Field as Elrevia.Vcl.Db.TAggregateField).Handle as TAggregate;
+                    Aggregate = (Field as Elrevia.Vcl.Db.TAggregateField).Handle as TAggregate;
                     if (Aggregate != null)
                         if (Aggregate.InUse)
                             if (Marshal.ReadByte(Buffer, aggregateOffset + Aggregate.RecBufOfs) == 1)

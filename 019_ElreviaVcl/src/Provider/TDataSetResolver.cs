@@ -27,7 +27,7 @@ public class TDataSetResolver : TCustomResolver
 	}
 	internal TDataSetProvider AsProvider()
 	{
-		return (object) base.Provider as TDataSetProvider;
+		return base.Provider as TDataSetProvider;
 	}
 	internal void CopyDeltaToSource(TUpdateTree tree)
 	{
@@ -167,7 +167,7 @@ public class TDataSetResolver : TCustomResolver
 		// Field types from ftADT up to but not including ftReference are object fields, so they
 		// are copied child by child rather than assigned as a whole.
 		if ((((byte) sourceType >= (byte) TFieldType.ftADT)) && (((byte) sourceType < (byte) TFieldType.ftReference)))
-			AssignObjectField((object) source as TObjectField, (object) target as TObjectField);
+			AssignObjectField(source as TObjectField, target as TObjectField);
 		else { 
 			TFieldType referenceType = source.DataType;
 			// Reference and dataset fields in the range ftReference through ftDataSet cannot be
