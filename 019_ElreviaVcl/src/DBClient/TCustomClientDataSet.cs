@@ -104,9 +104,8 @@ namespace Elrevia.Vcl.DBClient {
 
 		internal void UpdateAggregate(TAggregate aggregate, bool removeFromList) {
 			if (removeFromList) {
-				int first = 0;
 				int count = this.GroupLists.Count - 1;
-				int i = first;
+				int i = 0;
 				if (count >= i) {
 					count++;
 					do {
@@ -176,9 +175,8 @@ namespace Elrevia.Vcl.DBClient {
 					}
 					if (this.DSCursor != null) {
 						if (this.AggregatesEnabled) {
-							int i = 0;
 							int count = this.Aggregates2.Count - 1;
-							int index = i;
+							int index = 0;
 							if (count >= index) {
 								count++;
 								do {
@@ -512,9 +510,8 @@ namespace Elrevia.Vcl.DBClient {
 					data = Marshal.AllocHGlobal(holder.FieldList.Count * 4);
 				}
 				try {
-					int i = 0;
 					int count = holder.FieldList.Count - 1;
-					int index = i;
+					int index = 0;
 					if (count >= index) {
 						count++;
 						do {
@@ -703,9 +700,8 @@ namespace Elrevia.Vcl.DBClient {
 			// Only internal calculated fields are added natively; their BCD precision is passed so
 			// the native layout matches the field.
 			if (register && !this.DefaultFields) {
-				int i = 0;
 				int count = base.FieldCount - 1;
-				int index = i;
+				int index = 0;
 				if (count >= index) {
 					count++;
 					do {
