@@ -189,9 +189,8 @@ namespace Elrevia.Vcl.DBClient {
 									index++;
 								} while (index != count);
 							}
-							int i2 = 0;
 							int count2 = base.AggFields.Count - 1;
-							index = i2;
+							index = 0;
 							if (count2 >= index) {
 								count2++;
 								do {
@@ -562,9 +561,8 @@ namespace Elrevia.Vcl.DBClient {
 				// failure is re-raised with the dataset or field name prefixed.
 				if (this.Constraints.Count > 0) {
 					try {
-						int i2 = 0;
 						j = this.Constraints.Count - 1;
-						i = i2;
+						i = 0;
 						if (j >= i) {
 							j++;
 							do {
@@ -599,9 +597,8 @@ namespace Elrevia.Vcl.DBClient {
 							});
 					}
 				}
-				int i3 = 0;
 				j = base.FieldList.Count - 1;
-				i = i3;
+				i = 0;
 				if (j >= i) {
 					j++;
 					do {

@@ -146,10 +146,9 @@ public class TDataSetResolver : TCustomResolver
 		if (Variants.Unit.VarIsNull(((TField) source).NewValue) || (Variants.Unit.VarIsArray(((TField) source).NewValue) && ((((TField) source).NewValue as Array).Length == 0)))
 			((TField) target).Clear();
 		else { 
-			int first = 0;
 			int index;
 			int limit = source.FieldCount - 1;
-			index = first;
+			index = 0;
 			if (limit >= index){
 				limit++;
 				do {

@@ -57,9 +57,8 @@
       // to be built after any parameters that come before it in the statement.
       h.SQL.Add("where");
       k = false;
-      int n = 0;
       i = h.Tree.Delta.FieldCount - 1;
-      j = n;
+      j = 0;
       if (i >= j)
       {
         i++;
@@ -149,9 +148,8 @@
       if (i > 0) {
         d.Add(" RETURNING ");
         j = i;
-        int jr = 0;
         p = f.Tree.Delta.FieldCount - 1;
-        g = jr;
+        g = 0;
         if (p >= g) {
           p++;
           do {
@@ -274,9 +272,8 @@
       if (j > 0) {
         g.SQL.Add(" RETURNING ");
         k = j;
-        int jr = 0;
         p = g.Tree.Delta.FieldCount - 1;
-        h = jr;
+        h = 0;
         if (p >= h) {
           p++;
           do {
@@ -320,9 +317,8 @@
       string k;
       TSQLInfo l = c.Data;
       d.Add("select");
-      int p = 0;
       i = c.Delta.FieldCount - 1;
-      j = p;
+      j = 0;
       TFieldType m;
       object[] n;
       if (i >= j) {
@@ -487,9 +483,8 @@
       o.HasObjects = false;
       int d;
       int e;
-      int f = 0;
       e = Tree.Delta.FieldCount - 1;
-      d = f;
+      d = 0;
       if (e >= d) {
         e++;
         do {
@@ -583,9 +578,8 @@
       // A structured field adds no condition of its own. Its children are added with alias
       // qualification.
       if (e.DataType == TFieldType.ftADT) {
-        int t = 0;
         g = (e as TObjectField).FieldCount - 1;
-        h = t;
+        h = 0;
         if (g >= h) {
           g = g + 1;
           do {
@@ -671,9 +665,8 @@
         u[0] = g;
         u[1] = (e as TObjectField).ObjectType;
         g = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(", u);
-        int jq = 0;
         h = (e as TObjectField).FieldCount - 1;
-        i = jq;
+        i = 0;
         if (h >= i) {
           h++;
           do {
@@ -775,9 +768,8 @@
             (e as TObjectField).ObjectType
           }));
         }
-        int by = 0;
         i = (e as TObjectField).FieldCount - 1;
-        h = by;
+        h = 0;
         if (i >= h) {
           i++;
           do {
@@ -797,9 +789,8 @@
           e.FullName,
           (e as TObjectField).ObjectType
         }));
-        int jo = 0;
         j = (e as TObjectField).FieldCount - 1;
-        h = jo;
+        h = 0;
         if (j >= h) {
           j++;
           do {
