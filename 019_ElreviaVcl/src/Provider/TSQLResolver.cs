@@ -41,45 +41,45 @@
       return s.Substring(0, System.Math.Min(count, s.Length));
     }
 
-    internal void AppendWhereClause(TUpdateTree c, TStrings d, TParams e, TUpdateMode f, string g)
+    internal void AppendWhereClause(TUpdateTree tree, TStrings sql, TParams parameters, TUpdateMode updateMode, string alias)
     {
-      GeneratedUpdateInfo h;
-      h.Alias = g;
-      h.GenUpdateMode = f;
-      h.Params = e;
-      h.SQL = d;
-      h.Tree = c;
-      int i;
-      int j;
-      bool k;
-      string l;
+      GeneratedUpdateInfo info;
+      info.Alias = alias;
+      info.GenUpdateMode = updateMode;
+      info.Params = parameters;
+      info.SQL = sql;
+      info.Tree = tree;
+      int last;
+      int index;
+      bool anyField;
+      string lastLine;
       // Parameters are appended in the same order as their "?" markers. This clause therefore has
       // to be built after any parameters that come before it in the statement.
-      h.SQL.Add("where");
-      k = false;
-      i = h.Tree.Delta.FieldCount - 1;
-      j = 0;
-      if (i >= j)
+      info.SQL.Add("where");
+      anyField = false;
+      last = info.Tree.Delta.FieldCount - 1;
+      index = 0;
+      if (last >= index)
       {
-        i++;
+        last++;
         do
         {
           // Alias "B" marks the statement as running against a nested table, so the where clause
           // must qualify columns with the alias rather than the table name.
-          if (AddWhereField(this, ref h, h.Tree.Delta.Fields[j], h.Alias == "B"))
-            k = true;
-          j++;
-        } while (j != i);
+          if (AddWhereField(this, ref info, info.Tree.Delta.Fields[index], info.Alias == "B"))
+            anyField = true;
+          index++;
+        } while (index != last);
       }
       // If no field qualified for the where clause, the statement could match every row, so
       // resolving stops here with an error.
-      if (!k)
+      if (!anyField)
         Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.MidConst.Unit.SNoKeySpecified, (System.ComponentModel.Component) null);
-      l = h.SQL[h.SQL.Count - 1];
+      lastLine = info.SQL[info.SQL.Count - 1];
       // Every condition added by AddWhereField ends in " and", so the last line always ends with
       // those four characters; cutting them leaves a complete where clause. Example: " A.ID = ?
       // and" becomes " A.ID = ?".
-      h.SQL[h.SQL.Count - 1] = CopyLeft(l, (l == null ? 0 : l.Length) - 4);
+      info.SQL[info.SQL.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 4);
     }
 
     internal void BuildInsertStatement(TUpdateTree c, TStrings d, TParams e)
@@ -188,32 +188,32 @@
       }
     }
 
-    internal void BuildDeleteStatement(TUpdateTree c, TStrings d, TParams e, string f)
+    internal void BuildDeleteStatement(TUpdateTree tree, TStrings sql, TParams parameters, string alias)
     {
-      TSQLInfo g = c.Data;
-      d.Clear();
-      if (c.IsNested) {
+      TSQLInfo info = tree.Data;
+      sql.Clear();
+      if (tree.IsNested) {
         // Inside the nested-table construct the target row is always addressed as alias B,
         // whatever alias was passed in.
-        f = "B";
-        object[] i = new object[3];
-        i[0] = Unit.QuoteIdentifier(c.Name, g.QuoteChar);
-        i[1] = c.Parent.Data.QuotedTable;
-        i[2] = 'A';
-        d.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete the (select %s FROM %s %s", i));
-        this.AppendWhereClause(c.Parent, d, e, TUpdateMode.upWhereKeyOnly, "A");
-        d.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s", new object[1] {
-          f
+        alias = "B";
+        object[] args = new object[3];
+        args[0] = Unit.QuoteIdentifier(tree.Name, info.QuoteChar);
+        args[1] = tree.Parent.Data.QuotedTable;
+        args[2] = 'A';
+        sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete the (select %s FROM %s %s", args));
+        this.AppendWhereClause(tree.Parent, sql, parameters, TUpdateMode.upWhereKeyOnly, "A");
+        sql.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s", new object[1] {
+          alias
         }));
       }
       else
-        d.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete from %s %s", new object[2] {
-          g.QuotedTable,
-          f
+        sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete from %s %s", new object[2] {
+          info.QuotedTable,
+          alias
         }));
       // This where clause uses the provider's UpdateMode, so it may compare more than the key
       // fields. The parent's clause above always uses key fields only.
-      this.AppendWhereClause(c, d, e, this.Provider.UpdateMode, f);
+      this.AppendWhereClause(tree, sql, parameters, this.Provider.UpdateMode, alias);
     }
 
     internal void BuildUpdateStatement(TUpdateTree c, TStrings d, TParams e, string f)
@@ -309,75 +309,75 @@
     /// Reads back the current row by key, for conflict handling. Reference and nested data set
     /// fields are left out of the select list.
     /// </summary>
-    internal void BuildSelectStatement(TUpdateTree c, TStrings d, TParams e, string f, TUpdateMode g = TUpdateMode.upWhereKeyOnly)
+    internal void BuildSelectStatement(TUpdateTree tree, TStrings sql, TParams parameters, string alias, TUpdateMode updateMode = TUpdateMode.upWhereKeyOnly)
     {
-      TField h;
-      int i;
-      int j;
-      string k;
-      TSQLInfo l = c.Data;
-      d.Add("select");
-      i = c.Delta.FieldCount - 1;
-      j = 0;
-      TFieldType m;
-      object[] n;
-      if (i >= j) {
-        i++;
+      TField field;
+      int last;
+      int index;
+      string lastLine;
+      TSQLInfo info = tree.Data;
+      sql.Add("select");
+      last = tree.Delta.FieldCount - 1;
+      index = 0;
+      TFieldType dataType;
+      object[] args;
+      if (last >= index) {
+        last++;
         do {
-          h = c.Delta.Fields[j];
-          m = h.DataType;
-          if (m != TFieldType.ftReference && m != TFieldType.ftDataSet)
-            if (h.FieldKind == TFieldKind.fkData && (h.ProviderFlags & TProviderFlags.pfInWhere) != 0) {
-              n = new object[3];
-              n[0] = l.QuotedTableDot;
-              n[1] = l.QuoteChar;
-              n[2] = h.Origin;
+          field = tree.Delta.Fields[index];
+          dataType = field.DataType;
+          if (dataType != TFieldType.ftReference && dataType != TFieldType.ftDataSet)
+            if (field.FieldKind == TFieldKind.fkData && (field.ProviderFlags & TProviderFlags.pfInWhere) != 0) {
+              args = new object[3];
+              args[0] = info.QuotedTableDot;
+              args[1] = info.QuoteChar;
+              args[2] = field.Origin;
               // "%1:s" reuses the second argument, so the column name sits between two quote
               // characters. Example: QuoteChar '"' and Origin NAME give  "NAME",.
-              d.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s,", n));
+              sql.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s,", args));
             }
-          j++;
-        } while (j != i);
+          index++;
+        } while (index != last);
       }
       // This drops the comma after the last selected column. If no field was selected, it instead
       // cuts the last character of "select".
-      k = d[d.Count - 1];
-      d[d.Count - 1] = CopyLeft(k, (k == null ? 0 : k.Length) - 1);
-      d.Add(Elrevia.Vcl.SysUtils.Unit.Format(" from %s %s", new object[2] {
-        l.QuotedTable,
-        f
+      lastLine = sql[sql.Count - 1];
+      sql[sql.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 1);
+      sql.Add(Elrevia.Vcl.SysUtils.Unit.Format(" from %s %s", new object[2] {
+        info.QuotedTable,
+        alias
       }));
-      this.AppendWhereClause(c, d, e, g, f);
+      this.AppendWhereClause(tree, sql, parameters, updateMode, alias);
     }
 
-    internal void ApplyUpdate(TUpdateTree c, TUpdateKind d)
+    internal void ApplyUpdate(TUpdateTree tree, TUpdateKind updateKind)
     {
       // The source data set gets the first chance to apply the row. SQL is generated only if
       // PSUpdateRecord returns false.
-      if (!((c.Source as IProviderSupport).PSUpdateRecord(d, (TDataSet) c.Delta)))
+      if (!((tree.Source as IProviderSupport).PSUpdateRecord(updateKind, (TDataSet) tree.Delta)))
       {
         // A nested table takes its table from the parent, so only top-level trees need a table
         // name.
-        if (string.IsNullOrEmpty(c.Data.QuotedTable) && !c.IsNested)
+        if (string.IsNullOrEmpty(tree.Data.QuotedTable) && !tree.IsNested)
           Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.MidConst.Unit.SNoTableName, (System.ComponentModel.Component) null);
-        string e;
+        string alias;
         // Tables with object fields need a table alias so that column references can be qualified.
-        if (c.Data.HasObjects)
-          e = "A";
+        if (tree.Data.HasObjects)
+          alias = "A";
         else
-          e = "";
+          alias = "";
         sqlText.Clear();
         ((TCollection) sqlParams).Clear();
-        switch (d)
+        switch (updateKind)
         {
           case TUpdateKind.ukModify:
-          this.BuildUpdateStatement(c, sqlText, sqlParams, e);
+          this.BuildUpdateStatement(tree, sqlText, sqlParams, alias);
           break;
           case TUpdateKind.ukInsert:
-          this.BuildInsertStatement(c, (TStrings) sqlText, sqlParams);
+          this.BuildInsertStatement(tree, (TStrings) sqlText, sqlParams);
           break;
           case TUpdateKind.ukDelete:
-          this.BuildDeleteStatement(c, (TStrings) sqlText, sqlParams, e);
+          this.BuildDeleteStatement(tree, (TStrings) sqlText, sqlParams, alias);
           break;
         }
         DoExecSQL(sqlText, sqlParams);
@@ -524,47 +524,47 @@
     }
 
     /// <summary>
-    /// Quotes a table name with d. For SQL-based sources it also quotes each dot-separated part, up
-    /// to three parts. A name that already starts or ends with a quote is returned unchanged, and
-    /// an empty name gives "".
+    /// Quotes a table name with quoteChar. For SQL-based sources it also quotes each dot-separated
+    /// part, up to three parts. A name that already starts or ends with a quote is returned
+    /// unchanged, and an empty name gives "".
     /// </summary>
-    private static string QuoteTableName(bool c, string d, string e)
+    private static string QuoteTableName(bool sqlBased, string quoteChar, string tableName)
     {
-      System.Text.StringBuilder f;
-      int g;
-      int h;
-      string i = "";
-      if ((e == null ? 0 : e.Length) > 0) {
-        char first = e[0];
-        char last = e[e.Length - 1];
+      System.Text.StringBuilder builder;
+      int firstDot;
+      int secondDot;
+      string result = "";
+      if ((tableName == null ? 0 : tableName.Length) > 0) {
+        char first = tableName[0];
+        char last = tableName[tableName.Length - 1];
         if (first == '"' || first == '\'' || first == '`' || last == '"' || last == '\'' || last == '`') {
-          return e;
+          return tableName;
         }
-        f = new System.Text.StringBuilder((int) (e.Length + 6));
-        f.Append(e);
-        if (c) {
-          // The "+ 1 - 1" keeps the index zero-based, so g is -1 when there is no dot.
-          g = (e).IndexOf(".", 0) + 1 - 1;
-          if (g != -1 && g < e.Length - 1)
-            h = Elrevia.Vcl.StrUtils.Unit.PosEx(".", e, (int) (g + 2)) - 1;
+        builder = new System.Text.StringBuilder((int) (tableName.Length + 6));
+        builder.Append(tableName);
+        if (sqlBased) {
+          // The "+ 1 - 1" keeps the index zero-based, so firstDot is -1 when there is no dot.
+          firstDot = (tableName).IndexOf(".", 0) + 1 - 1;
+          if (firstDot != -1 && firstDot < tableName.Length - 1)
+            secondDot = Elrevia.Vcl.StrUtils.Unit.PosEx(".", tableName, (int) (firstDot + 2)) - 1;
           else
-            h = -1;
-          if (h != -1) {
-            // The later dot is quoted first, so the index g of the earlier dot stays valid.
-            // Example: with d '"', s.t becomes "s"."t".
-            f.Insert(h + 1, d);
-            f.Insert(h, d);
+            secondDot = -1;
+          if (secondDot != -1) {
+            // The later dot is quoted first, so the index firstDot of the earlier dot stays valid.
+            // Example: with quoteChar '"', s.t becomes "s"."t".
+            builder.Insert(secondDot + 1, quoteChar);
+            builder.Insert(secondDot, quoteChar);
           }
-          if (g != -1) {
-            f.Insert(g + 1, d);
-            f.Insert(g, d);
+          if (firstDot != -1) {
+            builder.Insert(firstDot + 1, quoteChar);
+            builder.Insert(firstDot, quoteChar);
           }
         }
-        f.Insert(0, d);
-        f.Append(d);
-        i = f.ToString();
+        builder.Insert(0, quoteChar);
+        builder.Append(quoteChar);
+        result = builder.ToString();
       }
-      return i;
+      return result;
     }
 
     private static bool AddWhereField(TSQLResolver c, ref GeneratedUpdateInfo d, TField e, bool f)
