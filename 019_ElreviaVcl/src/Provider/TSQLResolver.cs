@@ -82,109 +82,108 @@
       info.SQL[info.SQL.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 4);
     }
 
-    internal void BuildInsertStatement(TUpdateTree c, TStrings d, TParams e)
+    internal void BuildInsertStatement(TUpdateTree tree, TStrings sql, TParams parameters)
     {
-      UpdateTreeParams f;
-      f.Params = e;
-      f.Tree = c;
-      int g;
-      int h;
-      int i = 0;
-      int j;
-      string k;
-      string l;
-      object m;
-      TSQLInfo n = f.Tree.Data;
-      d.Clear();
-      int p;
+      UpdateTreeParams treeParams;
+      treeParams.Params = parameters;
+      treeParams.Tree = tree;
+      int index;
+      int last;
+      int lobCount = 0;
+      int lobsLeft;
+      string columns;
+      string values;
+      object value;
+      TSQLInfo info = treeParams.Tree.Data;
+      sql.Clear();
+      int lastField;
       // A nested table row is written through "the (select column FROM parent A where parent
       // key)". The parent's key parameters therefore come first in the parameter list.
-      if (f.Tree.IsNested) {
-        object[] q = new object[3];
-        q[0] = Unit.QuoteIdentifier(f.Tree.Name, n.QuoteChar);
-        q[1] = f.Tree.Parent.Data.QuotedTable;
-        q[2] = 'A';
-        d.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into the (select %s FROM %s %s", q));
-        this.AppendWhereClause(f.Tree.Parent, d, f.Params, TUpdateMode.upWhereKeyOnly, "A");
-        d.Add(")");
+      if (treeParams.Tree.IsNested) {
+        object[] args = new object[3];
+        args[0] = Unit.QuoteIdentifier(treeParams.Tree.Name, info.QuoteChar);
+        args[1] = treeParams.Tree.Parent.Data.QuotedTable;
+        args[2] = 'A';
+        sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into the (select %s FROM %s %s", args));
+        this.AppendWhereClause(treeParams.Tree.Parent, sql, treeParams.Params, TUpdateMode.upWhereKeyOnly, "A");
+        sql.Add(")");
       }
-      else d.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into %s", new object[1] {
-        n.QuotedTable
+      else sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into %s", new object[1] {
+        info.QuotedTable
       }));
-      k = "  (";
-      l = k;
-      int by = 0;
-      h = f.Tree.Delta.FieldCount - 1;
-      g = by;
-      if (h >= g) {
-        h++;
+      columns = "  (";
+      values = columns;
+      last = treeParams.Tree.Delta.FieldCount - 1;
+      index = 0;
+      if (last >= index) {
+        last++;
         do {
-          AddInsertField(this, ref f, f.Tree.Delta.Fields[g], ref k, ref l);
-          TFieldType s = f.Tree.Delta.Fields[g].DataType;
+          AddInsertField(this, ref treeParams, treeParams.Tree.Delta.Fields[index], ref columns, ref values);
+          TFieldType dataType = treeParams.Tree.Delta.Fields[index].DataType;
           // Large-object columns are counted here so that a RETURNING ... INTO tail can be added
           // after the values list. When Unit.InformixLob is set they get no such tail.
-          if ((s == TFieldType.ftOraBlob || s == TFieldType.ftOraClob) && this.UseFieldInUpdate(f.Tree.Delta.Fields[g]) && !Unit.InformixLob)
-            i++;
-          g++;
-        } while (g != h);
+          if ((dataType == TFieldType.ftOraBlob || dataType == TFieldType.ftOraClob) && this.UseFieldInUpdate(treeParams.Tree.Delta.Fields[index]) && !Unit.InformixLob)
+            lobCount++;
+          index++;
+        } while (index != last);
       }
       // A detail linked by its parameters (a query on its master's fields) takes their values, which its packet
       // leaves out, from its master's record.
-      TParams links = f.Tree.Parent == null || f.Tree.IsNested ? null : (f.Tree.Source as IProviderSupport).PSGetParams();
-      for (g = 0; links != null && g < links.Count; g++) {
-        TField master = f.Tree.Parent.Delta.FindField(links[g].Name);
-        if (master == null || f.Tree.Delta.FindField(links[g].Name) != null) continue;
-        k = k + n.QuotedTableDot + n.QuoteChar + links[g].Name + n.QuoteChar + ", ";
-        l = l + "?, ";
-        m = master.NewValue;
-        (f.Params.Add() as TParam).AssignFieldValue(master, Elrevia.Vcl.Variants.Unit.VarIsClear(m) ? master.OldValue : m);
+      TParams links = treeParams.Tree.Parent == null || treeParams.Tree.IsNested ? null : (treeParams.Tree.Source as IProviderSupport).PSGetParams();
+      for (index = 0; links != null && index < links.Count; index++) {
+        TField master = treeParams.Tree.Parent.Delta.FindField(links[index].Name);
+        if (master == null || treeParams.Tree.Delta.FindField(links[index].Name) != null) continue;
+        columns = columns + info.QuotedTableDot + info.QuoteChar + links[index].Name + info.QuoteChar + ", ";
+        values = values + "?, ";
+        value = master.NewValue;
+        (treeParams.Params.Add() as TParam).AssignFieldValue(master, Elrevia.Vcl.Variants.Unit.VarIsClear(value) ? master.OldValue : value);
       }
       // For a nested table the column list is left out and only the values list is written. The
       // trailing ", " is cut from each list before it is closed with ")".
-      if (!f.Tree.IsNested)
-        d.Add(CopyLeft(k, (k == null ? 0 : k.Length) - 2) + ")");
-      d.Add("values");
-      d.Add(CopyLeft(l, (l == null ? 0 : l.Length) - 2) + ")");
-      if (i > 0) {
-        d.Add(" RETURNING ");
-        j = i;
-        p = f.Tree.Delta.FieldCount - 1;
-        g = 0;
-        if (p >= g) {
-          p++;
+      if (!treeParams.Tree.IsNested)
+        sql.Add(CopyLeft(columns, (columns == null ? 0 : columns.Length) - 2) + ")");
+      sql.Add("values");
+      sql.Add(CopyLeft(values, (values == null ? 0 : values.Length) - 2) + ")");
+      if (lobCount > 0) {
+        sql.Add(" RETURNING ");
+        lobsLeft = lobCount;
+        lastField = treeParams.Tree.Delta.FieldCount - 1;
+        index = 0;
+        if (lastField >= index) {
+          lastField++;
           do {
-            TFieldType t = f.Tree.Delta.Fields[g].DataType;
+            TFieldType lobType = treeParams.Tree.Delta.Fields[index].DataType;
             // This test must select the same fields, in the same order, as the ones that
             // AddInsertField gave EMPTY_BLOB/EMPTY_CLOB. Otherwise the RETURNING list would not
             // line up with the "?" targets after INTO.
-            if ((t == TFieldType.ftOraBlob || t == TFieldType.ftOraClob) && this.UseFieldInUpdate(f.Tree.Delta.Fields[g])) {
-              j--;
-              d.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
-                f.Tree.Delta.Fields[g].FullName
+            if ((lobType == TFieldType.ftOraBlob || lobType == TFieldType.ftOraClob) && this.UseFieldInUpdate(treeParams.Tree.Delta.Fields[index])) {
+              lobsLeft--;
+              sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
+                treeParams.Tree.Delta.Fields[index].FullName
               }));
-              if (j > 0)
-                d.Add(", ");
+              if (lobsLeft > 0)
+                sql.Add(", ");
               // If the new value is clear, the field did not change, so the old value is bound
               // instead.
-              m = f.Tree.Delta.Fields[g].NewValue;
-              if (Elrevia.Vcl.Variants.Unit.VarIsClear(m)) {
-                m = f.Tree.Delta.Fields[g].OldValue;
+              value = treeParams.Tree.Delta.Fields[index].NewValue;
+              if (Elrevia.Vcl.Variants.Unit.VarIsClear(value)) {
+                value = treeParams.Tree.Delta.Fields[index].OldValue;
               }
-              (f.Params.Add() as TParam).AssignFieldValue(f.Tree.Delta.Fields[g], m);
+              (treeParams.Params.Add() as TParam).AssignFieldValue(treeParams.Tree.Delta.Fields[index], value);
             }
-            g++;
-          } while (g != p);
+            index++;
+          } while (index != lastField);
         }
         // One "?" is written for each large-object column counted above, separated by commas.
         // Example: two such columns give "INTO ", "? ", ", ", "? ".
-        d.Add("INTO ");
-        if (i > 0)
+        sql.Add("INTO ");
+        if (lobCount > 0)
           do {
-            d.Add("? ");
-            i--;
-            if (i > 0)
-              d.Add(", ");
-          } while (i > 0);
+            sql.Add("? ");
+            lobCount--;
+            if (lobCount > 0)
+              sql.Add(", ");
+          } while (lobCount > 0);
       }
     }
 
