@@ -215,92 +215,91 @@
       this.AppendWhereClause(tree, sql, parameters, this.Provider.UpdateMode, alias);
     }
 
-    internal void BuildUpdateStatement(TUpdateTree c, TStrings d, TParams e, string f)
+    internal void BuildUpdateStatement(TUpdateTree tree, TStrings sql, TParams parameters, string alias)
     {
-      UpdateStatementInfo g;
-      g.Alias = f;
-      g.Params = e;
-      g.SQL = d;
-      g.Tree = c;
-      int h;
-      int i;
-      int j = 0;
-      int k;
-      string l;
-      object m;
-      TSQLInfo n = g.Tree.Data;
-      int p;
-      if (g.Tree.IsNested) {
-        g.Alias = "B";
-        object[] q = new object[3];
-        q[0] = Unit.QuoteIdentifier(g.Tree.Name, n.QuoteChar);
-        q[1] = g.Tree.Parent.Data.QuotedTable;
-        q[2] = 'A';
-        g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update the (select %s FROM %s %s", q));
-        this.AppendWhereClause(g.Tree.Parent, g.SQL, g.Params, TUpdateMode.upWhereKeyOnly, "A");
-        g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s set", new object[1] {
-          g.Alias
+      UpdateStatementInfo statement;
+      statement.Alias = alias;
+      statement.Params = parameters;
+      statement.SQL = sql;
+      statement.Tree = tree;
+      int index;
+      int last;
+      int lobCount = 0;
+      int lobsLeft;
+      string lastLine;
+      object value;
+      TSQLInfo info = statement.Tree.Data;
+      int lastField;
+      if (statement.Tree.IsNested) {
+        statement.Alias = "B";
+        object[] args = new object[3];
+        args[0] = Unit.QuoteIdentifier(statement.Tree.Name, info.QuoteChar);
+        args[1] = statement.Tree.Parent.Data.QuotedTable;
+        args[2] = 'A';
+        statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update the (select %s FROM %s %s", args));
+        this.AppendWhereClause(statement.Tree.Parent, statement.SQL, statement.Params, TUpdateMode.upWhereKeyOnly, "A");
+        statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s set", new object[1] {
+          statement.Alias
         }));
       }
       else
-        g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update %s %s set", new object[2] {
-          n.QuotedTable,
-          g.Alias
+        statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update %s %s set", new object[2] {
+          info.QuotedTable,
+          statement.Alias
         }));
-      int @in = 0;
-      i = g.Tree.Delta.FieldCount - 1;
-      h = @in;
-      if (i >= h) {
-        i++;
+      last = statement.Tree.Delta.FieldCount - 1;
+      index = 0;
+      if (last >= index) {
+        last++;
         do {
-          TFieldType t = g.Tree.Delta.Fields[h].DataType;
+          TFieldType dataType = statement.Tree.Delta.Fields[index].DataType;
           // The count must use the same test that AddUpdateField uses when it emits
           // EMPTY_CLOB()/EMPTY_BLOB(). Each such column needs one RETURNING target.
-          if ((t == TFieldType.ftOraBlob || t == TFieldType.ftOraClob) && this.UseFieldInUpdate(g.Tree.Delta.Fields[h]) && !Unit.InformixLob)
-            j++;
-          AddUpdateField(this, ref g, g.Tree.Delta.Fields[h], g.Alias == "B", false);
-          h++;
-        } while (h != i);
+          if ((dataType == TFieldType.ftOraBlob || dataType == TFieldType.ftOraClob) && this.UseFieldInUpdate(statement.Tree.Delta.Fields[index]) && !Unit.InformixLob)
+            lobCount++;
+          AddUpdateField(this, ref statement, statement.Tree.Delta.Fields[index], statement.Alias == "B", false);
+          index++;
+        } while (index != last);
       }
       // Every set item ends in ",", so the last character is cut before "where" is added.
-      l = g.SQL[g.SQL.Count - 1];
-      g.SQL[g.SQL.Count - 1] = CopyLeft(l, (l == null ? 0 : l.Length) - 1);
+      lastLine = statement.SQL[statement.SQL.Count - 1];
+      statement.SQL[statement.SQL.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 1);
       // The where parameters come after the set parameters, matching the order of the "?" markers
       // in the text.
-      this.AppendWhereClause(g.Tree, g.SQL, g.Params, this.Provider.UpdateMode, g.Alias);
-      if (j > 0) {
-        g.SQL.Add(" RETURNING ");
-        k = j;
-        p = g.Tree.Delta.FieldCount - 1;
-        h = 0;
-        if (p >= h) {
-          p++;
+      this.AppendWhereClause(statement.Tree, statement.SQL, statement.Params, this.Provider.UpdateMode, statement.Alias);
+      if (lobCount > 0) {
+        statement.SQL.Add(" RETURNING ");
+        lobsLeft = lobCount;
+        lastField = statement.Tree.Delta.FieldCount - 1;
+        index = 0;
+        if (lastField >= index) {
+          lastField++;
           do {
-            TFieldType u = g.Tree.Delta.Fields[h].DataType;
-            if ((u == TFieldType.ftOraBlob || u == TFieldType.ftOraClob) && this.UseFieldInUpdate(g.Tree.Delta.Fields[h])) {
-              k--;
-              g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
-                g.Tree.Delta.Fields[h].FullName
+            TFieldType lobType = statement.Tree.Delta.Fields[index].DataType;
+            if ((lobType == TFieldType.ftOraBlob || lobType == TFieldType.ftOraClob) && this.UseFieldInUpdate(statement.Tree.Delta.Fields[index])) {
+              lobsLeft--;
+              statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
+                statement.Tree.Delta.Fields[index].FullName
               }));
-              if (k > 0)
-                g.SQL.Add(", ");
-              m = g.Tree.Delta.Fields[h].NewValue;
-              if (Elrevia.Vcl.Variants.Unit.VarIsClear(m)) {
-                m = g.Tree.Delta.Fields[h].OldValue;
+              if (lobsLeft > 0)
+                statement.SQL.Add(", ");
+              value = statement.Tree.Delta.Fields[index].NewValue;
+              if (Elrevia.Vcl.Variants.Unit.VarIsClear(value)) {
+                value = statement.Tree.Delta.Fields[index].OldValue;
               }
-              (g.Params.Add() as TParam).AssignFieldValue(g.Tree.Delta.Fields[h], m);
+              (statement.Params.Add() as TParam).AssignFieldValue(statement.Tree.Delta.Fields[index], value);
             }
-            h++;
-          } while (h != p);
+            index++;
+          } while (index != lastField);
         }
-        g.SQL.Add("INTO ");
-        if (j > 0)
+        statement.SQL.Add("INTO ");
+        if (lobCount > 0)
           do {
-            g.SQL.Add("? ");
-            j--;
-            if (j > 0)
-              g.SQL.Add(", ");
-          } while (j > 0);
+            statement.SQL.Add("? ");
+            lobCount--;
+            if (lobCount > 0)
+              statement.SQL.Add(", ");
+          } while (lobCount > 0);
       }
     }
 
