@@ -384,48 +384,48 @@
 
     protected internal override void InitializeConflictBuffer(TUpdateTree Tree)
     {
-      string c;
+      string alias;
       if (Tree.Data.HasObjects)
-        c = "A";
+        alias = "A";
       else
-        c = "";
+        alias = "";
       sqlText.Clear();
       ((TCollection) sqlParams).Clear();
-      this.BuildSelectStatement(Tree, (TStrings) sqlText, sqlParams, c, TUpdateMode.upWhereKeyOnly);
+      this.BuildSelectStatement(Tree, (TStrings) sqlText, sqlParams, alias, TUpdateMode.upWhereKeyOnly);
       DoGetValues(sqlText, sqlParams, Tree.Delta);
     }
 
     protected internal virtual void DoExecSQL(TStringList SQL, TParams Params)
     {
-      int c;
-      object d = null;
-      c = (this.Provider.DataSet as IProviderSupport).PSExecuteStatement(SQL.Text, Params, ref d);
-      Elrevia.Delphi.System.TObjectHelper.Free(d);
+      int rowsAffected;
+      object resultSet = null;
+      rowsAffected = (this.Provider.DataSet as IProviderSupport).PSExecuteStatement(SQL.Text, Params, ref resultSet);
+      Elrevia.Delphi.System.TObjectHelper.Free(resultSet);
       // When multi-record updates are not allowed, touching more than one row ends the transaction
       // without committing before the error is raised.
-      if ((this.Provider.Options & TProviderOptions.poAllowMultiRecordUpdates) == 0 && c > 1) {
+      if ((this.Provider.Options & TProviderOptions.poAllowMultiRecordUpdates) == 0 && rowsAffected > 1) {
         (this.Provider.DataSet as IProviderSupport).PSEndTransaction(false);
         this.Provider.TransactionStarted = false;
         Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.MidConst.Unit.STooManyRecordsModified, (System.ComponentModel.Component) null);
       }
       // Zero affected rows means the where clause no longer matched, which is treated as a changed
       // record.
-      if (c < 1)
+      if (rowsAffected < 1)
         Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.DBConsts.Unit.SRecordChanged, (System.ComponentModel.Component) null);
     }
 
     protected internal virtual void DoGetValues(TStringList SQL, TParams Params, TDataSet DataSet)
     {
-      object c = Elrevia.Vcl.Variants.Unit.Null();
-      (this.Provider.DataSet as IProviderSupport).PSExecuteStatement(SQL.Text, Params, ref c);
+      object resultSet = Elrevia.Vcl.Variants.Unit.Null();
+      (this.Provider.DataSet as IProviderSupport).PSExecuteStatement(SQL.Text, Params, ref resultSet);
       // The statement may hand back a result data set. It is copied into the delta's current
       // values and then freed, even if the copy fails.
-      if (c != null && c is TDataSet) {
+      if (resultSet != null && resultSet is TDataSet) {
         try {
-          (DataSet as TPacketDataSet).AssignCurValues(c as TDataSet);
+          (DataSet as TPacketDataSet).AssignCurValues(resultSet as TDataSet);
         }
         finally {
-          Elrevia.Delphi.System.TObjectHelper.Free(c);
+          Elrevia.Delphi.System.TObjectHelper.Free(resultSet);
         }
       }
     }
@@ -441,12 +441,12 @@
     {
       // The guard keeps a second Dispose from freeing the buffers again.
       if (!Disposed_) {
-        var c = sqlText as object;
-        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref c);
-        sqlText = c as TStringList;
-        var d = sqlParams as object;
-        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref d);
-        sqlParams = d as TParams;
+        var textList = sqlText as object;
+        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref textList);
+        sqlText = textList as TStringList;
+        var paramList = sqlParams as object;
+        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref paramList);
+        sqlParams = paramList as TParams;
         base.Dispose();
         Disposed_ = true;
       }
@@ -454,52 +454,52 @@
 
     protected internal override void InitTreeData(TUpdateTree Tree)
     {
-      TSQLInfo o = default(TSQLInfo);
-      o.IsSQLBased = (Tree.Source as IProviderSupport).PSIsSQLBased();
+      TSQLInfo info = default(TSQLInfo);
+      info.IsSQLBased = (Tree.Source as IProviderSupport).PSIsSQLBased();
       if ((Provider.Options & TProviderOptions.poUseQuoteChar) != 0) {
-        o.QuoteChar = (Tree.Source as IProviderSupport).PSGetQuoteChar();
+        info.QuoteChar = (Tree.Source as IProviderSupport).PSGetQuoteChar();
       }
       else {
-        o.QuoteChar = "";
+        info.QuoteChar = "";
       }
       // A TABLE_NAME param on the delta takes precedence over the source's table name. The
       // provider's event can still change either.
-      string c = Elrevia.Vcl.Variants.Unit.VarToStr(Tree.Delta.GetOptionalParam("TABLE_NAME"));
-      if (string.IsNullOrEmpty(c)) {
-        c = (Tree.Source as IProviderSupport).PSGetTableName();
+      string tableName = Elrevia.Vcl.Variants.Unit.VarToStr(Tree.Delta.GetOptionalParam("TABLE_NAME"));
+      if (string.IsNullOrEmpty(tableName)) {
+        tableName = (Tree.Source as IProviderSupport).PSGetTableName();
       }
-      this.Provider.DoGetTableName(Tree.Source, ref c);
-      if (!string.IsNullOrEmpty(c))
-        o.QuotedTable = QuoteTableName(o.IsSQLBased, o.QuoteChar, 
-        (string) c);
+      this.Provider.DoGetTableName(Tree.Source, ref tableName);
+      if (!string.IsNullOrEmpty(tableName))
+        info.QuotedTable = QuoteTableName(info.IsSQLBased, info.QuoteChar, 
+        (string) tableName);
       // For SQL-based sources columns are left unqualified. Other sources prefix each column with
       // "table.".
-      if (o.IsSQLBased)
-        o.QuotedTableDot = "";
+      if (info.IsSQLBased)
+        info.QuotedTableDot = "";
       else
-        o.QuotedTableDot = o.QuotedTable + ".";
-      o.HasObjects = false;
-      int d;
-      int e;
-      e = Tree.Delta.FieldCount - 1;
-      d = 0;
-      if (e >= d) {
-        e++;
+        info.QuotedTableDot = info.QuotedTable + ".";
+      info.HasObjects = false;
+      int index;
+      int last;
+      last = Tree.Delta.FieldCount - 1;
+      index = 0;
+      if (last >= index) {
+        last++;
         do {
-          var g = Tree.Delta.Fields[d];
+          var field = Tree.Delta.Fields[index];
           // Only object fields with a non-empty ObjectType count as objects. The loop stops at the
           // first one found.
-          if (g is TObjectField) {
-            var h = g as TObjectField;
-            if (!string.IsNullOrEmpty(h.ObjectType)) {
-              o.HasObjects = true;
+          if (field is TObjectField) {
+            var objectField = field as TObjectField;
+            if (!string.IsNullOrEmpty(objectField.ObjectType)) {
+              info.HasObjects = true;
               break;
             }
           }
-          d++;
-        } while (d != e);
+          index++;
+        } while (index != last);
       }
-      Tree.Data = o;
+      Tree.Data = info;
     }
 
     protected internal override void FreeTreeData(TUpdateTree Tree)
