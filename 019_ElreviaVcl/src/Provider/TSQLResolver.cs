@@ -565,183 +565,183 @@
       return result;
     }
 
-    private static bool AddWhereField(TSQLResolver c, ref GeneratedUpdateInfo d, TField e, bool f)
+    private static bool AddWhereField(TSQLResolver resolver, ref GeneratedUpdateInfo info, TField field, bool useAlias)
     {
-      int g;
-      int h;
-      bool i = false;
-      object j;
-      string k;
-      TSQLInfo l = d.Tree.Data;
+      int last;
+      int index;
+      bool added = false;
+      object oldValue;
+      string condition;
+      TSQLInfo sqlInfo = info.Tree.Data;
       // A structured field adds no condition of its own. Its children are added with alias
       // qualification.
-      if (e.DataType == TFieldType.ftADT) {
-        g = (e as TObjectField).FieldCount - 1;
-        h = 0;
-        if (g >= h) {
-          g = g + 1;
+      if (field.DataType == TFieldType.ftADT) {
+        last = (field as TObjectField).FieldCount - 1;
+        index = 0;
+        if (last >= index) {
+          last = last + 1;
           do {
-            if (TSQLResolver.AddWhereField(c, ref d, (e as TObjectField).Fields
-            [h], true)) {
-              i = true;
+            if (TSQLResolver.AddWhereField(resolver, ref info, (field as TObjectField).Fields
+            [index], true)) {
+              added = true;
             }
-            h = h + 1;
-          } while (h != g);
+            index = index + 1;
+          } while (index != last);
         }
       }
-      else if (c.UseFieldInWhere(e, d.GenUpdateMode) && e.DataSize < 8192) {
-        i = true;
-        TSQLInfo m, n;
-        if (f) {
-          j = e.OldValue;
+      else if (resolver.UseFieldInWhere(field, info.GenUpdateMode) && field.DataSize < 8192) {
+        added = true;
+        TSQLInfo nullInfo, valueInfo;
+        if (useAlias) {
+          oldValue = field.OldValue;
           // A null or empty-array old value cannot match "= ?", so "is null" is used and no
           // parameter is bound.
-          if (Elrevia.Vcl.Variants.Unit.VarIsNull(j) || Elrevia.Vcl.Variants.Unit.VarIsArray(j) && (j as System.Array).Length == 0) {
-            object[] u = new object[2];
-            u[0] = d.Alias;
-            u[1] = Unit.QuoteIdentifier(e.FullName, l.QuoteChar);
-            k = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s is null and", u);
+          if (Elrevia.Vcl.Variants.Unit.VarIsNull(oldValue) || Elrevia.Vcl.Variants.Unit.VarIsArray(oldValue) && (oldValue as System.Array).Length == 0) {
+            object[] args = new object[2];
+            args[0] = info.Alias;
+            args[1] = Unit.QuoteIdentifier(field.FullName, sqlInfo.QuoteChar);
+            condition = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s is null and", args);
           }
           else {
-            object[] v = new object[2];
-            v[0] = d.Alias;
-            v[1] = Unit.QuoteIdentifier(e.FullName, l.QuoteChar);
-            k = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ? and", v);
-            ((d.Params.Add() as TParam)).AssignFieldValue(e, j);
+            object[] args = new object[2];
+            args[0] = info.Alias;
+            args[1] = Unit.QuoteIdentifier(field.FullName, sqlInfo.QuoteChar);
+            condition = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ? and", args);
+            ((info.Params.Add() as TParam)).AssignFieldValue(field, oldValue);
           }
         }
         else {
-          j = e.OldValue;
-          string q;
-          bool isNull = Elrevia.Vcl.Variants.Unit.VarIsNull(j) || Elrevia.Vcl.Variants.Unit.VarIsArray(j) && (j as System.Array).Length == 0;
+          oldValue = field.OldValue;
+          string oldText;
+          bool isNull = Elrevia.Vcl.Variants.Unit.VarIsNull(oldValue) || Elrevia.Vcl.Variants.Unit.VarIsArray(oldValue) && (oldValue as System.Array).Length == 0;
           // For sources that are not SQL-based, an empty old string is treated as null.
-          if (!isNull && !l.IsSQLBased && e.DataType == TFieldType.ftString) {
-            q = Elrevia.Vcl.Variants.Unit.VarToStr(e.OldValue);
-            isNull = (q == null ? 0 : q.Length) == 0;
+          if (!isNull && !sqlInfo.IsSQLBased && field.DataType == TFieldType.ftString) {
+            oldText = Elrevia.Vcl.Variants.Unit.VarToStr(field.OldValue);
+            isNull = (oldText == null ? 0 : oldText.Length) == 0;
           }
           if (isNull) {
-            object[] w = new object[3];
-            m = d.Tree.Data;
-            w[0] = m.QuotedTableDot;
-            w[1] = l.QuoteChar;
-            w[2] = e.Origin;
-            k = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s is null and", w);
+            object[] args = new object[3];
+            nullInfo = info.Tree.Data;
+            args[0] = nullInfo.QuotedTableDot;
+            args[1] = sqlInfo.QuoteChar;
+            args[2] = field.Origin;
+            condition = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s is null and", args);
           }
           else {
-            object[] z = new object[3];
-            n = d.Tree.Data;
-            z[0] = n.QuotedTableDot;
-            z[1] = l.QuoteChar;
-            z[2] = e.Origin;
-            k = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ? and", z);
-            ((d.Params.Add() as TParam)).AssignFieldValue(e, j);
+            object[] args = new object[3];
+            valueInfo = info.Tree.Data;
+            args[0] = valueInfo.QuotedTableDot;
+            args[1] = sqlInfo.QuoteChar;
+            args[2] = field.Origin;
+            condition = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ? and", args);
+            ((info.Params.Add() as TParam)).AssignFieldValue(field, oldValue);
           }
         }
-        d.SQL.Add(k);
+        info.SQL.Add(condition);
       }
-      return i;
+      return added;
     }
 
-    private static void AddInsertField(TSQLResolver c, ref UpdateTreeParams d, TField e, ref string f, ref string g)
+    private static void AddInsertField(TSQLResolver resolver, ref UpdateTreeParams treeParams, TField field, ref string columns, ref string values)
     {
-      int h;
-      int i;
-      object j;
-      string k = "";
-      TSQLInfo l = d.Tree.Data;
-      TFieldType s = e.DataType;
+      int last;
+      int index;
+      object value;
+      string childColumns = "";
+      TSQLInfo info = treeParams.Tree.Data;
+      TFieldType dataType = field.DataType;
       // A structured value is written as ObjectType(child values). The child column names go into
-      // the local k and are discarded, so only the parent column is named.
-      if (s == TFieldType.ftADT || s == TFieldType.ftArray) {
-        object[] t = new object[4];
-        t[0] = f;
-        t[1] = d.Tree.Data.QuotedTableDot;
-        t[2] = l.QuoteChar;
-        t[3] = e.Origin;
-        f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", t);
-        object[] u = new object[2];
-        u[0] = g;
-        u[1] = (e as TObjectField).ObjectType;
-        g = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(", u);
-        h = (e as TObjectField).FieldCount - 1;
-        i = 0;
-        if (h >= i) {
-          h++;
+      // the local childColumns and are discarded, so only the parent column is named.
+      if (dataType == TFieldType.ftADT || dataType == TFieldType.ftArray) {
+        object[] columnArgs = new object[4];
+        columnArgs[0] = columns;
+        columnArgs[1] = treeParams.Tree.Data.QuotedTableDot;
+        columnArgs[2] = info.QuoteChar;
+        columnArgs[3] = field.Origin;
+        columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", columnArgs);
+        object[] valueArgs = new object[2];
+        valueArgs[0] = values;
+        valueArgs[1] = (field as TObjectField).ObjectType;
+        values = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(", valueArgs);
+        last = (field as TObjectField).FieldCount - 1;
+        index = 0;
+        if (last >= index) {
+          last++;
           do {
-            TSQLResolver.AddInsertField(c, ref d, (e as TObjectField).Fields
-            [i], ref k, ref g);
-            i++;
-          } while (i != h);
+            TSQLResolver.AddInsertField(resolver, ref treeParams, (field as TObjectField).Fields
+            [index], ref childColumns, ref values);
+            index++;
+          } while (index != last);
         }
         // Replaces the last child's ", " with "), " to close the constructor.
-        g = CopyLeft(g, (g == null ? 0 : g.Length) - 2) + "), ";
+        values = CopyLeft(values, (values == null ? 0 : values.Length) - 2) + "), ";
       }
-      else if (e.DataType == TFieldType.ftDataSet && !string.IsNullOrEmpty((e as TObjectField).ObjectType)) {
-        object[] y = new object[4];
-        y[0] = f;
-        y[1] = d.Tree.Data.QuotedTableDot;
-        y[2] = l.QuoteChar;
-        y[3] = e.Origin;
-        f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", y);
-        object[] z = new object[2];
-        z[0] = g;
-        z[1] = (e as TDataSetField).ObjectType;
-        g = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(), ", z);
+      else if (field.DataType == TFieldType.ftDataSet && !string.IsNullOrEmpty((field as TObjectField).ObjectType)) {
+        object[] columnArgs = new object[4];
+        columnArgs[0] = columns;
+        columnArgs[1] = treeParams.Tree.Data.QuotedTableDot;
+        columnArgs[2] = info.QuoteChar;
+        columnArgs[3] = field.Origin;
+        columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", columnArgs);
+        object[] valueArgs = new object[2];
+        valueArgs[0] = values;
+        valueArgs[1] = (field as TDataSetField).ObjectType;
+        values = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(), ", valueArgs);
       }
       else {
         // A field not used in updates is skipped, unless it is a null child of an ADT, array or
         // reference field. Such a child still needs a "null" in the constructor.
-        if (!c.UseFieldInUpdate(e)) {
-          if (e.ParentField == null) {
+        if (!resolver.UseFieldInUpdate(field)) {
+          if (field.ParentField == null) {
             return;
           }
-          TFieldType parentType = ((TField) e.ParentField).DataType;
+          TFieldType parentType = ((TField) field.ParentField).DataType;
           if (parentType != TFieldType.ftADT && parentType != TFieldType.ftArray && parentType != TFieldType.ftReference)
             return;
-          if (!Elrevia.Vcl.Variants.Unit.VarIsNull(e.Value) && (!Elrevia.Vcl.Variants.Unit.VarIsArray(e.Value) || (e.Value as System.Array).Length != 0))
+          if (!Elrevia.Vcl.Variants.Unit.VarIsNull(field.Value) && (!Elrevia.Vcl.Variants.Unit.VarIsArray(field.Value) || (field.Value as System.Array).Length != 0))
             return;
         }
         // A large object is inserted as an empty locator. Its content is bound through the
         // RETURNING parameters that BuildInsertStatement adds.
-        if (e.DataType == TFieldType.ftOraBlob && !Unit.InformixLob) {
-          object[] aa = new object[4];
-          aa[0] = f;
-          aa[1] = d.Tree.Data.QuotedTableDot;
-          aa[2] = l.QuoteChar;
-          aa[3] = e.Origin;
-          f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", aa);
-          g = g + "EMPTY_BLOB(), ";
+        if (field.DataType == TFieldType.ftOraBlob && !Unit.InformixLob) {
+          object[] args = new object[4];
+          args[0] = columns;
+          args[1] = treeParams.Tree.Data.QuotedTableDot;
+          args[2] = info.QuoteChar;
+          args[3] = field.Origin;
+          columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", args);
+          values = values + "EMPTY_BLOB(), ";
         }
-        else if (e.DataType == TFieldType.ftOraClob && !Unit.InformixLob) {
-          object[] ab = new object[4];
-          ab[0] = f;
-          ab[1] = d.Tree.Data.QuotedTableDot;
-          ab[2] = l.QuoteChar;
-          ab[3] = e.Origin;
-          f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", ab);
-          g = g + "EMPTY_CLOB(), ";
+        else if (field.DataType == TFieldType.ftOraClob && !Unit.InformixLob) {
+          object[] args = new object[4];
+          args[0] = columns;
+          args[1] = treeParams.Tree.Data.QuotedTableDot;
+          args[2] = info.QuoteChar;
+          args[3] = field.Origin;
+          columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", args);
+          values = values + "EMPTY_CLOB(), ";
         }
-        else if (e.ParentField != null && (Elrevia.Vcl.Variants.Unit.VarIsNull(e.Value) || Elrevia.Vcl.Variants.Unit.VarIsArray(e.Value) && (e.Value as System.Array).
+        else if (field.ParentField != null && (Elrevia.Vcl.Variants.Unit.VarIsNull(field.Value) || Elrevia.Vcl.Variants.Unit.VarIsArray(field.Value) && (field.Value as System.Array).
         Length == 0)) {
-          object[] ad = new object[4];
-          ad[0] = f;
-          ad[1] = d.Tree.Data.QuotedTableDot;
-          ad[2] = l.QuoteChar;
-          ad[3] = e.Origin;
-          f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", ad);
-          g = g + "null, ";
+          object[] args = new object[4];
+          args[0] = columns;
+          args[1] = treeParams.Tree.Data.QuotedTableDot;
+          args[2] = info.QuoteChar;
+          args[3] = field.Origin;
+          columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", args);
+          values = values + "null, ";
         }
         else {
-          object[] ac = new object[4];
-          ac[0] = f;
-          ac[1] = d.Tree.Data.QuotedTableDot;
-          ac[2] = l.QuoteChar;
-          ac[3] = e.Origin;
-          f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", ac);
-          g = g + "?, ";
-          j = e.NewValue;
-          if (Elrevia.Vcl.Variants.Unit.VarIsClear(j)) j = e.OldValue;
-          ((d.Params.Add() as TParam)).AssignFieldValue(e, j);
+          object[] args = new object[4];
+          args[0] = columns;
+          args[1] = treeParams.Tree.Data.QuotedTableDot;
+          args[2] = info.QuoteChar;
+          args[3] = field.Origin;
+          columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", args);
+          values = values + "?, ";
+          value = field.NewValue;
+          if (Elrevia.Vcl.Variants.Unit.VarIsClear(value)) value = field.OldValue;
+          ((treeParams.Params.Add() as TParam)).AssignFieldValue(field, value);
         }
       }
     }
