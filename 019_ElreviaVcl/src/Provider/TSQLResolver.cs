@@ -746,132 +746,132 @@
       }
     }
 
-    private static void AddUpdateField(TSQLResolver c, ref UpdateStatementInfo d, TField e, bool f, bool g)
+    private static void AddUpdateField(TSQLResolver resolver, ref UpdateStatementInfo statement, TField field, bool useAlias, bool inArray)
     {
-      int h;
-      int i;
-      int j;
-      bool k = false;
-      string l;
-      object m;
-      TSQLInfo n = d.Tree.Data;
-      TSQLInfo o;
-      TSQLInfo p;
-      TSQLInfo q;
-      // Parameter g is true inside an array constructor. There an ADT becomes ObjectType(...),
+      int index;
+      int last;
+      int lastElement;
+      bool isLob = false;
+      string lastLine;
+      object value;
+      TSQLInfo info = statement.Tree.Data;
+      TSQLInfo clobInfo;
+      TSQLInfo blobInfo;
+      TSQLInfo tableInfo;
+      // inArray is true inside an array constructor. There an ADT becomes ObjectType(...),
       // with its last comma swapped for "),".
-      if (e.DataType == TFieldType.ftADT) {
-        if (g) {
-          d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s(", new object[1] {
-            (e as TObjectField).ObjectType
+      if (field.DataType == TFieldType.ftADT) {
+        if (inArray) {
+          statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s(", new object[1] {
+            (field as TObjectField).ObjectType
           }));
         }
-        i = (e as TObjectField).FieldCount - 1;
-        h = 0;
-        if (i >= h) {
-          i++;
+        last = (field as TObjectField).FieldCount - 1;
+        index = 0;
+        if (last >= index) {
+          last++;
           do {
-            TSQLResolver.AddUpdateField(c, ref d, (e as TObjectField).Fields
-            [h], true, g);
-            h++;
-          } while (h != i);
+            TSQLResolver.AddUpdateField(resolver, ref statement, (field as TObjectField).Fields
+            [index], true, inArray);
+            index++;
+          } while (index != last);
         }
-        if (g) {
-          l = d.SQL[d.SQL.Count - 1];
-          d.SQL[d.SQL.Count - 1] = CopyLeft(l, (l == null ? 0 : l.Length) - 1);
-          d.SQL.Add("),");
+        if (inArray) {
+          lastLine = statement.SQL[statement.SQL.Count - 1];
+          statement.SQL[statement.SQL.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 1);
+          statement.SQL.Add("),");
         }
       }
-      else if (e.DataType == TFieldType.ftArray) {
-        d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s = %s(", new object[2] {
-          e.FullName,
-          (e as TObjectField).ObjectType
+      else if (field.DataType == TFieldType.ftArray) {
+        statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s = %s(", new object[2] {
+          field.FullName,
+          (field as TObjectField).ObjectType
         }));
-        j = (e as TObjectField).FieldCount - 1;
-        h = 0;
-        if (j >= h) {
-          j++;
+        lastElement = (field as TObjectField).FieldCount - 1;
+        index = 0;
+        if (lastElement >= index) {
+          lastElement++;
           do {
-            TSQLResolver.AddUpdateField(c, ref d, (e as TObjectField).Fields
-            [h], f, true);
-            h++;
-          } while (h != j);
+            TSQLResolver.AddUpdateField(resolver, ref statement, (field as TObjectField).Fields
+            [index], useAlias, true);
+            index++;
+          } while (index != lastElement);
         }
-        l = d.SQL[d.SQL.Count - 1];
-        d.SQL[d.SQL.Count - 1] = CopyLeft(l, (l == null ? 0 : l.Length) - 1);
-        d.SQL.Add("),");
+        lastLine = statement.SQL[statement.SQL.Count - 1];
+        statement.SQL[statement.SQL.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 1);
+        statement.SQL.Add("),");
       }
-      else if (g) {
+      else if (inArray) {
         // Array elements are positional, so they are written as bare "?" with no column name.
-        d.SQL.Add(" ?,");
-        m = e.NewValue;
-        if (Elrevia.Vcl.Variants.Unit.VarIsClear(m))
-          m = e.OldValue;
-        ((d.Params.Add() as TParam)).AssignFieldValue(e, m);
+        statement.SQL.Add(" ?,");
+        value = field.NewValue;
+        if (Elrevia.Vcl.Variants.Unit.VarIsClear(value))
+          value = field.OldValue;
+        ((statement.Params.Add() as TParam)).AssignFieldValue(field, value);
       }
-      else if (c.UseFieldInUpdate(e))
+      else if (resolver.UseFieldInUpdate(field))
       {
-        if (e.DataType == TFieldType.ftOraClob && !Unit.InformixLob) {
-          k = true;
-          if (f) {
-            d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_CLOB()," +
+        if (field.DataType == TFieldType.ftOraClob && !Unit.InformixLob) {
+          isLob = true;
+          if (useAlias) {
+            statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_CLOB()," +
             "", new object[3] {
-              d.Alias,
-              Unit.QuoteIdentifier(e.FullName, n.QuoteChar),
-              e.FullName
+              statement.Alias,
+              Unit.QuoteIdentifier(field.FullName, info.QuoteChar),
+              field.FullName
             }));
           }
           else {
-            o = d.Tree.Data;
-            d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_CLOB()," +
+            clobInfo = statement.Tree.Data;
+            statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_CLOB()," +
             "", new object[3] {
-              o.QuotedTableDot,
-              n.QuoteChar,
-              e.Origin
+              clobInfo.QuotedTableDot,
+              info.QuoteChar,
+              field.Origin
             }));
           }
         }
-        else if (e.DataType == TFieldType.ftOraBlob && !Unit.InformixLob) {
-          k = true;
-          if (f) {
-            d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_BLOB()," +
+        else if (field.DataType == TFieldType.ftOraBlob && !Unit.InformixLob) {
+          isLob = true;
+          if (useAlias) {
+            statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_BLOB()," +
             "", new object[3] {
-              d.Alias,
-              Unit.QuoteIdentifier(e.FullName, n.QuoteChar),
-              e.FullName
+              statement.Alias,
+              Unit.QuoteIdentifier(field.FullName, info.QuoteChar),
+              field.FullName
             }));
           }
           else {
-            p = d.Tree.Data;
-            d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_BLOB()," +
+            blobInfo = statement.Tree.Data;
+            statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_BLOB()," +
             "", new object[3] {
-              p.QuotedTableDot,
-              n.QuoteChar,
-              e.Origin
+              blobInfo.QuotedTableDot,
+              info.QuoteChar,
+              field.Origin
             }));
           }
         }
-        else if (f) {
-          object[] y = new object[3];
-          y[0] = d.Alias;
-          y[1] = Unit.QuoteIdentifier(e.FullName, n.QuoteChar);
-          y[2] = e.FullName;
-          d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ?,", y));
+        else if (useAlias) {
+          object[] args = new object[3];
+          args[0] = statement.Alias;
+          args[1] = Unit.QuoteIdentifier(field.FullName, info.QuoteChar);
+          args[2] = field.FullName;
+          statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ?,", args));
         }
         else {
-          object[] z = new object[3];
-          q = d.Tree.Data;
-          z[0] = q.QuotedTableDot;
-          z[1] = n.QuoteChar;
-          z[2] = e.Origin;
-          d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ?,", z));
+          object[] args = new object[3];
+          tableInfo = statement.Tree.Data;
+          args[0] = tableInfo.QuotedTableDot;
+          args[1] = info.QuoteChar;
+          args[2] = field.Origin;
+          statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ?,", args));
         }
         // EMPTY_CLOB()/EMPTY_BLOB() items take no parameter here. Their values are bound after the
         // where clause, in the RETURNING part.
-        if (!k) {
-          m = e.NewValue;
-          if (Elrevia.Vcl.Variants.Unit.VarIsClear(m)) m = e.OldValue;
-          ((d.Params.Add() as TParam)).AssignFieldValue(e, m);
+        if (!isLob) {
+          value = field.NewValue;
+          if (Elrevia.Vcl.Variants.Unit.VarIsClear(value)) value = field.OldValue;
+          ((statement.Params.Add() as TParam)).AssignFieldValue(field, value);
         }
       }
     }
