@@ -108,18 +108,18 @@ namespace Elrevia.Vcl.Db
       {
         List.Clear();
         int last = this.Count - 1;
-        int index2 = 0;
-        if (last < index2)
+        int index = 0;
+        if (last < index)
           return;
         do
         {
-          TNamedItem tnamedItem = this.get_Items(index2) as TNamedItem;
+          TNamedItem tnamedItem = this.get_Items(index) as TNamedItem;
           // Items with empty names are skipped, so the list can be shorter than Count.
           if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(tnamedItem.Name, "") != 0)
             List.Add(tnamedItem.Name);
-          ++index2;
+          ++index;
         }
-        while (index2 != last + 1);
+        while (index != last + 1);
       }
       finally
       {
@@ -130,17 +130,17 @@ namespace Elrevia.Vcl.Db
     public int IndexOf([In] string AName)
     {
       int last = this.Count - 1;
-      int index2 = 0;
-      if (last >= index2)
+      int index = 0;
+      if (last >= index)
       {
         do
         {
           // Names match case-insensitively. The first match wins, and -1 means no match.
-          if (Elrevia.Vcl.SysUtils.Unit.SameText((this.get_Items(index2) as TNamedItem).Name, AName))
-            return index2;
-          ++index2;
+          if (Elrevia.Vcl.SysUtils.Unit.SameText((this.get_Items(index) as TNamedItem).Name, AName))
+            return index;
+          ++index;
         }
-        while (index2 != last + 1);
+        while (index != last + 1);
       }
       return -1;
     }

@@ -53,12 +53,12 @@ namespace Elrevia.Vcl.Db
       [In] TFieldDefs fieldDefs)
     {
       int last = ((TCollection) fieldDefs).Count - 1;
-      int index2 = 0;
-      if (last < index2)
+      int index = 0;
+      if (last < index)
         return;
       do
       {
-        TFieldDef fieldDef = fieldDefs[index2];
+        TFieldDef fieldDef = fieldDefs[index];
         string str = prefix + fieldDef.Name;
         list.AddObject(str, fieldDef);
         if (fieldDef.HasChildDefs())
@@ -70,8 +70,8 @@ namespace Elrevia.Vcl.Db
             TFieldDef elementDef = fieldDef.ChildDefs[0];
             int size = fieldDef.Size;
             int lastElement = size - 1;
-            int index6 = 0;
-            if (lastElement >= index6)
+            int elementIndex = 0;
+            if (lastElement >= elementIndex)
             {
               do
               {
@@ -79,7 +79,7 @@ namespace Elrevia.Vcl.Db
                 object[] objArray = new object[2]
                 {
                   str,
-                  index6
+                  elementIndex
                 };
                 string s = Elrevia.Vcl.SysUtils.Unit.Format(format, objArray);
                 list.AddObject(s, elementDef);
@@ -87,9 +87,9 @@ namespace Elrevia.Vcl.Db
                 // "Arr[0].X".
                 if (elementDef.DataType == TFieldType.ftADT)
                   TFieldDefList.AddFieldDefs(list, s + ".", elementDef.ChildDefs);
-                ++index6;
+                ++elementIndex;
               }
-              while (index6 != lastElement + 1);
+              while (elementIndex != lastElement + 1);
             }
           }
           else if ((fieldDef.Attributes & TFieldAttributes.faUnNamed) != 0)
@@ -97,9 +97,9 @@ namespace Elrevia.Vcl.Db
           else
             TFieldDefList.AddFieldDefs(list, prefix + fieldDef.Name + ".", fieldDef.ChildDefs);
         }
-        ++index2;
+        ++index;
       }
-      while (index2 != last + 1);
+      while (index != last + 1);
     }
 
     [CLSCompliant(false)]

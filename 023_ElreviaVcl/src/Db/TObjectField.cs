@@ -20,16 +20,16 @@ namespace Elrevia.Vcl.Db
       // The child field list and every child field are pointed at this field's dataset, so the
       // whole structured value stays on one dataset.
       this.b.hp = this.DataSet;
-      int index2 = this.b.Count - 1;
-      int index3 = 0;
-      if (index2 >= index3)
+      int last = this.b.Count - 1;
+      int index = 0;
+      if (last >= index)
       {
         do
         {
-          this.b[index3].DataSet = this.DataSet;
-          ++index3;
+          this.b[index].DataSet = this.DataSet;
+          ++index;
         }
-        while (index3 != index2 + 1);
+        while (index != last + 1);
       }
       // A structured field needs the dataset in object view, so object view is switched on here if
       // it is off.
@@ -54,16 +54,16 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void FreeBuffers()
     {
-      int index2 = this.b.Count - 1;
-      int index3 = 0;
-      if (index2 < index3)
+      int last = this.b.Count - 1;
+      int index = 0;
+      if (last < index)
         return;
       do
       {
-        this.b[index3].FreeBuffers();
-        ++index3;
+        this.b[index].FreeBuffers();
+        ++index;
       }
-      while (index3 != index2 + 1);
+      while (index != last + 1);
     }
 
     /// <summary>
@@ -85,19 +85,19 @@ namespace Elrevia.Vcl.Db
         // The result is a zero-based variant array with one element per child, each a variant
         // (varVariant).
         result = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[2]{ 0, this.FieldCount - 1 }, Elrevia.Vcl.Variants.Unit.varVariant);
-        int index2 = this.FieldCount - 1;
-        int index3 = 0;
-        if (index2 >= index3)
+        int last = this.FieldCount - 1;
+        int index = 0;
+        if (last >= index)
         {
           do
           {
             VariantHelper.set_Items(result, new int[1]
             {
-              index3
-            }, this.GetFieldValue(index3));
-            ++index3;
+              index
+            }, this.GetFieldValue(index));
+            ++index;
           }
-          while (index3 != index2 + 1);
+          while (index != last + 1);
         }
       }
       return result;
@@ -107,23 +107,23 @@ namespace Elrevia.Vcl.Db
     {
       // Example: with children of widths 10 and 20, the width is (10 + 10 + 20) / 2 = 20. With no
       // children it stays 10.
-      int val1 = 10;
+      int width = 10;
       if (this.b.Count > 0)
       {
-        int index2 = this.b.Count - 1;
-        int index3 = 0;
-        if (index2 >= index3)
+        int last = this.b.Count - 1;
+        int index = 0;
+        if (last >= index)
         {
           do
           {
-            val1 += this.b[index3].GetDefaultWidth();
-            ++index3;
+            width += this.b[index].GetDefaultWidth();
+            ++index;
           }
-          while (index3 != index2 + 1);
+          while (index != last + 1);
         }
-        val1 /= 2;
+        width /= 2;
       }
-      return val1;
+      return width;
     }
 
     protected internal int GetFieldCount() => this.Fields.Count;
@@ -138,20 +138,20 @@ namespace Elrevia.Vcl.Db
       bool hasConstraints = base.GetHasConstraints();
       if (!hasConstraints)
       {
-        int index2 = this.ig.Count - 1;
-        int index3 = 0;
-        if (index2 >= index3)
+        int last = this.ig.Count - 1;
+        int index = 0;
+        if (last >= index)
         {
           do
           {
             // The result is true if this field, or any one child, has constraints. The search
             // stops at the first match.
-            hasConstraints = this.ig[index3].HasConstraints;
+            hasConstraints = this.ig[index].HasConstraints;
             if (hasConstraints)
               break;
-            ++index3;
+            ++index;
           }
-          while (index3 != index2 + 1);
+          while (index != last + 1);
         }
       }
       return hasConstraints;
@@ -188,18 +188,18 @@ namespace Elrevia.Vcl.Db
         try
         {
           this.ee = Value;
-          int index2 = this.ig.Count - 1;
-          int index3 = 0;
-          if (index2 < index3)
+          int last = this.ig.Count - 1;
+          int index = 0;
+          if (last < index)
             return;
           do
           {
             // The field kind is pushed down to every child, so the whole structured value shares
             // one kind.
-            this.ig[index3].ee = Value;
-            ++index3;
+            this.ig[index].ee = Value;
+            ++index;
           }
-          while (index3 != index2 + 1);
+          while (index != last + 1);
         }
         finally
         {
@@ -210,16 +210,16 @@ namespace Elrevia.Vcl.Db
       {
         this.CheckInactive();
         this.ee = Value;
-        int index2 = this.ig.Count - 1;
-        int index3 = 0;
-        if (index2 < index3)
+        int last = this.ig.Count - 1;
+        int index = 0;
+        if (last < index)
           return;
         do
         {
-          this.ig[index3].ee = Value;
-          ++index3;
+          this.ig[index].ee = Value;
+          ++index;
         }
-        while (index3 != index2 + 1);
+        while (index != last + 1);
       }
     }
 
@@ -236,24 +236,24 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void SetVarValue([In, Variant] object Value)
     {
-      int index1 = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(Value, 1) + 1;
+      int count = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(Value, 1) + 1;
       // Extra array elements beyond Size are ignored. Missing elements leave the remaining
       // children as they were.
-      if (index1 > this.Size)
-        index1 = this.Size;
-      int index3 = index1 - 1;
-      int index4 = 0;
-      if (index3 < index4)
+      if (count > this.Size)
+        count = this.Size;
+      int last = count - 1;
+      int index = 0;
+      if (last < index)
         return;
       do
       {
-        this.SetFieldValue(index4, VariantHelper.get_Items(Value, new int[1]
+        this.SetFieldValue(index, VariantHelper.get_Items(Value, new int[1]
         {
-          index4
+          index
         }));
-        ++index4;
+        ++index;
       }
-      while (index4 != index3 + 1);
+      while (index != last + 1);
     }
 
     public TObjectField(Component AOwner)
@@ -279,17 +279,17 @@ namespace Elrevia.Vcl.Db
     protected internal override void GetChildren(TGetChildProc Proc, Component Root)
     {
       int last = this.b.Count - 1;
-      int index2 = 0;
-      if (last < index2)
+      int index = 0;
+      if (last < index)
         return;
       do
       {
-        TField child = this.b[index2];
+        TField child = this.b[index];
         if (object.Equals(TComponentHelper.get_Owner((Component) child), Root))
           Proc((Component) child);
-        ++index2;
+        ++index;
       }
-      while (index2 != last + 1);
+      while (index != last + 1);
     }
 
     [Browsable(false)]
@@ -324,37 +324,37 @@ namespace Elrevia.Vcl.Db
     {
       // Nested arrays format recursively. Example: [1,[2,3]] gives "(1, (2, 3))" where the list
       // separator is ",".
-      string s1 = "";
+      string result = "";
       if (Elrevia.Vcl.Variants.Unit.VarIsArray(r))
       {
         int highBound = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(r, 1);
         int index = 0;
         if (highBound >= index)
         {
-          string s2;
-          string str = "";
+          string elementText;
+          string separator = "";
           do
           {
-            object index1 = VariantHelper.get_Items(r, new int[1]
+            object element = VariantHelper.get_Items(r, new int[1]
             {
               index
             });
-            s2 = !Elrevia.Vcl.Variants.Unit.VarIsArray(index1) ? Elrevia.Vcl.Variants.Unit.VarToStr(index1) : TObjectField.FormatVariant(index1);
-            s1 = s1 + str + s2;
+            elementText = !Elrevia.Vcl.Variants.Unit.VarIsArray(element) ? Elrevia.Vcl.Variants.Unit.VarToStr(element) : TObjectField.FormatVariant(element);
+            result = result + separator + elementText;
             // The separator is set after the first element, so it goes before every element except
             // the first.
             if (index == 0)
-              str = Elrevia.Vcl.SysUtils.Unit.ListSeparator + " ";
+              separator = Elrevia.Vcl.SysUtils.Unit.ListSeparator + " ";
             ++index;
           }
           while (index != highBound + 1);
         }
       }
       else
-        s1 = Elrevia.Vcl.Variants.Unit.VarToStr(r);
-      if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(s1, "") != 0)
-        s1 = "(" + s1 + ")";
-      return s1;
+        result = Elrevia.Vcl.Variants.Unit.VarToStr(r);
+      if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(result, "") != 0)
+        result = "(" + result + ")";
+      return result;
     }
 
     [CLSCompliant(false)]

@@ -107,16 +107,16 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void SetAsString([In] string Value)
     {
-      string s1 = string.Empty;
-      int length1 = this.Size;
+      string empty = string.Empty;
+      int size = this.Size;
       // This padded blank buffer is only a destination for Translate. Without transliteration the
       // input is used unchanged.
-      string s2 = length1 <= s1.Length ? s1.Substring(0, length1) : s1.PadRight(length1);
+      string text = size <= empty.Length ? empty.Substring(0, size) : empty.PadRight(size);
       if (this.Transliterate)
-        this.DataSet.Translate(Value, ref s2, true);
+        this.DataSet.Translate(Value, ref text, true);
       else
-        s2 = Value;
-      byte[] source = Elrevia.Delphi.System.Unit.BytesOf(s2);
+        text = Value;
+      byte[] source = Elrevia.Delphi.System.Unit.BytesOf(text);
       // The buffer gets a trailing zero byte. An empty string still yields a one-byte buffer.
       byte[] buffer = new byte[(source != null ? source.Length : 0) + 1];
       if (source != null && source.Length > 0)
