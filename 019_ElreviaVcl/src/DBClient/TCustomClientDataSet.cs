@@ -82,10 +82,10 @@ namespace Elrevia.Vcl.DBClient {
 					// keep a reference to it.
 					error.Free();
 				}
-			} catch (Exception obj) {
+			} catch (Exception ex) {
 				// Non-Exception throws arrive wrapped; unwrapping keeps the stored exception
 				// object the same one the application handler would see for a native raise.
-				object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+				object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 				SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 				if (Classes.Unit.ApplicationHandleException != null) {
 					Classes.Unit.ApplicationHandleException(this);
@@ -398,8 +398,8 @@ namespace Elrevia.Vcl.DBClient {
 						this.InitBufferLayout(true);
 						try {
 							this.SetBufListSize(base.BufferCount + 1);
-						} catch (Exception obj) {
-							object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+						} catch (Exception ex) {
+							object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 							SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 							base.SetState(TDataSetState.dsInactive);
 							this.CloseCursor();
@@ -572,8 +572,8 @@ namespace Elrevia.Vcl.DBClient {
 								i++;
 							} while (i != j);
 						}
-					} catch (Exception obj) {
-						object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+					} catch (Exception ex) {
+						object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 						SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 						string s;
 						if (SystemUnit.__n5c13c701d68c16d38d30a747(base.Name, "") != 0) {
@@ -605,8 +605,8 @@ namespace Elrevia.Vcl.DBClient {
 						field = base.FieldList[i];
 						try {
 							this.AddExpressionConstraint(this, parser, field.DefaultExpression, "", field.FullName, field.FieldNo, TConstraintType.ctDefault, false);
-						} catch (Exception obj) {
-							object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+						} catch (Exception ex) {
+							object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 							SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 							string s;
 							if (SystemUnit.__n5c13c701d68c16d38d30a747(field.get_Name(), "") != 0) {
@@ -647,8 +647,8 @@ namespace Elrevia.Vcl.DBClient {
 						try {
 							this.AddExpressionConstraint(this, parser, field.ImportedConstraint, field.ConstraintErrorMessage, field.FullName, field.FieldNo, TConstraintType.ctField, false);
 							this.AddExpressionConstraint(this, parser, field.CustomConstraint, field.ConstraintErrorMessage, field.FullName, field.FieldNo, TConstraintType.ctField, false);
-						} catch (Exception obj) {
-							object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+						} catch (Exception ex) {
+							object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 							SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 							string s;
 							if (SystemUnit.__n5c13c701d68c16d38d30a747(field.get_Name(), "") != 0) {
@@ -712,12 +712,12 @@ namespace Elrevia.Vcl.DBClient {
 								v = 0;
 							}
 							this.FillFieldDesc(ref d, field.FieldName, field.DataType, field.Size, v, true, default(TFieldAttributes));
-							IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Elrevia.Vcl.DSIntf.DSFLDDesc)));
+							IntPtr descBuffer = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Elrevia.Vcl.DSIntf.DSFLDDesc)));
 							try {
-								Marshal.StructureToPtr(d, intPtr, false);
-								Check(this.DSBase.AddField(intPtr));
+								Marshal.StructureToPtr(d, descBuffer, false);
+								Check(this.DSBase.AddField(descBuffer));
 							} finally {
-								Marshal.DestroyStructure(intPtr, typeof(Elrevia.Vcl.DSIntf.DSFLDDesc));
+								Marshal.DestroyStructure(descBuffer, typeof(Elrevia.Vcl.DSIntf.DSFLDDesc));
 							}
 						}
 						index++;
