@@ -372,10 +372,10 @@
           this.BuildUpdateStatement(tree, sqlText, sqlParams, alias);
           break;
           case TUpdateKind.ukInsert:
-          this.BuildInsertStatement(tree, (TStrings) sqlText, sqlParams);
+          this.BuildInsertStatement(tree, sqlText, sqlParams);
           break;
           case TUpdateKind.ukDelete:
-          this.BuildDeleteStatement(tree, (TStrings) sqlText, sqlParams, alias);
+          this.BuildDeleteStatement(tree, sqlText, sqlParams, alias);
           break;
         }
         DoExecSQL(sqlText, sqlParams);
@@ -391,7 +391,7 @@
         alias = "";
       sqlText.Clear();
       ((TCollection) sqlParams).Clear();
-      this.BuildSelectStatement(Tree, (TStrings) sqlText, sqlParams, alias, TUpdateMode.upWhereKeyOnly);
+      this.BuildSelectStatement(Tree, sqlText, sqlParams, alias, TUpdateMode.upWhereKeyOnly);
       DoGetValues(sqlText, sqlParams, Tree.Delta);
     }
 
@@ -471,7 +471,7 @@
       this.Provider.DoGetTableName(Tree.Source, ref tableName);
       if (!string.IsNullOrEmpty(tableName))
         info.QuotedTable = QuoteTableName(info.IsSQLBased, info.QuoteChar, 
-        (string) tableName);
+        tableName);
       // For SQL-based sources columns are left unqualified. Other sources prefix each column with
       // "table.".
       if (info.IsSQLBased)
@@ -538,13 +538,13 @@
         if (first == '"' || first == '\'' || first == '`' || last == '"' || last == '\'' || last == '`') {
           return tableName;
         }
-        builder = new System.Text.StringBuilder((int) (tableName.Length + 6));
+        builder = new System.Text.StringBuilder(tableName.Length + 6);
         builder.Append(tableName);
         if (sqlBased) {
           // The "+ 1 - 1" keeps the index zero-based, so firstDot is -1 when there is no dot.
           firstDot = (tableName).IndexOf(".", 0) + 1 - 1;
           if (firstDot != -1 && firstDot < tableName.Length - 1)
-            secondDot = Elrevia.Vcl.StrUtils.Unit.PosEx(".", tableName, (int) (firstDot + 2)) - 1;
+            secondDot = Elrevia.Vcl.StrUtils.Unit.PosEx(".", tableName, firstDot + 2) - 1;
           else
             secondDot = -1;
           if (secondDot != -1) {
