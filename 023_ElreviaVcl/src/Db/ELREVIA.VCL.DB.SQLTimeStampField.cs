@@ -61,7 +61,7 @@ namespace Elrevia.Vcl.Db
         /// Despite the name, this sets the display format; PropertyChanged runs only when the text
         /// actually differs, which avoids needless redraws.
         /// </summary>
-        internal void SetDisplayLabel([In]string Value)
+        internal void SetDisplayFormat([In]string Value)
         {
             if (String.Compare(FDisplayFormat, Value) != 0)
             {
@@ -253,7 +253,7 @@ namespace Elrevia.Vcl.Db
             { return FDisplayFormat; }
             [param: In]
             set
-            { SetDisplayLabel(value); }
+            { SetDisplayFormat(value); }
         }
         #endregion
 

@@ -34,7 +34,7 @@ namespace Elrevia.Vcl.Db
             FDisplayValues[0 ] = Elrevia.Delphi.System.Unit.LoadResString(typeof(DBConsts.Unit), "Elrevia.Vcl.DBConsts:STextFalse");
             FDisplayValues[1 ] = Elrevia.Delphi.System.Unit.LoadResString(typeof(DBConsts.Unit), "Elrevia.Vcl.DBConsts:STextTrue");
         }
-        internal void SetDisplayLabel( string Value) {
+        internal void SetDisplayValues( string Value) {
             if ( String.CompareOrdinal(FStrDisplayValues ?? "", Value ?? "") != 0 ) {
                 FStrDisplayValues = Value;
                 if (String.IsNullOrEmpty(Value))
@@ -150,7 +150,7 @@ namespace Elrevia.Vcl.Db
         [Browsable(false)]
         public bool Value { get { return GetAsBoolean(); } set { SetAsBoolean(value); } }
         [Browsable(true)]
-        public string DisplayValues { get { return FStrDisplayValues; } set { SetDisplayLabel(value); } }
+        public string DisplayValues { get { return FStrDisplayValues; } set { SetDisplayValues(value); } }
 static TBooleanField() {
   // Runs the Unit class constructor before any field of this type is used.
   RuntimeHelpers.RunClassConstructor(typeof(Unit) .TypeHandle);

@@ -29,7 +29,7 @@ namespace Elrevia.Vcl.Db
         /// at the new set's fields, or falls back to the inherited field list when the value is
         /// null.
         /// </summary>
-        internal void SetLookupDataSet(Elrevia.Vcl.Db.TDataSet Value)
+        internal void SetNestedDataSet(Elrevia.Vcl.Db.TDataSet Value)
         {
             if ((System.Object)(b) != null)
             {
@@ -55,7 +55,7 @@ namespace Elrevia.Vcl.Db
         /// The flag can change only while the nested data set is inactive; CheckInactive is called
         /// to enforce this.
         /// </summary>
-        internal void SetCalculated(System.Boolean Value)
+        internal void SetIncludeObjectField(System.Boolean Value)
         {
             if ((System.Object)(b) != null)
                 b.CheckInactive();
@@ -118,14 +118,14 @@ namespace Elrevia.Vcl.Db
         
         
         /// <summary>
-        /// Detaches the nested data set through SetLookupDataSet, so it is closed and unregistered
+        /// Detaches the nested data set through SetNestedDataSet, so it is closed and unregistered
         /// from the parent, before the separately held data set is freed.
         /// </summary>
         public override void Dispose()
         {
             if ((!Disposed_))
             {
-                SetLookupDataSet((Elrevia.Vcl.Db.TDataSet)null);
+                SetNestedDataSet((Elrevia.Vcl.Db.TDataSet)null);
                 System.Object __tmp_local_jd;
                 __tmp_local_jd = jd;
                 Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref __tmp_local_jd);
@@ -162,7 +162,7 @@ namespace Elrevia.Vcl.Db
             
             set
             {
-                SetCalculated(value);
+                SetIncludeObjectField(value);
             }
         }
         

@@ -32,7 +32,7 @@ namespace Elrevia.Vcl.Db
             }
             return _result;
         }
-        internal void SetDisplayLabel( string Value) {
+        internal void SetDisplayFormat( string Value) {
             if ( String.CompareOrdinal(FDisplayFormat ?? "", Value ?? "") != 0 ) {
                 FDisplayFormat = Value;
                 PropertyChanged(false);
@@ -150,7 +150,7 @@ namespace Elrevia.Vcl.Db
         [Browsable(false)]
         public TDateTime Value { get { return GetAsDateTime(); } set { SetAsDateTime(value); } }
         [Browsable(true)]
-        public string DisplayFormat { get { return FDisplayFormat; } set { SetDisplayLabel(value); } }
+        public string DisplayFormat { get { return FDisplayFormat; } set { SetDisplayFormat(value); } }
         [Browsable(true),TEditMask]
         public string EditMask { [return:TEditMask]get { return base.EditMask; } [param:TEditMask]set { base.EditMask = value; } }
 static TDateTimeField() {

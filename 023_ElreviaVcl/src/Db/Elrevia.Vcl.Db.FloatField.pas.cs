@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.Db
         /// Despite its name, this sets the currency flag that GetText uses to choose currency or
         /// fixed formatting.
         /// </summary>
-        internal void SetCalculated( bool Value) {
+        internal void SetCurrency( bool Value) {
             if ( FCurrency != Value ) {
                 FCurrency = Value;
                 PropertyChanged(false);
@@ -31,7 +31,7 @@ namespace Elrevia.Vcl.Db
             FMinValue = Value;
             UpdateLookupValue();
         }
-        internal void SetDisplayWidth( int Value) {
+        internal void SetPrecision( int Value) {
             // Precision is clamped to 2..15 significant digits. For example, 20 becomes 15 and 0
             // becomes 2.
             if (Value < 2 )
@@ -183,13 +183,13 @@ namespace Elrevia.Vcl.Db
         [Browsable(false)]
         public double Value { get { return GetAsFloat(); } set { SetAsFloat(value); } }
         [Browsable(true),DefaultValue((short)0)]
-        public bool currency { get { return FCurrency; } set { SetCalculated(value); } }
+        public bool currency { get { return FCurrency; } set { SetCurrency(value); } }
         [Browsable(true)]
         public double MaxValue { get { return FMaxValue; } set { SetMaxValue(value); } }
         [Browsable(true)]
         public double MinValue { get { return FMinValue; } set { SetMinValue(value); } }
         [Browsable(true),DefaultValue(15)]
-        public int Precision { get { return FPrecision; } set { SetDisplayWidth(value); } }
+        public int Precision { get { return FPrecision; } set { SetPrecision(value); } }
 static TFloatField() {
   RuntimeHelpers.RunClassConstructor(typeof(Unit) .TypeHandle);
 }

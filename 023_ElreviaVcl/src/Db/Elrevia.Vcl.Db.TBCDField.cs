@@ -13,7 +13,7 @@ using Unit = Elrevia.Vcl.Db.Unit;
 
 namespace Elrevia.Vcl.Db {
   public partial class TBCDField : TNumericField {
-    internal void SetCalculated(bool Value) {
+    internal void SetCurrency(bool Value) {
       if (this.FCurrency != Value) {
         this.FCurrency = Value;
         this.PropertyChanged(false);
@@ -36,7 +36,7 @@ namespace Elrevia.Vcl.Db {
     /// Backs Precision, not a display width. It may only change while the dataset is inactive. The
     /// value is clamped to 0..32, for example 40 becomes 32 and -1 becomes 0.
     /// </summary>
-    internal void SetDisplayWidth(int Value) {
+    internal void SetPrecision(int Value) {
       if (this.DataSet != null) {
         this.DataSet.CheckInactive();
       }
@@ -311,7 +311,7 @@ namespace Elrevia.Vcl.Db {
         return this.FCurrency;
       }
       set {
-        this.SetCalculated(value);
+        this.SetCurrency(value);
       }
     }
 
@@ -342,7 +342,7 @@ namespace Elrevia.Vcl.Db {
         return this.FPrecision;
       }
       set {
-        this.SetDisplayWidth(value);
+        this.SetPrecision(value);
       }
     }
 

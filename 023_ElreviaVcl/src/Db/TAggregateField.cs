@@ -32,7 +32,7 @@ namespace Elrevia.Vcl.Db
     /// Turns the aggregate on or off; if Reset throws, the flag is put back to false so the field
     /// never stays active with a failed aggregate.
     /// </summary>
-    internal void SetCalculated(bool Value)
+    internal void SetActive(bool Value)
     {
       if (Value != this.FActive)
       {
@@ -57,7 +57,7 @@ namespace Elrevia.Vcl.Db
     /// Despite its name this setter changes GroupingLevel; the old level is restored if Reset
     /// fails, then the exception is rethrown.
     /// </summary>
-    internal void SetDisplayWidth(int Value)
+    internal void SetGroupingLevel(int Value)
     {
       if (Value != this.FGroupingLevel)
       {
@@ -80,7 +80,7 @@ namespace Elrevia.Vcl.Db
     /// Despite its name this setter changes IndexName; a failed Reset puts the previous name back
     /// before rethrowing.
     /// </summary>
-    internal void SetDisplayLabel(string Value)
+    internal void SetIndexName(string Value)
     {
       string oldValue = null;
       // Nonzero means the two strings differ, so setting the same name again does no work and
@@ -106,7 +106,7 @@ namespace Elrevia.Vcl.Db
     /// Despite its name this setter changes Expression; a failed Reset restores the previous
     /// expression before rethrowing.
     /// </summary>
-    internal void SetTextValue(string Value)
+    internal void SetExpression(string Value)
     {
       string oldValue = null;
       if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(Value, this.FExpression) != 0)
@@ -130,7 +130,7 @@ namespace Elrevia.Vcl.Db
     /// Despite its name this setter changes Precision, clamped to 2 through 15; for example 0
     /// becomes 2 and 20 becomes 15.
     /// </summary>
-    internal void ChangeFieldIndex(int Value)
+    internal void SetPrecision(int Value)
     {
       if (Value < 2) Value = 2;
       if (Value > 15) Value = 15;
@@ -144,7 +144,7 @@ namespace Elrevia.Vcl.Db
     /// Despite its name this setter changes the currency flag; only a real change raises
     /// PropertyChanged.
     /// </summary>
-    internal void SetLookup(bool Value)
+    internal void SetCurrency(bool Value)
     {
       if (this.FCurrency != Value)
       {
@@ -328,14 +328,14 @@ namespace Elrevia.Vcl.Db
     public bool Active
     {
       get { return this.FActive;}
-      set { SetCalculated(value);}
+      set { SetActive(value);}
     }
     [Browsable(true)]
     [DefaultValue((short)0)]
     public bool currency
     {
       get { return this.FCurrency;}
-      set { SetLookup(value);}
+      set { SetCurrency(value);}
     }
     [Browsable(true)]
     public string DisplayName
@@ -354,7 +354,7 @@ namespace Elrevia.Vcl.Db
     public string Expression
     {
       get { return this.FExpression;}
-      set { SetTextValue(value);}
+      set { SetExpression(value);}
     }
     [Browsable(true)]
     [DefaultValue((short)4)]
@@ -368,20 +368,20 @@ namespace Elrevia.Vcl.Db
     public int GroupingLevel
     {
       get { return this.FGroupingLevel;}
-      set { SetDisplayWidth(value);}
+      set { SetGroupingLevel(value);}
     }
     [Browsable(true)]
     public string IndexName
     {
       get { return this.FIndexName;}
-      set { SetDisplayLabel(value);}
+      set { SetIndexName(value);}
     }
     [Browsable(true)]
     [DefaultValue(15)]
     public int Precision
     {
       get { return this.FPrecision;}
-      set { ChangeFieldIndex(value);}
+      set { SetPrecision(value);}
     }
     [Browsable(true)]
     [DefaultValue((short)0)]

@@ -180,7 +180,7 @@ namespace Elrevia.Vcl.Db
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
 		/// <remarks><para>Sets the modified flag; when it is set, the active record of the dataset is remembered.</para></remarks>
 		/// <param name="r">[Not supported in .NET]</param>
-		internal void SetCalculated(bool r)
+		internal void SetModified(bool r)
 		{
 			// The active record is captured on set so that Modified can tie the flag to that
 			// record.
@@ -563,7 +563,7 @@ namespace Elrevia.Vcl.Db
 
 			set
 			{
-				this.SetCalculated(value);
+				this.SetModified(value);
 			}
 		}
 

@@ -1651,11 +1651,11 @@ namespace Elrevia.Vcl.Db
                         new object[] { ClassName(Value.DataSet.nestedDataSetClassRef) }, this);
                 }
                 if (Active) Close();
-                if (dataSetFieldLink != null) dataSetFieldLink.SetLookupDataSet(null);
+                if (dataSetFieldLink != null) dataSetFieldLink.SetNestedDataSet(null);
                 dataSetFieldLink = Value;
                 if (Value != null)
                 {
-                    Value.SetLookupDataSet(this);
+                    Value.SetNestedDataSet(this);
                     if (Value.DataSet.Active) Open();
                 }
             }

@@ -68,7 +68,7 @@ namespace Elrevia.Vcl.Db
 		/// <summary>[Not supported in .NET - for internal use]</summary>
 		/// <remarks><para>Sets whether the field formats its value as currency.</para></remarks>
 		/// <param name="r">[Not supported in .NET]</param>
-		internal void SetCalculated(bool r)
+		internal void SetCurrency(bool r)
 		{
 			// PropertyChanged runs only on a real change, so setting the same currency flag again
 			// does not notify the dataset.
@@ -82,7 +82,7 @@ namespace Elrevia.Vcl.Db
 		/// <summary>[Not supported in .NET - for internal use]</summary>
 		/// <remarks><para>Sets the highest valid value of the field.</para></remarks>
 		/// <param name="r">[Not supported in .NET]</param>
-		internal void SetDisplayLabel(string r)
+		internal void SetMaxValue(string r)
 		{
 			km = r;
 			// Recomputing kk here keeps the range check on as long as either bound is a nonempty
@@ -93,7 +93,7 @@ namespace Elrevia.Vcl.Db
 		/// <summary>[Not supported in .NET - for internal use]</summary>
 		/// <remarks><para>Sets the lowest valid value of the field.</para></remarks>
 		/// <param name="r">[Not supported in .NET]</param>
-		internal void SetTextValue(string r)
+		internal void SetMinValue(string r)
 		{
 			kl = r;
 			UpdateLookupValue();
@@ -102,7 +102,7 @@ namespace Elrevia.Vcl.Db
 		/// <summary>[Not supported in .NET - for internal use]</summary>
 		/// <remarks><para>Sets the precision of the field, limited to the range 0 to 64. The dataset must be inactive.</para></remarks>
 		/// <param name="r">[Not supported in .NET]</param>
-		internal void SetDisplayWidth(int r)
+		internal void SetPrecision(int r)
 		{
 			// The dataset must be inactive before the precision changes; a field with no dataset
 			// skips that check.
@@ -532,7 +532,7 @@ namespace Elrevia.Vcl.Db
 
 			set
 			{
-				this.SetCalculated(value);
+				this.SetCurrency(value);
 			}
 		}
 
@@ -563,7 +563,7 @@ namespace Elrevia.Vcl.Db
 
 			set
 			{
-				this.SetDisplayWidth(value);
+				this.SetPrecision(value);
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace Elrevia.Vcl.Db
 		
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
 		/// <param name="r">[Not supported in .NET]</param>
-		internal void SetDisplayWidth(int r)
+		internal void SetMaxValue(int r)
 		{
 			// A new MaxValue must itself lie in the type range kr..ks.
 			this.CheckRange(r, kr, ks);
@@ -41,7 +41,7 @@ namespace Elrevia.Vcl.Db
 
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
 		/// <param name="r">[Not supported in .NET]</param>
-		internal void ChangeFieldIndex(int r)
+		internal void SetMinValue(int r)
 		{
 			// A new MinValue must itself lie in the type range.
 			this.CheckRange(r, kr, ks);
@@ -309,7 +309,7 @@ namespace Elrevia.Vcl.Db
 
 			set
 			{
-				this.SetDisplayWidth(value);
+				this.SetMaxValue(value);
 			}
 		}
 
@@ -331,7 +331,7 @@ namespace Elrevia.Vcl.Db
 
 			set
 			{
-				this.ChangeFieldIndex(value);
+				this.SetMinValue(value);
 			}
 		}
 		#endregion
