@@ -17,23 +17,23 @@ namespace Elrevia.Vcl.Db
 				return DataSource.DataSet;
 			return null;
 		}
-		internal void SetActive(bool g)
+		internal void SetActive(bool Value)
 		{
-			if (it != g)
+			if (it != Value)
 			{
-				it = g;
+				it = Value;
 				// The offset is recomputed on activation and reset to 0 on deactivation.
 				// ActiveChanged therefore always sees a consistent offset.
-				if (g)
+				if (Value)
 					UpdateBufferPosition();
 				else
 					iq = 0;
 				ActiveChanged();
 			}
 		}
-		internal void SetDataSource(TDataSource g)
+		internal void SetDataSource(TDataSource Value)
 		{
-			if (!Object.Equals(im, g))
+			if (!Object.Equals(im, Value))
 			{
 				// A fixed link refuses to change its source and raises a database error instead.
 				if (f)
@@ -42,22 +42,22 @@ namespace Elrevia.Vcl.Db
 					im.RemoveLink(this);
 				// im is not assigned in this method. Any change to DataSource happens only through
 				// RemoveLink and AddLink.
-				g?.AddLink(this);
+				Value?.AddLink(this);
 			}
 		}
-		internal void SetEditing(bool g)
+		internal void SetEditing(bool Value)
 		{
-			if (d != g)
+			if (d != Value)
 			{
-				d = g;
+				d = Value;
 				EditingChanged();
 			}
 		}
-		internal void SetReadOnly(bool g)
+		internal void SetReadOnly(bool Value)
 		{
-			if (ir != g)
+			if (ir != Value)
 			{
-				ir = g;
+				ir = Value;
 				UpdateEditState();
 			}
 		}

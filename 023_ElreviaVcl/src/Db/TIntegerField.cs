@@ -16,36 +16,36 @@ namespace Elrevia.Vcl.Db
 	{
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
 		/// <remarks>
-		/// Raises a range error if r lies outside the range from s to t.
+		/// Raises a range error if Value lies outside the range from Min to Max.
 		/// </remarks>
-		/// <param name="r">[Not supported in .NET]</param>
-		/// <param name="s">[Not supported in .NET]</param>
-		/// <param name="t">[Not supported in .NET]</param>
-		internal void CheckRange(int r, int s, int t)
+		/// <param name="Value">[Not supported in .NET]</param>
+		/// <param name="Min">[Not supported in .NET]</param>
+		/// <param name="Max">[Not supported in .NET]</param>
+		internal void CheckRange(int Value, int Min, int Max)
 		{
 			// The range is inclusive; for example, 5 in [0, 5] passes.
-			if (r < s || r > t)
+			if (Value < Min || Value > Max)
 			{
-				RangeError(r, s, t);
+				RangeError(Value, Min, Max);
 			}
 		}
 		
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
-		/// <param name="r">[Not supported in .NET]</param>
-		internal void SetMaxValue(int r)
+		/// <param name="Value">[Not supported in .NET]</param>
+		internal void SetMaxValue(int Value)
 		{
 			// A new MaxValue must itself lie in the type range kr..ks.
-			this.CheckRange(r, kr, ks);
-			d = r;
+			this.CheckRange(Value, kr, ks);
+			d = Value;
 		}
 
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
-		/// <param name="r">[Not supported in .NET]</param>
-		internal void SetMinValue(int r)
+		/// <param name="Value">[Not supported in .NET]</param>
+		internal void SetMinValue(int Value)
 		{
 			// A new MinValue must itself lie in the type range.
-			this.CheckRange(r, kr, ks);
-			c = r;
+			this.CheckRange(Value, kr, ks);
+			c = Value;
 		}
 
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
