@@ -28,7 +28,7 @@ namespace Elrevia.Vcl.Db
                 Count = len - Index + 1;
             return S.Substring( Index - 1, Count );
         }
-        internal void UpdateLookupValue() {
+        internal void LoadTextValues() {
             // Slot 0 holds the text shown for false and slot 1 the text shown for true, loaded
             // from the resource strings.
             FDisplayValues[0 ] = Elrevia.Delphi.System.Unit.LoadResString(typeof(DBConsts.Unit), "Elrevia.Vcl.DBConsts:STextFalse");
@@ -38,7 +38,7 @@ namespace Elrevia.Vcl.Db
             if ( String.CompareOrdinal(FStrDisplayValues ?? "", Value ?? "") != 0 ) {
                 FStrDisplayValues = Value;
                 if (String.IsNullOrEmpty(Value))
-                    UpdateLookupValue();
+                    LoadTextValues();
                 else {
                     // DisplayValues has the form "TrueText;FalseText". For "Yes;No", P is 4, so
                     // slot 1 gets "Yes" and slot 0 gets "No".
@@ -145,7 +145,7 @@ namespace Elrevia.Vcl.Db
             // Two slots, indexed by the boolean value: 0 is false and 1 is true.
             FDisplayValues= new string[1+1];
             SetDataType(TFieldType.ftBoolean);
-            UpdateLookupValue();
+            LoadTextValues();
         }
         [Browsable(false)]
         public bool Value { get { return GetAsBoolean(); } set { SetAsBoolean(value); } }

@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.Db
         /// owning data set's component state has flag 2 set, and in that case the result may be
         /// null.
         /// </summary>
-        internal Elrevia.Vcl.Db.TDataSet UpdateLookupValue()
+        internal Elrevia.Vcl.Db.TDataSet GetNestedDataSet()
         {
             if (((System.Object)(b) == null) && (((int)Elrevia.Vcl.Classes.TComponentHelper.get_ComponentState(DataSet) & (int)Elrevia.Vcl.Classes.TComponentState.csReading) == 0))
                 b = DataSet.CreateNestedDataSet(this);
@@ -105,7 +105,7 @@ namespace Elrevia.Vcl.Db
         protected internal override Elrevia.Vcl.Db.TFields GetFields()
         {
             if ((System.Object)(b) == null)
-                UpdateLookupValue();
+                GetNestedDataSet();
             return base.GetFields();
         }
         
@@ -143,7 +143,7 @@ namespace Elrevia.Vcl.Db
             
             get
             {
-                return UpdateLookupValue();
+                return GetNestedDataSet();
             }
         }
         

@@ -25,11 +25,11 @@ namespace Elrevia.Vcl.Db
         }
         internal void SetMaxValue( double Value) {
             FMaxValue = Value;
-            UpdateLookupValue();
+            UpdateCheckRange();
         }
         internal void SetMinValue( double Value) {
             FMinValue = Value;
-            UpdateLookupValue();
+            UpdateCheckRange();
         }
         internal void SetPrecision( int Value) {
             // Precision is clamped to 2..15 significant digits. For example, 20 becomes 15 and 0
@@ -43,7 +43,7 @@ namespace Elrevia.Vcl.Db
                 PropertyChanged(false);
             }
         }
-        internal void UpdateLookupValue() {
+        internal void UpdateCheckRange() {
             // Range checking is on only when MinValue or MaxValue is nonzero. Min = Max = 0
             // switches it off, so 0..0 cannot be enforced as a range.
             FCheckRange = (FMinValue != 0) || (FMaxValue != 0);

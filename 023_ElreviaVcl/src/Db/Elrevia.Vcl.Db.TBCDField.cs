@@ -23,13 +23,13 @@ namespace Elrevia.Vcl.Db {
     internal void SetMaxValue(
       Currency Value) {
       this.FMaxValue = Value;
-      this.UpdateLookupValue();
+      this.UpdateCheckRange();
     }
 
     internal void SetMinValue(
       Currency Value) {
       this.FMinValue = Value;
-      this.UpdateLookupValue();
+      this.UpdateCheckRange();
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ namespace Elrevia.Vcl.Db {
     /// A range check is active only when at least one bound is nonzero. Min 0 with max 0 means
     /// unlimited, so a real range of exactly 0..0 cannot be expressed.
     /// </summary>
-    internal void UpdateLookupValue() {
+    internal void UpdateCheckRange() {
       this.FHasRange = this.FMinValue != (Currency)0 || this.FMaxValue != (Currency)0;
     }
 

@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.Db
 	{
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
 		/// <remarks><para>Returns the current type of a BLOB field, taken from its DataType.</para></remarks>
-		internal TBlobType UpdateLookupValue()
+		internal TBlobType GetBlobType()
 		{
 			// BlobType is the DataType cast; SetFieldType limits DataType to the BLOB range.
 			return (TBlobType)DataType;
@@ -534,7 +534,7 @@ namespace Elrevia.Vcl.Db
 		{
 			get
 			{
-				return this.UpdateLookupValue();
+				return this.GetBlobType();
 			}
 
 			set

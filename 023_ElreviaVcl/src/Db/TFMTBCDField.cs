@@ -87,7 +87,7 @@ namespace Elrevia.Vcl.Db
 			km = r;
 			// Recomputing kk here keeps the range check on as long as either bound is a nonempty
 			// string.
-			UpdateLookupValue();
+			UpdateCheckRange();
 		}
 
 		/// <summary>[Not supported in .NET - for internal use]</summary>
@@ -96,7 +96,7 @@ namespace Elrevia.Vcl.Db
 		internal void SetMinValue(string r)
 		{
 			kl = r;
-			UpdateLookupValue();
+			UpdateCheckRange();
 		}
 
 		/// <summary>[Not supported in .NET - for internal use]</summary>
@@ -128,7 +128,7 @@ namespace Elrevia.Vcl.Db
 
 		/// <summary>[Not supported in .NET - for internal use]</summary>
 		/// <remarks><para>Enables the range check when a minimum or a maximum value is set.</para></remarks>
-		internal void UpdateLookupValue()
+		internal void UpdateCheckRange()
 		{
 			// kk is true when MinValue or MaxValue is nonempty; SetAsBCD reads it to decide
 			// whether to parse and compare the bounds.
@@ -460,7 +460,7 @@ namespace Elrevia.Vcl.Db
 			{
 				// Setting a bound recomputes whether range checking applies.
 				km = value;
-				this.UpdateLookupValue();
+				this.UpdateCheckRange();
 			}
 		}
 
@@ -498,7 +498,7 @@ namespace Elrevia.Vcl.Db
 			set
 			{
 				kl = value;
-				this.UpdateLookupValue();
+				this.UpdateCheckRange();
 			}
 		}
 

@@ -15,7 +15,7 @@ namespace Elrevia.Vcl.Db
 {
   public partial class TObjectField : TField
   {
-    internal void UpdateLookupValue()
+    internal void DataSetChanged()
     {
       // The child field list and every child field are pointed at this field's dataset, so the
       // whole structured value stays on one dataset.
@@ -168,11 +168,11 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void SetDataSet(TDataSet ADataSet)
     {
-      // Fields is reset to the own child list before the base call and UpdateLookupValue, which
+      // Fields is reset to the own child list before the base call and DataSetChanged, which
       // rely on it.
       this.ig = this.b;
       base.SetDataSet(ADataSet);
-      this.UpdateLookupValue();
+      this.DataSetChanged();
     }
 
     protected internal override void SetFieldKind(TFieldKind Value)
@@ -229,7 +229,7 @@ namespace Elrevia.Vcl.Db
     {
       this.ig = this.b;
       base.SetParentField(AField);
-      this.UpdateLookupValue();
+      this.DataSetChanged();
     }
 
     protected internal void SetUnNamed(bool Value) => this.ij = Value;
