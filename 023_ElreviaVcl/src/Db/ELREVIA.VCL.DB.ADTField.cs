@@ -34,7 +34,7 @@ namespace Elrevia.Vcl.Db
         /// <summary>
         /// Resets the cached count so GetSize recounts after the child field list changes.
         /// </summary>
-        internal void SetNewValue(object Sender)
+        internal void FieldsChanged(object Sender)
           {FFieldCount = 0;}
         
         /// <summary>
@@ -79,7 +79,7 @@ namespace Elrevia.Vcl.Db
         {
             // Hooks the child list's change event so the cached size stays in step with added or
             // removed fields.
-            this.FFields.OnChange = new Elrevia.Vcl.Classes.TNotifyEvent(this.SetNewValue);
+            this.FFields.OnChange = new Elrevia.Vcl.Classes.TNotifyEvent(this.FieldsChanged);
             SetDataType(TFieldType.ftADT);
         }
         

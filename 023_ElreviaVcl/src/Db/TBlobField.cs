@@ -33,7 +33,7 @@ namespace Elrevia.Vcl.Db
 		/// <returns>
 		/// <B>True</B> if the field has a pending update in memory that hasn't been posted to the dataset.
 		/// </returns>
-		internal bool IsCalculated()
+		internal bool GetModified()
 		{
 			// Modified only holds for the record that was active when it was set; after scrolling
 			// to another record it reads false.
@@ -558,7 +558,7 @@ namespace Elrevia.Vcl.Db
 		{
 			get
 			{
-				return this.IsCalculated();
+				return this.GetModified();
 			}
 
 			set

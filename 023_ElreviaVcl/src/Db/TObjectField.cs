@@ -38,9 +38,9 @@ namespace Elrevia.Vcl.Db
       this.DataSet.ObjectView = true;
     }
 
-    internal void ReadAttributeSet(TReader r) => this.SetUnNamed(r.ReadBoolean());
+    internal void ReadUnNamed(TReader r) => this.SetUnNamed(r.ReadBoolean());
 
-    internal void WriteAttributeSet(TWriter r) => r.WriteBoolean(this.UnNamed);
+    internal void WriteUnNamed(TWriter r) => r.WriteBoolean(this.UnNamed);
 
     protected internal override void DefineProperties(TFiler Filer)
     {
@@ -49,7 +49,7 @@ namespace Elrevia.Vcl.Db
       base.DefineProperties(xs.Filer);
       // UnNamed is written only when it differs from the ancestor's value or, with no ancestor,
       // only when it is true.
-      xs.Filer.DefineProperty("UnNamed", new TReaderProc(this.ReadAttributeSet), new TWriterProc(this.WriteAttributeSet), TObjectField.IsUnNamedStored(this, ref xs));
+      xs.Filer.DefineProperty("UnNamed", new TReaderProc(this.ReadUnNamed), new TWriterProc(this.WriteUnNamed), TObjectField.IsUnNamedStored(this, ref xs));
     }
 
     protected internal override void FreeBuffers()
