@@ -58,7 +58,7 @@ namespace Elrevia.Vcl.Db
         }
         
         /// <summary>
-        /// Despite the name, this sets the display format; PropertyChanged runs only when the text
+        /// Sets the display format; PropertyChanged runs only when the text
         /// actually differs, which avoids needless redraws.
         /// </summary>
         internal void SetDisplayFormat([In]string Value)

@@ -14,7 +14,7 @@ namespace Elrevia.Vcl.Db
     public partial class TFloatField: TNumericField
     {
         /// <summary>
-        /// Despite its name, this sets the currency flag that GetText uses to choose currency or
+        /// Sets the currency flag that GetText uses to choose currency or
         /// fixed formatting.
         /// </summary>
         internal void SetCurrency( bool Value) {

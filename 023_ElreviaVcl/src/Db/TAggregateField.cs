@@ -54,7 +54,7 @@ namespace Elrevia.Vcl.Db
     }
     internal virtual object GetHandle()  { return this.FHandle; }
     /// <summary>
-    /// Despite its name this setter changes GroupingLevel; the old level is restored if Reset
+    /// Changes GroupingLevel; the old level is restored if Reset
     /// fails, then the exception is rethrown.
     /// </summary>
     internal void SetGroupingLevel(int Value)
@@ -77,7 +77,7 @@ namespace Elrevia.Vcl.Db
       }
     }
     /// <summary>
-    /// Despite its name this setter changes IndexName; a failed Reset puts the previous name back
+    /// Changes IndexName; a failed Reset puts the previous name back
     /// before rethrowing.
     /// </summary>
     internal void SetIndexName(string Value)
@@ -103,7 +103,7 @@ namespace Elrevia.Vcl.Db
       }
     }
     /// <summary>
-    /// Despite its name this setter changes Expression; a failed Reset restores the previous
+    /// Changes Expression; a failed Reset restores the previous
     /// expression before rethrowing.
     /// </summary>
     internal void SetExpression(string Value)
