@@ -255,7 +255,7 @@ namespace Elrevia.Vcl.DBTables
                 // Master params are refreshed only when linked. This must run before
                 // ExecuteStatement, which binds Params.
                 if (MasterLink.DataSource != null)
-                    GetDatabaseLocale();
+                    BindMasterParams();
                 Result = ExecuteStatement(GenHandle);
             }
             else
@@ -421,11 +421,11 @@ namespace Elrevia.Vcl.DBTables
         }
 
         /// <summary>
-        /// Despite the name, this binds master field values. Only params not marked Bound receive
+        /// Binds master field values. Only params not marked Bound receive
         /// the master field of the same name. Bound is reset to false so the next master record
         /// refreshes them again.
         /// </summary>
-        internal void GetDatabaseLocale()
+        internal void BindMasterParams()
         {
             TDataSet DataSet;
             if (MasterLink.DataSource != null)
