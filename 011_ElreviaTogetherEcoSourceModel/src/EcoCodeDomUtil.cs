@@ -21,7 +21,7 @@ namespace Elrevia.Together.EcoSourceModel
 			dMbr.Comments.AddRange( sMbr.Comments );
 		}
 		/// <summary>
-		/// An empty or null uml gives an argument-less [UmlElement], which IsUmlElementWithNoArgs
+		/// An empty or null uml gives an argument-less [UmlElement], which IsUmlElementWithPrimitiveArg
 		/// will not recognise.
 		/// </summary>
 		internal static CodeTypeDeclaration CreatePackageCodeDom( string name, string uml )

@@ -58,10 +58,10 @@ namespace Elrevia.Together.EcoSourceModel
 		}
 
 		/// <summary>
-		/// Despite the name, this requires at least one argument, and that argument must be a
+		/// Requires at least one argument, and that argument must be a
 		/// primitive. A bare [UmlElement] does not match.
 		/// </summary>
-		internal static bool IsUmlElementWithNoArgs( CodeAttributeDeclaration attr )
+		internal static bool IsUmlElementWithPrimitiveArg( CodeAttributeDeclaration attr )
 		{
 			return IsUmlElement( attr ) && (attr.Arguments.Count>=1) &&
 				(attr.Arguments[0].Value is CodePrimitiveExpression);
@@ -149,7 +149,7 @@ namespace Elrevia.Together.EcoSourceModel
 		{
 			if( member != null ) {
 				foreach( CodeAttributeDeclaration attr in member.CustomAttributes ) {
-					if( IsUmlElementWithNoArgs( attr ) ) {
+					if( IsUmlElementWithPrimitiveArg( attr ) ) {
 						return ((CodePrimitiveExpression)attr.Arguments[0].Value).Value.ToString();
 					}
 				}
