@@ -201,7 +201,7 @@ namespace Elrevia.Together.DiagramBasics.Util
 				y0 = (int)(start_point.Y + (end_point.Y - start_point.Y)/k);
 			}
 			// Set cache
-			setCachedPoints(Rectangle.Empty, start_point, end_point);
+			setCachedQuadrant(Rectangle.Empty, start_point, end_point);
 
 			// Define quadrant to correctly place start point
 			setQuadrant( position == POSITION_CENTER_TOP ? 1 : 2, size, ref x0, ref y0);
@@ -227,7 +227,7 @@ namespace Elrevia.Together.DiagramBasics.Util
 			setCachedBoxes(link.SourceShape.DisplayBox, groupSize);
 
 			// correct cached points upto parent boundary
-			setCachedPoints(link.SourceShape.DisplayBox, start_pointCached, end_pointCached);
+			setCachedQuadrant(link.SourceShape.DisplayBox, start_pointCached, end_pointCached);
 
 			// choose weather if the start point is within container box
 			// or it's within the contained box
@@ -266,7 +266,7 @@ namespace Elrevia.Together.DiagramBasics.Util
 			setCachedBoxes(link.SourceShape.DisplayBox, groupSize);
 
 			// correct cached points upto parent boundary
-			setCachedPoints(link.SourceShape.DisplayBox, start_pointCached, end_pointCached);
+			setCachedQuadrant(link.SourceShape.DisplayBox, start_pointCached, end_pointCached);
 
 			// choose weather if the start point is within container box
 			// or it's within the contained box
@@ -305,7 +305,7 @@ namespace Elrevia.Together.DiagramBasics.Util
 			setCachedBoxes(link.DestinationShape.DisplayBox, groupSize);
 
 			// correct cached points upto parent boundary
-			setCachedPoints(link.DestinationShape.DisplayBox, start_pointCached, end_pointCached);
+			setCachedQuadrant(link.DestinationShape.DisplayBox, start_pointCached, end_pointCached);
 
 			// choose weather if the start point is within container box
 			// or it's within the contained box
@@ -343,7 +343,7 @@ namespace Elrevia.Together.DiagramBasics.Util
 			setCachedBoxes(link.DestinationShape.DisplayBox, groupSize);
 
 			// correct cached points upto parent boundary
-			setCachedPoints(link.DestinationShape.DisplayBox, start_pointCached, end_pointCached);
+			setCachedQuadrant(link.DestinationShape.DisplayBox, start_pointCached, end_pointCached);
 
 			// choose weather if the start point is within container box
 			// or it's within the contained box
@@ -394,12 +394,12 @@ namespace Elrevia.Together.DiagramBasics.Util
 		/// <summary>
 		/// Calculates the quadrant code for two given points with respect to the box
 		/// </summary>
-		private static void setCachedPoints(Rectangle argBox, Point first, Point second)
+		private static void setCachedQuadrant(Rectangle argBox, Point first, Point second)
 		{
 			int deltax;
 			int deltay;
 
-			// Despite the name, this sets only quadrantCached. It does not store the points.
+			// Sets only quadrantCached. It does not store the points.
 			if( !argBox.IsEmpty && argBox.Contains(second) )
 			{
 				deltax = first.X - second.X;
@@ -416,7 +416,7 @@ namespace Elrevia.Together.DiagramBasics.Util
 				quadrantCached = ( deltay >= 0 ) ? 1 : 4;
 			else
 				quadrantCached = ( deltay >= 0 ) ? 2 : 3;
-		}//setCachedPoints
+		}//setCachedQuadrant
 
 
 
