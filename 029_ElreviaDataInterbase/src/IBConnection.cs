@@ -74,7 +74,7 @@ public partial class IBConnection : ISQLConnection
   		  // option "A" gets "B" and "C" is dropped.
   		  for( int i=0; i<option.Length-1; i+=2 )
 			  {
-			  if( string.Compare( (string)option[i], m_vConnItems[0], true) == 0)
+			  if( string.Compare( option[i], m_vConnItems[0], true) == 0)
 				  m_RoleName = option[i+1];
 
 			  if( string.Compare( option[i], m_vConnItems[1], true) == 0)
@@ -89,10 +89,10 @@ public partial class IBConnection : ISQLConnection
 							  RenverelResources.GetString("InvalidDialect") ) ;			
 					  }
 				  }
-			  if( string.Compare( (string) option[i], m_vConnItems[2], true) == 0)
+			  if( string.Compare( option[i], m_vConnItems[2], true) == 0)
 				  m_CharSet = option[i+1];
 
-			  if( string.Compare( (string) option[i], m_vConnItems[3], true) == 0)
+			  if( string.Compare( option[i], m_vConnItems[3], true) == 0)
 				  {
 				  string s = option[i+1];
 				  // Any value other than a case-insensitive "True" turns the flag off, including a
@@ -103,7 +103,7 @@ public partial class IBConnection : ISQLConnection
 					  m_WaitOnLocks = false;
 				  }
 
-			  if( string.Compare( (string)option[i], m_vConnItems[4] ,true) == 0)
+			  if( string.Compare( option[i], m_vConnItems[4] ,true) == 0)
 				  {
 				  string s = option[i+1];
 				  if( string.Compare( s, "True" ,true ) == 0)
@@ -112,7 +112,7 @@ public partial class IBConnection : ISQLConnection
 					  m_CommitRetain = false;
 				  }
 
-			  if( string.Compare((string) option[i], m_vConnItems[5] , true ) == 0)
+			  if( string.Compare(option[i], m_vConnItems[5] , true ) == 0)
 				  {
 				  string s = option[i+1];
 				  if( string.Compare( s, "True" ,true ) == 0)
@@ -121,7 +121,7 @@ public partial class IBConnection : ISQLConnection
 					  m_RollBackRetain = false;
 				  }
 
-			  if( string.Compare((string) option[i], m_vConnItems[6] , true) == 0)
+			  if( string.Compare(option[i], m_vConnItems[6] , true) == 0)
 				  {
 				  string s = option[i+1];
 				  if( string.Compare( s, "ReadCommitted" , true ) == 0)
@@ -215,33 +215,24 @@ public partial class IBConnection : ISQLConnection
   //Method to Set Connection Options....
   public int SetOptions( string ConnOptions ) 
     {
-    int                ret  ;
-        
     // The stored string is parsed again in full. Fields not named in it keep their earlier values
     // and are not reset.
     m_szConnOptions      = ConnOptions;
      
-    ret = ParseConnectionInfo();
-    return ret;	
+    return ParseConnectionInfo();
     }
 
 
  //Connection Methods
   public unsafe int Disconnect() 
   {
-    int ret = 0 ;
-
-    ret = RenverelIB.SQLDisConnect(m_SQLConn) ;
-    return ret ;
+    return RenverelIB.SQLDisConnect(m_SQLConn) ;
   }
 
 
   public unsafe int FreeConnect() 
   {
-    int ret = 0 ;
-
-    ret = RenverelIB.SQLFreeConnection(m_SQLConn) ;
-    return ret ;
+    return RenverelIB.SQLFreeConnection(m_SQLConn) ;
 }
 
 

@@ -29,8 +29,7 @@ namespace Elrevia.Together.DesignPatterns
     public class PatternManager : IPatternManager, Elrevia.Together.OpenAPI3.Notify.CommandListener
     {
         /// <summary>
-        /// The category number must match the 4 used in init when subscribing, otherwise Execute
-        /// ignores every command.
+        /// The category init subscribes to; Execute ignores commands of any other category.
         /// </summary>
         private const int PluginCategory = 4;
         private const int OrganizeMessage = 1;
@@ -58,8 +57,7 @@ namespace Elrevia.Together.DesignPatterns
         #region IPatternManager 成员
         public bool CanApplyPatternToLink(IPattern pattern, Entity container, Element source, Element destination)
         {
-            bool flag = false;
-            return flag;
+            return false;
         }
 
 
@@ -125,7 +123,7 @@ namespace Elrevia.Together.DesignPatterns
         /// </summary>
         public bool CanCreateNodeByPattern(IPattern pattern, Entity container)
         {
-            bool flag = false;
+            bool canCreate = false;
             if (pattern.Prepare())
             {
                 IDictionary properties = pattern.GetProperties();
@@ -134,10 +132,10 @@ namespace Elrevia.Together.DesignPatterns
                 properties["$container"] = container.getUniqueName().getID();
                 if (pattern.CanApply())
                 {
-                    flag = true;
+                    canCreate = true;
                 }
             }
-            return flag;
+            return canCreate;
         }
 
         /// <summary>
@@ -146,17 +144,17 @@ namespace Elrevia.Together.DesignPatterns
         /// </summary>
         public bool CreateNodeByPattern(IPattern pattern, Entity parent)
         {
-            bool flag = false;
+            bool created = false;
             if (pattern.Prepare())
             {
                 IDictionary properties = pattern.GetProperties();
                 properties["$container"] = parent.getUniqueName().getID();
                 if (pattern.CanApply() && pattern.Apply())
                 {
-                    flag = true;
+                    created = true;
                 }
             }
-            return flag;
+            return created;
         }
         #endregion
 
@@ -206,7 +204,7 @@ namespace Elrevia.Together.DesignPatterns
 
         private void init()
         {
-            NotificationControllerAccess.GetInstance().SubscribeToCommands(4, this);
+            NotificationControllerAccess.GetInstance().SubscribeToCommands(PluginCategory, this);
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Elrevia.Data.Db2
 					arrOptions = s.Split('=');
 					for(int i=0; i<arrOptions.Length-1; i+=2)
 					{
-						if (string.Compare(arrOptions[i], (string) m_aszDB2ConnOptions[0], true) == 0)
+						if (string.Compare(arrOptions[i], m_aszDB2ConnOptions[0], true) == 0)
 						{
 							string optionValue = arrOptions[i+1];
 							// Any value other than "True" turns quoting off.
@@ -66,7 +66,7 @@ namespace Elrevia.Data.Db2
 								this.m_bQuoteObjects = false;
 						}
 
-						if (string.Compare(arrOptions[i], (string) m_aszDB2ConnOptions[1], true) == 0)
+						if (string.Compare(arrOptions[i], m_aszDB2ConnOptions[1], true) == 0)
 						{
 							string optionValue = arrOptions[i+1];
 							if (string.Compare(optionValue, "ReadCommitted", true) == 0)
@@ -135,14 +135,10 @@ namespace Elrevia.Data.Db2
 		//This is to set the Driver Specific Connection Options
 		public int SetOptions(string ConnOptions)
 		{  
-			int rc = 0;
-
  			// Options are stored and parsed at once, so a bad isolation value throws here, before
  			// any connection exists.
  			this.m_sOptions = ConnOptions;
-			rc = this.SetConnectionOptions();					
-
-			return rc;
+			return this.SetConnectionOptions();
 		}
 
 		unsafe public int Connect (string szDatabase, string szUser, string szPasswd, string szHost)
@@ -167,20 +163,12 @@ namespace Elrevia.Data.Db2
 
 		unsafe public int Disconnect()
 		{
-			int rc = 0;
-
-			rc = RenverelDB2.SQLDisConnect(this.m_pDB2Conn);
-			
-			return rc;
+			return RenverelDB2.SQLDisConnect(this.m_pDB2Conn);
 		}
 
 		unsafe public int FreeConnect()
 		{
-			int rc = 0;
-
-			rc = RenverelDB2.SQLFreeConnection(this.m_pDB2Conn);
-
-			return rc;
+			return RenverelDB2.SQLFreeConnection(this.m_pDB2Conn);
 		}
 		/// <summary>
 		/// Reconnecting releases the current native handle and reuses Connect, which allocates a fresh one.
@@ -205,10 +193,7 @@ namespace Elrevia.Data.Db2
 
 		public ISQLCommand	GetSQLCommand()
 		{
-			ISQLCommand		oCmd;
-
-			oCmd = new DB2Command(this);
-			return oCmd;
+			return new DB2Command(this);
 		}
 	
 		public ISQLMetaData	GetMetaData()

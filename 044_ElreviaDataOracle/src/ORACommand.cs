@@ -152,15 +152,12 @@ namespace Elrevia.Data.Oracle
     /// </summary>
     unsafe public int Prepare(string szSQL, short iParamCount)
     {
-      int iRetCode = 0;
       string parsedStmt = "";
 
       //Convert '?' to ':1'
       parsedStmt = ConvertQmarkToColonNbr(szSQL, iParamCount);
 
-      iRetCode = RenverelORA.SQLPrepare(hstmt, parsedStmt);
-
-      return iRetCode;
+      return RenverelORA.SQLPrepare(hstmt, parsedStmt);
     }
 
     /// <summary>
@@ -474,7 +471,7 @@ namespace Elrevia.Data.Oracle
 	  fixed (short* ptrValue = &parm.iInd)
 	  {
 	    iRet = RenverelORA.SQLSetParameter (hstmt, parm.uParamNumber, null, parm.uPhyType, parm.uSubType, parm.lMaxPrecision, 
-	      0, (int)parm.ulLength, null, (short*)ptrValue, (int)parm.eParamType);
+	      0, (int)parm.ulLength, null, ptrValue, (int)parm.eParamType);
 	  }
 	}
 	else
@@ -484,7 +481,7 @@ namespace Elrevia.Data.Oracle
 	  {
 	    iRet = RenverelORA.SQLSetParameter (hstmt, parm.uParamNumber, null, parm.uPhyType, 
 	      parm.uSubType, parm.lMaxPrecision, 
-	      0, (int)parm.ulLength, ( void *)pData, (short*)ptrValue, 
+	      0, (int)parm.ulLength, ( void *)pData, ptrValue, 
 	      (int)parm.eParamType);
 	  }
 	}
@@ -545,17 +542,13 @@ namespace Elrevia.Data.Oracle
     /// </summary>
     unsafe public int Close()
     {
-      int iRet = 0;
-
       if (rcBufPtr != IntPtr.Zero)
       {
 	Marshal.FreeHGlobal(rcBufPtr);
 	rcBufPtr = IntPtr.Zero;
       }
       
-      iRet = RenverelORA.SQLFreeStatement (hstmt, RenverelORA.BDPOPT_UNBIND);
-
-      return iRet;
+      return RenverelORA.SQLFreeStatement (hstmt, RenverelORA.BDPOPT_UNBIND);
     }
 
     unsafe public int Release()

@@ -52,56 +52,56 @@ namespace Elrevia.Together.DiagramBasics.Actions
         /// </summary>
         protected override bool DoCanApply(IActionContext objContext)
         {
-            bool flag = false;
+            bool canApply = false;
             if (base.StandardIsApplicable(objContext))
             {
-                Entity entity1 = this.GetParent(objContext);
-                if ((entity1 != null) && (entity1.getPropertyValue("$libraryImport") == null))
+                Entity parent = this.GetParent(objContext);
+                if ((parent != null) && (parent.getPropertyValue("$libraryImport") == null))
                 {
-                    ReferenceCollection collection1 = objContext.Template as ReferenceCollection;
-                    flag = entity1.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, collection1);
+                    ReferenceCollection template = objContext.Template as ReferenceCollection;
+                    canApply = parent.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, template);
                 }
             }
-            return flag;
+            return canApply;
         }
 
         protected override bool DoApply(IActionContext objContext)
         {
-            bool flag = false;
+            bool applied = false;
             // Rechecks availability at apply time, since the context may have changed since the
             // menu was built.
             if (base.CanApply(objContext))
             {
-                ReferenceCollection collection1 = this.CreateReferenceCollection(objContext);
-                if (collection1 != null)
+                ReferenceCollection diagram = this.CreateReferenceCollection(objContext);
+                if (diagram != null)
                 {
                     // Opens the new diagram by its unique id; returns true only if a collection
                     // was created.
-                    DiagramManagerAccess.Manager.openDiagram(collection1.getUniqueName().getID());
-                    flag = true;
+                    DiagramManagerAccess.Manager.openDiagram(diagram.getUniqueName().getID());
+                    applied = true;
                 }
             }
-            return flag;
+            return applied;
         }
 
         protected virtual ReferenceCollection CreateReferenceCollection(IActionContext objContext)
         {
-            ReferenceCollection collection1 = null;
+            ReferenceCollection diagram = null;
             if (objContext != null)
             {
-                Entity entity1 = this.GetParent(objContext);
+                Entity parent = this.GetParent(objContext);
                 // The project must be checked out for the parent before anything is created; a
                 // failed checkout yields null.
-                if ((entity1 != null) && IdeCoreAccess.IdeHelper.CheckOutProjectFor(entity1))
+                if ((parent != null) && IdeCoreAccess.IdeHelper.CheckOutProjectFor(parent))
                 {
-                    ReferenceCollection collection2 = objContext.Template as ReferenceCollection;
-                    if (entity1.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, collection2))
+                    ReferenceCollection template = objContext.Template as ReferenceCollection;
+                    if (parent.canCreateChildReferenceCollection(m_sDiagramMetaclassToCreate, template))
                     {
-                        collection1 = entity1.createChildReferenceCollection(m_sDiagramMetaclassToCreate, collection2);
+                        diagram = parent.createChildReferenceCollection(m_sDiagramMetaclassToCreate, template);
                     }
                 }
             }
-            return collection1;
+            return diagram;
         }
 
         /// <summary>
@@ -109,30 +109,28 @@ namespace Elrevia.Together.DiagramBasics.Actions
         /// </summary>
         protected virtual Entity GetParent(IActionContext objContext)
         {
-            Entity entity1 = null;
-            int num1 = -1;
-            Entity entity2 = this.GetRealSubject(objContext);
-            if (entity2 != null)
+            int parentId = -1;
+            Entity subject = this.GetRealSubject(objContext);
+            if (subject != null)
             {
-                // For elements of type 3 the diagram goes under their parent instead of the
-                // element itself.
-                if (entity2.getElementType() == 3)
+                // For a diagram (element type 3, a reference collection) the new diagram goes
+                // under the diagram's parent instead of the diagram itself.
+                if (subject.getElementType() == 3)
                 {
-                    Element element1 = entity2.getParent();
-                    if (element1 != null)
+                    Element parent = subject.getParent();
+                    if (parent != null)
                     {
-                        num1 = element1.getUniqueName().getID();
+                        parentId = parent.getUniqueName().getID();
                     }
                 }
                 else
                 {
-                    num1 = entity2.getUniqueName().getID();
+                    parentId = subject.getUniqueName().getID();
                 }
             }
             // With no subject or parent the id stays -1 and the lookup result decides the return
             // value.
-            entity1 = ModelAccess.getInstance().findElement(num1) as Entity;
-            return entity1;
+            return ModelAccess.getInstance().findElement(parentId) as Entity;
         }
 
         protected string m_sDiagramMetaclassToCreate = null;

@@ -38,7 +38,6 @@ internal class OpenSourceAction: BaseDiagramAction
 
     protected override bool DoApply(IActionContext objContext)
     {
-        bool flag = false;
         if (base.CanApply(objContext))
         {
             Element objElement = objContext.Subject;
@@ -50,7 +49,7 @@ internal class OpenSourceAction: BaseDiagramAction
                 {
                     objElement = ((Reference)(objElement)).getEntity();
                 }
-                Elrevia.Together.EcoSourceModel.EcoElement objTypedElement = (Elrevia.Together.EcoSourceModel.EcoElement)(EcoUtil.FindCodeElement(objElement));
+                Elrevia.Together.EcoSourceModel.EcoElement objTypedElement = EcoUtil.FindCodeElement(objElement);
                 if (objTypedElement != null)
                 {
                     SciElement sciElement = objTypedElement.GetSciElement();
@@ -71,10 +70,10 @@ internal class OpenSourceAction: BaseDiagramAction
                                 // The file is brought forward first; the offset is applied only
                                 // when the module also offers the .NET module service.
                                 module.ShowFileName(file.QualifiedName);
-                                IOTADotNetModule module2 = module.GetService(typeof(IOTADotNetModule)) as IOTADotNetModule;
-                                if (module2 != null)
+                                IOTADotNetModule dotNetModule = module.GetService(typeof(IOTADotNetModule)) as IOTADotNetModule;
+                                if (dotNetModule != null)
                                 {
-                                    module2.ShowCodeOffset(loc);
+                                    dotNetModule.ShowCodeOffset(loc);
                                 }
                             }
                         }
@@ -82,7 +81,7 @@ internal class OpenSourceAction: BaseDiagramAction
                 }
             }
         }
-        return flag;
+        return false;
     }
 }
 }

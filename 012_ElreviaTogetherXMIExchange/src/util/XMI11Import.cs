@@ -399,9 +399,7 @@ namespace Elrevia.Together.XMIExchange.util
 		static Elrevia.Together.OpenAPI3.Model.Elements.Entity findEntity(string id, Elrevia.Together.OpenAPI3.Model.Elements.Entity element)
 		{
 			// Always returns null whatever the arguments are.
-			Elrevia.Together.OpenAPI3.Model.Elements.Entity result;
-			result = null;
-			return result;
+			return null;
 		}
 		/// <summary>
 		/// Method must be tun at second import pass
@@ -413,7 +411,7 @@ namespace Elrevia.Together.XMIExchange.util
 			{
 				// Each key is a placeholder entity and each value is an array holding the entity
 				// that receives the property and the name of the property to write.
-				System.Collections.IEnumerator elementsEnumerator = (System.Collections.IEnumerator)uinReferences.Keys.GetEnumerator();
+				System.Collections.IEnumerator elementsEnumerator = uinReferences.Keys.GetEnumerator();
 				while (elementsEnumerator.MoveNext())
 				{
 					Elrevia.Together.OpenAPI3.Model.Elements.Entity uinElement = (Elrevia.Together.OpenAPI3.Model.Elements.Entity)elementsEnumerator.Current;
@@ -440,15 +438,15 @@ namespace Elrevia.Together.XMIExchange.util
 		/// Method must be ran at first pass or if import consists only one pass.
 		/// Method prepare data for creation real references between elements.
 		/// </summary>
-		/// <param name="template1">UIN element</param>
-		/// <param name="template2">Informational data</param>
-		public static void storeUINReferences(Elrevia.Together.OpenAPI3.Model.Elements.Entity template1, System.Object[] template2)
+		/// <param name="uinElement">UIN element</param>
+		/// <param name="uinData">Informational data</param>
+		public static void storeUINReferences(Elrevia.Together.OpenAPI3.Model.Elements.Entity uinElement, System.Object[] uinData)
 		{
 			if (uinReferences == null)
 			{
 				uinReferences = new Hashtable();
 			}
-			uinReferences[template1] = template2;
+			uinReferences[uinElement] = uinData;
 		}
 
 		static void updateEntityLinks(string setMethod, Elrevia.Together.OpenAPI3.Model.Elements.Entity link)
@@ -568,8 +566,7 @@ namespace Elrevia.Together.XMIExchange.util
 		{
 			// Returns its argument unchanged; the indirection is kept so callers already go
 			// through a single lookup point.
-			Elrevia.Together.OpenAPI3.Model.Elements.Entity result = element;
-			return result;
+			return element;
 		}
 		/// <summary>
 		/// Internal method
@@ -647,12 +644,12 @@ namespace Elrevia.Together.XMIExchange.util
 			}
 			// Only the first colon counts. For example, "UML:Class" gives "UML". With no colon, or
 			// with null, the result is "".
-			int separator = qName.IndexOf((System.Char) ':');
+			int separator = qName.IndexOf(':');
 			if (separator == -1)
 			{
 				return "";
 			}
-			return qName.Substring(0,(System.Math.Min(separator - 0,qName.Length - 0)) - (0));
+			return qName.Substring(0, separator);
 		}
 		/// <summary>
 		/// Method returns local name of name.
@@ -666,7 +663,7 @@ namespace Elrevia.Together.XMIExchange.util
 			}
 			// Everything after the first colon is returned. For example, "UML:Class" gives
 			// "Class", and a name with no colon gives "", not the whole name.
-			int namespaceIndex = qName.IndexOf((System.Char) ':');
+			int namespaceIndex = qName.IndexOf(':');
 			if (namespaceIndex == -1)
 			{
 				return "";
@@ -1044,7 +1041,7 @@ namespace Elrevia.Together.XMIExchange.util
 			{
 				// Keys are enumerated in comparator order, so numbers are written in ascending
 				// numeric sequence.
-				System.Collections.IEnumerator enumeration = (System.Collections.IEnumerator)messageReferences.Keys.GetEnumerator();
+				System.Collections.IEnumerator enumeration = messageReferences.Keys.GetEnumerator();
 				while (enumeration.MoveNext())
 				{
 					System.String key = (System.String) enumeration.Current;

@@ -61,8 +61,7 @@ namespace Elrevia.Vcl.DBCtrls
             this.visibleButtons = TButtonSet.nbFirst | TButtonSet.nbPrior | TButtonSet.nbNext | TButtonSet.nbLast | TButtonSet.nbInsert | TButtonSet.nbDelete | TButtonSet.nbEdit | TButtonSet.nbPost | TButtonSet.nbCancel | TButtonSet.nbRefresh;
             this.hints = new TStringList();
             // Hint edits go through HintsChanged, so button hints stay in step with the list.
-            TStringList Result = ((TStringList)(this.hints));
-            Result.OnChange = this.HintsChanged;
+            ((TStringList)(this.hints)).OnChange = this.HintsChanged;
             // Buttons must exist before InitHints, which writes to each one.
             this.InitButtons();
             this.InitHints();
@@ -80,9 +79,9 @@ namespace Elrevia.Vcl.DBCtrls
         /// <summary>
         /// Returns an empty string for a value outside the ten buttons.
         /// </summary>
-        internal string GetButtonHint(TNavigateBtn e)
+        internal string GetButtonHint(TNavigateBtn Btn)
         {
-            switch (e)
+            switch (Btn)
             {
                 case TNavigateBtn.nbFirst:
                     return Elrevia.Vcl.VDBConsts.Unit.SFirstRecord;
@@ -111,10 +110,10 @@ namespace Elrevia.Vcl.DBCtrls
         /// <summary>
         /// Records which button was pressed so keyboard focus follows the mouse.
         /// </summary>
-        internal void BtnMouseDown(object e, TMouseButton f, TShiftState g, int h, int i)
+        internal void BtnMouseDown(object Sender, TMouseButton Button, TShiftState Shift, int X, int Y)
         {
-            TNavigateBtn j = this.focusedButton;
-            this.focusedButton = ((TNavButton)(e)).Index;
+            TNavigateBtn oldFocus = this.focusedButton;
+            this.focusedButton = ((TNavButton)(Sender)).Index;
             // Taking focus repaints the focused button through WMSetFocus. If focus could not be
             // taken, nothing more is done.
             if (((this.TabStop && (Elrevia.Vcl.Windows.Unit.GetFocus() != this.Handle)) 
@@ -131,19 +130,19 @@ namespace Elrevia.Vcl.DBCtrls
                 // Already focused, so only the old and new focused buttons need repainting.
                 if ((this.TabStop && (Elrevia.Vcl.Windows.Unit.GetFocus() == this.Handle)))
                 {
-                    if ((j != this.focusedButton))
+                    if ((oldFocus != this.focusedButton))
                     {
                         // The old focused button is repainted so its focus mark is removed.
-                        this.Buttons[((int)(j))].Invalidate();
+                        this.Buttons[((int)(oldFocus))].Invalidate();
                         this.Buttons[((int)(this.focusedButton))].Invalidate();
                     }
                 }
             }
         }
         
-        internal void ClickHandler(object e)
+        internal void ClickHandler(object Sender)
         {
-            this.BtnClick(((TNavButton)(e)).Index);
+            this.BtnClick(((TNavButton)(Sender)).Index);
         }
         
         internal TDataSource GetDataSource()
@@ -168,7 +167,7 @@ namespace Elrevia.Vcl.DBCtrls
             }
         }
         
-        internal void HintsChanged(object e)
+        internal void HintsChanged(object Sender)
         {
             this.InitHints();
         }
@@ -179,20 +178,19 @@ namespace Elrevia.Vcl.DBCtrls
             // This minimum per-button size also sets the lower bound used by CalcMinSize.
             this.minButtonSize = Elrevia.Vcl.Types.Unit.Point(20, 18);
             int Left = 0;
-            TNavigateBtn n3 = TNavigateBtn.nbFirst;
+            TNavigateBtn btn = TNavigateBtn.nbFirst;
             do
             {
                 TNavButton nav = new TNavButton(this);
                 nav.Flat = this.Flat;
-                nav.Index = n3;
+                nav.Index = btn;
                 // Bit n of visibleButtons controls button n, so the enum order must match the bit
                 // order of TButtonSet.
-                nav.Visible = (((int)(this.visibleButtons)) & (1 << ((int)(n3)))) != 0;
+                nav.Visible = (((int)(this.visibleButtons)) & (1 << ((int)(btn)))) != 0;
                 nav.Enabled = true;
                 nav.SetBounds(Left, 0, this.minButtonSize.X, this.minButtonSize.Y);
-                string num1 = "DBN_%s";
-                string lhs1 = Elrevia.Vcl.SysUtils.Unit.Format(num1, new object[] { Unit.ls[((int)(n3))] });
-                nav.Glyph.LoadFromResourceName(lhs1, "Elrevia.Vcl.DBCtrls", assembly, null);
+                string glyphName = Elrevia.Vcl.SysUtils.Unit.Format("DBN_%s", new object[] { Unit.ls[((int)(btn))] });
+                nav.Glyph.LoadFromResourceName(glyphName, "Elrevia.Vcl.DBCtrls", assembly, null);
                 // The glyph resource holds two images side by side.
                 nav.NumGlyphs = ((Elrevia.Vcl.Buttons.TNumGlyphs)(2));
                 nav.Enabled = false;
@@ -202,11 +200,11 @@ namespace Elrevia.Vcl.DBCtrls
                 nav.Parent = this;
                 // Buttons are stored by their enum value. Other methods index this array directly
                 // by ordinal.
-                this.Buttons[((int)(n3))] = nav;
+                this.Buttons[((int)(btn))] = nav;
                 Left = Left + this.minButtonSize.X;
-                n3++;
+                btn++;
             }
-            while ((n3 <= TNavigateBtn.nbRefresh));
+            while ((btn <= TNavigateBtn.nbRefresh));
             // Only the buttons at indexes 1 and 2 get the timer style flag.
             this.Buttons[1].NavStyle = this.Buttons[1].NavStyle | TNavButtonStyle.nsAllowTimer;
             this.Buttons[2].NavStyle = this.Buttons[2].NavStyle | TNavButtonStyle.nsAllowTimer;
@@ -214,103 +212,102 @@ namespace Elrevia.Vcl.DBCtrls
         
         internal void InitHints()
         {
-            TNavigateBtn n2;
+            TNavigateBtn btn;
             // The default list is built once and reused; Destroy frees it.
             if ((this.defaultHints == null))
             {
                 this.defaultHints = new TStringList();
-                n2 = TNavigateBtn.nbFirst;
+                btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    this.defaultHints.Add(this.GetButtonHint(n2));
-                    n2++;
+                    this.defaultHints.Add(this.GetButtonHint(btn));
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
             }
             // Defaults go on first. The custom list then overrides them per button, in button
             // order.
-            n2 = TNavigateBtn.nbFirst;
+            btn = TNavigateBtn.nbFirst;
             do
             {
-                // Indexing by (int)n2 relies on the defaults having been added in the same
+                // Indexing by (int)btn relies on the defaults having been added in the same
                 // nbFirst..nbRefresh order as the buttons.
-                this.Buttons[((int)(n2))].Hint = this.defaultHints[((int)(n2))];
-                n2++;
+                this.Buttons[((int)(btn))].Hint = this.defaultHints[((int)(btn))];
+                btn++;
             }
-            while ((n2 <= TNavigateBtn.nbRefresh));
-            TNavigateBtn n = TNavigateBtn.nbFirst;
-            int num = 0;
-            int num4 = (this.hints.Count - 1);
-            int num2 = num;
-            if ((num4 >= num2))
+            while ((btn <= TNavigateBtn.nbRefresh));
+            TNavigateBtn hintBtn = TNavigateBtn.nbFirst;
+            int hintEnd = (this.hints.Count - 1);
+            int hintIndex = 0;
+            if ((hintEnd >= hintIndex))
             {
-                num4 = num4 + 1;
+                hintEnd = hintEnd + 1;
                 do
                 {
                     // An empty custom entry keeps that button's default hint.
-                    if (!string.IsNullOrEmpty(this.hints[num2]))
+                    if (!string.IsNullOrEmpty(this.hints[hintIndex]))
                     {
-                        this.Buttons[((int)(n))].Hint = this.hints[num2];
+                        this.Buttons[((int)(hintBtn))].Hint = this.hints[hintIndex];
                     }
                     // Custom entries beyond the tenth are ignored.
-                    if ((n == TNavigateBtn.nbRefresh))
+                    if ((hintBtn == TNavigateBtn.nbRefresh))
                     {
                         break;
                     }
-                    n++;
-                    num2 = num2 + 1;
+                    hintBtn++;
+                    hintIndex = hintIndex + 1;
                 }
-                while ((num2 != num4));
+                while ((hintIndex != hintEnd));
             }
         }
         
-        internal void SetDataSource(TDataSource e)
+        internal void SetDataSource(TDataSource Value)
         {
-            this.dataLink.DataSource = e;
+            this.dataLink.DataSource = Value;
             // While the form is loading, button states are left alone; Loaded calls ActiveChanged
             // once streaming ends.
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0)
             {
                 this.ActiveChanged();
             }
-            if ((e != null))
+            if ((Value != null))
             {
                 // Registers for removal notice so Notification can drop the reference when the
                 // data source is freed.
-                e.FreeNotification(this);
+                Value.FreeNotification(this);
             }
         }
         
-        internal void SetFlat(bool e)
+        internal void SetFlat(bool Value)
         {
-            if ((this.flat != e))
+            if ((this.flat != Value))
             {
-                this.flat = e;
-                TNavigateBtn n2 = TNavigateBtn.nbFirst;
+                this.flat = Value;
+                TNavigateBtn btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    this.Buttons[((int)(n2))].Flat = e;
-                    n2++;
+                    this.Buttons[((int)(btn))].Flat = Value;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
             }
         }
         
-        internal void SetHints(TStrings e)
+        internal void SetHints(TStrings Value)
         {
             // A list identical to the defaults is stored as empty. Custom hints are kept only when
             // they differ, and the change handler reapplies them.
-            if ((string.CompareOrdinal(e.Text ?? "", this.defaultHints.Text ?? "") == 0))
+            if ((string.CompareOrdinal(Value.Text ?? "", this.defaultHints.Text ?? "") == 0))
             {
                 this.hints.Clear();
             }
             else
             {
-                this.hints.Assign(e);
+                this.hints.Assign(Value);
             }
         }
         
-        internal void ResizeButtons(ref int e, ref int f)
+        internal void ResizeButtons(ref int W, ref int H)
         {
             // Skipped while loading, or before the buttons exist during construction.
             if ((((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0) 
@@ -318,92 +315,92 @@ namespace Elrevia.Vcl.DBCtrls
             {
                 // The requested size is first raised to the minimum, then split among the visible
                 // buttons.
-                this.CalcMinSize(ref e, ref f);
+                this.CalcMinSize(ref W, ref H);
                 int i = 0;
-                TNavigateBtn n2 = TNavigateBtn.nbFirst;
+                TNavigateBtn btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    if (this.Buttons[((int)(n2))].Visible)
+                    if (this.Buttons[((int)(btn))].Visible)
                     {
                         i = i + 1;
                     }
-                    n2++;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
                 // With every button hidden, the count is forced to 1 so the division below never
                 // divides by zero.
                 if ((i == 0))
                 {
                     i = i + 1;
                 }
-                // Worked numbers: e=241 with 10 visible gives buttonWidth 24 and num2 240. With
-                // Align alNone, e is cut back to 240, so no pixels are left over.
-                this.buttonWidth = (e / i);
-                int num2 = (i * this.buttonWidth);
+                // Worked numbers: W=241 with 10 visible gives buttonWidth 24 and rowWidth 240. With
+                // Align alNone, W is cut back to 240, so no pixels are left over.
+                this.buttonWidth = (W / i);
+                int rowWidth = (i * this.buttonWidth);
                 if ((this.Align == TAlign.alNone))
                 {
-                    e = num2;
+                    W = rowWidth;
                 }
                 int k = 0;
-                // num3 is the leftover width that cannot be split evenly. It is nonzero only when
-                // Align is set, because otherwise e was just made equal to num2.
-                int num3 = (e - num2);
-                // num starts at half the visible count, so the spare pixels land near the middle
-                // of the row rather than on the first buttons.
-                int num = (i / 2);
-                n2 = TNavigateBtn.nbFirst;
+                // leftover is the width that cannot be split evenly. It is nonzero only when
+                // Align is set, because otherwise W was just made equal to rowWidth.
+                int leftover = (W - rowWidth);
+                // spreadCounter starts at half the visible count, so the spare pixels land near
+                // the middle of the row rather than on the first buttons.
+                int spreadCounter = (i / 2);
+                btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    if (this.Buttons[((int)(n2))].Visible)
+                    if (this.Buttons[((int)(btn))].Visible)
                     {
                         int m = 0;
-                        if ((num3 != 0))
+                        if ((leftover != 0))
                         {
-                            // Each visible button subtracts the remainder. When num drops below
-                            // zero it wraps by i, and that button gets one extra pixel. With i=10
-                            // and num3=1, num runs 5,4,3,2,1,0,-1, so the sixth visible button is
-                            // 25 wide.
-                            num = num - num3;
-                            if ((num < 0))
+                            // Each visible button subtracts the remainder. When spreadCounter
+                            // drops below zero it wraps by i, and that button gets one extra
+                            // pixel. With i=10 and leftover=1, spreadCounter runs
+                            // 5,4,3,2,1,0,-1, so the sixth visible button is 25 wide.
+                            spreadCounter = spreadCounter - leftover;
+                            if ((spreadCounter < 0))
                             {
-                                num = num + i;
+                                spreadCounter = spreadCounter + i;
                                 m = 1;
                             }
                         }
-                        this.Buttons[((int)(n2))].SetBounds(k, 0, this.buttonWidth + m, this.Height);
+                        this.Buttons[((int)(btn))].SetBounds(k, 0, this.buttonWidth + m, this.Height);
                         k = k + this.buttonWidth + m;
                     }
                     else
                     {
                         // A hidden button is parked just past the right edge, so it takes no space
                         // and cannot be clicked inside the panel.
-                        this.Buttons[((int)(n2))].SetBounds(this.Width + 1, 0, this.buttonWidth, this.Height);
+                        this.Buttons[((int)(btn))].SetBounds(this.Width + 1, 0, this.buttonWidth, this.Height);
                     }
-                    n2++;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
             }
         }
         
-        internal void SetVisibleButtons(TButtonSet e)
+        internal void SetVisibleButtons(TButtonSet Value)
         {
             // Width and height are passed by ref so ResizeButtons can adjust them. The panel is
             // resized only if they changed.
-            int num = this.Width;
-            int num2 = this.Height;
-            this.visibleButtons = e;
-            TNavigateBtn n3 = TNavigateBtn.nbFirst;
+            int width = this.Width;
+            int height = this.Height;
+            this.visibleButtons = Value;
+            TNavigateBtn btn = TNavigateBtn.nbFirst;
             do
             {
-                this.Buttons[((int)(n3))].Visible = (((int)(this.visibleButtons)) & (1 << ((int)(n3)))) != 0;
-                n3++;
+                this.Buttons[((int)(btn))].Visible = (((int)(this.visibleButtons)) & (1 << ((int)(btn)))) != 0;
+                btn++;
             }
-            while ((n3 <= TNavigateBtn.nbRefresh));
-            this.ResizeButtons(ref num, ref num2);
-            if (((num != this.Width) 
-                        || (num2 != this.Height)))
+            while ((btn <= TNavigateBtn.nbRefresh));
+            this.ResizeButtons(ref width, ref height);
+            if (((width != this.Width) 
+                        || (height != this.Height)))
             {
-                base.SetBounds(this.Left, this.Top, num, num2);
+                base.SetBounds(this.Left, this.Top, width, height);
             }
             this.Invalidate();
         }
@@ -413,9 +410,9 @@ namespace Elrevia.Vcl.DBCtrls
         {
             // Every size change re-lays out the buttons.
             base.WMSize(ref Message);
-            int num = this.Width;
-            int num2 = this.Height;
-            this.ResizeButtons(ref num, ref num2);
+            int width = this.Width;
+            int height = this.Height;
+            this.ResizeButtons(ref width, ref height);
         }
         
         [Elrevia.Delphi.System.MessageMethodAttribute(7)]
@@ -436,7 +433,7 @@ namespace Elrevia.Vcl.DBCtrls
         {
             // A result of 1 is DLGC_WANTARROWS. The dialog manager then passes arrow keys to
             // KeyDown instead of using them to move focus.
-            Message.Result = 1;
+            Message.Result = Elrevia.Vcl.Windows.Unit.DLGC_WANTARROWS;
         }
 
         [Elrevia.Delphi.System.MessageMethodAttribute(45068)]
@@ -472,16 +469,15 @@ namespace Elrevia.Vcl.DBCtrls
         /// </summary>
         protected internal void DataChanged()
         {
-            bool num = this.Enabled && this.dataLink.Active && !this.dataLink.DataSet.Bof;
-            bool num2 = this.Enabled && this.dataLink.Active && !this.dataLink.DataSet.Eof;
-            this.Buttons[0].Enabled = num;
-            this.Buttons[1].Enabled = num;
-            this.Buttons[2].Enabled = num2;
-            this.Buttons[3].Enabled = num2;
-            TNavButton nav = this.Buttons[5];
+            bool canMoveBack = this.Enabled && this.dataLink.Active && !this.dataLink.DataSet.Bof;
+            bool canMoveForward = this.Enabled && this.dataLink.Active && !this.dataLink.DataSet.Eof;
+            this.Buttons[0].Enabled = canMoveBack;
+            this.Buttons[1].Enabled = canMoveBack;
+            this.Buttons[2].Enabled = canMoveForward;
+            this.Buttons[3].Enabled = canMoveForward;
             // Button 5 also needs a modifiable dataset that is not empty, where an empty dataset
             // is both Bof and Eof.
-            nav.Enabled = this.Enabled && this.dataLink.Active && this.dataLink.DataSet.CanModify 
+            this.Buttons[5].Enabled = this.Enabled && this.dataLink.Active && this.dataLink.DataSet.CanModify 
                         && !(this.dataLink.DataSet.Bof && this.dataLink.DataSet.Eof);
         }
 
@@ -489,15 +485,12 @@ namespace Elrevia.Vcl.DBCtrls
         {
             // Buttons 4 to 9 all require a modifiable dataset. Button 6 is enabled only when not
             // editing; buttons 7 and 8 only while editing.
-            bool num = this.Enabled && this.dataLink.Active && this.dataLink.DataSet.CanModify;
-            this.Buttons[4].Enabled = num;
-            TNavButton nav = this.Buttons[6];
-            nav.Enabled = num && !this.dataLink.Editing;
-            TNavButton nav1 = this.Buttons[7];
-            nav1.Enabled = num && this.dataLink.Editing;
-            TNavButton nav2 = this.Buttons[8];
-            nav2.Enabled = num && this.dataLink.Editing;
-            this.Buttons[9].Enabled = num;
+            bool canModify = this.Enabled && this.dataLink.Active && this.dataLink.DataSet.CanModify;
+            this.Buttons[4].Enabled = canModify;
+            this.Buttons[6].Enabled = canModify && !this.dataLink.Editing;
+            this.Buttons[7].Enabled = canModify && this.dataLink.Editing;
+            this.Buttons[8].Enabled = canModify && this.dataLink.Editing;
+            this.Buttons[9].Enabled = canModify;
         }
         
         protected internal void ActiveChanged()
@@ -506,13 +499,13 @@ namespace Elrevia.Vcl.DBCtrls
             // whatever the record state.
             if ((!(this.Enabled) || !(this.dataLink.Active)))
             {
-                TNavigateBtn n2 = TNavigateBtn.nbFirst;
+                TNavigateBtn btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    this.Buttons[((int)(n2))].Enabled = false;
-                    n2++;
+                    this.Buttons[((int)(btn))].Enabled = false;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
             }
             else
             {
@@ -528,13 +521,13 @@ namespace Elrevia.Vcl.DBCtrls
         protected internal override void Loaded()
         {
             base.Loaded();
-            int num = this.Width;
-            int num2 = this.Height;
-            this.ResizeButtons(ref num, ref num2);
-            if (((num != this.Width) 
-                        || (num2 != this.Height)))
+            int width = this.Width;
+            int height = this.Height;
+            this.ResizeButtons(ref width, ref height);
+            if (((width != this.Width) 
+                        || (height != this.Height)))
             {
-                base.SetBounds(this.Left, this.Top, num, num2);
+                base.SetBounds(this.Left, this.Top, width, height);
             }
             this.InitHints();
             this.ActiveChanged();
@@ -542,35 +535,34 @@ namespace Elrevia.Vcl.DBCtrls
 
         protected internal override void KeyDown(ref ushort Key, TShiftState Shift)
         {
-            TNavigateBtn n3 = this.focusedButton;
-            ushort num = Key;
-            switch (num)
+            TNavigateBtn oldFocus = this.focusedButton;
+            switch (Key)
             {
                 // Key 37 is the left arrow. Focus walks left, skipping hidden buttons, but the
                 // walk stops at the first button.
-                case 37:
-                    TNavigateBtn n6 = this.focusedButton;
+                case Elrevia.Vcl.Windows.Unit.VK_LEFT:
+                    TNavigateBtn leftFocus = this.focusedButton;
                     do
                     {
-                        if (n6 > TNavigateBtn.nbFirst)
+                        if (leftFocus > TNavigateBtn.nbFirst)
                         {
-                            n6--;
+                            leftFocus--;
                         }
                     }
-                    while (((n6 != TNavigateBtn.nbFirst) 
-                                    && !this.Buttons[((int)(n6))].Visible));
+                    while (((leftFocus != TNavigateBtn.nbFirst) 
+                                    && !this.Buttons[((int)(leftFocus))].Visible));
                     // Nothing to move to, so neither button is repainted.
-                    if (n6 == this.focusedButton)
+                    if (leftFocus == this.focusedButton)
                     {
                         return;
                     }
-                    this.focusedButton = n6;
-                    this.Buttons[((int)(n3))].Invalidate();
+                    this.focusedButton = leftFocus;
+                    this.Buttons[((int)(oldFocus))].Invalidate();
                     this.Buttons[((int)(this.focusedButton))].Invalidate();
                     break;
                 // Key 32 is the space bar. It clicks the focused button, but only while that
                 // button is enabled.
-                case 32:
+                case Elrevia.Vcl.Windows.Unit.VK_SPACE:
                     if (this.Buttons[((int)(this.focusedButton))].Enabled)
                     {
                         this.Buttons[((int)(this.focusedButton))].Click();
@@ -578,21 +570,21 @@ namespace Elrevia.Vcl.DBCtrls
                     break;
                 // Key 39 is the right arrow. Focus walks right past hidden buttons. If the last
                 // button reached is hidden too, focus stays where it was.
-                case 39:
-                    if (n3 < TNavigateBtn.nbRefresh)
+                case Elrevia.Vcl.Windows.Unit.VK_RIGHT:
+                    if (oldFocus < TNavigateBtn.nbRefresh)
                     {
-                        TNavigateBtn n7 = n3;
+                        TNavigateBtn rightFocus = oldFocus;
                         do
                         {
-                            n7++;
+                            rightFocus++;
                         }
-                        while (((n7 != TNavigateBtn.nbRefresh) 
-                                        && !this.Buttons[((int)(n7))].Visible));
-                        if (this.Buttons[((int)(n7))].Visible)
+                        while (((rightFocus != TNavigateBtn.nbRefresh) 
+                                        && !this.Buttons[((int)(rightFocus))].Visible));
+                        if (this.Buttons[((int)(rightFocus))].Visible)
                         {
-                            this.focusedButton = n7;
-                            this.Buttons[((int)(n3))].Invalidate();
-                            this.Buttons[((int)(n7))].Invalidate();
+                            this.focusedButton = rightFocus;
+                            this.Buttons[((int)(oldFocus))].Invalidate();
+                            this.Buttons[((int)(rightFocus))].Invalidate();
                         }
                     }
                     break;
@@ -618,16 +610,16 @@ namespace Elrevia.Vcl.DBCtrls
                         && (this.Buttons[0] != null)))
             {
                 int i = 0;
-                TNavigateBtn n2 = TNavigateBtn.nbFirst;
+                TNavigateBtn btn = TNavigateBtn.nbFirst;
                 do
                 {
-                    if (this.Buttons[((int)(n2))].Visible)
+                    if (this.Buttons[((int)(btn))].Visible)
                     {
                         i = i + 1;
                     }
-                    n2++;
+                    btn++;
                 }
-                while ((n2 <= TNavigateBtn.nbRefresh));
+                while ((btn <= TNavigateBtn.nbRefresh));
                 // Same guard as in ResizeButtons: no visible buttons still counts as one, so the
                 // width math stays valid.
                 if ((i == 0))
@@ -678,15 +670,15 @@ namespace Elrevia.Vcl.DBCtrls
         
         public override void SetBounds(int ALeft, int ATop, int AWidth, int AHeight)
         {
-            int num = AWidth;
-            int num2 = AHeight;
+            int width = AWidth;
+            int height = AHeight;
             // Before a window handle exists no WMSize arrives, so the buttons are laid out here
             // instead.
             if (!this.HandleAllocated())
             {
-                this.ResizeButtons(ref num, ref num2);
+                this.ResizeButtons(ref width, ref height);
             }
-            base.SetBounds(ALeft, ATop, num, num2);
+            base.SetBounds(ALeft, ATop, width, height);
         }
         
         public virtual void BtnClick(TNavigateBtn Index)
@@ -704,43 +696,43 @@ namespace Elrevia.Vcl.DBCtrls
                         this.beforeAction(this, Index);
                     }
                 }
-                TDataSet Result = this.DataSource.DataSet;
+                TDataSet dataSet = this.DataSource.DataSet;
                 switch (Index)
                 {
                     case TNavigateBtn.nbPrior:
-                        Result.Prior();
+                        dataSet.Prior();
                         break;
                     case TNavigateBtn.nbNext:
-                        Result.Next();
+                        dataSet.Next();
                         break;
                     case TNavigateBtn.nbFirst:
-                        Result.First();
+                        dataSet.First();
                         break;
                     case TNavigateBtn.nbLast:
-                        Result.Last();
+                        dataSet.Last();
                         break;
                     case TNavigateBtn.nbInsert:
-                        Result.Insert();
+                        dataSet.Insert();
                         break;
                     case TNavigateBtn.nbEdit:
-                        Result.Edit();
+                        dataSet.Edit();
                         break;
                     case TNavigateBtn.nbCancel:
-                        Result.Cancel();
+                        dataSet.Cancel();
                         break;
                     case TNavigateBtn.nbPost:
-                        Result.Post();
+                        dataSet.Post();
                         break;
                     case TNavigateBtn.nbRefresh:
-                        Result.Refresh();
+                        dataSet.Refresh();
                         break;
                     case TNavigateBtn.nbDelete:
                         // Deletion goes ahead when confirmation is off, or when the dialog returns
                         // anything other than 2, which is the cancel result.
                         if ((!this.confirmDelete 
-                                    || (Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.VDBConsts.Unit.SDeleteRecordQuestion, Elrevia.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbOK | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) != 2)))
+                                    || (Elrevia.Vcl.Dialogs.Unit.MessageDlg(Elrevia.Vcl.VDBConsts.Unit.SDeleteRecordQuestion, Elrevia.Vcl.Dialogs.TMsgDlgType.mtConfirmation, Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbOK | Elrevia.Vcl.Dialogs.TMsgDlgButtons.mbCancel, 0) != Elrevia.Vcl.Dialogs.Unit.mrCancel)))
                         {
-                            Result.Delete();
+                            dataSet.Delete();
                         }
                         break;
                 }

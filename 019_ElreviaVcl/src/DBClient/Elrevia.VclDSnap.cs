@@ -144,9 +144,9 @@ namespace Elrevia.Vcl.DBClient
             string FieldName;
             DSFLDDesc FieldDesc = FieldDescs[DescNo];
             DescNo = DescNo + 1;
-            // When attribute bit 8 is set, no definition is made, but the field id is still used,
-            // so FieldNo values stay in step with the packet.
-            if ((FieldDesc.iFldAttr & 8) != 0)
+            // A field with the link attribute (fldAttrLINK) gets no definition, but its field id is
+            // still used, so FieldNo values stay in step with the packet.
+            if ((FieldDesc.iFldAttr & Elrevia.Vcl.DSIntf.Unit.fldAttrLINK) != 0)
             {
                 FieldID = FieldID + 1;
             }
@@ -350,7 +350,7 @@ namespace Elrevia.Vcl.DBClient
                 // A variant array with one element per master link field. Type code 12 matches a
                 // Variant element. Each element holds the index field name, the master value and
                 // the data type.
-                Params = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, MasterLink.Fields.Count - 1 }, 12);
+                Params = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[] { 0, MasterLink.Fields.Count - 1 }, Elrevia.Vcl.Variants.Unit.varVariant);
                 for (i = 0; i <= MasterLink.Fields.Count - 1; i++)
                 {
                     F = MasterLink.Fields[i] as Elrevia.Vcl.Db.TField;
@@ -670,7 +670,7 @@ namespace Elrevia.Vcl.DBClient
                     // buffer. A leading byte of 1 means null, and the value itself starts
                     // one byte later. An aggregate that is disabled, not in use or missing yields
                     // Null.
-                    Aggregate = ((object)Field as Elrevia.Vcl.Db.TAggregateField).Handle as TAggregate;
+                    Aggregate = (Field as Elrevia.Vcl.Db.TAggregateField).Handle as TAggregate;
                     if (Aggregate != null)
                         if (Aggregate.InUse)
                             if (Marshal.ReadByte(Buffer, aggregateOffset + Aggregate.RecBufOfs) == 1)

@@ -82,10 +82,10 @@ namespace Elrevia.Vcl.DBClient {
 					// keep a reference to it.
 					error.Free();
 				}
-			} catch (Exception obj) {
+			} catch (Exception ex) {
 				// Non-Exception throws arrive wrapped; unwrapping keeps the stored exception
 				// object the same one the application handler would see for a native raise.
-				object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+				object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 				SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 				if (Classes.Unit.ApplicationHandleException != null) {
 					Classes.Unit.ApplicationHandleException(this);
@@ -104,9 +104,8 @@ namespace Elrevia.Vcl.DBClient {
 
 		internal void UpdateAggregate(TAggregate aggregate, bool removeFromList) {
 			if (removeFromList) {
-				int first = 0;
 				int count = this.GroupLists.Count - 1;
-				int i = first;
+				int i = 0;
 				if (count >= i) {
 					count++;
 					do {
@@ -176,9 +175,8 @@ namespace Elrevia.Vcl.DBClient {
 					}
 					if (this.DSCursor != null) {
 						if (this.AggregatesEnabled) {
-							int i = 0;
 							int count = this.Aggregates2.Count - 1;
-							int index = i;
+							int index = 0;
 							if (count >= index) {
 								count++;
 								do {
@@ -191,9 +189,8 @@ namespace Elrevia.Vcl.DBClient {
 									index++;
 								} while (index != count);
 							}
-							int i2 = 0;
 							int count2 = base.AggFields.Count - 1;
-							index = i2;
+							index = 0;
 							if (count2 >= index) {
 								count2++;
 								do {
@@ -229,9 +226,8 @@ namespace Elrevia.Vcl.DBClient {
 			if (this.MinGroupLevel > this.GroupingDepth) {
 				this.GroupingDepth = this.MinGroupLevel;
 			}
-			int num = 1;
 			int i = this.GroupingDepth;
-			int index = num;
+			int index = 1;
 			TAggregate aggregate;
 			if (i >= index) {
 				i++;
@@ -402,8 +398,8 @@ namespace Elrevia.Vcl.DBClient {
 						this.InitBufferLayout(true);
 						try {
 							this.SetBufListSize(base.BufferCount + 1);
-						} catch (Exception obj) {
-							object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+						} catch (Exception ex) {
+							object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 							SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 							base.SetState(TDataSetState.dsInactive);
 							this.CloseCursor();
@@ -446,8 +442,7 @@ namespace Elrevia.Vcl.DBClient {
 		}
 
 		internal void RegisterNotifyCallback() {
-			bool flag = !this.IsOpen;
-			if (flag) {
+			if (!this.IsOpen) {
 				Check(this.DSCursor.SetNotifyCallBack(0u, new Elrevia.Vcl.DSIntf.pfCHANGECallBack(this.ResyncCurrentRecord)));
 				this.IsOpen = true;
 			}
@@ -459,8 +454,7 @@ namespace Elrevia.Vcl.DBClient {
 
 		internal void SetProviderEndOfFile(bool value) {
 			this.ProviderAtEof = value;
-			bool flag = this.CloneOrigin != null;
-			if (flag) {
+			if (this.CloneOrigin != null) {
 				this.CloneOrigin.ProviderEOF = value;
 			}
 		}
@@ -480,8 +474,7 @@ namespace Elrevia.Vcl.DBClient {
 
 		internal void SetRemoteReadOnly(bool value) {
 			this.IsReadOnly = value;
-			bool flag = this.DSBase != null;
-			if (flag) {
+			if (this.DSBase != null) {
 				Check(this.DSBase.SetProp(Elrevia.Vcl.DSIntf.DSProp.dspropREADONLY, (uint)(value ? 1 : 0)));
 				this.IsWritable = !value;
 			}
@@ -516,9 +509,8 @@ namespace Elrevia.Vcl.DBClient {
 					data = Marshal.AllocHGlobal(holder.FieldList.Count * 4);
 				}
 				try {
-					int i = 0;
 					int count = holder.FieldList.Count - 1;
-					int index = i;
+					int index = 0;
 					if (count >= index) {
 						count++;
 						do {
@@ -569,9 +561,8 @@ namespace Elrevia.Vcl.DBClient {
 				// failure is re-raised with the dataset or field name prefixed.
 				if (this.Constraints.Count > 0) {
 					try {
-						int i2 = 0;
 						j = this.Constraints.Count - 1;
-						i = i2;
+						i = 0;
 						if (j >= i) {
 							j++;
 							do {
@@ -581,8 +572,8 @@ namespace Elrevia.Vcl.DBClient {
 								i++;
 							} while (i != j);
 						}
-					} catch (Exception obj) {
-						object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+					} catch (Exception ex) {
+						object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 						SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 						string s;
 						if (SystemUnit.__n5c13c701d68c16d38d30a747(base.Name, "") != 0) {
@@ -606,17 +597,16 @@ namespace Elrevia.Vcl.DBClient {
 							});
 					}
 				}
-				int i3 = 0;
 				j = base.FieldList.Count - 1;
-				i = i3;
+				i = 0;
 				if (j >= i) {
 					j++;
 					do {
 						field = base.FieldList[i];
 						try {
 							this.AddExpressionConstraint(this, parser, field.DefaultExpression, "", field.FullName, field.FieldNo, TConstraintType.ctDefault, false);
-						} catch (Exception obj) {
-							object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+						} catch (Exception ex) {
+							object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 							SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 							string s;
 							if (SystemUnit.__n5c13c701d68c16d38d30a747(field.get_Name(), "") != 0) {
@@ -657,8 +647,8 @@ namespace Elrevia.Vcl.DBClient {
 						try {
 							this.AddExpressionConstraint(this, parser, field.ImportedConstraint, field.ConstraintErrorMessage, field.FullName, field.FieldNo, TConstraintType.ctField, false);
 							this.AddExpressionConstraint(this, parser, field.CustomConstraint, field.ConstraintErrorMessage, field.FullName, field.FieldNo, TConstraintType.ctField, false);
-						} catch (Exception obj) {
-							object e = (obj is RuntimeWrappedException) ? ((RuntimeWrappedException)obj).WrappedException : obj;
+						} catch (Exception ex) {
+							object e = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 							SystemUnit.__n27183e02080b4dd4d85181a9 = e;
 							string s;
 							if (SystemUnit.__n5c13c701d68c16d38d30a747(field.get_Name(), "") != 0) {
@@ -707,9 +697,8 @@ namespace Elrevia.Vcl.DBClient {
 			// Only internal calculated fields are added natively; their BCD precision is passed so
 			// the native layout matches the field.
 			if (register && !this.DefaultFields) {
-				int i = 0;
 				int count = base.FieldCount - 1;
-				int index = i;
+				int index = 0;
 				if (count >= index) {
 					count++;
 					do {
@@ -723,12 +712,12 @@ namespace Elrevia.Vcl.DBClient {
 								v = 0;
 							}
 							this.FillFieldDesc(ref d, field.FieldName, field.DataType, field.Size, v, true, default(TFieldAttributes));
-							IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Elrevia.Vcl.DSIntf.DSFLDDesc)));
+							IntPtr descBuffer = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Elrevia.Vcl.DSIntf.DSFLDDesc)));
 							try {
-								Marshal.StructureToPtr(d, intPtr, false);
-								Check(this.DSBase.AddField(intPtr));
+								Marshal.StructureToPtr(d, descBuffer, false);
+								Check(this.DSBase.AddField(descBuffer));
 							} finally {
-								Marshal.DestroyStructure(intPtr, typeof(Elrevia.Vcl.DSIntf.DSFLDDesc));
+								Marshal.DestroyStructure(descBuffer, typeof(Elrevia.Vcl.DSIntf.DSFLDDesc));
 							}
 						}
 						index++;
@@ -751,21 +740,22 @@ namespace Elrevia.Vcl.DBClient {
 
 		internal void SetUpdateStatus([In] TUpdateStatusSet value) {
 			this.CheckBrowseMode();
-			// Each status bit adds a weight to the change-index view mask: the 2 bit adds 8, 4
-			// adds 4, 8 adds 2. Switching the index to CHANGEINDEX shows only matching records.
+			// Each status adds its record attribute to the change-index view mask: usModified
+			// dsRecModified, usInserted dsRecNew, usDeleted dsRecDeleted. Switching the index to
+			// CHANGEINDEX shows only matching records.
 			if (value != (TUpdateStatusSet)0) {
-				int num = 0;
-				if (((int)value & 2) != 0) {
-					num = 8;
+				int viewMask = 0;
+				if ((value & TUpdateStatusSet.usModified) != 0) {
+					viewMask = DSIntf.Unit.dsRecModified;
 				}
-				if (((int)value & 4) != 0) {
-					num += 4;
+				if ((value & TUpdateStatusSet.usInserted) != 0) {
+					viewMask += DSIntf.Unit.dsRecNew;
 				}
-				if (((int)value & 8) != 0) {
-					num += 2;
+				if ((value & TUpdateStatusSet.usDeleted) != 0) {
+					viewMask += DSIntf.Unit.dsRecDeleted;
 				}
 				this.IndexName = "CHANGEINDEX";
-				Check(this.DSBase.SetProp(Elrevia.Vcl.DSIntf.DSProp.dspropCHANGEINDEX_VIEW, (uint)num));
+				Check(this.DSBase.SetProp(Elrevia.Vcl.DSIntf.DSProp.dspropCHANGEINDEX_VIEW, (uint)viewMask));
 			} else {
 				// An empty status set restores default order only if the change index was in use,
 				// keeping any other index the user chose.
@@ -810,16 +800,15 @@ namespace Elrevia.Vcl.DBClient {
 			dest.Modified = source.Modified;
 			dest.Exclusive = source.Exclusive;
 			dest.FieldCount = source.FieldCount;
-			int i = 0;
 			int index;
-			int num = this.KeyFieldCount2 - 1;
-			index = i;
-			if (num >= index) {
-				num++;
+			int limit = this.KeyFieldCount2 - 1;
+			index = 0;
+			if (limit >= index) {
+				limit++;
 				do {
 					Marshal.WriteByte(dest.Data, index, Marshal.ReadByte(source.Data, index));
 					index++;
-				} while (index != num);
+				} while (index != limit);
 			}
 		}
 
@@ -828,15 +817,13 @@ namespace Elrevia.Vcl.DBClient {
 		}
 
 		protected internal virtual void DoAfterApplyUpdates([OleVariant] ref object OwnerData) {
-			bool flag = this.AfterApplyUpdatesHandler != null;
-			if (flag) {
+			if (this.AfterApplyUpdatesHandler != null) {
 				this.AfterApplyUpdatesHandler(this, ref OwnerData);
 			}
 		}
 
 		protected internal virtual void DoBeforeApplyUpdates([OleVariant] ref object OwnerData) {
-			bool flag = this.BeforeApplyUpdatesHandler != null;
-			if (flag) {
+			if (this.BeforeApplyUpdatesHandler != null) {
 				this.BeforeApplyUpdatesHandler(this, ref OwnerData);
 			}
 		}
@@ -853,29 +840,25 @@ namespace Elrevia.Vcl.DBClient {
 		}
 
 		protected internal virtual void DoAfterGetParams([OleVariant] ref object OwnerData) {
-			bool flag = this.AfterGetParamsHandler != null;
-			if (flag) {
+			if (this.AfterGetParamsHandler != null) {
 				this.AfterGetParamsHandler(this, ref OwnerData);
 			}
 		}
 
 		protected internal virtual void DoBeforeGetParams([OleVariant] ref object OwnerData) {
-			bool flag = this.BeforeGetParamsHandler != null;
-			if (flag) {
+			if (this.BeforeGetParamsHandler != null) {
 				this.BeforeGetParamsHandler(this, ref OwnerData);
 			}
 		}
 
 		protected internal virtual void DoAfterGetRecords([OleVariant] ref object OwnerData) {
-			bool flag = this.AfterGetRecordsHandler != null;
-			if (flag) {
+			if (this.AfterGetRecordsHandler != null) {
 				this.AfterGetRecordsHandler(this, ref OwnerData);
 			}
 		}
 
 		protected internal virtual void DoBeforeGetRecords([OleVariant] ref object OwnerData) {
-			bool flag = this.BeforeGetRecordsHandler != null;
-			if (flag) {
+			if (this.BeforeGetRecordsHandler != null) {
 				this.BeforeGetRecordsHandler(this, ref OwnerData);
 			}
 		}

@@ -41,270 +41,265 @@
       return s.Substring(0, System.Math.Min(count, s.Length));
     }
 
-    internal void AppendWhereClause(TUpdateTree c, TStrings d, TParams e, TUpdateMode f, string g)
+    internal void AppendWhereClause(TUpdateTree tree, TStrings sql, TParams parameters, TUpdateMode updateMode, string alias)
     {
-      GeneratedUpdateInfo h;
-      h.Alias = g;
-      h.GenUpdateMode = f;
-      h.Params = e;
-      h.SQL = d;
-      h.Tree = c;
-      int i;
-      int j;
-      bool k;
-      string l;
+      GeneratedUpdateInfo info;
+      info.Alias = alias;
+      info.GenUpdateMode = updateMode;
+      info.Params = parameters;
+      info.SQL = sql;
+      info.Tree = tree;
+      int last;
+      int index;
+      bool anyField;
+      string lastLine;
       // Parameters are appended in the same order as their "?" markers. This clause therefore has
       // to be built after any parameters that come before it in the statement.
-      h.SQL.Add("where");
-      k = false;
-      int n = 0;
-      i = h.Tree.Delta.FieldCount - 1;
-      j = n;
-      if (i >= j)
+      info.SQL.Add("where");
+      anyField = false;
+      last = info.Tree.Delta.FieldCount - 1;
+      index = 0;
+      if (last >= index)
       {
-        i++;
+        last++;
         do
         {
           // Alias "B" marks the statement as running against a nested table, so the where clause
           // must qualify columns with the alias rather than the table name.
-          if (AddWhereField(this, ref h, h.Tree.Delta.Fields[j], h.Alias == "B"))
-            k = true;
-          j++;
-        } while (j != i);
+          if (AddWhereField(this, ref info, info.Tree.Delta.Fields[index], info.Alias == "B"))
+            anyField = true;
+          index++;
+        } while (index != last);
       }
       // If no field qualified for the where clause, the statement could match every row, so
       // resolving stops here with an error.
-      if (!k)
+      if (!anyField)
         Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.MidConst.Unit.SNoKeySpecified, (System.ComponentModel.Component) null);
-      l = h.SQL[h.SQL.Count - 1];
+      lastLine = info.SQL[info.SQL.Count - 1];
       // Every condition added by AddWhereField ends in " and", so the last line always ends with
       // those four characters; cutting them leaves a complete where clause. Example: " A.ID = ?
       // and" becomes " A.ID = ?".
-      h.SQL[h.SQL.Count - 1] = CopyLeft(l, (l == null ? 0 : l.Length) - 4);
+      info.SQL[info.SQL.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 4);
     }
 
-    internal void BuildInsertStatement(TUpdateTree c, TStrings d, TParams e)
+    internal void BuildInsertStatement(TUpdateTree tree, TStrings sql, TParams parameters)
     {
-      UpdateTreeParams f;
-      f.Params = e;
-      f.Tree = c;
-      int g;
-      int h;
-      int i = 0;
-      int j;
-      string k;
-      string l;
-      object m;
-      TSQLInfo n = f.Tree.Data;
-      d.Clear();
-      int p;
+      UpdateTreeParams treeParams;
+      treeParams.Params = parameters;
+      treeParams.Tree = tree;
+      int index;
+      int last;
+      int lobCount = 0;
+      int lobsLeft;
+      string columns;
+      string values;
+      object value;
+      TSQLInfo info = treeParams.Tree.Data;
+      sql.Clear();
+      int lastField;
       // A nested table row is written through "the (select column FROM parent A where parent
       // key)". The parent's key parameters therefore come first in the parameter list.
-      if (f.Tree.IsNested) {
-        object[] q = new object[3];
-        q[0] = (object) Unit.QuoteIdentifier(f.Tree.Name, n.QuoteChar);
-        q[1] = (object) f.Tree.Parent.Data.QuotedTable;
-        q[2] = (object) 'A';
-        d.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into the (select %s FROM %s %s", q));
-        this.AppendWhereClause(f.Tree.Parent, d, f.Params, TUpdateMode.upWhereKeyOnly, "A");
-        d.Add(")");
+      if (treeParams.Tree.IsNested) {
+        object[] args = new object[3];
+        args[0] = Unit.QuoteIdentifier(treeParams.Tree.Name, info.QuoteChar);
+        args[1] = treeParams.Tree.Parent.Data.QuotedTable;
+        args[2] = 'A';
+        sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into the (select %s FROM %s %s", args));
+        this.AppendWhereClause(treeParams.Tree.Parent, sql, treeParams.Params, TUpdateMode.upWhereKeyOnly, "A");
+        sql.Add(")");
       }
-      else d.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into %s", new object[1] {
-        (object) n.QuotedTable
+      else sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("insert into %s", new object[1] {
+        info.QuotedTable
       }));
-      k = "  (";
-      l = k;
-      int by = 0;
-      h = f.Tree.Delta.FieldCount - 1;
-      g = by;
-      if (h >= g) {
-        h++;
+      columns = "  (";
+      values = columns;
+      last = treeParams.Tree.Delta.FieldCount - 1;
+      index = 0;
+      if (last >= index) {
+        last++;
         do {
-          AddInsertField(this, ref f, f.Tree.Delta.Fields[g], ref k, ref l);
-          TFieldType s = f.Tree.Delta.Fields[g].DataType;
+          AddInsertField(this, ref treeParams, treeParams.Tree.Delta.Fields[index], ref columns, ref values);
+          TFieldType dataType = treeParams.Tree.Delta.Fields[index].DataType;
           // Large-object columns are counted here so that a RETURNING ... INTO tail can be added
           // after the values list. When Unit.InformixLob is set they get no such tail.
-          if ((s == TFieldType.ftOraBlob || s == TFieldType.ftOraClob) && this.UseFieldInUpdate(f.Tree.Delta.Fields[g]) && !Unit.InformixLob)
-            i++;
-          g++;
-        } while (g != h);
+          if ((dataType == TFieldType.ftOraBlob || dataType == TFieldType.ftOraClob) && this.UseFieldInUpdate(treeParams.Tree.Delta.Fields[index]) && !Unit.InformixLob)
+            lobCount++;
+          index++;
+        } while (index != last);
       }
       // A detail linked by its parameters (a query on its master's fields) takes their values, which its packet
       // leaves out, from its master's record.
-      TParams links = f.Tree.Parent == null || f.Tree.IsNested ? null : (f.Tree.Source as IProviderSupport).PSGetParams();
-      for (g = 0; links != null && g < links.Count; g++) {
-        TField master = f.Tree.Parent.Delta.FindField(links[g].Name);
-        if (master == null || f.Tree.Delta.FindField(links[g].Name) != null) continue;
-        k = k + n.QuotedTableDot + n.QuoteChar + links[g].Name + n.QuoteChar + ", ";
-        l = l + "?, ";
-        m = master.NewValue;
-        (f.Params.Add() as TParam).AssignFieldValue(master, Elrevia.Vcl.Variants.Unit.VarIsClear(m) ? master.OldValue : m);
+      TParams links = treeParams.Tree.Parent == null || treeParams.Tree.IsNested ? null : (treeParams.Tree.Source as IProviderSupport).PSGetParams();
+      for (index = 0; links != null && index < links.Count; index++) {
+        TField master = treeParams.Tree.Parent.Delta.FindField(links[index].Name);
+        if (master == null || treeParams.Tree.Delta.FindField(links[index].Name) != null) continue;
+        columns = columns + info.QuotedTableDot + info.QuoteChar + links[index].Name + info.QuoteChar + ", ";
+        values = values + "?, ";
+        value = master.NewValue;
+        (treeParams.Params.Add() as TParam).AssignFieldValue(master, Elrevia.Vcl.Variants.Unit.VarIsClear(value) ? master.OldValue : value);
       }
       // For a nested table the column list is left out and only the values list is written. The
       // trailing ", " is cut from each list before it is closed with ")".
-      if (!f.Tree.IsNested)
-        d.Add(CopyLeft(k, (k == null ? 0 : k.Length) - 2) + ")");
-      d.Add("values");
-      d.Add(CopyLeft(l, (l == null ? 0 : l.Length) - 2) + ")");
-      if (i > 0) {
-        d.Add(" RETURNING ");
-        j = i;
-        int jr = 0;
-        p = f.Tree.Delta.FieldCount - 1;
-        g = jr;
-        if (p >= g) {
-          p++;
+      if (!treeParams.Tree.IsNested)
+        sql.Add(CopyLeft(columns, (columns == null ? 0 : columns.Length) - 2) + ")");
+      sql.Add("values");
+      sql.Add(CopyLeft(values, (values == null ? 0 : values.Length) - 2) + ")");
+      if (lobCount > 0) {
+        sql.Add(" RETURNING ");
+        lobsLeft = lobCount;
+        lastField = treeParams.Tree.Delta.FieldCount - 1;
+        index = 0;
+        if (lastField >= index) {
+          lastField++;
           do {
-            TFieldType t = f.Tree.Delta.Fields[g].DataType;
+            TFieldType lobType = treeParams.Tree.Delta.Fields[index].DataType;
             // This test must select the same fields, in the same order, as the ones that
             // AddInsertField gave EMPTY_BLOB/EMPTY_CLOB. Otherwise the RETURNING list would not
             // line up with the "?" targets after INTO.
-            if ((t == TFieldType.ftOraBlob || t == TFieldType.ftOraClob) && this.UseFieldInUpdate(f.Tree.Delta.Fields[g])) {
-              j--;
-              d.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
-                (object) f.Tree.Delta.Fields[g].FullName
+            if ((lobType == TFieldType.ftOraBlob || lobType == TFieldType.ftOraClob) && this.UseFieldInUpdate(treeParams.Tree.Delta.Fields[index])) {
+              lobsLeft--;
+              sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
+                treeParams.Tree.Delta.Fields[index].FullName
               }));
-              if (j > 0)
-                d.Add(", ");
+              if (lobsLeft > 0)
+                sql.Add(", ");
               // If the new value is clear, the field did not change, so the old value is bound
               // instead.
-              m = f.Tree.Delta.Fields[g].NewValue;
-              if (Elrevia.Vcl.Variants.Unit.VarIsClear(m)) {
-                m = f.Tree.Delta.Fields[g].OldValue;
+              value = treeParams.Tree.Delta.Fields[index].NewValue;
+              if (Elrevia.Vcl.Variants.Unit.VarIsClear(value)) {
+                value = treeParams.Tree.Delta.Fields[index].OldValue;
               }
-              (f.Params.Add() as TParam).AssignFieldValue(f.Tree.Delta.Fields[g], m);
+              (treeParams.Params.Add() as TParam).AssignFieldValue(treeParams.Tree.Delta.Fields[index], value);
             }
-            g++;
-          } while (g != p);
+            index++;
+          } while (index != lastField);
         }
         // One "?" is written for each large-object column counted above, separated by commas.
         // Example: two such columns give "INTO ", "? ", ", ", "? ".
-        d.Add("INTO ");
-        if (i > 0)
+        sql.Add("INTO ");
+        if (lobCount > 0)
           do {
-            d.Add("? ");
-            i--;
-            if (i > 0)
-              d.Add(", ");
-          } while (i > 0);
+            sql.Add("? ");
+            lobCount--;
+            if (lobCount > 0)
+              sql.Add(", ");
+          } while (lobCount > 0);
       }
     }
 
-    internal void BuildDeleteStatement(TUpdateTree c, TStrings d, TParams e, string f)
+    internal void BuildDeleteStatement(TUpdateTree tree, TStrings sql, TParams parameters, string alias)
     {
-      TSQLInfo g = c.Data;
-      d.Clear();
-      if (c.IsNested) {
+      TSQLInfo info = tree.Data;
+      sql.Clear();
+      if (tree.IsNested) {
         // Inside the nested-table construct the target row is always addressed as alias B,
         // whatever alias was passed in.
-        f = "B";
-        object[] i = new object[3];
-        i[0] = (object) Unit.QuoteIdentifier(c.Name, g.QuoteChar);
-        i[1] = (object) c.Parent.Data.QuotedTable;
-        i[2] = (object) 'A';
-        d.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete the (select %s FROM %s %s", i));
-        this.AppendWhereClause(c.Parent, d, e, TUpdateMode.upWhereKeyOnly, "A");
-        d.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s", new object[1] {
-          (object) f
+        alias = "B";
+        object[] args = new object[3];
+        args[0] = Unit.QuoteIdentifier(tree.Name, info.QuoteChar);
+        args[1] = tree.Parent.Data.QuotedTable;
+        args[2] = 'A';
+        sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete the (select %s FROM %s %s", args));
+        this.AppendWhereClause(tree.Parent, sql, parameters, TUpdateMode.upWhereKeyOnly, "A");
+        sql.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s", new object[1] {
+          alias
         }));
       }
       else
-        d.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete from %s %s", new object[2] {
-          (object) g.QuotedTable,
-          (object) f
+        sql.Add(Elrevia.Vcl.SysUtils.Unit.Format("delete from %s %s", new object[2] {
+          info.QuotedTable,
+          alias
         }));
       // This where clause uses the provider's UpdateMode, so it may compare more than the key
       // fields. The parent's clause above always uses key fields only.
-      this.AppendWhereClause(c, d, e, this.Provider.UpdateMode, f);
+      this.AppendWhereClause(tree, sql, parameters, this.Provider.UpdateMode, alias);
     }
 
-    internal void BuildUpdateStatement(TUpdateTree c, TStrings d, TParams e, string f)
+    internal void BuildUpdateStatement(TUpdateTree tree, TStrings sql, TParams parameters, string alias)
     {
-      UpdateStatementInfo g;
-      g.Alias = f;
-      g.Params = e;
-      g.SQL = d;
-      g.Tree = c;
-      int h;
-      int i;
-      int j = 0;
-      int k;
-      string l;
-      object m;
-      TSQLInfo n = g.Tree.Data;
-      int p;
-      if (g.Tree.IsNested) {
-        g.Alias = "B";
-        object[] q = new object[3];
-        q[0] = (object) Unit.QuoteIdentifier(g.Tree.Name, n.QuoteChar);
-        q[1] = (object) g.Tree.Parent.Data.QuotedTable;
-        q[2] = (object) 'A';
-        g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update the (select %s FROM %s %s", q));
-        this.AppendWhereClause(g.Tree.Parent, g.SQL, g.Params, TUpdateMode.upWhereKeyOnly, "A");
-        g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s set", new object[1] {
-          (object) g.Alias
+      UpdateStatementInfo statement;
+      statement.Alias = alias;
+      statement.Params = parameters;
+      statement.SQL = sql;
+      statement.Tree = tree;
+      int index;
+      int last;
+      int lobCount = 0;
+      int lobsLeft;
+      string lastLine;
+      object value;
+      TSQLInfo info = statement.Tree.Data;
+      int lastField;
+      if (statement.Tree.IsNested) {
+        statement.Alias = "B";
+        object[] args = new object[3];
+        args[0] = Unit.QuoteIdentifier(statement.Tree.Name, info.QuoteChar);
+        args[1] = statement.Tree.Parent.Data.QuotedTable;
+        args[2] = 'A';
+        statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update the (select %s FROM %s %s", args));
+        this.AppendWhereClause(statement.Tree.Parent, statement.SQL, statement.Params, TUpdateMode.upWhereKeyOnly, "A");
+        statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(") %s set", new object[1] {
+          statement.Alias
         }));
       }
       else
-        g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update %s %s set", new object[2] {
-          (object) n.QuotedTable,
-          (object) g.Alias
+        statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("update %s %s set", new object[2] {
+          info.QuotedTable,
+          statement.Alias
         }));
-      int @in = 0;
-      i = g.Tree.Delta.FieldCount - 1;
-      h = @in;
-      if (i >= h) {
-        i++;
+      last = statement.Tree.Delta.FieldCount - 1;
+      index = 0;
+      if (last >= index) {
+        last++;
         do {
-          TFieldType t = g.Tree.Delta.Fields[h].DataType;
+          TFieldType dataType = statement.Tree.Delta.Fields[index].DataType;
           // The count must use the same test that AddUpdateField uses when it emits
           // EMPTY_CLOB()/EMPTY_BLOB(). Each such column needs one RETURNING target.
-          if ((t == TFieldType.ftOraBlob || t == TFieldType.ftOraClob) && this.UseFieldInUpdate(g.Tree.Delta.Fields[h]) && !Unit.InformixLob)
-            j++;
-          AddUpdateField(this, ref g, g.Tree.Delta.Fields[h], g.Alias == "B", (bool) false);
-          h++;
-        } while (h != i);
+          if ((dataType == TFieldType.ftOraBlob || dataType == TFieldType.ftOraClob) && this.UseFieldInUpdate(statement.Tree.Delta.Fields[index]) && !Unit.InformixLob)
+            lobCount++;
+          AddUpdateField(this, ref statement, statement.Tree.Delta.Fields[index], statement.Alias == "B", false);
+          index++;
+        } while (index != last);
       }
       // Every set item ends in ",", so the last character is cut before "where" is added.
-      l = g.SQL[g.SQL.Count - 1];
-      g.SQL[g.SQL.Count - 1] = CopyLeft(l, (l == null ? 0 : l.Length) - 1);
+      lastLine = statement.SQL[statement.SQL.Count - 1];
+      statement.SQL[statement.SQL.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 1);
       // The where parameters come after the set parameters, matching the order of the "?" markers
       // in the text.
-      this.AppendWhereClause(g.Tree, g.SQL, g.Params, this.Provider.UpdateMode, g.Alias);
-      if (j > 0) {
-        g.SQL.Add(" RETURNING ");
-        k = j;
-        int jr = 0;
-        p = g.Tree.Delta.FieldCount - 1;
-        h = jr;
-        if (p >= h) {
-          p++;
+      this.AppendWhereClause(statement.Tree, statement.SQL, statement.Params, this.Provider.UpdateMode, statement.Alias);
+      if (lobCount > 0) {
+        statement.SQL.Add(" RETURNING ");
+        lobsLeft = lobCount;
+        lastField = statement.Tree.Delta.FieldCount - 1;
+        index = 0;
+        if (lastField >= index) {
+          lastField++;
           do {
-            TFieldType u = g.Tree.Delta.Fields[h].DataType;
-            if ((u == TFieldType.ftOraBlob || u == TFieldType.ftOraClob) && this.UseFieldInUpdate(g.Tree.Delta.Fields[h])) {
-              k--;
-              g.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
-                (object) g.Tree.Delta.Fields[h].FullName
+            TFieldType lobType = statement.Tree.Delta.Fields[index].DataType;
+            if ((lobType == TFieldType.ftOraBlob || lobType == TFieldType.ftOraClob) && this.UseFieldInUpdate(statement.Tree.Delta.Fields[index])) {
+              lobsLeft--;
+              statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s ", new object[1] {
+                statement.Tree.Delta.Fields[index].FullName
               }));
-              if (k > 0)
-                g.SQL.Add(", ");
-              m = g.Tree.Delta.Fields[h].NewValue;
-              if (Elrevia.Vcl.Variants.Unit.VarIsClear(m)) {
-                m = g.Tree.Delta.Fields[h].OldValue;
+              if (lobsLeft > 0)
+                statement.SQL.Add(", ");
+              value = statement.Tree.Delta.Fields[index].NewValue;
+              if (Elrevia.Vcl.Variants.Unit.VarIsClear(value)) {
+                value = statement.Tree.Delta.Fields[index].OldValue;
               }
-              (g.Params.Add() as TParam).AssignFieldValue(g.Tree.Delta.Fields[h], m);
+              (statement.Params.Add() as TParam).AssignFieldValue(statement.Tree.Delta.Fields[index], value);
             }
-            h++;
-          } while (h != p);
+            index++;
+          } while (index != lastField);
         }
-        g.SQL.Add("INTO ");
-        if (j > 0)
+        statement.SQL.Add("INTO ");
+        if (lobCount > 0)
           do {
-            g.SQL.Add("? ");
-            j--;
-            if (j > 0)
-              g.SQL.Add(", ");
-          } while (j > 0);
+            statement.SQL.Add("? ");
+            lobCount--;
+            if (lobCount > 0)
+              statement.SQL.Add(", ");
+          } while (lobCount > 0);
       }
     }
 
@@ -312,76 +307,75 @@
     /// Reads back the current row by key, for conflict handling. Reference and nested data set
     /// fields are left out of the select list.
     /// </summary>
-    internal void BuildSelectStatement(TUpdateTree c, TStrings d, TParams e, string f, TUpdateMode g = TUpdateMode.upWhereKeyOnly)
+    internal void BuildSelectStatement(TUpdateTree tree, TStrings sql, TParams parameters, string alias, TUpdateMode updateMode = TUpdateMode.upWhereKeyOnly)
     {
-      TField h;
-      int i;
-      int j;
-      string k;
-      TSQLInfo l = c.Data;
-      d.Add("select");
-      int p = 0;
-      i = c.Delta.FieldCount - 1;
-      j = p;
-      TFieldType m;
-      object[] n;
-      if (i >= j) {
-        i++;
+      TField field;
+      int last;
+      int index;
+      string lastLine;
+      TSQLInfo info = tree.Data;
+      sql.Add("select");
+      last = tree.Delta.FieldCount - 1;
+      index = 0;
+      TFieldType dataType;
+      object[] args;
+      if (last >= index) {
+        last++;
         do {
-          h = c.Delta.Fields[j];
-          m = h.DataType;
-          if (m != TFieldType.ftReference && m != TFieldType.ftDataSet)
-            if (h.FieldKind == TFieldKind.fkData && (h.ProviderFlags & TProviderFlags.pfInWhere) != 0) {
-              n = new object[3];
-              n[0] = l.QuotedTableDot;
-              n[1] = l.QuoteChar;
-              n[2] = h.Origin;
+          field = tree.Delta.Fields[index];
+          dataType = field.DataType;
+          if (dataType != TFieldType.ftReference && dataType != TFieldType.ftDataSet)
+            if (field.FieldKind == TFieldKind.fkData && (field.ProviderFlags & TProviderFlags.pfInWhere) != 0) {
+              args = new object[3];
+              args[0] = info.QuotedTableDot;
+              args[1] = info.QuoteChar;
+              args[2] = field.Origin;
               // "%1:s" reuses the second argument, so the column name sits between two quote
               // characters. Example: QuoteChar '"' and Origin NAME give  "NAME",.
-              d.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s,", n));
+              sql.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s,", args));
             }
-          j++;
-        } while (j != i);
+          index++;
+        } while (index != last);
       }
       // This drops the comma after the last selected column. If no field was selected, it instead
       // cuts the last character of "select".
-      k = d[d.Count - 1];
-      d[d.Count - 1] = CopyLeft(k, (k == null ? 0 : k.Length) - 1);
-      d.Add(Elrevia.Vcl.SysUtils.Unit.Format(" from %s %s", new object[2] {
-        (object) l.QuotedTable,
-        (object) f
+      lastLine = sql[sql.Count - 1];
+      sql[sql.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 1);
+      sql.Add(Elrevia.Vcl.SysUtils.Unit.Format(" from %s %s", new object[2] {
+        info.QuotedTable,
+        alias
       }));
-      this.AppendWhereClause(c, d, e, g, f);
+      this.AppendWhereClause(tree, sql, parameters, updateMode, alias);
     }
 
-    internal void ApplyUpdate(TUpdateTree c, TUpdateKind d)
+    internal void ApplyUpdate(TUpdateTree tree, TUpdateKind updateKind)
     {
       // The source data set gets the first chance to apply the row. SQL is generated only if
       // PSUpdateRecord returns false.
-      if (!((c.Source as IProviderSupport).PSUpdateRecord(d, (TDataSet) c.Delta)))
+      if (!((tree.Source as IProviderSupport).PSUpdateRecord(updateKind, (TDataSet) tree.Delta)))
       {
         // A nested table takes its table from the parent, so only top-level trees need a table
         // name.
-        if (string.IsNullOrEmpty(c.Data.QuotedTable) && !c.IsNested)
+        if (string.IsNullOrEmpty(tree.Data.QuotedTable) && !tree.IsNested)
           Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.MidConst.Unit.SNoTableName, (System.ComponentModel.Component) null);
-        string e;
+        string alias;
         // Tables with object fields need a table alias so that column references can be qualified.
-        if (c.Data.HasObjects)
-          e = "A";
+        if (tree.Data.HasObjects)
+          alias = "A";
         else
-          e = "";
+          alias = "";
         sqlText.Clear();
         ((TCollection) sqlParams).Clear();
-        switch (d)
+        switch (updateKind)
         {
           case TUpdateKind.ukModify:
-          this.BuildUpdateStatement(c, sqlText, sqlParams, e);
+          this.BuildUpdateStatement(tree, sqlText, sqlParams, alias);
           break;
           case TUpdateKind.ukInsert:
-          this.BuildInsertStatement(c, (TStrings) sqlText, sqlParams);
+          this.BuildInsertStatement(tree, sqlText, sqlParams);
           break;
           case TUpdateKind.ukDelete:
-          this.BuildDeleteStatement(c, (TStrings) sqlText, sqlParams, e);
+          this.BuildDeleteStatement(tree, sqlText, sqlParams, alias);
           break;
         }
         DoExecSQL(sqlText, sqlParams);
@@ -390,48 +384,48 @@
 
     protected internal override void InitializeConflictBuffer(TUpdateTree Tree)
     {
-      string c;
+      string alias;
       if (Tree.Data.HasObjects)
-        c = "A";
+        alias = "A";
       else
-        c = "";
+        alias = "";
       sqlText.Clear();
       ((TCollection) sqlParams).Clear();
-      this.BuildSelectStatement(Tree, (TStrings) sqlText, sqlParams, c, TUpdateMode.upWhereKeyOnly);
+      this.BuildSelectStatement(Tree, sqlText, sqlParams, alias, TUpdateMode.upWhereKeyOnly);
       DoGetValues(sqlText, sqlParams, Tree.Delta);
     }
 
     protected internal virtual void DoExecSQL(TStringList SQL, TParams Params)
     {
-      int c;
-      object d = null;
-      c = (this.Provider.DataSet as IProviderSupport).PSExecuteStatement(SQL.Text, Params, ref d);
-      Elrevia.Delphi.System.TObjectHelper.Free(d);
+      int rowsAffected;
+      object resultSet = null;
+      rowsAffected = (this.Provider.DataSet as IProviderSupport).PSExecuteStatement(SQL.Text, Params, ref resultSet);
+      Elrevia.Delphi.System.TObjectHelper.Free(resultSet);
       // When multi-record updates are not allowed, touching more than one row ends the transaction
       // without committing before the error is raised.
-      if ((this.Provider.Options & TProviderOptions.poAllowMultiRecordUpdates) == 0 && c > 1) {
+      if ((this.Provider.Options & TProviderOptions.poAllowMultiRecordUpdates) == 0 && rowsAffected > 1) {
         (this.Provider.DataSet as IProviderSupport).PSEndTransaction(false);
         this.Provider.TransactionStarted = false;
         Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.MidConst.Unit.STooManyRecordsModified, (System.ComponentModel.Component) null);
       }
       // Zero affected rows means the where clause no longer matched, which is treated as a changed
       // record.
-      if (c < 1)
+      if (rowsAffected < 1)
         Elrevia.Vcl.Db.Unit.DatabaseError(Elrevia.Vcl.DBConsts.Unit.SRecordChanged, (System.ComponentModel.Component) null);
     }
 
     protected internal virtual void DoGetValues(TStringList SQL, TParams Params, TDataSet DataSet)
     {
-      object c = Elrevia.Vcl.Variants.Unit.Null();
-      (this.Provider.DataSet as IProviderSupport).PSExecuteStatement(SQL.Text, Params, ref c);
+      object resultSet = Elrevia.Vcl.Variants.Unit.Null();
+      (this.Provider.DataSet as IProviderSupport).PSExecuteStatement(SQL.Text, Params, ref resultSet);
       // The statement may hand back a result data set. It is copied into the delta's current
       // values and then freed, even if the copy fails.
-      if (c != null && c is TDataSet) {
+      if (resultSet != null && resultSet is TDataSet) {
         try {
-          (DataSet as TPacketDataSet).AssignCurValues(c as TDataSet);
+          (DataSet as TPacketDataSet).AssignCurValues(resultSet as TDataSet);
         }
         finally {
-          Elrevia.Delphi.System.TObjectHelper.Free(c);
+          Elrevia.Delphi.System.TObjectHelper.Free(resultSet);
         }
       }
     }
@@ -447,12 +441,12 @@
     {
       // The guard keeps a second Dispose from freeing the buffers again.
       if (!Disposed_) {
-        var c = sqlText as object;
-        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref c);
-        sqlText = c as TStringList;
-        var d = sqlParams as object;
-        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref d);
-        sqlParams = d as TParams;
+        var textList = sqlText as object;
+        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref textList);
+        sqlText = textList as TStringList;
+        var paramList = sqlParams as object;
+        Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref paramList);
+        sqlParams = paramList as TParams;
         base.Dispose();
         Disposed_ = true;
       }
@@ -460,53 +454,52 @@
 
     protected internal override void InitTreeData(TUpdateTree Tree)
     {
-      TSQLInfo o = default(TSQLInfo);
-      o.IsSQLBased = (Tree.Source as IProviderSupport).PSIsSQLBased();
+      TSQLInfo info = default(TSQLInfo);
+      info.IsSQLBased = (Tree.Source as IProviderSupport).PSIsSQLBased();
       if ((Provider.Options & TProviderOptions.poUseQuoteChar) != 0) {
-        o.QuoteChar = (Tree.Source as IProviderSupport).PSGetQuoteChar();
+        info.QuoteChar = (Tree.Source as IProviderSupport).PSGetQuoteChar();
       }
       else {
-        o.QuoteChar = "";
+        info.QuoteChar = "";
       }
       // A TABLE_NAME param on the delta takes precedence over the source's table name. The
       // provider's event can still change either.
-      string c = Elrevia.Vcl.Variants.Unit.VarToStr(Tree.Delta.GetOptionalParam("TABLE_NAME"));
-      if (string.IsNullOrEmpty(c)) {
-        c = (Tree.Source as IProviderSupport).PSGetTableName();
+      string tableName = Elrevia.Vcl.Variants.Unit.VarToStr(Tree.Delta.GetOptionalParam("TABLE_NAME"));
+      if (string.IsNullOrEmpty(tableName)) {
+        tableName = (Tree.Source as IProviderSupport).PSGetTableName();
       }
-      this.Provider.DoGetTableName(Tree.Source, ref c);
-      if (!string.IsNullOrEmpty(c))
-        o.QuotedTable = QuoteTableName(o.IsSQLBased, o.QuoteChar, 
-        (string) c);
+      this.Provider.DoGetTableName(Tree.Source, ref tableName);
+      if (!string.IsNullOrEmpty(tableName))
+        info.QuotedTable = QuoteTableName(info.IsSQLBased, info.QuoteChar, 
+        tableName);
       // For SQL-based sources columns are left unqualified. Other sources prefix each column with
       // "table.".
-      if (o.IsSQLBased)
-        o.QuotedTableDot = "";
+      if (info.IsSQLBased)
+        info.QuotedTableDot = "";
       else
-        o.QuotedTableDot = o.QuotedTable + ".";
-      o.HasObjects = false;
-      int d;
-      int e;
-      int f = 0;
-      e = Tree.Delta.FieldCount - 1;
-      d = f;
-      if (e >= d) {
-        e++;
+        info.QuotedTableDot = info.QuotedTable + ".";
+      info.HasObjects = false;
+      int index;
+      int last;
+      last = Tree.Delta.FieldCount - 1;
+      index = 0;
+      if (last >= index) {
+        last++;
         do {
-          var g = Tree.Delta.Fields[d];
+          var field = Tree.Delta.Fields[index];
           // Only object fields with a non-empty ObjectType count as objects. The loop stops at the
           // first one found.
-          if (g is TObjectField) {
-            var h = g as TObjectField;
-            if (!string.IsNullOrEmpty(h.ObjectType)) {
-              o.HasObjects = true;
+          if (field is TObjectField) {
+            var objectField = field as TObjectField;
+            if (!string.IsNullOrEmpty(objectField.ObjectType)) {
+              info.HasObjects = true;
               break;
             }
           }
-          d++;
-        } while (d != e);
+          index++;
+        } while (index != last);
       }
-      Tree.Data = o;
+      Tree.Data = info;
     }
 
     protected internal override void FreeTreeData(TUpdateTree Tree)
@@ -529,360 +522,356 @@
     }
 
     /// <summary>
-    /// Quotes a table name with d. For SQL-based sources it also quotes each dot-separated part, up
-    /// to three parts. A name that already starts or ends with a quote is returned unchanged, and
-    /// an empty name gives "".
+    /// Quotes a table name with quoteChar. For SQL-based sources it also quotes each dot-separated
+    /// part, up to three parts. A name that already starts or ends with a quote is returned
+    /// unchanged, and an empty name gives "".
     /// </summary>
-    private static string QuoteTableName(bool c, string d, string e)
+    private static string QuoteTableName(bool sqlBased, string quoteChar, string tableName)
     {
-      System.Text.StringBuilder f;
-      int g;
-      int h;
-      string i = "";
-      if ((e == null ? 0 : e.Length) > 0) {
-        char first = e[0];
-        char last = e[e.Length - 1];
+      System.Text.StringBuilder builder;
+      int firstDot;
+      int secondDot;
+      string result = "";
+      if ((tableName == null ? 0 : tableName.Length) > 0) {
+        char first = tableName[0];
+        char last = tableName[tableName.Length - 1];
         if (first == '"' || first == '\'' || first == '`' || last == '"' || last == '\'' || last == '`') {
-          return e;
+          return tableName;
         }
-        f = new System.Text.StringBuilder((int) (e.Length + 6));
-        f.Append(e);
-        if (c) {
-          // The "+ 1 - 1" keeps the index zero-based, so g is -1 when there is no dot.
-          g = (e).IndexOf(".", 0) + 1 - 1;
-          if (g != -1 && g < e.Length - 1)
-            h = Elrevia.Vcl.StrUtils.Unit.PosEx(".", e, (int) (g + 2)) - 1;
+        builder = new System.Text.StringBuilder(tableName.Length + 6);
+        builder.Append(tableName);
+        if (sqlBased) {
+          // The "+ 1 - 1" keeps the index zero-based, so firstDot is -1 when there is no dot.
+          firstDot = (tableName).IndexOf(".", 0) + 1 - 1;
+          if (firstDot != -1 && firstDot < tableName.Length - 1)
+            secondDot = Elrevia.Vcl.StrUtils.Unit.PosEx(".", tableName, firstDot + 2) - 1;
           else
-            h = -1;
-          if (h != -1) {
-            // The later dot is quoted first, so the index g of the earlier dot stays valid.
-            // Example: with d '"', s.t becomes "s"."t".
-            f.Insert(h + 1, d);
-            f.Insert(h, d);
+            secondDot = -1;
+          if (secondDot != -1) {
+            // The later dot is quoted first, so the index firstDot of the earlier dot stays valid.
+            // Example: with quoteChar '"', s.t becomes "s"."t".
+            builder.Insert(secondDot + 1, quoteChar);
+            builder.Insert(secondDot, quoteChar);
           }
-          if (g != -1) {
-            f.Insert(g + 1, d);
-            f.Insert(g, d);
+          if (firstDot != -1) {
+            builder.Insert(firstDot + 1, quoteChar);
+            builder.Insert(firstDot, quoteChar);
           }
         }
-        f.Insert(0, d);
-        f.Append(d);
-        i = f.ToString();
+        builder.Insert(0, quoteChar);
+        builder.Append(quoteChar);
+        result = builder.ToString();
       }
-      return i;
+      return result;
     }
 
-    private static bool AddWhereField(TSQLResolver c, ref GeneratedUpdateInfo d, TField e, bool f)
+    private static bool AddWhereField(TSQLResolver resolver, ref GeneratedUpdateInfo info, TField field, bool useAlias)
     {
-      int g;
-      int h;
-      bool i = false;
-      object j;
-      string k;
-      TSQLInfo l = d.Tree.Data;
+      int last;
+      int index;
+      bool added = false;
+      object oldValue;
+      string condition;
+      TSQLInfo sqlInfo = info.Tree.Data;
       // A structured field adds no condition of its own. Its children are added with alias
       // qualification.
-      if (e.DataType == TFieldType.ftADT) {
-        int t = 0;
-        g = (e as TObjectField).FieldCount - 1;
-        h = t;
-        if (g >= h) {
-          g = g + 1;
+      if (field.DataType == TFieldType.ftADT) {
+        last = (field as TObjectField).FieldCount - 1;
+        index = 0;
+        if (last >= index) {
+          last = last + 1;
           do {
-            if (TSQLResolver.AddWhereField(c, ref d, (e as TObjectField).Fields
-            [h], true)) {
-              i = true;
+            if (TSQLResolver.AddWhereField(resolver, ref info, (field as TObjectField).Fields
+            [index], true)) {
+              added = true;
             }
-            h = h + 1;
-          } while (h != g);
+            index = index + 1;
+          } while (index != last);
         }
       }
-      else if (c.UseFieldInWhere(e, d.GenUpdateMode) && e.DataSize < 8192) {
-        i = true;
-        TSQLInfo m, n;
-        if (f) {
-          j = e.OldValue;
+      else if (resolver.UseFieldInWhere(field, info.GenUpdateMode) && field.DataSize < 8192) {
+        added = true;
+        TSQLInfo nullInfo, valueInfo;
+        if (useAlias) {
+          oldValue = field.OldValue;
           // A null or empty-array old value cannot match "= ?", so "is null" is used and no
           // parameter is bound.
-          if (Elrevia.Vcl.Variants.Unit.VarIsNull((object) j) || Elrevia.Vcl.Variants.Unit.VarIsArray((object) j) && (j as System.Array).Length == 0) {
-            object[] u = new object[2];
-            u[0] = (object) d.Alias;
-            u[1] = (object) Unit.QuoteIdentifier(e.FullName, l.QuoteChar);
-            k = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s is null and", u);
+          if (Elrevia.Vcl.Variants.Unit.VarIsNull(oldValue) || Elrevia.Vcl.Variants.Unit.VarIsArray(oldValue) && (oldValue as System.Array).Length == 0) {
+            object[] args = new object[2];
+            args[0] = info.Alias;
+            args[1] = Unit.QuoteIdentifier(field.FullName, sqlInfo.QuoteChar);
+            condition = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s is null and", args);
           }
           else {
-            object[] v = new object[2];
-            v[0] = (object) d.Alias;
-            v[1] = (object) Unit.QuoteIdentifier(e.FullName, l.QuoteChar);
-            k = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ? and", v);
-            ((d.Params.Add() as TParam)).AssignFieldValue(e, (object) j);
+            object[] args = new object[2];
+            args[0] = info.Alias;
+            args[1] = Unit.QuoteIdentifier(field.FullName, sqlInfo.QuoteChar);
+            condition = Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ? and", args);
+            ((info.Params.Add() as TParam)).AssignFieldValue(field, oldValue);
           }
         }
         else {
-          j = e.OldValue;
-          string q;
-          bool isNull = Elrevia.Vcl.Variants.Unit.VarIsNull((object) j) || Elrevia.Vcl.Variants.Unit.VarIsArray((object) j) && (j as System.Array).Length == 0;
+          oldValue = field.OldValue;
+          string oldText;
+          bool isNull = Elrevia.Vcl.Variants.Unit.VarIsNull(oldValue) || Elrevia.Vcl.Variants.Unit.VarIsArray(oldValue) && (oldValue as System.Array).Length == 0;
           // For sources that are not SQL-based, an empty old string is treated as null.
-          if (!isNull && !l.IsSQLBased && e.DataType == TFieldType.ftString) {
-            q = Elrevia.Vcl.Variants.Unit.VarToStr(e.OldValue);
-            isNull = (q == null ? 0 : q.Length) == 0;
+          if (!isNull && !sqlInfo.IsSQLBased && field.DataType == TFieldType.ftString) {
+            oldText = Elrevia.Vcl.Variants.Unit.VarToStr(field.OldValue);
+            isNull = (oldText == null ? 0 : oldText.Length) == 0;
           }
           if (isNull) {
-            object[] w = new object[3];
-            m = d.Tree.Data;
-            w[0] = (object) m.QuotedTableDot;
-            w[1] = (object) l.QuoteChar;
-            w[2] = (object) e.Origin;
-            k = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s is null and", w);
+            object[] args = new object[3];
+            nullInfo = info.Tree.Data;
+            args[0] = nullInfo.QuotedTableDot;
+            args[1] = sqlInfo.QuoteChar;
+            args[2] = field.Origin;
+            condition = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s is null and", args);
           }
           else {
-            object[] z = new object[3];
-            n = d.Tree.Data;
-            z[0] = (object) n.QuotedTableDot;
-            z[1] = (object) l.QuoteChar;
-            z[2] = (object) e.Origin;
-            k = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ? and", z);
-            ((d.Params.Add() as TParam)).AssignFieldValue(e, (object) j);
+            object[] args = new object[3];
+            valueInfo = info.Tree.Data;
+            args[0] = valueInfo.QuotedTableDot;
+            args[1] = sqlInfo.QuoteChar;
+            args[2] = field.Origin;
+            condition = Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ? and", args);
+            ((info.Params.Add() as TParam)).AssignFieldValue(field, oldValue);
           }
         }
-        d.SQL.Add(k);
+        info.SQL.Add(condition);
       }
-      return i;
+      return added;
     }
 
-    private static void AddInsertField(TSQLResolver c, ref UpdateTreeParams d, TField e, ref string f, ref string g)
+    private static void AddInsertField(TSQLResolver resolver, ref UpdateTreeParams treeParams, TField field, ref string columns, ref string values)
     {
-      int h;
-      int i;
-      object j;
-      string k = "";
-      TSQLInfo l = d.Tree.Data;
-      TFieldType s = e.DataType;
+      int last;
+      int index;
+      object value;
+      string childColumns = "";
+      TSQLInfo info = treeParams.Tree.Data;
+      TFieldType dataType = field.DataType;
       // A structured value is written as ObjectType(child values). The child column names go into
-      // the local k and are discarded, so only the parent column is named.
-      if (s == TFieldType.ftADT || s == TFieldType.ftArray) {
-        object[] t = new object[4];
-        t[0] = (object) f;
-        t[1] = (object) d.Tree.Data.QuotedTableDot;
-        t[2] = (object) l.QuoteChar;
-        t[3] = (object) e.Origin;
-        f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", t);
-        object[] u = new object[2];
-        u[0] = (object) g;
-        u[1] = (object) (e as TObjectField).ObjectType;
-        g = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(", u);
-        int jq = 0;
-        h = (e as TObjectField).FieldCount - 1;
-        i = jq;
-        if (h >= i) {
-          h++;
+      // the local childColumns and are discarded, so only the parent column is named.
+      if (dataType == TFieldType.ftADT || dataType == TFieldType.ftArray) {
+        object[] columnArgs = new object[4];
+        columnArgs[0] = columns;
+        columnArgs[1] = treeParams.Tree.Data.QuotedTableDot;
+        columnArgs[2] = info.QuoteChar;
+        columnArgs[3] = field.Origin;
+        columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", columnArgs);
+        object[] valueArgs = new object[2];
+        valueArgs[0] = values;
+        valueArgs[1] = (field as TObjectField).ObjectType;
+        values = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(", valueArgs);
+        last = (field as TObjectField).FieldCount - 1;
+        index = 0;
+        if (last >= index) {
+          last++;
           do {
-            TSQLResolver.AddInsertField(c, ref d, (e as TObjectField).Fields
-            [i], ref k, ref g);
-            i++;
-          } while (i != h);
+            TSQLResolver.AddInsertField(resolver, ref treeParams, (field as TObjectField).Fields
+            [index], ref childColumns, ref values);
+            index++;
+          } while (index != last);
         }
         // Replaces the last child's ", " with "), " to close the constructor.
-        g = CopyLeft(g, (g == null ? 0 : g.Length) - 2) + "), ";
+        values = CopyLeft(values, (values == null ? 0 : values.Length) - 2) + "), ";
       }
-      else if (e.DataType == TFieldType.ftDataSet && !string.IsNullOrEmpty((e as TObjectField).ObjectType)) {
-        object[] y = new object[4];
-        y[0] = (object) f;
-        y[1] = (object) d.Tree.Data.QuotedTableDot;
-        y[2] = (object) l.QuoteChar;
-        y[3] = (object) e.Origin;
-        f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", y);
-        object[] z = new object[2];
-        z[0] = (object) g;
-        z[1] = (object) (e as TDataSetField).ObjectType;
-        g = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(), ", z);
+      else if (field.DataType == TFieldType.ftDataSet && !string.IsNullOrEmpty((field as TObjectField).ObjectType)) {
+        object[] columnArgs = new object[4];
+        columnArgs[0] = columns;
+        columnArgs[1] = treeParams.Tree.Data.QuotedTableDot;
+        columnArgs[2] = info.QuoteChar;
+        columnArgs[3] = field.Origin;
+        columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", columnArgs);
+        object[] valueArgs = new object[2];
+        valueArgs[0] = values;
+        valueArgs[1] = (field as TDataSetField).ObjectType;
+        values = Elrevia.Vcl.SysUtils.Unit.Format("%s%s(), ", valueArgs);
       }
       else {
         // A field not used in updates is skipped, unless it is a null child of an ADT, array or
         // reference field. Such a child still needs a "null" in the constructor.
-        if (!c.UseFieldInUpdate(e)) {
-          if (e.ParentField == null) {
+        if (!resolver.UseFieldInUpdate(field)) {
+          if (field.ParentField == null) {
             return;
           }
-          TFieldType parentType = ((TField) e.ParentField).DataType;
+          TFieldType parentType = ((TField) field.ParentField).DataType;
           if (parentType != TFieldType.ftADT && parentType != TFieldType.ftArray && parentType != TFieldType.ftReference)
             return;
-          if (!Elrevia.Vcl.Variants.Unit.VarIsNull((object) e.Value) && (!Elrevia.Vcl.Variants.Unit.VarIsArray((object) e.Value) || (e.Value as System.Array).Length != 0))
+          if (!Elrevia.Vcl.Variants.Unit.VarIsNull(field.Value) && (!Elrevia.Vcl.Variants.Unit.VarIsArray(field.Value) || (field.Value as System.Array).Length != 0))
             return;
         }
         // A large object is inserted as an empty locator. Its content is bound through the
         // RETURNING parameters that BuildInsertStatement adds.
-        if (e.DataType == TFieldType.ftOraBlob && !Unit.InformixLob) {
-          object[] aa = new object[4];
-          aa[0] = (object) f;
-          aa[1] = (object) d.Tree.Data.QuotedTableDot;
-          aa[2] = (object) l.QuoteChar;
-          aa[3] = (object) e.Origin;
-          f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", aa);
-          g = g + "EMPTY_BLOB(), ";
+        if (field.DataType == TFieldType.ftOraBlob && !Unit.InformixLob) {
+          object[] args = new object[4];
+          args[0] = columns;
+          args[1] = treeParams.Tree.Data.QuotedTableDot;
+          args[2] = info.QuoteChar;
+          args[3] = field.Origin;
+          columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", args);
+          values = values + "EMPTY_BLOB(), ";
         }
-        else if (e.DataType == TFieldType.ftOraClob && !Unit.InformixLob) {
-          object[] ab = new object[4];
-          ab[0] = (object) f;
-          ab[1] = (object) d.Tree.Data.QuotedTableDot;
-          ab[2] = (object) l.QuoteChar;
-          ab[3] = (object) e.Origin;
-          f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", ab);
-          g = g + "EMPTY_CLOB(), ";
+        else if (field.DataType == TFieldType.ftOraClob && !Unit.InformixLob) {
+          object[] args = new object[4];
+          args[0] = columns;
+          args[1] = treeParams.Tree.Data.QuotedTableDot;
+          args[2] = info.QuoteChar;
+          args[3] = field.Origin;
+          columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", args);
+          values = values + "EMPTY_CLOB(), ";
         }
-        else if (e.ParentField != null && (Elrevia.Vcl.Variants.Unit.VarIsNull((object) e.Value) || Elrevia.Vcl.Variants.Unit.VarIsArray((object) e.Value) && (e.Value as System.Array).
+        else if (field.ParentField != null && (Elrevia.Vcl.Variants.Unit.VarIsNull(field.Value) || Elrevia.Vcl.Variants.Unit.VarIsArray(field.Value) && (field.Value as System.Array).
         Length == 0)) {
-          object[] ad = new object[4];
-          ad[0] = (object) f;
-          ad[1] = (object) d.Tree.Data.QuotedTableDot;
-          ad[2] = (object) l.QuoteChar;
-          ad[3] = (object) e.Origin;
-          f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", ad);
-          g = g + "null, ";
+          object[] args = new object[4];
+          args[0] = columns;
+          args[1] = treeParams.Tree.Data.QuotedTableDot;
+          args[2] = info.QuoteChar;
+          args[3] = field.Origin;
+          columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", args);
+          values = values + "null, ";
         }
         else {
-          object[] ac = new object[4];
-          ac[0] = (object) f;
-          ac[1] = (object) d.Tree.Data.QuotedTableDot;
-          ac[2] = (object) l.QuoteChar;
-          ac[3] = (object) e.Origin;
-          f = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", ac);
-          g = g + "?, ";
-          j = e.NewValue;
-          if (Elrevia.Vcl.Variants.Unit.VarIsClear(j)) j = e.OldValue;
-          ((d.Params.Add() as TParam)).AssignFieldValue(e, j);
+          object[] args = new object[4];
+          args[0] = columns;
+          args[1] = treeParams.Tree.Data.QuotedTableDot;
+          args[2] = info.QuoteChar;
+          args[3] = field.Origin;
+          columns = Elrevia.Vcl.SysUtils.Unit.Format("%s%s%s%s%2:s, ", args);
+          values = values + "?, ";
+          value = field.NewValue;
+          if (Elrevia.Vcl.Variants.Unit.VarIsClear(value)) value = field.OldValue;
+          ((treeParams.Params.Add() as TParam)).AssignFieldValue(field, value);
         }
       }
     }
 
-    private static void AddUpdateField(TSQLResolver c, ref UpdateStatementInfo d, TField e, bool f, bool g)
+    private static void AddUpdateField(TSQLResolver resolver, ref UpdateStatementInfo statement, TField field, bool useAlias, bool inArray)
     {
-      int h;
-      int i;
-      int j;
-      bool k = false;
-      string l;
-      object m;
-      TSQLInfo n = d.Tree.Data;
-      TSQLInfo o;
-      TSQLInfo p;
-      TSQLInfo q;
-      // Parameter g is true inside an array constructor. There an ADT becomes ObjectType(...),
+      int index;
+      int last;
+      int lastElement;
+      bool isLob = false;
+      string lastLine;
+      object value;
+      TSQLInfo info = statement.Tree.Data;
+      TSQLInfo clobInfo;
+      TSQLInfo blobInfo;
+      TSQLInfo tableInfo;
+      // inArray is true inside an array constructor. There an ADT becomes ObjectType(...),
       // with its last comma swapped for "),".
-      if (e.DataType == TFieldType.ftADT) {
-        if (g) {
-          d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s(", new object[1] {
-            (object) (e as TObjectField).ObjectType
+      if (field.DataType == TFieldType.ftADT) {
+        if (inArray) {
+          statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s(", new object[1] {
+            (field as TObjectField).ObjectType
           }));
         }
-        int by = 0;
-        i = (e as TObjectField).FieldCount - 1;
-        h = by;
-        if (i >= h) {
-          i++;
+        last = (field as TObjectField).FieldCount - 1;
+        index = 0;
+        if (last >= index) {
+          last++;
           do {
-            TSQLResolver.AddUpdateField(c, ref d, (e as TObjectField).Fields
-            [h], (bool) true, (bool) g);
-            h++;
-          } while (h != i);
+            TSQLResolver.AddUpdateField(resolver, ref statement, (field as TObjectField).Fields
+            [index], true, inArray);
+            index++;
+          } while (index != last);
         }
-        if (g) {
-          l = d.SQL[d.SQL.Count - 1];
-          d.SQL[d.SQL.Count - 1] = CopyLeft(l, (l == null ? 0 : l.Length) - 1);
-          d.SQL.Add("),");
+        if (inArray) {
+          lastLine = statement.SQL[statement.SQL.Count - 1];
+          statement.SQL[statement.SQL.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 1);
+          statement.SQL.Add("),");
         }
       }
-      else if (e.DataType == TFieldType.ftArray) {
-        d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s = %s(", new object[2] {
-          (object) e.FullName,
-          (object) (e as TObjectField).ObjectType
+      else if (field.DataType == TFieldType.ftArray) {
+        statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format("%s = %s(", new object[2] {
+          field.FullName,
+          (field as TObjectField).ObjectType
         }));
-        int jo = 0;
-        j = (e as TObjectField).FieldCount - 1;
-        h = jo;
-        if (j >= h) {
-          j++;
+        lastElement = (field as TObjectField).FieldCount - 1;
+        index = 0;
+        if (lastElement >= index) {
+          lastElement++;
           do {
-            TSQLResolver.AddUpdateField(c, ref d, (e as TObjectField).Fields
-            [h], (bool) f, (bool) true);
-            h++;
-          } while (h != j);
+            TSQLResolver.AddUpdateField(resolver, ref statement, (field as TObjectField).Fields
+            [index], useAlias, true);
+            index++;
+          } while (index != lastElement);
         }
-        l = d.SQL[d.SQL.Count - 1];
-        d.SQL[d.SQL.Count - 1] = CopyLeft(l, (l == null ? 0 : l.Length) - 1);
-        d.SQL.Add("),");
+        lastLine = statement.SQL[statement.SQL.Count - 1];
+        statement.SQL[statement.SQL.Count - 1] = CopyLeft(lastLine, (lastLine == null ? 0 : lastLine.Length) - 1);
+        statement.SQL.Add("),");
       }
-      else if (g) {
+      else if (inArray) {
         // Array elements are positional, so they are written as bare "?" with no column name.
-        d.SQL.Add(" ?,");
-        m = e.NewValue;
-        if (Elrevia.Vcl.Variants.Unit.VarIsClear(m))
-          m = e.OldValue;
-        ((d.Params.Add() as TParam)).AssignFieldValue(e, m);
+        statement.SQL.Add(" ?,");
+        value = field.NewValue;
+        if (Elrevia.Vcl.Variants.Unit.VarIsClear(value))
+          value = field.OldValue;
+        ((statement.Params.Add() as TParam)).AssignFieldValue(field, value);
       }
-      else if (c.UseFieldInUpdate(e))
+      else if (resolver.UseFieldInUpdate(field))
       {
-        if (e.DataType == TFieldType.ftOraClob && !Unit.InformixLob) {
-          k = true;
-          if (f) {
-            d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_CLOB()," +
+        if (field.DataType == TFieldType.ftOraClob && !Unit.InformixLob) {
+          isLob = true;
+          if (useAlias) {
+            statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_CLOB()," +
             "", new object[3] {
-              (object) d.Alias,
-              (object) Unit.QuoteIdentifier(e.FullName, n.QuoteChar),
-              (object) e.FullName
+              statement.Alias,
+              Unit.QuoteIdentifier(field.FullName, info.QuoteChar),
+              field.FullName
             }));
           }
           else {
-            o = d.Tree.Data;
-            d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_CLOB()," +
+            clobInfo = statement.Tree.Data;
+            statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_CLOB()," +
             "", new object[3] {
-              (object) o.QuotedTableDot,
-              (object) n.QuoteChar,
-              (object) e.Origin
+              clobInfo.QuotedTableDot,
+              info.QuoteChar,
+              field.Origin
             }));
           }
         }
-        else if (e.DataType == TFieldType.ftOraBlob && !Unit.InformixLob) {
-          k = true;
-          if (f) {
-            d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_BLOB()," +
+        else if (field.DataType == TFieldType.ftOraBlob && !Unit.InformixLob) {
+          isLob = true;
+          if (useAlias) {
+            statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = EMPTY_BLOB()," +
             "", new object[3] {
-              (object) d.Alias,
-              (object) Unit.QuoteIdentifier(e.FullName, n.QuoteChar),
-              (object) e.FullName
+              statement.Alias,
+              Unit.QuoteIdentifier(field.FullName, info.QuoteChar),
+              field.FullName
             }));
           }
           else {
-            p = d.Tree.Data;
-            d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_BLOB()," +
+            blobInfo = statement.Tree.Data;
+            statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = EMPTY_BLOB()," +
             "", new object[3] {
-              (object) p.QuotedTableDot,
-              (object) n.QuoteChar,
-              (object) e.Origin
+              blobInfo.QuotedTableDot,
+              info.QuoteChar,
+              field.Origin
             }));
           }
         }
-        else if (f) {
-          object[] y = new object[3];
-          y[0] = (object) d.Alias;
-          y[1] = (object) Unit.QuoteIdentifier(e.FullName, n.QuoteChar);
-          y[2] = (object) e.FullName;
-          d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ?,", y));
+        else if (useAlias) {
+          object[] args = new object[3];
+          args[0] = statement.Alias;
+          args[1] = Unit.QuoteIdentifier(field.FullName, info.QuoteChar);
+          args[2] = field.FullName;
+          statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s.%s = ?,", args));
         }
         else {
-          object[] z = new object[3];
-          q = d.Tree.Data;
-          z[0] = (object) q.QuotedTableDot;
-          z[1] = (object) n.QuoteChar;
-          z[2] = (object) e.Origin;
-          d.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ?,", z));
+          object[] args = new object[3];
+          tableInfo = statement.Tree.Data;
+          args[0] = tableInfo.QuotedTableDot;
+          args[1] = info.QuoteChar;
+          args[2] = field.Origin;
+          statement.SQL.Add(Elrevia.Vcl.SysUtils.Unit.Format(" %s%s%s%1:s = ?,", args));
         }
         // EMPTY_CLOB()/EMPTY_BLOB() items take no parameter here. Their values are bound after the
         // where clause, in the RETURNING part.
-        if (!k) {
-          m = e.NewValue;
-          if (Elrevia.Vcl.Variants.Unit.VarIsClear(m)) m = e.OldValue;
-          ((d.Params.Add() as TParam)).AssignFieldValue(e, m);
+        if (!isLob) {
+          value = field.NewValue;
+          if (Elrevia.Vcl.Variants.Unit.VarIsClear(value)) value = field.OldValue;
+          ((statement.Params.Add() as TParam)).AssignFieldValue(field, value);
         }
       }
     }

@@ -13,7 +13,7 @@ using Unit = Elrevia.Vcl.Db.Unit;
 
 namespace Elrevia.Vcl.Db {
   public partial class TBCDField : TNumericField {
-    internal void SetCalculated(bool Value) {
+    internal void SetCurrency(bool Value) {
       if (this.FCurrency != Value) {
         this.FCurrency = Value;
         this.PropertyChanged(false);
@@ -23,20 +23,20 @@ namespace Elrevia.Vcl.Db {
     internal void SetMaxValue(
       Currency Value) {
       this.FMaxValue = Value;
-      this.UpdateLookupValue();
+      this.UpdateCheckRange();
     }
 
     internal void SetMinValue(
       Currency Value) {
       this.FMinValue = Value;
-      this.UpdateLookupValue();
+      this.UpdateCheckRange();
     }
 
     /// <summary>
     /// Backs Precision, not a display width. It may only change while the dataset is inactive. The
     /// value is clamped to 0..32, for example 40 becomes 32 and -1 becomes 0.
     /// </summary>
-    internal void SetDisplayWidth(int Value) {
+    internal void SetPrecision(int Value) {
       if (this.DataSet != null) {
         this.DataSet.CheckInactive();
       }
@@ -56,7 +56,7 @@ namespace Elrevia.Vcl.Db {
     /// A range check is active only when at least one bound is nonzero. Min 0 with max 0 means
     /// unlimited, so a real range of exactly 0..0 cannot be expressed.
     /// </summary>
-    internal void UpdateLookupValue() {
+    internal void UpdateCheckRange() {
       this.FHasRange = this.FMinValue != (Currency)0 || this.FMaxValue != (Currency)0;
     }
 
@@ -311,7 +311,7 @@ namespace Elrevia.Vcl.Db {
         return this.FCurrency;
       }
       set {
-        this.SetCalculated(value);
+        this.SetCurrency(value);
       }
     }
 
@@ -342,7 +342,7 @@ namespace Elrevia.Vcl.Db {
         return this.FPrecision;
       }
       set {
-        this.SetDisplayWidth(value);
+        this.SetPrecision(value);
       }
     }
 

@@ -17,7 +17,7 @@ namespace Elrevia.Vcl.Db
 	{
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
 		/// <remarks><para>Returns the current type of a BLOB field, taken from its DataType.</para></remarks>
-		internal TBlobType UpdateLookupValue()
+		internal TBlobType GetBlobType()
 		{
 			// BlobType is the DataType cast; SetFieldType limits DataType to the BLOB range.
 			return (TBlobType)DataType;
@@ -33,7 +33,7 @@ namespace Elrevia.Vcl.Db
 		/// <returns>
 		/// <B>True</B> if the field has a pending update in memory that hasn't been posted to the dataset.
 		/// </returns>
-		internal bool IsCalculated()
+		internal bool GetModified()
 		{
 			// Modified only holds for the record that was active when it was set; after scrolling
 			// to another record it reads false.
@@ -180,7 +180,7 @@ namespace Elrevia.Vcl.Db
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
 		/// <remarks><para>Sets the modified flag; when it is set, the active record of the dataset is remembered.</para></remarks>
 		/// <param name="r">[Not supported in .NET]</param>
-		internal void SetCalculated(bool r)
+		internal void SetModified(bool r)
 		{
 			// The active record is captured on set so that Modified can tie the flag to that
 			// record.
@@ -267,8 +267,7 @@ namespace Elrevia.Vcl.Db
 		protected internal override object GetAsVariant()
 		{
 			// The variant always holds a string, with no Null even for an empty blob.
-			object r = (object)VariantHelper.op_Implicit(GetAsString());
-			return r;
+			return VariantHelper.op_Implicit(GetAsString());
 		}
 
 		/// <summary>[Not supported in .NET - for VCL internal use only]</summary>
@@ -535,7 +534,7 @@ namespace Elrevia.Vcl.Db
 		{
 			get
 			{
-				return this.UpdateLookupValue();
+				return this.GetBlobType();
 			}
 
 			set
@@ -559,12 +558,12 @@ namespace Elrevia.Vcl.Db
 		{
 			get
 			{
-				return this.IsCalculated();
+				return this.GetModified();
 			}
 
 			set
 			{
-				this.SetCalculated(value);
+				this.SetModified(value);
 			}
 		}
 

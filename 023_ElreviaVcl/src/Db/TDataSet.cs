@@ -1651,11 +1651,11 @@ namespace Elrevia.Vcl.Db
                         new object[] { ClassName(Value.DataSet.nestedDataSetClassRef) }, this);
                 }
                 if (Active) Close();
-                if (dataSetFieldLink != null) dataSetFieldLink.SetLookupDataSet(null);
+                if (dataSetFieldLink != null) dataSetFieldLink.SetNestedDataSet(null);
                 dataSetFieldLink = Value;
                 if (Value != null)
                 {
-                    Value.SetLookupDataSet(this);
+                    Value.SetNestedDataSet(this);
                     if (Value.DataSet.Active) Open();
                 }
             }
@@ -2575,8 +2575,7 @@ namespace Elrevia.Vcl.Db
 
         public virtual object Lookup([In] string KeyFields, [In] object KeyValues, [In] string ResultFields)
         {
-            object Result = false;
-            return Result;
+            return false;
         }
 
         public int MoveBy(int Distance)

@@ -27,7 +27,7 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void SetItemName(TCollectionItem AItem)
     {
-      TNamedItem tnamedItem = (object) AItem as TNamedItem;
+      TNamedItem tnamedItem = AItem as TNamedItem;
       // An item is left unnamed when it already has a name, or when there is no dataset to take a
       // prefix from.
       if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(tnamedItem.Name, "") != 0 || this.DataSet == null)
@@ -43,7 +43,7 @@ namespace Elrevia.Vcl.Db
         return;
       // OnUpdate starts out as DoUpdate, set in the constructor. If the handler is removed it
       // becomes null, and this call would then throw.
-      this.get_OnUpdate()((object) AItem);
+      this.get_OnUpdate()(AItem);
     }
 
     protected internal void UpdateDefs(TDefUpdateMethod AMethod)
@@ -98,7 +98,7 @@ namespace Elrevia.Vcl.Db
     public TNamedItem Find([In] string AName)
     {
       int index = this.IndexOf(AName);
-      return index < 0 ? (TNamedItem) null : (object) this.get_Items(index) as TNamedItem;
+      return index < 0 ? (TNamedItem) null : this.get_Items(index) as TNamedItem;
     }
 
     public void GetItemNames(TStrings List)
@@ -107,20 +107,19 @@ namespace Elrevia.Vcl.Db
       try
       {
         List.Clear();
-        int index1 = 0;
-        int num = this.Count - 1;
-        int index2 = index1;
-        if (num < index2)
+        int last = this.Count - 1;
+        int index = 0;
+        if (last < index)
           return;
         do
         {
-          TNamedItem tnamedItem = (object) this.get_Items(index2) as TNamedItem;
+          TNamedItem tnamedItem = this.get_Items(index) as TNamedItem;
           // Items with empty names are skipped, so the list can be shorter than Count.
           if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(tnamedItem.Name, "") != 0)
             List.Add(tnamedItem.Name);
-          ++index2;
+          ++index;
         }
-        while (index2 != num + 1);
+        while (index != last + 1);
       }
       finally
       {
@@ -130,19 +129,18 @@ namespace Elrevia.Vcl.Db
 
     public int IndexOf([In] string AName)
     {
-      int index1 = 0;
-      int num = this.Count - 1;
-      int index2 = index1;
-      if (num >= index2)
+      int last = this.Count - 1;
+      int index = 0;
+      if (last >= index)
       {
         do
         {
           // Names match case-insensitively. The first match wins, and -1 means no match.
-          if (Elrevia.Vcl.SysUtils.Unit.SameText((this.get_Items(index2) as TNamedItem).Name, AName))
-            return index2;
-          ++index2;
+          if (Elrevia.Vcl.SysUtils.Unit.SameText((this.get_Items(index) as TNamedItem).Name, AName))
+            return index;
+          ++index;
         }
-        while (index2 != num + 1);
+        while (index != last + 1);
       }
       return -1;
     }
@@ -181,7 +179,7 @@ namespace Elrevia.Vcl.Db
         MarshalByRefObject AOwner,
         [TAliasType(typeof (TCollectionItemClass))] TCollectionItem.CollectionItemClass AClass)
       {
-        return (object) new TDefCollection(ADataSet, AOwner, AClass);
+        return new TDefCollection(ADataSet, AOwner, AClass);
       }
     }
   }

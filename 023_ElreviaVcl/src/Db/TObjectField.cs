@@ -15,22 +15,21 @@ namespace Elrevia.Vcl.Db
 {
   public partial class TObjectField : TField
   {
-    internal void UpdateLookupValue()
+    internal void DataSetChanged()
     {
       // The child field list and every child field are pointed at this field's dataset, so the
       // whole structured value stays on one dataset.
       this.b.hp = this.DataSet;
-      int index1 = 0;
-      int index2 = this.b.Count - 1;
-      int index3 = index1;
-      if (index2 >= index3)
+      int last = this.b.Count - 1;
+      int index = 0;
+      if (last >= index)
       {
         do
         {
-          this.b[index3].DataSet = this.DataSet;
-          ++index3;
+          this.b[index].DataSet = this.DataSet;
+          ++index;
         }
-        while (index3 != index2 + 1);
+        while (index != last + 1);
       }
       // A structured field needs the dataset in object view, so object view is switched on here if
       // it is off.
@@ -39,9 +38,9 @@ namespace Elrevia.Vcl.Db
       this.DataSet.ObjectView = true;
     }
 
-    internal void ReadAttributeSet(TReader r) => this.SetUnNamed(r.ReadBoolean());
+    internal void ReadUnNamed(TReader r) => this.SetUnNamed(r.ReadBoolean());
 
-    internal void WriteAttributeSet(TWriter r) => r.WriteBoolean(this.UnNamed);
+    internal void WriteUnNamed(TWriter r) => r.WriteBoolean(this.UnNamed);
 
     protected internal override void DefineProperties(TFiler Filer)
     {
@@ -50,84 +49,81 @@ namespace Elrevia.Vcl.Db
       base.DefineProperties(xs.Filer);
       // UnNamed is written only when it differs from the ancestor's value or, with no ancestor,
       // only when it is true.
-      xs.Filer.DefineProperty("UnNamed", new TReaderProc(this.ReadAttributeSet), new TWriterProc(this.WriteAttributeSet), TObjectField.IsUnNamedStored(this, ref xs));
+      xs.Filer.DefineProperty("UnNamed", new TReaderProc(this.ReadUnNamed), new TWriterProc(this.WriteUnNamed), TObjectField.IsUnNamedStored(this, ref xs));
     }
 
     protected internal override void FreeBuffers()
     {
-      int index1 = 0;
-      int index2 = this.b.Count - 1;
-      int index3 = index1;
-      if (index2 < index3)
+      int last = this.b.Count - 1;
+      int index = 0;
+      if (last < index)
         return;
       do
       {
-        this.b[index3].FreeBuffers();
-        ++index3;
+        this.b[index].FreeBuffers();
+        ++index;
       }
-      while (index3 != index2 + 1);
+      while (index != last + 1);
     }
 
     /// <summary>
     /// The child values are formatted as a list only when Fields is this field's own child list and
     /// that list is non-empty.
     /// </summary>
-    protected internal override string GetAsString() => object.Equals((object) this.ig, (object) this.b) && this.ig.Count > 0 ? TObjectField.FormatVariant(this.GetAsVariant()) : base.GetAsString();
+    protected internal override string GetAsString() => object.Equals(this.ig, this.b) && this.ig.Count > 0 ? TObjectField.FormatVariant(this.GetAsVariant()) : base.GetAsString();
 
     [return: Variant]
     protected internal override object GetAsVariant()
     {
-      object obj;
+      object result;
       if (this.IsNull)
       {
-        obj = Elrevia.Vcl.Variants.Unit.Null();
+        result = Elrevia.Vcl.Variants.Unit.Null();
       }
       else
       {
-        // The result is a zero-based variant array with one element per child. The element type
-        // code is 12.
-        obj = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[2]{ 0, this.FieldCount - 1 }, 12);
-        int index1 = 0;
-        int index2 = this.FieldCount - 1;
-        int index3 = index1;
-        if (index2 >= index3)
+        // The result is a zero-based variant array with one element per child, each a variant
+        // (varVariant).
+        result = Elrevia.Vcl.Variants.Unit.VarArrayCreate(new int[2]{ 0, this.FieldCount - 1 }, Elrevia.Vcl.Variants.Unit.varVariant);
+        int last = this.FieldCount - 1;
+        int index = 0;
+        if (last >= index)
         {
           do
           {
-            VariantHelper.set_Items(obj, new int[1]
+            VariantHelper.set_Items(result, new int[1]
             {
-              index3
-            }, this.GetFieldValue(index3));
-            ++index3;
+              index
+            }, this.GetFieldValue(index));
+            ++index;
           }
-          while (index3 != index2 + 1);
+          while (index != last + 1);
         }
       }
-      return obj;
+      return result;
     }
 
     protected internal override int GetDefaultWidth()
     {
       // Example: with children of widths 10 and 20, the width is (10 + 10 + 20) / 2 = 20. With no
       // children it stays 10.
-      int val1 = 10;
+      int width = 10;
       if (this.b.Count > 0)
       {
-        int index1 = 0;
-        int index2 = this.b.Count - 1;
-        int index3 = index1;
-        if (index2 >= index3)
+        int last = this.b.Count - 1;
+        int index = 0;
+        if (last >= index)
         {
           do
           {
-            val1 += this.b[index3].GetDefaultWidth();
-            ++index3;
+            width += this.b[index].GetDefaultWidth();
+            ++index;
           }
-          while (index3 != index2 + 1);
+          while (index != last + 1);
         }
-        val1 /= 2;
+        width /= 2;
       }
-      return val1;
+      return width;
     }
 
     protected internal int GetFieldCount() => this.Fields.Count;
@@ -142,21 +138,20 @@ namespace Elrevia.Vcl.Db
       bool hasConstraints = base.GetHasConstraints();
       if (!hasConstraints)
       {
-        int index1 = 0;
-        int index2 = this.ig.Count - 1;
-        int index3 = index1;
-        if (index2 >= index3)
+        int last = this.ig.Count - 1;
+        int index = 0;
+        if (last >= index)
         {
           do
           {
             // The result is true if this field, or any one child, has constraints. The search
             // stops at the first match.
-            hasConstraints = this.ig[index3].HasConstraints;
+            hasConstraints = this.ig[index].HasConstraints;
             if (hasConstraints)
               break;
-            ++index3;
+            ++index;
           }
-          while (index3 != index2 + 1);
+          while (index != last + 1);
         }
       }
       return hasConstraints;
@@ -164,20 +159,20 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void SetChildOrder(Component Component, int Order)
     {
-      object obj = (object) (TField) Component;
+      TField field = (TField) Component;
       // Fields that are not children of this field are ignored.
-      if (this.ig.IndexOf(obj as TField) < 0)
+      if (this.ig.IndexOf(field) < 0)
         return;
-      (obj as TField).set_Index(Order);
+      field.set_Index(Order);
     }
 
     protected internal override void SetDataSet(TDataSet ADataSet)
     {
-      // Fields is reset to the own child list before the base call and UpdateLookupValue, which
+      // Fields is reset to the own child list before the base call and DataSetChanged, which
       // rely on it.
       this.ig = this.b;
       base.SetDataSet(ADataSet);
-      this.UpdateLookupValue();
+      this.DataSetChanged();
     }
 
     protected internal override void SetFieldKind(TFieldKind Value)
@@ -193,19 +188,18 @@ namespace Elrevia.Vcl.Db
         try
         {
           this.ee = Value;
-          int index1 = 0;
-          int index2 = this.ig.Count - 1;
-          int index3 = index1;
-          if (index2 < index3)
+          int last = this.ig.Count - 1;
+          int index = 0;
+          if (last < index)
             return;
           do
           {
             // The field kind is pushed down to every child, so the whole structured value shares
             // one kind.
-            this.ig[index3].ee = Value;
-            ++index3;
+            this.ig[index].ee = Value;
+            ++index;
           }
-          while (index3 != index2 + 1);
+          while (index != last + 1);
         }
         finally
         {
@@ -216,17 +210,16 @@ namespace Elrevia.Vcl.Db
       {
         this.CheckInactive();
         this.ee = Value;
-        int index1 = 0;
-        int index2 = this.ig.Count - 1;
-        int index3 = index1;
-        if (index2 < index3)
+        int last = this.ig.Count - 1;
+        int index = 0;
+        if (last < index)
           return;
         do
         {
-          this.ig[index3].ee = Value;
-          ++index3;
+          this.ig[index].ee = Value;
+          ++index;
         }
-        while (index3 != index2 + 1);
+        while (index != last + 1);
       }
     }
 
@@ -236,32 +229,31 @@ namespace Elrevia.Vcl.Db
     {
       this.ig = this.b;
       base.SetParentField(AField);
-      this.UpdateLookupValue();
+      this.DataSetChanged();
     }
 
     protected internal void SetUnNamed(bool Value) => this.ij = Value;
 
     protected internal override void SetVarValue([In, Variant] object Value)
     {
-      int index1 = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(Value, 1) + 1;
+      int count = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(Value, 1) + 1;
       // Extra array elements beyond Size are ignored. Missing elements leave the remaining
       // children as they were.
-      if (index1 > this.Size)
-        index1 = this.Size;
-      int index2 = 0;
-      int index3 = index1 - 1;
-      int index4 = index2;
-      if (index3 < index4)
+      if (count > this.Size)
+        count = this.Size;
+      int last = count - 1;
+      int index = 0;
+      if (last < index)
         return;
       do
       {
-        this.SetFieldValue(index4, (object) VariantHelper.get_Items(Value, new int[1]
+        this.SetFieldValue(index, VariantHelper.get_Items(Value, new int[1]
         {
-          index4
+          index
         }));
-        ++index4;
+        ++index;
       }
-      while (index4 != index3 + 1);
+      while (index != last + 1);
     }
 
     public TObjectField(Component AOwner)
@@ -276,29 +268,28 @@ namespace Elrevia.Vcl.Db
       if (this.Disposed_)
         return;
       base.Dispose();
-      object obj = this.b as object;
+      object children = this.b;
       // FreeAndNil takes an object reference, so the child list goes through a local and the null
       // is copied back.
-      Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref obj);
-      this.b = obj as TFields;
+      Elrevia.Vcl.SysUtils.Unit.FreeAndNil(ref children);
+      this.b = children as TFields;
       this.Disposed_ = true;
     }
 
     protected internal override void GetChildren(TGetChildProc Proc, Component Root)
     {
-      int index1 = 0;
-      int num = this.b.Count - 1;
-      int index2 = index1;
-      if (num < index2)
+      int last = this.b.Count - 1;
+      int index = 0;
+      if (last < index)
         return;
       do
       {
-        TField child = this.b[index2];
-        if (object.Equals((object) TComponentHelper.get_Owner((Component) child), (object) Root))
+        TField child = this.b[index];
+        if (object.Equals(TComponentHelper.get_Owner((Component) child), Root))
           Proc((Component) child);
-        ++index2;
+        ++index;
       }
-      while (index2 != num + 1);
+      while (index != last + 1);
     }
 
     [Browsable(false)]
@@ -333,38 +324,37 @@ namespace Elrevia.Vcl.Db
     {
       // Nested arrays format recursively. Example: [1,[2,3]] gives "(1, (2, 3))" where the list
       // separator is ",".
-      string s1 = "";
+      string result = "";
       if (Elrevia.Vcl.Variants.Unit.VarIsArray(r))
       {
-        int num = 0;
         int highBound = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(r, 1);
-        int index = num;
+        int index = 0;
         if (highBound >= index)
         {
-          string s2;
-          string str = "";
+          string elementText;
+          string separator = "";
           do
           {
-            object index1 = VariantHelper.get_Items(r, new int[1]
+            object element = VariantHelper.get_Items(r, new int[1]
             {
               index
             });
-            s2 = !Elrevia.Vcl.Variants.Unit.VarIsArray(index1) ? Elrevia.Vcl.Variants.Unit.VarToStr(index1) : TObjectField.FormatVariant(index1);
-            s1 = s1 + str + s2;
+            elementText = !Elrevia.Vcl.Variants.Unit.VarIsArray(element) ? Elrevia.Vcl.Variants.Unit.VarToStr(element) : TObjectField.FormatVariant(element);
+            result = result + separator + elementText;
             // The separator is set after the first element, so it goes before every element except
             // the first.
             if (index == 0)
-              str = Elrevia.Vcl.SysUtils.Unit.ListSeparator + " ";
+              separator = Elrevia.Vcl.SysUtils.Unit.ListSeparator + " ";
             ++index;
           }
           while (index != highBound + 1);
         }
       }
       else
-        s1 = Elrevia.Vcl.Variants.Unit.VarToStr(r);
-      if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(s1, "") != 0)
-        s1 = "(" + s1 + ")";
-      return s1;
+        result = Elrevia.Vcl.Variants.Unit.VarToStr(r);
+      if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(result, "") != 0)
+        result = "(" + result + ")";
+      return result;
     }
 
     [CLSCompliant(false)]
@@ -391,7 +381,7 @@ namespace Elrevia.Vcl.Db
       {
       }
 
-      public override object CreateField(Component AOwner) => (object) new TObjectField(AOwner);
+      public override object CreateField(Component AOwner) => new TObjectField(AOwner);
     }
   }
 }

@@ -65,17 +65,17 @@ namespace Elrevia.Vcl.Db
     [return: Variant]
     protected internal override object GetAsVariant()
     {
-      object obj;
+      object result;
       string s = null;
       if (this.GetValue(ref s))
       {
-        obj = (object) VariantHelper.op_Implicit(s);
+        result = VariantHelper.op_Implicit(s);
       }
       else
       {
-        obj = Elrevia.Vcl.Variants.Unit.Null();
+        result = Elrevia.Vcl.Variants.Unit.Null();
       }
-      return obj;
+      return result;
     }
 
     /// <summary>
@@ -107,30 +107,30 @@ namespace Elrevia.Vcl.Db
 
     protected internal override void SetAsString([In] string Value)
     {
-      string s1 = string.Empty;
-      int length1 = this.Size;
+      string empty = string.Empty;
+      int size = this.Size;
       // This padded blank buffer is only a destination for Translate. Without transliteration the
       // input is used unchanged.
-      string s2 = length1 <= s1.Length ? s1.Substring(0, length1) : s1.PadRight(length1);
+      string text = size <= empty.Length ? empty.Substring(0, size) : empty.PadRight(size);
       if (this.Transliterate)
-        this.DataSet.Translate(Value, ref s2, true);
+        this.DataSet.Translate(Value, ref text, true);
       else
-        s2 = Value;
-      byte[] source = Elrevia.Delphi.System.Unit.BytesOf(s2);
+        text = Value;
+      byte[] source = Elrevia.Delphi.System.Unit.BytesOf(text);
       // The buffer gets a trailing zero byte. An empty string still yields a one-byte buffer.
       byte[] buffer = new byte[(source != null ? source.Length : 0) + 1];
       if (source != null && source.Length > 0)
         Array.Copy((Array) source, (Array) buffer, source.Length);
       // SetData reads from unmanaged memory. The block is freed even when SetData throws.
-      IntPtr num = Marshal.AllocHGlobal(buffer.Length);
-      Marshal.Copy(buffer, 0, num, buffer.Length);
+      IntPtr data = Marshal.AllocHGlobal(buffer.Length);
+      Marshal.Copy(buffer, 0, data, buffer.Length);
       try
       {
-        this.SetData(num, true);
+        this.SetData(data, true);
       }
       finally
       {
-        Marshal.FreeHGlobal(num);
+        Marshal.FreeHGlobal(data);
       }
     }
 
@@ -148,11 +148,11 @@ namespace Elrevia.Vcl.Db
 
     public override bool IsValidChar(char InputChar)
     {
-      bool flag = base.IsValidChar(InputChar);
+      bool valid = base.IsValidChar(InputChar);
       // With a Far East locale, any character above 0xFF is also accepted.
-      if (!flag && Elrevia.Vcl.SysUtils.Unit.SysLocale.FarEast)
-        flag = InputChar > '\x00FF';
-      return flag;
+      if (!valid && Elrevia.Vcl.SysUtils.Unit.SysLocale.FarEast)
+        valid = InputChar > '\x00FF';
+      return valid;
     }
 
     [Browsable(false)]

@@ -201,8 +201,7 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
             // With a quote character of a double quote and table ORDERS, the prefix is "ORDERS".
             // including the trailing dot.
             if (Elrevia.Delphi.System.Unit.__n5c13c701d68c16d38d30a747(QuoteChar, "") != 0) {
-                string result = string.Format("{0}{1}{0}.", QuoteChar, TabName);
-                return result;
+                return string.Format("{0}{1}{0}.", QuoteChar, TabName);
             } else {
                 return "";
             }
@@ -255,8 +254,8 @@ namespace Elrevia.Vcl.Design.IBUpdateSQLEditor {
                     this.Wait(new Elrevia.Vcl.Design.IBUpdateSQLEditor.TWaitMethod(this.InitGenerateOptions));
                     this.PageControl.ActivePage = this.PageControl.get_Pages(0);
                     // The edited copies are only written back to the update component when the
-                    // dialog returns 1 (OK); on any other result the component keeps its old SQL.
-                    if (this.ShowModal() == 1) {
+                    // dialog returns mrOk; on any other result the component keeps its old SQL.
+                    if (this.ShowModal() == Elrevia.Vcl.Controls.Unit.mrOk) {
                         for (u = Elrevia.Vcl.Db.TUpdateKind.ukModify; u <= Elrevia.Vcl.Db.TUpdateKind.ukDelete; u++) {
                             this.FUpdateSQL.GetSQL(u).Assign(this.FSQL[(int)u]);
                         }

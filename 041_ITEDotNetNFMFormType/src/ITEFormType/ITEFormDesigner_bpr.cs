@@ -101,8 +101,8 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
     {
       switch (Message.Msg)
       {
-        // Without the design flag the form handles its own paint message here; designing is
-        // switched off for the paint so the form draws as at run time.
+        // Message 16 is WM_CLOSE: designing is switched off so that the form closes as it would
+        // at run time.
         case 16 : 
           Elrevia.Vcl.Classes.Unit.SetComponentDesigning(designForm, false, false);
           break;
@@ -129,7 +129,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
             Elrevia.Vcl.Classes.Unit.SetComponentDesigning(designForm, false, false);
             Result = false;
             break;
-          case 256 : 
+          case Elrevia.Vcl.Messages.Unit.WM_KEYDOWN : 
             TITEFormDesigner.HandleKeyDown(this, new TWMKey(Message));
             break;
           case 274 : 
@@ -144,7 +144,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
               Result = false;
             break;
           // A left click on the form itself, not on a child, clears the selection.
-          case 513 : 
+          case Elrevia.Vcl.Messages.Unit.WM_LBUTTONDOWN : 
             grabHandles.Selection = null;
             break;
           default : 
@@ -162,23 +162,23 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
           wSender = wSender.Parent;
         switch (Message.Msg)
         {
-          case 513 : 
-          case 514 : 
-          case 512 : 
+          case Elrevia.Vcl.Messages.Unit.WM_LBUTTONDOWN : 
+          case Elrevia.Vcl.Messages.Unit.WM_LBUTTONUP : 
+          case Elrevia.Vcl.Messages.Unit.WM_MOUSEMOVE : 
             // The mouse position is relative to the control that got the message, so it goes
             // through screen coordinates into form client coordinates, the space the grab handles
             // use.
             pt = Sender.ClientToScreen(Elrevia.Vcl.Windows.Unit.SmallPointToPoint(new TWMMouse(Message).Pos));
-            pt = ((TControl)designForm).ScreenToClient(pt);
+            pt = designForm.ScreenToClient(pt);
             switch (Message.Msg)
             {
-              case 513 : 
+              case Elrevia.Vcl.Messages.Unit.WM_LBUTTONDOWN : 
                 grabHandles.GrabMouseDown(wSender, Elrevia.Vcl.Controls.TMouseButton.mbLeft, new Elrevia.Vcl.Classes.TShiftState(), pt.X, pt.Y);
                 break;
-              case 514 : 
+              case Elrevia.Vcl.Messages.Unit.WM_LBUTTONUP : 
                 grabHandles.GrabMouseUp(wSender, Elrevia.Vcl.Controls.TMouseButton.mbLeft, new Elrevia.Vcl.Classes.TShiftState(), pt.X, pt.Y);
                 break;
-              case 512 : 
+              case Elrevia.Vcl.Messages.Unit.WM_MOUSEMOVE : 
                 grabHandles.GrabMouseMove(wSender, new Elrevia.Vcl.Classes.TShiftState(), pt.X, pt.Y);
                 break;
             }
@@ -212,10 +212,10 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
         w_Form = designForm;
         w_Form.Canvas.Pen.Mode = Elrevia.Vcl.Graphics.TPenMode.pmXor;
         y = GridOffset.Y;
-        while (y < ((TControl)w_Form).Height)
+        while (y < w_Form.Height)
         {
           x = GridOffset.X;
-          while (x < ((TControl)w_Form).Width)
+          while (x < w_Form.Width)
           {
             w_Form.Canvas.set_Pixels(x, y, (Elrevia.Vcl.Graphics.TColor)0xFFD8CE);
             x += this.GridSize.X;
@@ -245,8 +245,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
 
   protected internal string UniqueName ([In] string BaseName)
   {
-    System.String Result = null;
-    return Result;
+    return null;
   }
     
   string Elrevia.Vcl.Forms.IDesignerHook.UniqueName (string BaseName)
@@ -398,7 +397,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
   {
     isEnabled = true;
     designForm = AForm;
-    systemMenuHandle = Elrevia.Vcl.Windows.Unit.GetSystemMenu(designForm.Handle, System.Convert.ToBoolean(0));
+    systemMenuHandle = Elrevia.Vcl.Windows.Unit.GetSystemMenu(designForm.Handle, false);
     Elrevia.Vcl.Windows.Unit.AppendMenu(systemMenuHandle, Elrevia.Vcl.Windows.Unit.MF_SEPARATOR, 0, "-");
     Elrevia.Vcl.Windows.Unit.AppendMenu(systemMenuHandle, Elrevia.Vcl.Windows.Unit.MF_STRING, 16, Unit.SFormDesignerTestMenu);
     // Setting the design flag on and then off again leaves the form in run-time state until OnShow
@@ -407,7 +406,7 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
     Elrevia.Vcl.Classes.Unit.SetComponentDesigning(designForm, false, false);
     if (designForm is Elrevia.Vcl.Forms.TForm)
       (designForm as Elrevia.Vcl.Forms.TForm).OnShow = new Elrevia.Vcl.Classes.TNotifyEvent(this.HandleFormShow);
-    grabHandles = new TGrabHandles(null, this as ITEFormDesigner.IITEFormDesignerOptions, ARootName);
+    grabHandles = new TGrabHandles(null, this, ARootName);
     grabHandles.Parent = designForm;
     // The defaults go through the setters, so each one invalidates the form. grabHandles must be
     // created first, because the Enabled setter and IsDesignMsg use it.
@@ -657,14 +656,14 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
     wCharCode = AKey.CharCode;
     switch (wCharCode)
     {
-      case 9 : 
+      case Elrevia.Vcl.Windows.Unit.VK_TAB : 
         if ((((int)Elrevia.Vcl.Forms.Unit.KeyboardStateToShiftState()) & (int)(TShiftState.ssShift)) != 0)
           TITEFormDesigner.SelectPrevious(AConstructor, AConstructor.grabHandles.Selection, false);
         else
           TITEFormDesigner.SelectNext(AConstructor, AConstructor.grabHandles.Selection, true);
         break;
       // Escape moves the selection up to its parent, and clears it once the parent is the form.
-      case 27 : 
+      case Elrevia.Vcl.Windows.Unit.VK_ESCAPE : 
         if (AConstructor.grabHandles.Selection == null)
           break;
         if (Equals(AConstructor.grabHandles.Selection.Parent, AConstructor.designForm))
@@ -672,12 +671,12 @@ internal partial class TITEFormDesigner : Elrevia.Vcl.Forms.IDesignerHook, ITEFo
         else
           AConstructor.grabHandles.Selection = AConstructor.grabHandles.Selection.Parent;
         break;
-      case 37 : 
-      case 38 : 
-      case 39 : 
-      case 40 : 
+      case Elrevia.Vcl.Windows.Unit.VK_LEFT : 
+      case Elrevia.Vcl.Windows.Unit.VK_UP : 
+      case Elrevia.Vcl.Windows.Unit.VK_RIGHT : 
+      case Elrevia.Vcl.Windows.Unit.VK_DOWN : 
         if (AConstructor.grabHandles.Selection != null)
-          TITEFormDesigner.HandleArrowKey(AConstructor, AKey.CharCode - 37, Elrevia.Vcl.Forms.Unit.KeyboardStateToShiftState());
+          TITEFormDesigner.HandleArrowKey(AConstructor, AKey.CharCode - Elrevia.Vcl.Windows.Unit.VK_LEFT, Elrevia.Vcl.Forms.Unit.KeyboardStateToShiftState());
         break;
     }
   }

@@ -144,9 +144,7 @@ namespace Elrevia.Eco.Internal.BoldUtils
         /// </summary>
         internal static Currency DecimalToCurrency([In] decimal value)
         {
-            Currency currency;
-            currency = (Currency)((double)decimal.ToOACurrency(value) / 10000.0);
-            return currency;
+            return (Currency)((double)decimal.ToOACurrency(value) / 10000.0);
         }
 
         /// <summary>
@@ -286,26 +284,22 @@ namespace Elrevia.Eco.Internal.BoldUtils
 
         public static int MaxIntValue(int v1, int v2)
         {
-            int num = (v1 < v2) ? v2 : v1;
-            return num;
+            return (v1 < v2) ? v2 : v1;
         }
 
         public static int MinIntValue(int v1, int v2)
         {
-            int num = (v1 > v2) ? v2 : v1;
-            return num;
+            return (v1 > v2) ? v2 : v1;
         }
 
         public static double MaxValue(double v1, double v2)
         {
-            double num = Math.Max(v1, v2);
-            return num;
+            return Math.Max(v1, v2);
         }
 
         public static double MinValue(double v1, double v2)
         {
-            double num = Math.Min(v1, v2);
-            return num;
+            return Math.Min(v1, v2);
         }
 
         /// <summary>

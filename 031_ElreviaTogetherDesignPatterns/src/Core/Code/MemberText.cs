@@ -128,7 +128,7 @@ public class MemberText : PropertyProvider
 			// A result of 0 means the value was already equal and counts as success.
 			if (PropertyFactory.SetPropertyValue(entity, propertyName, val) < 0)
 			{
-				throw new Exception(DPResources.a("$error_membertext_can_not_set_property", propertyName, val));
+				throw new Exception(DPResources.FormatString("$error_membertext_can_not_set_property", propertyName, val));
 			}
 			val.Equals(PropertyFactory.GetPropertyValue(entity, propertyName));
 			return true;
@@ -497,7 +497,7 @@ public class MemberText : PropertyProvider
 		if (text[i] == '=')
 		{
 			String initialValue = text.Substring(i + 1);
-			initialValue = initialValue.Substring(0, (System.Int32) (initialValue.LastIndexOf(";")));
+			initialValue = initialValue.Substring(0, initialValue.LastIndexOf(";"));
 			InitValue = initialValue.Trim();
 		}
 		else
@@ -507,7 +507,7 @@ public class MemberText : PropertyProvider
 			// The body is the text between the first '{' and the last '}'; an opening brace at
 			// position 0 of the remainder counts as no body.
 			if (bodyText.Length > 0 && bodyText.IndexOf("}") > 0)
-				Body = bodyText.Substring(0, (System.Int32) (bodyText.LastIndexOf("}")));
+				Body = bodyText.Substring(0, bodyText.LastIndexOf("}"));
 			else
 				Body = null;
 		}

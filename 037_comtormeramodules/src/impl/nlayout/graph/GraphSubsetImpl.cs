@@ -54,16 +54,15 @@ namespace com.tormera.modules.impl.nlayout.graph
         /// </summary>
         public override void set(java.util.ArrayList initArray, sbyte someCase)
         {
-            GraphSubsetImpl _this = this;
 
             // ensureMap runs first on purpose, so the map exists before the null-list check can
             // return.
-            if (!_this.ensureMap(someCase) || initArray == null)
+            if (!this.ensureMap(someCase) || initArray == null)
             {
                 return;
             }
 
-            _this.putElements(initArray, this.getMap(someCase));
+            this.putElements(initArray, this.getMap(someCase));
         }
 
         /// <summary>
@@ -124,7 +123,7 @@ namespace com.tormera.modules.impl.nlayout.graph
         public override com.tormera.modules.nlayout.graph.GraphElement get(com.tormera.modules.nlayout.identification.GraphElementId elementId, sbyte someCase)
         {
             var itemDictionary = this.getMap(someCase);
-            return (GraphElement)(object)(itemDictionary != null ? itemDictionary.get(elementId) : null);
+            return (GraphElement)(itemDictionary != null ? itemDictionary.get(elementId) : null);
 
         }
 
@@ -187,9 +186,8 @@ namespace com.tormera.modules.impl.nlayout.graph
         /// </summary>
         public override void addTo(com.tormera.modules.nlayout.graph.GraphElement element, sbyte someCase)
         {
-            GraphSubsetImpl _this = this;
 
-            if ((element != null) && (_this.ensureMap(someCase)))
+            if ((element != null) && (this.ensureMap(someCase)))
             {
                 this.getMap(someCase).put(element.getId(), element);
             }
@@ -206,15 +204,15 @@ namespace com.tormera.modules.impl.nlayout.graph
                 return;
             }
 
-            if ((object)element is com.tormera.modules.nlayout.graph.Vertex)
+            if (element is com.tormera.modules.nlayout.graph.Vertex)
             {
                 this.addTo(element, 1);
             }
-            else if ((object)element is com.tormera.modules.nlayout.graph.SimpleEdge)
+            else if (element is com.tormera.modules.nlayout.graph.SimpleEdge)
             {
                 this.addTo(element, 2);
             }
-            else if ((object)element is com.tormera.modules.nlayout.graph.SemiEdge)
+            else if (element is com.tormera.modules.nlayout.graph.SemiEdge)
             {
                 this.addTo(element, 4);
             }
@@ -222,14 +220,13 @@ namespace com.tormera.modules.impl.nlayout.graph
 
         public override void addAllTo(java.util.ArrayList elements, sbyte someCase)
         {
-            GraphSubsetImpl _this = this;
 
-            if ((elements == null) || (!_this.ensureMap(someCase)))
+            if ((elements == null) || (!this.ensureMap(someCase)))
             {
                 return;
             }
 
-            _this.putElements(elements, this.getMap(someCase));
+            this.putElements(elements, this.getMap(someCase));
         }
 
         /// <summary>
@@ -259,7 +256,6 @@ namespace com.tormera.modules.impl.nlayout.graph
         /// </summary>
         public override void replenish(com.tormera.modules.nlayout.graph.GraphSubset replenisher)
         {
-            GraphSubsetImpl _this = this;
 
             if (replenisher == null)
             {
@@ -272,7 +268,7 @@ namespace com.tormera.modules.impl.nlayout.graph
                 for (int i = 0; i < arrayList.size(); i += 1)
                 {
                     sbyte someCase = ((java.lang.Byte)arrayList.get(i)).byteValue();
-                    java.util.HashMap hashMap = ((GraphSubsetImpl)(object)replenisher).getMap(someCase);
+                    java.util.HashMap hashMap = ((GraphSubsetImpl)replenisher).getMap(someCase);
 
                     // Kinds missing in the replenisher are left untouched here rather than being
                     // created empty.
@@ -285,7 +281,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
                     if (hashMap2 == null)
                     {
-                        _this.ensureMap(someCase);
+                        this.ensureMap(someCase);
                         hashMap2 = this.getMap(someCase);
                     }
 
@@ -301,9 +297,9 @@ namespace com.tormera.modules.impl.nlayout.graph
         public static java.util.ArrayList cases()
         {
             var arrayList = new java.util.ArrayList();
-            arrayList.add(new java.lang.Byte((sbyte)1));
-            arrayList.add(new java.lang.Byte((sbyte)2));
-            arrayList.add(new java.lang.Byte((sbyte)4));
+            arrayList.add(new java.lang.Byte(GraphSubset.VERTEX_CASE));
+            arrayList.add(new java.lang.Byte(GraphSubset.SIMPLE_EDGE_CASE));
+            arrayList.add(new java.lang.Byte(GraphSubset.SEMI_EDGE_CASE));
             return arrayList;
         }
 
@@ -329,15 +325,14 @@ namespace com.tormera.modules.impl.nlayout.graph
 
         public override string ToString()
         {
-            GraphSubsetImpl _this = this;
 
             java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer("GraphSubset:");
             stringBuffer.append("\nvertices:\n");
-            stringBuffer.append((object)_this.mapToString(this.vertexMap));
+            stringBuffer.append((object)this.mapToString(this.vertexMap));
             stringBuffer.append("\nsimple edges:\n");
-            stringBuffer.append((object)_this.mapToString(this.simpleEdgeMap));
+            stringBuffer.append((object)this.mapToString(this.simpleEdgeMap));
             stringBuffer.append("\nsemi edges:\n");
-            stringBuffer.append((object)_this.mapToString(this.semiEdgeMap));
+            stringBuffer.append((object)this.mapToString(this.semiEdgeMap));
             return stringBuffer.ToString();
         }
 

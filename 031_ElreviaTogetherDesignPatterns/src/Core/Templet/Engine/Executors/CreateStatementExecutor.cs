@@ -43,21 +43,21 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			ITempletStatementProperty parentProp = this.Statement.getInProperty("parent");
 			if (parentProp == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "parent", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "parent", this.Statement.Number);
 				return isExecSucc;
 			}
 
 			this.parent = parentProp.Operation.Value.Value as Entity;
 			if (this.parent == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "parent", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "parent", this.Statement.Number);
 				return isExecSucc;
 			}
 
 			ITempletStatementProperty shapeTypeProp = this.Statement.getInProperty("shapetype");
 			if (shapeTypeProp == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "shapetype", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "shapetype", this.Statement.Number);
 				return isExecSucc;
 			}
 
@@ -105,7 +105,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			if (this.createdElement == null)
 			{
 				string strStatement = ((Element) this.parent).getUniqueName().getMetaclass() + ".createChildEntity(" + shapeType + ")";
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_create_failed", this.shapeType), 
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_create_failed", this.shapeType), 
 					strStatement, this.Statement.Number.ToString());
 				return isExecSucc;
 			}
@@ -155,7 +155,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 					{
 						if (strProp == null)
 						{
-							throw new Exception(DPResources.a("$error_templet_unsupported_property", inProp.Name));
+							throw new Exception(DPResources.FormatString("$error_templet_unsupported_property", inProp.Name));
 						}
 
                         // Keeps the $name chosen by BuildNewName so that the plain template name
@@ -170,7 +170,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 
                         if (code < 0)
                         {
-                            throw new Exception(DPResources.a("$error_templet_cannot_set_property", inProp.Name, strProp, strVal));
+                            throw new Exception(DPResources.FormatString("$error_templet_cannot_set_property", inProp.Name, strProp, strVal));
                         }
 
 						strVal.Equals(PropertyFactory.GetPropertyValue(this.createdElement, strProp));
@@ -395,7 +395,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 		/// </summary>
 		private Entity CreateEntity(Entity refEntity)
 		{
-			Entity obj = this.parent.getModel().createEntityTemplate();
+			Entity template = this.parent.getModel().createEntityTemplate();
 
 			for (int idx = 0; idx < Statement.InPropertyCount; idx++)
 			{
@@ -424,10 +424,10 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
                     this.stereoStr = strVal;
                 }
 
-                ((PropertyMap) obj).setPropertyValue(strProp, strVal);
+                ((PropertyMap) template).setPropertyValue(strProp, strVal);
 			}
 
-			return obj;
+			return template;
 		}
 
 		/// <summary>
@@ -530,18 +530,18 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			// or project go into its package diagram.
 			if (CreateInNamespace() && parentPackageDiag != null)
 			{
-				Entity obj = CreateEntity(parentPackageDiag);
-				if (parentPackageDiag.canCreateChildEntity(this.shapeType, obj))
+				Entity template = CreateEntity(parentPackageDiag);
+				if (parentPackageDiag.canCreateChildEntity(this.shapeType, template))
 				{
-					entity = parentPackageDiag.createChildEntity(this.shapeType, obj);
+					entity = parentPackageDiag.createChildEntity(this.shapeType, template);
 				}
 			}
 			else
 			{
-				Entity obj = CreateEntity(this.parent);
-				if (this.parent.canCreateChildEntity(this.shapeType, obj))
+				Entity template = CreateEntity(this.parent);
+				if (this.parent.canCreateChildEntity(this.shapeType, template))
 				{
-					entity = this.parent.createChildEntity(this.shapeType, obj);
+					entity = this.parent.createChildEntity(this.shapeType, template);
 				}
 			}
 
@@ -567,7 +567,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 		{
 			if (this.parent is ReferenceCollection)
 			{
-				return (ReferenceCollection)(this.parent as ReferenceCollection);
+				return this.parent as ReferenceCollection;
 			}
 
 			ReferenceCollectionEnumeration refCollEnum = this.parent.childReferenceCollections();
@@ -592,24 +592,24 @@ namespace Elrevia.Together.DesignPatterns.Core.Templet.Engine.Executors
 			Entity client = GetAttEntity("client", this.parent);
 			if (client == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "client", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "client", this.Statement.Number);
 				return entity;
 			}
 
 			Entity supplier = GetAttEntity("supplier", this.parent);
 			if (supplier == null)
 			{
-				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.a("$error_bad_value"), "supplier", this.Statement.Number);
+				this.Statement.Context.appendError(TempletErrorType.Executor, DPResources.FormatString("$error_bad_value"), "supplier", this.Statement.Number);
 				return entity;
 			}
 
 			// Passing null skips renaming, because links are not checked for name clashes.
-			Entity obj = CreateEntity(null);
-			((PropertyMap) obj).setPropertyValue("Client", ((Element) client).getUniqueName().getID().ToString());
-			((PropertyMap) obj).setPropertyValue("Supplier", ((Element) supplier).getUniqueName().getID().ToString());
-			if (((Container) this.parent).canCreateChildEntity(this.shapeType, obj))
+			Entity template = CreateEntity(null);
+			((PropertyMap) template).setPropertyValue("Client", ((Element) client).getUniqueName().getID().ToString());
+			((PropertyMap) template).setPropertyValue("Supplier", ((Element) supplier).getUniqueName().getID().ToString());
+			if (((Container) this.parent).canCreateChildEntity(this.shapeType, template))
 			{
-				entity = ((Container) this.parent).createChildEntity(this.shapeType, obj);
+				entity = ((Container) this.parent).createChildEntity(this.shapeType, template);
 			}
 
 			return entity;

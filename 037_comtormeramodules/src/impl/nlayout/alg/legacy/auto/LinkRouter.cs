@@ -1,33 +1,42 @@
-using System;
-
+using java.awt;
+using java.util;
+using com.tormera.modules.nlayout.identification;
+using com.tormera.modules.nlayout.graph;
+using com.tormera.modules.nlayout.geometry;
+using com.tormera.modules.nlayout.uml;
+using com.tormera.modules.impl.nlayout.alg.legacy;
+using com.tormera.modules.impl.nlayout.alg.legacy.auto;
+using com.tormera.modules.impl.nlayout.alg.legacy.collections;
 namespace com.tormera.modules.impl.nlayout.alg.legacy.auto
 {
-	[Serializable()]
-	public class LinkRouter
+	[com.ms.vjsharp.cor.JavaInterface()]
+	[com.ms.vjsharp.cor.JavaFlags(1544)]
+	public interface LinkRouter
 	{
 		/// <summary>
-		/// The base router does nothing; subclasses override the methods they need.
+		/// May throw RelayoutException or ExpandHorizontalPipeException, which callers must be
+		/// ready to handle.
 		/// </summary>
-		public LinkRouter()
-		{
-		}
-		public virtual void setLayoutingQueue(LayoutingQueue queue)
-		{
-		}
-		public virtual void setLevels(Vertex[][] levels)
-		{
-		}
-		public virtual void setLevelsTop(int[] levelsTop)
-		{
-		}
-		public virtual void setLevelsBottom(int[] levelsBottom)
-		{
-		}
-		public virtual void route(Edge edge)
-		{
-		}
-		public virtual void remove(Edge edge)
-		{
-		}
-    }
+		[com.ms.vjsharp.cor.JavaThrownExceptions("2;com/tormera/modules/impl/nlayout/alg/legacy/auto/RelayoutException;com/tormera/modules/impl/nlayout/alg/legacy/auto/ExpandHorizontalPipeException;")]
+		void  route(Edge e);
+		
+		void  remove(Edge e);
+		
+		void  setLayoutingQueue(LayoutingQueue layoutingQueue);
+		
+		/// <summary>
+		/// The vertices of each level, dummies included.
+		/// </summary>
+		void  setLevels(Vertex[][] levels);
+		
+		/// <summary>
+		/// Per-level top coordinates used when routing.
+		/// </summary>
+		void  setLevelsTop(int[] levelsTop);
+		
+		/// <summary>
+		/// Per-level bottom coordinates, indexed like levelsTop.
+		/// </summary>
+		void  setLevelsBottom(int[] levelsBottom);
+	}
 }

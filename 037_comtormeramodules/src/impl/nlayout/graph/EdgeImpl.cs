@@ -18,9 +18,9 @@ namespace com.tormera.modules.impl.nlayout.graph
             com.tormera.modules.impl.nlayout.graph.processor.GraphElementProcessorUser.process(processor);
 
             com.tormera.modules.nlayout.graph.GraphSubset updated = (com.tormera.modules.nlayout.graph.GraphSubset)processor.getResult();
-            // The edge itself is added to its own cascade result with tag 2, while edges reached
-            // through it are tagged 4 by the traverser.
-            updated.addTo(edge, (sbyte)2);
+            // The edge itself is added to its own cascade result under SIMPLE_EDGE_CASE, while
+            // edges reached through it are added under SEMI_EDGE_CASE by the traverser.
+            updated.addTo(edge, com.tormera.modules.nlayout.graph.GraphSubset.SIMPLE_EDGE_CASE);
 
             return updated;
         }
@@ -39,9 +39,9 @@ namespace com.tormera.modules.impl.nlayout.graph
             com.tormera.modules.impl.nlayout.graph.processor.GraphElementProcessorUser.process(processor);
 
             com.tormera.modules.nlayout.graph.GraphSubset updated = (com.tormera.modules.nlayout.graph.GraphSubset)processor.getResult();
-            // The vertex itself is added to the result with tag 1; edges reached from it carry tag
-            // 4.
-            updated.addTo(vertex, (sbyte)1);
+            // The vertex itself is added to the result under VERTEX_CASE; edges reached from it are
+            // added under SEMI_EDGE_CASE.
+            updated.addTo(vertex, com.tormera.modules.nlayout.graph.GraphSubset.VERTEX_CASE);
 
             return updated;
         }
@@ -132,7 +132,7 @@ namespace com.tormera.modules.impl.nlayout.graph
             public override void doAction(com.tormera.modules.nlayout.graph.GraphElement graphElement)
             {
                 GraphUtil.callAppropriateUpdate((EdgeImpl)graphElement, edge.getId());
-                result.addTo(graphElement, (sbyte)4);
+                result.addTo(graphElement, com.tormera.modules.nlayout.graph.GraphSubset.SEMI_EDGE_CASE);
             }
 
             public override object getResult()
@@ -182,7 +182,7 @@ namespace com.tormera.modules.impl.nlayout.graph
                 }
                 else
                 {
-                    result.addTo(eLement, (sbyte)4);
+                    result.addTo(eLement, com.tormera.modules.nlayout.graph.GraphSubset.SEMI_EDGE_CASE);
                 }
             }
 
@@ -329,7 +329,7 @@ namespace com.tormera.modules.impl.nlayout.graph
             myStart = null;
             myEnd = null;
             myBody = null;
-            myRepresentation = 1;
+            myRepresentation = com.tormera.modules.nlayout.graph.info.EdgeInfo.EDGE_REPRESENTATION_LINEAR;
             myDirection = true;
             myDirected = true;
 
@@ -605,14 +605,12 @@ namespace com.tormera.modules.impl.nlayout.graph
 
         private bool bodySegmentIsAttached(com.tormera.modules.nlayout.graph.edge.SimpleEdgeBody someBody, com.tormera.modules.nlayout.graph.GraphElement endPoint, bool atStart)
         {
-            bool flag = false;
-
             // The emptiness check is made on this edge's own body, not on someBody, so a candidate
             // body passed in is rejected whenever this edge currently has no body, even if the
             // candidate itself is filled.
             if (endPoint == null || bodyIsEmpty())
             {
-                return flag;
+                return false;
             }
 
             if (endPoint is com.tormera.modules.nlayout.graph.Vertex)
@@ -638,7 +636,7 @@ namespace com.tormera.modules.impl.nlayout.graph
 
         private bool segmentsIntersectRect(com.tormera.modules.nlayout.geometry.PlaneSegment[] segments, java.awt.Rectangle rect)
         {
-            bool flag = false;
+            bool intersects = false;
 
             if (segments != null && rect != null)
             {
@@ -649,45 +647,45 @@ namespace com.tormera.modules.impl.nlayout.graph
 
                     if (planeSegment != null)
                     {
-                        // Once flag is true it stays true; the result is whether any non-null
+                        // Once intersects is true it stays true; the result is whether any non-null
                         // segment meets the rectangle bound. Null segments are skipped, and a null
                         // or empty array gives false.
-                        flag = (!flag && !planeSegment.intersectsWithRectBound(rect)) ? false : true;
+                        intersects = intersects || planeSegment.intersectsWithRectBound(rect);
                     }
                 }
             }
 
-            return flag;
+            return intersects;
         }
 
         public virtual bool bend(java.awt.Point bendPoint, int segmentNo)
         {
-            bool flag = false;
+            bool bent = false;
 
             if (myBody == null)
             {
-                return flag;
+                return bent;
             }
             com.tormera.modules.impl.nlayout.graph.edge.EdgeRepresentation representation = getEdgeRepresentationUtil();
 
             if (representation != null)
             {
-                flag = representation.bend(this, bendPoint, segmentNo);
+                bent = representation.bend(this, bendPoint, segmentNo);
             }
 
             // Labels are repositioned even when no representation applies or the bend failed.
             positionLabels();
 
-            return flag;
+            return bent;
         }
 
         public virtual bool movePoint(java.awt.Point actionPoint, int movedElementNo)
         {
-            bool flag = false;
+            bool moved = false;
 
             if (myBody == null)
             {
-                return flag;
+                return moved;
             }
 
             // Same template, separate, act, then complete order as positionAdornments; the
@@ -699,14 +697,14 @@ namespace com.tormera.modules.impl.nlayout.graph
 
             if (representation != null)
             {
-                flag = representation.movePoint(this, actionPoint, movedElementNo);
+                moved = representation.movePoint(this, actionPoint, movedElementNo);
             }
 
             myBody.completeBody(template);
 
             positionLabels();
 
-            return flag;
+            return moved;
         }
 
         public virtual java.util.ArrayList getLabels()
@@ -823,12 +821,12 @@ namespace com.tormera.modules.impl.nlayout.graph
             // bend, movePoint and reduceBody then do nothing to the body.
             switch (myRepresentation)
             {
-                case (sbyte)1:
+                case com.tormera.modules.nlayout.graph.info.EdgeInfo.EDGE_REPRESENTATION_LINEAR:
                     {
                         return com.tormera.modules.impl.nlayout.graph.edge.EdgeRepresentationManager.getLinearEdgeRepresentationUtil();
                     }
 
-                case (sbyte)2:
+                case com.tormera.modules.nlayout.graph.info.EdgeInfo.EDGE_REPRESENTATION_RECTANGULAR:
                     {
                         return com.tormera.modules.impl.nlayout.graph.edge.EdgeRepresentationManager.getOrthogonalEdgeRepresentationUtil();
                     }

@@ -11,17 +11,17 @@ prefix = "";
 }
 
 
-public virtual void  writeAttribute(string name, string value_Renamed)
+public virtual void  writeAttribute(string name, string value)
 {
-writeAttribute(name, value_Renamed, false);
+writeAttribute(name, value, false);
 }
 
 
-public virtual void  writeAttribute(string name, string value_Renamed, bool nextString)
+public virtual void  writeAttribute(string name, string value, bool nextString)
 {
 if (name == null || name.Length == 0)
 return ;
-if (value_Renamed == null)
+if (value == null)
 return ;
 
 // A true flag puts the attribute on a new line, indented four spaces plus the current nesting
@@ -34,7 +34,7 @@ if (nextString)
 write(" ");
 write(name);
 write(" = '");
-write(writeSpecialCharacters(value_Renamed));
+write(writeSpecialCharacters(value));
 write("'");
 }
 
@@ -95,7 +95,7 @@ return ;
 
 // The indent is shortened before the end tag is written, so the closing tag lines up with its
 // start tag.
-this.prefix = this.prefix.Substring(0, (this.prefix.Length - 1) - (0));
+this.prefix = this.prefix.Substring(0, this.prefix.Length - 1);
 
 write("\n");
 write(this.prefix);
@@ -124,7 +124,7 @@ if (emptyElement)
 write("/>");
 // An element that closes itself ends here, so its indent is removed at once and no writeEndTag may
 // follow.
-this.prefix = this.prefix.Substring(0, (this.prefix.Length - 1) - (0));
+this.prefix = this.prefix.Substring(0, this.prefix.Length - 1);
 }
 else
 write(">");
