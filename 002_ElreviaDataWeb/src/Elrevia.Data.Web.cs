@@ -215,13 +215,13 @@ namespace Elrevia.Data.Web
         {
             (IDataLink.DBDataSource as IDBPostStateManager).SetCurrentRow(page, IDataLink.TableName, 0);
             // The current row of the table is reset to 0 just before this. The exception text goes
-            // into the table cell as it is, without HTML encoding.
+            // into the table cell HTML encoded.
             StringWriter ErrorHtmlString = new StringWriter();
             HtmlTextWriter ErrorHtmlOutput = new HtmlTextWriter(ErrorHtmlString);
             ErrorHtmlOutput.Write("<table width='100%' border=4><tr><td>");
             ErrorHtmlOutput.Write(BdwResources.GetString("InternalError") + " " + ModuleName);
             ErrorHtmlOutput.Write("</td></tr><tr><td>");
-            ErrorHtmlOutput.Write(ex.Message);
+            ErrorHtmlOutput.Write(HttpUtility.HtmlEncode(ex.Message));
             ErrorHtmlOutput.Write("</td></tr></table><p>");
             return ErrorHtmlString.ToString();
         }

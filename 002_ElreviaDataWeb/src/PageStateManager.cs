@@ -1984,7 +1984,7 @@ namespace Elrevia.Data.Web
 				if (bWarnings)
 					row[0] = aWarnings[i].ToString();
 				else
-					row[0] = aErrors[i].ToString();
+					row[0] = HttpUtility.HtmlEncode(aErrors[i].ToString());
 				dt.Rows.Add(row);
 			}
 			return dt;

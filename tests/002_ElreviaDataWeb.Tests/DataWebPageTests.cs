@@ -160,7 +160,7 @@ public class DataWebPageTests : IClassFixture<WebSite>
 			page.Post("CityBox", "Split", "Customers:Next", "Next");
 			page.Post("CityBox", "Bergen", "Customers:Next", "Next");
 			page.Post("NameBox", "", "Customers:Next", "Next");
-			Assert.Contains("Column 'Name' does not allow nulls.", page.Html);
+			Assert.Contains("Column &#39;Name&#39; does not allow nulls.", page.Html);
 			Assert.Equal("Dirk", page.Value("NameBox"));
 			page.Post("Customers:First", "First");
 			page.Post("Customers:ApplyToServer", "ApplyToServer");
@@ -187,6 +187,41 @@ public class DataWebPageTests : IClassFixture<WebSite>
 		var saved = new DataSet();
 		saved.ReadXml(Path.Combine(site.Root, "saved.xml"));
 		Assert.Equal(2, saved.Tables["Customers"].Rows[4]["ShipCountryId"]);
+	}
+
+	[Fact]
+	public void ARefusedValueIsShownAsTextInTheErrorList()
+	{
+		// The site's data with the Name column unique.
+		string data = Path.Combine(site.Root, "data.xml"), original = File.ReadAllText(data);
+		File.WriteAllText(data, original.Replace("    </xs:element>\n  </xs:schema>",
+			"      <xs:unique name=\"UniqueName\"><xs:selector xpath=\".//Customers\" /><xs:field xpath=\"Name\" /></xs:unique>\n    </xs:element>\n  </xs:schema>"));
+		try
+		{
+			var page = Open();
+			page.Post("NameBox", "Smith & Sons", "Customers:Next", "Next");
+			page.Post("NameBox", "Smith & Sons", "Customers:Next", "Next");
+			Assert.Contains("Value &#39;Smith &amp; Sons&#39; is already present.", page.Html);
+		}
+		finally
+		{
+			File.WriteAllText(data, original);
+		}
+	}
+
+	[Fact]
+	public void AControlsBindingErrorIsShownAsText()
+	{
+		// The page with a host handler on the label's binding (once its data source is bound) that
+		// refuses the row by its name.
+		string bind = Path.Combine(site.Root, "Bind.aspx");
+		File.WriteAllText(bind, File.ReadAllText(Path.Combine(site.Root, "Default.aspx"))
+			.Replace("<html>", "<script runat=\"server\">void RefuseName(object sender, System.EventArgs e) { if (IdLabel.DBDataSource != null) throw new System.ApplicationException(\"No id for \" + DBWebDataSource1.GetColumnValue(this, \"Customers\", \"Name\")); }</script>\n<html>")
+			.Replace("id=\"IdLabel\"", "id=\"IdLabel\" OnDataBinding=\"RefuseName\""));
+		var page = new PageClient(site.Url.Replace("Default.aspx", "Bind.aspx"));
+		page.Get();
+		page.Post("NameBox", "Smith & Sons");
+		Assert.Contains("No id for Smith &amp; Sons", page.Html);
 	}
 
 	[Fact]
