@@ -442,9 +442,10 @@ namespace Elrevia.Data.Web
         private static ArrayList BuildRParents(String AKey)
         {
             // Parent entries must be integers, or Convert.ToInt32 throws. A string that starts
-            // with a comma (i == 0) yields an empty list.
+            // with a comma (i == 0), or with "_epr_" when there are no parents, yields an empty
+            // list.
             ArrayList FRows = new ArrayList();
-            int i = AKey.IndexOf(",");
+            int i = AKey.StartsWith("_epr_") ? -1 : AKey.IndexOf(",");
             while (i > 0)
             {
                 String s = AKey.Substring(0, i);

@@ -1,7 +1,9 @@
+using System.Collections;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Elrevia.Data.Web;
 using Xunit;
 
 /// <summary>
@@ -107,6 +109,16 @@ public class DataWebPageTests : IClassFixture<WebSite>
 		Assert.Equal("5", page.Value("CountryDrop"));
 		Assert.Equal("2004 May 19", CalendarDay(page));
 		Assert.Equal("Select|Delete|1|Ann|[555-0101]", page.GridRows()[0]);
+	}
+
+	[Fact]
+	public void AKeyWithoutParentRowsGivesBackAnOldValueWithCommas()
+	{
+		string key = ClassUtils.GenKeyName("DbxDelta", "Customers", 0, 2, "London, UK", new ArrayList());
+		string table, old;
+		int row, col;
+		Assert.Empty(ClassUtils.GetRowColFromKey(key, out table, out row, out col, out old));
+		Assert.Equal("Customers 0 2 London, UK", table + " " + row + " " + col + " " + old);
 	}
 
 	[Fact]
