@@ -104,7 +104,8 @@ namespace Elrevia.Eco.Tests
             string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "eco-" + Guid.NewGuid() + ".xml");
             IDefaultEcoSpaceImpl space = new EcoSpaceImpl();
             ITypeSystemService types = space.MakeTypeService(typeof(LibrarySpace));
-            space.SetPersistenceHandle(new Elrevia.Eco.Internal.BoldPersistenceHandleFileXML.PersistenceHandleFileXML { FileName = file });
+            var handle = new Elrevia.Eco.Internal.BoldPersistenceHandleFileXML.PersistenceHandleFileXML { FileName = file };
+            space.SetPersistenceHandle(handle);
             space.ConfigurePersistenceHandle(types);
             space.SetActive(true, types);
             Assert.True(space.Persistent);
@@ -114,6 +115,9 @@ namespace Elrevia.Eco.Tests
             Assert.Equal(1, ((IOclService)space.GetEcoService(typeof(IOclService), types)).EvaluateAndSubscribe(null, "Library.allInstances->size", null, null).AsObject);
             IDirtyListService dirty = (IDirtyListService)space.GetEcoService(typeof(IDirtyListService), types);
             Assert.True(dirty.HasDirtyObjects());
+            // With unsaved changes the space refuses to be set inactive and stays active, its handle too.
+            Assert.Throws<Elrevia.Eco.Internal.BoldDefs.EcoException>(() => space.SetActive(false, types));
+            Assert.True(space.GetActive() && handle.Active);
             ((IPersistenceService)space.GetEcoService(typeof(IPersistenceService), types)).UpdateDatabaseWithList(dirty.AllDirtyObjects());
             Assert.False(dirty.HasDirtyObjects());
             space.SetActive(false, types);

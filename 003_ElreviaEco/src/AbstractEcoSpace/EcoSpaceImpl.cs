@@ -104,11 +104,11 @@ namespace Elrevia.Eco.AbstractEcoSpace
                 }
                 else
                 {
-                    // The handle is deactivated before EnsureCanDestroy. If that call throws, the
-                    // space remains active while its persistence is already off.
+                    // EnsureCanDestroy comes before the handle is deactivated. If that call throws,
+                    // the space remains active with its persistence still on.
+                    ((TBoldSystem)Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(ecoServiceProvider)).EnsureCanDestroy();
                     if (Persistent)
                         persistenceHandle.Active = false;
-                    ((TBoldSystem)Elrevia.Eco.Internal.BoldBase.Unit.ObjectForInterface(ecoServiceProvider)).EnsureCanDestroy();
                     ecoServiceProvider = null;
                 }
                 // Notification happens only after a successful transition, never on a failed
