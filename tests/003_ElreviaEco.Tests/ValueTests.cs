@@ -3,6 +3,7 @@ using System.Xml;
 using Elrevia.Eco.Internal.BoldDefaultId;
 using Elrevia.Eco.Internal.BoldDefaultXMLStreaming;
 using Elrevia.Eco.Internal.BoldDefs;
+using Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents;
 using Elrevia.Eco.Internal.BoldFreeStandingValues;
 using Elrevia.Eco.Internal.BoldId;
 using Elrevia.Eco.Internal.BoldStringId;
@@ -58,6 +59,17 @@ namespace Elrevia.Eco.Tests
 
         static TBoldDefaultXMLStreamManager Manager() =>
             new TBoldDefaultXMLStreamManager(TBoldDefaultXMLStreamerRegistry.MainStreamerRegistry(TBoldDefaultXMLStreamerRegistry.ew.bhi), null);
+
+        [Fact]
+        public void AnObjectEventIsDecodedIntoANewId()
+        {
+            string className = null, memberName = null, lockName = null;
+            TBoldDefaultID id = null;
+            string text = TBoldEcoSpaceExternalEvent.EncodeExternalEvent(null, TBoldEcoSpaceSubscriptionType.bsNonEmbeddedStateOfObjectChanged, null, "Orders", null, new TBoldDefaultID(0, false, 42));
+            Assert.Equal(TBoldEcoSpaceSubscriptionType.bsNonEmbeddedStateOfObjectChanged, TBoldEcoSpaceExternalEvent.DecodeExternalEvent(null, text, ref className, ref memberName, ref lockName, ref id));
+            Assert.Equal("Orders", memberName);
+            Assert.True(id[new TBoldDefaultID(0, false, 42)]);
+        }
 
         [Fact]
         public void IdsAreEqualByKindAndValueAndAListKeepsItsOwnCopies()
