@@ -169,6 +169,22 @@ namespace Elrevia.Eco.Tests
         }
 
         [Fact]
+        public void ASqlReservedWordIsReportedAsATableOrColumnNameUnderASqlConfig()
+        {
+            TMoldModel model = new TMoldModel(null, "Model");
+            TMoldClass order = new TMoldClass(model, "Order");
+            new TMoldAttribute(order, "Date") { BoldType = "System.DateTime" };
+            new TMoldAttribute(order, "Placed") { BoldType = "System.DateTime" };
+            model.Boldify();
+
+            string[] violations = Validate(model, new SqlDatabaseConfig()).Cast<string>().ToArray();
+            Assert.Contains("Order: Elrevia.Eco.Internal.BoldMoldConsts:sUMVTableNameSQLReserved", violations);
+            Assert.Contains("Order.Date: Elrevia.Eco.Internal.BoldMoldConsts:sUMVColumnNameSQLReserved", violations);
+            Assert.DoesNotContain(violations, v => v.StartsWith("Order.Placed"));
+            Assert.DoesNotContain(Validate(model).Cast<string>(), v => v.Contains("SQLReserved"));
+        }
+
+        [Fact]
         public void AModelWithoutOneRootClassIsReported()
         {
             TMoldModel model = new TMoldModel(null, "Model");

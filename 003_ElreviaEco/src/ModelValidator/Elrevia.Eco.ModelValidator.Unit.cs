@@ -63,13 +63,15 @@ namespace Elrevia.Eco.ModelValidator
 
     internal Elrevia.Vcl.Classes.TStringList sqlReservedWords;
     /// <summary>
-    /// Created on the first call and kept in the field, so later calls reuse the same list.
+    /// Created on the first call from the SQL reserved words and kept in the field, so later calls
+    /// reuse the same list.
     /// </summary>
     internal Elrevia.Vcl.Classes.TStringList GetSqlReservedWords()
     {
       if (sqlReservedWords == null)
       {
         sqlReservedWords = new Elrevia.Vcl.Classes.TStringList();
+        sqlReservedWords.CommaText = Unit.SQL_RESERVED_WORDS;
         for (int index = 0, last = sqlReservedWords.Count - 1; index <= last; index++)
           sqlReservedWords.set_Strings(index, Elrevia.Eco.Internal.BoldUtils.Unit.Trim(sqlReservedWords.get_Strings(index)));
       }
