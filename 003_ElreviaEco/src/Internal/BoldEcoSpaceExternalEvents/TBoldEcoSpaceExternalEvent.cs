@@ -17,44 +17,46 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents
         internal static void ParseObjectId(Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents.TBoldEcoSpaceExternalEvent.aen Self, string Event, ref Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultID ObjectID)
         {
             string IdString = default;
-            int IdValue, SeparatorPos;
-            TBoldEcoSpaceSubscriptionType SubscriptionType = GetSubscriptionType(Self, Event);
-            switch (SubscriptionType)
             {
-                case TBoldEcoSpaceSubscriptionType.bsEmbeddedStateOfObjectChanged:
-                case TBoldEcoSpaceSubscriptionType.bsObjectDeleted:
-                    // For a delete message such as "E:42|D", the "|D" suffix is cut off first,
-                    // so the id taken from position 3 onward is "42".
-                    SeparatorPos = Elrevia.Delphi.System.Unit.Pos("|", Event);
-                    if (SeparatorPos != 0) Elrevia.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref Event, SeparatorPos, int.MaxValue);
-                    IdString = Elrevia.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(Event, 3, int.MaxValue);
-                    break;
-                case TBoldEcoSpaceSubscriptionType.bsNonEmbeddedStateOfObjectChanged:
-                    // Each call removes the text up to and including the first colon. For
-                    // "I:Name:42" the first leaves "Name:42" and the second leaves "42".
-                    Elrevia.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref Event, 1, Elrevia.Delphi.System.Unit.Pos(":", Event));
-                    Elrevia.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref Event, 1, Elrevia.Delphi.System.Unit.Pos(":", Event));
-                    IdString = Event;
-                    break;
-            }
-            try
-            {
-                // Only whole integer ids are accepted; the new id is built with the first two
-                // arguments fixed to 0 and false.
-                IdValue = Elrevia.Vcl.SysUtils.Unit.StrToInt(IdString);
-                ObjectID = new Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultID(0, false, IdValue);
-            }
-            catch (Exception E)
-            {
-                // A non-exception object thrown from other code arrives wrapped; it is
-                // unwrapped so the stored raised object is the thing that was really thrown.
-                object RaisedObject = E is RuntimeWrappedException ? ((RuntimeWrappedException)E).WrappedException : E;
-                Elrevia.Delphi.System.Unit.__n27183e02080b4dd4d85181a9 = RaisedObject;
-                string Message = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldCommonConst.Unit), "Elrevia.Eco.Internal.BoldCommonConst:sInvalidID");
-                object[] Args = new object[] { IdString };
-                // Any parse failure is reported as an invalid id that includes the text it
-                // tried to parse, not the original conversion error.
-                throw new Elrevia.Eco.Internal.BoldDefs.EcoException(Message, Args, default(Elrevia.Eco.Internal.BoldDefs.afv));
+                int IdValue, SeparatorPos;
+                TBoldEcoSpaceSubscriptionType SubscriptionType = GetSubscriptionType(Self, Event);
+                switch (SubscriptionType)
+                {
+                    case TBoldEcoSpaceSubscriptionType.bsEmbeddedStateOfObjectChanged:
+                    case TBoldEcoSpaceSubscriptionType.bsObjectDeleted:
+                        // For a delete message such as "E:42|D", the "|D" suffix is cut off first,
+                        // so the id taken from position 3 onward is "42".
+                        SeparatorPos = Elrevia.Delphi.System.Unit.Pos("|", Event);
+                        if (SeparatorPos != 0) Elrevia.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref Event, SeparatorPos, int.MaxValue);
+                        IdString = Elrevia.Delphi.System.Unit.__n96faef23f3f411bd0cf79c45(Event, 3, int.MaxValue);
+                        break;
+                    case TBoldEcoSpaceSubscriptionType.bsNonEmbeddedStateOfObjectChanged:
+                        // Each call removes the text up to and including the first colon. For
+                        // "I:Name:42" the first leaves "Name:42" and the second leaves "42".
+                        Elrevia.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref Event, 1, Elrevia.Delphi.System.Unit.Pos(":", Event));
+                        Elrevia.Delphi.System.Unit.__n69a0037439630d3c9fbaef53(ref Event, 1, Elrevia.Delphi.System.Unit.Pos(":", Event));
+                        IdString = Event;
+                        break;
+                }
+                try
+                {
+                    // Only whole integer ids are accepted; the new id is built with the first two
+                    // arguments fixed to 0 and false.
+                    IdValue = Elrevia.Vcl.SysUtils.Unit.StrToInt(IdString);
+                    ObjectID = new Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultID(0, false, IdValue);
+                }
+                catch (Exception E)
+                {
+                    // A non-exception object thrown from other code arrives wrapped; it is
+                    // unwrapped so the stored raised object is the thing that was really thrown.
+                    object RaisedObject = E is RuntimeWrappedException ? ((RuntimeWrappedException)E).WrappedException : E;
+                    Elrevia.Delphi.System.Unit.__n27183e02080b4dd4d85181a9 = RaisedObject;
+                    string Message = Elrevia.Delphi.System.Unit.__n1ed976cf218efd4876055e6d(typeof(Elrevia.Eco.Internal.BoldCommonConst.Unit), "Elrevia.Eco.Internal.BoldCommonConst:sInvalidID");
+                    object[] Args = new object[] { IdString };
+                    // Any parse failure is reported as an invalid id that includes the text it
+                    // tried to parse, not the original conversion error.
+                    throw new Elrevia.Eco.Internal.BoldDefs.EcoException(Message, Args, default(Elrevia.Eco.Internal.BoldDefs.afv));
+                }
             }
         }
 
