@@ -54,12 +54,12 @@ namespace Elrevia.Together.EcoSourceModel
 		}
 
 		/// <summary>
-		/// The arguments land as key and value as given, so "System.UInt32" here collides with the
-		/// key DelphiAddTwo already added for Cardinal.
+		/// Keys the lower-cased keyword to its runtime type, as DelphiAddTwo does, for a keyword whose
+		/// runtime type already reads back as another keyword (Longword reads back as Cardinal).
 		/// </summary>
 		private static void DelphiAddAttribute(string modelType, string textual)
 		{
-			s_attributeType2ModelTypeDelphi.Add(modelType, textual);
+			s_attributeType2ModelTypeDelphi.Add(textual.ToLower(CultureInfo.InvariantCulture), modelType);
 		}
 
 		static EcoAttribute()

@@ -129,6 +129,26 @@ namespace Elrevia.Together.EcoSourceModel.Tests
             Assert.True(employees.IsMulti);
         }
 
+        /// <summary>A Delphi project: its attributes' keywords, in any case, read as their runtime types.</summary>
+        [Fact]
+        public void DelphiKeywordsAreReadAsTheirRuntimeTypes()
+        {
+            var delphi = new Project("/nowhere/Stock" + Guid.NewGuid().ToString("N") + ".bdsproj", OTAIDEPersonalities.sDelphiDotNetPersonality);
+            var package = new CodeTypeDeclaration("StockPackage");
+            package.CustomAttributes.Add(Attribute("UmlElement", "Package"));
+            package.CustomAttributes.Add(Attribute("UmlMetaAttribute", "ownedElement", new CodeTypeOfExpression("Item")));
+            var ns = new CodeNamespace("Stock");
+            ns.Types.Add(package);
+            ns.Types.Add(Class("Item", "ILoopBack", Property("Count", "Longword", Attribute("UmlElement")),
+                Property("Weight", "CARDINAL", Attribute("UmlElement")), Property("Code", "Smallint", Attribute("UmlElement"))));
+            var unit = new CodeCompileUnit();
+            unit.Namespaces.Add(ns);
+            ((ModuleServices)ElreviaIDE.GetService(typeof(IOTAModuleServices))).Group.Projects.Add(delphi);
+            delphi.AddFile("/nowhere/StockUnit.pas", unit);
+            EcoClass item = ClassNamed(new EcoModel(delphi.Sci, changed.Add).Packages.Cast<EcoPackage>().Single(), "Item");
+            Assert.Equal(new[] { "System.UInt32", "System.UInt32", "System.Int16" }, item.Attributes.Cast<EcoAttribute>().Select(a => a.ClrType));
+        }
+
         [Fact]
         public void AClassAttributeAndAssociationAddedThroughTheModelLandInTheCode()
         {
