@@ -116,6 +116,30 @@ public class ExchangeTests : IDisposable
 		Assert.Equal(order.GetAttribute("xmi.id"), ((XmlElement)generalization.SelectSingleNode("UML:Generalization.parent/*", ns)).GetAttribute("xmi.idref"));
 	}
 
+	/// <summary>The association as a collaboration's role, written with the ids of an export: each end
+	/// role, supplier first, carries the link's cardinality for that end.</summary>
+	[Fact]
+	public void AssociationRoleEndsCarryTheLinksCardinalities()
+	{
+		Run("export " + File("catalog.xml"));
+		Elrevia.Together.XMIExchange.util.XMLWriter writer = new Elrevia.Together.XMIExchange.util.XMLWriter(File("role.xml"), "UTF-8");
+		writer.write("<XMI xmlns:UML='href://org.omg/UML/1.3'>");
+		new XMIAssociationRole(writer, exchange.Entity("EcoAssociation Order"), null).writeXMI11Element();
+		writer.write("</XMI>");
+		writer.close();
+		XmlDocument document = new XmlDocument();
+		document.Load(File("role.xml"));
+		XmlNamespaceManager ns = new XmlNamespaceManager(document.NameTable);
+		ns.AddNamespace("UML", "href://org.omg/UML/1.3");
+		foreach (string multiplicity in new[] { "AssociationEnd.multiplicity", "AssociationEndRole.collaborationMultiplicity" })
+		{
+			XmlNodeList ranges = document.SelectNodes("//UML:AssociationEndRole/UML:" + multiplicity + "//UML:MultiplicityRange", ns);
+			Assert.Equal(2, ranges.Count);
+			Assert.Equal("1 1", ((XmlElement)ranges[0]).GetAttribute("lower") + " " + ((XmlElement)ranges[0]).GetAttribute("upper"));
+			Assert.Equal("0 -1", ((XmlElement)ranges[1]).GetAttribute("lower") + " " + ((XmlElement)ranges[1]).GetAttribute("upper"));
+		}
+	}
+
 	[Fact]
 	public void ImportActionGivesTheExportedElementsInAnEmptyModel()
 	{

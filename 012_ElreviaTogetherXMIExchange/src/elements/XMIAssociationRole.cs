@@ -159,8 +159,8 @@ namespace Elrevia.Together.XMIExchange.elements
 			                                  
 			myWriter.writeStartTag("UML", ASSOCIATIONENDROLE);
 			myWriter.writeAttribute("xmi.id", ID);
-			// Name and navigability are always written as empty and "true"; the role, cardinality
-			// and navigability flags read from the link are not used here.
+			// Name and navigability are always written as empty and "true"; the role and
+			// navigability flags read from the link are not used here.
 			myWriter.writeAttribute("name", "", true);
 			myWriter.writeAttribute("visibility", "public");
 			myWriter.writeAttribute("isSpecification", "false");
@@ -172,13 +172,12 @@ namespace Elrevia.Together.XMIExchange.elements
 			myWriter.writeCloseBrasket();
 			
 			myWriter.writeStartTag("UML", "AssociationEnd.multiplicity", true);
-			// Both multiplicities are written from a null cardinality, so they do not reflect the
-			// link's cardinality.
-			new XMIMultiplicity(myWriter, null).writeXMI11Element();
+			// Both multiplicities are written from the cardinality the link gives this end.
+			new XMIMultiplicity(myWriter, cardinality).writeXMI11Element();
 			myWriter.writeEndTag("UML", "AssociationEnd.multiplicity");
 			
 			myWriter.writeStartTag("UML", ASSOCIATIONENDROLE_COLLABORATIONMULTIPLICITY, true);
-			new XMIMultiplicity(myWriter, null).writeXMI11Element();
+			new XMIMultiplicity(myWriter, cardinality).writeXMI11Element();
 			myWriter.writeEndTag("UML", ASSOCIATIONENDROLE_COLLABORATIONMULTIPLICITY);
 			
 			if (XMI11Export.isUnisysExport())
