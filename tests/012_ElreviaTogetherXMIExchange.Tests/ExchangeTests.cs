@@ -184,6 +184,25 @@ public class ExchangeTests : IDisposable
 		Assert.Equal("Friday", Child(exchange.Imported, "Note", null).getPropertyValue("$note_text"));
 	}
 
+	/// <summary>A deployment node holding a note and a class: both are written inside it, the note as
+	/// a comment with its text, the class as a class.</summary>
+	[Fact]
+	public void NodesNoteAndClassAreExportedInsideIt()
+	{
+		Run("entity Node Server");
+		Run("entity Note Backup Server $note_text=Nightly");
+		// The class is in the model as a saved model holds it: the ECO performers make none below a node.
+		host.Model.addElement(exchange.Entity("Server"), "EcoClass", "Scheduler");
+		Run("export " + File("catalog.xml"));
+		XmlDocument document = new XmlDocument();
+		document.Load(File("catalog.xml"));
+		XmlNamespaceManager ns = new XmlNamespaceManager(document.NameTable);
+		ns.AddNamespace("UML", "href://org.omg/UML/1.3");
+		XmlElement server = (XmlElement)document.SelectSingleNode("//UML:Node[@name='Server']", ns);
+		Assert.Equal("Nightly", server.SelectSingleNode("UML:Namespace.ownedElement/UML:Comment/UML:ModelElement.name", ns)?.InnerText.Trim());
+		Assert.Equal(1, server.SelectNodes("UML:Namespace.ownedElement/UML:Class", ns).Count);
+	}
+
 	[Fact]
 	public void NavigabilityVisibilityAndNamesKeptThroughExportAndImport()
 	{

@@ -221,7 +221,7 @@ namespace Elrevia.Together.XMIExchange.elements
           XMINames.NAMESPACE_OWNEDELEMENT, true);
 
         for (int i = 0; i < myComments.size(); i++)
-          ((XMIComments)myComments.elementAt(i)).writeXMI11Element();
+          ((XMIComment)myComments.elementAt(i)).writeXMI11Element();
 
         // Unisys output also lists each dependency by reference as a supplierDependency inside
         // ownedElement.
@@ -286,9 +286,10 @@ namespace Elrevia.Together.XMIExchange.elements
           myComponents.addElement(new XMIComponent(myWriter, element, myDiagram));
         else if (StringImpl.equals(NODE, elementType))
           myNodes.addElement(new XMINode(myWriter, element, myDiagram));
-        else if (StringImpl.equals("EcoClass", elementType)
-          && element.hasProperty("$interface"))
+        else if (StringImpl.equals("EcoClass", elementType))
           myClasses.addElement(new XMIClass(myWriter, element, myDiagram));
+        else if (StringImpl.equals("Note", elementType))
+          myComments.addElement(new XMIComment(myWriter, element, myDiagram));
         else if (StringImpl.equals("Object", elementType))
           myClassifierRoles.addElement(new XMIClassifierRole(myWriter, element, myDiagram));
         else if (StringImpl.equals("Dependency Link", elementType))
