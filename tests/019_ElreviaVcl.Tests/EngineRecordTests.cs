@@ -92,6 +92,21 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.Contains("no negative quantity", Assert.ThrowsAny<Exception>(() => client.AppendRecord(new object[] { 3, -1 })).Message);
         }
 
+        /// <summary>A refused record's message is the constraint's own, whole and with nothing after it, past ASCII too.</summary>
+        [Fact]
+        public void AConstraintsMessageComesBackAsGiven()
+        {
+            var owner = new Owner();
+            TClientDataSet crates = Crates(owner);
+            Assert.Equal("no negative quantity", Assert.ThrowsAny<Exception>(() => crates.AppendRecord(new object[] { 1, -3 })).Message);
+            var sizes = new TClientDataSet(owner);
+            var size = new TIntegerField(owner) { FieldName = "SIZE", DataSet = sizes };
+            size.CustomConstraint = "SIZE > 0";
+            size.ConstraintErrorMessage = "Größe über null";
+            sizes.CreateDataSet();
+            Assert.Equal("Größe über null", Assert.ThrowsAny<Exception>(() => sizes.AppendRecord(new object[] { 0 })).Message);
+        }
+
         /// <summary>Bakery products (ID numbered by the engine), the last two with no ID given.</summary>
         static TClientDataSet Bakery(Component owner)
         {

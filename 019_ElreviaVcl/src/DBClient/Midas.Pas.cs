@@ -385,27 +385,28 @@ namespace Elrevia.Vcl.DBClient
             {
                 ErrorText = ExprErrMsg;
             }
-            ErrLen = ErrorText?.Length ?? 0;
+            ErrLen = Elrevia.Delphi.System.Unit.BytesOf(ErrorText).Length;
             InfoSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(TSQLExprInfo));
             MemSize = MemSize - InfoSize;
             if (ErrLen > 0)
             {
-                // A message that does not fit in the space left after the header is cut to fill
-                // that space exactly, with no room kept for a terminator. For example, 10 bytes
-                // free and a 15-character message gives ErrLen 10 and 10 copied characters.
+                // A message that does not fit in the space left after the header is cut to one
+                // less than that space and ended with a terminator, filling the space exactly. For
+                // example, 10 bytes free and a 15-character message gives ErrLen 10: 9 copied
+                // characters and the terminator.
                 if (ErrLen >= MemSize)
                 {
                     int TruncLen = MemSize - 1;
                     if (TruncLen > (ErrorText ?? string.Empty).Length) ErrorText = (ErrorText ?? string.Empty).PadRight(TruncLen); else ErrorText = (ErrorText ?? string.Empty).Substring(0, TruncLen);
-                    if (MemSize > (ErrorText ?? string.Empty).Length) ErrorText = (ErrorText ?? string.Empty).PadRight(MemSize); else ErrorText = (ErrorText ?? string.Empty).Substring(0, MemSize);
+                    if (MemSize > (ErrorText ?? string.Empty).Length) ErrorText = (ErrorText ?? string.Empty).PadRight(MemSize, '\0'); else ErrorText = (ErrorText ?? string.Empty).Substring(0, MemSize);
                     ErrLen = MemSize;
                 }
                 else
                 {
-                    // A message that fits gets one extra character for a terminator, so ErrLen
-                    // counts the text plus one.
+                    // A message that fits gets one extra byte for a terminator, so ErrLen
+                    // counts the text's bytes plus one.
                     ErrLen = ErrLen + 1;
-                    if (ErrLen > (ErrorText ?? string.Empty).Length) ErrorText = (ErrorText ?? string.Empty).PadRight(ErrLen); else ErrorText = (ErrorText ?? string.Empty).Substring(0, ErrLen);
+                    if (ErrLen > (ErrorText ?? string.Empty).Length) ErrorText = (ErrorText ?? string.Empty).PadRight(ErrLen, '\0'); else ErrorText = (ErrorText ?? string.Empty).Substring(0, ErrLen);
                 }
                 // Text is copied as bytes straight after the header. ErrLen bytes are taken from
                 // the converted string, so the conversion must give at least that many.
