@@ -230,5 +230,18 @@ namespace Elrevia.Vcl.DBClient.Tests
             payments.Filtered = true;
             Assert.Equal(1, payments.RecordCount);
         }
+
+        /// <summary>A packet dataset's StreamMetaData, which the engine keeps as "don't include metadata", reads back as it was set.</summary>
+        [Fact]
+        public void APacketDataSetsStreamMetaDataReadsBackAsSet()
+        {
+            var packet = new TPacketDataSet(new Owner());
+            packet.FieldDefs.Add("ID", TFieldType.ftInteger);
+            packet.CreateDataSet();
+            packet.StreamMetaData = false;
+            Assert.False(packet.StreamMetaData);
+            packet.StreamMetaData = true;
+            Assert.True(packet.StreamMetaData);
+        }
     }
 }

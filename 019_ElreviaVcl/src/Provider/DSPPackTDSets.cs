@@ -30,11 +30,11 @@ namespace Elrevia.Vcl.Provider
           bool result;
           IntPtr buffer;
           // A four-byte native buffer receives the property value and is freed even if the read
-          // fails.
+          // fails. The stored property means "don't include metadata", so its value is inverted.
           buffer = Marshal.AllocHGlobal(4);
           try {
             DSBase.GetProp(DSProp.dspropDONTINCLMETADATA, buffer);
-            result = Marshal.ReadInt32(buffer) != 0;
+            result = Marshal.ReadInt32(buffer) == 0;
           } finally {
             Marshal.FreeHGlobal(buffer);
           }
