@@ -351,5 +351,42 @@ namespace Elrevia.Vcl.IB.Tests
                 monitor.Enabled = false;
             }
         }
+
+        [Fact]
+        public void MonitorKeepsSeeingStatementsAfterAnotherMonitorIsReleased()
+        {
+            var seen = new List<string>();
+            TIBSQLMonitor released = new TIBSQLMonitor(null);
+            released.Enabled = true;
+            TIBSQLMonitor monitor = new TIBSQLMonitor(null);
+            monitor.OnSQL = (text, time) => { lock (seen) seen.Add(text); };
+            monitor.Enabled = true;
+            try
+            {
+                file.Db.TraceFlags = TTraceFlags.tfTransact;
+                TIBTransaction tr = file.NewTransaction();
+                tr.Name = "Before";
+                tr.StartTransaction();
+                tr.Commit();
+                released.Free();
+                tr.Name = "After";
+                tr.StartTransaction();
+                tr.Commit();
+                file.Db.TraceFlags = 0;
+                string all = "";
+                for (int i = 0; i < 100 && !all.Contains("After: [Commit"); i++)
+                {
+                    Thread.Sleep(50);
+                    lock (seen) all = string.Join("\n", seen);
+                }
+                Assert.Contains("Before: [Start transaction]", all);
+                Assert.Contains("After: [Start transaction]", all);
+                Assert.Contains("After: [Commit", all);
+            }
+            finally
+            {
+                monitor.Enabled = false;
+            }
+        }
     }
 }

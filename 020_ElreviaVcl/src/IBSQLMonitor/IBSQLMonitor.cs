@@ -81,7 +81,10 @@ namespace Elrevia.Vcl.IBSQLMonitor
                 }
                 else if (((TList)(pendingTraces)).Count != 0)
                     if (((TList)(pendingTraces))[0] is TReleaseObject)
+                    {
                         Elrevia.Vcl.Windows.Unit.PostMessage((uint)((TReleaseObject)(((TList)(pendingTraces))[0])).FHandle, 45089, 0, 0);
+                        ((TList)(pendingTraces)).Remove(((TList)(pendingTraces))[0]);
+                    }
                     else
                         WriteToBuffer();
                 else
