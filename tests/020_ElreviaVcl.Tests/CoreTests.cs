@@ -295,6 +295,38 @@ namespace Elrevia.Vcl.IB.Tests
         }
 
         [Fact]
+        public void ABlobIsAssignedFromAnotherBlobOrText()
+        {
+            TIBTransaction tr = file.NewTransaction();
+            tr.StartTransaction();
+            string text = new string('a', 20000) + "end";
+            TIBSQL insert = file.Sql(tr, "INSERT INTO ITEMS (ID, NOTE) VALUES (:ID, :NOTE)");
+            insert.ParamByName("ID").AsInteger = 1;
+            insert.ParamByName("NOTE").AsString = text;
+            insert.ExecQuery();
+            TIBSQL select = file.Sql(tr, "SELECT NOTE FROM ITEMS WHERE ID = 1");
+            select.ExecQuery();
+            insert.ParamByName("ID").AsInteger = 2;
+            insert.ParamByName("NOTE").Assign(select.get_Fields(0));
+            insert.ExecQuery();
+            select.Close();
+            select.SQL.Text = "SELECT NAME FROM ITEMS WHERE ID = 1";
+            file.Exec(tr, "UPDATE ITEMS SET NAME = 'tea leaves' WHERE ID = 1");
+            select.ExecQuery();
+            insert.ParamByName("ID").AsInteger = 3;
+            insert.ParamByName("NOTE").Assign(select.get_Fields(0));
+            insert.ExecQuery();
+            select.Close();
+            select.SQL.Text = "SELECT NOTE FROM ITEMS WHERE ID > 1 ORDER BY ID";
+            select.ExecQuery();
+            Assert.Equal(text, select.get_Fields(0).AsString);
+            select.Next();
+            Assert.Equal("tea leaves", select.get_Fields(0).AsString);
+            select.Close();
+            tr.Commit();
+        }
+
+        [Fact]
         public void BadStatementsAreRefused()
         {
             TIBTransaction tr = file.NewTransaction();

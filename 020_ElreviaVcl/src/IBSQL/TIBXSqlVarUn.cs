@@ -1556,12 +1556,16 @@ namespace Elrevia.Vcl.IBSQL
             bool writeBlob = true;
             byte[] buffer = null;
             IntPtr blobData = IntPtr.Zero;
-            IntPtr sourceBlob = IntPtr.Zero;
-            IntPtr targetBlob = IntPtr.Zero;
+            // The open and create calls write the blob handles they return into these cells,
+            // which start at zero as the calls require.
+            IntPtr sourceBlob = Marshal.AllocHGlobal(IntPtr.Size);
+            IntPtr targetBlob = Marshal.AllocHGlobal(IntPtr.Size);
             int numSegments = 0, maxSegmentSize = 0, totalSize = 0;
             short blobType = 0;
             try
             {
+                Marshal.WriteIntPtr(sourceBlob, IntPtr.Zero);
+                Marshal.WriteIntPtr(targetBlob, IntPtr.Zero);
                 // A null source only sets this variable null; its type and buffer stay as they
                 // were.
                 if (Source.IsNull)
@@ -1582,16 +1586,18 @@ namespace Elrevia.Vcl.IBSQL
                 }
                 if (Source.Data.SqlDef != SQL_BLOB)
                 {
-                    int sourceLen = Source.Data.SqlLen;
+                    // A varying text source holds its length in its first two bytes and its text
+                    // after them; any other source is copied whole.
+                    int sourceLen = (Source.Data.SqlDef == SQL_VARYING) ? Marshal.ReadInt16(Source.Data.SqlData) : Source.Data.SqlLen;
                     buffer = new byte[(sourceLen < 0) ? 0 : sourceLen];
-                    // Text sources are copied starting at offset 2 of the buffer, using the first
-                    // two bytes of the source data as the length.
-                    if (Source.Data.SqlDef == SQL_VARYING || Source.Data.SqlDef == SQL_TEXT)
-                        Marshal.Copy(Source.Data.SqlData, buffer, 2, (int)Marshal.ReadInt16(Source.Data.SqlData));
+                    if (Source.Data.SqlDef == SQL_VARYING)
+                        Marshal.Copy(Source.Data.SqlData + 2, buffer, 0, sourceLen);
                     else
                         Marshal.Copy(Source.Data.SqlData, buffer, 0, (int)Source.Data.SqlLen);
                     readBlob = false;
-                    totalSize = Source.Data.SqlLen;
+                    totalSize = sourceLen;
+                    blobData = Marshal.AllocHGlobal(totalSize);
+                    Marshal.Copy(buffer, 0, blobData, totalSize);
                 }
                 else if (Data.SqlDef != SQL_BLOB)
                     writeBlob = false;
@@ -1620,8 +1626,7 @@ namespace Elrevia.Vcl.IBSQL
                     SqlQuery.Call(GdsLibrary.isc_create_blob2(Elrevia.Vcl.IB.Unit.StatusVector(), SqlQuery.DBHandle, SqlQuery.TRHandle, targetBlob, Data.SqlData, 0, IntPtr.Zero), true);
                     try
                     {
-                        // The target blob is written from blobData; when the source was not a
-                        // blob, blobData is still zero at this point.
+                        // The target blob is written from blobData, the source's bytes.
                         Elrevia.Vcl.IBBlob.Unit.WriteBlob(targetBlob, blobData, totalSize);
                         IsNull = false;
                     }
@@ -1642,6 +1647,8 @@ namespace Elrevia.Vcl.IBSQL
             finally
             {
                 Marshal.FreeHGlobal(blobData);
+                Marshal.FreeHGlobal(sourceBlob);
+                Marshal.FreeHGlobal(targetBlob);
             }
         }
 
