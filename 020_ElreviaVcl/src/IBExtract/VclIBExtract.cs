@@ -94,9 +94,11 @@ namespace Elrevia.Vcl.IBHeader
     /// <summary>
     /// A delegate of this type passed to isc_que_events must stay referenced from managed code for
     /// as long as the event is queued. Otherwise the garbage collector can reclaim it while native
-    /// code still holds the callback.
+    /// code still holds the callback. The library calls it with the argument given to
+    /// isc_que_events, the length of the updated event buffer and that buffer.
     /// </summary>
-    public delegate void TISC_CALLBACK();
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+    public delegate void TISC_CALLBACK(IntPtr user_data, ushort length, IntPtr updated);
 }
 
 namespace Elrevia.Vcl.IBInstallHeader
