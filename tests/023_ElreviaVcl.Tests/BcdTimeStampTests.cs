@@ -66,5 +66,15 @@ namespace Elrevia.Vcl.Db.Tests
             Assert.False(TimeStampUnit.TryStrToSQLTimeStamp("13/45/2024", ref bad));
             Assert.True(TimeStampUnit.VarIsSQLTimeStamp(TimeStampUnit.VarSQLTimeStampCreate(ts)));
         }
+
+        /// <summary>A sum past the end of its month goes on into the next month.</summary>
+        [Fact]
+        public void SumPastTheMonthsLastDayCarriesIntoTheNextMonth()
+        {
+            TSQLTimeStamp day = default;
+            day.Day = 1;
+            TSQLTimeStamp sum = TimeStampUnit.StrToSQLTimeStamp("1/31/2024") + day;
+            Assert.Equal("2024-02-01", TimeStampUnit.SQLTimeStampToStr("yyyy-mm-dd", sum));
+        }
     }
 }

@@ -40,11 +40,11 @@ namespace Elrevia.Vcl.SqlTimSt
           AValue.Month = checked((ushort)((uint)AValue.Month + (uint)unchecked((ushort)Unit.Signs[(ASubtracting ? 1 : 0)])));
           if(ASubtracting)
           {
-            AValue.Day = checked((ushort)((uint)AValue.Day - (uint)unchecked((ushort)LDays)));
+            AValue.Day = checked((ushort)((uint)AValue.Day + (uint)unchecked((ushort)LDays)));
           }
           else
           {
-            AValue.Day = checked((ushort)((uint)AValue.Day + (uint)unchecked((ushort)LDays)));
+            AValue.Day = checked((ushort)((uint)AValue.Day - (uint)unchecked((ushort)LDays)));
           }
           // This runs after each month step, so the next DaysInMonth call gets a month in 1..12
           // and a year already carried.
