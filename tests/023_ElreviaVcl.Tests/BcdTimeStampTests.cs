@@ -76,5 +76,16 @@ namespace Elrevia.Vcl.Db.Tests
             TSQLTimeStamp sum = TimeStampUnit.StrToSQLTimeStamp("1/31/2024") + day;
             Assert.Equal("2024-02-01", TimeStampUnit.SQLTimeStampToStr("yyyy-mm-dd", sum));
         }
+
+        /// <summary>Seconds, minutes, hours and months past their range carry into the next field.</summary>
+        [Fact]
+        public void SumPastAFieldsRangeCarriesIntoTheNextField()
+        {
+            TSQLTimeStamp seconds = default, month = default;
+            seconds.Second = 20;
+            month.Month = 1;
+            Assert.Equal("2024-01-01 00:00:10", TimeStampUnit.SQLTimeStampToStr("yyyy-mm-dd hh:nn:ss", TimeStampUnit.StrToSQLTimeStamp("12/31/2023 11:59:50 PM") + seconds));
+            Assert.Equal("2025-01-15", TimeStampUnit.SQLTimeStampToStr("yyyy-mm-dd", TimeStampUnit.StrToSQLTimeStamp("12/15/2024") + month));
+        }
     }
 }

@@ -24,7 +24,7 @@ namespace Elrevia.Vcl.SqlTimSt
       /// index 1 when subtracting. The checked casts raise OverflowException instead of wrapping.
       /// </summary>
       private static void NormalizeMonth(ref TSQLTimeStamp AValue, bool ASubtracting){
-        for (; ((int)AValue.Month) < 1 || ((int)AValue.Month) > 12; AValue.Month = checked((ushort)((uint)AValue.Month + (uint)unchecked((ushort)Unit.MonthOffsets[(ASubtracting ? 1 : 0)]))))
+        for (; ((int)AValue.Month) < 1 || ((int)AValue.Month) > 12; AValue.Month = checked((ushort)(AValue.Month + Unit.MonthOffsets[(ASubtracting ? 1 : 0)])))
         {
           AValue.Year = checked((short)(AValue.Year + unchecked((short)Unit.Signs[(ASubtracting ? 1 : 0)])));
         }
@@ -54,19 +54,19 @@ namespace Elrevia.Vcl.SqlTimSt
       private static void NormalizeHour(ref TSQLTimeStamp AValue, bool ASubtracting){
         // The step re-settles Day through NormalizeDay after every Hour adjustment, so a day carry
         // that crosses a month is resolved before Hour is tested again.
-        for (; (AValue.Hour > 23) || (AValue.Hour < (ushort)0); AValue.Hour = checked((ushort)((uint)AValue.Hour + (uint)unchecked((ushort)Unit.HourOffsets[(ASubtracting ? 1 : 0)]))), TSQLTimeStamp.NormalizeDay(ref AValue, ASubtracting))
+        for (; (AValue.Hour > 23) || (AValue.Hour < (ushort)0); AValue.Hour = checked((ushort)(AValue.Hour + Unit.HourOffsets[(ASubtracting ? 1 : 0)])), TSQLTimeStamp.NormalizeDay(ref AValue, ASubtracting))
         {
           AValue.Day = checked((ushort)((uint)AValue.Day + (uint)unchecked((ushort)Unit.Signs[(ASubtracting ? 1 : 0)])));
         }
       }
       private static void NormalizeMinute(ref TSQLTimeStamp AValue, bool ASubtracting){
-        for (; (AValue.Minute > 59) || (AValue.Minute < (ushort)0); AValue.Minute = checked((ushort)((uint)AValue.Minute + (uint)unchecked((ushort)Unit.MinuteOffsets[(ASubtracting ? 1 : 0)]))), TSQLTimeStamp.NormalizeHour(ref AValue, ASubtracting))
+        for (; (AValue.Minute > 59) || (AValue.Minute < (ushort)0); AValue.Minute = checked((ushort)(AValue.Minute + Unit.MinuteOffsets[(ASubtracting ? 1 : 0)])), TSQLTimeStamp.NormalizeHour(ref AValue, ASubtracting))
         {
           AValue.Hour = checked((ushort)((uint)AValue.Hour + (uint)unchecked((ushort)Unit.Signs[(ASubtracting ? 1 : 0)])));
         }
       }
       private static void NormalizeSecond(ref TSQLTimeStamp AValue, bool ASubtracting){
-        for (; (AValue.Second > 59) || (AValue.Second < (ushort)0); AValue.Second = checked((ushort)((uint)AValue.Second + (uint)unchecked((ushort)Unit.SecondOffsets[(ASubtracting ? 1 : 0)]))), TSQLTimeStamp.NormalizeMinute(ref AValue, ASubtracting))
+        for (; (AValue.Second > 59) || (AValue.Second < (ushort)0); AValue.Second = checked((ushort)(AValue.Second + Unit.SecondOffsets[(ASubtracting ? 1 : 0)])), TSQLTimeStamp.NormalizeMinute(ref AValue, ASubtracting))
         {
           AValue.Minute = checked((ushort)((uint)AValue.Minute + (uint)unchecked((ushort)Unit.Signs[(ASubtracting ? 1 : 0)])));
         }
