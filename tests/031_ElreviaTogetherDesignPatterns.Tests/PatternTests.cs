@@ -46,10 +46,13 @@ public class PatternHost : IDisposable
 		string registry = Path.Combine(Dir, "Patterns", "PatternRegistry.xml");
 		File.WriteAllText(registry, File.ReadAllText(registry).Replace("</patterns>",
 			"<pattern><upid value='{Test-Gone}'/><name value='Gone'/><type value='Design Template'/><path value='templets\\Gone.xml'/></pattern></patterns>"));
-		// The user's code templates: a member template and a link template.
+		// The user's code templates: member templates (one with a macro of its own, its default and name in
+		// its properties file) and a link template.
 		string templates = Path.Combine(Dir, "Patterns", "templates", "CSHARP");
 		Directory.CreateDirectory(Path.Combine(templates, "MEMBER"));
 		File.WriteAllText(Path.Combine(templates, "MEMBER", "Index.member"), "private Dictionary<string, int> index;");
+		File.WriteAllText(Path.Combine(templates, "MEMBER", "Sized.member"), "private int $Size_Field$;");
+		File.WriteAllText(Path.Combine(templates, "MEMBER", "Sized.properties"), "default.$Size_Field$ = capacity\ndisplay.$Size_Field$ = Field name\n");
 		Directory.CreateDirectory(Path.Combine(templates, "LINK"));
 		File.WriteAllText(Path.Combine(templates, "LINK", "Holds.link"), "private %Dst% held;");
 		Host.LoadModules();
@@ -190,6 +193,21 @@ public class PatternTests : IClassFixture<PatternHost>
 		member.GetProperties()["$container"] = catalog.getUniqueName().getID();
 		Assert.True(member.CanApply() && member.Apply());
 		Assert.Equal("Attribute index: Dictionary<string,int>", Members(catalog));
+	}
+
+	/// <summary>A member template's own macro takes its default value and its name in the parameter
+	/// grid from the template's properties file.</summary>
+	[Fact]
+	public void MemberTemplateMacroTakesItsDefaultAndDisplayNameFromItsFile()
+	{
+		Entity stock = Class("Stock");
+		IPattern member = Template("Sized");
+		Assert.True(member.Prepare());
+		PropertyGrid grid = (PropertyGrid)member.GetProperties()["$ui"];
+		Assert.Equal("Field name", TypeDescriptor.GetProperties(grid.SelectedObject)["$Size_Field$"].DisplayName);
+		member.GetProperties()["$container"] = stock.getUniqueName().getID();
+		Assert.True(member.CanApply() && member.Apply());
+		Assert.Equal("Attribute capacity: int", Members(stock));
 	}
 
 	/// <summary>A link template applied as the wizard applies it with two classes selected: the

@@ -175,9 +175,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 		}
 
 		/// <summary>
-		/// Each user macro gets a default, display name and description from the header keys
-		/// "default.", "display." and "description." followed by the macro; e.g. "%Max_Size%" is
-		/// shown as "Max Size" when no display key exists.
+		/// Each user macro gets a default, display name and description from the keys "default.",
+		/// "display." and "description." followed by the macro in the template's properties file;
+		/// e.g. "%Max_Size%" is shown as "Max Size" when no display key exists.
 		/// </summary>
 		private void _userDefinedParameters()
 		{
@@ -187,22 +187,22 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				string sMacroName = lstMacros[i] as string;
 				string sDefaultAttrName = "default" + "." + lstMacros[i];
 				String sMacroDefaultValue = "";
-				if (m_pHeader.GetProperty(sDefaultAttrName) != null)
+				if (m_pHeader.GetValue(sDefaultAttrName) != null)
 				{
-					sMacroDefaultValue = m_pHeader.GetProperty(sDefaultAttrName);
+					sMacroDefaultValue = m_pHeader.GetValue(sDefaultAttrName);
 				}
 				String sDisplayAttrName = "display" + "." + lstMacros[i];
 				// Strips the surrounding percent signs and turns underscores into spaces.
 				String sMacroDisplayName = sMacroName.Substring(1,(sMacroName.Length-2)).Replace("_", " ");
-				if (m_pHeader.GetProperty(sDisplayAttrName) != null)
+				if (m_pHeader.GetValue(sDisplayAttrName) != null)
 				{
-					sMacroDisplayName = m_pHeader.GetProperty(sDisplayAttrName);
+					sMacroDisplayName = m_pHeader.GetValue(sDisplayAttrName);
 				}
 				String sDescriptionAttrName = "description" + "." + lstMacros[i];
 				String sMacroDescription = sMacroDisplayName;
-				if (m_pHeader.GetProperty(sDescriptionAttrName) != null)
+				if (m_pHeader.GetValue(sDescriptionAttrName) != null)
 				{
-					sMacroDescription = m_pHeader.GetProperty(sDescriptionAttrName);
+					sMacroDescription = m_pHeader.GetValue(sDescriptionAttrName);
 				}
 				this.Params.AddInputParameter(new TempletInputParameter(sMacroName, TempletVariableType.TVT_String, sMacroDisplayName, sMacroDescription, sMacroDefaultValue, null));
 			}
@@ -215,9 +215,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				string sMacroName = NAME_MACRO;
 				String sMacroDefaultValue = "";
 				String sDefaultAttrName = "defaultName";
-				if (m_pHeader.GetProperty(sDefaultAttrName) != null)
+				if (m_pHeader.GetValue(sDefaultAttrName) != null)
 				{
-					sMacroDefaultValue = m_pHeader.GetProperty(sDefaultAttrName);
+					sMacroDefaultValue = m_pHeader.GetValue(sDefaultAttrName);
 				}
 				
 				String sMacroDisplayName = DPResources.Resources.GetString("$template_ui_name");
@@ -234,9 +234,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				string sMacroName = TYPE_MACRO;
 				String sMacroDefaultValue = "";
 				String sDefaultAttrName = "defaultType";
-				if (m_pHeader.GetProperty(sDefaultAttrName) != null)
+				if (m_pHeader.GetValue(sDefaultAttrName) != null)
 				{
-					sMacroDefaultValue = m_pHeader.GetProperty(sDefaultAttrName);
+					sMacroDefaultValue = m_pHeader.GetValue(sDefaultAttrName);
 				}
 				
 				String sMacroDisplayName = DPResources.Resources.GetString("$template_ui_type");
@@ -253,9 +253,9 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 				string sMacroName = LINK_DESTINATION_MACRO;
 				String sMacroDefaultValue = "";
 				String sDefaultAttrName = "defaultDst";
-				if (m_pHeader.GetProperty(sDefaultAttrName) != null)
+				if (m_pHeader.GetValue(sDefaultAttrName) != null)
 				{
-					sMacroDefaultValue = m_pHeader.GetProperty(sDefaultAttrName);
+					sMacroDefaultValue = m_pHeader.GetValue(sDefaultAttrName);
 				}
 				
 				String sMacroDisplayName = DPResources.Resources.GetString("$template_ui_supplier");
