@@ -3,6 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
+using Elrevia.Together.DesignPatterns;
 using Elrevia.Together.DesignPatterns.Core.Template;
 using Elrevia.Together.OpenAPI3.DesignPatterns;
 using Elrevia.Together.OpenAPI3.Diagram.Element;
@@ -87,6 +88,19 @@ public class PatternTests : IClassFixture<PatternHost>
 		Assert.Matches(@"3 elements made: Class Subject\d* \(shown\), Class Observer\d* \(shown\), Association Link Association Link from Subject\d* to Observer\d* \(shown\)$", made);
 		// A class the pattern made is clicked on the diagram as the example's own elements are.
 		Assert.Equal("1 selected", fixture.Diagrams.Run(new[] { "click", "Subject" }));
+	}
+
+	/// <summary>The organizer's shortcut tree shows a folder with the folder image and a pattern in it
+	/// with the pattern image.</summary>
+	[Fact]
+	public void ShortcutTreeShowsPatternsWithThePatternImage()
+	{
+		Type organizerType = typeof(PatternManager).Assembly.GetType("Elrevia.Together.DesignPatterns.UI.RegistryOrganizer");
+		using (Form organizer = (Form)Activator.CreateInstance(organizerType))
+		{
+			TreeNode folder = ((TreeView)organizer.Controls[0]).Nodes[0];
+			Assert.Equal("Gang of Four 0, Observer 4", folder.Text + " " + folder.ImageIndex + ", " + folder.Nodes[0].Text + " " + folder.Nodes[0].ImageIndex);
+		}
 	}
 
 	/// <summary>A registered pattern whose file is gone is listed neither in the registry dialog nor

@@ -26,8 +26,8 @@ namespace Elrevia.Together.DesignPatterns.UI
 		/// </summary>
 		public void UpdateSettings()
 		{
-			// Separators always get their own icon, whatever the expanded state.
-			if (this.origItem.Type == PatternShortcutItemTypes.EnumSeparator)
+			// Patterns always get their own icon, whatever the expanded state.
+			if (this.origItem.Type == PatternShortcutType.Pattern)
 				this.ImageIndex = 4;
 			else if (this.IsExpanded)
 				this.ImageIndex = 1;
