@@ -101,6 +101,19 @@ namespace Elrevia.Layout.Tests
         }
 
         [Fact]
+        public void RotatedBoxTakesTheEdgeInOnOneSideAndOutOnTheOther()
+        {
+            // A box 40 wide on a line running down from y 0 to y 100 turns with the line and sits
+            // at its in end: its in side faces the line's start, its out side the line's end.
+            EdgeSegmentRotatedBox box = Elements.createEdgeSegmentRotatedBox(null, new java.awt.Dimension(40, 10));
+            box.attachToLineSegment(Line(0, 100));
+
+            com.tormera.modules.nlayout.geometry.PlaneSegment inSide = box.getInSegments()[0], outSide = box.getOutSegments()[0];
+            Assert.Equal(new[] { 60, 60 }, new[] { inSide.getStartPoint().y, inSide.getEndPoint().y });
+            Assert.Equal(new[] { 100, 100 }, new[] { outSide.getStartPoint().y, outSide.getEndPoint().y });
+        }
+
+        [Fact]
         public void StepperReachesTheEndOfASegmentInWholeSteps()
         {
             var xs = new List<int>();

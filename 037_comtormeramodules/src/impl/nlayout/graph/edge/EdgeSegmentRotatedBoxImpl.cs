@@ -172,7 +172,7 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
         }
 
         /// <summary>
-        /// The in and out sides are both the rotated left edge of the box.
+        /// The in side is the rotated left edge of the box, the out side its rotated right edge.
         /// </summary>
         public override PlaneSegment[] getInSegments()
         {
@@ -191,8 +191,8 @@ namespace com.tormera.modules.impl.nlayout.graph.edge
         {
             Point o1, o2;
             PlaneSegment[] segments;
-            o1 = new Point(center.x - mySize.width / 2, center.y - mySize.height / 2);
-            o2 = new Point(center.x - mySize.width / 2, center.y + mySize.height / 2);
+            o1 = new Point(center.x + mySize.width / 2, center.y - mySize.height / 2);
+            o2 = new Point(center.x + mySize.width / 2, center.y + mySize.height / 2);
             rotatePoint(o1);
             rotatePoint(o2);
             segments = new PlaneSegment[1];
