@@ -37,6 +37,23 @@ namespace Elrevia.Layout.Tests
         }
 
         [Fact]
+        public void TopologicalWalkEndsAtACycleBelowItsRoot()
+        {
+            // a leads into the cycle b -> c -> b; each vertex is handed on once, after those it leads to.
+            Graph graph = Elements.createGraph(Ids.getWhiteId());
+            Vertex a = NewVertex(0), b = NewVertex(100), c = NewVertex(200);
+            graph.addVertex(a); graph.addVertex(b); graph.addVertex(c);
+            graph.addSimpleEdge(Elements.createSimpleEdge(Ids.getWhiteId(), a, b));
+            graph.addSimpleEdge(Elements.createSimpleEdge(Ids.getWhiteId(), b, c));
+            graph.addSimpleEdge(Elements.createSimpleEdge(Ids.getWhiteId(), c, b));
+
+            var walked = new List<object>();
+            for (java.util.Iterator it = LayoutAccess.getLayoutFactoryManager().getTraversalFactory().getTraversalCenter().getTopologicalTraversal(graph).iterator(); it.hasNext();)
+                walked.Add(((com.tormera.modules.nlayout.graph.structure.TraversedGraphElement) it.next()).getId());
+            Assert.Equal(new object[] { c.getId(), b.getId(), a.getId() }, walked);
+        }
+
+        [Fact]
         public void NodeWhoseSubtreeIsRemovedBecomesALeaf()
         {
             Tree tree = Elements.createTree(Ids.getWhiteId());

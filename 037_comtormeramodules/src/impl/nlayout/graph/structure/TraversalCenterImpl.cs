@@ -85,10 +85,12 @@ public class TraversalCenterImpl : TraversalCenter
 	private void process(Graph p_graph, TraversedVertex tVertex, TreeMap processed, GraphApplicableFunction actor)
 	{
 	TraversalCenterImpl self = this;
-		// Checked before descending, so an already finished vertex is skipped. A vertex is marked
-		// only after its children, so a cycle reached from a root recurses without end.
+		// Checked before descending, so a vertex already reached is skipped. A vertex is marked
+		// before its children, so a cycle reached from a root ends back at the marked vertex.
 		if (((java.lang.Boolean)processed.get(tVertex.getId())).booleanValue())
 		  return;
+		processed.remove(tVertex.getId());
+		processed.put(tVertex.getId(), new java.lang.Boolean(true));
 		ArrayList v_outEdges = p_graph.getOutgoingSimpleEdges(tVertex.getId());
 		Vertex v;
 		TraversedVertex v_vertex;
@@ -101,11 +103,8 @@ public class TraversalCenterImpl : TraversalCenter
 			self.process(p_graph, v_vertex, processed, actor);
 		}
 		//if the vertex doesn't have outgoing edges or they are processed
+		// The vertex was marked on arrival, so the actor never sees a vertex twice in one walk.
 		actor.doSomething(tVertex);
-		// Marking happens after the actor runs, so the actor never sees a vertex twice in one
-		// walk.
-		processed.remove(tVertex.getId());
-		processed.put(tVertex.getId(), new java.lang.Boolean(true));
 	}
 	/**
 	 * @see Traverse#getDeepFirstTraversal(Graph, ArrayList, boolean)
@@ -197,7 +196,7 @@ public class TraversalCenterImpl : TraversalCenter
 				doSomething.doSomething(tEdge);
 			doSomething.doSomething(tVertex);
 		}
-		// Marked before the neighbours are explored, unlike the topological walk, so cycles end
+		// Marked before the neighbours are explored, as in the topological walk, so cycles end
 		// the recursion here.
 		processedElements.remove(tVertex.getId());
 		processedElements.put(tVertex.getId(), new java.lang.Boolean(true));
