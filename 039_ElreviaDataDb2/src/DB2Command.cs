@@ -191,6 +191,8 @@ namespace Elrevia.Data.Db2
 						Marshal.FreeHGlobal(par.pData);
 						par.pData = IntPtr.Zero;
 					}
+					if (par.pInd != IntPtr.Zero)
+						Marshal.FreeHGlobal(par.pInd);
 				}
 				m_wParams =0;
 				m_hParams.Clear();
@@ -370,13 +372,14 @@ namespace Elrevia.Data.Db2
             {
                 // Bind the unmanaged buffer when one was allocated. A null input skips conversion
                 // and leaves pData zero, so only the indicator of -1 tells the driver the value is
-                // NULL.
+                // NULL. The driver reads the indicator at execute, so it goes to unmanaged memory
+                // that stays put.
+                pParam.pInd = Marshal.AllocHGlobal(2);
+                Marshal.WriteInt16(pParam.pInd, pParam.iInd);
+                short* ind = (short*)pParam.pInd.ToPointer();
                 if (pParam.pData != IntPtr.Zero)
                 {
                     byte* pByteArray = (byte *)(pParam.pData).ToPointer();
-                    // The indicator address is pinned only for this call. The driver is handed a
-                    // pointer into a managed object that can later move.
-                    fixed (short* ind = &pParam.iInd)
 						iRetCode = RenverelDB2.SQLSetParameter (m_pStmtHandle,
                         pParam.uParamNumber,null,
                         pParam.uPhyType, pParam.uSubType,
@@ -387,7 +390,6 @@ namespace Elrevia.Data.Db2
                 }
                 else
                 {
-					fixed (short* ind = &pParam.iInd)
 						iRetCode = RenverelDB2.SQLSetParameter (m_pStmtHandle,
 						pParam.uParamNumber,null,
 						pParam.uPhyType, pParam.uSubType,

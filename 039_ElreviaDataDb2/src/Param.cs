@@ -22,6 +22,8 @@ namespace Elrevia.Data.Db2
 		public uint				ulLength;
 
 		public short			iInd;
+		// The indicator the driver is handed, in unmanaged memory: it reads it at execute.
+		public IntPtr			pInd;
 		public short			bBound;
 
 		/// <summary>
@@ -41,6 +43,7 @@ namespace Elrevia.Data.Db2
 			this.pData				= IntPtr.Zero;
 			this.ulLength			= 0;
 			this.iInd				= 0;
+			this.pInd				= IntPtr.Zero;
 			this.bBound				= 0;
 		}
 
