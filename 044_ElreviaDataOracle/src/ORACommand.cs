@@ -285,6 +285,8 @@ namespace Elrevia.Data.Oracle
 	    Marshal.FreeHGlobal(prm.pData);
 	    prm.pData = IntPtr.Zero;
 	  }
+	  if (prm.pInd != IntPtr.Zero)
+	    Marshal.FreeHGlobal(prm.pInd);
 	}
 	iParamCount = 0;
 	paramList.Clear();
@@ -464,11 +466,13 @@ namespace Elrevia.Data.Oracle
       if (iRet == RenverelORA.RENVEREL_SUCCESS)
       {
 	// With no buffer, a null data pointer is passed and only the indicator tells the native side
-	// the state.
+	// the state. The native side reads the indicator at execute, so it goes to unmanaged memory
+	// that stays put.
+	parm.pInd = Marshal.AllocHGlobal(2);
+	Marshal.WriteInt16(parm.pInd, parm.iInd);
+	short* ptrValue = (short*)parm.pInd.ToPointer();
 	if (parm.pData == IntPtr.Zero)
 	{
-	  // The indicator is pinned only for this call, while the native side receives its address.
-	  fixed (short* ptrValue = &parm.iInd)
 	  {
 	    iRet = RenverelORA.SQLSetParameter (hstmt, parm.uParamNumber, null, parm.uPhyType, parm.uSubType, parm.lMaxPrecision, 
 	      0, (int)parm.ulLength, null, ptrValue, (int)parm.eParamType);
@@ -477,7 +481,6 @@ namespace Elrevia.Data.Oracle
 	else
 	{
 	  pData = (byte*)parm.pData.ToPointer();
-	  fixed (short* ptrValue = &parm.iInd)
 	  {
 	    iRet = RenverelORA.SQLSetParameter (hstmt, parm.uParamNumber, null, parm.uPhyType, 
 	      parm.uSubType, parm.lMaxPrecision, 

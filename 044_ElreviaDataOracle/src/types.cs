@@ -93,6 +93,7 @@ namespace Elrevia.Data.Oracle
 		public IntPtr	   pData ;
 		public uint	   ulLength ;
 		public short	   iInd ;
+		public IntPtr	   pInd ;		// The indicator the native side is handed, in unmanaged memory: it reads it at execute
 		public short	   bBound ;
 
 		/// <summary>
@@ -111,6 +112,7 @@ namespace Elrevia.Data.Oracle
 			pData			= IntPtr.Zero ;
 			ulLength		= 0 ;
 			iInd			= 0 ;
+			pInd			= IntPtr.Zero ;
 			bBound			= 0 ;
 		}
 	}
