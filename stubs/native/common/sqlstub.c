@@ -126,7 +126,7 @@ int sq_set_param(sq_stmt *s, int n, int phy, int sub, int prec, int scale, int l
   if (n == 1) { int i; for (i = 0; i < SQ_MAXPARS; i++) s->pars[i].set = 0; s->npars = 0; }
   p = &s->pars[n - 1];
   p->set = 1; p->phy = phy; p->sub = sub; p->prec = prec; p->scale = scale; p->len = len;
-  p->data = data; p->isnull = ind && *ind == -1; p->dir = dir;
+  p->data = data; p->isnull = ind && *ind == -1; p->ind = ind; p->dir = dir;
   p->kind = s->kind(phy, sub);
   if (n > s->npars) s->npars = n;
   return SQ_OK;

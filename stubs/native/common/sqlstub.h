@@ -36,7 +36,7 @@ typedef struct {
 
 typedef struct {
   int set, phy, sub, kind, prec, scale, len, dir;
-  void *data; int isnull;
+  void *data; int isnull; short *ind;
   sqlite3_value *out;
 } sq_par;
 
