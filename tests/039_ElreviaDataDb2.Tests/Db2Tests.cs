@@ -66,23 +66,7 @@ public class Db2Tests : DriverJobs
 	[Fact]
 	public void ANullBoundBeforeACollectionGoesInAsANull()
 	{
-		ISQLConnection c = NewDriverConnection();
-		c.SetOptions("");
-		Assert.Equal(0, c.Connect(path, "scott", "", ""));
-		ISQLCommand cmd = c.GetSQLCommand();
-		Assert.Equal(0, cmd.Prepare("INSERT INTO T(ID, NAME, SHORTV) VALUES (?, ?, ?)", 3));
-		Assert.Equal(0, cmd.SetParameter(0, 0, ParameterDirection.Input, RenverelType.Int32, RenverelType.Unknown, 0, 0, 0, 1, false));
-		Assert.Equal(0, cmd.SetParameter(1, 0, ParameterDirection.Input, RenverelType.String, RenverelType.Unknown, 0, 0, 4, "name", false));
-		Assert.Equal(0, cmd.SetParameter(2, 0, ParameterDirection.InputOutput, RenverelType.Int16, RenverelType.Unknown, 0, 0, 0, null, true));
-		GC.Collect();
-		for (int i = 0; i < 10000; i++) GC.KeepAlive(new byte[1000]);
-		ISQLCursor cursor;
-		short cols = 0;
-		Assert.Equal(0, cmd.Execute(out cursor, ref cols));
-		cmd.Release();
-		c.Disconnect();
-		c.FreeConnect();
-		Assert.Equal(DBNull.Value, new RenverelCommand("SELECT SHORTV FROM T WHERE ID = 1", conn).ExecuteScalar());
+		NullBoundBeforeACollection();
 	}
 
 	protected override RenverelType VarBinaryType { get { return RenverelType.VarBinary; } }
