@@ -116,6 +116,30 @@ public class ExchangeTests : IDisposable
 		Assert.Equal(order.GetAttribute("xmi.id"), ((XmlElement)generalization.SelectSingleNode("UML:Generalization.parent/*", ns)).GetAttribute("xmi.idref"));
 	}
 
+	/// <summary>The association as a collaboration's role, written with the ids of an export: each end
+	/// role, supplier first, carries the link's cardinality for that end.</summary>
+	[Fact]
+	public void AssociationRoleEndsCarryTheLinksCardinalities()
+	{
+		Run("export " + File("catalog.xml"));
+		Elrevia.Together.XMIExchange.util.XMLWriter writer = new Elrevia.Together.XMIExchange.util.XMLWriter(File("role.xml"), "UTF-8");
+		writer.write("<XMI xmlns:UML='href://org.omg/UML/1.3'>");
+		new XMIAssociationRole(writer, exchange.Entity("EcoAssociation Order"), null).writeXMI11Element();
+		writer.write("</XMI>");
+		writer.close();
+		XmlDocument document = new XmlDocument();
+		document.Load(File("role.xml"));
+		XmlNamespaceManager ns = new XmlNamespaceManager(document.NameTable);
+		ns.AddNamespace("UML", "href://org.omg/UML/1.3");
+		foreach (string multiplicity in new[] { "AssociationEnd.multiplicity", "AssociationEndRole.collaborationMultiplicity" })
+		{
+			XmlNodeList ranges = document.SelectNodes("//UML:AssociationEndRole/UML:" + multiplicity + "//UML:MultiplicityRange", ns);
+			Assert.Equal(2, ranges.Count);
+			Assert.Equal("1 1", ((XmlElement)ranges[0]).GetAttribute("lower") + " " + ((XmlElement)ranges[0]).GetAttribute("upper"));
+			Assert.Equal("0 -1", ((XmlElement)ranges[1]).GetAttribute("lower") + " " + ((XmlElement)ranges[1]).GetAttribute("upper"));
+		}
+	}
+
 	[Fact]
 	public void ImportActionGivesTheExportedElementsInAnEmptyModel()
 	{
@@ -158,6 +182,25 @@ public class ExchangeTests : IDisposable
 		Run("export " + File("catalog.xml"));
 		Run("import " + File("catalog.xml"));
 		Assert.Equal("Friday", Child(exchange.Imported, "Note", null).getPropertyValue("$note_text"));
+	}
+
+	/// <summary>A deployment node holding a note and a class: both are written inside it, the note as
+	/// a comment with its text, the class as a class.</summary>
+	[Fact]
+	public void NodesNoteAndClassAreExportedInsideIt()
+	{
+		Run("entity Node Server");
+		Run("entity Note Backup Server $note_text=Nightly");
+		// The class is in the model as a saved model holds it: the ECO performers make none below a node.
+		host.Model.addElement(exchange.Entity("Server"), "EcoClass", "Scheduler");
+		Run("export " + File("catalog.xml"));
+		XmlDocument document = new XmlDocument();
+		document.Load(File("catalog.xml"));
+		XmlNamespaceManager ns = new XmlNamespaceManager(document.NameTable);
+		ns.AddNamespace("UML", "href://org.omg/UML/1.3");
+		XmlElement server = (XmlElement)document.SelectSingleNode("//UML:Node[@name='Server']", ns);
+		Assert.Equal("Nightly", server.SelectSingleNode("UML:Namespace.ownedElement/UML:Comment/UML:ModelElement.name", ns)?.InnerText.Trim());
+		Assert.Equal(1, server.SelectNodes("UML:Namespace.ownedElement/UML:Class", ns).Count);
 	}
 
 	[Fact]

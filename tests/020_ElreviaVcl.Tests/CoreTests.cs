@@ -295,6 +295,38 @@ namespace Elrevia.Vcl.IB.Tests
         }
 
         [Fact]
+        public void ABlobIsAssignedFromAnotherBlobOrText()
+        {
+            TIBTransaction tr = file.NewTransaction();
+            tr.StartTransaction();
+            string text = new string('a', 20000) + "end";
+            TIBSQL insert = file.Sql(tr, "INSERT INTO ITEMS (ID, NOTE) VALUES (:ID, :NOTE)");
+            insert.ParamByName("ID").AsInteger = 1;
+            insert.ParamByName("NOTE").AsString = text;
+            insert.ExecQuery();
+            TIBSQL select = file.Sql(tr, "SELECT NOTE FROM ITEMS WHERE ID = 1");
+            select.ExecQuery();
+            insert.ParamByName("ID").AsInteger = 2;
+            insert.ParamByName("NOTE").Assign(select.get_Fields(0));
+            insert.ExecQuery();
+            select.Close();
+            select.SQL.Text = "SELECT NAME FROM ITEMS WHERE ID = 1";
+            file.Exec(tr, "UPDATE ITEMS SET NAME = 'tea leaves' WHERE ID = 1");
+            select.ExecQuery();
+            insert.ParamByName("ID").AsInteger = 3;
+            insert.ParamByName("NOTE").Assign(select.get_Fields(0));
+            insert.ExecQuery();
+            select.Close();
+            select.SQL.Text = "SELECT NOTE FROM ITEMS WHERE ID > 1 ORDER BY ID";
+            select.ExecQuery();
+            Assert.Equal(text, select.get_Fields(0).AsString);
+            select.Next();
+            Assert.Equal("tea leaves", select.get_Fields(0).AsString);
+            select.Close();
+            tr.Commit();
+        }
+
+        [Fact]
         public void BadStatementsAreRefused()
         {
             TIBTransaction tr = file.NewTransaction();
@@ -345,6 +377,43 @@ namespace Elrevia.Vcl.IB.Tests
                 Assert.Contains("NAME = traced", all);
                 Assert.DoesNotContain("DELETE FROM ITEMS WHERE ID = 0", all);
                 Assert.DoesNotContain("Work: [Commit", all);
+            }
+            finally
+            {
+                monitor.Enabled = false;
+            }
+        }
+
+        [Fact]
+        public void MonitorKeepsSeeingStatementsAfterAnotherMonitorIsReleased()
+        {
+            var seen = new List<string>();
+            TIBSQLMonitor released = new TIBSQLMonitor(null);
+            released.Enabled = true;
+            TIBSQLMonitor monitor = new TIBSQLMonitor(null);
+            monitor.OnSQL = (text, time) => { lock (seen) seen.Add(text); };
+            monitor.Enabled = true;
+            try
+            {
+                file.Db.TraceFlags = TTraceFlags.tfTransact;
+                TIBTransaction tr = file.NewTransaction();
+                tr.Name = "Before";
+                tr.StartTransaction();
+                tr.Commit();
+                released.Free();
+                tr.Name = "After";
+                tr.StartTransaction();
+                tr.Commit();
+                file.Db.TraceFlags = 0;
+                string all = "";
+                for (int i = 0; i < 100 && !all.Contains("After: [Commit"); i++)
+                {
+                    Thread.Sleep(50);
+                    lock (seen) all = string.Join("\n", seen);
+                }
+                Assert.Contains("Before: [Start transaction]", all);
+                Assert.Contains("After: [Start transaction]", all);
+                Assert.Contains("After: [Commit", all);
             }
             finally
             {

@@ -37,6 +37,23 @@ namespace Elrevia.Layout.Tests
         }
 
         [Fact]
+        public void TopologicalWalkEndsAtACycleBelowItsRoot()
+        {
+            // a leads into the cycle b -> c -> b; each vertex is handed on once, after those it leads to.
+            Graph graph = Elements.createGraph(Ids.getWhiteId());
+            Vertex a = NewVertex(0), b = NewVertex(100), c = NewVertex(200);
+            graph.addVertex(a); graph.addVertex(b); graph.addVertex(c);
+            graph.addSimpleEdge(Elements.createSimpleEdge(Ids.getWhiteId(), a, b));
+            graph.addSimpleEdge(Elements.createSimpleEdge(Ids.getWhiteId(), b, c));
+            graph.addSimpleEdge(Elements.createSimpleEdge(Ids.getWhiteId(), c, b));
+
+            var walked = new List<object>();
+            for (java.util.Iterator it = LayoutAccess.getLayoutFactoryManager().getTraversalFactory().getTraversalCenter().getTopologicalTraversal(graph).iterator(); it.hasNext();)
+                walked.Add(((com.tormera.modules.nlayout.graph.structure.TraversedGraphElement) it.next()).getId());
+            Assert.Equal(new object[] { c.getId(), b.getId(), a.getId() }, walked);
+        }
+
+        [Fact]
         public void NodeWhoseSubtreeIsRemovedBecomesALeaf()
         {
             Tree tree = Elements.createTree(Ids.getWhiteId());
@@ -98,6 +115,19 @@ namespace Elrevia.Layout.Tests
             body.completeBody(template);
 
             Assert.Equal(new[] { "line 0-50", "line 50-100", "box", "box" }, Kinds(body));
+        }
+
+        [Fact]
+        public void RotatedBoxTakesTheEdgeInOnOneSideAndOutOnTheOther()
+        {
+            // A box 40 wide on a line running down from y 0 to y 100 turns with the line and sits
+            // at its in end: its in side faces the line's start, its out side the line's end.
+            EdgeSegmentRotatedBox box = Elements.createEdgeSegmentRotatedBox(null, new java.awt.Dimension(40, 10));
+            box.attachToLineSegment(Line(0, 100));
+
+            com.tormera.modules.nlayout.geometry.PlaneSegment inSide = box.getInSegments()[0], outSide = box.getOutSegments()[0];
+            Assert.Equal(new[] { 60, 60 }, new[] { inSide.getStartPoint().y, inSide.getEndPoint().y });
+            Assert.Equal(new[] { 100, 100 }, new[] { outSide.getStartPoint().y, outSide.getEndPoint().y });
         }
 
         [Fact]

@@ -59,6 +59,16 @@ public class Db2Tests : DriverJobs
 		}
 	}
 
+	/// <summary>
+	/// The driver reads a parameter's indicator when the statement runs: a null bound before a
+	/// collection still goes in as a null.
+	/// </summary>
+	[Fact]
+	public void ANullBoundBeforeACollectionGoesInAsANull()
+	{
+		NullBoundBeforeACollection();
+	}
+
 	protected override RenverelType VarBinaryType { get { return RenverelType.VarBinary; } }
 
 	/// <summary>

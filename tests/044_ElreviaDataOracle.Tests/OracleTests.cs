@@ -52,6 +52,16 @@ public class OracleTests : DriverJobs
 		}
 	}
 
+	/// <summary>
+	/// The native side reads a parameter's indicator when the statement runs: a null bound before
+	/// a collection still goes in as a null.
+	/// </summary>
+	[Fact]
+	public void ANullBoundBeforeACollectionGoesInAsANull()
+	{
+		NullBoundBeforeACollection();
+	}
+
 	[Fact]
 	public void ALongColumnReadsAsItsText()
 	{

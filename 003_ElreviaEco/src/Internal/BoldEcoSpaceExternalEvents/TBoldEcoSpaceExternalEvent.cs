@@ -11,13 +11,12 @@ namespace Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents
         static TBoldEcoSpaceExternalEvent() => RuntimeHelpers.RunClassConstructor(typeof(Unit).TypeHandle);
 
         /// <summary>
-        /// Fills ObjectID from an "E:" or "I:" message, and only when the caller passes in a
-        /// non-null ObjectID; a null one is left null and nothing is parsed.
+        /// Fills ObjectID from an "E:" or "I:" message with a new id, whether the caller passes in
+        /// an ObjectID or null.
         /// </summary>
         internal static void ParseObjectId(Elrevia.Eco.Internal.BoldEcoSpaceExternalEvents.TBoldEcoSpaceExternalEvent.aen Self, string Event, ref Elrevia.Eco.Internal.BoldDefaultId.TBoldDefaultID ObjectID)
         {
             string IdString = default;
-            if (ObjectID != null)
             {
                 int IdValue, SeparatorPos;
                 TBoldEcoSpaceSubscriptionType SubscriptionType = GetSubscriptionType(Self, Event);
