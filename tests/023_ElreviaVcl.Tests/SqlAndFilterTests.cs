@@ -15,6 +15,7 @@ namespace Elrevia.Vcl.Db.Tests
             Assert.Equal("dbo.Orders", DBCommonUnit.GetTableNameFromSQL("SELECT * FROM dbo.Orders WHERE ID = 1"));
             Assert.Equal("Orders", DBCommonUnit.GetTableNameFromSQL("select * from Orders;"));
             Assert.Equal("", DBCommonUnit.GetTableNameFromSQL("update Orders set Total = 0"));
+            Assert.Equal("Orders", DBCommonUnit.GetTableNameFromSQL("select * from /* main */ Orders where ID = 1"));
             Assert.Equal("Customers", DBCommonUnit.GetTableNameFromQuery("Customers"));
             Assert.False(DBCommonUnit.IsMultiTableQuery("select * from Orders"));
             Assert.True(DBCommonUnit.IsMultiTableQuery("select * from Orders o, Customers c where o.Cust = c.ID"));

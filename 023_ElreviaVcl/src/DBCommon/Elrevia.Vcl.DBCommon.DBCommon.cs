@@ -233,6 +233,7 @@ namespace Elrevia.Vcl.DBCommon
 										p = p + 1;
 									}
 									while((p <= length) && ((state.SQL[p - 1] != '*') || (p >= length) || (state.SQL[p] != '/')));
+									if(p <= length) p = p + 2;
 								}
 								else
 								{
