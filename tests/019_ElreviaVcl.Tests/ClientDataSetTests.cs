@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using Elrevia.Vcl.ADONETDb;
 using Elrevia.Vcl.Classes;
 using Elrevia.Vcl.Db;
@@ -104,6 +105,52 @@ namespace Elrevia.Vcl.DBClient.Tests
             Assert.True(source.Locate("ID", 1, default(TLocateOptions)));
             Assert.Equal(3.0, source.FieldByName("PRICE").AsFloat);
             Assert.True(source.Locate("NAME", "plum", default(TLocateOptions)));
+        }
+
+        /// <summary>A client whose fields carry properties (FIELDPROPS) in its delta.</summary>
+        class PropsClient : TClientDataSet
+        {
+            public PropsClient(Component owner) : base(owner) { }
+
+            public void SetFieldProps(TField field, string name, string value)
+            {
+                var stream = new TMemoryStream();
+                var writer = new TWriter(stream);
+                writer.WriteListBegin();
+                writer.WriteStr(name);
+                writer.WriteStringValue(value);
+                writer.WriteListEnd();
+                var bytes = new byte[4 + stream.Size];
+                BitConverter.GetBytes((int)stream.Size).CopyTo(bytes, 0);
+                stream.Position = 0;
+                stream.Read(bytes, 4, (int)stream.Size);
+                IntPtr attr = Marshal.StringToHGlobalAnsi("FIELDPROPS"), data = Marshal.AllocHGlobal(bytes.Length);
+                Marshal.Copy(bytes, 0, data, bytes.Length);
+                DSBase.AddOptParameter((uint)field.FieldNo, attr, 11u << 16, (uint)bytes.Length, data);
+            }
+        }
+
+        [Fact]
+        public void FieldPropertiesInTheDeltaReachEachOfItsFields()
+        {
+            var owner = new Owner();
+            TDataSet source = Goods(owner);
+            var provider = new TDataSetProvider(owner) { DataSet = source, ResolveToDataSet = true };
+            TComponentHelper.SetName(provider, "GoodsProvider");
+            string labels = null;
+            provider.set_BeforeUpdateRecord((object sender, TDataSet sourceDS, TCustomClientDataSet deltaDS, TUpdateKind kind, ref bool applied) =>
+                labels = deltaDS.FieldByName("NAME").get_DisplayLabel() + "|" + deltaDS.FieldByName("QTY").get_DisplayLabel());
+            var client = new PropsClient(owner) { ProviderName = "GoodsProvider" };
+            client.Open();
+            client.SetFieldProps(client.FieldByName("NAME"), "DisplayLabel", "Goods");
+            client.SetFieldProps(client.FieldByName("QTY"), "DisplayLabel", "Quantity");
+            client.Edit();
+            client.FieldByName("QTY").AsInteger = 11;
+            client.Post();
+            Assert.Equal(0, client.ApplyUpdates(-1));
+            Assert.Equal("Goods|Quantity", labels);
+            Assert.True(source.Locate("ID", 1, default(TLocateOptions)));
+            Assert.Equal(11, source.FieldByName("QTY").AsInteger);
         }
 
         [Theory]

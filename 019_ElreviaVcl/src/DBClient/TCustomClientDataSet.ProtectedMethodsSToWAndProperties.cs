@@ -182,7 +182,7 @@ namespace Elrevia.Vcl.DBClient
                 // 0.
                 int count = Values != null ? Values.Length : 0;
                 // With a master dataset, index field 0 is taken by the link, so values start at
-                // index field 1; FieldCount still counts only the supplied values.
+                // index field 1 and FieldCount counts the link too.
                 if (MasterDataSet == null)
                 {
                     for (int i = 0; i < count; i++)
@@ -193,7 +193,7 @@ namespace Elrevia.Vcl.DBClient
                 {
                     for (int i = 0; i < count; i++)
                         GetIndexField(i + 1).AssignValue(Values[i]);
-                    KeyBuffers[(int)CurrentKeyIndex].FieldCount = count;
+                    KeyBuffers[(int)CurrentKeyIndex].FieldCount = count + 1;
                 }
                 KeyBuffers[(int)CurrentKeyIndex].Modified = Modified;
             }

@@ -472,10 +472,12 @@ namespace Elrevia.Vcl.Provider
                   }
                   value = deltaDataSet.InternalGetOptionalParam("FIELDPROPS", field.FieldNo);
                   if (!Elrevia.Vcl.Variants.Unit.VarIsNull(value) && !Elrevia.Vcl.Variants.Unit.VarIsClear(value) && Elrevia.Vcl.Variants.Unit.VarIsArray(value)) {
-                    // The stream is sized to the array's high bound; the property list is then
-                    // read back into the field.
-                    stream.Size = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(value, 1);
+                    // The stream is sized to the array's length and rewound for each field; the
+                    // property list is then read back into the field.
+                    stream.Size = Elrevia.Vcl.Variants.Unit.VarArrayHighBound(value, 1) + 1;
+                    stream.Position = 0;
                     stream.Write((byte[])value, Convert.ToInt32(stream.Size));
+                    stream.Position = 0;
                     value = Elrevia.Vcl.Variants.Unit.Null();
                     reader = new TPropReader(stream, 1024);
                     try {
