@@ -551,8 +551,7 @@ namespace Elrevia.Data.Oracle
                 // Each branch adds OR only if a later branch will also append, so the OR-joined
                 // group never ends in a dangling OR. TT_SNAPSHOT and TT_TEMP add no condition of
                 // their own.
-                if ( (((eTable & TableType.View) != 0)) || (((eTable & TableType.Synonym) != 0)) || 
-				   (((eTable & TableType.Snapshot) != 0)) || ((eTable & TableType.TempTable) != 0) )
+                if ( (((eTable & TableType.View) != 0)) || (((eTable & TableType.Synonym) != 0)) )
 					whereClause.Append(" OR ");
 			}
 
@@ -561,8 +560,7 @@ namespace Elrevia.Data.Oracle
 			{
 		  		whereClause.Append("(A.OBJECT_TYPE = 'VIEW')");
 			
-		  		if ( ((eTable & TableType.Synonym) != 0) || ((eTable & TableType.Snapshot) != 0) ||
-					((eTable & TableType.TempTable) != 0) )
+		  		if ( ((eTable & TableType.Synonym) != 0) )
 					whereClause.Append(" OR ");
 			} // TT_VIEW
 
@@ -570,9 +568,6 @@ namespace Elrevia.Data.Oracle
 			if ( ((eTable & TableType.Synonym) != 0)) 
 			{
               whereClause.Append("(A.OBJECT_TYPE = 'SYNONYM')");
-		  
-			  if ( ((eTable & TableType.Snapshot) != 0) || ((eTable & TableType.TempTable) != 0) )
-				whereClause.Append(" OR ");
 			} // TT_SYNONYM
 
 			// With no type flag set the filter is skipped and every valid object type is returned.

@@ -223,9 +223,9 @@ namespace Elrevia.Data.Oracle
 	ptr_szTableOwner_ = ptr_szTableOwner.ToPointer();
 	ptr_szTableName_ = ptr_szTableName.ToPointer();
 	ptr_szColumnName_ = ptr_szColumnName.ToPointer();
+	result = _SQLGetProcedureCols(hdbc, ptr_hstmt_, ptr_szTableQualifier_, cbTableQualifier,
+	  ptr_szTableOwner_, cbTableOwner, ptr_szTableName_, cbTableName, ptr_szColumnName_, cbColumnName);
       }
-      result = _SQLGetProcedureCols(hdbc, ptr_hstmt_, ptr_szTableQualifier_, cbTableQualifier,
-	ptr_szTableOwner_, cbTableOwner, ptr_szTableName_, cbTableName, ptr_szColumnName_, cbColumnName);
       Marshal.FreeHGlobal(ptr_szTableQualifier);
       Marshal.FreeHGlobal(ptr_szTableOwner);
       Marshal.FreeHGlobal(ptr_szTableName);
@@ -253,9 +253,9 @@ namespace Elrevia.Data.Oracle
 	ptr_hstmt_ = ptr_hstmt;
 	ptr_szTableOwner_ = ptr_szTableOwner.ToPointer();
 	ptr_szTableName_ = ptr_szTableName.ToPointer();
+	result = _SQLPrimaryKeys(hdbc, ptr_hstmt_, ptr_szTableQualifier_, cbTableQualifier,
+	  ptr_szTableOwner_, cbTableOwner, ptr_szTableName_, cbTableName);
       }
-      result = _SQLPrimaryKeys(hdbc, ptr_hstmt_, ptr_szTableQualifier_, cbTableQualifier,
-	ptr_szTableOwner_, cbTableOwner, ptr_szTableName_, cbTableName);
       
       Marshal.FreeHGlobal(ptr_szTableQualifier);
       Marshal.FreeHGlobal(ptr_szTableOwner);

@@ -90,6 +90,20 @@ public class OracleTests : DriverJobs
 		ProcedureCallText("BEGIN :1 := P(:2,:3); END;", false);
 	}
 
+	/// <summary>
+	/// Snapshots and temporary tables add no condition of their own: asked for beside tables,
+	/// views or synonyms, the list is that of the others.
+	/// </summary>
+	[Fact]
+	public void MetaData_TablesAskedWithSnapshotsOrTempTablesAreListed()
+	{
+		Exec("CREATE VIEW V AS SELECT ID FROM T");
+		ISQLMetaData md = conn.GetMetaData();
+		Assert.Equal(new object[] { "T" }, Column(md.GetTables("", TableType.Table | TableType.Snapshot), "TableName"));
+		Assert.Equal(new object[] { "V" }, Column(md.GetTables("", TableType.View | TableType.TempTable), "TableName"));
+		Assert.Empty(md.GetTables("", TableType.Synonym | TableType.Snapshot).Rows);
+	}
+
 	protected override void CheckMetaData(DataTable tables, DataTable cols, DataTable idx, DataTable pars)
 	{
 		Assert.Equal("SCOTT", tables.Rows[0]["SchemaName"]);
