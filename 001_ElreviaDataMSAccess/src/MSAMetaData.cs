@@ -850,12 +850,12 @@ namespace Elrevia.Data.MSAccess
             if (nInfo == 0)
             {
               iType = IndexType.Undefined;
-              // A value of 1 in column 8 marks the index non-unique and 0 marks it unique; any
+              // A value of 1 in column 8 marks the index unique and 0 marks it non-unique; any
               // other value leaves the IndexType Undefined.
               if (nShortInfo == 1)
-                iType |= IndexType.NonUnique;
-              if (nShortInfo == 0)
                 iType |= IndexType.Unique;
+              if (nShortInfo == 0)
+                iType |= IndexType.NonUnique;
               dr["IndexType"] = iType;
             }
             
@@ -943,13 +943,13 @@ namespace Elrevia.Data.MSAccess
           RenverelErrorCode.RenverelCheck(cursor, hr);
           if (nFlag == 0)
           {
-            // Provider kind 2 maps to Function and 3 to StoredProcedure; any other value leaves
+            // Provider kind 2 maps to StoredProcedure and 3 to Function; any other value leaves
             // ProcType unset.
             if (nShortInfo == 2)
-              dr["ProcType"] = (int)ProcedureType.Function;
+              dr["ProcType"] = (int)ProcedureType.Procedure;
 
             if (nShortInfo == 3)
-              dr["ProcType"] = (int)ProcedureType.Procedure;
+              dr["ProcType"] = (int)ProcedureType.Function;
           }
 
           pTable.Rows.Add(dr);

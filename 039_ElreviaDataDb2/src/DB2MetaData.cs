@@ -791,12 +791,12 @@ namespace Elrevia.Data.Db2
 					RenverelErrorCode.RenverelCheck(procCursor, iRet);		
 					if(iLen == 0)
 					{
-						// A type code of 1 maps to a function and 2 to a procedure. Any other code
+						// A type code of 1 maps to a procedure and 2 to a function. Any other code
 						// leaves ProcType at DBNull.
 						if(sProcType == 1)
-							row["ProcType"] = ((int)RenverelProcType.eFUNCTION);
-						if(sProcType == 2)
 							row["ProcType"] = ((int)RenverelProcType.ePROCEDURE);
+						if(sProcType == 2)
+							row["ProcType"] = ((int)RenverelProcType.eFUNCTION);
 					}
 
 					iRet = procCursor.GetShort(3, ref iInParams, ref iLen);    

@@ -89,6 +89,12 @@ public class Db2Tests : DriverJobs
 		ProcedureCallText("[?=] CALL P(?,?)", true);
 	}
 
+	[Fact]
+	public void MetaData_TellsFunctionsFromProcedures()
+	{
+		ProceduresAndFunctionsListedByKind();
+	}
+
 	protected override void CheckMetaData(DataTable tables, DataTable cols, DataTable idx, DataTable pars)
 	{
 		Assert.Equal((int)TableType.View, tables.Rows[1]["TableType"]);

@@ -316,6 +316,19 @@ public abstract class DriverJobs : IDisposable
 	}
 
 	/// <summary>
+	/// A routine with a return value is listed as a function, one without as a stored procedure.
+	/// </summary>
+	protected void ProceduresAndFunctionsListedByKind()
+	{
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('P1', 'SELECT ?1')");
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('F1', 'SELECT ?1')");
+		Exec("INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('F1', 'R', 0, 'RETURN', 'INTEGER')");
+		DataTable procs = conn.GetMetaData().GetProcedures("", ProcedureType.Procedure | ProcedureType.Function);
+		Assert.Equal(new object[] { "F1", "P1" }, Column(procs, "ProcName"));
+		Assert.Equal(new object[] { (int)ProcedureType.Function, (int)ProcedureType.Procedure }, Column(procs, "ProcType"));
+	}
+
+	/// <summary>
 	/// What each driver makes of the catalogue beyond the names.
 	/// </summary>
 	protected abstract void CheckMetaData(DataTable tables, DataTable cols, DataTable idx, DataTable pars);

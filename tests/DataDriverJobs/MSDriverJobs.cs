@@ -66,6 +66,20 @@ public abstract class MSDriverJobs : DriverJobs
 		ProcedureCallText(" { ? = CALL P(?,?)}", true);
 	}
 
+	/// <summary>
+	/// The index rowset marks a unique index unique and a plain one not; the procedure rowset
+	/// tells a function from a stored procedure.
+	/// </summary>
+	[Fact]
+	public void MetaData_TellsUniqueIndicesAndFunctionsApart()
+	{
+		Exec("CREATE INDEX IX_T_D ON T(D)");
+		DataTable idx = conn.GetMetaData().GetIndices("T", IndexType.Unique | IndexType.NonUnique);
+		Assert.Equal((short)IndexType.Unique, idx.Select("IndexName = 'IX_T_NAME'")[0]["IndexType"]);
+		Assert.Equal((short)IndexType.NonUnique, idx.Select("IndexName = 'IX_T_D'")[0]["IndexType"]);
+		ProceduresAndFunctionsListedByKind();
+	}
+
 	protected override void CheckMetaData(DataTable tables, DataTable cols, DataTable idx, DataTable pars)
 	{
 		Assert.Equal((int)TableType.View, tables.Rows[1]["TableType"]);

@@ -231,11 +231,7 @@ int SQLObjGetProc(sq_stmt *s, const char *cat, const char *owner, const char *pr
 {
   (void)cat; (void)owner;
   return sq_catalog(s, "SELECT " LEAD "NULL AS PROCEDURE_CATALOG, NULL AS PROCEDURE_SCHEMA, PROC_NAME AS PROCEDURE_NAME, "
-#ifdef MSS
     "CASE WHEN EXISTS (SELECT 1 FROM SYS_PROCEDURE_PARAMS a WHERE a.PROC_NAME = p.PROC_NAME AND a.DIRECTION = 'RETURN') THEN 3 ELSE 2 END "
-#else
-    "CASE WHEN EXISTS (SELECT 1 FROM SYS_PROCEDURE_PARAMS a WHERE a.PROC_NAME = p.PROC_NAME AND a.DIRECTION = 'RETURN') THEN 2 ELSE 3 END "
-#endif
     "AS PROCEDURE_TYPE FROM SYS_PROCEDURES p WHERE (?1 IS NULL OR PROC_NAME LIKE ?1) ORDER BY PROC_NAME", proc, NULL, ncols);
 }
 
@@ -257,11 +253,7 @@ int SQLObjGetIndices(sq_stmt *s, const char *cat, const char *owner, const char 
   (void)cat; (void)owner;
   return sq_catalog(s, "SELECT " LEAD "NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name AS TABLE_NAME, "
     "NULL AS INDEX_CATALOG, NULL AS INDEX_SCHEMA, il.name AS INDEX_NAME, il.origin = 'pk' AS PRIMARY_KEY, "
-#ifdef MSS
     "il.\"unique\" AS \"UNIQUE\", "
-#else
-    "NOT il.\"unique\" AS \"UNIQUE\", "
-#endif
     "0 AS CLUSTERED, 1 AS TYPE, NULL AS FILL_FACTOR, NULL AS INITIAL_SIZE, NULL AS NULLS, 0 AS SORT_BOOKMARKS, "
     "1 AS AUTO_UPDATE, NULL AS NULL_COLLATION, ii.seqno + 1 AS ORDINAL_POSITION, ii.name AS COLUMN_NAME, "
     "NULL AS COLUMN_GUID, NULL AS COLUMN_PROPID, CASE WHEN ii.desc THEN 2 ELSE 1 END AS COLLATION, "
