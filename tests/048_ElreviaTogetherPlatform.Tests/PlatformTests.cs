@@ -70,6 +70,7 @@ public class PlatformTests : IDisposable, EventListener
 	{
 		Assert.Equal(dir + "\\Config", PluginConfigAccess.getInstance().getDirectory(PluginConfigDirectory.PLUGIN_CONFIG_HOME));
 		Assert.Equal(dir + "\\Patterns", PluginConfigAccess.getInstance().getDirectory(PluginConfigDirectory.PLUGIN_DESIGN_PATTERNS_DIR));
+		Assert.Equal(dir + "\\Config\\TgModel", PluginConfigAccess.getInstance().getDirectory(PluginConfigDirectory.PLUGIN_INTEGRATION_MODEL_DIR));
 		Assert.Equal(6, ConfigAccess.getInstance().getDefaultLevel().getOption("Print.PaperSize").ValueAsInteger);
 		// The Note images 008's module registered, which 038's resource manager took as it was loaded.
 		Element note = host.Model.addElement(host.Diagram, "Note", "n");

@@ -26,6 +26,7 @@ namespace Elrevia.Together.Platform.Plugin
 			{
 			
 			case PluginConfigDirectory.PLUGIN_CONFIG_HOME:
+			case PluginConfigDirectory.PLATFORM_CONFIG_HOME:
 			{
 				// PLUGIN_DIR is joined with a backslash. If the installation directory is null,
 				// the result is just "\Config".
@@ -38,8 +39,7 @@ namespace Elrevia.Together.Platform.Plugin
 				break;
 
 			case PluginConfigDirectory.PLUGIN_INTEGRATION_MODEL_DIR:
-				// Uses the platform's own config home, not the plugin directory. Any unlisted
-				// kind, including PLATFORM_CONFIG_HOME itself, returns null.
+				// Lies in the platform's config home. Any unlisted kind returns null.
 				string sDir = getDirectory(PluginConfigDirectory.PLATFORM_CONFIG_HOME);
 				if(sDir != null)
 				{
