@@ -161,14 +161,14 @@ namespace Elrevia.Together.EcoSourceModel
 				MaintainAutoCode();
 
 				// deal with methods
-				if (oldclass != null && LinkClass == null) 
+				if (oldclass != null && LinkClass != oldclass) 
 				{
 					// make a new SCI Element 
 					this.SetSciElement(Owner.AddNewClassToSci(Name,"Association"));
 					TaggedValueChanged();
 					oldclass.SetMetaTag(null);
 				}
-				if (oldclass == null && LinkClass != null) 
+				if (oldclass != LinkClass && LinkClass != null) 
 				{
 					// now deal with changing the sci
 					SciElement oldsci =  GetSciElement();

@@ -310,5 +310,24 @@ namespace Elrevia.Together.EcoSourceModel.Tests
             Assert.Equal(new EcoElement[] { null }, changed);
             Assert.Equal(new[] { "BillingPackage", "ShopPackage" }, model.Packages.Cast<EcoPackage>().Select(p => p.Name).OrderBy(n => n));
         }
+
+        /// <summary>An association given another link class moves to it: its element, its stereotype and tagged values go with it, and the old class is a plain class again.</summary>
+        [Fact]
+        public void AnAssociationGivenAnotherLinkClassMovesToIt()
+        {
+            EcoPackage package = ShopModel().Packages.Cast<EcoPackage>().Single();
+            EcoAssociation employment = package.Associations.Cast<EcoAssociation>().Single();
+            employment.TaggedValues.SetTaggedValue("Ts.Alias", "Job");
+            EcoClass contract = package.AddNewClass(), tenure = package.AddNewClass();
+            contract.Name = "Contract";
+            tenure.Name = "Tenure";
+            employment.LinkClass = contract;
+            employment.LinkClass = tenure;
+            Assert.Same(tenure.GetSciElement(), employment.GetSciElement());
+            CodeTypeDeclaration code = TypeOf(project.Sci, "Shop.Tenure");
+            Assert.True(Has(code, "UmlElement", "AssociationClass"));
+            Assert.True(Has(code, "UmlTaggedValue", "Ts.Alias"));
+            Assert.False(Has(TypeOf(project.Sci, "Shop.Contract"), "UmlElement", "AssociationClass"));
+        }
     }
 }
