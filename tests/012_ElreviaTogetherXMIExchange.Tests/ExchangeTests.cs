@@ -140,6 +140,41 @@ public class ExchangeTests : IDisposable
 		}
 	}
 
+	/// <summary>A flow of a TCC export, written with the ids of that export: its stereotype is written in
+	/// its tag.</summary>
+	[Fact]
+	public void FlowCarriesItsStereotypeInItsTag()
+	{
+		Run("export " + File("catalog.xml"));
+		Elrevia.Together.XMIExchange.util.XMI11Export.export(File("tcc.xml"), false, false, true, null);
+		Entity client = (Entity)host.Model.addElement(host.Diagram, "Object", "order1"), supplier = (Entity)host.Model.addElement(host.Diagram, "Object", "order2");
+		Link flow = host.Model.addLink(host.Diagram, "Object Flow", client, supplier);
+		flow.setPropertyValue("@stereotype", "become");
+		Elrevia.Together.XMIExchange.util.XMLWriter writer = new Elrevia.Together.XMIExchange.util.XMLWriter(File("flow.xml"), "UTF-8");
+		writer.write("<XMI xmlns:UML='href://org.omg/UML/1.3'>");
+		new XMIFlow(writer, flow, null).writeXMI11Element();
+		writer.write("</XMI>");
+		writer.close();
+		XmlDocument document = new XmlDocument();
+		document.Load(File("flow.xml"));
+		XmlNamespaceManager ns = new XmlNamespaceManager(document.NameTable);
+		ns.AddNamespace("UML", "href://org.omg/UML/1.3");
+		Assert.NotEqual("", ((XmlElement)document.SelectSingleNode("//UML:Flow", ns)).GetAttribute("stereotype"));
+		Assert.Equal("", document.DocumentElement.InnerText.Trim());
+	}
+
+	/// <summary>An exported element's export status and id are found by its unique name's text as by the element.</summary>
+	[Fact]
+	public void ExportedElementIsFoundByItsUniqueName()
+	{
+		Run("export " + File("catalog.xml"));
+		Entity customer = exchange.Entity("Customer");
+		Assert.True(Elrevia.Together.XMIExchange.util.XMI11Export.isExported(customer.getUniqueName().getUin()));
+		string id = Elrevia.Together.XMIExchange.util.XMI11Export.getIdref(customer.getUniqueName().getUin());
+		Assert.NotNull(id);
+		Assert.Equal(Elrevia.Together.XMIExchange.util.XMI11Export.getIdref(customer), id);
+	}
+
 	[Fact]
 	public void ImportActionGivesTheExportedElementsInAnEmptyModel()
 	{

@@ -69,9 +69,8 @@ namespace Elrevia.Together.XMIExchange.elements
             myWriter.writeAttribute("isSpecification", isSpecificationValue());
             myWriter.writeAttribute("source", source);
             myWriter.writeAttribute("target", target);
-            // The tag is self-closed here; the stereotype follows it rather than nesting inside.
-            myWriter.writeCloseBrasket(true);
             writeStereotype();
+            myWriter.writeCloseBrasket(true);
 
         }
 	

@@ -248,7 +248,7 @@ namespace Elrevia.Together.XMIExchange.util
             if (uniqueName == null)
                 return false;
 
-            if (exportedElements.containsKey(uniqueName))
+            if (isExported(InterchangeUtils.getExportData().getModel().findElement(uniqueName) as Entity))
                 return true;
 
             return false;
@@ -552,7 +552,7 @@ namespace Elrevia.Together.XMIExchange.util
             if (uniqueName == null)
                 return null;
 
-            return (string) exportedElements.get(uniqueName);
+            return getIdref(InterchangeUtils.getExportData().getModel().findElement(uniqueName) as Entity);
         }
 
         public static string getIdref(Entity rwiElement)
