@@ -109,9 +109,10 @@ internal class ColumnListBox : ListBox
 			  offset++;
 			}
               }
-              // Guarded by Count because setting index 0 on an empty list throws.
+              // With no match no column is preselected, so closing the list without a pick
+              // leaves the value as it was.
               if(bMatch == false && Items.Count > 0)
-                SelectedIndex = 0;
+                SelectedIndex = -1;
         }
         return Items.Count>0;
      }

@@ -118,9 +118,9 @@ namespace Elrevia.Data.Web
             }
             else
             {
-                // The URL uses the request host with the application path, and the file sits in
-                // the application root, so the web server can serve it directly.
-                sWebURL = "http://" + Page.Request.Url.Authority + Page.Request.ApplicationPath + "/" + sImageFileName;
+                // The URL uses the request's scheme, host and port with the application path, and
+                // the file sits in the application root, so the web server can serve it directly.
+                sWebURL = Page.Request.Url.GetLeftPart(UriPartial.Authority) + Page.Request.ApplicationPath + "/" + sImageFileName;
                 sImageFileName = sCacheDir + sImageFileName;
                 Page.Session[ID + "ElreviaImageFile"] = sImageFileName;
             }
@@ -533,7 +533,7 @@ namespace Elrevia.Data.Web
                             // The URL points back at this same page with the control ID in the
                             // query string. OnPreRender then answers that request with the bytes
                             // saved in the session just above.
-                            this.ImageUrl = "http://" + this.Page.Request.Url.Authority + this.Page.Request.Url.AbsolutePath + "?elreviaimageid=" + ID;
+                            this.ImageUrl = this.Page.Request.Url.GetLeftPart(UriPartial.Authority) + this.Page.Request.Url.AbsolutePath + "?elreviaimageid=" + ID;
                         }
 
                         base.DataBind();

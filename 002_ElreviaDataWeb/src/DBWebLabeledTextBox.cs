@@ -450,7 +450,8 @@ namespace Elrevia.Data.Web
         /// <summary>
         /// Sets a child's pixel width to its share of the control width, minus both borders and 2
         /// px padding on each side. For example, with a width of 200, 50% and BorderWidth 1, the
-        /// result is 200/2 - 6 = 94px. The digits after the decimal point are cut off as text.
+        /// result is 200/2 - 6 = 94px. The digits after the decimal point are cut off as text, and a
+        /// share too small for the borders and padding gives 0px.
         /// </summary>
         private void setWidth(WebControl webControl, int iPercent)
         {
@@ -460,6 +461,8 @@ namespace Elrevia.Data.Web
             if (Width.Value < 120)
                 Width = Unit.Parse(System.Convert.ToString(120) + "px");
             double dPixels = ((Width.Value / amount) - ((2 + BorderWidth.Value) * 2));
+            if (dPixels < 0)
+                dPixels = 0;
             string sPixels = dPixels.ToString();
             int decimalPoint = sPixels.IndexOf(".");
             if (decimalPoint > 0)

@@ -80,8 +80,9 @@ namespace Elrevia.Data.Web
 
             String TrueValues = BdwResources.GetString("TrueValues");
 
-            // This is a substring search in the resource text. s1 is lower-cased first but s2 is
-            // searched as given. When s1 is a true value, the result is whether s2 is one too.
+            // This is a substring search in the resource text, with s1 and s2 lower-cased first.
+            // When s1 is a true value, the result is whether s2 is one too.
+            s2 = s2.ToLower();
             if (TrueValues.IndexOf(s1.ToLower()) >= 0)
                 return TrueValues.IndexOf(s2) >= 0;
 

@@ -1494,10 +1494,11 @@ namespace Elrevia.Data.Web
 		protected bool BooleanCompare(string s1, string s2)
 		{
 			// Any value found in the TrueValues resource string counts as true; two values are
-			// equal when both are true or both are not. Only s1 is lowercased before the lookup.
+			// equal when both are true or both are not. Both are lowercased before the lookup.
 			if (s1 == "")
 				return (s2 == "");
 			string sTrue = BdwResources.GetString("TrueValues");
+			s2 = s2.ToLower();
 			if (sTrue.IndexOf(s1.ToLower()) >= 0)
 				return (sTrue.IndexOf(s2) >= 0);
 			if (s2 == "" || sTrue.IndexOf(s2) >= 0)

@@ -63,10 +63,10 @@ namespace Elrevia.Data.Web
                      }
               }
 
-              // With no match the first table is preselected; on an empty DataSet this assignment
-              // throws, and the editor's catch swallows it.
+              // With no match no table is preselected, so closing the list without a pick leaves
+              // the value as it was.
               if(bMatch == false)
-                SelectedIndex = 0;
+                SelectedIndex = -1;
         }
      }
 

@@ -2,6 +2,10 @@ using System.Collections;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using System.Text.RegularExpressions;
 using Elrevia.Data.Web;
 using Xunit;
@@ -55,6 +59,81 @@ public class DataWebPageTests : IClassFixture<WebSite>
 		Assert.Null(page.Value("ActiveBox"));
 		Assert.Equal("4", page.Value("CountryRadio"));
 		Assert.Equal("2005 June 1", CalendarDay(page));
+	}
+
+	[Fact]
+	public void AnImageUrlKeepsTheSchemeAndPortThePageWasReachedBy()
+	{
+		// The page as a browser reaches it over https through a proxy, on the site's own port;
+		// once served from the session and once from a cached file.
+		File.WriteAllText(Path.Combine(site.Root, "Cached.aspx"), File.ReadAllText(Path.Combine(site.Root, "Default.aspx"))
+			.Replace("id=\"PhotoImg\"", "id=\"PhotoImg\" UseCacheFile=\"true\""));
+		string https = "https://127.0.0.1:" + new System.Uri(site.Url).Port + "/";
+		foreach (string page in new[] { "Default.aspx", "Cached.aspx" })
+		{
+			var req = (HttpWebRequest)WebRequest.Create(site.Url.Replace("Default.aspx", page));
+			req.KeepAlive = false;	// the proxy's scheme stays with the connection it came on
+			req.Headers.Add("X-Forwarded-For", "192.0.2.1");
+			req.Headers.Add("X-Forwarded-Proto", "https");
+			string html;
+			using (var resp = req.GetResponse())
+			using (var r = new StreamReader(resp.GetResponseStream()))
+				html = r.ReadToEnd();
+			string src = Regex.Match(html, "<img id=\"PhotoImg\" src=\"([^\"]*)\"").Groups[1].Value;
+			Assert.StartsWith(https, src);
+			Assert.Contains(page == "Default.aspx" ? "Default.aspx?elreviaimageid=PhotoImg" : "/_DBWebImgPhotoImg", src);
+		}
+	}
+
+	[Fact]
+	public void ACaptionBesideAFullWidthTextBoxLeavesTheValueShown()
+	{
+		string page = Path.Combine(site.Root, "Caption.aspx");
+		File.WriteAllText(page, File.ReadAllText(Path.Combine(site.Root, "Default.aspx"))
+			.Replace("Caption=\"City\"", "Caption=\"City\" TextBoxPortion=\"100%\""));
+		var client = new PageClient(site.Url.Replace("Default.aspx", "Caption.aspx"));
+		client.Get();
+		Assert.Equal("London", client.Value("CityBox"));
+		Assert.DoesNotContain("InternalError", client.Html);
+	}
+
+	[Fact]
+	public void TrueBooleanTextsCompareEqualWhateverTheirCase()
+	{
+		Assert.True(ClassUtils.CompareObjects("true", "True", "System.Boolean"));
+		Assert.False(ClassUtils.CompareObjects("no", "YES", "System.Boolean"));
+	}
+
+	[Fact]
+	public void AnUnchangedTrueInTheGridIsNoEditForUndo()
+	{
+		// The page with the grid editing the Active column in place of the check box; it posts a
+		// true value back as "True".
+		string page = Path.Combine(site.Root, "Active.aspx");
+		File.WriteAllText(page, Regex.Replace(File.ReadAllText(Path.Combine(site.Root, "Default.aspx")), "<dbw:DBWebCheckBox [^\n]*\n", "")
+			.Replace("<asp:BoundColumn DataField=\"Phone\" />", "<asp:BoundColumn DataField=\"Phone\" /><asp:BoundColumn DataField=\"Active\" />"));
+		var client = new PageClient(site.Url.Replace("Default.aspx", "Active.aspx"));
+		client.Get();
+		client.Post("NameBox", "Ann");
+		client.Post("Customers:Next", "Next");
+		client.Post("Customers:Next", "Next");
+		client.Post("Customers:Next", "Next");
+		client.Post("Customers:Undo", "Undo");
+		Assert.Equal("Ada", client.Value("NameBox"));
+	}
+
+	[Fact]
+	public void ClosingTheTableOrColumnListWithoutAPickLeavesAValueThatNamesNone()
+	{
+		var data = new DataSet();
+		data.Tables.Add("Customers").Columns.Add("Name", typeof(string));
+		data.Tables.Add("Countries");
+		var box = new DBWebTextBox { DBDataSource = new DBWebDataSource { DataSource = data }, TableName = "Customers" };
+		DropDown closed = new DropDown(box, -1), first = new DropDown(box, 0);
+		Assert.Equal("", new TableNamePropEditor().EditValue(closed, closed, ""));
+		Assert.Equal("", new ColumnNamePropEditor().EditValue(closed, closed, ""));
+		Assert.Equal("Customers", new TableNamePropEditor().EditValue(first, first, ""));
+		Assert.Equal("Name", new ColumnNamePropEditor().EditValue(first, first, ""));
 	}
 
 	[Fact]
@@ -266,6 +345,23 @@ public class DataWebPageTests : IClassFixture<WebSite>
 		page.Post("Customers:Next", "Next");
 		Assert.Equal("Bruno", page.Value("NameBox"));
 	}
+}
+
+/// <summary>A property drop-down in the designer that the user closes with the given pick, or none (-1).</summary>
+class DropDown : ITypeDescriptorContext, IWindowsFormsEditorService
+{
+	readonly object instance;
+	readonly int pick;
+	public DropDown(object instance, int pick) { this.instance = instance; this.pick = pick; }
+	public IContainer Container { get { return null; } }
+	public object Instance { get { return instance; } }
+	public PropertyDescriptor PropertyDescriptor { get { return null; } }
+	public bool OnComponentChanging() { return true; }
+	public void OnComponentChanged() { }
+	public object GetService(System.Type t) { return t == typeof(IWindowsFormsEditorService) ? this : null; }
+	public void CloseDropDown() { }
+	public void DropDownControl(Control control) { if (pick >= 0) ((ListBox)control).SelectedIndex = pick; }
+	public DialogResult ShowDialog(Form dialog) { return DialogResult.Cancel; }
 }
 
 static class Bytes

@@ -26,6 +26,9 @@ public class WebSite : IDisposable
 		Directory.CreateDirectory(Path.Combine(Root, "bin"));
 		foreach (string f in new[] { "Default.aspx", "web.config", "data.xml", "lighttpd.conf" })
 			File.Copy(Path.Combine(example, f), Path.Combine(Root, f));
+		// As behind a proxy that ends TLS: the scheme it was reached by comes in X-Forwarded-Proto.
+		File.AppendAllText(Path.Combine(Root, "lighttpd.conf"), "server.modules += ( \"mod_extforward\" )\n" +
+			"extforward.forwarder = ( \"127.0.0.1\" => \"trust\" )\nextforward.headers = ( \"X-Forwarded-For\", \"X-Forwarded-Proto\" )\n");
 		foreach (string f in Directory.GetFiles(Path.Combine(example, "bin"), "*.dll"))
 			File.Copy(f, Path.Combine(Root, "bin", Path.GetFileName(f)));
 		int webPort = FreePort(), fcgiPort = FreePort();
