@@ -420,5 +420,31 @@ namespace Elrevia.Vcl.IB.Tests
                 monitor.Enabled = false;
             }
         }
+
+        [Fact]
+        public void MonitorSeesEveryTraceLoggedWhileTheWriterSendsTheQueue()
+        {
+            var seen = new HashSet<string>();
+            TIBSQLMonitor monitor = new TIBSQLMonitor(null);
+            monitor.OnSQL = (text, time) => { lock (seen) seen.Add(text); };
+            monitor.Enabled = true;
+            try
+            {
+                IIBSQLMonitorHook hook = Elrevia.Vcl.IBSQLMonitor.Unit.MonitorHook();
+                for (int i = 0; i < 20000; i++)
+                    hook.SendMisc("trace " + i);
+                int count = 0;
+                for (int i = 0; i < 400 && count < 20000; i++)
+                {
+                    Thread.Sleep(50);
+                    lock (seen) count = seen.Count;
+                }
+                Assert.Equal(20000, count);
+            }
+            finally
+            {
+                monitor.Enabled = false;
+            }
+        }
     }
 }

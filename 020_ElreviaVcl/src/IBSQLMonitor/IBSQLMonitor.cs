@@ -76,14 +76,20 @@ namespace Elrevia.Vcl.IBSQLMonitor
                     // The reader count is zero inside the loop only if it changed after the loop
                     // test. Drop one item then so the queue still shrinks.
                     if (((TList)(pendingTraces)).Count != 0)
+                    {
+                        Lock();
                         ((TList)(pendingTraces)).Remove(((TList)(pendingTraces))[0]);
+                        Unlock();
+                    }
                     Elrevia.Vcl.SysUtils.Unit.Sleep(50);
                 }
                 else if (((TList)(pendingTraces)).Count != 0)
                     if (((TList)(pendingTraces))[0] is TReleaseObject)
                     {
                         Elrevia.Vcl.Windows.Unit.PostMessage((uint)((TReleaseObject)(((TList)(pendingTraces))[0])).FHandle, 45089, 0, 0);
+                        Lock();
                         ((TList)(pendingTraces)).Remove(((TList)(pendingTraces))[0]);
+                        Unlock();
                     }
                     else
                         WriteToBuffer();
@@ -172,7 +178,13 @@ namespace Elrevia.Vcl.IBSQLMonitor
         {
             // With no registered readers the trace is dropped straight away.
             if (Marshal.ReadInt32(Unit.ReadFinishedEventHandle) != 0)
+            {
+                // The queue is changed under the writer's lock, as the writer thread takes its head
+                // off.
+                Lock();
                 ((TList)(pendingTraces)).Add((object)(new TTraceObject(Msg, DataType)));
+                Unlock();
+            }
         }
 
         /// <summary>
@@ -181,7 +193,9 @@ namespace Elrevia.Vcl.IBSQLMonitor
         /// </summary>
         public void ReleaseMonitor(int HWnd)
         {
+            Lock();
             ((TList)(pendingTraces)).Add((object)(new TReleaseObject(HWnd)));
+            Unlock();
         }
     }
 
