@@ -121,12 +121,7 @@ int SQLObjFreeStatement(sq_stmt *s, int type) { return sq_free_stmt(s, type == F
 int SQLObjSetStatementOption(sq_stmt *s, int opt, int val) { (void)s; (void)opt; (void)val; return SQ_OK; }
 
 int SQLObjPrepare(sq_stmt *s, const char *sql) { return sq_prepare(s, sql); }
-int SQLObjExecute(sq_stmt *s, short *ncols)
-{
-  int i; /* the parameters' indicators are read when the statement runs */
-  for (i = 0; i < s->npars; i++) if (s->pars[i].set && s->pars[i].ind) s->pars[i].isnull = *s->pars[i].ind == -1;
-  return sq_execute(s, ncols);
-}
+int SQLObjExecute(sq_stmt *s, short *ncols) { sq_read_indicators(s); return sq_execute(s, ncols); }
 int SQLObjRowsAffected(sq_stmt *s, int *n) { *n = s->changes; return SQ_OK; }
 int SQLObjGetError(sq_conn *c, sq_stmt *s, char *buf, int size, short *len) { return sq_error(c, s, buf, size, len); }
 int SQLObjGetRecord(sq_stmt *s) { return sq_fetch(s); }

@@ -176,12 +176,7 @@ int SQLPrepare(sq_stmt *s, const char *sql)
   return rc;
 }
 
-int SQLExecute(sq_stmt *s, short *ncols)
-{
-  int i; /* the parameters' indicators are read when the statement runs */
-  for (i = 0; i < s->npars; i++) if (s->pars[i].set && s->pars[i].ind) s->pars[i].isnull = *s->pars[i].ind == -1;
-  return sq_execute(s, ncols);
-}
+int SQLExecute(sq_stmt *s, short *ncols) { sq_read_indicators(s); return sq_execute(s, ncols); }
 int SQLRowsAffected(sq_stmt *s, int *n) { *n = s->changes; return SQ_OK; }
 int SQLGetNextCursor(sq_stmt *s, short *ncols) { (void)s; *ncols = 0; return SQ_NODATA; }
 int SQLGetError(sq_conn *c, sq_stmt *s, char *buf, int size, short *len) { return sq_error(c, s, buf, size, len); }

@@ -384,6 +384,12 @@ char *sq_proc_body(sqlite3 *db, const char *name)
   return body;
 }
 
+void sq_read_indicators(sq_stmt *s)
+{
+  int i;
+  for (i = 0; i < s->npars; i++) if (s->pars[i].set && s->pars[i].ind) s->pars[i].isnull = *s->pars[i].ind == -1;
+}
+
 int sq_execute(sq_stmt *s, short *ncols)
 {
   char name[128];

@@ -62,6 +62,8 @@ int sq_free_stmt(sq_stmt *s, int drop);
 int sq_prepare(sq_stmt *s, const char *sql);
 int sq_set_param(sq_stmt *s, int n, int phy, int sub, int prec, int scale, int len, void *data, short *ind, int dir);
 int sq_execute(sq_stmt *s, short *ncols);
+/* reads each bound parameter's indicator again, for a layer that reads them when the statement runs */
+void sq_read_indicators(sq_stmt *s);
 int sq_exec_catalog(sq_stmt *s, const char *sql, const char **args, int nargs, short *ncols);
 int sq_fetch(sq_stmt *s);
 int sq_error(sq_conn *c, sq_stmt *s, char *buf, int size, short *len);
