@@ -1106,6 +1106,7 @@ namespace Elrevia.Data.Oracle
 				short ColumnPosition		=		0;
 				int nColumnIsNull			=		0;
 				IndexType indexType = 0;
+				DataRow indexFirstRow = null;
 
 				while(cursor.Next() == 0)
 				{
@@ -1176,11 +1177,12 @@ namespace Elrevia.Data.Oracle
 					}
 					// Rows arrive ordered by owner, table, index name and column position, so all
 					// columns of one index are adjacent. The primary-key lookup therefore runs
-					// once per index, on its first column row; later rows of the same index keep
-					// the IndexType read from UNIQUENESS.
+					// once per index, on its first column row; later rows of the same index take
+					// the key name and IndexType of that first row.
 					if (constName != PKConstName)
 					{
 						PKConstName = constName;
+						indexFirstRow = newRow;
 						StringBuilder PKQuery = new StringBuilder();
 						//Find if the Constraint (Index) is part of a Primary Key
 						PKQuery.Append("SELECT OWNER, CONSTRAINT_NAME, CONSTRAINT_TYPE, TABLE_NAME FROM SYS.ALL_CONSTRAINTS ");
@@ -1216,6 +1218,11 @@ namespace Elrevia.Data.Oracle
 						}
 						nCode = PKCommand.Release();
 						RenverelErrorCode.RenverelCheck(PKCommand, nCode);
+					}
+					else
+					{
+						newRow["PKeyName"] = indexFirstRow["PKeyName"];
+						newRow["IndexType"] = indexFirstRow["IndexType"];
 					}
 					
 					newRow["Filter"] = null;
@@ -1536,9 +1543,7 @@ namespace Elrevia.Data.Oracle
 					newRow["ParamScale"] = ParamScale;
 				}
 
-				// ParamLength is read from column 7 (DATA_PRECISION), the same column as
-				// ParamPrecision; DATA_LENGTH in column 6 is not read.
-				nCode = cursor.GetDecimalAsString(7, builder, ref nColumnIsNull);
+				nCode = cursor.GetDecimalAsString(6, builder, ref nColumnIsNull);
 				RenverelErrorCode.RenverelCheck(cursor, nCode);
 				if (nColumnIsNull == 0)
 				{
@@ -1603,9 +1608,8 @@ namespace Elrevia.Data.Oracle
 				dataRow["NumericPrecision"] = oneCol["ColumnPrecision"];
 				dataRow["NumericScale"] = oneCol["ColumnScale"];
 
-				// Unboxing to short throws if the type name was not in typeNames, because the
-				// ColumnDataType cell was then left empty.
-				int colType = (short)oneCol["ColumnDataType"];
+				// The ColumnDataType cell is empty for a type name not in typeNames.
+				int colType = oneCol["ColumnDataType"] != DBNull.Value ? (short)oneCol["ColumnDataType"] : (int)RenverelType.Unknown;
 				dataRow["DataType"] = GetNetType(colType);
 				dataRow["ProviderType"] = oneCol["ColumnDataType"];
 				dataRow["IsLong"] = (colType == (int)RenverelType.Bytes);

@@ -104,6 +104,37 @@ public class OracleTests : DriverJobs
 		Assert.Empty(md.GetTables("", TableType.Synonym | TableType.Snapshot).Rows);
 	}
 
+	/// <summary>
+	/// A column type that the driver has no type code for (a timestamp) leaves the column's
+	/// provider type empty, and the schema table is still made.
+	/// </summary>
+	[Fact]
+	public void SchemaTable_TakesAColumnOfATypeWithoutATypeCode()
+	{
+		Exec("CREATE TABLE STAMPS(ID NUMBER(10) PRIMARY KEY, MADE TIMESTAMP)");
+		using (RenverelDataReader r = new RenverelCommand("SELECT ID, MADE FROM STAMPS", conn).ExecuteReader())
+			Assert.Equal(new object[] { "ID", "MADE" }, Column(r.GetSchemaTable(), "ColumnName"));
+	}
+
+	/// <summary>
+	/// Every column of a primary key over two columns is a key column.
+	/// </summary>
+	[Fact]
+	public void SchemaTable_MarksEachColumnOfATwoColumnKey()
+	{
+		Exec("CREATE TABLE LINES(ORD NUMBER(10), POS NUMBER(5), QTY NUMBER(5), PRIMARY KEY (ORD, POS))");
+		using (RenverelDataReader r = new RenverelCommand("SELECT ORD, POS, QTY FROM LINES", conn).ExecuteReader())
+			Assert.Equal(new object[] { true, true, false }, Column(r.GetSchemaTable(), "IsKeyColumn"));
+	}
+
+	[Fact]
+	public void ProcedureParams_GiveTheLengthOfAStringArgument()
+	{
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('P1', 'SELECT ?1')");
+		Exec("INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('P1', 'S', 1, 'IN', 'VARCHAR(30)')");
+		Assert.Equal(30, conn.GetMetaData().GetProcedureParams("P1", "").Rows[0]["ParamLength"]);
+	}
+
 	protected override void CheckMetaData(DataTable tables, DataTable cols, DataTable idx, DataTable pars)
 	{
 		Assert.Equal("SCOTT", tables.Rows[0]["SchemaName"]);

@@ -46,7 +46,7 @@ static int colkind(int phy)
 static const int cls_phy[] = { 0, PCHAR, PFCHAR, PLVCHARCLOB, PLVBINARYBLOB, PBINARY, PBINARY, PNUMBER, PNUMBER, PNUMBER,
                                PNUMBER, PNUMBER, PNUMBER, PNUMBER, PNUMBER, PDATE, PDATE, PDATE, PFCHAR };
 static const char *cls_name[] = { "", "VARCHAR2", "CHAR", "CLOB", "BLOB", "RAW", "RAW", "NUMBER", "NUMBER", "NUMBER",
-                                  "NUMBER", "NUMBER", "NUMBER", "NUMBER", "NUMBER", "DATE", "DATE", "DATE", "CHAR" };
+                                  "NUMBER", "NUMBER", "NUMBER", "NUMBER", "NUMBER", "DATE", "DATE", "TIMESTAMP(6)", "CHAR" };
 static const int cls_prec[] = { 0, 0, 0, 0, 0, 0, 0, 3, 5, 10, 19, 1, 0, 0, 0, 0, 0, 0, 0 };
 
 static void describe(sq_stmt *s, int i)
@@ -66,8 +66,9 @@ static void f_type(sqlite3_context *cx, int n, sqlite3_value **v)
   int cls = sq_class((const char *)sqlite3_value_text(v[0]), SQLITE_NULL, &len, &prec, &scale);
   (void)n;
   if (what == 0) sqlite3_result_text(cx, cls_name[cls], -1, SQLITE_STATIC);
-  else if (what == 1) sqlite3_result_int(cx, cls_phy[cls] == PDATE ? 7 : cls_phy[cls] == PNUMBER ? 22 : cls == C_GUID ? 38 : len ? len : 4000);
+  else if (what == 1) sqlite3_result_int(cx, cls == C_TS ? 11 : cls_phy[cls] == PDATE ? 7 : cls_phy[cls] == PNUMBER ? 22 : cls == C_GUID ? 38 : len ? len : 4000);
   else if (what == 2) { if (cls_phy[cls] == PNUMBER && (prec || cls_prec[cls])) sqlite3_result_int(cx, prec ? prec : cls_prec[cls]); else sqlite3_result_null(cx); }
+  else if (cls == C_TS) sqlite3_result_int(cx, 6);
   else { if (cls_phy[cls] == PNUMBER && (prec || cls_prec[cls])) sqlite3_result_int(cx, scale); else sqlite3_result_null(cx); }
 }
 
