@@ -295,6 +295,22 @@ namespace Elrevia.Vcl.IB.Tests
         }
 
         [Fact]
+        public void ABlobSavedAfterOtherBytesKeepsThemAll()
+        {
+            TIBTransaction tr = file.NewTransaction();
+            tr.StartTransaction();
+            file.Exec(tr, "INSERT INTO ITEMS (ID, NOTE) VALUES (1, 'blob text')");
+            TIBSQL select = file.Sql(tr, "SELECT NOTE FROM ITEMS");
+            select.ExecQuery();
+            var target = new Elrevia.Vcl.Classes.TMemoryStream();
+            target.WriteBuffer(System.Text.Encoding.UTF8.GetBytes("head:"), 5);
+            select.get_Fields(0).SaveToStream(target);
+            Assert.Equal("head:blob text", System.Text.Encoding.UTF8.GetString(target.Memory, 0, (int)target.Size));
+            select.Close();
+            tr.Commit();
+        }
+
+        [Fact]
         public void ABlobIsAssignedFromAnotherBlobOrText()
         {
             TIBTransaction tr = file.NewTransaction();

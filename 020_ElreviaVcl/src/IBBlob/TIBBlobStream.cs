@@ -310,8 +310,8 @@ namespace Elrevia.Vcl.IBBlob
         byte[] buffer = new byte[Size];
         Marshal.Copy(DataBuffer, buffer, 0, Size);
         Stream.WriteBuffer(buffer, Size);
-        // Cuts the target down to exactly the blob's length, in case it was longer beforehand.
-        Stream.Size = (long) Size;
+        // Cuts the target off after the blob's bytes, in case it was longer beforehand.
+        Stream.Size = Stream.Position;
       }
     }
     

@@ -224,21 +224,19 @@ namespace Elrevia.Vcl.IBSQLMonitor
         /// registered readers to come in wakes the writer, which is waiting in EndWrite. The reader
         /// then blocks until the data is ready.
         /// </summary>
-        protected internal void BeginRead()
+        protected internal unsafe void BeginRead()
         {
             Elrevia.Vcl.Windows.Unit.WaitForSingleObject(Unit.RecordSize, uint.MaxValue);
-            Marshal.WriteInt32(Unit.ReadEventHandle, Marshal.ReadInt32(Unit.ReadEventHandle) + 1);
-            if (Marshal.ReadInt32(Unit.ReadEventHandle) == Marshal.ReadInt32(Unit.ReadFinishedEventHandle))
+            if (System.Threading.Interlocked.Increment(ref *(int*)Unit.ReadEventHandle) == Marshal.ReadInt32(Unit.ReadFinishedEventHandle))
                 Elrevia.Vcl.Windows.Unit.SetEvent(Unit.ErrorCode);
             Elrevia.Vcl.Windows.Unit.WaitForSingleObject(Unit.RecordCount, uint.MaxValue);
         }
 
-        protected internal void EndRead()
+        protected internal unsafe void EndRead()
         {
             // The last reader out resets the all-arrived event and signals the writer that every
             // copy is done.
-            Marshal.WriteInt32(Unit.ReadEventHandle, Marshal.ReadInt32(Unit.ReadEventHandle) - 1);
-            if (Marshal.ReadInt32(Unit.ReadEventHandle) == 0)
+            if (System.Threading.Interlocked.Decrement(ref *(int*)Unit.ReadEventHandle) == 0)
             {
                 Elrevia.Vcl.Windows.Unit.ResetEvent(Unit.ErrorCode);
                 Elrevia.Vcl.Windows.Unit.SetEvent(Unit.RetryCount);
