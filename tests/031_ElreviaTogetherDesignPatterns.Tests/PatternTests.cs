@@ -54,6 +54,8 @@ public class PatternHost : IDisposable
 		File.WriteAllText(Path.Combine(templates, "MEMBER", "Index.member"), "private Dictionary<string, int> index;");
 		File.WriteAllText(Path.Combine(templates, "MEMBER", "Sized.member"), "private int $Size_Field$;");
 		File.WriteAllText(Path.Combine(templates, "MEMBER", "Sized.properties"), "default.$Size_Field$ = capacity\ndisplay.$Size_Field$ = Field name\n");
+		File.WriteAllText(Path.Combine(templates, "MEMBER", "Bare.member"), "private int count");
+		File.WriteAllText(Path.Combine(templates, "MEMBER", "Started.member"), "private int total = 0");
 		Directory.CreateDirectory(Path.Combine(templates, "LINK"));
 		File.WriteAllText(Path.Combine(templates, "LINK", "Holds.link"), "private %Dst% held;");
 		Host.LoadModules();
@@ -222,6 +224,25 @@ public class PatternTests : IClassFixture<PatternHost>
 		member.GetProperties()["$container"] = stock.getUniqueName().getID();
 		Assert.True(member.CanApply() && member.Apply());
 		Assert.Equal("Attribute capacity: int", Members(stock));
+	}
+
+	/// <summary>A member template whose member is typed without its closing ';' makes that member,
+	/// with its initial value if it has one.</summary>
+	[Fact]
+	public void MemberTemplateWithoutItsSemicolonMakesItsMember()
+	{
+		Entity counter = Class("Counter");
+		foreach (string name in new[] { "Bare", "Started" })
+		{
+			IPattern member = Template(name);
+			Assert.True(member.Prepare());
+			member.GetProperties()["$container"] = counter.getUniqueName().getID();
+			Assert.True(member.CanApply() && member.Apply());
+		}
+		Assert.Equal("Attribute count: int, Attribute total: int", Members(counter));
+		EntityEnumeration members = counter.childEntities();
+		members.next();
+		Assert.Equal("0", members.next().getPropertyValue("InitialValue"));
 	}
 
 	/// <summary>A link template applied as the wizard applies it with two classes selected: the

@@ -401,6 +401,9 @@ public class MemberText : PropertyProvider
 		access Type name [= 2]
 		*/
 		int i = -1;
+		// A member typed without its closing ';' is read as if it had one.
+		if (text.IndexOf(";") < 0)
+			text += ";";
 		// The header ends at whichever comes first, an initializer '=' or the body '{'. With
 		// neither, it ends at ';'. For "int x = 2;" it ends at index 6.
 		int j = IndexOfEqualAtEndOfMember(text);
@@ -428,7 +431,6 @@ public class MemberText : PropertyProvider
 		}
 		else
 		{
-			// With no '=', '{' or ';', i stays -1 and the Substring below throws.
 			i = text.IndexOf(";");
 		}
 		/////////////////////find the size ended////////////////////////////
@@ -493,7 +495,6 @@ public class MemberText : PropertyProvider
 			rest = rest.Replace("const ", "");
 
 		// An '=' before any '{' means a field initializer: everything up to the last ';' is taken.
-		// That ';' must exist, or LastIndexOf returns -1 and Substring throws.
 		if (text[i] == '=')
 		{
 			String initialValue = text.Substring(i + 1);

@@ -82,7 +82,7 @@ namespace Elrevia.Together.DesignPatterns.Core.Template
 		private string GetMemberMetaclass(string text)
 		{
 			//operation
-			if (text.Trim().EndsWith(";"))
+			if (text.Trim().EndsWith(";") || text.IndexOf("{") < 0)
 			{
 				if (text.IndexOf(")") > 0)
 				{
