@@ -376,9 +376,10 @@ namespace Elrevia.Data.Web
 		{
 			if (ClassUtils.IsDesignTime(page))
 				return false;
+			// An empty table name asks about changes in any table.
 			foreach (string sKey in page.Session.Keys)
 			{
-				if (sKey.StartsWith("DbxDelta" + TableName))
+				if (sKey.StartsWith("DbxDelta" + TableName + (TableName == "" ? "" : ":_:")))
 					return true;
 			}
 			return false;

@@ -233,13 +233,12 @@ namespace Elrevia.Data.Web
         {
             NameValueCollection Changes = new NameValueCollection();
 
-            // Every session entry whose key starts with "DbxDelta" plus the table name is
-            // gathered. This is a prefix match, so keys of any table whose name begins with
-            // TableName are collected as well.
+            // Every session entry whose key starts with "DbxDelta", the table name and ":_:" is
+            // gathered.
             for (int i = 0; i < page.Session.Count; i++)
             {
                 String key = page.Session.Keys[i];
-                if (key.StartsWith("DbxDelta" + TableName))
+                if (key.StartsWith("DbxDelta" + TableName + ":_:"))
                 {
                     String value = Convert.ToString(page.Session[i]);
                     Changes.Add(key, value);

@@ -1712,7 +1712,7 @@ namespace Elrevia.Data.Web
 			{
 				String key = postCollection.GetKey(i);
 				String value = postCollection.Get(i).ToString();
-				if (key.StartsWith("DBWebDataGrid:" + TableName))
+				if (key == "DBWebDataGrid:" + TableName)
 					gridList.Add(value + sGridKey);
 			}
 			return gridList;

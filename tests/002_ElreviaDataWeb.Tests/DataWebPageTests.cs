@@ -336,6 +336,42 @@ public class DataWebPageTests : IClassFixture<WebSite>
 	}
 
 	[Fact]
+	public void TwoTablesWhoseNamesShareABeginningKeepTheirChangesApart()
+	{
+		File.WriteAllText(Path.Combine(site.Root, "Prefix.aspx"), @"<%@ Page Language=""C#"" %>
+<%@ Import Namespace=""System.Data"" %><%@ Import Namespace=""Elrevia.Data.Web"" %>
+<%@ Register TagPrefix=""dbw"" Namespace=""Elrevia.Data.Web"" Assembly=""Elrevia.Data.Web"" %>
+<script runat=""server"">
+protected DBWebDataSource Src;
+protected override void OnInit(EventArgs e)
+{
+	DataSet data = new DataSet();
+	data.Tables.Add(""Customers"").Columns.Add(""Name"");
+	data.Tables[0].Rows.Add(""Ada"");
+	data.Tables.Add(""CustomersOld"").Columns.Add(""Name"");
+	data.Tables[1].Rows.Add(""Otto"");
+	Src = new DBWebDataSource();
+	Src.DataSource = data;
+	base.OnInit(e);
+}
+</script>
+<html><body><form runat=""server"">
+<dbw:DBWebGrid id=""Grid"" TableName=""CustomersOld"" AutoGenerateColumns=""false"" DBDataSource='<%# Src %>' runat=""server"">
+<Columns><asp:BoundColumn DataField=""Name"" /></Columns></dbw:DBWebGrid>
+<dbw:DBWebTextBox id=""NameBox"" TableName=""Customers"" ColumnName=""Name"" DBDataSource='<%# Src %>' runat=""server"" />
+<span id=""HasDelta""><%= Src.HasDelta(this, ""Customers"") %></span>
+<span id=""Changes""><%= string.Join("" "", ClassUtils.ChangesForTable(this, ""Customers"").AllKeys) %></span>
+</form></body></html>");
+		var page = new PageClient(site.Url.Replace("Default.aspx", "Prefix.aspx"));
+		page.Get();
+		page.Post(page.EditCell(), "Olga", "NameBox", "Ada");
+		Assert.Equal("Ada", page.Value("NameBox"));
+		Assert.Equal("False", page.Label("HasDelta"));
+		page.Post("NameBox", "Ann");
+		Assert.Equal("DbxDeltaCustomers:_:0,0_pr_0,0,_epr_Ada", page.Label("Changes"));
+	}
+
+	[Fact]
 	public void AStalePostIsRedirectedAndNotApplied()
 	{
 		var page = Open();
