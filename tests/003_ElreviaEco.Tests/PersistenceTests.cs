@@ -373,6 +373,22 @@ namespace Elrevia.Eco.Tests
             Assert.True(second.DirtyListService.HasDirtyObjects());
             Assert.Equal("Town", Member(Obj(All(Space(model, DatabaseHandle(file, model)), "Library")[0]), "Name").get_AsObject());
         }
+
+        // A float goes into its FLOAT column and comes back a float, which optimistic locking finds as stored.
+        [Fact]
+        public void AFloatIsReadBackAsAFloatAndFoundUnchanged()
+        {
+            TMoldModel model = Model();
+            new TMoldAttribute(model.Classes.get_ItemsByName("Library"), "Weight") { BoxedType = typeof(float), BoldType = "System.Single" };
+            string file = DatabaseWith(model, "Library", "Weight", 2.5f);
+            TBoldSystem locking = Space(model, DatabaseHandle(file, model));
+            locking.OptimisticLocking = true;
+            TBoldMember weight = Member(Obj(All(locking, "Library")[0]), "Weight");
+            Assert.Equal((object)2.5f, weight.get_AsObject());
+            weight.set_AsObject(3.5f);
+            locking.UpdateDatabaseWithList(locking.DirtyListService.AllDirtyObjects());
+            Assert.False(locking.DirtyListService.HasDirtyObjects());
+        }
     
         [Fact]
         public void TheSchemaIsEvolvedAfterAModelChangeAndValidated()

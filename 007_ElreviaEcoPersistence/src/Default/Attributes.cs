@@ -402,12 +402,14 @@ namespace Elrevia.Eco.Persistence.Default
 
 		public object ColumnToValue( object columnValue ) 
 		{
-			return columnValue;
+			if (columnValue == System.DBNull.Value)
+				return columnValue;
+			return Convert.ToSingle( columnValue );
 		}
 
 		public bool IsEqual( object value, object columnValue ) 
 		{
-			return MappingUtils.SingleEquals( value, columnValue );
+			return MappingUtils.SingleEquals( value, this.ColumnToValue(columnValue) );
 		}
 	}
 
