@@ -181,6 +181,34 @@ namespace Elrevia.Layout.Tests
             Assert.Equal(5, boxes.Count);
             Diagram.NoOverlaps(boxes.Values);
         }
+
+        /// <summary>Two actors each with a use case, as a graph the algorithm is handed; the boxes after its layout.</summary>
+        private static List<java.awt.Rectangle> LayOutUseCases(com.tormera.modules.impl.nlayout.alg.sugiyama.uc.UCLayoutAlgorithm algorithm)
+        {
+            GraphElementFactory factory = LayoutAccess.getLayoutFactoryManager().getGraphElementFactory();
+            IdGenerator ids = LayoutAccess.getLayoutFactoryManager().getIdentificationFactory().createIdGenerator();
+            Graph graph = factory.createGraph(ids.getWhiteId());
+            graph.setIdGenerator(ids);
+            var vertices = new List<Vertex>();
+            for (int i = 0; i < 4; i++)
+            {
+                vertices.Add(factory.createVertex(ids.getWhiteId(), new java.awt.Point(0, 0), new java.awt.Dimension(i % 2 == 0 ? 40 : 120, i % 2 == 0 ? 80 : 50)));
+                graph.addVertex(vertices[i]);
+            }
+            graph.addSimpleEdge(factory.createSimpleEdge(ids.getWhiteId(), vertices[0], vertices[1]));
+            graph.addSimpleEdge(factory.createSimpleEdge(ids.getWhiteId(), vertices[2], vertices[3]));
+            Assert.True(algorithm.doLayout(new com.tormera.modules.impl.nlayout.algorithm.ManagerRequestImpl(graph), LayoutAccess.getLayoutFactoryManager().getEventFactory().createManagerResponse()));
+            return vertices.ConvertAll(v => new java.awt.Rectangle(v.getX(), v.getY(), v.getWidth(), v.getHeight()));
+        }
+
+        [Fact]
+        public void UseCaseSugiyamaLaysOutASecondGraphAsAFreshInstanceDoes()
+        {
+            var algorithm = new com.tormera.modules.impl.nlayout.alg.sugiyama.uc.UCLayoutAlgorithm();
+            LayOutUseCases(algorithm);
+
+            Assert.Equal(LayOutUseCases(new com.tormera.modules.impl.nlayout.alg.sugiyama.uc.UCLayoutAlgorithm()), LayOutUseCases(algorithm));
+        }
     }
 
     public class IncrementalEditingTests

@@ -18,6 +18,12 @@ namespace com.tormera.modules.impl.nlayout.alg.sugiyama.uc
 			// others later.
 			java.util.ArrayList connectedComponents = com.tormera.modules.nlayout.LayoutAccess.getLayoutFactoryManager().getGraphElementFactory().getTopolotyManager().getConnectedComponents(graph);
 			this.visibleAreaProportion = request.getVisibleAreaProportion();
+			// Nothing of an earlier run on this instance is laid out, restored or deleted again.
+			this.components.clear();
+			this.difficultComponents.clear();
+			this.containerContents.clear();
+			this.dataSaver = new com.tormera.modules.impl.nlayout.alg.sugiyama.uc.DataSaver();
+			this.addedEdges = null;
 			for (int componentIndex = 0; componentIndex < connectedComponents.size(); componentIndex++)
 			{
 				// Fills components, difficultComponents and containerContents, and saves element
