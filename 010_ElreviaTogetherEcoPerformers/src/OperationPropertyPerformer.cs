@@ -65,8 +65,8 @@ namespace Elrevia.Together.EcoPerformers
 				}
 				case "Static":
 				{
-					// "Static" is read from and written to the INSTANCE flag.
-					sPropValue = PropConverter.getInstance().Bool2Str(ecoOperation.GetSciElement().SciProperties[SciProperty.INSTANCE]);
+					// "Static" is the INSTANCE flag's opposite.
+					sPropValue = PropConverter.getInstance().Bool2Str(!ecoOperation.GetSciElement().SciProperties[SciProperty.INSTANCE]);
 					break;
 				}
 				case "Virtual":
@@ -180,7 +180,7 @@ namespace Elrevia.Together.EcoPerformers
 					}
 					case "Static":
 					{
-						ecoOperation.GetSciElement().SciProperties[SciProperty.INSTANCE] = PropConverter.getInstance().Str2Bool(sType);
+						ecoOperation.GetSciElement().SciProperties[SciProperty.INSTANCE] = !PropConverter.getInstance().Str2Bool(sType);
 						bSet = true;
 						break;
 					}

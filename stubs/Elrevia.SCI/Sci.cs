@@ -26,7 +26,7 @@ namespace Elrevia.SCI
     public enum SciElementKind { SCI_ET_CLASS, SCI_ET_ARRAY, SCI_EK_FIELD, SCI_EK_PROPERTY, SCI_EK_INDEXEDPROPERTY, SCI_EK_METHOD, OperationKind, CONSTRUCTOR = OperationKind, CLASS = SCI_ET_CLASS, INTERFACE, FUNCTION_SCI_PROPERTY_GET, FUNCTION_SCI_PROPERTY_SET }
 
     /// <summary>Access flags, then the scope flags: ABSTRACT, FINAL (sealed), OVERRIDE, VIRTUAL (none
-    /// of the others) and INSTANCE, under which the element is kept static.</summary>
+    /// of the others) and INSTANCE, set while the element is not static.</summary>
     public enum SciProperty { PUBLIC, PROTECTED, PACKAGE, INTERNAL, PRIVATE, sp_IsFinalClass, ABSTRACT, FINAL, OVERRIDE, VIRTUAL, INSTANCE, OVERRIDE_MODIFIER = OVERRIDE }
 
     public static class SciModelAccess
@@ -439,7 +439,7 @@ namespace Elrevia.SCI
                 {
                     if (element.code is CodeTypeDeclaration type)
                         return TypeFlag(property) != 0 && (type.TypeAttributes & TypeFlag(property)) != 0;
-                    return (((CodeTypeMember)element.code).Attributes & MemberAttributes.ScopeMask) == Scope(property);
+                    return ((((CodeTypeMember)element.code).Attributes & MemberAttributes.ScopeMask) == Scope(property)) != (property == SciProperty.INSTANCE);
                 }
                 if (element.code is CodeTypeDeclaration t)
                     return property == SciProperty.sp_IsFinalClass ? (t.TypeAttributes & System.Reflection.TypeAttributes.Sealed) != 0
@@ -452,10 +452,10 @@ namespace Elrevia.SCI
                 if (property >= SciProperty.ABSTRACT && !(element.code is CodeTypeDeclaration) && element.code is CodeTypeMember member)
                 {
                     // A scope is one value of the member's scope bits: set it, or clear it (a method
-                    // that stops being virtual becomes final).
+                    // that stops being virtual or static becomes final); INSTANCE set clears static.
                     MemberAttributes scope = member.Attributes & MemberAttributes.ScopeMask;
-                    if (value) scope = Scope(property);
-                    else if (scope == Scope(property)) scope = property == SciProperty.VIRTUAL ? MemberAttributes.Final : 0;
+                    if (value != (property == SciProperty.INSTANCE)) scope = Scope(property);
+                    else if (scope == Scope(property)) scope = property == SciProperty.VIRTUAL || property == SciProperty.INSTANCE ? MemberAttributes.Final : 0;
                     member.Attributes = (member.Attributes & ~MemberAttributes.ScopeMask) | scope;
                 }
                 else if (element.code is CodeTypeDeclaration t)

@@ -182,6 +182,13 @@ public class EcoDiagramTests : IDisposable
 		Assert.Equal("4", attribute.getPropertyValue("Visibility"));
 		diagrams.FindEntity("Class_1").setPropertyValue("$abstract", "1");
 		Assert.Equal("1", Run("property Class_1 $abstract"));
+		// A made operation is an instance one; set static, it is written static.
+		Run("eco $create_operation Class_1");
+		Entity operation = diagrams.FindEntity("Operation_1");
+		Assert.Equal("0", operation.getPropertyValue("Static"));
+		operation.setPropertyValue("Static", "1");
+		Assert.Equal("1", operation.getPropertyValue("Static"));
+		Assert.Contains("public static void Operation_1()", Unit());
 	}
 
 	[Fact]
