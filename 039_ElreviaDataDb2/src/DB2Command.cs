@@ -282,6 +282,13 @@ namespace Elrevia.Data.Db2
                     }
                     break;
                 case RenverelType.Int64:
+                    pParam.uPhyType = -5;
+                    if ((iRetCode == 0) && (pParam.iInd != -1 || pParam.eParamType == RenverelParamType.Output ||
+                        pParam.eParamType == RenverelParamType.InputOutput))
+                    {
+                        iRetCode = ConvInt64(ref pParam, Value, Length);
+                    }
+                    break;
                 case RenverelType.Double:
                     pParam.uPhyType = 8;
                     if ((iRetCode == 0) && (pParam.iInd != -1 || pParam.eParamType == RenverelParamType.Output ||
@@ -607,6 +614,18 @@ namespace Elrevia.Data.Db2
 			sdP.ulLength = 4;
 			return iRetCode;
         }
+
+		unsafe internal int ConvInt64(ref Param sdP, object Value, int Length)
+		{
+			long lValue = 0;
+			int iRetCode=0;
+			if ((Value != null) && (Value != DBNull.Value))
+				lValue = Convert.ToInt64(Value);
+			sdP.pData = Marshal.AllocHGlobal(8);
+			Marshal.WriteInt64(sdP.pData,lValue);
+			sdP.ulLength = 8;
+			return iRetCode;
+		}
 
 		unsafe internal int ConvFloat(ref Param sdP, object Value, int Length)
 		{

@@ -232,7 +232,7 @@ namespace Elrevia.Data.Db2
 					Value = *(float*)p.pData.ToPointer();
 					break;
 				case RenverelType.Int64:
-					Value = (long)*(double*)p.pData.ToPointer();
+					Value = Marshal.ReadInt64(p.pData);
 					break;
 				case RenverelType.Double:
 					Value = *(double*)p.pData.ToPointer();

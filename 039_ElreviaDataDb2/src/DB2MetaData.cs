@@ -536,19 +536,17 @@ namespace Elrevia.Data.Db2
 						if(sTLSubType != (-1))row["ColumnSubType"]  = sTLSubType;
 					}
 
-					iRet = colCursor.GetLong(7, ref iTemp, ref iLen);    
+					iRet = colCursor.GetLong(6, ref iTemp, ref iLen);    
 					RenverelErrorCode.RenverelCheck(colCursor, iRet);		
-					// Precision and length are read as 32-bit values but stored as short. Values
-					// above 32767 wrap to negative numbers.
-					if(iLen == 0)row["ColumnPrecision"]  = (short)iTemp;
+					if(iLen == 0)row["ColumnPrecision"]  = iTemp;
 				
 					iRet = colCursor.GetShort(8, ref sTemp, ref iLen);    
 					RenverelErrorCode.RenverelCheck(colCursor, iRet);		
 					if(iLen == 0)row["ColumnScale"]  = sTemp;
 
-					iRet = colCursor.GetLong(6, ref iTemp, ref iLen);    
+					iRet = colCursor.GetLong(7, ref iTemp, ref iLen);    
 					RenverelErrorCode.RenverelCheck(colCursor, iRet);		
-					if(iLen == 0)row["ColumnLength"]  = (short)iTemp;
+					if(iLen == 0)row["ColumnLength"]  = iTemp;
 
 					iRet = colCursor.GetString(17, ref szName, ref iLen1);    
 					RenverelErrorCode.RenverelCheck(colCursor, iRet);	
@@ -691,7 +689,7 @@ namespace Elrevia.Data.Db2
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);			
 						if(iLen == 0)row["TableName"]  = szName;				
 						
-						iRet = indexCursor.GetString(4, ref szName, ref iLen);    
+						iRet = indexCursor.GetString(5, ref szName, ref iLen);    
 						RenverelErrorCode.RenverelCheck(indexCursor, iRet);			
 						if(iLen == 0)row["IndexName"]  = szName;				
 						
@@ -886,20 +884,21 @@ namespace Elrevia.Data.Db2
 					RenverelErrorCode.RenverelCheck(params1, iRet);		
 					if(iLen == 0)
 					{
-						// Codes 3 and 5 both map to eRESULT. A code outside 0–5 leaves ParamType
-						// at DBNull.
+						// The call-level interface's codes: 0 unknown, 1 input, 2 input/output,
+						// 3 result column, 4 output, 5 return value. A code outside 0–5 leaves
+						// ParamType at DBNull.
 						if(sParamType == 0)
-							row["ParamType"] = (RenverelParamType.Input);
+							row["ParamType"] = (RenverelParamType.Unknown);
 						if(sParamType == 1)
-							row["ParamType"] = (RenverelParamType.InputOutput);
+							row["ParamType"] = (RenverelParamType.Input);
 						if(sParamType == 2)
-							row["ParamType"] = (RenverelParamType.ReturnValue);
+							row["ParamType"] = (RenverelParamType.InputOutput);
 						if(sParamType == 3)
 							row["ParamType"] = (RenverelParamType.Result);
 						if(sParamType == 4)
 							row["ParamType"] = (RenverelParamType.Output);
 						if(sParamType == 5)
-							row["ParamType"] = (RenverelParamType.Result);
+							row["ParamType"] = (RenverelParamType.ReturnValue);
 					}
 				 
 					iRet = params1.GetString(6, ref szTypeName, ref iLen);    
@@ -918,7 +917,7 @@ namespace Elrevia.Data.Db2
 
 					iRet = params1.GetLong(7, ref iPrecision, ref iLen);    
 					RenverelErrorCode.RenverelCheck(params1, iRet);		
-					if(iLen == 0)row["ParamPrecision"] = (short)iPrecision;
+					if(iLen == 0)row["ParamPrecision"] = iPrecision;
 					
 					iRet = params1.GetShort(9, ref sScale, ref iLen);    
 					RenverelErrorCode.RenverelCheck(params1, iRet);				
@@ -939,7 +938,7 @@ namespace Elrevia.Data.Db2
 						params1.GetLong(8, ref iLength, ref iLen);    
 						RenverelErrorCode.RenverelCheck(params1, iRet);		
 					}	
-					if(iLen == 0)row["ParamLength"] = (short)iLength;
+					if(iLen == 0)row["ParamLength"] = iLength;
 
 					iRet = params1.GetString(18, ref szName, ref iLen);    
 					RenverelErrorCode.RenverelCheck(params1, iRet);				
@@ -1005,12 +1004,14 @@ namespace Elrevia.Data.Db2
 					newRow["ColumnName"] = colRow["ColumnName"];
 					newRow["ColumnOrdinal"]  = colRow["ColumnPosition"];
 					newRow["ColumnSize"]  = colRow["ColumnLength"];
-					newRow["NumericPrecision"] = colRow["ColumnPrecision"];
+					// A large object's size is no numeric precision and does not fit the column.
+					if(colRow["ColumnPrecision"] is int && (int)colRow["ColumnPrecision"] <= short.MaxValue)
+						newRow["NumericPrecision"] = colRow["ColumnPrecision"];
 					newRow["NumericScale"] = colRow["ColumnScale"];
-					// This unboxes a short and throws if ColumnDataType is DBNull, which happens
-					// for native types not in m_szNativeType. AllowDBNull is cast the same way,
-					// although GetColumns stores an int there.
-					int nTLType = (short)colRow["ColumnDataType"];				
+					// ColumnDataType is DBNull for native types not in m_szNativeType; they are
+					// taken as Unknown, whose .NET type is DBNull. AllowDBNull is unboxed as a
+					// short, as the column table keeps ColumnNullable.
+					int nTLType = colRow.IsNull("ColumnDataType") ? (int)RenverelType.Unknown : (short)colRow["ColumnDataType"];				
 					newRow["DataType"] = GetNetTypeForTLType((RenverelType)nTLType);				
 					newRow["ProviderType"] = colRow["ColumnDataType"];
 					// Only lBLOB counts as long. BLOB and CLOB map to lBLOB in the lookup array.

@@ -102,6 +102,50 @@ public class Db2Tests : DriverJobs
 		Assert.Equal("VARCHAR", cols.Rows[1]["ColumnTypeName"]);
 		Assert.Equal((short)(int)RenverelType.String, cols.Rows[1]["ColumnDataType"]);
 		Assert.Equal((short)RenverelParamType.Input, pars.Rows[0]["ParamType"]);
+		DataRow amt = cols.Rows[6], note = cols.Rows[12];
+		Assert.Equal(new object[] { 10, 12 }, new object[] { amt["ColumnPrecision"], amt["ColumnLength"] });
+		Assert.Equal(new object[] { int.MaxValue, int.MaxValue }, new object[] { note["ColumnPrecision"], note["ColumnLength"] });
+		Assert.Equal("IX_T_NAME", idx.Select("ColumnName = 'NAME'")[0]["IndexName"]);
+	}
+
+	/// <summary>
+	/// A routine's return value, input, in/out and output parameters are listed as such, a large
+	/// object's sizes whole.
+	/// </summary>
+	[Fact]
+	public void MetaData_GivesEachParameterItsDirection()
+	{
+		Exec("INSERT INTO SYS_PROCEDURES VALUES ('F1', 'SELECT ?2, ?3')");
+		Exec("INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('F1', 'R', 0, 'RETURN', 'INTEGER')");
+		Exec("INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('F1', 'A', 1, 'IN', 'INTEGER')");
+		Exec("INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('F1', 'B', 2, 'INOUT', 'INTEGER')");
+		Exec("INSERT INTO SYS_PROCEDURE_PARAMS VALUES ('F1', 'C', 3, 'OUT', 'CLOB')");
+		DataTable pars = conn.GetMetaData().GetProcedureParams("F1", "");
+		Assert.Equal(new object[] { (short)RenverelParamType.ReturnValue, (short)RenverelParamType.Input, (short)RenverelParamType.InputOutput,
+			(short)RenverelParamType.Output }, Column(pars, "ParamType"));
+		Assert.Equal(new object[] { int.MaxValue, int.MaxValue }, new object[] { pars.Rows[3]["ParamPrecision"], pars.Rows[3]["ParamLength"] });
+	}
+
+	/// <summary>
+	/// The schema table of a table with graphic and double-byte large object columns, which have no
+	/// provider type.
+	/// </summary>
+	[Fact]
+	public void SchemaTable_TakesColumnsWithoutAProviderType()
+	{
+		Exec("CREATE TABLE G(ID INTEGER PRIMARY KEY, G GRAPHIC(10), DC DBCLOB)");
+		using (RenverelDataReader r = new RenverelCommand("SELECT ID, G, DC FROM G", conn).ExecuteReader())
+		{
+			DataTable schema = r.GetSchemaTable();
+			Assert.Equal(new object[] { typeof(int), typeof(DBNull), typeof(DBNull) }, Column(schema, "DataType"));
+		}
+	}
+
+	[Fact]
+	public void A64BitParameterPastADoublesPrecisionGoesInWhole()
+	{
+		Exec("INSERT INTO T(ID, NAME, BIGV) VALUES (?,?,?)", P(1, RenverelType.Int32), P("big", RenverelType.String), P((1L << 53) + 1, RenverelType.Int64));
+		Assert.Equal((1L << 53) + 1, Convert.ToInt64(new RenverelCommand("SELECT BIGV FROM T", conn).ExecuteScalar()));
 	}
 
 	[Fact]

@@ -66,13 +66,18 @@ static void describe(sq_stmt *s, int i)
   c->prec = prec; c->scale = scale; c->sub = 0;
 }
 
-/* DB2 type code, type name and sizes of a declared type, for the catalogue result sets */
+/* DB2 type code, type name and sizes of a declared type, for the catalogue result sets; the
+   double-byte types keep their own names */
 static void f_type(sqlite3_context *cx, int n, sqlite3_value **v)
 {
-  int cls = sq_class((const char *)sqlite3_value_text(v[0]), SQLITE_NULL, 0, 0, 0);
+  static const char *gname[] = { "DBCLOB", "VARGRAPHIC", "GRAPHIC" };
+  static const int gphy[] = { TDBCLOB, TVARGRAPHIC, TGRAPHIC };
+  const char *decl = (const char *)sqlite3_value_text(v[0]);
+  int cls = sq_class(decl, SQLITE_NULL, 0, 0, 0);
+  int g = sq_decl_is(decl, "DBCLOB") ? 0 : sq_decl_is(decl, "VARGRAPHIC") ? 1 : sq_decl_is(decl, "GRAPHIC") ? 2 : -1;
   (void)n;
-  if (sqlite3_value_int(v[1])) sqlite3_result_text(cx, cls_name[cls], -1, SQLITE_STATIC);
-  else sqlite3_result_int(cx, cls_phy[cls]);
+  if (sqlite3_value_int(v[1])) sqlite3_result_text(cx, g < 0 ? cls_name[cls] : gname[g], -1, SQLITE_STATIC);
+  else sqlite3_result_int(cx, g < 0 ? cls_phy[cls] : gphy[g]);
 }
 
 static void f_size(sqlite3_context *cx, int n, sqlite3_value **v)
@@ -205,8 +210,8 @@ int SQLObjGetColumns(sq_stmt *s, const char *cat, const char *owner, const char 
 {
   (void)cat; (void)owner;
   return sq_catalog(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, "
-    "STUB_TYPE(p.type, 0) AS DATA_TYPE, STUB_TYPE(p.type, 1) AS TYPE_NAME, STUB_SIZE(p.type, 0) AS COLUMN_SIZE, "
-    "STUB_SIZE(p.type, 1) AS BUFFER_LENGTH, STUB_SIZE(p.type, 2) AS DECIMAL_DIGITS, 10 AS NUM_PREC_RADIX, "
+    "STUB_TYPE(p.type, 0) AS DATA_TYPE, STUB_TYPE(p.type, 1) AS TYPE_NAME, STUB_SIZE(p.type, 1) AS COLUMN_SIZE, "
+    "STUB_SIZE(p.type, 0) AS BUFFER_LENGTH, STUB_SIZE(p.type, 2) AS DECIMAL_DIGITS, 10 AS NUM_PREC_RADIX, "
     "NOT (p.\"notnull\" OR p.pk) AS NULLABLE, NULL AS REMARKS, p.dflt_value AS COLUMN_DEF, STUB_TYPE(p.type, 0) AS SQL_DATA_TYPE, "
     "NULL AS SQL_DATETIME_SUB, STUB_SIZE(p.type, 0) AS CHAR_OCTET_LENGTH, p.cid + 1 AS ORDINAL_POSITION, "
     "CASE WHEN p.\"notnull\" OR p.pk THEN 'NO' ELSE 'YES' END AS IS_NULLABLE "
@@ -229,7 +234,7 @@ int SQLObjGetProcColumns(sq_stmt *s, const char *cat, const char *owner, const c
 {
   (void)cat; (void)owner;
   return sq_catalog(s, "SELECT NULL AS PROCEDURE_CAT, NULL AS PROCEDURE_SCHEM, PROC_NAME AS PROCEDURE_NAME, PARAM_NAME AS COLUMN_NAME, "
-    "CASE UPPER(DIRECTION) WHEN 'INOUT' THEN 1 WHEN 'RETURN' THEN 2 WHEN 'OUT' THEN 4 ELSE 0 END AS COLUMN_TYPE, "
+    "CASE UPPER(DIRECTION) WHEN 'IN' THEN 1 WHEN 'INOUT' THEN 2 WHEN 'OUT' THEN 4 WHEN 'RETURN' THEN 5 ELSE 0 END AS COLUMN_TYPE, "
     "STUB_TYPE(DATA_TYPE, 0) AS DATA_TYPE, STUB_TYPE(DATA_TYPE, 1) AS TYPE_NAME, STUB_SIZE(DATA_TYPE, 1) AS COLUMN_SIZE, "
     "STUB_SIZE(DATA_TYPE, 0) AS BUFFER_LENGTH, STUB_SIZE(DATA_TYPE, 2) AS DECIMAL_DIGITS, 10 AS NUM_PREC_RADIX, 1 AS NULLABLE, "
     "NULL AS REMARKS, NULL AS COLUMN_DEF, STUB_TYPE(DATA_TYPE, 0) AS SQL_DATA_TYPE, NULL AS SQL_DATETIME_SUB, "
@@ -242,7 +247,7 @@ int SQLObjGetIndices(sq_stmt *s, const char *cat, const char *owner, const char 
 {
   (void)cat; (void)owner;
   return sq_catalog(s, "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, m.name AS TABLE_NAME, NOT il.\"unique\" AS NON_UNIQUE, "
-    "il.name AS INDEX_QUALIFIER, il.name AS INDEX_NAME, 3 AS TYPE, ii.seqno + 1 AS ORDINAL_POSITION, ii.name AS COLUMN_NAME, "
+    "NULL AS INDEX_QUALIFIER, il.name AS INDEX_NAME, 3 AS TYPE, ii.seqno + 1 AS ORDINAL_POSITION, ii.name AS COLUMN_NAME, "
     "CASE WHEN ii.desc THEN 'D' ELSE 'A' END AS ASC_OR_DESC, NULL AS CARDINALITY, NULL AS PAGES, NULL AS FILTER_CONDITION "
     "FROM sqlite_master m, pragma_index_list(m.name) il, pragma_index_xinfo(il.name) ii "
     "WHERE m.type = 'table' AND ii.key = 1 AND (?1 IS NULL OR m.name LIKE ?1) ORDER BY m.name, il.name, ii.seqno",
